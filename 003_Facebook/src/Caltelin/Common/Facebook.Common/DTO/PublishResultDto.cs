@@ -1,0 +1,7 @@
+namespace Facebook.Common.DTO
+{
+    public class PublishResultDto
+    {
+        public string id { get; set; }
+    }
+}

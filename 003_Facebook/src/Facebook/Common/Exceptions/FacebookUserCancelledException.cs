@@ -1,0 +1,9 @@
+namespace Facebook.Common.Exceptions
+{
+    public class FacebookUserCancelledException : FacebookException
+    {
+        public FacebookUserCancelledException (string message) : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Facebook.Common.Model
+{
+    public enum Gender
+    {
+        Male,
+        Female,
+        Other
+    }
+}

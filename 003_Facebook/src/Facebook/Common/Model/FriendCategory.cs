@@ -1,0 +1,8 @@
+namespace Facebook.Common.Model
+{
+    public enum FriendCategory
+    {
+        InApp,
+        Invitable
+    }
+}

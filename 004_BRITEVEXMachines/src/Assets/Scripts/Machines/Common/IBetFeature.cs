@@ -1,0 +1,9 @@
+namespace BRITEVEX.Machines
+{
+    public interface IBetFeature
+    {
+        int Id { get; set; }
+
+        int LevelId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Bind
+{
+    public interface IResourceLoader
+    {
+        void Load();
+    }
+}

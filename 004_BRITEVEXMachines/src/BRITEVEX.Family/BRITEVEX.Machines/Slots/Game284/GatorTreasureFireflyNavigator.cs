@@ -1,0 +1,288 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MinigameEngine.Infrastructure.Executor.CustomAction;
+using Evtero;
+using Evtero.Actions;
+using Evtero.Ext;
+using Evtero.Scene;
+using ReelsEngine;
+using BRITEVEX.Machines.Networking.Model;
+
+namespace BRITEVEX.Machines.Slots.Games.Game284
+{
+	internal class GatorTreasureFireflyNavigator
+	{
+		private const int MaxSubgroupSize = 4;
+
+		private const int AdditionalWildId = 12;
+
+		private const string FireflyName = "wild_firefly";
+
+		private const string FireflyBgName = "firefly_bg";
+
+		private const string FireflySoundName = "firefly_sound";
+
+		private const string WildIconName = "wild_icon_rt";
+
+		private const string ShowBgState = "wild_show";
+
+		private const string HideBgState = "wild_hide";
+
+		private const string FlyLeftState = "fly_to_left";
+
+		private const string FlyRightState = "fly_to_right";
+
+		private const float NextFireflyDelay = 2000f;
+
+		private const float FireflyFlyDuration = 500f;
+
+		private const float WildAppearDuration = 500f;
+
+		private const string WildPlaceholderPattern = "wild_{0}";
+
+		private const string FireflyHideState = "default";
+
+		private const string WildPlaceholderHideState = "default";
+
+		private const string WildIconHideState = "hide";
+
+		private const string WildPlaceholderShowState = "show";
+
+		private const string WildIconrShowState = "show";
+
+		private readonly SceneObject _firefly;
+
+		private readonly SceneObject _bg;
+
+		private readonly SceneObject _wildRender;
+
+		private readonly SceneObject[] _wilds;
+
+		private readonly BaseSoundSceneObject _sound;
+
+		private readonly Vector2D _startPosition;
+
+		private readonly Vector2D _symbolSize;
+
+		private readonly Action _disablePanelAction;
+
+		private readonly Action _enablePanelAction;
+
+		private IReelsConfig _config;
+
+		private bool _cleanUpRequiered;
+
+		public GatorTreasureFireflyNavigator(SceneObject root, IReelsConfig config, Vector2D startPosition, Vector2D symbolSize, Action disablePanelAction, Action enablePanelAction)
+		{
+			_config = config;
+			_firefly = root.BFSearch<SceneObject>("wild_firefly");
+			_bg = root.BFSearch<SceneObject>("firefly_bg");
+			_sound = root.BFSearch<SceneObject>("firefly_sound").FindByType<BaseSoundSceneObject>()[0];
+			_wildRender = root.BFSearch<SceneObject>("wild_icon_rt");
+			_wilds = GetWildPlaceholders(root, startPosition, symbolSize);
+			_startPosition = startPosition;
+			_symbolSize = symbolSize;
+			_disablePanelAction = disablePanelAction;
+			_enablePanelAction = enablePanelAction;
+		}
+
+		private SceneObject[] GetWildPlaceholders(SceneObject root, Vector2D startPosition, Vector2D symbolSize)
+		{
+			int num = _config.ReelCount * _config.LineCount;
+			SceneObject[] array = new SceneObject[num];
+			for (int i = 0; i < _config.ReelCount; i++)
+			{
+				for (int j = 0; j < _config.LineCount; j++)
+				{
+					int num2 = j * _config.ReelCount + i;
+					array[num2] = root.BFSearch<SceneObject>(string.Format("wild_{0}", num2));
+					if (array[num2] != null)
+					{
+						array[num2].Model.Position = startPosition + new Vector2D(symbolSize.X * (float)i, symbolSize.Y * (float)j);
+					}
+				}
+			}
+			return array;
+		}
+
+		public AbstractIntervalAction CreateFireflyAnimation(SpinResponseEx response)
+		{
+			AbstractIntervalAction result = new EmptyAction();
+			if (!response.RandomWilds)
+			{
+				return result;
+			}
+			FireflyPath[] array = CreatePath(response.WildIconInfo.wildIds, response.ViewReels).ToArray();
+			List<AbstractIntervalAction> list = new List<AbstractIntervalAction>();
+			FireflyPath[] array2 = array;
+			if (array2.Length > 0)
+			{
+				_cleanUpRequiered = true;
+				list.Add(CollectPrepareActions());
+				list.AddRange(array2.Select(CollectFlyActions));
+				list.Add(CollectFinishActions());
+				result = new SeriesAction(list);
+			}
+			return result;
+		}
+
+		private IEnumerable<FireflyPath> CreatePath(IEnumerable<int> wildIds, IReadOnlyList<List<int>> viewReels)
+		{
+			List<List<Point>> list = new List<List<Point>>();
+			list.Add(new List<Point>());
+			list.Add(new List<Point>());
+			foreach (int wildId in wildIds)
+			{
+				Point item = new Point(wildId % _config.ReelCount, wildId / _config.ReelCount);
+				int num = viewReels[item.X][item.Y];
+				if (num == 12)
+				{
+					list[wildId % 2].Add(item);
+				}
+			}
+			List<List<Point>> list2 = list;
+			int count = list2.Count;
+			for (int i = 0; i < count; i++)
+			{
+				if (list2[i].Count > 4)
+				{
+					int num2 = list2[i].Count - 4;
+					list.Add(Enumerable.ToList(Enumerable.Take(Enumerable.Skip(list2[i], 4), num2)));
+					list[i].RemoveRange(4, num2);
+				}
+			}
+			return Enumerable.ToList(Enumerable.Select(Enumerable.Where(list, (List<Point> p) => p.Count > 0), (List<Point> p) => new FireflyPath(p, _config.ReelCount, _config.LineCount)));
+		}
+
+		private AbstractIntervalAction CollectPrepareActions()
+		{
+			return new SeriesAction(new FuncAction(_disablePanelAction, true), new FuncAction(delegate
+			{
+				_bg.PostStateMachineEvent("wild_show");
+			}, true), new EmptyAction().WithDuration(_bg.FindStateDuration("wild_show")));
+		}
+
+		private AbstractIntervalAction CollectFinishActions()
+		{
+			return new SeriesAction(new FuncAction(delegate
+			{
+				_bg.PostStateMachineEvent("wild_hide");
+			}, true), new EmptyAction().WithDuration(_bg.FindStateDuration("wild_hide")), new FuncAction(_enablePanelAction, true));
+		}
+
+		private AbstractIntervalAction CollectFlyActions(FireflyPath fireflyPath)
+		{
+			List<AbstractIntervalAction> list = new List<AbstractIntervalAction>();
+			Point appearPoint = fireflyPath.AppearPoint;
+			list.Add(SetFireflyToInitPosition(fireflyPath));
+			list.Add(SetFireflyInitState(fireflyPath));
+			int num = 0;
+			foreach (Point point in fireflyPath.Path)
+			{
+				if (point.X != appearPoint.X)
+				{
+					list.Add(ChangeFireflyDirection(point, appearPoint));
+				}
+				list.Add(MoveFireflyTo(point));
+				if (fireflyPath.WildPoints.Contains(point))
+				{
+					if (num < fireflyPath.Path.Count - 1)
+					{
+						list.Add(ChangeFireflyDirection(fireflyPath.Path[num + 1], point));
+					}
+					list.Add(ShowWildAction(point));
+				}
+				appearPoint = point;
+				num++;
+			}
+			list.Add(HideFirefly());
+			list.Add(new EmptyAction().WithDuration(2000f));
+			return new SeriesAction(list);
+		}
+
+		private AbstractIntervalAction SetFireflyInitState(FireflyPath path)
+		{
+			return new FuncAction(delegate
+			{
+				_firefly.PostStateMachineEvent(GetNextState(_config.ReelCount - path.AppearPoint.X - 1));
+			}, true);
+		}
+
+		private AbstractIntervalAction SetFireflyToInitPosition(FireflyPath path)
+		{
+			return new FuncAction(delegate
+			{
+				_firefly.Model.Position = GetCoords(path.AppearPoint);
+			}, true);
+		}
+
+		private AbstractIntervalAction ChangeFireflyDirection(Point next, Point current)
+		{
+			return new FuncAction(delegate
+			{
+				_firefly.PostStateMachineEvent(GetNextState(next.X - current.X));
+			}, true);
+		}
+
+		private AbstractIntervalAction MoveFireflyTo(Point point)
+		{
+			return new MoveToPosition(_firefly, GetCoords(point)).WithInterpolateFunction(Vector2D.LinearInterpolation).WithDuration(500f);
+		}
+
+		private AbstractIntervalAction HideFirefly()
+		{
+			return new FuncAction(delegate
+			{
+				_firefly.PostStateMachineEvent("default");
+			}, true);
+		}
+
+		private string GetNextState(int delta)
+		{
+			if (delta >= 0)
+			{
+				return "fly_to_right";
+			}
+			return "fly_to_left";
+		}
+
+		public AbstractIntervalAction CleanUp()
+		{
+			if (!_cleanUpRequiered)
+			{
+				return new EmptyAction();
+			}
+			_cleanUpRequiered = false;
+			return new FuncAction(delegate
+			{
+				for (int i = 0; i < _config.ReelCount; i++)
+				{
+					for (int j = 0; j < _config.LineCount; j++)
+					{
+						int num = j * _config.ReelCount + i;
+						_wilds[num].PostStateMachineEvent("default");
+					}
+				}
+				_wildRender.PostStateMachineEvent("hide");
+			}, true);
+		}
+
+		private AbstractIntervalAction ShowWildAction(Point point)
+		{
+			int index = point.Y * _config.ReelCount + point.X;
+			return new SeriesAction(new FuncAction(delegate
+			{
+				_sound.Stop();
+				_sound.Play();
+				_wilds[index].PostStateMachineEvent("show");
+				_wildRender.PostStateMachineEvent("show");
+			}, true), new EmptyAction().WithDuration(500f));
+		}
+
+		private Vector2D GetCoords(Point p)
+		{
+			return _startPosition + new Vector2D(p.X * _symbolSize.X, p.Y * _symbolSize.Y);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace BRITEVEX.Machines.Controllers.Events
+{
+	public class OnRetriggerFreeSpinEvent : RetriggerFreeSpinsEvent
+	{
+		public OnRetriggerFreeSpinEvent(int count)
+			: base(count)
+		{
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using SYDENOR.Common.Controllers.Infra.Events;
+
+namespace BRITEVEX.Machines.Controllers.Events
+{
+    public class BackToArenaEvent : IEvent
+    {
+        public static readonly BackToArenaEvent Default = new BackToArenaEvent(ArenaDestination.Default);
+
+        public readonly ArenaDestination Destination;
+
+        public BackToArenaEvent(ArenaDestination dst)
+        {
+            Destination = dst;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using SYDENOR.Common.Controllers.Infra.Events;
+
+namespace BRITEVEX.Machines.Controllers.Events
+{
+    internal class CustomCheatEvent : IEvent
+    {
+        public CustomCheatEvent()
+        {
+        }
+    }
+}

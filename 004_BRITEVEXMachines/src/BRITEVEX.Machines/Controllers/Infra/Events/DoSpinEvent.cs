@@ -1,0 +1,14 @@
+using SYDENOR.Common.Controllers.Infra.Events;
+
+namespace BRITEVEX.Machines.Controllers.Events
+{
+    internal class DoSpinEvent : IEvent
+    {
+        public bool IsFreeSpin { get; private set; }
+
+        public DoSpinEvent(bool isFreeSpin)
+        {
+            IsFreeSpin = isFreeSpin;
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks;
+using BRITEVEX.Machines.UI.Panels.BottomPanelItems;
+using BRITEVEX.Shared;
+using BRITEVEX.Shared.BottomPanel;
+using Evtero;
+
+namespace BRITEVEX.Machines.Slots.Components
+{
+    public class ShowLinesComponent: SlotComponentBase
+    {
+        private readonly BetManager _betManager;
+
+        public ShowLinesComponent(BetManager betManager)
+        {
+            _betManager = betManager;
+        }
+
+        protected override void OnStart()
+        {
+            _betManager.LinesChanged += ShowLines;
+        }
+
+        protected override void OnStop()
+        {
+            _betManager.LinesChanged -= ShowLines;
+        }
+
+        void ShowLines(int lines, bool silent)
+        {
+            if (silent)
+                return;
+
+            StateMachine.RegularSpinToIdle.Animation?.End();
+            StateMachine.BonusToIdle.Animation?.End();
+
+            GameEnvironment.LineRenderObject.DrawableLines.Clear();
+
+            for (var i = 0; i < lines; i++)
+            {
+                GameEnvironment.LineRenderObject.DrawableLines.Add(GameEnvironment.LineModel.GetLine(i));
+            }
+
+        }
+        
+    }
+}

@@ -1,0 +1,15 @@
+namespace BRITEVEX.Machines.MiniGames.Common
+{
+	public class CommonConstans
+	{
+		public const string IntroScene_Path = "bonus/intro/scene.object";
+		public const string IntroScene_StartId = "btn_start";
+		
+		public const string WinScene_Path = "bonus/win/scene.object";
+		public const string WinScene_BackToGameId = "btn_backToGame";
+		public const string WinScene_ShareId = "ckx_share";
+		public const string WinScene_PagesId = "pages";
+		public const string WinScene_Pages_SmallWinState = "small_win";
+		public const string WinScene_Pages_BigWinState = "big_win";
+	}
+}

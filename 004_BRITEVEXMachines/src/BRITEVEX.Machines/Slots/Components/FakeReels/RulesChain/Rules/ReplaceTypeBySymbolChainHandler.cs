@@ -1,0 +1,34 @@
+using System.Linq;
+using BRITEVEX.Machines.Slots.Components.FakeReels.Models;
+using BRITEVEX.Machines.Slots.Components.FakeReels.RulesChain.Dto;
+
+namespace BRITEVEX.Machines.Slots.Components.FakeReels.RulesChain.Rules
+{
+	public class ReplaceTypeBySymbolChainHandler : AbstractRulesChainHandler<IFakeReelSet>
+	{
+		private readonly string _id;
+
+		public ReplaceTypeBySymbolChainHandler(string id = null)
+		{
+			_id = id;
+		}
+
+		public override void Process(IFakeReelSet model, IRuleData data)
+		{
+			Replace(model, data);
+		}
+
+		private void Replace(IFakeReelSet model, IRuleData data)
+		{
+			string id = _id ?? "TypeBySymbolReplace";
+			TypeBySymbolDto dto = data.GetDataValue(id) as TypeBySymbolDto;
+			if (dto != null)
+			{
+				foreach (ISymbolInfo symbol in model.SelectMany(reel => reel.Where(symbol => dto.OldToNewIdsMap.ContainsKey(symbol.Type))))
+				{
+					symbol.Id = dto.OldToNewIdsMap[symbol.Type];
+				}
+			}
+		}
+	}
+}

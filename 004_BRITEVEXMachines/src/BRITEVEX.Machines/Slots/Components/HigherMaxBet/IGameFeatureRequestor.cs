@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+using BRITEVEX.GameNRE.Model;
+
+namespace BRITEVEX.Machines.Slots.Components.HigherMaxBet
+{
+    public interface IGameFeatureRequestor
+    {
+        Task<NreGameFeaturesInfo> DoRequest();
+    }
+}

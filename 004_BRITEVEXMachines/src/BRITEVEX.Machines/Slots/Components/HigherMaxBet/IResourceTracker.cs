@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Components.HigherMaxBet
+{
+    public interface IResourceTracker
+    {
+        bool ResourceAvailable { get; }
+    }
+}

@@ -1,0 +1,63 @@
+using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Machines.UI;
+using BRITEVEX.Shared.Panels;
+using Evtero;
+using BRITEVEX.Machines.Slots.Components.Features;
+using ReelsEngine;
+using ReelsEngine.BaseGame;
+using ReelsEngine.BaseGame.Config;
+using ReelsEngine.BaseGame.Integration;
+using ReelsEngine.BaseGame.Places;
+using ReelsEngine.BaseGame.StateMachine;
+using ReelsEngine.Lines;
+using ReelsEngine.NewLib.Icons;
+using ReelsEngine.ReelsSceneObjects;
+using Evtero.Scene;
+
+namespace BRITEVEX.Machines.Slots.Components.Infra
+{
+    public class GameEnvironment
+    {
+        //core
+        public ReelEngine ReelEngine;
+
+        //scene objects
+        public SceneObject RootScene;
+        public SceneObject Icons;
+        public SceneObject Sounds;
+
+        //models
+        public IIconEnumerator IconEnumerator;
+        public IReelsConfig ReelConfig;
+        public IReelsIconsObject IconRenderObject;
+        public IReelsIconsObject AnimIconRenderObject;
+        public IIconModel IconModel;
+        public IReelsLinesObject LineRenderObject;
+        public ILineModel LineModel;
+
+        public AbstractActionPlanBuilder ActionPlanBuilder { private get; set; }
+
+        //Anticipation
+        public IReelAnimationActivator AnticipatorActivator;
+
+        //Wild-only Anticipation
+        public IReelAnimationActivator WildActivator;
+
+        //Sound
+        public IReelSoundModel RegularSpinSoundModel;
+        public IReelSoundModel FreeSpinSoundModel;
+
+        //Features
+        public IReelAnimationActivator FeatureActivator;
+
+        //config
+        public IGameConfig GameConfig;
+
+        //properties
+        public TickableObject TickableObject;
+
+        public GameStateMachine<SpinResponseEx> GameStateMachine;
+        public SlotStateProvider SlotState;
+        public FreeSpinIndicator FreeSpinIndicator;
+    }
+}

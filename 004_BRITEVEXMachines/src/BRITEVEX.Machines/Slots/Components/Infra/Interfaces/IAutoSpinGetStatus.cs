@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Components.Infra.Interfaces
+{
+    public interface IAutoSpinGetStatus
+    {
+        bool IsAutospins { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
+{
+    public interface IXInRowPopupComponentFactory
+    {
+        XInRowPopupComponentBase Create(ComponentFactory componentFactory);
+    }
+}

@@ -1,0 +1,11 @@
+using Evtero;
+
+namespace BRITEVEX.Machines.Slots.Components.Promotions.BetSelector
+{
+	public enum BetSelectorPromoWinType
+	{
+		PromoBronze,
+		PromoSilver,
+		PromoGold,
+	}
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Components.Promotions
+{
+    public interface IPromotionRepositoryProvider
+    {
+        T GetRepository<T>() where T : IPromotionRepository;
+    }
+}

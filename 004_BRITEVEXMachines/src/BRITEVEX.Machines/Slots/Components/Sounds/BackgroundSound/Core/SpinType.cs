@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.Slots.Components.Sounds.BackgroundSound.Core
+{
+    public enum SpinType
+    {
+        Regular,
+        FreeSpin,
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.Machines.Slots.Components.SpinActivityNotification
+{
+    public enum SpinActivities
+    {
+        IsFreeSpin,
+        IsBonus,
+        IsFeatureJackpot,
+        IsMachineJackpot,
+        IsProgressiveFinished
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Machines.Slots.Components.Tooltips.Types
+{
+    public enum TooltipCloseBehaviourType
+    {
+        None,
+        OnTooltip,
+        Anywhere
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.Slots.Components.Tooltips.Types
+{
+    public enum TooltipEventType
+    {
+        Open,
+        Close
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRITEVEX.Machines.Slots.Components.Tooltips.Types
+{
+    public enum TooltipState
+    {
+        None,
+        Show,
+        Idle,
+        Hide
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation.Component
+{
+    public enum ReelEventTrigger
+    {
+        ReelDirectionChange,
+        ReelStoped
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.Commands.Base
+{
+    public interface ICommand
+    {
+        void Execute();
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.Commands
+{
+	public enum ToolTipState
+	{
+        None,
+		Shown,
+		Closed
+	}
+}

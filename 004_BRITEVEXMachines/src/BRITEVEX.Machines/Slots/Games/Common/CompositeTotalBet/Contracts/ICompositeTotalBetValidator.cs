@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.CompositeTotalBet.Contracts
+{
+    public interface ICompositeTotalBetValidator
+    {
+        bool IsValid();
+    }
+}

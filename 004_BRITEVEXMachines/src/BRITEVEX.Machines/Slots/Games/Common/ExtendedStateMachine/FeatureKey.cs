@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine
+{
+    public enum FeatureKey
+    {
+       BonusManagerId,
+       MinigameManagerId
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.FeatureManager.Contracts
+{
+    public interface IFeatureProvider
+    {
+        IFeature[] GetFeatures();
+    }
+}

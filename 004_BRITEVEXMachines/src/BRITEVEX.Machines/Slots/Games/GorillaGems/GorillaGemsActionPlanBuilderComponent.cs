@@ -1,0 +1,25 @@
+using Evtero;
+using ReelsEngine;
+using ReelsEngine.BaseGame;
+using BRITEVEX.Machines.Slots.Components;
+
+namespace BRITEVEX.Machines.Slots.Games.Game311
+{
+    internal class GorillaGemsActionPlanBuilderComponent : ActionPlanBuilderComponent
+    {
+        protected override void OnInitialize()
+        {
+            GameEnvironment.ActionPlanBuilder = new GorillaGemsActionPlanBuilder(
+                GameEnvironment.ReelEngine,
+                GameEnvironment.LineModel,
+                GameEnvironment.LineRenderObject,
+                FastString.Empty,
+                GameEnvironment.AnticipatorActivator,
+                GameEnvironment.WildActivator,
+                GameEnvironment.FeatureActivator,
+                Params.WildIcons,
+                Params.ScatterIcons,
+                new BaseWildEnumerator(Params.WildSize));
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRITEVEX.Machines.Bind
+{
+    public enum HmbState
+    {
+        Off,
+        On,
+        InProgress,
+        Completed 
+    }
+}

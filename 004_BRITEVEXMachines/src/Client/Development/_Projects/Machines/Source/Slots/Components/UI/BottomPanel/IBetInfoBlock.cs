@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.UI.Panels.BottomPanelItems
+{
+	internal interface IBetInfoBlock
+	{
+		void Show();
+		void SetBet(double value);
+	}
+}

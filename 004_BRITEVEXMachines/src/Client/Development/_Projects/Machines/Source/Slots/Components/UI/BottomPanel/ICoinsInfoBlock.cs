@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.UI.Panels.BottomPanelItems
+{
+	internal interface ICoinsInfoBlock
+	{
+		void Show();
+		void SetCoins(double value);
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace BRITEVEX.Machines.UI.Panels.BottomPanelItems
+{
+	public interface IMaxBetButton
+	{
+		event Action MaxBetClick;
+		void Enable();
+		void Disable();
+	}
+}

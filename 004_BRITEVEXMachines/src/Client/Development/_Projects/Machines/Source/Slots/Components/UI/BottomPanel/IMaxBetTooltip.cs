@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.UI.Panels.BottomPanelItems
+{
+	public interface IMaxBetTooltip
+	{
+		void Show(double value);
+		void Hide();
+	}
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.UI.Panels.BottomPanelItems
+{
+	internal interface IMultiplierInfoBlock
+	{
+		void Show();
+		void SetMultiplier(int value);
+	}
+}

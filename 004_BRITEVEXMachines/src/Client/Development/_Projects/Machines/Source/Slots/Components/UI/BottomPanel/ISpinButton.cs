@@ -1,0 +1,11 @@
+using System;
+
+namespace BRITEVEX.Machines.UI.Panels.BottomPanelItems
+{
+	public interface ISpinButton
+	{
+		event Action  Spin;
+		void Enable();
+		void Disable();
+	}
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.UI.Panels.BottomPanelItems
+{
+	public interface ITotalBetInfoBlock
+	{
+		void SetTotalBet(double value, bool fractional);
+	}
+}

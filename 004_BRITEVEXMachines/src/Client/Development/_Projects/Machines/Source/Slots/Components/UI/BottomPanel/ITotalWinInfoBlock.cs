@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.UI.Panels.BottomPanelItems
+{
+	public interface ITotalWinInfoBlock
+	{
+		void SetTotalWin(double amount, bool fractional);
+	}
+}

@@ -1,0 +1,10 @@
+namespace BRITEVEX.Machines.UI.Panels
+{
+	internal enum MachineBottomPanelSpinButtonState
+	{
+		Spin,
+		Stop,
+		Skip,
+		AutospinStop
+	}
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.UI.Popups.MachineUnlocked
+{
+	public enum MachineUnlockedPopupDestination
+	{
+		PlayNow,
+		BackToLobby
+	}
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.UI.Popups.MegaWin
+{
+	public enum MegaWinResult
+	{
+		Close,
+		CloseAndShare
+	}
+}

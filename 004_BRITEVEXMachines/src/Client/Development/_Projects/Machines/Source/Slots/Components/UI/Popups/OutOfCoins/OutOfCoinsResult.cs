@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.UI.Popups.OutOfCoins
+{
+	public enum OutOfCoinsResult
+	{
+		Close,
+		BuyCoins
+	}
+}

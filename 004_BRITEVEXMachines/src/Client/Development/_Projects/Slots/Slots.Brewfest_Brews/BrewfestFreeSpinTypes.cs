@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.Slots.Games.Game314
+{
+	internal enum BrewfestFreeSpinTypes
+	{
+		StickyBeerFreeSpins = 1,
+		HappyHourFreeSpins = 2
+	}
+}

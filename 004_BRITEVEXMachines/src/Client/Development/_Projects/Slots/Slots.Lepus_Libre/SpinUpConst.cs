@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Games.Game38
+{
+	internal static class SpinUpConst
+	{
+		public const float DefaultDuration = 500f;
+	}
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Machines.Tournamania.Controllers
+{
+	internal enum ContestAvailabilityMode
+	{
+		Available,
+		ClosedForStandalone,
+		ClosedForLevel
+	}
+}

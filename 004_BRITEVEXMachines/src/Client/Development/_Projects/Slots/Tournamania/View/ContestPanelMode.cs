@@ -1,0 +1,12 @@
+namespace BRITEVEX.Machines.Tournamania.View
+{
+	public enum ContestPanelMode
+	{
+		Normal,
+		NoContest,
+		LevelIsNotEnough,
+		Maintenance,
+		ContestIsFull,
+		SaIsForbidden
+	}
+}

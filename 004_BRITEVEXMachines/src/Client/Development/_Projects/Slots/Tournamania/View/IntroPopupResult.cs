@@ -1,0 +1,9 @@
+namespace BRITEVEX.Machines.Tournamania.View
+{
+	public enum IntroPopupResult
+	{
+		PlayNow,
+		ConnectToFacebook,
+		ShowInfo
+	}
+}

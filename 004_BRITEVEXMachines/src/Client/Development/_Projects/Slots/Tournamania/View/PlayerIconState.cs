@@ -1,0 +1,9 @@
+namespace BRITEVEX.Machines.Tournamania.View
+{
+	internal enum PlayerIconState
+	{
+		FlipStart,
+		Normal,
+		FlipFinish
+	}
+}

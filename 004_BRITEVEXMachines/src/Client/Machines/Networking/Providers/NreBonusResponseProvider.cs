@@ -1,0 +1,13 @@
+using ReelsEngine.BaseGame.ReelNetAPI;
+using BRITEVEX.Shared.API.Model.GameNRE;
+
+namespace BRITEVEX.Machines.Networking.Providers
+{
+	internal class NreBonusResponseProvider : IProvider<NreBonusGameResponse, CommonResponse>
+    {
+        public CommonResponse ConvertObject(NreBonusGameResponse obj)
+        {
+            return obj;
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System.Linq;
+using ReelsEngine.BaseGame.ReelNetAPI;
+using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Shared.API.Model.GameNRE;
+
+namespace BRITEVEX.Machines.Networking.Providers
+{
+	internal class NreSpinMiniGameWinResponseProvider : IProvider<NreSpinMiniGameWinResponse, SpinMiniGameWinResponse>
+    {
+        public SpinMiniGameWinResponse ConvertObject(NreSpinMiniGameWinResponse obj)
+        {
+            ScatterFeature[] features;
+            if (obj.fatures != null)
+            {
+                features = obj.fatures.Select(feature =>
+                    new ScatterFeature
+                    {
+                        BetMultiplier = feature.betMultiplier,
+                        FreeSpins = feature.freeSpins,
+                        FreeSpinsMultiplier = feature.freeSpinsMultiplier,
+                        Id = feature.id,
+                        Bonus = feature.bonus,
+                        ProgressiveMultiplier = feature.progressiveMultiplier
+                    }).ToArray();
+            }
+            else
+            {
+                features = new ScatterFeature[0];
+            }
+
+            return new SpinMiniGameWinResponse
+			{
+				RawResponse = obj,
+				BonusGameWon = obj.bonusGameWon,
+				PossibleWins = obj.possibleWins,
+				ScatterFeatures = features,
+				WinFreeSpinsCount = obj.winFreeSpinsCount,
+				WinFreeSpinsMultiplier = obj.winFreeSpinsMultiplier,
+				ProgressiveMultiplier = obj.progressiveMultiplier,
+				ProgressivePrizePool = obj.progressivePrizePool,
+				TotalFreeSpinCount = obj.totalFreeSpinCount,
+				FreeSpinModeId = obj.freeSpinModeId,
+				WinType = ProviderHelper.GetWinType(obj.winType),
+				Choose = obj.choose,
+			};
+        }
+    }
+}

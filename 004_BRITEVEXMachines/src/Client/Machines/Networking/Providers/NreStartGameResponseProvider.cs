@@ -1,0 +1,48 @@
+using System.Linq;
+using ReelsEngine.BaseGame.ReelNetAPI;
+using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Shared.API.Model.GameNRE;
+
+namespace BRITEVEX.Machines.Networking.Providers
+{
+	internal class NreStartGameResponseProvider : IProvider<NreStartGameResponse, StartGameResponseEx>
+    {
+		private readonly NreSpinResponseProvider _nreSpinResponseProvider;
+
+		public NreStartGameResponseProvider(NreSpinResponseProvider nreSpinResponseProvider)
+		{
+			_nreSpinResponseProvider = nreSpinResponseProvider;
+		}
+
+        public StartGameResponseEx ConvertObject(NreStartGameResponse response)
+        {
+            var resp = new StartGameResponseEx();
+            _nreSpinResponseProvider.InitSpinRespone(resp, response.lastSpinResult);
+            resp.RawResponse = response;
+
+            resp.IsBonus = !response.bonusGameCompleted;
+            resp.InitialReels = response.lastSpinResult.viewReels.Select(p => p.ToList()).ToList();
+            resp.SpinedReels = response.reelsToSpin.Select(p => p.ToList()).ToList();
+            resp.FreeSpinsReels = response.freeSpinsReelsToSpin.Select(p => p.ToList()).ToList();
+
+            resp.UserStatus = new UserStatus();
+            if (response.userStatus != null)
+            {
+                resp.UserStatus.Balance = response.userStatus.balanceInCoins;
+                resp.UserStatus.Experience = response.userStatus.experience;
+                resp.UserStatus.PiggyBankBalance = response.userStatus.piggyBankBalance;
+            }
+            if (response.userLevel != null)
+            {
+                resp.UserStatus.Level = response.userLevel.level;
+                resp.UserStatus.NextLevelExperience = response.userLevel.nextLevelExperience;
+                resp.UserStatus.PrevLevelExperience = response.userLevel.prevLevelExperience;
+            }
+
+            resp.ExperienceMultiplier = response.experienceMultiplier ?? 1;
+            resp.IsReplayBonusDrop = response.isReplayBonusDrop;
+            resp.PayTable = response.payTable;
+            return resp;
+        }
+    }
+}

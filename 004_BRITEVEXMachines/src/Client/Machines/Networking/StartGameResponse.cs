@@ -1,0 +1,233 @@
+using System.Collections.Generic;
+using System.Linq;
+using BRITEVEX.Shared.API.Model.GameNRE;
+using ReelsEngine.BaseGame.ReelNetAPI;
+
+namespace BRITEVEX.Machines.Networking.Model
+{
+    public class MultiplyWinResponse
+    {
+        public int[] CardsArray;
+        public double Balance;
+        public int[] Multipliers;
+        public int GameType;
+
+        public bool Restored;		// bool, in own responses at restore
+        public bool Start;			// for start
+        public bool Collect;		// for collect
+    }
+
+    public static class ModelExtensions
+    {
+        //NreSpinResponse
+        public static NreSpinResponse AsNre(this SpinResponseEx @this)
+        {
+            if (@this is StartGameResponseEx)
+            {
+                var startGame = (NreStartGameResponse)@this.RawResponse;
+                return new NreSpinResponse
+                {
+                    spinResult = startGame.lastSpinResult,
+                    userStatus = startGame.userStatus,
+                    userLevel = startGame.userLevel
+                };
+            }
+
+            return (NreSpinResponse)@this.RawResponse;
+        }
+
+        public static NreStartGameResponse AsNre(this StartGameResponseEx @this)
+        {
+            return (NreStartGameResponse) @this.RawResponse;
+        }
+
+        //SpinResponse
+        public static BRITEVEX.Shared.API.Model.Game.SpinResponse AsOre(this SpinResponseEx @this)
+        {
+            if (@this is StartGameResponseEx)
+            {
+                var startGame = (BRITEVEX.Shared.API.Model.Game.StartGameResponse)@this.RawResponse;
+                return new BRITEVEX.Shared.API.Model.Game.SpinResponse
+                {
+                    user_bet = startGame.user_bet
+                };
+            }
+            return (BRITEVEX.Shared.API.Model.Game.SpinResponse)@this.RawResponse;
+        }
+
+        public static BRITEVEX.Shared.API.Model.Game.StartGameResponse AsOre(this StartGameResponseEx @this)
+        {
+            return (BRITEVEX.Shared.API.Model.Game.StartGameResponse)@this.RawResponse;
+        }	
+
+        public static int FiveInRowIconId(this SpinResponseEx response, List<int> wildIcons)
+        {
+            if (response.WinLines.Count > 0)
+            {
+                var lines = response.WinLines
+                    .Where(p => p.IconsIndexes.Count == 5 && p.WinAmount > 0)
+                    .OrderByDescending(p => p.WinAmount);
+
+                foreach (var line in lines)
+                {
+                    var indexes = line.IconsIndexes;
+
+                    var list = indexes.Select(p => response.ViewReels[p % 5][p / 5]).Except(wildIcons).ToList();
+                    if (list.Count > 0)
+                    {
+                        return list[0];
+                    }
+                }
+            }
+
+            return -1;
+        }
+    }
+
+    public class Bet
+    {
+        public int Lines;
+        public int BetId;
+        public double BetValue;
+        public int MultiplierId;
+        public int MultiplierValue;
+    }
+
+    public class SpinMiniGameWinResponse
+    {
+        public object RawResponse;
+        public double[] PossibleWins;
+        public ScatterFeature[] ScatterFeatures;
+
+        /// <summary>
+        /// Freespins amount for winning group of scatters in the next game
+        /// </summary>
+        public int WinFreeSpinsCount;
+
+        /// <summary>
+        /// Freespins multiplier for winning group of scatters in the next game
+        /// </summary>
+        public int WinFreeSpinsMultiplier;
+
+        /// <summary>
+        /// Whether the bonus game is won
+        /// </summary>
+        public bool BonusGameWon;
+
+        /// <summary>
+        /// Bonus game won from progressive bar, progressive prize pool size
+        /// </summary>
+        public double ProgressivePrizePool;
+
+        /// <summary>
+        /// Progressive multiplier for the next game
+        /// </summary>
+        public double ProgressiveMultiplier;
+
+        public int TotalFreeSpinCount;
+
+        public int FreeSpinModeId;
+
+        public WinType WinType;
+
+        public int WinBetMultiplier;
+        public int Choose;
+    }
+
+    public class ScatterFeature
+    {
+        public int Id;
+        public int FreeSpins;
+        public int BetMultiplier;
+        public int FreeSpinsMultiplier;
+        public double ProgressiveMultiplier;
+        public bool Bonus;
+    }
+
+    public class UserStatus
+    {
+        public int Level;
+        public double Balance;
+        public double Experience;
+        public long NextLevelExperience;
+        public long PrevLevelExperience;
+        public double PiggyBankBalance;
+        public double DonBalance;
+    }
+
+    public class Rewards
+    {
+        public double Coins;
+        public int MaxBet;
+        public int MaxMegaBonus;
+        public int SpecialBonus;
+        public double TrsPoints;
+    }
+
+    public class SpinResponseEx : SpinResponse
+    {
+        public object RawResponse;
+        public int TotalFreeSpins;
+        public int GiftFreeSpins;
+        public int TotalGiftFreeSpins;
+        public double WinAmount;
+        public double FreeSpinsAmount;
+        public double InitialFsWinAmount;
+        public bool IsMiniBonus;
+        public int MinigameId;
+
+        /// <summary>
+        /// Big Slots bonus game
+        /// Ore only
+        /// </summary>
+        public double MinigamePoolSize;
+
+        /// <summary>
+        /// Progressive freespins
+        /// </summary>
+        public double[] ScatterPayPrizes;
+        public int LastScatterChoose;
+
+
+        public string ScatterType;
+        public string PayingScatterType;
+        public int FreeSpinsMultiplier;
+        public int IncreasingFreeSpinMultiplier;
+        public int BonusChoosenRoom; // Castle Bonus Game
+        public int BonusNumber; // Castle And Area 52 DiceBonus, число бонуса на карусели, выпавшее на сервере перед сбором списка призов
+        public int RespinCount;
+        public object[] RestoredIconsIndexes;
+        public bool IsCollapsing;public double CollapsingWinAmount;
+        public NreCollapsedIcon[] PreviousCollapsedIcons;
+
+        // Ore Exclusives
+        /// <summary>
+        /// Ore DB progressive data
+        /// </summary>
+        public NreProgressiveState[] ProgressiveStates;
+
+        public NreSuperStacks[] SuperStacks;
+        public NrePayTable[] PayTable;
+
+        public Bet Bet;
+        public UserStatus UserStatus;
+        public Rewards LevelUpRewards;
+        public bool IsForcedInApp;
+        public WinType WinType;
+        public MultiplyWinResponse MultiplyWin;
+        public bool RandomWilds;
+        public NreWildIconInfo WildIconInfo;
+        public int FreeSpinModeId;
+        public int SurpriseType;
+    }
+
+    public class StartGameResponseEx : SpinResponseEx
+    {
+        public List<List<int>> FreeSpinsReels;
+        public List<List<int>> InitialReels;
+        public List<List<int>> SpinedReels;
+        public double ExperienceMultiplier;
+        public bool IsReplayBonusDrop;
+        
+    }
+}

@@ -1,0 +1,21 @@
+using Evtero.Entities;
+using ReelsEngine;
+
+namespace BRITEVEX.Machines.Slots.Components.Actions
+{
+    public class StartIconAnimationAction : IconAnimationActionBase
+    {
+        private readonly string _animationName;
+
+        public StartIconAnimationAction(ReelEngine reelEngine, int reelIndex, int lineIndex, string animationName = "", bool doActionOnEnd = true)
+            : base(reelEngine, reelIndex, lineIndex, doActionOnEnd)
+        {
+            _animationName = animationName;
+        }
+
+        protected override void RunAnimation(Entity entity)
+        {
+            _reelEngine.StartAnimation(entity, _animationName);
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
+using System;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Commands
+{
+	public class ConditionalRunActionCommand : ICommand
+	{
+		private readonly ICommandWithResult<bool> _predicateCommand;
+		private readonly Action _trueAction;
+		private readonly Action _falseAction;
+
+		public ConditionalRunActionCommand(ICommandWithResult<bool> predicateCommand, Action trueAction = null, Action falseAction = null)
+		{
+			_predicateCommand = predicateCommand;
+			_trueAction = trueAction;
+			_falseAction = falseAction;
+		}
+
+		public void Execute()
+		{
+			_predicateCommand.Execute();
+			if (_predicateCommand.Result)
+			{
+				RunAction(_trueAction);
+			}
+			else
+			{
+				RunAction(_falseAction);
+			}
+		}
+
+		private void RunAction(Action action)
+		{
+			if (action != null)
+			{
+				action();
+			}
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.GameMode
+{
+    public interface IStrategySelector
+    {
+        Strategy GetNextStrategy();
+    }
+}

@@ -1,0 +1,17 @@
+using Evtero.Actions.Interval;
+using Evtero.Scene.V3;
+using SM.AnimationActions.StateMachine;
+using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
+
+namespace BRITEVEX.Machines.Slots.Components.Actions.SceneExtentionActions
+{
+    public class WaitAllItemToStateAction : GeneratorActionBase
+    {
+        private readonly string _state;
+
+        protected override AbstractIntervalAction GetAction(int index, AbstractNode obj)
+        {
+            return new WaitStateAction(_state, new StateMachineSource(() => ((ControlNode)obj).StateMachine));
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using Evtero.Fsm;
+using ReelsEngine.BaseGame.ReelNetAPI;
+using ReelsEngine.BaseGame.StateMachine;
+using ReelsEngine.BaseGame.StateMachine.Events;
+using ReelsEngine.BaseGame.StateMachine.Transitions;
+using ReelsEngine.BaseGame.StateMachine.Transitions.Guards;
+using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Contracts;
+using BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Core;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMachine.Transitions
+{
+    internal class ManagedInitToFreeSpinRecoveryTransition<TResponse> : InitToFreeSpinRecovery<TResponse>
+        where TResponse : SpinResponseEx
+    {
+        private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
+
+        public ManagedInitToFreeSpinRecoveryTransition(BaseState targetState, ResponseHolder<TResponse> responseHolder, FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) : base(targetState, responseHolder)
+        {
+            _featureAvailabilityByIdProvider = featureAvailabilityByIdProvider;
+        }
+
+        protected override bool ResponseEventTest(ResponseEvent<TResponse> re)
+        {
+            var hasBonusFeature = _featureAvailabilityByIdProvider.FeatureAvailabilityByIdProvider.HasNextFeature(FeatureKey.BonusManagerId);
+            var hasMinigameFeature = _featureAvailabilityByIdProvider.FeatureAvailabilityByIdProvider.HasNextFeature(FeatureKey.MinigameManagerId);
+            return re.Response.Spin.NextSpinWillBeFreeSpin && !hasBonusFeature && !hasMinigameFeature;
+        }
+    }
+}

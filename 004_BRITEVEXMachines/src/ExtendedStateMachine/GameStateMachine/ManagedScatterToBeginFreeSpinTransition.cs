@@ -1,0 +1,34 @@
+using Evtero.Events;
+using Evtero.Fsm;
+using ReelsEngine.BaseGame.ReelNetAPI;
+using ReelsEngine.BaseGame.StateMachine;
+using ReelsEngine.BaseGame.StateMachine.Events;
+using ReelsEngine.BaseGame.StateMachine.Transitions;
+using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Contracts;
+using BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Core;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMachine.Transitions
+{
+    internal class ManagedScatterToBeginFreeSpinTransition<TResponse> : ScatterToBeginFreeSpin<TResponse>
+        where TResponse : SpinResponseEx
+    {
+        private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
+
+        public ManagedScatterToBeginFreeSpinTransition(BaseState targetState, ResponseHolder<TResponse> responseHolder,
+            FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) : base(targetState, responseHolder)
+        {
+            _featureAvailabilityByIdProvider = featureAvailabilityByIdProvider;
+        }
+
+        protected override void RepostEvent()
+        {
+            StateMachine.SendEvent(new SpinEvent());
+        }
+
+        protected override bool ResponseEventTest(ResponseEvent<TResponse> re)
+        {
+            return !_featureAvailabilityByIdProvider.FeatureAvailabilityByIdProvider.HasNextFeature(FeatureKey.BonusManagerId) && re.Response.Spin.NextSpinWillBeFirstFreeSpin;
+        }
+    }
+}

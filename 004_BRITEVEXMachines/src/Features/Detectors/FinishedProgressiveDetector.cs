@@ -1,0 +1,20 @@
+using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
+using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.Detectors
+{
+    public class FinishedProgressiveDetector : FeatureDetectorBase
+    {
+        private readonly int _progressId;
+
+        public FinishedProgressiveDetector(int progressId)
+        {
+            _progressId = progressId;
+        }
+
+        protected override bool CustomDetect(IResponseFeatureContext featureContext)
+        {
+            return featureContext.CurrentResponse.Progressive.IsProgressiveJustFinished(_progressId);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
+using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.Detectors
+{
+    public class IsScatterDetector : FeatureDetectorBase
+    {
+        protected override bool CustomDetect(IResponseFeatureContext featureContext)
+        {
+            return !(featureContext.CurrentResponse == null) && featureContext.CurrentResponse.IsScatter;
+        }
+    }
+}

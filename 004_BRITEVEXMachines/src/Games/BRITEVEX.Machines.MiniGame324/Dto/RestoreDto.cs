@@ -1,0 +1,10 @@
+using NewMinigameEngine.Core;
+
+namespace BRITEVEX.Machines.MiniGames.MiniGame324
+{
+    public class RestoreDto: DtoBase
+    {
+        public WinType[] Results;
+        public int[] Values;
+    }
+}

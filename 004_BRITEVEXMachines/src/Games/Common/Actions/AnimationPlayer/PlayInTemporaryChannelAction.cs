@@ -1,0 +1,29 @@
+using Evtero.Actions.Interval;
+using SM.AnimationActions;
+using SM.AnimationPlayer.Contracts;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Actions.AnimationPlayer
+{
+    public class PlayInTemporaryChannelAction : BaseAction
+    {
+        private readonly AbstractIntervalAction _action;
+        private readonly IChannelControllable _animationPlayer;
+        private readonly  bool _doOnActionEnd;
+
+        public PlayInTemporaryChannelAction(AbstractIntervalAction action, IChannelControllable animationPlayer,
+            bool doOnActionEnd = true)
+        {
+            _action = action;
+            _animationPlayer = animationPlayer;
+            _doOnActionEnd = doOnActionEnd;
+        }
+
+        protected override AbstractIntervalAction Build()
+        {
+            return new Evtero.Actions.FuncIntervalAction(() =>
+            {
+                _animationPlayer.PlayInTemporaryChannel(_action);
+            }, _doOnActionEnd);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Evtero.Actions.Interval;
+using SM.AnimationActions;
+using SM.AnimationPlayer.Contracts;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Actions.AnimationPlayer
+{
+    public class StopChannelAction : BaseAction
+    {
+        private readonly string _channelId;
+        private readonly IChannelControllable _animationPlayer;
+        private readonly bool _doOnActionEnd;
+
+        public StopChannelAction(string channelId, IChannelControllable animationPlayer, bool doOnActionEnd = true)
+        {
+            _channelId = channelId;
+            _animationPlayer = animationPlayer;
+            _doOnActionEnd = doOnActionEnd;
+        }
+
+        protected override AbstractIntervalAction Build()
+        {
+            return new Evtero.Actions.FuncIntervalAction(() =>
+            {
+                _animationPlayer.StopChannel(_channelId);
+            }, _doOnActionEnd);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using Evtero.Actions.Interval;
+using SM.AnimationPlayer.Contracts;
+using SM.AnimationPlayer.Types;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Actions.AnimationPlayer
+{
+    public class WaitForChannelStopAction : AbstractIntervalAction
+    {
+        private readonly string _channelId;
+        private readonly IChannelControllable _animationPlayer;
+        private IChannelState _channelState;
+
+        public WaitForChannelStopAction(string channelId, IChannelControllable animationPlayer)
+        {
+            _channelId = channelId;
+            _animationPlayer = animationPlayer;
+        }
+
+        public override void Begin()
+        {
+            base.Begin();
+            _channelState = _animationPlayer.GetChannelState(_channelId);
+        }
+
+        protected override bool Update(float elapsedtime, float lastupdatetime)
+        {
+            return _channelState.Status == ChannelStatus.Stopped;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.MiniGames.MiniGame275
+{
+    public class RestoreDto : HorseSelectorDto
+    {
+        public RoundType RoundType;
+        public int[] UserSelections;
+    }
+}

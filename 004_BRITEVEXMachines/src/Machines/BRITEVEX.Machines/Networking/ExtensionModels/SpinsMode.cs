@@ -1,0 +1,10 @@
+namespace BRITEVEX.Machines.Networking.ExtensionModels
+{
+    public enum SpinsMode
+    {
+        None,
+        RegularSpin,
+        FreeSpin,
+        GiftSpin,
+    }
+}

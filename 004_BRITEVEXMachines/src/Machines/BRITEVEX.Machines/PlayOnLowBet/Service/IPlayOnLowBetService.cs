@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace BRITEVEX.Machines.PlayOnLowBet.Service
+{
+    public interface IPlayOnLowBetService
+    {
+        bool IsRunOutMoneyShownThisSession { get; }
+        void RunOutOfMoneyShown();
+        Task<double> RequestCoins();
+    }
+}

@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.Linq;
+using Evtero;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.SuperStacks
+{
+    public class DoubleIconsSuperStackDetector : SuperStackDetector
+    {
+        private readonly List<int> _doubleIcons;
+        private readonly int _dubleIdOffset;
+
+        public DoubleIconsSuperStackDetector(Size minStackSize, Size reelAreaSize, List<int> wildIconIds, List<int> doubleIcons, int dubleIdOffset)
+            : base(minStackSize, reelAreaSize, wildIconIds)
+        {
+            _doubleIcons = doubleIcons;
+            _dubleIdOffset = dubleIdOffset;
+        }
+
+        protected override int GetSuperStackIconId(List<IconInfo> iconsList)
+        {
+            if (iconsList == null || !iconsList.Any())
+                return -1;
+            var ids = iconsList.Select(p => p.IconId).Distinct().ToList();
+            if (ids.Count == 1)
+                return ids[0];
+            var idsWithoutWild = ids.Except(WildIconIds).ToList();
+            switch (idsWithoutWild.Count)
+            {
+                case 0:
+                    return GetWildIcon();
+                case 1:
+                    return idsWithoutWild[0];
+                case 2:
+                    if (_doubleIcons.Contains(ids[1]) && ids[1] - _dubleIdOffset == ids[0])
+                        return ids[0];
+                    if (_doubleIcons.Contains(ids[0]) && ids[0] - _dubleIdOffset == ids[1])
+                        return ids[1];
+                    return -1;
+                default:
+                    return -1;
+            }
+        }
+
+        protected override int GetWildIcon()
+        {
+            return WildIconIds.Max();
+        }
+    }
+}

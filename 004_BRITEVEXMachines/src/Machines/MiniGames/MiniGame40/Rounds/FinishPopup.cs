@@ -1,0 +1,37 @@
+using System.Threading.Tasks;
+using Evtero.Scene;
+using NewMinigameEngine.Core;
+using NewMinigameEngine.Helpers;
+
+namespace BRITEVEX.Machines.MiniGames.MiniGame40.Rounds
+{
+    internal class FinishPopup : SceneBase
+    {
+        private readonly string _formula;
+        private readonly string _totalWin;
+
+        protected override string ScenePath
+        {
+            get { return "bonus/win/scene.object"; }
+        }
+
+        public FinishPopup(string formula, string totalWin)
+        {
+            _formula = formula;
+            _totalWin = totalWin;
+        }
+
+        protected override void Init()
+        {
+            Scene.ById("formula_text").ChangeText(_formula);
+            Scene.ById("total_win_text").ChangeText(_totalWin);
+        }
+
+        public Task<bool> WaitForResult()
+        {
+            var handler = new FinishPopupHandler(Scene, "back_to_game", "share");
+
+            return handler.Result;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Machines.CoinsPerDollar
+{
+    public enum CoinsPerDollarType
+    {
+        PaymentPage = 0,
+        PersonalOffer,
+        PiggyBank
+    }
+}

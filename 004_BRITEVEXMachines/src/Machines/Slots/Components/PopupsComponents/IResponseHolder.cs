@@ -1,0 +1,7 @@
+using BRITEVEX.Machines.Networking.Model;
+
+public interface IResponseHolder
+{
+    SpinResponseEx CurrentResponse { get; }
+    SpinResponseEx PreviousResponse { get; }
+}

@@ -1,0 +1,11 @@
+using BRITEVEX.Machines.Slots.Components.Promotions.Common;
+
+namespace BRITEVEX.Machines.Slots.Components.Promotions.SakuraLegendsPromo
+{
+    public class SakuraLegendsPromoRepository : PaytableIconPromoRepositoryBase
+    {
+        public SakuraLegendsPromoRepository() : base("empty promo icon")
+        {
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using Evtero;
+using System.Threading.Tasks;
+
+namespace BRITEVEX.Machines.Controllers
+{
+    public interface IAsyncableStart
+    {
+        Task<Unit> OnStartAsync();
+    }
+}

@@ -1,0 +1,9 @@
+using BRITEVEX.Machines.UI.Controls;
+
+namespace BRITEVEX.Machines.Controllers.PreloaderBuilder
+{
+    public interface IPreloaderFactory
+    {
+        PreloaderBase Build();
+    }
+}

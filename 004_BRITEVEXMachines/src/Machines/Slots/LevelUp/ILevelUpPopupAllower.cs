@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace BRITEVEX.Machines.LevelUp
+{
+    public interface ILevelUpPopupAllower
+    {
+        Task WaitForAllow { get; }
+    }
+}

@@ -1,0 +1,88 @@
+using Evtero;
+using Evtero.Events;
+using Evtero.Scene;
+using BRITEVEX.Machines.Networking.Model;
+
+namespace BRITEVEX.Machines.Slots.Components
+{
+    public class FreeSpinsBackgroundComponent : SlotComponentBase
+    {
+        private SceneObject _slotBgObject;
+        private SceneObject _reelBgObject;
+
+        public bool FreeSpinsBackgroundAvailable
+        {
+            get { return _slotBgObject != null || _reelBgObject != null; }
+        }
+
+        public bool SlotBackgroundAvailable
+        {
+            get { return _slotBgObject != null; }
+        }
+
+        public bool ReelsBackgroundAvailable
+        {
+            get { return _reelBgObject != null; }
+        }
+
+        protected override void OnInitialize()
+        {
+            _slotBgObject = ((ComplexGameComponent)GameEnvironment.RootScene).BFSearch<SceneObject>((FastString)"slot_bg");
+            _reelBgObject = ((ComplexGameComponent)GameEnvironment.RootScene).BFSearch<SceneObject>((FastString)"reel_bg");
+        }
+
+        protected override void OnStart()
+        {
+            if (_slotBgObject == null && _reelBgObject == null)
+            {
+                return;
+            }
+            GameEnvironment.SlotState.StartGeneralFreeSpins += OnStartFreeSpins;
+            GameEnvironment.SlotState.StopGeneralFreeSpins += OnStopFreeSpins;
+        }
+
+        protected override void OnStop()
+        {
+            if (_slotBgObject == null && _reelBgObject == null)
+            {
+                return;
+            }
+            GameEnvironment.SlotState.StartGeneralFreeSpins -= OnStartFreeSpins;
+            GameEnvironment.SlotState.StopGeneralFreeSpins -= OnStopFreeSpins;
+        }
+
+        private void OnStopFreeSpins(SpinResponseEx spinResponseEx)
+        {
+            SetRegularSpinBg();
+        }
+
+        private void OnStartFreeSpins(SpinResponseEx spinResponseEx)
+        {
+            SetFreeSpinBg();
+        }
+
+        public virtual void SetFreeSpinBg()
+        {
+            if (_slotBgObject != null)
+            {
+                _slotBgObject.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("fs")));
+            }
+            if (_reelBgObject != null)
+            {
+                _reelBgObject.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("fs")));
+            }
+        }
+
+        protected virtual void SetRegularSpinBg()
+        {
+            if (_slotBgObject != null)
+            {
+                _slotBgObject.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("default")));
+            }
+            if (_reelBgObject != null)
+            {
+                _reelBgObject.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("default")));
+            }
+        }
+    }
+}

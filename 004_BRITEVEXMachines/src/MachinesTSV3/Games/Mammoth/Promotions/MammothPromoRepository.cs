@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Components.Promotions.MammothPromo
+{
+    internal class MammothPromoRepository : Common.PaytableIconPromoRepositoryBase
+    {
+        public MammothPromoRepository() : base("unused promo icon") { }
+    }
+}

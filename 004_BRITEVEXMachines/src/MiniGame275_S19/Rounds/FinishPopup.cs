@@ -1,0 +1,34 @@
+using Evtero;
+using Evtero.Scene;
+using NewMinigameEngine.Core;
+using NewMinigameEngine.Helpers;
+using System.Threading.Tasks;
+
+namespace BRITEVEX.Machines.MiniGames.MiniGame275.Rounds
+{
+    class FinishPopup : SceneBase
+    {
+        private readonly string _formula;
+        private readonly string _totalWin;
+
+        protected override string ScenePath => "bonus/win/scene.object";
+
+        public FinishPopup(string formula, string totalWin)
+        {
+            _formula = formula;
+            _totalWin = totalWin;
+        }
+        protected override void Init()
+        {
+
+            Scene.ById(new FastString("formula_text")).ChangeText(_formula);
+            Scene.AllById<TextSceneObject>(new FastString("total_win_text")).ChangeText(_totalWin);
+        }
+
+        public Task<bool> WaitForResult()
+        {
+            var finishPopupHandler = new FinishPopupHandler(Scene, "back_to_game", "share");
+            return finishPopupHandler.Result;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System.Threading.Tasks;
+using Evtero;
+using NewMinigameEngine.Core;
+using NewMinigameEngine.Helpers;
+
+namespace BRITEVEX.Machines.MiniGames.MiniGame30.Rounds
+{
+    internal class FinishPopup : SceneBase
+    {
+        private readonly string _formula;
+        private readonly string _totalWin;
+
+        protected override string ScenePath
+        {
+            get { return "bonus/win/scene.object"; }
+        }
+
+        public FinishPopup(string formula, string totalWin)
+        {
+            _formula = formula;
+            _totalWin = totalWin;
+        }
+
+        protected override void Init()
+        {
+            Scene.ById(new FastString("formula_text")).ChangeText(_formula);
+            Scene.ById(new FastString("total_win_text")).ChangeText(_totalWin);
+        }
+
+        public async Task<bool> Close()
+        {
+            var handler = new FinishPopupHandler(Scene, "back_to_game", "share");
+            return await handler.Result;
+        }
+    }
+}

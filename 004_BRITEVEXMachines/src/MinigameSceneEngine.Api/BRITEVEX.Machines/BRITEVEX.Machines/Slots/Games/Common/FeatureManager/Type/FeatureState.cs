@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.FeatureManager.Type
+{
+    public enum FeatureState
+    {
+        Idle, 
+        Ran
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.Detectors
+{
+	public enum ConditionMode
+	{
+		AllReturnTrue,
+		AnyReturnsTrue
+	}
+}

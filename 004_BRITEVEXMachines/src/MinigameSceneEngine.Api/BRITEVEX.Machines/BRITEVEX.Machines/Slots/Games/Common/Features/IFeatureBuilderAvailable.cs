@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.Features
+{
+    public interface IFeatureBuilderAvailable
+    {
+        bool IsFeatureAvailableById(string featureId);
+    }
+}

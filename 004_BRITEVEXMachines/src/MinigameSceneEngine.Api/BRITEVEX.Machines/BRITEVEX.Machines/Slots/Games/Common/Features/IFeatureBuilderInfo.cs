@@ -1,0 +1,9 @@
+using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Features
+{
+    public interface IFeatureBuilderInfo
+    {
+        IFeatureBuilderGeneralInfo GetFeatureBuilderInfoById(string featureId);
+    }
+}

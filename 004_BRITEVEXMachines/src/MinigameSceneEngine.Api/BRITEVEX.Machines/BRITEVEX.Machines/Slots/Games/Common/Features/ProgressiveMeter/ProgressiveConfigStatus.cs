@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.ProgressiveMeter
+{
+    public enum ProgressiveConfigStatus
+    {
+        Empty,
+	    Existent
+    }
+}

@@ -1,0 +1,10 @@
+using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Machines.Resources;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.FreeSpinsPopups
+{
+    internal interface IFreeSpinPopupBuilder
+    {
+        FreeSpinsPopupBase CreatePopup(MachinesUIFactory factory, SpinResponseEx currentResponse, StartGameResponseEx startGameResponse = null);
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.GameStateMachine.ResponseIconReplacement
+{
+    public interface IIconReplacer
+    {
+        bool TryReplaceIcons(IconReplaceContext iconReplaceContext);
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.Medals
+{
+    public enum MedalEventType
+    {
+        MedalsCustomUpdate,
+        BonusJustFinished
+    }
+}

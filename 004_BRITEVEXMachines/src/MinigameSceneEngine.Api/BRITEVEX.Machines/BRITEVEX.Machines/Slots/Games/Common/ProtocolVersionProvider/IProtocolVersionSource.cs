@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.ProtocolVersionProvider
+{
+    public interface IProtocolVersionSource
+    {
+        string GetProtocolVersion();
+    }
+}

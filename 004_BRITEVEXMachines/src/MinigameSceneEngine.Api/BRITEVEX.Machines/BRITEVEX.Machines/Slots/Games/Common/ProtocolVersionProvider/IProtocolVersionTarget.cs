@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.ProtocolVersionProvider
+{
+    public interface IProtocolVersionTarget
+    {
+        void SetProtocolVersion(IReadOnlyDictionary<string, int> source);
+    }
+}

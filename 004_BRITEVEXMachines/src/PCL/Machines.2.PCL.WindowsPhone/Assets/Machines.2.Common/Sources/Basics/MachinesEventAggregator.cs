@@ -1,0 +1,45 @@
+using System;
+using System.Reactive.Linq;
+using System.Reactive.Subjects;
+using Evtero;
+using BRITEVEX.Machines.Slots.Components.Autospins;
+
+namespace BRITEVEX.Machines
+{
+    public class MachinesEventAggregator
+    {
+        public readonly ISubject<Unit> ShowBottomPanel = new Subject<Unit>();
+        public readonly ISubject<Unit> HideBottomPanel = new Subject<Unit>();
+        public readonly ISubject<Unit> EnableBottomPanel = new Subject<Unit>();
+        public readonly ISubject<Unit> DisableBottomPanel = new Subject<Unit>();
+        public readonly ISubject<Unit> EnableChaetArea = new Subject<Unit>();
+        public readonly ISubject<Unit> DisableCheatArea = new Subject<Unit>();
+
+        public readonly ISubject<Unit> Spin = new Subject<Unit>();
+        public readonly ISubject<Unit> Stop = new Subject<Unit>();
+        public readonly ISubject<Unit> Double = new Subject<Unit>();
+        public readonly ISubject<AutoSpinValue> BeginAutoSpin = new Subject<AutoSpinValue>();
+        public readonly ISubject<Unit> EndAutoSpin = new Subject<Unit>();
+        public readonly ISubject<int>  UpdateAutoSpinCounter = new Subject<int>();
+        public readonly ISubject<Unit> OutOfCoins = new Subject<Unit>();
+        public readonly ISubject<Unit> BalanceToLow = new Subject<Unit>();
+        public readonly ISubject<float> ViewPortOffset = new Subject<float>();
+        public readonly IObservable<float> ViewPortOffsetReplay;
+
+        public readonly ISubject<Unit> ClickBottomPanelButton = new Subject<Unit>();
+
+        public MachinesEventAggregator()
+        {
+            ViewPortOffsetReplay = CreateConnectedReplay(ViewPortOffset);
+        }
+
+        static IObservable<T> CreateConnectedReplay<T>(IObservable<T> subject)
+        {
+            var connectable = subject.Replay();
+
+            connectable.Connect();
+
+            return connectable;
+        }
+    }
+}

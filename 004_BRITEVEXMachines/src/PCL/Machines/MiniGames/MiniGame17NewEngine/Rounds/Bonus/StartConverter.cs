@@ -1,0 +1,24 @@
+namespace BRITEVEX.Machines.MiniGames.MiniGame17
+{
+	using BRITEVEX.Machines.MiniGames.Infra;
+	using BRITEVEX.Shared.API.Model.GameNRE;
+
+	/// <summary>
+	/// StartConverter.
+	/// </summary>
+	public class StartConverter : ServerConverter<AuctionDto>
+	{
+		/// <summary>
+		/// Convert response to dto.
+		/// </summary>
+		/// <param name="response">Response.</param>
+		/// <returns>Auction dto.</returns>
+		public override AuctionDto Convert(CommonResponse response)
+		{
+			return new AuctionDto
+			{
+				Icons = response.values
+			};
+		}
+	}
+}

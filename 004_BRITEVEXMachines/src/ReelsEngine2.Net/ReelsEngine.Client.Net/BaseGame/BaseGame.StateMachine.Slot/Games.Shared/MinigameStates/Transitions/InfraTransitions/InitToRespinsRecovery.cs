@@ -1,0 +1,19 @@
+using ReelsEngine.BaseGame.StateMachine.Events;
+using ReelsEngine.BaseGame.StateMachine.Transitions.Infra;
+using BRITEVEX.Machines.Networking.Model;
+
+namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
+{
+    class InitToRespinsRecovery<TResponse> : ResponseTransition<TResponse> where TResponse : SpinResponseEx
+    {
+        public InitToRespinsRecovery(Evtero.States.AbstractState targetState, ReelsEngine.BaseGame.StateMachine.ResponseHolder<TResponse> responseHolder)
+            : base(targetState, responseHolder)
+        {
+        }
+
+        protected override bool ResponseEventTest(ResponseEvent<TResponse> re)
+        {
+            return re.Response.FreeSpins.Count == 0 && re.Response.RespinCount > 0;
+        }
+    }
+}

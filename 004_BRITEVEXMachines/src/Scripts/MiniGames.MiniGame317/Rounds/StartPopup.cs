@@ -1,0 +1,18 @@
+using System.Threading.Tasks;
+using NewMinigameEngine.Core;
+using NewMinigameEngine.Helpers;
+
+namespace BRITEVEX.Machines.MiniGames.MiniGame317.Rounds
+{
+    class StartPopup : SceneBase
+    {
+
+        protected override string ScenePath => "bonus/intro/scene.object";
+
+        public Task WaitForResult()
+        {
+            var handler = new StartPopupHandler(Scene, "start");
+            return handler.Result;
+        }
+    }
+}

@@ -1,0 +1,43 @@
+using System.Threading.Tasks;
+using Evtero;
+using NewMinigameEngine.Core;
+using NewMinigameEngine.Helpers;
+
+namespace BRITEVEX.Machines.MiniGames.MiniGame32.Rounds
+{
+	class FinishPopup : SceneBase
+	{
+		readonly string _formula;
+	    readonly string _totalWin;
+	    readonly string _pageState;
+
+		protected override string ScenePath
+		{
+			get { return "bonus/win/scene.object"; }
+		}
+
+		public FinishPopup(string formula, string totalWin, bool isBigWin)
+		{
+			_formula = formula;
+		    _totalWin = totalWin;
+		    _pageState = isBigWin ? "big_win" : "small_win";
+		}
+
+		protected override void Init()
+		{
+			Scene.ById("formula_text_big").ChangeText(_formula);
+			Scene.ById("total_win_big").ChangeText(_totalWin);
+
+			Scene.ById("formula_text_small").ChangeText(_formula);
+			Scene.ById("total_win_small").ChangeText(_totalWin);
+
+		    Scene.ById("pages").ToState(_pageState);
+		}
+
+		public Task<bool> WaitForResult()
+		{
+		    var handler = new FinishPopupHandler(Scene, "back_to_game", "share");
+		    return handler.Result;
+		}
+	}
+}

@@ -1,0 +1,49 @@
+/* THIS FILE IS GENERATED */
+// ReSharper disable RedundantNameQualifier
+namespace BRITEVEX.Machines.Slots.Info
+{
+    using System.Collections.Generic;
+
+    using Autofac;
+
+    using BRITEVEX.Machines.Slots.Clear;
+    using BRITEVEX.Machines.Slots.Common.Attributions;
+    using BRITEVEX.Machines.Slots.Common.Providers;
+    using BRITEVEX.Machines.Slots.Components;
+    using BRITEVEX.Machines.Slots.Components.GamePlayBehaviors;
+    using BRITEVEX.Machines.Slots.Components.GamePlayBehaviors.Webgl;
+    using BRITEVEX.Machines.Slots.Components.PopupsComponents;
+    using BRITEVEX.Machines.Slots.Games.Common;
+    using BRITEVEX.Machines.Slots.Lines.Components.Dependencies;
+    using BRITEVEX.Machines.Slots.Lines.Components.Decoors;
+    using BRITEVEX.Machines.Slots.Lines.Components.Loadings;
+    using BRITEVEX.Machines.Slots.Lines.Components.Lots;
+    using BRITEVEX.Machines.Slots.Lines.Components.Misc;
+    using BRITEVEX.Machines.Slots.Lines.Components.Paylines;
+    using BRITEVEX.Machines.Slots.Lines.Components.WinText;
+
+    using SyncServiceProvider;
+
+    using ReelsEngine;
+
+    using BRITEVEX.Machines.Slots.Components.ReferenceAnticipators;
+
+    using BRITEVEX.Machines.Slots.Games.Game25;
+    using BRITEVEX.Machines.Slots.Components.BottomPanelComponents;
+
+    internal class SlotComponents25 : DefaultSlotComponents
+    {
+
+        public SlotComponents25(ComponentFactory controllerContext) : 
+                base(controllerContext)
+        {
+            this.Append(typeof(FreeSpinsInfiniteSoundComponent));
+            this.Append(typeof(LineButtonsWithSameValueOneComponent));
+            this.Remove(typeof(FreeSpinsBackgroundComponent));
+            this.Remove(typeof(DefaultStartFreespinPopupComponent));
+            this.Replace(typeof(IconModelComponent), typeof(FortuneFilesIconModelComponent));
+            this.Replace(typeof(AnticipatorActivatorComponent), typeof(AnticipatorIconActivatorComponent));
+            this.Replace(typeof(ActionPlanBuilderComponent), typeof(RegularWildActionPlanBuilderComponent));
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using BRITEVEX.Games.API.Model;
+
+namespace BRITEVEX.Machines.Tournamania
+{
+    public class StartTournamaniaDto
+    {
+        public GameModel GameInfo;
+    }
+}

@@ -1,0 +1,28 @@
+using ReelsEngine.BaseGame.StateMachine;
+using ReelsEngine.BaseGame.StateMachine.Events;
+using ReelsEngine.BaseGame.StateMachine.Transitions.Infra;
+using Evtero.Fsm;
+using BRITEVEX.Machines.Networking.Model;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMachine.Respin.Transitions
+{
+    public class StopToRespins<TResponse> : RepostResponseTransition<TResponse>
+        where TResponse : SpinResponseEx
+    {
+        public StopToRespins(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+            : base(targetState, responseHolder)
+        { }
+
+        protected override void RepostEvent()
+        {
+            StateMachine.SendEvent(new SpinEvent());
+        }
+
+        protected override bool ResponseEventTest(ResponseEvent<TResponse> re)
+        {
+            bool respinTest = re.Response.Respin.NextSpinWillBeRespin &&
+                (re.Response.Spin.IsStartGame || re.Response.Respin.WasRespin);
+            return respinTest;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Contracts;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Core
+{
+    public class FeatureAvailabilityByIdProviderHolder
+    {
+        public IFeatureAvailabilityByIdProvider FeatureAvailabilityByIdProvider;
+    }
+}

@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+
+namespace BRITEVEX.Machines.Slots.Games.Common
+{
+	public class ReelsProbe
+	{
+        public static bool DoReelsContainSymbolWithIndex(List<List<int>> reels, int[] symbolsArr)
+        {
+            bool res = false;
+            int reelsCount = reels.Count;
+            for (int reelIndex = 0; reelIndex < reelsCount; reelIndex++)
+            {
+                int symbolCount = reels[reelIndex].Count;
+                for (int symbolIndex = 0; symbolIndex < symbolCount; symbolIndex++ )
+                {
+                    if (DoArrayContainsSymbolWithIndex(symbolsArr, reels[reelIndex][symbolIndex]))
+                    {
+                        res = true;
+                        break;
+                    }
+                }
+            }
+            return res;
+        }
+
+	    public static bool DoArrayContainsSymbolWithIndex(int[] symbolsArr, int iconIndex)
+	    {
+	        int count = symbolsArr.Length;
+	        for (int i = 0; i < count; i++)
+	        {
+	            if (symbolsArr[i] == iconIndex)
+	            {
+	                return true;
+	            }
+	        }
+
+	        return false;
+	    }
+	}
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace BRITEVEX.Machines.SlotEngine
+{
+    public interface IFeatureCore
+    {
+        void InitData(Dictionary<string, object> data);
+    }
+}

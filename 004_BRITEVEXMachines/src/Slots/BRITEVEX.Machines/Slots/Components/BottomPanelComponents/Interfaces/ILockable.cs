@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents.Interfaces
+{
+    public interface ILockable
+    {
+        bool IsUnlocked { get; }
+    }
+}

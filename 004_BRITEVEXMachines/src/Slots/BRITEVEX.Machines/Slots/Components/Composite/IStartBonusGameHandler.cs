@@ -1,0 +1,10 @@
+using BRITEVEX.Machines.Networking.Model;
+
+namespace BRITEVEX.Machines.Slots.Components.Composite
+{
+    public interface IStartBonusGameHandler
+    {
+        bool HandleBonusEntered(SpinResponseEx current, SpinResponseEx previous);
+        bool HandleBonusRecoveryEntered(SpinResponseEx current, SpinResponseEx previous);
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Machines.Slots.Components.FakeReels.Config.RulesConfig
+{
+    public enum RulesModeType
+    {
+        Init,
+        Spin,
+        Response
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Machines.Slots.Components.FakeReels.RulesChain
+{
+    public interface IRulesChain<T>
+    {
+        void Add(ChainHandlerUnit<T> unit);
+
+        void Process();
+    }
+}

@@ -1,0 +1,37 @@
+using Evtero.Graphics;
+using Evtero.Scene;
+using ReelsEngine.Lines;
+using BRITEVEX.Machines.Resources;
+
+namespace BRITEVEX.Machines.Slots.Components
+{
+    public class LineModelComponent : SlotComponentBase
+    {
+        public override void Load(IResourceBuilder resourceBuilder)
+        {
+            resourceBuilder.Build<PolylineSheet>("polylineSheet.json");
+            resourceBuilder.Build<PolylineSheet>("reelsBounds.json");
+            resourceBuilder.Build<PolylineSheet>("symbolsBounds.json");
+        }
+
+        protected override void OnInitialize()
+        {
+            SceneObject rootScene = GameEnvironment.RootScene;
+            int lineWidth = GetLineWidth(rootScene);
+            GameEnvironment.LineModel = new DefaultLineModel(
+                ResourceManager.Get<PolylineSheet>("polylineSheet.json"),
+                ResourceManager.Get<PolylineSheet>("symbolsBounds.json"),
+                ResourceManager.Get<PolylineSheet>("reelsBounds.json"),
+                lineWidth);
+        }
+
+        protected virtual int GetLineWidth(SceneObject scene)
+        {
+            SceneObject line_width = scene.FindById<SceneObject>("line_width");
+            int width = 8;
+            if (line_width != null && line_width.Model.Size.Width != 0)
+                width = line_width.Model.Size.Width;
+            return width;
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using Evtero.JSON;
+
+namespace BRITEVEX.Machines.Slots.Config.Dto
+{
+    public class SpinConfig
+    {
+        [JSONValue(Name = "reels")]
+        public int[][] reels;
+        [JSONValue(Name = "spinSpeed")]
+        public int spinSpeed;
+        [JSONValue(Name = "nextSpinDelay")]
+        public int nextSpinDelay;
+        [JSONValue(Name = "spinDuration")]
+        public SpinDuration spinDuration;
+        [JSONValue(Name = "directions", Type = JSONType.Array)]
+        public int[] directions;
+        [JSONValue(Name = "wins:linesBlink")]
+        public int winsBlinks;
+        [JSONValue(Name = "wins:blinkTime")]
+        public int winsBlinksDuration;
+        [JSONValue(Name = "useAnticipation")]
+        public bool UseAntisipation;
+        [JSONValue(Name = "superSymbolsReels", Type = JSONType.Array)]
+        public int[] superSymbolsReels;
+    }
+}

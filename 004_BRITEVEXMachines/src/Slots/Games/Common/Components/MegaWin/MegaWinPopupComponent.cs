@@ -1,0 +1,73 @@
+using System.Threading.Tasks;
+using Evtero.Ext;
+using SYDENOR.Common.Controllers.Infra;
+using SYDENOR.Common.UI;
+using BRITEVEX.Machines.Controllers.Popups.MegaWin;
+using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Machines.Slots.Components.Composite;
+using BRITEVEX.Shared;
+using BRITEVEX.Shared.Common.Views.Overlays;
+
+namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
+{
+    internal class MegaWinPopupComponent : SlotComponentBase, IEventHandler
+    {
+        private readonly ComponentFactory _componentFactory;
+        private readonly ControllerFactory _controllerFactory;
+        private readonly IOverlayFactory _loadingOverlayFactory;
+
+        public MegaWinPopupComponent(ComponentFactory componentFactory, ControllerFactory controllerFactory,
+            InvisibleOverlayFactory loadingOverlayFactory)
+        {
+            _componentFactory = componentFactory;
+            _controllerFactory = controllerFactory;
+            _loadingOverlayFactory = loadingOverlayFactory;
+        }
+
+        public virtual Task HandleEvent(SpinResponseEx current, SpinResponseEx previous)
+        {
+            if (GameEnvironment.SlotState.IsFreespins)
+            {
+                return TaskUtils.CompletedTask;
+            }
+
+            if (current.WinType == WinType.Regular)
+            {
+                return TaskUtils.CompletedTask;
+            }
+
+            return ShowPopup(current.WinType, current.WinAmount, CanShare(current));
+        }
+
+        public virtual Task ShowPopup(WinType winType, double winAmount, bool canShare,
+            IViewContext viewContext = null)
+        {
+            if (winType == WinType.Regular)
+            {
+                return TaskUtils.CompletedTask;
+            }
+
+            return this.CreateAndAddController<MegaWinController, Evtero.Unit>(_controllerFactory,
+                _loadingOverlayFactory, c =>
+                {
+                    c.WinType = winType;
+                    c.Amount = winAmount;
+                    c.Share = canShare;
+                },
+                viewContext: viewContext ?? ViewContext
+            );
+        }
+
+        protected bool CanShare(SpinResponseEx response)
+        {
+            var key = _componentFactory.IsRegistered<FiveInRowPopupComponent>();
+            if (key)
+            {
+                var fiveInRowPopupComponent = _componentFactory.Create<FiveInRowPopupComponent>();
+                return fiveInRowPopupComponent.GetIconId(response) == -1;
+            }
+
+            return true;
+        }
+    }
+}

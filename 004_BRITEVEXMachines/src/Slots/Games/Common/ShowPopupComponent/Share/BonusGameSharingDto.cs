@@ -1,0 +1,16 @@
+using BRITEVEX.Gifts.API.Sharing.Nre;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.Share
+{
+    public class BonusGameSharingDto :IShareDto
+    {
+        public readonly double WinValue;
+        public readonly ShareTokenProvider EvidenceToken;
+
+        public BonusGameSharingDto(double winValue, ShareTokenProvider evidenceToken)
+        {
+            WinValue = winValue;
+            EvidenceToken = evidenceToken;
+        }
+    }
+}

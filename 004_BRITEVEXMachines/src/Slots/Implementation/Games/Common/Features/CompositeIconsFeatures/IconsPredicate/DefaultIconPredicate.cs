@@ -1,0 +1,13 @@
+using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.CompositeIconsFeatures.IconsPredicate
+{
+    public class DefaultIconPredicate : IIconPredicate
+    {
+        public bool Evaluate(ReelLinePositionIconInfo iconInfo, SpinResponseEx currentResponse)
+        {
+            return true;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Evtero.Fsm;
+using ReelsEngine.BaseGame.StateMachine;
+using ReelsEngine.BaseGame.StateMachine.Events;
+using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
+using BRITEVEX.Machines.Slots.Games.Common.Commands.Predicates;
+
+namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
+{
+	internal class FeatureInitToRespinsRecovery<TResponse> : InitToRespinsRecovery<TResponse> where TResponse : SpinResponseEx
+	{
+		public FeatureInitToRespinsRecovery(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+			: base(targetState, responseHolder)
+		{
+		}
+
+		protected override bool ResponseEventTest(ResponseEvent<TResponse> re)
+		{
+			return re.Response.FreeSpins.Count == 0 && new FeatureRespinDetectorCommand(re.Response).GetCommandResult();
+		}
+	}
+}

@@ -1,0 +1,24 @@
+using Evtero.Fsm;
+using ReelsEngine.BaseGame.StateMachine;
+using ReelsEngine.BaseGame.StateMachine.Events;
+using ReelsEngine.BaseGame.StateMachine.Transitions.Infra;
+using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Machines.Slots.RespinsSlot.InGame;
+using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
+using BRITEVEX.Machines.Slots.Games.Common.Commands.Predicates;
+
+namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
+{
+	public class FeatureScatterToBeginRespins<TResponse> : FeatureBeginRespinsToRespins<TResponse> where TResponse : SpinResponseEx
+	{
+		public FeatureScatterToBeginRespins(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+			: base(targetState, responseHolder)
+		{
+		}
+
+		protected override bool ResponseEventTest(ResponseEvent<TResponse> re)
+		{
+			return base.ResponseEventTest(re) && !re.Response.IsScatter;
+		}
+	}
+}

@@ -1,0 +1,36 @@
+using BRITEVEX.Machines.Networking.Model;
+using ReelsEngine.BaseGame.StateMachine;
+using ReelsEngine.BaseGame.StateMachine.Transitions.Infra;
+using BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Core;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMachine.Respin.Transitions
+{
+    /// <summary>
+    /// переход из состояния EndOfRespins в состояние Scatter
+    /// 
+    /// запускается если:
+    /// - НЕТ активного BonusGame Feature
+    /// - есть активный Minigame Feature
+    /// </summary>
+    public class EndRespinsToScatter<TResponse> : RepostResponseTransition<TResponse>
+        where TResponse: SpinResponseEx
+    {
+        private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
+
+        /// <inheritdoc />
+        public EndRespinsToScatter(Evtero.Fsm.BaseState targetState, ResponseHolder<
+            TResponse> responseHolder, FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) 
+            : base(targetState, responseHolder)
+        {
+            _featureAvailabilityByIdProvider = featureAvailabilityByIdProvider;
+        }
+
+        protected override bool ResponseEventTest(Events.ResponseEvent<TResponse> re)
+        {
+            var hasBonusGameFeature = _featureAvailabilityByIdProvider.FeatureAvailabilityByIdProvider.HasNextFeature(FeatureKey.BonusManagerId);
+            var hasMinigameFeature = _featureAvailabilityByIdProvider.FeatureAvailabilityByIdProvider.HasNextFeature(FeatureKey.MinigameManagerId);
+
+            return !hasBonusGameFeature && hasMinigameFeature;
+        }
+    }
+}

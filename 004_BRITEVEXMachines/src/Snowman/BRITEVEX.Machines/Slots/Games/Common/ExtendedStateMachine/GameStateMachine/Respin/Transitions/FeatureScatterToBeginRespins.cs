@@ -1,0 +1,36 @@
+using BRITEVEX.Machines.Networking.Model;
+using ReelsEngine.BaseGame.StateMachine;
+using ReelsEngine.BaseGame.StateMachine.Transitions.Infra;
+using BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Core;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMachine.Respin.Transitions
+{
+    /// <summary>
+    /// переход из состояния scatter в состояние BeginRespins
+    /// 
+    /// запускается если
+    /// - спин аттрибут RESPIN = 1
+    /// - НЕТ активного Minigame Feature
+    /// </summary>
+    public class FeatureScatterToBeginRespins<TResponse> : ResponseTransition<TResponse>
+        where TResponse: SpinResponseEx
+    {
+        private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
+
+        /// <inheritdoc />
+        public FeatureScatterToBeginRespins(Evtero.Fsm.BaseState targetState, ResponseHolder<
+            TResponse> responseHolder, FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) 
+            : base(targetState, responseHolder)
+        {
+            _featureAvailabilityByIdProvider = featureAvailabilityByIdProvider;
+        }
+
+        /// <inheritdoc />
+        protected override bool ResponseEventTest(Events.ResponseEvent<TResponse> re)
+        {
+            var hasMinigameFeature = _featureAvailabilityByIdProvider.FeatureAvailabilityByIdProvider.HasNextFeature(FeatureKey.MinigameManagerId);
+
+            return re.Response.Respin.NextSpinWillBeRespin && !hasMinigameFeature;
+        }
+    }
+}

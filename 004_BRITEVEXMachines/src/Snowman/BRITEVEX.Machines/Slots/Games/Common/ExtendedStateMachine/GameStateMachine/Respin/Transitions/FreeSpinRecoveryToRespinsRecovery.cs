@@ -1,0 +1,22 @@
+using ReelsEngine.BaseGame.StateMachine;
+using ReelsEngine.BaseGame.StateMachine.Transitions.Infra;
+using BRITEVEX.Machines.Networking.Model;
+
+namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMachine.Respin.Transitions
+{
+    public class FreeSpinRecoveryToRespinsRecovery<TResponse> : ResponseTransition<TResponse>
+        where TResponse: SpinResponseEx
+    {
+        /// <inheritdoc />
+        public FreeSpinRecoveryToRespinsRecovery(Evtero.Fsm.BaseState targetState, 
+            ResponseHolder<TResponse> responseHolder) : base(targetState, responseHolder)
+        {
+        }
+
+        /// <inheritdoc />
+        protected override bool ResponseEventTest(Events.ResponseEvent<TResponse> re)
+        {
+            return re.Response.Respin.NextSpinWillBeRespin;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Machines.Slots.Components.Promotions
+{
+	public class PromotionsInitializeComponent : SlotComponentBase
+	{
+		public PromotionsInitializeComponent()
+		{
+		}
+	}
+}

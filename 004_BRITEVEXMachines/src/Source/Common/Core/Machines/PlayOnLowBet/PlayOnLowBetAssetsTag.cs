@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.PlayOnLowBet
+{
+    public class PlayOnLowBetAssetsTag
+    {
+        public const string MinBetRewardPopup = "min_bet_reward_popup";
+    }
+}

@@ -1,0 +1,99 @@
+using System;
+using Evtero;
+using ReelsEngine.BaseGame.StateMachine;
+using SYDENOR.Common.Controllers.Infra;
+using SYDENOR.Common.Controllers.Infra.Events;
+using SM.Gui.Assets;
+using BRITEVEX.Machines.Controllers.Events;
+using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;
+using BRITEVEX.Shared;
+using BRITEVEX.Shared.Networking;
+using BRITEVEX.Shared.RateUs;
+using BRITEVEX.Shared.RegistrationReminders;
+using BRITEVEX.Shared.RegistrationReminders.Views;
+using BRITEVEX.Shared.Session;
+using BRITEVEX.Shared.Session.Balance;
+using BRITEVEX.Shared.Session.Events;
+using BRITEVEX.Shared.Slots.Utils;
+using BRITEVEX.Shared.Slots.Utils.Configs;
+using BRITEVEX.Shared.Slots.Utils.Configs.Types;
+using BRITEVEX.Shared.Slots.Utils.Configs.Types.Freespins;
+using SYDENOR.Common.UI;
+using SM.Client.Common.HttpManager;
+using BRITEVEX.Shared.Rewards;
+using SYDENOR.Common.UI.ControllerLock;
+using BRITEVEX.Shared.Common.Views.Overlays;
+using BRITEVEX.Machines.Manager;
+using BRITEVEX.Shared.Game;
+using BRITEVEX.Machines.Slots.Components.SplashScreen;
+using BRITEVEX.Shared.Game.Events;
+using DisconnectHandler = BRITEVEX.Shared.Game.DisconnectHandler;
+
+namespace BRITEVEX.Machines.Slots.Components.Composite {
+    class EndBonusCompositeEventHandler : SlotComponentBase {
+        private readonly ControllerFactory _controllerFactory;
+        private readonly IOverlayFactory _overlayFactory;
+        private readonly MegaWinPopupComponent _megaWinComponent;
+        private readonly CommandFactory _commandFactory;
+
+        public EndBonusCompositeEventHandler(ControllerFactory controllerFactory, IOverlayFactory overlayFactory,
+                                             MegaWinPopupComponent megaWinComponent, CommandFactory commandFactory) {
+            _controllerFactory = controllerFactory;
+            _overlayFactory = overlayFactory;
+            _megaWinComponent = megaWinComponent;
+            _commandFactory = commandFactory;
+        }
+
+
+        protected override bool HandleEvent(IEvent e) {
+            var bonusGameEndedEvent = e as BonusGameEndedEvent;
+            if (bonusGameEndedEvent != null) {
+                Process(bonusGameEndedEvent);
+            }
+
+            return base.HandleEvent(e);
+        }
+
+        private async void Process(BonusGameEndedEvent e) {
+            if (!GameEnvironment.SlotState.IsFreespins) {
+                await _megaWinComponent.ShowPopup(e.WinType, e.WinAmount);
+            }
+
+            if (e.WinType == WinType.None) {
+                {
+                    var token = StopToken;
+                    if (token.IsCancellationRequested) {
+                        return;
+                    }
+                }
+
+                {
+                    var operationResult =
+                        await this.CreateAndAddController<RateUsController, bool>(_controllerFactory, _overlayFactory);
+                }
+            }
+
+            {
+                var token = StopToken;
+                if (token.IsCancellationRequested) {
+                    return;
+                }
+            }
+
+            await _commandFactory.Get<RegistrationReminderCommand>().Execute<RegistrationInfoWithDevicesPopup>(this,
+                                                                                                               RegistrationReminderTriggers
+                                                                                                                   .
+                                                                                                                   FinishBonusGame,
+                                                                                                               "finish-bonus-game");
+
+            if (StopToken.IsCancellationRequested) {
+                return;
+            }
+
+
+            StateMachine.Bonus.CurrentResponse.IsBonus = false;
+            StateMachine.Resume();
+        }
+    }
+}

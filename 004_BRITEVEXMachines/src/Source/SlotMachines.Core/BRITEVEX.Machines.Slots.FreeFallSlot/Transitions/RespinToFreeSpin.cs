@@ -1,0 +1,28 @@
+using Evtero.Events;
+using Evtero.States;
+using ReelsEngine.BaseGame.ReelNetAPI;
+using ReelsEngine.BaseGame.StateMachine;
+using ReelsEngine.BaseGame.StateMachine.Events;
+using ReelsEngine.BaseGame.StateMachine.Transitions.Infra;
+
+namespace BRITEVEX.Machines.Slots.FreeFallSlot.Transitions
+{
+    internal class RespinToFreeSpin<TResponse> : RepostResponseTransition<TResponse>
+        where TResponse : SpinResponse
+    {
+        public RespinToFreeSpin(AbstractState targetState, ResponseHolder<TResponse> responseHolder)
+            : base(targetState, responseHolder)
+        {
+        }
+
+        protected override void RepostEvent()
+        {
+            StateMachine.PostEvent(new SpinEvent());
+        }
+
+        protected override bool ResponseEventTest(ResponseEvent<TResponse> re)
+        {
+            return re.Response.FreeSpins.Count > 0 && !re.Response.FreeSpins.IsGift;
+        }
+    }
+}

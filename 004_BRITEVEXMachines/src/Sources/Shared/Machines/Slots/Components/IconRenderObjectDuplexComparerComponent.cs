@@ -1,0 +1,27 @@
+using Evtero;
+using BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine;
+using BRITEVEX.Machines.Slots.Games.Common.IconComparers;
+using BRITEVEX.Machines.UI;
+using SM.ReelsEngine;
+
+namespace BRITEVEX.Machines.Slots.Components
+{
+	public abstract class IconRenderObjectDuplexComparerComponent: IconRenderObjectComponent
+	{	
+		public IconRenderObjectDuplexComparerComponent(Game game)
+			: base(game)
+		{
+		}
+
+		protected abstract DuplexIconComparer GetDuplexIconComparer();
+
+		protected override IconsSceneObject CreateIconSceneObject()
+		{
+			return new IconsSceneObject(Game)
+			{
+				IconDrawOrderComparer = new CompositeComparer<IconsInfo>(
+					GetDuplexIconComparer(), new SimpleIconComparer(SimpleIconComparer.CompareIconsYandX))
+			};
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Machines.Slots.Components.StartBonusFreeSpin
+{
+    public class StartBonusFreeSpinEventBusData
+    {
+        public const string BonusFreeSpinTopic = "Sm.BonusFreeSpin";
+
+        public const string StartBonusFreeSpinEvent = "StartBonusFreeSpin";
+    }
+}

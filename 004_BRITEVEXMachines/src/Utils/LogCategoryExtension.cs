@@ -1,0 +1,67 @@
+using XLog;
+
+namespace BRITEVEX.Shared.Logging
+{
+	public static class LogCategoryExtension
+	{
+		public static void Trace(this Logger logger, LogCategory category, string message)
+		{
+			logger.Trace((long)category, message, null);
+		}
+
+		public static void Trace(this Logger logger, LogCategory category, string message, System.Exception ex)
+		{
+			logger.Trace((long)category, message, ex);
+		}
+
+		public static void Info(this Logger logger, LogCategory category, string message)
+		{
+			logger.Trace((long)category, message, null);
+		}
+
+		public static void Info(this Logger logger, LogCategory category, string message, System.Exception ex)
+		{
+			logger.Trace((long)category, message, ex);
+		}
+
+		public static void Debug(this Logger logger, LogCategory category, string message)
+		{
+			logger.Trace((long)category, message, null);
+		}
+
+		public static void Debug(this Logger logger, LogCategory category, string message, System.Exception ex)
+		{
+			logger.Trace((long)category, message, ex);
+		}
+
+		public static void Warn(this Logger logger, LogCategory category, string message)
+		{
+			logger.Trace((long)category, message, null);
+		}
+
+		public static void Warn(this Logger logger, LogCategory category, string message, System.Exception ex)
+		{
+			logger.Trace((long)category, message, ex);
+		}
+
+		public static void Error(this Logger logger, LogCategory category, string message)
+		{
+			logger.Trace((long)category, message, null);
+		}
+
+		public static void Error(this Logger logger, LogCategory category, string message, System.Exception ex)
+		{
+			logger.Trace((long)category, message, ex);
+		}
+
+		public static void Fatal(this Logger logger, LogCategory category, string message)
+		{
+			logger.Trace((long)category, message, null);
+		}
+
+		public static void Fatal(this Logger logger, LogCategory category, string message, System.Exception ex)
+		{
+			logger.Trace((long)category, message, ex);
+		}
+	}
+}

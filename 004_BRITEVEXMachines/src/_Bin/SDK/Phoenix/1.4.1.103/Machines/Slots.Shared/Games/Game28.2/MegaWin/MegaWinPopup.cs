@@ -1,0 +1,16 @@
+using Evtero.Scene;
+using SYDENOR.Common.UI;
+using BRITEVEX.Machines.UI.Popups.MegaWin;
+using BRITEVEX.Shared;
+
+namespace BRITEVEX.Machines.Slots.Games.Game282.MegaWin
+{
+    [SceneResourceAttribute("Popups/MegaWin/sceneElvisMegaWinWithVideoPopup@.object", ScreenConstructor.Normal)]
+    public class MegaWinPopup : MegaWinWithVideoPopupBase
+    {
+        public MegaWinPopup(SceneObject rootSceneObject, Navigator navigator)
+            : base(rootSceneObject, navigator)
+        {
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using Evtero.Fsm;
+using Evtero.Scene.V3;
+using BRITEVEX.Machines.Slots.Games.Common.SlideAnimator.Contracts;
+
+
+namespace BRITEVEX.Machines.Slots.Games.Common.SlideAnimator.Implementation
+{
+    public class SliderResourceV2 : ISliderResource
+    {
+        #region constructors
+
+        public SliderResourceV2(ControlNode node)
+        {
+            StateMachine = node.StateMachine;
+        }
+
+        #endregion constructors
+
+        #region properties
+
+        public BaseState StateMachine { get; }
+
+        #endregion properties
+    }
+}

@@ -1,0 +1,27 @@
+using Evtero;
+using Evtero.Content;
+using ReelsEngine.ReelsSceneObjects;
+using BRITEVEX.Machines.Slots.Components;
+
+namespace BRITEVEX.Machines.Slots.Games.Game288
+{
+    class TigerAnimIconRenderObjectComponent : AnimIconRenderObjectComponent
+    {
+        private readonly Game _game;
+
+        public TigerAnimIconRenderObjectComponent(Game game)
+            : base(game)
+        {
+            _game = game;
+        }
+
+        protected override IconsSceneObject CreateIconSceneObject()
+        {
+            var iconsView = new IconsSceneObject(_game, null)
+            {
+                IconDrawOrderComparer = new TigerIconComparer()
+            };
+            return iconsView;
+        }
+    }
+}

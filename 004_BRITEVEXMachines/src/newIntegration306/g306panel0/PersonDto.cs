@@ -1,0 +1,9 @@
+using NewMinigameEngine.Core;
+
+namespace BRITEVEX.Machines.MiniGames.MiniGame306Sample
+{
+    public class PersonDto : DtoBase
+    {
+        public string PanelPath;
+    }
+}

@@ -1,0 +1,38 @@
+using EventBus.Extensions;
+using Evtero.Games;
+using Evtero.Scene.V3;
+using Evtero.Update;
+using SYDENOR.Common.Utils;
+using BRITEVEX.Machines.UI.Modals;
+
+namespace BRITEVEX.Machines.Slots.Components
+{
+    public class PreloaderComponent : SlotComponentBase
+    {
+        private readonly MachinesEventAggregator _machinesEventAggregator;
+
+        public PreloaderComponent(MachinesEventAggregator machinesEventAggregator)
+        {
+            _machinesEventAggregator = machinesEventAggregator;
+        }
+
+        protected override void OnStart()
+        {
+            base.OnStart();
+
+            StateMachine.InitGame.Exited += InitGameOnExited;
+        }
+
+        protected override void OnStop()
+        {
+            StateMachine.InitGame.Exited -= InitGameOnExited;
+
+            base.OnStop();
+        }
+
+        private void InitGameOnExited()
+        {
+            _machinesEventAggregator.SlotReady.Raise();
+        }
+    }
+}

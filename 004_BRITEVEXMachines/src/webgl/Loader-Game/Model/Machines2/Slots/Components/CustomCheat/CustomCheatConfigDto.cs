@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace BRITEVEX.Machines.Slots.Components.CustomCheat
+{
+    internal class CustomCheatConfigDto
+    {
+        public bool IsActive;
+        public List<int[]> ViewReels;
+    }
+}

@@ -1,0 +1,7 @@
+namespace SyncPclStorage
+{
+	public interface ISyncStorage
+	{
+		IDirectory OpenDirectory (string path);
+	}
+}

@@ -1,0 +1,135 @@
+using System.Collections.Generic;
+using System.Text;
+
+namespace InAppPurchases
+{
+    // ReSharper disable InconsistentNaming
+
+    public enum PaymentError
+    {
+        None                        = 0,
+        ProductIsUnfulfilled        = 1,    // течем попытаться выполнить покупку, когда есть необработанные записи
+
+        PurchaseFailedWithException = 2,    // произошёл exception во время выполнения PurchaseService<T>.Purchase
+        VerifyFailedWithException   = 3,    // произошёл exception во время выполнения Purchase.Verify 
+    }
+
+    public enum PaymentWarning
+    {
+        None,
+        
+        FulfillFailed,                      // посылка Fullfill вернула false
+        FulfillFailedWithException,         // посылка Fullfill привела к exception 
+        CheckIsFullfilledError,             // запрос о том, завершена ли обработка транзакции привел к exception
+        ProductIsUnfulfilled,               // есть записи о продукте, выполнение которого закончилось не полностью
+
+        AlreadyProvided,                    // загрузка статуса верификации показала, что такой продукт уже был доставлен 
+    }
+
+    public enum VerifyStatus
+    {
+        NotVerified,                        // verification is not started, or payment is not verified yet (waiting for verification result)
+        NeedRetry,                          // retry verification 
+        Verified,                           // verified - send payment to the client
+        Unrecoverable,                      // unrecoverable error - store payment info without any further actions  
+    }
+
+    public enum PurchaseStatus
+    {
+        UserCanceled,
+        Purchased,
+        Failed,
+    }
+
+    public enum PurchaseError
+    {
+        None,
+
+        // in app purchase service startup  
+
+        ProductIsUnfulfilled,
+        PaymentsRestricted,
+
+        // in-app internal
+
+        GooglePlayStoreOutdated,
+        GooglePlayStoreError,
+
+        AppStoreProductRequestError,
+        AppStorePurchaseError,
+        AppStorePurchaseUnknownError,
+
+        AmazonStorePurchaseFailed,
+        AmazonStorePurchaseInvalidSku,
+        AmazonStorePurchaseNotSupported,
+    }
+
+    public abstract class Purchase
+    {
+        public string ProductName;
+
+        public PurchaseStatus Status;
+        public PurchaseError  Error;
+        public string         ErrorDescription;
+
+        #region Equality & visualization
+
+        public abstract string[] GetUniqueKeys();
+        public abstract IDictionary<string, string> GetValues();
+
+        public virtual bool IsSame(Purchase other)
+        {
+            if (ReferenceEquals(null, other))
+            {
+                return false;
+            }
+
+            if (ReferenceEquals(this, other))
+            {
+                return true;
+            }
+
+            var uk = GetUniqueKeys();
+            var me = GetValues();
+            var it = other.GetValues();
+
+            for (var i = 0; i < uk.Length; i++)
+            {
+                var k = uk[i];
+
+                if (!me.ContainsKey(k) || !it.ContainsKey(k) || !string.Equals(me[k], it[k]))
+                {
+                    return false;
+                }
+            }
+
+            return true;
+        }
+
+        public virtual void Update(Purchase other)
+        {
+        }
+
+        public override string ToString()
+        {
+            var sb = new StringBuilder();
+
+            sb.AppendFormat("ProductName: {0}", ProductName);
+            sb.AppendFormat(", PurchaseStatus: {0}", Status);
+
+            if (Error != PurchaseError.None)
+            {
+                sb.AppendFormat(", Error: {0}", Error);
+
+                if (!string.IsNullOrEmpty(ErrorDescription))
+                {
+                    sb.AppendFormat(", ErrorDescription: \"{0}\"", ErrorDescription);
+                }
+            }
+
+            return sb.ToString();
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+
+namespace Evtero.Actions
+{
+    public class ActionActivator
+    {
+        private readonly IFramePulse _pulse;
+        private AbstractAction _action;
+        private bool _started;
+        private		bool					_firstUpdate;
+
+		private WeakEventHandler<IFramePulse, ActionActivator, GameTime> _eventHandler;
+
+        public ActionActivator(IFramePulse pulse) : this(pulse, null)
+        {            
+        }
+
+        public ActionActivator(IFramePulse pulse, AbstractAction action)
+		{
+            _pulse = pulse;
+			_action = action;
+		}
+
+		public AbstractAction Action
+		{
+            get { return _action; }
+			set
+			{
+                Stop();
+				_action = value;
+			}
+		}
+
+        public void Start()
+        {
+            if (!_started && _action != null)
+            {
+                _action.Begin();
+				_eventHandler = WeakEventHandler.Make(_pulse, this, 
+                    (t, n) => t.OnUpdate(n), 
+                    (s, e) => s.FramePulsate -= e);
+                _pulse.FramePulsate += _eventHandler;
+                _firstUpdate = true;
+                _started = true;
+            }
+        }
+
+        public bool Started
+        {
+            get { return _started; }
+        }
+
+        public bool Pause
+        {
+            get;
+            set;
+        }
+
+        public void Stop()
+        {
+            if (_started)
+            {
+                _pulse.FramePulsate -= _eventHandler;
+                _started = false;
+            }
+        }
+
+        public void End()
+        {
+            _action.End();
+            Stop();
+        }
+
+        protected void OnUpdate(GameTime gametime)
+        {
+			if (_started && !Pause)
+			{
+				float deltaTime = 0.0f;
+				if (_firstUpdate)
+				{
+					_firstUpdate = false;
+				}
+				else
+				{
+					deltaTime = (float)gametime.ElapsedTime.TotalMilliseconds;
+				}
+				_action.Step(deltaTime);
+				if (_action.IsDone)
+				{
+					Stop();
+				}
+			}
+        }
+       
+    }
+}

@@ -1,0 +1,7 @@
+namespace Evtero
+{	
+	internal class PropertyMap<T> : PropertyMap
+	{
+		internal PropertyMap() : base(typeof(T)) {}
+	}
+}

@@ -1,0 +1,31 @@
+namespace Evtero.Events
+{
+	public abstract class Event
+	{
+		bool accept = false;
+
+		public bool IsAccepted {
+			get { return accept; }
+		}
+
+		/// <summary>
+		/// Accept this instance.
+		/// </summary>
+		public void Accept()
+		{
+			accept = true;
+		}
+	}
+
+	public class AbstractTouchEvent : Event
+	{
+		private Input.Touch touch;
+		
+		public AbstractTouchEvent(Input.Touch touch)
+		{
+			this.touch = touch;
+		}
+		
+		public Input.Touch Touch { get { return touch; } }
+	}
+}

@@ -1,0 +1,7 @@
+namespace Evtero.Content
+{
+    public interface IContentTypeReader<T> : IContentTypeReader
+    {
+        T ReadType(ContentReader reader, object instance);
+    }
+}

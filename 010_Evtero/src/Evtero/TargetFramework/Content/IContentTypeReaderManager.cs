@@ -1,0 +1,8 @@
+namespace Evtero.Content
+{
+    public interface IContentTypeReaderManager
+    {
+        IContentTypeReader GetReader(System.Type t);
+        IContentTypeReader<T> GetReader<T>();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Evtero.Content
+{
+    public interface IEffectResourceProvider
+    {
+        System.Collections.IEnumerable GetEffectResource();
+    }
+}

@@ -1,0 +1,13 @@
+using Evtero.Graphics;
+
+namespace Evtero.Content
+{
+    public interface IGlyphMapProvider
+    {
+        string TextureName { get; }
+        System.Collections.Generic.Dictionary<int, Glyph> Glyphs { get; }
+        System.Collections.Generic.Dictionary<uint, int> Kernings { get; }
+        int Base { get; }
+        int LineHeight { get; }
+    }
+}

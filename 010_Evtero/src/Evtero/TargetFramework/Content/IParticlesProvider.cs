@@ -1,0 +1,7 @@
+using Evtero.Particles;
+
+namespace Evtero.Content {
+	public interface IParticlesProvider {
+		ParticleResource GetParticleResource();
+	}
+}

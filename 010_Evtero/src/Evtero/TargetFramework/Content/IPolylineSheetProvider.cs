@@ -1,0 +1,7 @@
+using Evtero.Graphics;
+
+namespace Evtero.Content {
+	public interface IPolylineSheetProvider {
+		PolylineSheet GetPolylineSheet();
+	}
+}

@@ -1,0 +1,7 @@
+namespace Evtero.Content
+{
+    public interface IResourceProber
+    {
+        T GetResourceProvider<T>() where T : class;
+    }
+}

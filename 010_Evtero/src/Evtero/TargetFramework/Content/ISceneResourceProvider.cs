@@ -1,0 +1,7 @@
+using Evtero.Scene.Resource;
+
+namespace Evtero.Content {
+	public interface ISceneResourceProvider {
+		SceneResource GetSceneResource();
+	}
+}

@@ -1,0 +1,9 @@
+namespace Evtero.Content {
+	public interface ISoundEffectProvider {
+		byte[] GetData();
+		int GetChannelsNum();
+		int GetBitsPerSample();
+		int GetSampleRate();
+		float GetDuration();
+	}
+}

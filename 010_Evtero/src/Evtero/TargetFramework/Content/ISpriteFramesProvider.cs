@@ -1,0 +1,10 @@
+using Evtero.Graphics;
+
+namespace Evtero.Content
+{
+    public interface ISpriteFramesProvider
+    {
+        string TextureName { get; }
+        SpriteFrame[] GetSpriteFrames();
+    }
+}

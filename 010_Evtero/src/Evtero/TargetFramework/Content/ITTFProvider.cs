@@ -1,0 +1,7 @@
+namespace Evtero.Content
+{
+    public interface ITTFProvider
+    {
+        Evtero.Graphics.TTFResource GetTTFResource();
+    }
+}

@@ -1,0 +1,7 @@
+using Evtero.SceneV2.Resource;
+
+namespace Evtero.ContentV2 {
+	public interface IActionsProvider {
+		ActionsResource GetActionsResource();
+	}
+}

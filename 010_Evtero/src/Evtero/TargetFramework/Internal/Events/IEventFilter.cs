@@ -1,0 +1,5 @@
+namespace Evtero.Events {
+	public  interface IEventFilter {
+		bool FilterEvent(IEventListener listener, Event e);
+	}
+}

@@ -1,0 +1,10 @@
+namespace Evtero.FreeType
+{
+    public enum OutlineType
+    {
+        None,
+        Normal,
+        Outside,
+        Inside
+    }
+}

@@ -1,0 +1,8 @@
+namespace Evtero.Graphics
+{
+    public struct BlurColorParameters
+    {
+        public Color Color;
+        public float AlphaMultiplier;
+    }
+}

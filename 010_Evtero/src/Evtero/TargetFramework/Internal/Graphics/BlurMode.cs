@@ -1,0 +1,8 @@
+namespace Evtero.Graphics
+{
+    public enum BlurMode
+    {
+        Vertical,
+        Horizontal
+    }
+}

@@ -1,0 +1,14 @@
+namespace Evtero.Graphics
+{
+    public enum CompareFunction
+    {
+        Never,
+        Less,
+        LessOrEqual,
+        Greater,
+        GreaterOrEqual,
+        Equal,
+        NotEqual,
+        Always,
+    }
+}

@@ -1,0 +1,9 @@
+namespace Evtero.Graphics
+{
+    public enum DimensionSource
+    {
+        Frame,
+        Size,
+        ProportionalSize,
+    }
+}

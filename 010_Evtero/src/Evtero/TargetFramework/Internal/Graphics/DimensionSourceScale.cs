@@ -1,0 +1,7 @@
+namespace Evtero.Graphics {
+	public enum DimensionSourceScale {
+		Both,
+		DownOnly,
+		UpOnly
+	}
+}

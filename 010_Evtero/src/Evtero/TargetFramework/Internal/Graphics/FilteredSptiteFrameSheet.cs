@@ -1,0 +1,6 @@
+namespace Evtero.Graphics {
+	public struct FilteredSptiteFrameSheet {
+		public BitmapImage Image;
+		public SpriteFrame[] Frames;
+	}
+}

@@ -1,0 +1,6 @@
+namespace Evtero.Graphics {
+	public struct GlyphRenderParameters {
+		public Glyph Glyph;
+		public int Advance;
+	}
+}

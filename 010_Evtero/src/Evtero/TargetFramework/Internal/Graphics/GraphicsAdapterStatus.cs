@@ -1,0 +1,5 @@
+namespace Evtero.Graphics {
+	public enum GraphicsAdapterStatus {
+		Lost, Normal
+	}
+}

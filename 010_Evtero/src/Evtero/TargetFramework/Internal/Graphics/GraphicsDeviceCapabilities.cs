@@ -1,0 +1,9 @@
+using System;
+
+namespace Evtero.Graphics {
+	[Flags]
+	public enum GraphicsDeviceCapabilities {
+		None = 0,
+		NonPow2Textures = 1 << 0,
+	}
+}

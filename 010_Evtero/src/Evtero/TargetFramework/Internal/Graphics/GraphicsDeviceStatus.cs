@@ -1,0 +1,5 @@
+namespace Evtero.Graphics {
+	public enum GraphicsDeviceStatus {
+		Lost, Normal
+	}
+}

@@ -1,0 +1,10 @@
+namespace Evtero.Graphics
+{
+    public enum HAlignment
+    {
+        None,
+        Left,
+        Center,
+        Right
+    }
+}

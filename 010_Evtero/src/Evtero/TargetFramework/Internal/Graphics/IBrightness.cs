@@ -1,0 +1,11 @@
+namespace Evtero.Graphics
+{
+    public interface IBrightness
+    {
+        float BrightnessFactor
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Evtero.Graphics
+{
+    public interface IBrightnessProgram : IProgram
+    {
+        float Brightness
+        {
+            set;
+        }
+    }
+}

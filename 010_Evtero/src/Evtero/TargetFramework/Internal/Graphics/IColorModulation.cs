@@ -1,0 +1,10 @@
+namespace Evtero.Graphics
+{
+    public interface IColorModulation
+    {
+        TextureFunction TextureFunction {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Evtero.Graphics
+{
+    public interface IColorOffset
+    {
+        ColorF Color 
+        {
+            get;
+            set;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Evtero.Graphics {
+	public interface IContrast {
+		float ContrastScale {
+			get;
+			set;
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Evtero.Graphics
+{
+    public interface IContrastProgram : IProgram
+    {
+        float Contrast
+        {
+            set;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Evtero.Graphics
+{
+    public interface IHue
+    {
+        float HueAngle
+        {
+            get;
+            set;
+        }
+    }
+}

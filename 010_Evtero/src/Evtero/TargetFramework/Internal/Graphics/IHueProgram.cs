@@ -1,0 +1,10 @@
+namespace Evtero.Graphics
+{
+    public interface IHueProgram : IProgram
+    {
+        float Hue
+        {
+            set;
+        }
+    }
+}

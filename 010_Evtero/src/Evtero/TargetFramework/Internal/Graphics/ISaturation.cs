@@ -1,0 +1,11 @@
+namespace Evtero.Graphics
+{
+    public interface ISaturation
+    {
+        float SaturationScale
+        {
+            get;
+            set;
+        }
+    }
+}

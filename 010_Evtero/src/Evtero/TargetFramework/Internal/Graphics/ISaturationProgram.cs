@@ -1,0 +1,10 @@
+namespace Evtero.Graphics
+{
+    public interface ISaturationProgram : IProgram
+    {
+        float Saturation
+        {
+            set;
+        }
+    }
+}

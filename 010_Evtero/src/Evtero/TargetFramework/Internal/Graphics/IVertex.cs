@@ -1,0 +1,7 @@
+namespace Evtero.Graphics
+{
+    public interface IVertex
+    {
+        VertexDescription GetDescription();
+    }
+}

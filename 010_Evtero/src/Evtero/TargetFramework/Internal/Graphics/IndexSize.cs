@@ -1,0 +1,8 @@
+namespace Evtero.Graphics
+{
+    public enum IndexSize
+    {
+        UnsignedByte = 1,
+        UnsignedShort = 2
+    }
+}

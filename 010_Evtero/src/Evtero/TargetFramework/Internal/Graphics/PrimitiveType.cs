@@ -1,0 +1,7 @@
+namespace Evtero.Graphics
+{
+    public enum PrimitiveType
+    {
+        TriangleList, TriangleStrip, LineList, LineStrip, LineLoop, Points, TriangleFan,
+    }
+}

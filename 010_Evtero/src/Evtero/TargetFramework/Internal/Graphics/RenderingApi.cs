@@ -1,0 +1,9 @@
+namespace Evtero.Graphics
+{
+    public enum RenderingApi
+    {
+        Auto,
+        OpenGLES2,
+        DirectX
+    }
+}

@@ -1,0 +1,12 @@
+namespace Evtero.Graphics
+{
+    public enum StencilOperation
+    {
+        Keep,
+        Zero,
+        Replace,
+        Increment,
+        Decrement,
+        Invert,
+    }
+}

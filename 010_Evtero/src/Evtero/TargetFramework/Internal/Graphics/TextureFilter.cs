@@ -1,0 +1,9 @@
+namespace Evtero.Graphics
+{
+    public enum TextureFilter
+    {
+        Nearest,
+        NearestMipMapLinear,
+        Linear
+    }
+}

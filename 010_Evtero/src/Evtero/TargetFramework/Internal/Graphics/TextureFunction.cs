@@ -1,0 +1,11 @@
+namespace Evtero.Graphics
+{
+    public enum TextureFunction
+    {
+        Add,
+        Modulate,
+        Blend,
+        Replace,
+        Keep
+    }
+}

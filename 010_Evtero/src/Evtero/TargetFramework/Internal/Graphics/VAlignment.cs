@@ -1,0 +1,10 @@
+namespace Evtero.Graphics
+{
+    public enum VAlignment
+    {
+        None,
+        Top,
+        Center,
+        Bottom
+    }
+}

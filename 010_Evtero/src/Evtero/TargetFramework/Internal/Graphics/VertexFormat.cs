@@ -1,0 +1,7 @@
+namespace Evtero.Graphics {
+	public enum VertexFormat {
+		Vector2D,
+		Color,
+		ColorF,
+	}
+}

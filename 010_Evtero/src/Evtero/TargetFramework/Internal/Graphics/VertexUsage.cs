@@ -1,0 +1,9 @@
+namespace Evtero.Graphics
+{
+    public enum VertexUsage
+    {
+        Position,
+        Color,
+        TextureCoordinate
+    }
+}

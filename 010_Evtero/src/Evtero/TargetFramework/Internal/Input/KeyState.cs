@@ -1,0 +1,9 @@
+namespace Evtero.Input
+{
+    public enum KeyState
+    {
+        Unknown,
+        Down,
+        Up
+    }
+}

@@ -1,0 +1,11 @@
+namespace Evtero.Input
+{
+    public enum SwipeDirection
+    {
+        Left,
+        Right,
+        Up,
+        Down,
+        Unknown
+    }
+}

@@ -1,0 +1,10 @@
+namespace Evtero.Input
+{
+    public enum TouchState
+    {
+        Unknown,
+        Begin,
+        Move,
+        End
+    }
+}

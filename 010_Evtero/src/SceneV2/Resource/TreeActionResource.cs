@@ -1,0 +1,19 @@
+using Evtero.SceneV2.Actions;
+using Evtero.Input;
+using Evtero.Actions;
+using Evtero.JSON;
+using Evtero.Graphics;
+
+namespace Evtero.SceneV2.Resource
+{
+    public class TreeActionResource
+    {
+
+        [JSONValue(Name = "name")]
+        public string ActionName;
+
+        [JSONValue(Name = "target")]
+        public string TargetId;
+
+    }
+}

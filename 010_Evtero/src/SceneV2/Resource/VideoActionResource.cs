@@ -1,0 +1,18 @@
+using System;
+using Evtero.JSON;
+using Evtero.Graphics;
+using Evtero.Actions;
+using Evtero.SceneV2.Widgets;
+using Evtero.SceneV2.Actions;
+
+namespace Evtero.SceneV2.Resource
+{
+	public class VideoActionResource
+	{
+		[JSONValue(Name = "duration")]
+		public float Duration;
+		
+		[JSONValue(Name = "preferDuration")]
+		public Boolean PreferDuration;
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+using Evtero.MVC;
+using Evtero.Scene;
+
+namespace Evtero.SceneV2.Widgets
+{
+	public struct VisualIndex
+	{
+		public Index Index;
+		public RectangleF VisualRect;
+		
+		public VisualIndex (Index index, RectangleF rect)
+		{
+			Index = index;
+			VisualRect = rect;
+		}
+	}
+}

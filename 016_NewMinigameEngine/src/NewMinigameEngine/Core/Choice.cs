@@ -1,0 +1,9 @@
+namespace NewMinigameEngine.Core
+{
+	public class Choice
+	{
+		public int SelectedIndex;
+		// Some additional parameters
+		public object AddInfo;
+	}
+}

@@ -1,0 +1,9 @@
+namespace NewMinigameEngine.Core
+{
+	public abstract class DtoBase
+	{
+		public long LevelAmount;
+		public long TotalWin;
+		public int[] Icons;
+	}
+}

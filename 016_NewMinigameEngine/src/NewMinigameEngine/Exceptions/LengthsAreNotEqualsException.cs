@@ -1,0 +1,10 @@
+namespace NewMinigameEngine.Exceptions
+{
+	public class LengthsAreNotEqualsException:MiniGameEngineException
+	{
+		public LengthsAreNotEqualsException()
+		{
+			
+		}
+	}
+}

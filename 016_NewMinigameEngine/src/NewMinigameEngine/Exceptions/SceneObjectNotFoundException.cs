@@ -1,0 +1,10 @@
+namespace NewMinigameEngine.Exceptions
+{
+	public class SceneObjectNotFoundException:MiniGameEngineException
+	{
+		public SceneObjectNotFoundException(string message)
+			: base(message)
+		{
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace NewMinigameEngine.Exceptions
+{
+	public class StateNotFoundException:MiniGameEngineException
+	{
+		public StateNotFoundException(string message)
+			: base(message)
+		{
+		}
+	}
+}

@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Evtero.Ext;
+using Evtero.Scene;
+
+namespace NewMinigameEngine.Selections
+{
+    public class Selection
+    {
+        private readonly Queue<SelectionResult> _selections;
+        private readonly List<SceneObject> _unselected;
+        public event Action<SelectionResult> OnSelect = p => {};
+        public async Task<SelectionResult> SelectionResult()
+        {
+            if (_selections.Any())
+            {
+                _selections.Dequeue();
+            }
+            if (!_selections.Any())
+            {
+                return await TaskUtils.FromEvent<SelectionResult>(
+                    t => OnSelect += t,
+                    t => OnSelect -= t);
+            }
+            return _selections.Peek();
+        }
+
+        public IEnumerable<SceneObject> Unselected
+        {
+            get { return _unselected; }
+        }
+
+        public Selection(IEnumerable<SceneObject> sceneObjects)
+        {
+            _selections = new Queue<SelectionResult>();
+            _unselected = new List<SceneObject>(sceneObjects);
+            for (var index = 0; index < _unselected.Count; index ++)
+            {
+                var index1 = index;
+                var sceneObject = _unselected[index];
+                sceneObject.TouchUp += delegate
+                                       {
+                                           OnTouchUp(sceneObject, index1);
+                                       };
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoOptimization)]
+        private void OnTouchUp(SceneObject sceneObject, int index)
+        {
+            _unselected.Remove(sceneObject);
+            sceneObject.IsTouchable = false;
+            var result = new SelectionResult
+            {
+                SelectedIndex = index,
+                SelectedObject = sceneObject
+            };
+            if (!_selections.Any())
+            {
+                OnSelect(result);
+            }
+            _selections.Enqueue(result);
+        }
+
+        public void Unsubscribe()
+        {
+            _selections.Clear();
+            foreach (var sceneObject in _unselected)
+            {
+                sceneObject.IsTouchable = false;
+            }
+        }
+
+        public void Dismiss(SceneObject sceneObject)
+        {
+            for (int i = 0, counter = _selections.Count; 
+                 i < counter; 
+                 i++)
+            {
+                var value = _selections.Dequeue();
+                if (!ReferenceEquals(value.SelectedObject, sceneObject))
+                {
+                    _selections.Enqueue(value);
+                }
+            }
+        }
+        
+    }
+}

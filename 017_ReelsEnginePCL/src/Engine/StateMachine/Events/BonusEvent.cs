@@ -1,0 +1,8 @@
+namespace ReelsEngine.BaseGame.StateMachine.Events
+{
+    using Evtero.Events;
+
+    internal class BonusEvent : Event
+    {
+    }
+}

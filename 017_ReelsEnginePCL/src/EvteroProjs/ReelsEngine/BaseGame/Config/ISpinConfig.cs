@@ -1,0 +1,21 @@
+namespace ReelsEngine.BaseGame.Config
+{
+    public interface ISpinConfig
+    {
+        int[][] SpinedReels { get; }
+
+        int SpinSpeed { get; }
+        bool UseAnticipation { get; }
+        int[] Directions { get; }
+        int AccelerationDuration { get; }
+        
+        int SpinStartDelay { get; }
+        int SpinStopDelay { get; }
+        int NoWinDelay { get; }
+        
+        float BlinkDuration { get; }
+        int BlinkIterations { get; }
+
+        int[] SymbolReels { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ReelsEngine
+{
+    public interface IReelActivatorParameters
+    {
+        int ReelNumber { get; }
+        int IconPosition { get; }
+        int IconIndex { get; }
+        int AnimationNumber { get; }
+    }
+}

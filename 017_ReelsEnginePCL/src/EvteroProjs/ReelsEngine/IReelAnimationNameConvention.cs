@@ -1,0 +1,10 @@
+using Evtero;
+
+namespace ReelsEngine
+{
+    public interface IReelAnimationNameConvention
+    {
+        FastString GetStartStateName(int animationNum);
+        FastString GetStopStateName();
+    }
+}

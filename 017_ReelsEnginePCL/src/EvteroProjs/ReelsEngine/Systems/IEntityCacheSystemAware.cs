@@ -1,0 +1,7 @@
+namespace ReelsEngine.Systems
+{
+    public interface IEntityCacheSystemAware
+    {
+        EntityCacheMappingSystem EntityCacheMappingSystem { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ReelsEngine.Systems
+{
+    public interface ISymbolPlacementSystemAware
+    {
+        SymbolPlacementSystem SymbolPlacementSystem { get; set; }
+    }
+}

@@ -1,0 +1,22 @@
+using Evtero.States;
+using ReelsEngine.BaseGame.ReelNetAPI;
+using ReelsEngine.BaseGame.StateMachine.Events;
+using ReelsEngine.BaseGame.StateMachine.Transitions.Infra;
+
+namespace ReelsEngine.BaseGame.StateMachine.Transitions
+{
+    public class BonusToScatter<TResponse> : ResponseTransition<TResponse>
+        where TResponse : SpinResponse
+    {
+
+        public BonusToScatter(AbstractState targetState, ResponseHolder<TResponse> responseHolder)
+            : base(targetState, responseHolder)
+        {
+        }
+
+        protected override bool ResponseEventTest(ResponseEvent<TResponse> re)
+        {
+            return re.Response.IsScatter;
+        }
+    }
+}

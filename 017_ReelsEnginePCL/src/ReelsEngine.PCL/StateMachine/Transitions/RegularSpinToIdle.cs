@@ -1,0 +1,21 @@
+namespace ReelsEngine.BaseGame.StateMachine.Transitions
+{
+    using ReelsEngine.BaseGame.ReelNetAPI;
+    using ReelsEngine.BaseGame.StateMachine.Events;
+    using ReelsEngine.BaseGame.StateMachine.Transitions.Infra;
+
+    using Evtero.States;
+
+    public class RegularSpinToIdle<TResponse> : ResponseTransition<TResponse> where TResponse : SpinResponse
+	{
+		public RegularSpinToIdle(AbstractState targetState, ResponseHolder<TResponse> responseHolder) 
+			: base(targetState,responseHolder)
+		{
+		}
+
+		protected override bool ResponseEventTest (ResponseEvent<TResponse> re)
+		{
+            return re.Response.FreeSpins.Count == 0;
+		}
+	}
+}

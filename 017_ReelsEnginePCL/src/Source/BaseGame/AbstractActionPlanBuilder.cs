@@ -1,0 +1,10 @@
+namespace ReelsEngine.BaseGame
+{
+    public abstract class AbstractActionPlanBuilder
+    {
+        protected AbstractActionPlanBuilder()
+        {
+
+        }
+    }
+}

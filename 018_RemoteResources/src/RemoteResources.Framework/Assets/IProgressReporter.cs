@@ -1,0 +1,7 @@
+namespace RemoteResources
+{
+    public interface IProgressReporter
+    {
+        void Report();
+    }
+}

@@ -1,0 +1,11 @@
+namespace RemoteResources
+{
+    public enum ProgressState
+    {
+        Undefined,
+        Pending,
+        Progress,
+        Delayed,
+        Done
+    }
+}

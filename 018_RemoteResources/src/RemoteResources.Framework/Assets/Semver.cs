@@ -1,0 +1,12 @@
+namespace RemoteResources
+{
+    public interface IVersionComparer
+    {
+        int CompareVersions(string versionA, string versionB);
+    }
+
+    public interface IVersionComparer<in TResource> : IVersionComparer
+    {
+        int Compare(TResource resourceA, TResource resourceB);
+    }
+}

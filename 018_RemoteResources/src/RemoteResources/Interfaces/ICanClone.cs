@@ -1,0 +1,7 @@
+namespace RemoteResources
+{
+    public interface ICanClone<out T>
+    {
+        T Clone();
+    }
+}

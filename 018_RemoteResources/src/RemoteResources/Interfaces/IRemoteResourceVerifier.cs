@@ -1,0 +1,7 @@
+namespace RemoteResources
+{
+    public interface IRemoteResourceVerifier
+    {
+        bool Verify<TBundleId>(IDownloadable<TBundleId> resource, bool thorough);
+    }
+}

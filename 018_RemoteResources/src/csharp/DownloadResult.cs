@@ -1,0 +1,11 @@
+using System;
+
+namespace RemoteResources
+{
+    public class DownloadResult
+    {
+        public bool IsSuccess;
+        public bool IsCanceled;
+        public Exception Error;
+    }
+}

@@ -1,0 +1,8 @@
+namespace SYDENOR.Common.Env
+{
+    public enum DeviceType
+    {
+        Mobile,
+        Tablet
+    }
+}

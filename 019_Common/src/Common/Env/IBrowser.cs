@@ -1,0 +1,7 @@
+namespace SYDENOR.Common.Env
+{
+	public interface IBrowser
+	{
+		void BrowseUri(string uri);
+	}
+}

@@ -1,0 +1,9 @@
+namespace SYDENOR.Common.Env
+{
+	public enum PlatformType
+	{
+		IOS,
+        Android,
+        WP8,
+	}
+}

@@ -1,0 +1,9 @@
+namespace SYDENOR.Common
+{
+	public enum ExclusivityState
+	{
+		NonExclusive,
+		Exclusive,
+		SemiExclusive
+	}
+}

@@ -1,0 +1,7 @@
+namespace SYDENOR.Common
+{
+	public interface ICancallable
+	{
+		void Cancel();
+	}
+}

@@ -1,0 +1,10 @@
+namespace SYDENOR.Common.Resources.Cache
+{
+    struct ABCDStruct
+    {
+        public uint A;
+        public uint B;
+        public uint C;
+        public uint D;
+    }
+}

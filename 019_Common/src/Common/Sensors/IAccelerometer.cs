@@ -1,0 +1,13 @@
+using System;
+
+namespace SYDENOR.Common.Sensors
+{
+    public interface IAccelerometer : IDisposable
+    {
+        void Start();
+
+        void Stop();
+
+        event Action<AccelerometerReading> CurrentValueChanged;
+    }
+}

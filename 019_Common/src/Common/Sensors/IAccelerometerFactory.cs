@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace SYDENOR.Common.Sensors
+{
+    public interface IAccelerometerFactory
+    {
+        Task<IAccelerometer> Create();
+    }
+}

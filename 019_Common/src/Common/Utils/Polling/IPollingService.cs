@@ -1,0 +1,11 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace SYDENOR.Common.Utils.Polling
+{
+    public interface IPollingService
+    {
+        IPollingTask<T> CreatePollingTask<T>(TimeSpan pollInterval, Func<CancellationToken, Task<T>> pollingFunction);
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace SYDENOR.Common.Utils.Polling.Implementation
+{
+	internal interface IPollingTaskImpl
+	{
+		TimeSpan Interval { get; set; }
+		TimeSpan Elapsed { get; set; }
+		void Poll();
+	}
+}

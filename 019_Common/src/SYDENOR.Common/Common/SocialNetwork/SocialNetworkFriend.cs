@@ -1,0 +1,22 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using SYDENOR.Common.Misc;
+
+namespace SYDENOR.Common.SocialNetwork
+{
+	public class SocialNetworkFriend
+	{
+		public enum Kind
+		{
+			InGame,
+			All
+		}
+
+		public string FullName;
+		public string FirstName;
+		public string LastName;
+		public string Id;
+		public bool IsAppUser;
+		public string PictureUrl;
+	}
+}

@@ -1,0 +1,74 @@
+using BRITEVEX.Shared.Common.Logging;
+
+namespace BRITEVEX.Shared.Logging
+{
+	public static class LogCategoryExtension
+	{
+		public static void Trace(this XLog.Logger logger, LogCategory category, string message)
+		{
+			logger.Trace((long)category, message, null);
+		}
+		public static void Trace(this XLog.Logger logger, LogCategory category, string message, System.Exception ex)
+		{
+			logger.Trace((long)category, message, ex);
+		}
+
+
+
+		public static void Info(this XLog.Logger logger, LogCategory category, string message)
+		{
+			logger.Trace((long)category, message, null);
+		}
+		public static void Info(this XLog.Logger logger, LogCategory category, string message, System.Exception ex)
+		{
+			logger.Trace((long)category, message, ex);
+		}
+
+
+
+		public static void Debug(this XLog.Logger logger, LogCategory category, string message)
+		{
+			logger.Trace((long)category, message, null);
+		}
+		public static void Debug(this XLog.Logger logger, LogCategory category, string message, System.Exception ex)
+		{
+			logger.Trace((long)category, message, ex);
+		}
+
+
+
+		public static void Warn(this XLog.Logger logger, LogCategory category, string message)
+		{
+			logger.Trace((long)category, message, null);
+		}
+		public static void Warn(this XLog.Logger logger, LogCategory category, string message, System.Exception ex)
+		{
+			logger.Trace((long)category, message, ex);
+		}
+
+
+
+		public static void Error(this XLog.Logger logger, LogCategory category, string message)
+		{
+			logger.Trace((long)category, message, null);
+		}
+		public static void Error(this XLog.Logger logger, LogCategory category, string message, System.Exception ex)
+		{
+			logger.Trace((long)category, message, ex);
+		}
+
+
+
+		public static void Fatal(this XLog.Logger logger, LogCategory category, string message)
+		{
+			logger.Trace((long)category, message, null);
+		}
+		public static void Fatal(this XLog.Logger logger, LogCategory category, string message, System.Exception ex)
+		{
+			logger.Trace((long)category, message, ex);
+		}
+
+	}
+
+
+}

@@ -1,0 +1,11 @@
+using Evtero.Ext;
+
+namespace SYDENOR.Common
+{
+	public abstract class CommandBase
+	{
+		protected CommandBase()
+		{
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Threading.Tasks;
+using Evtero;
+
+
+namespace SYDENOR.Common.Controllers.Infra
+{
+	public abstract class ControllerWithResultBase<T> : ControllerBase
+	{
+		private readonly TaskCompletionSource<T> _resultSource = new TaskCompletionSource<T>();
+		public Task<T> Result { get { return _resultSource.Task; } }
+
+		protected void Complete(T result)
+		{
+			_resultSource.TrySetResult(result);
+		}
+
+		protected void Fail(Exception e)
+		{
+			_resultSource.TrySetException(e);
+		}
+	}
+
+
+	public abstract class ControllerWithResultBase : ControllerWithResultBase<Unit>
+	{
+		protected ControllerWithResultBase()
+		{
+		}
+	}
+}

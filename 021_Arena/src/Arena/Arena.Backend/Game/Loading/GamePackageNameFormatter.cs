@@ -1,0 +1,10 @@
+namespace BRITEVEX.Arena.Game
+{
+    public static class GamePackageNameFormatter
+    {
+        public static string GetPackageName(int gameId)
+        {
+            return $"game{gameId}.zip";
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Arena.Arena.Tournamania
+{
+	public class TournamentHeader
+	{
+		public bool My;
+	}
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Arena.Arena.Arena
+{
+	public enum ArenaRoom
+	{
+		Default,
+		Classic,
+	}
+}

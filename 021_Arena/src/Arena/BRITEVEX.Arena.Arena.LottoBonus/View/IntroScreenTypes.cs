@@ -1,0 +1,9 @@
+namespace BRITEVEX.Arena.Arena.LottoBonus.View
+{
+    public enum IntroScreenTypes
+    {
+        OneBallIntro,
+        TwoBallsIntro,
+        ThreeBallsIntro
+    }
+}

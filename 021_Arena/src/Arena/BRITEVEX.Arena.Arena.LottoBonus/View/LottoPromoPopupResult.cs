@@ -1,0 +1,9 @@
+namespace BRITEVEX.Arena.Arena.LottoBonus.View
+{
+    public enum LottoPromoPopupResult
+    {
+        Close,
+        CloseAndShare,
+        CloseAndRunLottoBonus
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Arena.Arena.Settings.Model
+{
+    public interface ISettingsModel
+    {
+        SettingsType Type { get; }
+
+        string Title { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Arena.Arena.Settings.Model
+{
+    public enum InviteFriendActionType
+    {
+        Email,
+        Sms,
+        WhatsApp
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.Arena.FriendScoreboard
+{
+    public enum SpinDirection
+    {
+        None,
+
+        Down,
+
+        Up
+    }
+}

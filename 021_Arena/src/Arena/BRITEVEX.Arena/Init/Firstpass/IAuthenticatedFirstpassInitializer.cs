@@ -1,0 +1,11 @@
+namespace BRITEVEX.Arena.Init.Firstpass
+{
+    using System.Threading.Tasks;
+
+    using SYDENOR.Common.Controllers.Infra;
+
+    public interface IAuthenticatedFirstpassInitializer
+    {
+        Task Execute(ControllerBase controller);
+    }
+}

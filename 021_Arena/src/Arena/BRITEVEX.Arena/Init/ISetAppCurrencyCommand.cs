@@ -1,0 +1,7 @@
+namespace BRITEVEX.Arena.Init
+{
+    public interface ISetAppCurrencyCommand
+    {
+        void Execute();
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Arena.Init
+{
+    public enum RootControllerResult
+    {
+        Finish,
+
+        Restart
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.Arena.Login.UI
+{
+    public enum LoadingScreenAnimationType
+    {
+        Regular,
+
+        WithLogoAppearence,
+
+        WithFakeProgress,
+    }
+}

@@ -1,0 +1,13 @@
+namespace BRITEVEX.Arena.Login.UI
+{
+    public enum LoginPopupResult
+    {
+        LoginToStandalone,
+        LoginToFacebook,
+        LoginToOneConnect,
+        LoginToMailru,
+        LoginToOdnoklassniki,
+        LoginToVkontakte,
+        LoginToAppleSignIn
+    }
+}

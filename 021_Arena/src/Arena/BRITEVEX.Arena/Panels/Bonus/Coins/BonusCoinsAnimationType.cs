@@ -1,0 +1,8 @@
+namespace BRITEVEX.Arena.Panels.Bonus.Coins
+{
+    public enum BonusCoinsAnimationType
+    {
+        Regular,
+        SlotoClub
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.Arena.Panels.Bottom.DynamicIcon.SlotoCards.Service
+{
+    using System.Threading.Tasks;
+
+    using BRITEVEX.Arena.Panels.Bottom.DynamicIcon.SlotoCards.Model;
+
+    public interface ISlotoCardsDynamicIconUrlResolver
+    {
+        Task<SlotoCardsDynamicIconInfo> ResolveForId(int albumId, int iteration, bool isLimited);
+    }
+}

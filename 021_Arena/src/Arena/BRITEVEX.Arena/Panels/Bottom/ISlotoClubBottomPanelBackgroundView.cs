@@ -1,0 +1,11 @@
+namespace BRITEVEX.Arena.Panels.Bottom
+{
+    public interface ISlotoClubBottomPanelBackgroundView
+    {
+        void ShowSlotoClubEnteringAnimation();
+
+        void ShowSlotoClubBackground();
+
+        void ShowSlotoClubStaticAnimation();
+    }
+}

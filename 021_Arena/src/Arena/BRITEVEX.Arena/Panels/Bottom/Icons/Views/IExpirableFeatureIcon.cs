@@ -1,0 +1,11 @@
+namespace BRITEVEX.Arena.Panels.Bottom.Icons.Views
+{
+    using System;
+
+    public interface IExpirableFeatureIcon
+    {
+        void UpdateTimer(TimeSpan timeLeft);
+
+        void ActivateIcon();
+    }
+}

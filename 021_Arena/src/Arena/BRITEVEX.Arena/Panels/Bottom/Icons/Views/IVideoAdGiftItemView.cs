@@ -1,0 +1,9 @@
+namespace BRITEVEX.Arena.Panels.Bottom.Icons.Views
+{
+    public interface IVideoAdGiftItemView
+    {
+        void ShowVideoAdItem();
+
+        void HideVideoAdItem();
+    }
+}

@@ -1,0 +1,23 @@
+namespace BRITEVEX.Arena.Panels.MainMenu
+{
+    public enum MenuItemType
+    {
+        Inbox,
+
+        Fullscreen,
+
+        RateUs,
+
+        Settings,
+
+        VipBox,
+
+        About,
+
+        PayTable,
+
+        Language,
+
+        Minimize
+    }
+}

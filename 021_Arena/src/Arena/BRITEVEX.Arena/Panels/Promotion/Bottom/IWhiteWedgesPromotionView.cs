@@ -1,0 +1,7 @@
+namespace BRITEVEX.Arena.Panels.Promotion.Bottom
+{
+    public interface IWhiteWedgesPromotionView
+    {
+        void ShowDoubleWhiteWedgesBadge();
+    }
+}

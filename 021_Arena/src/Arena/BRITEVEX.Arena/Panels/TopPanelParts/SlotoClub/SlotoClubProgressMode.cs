@@ -1,0 +1,11 @@
+namespace BRITEVEX.Arena.Panels.TopPanelParts.SlotoClub
+{
+    public enum SlotoClubProgressMode
+    {
+        Regular,
+
+        InClub,
+
+        Bonus
+    }
+}

@@ -1,0 +1,13 @@
+namespace BRITEVEX.Arena.Panels.UI
+{
+    public enum ScoreboardPlaceholderState
+    {
+        Hidden,
+
+        Hiding,
+
+        Showing,
+
+        Shown
+    }
+}

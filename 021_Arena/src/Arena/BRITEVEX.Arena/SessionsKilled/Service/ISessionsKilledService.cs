@@ -1,0 +1,9 @@
+namespace BRITEVEX.Arena.SessionsKilled.Service
+{
+    using System;
+
+    public interface ISessionsKilledService : IDisposable
+    {
+        event Action<string> SessionsKilledMessageReceived;
+    }
+}

@@ -1,0 +1,12 @@
+namespace BRITEVEX.Arena.Splash
+{
+    using System;
+
+    using JetBrains.Annotations;
+
+    public interface ISplashScreenBuilder : IDisposable
+    {
+        [NotNull]
+        ISplashScreen GetSplashScreen();
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Arena.UiConfigurations.Filters
+{
+    public interface IUiFilterFactory
+    {
+        IUiFilter[] GetFilters();
+    }
+}

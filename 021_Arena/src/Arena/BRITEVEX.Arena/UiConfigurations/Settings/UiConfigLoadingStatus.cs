@@ -1,0 +1,9 @@
+namespace BRITEVEX.Arena.UiConfigurations.Settings
+{
+    public enum UiConfigLoadingStatus
+    {
+        NotUsed,
+        Remote,
+        Embeded
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Arena.Arena
+{
+	public enum DeeplinkResultType
+	{
+		None,
+		CollectFreeSpins,
+		OpenGifts,
+	}
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Arena.Arena
+{
+	public enum InAppResultType
+	{
+		None,
+		CollectFreeSpins,
+		OpenTournamania,
+	}
+}

@@ -1,0 +1,18 @@
+using Autofac;
+using Core.Utils.TasksGraph;
+
+namespace BRITEVEX.Arena.Load.Extenders
+{
+    public class LoadExtendersFactory
+    {
+        private readonly IComponentContext _componentContext;
+
+        public LoadExtendersFactory(IComponentContext componentContext)
+        {
+            _componentContext = componentContext;
+        }
+
+        public T Get<T>() where T : IGraphBuilderExtender
+            => _componentContext.Resolve<T>();
+    }
+}

@@ -1,0 +1,8 @@
+using Core.Controllers.Infra.Events;
+
+namespace BRITEVEX.Arena.Panels.Promotion.Top
+{
+    public class UpdatePromoIndicationEvent : IEvent
+    {
+    }
+}

@@ -1,0 +1,17 @@
+using BRITEVEX.Bonuses.API.Models;
+
+namespace BRITEVEX.Arena.Panels.UI
+{
+    internal static class BonusTypeExt
+    {
+        public static BonusVisualState GetTimerVisualState(this BonusType bonusType)
+        {
+            if (bonusType == BonusType.VipMission || bonusType == BonusType.Totd)
+            {
+                return BonusVisualState.StarDiceTimer;
+            }
+
+            return BonusVisualState.Timer;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Arena.Init
+{
+    public interface ISetMainAppLanguageCommand
+    {
+        void Execute();
+    }
+}

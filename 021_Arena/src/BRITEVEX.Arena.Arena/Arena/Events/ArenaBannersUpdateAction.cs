@@ -1,0 +1,8 @@
+namespace BRITEVEX.Arena.Arena.Events
+{
+    public enum ArenaBannersUpdateAction
+    {
+        Add,
+        Remove
+    }
+}

@@ -1,0 +1,8 @@
+using Core.Controllers.Infra.Events;
+
+namespace BRITEVEX.Arena.Arena.Features.Events
+{
+    public class ShowSlotoCardsEvent : IEvent
+    {
+    }
+}

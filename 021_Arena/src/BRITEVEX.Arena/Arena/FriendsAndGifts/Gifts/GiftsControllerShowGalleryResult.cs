@@ -1,0 +1,9 @@
+namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
+{
+  public class GiftsControllerShowGalleryResult : GiftsControllerResult
+  {
+    public GiftsControllerShowGalleryResult(GiftsControllerResult result) : base(result.CollectedGifts, result.CollectedUserBonuses)
+    {
+    }
+  }
+}

@@ -1,0 +1,14 @@
+using Autofac;
+using BRITEVEX.Arena.Panels.Bottom.Icons;
+using BRITEVEX.AutofacExtensions;
+
+namespace BRITEVEX.Arena.CompositionModules
+{
+    public class DashesArenaModule : IModuleBootstrapper
+    {
+        public void Register(ContainerBuilder builder)
+        {
+            builder.RegisterType<DashesLobbyIconController>().ExternallyOwned();
+        }
+    }
+}

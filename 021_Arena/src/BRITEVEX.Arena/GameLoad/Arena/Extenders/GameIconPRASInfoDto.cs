@@ -1,0 +1,7 @@
+namespace BRITEVEX.Arena.Load.Extenders
+{
+    public class GameIconPRASInfoDto
+    {
+        public int[] innerCircleMachineIds;
+    }
+}

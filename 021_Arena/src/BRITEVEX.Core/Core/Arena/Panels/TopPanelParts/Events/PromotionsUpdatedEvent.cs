@@ -1,0 +1,8 @@
+using Core.Controllers.Infra.Events;
+
+namespace BRITEVEX.Arena.Panels.TopPanelParts.Events
+{
+    public class PromotionsUpdatedEvent: IEvent
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Arena.Arena.Commands
+{
+    public interface IOpenResponsibleGamingCommand
+    {
+        void Execute();
+    }
+}

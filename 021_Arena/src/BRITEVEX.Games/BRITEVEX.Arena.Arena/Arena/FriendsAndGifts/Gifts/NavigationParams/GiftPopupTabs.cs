@@ -1,0 +1,10 @@
+namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
+{
+    public enum GiftPopupTabs
+    {
+        SendTab,
+        CollectTab,
+        SlotoCardsTab,
+        None
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Arena.TriviaTeaser
+{
+    public enum ChoiceIndex
+    {
+        False,
+        True,
+        Close,
+    }
+}

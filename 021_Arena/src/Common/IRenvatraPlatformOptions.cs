@@ -1,0 +1,7 @@
+namespace BRITEVEX.Arena
+{
+	public interface IRenvatraPlatformOptions
+	{
+		bool ShowTournamentsPolicyPage { get; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Arena
+{
+	public enum OverlayType
+	{
+		Spinner,
+		InvisibleOverlay,
+	}
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Arena.Dev
+{
+	public interface IFileTarget
+	{
+		string Path { get; }
+
+		byte[][] CollectLastLogs(int count);
+	}
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
+{
+	public enum FriendGiftCollectState
+	{
+		NotCollected,
+		Collected,
+	}
+}

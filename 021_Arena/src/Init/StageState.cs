@@ -1,0 +1,10 @@
+namespace BRITEVEX.Arena.Init
+{
+	internal enum StageState : byte
+	{
+		StageUp,
+		GetUserInfoFailed,
+		LoginFailed,
+		StageUnavailable,
+	}
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.Arena.Load
+{
+	public enum LoadingResult
+	{
+		Success,
+		ConnectionError,
+		ClassicRoomInfoError,
+		UnknownError,
+		Disposed,
+	}
+}

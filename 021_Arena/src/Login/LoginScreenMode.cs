@@ -1,0 +1,11 @@
+namespace BRITEVEX.Arena.Login
+{
+	public enum LoginScreenMode
+	{
+		Normal,
+		LetUserChoose,
+		LetUserChooseAfterError,
+		LetUserChooseAfterConnectionError,
+		ForceSocialLogin,
+	}
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Arena.Arena.MegaBonus
+{
+	internal enum RespinFlow
+	{
+		Respin,
+		GoldenSpinGroupC = 2,
+	}
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Arena.Panels.TopPanelParts.HotToday
+{
+    public class HotTodayAllStarDto
+    {
+        public bool Enabled;
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.Arena.Panels.UI
+{
+	internal enum BonusVisualState
+	{
+		FreeCoins,
+		MegaBonus,
+		LottoBonus,
+		Timer,
+		LottoTimer,
+	}
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Arena.SessionsKilled.Dto
+{
+    public class SessionsKilledMessage
+    {
+        public string userId;
+        public string sessionId;
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Arena.FriendScoreboard
+{
+	public enum MoveDirection
+	{
+		None,
+		Forward,
+		Backward
+	}
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Arena.FriendScoreboard
+{
+    public enum SendCoinsState
+    {
+        CanSend,
+        AlreadySent
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRITEVEX.Arena.FriendScoreboard
+{
+    public enum SendMysteryGiftState
+    {
+        CanSend,
+        Unavailable,
+        AlreadySent,
+        MaxedOut
+    }
+}

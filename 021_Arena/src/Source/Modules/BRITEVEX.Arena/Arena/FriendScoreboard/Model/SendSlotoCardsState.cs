@@ -1,0 +1,11 @@
+namespace BRITEVEX.Arena.FriendScoreboard
+{
+    public enum SendSlotoCardsState
+    {
+        CanSend,
+        NoDuplicate,
+        Unavailable,
+        MaxedOut,
+        AlreadySent
+    }
+}

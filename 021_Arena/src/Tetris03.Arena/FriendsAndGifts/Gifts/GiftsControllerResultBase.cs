@@ -1,0 +1,29 @@
+using BRITEVEX.Shared.API.Model.Gifts;
+
+namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
+{
+  public abstract class GiftsControllerResultBase
+  {
+  }
+
+  public class GiftsControllerResult : GiftsControllerResultBase
+  {
+    public Coupon[] CollectedGifts;
+    public bool LucyGiftCollected;
+    public UserBonusItemModel[] CollectedUserBonuses;
+
+    public GiftsControllerResult (Coupon[] collectedGiftTokens, UserBonusItemModel[] collectedUserBonuses)
+    {
+      CollectedGifts = collectedGiftTokens;
+      CollectedUserBonuses = collectedUserBonuses;
+    }
+  }
+
+  public class GiftsControllerOpenPpResult : GiftsControllerResultBase
+  {
+  }
+
+  public class GiftsControllerErrorResult : GiftsControllerResultBase
+  {
+  }
+}

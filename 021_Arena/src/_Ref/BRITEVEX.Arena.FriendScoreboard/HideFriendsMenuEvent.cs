@@ -1,0 +1,9 @@
+using Core.Controllers.Infra.Events;
+
+namespace BRITEVEX.Arena.FriendScoreboard
+{
+	public class HideFriendsMenuEvent : IEvent
+	{
+
+	}
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.API.Model.Gifts
+{
+    public class CollectAllGiftsResponse
+    {
+        public CollectedCouponInfo[] collectedCoupons;
+    }
+}

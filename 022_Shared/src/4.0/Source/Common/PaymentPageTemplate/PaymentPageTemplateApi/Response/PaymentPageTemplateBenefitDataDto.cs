@@ -1,0 +1,6 @@
+namespace PaymentPageTemplate.Api.Response.SkuData
+{
+    public class PaymentPageTemplateBenefitDataDto
+    {
+    }
+}

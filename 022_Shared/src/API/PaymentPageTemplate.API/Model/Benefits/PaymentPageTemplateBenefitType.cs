@@ -1,0 +1,11 @@
+namespace PaymentPageTemplate.API.Model.Benefits
+{
+	public enum PaymentPageTemplateBenefitType
+	{
+		Undefined,
+		Main,
+		Key,
+		Additional,
+		BuyButton
+	}
+}

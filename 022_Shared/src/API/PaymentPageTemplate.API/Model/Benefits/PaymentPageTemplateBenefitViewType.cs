@@ -1,0 +1,10 @@
+namespace PaymentPageTemplate.API.Model.Benefits
+{
+	public enum PaymentPageTemplateBenefitViewType
+	{
+		Undefined,
+		Big,
+		Middle,
+		Small
+	}
+}

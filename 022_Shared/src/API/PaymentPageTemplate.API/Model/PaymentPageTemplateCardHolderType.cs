@@ -1,0 +1,10 @@
+using System;
+
+namespace PaymentPageTemplate.API.Model
+{
+	public enum PaymentPageTemplateCardHolderType
+	{
+		Undefined,
+		Single
+	}
+}

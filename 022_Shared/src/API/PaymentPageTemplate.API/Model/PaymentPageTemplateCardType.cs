@@ -1,0 +1,11 @@
+using System;
+
+namespace PaymentPageTemplate.API.Model
+{
+	public enum PaymentPageTemplateCardType
+	{
+		Undefined,
+		Single,
+		MultiBoosters
+	}
+}

@@ -1,0 +1,9 @@
+namespace PaymentPageTemplate.API.View.Benefits
+{
+	public enum PaymentPageTemplateBenefitTextLineId
+	{
+		Upper,
+		Lower,
+		Middle
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace BRITEVEX.Promotions
+{
+    public class PromotionsEventsAggregator
+    {
+        public Action LottoPromoPopupHasBeenShown = () => { };
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.API.Model
+{
+    public abstract class RequestBase
+    {
+        protected RequestBase() { }
+    }
+}

@@ -1,0 +1,7 @@
+namespace PaymentPageTemplate.API.DynamicIconsContract
+{
+	public interface IDisposeDynamicBenefitIconsCommand
+	{
+		void Execute();
+	}
+}

@@ -1,0 +1,7 @@
+namespace PaymentPageTemplate.API.Model
+{
+	public interface IPaymentPageFaceliftDynamicConfigSettings
+	{
+		string TutorialUrl { get; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace PaymentPageTemplate.API.Model
+{
+	public enum PaymentPageFaceliftKind
+	{
+		DefaultPaymentPage = 0,
+		SlotoClubPaymentPage = 1
+	}
+}

@@ -1,0 +1,32 @@
+namespace PaymentPageTemplate.API.Model
+{
+	public enum PaymentPageTemplateBenefitIconType
+	{
+		Coins,
+		MegaBonanza,
+		LevelBoom,
+		SingleSlotoCard,
+		StarDice,
+		SlotoCards,
+		ShinyCards,
+		SlotoClubPoints,
+		RaffleTikets,
+		RaffleTiketsGold,
+		SnakesDiceRoll,
+		ExtraPicks,
+		TrsPoints,
+		TwoHrPower,
+		CocktailBonus,
+		LuckySpin,
+		CollectAll,
+		GiftCard,
+		StampIt,
+		HeroPack,
+		Leprechaun,
+		DoorsTickets,
+		HiddenObjectHints,
+		HiddenObjectTimeBoosters,
+		GoldenStamp,
+		SlotoBucks
+	}
+}

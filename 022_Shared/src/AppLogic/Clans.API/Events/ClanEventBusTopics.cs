@@ -1,0 +1,7 @@
+namespace BRITEVEX.Clans.API.Events
+{
+	public static class ClanEventBusTopics
+	{
+		public const string Clan = "BRITEVEX.Clan";
+	}
+}

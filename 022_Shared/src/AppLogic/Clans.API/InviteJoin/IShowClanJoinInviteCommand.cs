@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+using Core;
+using SYDENOR.Common.Controllers.Infra;
+
+namespace BRITEVEX.Clans.API.InviteJoin
+{
+    public interface IShowClanJoinInviteCommand
+    {
+        Task<OperationResult<Evtero.Unit>> Execute(IControllerBase controller, bool isProgressMapTxt);
+    }
+}

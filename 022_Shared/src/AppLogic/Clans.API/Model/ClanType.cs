@@ -1,0 +1,8 @@
+namespace BRITEVEX.Clans.API.Model
+{
+    public enum ClanType
+    {
+        Public = 0,
+        Private = 1
+    }
+}

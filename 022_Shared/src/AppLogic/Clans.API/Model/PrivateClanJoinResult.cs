@@ -1,0 +1,11 @@
+namespace BRITEVEX.Clans.API.Model
+{
+    public enum PrivateClanJoinResult
+    {
+        Active = 0,
+        Accepted,
+        Declined,
+        Error,
+        ConnectionLost
+    }
+}

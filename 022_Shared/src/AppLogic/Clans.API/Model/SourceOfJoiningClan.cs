@@ -1,0 +1,9 @@
+namespace BRITEVEX.Clans.API.Model
+{
+    public enum SourceOfJoiningClan
+    {
+        List,
+        Invite,
+        Search
+    }
+}

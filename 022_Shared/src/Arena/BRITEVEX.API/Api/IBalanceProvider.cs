@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+
+namespace BRITEVEX.Contracts.Balance
+{
+    public interface IBalanceProvider
+    {
+        Task<double?> FetchActualBalance();
+        IBalance Balance { get; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace BRITEVEX.Contracts.Api
+{
+    public enum ServerCommunicatorType
+    {
+        Common,
+        Main,
+        Simple,
+        ClientApi,
+        Coupon,
+        Composite
+    }
+}

@@ -1,0 +1,11 @@
+using SYDENOR.Common.UI;
+
+namespace BRITEVEX.Adventures.API.Model
+{
+    public class AdventureInfoScreenModel
+    {
+        public IViewContext ViewContext;
+
+        public int PowerUpDurationSec;
+    }
+}

@@ -1,0 +1,9 @@
+// ReSharper disable InconsistentNaming
+namespace BRITEVEX.Games.API.Model
+{
+    public class ValidationInfoDto
+    {
+        public string expected;
+        public string actual;
+    }
+}

@@ -1,0 +1,7 @@
+using System.Threading;
+
+namespace BRITEVEX.EventBusExtensions.Params {
+    public class GetActiveBoosterParams {
+        public CancellationToken Token = CancellationToken.None;
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using SYDENOR.Common.UI;
+
+namespace BRITEVEX.EventBusExtensions.Params.MachineBottomPanel {
+    public class GetBottomPanelPlaceHolderContentRequest {
+        public readonly Action<UIControlV3> ResponseHandler;
+
+        public GetBottomPanelPlaceHolderContentRequest(Action<UIControlV3> responseHandler) {
+            ResponseHandler = responseHandler;
+        }
+    }
+}

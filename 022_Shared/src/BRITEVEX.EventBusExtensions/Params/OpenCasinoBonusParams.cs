@@ -1,0 +1,15 @@
+using Nito.AsyncEx;
+
+namespace BRITEVEX.EventBusExtensions.Params {
+    public class OpenCasinoBonusParams {
+        public readonly string GameGuid;
+        public readonly string GameOwner;
+        public readonly TaskCompletionSource CompletionSource;
+
+        public OpenCasinoBonusParams(string gameGuid, string gameOwner, TaskCompletionSource completionSource) {
+            GameGuid = gameGuid;
+            GameOwner = gameOwner;
+            CompletionSource = completionSource;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.EventBusExtensions.Params {
+    public class OpenProgressMapParams {
+        public readonly int SkinId;
+        public readonly bool SuppressPopup;
+
+        public OpenProgressMapParams(int skinId, bool suppressPopup = false) {
+            SkinId = skinId;
+            SuppressPopup = suppressPopup;
+        }
+    }
+}

@@ -1,0 +1,5 @@
+namespace BRITEVEX.FtueReferralReward.API {
+    public static class FtueReferralRewardEventBusEvents {
+        public const string ShareReferralInvitationLink = "ShareReferralInvitationLink";
+    }
+}

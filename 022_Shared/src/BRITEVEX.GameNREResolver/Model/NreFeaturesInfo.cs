@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model
+{
+    public struct NreFeaturesInfo
+    {
+        public NreJackpot jackpot;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.LevelUp
+{
+    public enum LevelUpResult
+    {
+        Close,
+        CloseAndShare
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace BRITEVEX.Messaging.Fallback
+{
+    public interface IRestMessagesApi
+    {
+        Task<RestMessagesDto> GetRestMessages();
+    }
+}

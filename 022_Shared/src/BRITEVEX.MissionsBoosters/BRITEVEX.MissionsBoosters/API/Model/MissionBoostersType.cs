@@ -1,0 +1,8 @@
+namespace BRITEVEX.MissionsBoosters.API.Model
+{
+    public enum MissionBoostersType
+    {
+        Unknown,
+        ProgressionBooster
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.MyDailyTreat.API
+{
+    public class MyDailyTreatEventBus
+    {
+        public const string Topic = "BRITEVEX.MyDailyTreat";
+        public const string WaitUntilCalendarShown = "WaitUntilCalendarShown";
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.OctopusAds.Settings
+{
+    public interface IOctopusSettings
+    {
+        string AppId { get; }
+    }
+}

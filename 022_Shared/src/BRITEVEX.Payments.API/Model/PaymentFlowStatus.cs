@@ -1,0 +1,38 @@
+namespace BRITEVEX.Payments.API.Model
+{
+    /// <summary>
+    /// enum перечисления для статуса покупки
+    /// </summary>
+    public enum PaymentFlowStatus
+    {
+        /// <summary>
+        /// покупка завершена
+        /// </summary>
+        Completed,
+        
+        /// <summary>
+        /// покупка отменена пользователем 
+        /// </summary>
+        Canceled,
+        
+        /// <summary>
+        /// покупка провалена
+        /// </summary>
+        Failed,
+        
+        /// <summary>
+        /// покупки ограничены со стороны сервера
+        /// </summary>
+        RestrictedByServer,
+        
+        /// <summary>
+        /// покупки ограничеными со стороны клиента
+        /// </summary>
+        RestrictedByClient,
+        
+        /// <summary>
+        /// создания транзакции не удалось
+        /// </summary>
+        CreateTransactionFailed,
+    }
+}

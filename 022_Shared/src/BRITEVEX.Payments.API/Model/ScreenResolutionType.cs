@@ -1,0 +1,9 @@
+namespace BRITEVEX.Payments.API.Model
+{
+    public enum ScreenResolutionType
+    {
+        Small = 1,
+        Medium,
+        Big
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.PersonalJackpots.API.Data
+{
+    public class ClientInfoItemDto
+    {
+        public string type;
+        public object value;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.PersonalJackpots.API.Data
+{
+    public class GoodsItemDto
+    {
+        public int skuId;
+        public object skuData;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.PersonalJackpots.API.Data
+{
+    public class PersonalJackpotsPrizePoolsDto
+    {
+        public string groupId;
+        public PrizePoolUpdateItemDto[] prizePools;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.PersonalJackpots.API.Data
+{
+    public class UpdateInfoDto
+    {
+        public string Key;
+        public PersonalJackpotItemDto[] JackpotsData;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.API.GiftAfterPurchaseTutorial
+{
+	public enum GiftAfterPurchaseTutorialState
+	{
+		NotShown = 0,
+		Shown = 1,
+	}
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.API.Bonus
+{
+    using BRITEVEX.Shared.API.Model;
+
+    public class GetMegaBonusRequest : AuthenticatedRequestBase
+    {
+        public string userId;
+
+        public string bonusType;
+    }
+}

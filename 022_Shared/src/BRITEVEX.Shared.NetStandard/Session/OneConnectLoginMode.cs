@@ -1,0 +1,25 @@
+using SYDENOR.Common.Env;
+
+namespace BRITEVEX.Contracts.Session
+{
+    public class OneConnectLoginMode : LoginMode
+    {
+        internal OneConnectLoginMode(int id) : base(id, SocialPlatform.OneConnect)
+        {
+        }
+
+        public override bool SupportsEmailReminders => false;
+        public override bool SupportsCouponCollect => false;
+        public override bool AllowsLoginRemindersToOtherSocialNetworks => true;
+        public override bool SupportsFbConnect => true;
+        public override bool SupportsFriendGifts => false;
+        public override bool SupportsSendCoinsGift => false;
+        public override bool SupportsFriendInvites => false;
+        public override bool SupportsSharing => false;
+        public override bool SupportsTournamania => false;
+        public override bool HasSocialProfile => false;
+        public override bool SocialProfileCanChange => false;
+        public override bool RequiresPermissions => false;
+        public override bool HandlesDeeplinks => false;
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.API
+{
+    public enum AccountType
+    {
+        Facebook = 2,
+        Standalone = 5,
+        OneConnect = 8,
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.API.Bonus
+{
+    public enum BonusType
+    {
+        SpecialBonus,
+        MegaBonus,
+        RespinMegaBonus,
+        GoldenBonus,
+        LottoBonus,
+    }
+}

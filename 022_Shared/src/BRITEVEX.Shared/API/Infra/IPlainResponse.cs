@@ -1,0 +1,9 @@
+using BRITEVEX.Shared.API.Model;
+
+namespace BRITEVEX.Shared.API.Infra
+{
+    public interface IPlainResponse
+    {
+        ServiceMessage ServiceMessage { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.API.Model.Game
+{
+    public enum BonusCheat
+    {
+        None = 0,
+        WinBonusRound = 1,
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRITEVEX.Shared.API.Model.Gifts
+{
+    public enum CouponType
+    {
+        Coins = 1,
+        Spins5 = 2,
+        Spins10 = 3,
+        UserBonus = 4,
+    }
+}

@@ -1,0 +1,43 @@
+namespace BRITEVEX.Shared.API.Model.LuckySpin
+{
+    public enum UserBonusType
+    {
+        Undefined = 0,
+        FreeSpinsUserToUserCoupon = 1,
+        FreeSpinsSystemToUserCoupon = 2,
+        FreeCoinsUserToUserCoupon = 3,
+        FreeCoinsSystemToUserPromotionCoupon = 4,
+        FreeCoinsSystemToUserCompensationCoupon = 5,
+        FreeCionsGameLogicCoupon = 6,
+        LevelUpReward = 7,
+        SpecialBonus = 8,
+        MegaBonus = 9,
+        EngagementBarGift = 10,
+        TotalBarGift = 11,
+        GiftCardBonus= 12,
+        EngagementBarBonus = 13,
+        FirstLoginBonus = 14,
+        LucyBonus = 15,
+        FreeSpinsSystemToUserCompensationCoupon = 16,
+        ConnectToFbBonus = 17,
+        MegaBonusLikeBonus = 18,
+        InviteFriendsBonus = 19,
+        BadLuckBonus = 20,
+        BadLuckBonusRunOutOfCoins = 21,
+        ContestPrize = 22,
+        TutorialBonus = 23,
+        ManuallyAddedByAdminTool = 24,
+        GoldenSpin = 25,
+        BitCocktail = 26,
+        GiftOnLogin = 27,
+        RespinMegabonus = 28,
+        Promotional = 29,
+        Compensation = 30,
+        LucySurpriseBonus = 31,
+        LucyLottoBonus = 32,
+        MysteryGift = 33,
+        TrsMegaBonus = 34,
+        StampCardBonus = 35,
+        MgapBonus = 36
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.API.Model.PersonalOffers
+{
+    public enum CredentialType
+    {
+        Standalone = 0,
+        SocialNetwork = 3,
+    }
+}

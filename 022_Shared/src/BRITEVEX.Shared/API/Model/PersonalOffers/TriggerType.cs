@@ -1,0 +1,18 @@
+namespace BRITEVEX.Shared.API.Model.PersonalOffers
+{
+    public enum TriggerType
+    {
+        Unknown = -1,
+        UserClosePaymentPage = 1,
+        RunOutOfMoney,
+        UserLogin,
+        UserCloseLevelUpDialog,
+        TimeFromLogin,
+        RunOutOfCoins,
+        After5ThSpin,
+        SpecialBonus,
+        ReturnToLobby,
+        BeforeTournamentEnds,
+        BeforeLevelUp
+    }
+}

@@ -1,0 +1,9 @@
+using ApiCommunication.Network;
+
+namespace BRITEVEX.Shared.ApiCommunication
+{
+    public interface IHeaderParametersGuard
+    {
+        bool IsHeaderAllowed(RpcAddress rpcAddress);
+    }
+}

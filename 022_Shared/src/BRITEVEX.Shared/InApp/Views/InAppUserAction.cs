@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.InApp.Views
+{
+    public enum InAppUserAction
+    {
+        Close,
+        ExecuteAction
+    }
+}

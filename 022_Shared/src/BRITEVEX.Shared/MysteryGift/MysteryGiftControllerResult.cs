@@ -1,0 +1,10 @@
+namespace BRITEVEX.Shared.MysteryGift
+{
+    public enum MysteryGiftControllerResult
+    {
+        Collected,
+        AlreadyCollected,
+        Failed,
+        Canceled
+    }
+}

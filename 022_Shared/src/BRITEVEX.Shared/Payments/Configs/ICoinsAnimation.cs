@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.Payments.Controller
+{
+	public enum CoinsAnimType
+	{
+		Default,
+		Facelift
+	}
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.Payments.Service
+{
+    public enum AfterPurchaseBonusType
+    {
+        None,
+        DrinkOnUs,
+        LuckySpin
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.Payments.View
+{
+    public enum LobbyPopupViewType
+    {
+        Internal,
+        External
+    }
+}

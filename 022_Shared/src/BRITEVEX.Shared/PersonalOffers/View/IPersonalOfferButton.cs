@@ -1,0 +1,14 @@
+using System;
+
+namespace BRITEVEX.Shared.PersonalOffers.View
+{
+    public interface IPersonalOfferButton
+    {
+        event Action BuyPersonalOfferClick;
+        bool LuckySpinOffer { get; set; }
+
+        void UpdatePersonalOfferState(DateTime dateTime);
+
+        void HideButton();
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.PromoCode
+{
+    public enum PromoCodeState
+    {
+        Available,
+        Active
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.PromoCode
+{
+    public enum RewardType
+    {
+        Coins,
+        Piggy,
+        Gems
+    }
+}

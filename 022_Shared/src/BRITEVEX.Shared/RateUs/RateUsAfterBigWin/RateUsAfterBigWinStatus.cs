@@ -1,0 +1,12 @@
+namespace BRITEVEX.Shared.RateUs.RateUsAfterBigWin
+{
+    public enum RateUsAfterBigWinStatus
+    {
+        RateConfirmed,
+        RateDeclined,
+        SurveyConfirmed,
+        SurveyDeclined,
+        NotShown,
+        Closed
+    }
+}

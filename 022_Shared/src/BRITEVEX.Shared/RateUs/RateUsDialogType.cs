@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.RateUs
+{
+    public enum RateUsDialogType
+    {
+        MainScreen,
+        PositivateRateUs,
+        NegativeRateUs,
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Settings
+{
+    public interface IAppleSignInSettings
+    {
+        bool IsFeatureAvailable { get; }
+    }
+}

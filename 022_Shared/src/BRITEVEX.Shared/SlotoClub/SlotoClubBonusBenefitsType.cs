@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.SlotoClub
+{
+    public enum SlotoClubBonusBenefitsType
+    {
+        DoubleXp,
+        SpecialBonus,
+        CashBack,
+        SlotoCards,
+        ExclusivePaymentPage
+    }
+}

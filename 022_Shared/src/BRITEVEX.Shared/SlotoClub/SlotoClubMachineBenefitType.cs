@@ -1,0 +1,10 @@
+namespace BRITEVEX.Shared.SlotoClub
+{
+    public enum SlotoClubMachineBenefitType
+    {
+        GameMania,
+        ExclusiveGameGoldKnox,
+        ExclusiveGameSinfulWins,
+        LinkedJackpot
+    }
+}

@@ -1,0 +1,18 @@
+namespace BRITEVEX.Shared.SlotoClub
+{
+    public enum SlotoClubMessageType
+    {
+        Unknown,
+        GainedClubPoints,
+        GoalClubPoints,
+        EarnedCoins,
+        GainedClubPointsWithGoal,
+        GainedClubPointsWithEarnedCoins,
+        GainedRaffleClubPoints,
+        GainedClubPointsForSpins,
+        Achieved,
+        AchievedLastPass,
+        Expired,
+        ExpiredLastPass
+    }
+}

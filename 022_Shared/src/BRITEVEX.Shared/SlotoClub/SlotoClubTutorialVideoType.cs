@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.SlotoClub
+{
+    public enum SlotoClubTutorialVideoType
+    {
+        FirstTimeInClub,
+        WhatIsSlotoClub,
+        HowToGetInClub,
+        Passes,
+        Cashback
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Collectibles.UI.Card
+{
+    public interface IAskedCardView
+    {
+        void UpdateAskButton();
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Collectibles.UI.Card
+{
+    public interface IControlDataView<in TDataType>
+    {
+        void SetData(TDataType model, int tag);
+    }
+}

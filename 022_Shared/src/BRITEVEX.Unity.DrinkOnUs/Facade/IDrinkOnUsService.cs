@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+using BRITEVEX.UserBonuses.API.Model.UserBonuses;
+
+namespace BRITEVEX.Shared.DrinksOnUs.Facade
+{
+    public interface IDrinkOnUsService
+    {
+        Task<UserBonus> FetchBonusInfo(bool newDesignEnabled);
+        Task<CollectUserBonusResponse> Collect();
+    }
+}

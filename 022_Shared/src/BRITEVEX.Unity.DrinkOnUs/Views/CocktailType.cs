@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.DrinksOnUs
+{
+    public enum CocktailType
+    {
+        Won,
+        Lose
+    }
+}

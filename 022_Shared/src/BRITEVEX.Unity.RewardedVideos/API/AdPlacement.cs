@@ -1,0 +1,9 @@
+namespace BRITEVEX.RewardedVideos.API
+{
+    public enum AdPlacement
+    {
+        Unknown = 0,
+        GCP = 1,
+        SpecialBonus = 2,
+    }
+}

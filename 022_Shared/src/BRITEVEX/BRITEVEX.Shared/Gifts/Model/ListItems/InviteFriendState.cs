@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.Gifts.Model.ListItems
+{
+    public enum InviteFriendState
+    {
+        Initial,
+        Invited,
+        Declined,
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.InApp
+{
+    public interface IInAppUriResolver
+    {
+        bool IsSupported(string uri);
+        string Resolve(string uri);
+    }
+}

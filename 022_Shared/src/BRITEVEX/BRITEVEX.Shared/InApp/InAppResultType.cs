@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.InApp
+{
+    public enum InAppResultType
+    {
+        None,
+        CollectFreeSpins,
+        OpenTournamania
+    }
+}

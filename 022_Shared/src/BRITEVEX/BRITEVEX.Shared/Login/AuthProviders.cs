@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.Login
+{
+    public enum AuthProviders
+    {
+        LegacyAuth,
+        UserService
+    }
+}

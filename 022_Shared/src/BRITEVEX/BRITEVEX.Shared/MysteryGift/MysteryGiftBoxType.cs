@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.MysteryGift
+{
+    public enum MysteryGiftBoxType
+    {
+        Normal,
+        Jackpot,
+        Multiplier
+    }
+}

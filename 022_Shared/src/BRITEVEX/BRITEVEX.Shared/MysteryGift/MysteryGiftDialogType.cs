@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.MysteryGift
+{
+    public enum MysteryGiftDialogType
+    {
+        IntroScreen,
+        ResultScreen
+    }
+}

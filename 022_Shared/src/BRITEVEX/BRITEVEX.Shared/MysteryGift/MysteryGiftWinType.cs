@@ -1,0 +1,10 @@
+namespace BRITEVEX.Shared.MysteryGift
+{
+    public enum MysteryGiftWinType
+    {
+        Normal,
+        Multiplier,
+        Joker,
+        JokerMultiplier
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.Notifications
+{
+    public enum ShouldBeProcessedResult
+    {
+        None,
+        Yes,
+        No
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.Payments.Controller
+{
+    public enum BuyGoldenSpinType
+    {
+        None,
+        GoldenSpin
+    }
+}

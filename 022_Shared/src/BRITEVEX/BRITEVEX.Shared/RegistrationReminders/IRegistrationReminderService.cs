@@ -1,0 +1,11 @@
+using BRITEVEX.RegistrationReminders.API.Model;
+
+namespace BRITEVEX.Shared.RegistrationReminders
+{
+    public interface IRegistrationReminderService
+    {
+        bool WillDuplicateSharingReminder(RegistrationReminderTriggers triggers);
+        void UpdateTimeStamp();
+        bool Approve(RegistrationReminderTriggers trigger);
+    }
+}

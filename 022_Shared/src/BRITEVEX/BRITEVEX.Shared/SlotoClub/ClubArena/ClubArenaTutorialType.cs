@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.SlotoClub.ClubArena
+{
+    public enum ClubArenaTutorialType
+    {
+        LucyFirstVideo,
+        LucySecondVideo,
+        LucyThirdVideo,
+        LucyFourthVideo,
+        LucyWelcomeClubVideo
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRITEVEX.Shared.SlotoClub.ClubArena
+{
+    public enum SlotoClubArenaPage
+    {
+        Unknown,
+        Benefits,
+        LearnHow,
+        Rules
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.SlotoClub.ClubArena
+{
+    public enum SlotoClubArenaResult
+    {
+        Close,
+        Unknown        
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.SlotoClub.Model.Dto
+{
+    public interface ISlotoClubMessage
+    {
+        SlotoClubMessageType Type { get; }
+        SlotoClubProgressMessage Data { get; }
+    }
+}

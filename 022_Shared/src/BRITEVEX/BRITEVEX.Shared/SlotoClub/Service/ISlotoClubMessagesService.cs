@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.SlotoClub.Service
+{
+    public interface ISlotoClubMessagesService
+    {
+        void Initialize();
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.SocialNetwork
+{
+    public enum AcquireFrindPermissionResult
+    {
+        Cancel,
+        Accept,
+        Denied
+    }
+}

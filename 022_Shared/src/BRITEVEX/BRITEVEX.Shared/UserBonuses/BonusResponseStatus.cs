@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.UserBonuses
+{
+    public enum BonusResponseStatus
+    {        
+        Success,
+        Error,
+        AlreadyCollected
+    }
+}

@@ -1,0 +1,12 @@
+namespace BRITEVEX.Shared.UserMessages
+{
+    public enum ActionResultType
+    {
+        None,
+        CollectFreeSpins,
+        OpenTournamania,
+        OpenGame,
+        OpenClassicRoom,
+        CollectSecondCurrency
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.UserService.Model
+{
+    public enum OsFamily
+    {
+        Apple,
+        Android,
+        Windows
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.SlotoCardsV2.UnlockShinySets.Api.Model
+{
+	public enum UnlockShinySetsShowMode
+	{
+		Standalone,
+		AsPartOf
+	}
+}

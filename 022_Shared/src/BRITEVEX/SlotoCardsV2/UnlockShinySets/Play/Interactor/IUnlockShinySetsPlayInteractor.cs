@@ -1,0 +1,7 @@
+namespace BRITEVEX.SlotoCardsV2.UnlockShinySets.Play.Interactor
+{
+    public interface IUnlockShinySetsPlayInteractor
+    {
+        bool HasUnlockedShinySets();
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Social.User
+{
+	public interface IIdentifiedUser
+	{
+		string UserId { get; }
+	}
+}

@@ -1,0 +1,9 @@
+using SocialNetwork.Features;
+
+namespace BRITEVEX.Social.User
+{
+	public interface ISocialNetworkProfileMutator
+	{
+		void UpdateProfile(SocialNetworkUser networkProfile);
+	}
+}

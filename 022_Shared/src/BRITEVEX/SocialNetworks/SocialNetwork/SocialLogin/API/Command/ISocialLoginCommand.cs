@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace BRITEVEX.SocialLogin.API.Command
+{
+    public interface ISocialLoginCommand
+    {
+        Task Execute(SocialLoginParams param);
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.StampCards.Api
+{
+	public enum StampCardsProgressViewType
+	{
+		Regular,
+		Facelift
+	}
+}

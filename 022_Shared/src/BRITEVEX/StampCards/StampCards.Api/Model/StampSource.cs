@@ -1,0 +1,7 @@
+namespace BRITEVEX.StampCards.Api
+{
+	public static class StampSource
+	{
+		public const string Tutorial = "TUTORIAL";
+	}
+}

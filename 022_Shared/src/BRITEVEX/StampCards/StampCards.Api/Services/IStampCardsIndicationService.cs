@@ -1,0 +1,11 @@
+using System.Threading.Tasks;
+
+namespace BRITEVEX.StampCards.Api
+{
+    public interface IStampCardsIndicationService
+    {
+        Task UpdateExpirationTime();
+
+        bool IsIndicationEnabled { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.TextResources
+{
+	public interface ITranslator
+	{
+		string GetString(string key);
+	}
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Tournamania.API.Contest.Dto
+{
+    public enum ContestListType
+    {
+        HallOfFame,
+        Daily,
+        Weekly
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.TrophyMachine.API.Events
+{
+    public static class TrophyMachineEventBusTopics
+    {
+        public const string TrophyMachine = "SM.TrophyMachine";
+    }
+}

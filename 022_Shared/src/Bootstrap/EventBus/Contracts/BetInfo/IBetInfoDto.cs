@@ -1,0 +1,7 @@
+namespace BRITEVEX.EventBusExtensions.BetInfo
+{
+    public interface IBetInfoDto
+    {
+        double GetFullTotalBet();
+    }
+}

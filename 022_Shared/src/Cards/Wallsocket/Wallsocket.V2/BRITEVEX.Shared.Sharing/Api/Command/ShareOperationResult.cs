@@ -1,0 +1,11 @@
+namespace BRITEVEX.Sharing.API.Command
+{
+    public enum ShareOperationResult
+    {
+        Failed = 1,
+        Successful = 2,
+        Cancelled = 3,
+        Unavailable = 4,
+        Unsupported = 5
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Sharing.API.Event
+{
+    public static class SharingEventBusTopics
+    {
+        public const string Topic = "SM.Sharing";
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Sharing.API
+{
+    public interface ISharingAvailabilityProvider
+    {
+        bool IsSharingAvailable { get; }
+    }
+}

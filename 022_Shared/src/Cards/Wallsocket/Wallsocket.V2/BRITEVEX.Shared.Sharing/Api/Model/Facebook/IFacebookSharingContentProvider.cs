@@ -1,0 +1,7 @@
+namespace BRITEVEX.Sharing.API.Model.Facebook
+{
+    public interface IFacebookSharingContentProvider
+    {
+        FacebookSharing AsFacebookSharing();
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Sharing.API.Model.Social
+{
+    public interface ISocialSharingContentProvider
+    {
+        SocialSharing AsSocialSharing();
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.ShinyWand.View
+{
+    public enum ShinyWandResult
+    {
+        Nothing,
+        Close,
+        Accept
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.SlotoCardsBingo.API.Model
+{
+    public enum BingoCardStatus
+    {
+        Pending,
+        Collected
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.SlotoCardsV2.API.WildCard
+{
+    public enum WildCardPlayMode
+    {
+        PlaySpecified,
+        PlayFirstSuccessful,
+        PlayAll
+    }
+}

@@ -1,0 +1,6 @@
+namespace BRITEVEX.InGameNotifications.API.Model
+{
+	public class InGameNotificationAdditionalDataBase
+	{
+	}
+}

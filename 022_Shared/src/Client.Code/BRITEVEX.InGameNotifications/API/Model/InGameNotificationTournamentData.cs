@@ -1,0 +1,7 @@
+namespace BRITEVEX.InGameNotifications.API.Model
+{
+	public class InGameNotificationTournamentData : InGameNotificationAdditionalDataBase
+	{
+		public double TournamaniaWonAmount;
+	}
+}

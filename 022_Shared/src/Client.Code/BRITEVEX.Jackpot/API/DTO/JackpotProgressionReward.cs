@@ -1,0 +1,6 @@
+namespace BRITEVEX.Jackpot.API.Dto {
+  public class JackpotProgressionReward {
+    public long level;
+    public double reward;
+  }
+}

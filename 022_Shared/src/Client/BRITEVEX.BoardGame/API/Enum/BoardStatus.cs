@@ -1,0 +1,8 @@
+namespace BRITEVEX.BoardGame.API.Enum
+{
+    public enum BoardStatus
+    {
+        Nothing,
+        BossFight
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRITEVEX.BoardGame.API.Enum
+{
+    public enum ShieldStatus
+    {
+        Used,
+        Wasted,
+        NoShield,
+        Unknown
+    }
+}

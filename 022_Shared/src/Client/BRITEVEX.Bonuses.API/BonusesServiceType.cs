@@ -1,0 +1,8 @@
+namespace BRITEVEX.Bonuses.API
+{
+    public enum BonusesServiceType
+    {
+		Legacy = 0,
+		TimeBonuses = 1
+	}
+}

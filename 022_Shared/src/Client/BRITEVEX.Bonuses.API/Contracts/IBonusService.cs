@@ -1,0 +1,7 @@
+namespace BRITEVEX.Bonuses.API.Contracts
+{
+    public interface IBonusService
+    {
+        BonusesServiceType ServiceType { get; }
+    }
+}

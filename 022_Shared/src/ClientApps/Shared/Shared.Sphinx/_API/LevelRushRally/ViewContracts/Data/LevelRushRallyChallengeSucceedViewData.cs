@@ -1,0 +1,9 @@
+namespace BRITEVEX.LevelRushRally.API.ViewContracts.Data
+{
+    public class LevelRushRallyChallengeSucceedViewData
+    {
+        public LevelRushRallyChallengeSucceedViewData(ILevelRushRallyArenaMilestoneView milestoneView) => MilestoneView = milestoneView;
+        
+        public ILevelRushRallyArenaMilestoneView MilestoneView { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.CasinoBonusBL.API.Model
+{
+	public struct CasinoBonusBLRuleDtoModel
+	{
+		public string id;
+	}
+}

@@ -1,0 +1,12 @@
+namespace BRITEVEX.ChoosePromo.API
+{
+    public enum ChoosePromoResult
+    {
+        Closed,
+        Voted,
+        DefaultChoice,
+        WasNotShown,
+
+        Unknown
+    }
+}

@@ -1,0 +1,13 @@
+namespace BRITEVEX.ChoosePromo.API
+{
+    public enum ChoosePromoSourceTrigger
+    {
+	    Default,
+
+        Straight,
+
+        Banner,
+
+        Closed
+    }
+}

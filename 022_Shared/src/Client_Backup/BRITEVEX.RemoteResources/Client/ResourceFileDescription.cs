@@ -1,0 +1,8 @@
+namespace BRITEVEX.RemoteResourcesExtensions
+{
+	public class ResourceFileDescription
+	{
+		public string Version;
+		public string MinAppVersion;
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace SYDENOR.Common.Utils
+{
+	public static class RandomizationUtilities
+	{
+		public static int NextExceptOf(this Random random, int maxValue, int exceptValue)
+		{
+			if (maxValue <= 1)
+			{
+				throw new InvalidOperationException("Max value should be more than 1");
+			}
+			int num = random.Next(maxValue);
+			if (num != exceptValue)
+			{
+				return num;
+			}
+			return random.NextExceptOf(maxValue, exceptValue);
+		}
+	}
+}

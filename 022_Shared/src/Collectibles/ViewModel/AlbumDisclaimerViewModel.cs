@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.Collectibles.ViewModel
+{
+    /// <summary>
+    /// Заглушка для сета-дисклеймера.
+    /// </summary>
+    public class AlbumDisclaimerViewModel : SetViewModelBase
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace BRITEVEX.Shared.Collectibles.ViewModel
+{
+    public class SetViewModelBase
+    {
+    }
+}

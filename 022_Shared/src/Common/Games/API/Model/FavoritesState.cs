@@ -1,0 +1,7 @@
+namespace BRITEVEX.Games.API.Model
+{
+    public enum FavoritesState
+    {
+        Hidden, Add, Added, Removed
+    }
+}

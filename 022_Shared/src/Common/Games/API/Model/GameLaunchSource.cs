@@ -1,0 +1,33 @@
+namespace BRITEVEX.Games.API.Model
+{
+    public enum GameLaunchSource
+    {
+        LobbyDefaultRoom,
+        LobbyClassicsRoom,
+        LobbyFavoritesRoom,
+        FreeSpins,
+        Tournamania,
+        InGameTournamania,
+        MachineUnlocked,
+        InAppMessage,
+        LobbyBanner,
+        Adventures,
+        SlotoClubArena,
+        BottomPanelInApp,
+        HotToday,
+        DownloadAutolaunch,
+        OnboardingTutorial,
+        Heroes,
+        NewsFeed,
+        MfeSlot,
+        TrophiesRoom,
+        MachinePlaylist,
+        Wos,
+        Saga,
+        SocialLift,
+        Slot,
+        NoGame,
+        Gcp,
+        SlotoHeroes
+    }
+}

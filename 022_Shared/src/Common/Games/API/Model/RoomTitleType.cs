@@ -1,0 +1,10 @@
+namespace BRITEVEX.Games.API.Model
+{
+    public enum RoomTitleType
+    {
+        None,
+        Favorites,
+        SlotoClassic,
+        SlotoClub
+    }
+}

@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace BRITEVEX.Games.API.Service
+{
+    public interface IMachinesBadgesService
+    {
+        Task<List<System.Tuple<int, string>>> GetMachinesBadges();
+    }
+}

@@ -1,0 +1,40 @@
+namespace BRITEVEX.GiftCoupons.API.Model
+{
+    public enum CouponType
+    {
+        Unknown = 0,
+        UserToUserCoins = 1,
+        MysteryGift = 63,
+        SlotoCards = 65,
+        GiftAfterPurchaseOption1 = 64,
+        GiftAfterPurchaseOption2 = 66,
+        GiftAfterPurchaseOption3 = 67,
+        GiftAfterPurchaseOption4 = 68,
+        GiftAfterPurchaseOption5 = 69,
+        GiftAfterPurchaseOption6 = 70,
+        GiftAfterPurchaseOptionBells = 71,
+        GiftAfterPurchaseOptionLeaf = 72,
+        GiftAfterPurchaseOptionLucy = 73,
+        GiftAfterPurchaseOptionHeart = 74,
+        GiftAfterPurchaseOptionTurkey = 75,
+        GiftAfterPurchaseOptionHat = 76,
+        GiftAfterPurchaseOptionEgg = 77,
+        GiftAfterPurchaseOptionHappyNewYear = 78,
+        GiftAfterPurchaseOptionPumpkin = 79,
+        BreastCancerAwarenessType1 = 80,
+        BreastCancerAwarenessType2 = 81,
+        BreastCancerAwarenessType3 = 82,
+        BreastCancerAwarenessType4 = 83,
+        BreastCancerAwarenessType5 = 84,
+        BreastCancerAwarenessType6 = 85,
+        PiggyBirthdayType1 = 86,
+        PiggyBirthdayType2 = 87,
+        PiggyBirthdayType3 = 88,
+        PiggyBirthdayType4 = 89,
+        PiggyBirthdayType5 = 90,
+        PiggyBirthdayType6 = 91,
+        GiftCardType7 = 92,
+        GiftCardType8 = 93,
+        GiftCardMgap = 94
+    }
+}

@@ -1,0 +1,11 @@
+using DynamicConfig;
+
+namespace BRITEVEX.Shared.Raffles
+{
+    public class RafflesSettings
+    {
+        public RafflesSettings(IDynamicConfig dynamicConfig)
+        {
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Runtime.CompilerServices;
+using Evtero;
+
+namespace SYDENOR.Common.PerfomanceMonitor
+{
+	public class FpsMonitor
+	{
+		readonly DoubleTimingsCounter _doubleTimingsCounter;
+		TimeSpan _previousSpan;
+		private readonly Game _game;
+
+		public float CurrentFps { get; private set; }
+
+		public FpsMonitor(Game game)
+		{
+			_game = game;
+			_previousSpan = TimeSpan.Zero;
+			_doubleTimingsCounter = new DoubleTimingsCounter(60);
+			game.FramePulse.FramePulsate += Update;
+		}
+
+		private void CalcFps()
+		{
+			float val = _doubleTimingsCounter.Average;
+			float num = 1000f;
+			num /= val;
+			num = (float)Math.Round(num * 2f) / 2f;
+			CurrentFps = num;
+		}
+
+		private void Update(float frameTime)
+		{
+			TimeSpan totalTime = _game.TotalTime;
+			TimeSpan timeSpan = totalTime - _previousSpan;
+			_previousSpan = totalTime;
+			_doubleTimingsCounter.Push(timeSpan.TotalMilliseconds);
+			CalcFps();
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using SYDENOR.Common.Env;
+
+namespace BRITEVEX.Contracts.Session
+{
+    public interface IStartupSocialPlatformProvider
+    {
+        SocialPlatform StartupSocialPlatform { get; }
+    }
+}

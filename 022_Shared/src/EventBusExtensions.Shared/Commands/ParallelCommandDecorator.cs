@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using EventBus;
+using EventBus.Extensions.Commands;
+using EventBus.Extensions.RemoteApi;
+
+namespace BRITEVEX.EventBusExtensions.Commands
+{
+    public sealed class ParallelCommandDecorator : IEventBusCommand
+    {
+        private readonly ResponseWithTopic _responseWithTopic;
+        private readonly IEnumerable<IEventBusCommand> _busCommand;
+        private readonly IEventBusService _busService;
+
+        public bool RaiseEventOnComplete { get; set; }
+        
+        public object Result { get; set; }
+        
+        public string Id { get; set; }
+
+        public ParallelCommandDecorator(ResponseWithTopic responseWithTopic,
+            IEnumerable<IEventBusCommand> busCommand, IEventBusService busService)
+        {
+            _responseWithTopic = responseWithTopic;
+            _busCommand = busCommand;
+            _busService = busService;  
+        }
+        
+        public async Task Execute(object payLoad)
+        {
+            foreach (var eventBusCommand in _busCommand)
+            {
+                eventBusCommand.RaiseEventOnComplete = false;
+            }
+
+            await Task.WhenAll(_busCommand.Select(p => p.Execute(payLoad)));
+
+            var agregatedResult = new AgregatedResult(_busCommand.Select(p => p.Result));
+            Result = agregatedResult;
+            if (RaiseEventOnComplete)
+            {
+                _busService.Publish(_responseWithTopic.TopicResponseName,
+                    _responseWithTopic.ResponseEventName, 
+                    new GuidableObject<object>(agregatedResult, Id));   
+            }
+        }
+    }
+}

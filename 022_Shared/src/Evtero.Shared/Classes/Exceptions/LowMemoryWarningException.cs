@@ -1,0 +1,23 @@
+using System;
+using Core.Crashes;
+
+namespace SYDENOR.Common.Exceptions
+{
+    public class LowMemoryWarningException : AppStackTraceException
+    {
+        public LowMemoryWarningException(string message)
+            : base(message)
+        {
+        }
+
+        public LowMemoryWarningException(string message, Exception inner)
+            : base(message, null, Environment.StackTrace)
+        {
+        }
+
+        public LowMemoryWarningException(string message, Exception inner, string stackTrace)
+            : base(message, inner, stackTrace)
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace BRITEVEX.FeatureMachineCommon.Common.Service.Dto
+{
+    public class ReelStateDto
+    {
+        public List<IconDto> icons;
+    }
+}

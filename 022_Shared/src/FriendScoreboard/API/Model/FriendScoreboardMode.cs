@@ -1,0 +1,8 @@
+namespace BRITEVEX.FriendScoreboard.API.Model
+{
+    public enum FriendScoreboardMode
+    {
+        None,
+        Leaders
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.API.Model.PersonalOffers
+{
+    public class GetInitialDataResponse
+    {
+        public UserOffer[] userInitalData;
+    }
+}

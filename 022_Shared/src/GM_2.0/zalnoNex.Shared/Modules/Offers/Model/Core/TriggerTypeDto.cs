@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.API.Model.PersonalOffers
+{
+    public class TriggerTypeDto
+    {
+        public TriggerType triggerType;
+    }
+}

@@ -1,0 +1,73 @@
+using System;
+using BRITEVEX.Contracts.Arena;
+using Evtero.Reactions;
+
+namespace BRITEVEX.Games.API.Model
+{
+	public class GameIconViewModel : ArenaIconViewModel
+	{
+		public bool IsEmpty;
+		public bool IsDummy;
+
+		public bool IsFreeSpinsMode;
+		public bool IgnoreProgress;
+		public bool IsMainFeatured;
+		public bool IsTournamania;
+		public bool IsLinkedChain;
+		public bool IsLinkedJackpot;
+		public bool IsLastGameInArena;
+		public bool IsTrillionaire;
+		public string JackpotSubtype = "default";
+		public ArenaRoom ArenaRoom;
+		public bool IsNeedToShowDownloadSize;
+		public bool IsNeedToShowDownloadCancel;
+
+		public GameModel GameModel;
+		
+		public event Action<GameIconViewModel> Clicked = delegate { };
+		public event Action<GameModel> LongTap = delegate { };
+		public event Action<GameIconViewModel, bool> TooltipRequested = delegate { };
+		public event Action<bool, GameIconViewModel> DelayedHoverEvent = delegate { };
+		public event Action<GameIconViewModel> FavoritesButtonClicked = delegate { };
+
+		public void Click()
+		{
+			Clicked(this);
+		}
+
+		public void DoLongTap()
+		{
+			LongTap(GameModel);
+		}
+
+		public void DispatchDelayedHover(bool isHovered, GameIconViewModel gameModel)
+		{
+			DelayedHoverEvent(isHovered, gameModel);
+		}
+
+		public void DispatcFavoritesButtonClicked(GameIconViewModel gameModel)
+		{
+			FavoritesButtonClicked(gameModel);
+		}
+
+		public void ShowTooltip(bool isLevelMapSession)
+		{
+			TooltipRequested(this, isLevelMapSession);
+		}
+
+		public override string ToString()
+		{
+			if (GameModel != null) {
+				return GameModel.ToString();
+			}
+
+			return base.ToString();
+		}
+
+		public void ResetLinkedJackpot()
+		{
+			IsLinkedChain = false;
+			IsLinkedJackpot = false;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+namespace BRITEVEX.Bonuses.API.Models
+{
+    public class BonusInfoBase
+    {
+    }
+}

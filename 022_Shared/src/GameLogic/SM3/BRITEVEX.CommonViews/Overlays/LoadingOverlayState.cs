@@ -1,0 +1,8 @@
+namespace BRITEVEX.CommonViews.Overlays
+{
+    public enum LoadingOverlayState
+    {
+        Regular,
+        InnerCircle,
+    }
+}

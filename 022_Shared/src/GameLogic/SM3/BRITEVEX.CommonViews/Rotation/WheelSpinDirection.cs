@@ -1,0 +1,8 @@
+namespace BRITEVEX.CommonViews.Rotation
+{
+    public enum WheelSpinDirection
+    {
+        Clockwise,
+        CounterClockwise
+    }
+}

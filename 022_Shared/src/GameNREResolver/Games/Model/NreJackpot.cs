@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model
+{
+    public struct NreJackpot
+    {
+        public string tokenId;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model {
+    public enum BonusAction {
+        BonusGameStart = 0,
+        BonusGameChoose = 1,
+        CancelBonusRestore = 2,
+    }
+}

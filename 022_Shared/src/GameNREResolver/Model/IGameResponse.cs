@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model
+{
+    public interface IGameResponse
+    {
+        GameResponseDto GameResponseDto { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameSharing.API.Model
+{
+    public interface ISharingWithGameId
+    {
+        int GameId { set; }
+    }
+}

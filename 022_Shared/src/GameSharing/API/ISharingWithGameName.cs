@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameSharing.API.Model
+{
+    public interface ISharingWithGameName
+    {
+        string GameName { set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Gifts.API.Model
+{
+    public enum SendGiftsTrigger
+    {
+        CollectCoupon = 0,
+        BackToLobby = 1,
+        BigWin = 2
+    }
+}

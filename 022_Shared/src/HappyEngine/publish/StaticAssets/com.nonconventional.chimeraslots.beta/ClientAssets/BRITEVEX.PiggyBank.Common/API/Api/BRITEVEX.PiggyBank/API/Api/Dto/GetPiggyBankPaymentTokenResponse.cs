@@ -1,0 +1,7 @@
+namespace BRITEVEX.PiggyBank.API.Api.Dto
+{
+    public class GetPiggyBankPaymentTokenResponse
+    {
+        public string token;
+    }
+}

@@ -1,0 +1,12 @@
+namespace BRITEVEX.Profile.API.Events.Params
+{
+    public class ShortProfileGettingParams
+    {
+        public readonly string[] UserIds;
+
+        public ShortProfileGettingParams(string[] userIds)
+        {
+            UserIds = userIds;
+        }
+    }
+}

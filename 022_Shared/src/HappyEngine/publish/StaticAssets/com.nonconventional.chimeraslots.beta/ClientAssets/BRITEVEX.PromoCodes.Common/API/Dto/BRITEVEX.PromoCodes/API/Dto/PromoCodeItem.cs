@@ -1,0 +1,10 @@
+using System;
+
+namespace BRITEVEX.PromoCodes.API.Dto
+{
+    public class PromoCodeItem
+    {
+        public PromoCodeData promocode;
+        public String state;
+    }
+}

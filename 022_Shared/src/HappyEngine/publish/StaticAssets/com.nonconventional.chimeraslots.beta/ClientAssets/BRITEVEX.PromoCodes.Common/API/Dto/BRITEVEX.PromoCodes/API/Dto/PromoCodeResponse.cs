@@ -1,0 +1,7 @@
+namespace BRITEVEX.PromoCodes.API.Dto
+{
+    public class PromoCodeResponse
+    {
+        public PromoCodeItem[] promocodesInfo;
+    }
+}

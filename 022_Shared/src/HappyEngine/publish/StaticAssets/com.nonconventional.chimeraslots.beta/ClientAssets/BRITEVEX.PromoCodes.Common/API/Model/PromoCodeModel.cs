@@ -1,0 +1,44 @@
+using System;
+using SYDENOR.Common.Utils;
+using BRITEVEX.PromoCodes.API.Dto;
+
+namespace BRITEVEX.PromoCodes.API.Model
+{
+    public class PromoCodeModel
+    {
+        public static readonly PromoCodeModel Empty = new PromoCodeModel();
+
+        private const int PercentMultiplier = 100;
+
+        public readonly long Id;
+        public readonly double Multiplier;
+        public readonly string Title;
+        public readonly string Subtitle;
+        public readonly double FromCost;
+        public readonly double ToCost;
+        public readonly DateTime? ExpireDate;
+        public readonly PromoCodeState State;
+        public readonly string BackgroundUrl;
+        public readonly RewardType RewardType;
+
+        public PromoCodeModel(PromoCodeData promoCodeData, string title, DateTime? expiteDate,
+            PromoCodeState state)
+        {
+            Id = promoCodeData.promocodeId;
+            Multiplier = Math.Round(promoCodeData.multiplier * PercentMultiplier);
+            Title = title;
+            Subtitle = promoCodeData.subtitle;
+            State = state;
+            FromCost = promoCodeData.fromCost;
+            ToCost = promoCodeData.toCost;
+            ExpireDate = expiteDate;
+            BackgroundUrl = promoCodeData.backgroundMobileUrl;
+            RewardType = (RewardType) promoCodeData.rewardTypeId;
+        }
+
+        private PromoCodeModel()
+        {
+
+        }
+    }
+}

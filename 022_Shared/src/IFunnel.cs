@@ -1,0 +1,8 @@
+using BRITEVEX.FunnelService.Model;
+
+namespace BRITEVEX.FunnelService.Contracts
+{
+    public interface IFunnel {
+        FunnelInfo Complete();
+    }
+}

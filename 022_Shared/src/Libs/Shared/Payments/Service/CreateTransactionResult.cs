@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.Payments.Service
+{
+	public class CreateTransactionResult
+	{
+		public string TransactionId;
+		public string Error;
+	}
+}

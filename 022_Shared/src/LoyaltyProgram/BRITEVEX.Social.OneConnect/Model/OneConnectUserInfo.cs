@@ -1,0 +1,11 @@
+namespace BRITEVEX.Social.OneConnect.Model
+{
+    public class OneConnectUserInfo
+    {
+        public string Token;
+        
+        public OneConnectUserInfo() { }
+        
+        public OneConnectUserInfo(string token) => Token = token;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.SocialLogin.API.Event
+{
+    public class SocialLoginEventBusTopics
+    {
+        public const string Topic = "SM.SocialLogin";
+    }
+}

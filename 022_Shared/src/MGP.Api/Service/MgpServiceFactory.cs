@@ -1,0 +1,7 @@
+namespace BRITEVEX.Mgp.Api.Service
+{
+    public class MgpServiceFactory
+    {
+        public delegate IMgpService Factory();
+    }
+}

@@ -1,0 +1,13 @@
+namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
+{
+    public static class ApplicationStateHolder
+    {
+        public static ApplicationState ApplicationState;
+    }
+
+    public enum ApplicationState
+    {
+        Lobby,
+        Game,
+    }
+}

@@ -1,0 +1,13 @@
+namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
+{
+    public enum CrossoutPo
+    {
+        None = -1,
+        
+        Both,
+
+        FirstDynamicArea,
+
+        SecondDynamicArea,
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace BRITEVEX.Shared.Analytics
+{
+    public interface IPlatformEventStreaming
+    {
+        Task SendLimitAdTracking();
+    }
+}

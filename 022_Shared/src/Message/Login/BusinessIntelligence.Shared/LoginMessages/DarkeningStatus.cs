@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.LuckySpin.View
+{
+    public enum ButtonState
+    {
+        Buy,
+        SpinAgain,
+        Collect
+    }
+}

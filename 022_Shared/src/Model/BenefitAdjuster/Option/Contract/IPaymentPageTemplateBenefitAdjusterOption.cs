@@ -1,0 +1,9 @@
+namespace PaymentPageTemplate.Model.BenefitAdjuster.Option.Contract
+{
+	public interface IPaymentPageTemplateBenefitAdjusterOption
+	{
+		int MinKeyBenefits { get; }
+
+		int MaxKeyBenefits { get; }
+	}
+}

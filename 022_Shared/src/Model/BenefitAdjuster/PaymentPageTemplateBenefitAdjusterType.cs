@@ -1,0 +1,9 @@
+namespace PaymentPageTemplate.Model.BenefitAdjuster
+{
+	public enum PaymentPageTemplateBenefitAdjusterType
+	{
+		Unknown,
+		PaymentPageFacelift,
+		ExtraBenefitsBox
+	}
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.SlotoCards.API.Model
+{
+    public class CardTypeDto : InfoDtoBase
+    {
+        public string typeName;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.SlotoCards.API.Model
+{
+    public class PaymentBannerDto
+    {
+        public PaymentBannerInfoDto[] info;
+    }
+}

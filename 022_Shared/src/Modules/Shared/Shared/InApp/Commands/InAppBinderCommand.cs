@@ -1,0 +1,14 @@
+namespace BRITEVEX.Shared.InApp.Commands
+{
+    using EventBus;
+    using EventBusExtensions.Commands;
+
+    public class InAppBinderCommand : GenericCommandBinder
+    {
+        public InAppBinderCommand(IEventBusSubscriber subscriber)
+            : base(subscriber, "InApps")
+        {
+            Bind("HandleInAppAction").To<HandleInAppActionCommand>().Build();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Payments.Results
+{
+    public class BuyCoinsResult : BuyResultBase
+    {
+        public long PurchasedAmount;
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.Analytics
+{
+    public enum PurchaseSourceType
+    {
+        InApp,
+        NotEnoughCoinsDialog,
+        PersonalizedOffer,
+		DoubleXP,
+        BuyCoinsButton,
+    }
+}

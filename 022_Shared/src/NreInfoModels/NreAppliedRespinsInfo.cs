@@ -1,0 +1,8 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NreAppliedRespinsInfo
+    {
+        public int respinModeId;
+        public int respinCount;
+        public double initialRespinWinAmount;
+    }
+}

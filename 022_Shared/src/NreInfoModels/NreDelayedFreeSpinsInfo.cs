@@ -1,0 +1,8 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NreDelayedFreeSpinsInfo
+    {
+        public int freeSpinModeId;
+        public int freeSpinCount;
+        public double initialFreeSpinWinAmount;
+    }
+}

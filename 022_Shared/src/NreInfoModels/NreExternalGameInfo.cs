@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NreExternalGameInfo
+    {
+        public string gameUid;
+        public string gameType;
+    }
+}

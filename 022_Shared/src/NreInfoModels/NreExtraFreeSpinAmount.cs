@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NreExtraFreeSpinAmount
+    {
+        public int position;
+        public int value;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NreGoodsItem
+    {
+        public int skuId;
+        public object skuData;
+    }
+}

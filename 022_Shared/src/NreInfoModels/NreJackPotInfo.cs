@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NreJackPotInfo
+    {
+        public int position;
+        public double coins;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.GameNRE.Model {
+	 public class NreMoveIconInfo
+    {
+        public int fromPosition;
+        public int toPosition;
+        public int iconId;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NrePersonalJackpotWon
+    {
+        public string jackpotType;
+        public NreGoodsItem[] goods;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NrePrizePoolReset
+    {
+        public double from;
+        public double to;
+    }
+}

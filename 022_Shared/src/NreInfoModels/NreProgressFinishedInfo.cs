@@ -1,0 +1,8 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NreProgressFinishedInfo
+    {
+        public int progress;
+        public int progressSize;
+        public double prizePool;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NreProgressReset
+    {
+        public int progressResetFrom;
+        public int progressResetTo;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model {
+    public class NreRelatedFeature
+    {
+        public string featureType;
+        public int featureId;
+    }
+}

@@ -1,0 +1,6 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NreScatterBucksFeatureData
+    {
+        public NreScatterBucksReelInfos[] scatterBucksReelInfos;
+    }
+}

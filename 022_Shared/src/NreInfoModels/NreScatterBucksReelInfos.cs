@@ -1,0 +1,9 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NreScatterBucksReelInfos
+    {
+        public int iconId;
+        public double[] multipliers;
+        public int[] multipliersTypes;
+        public int reelId;
+    }
+}

@@ -1,0 +1,6 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NreScatterPrizeWinType
+    {
+        public int id;
+    }
+}

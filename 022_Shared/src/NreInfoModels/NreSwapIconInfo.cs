@@ -1,0 +1,9 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NreSwapIconInfo
+    {
+        public int fromPosition;
+        public int toPosition;
+        public int fromIcon;
+        public int toIcon;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NreTotalBets
+    {
+        public long[] availableTotalBets;
+        public bool higherMaxBet;
+    }
+}

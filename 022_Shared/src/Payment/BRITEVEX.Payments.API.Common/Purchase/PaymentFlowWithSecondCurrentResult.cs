@@ -1,0 +1,10 @@
+using BRITEVEX.Payments.API.Model.Result;
+
+namespace BRITEVEX.Payments.API.Model
+{
+    public class PaymentFlowWithSecondCurrentResult
+    {
+        public SecondCurrencySpendingResultType SpendingResultType;
+        public PaymentFlowResult CurrencyFlowResult;
+    }
+}

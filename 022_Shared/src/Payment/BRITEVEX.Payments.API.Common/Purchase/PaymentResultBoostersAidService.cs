@@ -1,0 +1,11 @@
+using InAppPurchases;
+using BRITEVEX.Payments.API.Model.TransactionStatus;
+
+namespace BRITEVEX.Payments.API.Model
+{
+    public class PaymentRecoverInfo
+    {
+        public IPayment<PaymentExtra> Payment;
+        public ITransactionStatusModel Status;
+    }
+}

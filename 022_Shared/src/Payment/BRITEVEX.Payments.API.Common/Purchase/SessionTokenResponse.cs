@@ -1,0 +1,7 @@
+namespace BRITEVEX.Payments.API.Model
+{
+    public class SessionTokenResponse
+    {
+        public string authToken;
+    }
+}

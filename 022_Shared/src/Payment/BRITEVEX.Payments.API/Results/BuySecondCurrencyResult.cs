@@ -1,0 +1,14 @@
+using BRITEVEX.Payments.API.Model.TransactionStatus;
+
+namespace BRITEVEX.Payments.API.Model.Result
+{
+    public class BuySecondCurrencyResult : BuyResultBase
+    {
+        public double PurchasedAmount;
+        public long PaymentAttributeId;
+        public int PaymentOptionId;
+        public TransactionAdditionalInfo AdditionalInfo;
+
+        public static readonly BuySecondCurrencyResult Empty = new BuySecondCurrencyResult();
+    }
+}

@@ -1,0 +1,7 @@
+namespace PaymentPageTemplate.API.View.Benefits
+{
+	public interface IPaymentPageTemplateBenefitsHolderViewFactory
+	{
+		IPaymentPageTemplateBenefitsHolderView Get();
+	}
+}

@@ -1,0 +1,10 @@
+namespace PaymentPageTemplate.API.Model.Benefits
+{
+    public class PaymentPageTemplateBenefitDataTwoHrPowerModel : PaymentPageTemplateBenefitDataModelBase
+    {
+        public static readonly PaymentPageTemplateBenefitDataTwoHrPowerModel Empty = new PaymentPageTemplateBenefitDataTwoHrPowerModel();
+        public PaymentPageTemplateBenefitDataTwoHrPowerModel()
+        {
+        }
+    }
+}

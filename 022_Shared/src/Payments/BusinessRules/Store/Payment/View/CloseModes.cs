@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.Payments.View
+{
+    public enum CloseModes
+    {
+        Completed,
+
+        CompletedCancelled,
+
+        Cancelled
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace BRITEVEX.Chips.Api.Model
+{
+    public class ChipsRawDataDto
+    {
+        public Dictionary<string, object> Data;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.ChoosePromo.API.Dto
+{
+    public class PollConfigDataDto
+    {
+        public string background;
+        public string triggerType;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.API.Model.Achievements
+{
+    public class AchievementsConditions
+    {
+        public long spinLimit;
+    }
+}

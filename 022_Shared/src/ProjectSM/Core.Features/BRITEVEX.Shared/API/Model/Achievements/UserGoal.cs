@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.API.Model.Achievements
+{
+    public class UserGoal
+    {
+        public double target;
+        public AchievementsConditions conditions;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.API.Model.Achievements
+{
+    public class UserState
+    {
+        public double progress;
+        public long eventsCount;
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRITEVEX.SlotoCards.API.Model
+{
+    public enum RewardSource
+    {
+        Unknown,
+        Collection,
+        Album,
+        Set
+    }
+}

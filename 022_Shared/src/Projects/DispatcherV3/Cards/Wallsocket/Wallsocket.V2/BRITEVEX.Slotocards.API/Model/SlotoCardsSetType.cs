@@ -1,0 +1,8 @@
+namespace BRITEVEX.SlotoCards.API.Model
+{
+    public enum SlotoCardsSetType
+    {
+        Regular,
+        Puzzle
+    }
+}

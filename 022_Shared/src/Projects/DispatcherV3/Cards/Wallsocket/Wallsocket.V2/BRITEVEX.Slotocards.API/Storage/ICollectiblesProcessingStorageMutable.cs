@@ -1,0 +1,9 @@
+using BRITEVEX.SlotoCards.API.Model;
+
+namespace BRITEVEX.SlotoCards.API.Storage
+{
+    public interface ICollectiblesProcessingStorageMutable : ICollectiblesProcessingStorage
+    {
+        void SetProcessingState(ReceivedCardsState state);
+    }
+}

@@ -1,0 +1,9 @@
+using SYDENOR.Common;
+
+namespace BRITEVEX.SlotoCards.API.Storage
+{
+    public interface IGalleryAlbumsStorage
+    {
+        IReadOnlyObservableCollection<int> Albums { get; }
+    }
+}

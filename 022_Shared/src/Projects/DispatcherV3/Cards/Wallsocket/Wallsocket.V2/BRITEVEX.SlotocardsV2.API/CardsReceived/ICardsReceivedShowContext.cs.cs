@@ -1,0 +1,7 @@
+namespace BRITEVEX.SlotoCardsV2.API.CardsReceived
+{
+    public interface ICardsReceivedShowContext
+    {
+        string Source { get; }
+    }
+}

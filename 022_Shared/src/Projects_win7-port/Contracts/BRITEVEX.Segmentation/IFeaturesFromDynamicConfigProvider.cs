@@ -1,0 +1,7 @@
+namespace BRITEVEX.Contracts.Segments
+{
+    public interface IFeaturesFromDynamicConfigProvider
+    {
+        bool IsFeatureEnabled(FeaturesFromDynamicConfig featuresFromDynamicConfig);
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.API.FbLongLiveToken
+{
+    public class GetFbLongLiveTokenResponse
+    {
+        public string longLivedToken;
+    }
+}

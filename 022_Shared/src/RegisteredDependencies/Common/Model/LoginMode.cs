@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.Common.Model
+{
+    public enum LoginMode
+    {
+        None,
+        
+        Standalone,
+
+        SocialNetwork
+    }
+}

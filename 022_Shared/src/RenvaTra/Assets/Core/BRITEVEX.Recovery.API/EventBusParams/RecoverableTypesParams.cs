@@ -1,0 +1,7 @@
+namespace BRITEVEX.Recovery.Api.EventBusParams
+{
+    public class RecoverableTypesParams
+    {
+        public string[] RecoverableTypes;
+    }
+}

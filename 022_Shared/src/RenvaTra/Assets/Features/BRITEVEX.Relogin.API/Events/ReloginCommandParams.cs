@@ -1,0 +1,7 @@
+namespace BRITEVEX.Relogin.API.Events
+{
+    public class ReloginCommandParams
+    {
+        public string Source;
+    }
+}

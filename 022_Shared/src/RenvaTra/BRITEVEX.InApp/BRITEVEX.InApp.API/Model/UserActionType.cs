@@ -1,0 +1,19 @@
+namespace BRITEVEX.InApp.API.Model
+{
+    public enum UserActionType
+    {
+        Close,
+        
+        Action,
+
+        ReadMore,
+
+        ShowLess,
+
+        CollectBonus,
+
+        PauseAutoScroll,
+
+        ResumeAutoScroll
+    }
+}

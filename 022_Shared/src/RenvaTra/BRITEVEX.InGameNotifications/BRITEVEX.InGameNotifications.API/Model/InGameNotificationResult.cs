@@ -1,0 +1,11 @@
+namespace BRITEVEX.InGameNotifications.API.Model
+{
+    public enum InGameNotificationResult
+    {
+        Nothing,
+
+        Shown,
+
+        ButtonClicked
+    }
+}

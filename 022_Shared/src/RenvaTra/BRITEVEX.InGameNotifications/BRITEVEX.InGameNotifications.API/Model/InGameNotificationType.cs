@@ -1,0 +1,23 @@
+namespace BRITEVEX.InGameNotifications.API.Model
+{
+    public enum InGameNotificationType
+    {
+        CollectiblesAceCard,
+
+        CollectiblesCardsReceived,
+
+        MachineUnlocked,
+
+        XOfAKind,
+
+        TournamentEnds,
+
+        AceFeaturedGame,
+
+        LevelUp,
+
+        SlotoClub,
+
+        SpecialIngredientsFeaturedGame
+    }
+}

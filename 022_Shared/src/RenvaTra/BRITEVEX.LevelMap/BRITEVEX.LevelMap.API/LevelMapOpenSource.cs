@@ -1,0 +1,15 @@
+namespace BRITEVEX.LevelMap.API
+{
+    public enum LevelMapOpenSource
+    {
+        Unknown,
+
+        LobbyIcon,
+        
+        Widget,
+
+        AchievedMilestone,
+        
+        Restoring
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.LevelMap.API.Provider
+{
+    public interface ILevelMapAvailabilityProvider
+    {
+        bool IsLevelMapAvailable { get; }
+        bool IsLevelMapSession { get; }
+    }
+}

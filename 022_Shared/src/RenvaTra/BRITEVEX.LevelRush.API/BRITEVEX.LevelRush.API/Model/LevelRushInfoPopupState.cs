@@ -1,0 +1,9 @@
+namespace BRITEVEX.LevelRush.API.Model
+{
+    public enum LevelRushInfoPopupState
+    {
+        Normal,
+
+        Tutorial
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.LevelRushRally.API.ViewContracts.Data
+{
+    public enum PodiumType
+    {
+        Regular,
+        Gold
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.Mgp.Api.Service
+{
+    public enum MgpServiceState
+    {
+        Disconnected,
+        Connecting,
+        Connected,
+        ConnectAttemptFailed,
+        Disconnecting
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.Jackpot.API.Model
+{
+    public enum EligibilityStatus
+    {
+        None,
+
+        Eligible,
+
+        NonEligible
+    }
+}

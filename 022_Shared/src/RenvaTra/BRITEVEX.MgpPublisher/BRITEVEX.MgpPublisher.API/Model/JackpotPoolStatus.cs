@@ -1,0 +1,9 @@
+namespace BRITEVEX.Jackpot.API.Model
+{
+    public enum JackpotPoolStatus
+    {
+        Active,
+
+        Closed
+    }
+}

@@ -1,0 +1,13 @@
+namespace BRITEVEX.Jackpot.API.Model
+{
+    public enum JackpotPoolType
+    {
+        Minor,
+
+        Major,
+
+        Grand,
+
+        Super
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Jackpot.API.Model
+{
+    public static class JackpotSubtypeConstants
+    {
+        public const string TrillionaireFeature = "TrillionaireFactory";
+    }
+}

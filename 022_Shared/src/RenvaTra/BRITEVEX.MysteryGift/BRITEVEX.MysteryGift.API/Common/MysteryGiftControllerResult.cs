@@ -1,0 +1,10 @@
+namespace BRITEVEX.MysteryGift.API
+{
+    public enum MysteryGiftControllerResult
+    {
+        Collected,
+        AlreadyCollected,
+        Failed,
+        Canceled
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace BRITEVEX.Orchestrator.Registration
+{
+    public interface IModuleStartable : IDisposable
+    {
+        void Start();
+    }
+}

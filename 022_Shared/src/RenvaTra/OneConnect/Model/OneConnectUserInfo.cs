@@ -1,0 +1,16 @@
+namespace BRITEVEX.Shared.OneConnect.Model
+{
+	public class OneConnectUserInfo
+	{
+		public string Token;
+
+		public OneConnectUserInfo()
+		{
+		}
+
+		public OneConnectUserInfo(string token)
+		{
+			Token = token;
+		}
+	}
+}

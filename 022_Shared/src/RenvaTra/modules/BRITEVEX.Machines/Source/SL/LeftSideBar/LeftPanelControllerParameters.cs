@@ -1,0 +1,14 @@
+namespace BRITEVEX.LeftSideBar
+{
+    public class LeftPanelControllerParameters
+    {
+        public readonly int GameId;
+        public readonly long ContestInfo;
+
+        public LeftPanelControllerParameters(int gameId, long contestId)
+        {
+            GameId = gameId;
+            ContestInfo = contestId;
+        }
+    }
+}

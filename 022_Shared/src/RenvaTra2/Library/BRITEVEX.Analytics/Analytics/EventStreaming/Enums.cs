@@ -1,0 +1,9 @@
+namespace BRITEVEX.Analytics.EventStreaming
+{
+    public enum ContentCompressionMode
+    {
+        None = 0,
+        Gzip = 1,
+        Deflate = 2
+    }
+}

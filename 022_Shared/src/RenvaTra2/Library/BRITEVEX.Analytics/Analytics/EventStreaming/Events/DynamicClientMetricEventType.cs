@@ -1,0 +1,9 @@
+namespace BRITEVEX.Analytics.EventStreaming.Events
+{
+    public enum DynamicClientMetricEventType
+    {
+        TIMER,
+        COUNTER,
+        ACCUMULATOR
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Analytics
+{
+    public enum GameType
+    {
+        Renvatra = 2,
+    }
+}

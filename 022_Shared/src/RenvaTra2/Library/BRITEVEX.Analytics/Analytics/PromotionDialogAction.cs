@@ -1,0 +1,8 @@
+namespace BRITEVEX.Analytics
+{
+    public enum PromotionDialogAction
+    {
+        GetItNow = 0,
+        BuyNow = 1
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRITEVEX.ArenaRewards.API.Model.Enums
+{
+    public enum ArenaRewardCollectStatus
+    {
+        AlreadyCollected,
+        Success,
+        Fail,
+        PartialCollect,
+    }
+}

@@ -1,0 +1,7 @@
+namespace SYDENOR.Common.View.CanvasFactory
+{
+    public interface ICanvasFactoryProvider
+    {
+        ICanvasFactory ResolveFactory(string id);
+    }
+}

@@ -1,0 +1,7 @@
+namespace SYDENOR.Common.View
+{
+    public interface IUIFactoryAware
+    {
+        IUIFactory UIFactory { get; }
+    }
+}

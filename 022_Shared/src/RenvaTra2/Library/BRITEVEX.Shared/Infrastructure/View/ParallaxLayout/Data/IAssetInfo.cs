@@ -1,0 +1,7 @@
+namespace SYDENOR.Common.View.ParallaxLayout.Data
+{
+    public interface IAssetInfo
+    {
+        string Name { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SYDENOR.Common.View.ParallaxLayout.Data
+{
+    public interface IImageUrlAssetInfo:IAssetInfo
+    {
+        string ImageUrl { get; }
+    }
+}

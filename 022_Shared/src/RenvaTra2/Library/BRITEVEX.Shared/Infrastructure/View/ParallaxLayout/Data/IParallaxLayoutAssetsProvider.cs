@@ -1,0 +1,7 @@
+namespace SYDENOR.Common.View.ParallaxLayout.Data
+{
+    public interface IParallaxLayoutAssetsProvider
+    {
+        IAssetInfo GetAsset(string assetName);
+    }
+}

@@ -1,0 +1,9 @@
+using Evtero.Sprite;
+
+namespace SYDENOR.Common.View.ParallaxLayout
+{
+    public interface IParallaxAssetProvider
+    {
+        SpriteFrameSheet GetSprite(string assetName);
+    }
+}

@@ -1,0 +1,7 @@
+namespace SYDENOR.Common.Utils
+{
+    public interface IRandomProvider
+    {
+        int GetInt(int minValue, int maxValue);
+    }
+}

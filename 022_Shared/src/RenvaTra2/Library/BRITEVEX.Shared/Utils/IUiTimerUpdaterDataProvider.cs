@@ -1,0 +1,9 @@
+using System;
+
+namespace SYDENOR.Common.Utils
+{
+    public interface IUiTimerUpdaterDataProvider
+    {
+        TimeSpan GetRemainingTime { get; }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Threading.Tasks;
+using SocialNetwork.Features;
+
+namespace BRITEVEX.Social.Friends
+{
+	public interface ISocialFriendsCache
+	{
+		SocialNetworkFriend GetFriendById(string friendId);
+		SocialNetworkFriend[] GetAllFriends();
+		Task UpdateFriendsCache();
+	}
+}

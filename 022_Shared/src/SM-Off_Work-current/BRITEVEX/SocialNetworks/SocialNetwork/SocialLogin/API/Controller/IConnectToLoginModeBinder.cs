@@ -1,0 +1,7 @@
+namespace BRITEVEX.SocialLogin.API.Controller
+{
+    public interface IConnectToLoginModeBinder
+    {
+        void Bind(LoginParams loginParams);
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.CommonViews.Popups.Social.Contracts
+{
+    public interface IConnectToLoginModeViewHolder
+    {
+        IConnectToLoginModeAware View { get; }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace BRITEVEX.CommonViews.Popups.Social.Contracts
+{
+    public interface IConnectToVkontakteAware : IConnectToLoginModeAware
+    {
+        event Action ConnectToVkontakte;
+    }
+}

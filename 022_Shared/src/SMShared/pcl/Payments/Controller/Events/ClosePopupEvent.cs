@@ -1,0 +1,8 @@
+using SYDENOR.Common.Controllers.Infra.Events;
+
+namespace BRITEVEX.Shared.Payments.Controller.Events
+{
+    public class ClosePopupEvent : IEvent
+    {
+    }
+}

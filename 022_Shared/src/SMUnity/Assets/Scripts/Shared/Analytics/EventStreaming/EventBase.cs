@@ -1,0 +1,14 @@
+using EventStreaming;
+
+namespace BRITEVEX.Shared.Analytics.EventStreaming
+{
+    public abstract class EventBase : ESEventBase
+    {
+        public readonly string msg_short;
+
+        protected EventBase(string eventType) : base(eventType)
+        {
+            msg_short = eventType;
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using BRITEVEX.Shared.Analytics.EventStreaming;
+
+namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
+{
+    public class ConnectionLostPopupEvent : EventBase
+    {
+        public ConnectionLostPopupEvent() : base("CONNECTION_LOST_POPUP")
+        {
+        }
+    }
+}

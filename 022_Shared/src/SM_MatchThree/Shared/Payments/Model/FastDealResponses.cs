@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+
+namespace BRITEVEX.Shared.Payments.Model
+{
+    public class GetPaymentPageResponse<T>
+    {
+        public int? userTier;
+        public int paymentPageType;
+        public PaymentPage<T> paymentPage;
+        public string paymentPageHash;
+    }
+
+    public class PaymentPage<T>
+    {
+        public int pageId;
+        public DialogConfiguration dialogConfiguration;
+        public LocalizedImagesUrls localizedImagesUrls;
+        public long statusChangeTS;
+        public string status;
+        public List<Option<T>> options;
+
+        public string GetBackgroundUrl()
+        {
+            if (localizedImagesUrls == null) return string.Empty;
+            return localizedImagesUrls.backgroundUrl ?? string.Empty;
+        }
+
+        public string GetBuyButtonUrl()
+        {
+            if (localizedImagesUrls == null) return string.Empty;
+            return localizedImagesUrls.buyButtonUrl ?? string.Empty;
+        }
+    }
+
+    public class DialogConfiguration
+    {
+        public object imageUrl;
+        public object title;
+        public object description;
+    }
+
+    public class LocalizedImagesUrls
+    {
+        public string buyButtonUrl;
+        public string tierIconUrl;
+        public string closeButtonUrl;
+        public string radioButtonUrl;
+        public string quickBuyBackgroundUrl;
+        public string backgroundUrl;
+        public string boosterBoxUrl;
+        public string size;
+
+    }
+
+    public class SkuData<T>
+    {
+        public int id;
+        public string name;
+        public T data;
+        public string pageType;
+    }
+
+    public class Option<T>
+    {
+        public int optionId;
+        public double discountPercentage;
+        public int basicCoins;
+        public int quantity;
+        public double cost;
+        public string mobileProductName;
+        public int srPoints;
+        public double totalRewards;
+        public SkuData<T> skuData;
+        public bool defaultOption;
+    }
+
+    public class GameData
+    {
+        public int gameId;
+        public int gameSubId;
+    }
+
+    public class BoostersData
+    {
+        public double duration;
+        public double multiplier;
+        public int levelLastDigit;
+    }
+}

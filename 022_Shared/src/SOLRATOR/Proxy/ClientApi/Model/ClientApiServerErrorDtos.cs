@@ -1,0 +1,16 @@
+using System;
+
+namespace BRITEVEX.Shared.API.Model
+{
+
+public class ClientApiServerErrorResponseDto
+{
+
+    public Int64 code;
+
+    public Int64 resultCode;
+
+}
+
+
+}

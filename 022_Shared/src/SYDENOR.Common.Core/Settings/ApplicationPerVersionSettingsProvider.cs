@@ -1,0 +1,11 @@
+using Core.Settings;
+
+namespace SYDENOR.Common.Settings
+{
+    public class ApplicationPerVersionSettingsProvider : PropertyProvider
+    {
+        public ApplicationPerVersionSettingsProvider(IKeyValueStorage storage) : base(storage)
+        {
+        }
+    }
+}

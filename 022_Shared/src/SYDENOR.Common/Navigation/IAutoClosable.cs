@@ -1,0 +1,7 @@
+namespace SYDENOR.Common.Navigation
+{
+    public interface IAutoClosable
+    {
+        void AutoClose();
+    }
+}

@@ -1,0 +1,7 @@
+namespace SYDENOR.Common.Network
+{
+    public interface IWebLoaderSettings
+    {
+        int ParallelDownloadsAmount { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SYDENOR.Common.Screen
+{
+    public interface IScreenSettings
+    {
+        AspectRatio AspectRatio { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace SYDENOR.Common.Screen.Notch
+{
+    public interface IScreenNotch
+    {
+        bool IsNotchEnabled();
+        int GetNotchLeftWidth();
+    }
+}

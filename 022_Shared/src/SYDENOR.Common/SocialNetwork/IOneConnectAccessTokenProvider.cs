@@ -1,0 +1,7 @@
+namespace SYDENOR.Common.SocialNetwork
+{
+    public interface IOneConnectAccessTokenProvider
+    {
+        string AccessToken { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace SYDENOR.Common.SocialNetwork
+{
+	public interface ISocialMessage
+	{
+		string Title { get; }
+		string Message { get; }
+	}
+}

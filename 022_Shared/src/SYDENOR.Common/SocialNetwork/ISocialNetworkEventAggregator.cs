@@ -1,0 +1,10 @@
+using Core.Events;
+
+namespace SYDENOR.Common.SocialNetwork
+{
+    public interface ISocialNetworkEventAggregator
+    {
+        EventSource UserChanged { get; }
+        EventSource UserUnauthorized { get; }
+    }
+}

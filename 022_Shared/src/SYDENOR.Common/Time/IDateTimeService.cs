@@ -1,0 +1,12 @@
+using System;
+
+namespace SYDENOR.Common.Time
+{
+    public interface IDateTimeService
+    {
+        DateTime UtcNow();
+
+        DateTime MaxValue { get; }
+
+    }
+}

@@ -1,0 +1,4 @@
+namespace SYDENOR.Common.TinyTween
+{
+	public delegate float ScaleFunc(float progress);
+}

@@ -1,0 +1,8 @@
+namespace SYDENOR.Common.TinyTween
+{
+	public enum StopBehavior
+	{
+		AsIs,
+		ForceComplete
+	}
+}

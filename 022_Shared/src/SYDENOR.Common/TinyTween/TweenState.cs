@@ -1,0 +1,9 @@
+namespace SYDENOR.Common.TinyTween
+{
+	public enum TweenState
+	{
+		Running,
+		Paused,
+		Stopped
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace SYDENOR.Common.ToastNotifications
+{
+    public interface INotification
+    {
+        Notification Type { get; }
+    }
+}

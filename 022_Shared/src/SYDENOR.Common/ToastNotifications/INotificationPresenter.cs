@@ -1,0 +1,14 @@
+using System;
+
+namespace SYDENOR.Common.ToastNotifications
+{
+    public interface INotificationPresenter
+    {
+        event Action<INotificationPresenter> NotificationShown;
+        Notification Type { get; }
+        void Show(INotification notification);
+        void Hide();
+
+        INotification GetNotification { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace SYDENOR.Common.ToastNotifications
+{
+    public enum Notification
+    {
+        Unknown,
+        Jackpot
+    }
+}

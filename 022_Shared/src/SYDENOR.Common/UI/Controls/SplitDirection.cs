@@ -1,0 +1,8 @@
+namespace SYDENOR.Common.UI.Controls
+{
+    public enum SplitDirection
+    {
+        Horizontal,
+        Vertical
+    }
+}

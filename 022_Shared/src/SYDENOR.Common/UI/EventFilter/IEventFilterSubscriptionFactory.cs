@@ -1,0 +1,7 @@
+namespace SYDENOR.Common.UI.EventFilter
+{
+    public interface IEventFilterSubscriptionFactory
+    {
+        IEventFilterSubscriber Create();
+    }
+}

@@ -1,0 +1,8 @@
+namespace SYDENOR.Common.Utils
+{
+    public enum CountDownMode
+    {
+        Immidiately,
+        Manualy
+    }
+}

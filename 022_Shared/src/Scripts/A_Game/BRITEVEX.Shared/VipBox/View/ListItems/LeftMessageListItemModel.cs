@@ -1,0 +1,5 @@
+namespace BRITEVEX.Shared.VipBox.View.ListItems
+{
+    public class LeftMessageListItemModel : MessageListItemModel
+    {}
+}

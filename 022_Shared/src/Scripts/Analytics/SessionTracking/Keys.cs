@@ -1,0 +1,24 @@
+using System.Diagnostics.CodeAnalysis;
+using JetBrains.Annotations;
+
+namespace BRITEVEX.Analytics.SessionTracking
+{
+    [ExcludeFromCodeCoverage]
+    [UsedImplicitly]
+    public class Keys
+    {
+        public const string SessionTrackingKey = "SessionTracking";
+
+        public const string ChKey = "ch";
+        public const string SrcKey = "src";
+        public const string CmpKey = "cmp";
+        public const string AfpKey = "afp";
+        public const string CrtKey = "crt";
+        public const string P1Key = "p1";
+        public const string P2Key = "p2";
+        public const string P3Key = "p3";
+
+        public const string Link = "link";
+        public const string LinkType = "linkType";
+    }
+}

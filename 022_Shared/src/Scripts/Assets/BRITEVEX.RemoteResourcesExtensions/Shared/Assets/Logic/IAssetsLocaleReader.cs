@@ -1,0 +1,7 @@
+namespace BRITEVEX.RemoteResourcesExtensions.Assets.Logic
+{
+    public interface IAssetsLocaleReader
+    {
+        string AssetsLocale { get; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.RemoteResourcesExtensions.Assets.Model
+{
+    public enum PackageImportance
+    {
+        Embedded,
+        BeforeLogin,
+        BeforeArena,
+        External,
+        OnDemand
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Panels.UI
+{
+    public interface ICoinsAnimationScene
+    {
+        void SetCoins(double coins);
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.PidInfo
+{
+    public interface IPidInfoProvider
+    {
+        PidInfo GetPidInfo();
+    }
+}

@@ -1,0 +1,12 @@
+namespace BRITEVEX.Shared.SlotoClub.Command
+{
+    public enum SlotoClubPopupResult
+    {
+        Unknown,
+        Close,
+        CloseAndContinuePlay,
+        CloseAndCollectAndContinuePlay,
+        CloseAndShowSlotoClubLobby,
+        CloseAndShowRegularLobby
+    }
+}

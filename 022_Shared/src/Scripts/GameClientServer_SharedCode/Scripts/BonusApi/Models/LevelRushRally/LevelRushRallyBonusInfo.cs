@@ -1,0 +1,7 @@
+namespace BRITEVEX.Bonuses.API.Models.LevelRushRally
+{
+    public class LevelRushRallyBonusInfo : BonusInfoBase
+    {
+        public string levelRushRallyChallengeId;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Bonuses.API.Models.LuckySpin
+{
+    public class GetBonusValuesResponse
+    {
+        public long bonusId;
+        public double[] bonusValues;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Bonuses.API.Models.MiniGame
+{
+    public class MiniGameDataInfo
+    {
+        public int templateId;
+        public string gameType;
+    }
+}

@@ -1,0 +1,6 @@
+namespace BRITEVEX.Bonuses.API.Models.SlotoCards
+{
+    public class SlotoCardsAlbumCompletionBonus : SlotoCardsCompletionBonus
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using BRITEVEX.Promotions.Repository;
+
+namespace BRITEVEX.Promotions.Contracts
+{
+    public interface IPromotionProvider
+    {
+        PromotionsRepository Promotions { get; }
+
+        void UpdateState(PromotionsRepository promotions);
+    }
+}

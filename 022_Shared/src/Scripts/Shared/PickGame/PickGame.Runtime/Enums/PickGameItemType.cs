@@ -1,0 +1,17 @@
+namespace BRITEVEX.PickGame.API.Enum
+{
+    public enum PickGameItemType
+    {
+        Unknown,
+        Empty,
+        SmallPrize,
+        GrandPrize,
+        Available,
+        Gems,
+        SlotoCards,
+        Milestone,
+        MilestoneUpgrade,
+        LastPrize,
+        JackpotSymbol
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.PickGame.API.Enum
+{
+    public enum PickGameType
+    {
+        Unknown,
+        BlastGame,
+        DoorsGame
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRITEVEX.PickGame.API.Enum
+{
+    public enum PickItemOutcome
+    {
+        Unknown,
+        SessionCompleted,
+        SessionContinued,
+        BoardCompleted
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.PickGame.API.Enum
+{
+    public enum ProgressStatus
+    {
+        Unknown,
+        Started,
+        Completed
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.PiggyBank.API.Model
+{
+    public enum PiggyType
+    {
+        Main, 
+        Pinata
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.PlayerProfile.API.Events
+{
+    public static class PlayerProfileEventBusTopics
+    {
+        public const string PlayerProfile = "SM.PlayerProfile";
+    }
+}

@@ -1,0 +1,12 @@
+namespace BRITEVEX.PlayerProfile.API
+{
+    public enum PlayerProfileButtonActionType
+    {
+        ConnectToFacebook,
+        ShowInnerCircleBenefits,
+        ContactSupport,
+        Notifications,
+        ShowTrs,
+        ShowClanAction,
+    }
+}

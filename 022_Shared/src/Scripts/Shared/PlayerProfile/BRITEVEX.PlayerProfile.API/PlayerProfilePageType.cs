@@ -1,0 +1,10 @@
+namespace BRITEVEX.PlayerProfile.API
+{
+    public enum PlayerProfilePageType
+    {
+        Home = 0,
+        Stash = 1,
+        Inbox = 2,
+        Trophies = 3,
+    }
+}

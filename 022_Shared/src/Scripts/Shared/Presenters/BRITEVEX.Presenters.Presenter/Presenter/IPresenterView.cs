@@ -1,0 +1,9 @@
+using System;
+
+namespace BRITEVEX.Presenters.Presenter
+{
+    public interface IPresenterView
+    {
+        event Action Disposing;
+    }
+}

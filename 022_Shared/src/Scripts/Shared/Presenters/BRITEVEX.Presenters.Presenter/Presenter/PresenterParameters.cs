@@ -1,0 +1,7 @@
+namespace BRITEVEX.Presenters.Presenter
+{
+    public struct PresenterParameters
+    {
+        public IPresenterView View;
+    }
+}

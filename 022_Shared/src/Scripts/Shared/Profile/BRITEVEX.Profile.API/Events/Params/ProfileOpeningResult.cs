@@ -1,0 +1,11 @@
+namespace BRITEVEX.Profile.API.Events.Params
+{
+    public enum ProfileOpeningResult
+    {
+        Unknown,
+        Open,
+        NotOpen,
+        Closed,
+        Error
+    }
+}

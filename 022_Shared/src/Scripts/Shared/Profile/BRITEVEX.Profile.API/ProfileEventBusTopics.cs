@@ -1,0 +1,7 @@
+namespace BRITEVEX.Profile.API.Events
+{
+    public static class ProfileEventBusTopics
+    {
+        public const string Profile = "SM.Profile";
+    }
+}

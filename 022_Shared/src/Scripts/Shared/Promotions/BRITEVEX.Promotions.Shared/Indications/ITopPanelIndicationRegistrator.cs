@@ -1,0 +1,7 @@
+namespace BRITEVEX.Promotions.Indications
+{
+    public interface ITopPanelIndicationRegistrator
+    {
+        void Register(ITopPanelIndicationSelector selector);
+    }
+}

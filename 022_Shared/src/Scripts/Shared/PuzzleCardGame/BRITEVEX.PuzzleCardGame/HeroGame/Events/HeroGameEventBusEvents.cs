@@ -1,0 +1,7 @@
+namespace BRITEVEX.PuzzleCardGame.API.HeroGame.Events
+{
+    public static class HeroGameEventBusEvents
+    {
+        public const string HeroGameRestore = "HeroGameRestore";
+    }
+}

@@ -1,0 +1,11 @@
+namespace SYDENOR.Common.Env
+{
+    public class StoreReviewRequestorStub : IStoreReviewRequestor
+    {
+        public bool IsAvailable => false;
+
+        public void RequestReview()
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using SYDENOR.Common.Model;
+
+namespace BRITEVEX.Shared.API.UserInfo.Level
+{
+    public class UserProgressDto
+    {
+        public int percent;
+        public string xpLeft;
+    }
+
+    public class UserLevelRewardDto
+    {
+        public SkuId skuId;
+        public UserBonuses.API.Model.Dto.UserBonusSkuDataDto skuData;
+    }
+}

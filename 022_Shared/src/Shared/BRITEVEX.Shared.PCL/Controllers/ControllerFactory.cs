@@ -1,0 +1,27 @@
+using Autofac;
+using SYDENOR.Common.Controllers;
+using SYDENOR.Common.Controllers.Infra;
+using BRITEVEX.Shared.Logging;
+using XLog;
+
+namespace BRITEVEX.Shared
+{
+    public class ControllerFactory : IControllerFactory
+    {
+        private static readonly Logger Log = LogManager.Default.GetLogger("ControllerFactory", null);
+        private readonly ILifetimeScope _scope;
+
+        public ControllerFactory(ILifetimeScope scope)
+        {
+            _scope = scope;
+        }
+
+        public ControllerBuilder<T> CreateEx<T>(ILifetimeScope scope = null) where T : ControllerBase
+        {
+            scope = scope ?? _scope;
+            Log.Debug(LogCategory.Core | LogCategory.Create, string.Format("Creating '{0}' in '{1}' scope", typeof (T).Name, scope.Tag));
+            var controller = scope.Resolve<T>();
+            return new ControllerBuilder<T>(controller);
+        }  
+    }
+}

@@ -1,0 +1,30 @@
+using BRITEVEX.Shared.API.Infra;
+using BRITEVEX.Shared.BlockingScreenContainer.UI;
+using BRITEVEX.Shared.Consts;
+
+namespace BRITEVEX.Shared.API.Model.Gifts
+{
+    public class CouponLight
+    {
+        public long couponId;
+        public string couponToken;
+    }
+
+    public class Coupon
+    {
+        public long couponId;
+        public string couponToken;
+        public int giftTypeId;
+        public string giftTypeValue;
+        public string senderSnId;
+        public int isUserToUser;
+        public int isGiftBackAllowed;
+        public int status;
+        public long createdTs;
+        public long statusChangeTs;
+        public int createdDay;
+        public string senderFirstName;
+        public string senderLastName;
+        public int errorCode;
+    }
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using BRITEVEX.Shared.API.Infra;
+
+namespace BRITEVEX.Shared.API.Model.Payments
+{
+    public class GetBoostersRequest : AuthenticatedRequestBase
+    {
+        public string skuIds;
+    }
+
+    public class BoostersDto : Dictionary<string, BoosterInfo>, IPlainResponse
+    {
+        public ServiceMessage ServiceMessage
+        {
+            get { return null; }
+        }
+    }
+
+    public class BoosterInfo
+    {
+        public Boosters.Models.BoosterTypes skuId;
+        public AdditionalData additionalData;
+        public int errorCode;
+    }
+
+    public class AdditionalData
+    {
+        public double multiplier;
+        public long timeToFinish;
+        public int levelLastDigit;
+    }
+}

@@ -1,0 +1,35 @@
+namespace BRITEVEX.Shared.API
+{
+    public class UserMessage
+    {
+        public long message_id;
+        public int message_priority;
+        public string message_url;
+
+        public string act_data;
+
+        public enum Action
+        {
+            None = 1,
+            OpenBuyCoins = 4,
+            OpenGifts = 6,
+            CollectCoupon = 2,
+            OpenLink = 3,
+            InviteFriends = 7,
+            OpenMachine = 10,
+            OpenTournaments = 14,
+            Boosters = 16
+        }
+        public Action message_act_id;
+
+        public enum Type
+        {
+            Notification = 1,
+            Promotional = 2,
+            Forced = 3
+        }
+        public Type message_type_id;
+
+        public long created_ts;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Benefits
+{
+    public interface IBenefitContainer
+    {
+        void ApplyBenefits(BenefitType[] benefits);
+    }
+}

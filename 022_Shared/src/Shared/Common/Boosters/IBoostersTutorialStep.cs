@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace BRITEVEX.Shared.Boosters
+{
+    public interface IBoostersTutorialStep
+    {
+        Task Show { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRITEVEX.Shared.Boosters.Models
+{
+    public enum BoosterTutorialStates
+    {
+        NotShown,
+        FirstStepShown,
+        SecondStepShown,
+        Shown,
+    }
+}

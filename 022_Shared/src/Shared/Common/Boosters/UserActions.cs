@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.Boosters
+{
+    internal enum UserActions
+    {
+        Cancelled,
+        ClickOpenPaymentPage,
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.Common.Views
+{
+    public enum YesNoPopupResult
+    {
+        Yes,
+
+        No,        
+    }
+}

@@ -1,0 +1,5 @@
+namespace BRITEVEX.FeatureMachineCommon.Common.Utils {
+    public interface IDynamicTextSelector {
+        string Resolve(double value);
+    }
+}

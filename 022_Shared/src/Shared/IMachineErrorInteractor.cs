@@ -1,0 +1,5 @@
+namespace BRITEVEX.FeatureMachineCommon.ErrorHandling {
+    public interface IMachineErrorInteractor {
+        void RunRecoveryLogic();
+    }
+}

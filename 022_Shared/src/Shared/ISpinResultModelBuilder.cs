@@ -1,0 +1,8 @@
+using BRITEVEX.FeatureMachineCommon.Common.Model.Models;
+using BRITEVEX.FeatureMachineCommon.Common.Service.Dto;
+
+namespace BRITEVEX.FeatureMachineCommon.Common.Model.ModelBuilders {
+    public interface ISpinResultModelBuilder {
+        SpinResultModel Build(SpinResultDto spinResultDto);
+    }
+}

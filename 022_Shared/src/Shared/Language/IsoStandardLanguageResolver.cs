@@ -1,0 +1,15 @@
+using BRITEVEX.Contracts.Language;
+using BRITEVEX.Contracts.Settings;
+
+namespace BRITEVEX.Shared.Language
+{
+    public class IsoStandardLanguageResolver : IIsoStandardLanguageResolver
+    {
+        public IsoStandardLanguageResolver(IGlobalAppParams globalAppParams)
+        {
+            Language = globalAppParams.MainLanguage;
+        }
+
+        public string Language { get; }
+    }
+}

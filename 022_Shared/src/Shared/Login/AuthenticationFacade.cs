@@ -1,0 +1,185 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using SYDENOR.Common.SocialNetwork;
+using BRITEVEX.Shared.API;
+using BRITEVEX.Shared.API.Infra;
+using BRITEVEX.Shared.API.Model.Auth;
+using BRITEVEX.Shared.Common;
+using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Shared.Logging;
+using BRITEVEX.Shared.RegistrationReminders;
+using BRITEVEX.Shared.Server.Model;
+using BRITEVEX.Shared.Settings;
+using XLog;
+
+namespace BRITEVEX.Shared.Login
+{
+	public class AuthenticationFacade
+	{
+		private static readonly Logger Log = LogManager.Default.GetLogger("AuthenticationFacade");
+
+		private readonly SessionEventAggregator _eventAggregator;
+		private readonly AuthenticationApi _authenticationApi;
+		private readonly ISocialNetwork _socialNetwork;
+		private readonly IDeviceInfo _deviceInfo;
+		private readonly AppSettings _appSettings;
+		private readonly RegistrationReminderSettings _registrationReminderSettings;
+		private readonly GameSession.Factory _gameSessionFactory;
+
+		public AuthenticationFacade(SessionEventAggregator eventAggregator,
+			AuthenticationApi authenticationApi,
+			ISocialNetwork socialNetwork,
+			IDeviceInfo deviceInfo,
+			AppSettings appSettings,
+			RegistrationReminderSettings registrationReminderSettings,
+			GameSession.Factory gameSessionFactory)
+		{
+			_eventAggregator = eventAggregator;
+			_authenticationApi = authenticationApi;
+			_socialNetwork = socialNetwork;
+			_deviceInfo = deviceInfo;
+			_appSettings = appSettings;
+			_registrationReminderSettings = registrationReminderSettings;
+			_gameSessionFactory = gameSessionFactory;
+		}
+
+		public string[] GrantedPermissions { get { return _socialNetwork.GrantedPermissions; } }
+		public string Api { get { return _socialNetwork.Api; } }
+
+		public async Task<GameSession> LoginWithStandalone(CancellationToken cancellation)
+		{
+			Log.Info(LogCategory.Application, "Starting SA login");
+
+			try
+			{
+				return await CreateStandAloneGameSession(cancellation);
+			}
+			catch (UserIsNotRegisteredException ex)
+			{
+				Log.Warn(LogCategory.Application, "Failed to Login as SA user", ex);
+			}
+
+			await _authenticationApi.StandaloneRegister();
+			var data = await CreateStandAloneGameSession(cancellation);
+			data.IsFirstLogin = true;
+
+			_eventAggregator.UserRegistered.OnNext(LoginMode.Standalone);
+
+			return data;
+		}
+
+		private async Task<GameSession> CreateStandAloneGameSession(CancellationToken cancellation = default(CancellationToken))
+		{
+			var response = await _authenticationApi.StandaloneLogin();
+
+			cancellation.ThrowIfCancellationRequested();
+
+			UpdateLoginInfo(LoginMode.Standalone);
+			InitRegistrationReminderSettings(response.Data);
+
+			var data = _gameSessionFactory(
+				ServerSession.CreateStandalone(response.Data.user_id, response.Data.session_id, _deviceInfo.StandaloneClientType),
+				LoginMode.Standalone,
+				(response.ErrorCode == -705L));
+			data.WelcomeBonus = response.Data.welcome_bonus;
+			data.IsTrsEnabled = response.Data.trs_state;
+			if (data.IsTrsEnabled)
+			{
+				data.SessionType = response.Data.session_type;
+				data.RegistrationState = response.Data.user_registration_state;
+				data.StatusBonus = response.Data.status_bonus;
+			}
+			_eventAggregator.UserLoggedIn.OnNext(data);
+			return data;
+		}
+
+		private void UpdateLoginInfo(LoginMode loginMode)
+		{
+			_appSettings.LastLoginType.Value = loginMode;
+			_appSettings.PreviousLoginDateTime = _appSettings.LastLoginDateTime;
+			_appSettings.LastLoginDateTime = DateTime.UtcNow;
+		}
+
+		private void InitRegistrationReminderSettings(LoginResponse response)
+		{
+			_registrationReminderSettings.IsAssociated = response.is_associated;
+			_registrationReminderSettings.CoolDown = response.cool_down;
+			_registrationReminderSettings.LastReminderTs = response.last_reminder_ts;
+			_registrationReminderSettings.TheNewUserCoolDown = response.the_new_user_cool_down;
+			_registrationReminderSettings.TheNewUserUpToDays = response.the_new_user_up_to_days;
+		}
+
+		public async Task<GameSession> LoginWithSocialNetwork(CancellationToken cancellation)
+		{
+			Log.Info(LogCategory.Application | LogCategory.Social | LogCategory.Api, "Getting SN state");
+
+			await _socialNetwork.AuthenticateAsync();
+			var userInfo = await _socialNetwork.GetMe();
+
+			var data = await LoginWithSocialNetwork(userInfo, cancellation);
+
+			return data;
+		}
+
+		public async Task<GameSession> LoginWithSocialNetwork(SocialNetworkUserInfo socialNetworkUser, CancellationToken cancellation)
+		{
+			Log.Info(LogCategory.Application | LogCategory.Social | LogCategory.Api, "Starting SN login");
+
+			var response = await _authenticationApi.SocialLogin(socialNetworkUser.Id, socialNetworkUser.AccessToken);
+
+			cancellation.ThrowIfCancellationRequested();
+
+			var data1 = response.Data;
+
+			UpdateLoginInfo(LoginMode.SocialNetwork);
+
+			var data = _gameSessionFactory(
+				ServerSession.CreateSocial(data1.user_id, data1.session_id, socialNetworkUser.Id, _deviceInfo.SocialNetworkClientType),
+				LoginMode.SocialNetwork,
+				(response.ErrorCode == -705L));
+
+			data.SocialNetworkProfile = socialNetworkUser;
+			data.IsFirstLogin = (response.ErrorCode == 1L);
+			data.WelcomeBonus = data1.welcome_bonus;
+
+			data.IsTrsEnabled = data1.trs_state;
+			if (data.IsTrsEnabled)
+			{
+				data.SessionType = data1.session_type;
+				data.RegistrationState = data1.user_registration_state;
+				data.StatusBonus = data1.status_bonus;
+			}
+
+			if (data.IsFirstLogin)
+			{
+				_eventAggregator.UserRegistered.OnNext(LoginMode.SocialNetwork);
+			}
+
+			_eventAggregator.UserLoggedIn.OnNext(data);
+
+			return data;
+		}
+
+		public async Task<SocialNetworkUserInfo> TryAuthenticateWithSocialNetwork()
+		{
+			await _socialNetwork.AuthenticateAsync();
+			var user = await _socialNetwork.GetMe();
+			return user;
+		}
+
+		public async Task<ServerSession> TryGetStandaloneAccountForDevice()
+		{
+			try
+			{
+				var response = await _authenticationApi.StandaloneLogin();
+
+				return ServerSession.CreateStandalone(response.Data.user_id, response.Data.session_id, _deviceInfo.StandaloneClientType);
+			}
+			catch (ApiResponseException)
+			{
+				return null;
+			}
+		}
+	}
+}

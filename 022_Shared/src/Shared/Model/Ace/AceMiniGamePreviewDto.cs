@@ -1,0 +1,8 @@
+namespace BRITEVEX.SlotoCards.API.Model
+{
+    public class AceMiniGamePreviewDto
+    {
+        public AceGameWedgeDto[] wedges;
+        public string gameId;
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.SlotoCards.API.Model
+{
+    public class AceMiniGameShortDto
+    {
+        public string gameId;
+        public AceMiniGameShortInfoDto info;
+    }
+}

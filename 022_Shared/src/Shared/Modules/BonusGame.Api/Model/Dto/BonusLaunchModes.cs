@@ -1,0 +1,10 @@
+namespace BonusGame.Api.Model.Dto
+{
+    public enum BonusLaunchModes
+    {
+        SlotBonus,
+        SlotLockedBonus,
+        MfeBonus
+    }
+
+}

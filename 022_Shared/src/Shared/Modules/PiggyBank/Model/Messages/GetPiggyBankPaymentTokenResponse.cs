@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.API.Model.PiggyBank
+{
+    public class GetPiggyBankPaymentTokenResponse
+    {
+        public string token;
+    }
+}

@@ -1,0 +1,6 @@
+namespace BRITEVEX.Shared.API.Model.PiggyBank
+{
+    public class PiggyBankRequest : AuthenticatedRequestBase
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace BRITEVEX.Shared.Notifications
+{
+    public enum LocalMessageTypes
+    {
+        PlayLottoBonus = 0,
+
+        LastChancePlayLottoBonus,
+
+        CollectSpecialBonusNow,
+
+        BoosterTakeAdvantage
+    }
+}

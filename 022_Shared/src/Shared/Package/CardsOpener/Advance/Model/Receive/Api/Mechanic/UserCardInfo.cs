@@ -1,0 +1,9 @@
+namespace BRITEVEX.SlotoCards.API.Model
+{
+    public class UserCardInfo
+    {
+        public int Id;
+        public int Count;
+        public bool IsNew;
+    }
+}

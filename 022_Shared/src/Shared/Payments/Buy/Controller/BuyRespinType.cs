@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.Payments.Controller
+{
+    public enum BuyRespinType
+    {
+        None,
+
+        Respin,
+        
+        GoldenSpin
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.Payments.Controller
+{
+    public enum PaymentPageTabs
+    {
+        Coins,
+        
+        Boosters
+    }
+}

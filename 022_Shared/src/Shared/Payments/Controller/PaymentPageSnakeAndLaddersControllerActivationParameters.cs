@@ -1,0 +1,11 @@
+using BRITEVEX.Payments.API.Model;
+using BRITEVEX.Shared.Payments.View;
+
+namespace BRITEVEX.Shared.Payments.Controller
+{
+    public class PaymentPageSnakeAndLaddersControllerActivationParameters
+    {
+        public PaymentPagePopup PaymentPagePopup { get; set; }
+        public PaymentPage<BonusData> PaymentPageModel { get; set; }
+    }
+}

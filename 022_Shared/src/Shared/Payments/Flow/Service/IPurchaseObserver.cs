@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.Payments.Service
+{
+    public interface IPurchaseObserver
+    {
+        void OnVerifyTransactionResponse(bool recovery, VerificationData data);
+
+        void OnGetTransactionStatusWaiting(bool recovery, VerificationData data);
+
+        void OnGetTransactionStatusResponse(bool recovery, VerificationData data);
+    }
+}

@@ -1,0 +1,17 @@
+namespace BRITEVEX.Shared.Payments.Service
+{
+    public enum PaymentFlowStatus
+    {
+        Completed = 0,
+                
+        Canceled = 1,
+
+        Failed = 2,
+
+        RestrictedByServer = 3,
+
+        RestrictedByClient = 4,
+
+        CreateTransactionFailed = 5,
+    }
+}

@@ -1,0 +1,25 @@
+namespace BRITEVEX.Shared.Payments.Service
+{
+    public enum PaymentType
+    {
+        Coins = 1,
+
+        ReplayBonusGame = 2,
+
+        UnlockMachine = 3,
+
+        GoldenSpin = 4,
+
+        ReSpinMegaBonus = 5,
+
+        BreakPiggyBank = 7,
+
+        LuckySpin = 8,
+
+        LevelBlast = 9,
+
+        WhiteWedgeBonanza = 10,
+
+        PersonalOffer = 100
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using ContentSystem.Scenes;
+
+namespace SYDENOR.Common.UI
+{
+    public class SceneResourceAttribute : ResourcePathAttribute
+    {
+        public ScreenConstructor Ctor { get; private set; }
+
+        public const string AspectPattern = "@";
+        public const char AspectPatternChar = '@';
+        
+        public const string PlatformPattern = "#";
+        public const char PlatformPatternChar = '#';
+
+        private readonly string _sceneObjectResourcePath;
+        private readonly SceneVersion _version;
+
+        public SceneResourceAttribute(string sceneObjectResourcePath, ScreenConstructor ctor = ScreenConstructor.SharedCM, SceneVersion version = SceneVersion.Gmf)
+        {
+            _sceneObjectResourcePath = sceneObjectResourcePath;
+            _version = version;
+            Ctor = ctor;
+        }
+
+        public override string GetPath(object tag)
+        {
+            return _sceneObjectResourcePath;
+        }
+
+        public override SceneVersion Version => _version;
+    }
+}

@@ -1,0 +1,12 @@
+namespace Core.Controllers.Infra
+{
+	public enum ControllerState
+	{
+		Created,
+		Initialized,
+		Starting,
+		Running,
+		Stopped,
+		Disposed
+	}
+}

@@ -1,0 +1,14 @@
+using System;
+using BRITEVEX.Shared.API.Model.Contest;
+using BRITEVEX.Shared.Tournamania.Model;
+
+namespace BRITEVEX.Shared.Tournamania
+{
+  public interface ITournamaniaService
+  {
+    void WatchContest(ContestInfoModel contest);
+    long GetContestForGame(int gameId);
+      event Action<Tuple<ContestResult[],DateTime>> TournamentsUpdated;
+      event Action<HistoryItemLight,double> TournamentWon;
+  }
+}

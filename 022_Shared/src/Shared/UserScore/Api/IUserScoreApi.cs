@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+using BRITEVEX.Shared.UserScore.Api.Dto;
+
+namespace BRITEVEX.Shared.UserScore.Api
+{
+    public interface IUserScoreApi
+    {
+        Task<UserBalanceInfoDto> GetUserBalance();
+    }
+}

@@ -1,0 +1,18 @@
+namespace BRITEVEX.Shared.Machines.Views.GameIcon
+{
+    public class PageSpaceData
+    {
+    }
+
+    public class PageSeparatorData
+    {
+        public int SeparatorWidth;
+        public bool IsNewGameIndicator;
+
+        public PageSeparatorData(int separatorWidth, bool newGameIndicator)
+        {
+            IsNewGameIndicator = newGameIndicator;
+            SeparatorWidth = separatorWidth;
+        }
+    }
+}

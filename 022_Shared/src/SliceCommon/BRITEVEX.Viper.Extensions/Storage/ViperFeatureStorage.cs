@@ -1,0 +1,7 @@
+namespace BRITEVEX.Viper.Extensions.Storage
+{
+    public class ViperFeatureStorage : IViperFeatureStorage
+    {
+        public PresentationRoot Feature { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Gifts.Model.Sharings
+{
+    public abstract class SharingBase
+    {
+        public abstract SharingEvent Event { get; }
+    }
+}

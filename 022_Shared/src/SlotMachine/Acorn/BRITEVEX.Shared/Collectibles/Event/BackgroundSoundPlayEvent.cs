@@ -1,0 +1,6 @@
+using Core.Controllers.Infra.Events;
+
+namespace BRITEVEX.Shared.Collectibles.Event
+{
+    public class BackgroundSoundPlayEvent : IEvent { }
+}

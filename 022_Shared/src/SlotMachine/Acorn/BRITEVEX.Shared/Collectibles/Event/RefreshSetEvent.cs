@@ -1,0 +1,8 @@
+using Core.Controllers.Infra.Events;
+
+namespace BRITEVEX.Shared.Collectibles.Event
+{
+    public class RefreshSetEvent: IEvent
+    {
+    }
+}

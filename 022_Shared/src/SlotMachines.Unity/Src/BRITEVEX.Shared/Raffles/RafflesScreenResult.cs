@@ -1,0 +1,12 @@
+namespace BRITEVEX.Shared.Raffles
+{
+    public enum RafflesScreenResult
+    {
+        Closed,
+        ToPaymentPage,
+        StateNotAvailable,
+        Interupted,
+        FeatureDisabled,
+        NoAssets,
+    }
+}

@@ -1,0 +1,5 @@
+namespace BRITEVEX.Shared.RegistrationReminders.Handlers {
+    public interface ISocialNetworkLoginTracker {
+        void TrackResult(RegistrationInfoPopupResult result);
+    }
+}

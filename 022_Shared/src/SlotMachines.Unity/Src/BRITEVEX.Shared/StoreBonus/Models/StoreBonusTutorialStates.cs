@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.StoreBonus.Models
+{
+    public enum StoreBonusTutorialStates
+    {
+        NotShown,
+        PPStepShown
+    }
+}

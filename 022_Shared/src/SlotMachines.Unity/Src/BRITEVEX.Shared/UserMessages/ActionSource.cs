@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.UserMessages
+{
+    public enum ActionSource
+    {
+        InApp,
+        LobbyBanner,
+        HotToday,
+        BottomPanelInApp,
+        AlbumBanner
+    }
+}

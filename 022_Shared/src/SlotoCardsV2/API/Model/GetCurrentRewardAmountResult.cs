@@ -1,0 +1,7 @@
+namespace BRITEVEX.SlotoCardsV2.API.Model
+{
+  public class GetCurrentRewardAmountResult
+  {
+    public double Amount;
+  }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.SlotoCardsV2.API.Model
+{
+  using System;
+
+  public class GetExpireResult
+  {
+    public DateTime Result;
+  }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.SlotoClub.Model.Dto
+{
+    public class SlotoClubBakeryIngredientsBenefit
+    {
+        public double cost;
+    }
+}

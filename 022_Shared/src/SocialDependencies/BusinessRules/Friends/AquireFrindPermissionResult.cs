@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.Friends
+{
+    public enum AquireFrindPermissionResult
+    {
+        Cancel,
+
+        Accept,
+
+        Denied	
+    }
+}

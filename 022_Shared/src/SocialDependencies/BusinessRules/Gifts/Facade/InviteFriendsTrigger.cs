@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.Gifts
+{
+    public enum InviteFriendsTrigger
+    {
+        CloseGiftCollectPopup,
+
+        CloseTournamaniaEndedPopup,
+
+        CollectSpecialBonus
+    }
+}

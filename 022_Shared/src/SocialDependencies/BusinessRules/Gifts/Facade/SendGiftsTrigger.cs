@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.Gifts
+{
+    public enum SendGiftsTrigger
+    {
+        CollectCoupon,
+
+        BackToLobby,
+
+        BigWin
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.Gifts.Facade
+{
+    public enum OgSharingResult
+    {
+        Success,
+
+        SuccessViaDialog,
+
+        FailedDialogUnavailable,
+    }
+}

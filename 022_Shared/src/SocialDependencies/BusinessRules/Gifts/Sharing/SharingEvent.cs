@@ -1,0 +1,41 @@
+namespace BRITEVEX.Shared.Gifts.Model.Sharings
+{
+    public enum SharingEvent
+    {
+        SpecialPromotion = -2,
+
+        Giftless = -1,
+
+        LevelUp = 1,
+
+        FiveInRow = 2,
+
+        CompleteFreeSpins = 3,
+
+        BonusGame = 4,
+
+        MegaBonus = 5,
+
+        MiniBonusGame = 6,
+
+        MegaWin = 13,
+        
+        SixInRow = 17,
+        
+        SevenInRow = 18,
+        
+        EightInRow = 19,
+        
+        NineInRow = 20,
+        
+        TenInRow = 21,
+
+        RespinMegaBonus = 22,
+
+        LottoBonus = 23,
+        
+        MachineUnlocked = 24,
+        
+        LuckySpin = 26
+    }
+}

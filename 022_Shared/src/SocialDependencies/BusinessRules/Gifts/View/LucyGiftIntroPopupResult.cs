@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Gifts.View
+{
+    public enum LucyGiftIntroPopupResult
+    {
+        Collect,
+    }
+}

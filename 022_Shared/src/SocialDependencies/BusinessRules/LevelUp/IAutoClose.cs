@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.LevelUp
+{
+    public interface IAutoСlose
+    {
+        void AutoClosePopup();
+    }
+}

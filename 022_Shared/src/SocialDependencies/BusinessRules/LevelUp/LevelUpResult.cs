@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.LevelUp
+{
+    public enum LevelUpResult
+    {
+        Close,
+
+        CloseAndShare,
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.Machines.Logic
+{
+    public enum RemoteResourceType
+    {
+        Baseline,
+
+        Patch
+    }
+}

@@ -1,0 +1,17 @@
+namespace BRITEVEX.Shared.RegistrationReminders
+{
+    public enum RegistrationReminderTriggers
+    {
+        BackToLobbyFromMachine,
+
+        FinishBonusGame,
+
+        FinishFreeSpins,
+
+        FiveInRow,
+
+        LevelUp,
+
+        UserPurchaseCoins,
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.Tournamania.Views
+{
+    public enum SharingPopupResult
+    {
+        Close,
+
+        CloseAndShare
+    }
+}

@@ -1,0 +1,67 @@
+using System;
+using System.Threading;
+using Evtero.Scene.V3;
+using BRITEVEX.CommonViews.Popups;
+using BRITEVEX.Contracts.Common;
+
+namespace BRITEVEX.Contracts.Arena
+{
+    public interface IArenaComponent : IControllerComponent
+    {
+        event Action<CancellationTokenSource> OnClose;
+
+        event Action OnHideUi;
+
+        event Action OnShowUi;
+
+        CancellationToken ArenaStopToken { get; set; }
+
+        ArenaDestination ArenaDestination { get; set; }
+
+        ICanvasProvider Provider { get; set; }
+    }
+
+    public enum ArenaDestination
+    {
+        Default,
+        CollectFreeSpins,
+        Tournamania,
+        TournamaniaHistory,
+        TournamaniaInfoAvatars,
+        AdventuresMapMachineComplete,
+        AdventureMap,
+        AdventureMapFromWidget,
+        CollectiblesAlbum,
+        SocialLiftFromMachine
+    }
+
+    public enum ArenaNavigationType
+    {
+        SingleRoom,
+        MultiRoom
+    }
+
+    public enum ArenaRoom
+    {
+        Default,
+        Classic,
+        Favorites
+    }
+
+    public enum CanvasType
+    {
+        ArenaPanel,
+        BehindTopPanel,
+        ArenaSideMenu,
+        BottomPanel,
+        Jackpot,
+        TopPanel,
+        TopMostView,
+        ViewContext
+    }
+
+    public interface ICanvasProvider
+    {
+        ContainerNode GetCanvas(CanvasType type);
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Analytics
+{
+    public interface IDeviceConfigurationLogger
+    {
+        void Send();
+    }
+}

@@ -1,0 +1,15 @@
+namespace BRITEVEX.Shared.ApplicationLoading
+{
+    public enum ApplicationLoadingStep
+    {
+        BootstrapperServicesInitialized,
+        BootstrapperViewsInitialized,
+        BootstrapperInitialized,
+        InitializeControllerCompleted,
+        LoginControllerCompleted,
+        UnlockFeaturesLoaderCompleted,
+        LoadControllerCompleted,
+        ArenaPanelInitialized,
+        ArenaControllerInitialized
+    }
+}

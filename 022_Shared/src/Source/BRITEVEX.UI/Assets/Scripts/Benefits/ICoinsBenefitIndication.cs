@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Benefits
+{
+    public interface ICoinsBenefitIndication
+    {
+        void SetCoinsAmount(long amount);
+    }
+}

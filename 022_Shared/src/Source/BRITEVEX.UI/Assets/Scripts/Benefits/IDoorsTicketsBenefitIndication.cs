@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Benefits
+{
+    public interface IDoorsTicketsBenefitIndication
+    {
+        void SetDoorsTicketsAmount(int amount);
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Benefits
+{
+    public interface IExtraPicksBenefitIndication
+    {
+        void SetExtraPicksAmount(int amount);
+    }
+}

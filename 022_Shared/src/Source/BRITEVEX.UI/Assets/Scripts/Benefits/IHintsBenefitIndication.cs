@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Benefits
+{
+    public interface IHintsBenefitIndication
+    {
+        void SetHintsAmount(long amount);
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.Benefits
+{
+    public interface ISlotoClubBenefitIndication
+    {
+
+        void ShowSlotoClubIndication(double pointsAmount);
+
+        void HideSlotoClubIndication();
+
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Benefits
+{
+    public interface ISnakeAndLaddersDiceBenefitIndication
+    {
+        void SetDiceReward(int count);
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Shared.Benefits
+{
+    public interface IStampCardsIndication
+    {
+        void ShowStampCardsIndication();
+
+        void HideStampCardsIndication();
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.Cashback
+{
+    public interface ICashbackIndication
+    {
+        void ShowCashBackIndication();
+        void HideCashBackIndication();
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace BRITEVEX.Shared.Collectibles
+{
+    public interface ICollectiblesMessagingDebugService
+    {
+        Task Start();
+    }
+}

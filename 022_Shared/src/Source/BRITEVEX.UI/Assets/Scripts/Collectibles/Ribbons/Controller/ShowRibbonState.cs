@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.Collectibles.Ribbons.Controller
+{
+    public enum ShowRibbonState
+    {
+        Static,
+        Appearance
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.Collectibles.UI.NotificationPopups
+{
+    public enum AceChallengeCompletePopupType
+    {
+        Normal,
+        ThirdAlbum2018
+    }
+}

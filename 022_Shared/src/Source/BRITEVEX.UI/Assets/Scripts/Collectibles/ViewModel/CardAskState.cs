@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.Collectibles.ViewModel
+{
+    public enum CardAskState
+    {
+        AskOff = 0,
+        TradeWallAskAvailable,
+        TradeWallRequestSent,        
+        TradeWallTimerShown,
+        TradeWallAskNotAvailable
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Common
+{
+    public interface IClipboard
+    {
+        void SetText(string text);
+    }
+}

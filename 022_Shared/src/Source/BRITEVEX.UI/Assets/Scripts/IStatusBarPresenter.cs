@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared
+{
+    public interface IStatusBarPresenter
+    {
+        void UpdateConfig(int showDuration, bool hideOnTap);
+    }
+}

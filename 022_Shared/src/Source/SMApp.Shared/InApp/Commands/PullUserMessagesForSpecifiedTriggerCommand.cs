@@ -1,0 +1,40 @@
+using Evtero.Threading;
+using SYDENOR.Common.Utils;
+using BRITEVEX.InApp.API.Common;
+using BRITEVEX.InApp.API.Model;
+using BRITEVEX.Shared.API;
+using System.Linq;
+using System.Threading.Tasks;
+
+namespace BRITEVEX.Shared.InApp.Commands
+{
+  public class PullUserMessagesForSpecifiedTriggerCommand
+  {
+    private readonly InAppApiService _inAppApiService;
+    private readonly IThreadEnvironment _threadEnvironment;
+    private readonly IUserMessagesRepository _userMessagesRepository;
+
+    public PullUserMessagesForSpecifiedTriggerCommand(InAppApiService inAppApiService, IThreadEnvironment threadEnvironment, IUserMessagesRepository userMessagesRepository)
+    {
+      this._inAppApiService = inAppApiService;
+      this._threadEnvironment = threadEnvironment;
+      this._userMessagesRepository = userMessagesRepository;
+    }
+
+    public async Task Execute(InAppEventType inAppEventType, string eventValue = null, InAppModelSettings inAppModelSettings = null)
+    {
+      UserMessageModel[] inApps = await this._inAppApiService.GetInAppsTask(inAppEventType, eventValue);
+      if (inAppModelSettings != null)
+        ((System.Collections.Generic.IEnumerable<UserMessageModel>) inApps).Each<UserMessageModel>((System.Action<UserMessageModel>) (model =>
+        {
+          model.AutoCloseTimeInMilliseconds = inAppModelSettings.AutoCloseTimeInMilliseconds;
+          model.ViewContext = inAppModelSettings.CustomViewContext;
+          model.ShowingBehaviour = inAppModelSettings.CustomShowingBehavior;
+          model.OverlayFactory = inAppModelSettings.CustomOverlayFactory;
+        }));
+      if (!((System.Collections.Generic.IEnumerable<UserMessageModel>) inApps).Any<UserMessageModel>())
+        return;
+      ((IMarshaller) this._threadEnvironment).MarshalAsync((System.Action) (() => this._userMessagesRepository.UpdateMessages(inApps, this._userMessagesRepository.EmptyRemoveList, false)));
+    }
+  }
+}

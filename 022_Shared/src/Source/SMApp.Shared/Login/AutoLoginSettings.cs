@@ -1,0 +1,24 @@
+using System;
+using DynamicConfig;
+using BRITEVEX.Shared.Common.Model;
+
+namespace BRITEVEX.Shared.Login
+{
+  public class AutoLoginSettings
+  {
+    public readonly bool ForceRelogin;
+    public readonly bool ShowForceReloginPopup;
+    public readonly TimeSpan Timeout;
+
+    public AutoLoginSettings(IDynamicConfig dynamicConfig, GameSession gameSession)
+    {
+      int num = dynamicConfig.Get<int>("auto_login:force_relogin_percent");
+      int val1 = Math.Min(100, Math.Max(0, num));
+      long result;
+      long.TryParse(gameSession.Session.UserId, out result);
+      this.ForceRelogin = (double) (result % 100L) < (double) val1;
+      this.ShowForceReloginPopup = dynamicConfig.Get<bool>("auto_login:show_force_relogin_popup");
+      this.Timeout = TimeSpan.FromMinutes((double) dynamicConfig.Get<int>("auto_login:timeout"));
+    }
+  }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.PersonalOffersV2.Model.Dto
+{
+    public class OfferAssetsResponse
+    {
+        public string BACKGROUND;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Tournamania.API.Contest.Dto
+{
+    public class GetTournamaniaSettingsResponse
+    {
+        public bool availableInSa;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Tournamania.API.Contest.Dto
+{
+    public class HistoryItem : HistoryItemLight
+    {
+        public int[] gameSubType;
+    }
+}

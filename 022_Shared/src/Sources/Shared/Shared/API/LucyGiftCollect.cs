@@ -1,0 +1,8 @@
+namespace BRITEVEX.Shared.API
+{
+	public class LucyGiftCollectResponse
+	{
+		public double amount;
+		public double balance;
+	}
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.GameNRE.Model
+{
+	public class BonusPrize
+    {
+        public string type;
+
+        public double value;
+    }
+}

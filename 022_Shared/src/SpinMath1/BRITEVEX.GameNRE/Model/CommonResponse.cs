@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using BRITEVEX.GameNRE.Model.Converters;
+using Newtonsoft.Json;
+
+namespace BRITEVEX.GameNRE.Model
+{
+    public class CommonResponse
+    {
+        public bool IsOld;
+        public string bonusState;
+        public int bonusStateInt;
+
+        public int bonusUniqueId;
+        public int userSelection;
+        public int bonusMaxLevel;
+        public int bonusRound;
+        public double amount;
+        public int failsCount;
+        public double levelAmount;
+        public double totalbet;
+        public double totalWin;
+
+        public int multiplayer;
+        public double bonusWinSum;
+        public long[] icons;
+        public int bonusFinishType;
+        public int jackpot;
+        public int bonusLevel;
+
+        public bool replayBonusAvailable;
+
+        public long[] values;
+        public int[] wilds;
+
+        public object[] additionalIcons;
+
+        [JsonConverter(typeof(DictionaryConverter))]
+        public object[] zIcons;
+        [JsonConverter(typeof(DictionaryConverter))]
+        public Dictionary<string, object> additionalValues;
+
+        public int[] userChoices;
+
+        public CommonResponse[] bonus_step_history;
+        public long[][] savedDataByLevels;
+
+        public string winType;
+        public int winningSet;
+        public int[] winTypes;
+
+        public string addInfo;
+
+        public int bonusWinType;
+        public string bonusType;
+
+        public BonusPrize[] bonusPrizes;
+        
+        public NreFeaturesTrigger[] FeatureMessages;
+        public NreFeatureState[] FeatureStates;
+        public NreShareToken[] sharedTokens;
+        
+        public BonusItemsInfo bonusItemInfo;
+    }
+}

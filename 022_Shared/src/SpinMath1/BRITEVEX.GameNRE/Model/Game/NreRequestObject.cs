@@ -1,0 +1,8 @@
+namespace BRITEVEX.GameNRE.Model.Game
+{
+    public class NreRequestObject
+    {
+        public int gameSubTypeId;
+        public string protocolVersion;
+    }
+}

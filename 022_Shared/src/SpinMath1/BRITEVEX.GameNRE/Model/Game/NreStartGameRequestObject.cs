@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model.Game
+{
+    public class NreStartGameRequestObject : NreRequestObject
+    {
+        public string originId;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model
+{
+    public class NreBonusGameResponse : CommonResponse, IGameResponse
+    {
+        public GameResponseDto GameResponseDto => new GameResponseDto();
+    }
+}

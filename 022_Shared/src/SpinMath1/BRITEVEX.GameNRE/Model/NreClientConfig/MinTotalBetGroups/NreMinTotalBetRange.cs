@@ -1,0 +1,8 @@
+namespace BRITEVEX.GameNRE.Model.NreClientConfig.MinTotalBetGroups
+{
+    public class NreMinTotalBetRange
+    {
+        public int id;
+        public double minTotalBet;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model
+{
+	public class NreUserStatus
+    {
+        public double balanceInCoins;
+    }
+}

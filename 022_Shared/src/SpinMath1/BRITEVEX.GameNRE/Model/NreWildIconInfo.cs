@@ -1,0 +1,9 @@
+namespace BRITEVEX.GameNRE.Model
+{
+    public class NreWildIconInfo
+    {
+        public int wildIconQuantity;
+        public int[] wildIds;
+        public int[] wildDrawsPerCard;
+    }
+}

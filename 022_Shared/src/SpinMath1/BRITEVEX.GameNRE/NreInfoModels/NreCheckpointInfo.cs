@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model {
+	public class NreCheckpointInfo
+    {
+        public int coordinate;
+        public int id;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.SlotoCards.API.Commands.Params
+{
+	public class GetCollectiblesPackagesInfoCommandParams
+	{
+		public string[] PackageIds;
+	}
+}

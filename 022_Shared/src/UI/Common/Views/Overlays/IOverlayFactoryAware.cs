@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.Common.Views.Overlays
+{
+    public interface IOverlayFactoryAware
+    {
+		IOverlayFactory OverlayFactory { get; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace PaymentPageTemplate.API.Model.Benefits
+{
+    public class PaymentPageTemplateBenefitModelBase
+    {
+    }
+}

@@ -1,0 +1,4 @@
+namespace BRITEVEX.BoardGame.API.Model.Reward {
+    public class BoardRewardSkuDataBase {
+    }
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Bonuses.API.Models.Go4It {
+
+    public class Go4ItBonusInfo : BonusInfoBase {
+
+        public string completionId;
+
+    }
+
+}

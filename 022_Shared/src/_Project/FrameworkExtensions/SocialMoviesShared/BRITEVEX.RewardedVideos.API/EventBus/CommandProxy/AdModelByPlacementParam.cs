@@ -1,0 +1,8 @@
+namespace BRITEVEX.RewardedVideos.API.EventBus.CommandProxy
+{
+	public class AdModelByPlacementParam
+	{
+		public AdPlacement Placement;
+		public bool ForceUpdate;
+	}
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Jackpot.API.Dto
+{
+	public class JackpotCreateMinigameResponse
+	{
+		public long mini_game_id;
+		public JackpotMinigame mini_game;
+		public double total_bet;
+	}
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.Jackpot.API.Parameters
+{
+	public class ChangeTotalBetParams
+	{
+		public bool  HigherOrEqual;
+		public double Bet;
+		public bool DecreaseLine;
+	}
+}

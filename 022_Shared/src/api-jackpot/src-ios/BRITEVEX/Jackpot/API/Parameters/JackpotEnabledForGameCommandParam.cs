@@ -1,0 +1,8 @@
+namespace BRITEVEX.Jackpot.API.Parameters
+{
+	public class JackpotEnabledForGameCommandParam
+	{
+		public int gameId;
+		public long jackpotId;
+	}
+}

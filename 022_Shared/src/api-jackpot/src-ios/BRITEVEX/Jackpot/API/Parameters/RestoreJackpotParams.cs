@@ -1,0 +1,7 @@
+namespace BRITEVEX.Jackpot.API.Parameters
+{
+	public class RestoreJackpotParams
+	{
+		public int Room;
+	}
+}

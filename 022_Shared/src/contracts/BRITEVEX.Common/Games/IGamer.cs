@@ -1,0 +1,7 @@
+namespace BRITEVEX.Contracts.Games
+{
+    public interface IGamer
+    {
+        int? LastPlayedMachine { get; }
+    }
+}

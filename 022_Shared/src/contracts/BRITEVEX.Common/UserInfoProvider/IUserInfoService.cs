@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace BRITEVEX.Contracts.UserInfo {
+	public interface IUserInfoService : IUserInfoProvider {
+		Task Refresh();
+
+		Task<LevelUpRewards> DoLevelUp();
+	}
+}

@@ -1,0 +1,9 @@
+namespace BRITEVEX.CommonViews.Popups
+{
+    public enum GenericPopupResult
+    {
+        FirstButton,
+        SecondButton,
+        CloseButton
+    }
+}

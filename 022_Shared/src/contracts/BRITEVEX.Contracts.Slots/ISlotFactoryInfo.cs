@@ -1,0 +1,7 @@
+namespace BRITEVEX.Contracts.Slots
+{
+    public interface ISlotFactoryInfo
+    {
+        bool IsSupported(int gameId);
+    }
+}

@@ -1,0 +1,12 @@
+namespace BRITEVEX.DynamicAssets
+{
+    public enum DynamicAssetsType
+    {
+        Unknown,
+        Text,
+        Image,
+        Video,
+        Audio,
+        Object
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Contracts.Session
+{
+    public interface ILoginModeProvider
+    {
+        LoginMode Current { get; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Contracts.Session
+{
+    public interface IWelcomeBonusStateProvider
+    {
+        double WelcomeBonus { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRITEVEX.Adventures.API.Dto
+{
+    public enum AdventuresStepStatus
+    {
+        Undefined,
+        Created,
+        InProgress,
+        Completed
+    }
+}

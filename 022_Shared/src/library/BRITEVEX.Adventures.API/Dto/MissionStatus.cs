@@ -1,0 +1,9 @@
+namespace BRITEVEX.Adventures.API.Dto
+{
+    public enum MissionStatus
+    {
+        Unknown,
+        InProgress,
+        Completed
+    }
+}

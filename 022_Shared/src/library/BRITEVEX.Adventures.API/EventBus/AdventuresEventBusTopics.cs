@@ -1,0 +1,7 @@
+namespace BRITEVEX.Adventures.API.EventBus
+{
+    public static class AdventuresEventBusTopics
+    {
+        public const string Adventures = "SM.Adventures";
+    }
+}

@@ -1,0 +1,8 @@
+namespace BRITEVEX.AlbumRecompletion.API
+{
+	public enum AlbumRecompletionSourceTrigger
+	{
+		Default,
+		InApp
+	}
+}

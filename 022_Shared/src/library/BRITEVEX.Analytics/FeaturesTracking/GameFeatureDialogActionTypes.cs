@@ -1,0 +1,12 @@
+namespace BRITEVEX.Analytics.FeaturesTracking
+{
+    public enum GameFeatureDialogActionTypes
+    {
+        Close,
+        ActionOne,
+        Share,
+        CollectAndShare,
+        ActionTwo,
+        AutoClose
+    }
+}

@@ -1,0 +1,15 @@
+namespace BRITEVEX.Analytics.FeaturesTracking
+{
+    public enum GameFeatureDialogTypes
+    {
+        LottoFreeResultsScreen = 0,
+        LottoPremiumShuffle = 1,
+        LottoPremiumRegularResult = 2,
+        LottoPremiumSuperResult = 3,
+
+        MysteryGiftIntroScreen = 0,
+        MysteryGiftResultsScreen = 1,
+
+        CollectiblesReceivedCards = 0
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Analytics.FeaturesTracking
+{
+    public enum GameFeatureErrorCodeTypes
+    {
+        Unknown,
+    }
+}

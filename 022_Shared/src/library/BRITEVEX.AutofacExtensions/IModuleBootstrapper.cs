@@ -1,0 +1,10 @@
+using Autofac;
+using SYDENOR.Common.Controllers;
+
+namespace BRITEVEX.AutofacExtensions
+{
+    public interface IModuleBootstrapper
+    {
+        void Register(ContainerBuilder builder);
+    }
+}

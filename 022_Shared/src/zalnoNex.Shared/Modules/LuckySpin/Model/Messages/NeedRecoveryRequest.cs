@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared.API.Model.LuckySpin
+{
+    public class NeedRecoveryRequest : AuthenticatedRequestBase
+    {
+        public string userId;
+    }
+}
