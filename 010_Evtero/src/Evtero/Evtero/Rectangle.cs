@@ -1,0 +1,90 @@
+using System;
+
+namespace Evtero
+{
+	public struct Rectangle : IEquatable<Rectangle>
+	{
+		public static readonly Rectangle Empty = new Rectangle();
+
+		public int X;
+		public int Y;
+		public int Width;
+		public int Height;
+
+		public Rectangle(int x, int y, int width, int height)
+		{
+			X = x;
+			Y = y;
+			Width = width;
+			Height = height;
+		}
+
+		public Rectangle(Size size) : this(0, 0, size.Width, size.Height)
+		{
+		}
+
+		public Rectangle(Rectangle other) : this(other.X, other.Y, other.Width, other.Height)
+		{
+		}
+
+		public int Left { get { return X; } }
+		public int Top { get { return Y; } }
+		public int Right { get { return X + Width; } }
+		public int Bottom { get { return Y + Height; } }
+
+		public Size Size { get { return new Size(Width, Height); } }
+
+		public bool IsEmpty { get { return Width == 0 && Height == 0 && X == 0 && Y == 0; } }
+
+		public bool Contains(int x, int y)
+		{
+			return x >= X && x < X + Width && y >= Y && y < Y + Height;
+		}
+
+		public bool Contains(Point point)
+		{
+			return Contains(point.X, point.Y);
+		}
+
+		public static bool Intersects(Rectangle value1, Rectangle value2)
+		{
+			return value1.X < value2.X + value2.Width && value2.X < value1.X + value1.Width &&
+				   value1.Y < value2.Y + value2.Height && value2.Y < value1.Y + value1.Height;
+		}
+
+		public static RectangleF ToRectangleF(Rectangle value)
+		{
+			return new RectangleF(value.X, value.Y, value.Width, value.Height);
+		}
+
+		public static bool operator ==(Rectangle value1, Rectangle value2)
+		{
+			return value1.X == value2.X && value1.Y == value2.Y && value1.Width == value2.Width && value1.Height == value2.Height;
+		}
+
+		public static bool operator !=(Rectangle value1, Rectangle value2)
+		{
+			return !(value1 == value2);
+		}
+
+		public bool Equals(Rectangle other)
+		{
+			return this == other;
+		}
+
+		public override bool Equals(object obj)
+		{
+			return obj is Rectangle && this == (Rectangle)obj;
+		}
+
+		public override int GetHashCode()
+		{
+			return X ^ (Y * 397) ^ (Width * 7919) ^ (Height * 104729);
+		}
+
+		public override string ToString()
+		{
+			return String.Format("Rectangle (X: {0}, Y: {1}, Width: {2}, Height: {3})", X, Y, Width, Height);
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace Evtero.Input
+{
+	public enum TouchDeviceType
+	{
+		Finger,
+		Mouse
+	}
+}
