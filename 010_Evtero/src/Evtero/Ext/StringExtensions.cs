@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace Evtero.Ext
+{
+    public static class StringExtensions
+    {
+        public static string Fmt(this string format, params object[] args)
+        {
+            return string.Format(CultureInfo.InvariantCulture, format, args);
+        }
+
+        /// <summary>Doubles { and } so the text passes through string.Format unchanged.</summary>
+        public static string EscapeFormattingBraces(this string text)
+        {
+            return text == null ? null : text.Replace("{", "{{").Replace("}", "}}");
+        }
+
+        /// <summary>Turns the written "\n" of config texts and Windows line ends into plain line breaks.</summary>
+        public static string NormalizeMultiline(this string text)
+        {
+            return text == null ? null : text.Replace("\\n", "\n").Replace("\r\n", "\n");
+        }
+
+        /// <summary>Cuts the text into pieces of at most <paramref name="length"/> characters.</summary>
+        public static IEnumerable<string> SplitBy(this string text, int length)
+        {
+            if (length <= 0)
+                throw new ArgumentOutOfRangeException("length");
+            if (text == null)
+                yield break;
+            for (var i = 0; i < text.Length; i += length)
+                yield return text.Substring(i, Math.Min(length, text.Length - i));
+        }
+    }
+}
