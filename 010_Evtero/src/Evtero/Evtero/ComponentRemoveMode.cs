@@ -1,0 +1,12 @@
+namespace Evtero
+{
+	/// <summary>
+	/// What happens to a component when it is removed from its collection.
+	/// </summary>
+	public enum ComponentRemoveMode
+	{
+		None,
+		Deinitialize,
+		Dispose
+	}
+}

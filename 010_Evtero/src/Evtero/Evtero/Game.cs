@@ -1,0 +1,313 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading.Tasks;
+using Evtero.Graphics;
+
+namespace Evtero
+{
+	/// <summary>
+	/// The game: on every frame of the platform's window it updates its enabled components (in UpdateOrder)
+	/// and draws its visible ones (in DrawOrder), with the frame's GameTime.
+	/// </summary>
+	public class Game : IFramePulse, IDisposable
+	{
+		private readonly IPlatform _platform;
+		private readonly GameComponentCollection<GameComponent> _components;
+		private readonly List<Action> _nextFrameActions = new List<Action>();
+		private readonly Stopwatch _clock = new Stopwatch();
+		private TimeSpan _totalTime;
+		private TimeSpan _lastClockTime;
+		private GameTime _currentTime = GameTime.Zero;
+		private SpriteBatchManager _batchManager;
+		private bool _running;
+
+		/// <summary>
+		/// Number of frames updated so far.
+		/// </summary>
+		protected long _frameUid;
+
+		public Game(IPlatform platform)
+		{
+			_platform = platform;
+			_components = new GameComponentCollection<GameComponent>();
+			_components.ComponentAdded += OnComponentAdded;
+			_components.ComponentRemoved += OnComponentRemoved;
+		}
+
+		public event Action<float> FramePulsate;
+
+		public event Action Paused;
+
+		public event Action Resumed;
+
+		public IPlatform Platform
+		{
+			get { return _platform; }
+		}
+
+		public IGraphicsDevice GraphicsDevice
+		{
+			get { return _platform == null ? null : _platform.GraphicsDevice; }
+		}
+
+		public IGraphicsAdapter GraphicsAdapter
+		{
+			get { return _platform == null ? null : _platform.DefaultGraphicsAdapter; }
+		}
+
+		public IThreadEnvironment GameThreadEnvironment
+		{
+			get { return _platform == null ? null : _platform.GameThreadEnvironment; }
+		}
+
+		public RenderSupport RenderSupport { get; private set; }
+
+		public IFramePulse FramePulse
+		{
+			get { return this; }
+		}
+
+		public IReadOnlyGameComponentCollection<GameComponent> Components
+		{
+			get { return _components; }
+		}
+
+		/// <summary>
+		/// Game time since the start, without the paused spans.
+		/// </summary>
+		public TimeSpan TotalTime
+		{
+			get { return _totalTime; }
+		}
+
+		public long FrameUid
+		{
+			get { return _frameUid; }
+		}
+
+		public bool IsInitialized { get; private set; }
+
+		public bool IsPaused { get; private set; }
+
+		public bool IsDisposed { get; private set; }
+
+		public void AddComponent(GameComponent component)
+		{
+			_components.Add(component);
+		}
+
+		public void RemoveComponent(GameComponent component)
+		{
+			RemoveComponent(component, ComponentRemoveMode.Deinitialize);
+		}
+
+		public void RemoveComponent(GameComponent component, ComponentRemoveMode mode)
+		{
+			_components.Remove(component, mode);
+		}
+
+		/// <summary>
+		/// Runs the action at the start of the next frame update, on the game thread.
+		/// </summary>
+		public void ExecuteOnNextFrame(Action action)
+		{
+			lock (_nextFrameActions)
+				_nextFrameActions.Add(action);
+		}
+
+		/// <summary>
+		/// Runs the action at the start of the next frame; the task ends when it has run.
+		/// </summary>
+		public Task MarshalAsync(Action action)
+		{
+			var completion = new TaskCompletionSource<bool>();
+			ExecuteOnNextFrame(() =>
+			{
+				try
+				{
+					action();
+					completion.SetResult(true);
+				}
+				catch (Exception e)
+				{
+					completion.SetException(e);
+				}
+			});
+			return completion.Task;
+		}
+
+		/// <summary>
+		/// Initializes the game and starts the window's frames.
+		/// </summary>
+		public void Run()
+		{
+			if (_running)
+				return;
+
+			_running = true;
+			_clock.Start();
+			_lastClockTime = _clock.Elapsed;
+			Initialize();
+			LoadGfxContent();
+
+			IWindow window = _platform == null ? null : _platform.Window;
+			if (window != null)
+			{
+				window.UpdateFrame += UpdateFrame;
+				window.RenderFrame += RenderFrame;
+				window.Run();
+			}
+		}
+
+		protected virtual void Initialize()
+		{
+			IsInitialized = true;
+			IReadOnlyList<GameComponent> all = _components.All;
+			for (int i = 0; i < all.Count; i++)
+				all[i].Initialize();
+		}
+
+		protected virtual void LoadGfxContent()
+		{
+			if (GraphicsDevice != null && RenderSupport == null)
+			{
+				RenderSupport = new RenderSupport(GraphicsDevice);
+				_batchManager = new SpriteBatchManager(RenderSupport);
+			}
+
+			IReadOnlyList<GameComponent> all = _components.All;
+			for (int i = 0; i < all.Count; i++)
+			{
+				IDrawable drawable = all[i] as IDrawable;
+				if (drawable != null)
+					drawable.LoadGfxContent();
+			}
+		}
+
+		/// <summary>
+		/// One frame's update: the time since the previous frame, the next-frame actions, the frame pulse and the components.
+		/// </summary>
+		public void UpdateFrame()
+		{
+			if (IsDisposed || IsPaused)
+				return;
+
+			TimeSpan now = _clock.Elapsed;
+			TimeSpan elapsed = now - _lastClockTime;
+			_lastClockTime = now;
+			_totalTime += elapsed;
+			_frameUid++;
+			_currentTime = new GameTime(_frameUid, elapsed, _totalTime);
+
+			OnUpdateFrame(_currentTime);
+		}
+
+		/// <summary>
+		/// One frame's drawing of the visible components.
+		/// </summary>
+		public void RenderFrame()
+		{
+			if (IsDisposed || IsPaused || _batchManager == null)
+				return;
+
+			_batchManager.Begin();
+			OnRenderFrame(_currentTime, _batchManager);
+			_batchManager.End();
+		}
+
+		protected virtual void OnUpdateFrame(GameTime time)
+		{
+			Action[] actions;
+			lock (_nextFrameActions)
+			{
+				actions = _nextFrameActions.ToArray();
+				_nextFrameActions.Clear();
+			}
+			for (int i = 0; i < actions.Length; i++)
+				actions[i]();
+
+			if (FramePulsate != null)
+				FramePulsate((float)time.ElapsedTime.TotalMilliseconds);
+
+			IUpdateable[] items = _components.Updateable;
+			for (int i = 0; i < items.Length; i++)
+				items[i].Update(time);
+		}
+
+		protected virtual void OnRenderFrame(GameTime time, SpriteBatchManager manager)
+		{
+			IDrawable[] items = _components.Drawable;
+			for (int i = 0; i < items.Length; i++)
+				items[i].Draw(time, manager);
+		}
+
+		public virtual void Pause()
+		{
+			if (IsPaused)
+				return;
+
+			IsPaused = true;
+			_clock.Stop();
+			if (_platform != null && _platform.Window != null)
+				_platform.Window.Pause();
+			if (Paused != null)
+				Paused();
+		}
+
+		public virtual void Resume()
+		{
+			if (!IsPaused)
+				return;
+
+			IsPaused = false;
+			_clock.Start();
+			if (_platform != null && _platform.Window != null)
+				_platform.Window.Resume();
+			if (Resumed != null)
+				Resumed();
+		}
+
+		private void OnComponentAdded(GameComponent component)
+		{
+			if (IsInitialized)
+				component.Initialize();
+
+			IDrawable drawable = component as IDrawable;
+			if (drawable != null && RenderSupport != null)
+				drawable.LoadGfxContent();
+		}
+
+		private void OnComponentRemoved(GameComponent component, ComponentRemoveMode mode)
+		{
+			if (mode == ComponentRemoveMode.Deinitialize)
+				component.Deinitialize();
+			else if (mode == ComponentRemoveMode.Dispose)
+				component.Dispose();
+		}
+
+		public void Dispose()
+		{
+			if (IsDisposed)
+				return;
+
+			Dispose(true);
+			IsDisposed = true;
+			GC.SuppressFinalize(this);
+		}
+
+		protected virtual void Dispose(bool disposing)
+		{
+			if (!disposing)
+				return;
+
+			IWindow window = _platform == null ? null : _platform.Window;
+			if (window != null)
+			{
+				window.UpdateFrame -= UpdateFrame;
+				window.RenderFrame -= RenderFrame;
+			}
+			_components.Clear(ComponentRemoveMode.Dispose);
+		}
+	}
+}

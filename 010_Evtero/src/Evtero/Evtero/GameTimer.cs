@@ -1,0 +1,162 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Evtero
+{
+	/// <summary>
+	/// A timer counted in game frames: it fires Elapsed after the first interval and then every interval
+	/// (once only when the interval is 0). Times are in milliseconds.
+	/// </summary>
+	public class GameTimer : IDisposable
+	{
+		private static IFramePulse _defaultPulser;
+
+		private readonly IFramePulse _pulser;
+		private float _firstInterval;
+		private readonly float _interval;
+		private float _left;
+		private bool _running;
+
+		public GameTimer(float interval) : this(interval, interval, null)
+		{
+		}
+
+		public GameTimer(float firstInterval, float interval) : this(firstInterval, interval, null)
+		{
+		}
+
+		public GameTimer(float interval, IFramePulse pulser) : this(interval, interval, pulser)
+		{
+		}
+
+		public GameTimer(float firstInterval, float interval, IFramePulse pulser)
+		{
+			_firstInterval = firstInterval;
+			_interval = interval;
+			_pulser = pulser ?? _defaultPulser;
+			if (_pulser == null)
+				throw new InvalidOperationException("GameTimer needs a frame pulse: pass one or set GameTimer.SetDefaultPulser");
+			Start();
+		}
+
+		public static IFramePulse DefaultPulser
+		{
+			get { return _defaultPulser; }
+		}
+
+		public static void SetDefaultPulser(IFramePulse pulser)
+		{
+			_defaultPulser = pulser;
+		}
+
+		public event Action Elapsed;
+
+		public bool IsRunning
+		{
+			get { return _running; }
+		}
+
+		public void Start()
+		{
+			if (_running)
+				return;
+
+			_running = true;
+			_left = _firstInterval;
+			_pulser.FramePulsate += OnPulse;
+		}
+
+		public void Stop()
+		{
+			if (!_running)
+				return;
+
+			_running = false;
+			_pulser.FramePulsate -= OnPulse;
+		}
+
+		/// <summary>
+		/// Sets the time to the next Elapsed.
+		/// </summary>
+		public void ResetTo(float firstInterval)
+		{
+			_firstInterval = firstInterval;
+			_left = firstInterval;
+		}
+
+		private void OnPulse(float frameTime)
+		{
+			_left -= frameTime;
+			if (_left > 0)
+				return;
+
+			if (_interval > 0)
+				_left += _interval;
+			else
+				Stop();
+
+			if (Elapsed != null)
+				Elapsed();
+		}
+
+		public void Dispose()
+		{
+			Stop();
+			Elapsed = null;
+		}
+
+		public static Task Wait(float milliseconds)
+		{
+			return Wait(milliseconds, _defaultPulser, CancellationToken.None);
+		}
+
+		public static Task Wait(TimeSpan time)
+		{
+			return Wait((float)time.TotalMilliseconds, _defaultPulser, CancellationToken.None);
+		}
+
+		public static Task Wait(float milliseconds, IFramePulse pulser)
+		{
+			return Wait(milliseconds, pulser, CancellationToken.None);
+		}
+
+		public static Task Wait(TimeSpan time, IFramePulse pulser)
+		{
+			return Wait((float)time.TotalMilliseconds, pulser, CancellationToken.None);
+		}
+
+		public static Task Wait(TimeSpan time, IFramePulse pulser, CancellationToken token)
+		{
+			return Wait((float)time.TotalMilliseconds, pulser, token);
+		}
+
+		/// <summary>
+		/// A task that ends after the given game time has passed in frames of the pulser (or is cancelled).
+		/// </summary>
+		public static Task Wait(float milliseconds, IFramePulse pulser, CancellationToken token)
+		{
+			pulser = pulser ?? _defaultPulser;
+			if (pulser == null)
+				return Task.Delay(TimeSpan.FromMilliseconds(Math.Max(0, milliseconds)), token);
+
+			var completion = new TaskCompletionSource<bool>();
+			var timer = new GameTimer(milliseconds, 0, pulser);
+			CancellationTokenRegistration registration = default(CancellationTokenRegistration);
+			timer.Elapsed += () =>
+			{
+				registration.Dispose();
+				completion.TrySetResult(true);
+			};
+			if (token.CanBeCanceled)
+			{
+				registration = token.Register(() =>
+				{
+					timer.Stop();
+					completion.TrySetCanceled();
+				});
+			}
+			return completion.Task;
+		}
+	}
+}

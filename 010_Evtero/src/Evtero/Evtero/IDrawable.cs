@@ -1,0 +1,17 @@
+using Evtero.Graphics;
+
+namespace Evtero
+{
+	public interface IDrawable
+	{
+		bool Visible { get; }
+
+		int DrawOrder { get; }
+
+		void LoadGfxContent();
+
+		void UnloadGfxContent();
+
+		void Draw(GameTime time, SpriteBatchManager manager);
+	}
+}

@@ -1,0 +1,17 @@
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Evtero
+{
+	/// <summary>
+	/// A thread with its synchronization context and task scheduler (the game thread, the main thread...).
+	/// </summary>
+	public interface IThreadEnvironment
+	{
+		int ManagedThreadID { get; }
+
+		SynchronizationContext SynchronizationContext { get; }
+
+		TaskScheduler TaskScheduler { get; }
+	}
+}

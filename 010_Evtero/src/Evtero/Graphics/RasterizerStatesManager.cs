@@ -1,0 +1,14 @@
+namespace Evtero.Graphics
+{
+	public class RasterizerStatesManager : StatesManager<RasterizerState, RasterizerDescription>
+	{
+		public RasterizerStatesManager(IGraphicsDevice device) : base(device)
+		{
+		}
+
+		public RasterizerState ScissorDisable
+		{
+			get { return GetResource(new RasterizerDescription { ScissocTestEnable = false, LineWidth = 1f }); }
+		}
+	}
+}
