@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Evtero;
+using Evtero.Components;
 using Evtero.Graphics;
 using Xunit;
 

@@ -56,7 +56,7 @@ namespace Evtero.Internal.OpenGL
     {
       set
       {
-        var middle = Evtero.Graphics.Contrast.FlashMiddlePoint(value);
+        var middle = Evtero.Graphics.RenderFilters.Contrast.FlashMiddlePoint(value);
         GL.Uniform3(_middleLocation, middle, middle, middle);
         GL.Uniform1(_ctrLocation, value);
       }
@@ -87,7 +87,7 @@ namespace Evtero.Internal.OpenGL
     {
       set
       {
-        Evtero.Graphics.Hue.CreateHueTransformFlashColorSpace(_matrix, value, 1);
+        Evtero.Graphics.RenderFilters.Hue.CreateHueTransformFlashColorSpace(_matrix, value, 1);
         GL.UniformMatrix3(_mtxLocation, 1, false, _matrix);
       }
     }

@@ -155,7 +155,7 @@ namespace Evtero.Internal.OpenGL
 
     public void SetParams(float brightness, float contrast, float saturation, float hue)
     {
-      Evtero.Graphics.Hue.CreateHueTransformFlashColorSpace(_matrix, hue, saturation);
+      Evtero.Graphics.RenderFilters.Hue.CreateHueTransformFlashColorSpace(_matrix, hue, saturation);
       _matrix[0] = contrast * _matrix[0];
       _matrix[1] = contrast * _matrix[1];
       _matrix[2] = contrast * _matrix[2];
@@ -165,7 +165,7 @@ namespace Evtero.Internal.OpenGL
       _matrix[6] = contrast * _matrix[6];
       _matrix[7] = contrast * _matrix[7];
       _matrix[8] = contrast * _matrix[8];
-      var br = Evtero.Graphics.Contrast.FlashMiddlePoint(contrast) + brightness * contrast;
+      var br = Evtero.Graphics.RenderFilters.Contrast.FlashMiddlePoint(contrast) + brightness * contrast;
       GL.UniformMatrix3(_mtxLocation, 1, false, _matrix);
       GL.Uniform3(_brLocation, br, br, br);
     }

@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Evtero.Actions;
+using Evtero;
 
-namespace Evtero
+namespace Evtero.Components
 {
 	/// <summary>
 	/// A part of the game that is updated every frame while it is enabled.

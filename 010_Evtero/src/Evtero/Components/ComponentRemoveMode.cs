@@ -1,4 +1,4 @@
-namespace Evtero
+namespace Evtero.Components
 {
 	/// <summary>
 	/// What happens to a component when it is removed from its collection.

@@ -1,0 +1,22 @@
+using System;
+using Evtero.Graphics;
+
+namespace Evtero.Internal.Graphics
+{
+	/// <summary>
+	/// A vertex attribute as last given to the program: its format, the vertex stride and the data address.
+	/// </summary>
+	public struct InputElement
+	{
+		public readonly VertexFormat Format;
+		public readonly int Stride;
+		public readonly IntPtr Address;
+
+		public InputElement(VertexFormat format, int stride, IntPtr address)
+		{
+			Format = format;
+			Stride = stride;
+			Address = address;
+		}
+	}
+}
