@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Evtero;
 using Evtero.Components;
 using Evtero.Graphics;
+using Evtero.Input;
 using Xunit;
 
 namespace Renvatra.Tests.Evtero
@@ -36,6 +37,7 @@ namespace Renvatra.Tests.Evtero
             public IGraphicsDevice GraphicsDevice { get { return null; } }
             public IGraphicsAdapter DefaultGraphicsAdapter { get { return null; } }
             public IThreadEnvironment GameThreadEnvironment { get { return null; } }
+            public TouchPanel TouchPanel { get { return null; } }
             public bool IsDisposed { get { return false; } }
             public void Dispose() { }
         }

@@ -1,10 +1,11 @@
 using System;
 using Evtero.Graphics;
+using Evtero.Input;
 
 namespace Evtero
 {
 	/// <summary>
-	/// What the device gives the game: its window, graphics and threads.
+	/// What the device gives the game: its window, graphics, threads and touches.
 	/// </summary>
 	public interface IPlatform : IDisposable
 	{
@@ -15,6 +16,8 @@ namespace Evtero
 		IGraphicsAdapter DefaultGraphicsAdapter { get; }
 
 		IThreadEnvironment GameThreadEnvironment { get; }
+
+		TouchPanel TouchPanel { get; }
 
 		bool IsDisposed { get; }
 	}

@@ -1,0 +1,17 @@
+using Evtero.Input;
+
+namespace Evtero.Events
+{
+	/// <summary>
+	/// A swipe gesture that began at Touch.
+	/// </summary>
+	public class SwipeEvent : AbstractTouchEvent
+	{
+		public SwipeEvent(Touch touch, SwipeDirection direction) : base(touch)
+		{
+			Direction = direction;
+		}
+
+		public SwipeDirection Direction { get; private set; }
+	}
+}
