@@ -5,6 +5,7 @@ using Evtero;
 using Evtero.Components;
 using Evtero.Graphics;
 using Evtero.Input;
+using Evtero.Threading;
 using Xunit;
 
 namespace Renvatra.Tests.Evtero

@@ -63,6 +63,14 @@ namespace Evtero
 
 		public RenderSupport RenderSupport { get; private set; }
 
+		/// <summary>
+		/// The game's coordinate system on the screen (empty before there is a graphics device).
+		/// </summary>
+		public RectangleF GetCurrentProjection()
+		{
+			return GraphicsDevice == null ? RectangleF.Empty : Rectangle.ToRectangleF(GraphicsDevice.CoordinateSystem);
+		}
+
 		public IFramePulse FramePulse
 		{
 			get { return this; }

@@ -13,6 +13,25 @@ namespace Evtero.Graphics
 
 		public bool IsDisposed { get; private set; }
 
+		/// <summary>
+		/// Number of owners sharing this resource.
+		/// </summary>
+		public int ReferenceCount { get; private set; }
+
+		public void AddReference()
+		{
+			ReferenceCount++;
+		}
+
+		/// <summary>
+		/// An owner lets go of the resource; the last one disposes it.
+		/// </summary>
+		public void Release()
+		{
+			if (ReferenceCount > 0 && --ReferenceCount == 0)
+				Dispose();
+		}
+
 		public void Dispose()
 		{
 			if (IsDisposed)

@@ -1,7 +1,7 @@
 using System.Threading;
 using System.Threading.Tasks;
 
-namespace Evtero
+namespace Evtero.Threading
 {
 	/// <summary>
 	/// A thread with its synchronization context and task scheduler (the game thread, the main thread...).
