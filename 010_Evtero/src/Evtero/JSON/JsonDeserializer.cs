@@ -58,7 +58,7 @@ namespace Evtero.JSON
                 if (attribute.Type == JSONType.Array && !(raw is IList) && !(raw is IDictionary))
                     raw = new List<object> { raw };
                 else if (attribute.Type == JSONType.Int && raw != null && !(raw is IList))
-                    raw = Convert.ToInt64(raw, CultureInfo.InvariantCulture);
+                    raw = System.Convert.ToInt64(raw, CultureInfo.InvariantCulture);
                 SetValue(member, result, Convert(raw, memberType, null));
             }
             return result;

@@ -1,0 +1,119 @@
+using System;
+
+namespace Evtero.Models
+{
+    /// <summary>
+    /// Position, scale, rotation (degrees), origin and color of a scene node relative to its parent, and the
+    /// world values worked out from the parent's by <see cref="CalculateWorldParams"/>.
+    /// A child's <see cref="Position"/> is measured from its parent's <see cref="Origin"/>.
+    /// </summary>
+    public class TransformModel : AbstractModel
+    {
+        private Vector2D _scale = Vector2D.One;
+        private Color _color = Color.White;
+
+        public TransformModel()
+        {
+            WorldTransform = new Transformation(Vector2D.Zero, Matrix2D.Identity);
+            WorldColor = Color.White;
+        }
+
+        public Vector2D Position { get; set; }
+
+        public float PositionX
+        {
+            get { return Position.X; }
+            set { Position = new Vector2D(value, Position.Y); }
+        }
+
+        public float PositionY
+        {
+            get { return Position.Y; }
+            set { Position = new Vector2D(Position.X, value); }
+        }
+
+        public Vector2D Scale
+        {
+            get { return _scale; }
+            set { _scale = value; }
+        }
+
+        public float ScaleX
+        {
+            get { return _scale.X; }
+            set { _scale = new Vector2D(value, _scale.Y); }
+        }
+
+        public float ScaleY
+        {
+            get { return _scale.Y; }
+            set { _scale = new Vector2D(_scale.X, value); }
+        }
+
+        public Vector2D Origin { get; set; }
+
+        /// <summary>Rotation in degrees.</summary>
+        public float Angle { get; set; }
+
+        public float AngleInRadians
+        {
+            get { return (float)(Angle * Math.PI / 180.0); }
+            set { Angle = (float)(value * 180.0 / Math.PI); }
+        }
+
+        public Color Color
+        {
+            get { return _color; }
+            set { _color = value; }
+        }
+
+        public byte ColorA
+        {
+            get { return _color.A; }
+            set { _color = new Color(_color.R, _color.G, _color.B, value); }
+        }
+
+        public Transformation WorldTransform { get; private set; }
+
+        public Color WorldColor { get; private set; }
+
+        /// <summary>Works out the world transform and color from the parent's (null for a root).</summary>
+        public void CalculateWorldParams(TransformModel parent)
+        {
+            var local = Matrix2D.CreateRotation(AngleInRadians);
+            Matrix2D.Scale(ref local, ref _scale);
+            if (parent == null)
+            {
+                WorldTransform = new Transformation(Position, local);
+                WorldColor = _color;
+                return;
+            }
+            WorldTransform = new Transformation(parent.TransformVector(Position), Matrix2D.Multiply(parent.WorldTransform.Transform, local));
+            WorldColor = Color.Multiply(_color, parent.WorldColor);
+        }
+
+        /// <summary>A point of this node's local space (the space of its children) in world space.</summary>
+        public Vector2D TransformVector(Vector2D local)
+        {
+            var world = WorldTransform;
+            return world.Position + Matrix2D.Multiply(world.Transform, local - Origin);
+        }
+
+        public Vector2D TransformVector(ref Vector2D local)
+        {
+            return TransformVector(local);
+        }
+
+        /// <summary>A world point in this node's local space (the space of its children).</summary>
+        public Vector2D InvertTransformVector(Vector2D world)
+        {
+            var transform = WorldTransform;
+            return Matrix2D.Multiply(Matrix2D.Invert(transform.Transform), world - transform.Position) + Origin;
+        }
+
+        public Vector2D InvertTransformVector(ref Vector2D world)
+        {
+            return InvertTransformVector(world);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Evtero.Models
+{
+    /// <summary>A node's place on screen: where its origin lands and the rotation/scale matrix applied around it.</summary>
+    public struct Transformation
+    {
+        public Vector2D Position;
+        public Matrix2D Transform;
+
+        public Transformation(Vector2D position, Matrix2D transform)
+        {
+            Position = position;
+            Transform = transform;
+        }
+    }
+}
