@@ -1,5 +1,5 @@
 using Evtero;
-using Evtero.Tweeners;
+using static Evtero.Tweeners;
 using System;
 
 namespace ReelsEngine

@@ -4,7 +4,7 @@ using BRITEVEX.Shared.Logging;
 using Evtero;
 using Evtero.Ext.Utils;
 using Evtero.Scene;
-using Evtero.Tweeners;
+using static Evtero.Tweeners;
 using SYDENOR.Common.UI.Controls;
 using XLog;
 

@@ -1,6 +1,6 @@
 using System;
 using Evtero;
-using Evtero.Tweeners;
+using static Evtero.Tweeners;
 using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.FreeFallSlot.Engine

@@ -10,7 +10,7 @@ using Evtero.Ext;
 using Evtero.Scene;
 using Evtero.SceneV2.Widgets;
 using Evtero.States;
-using Evtero.Tweeners;
+using static Evtero.Tweeners;
 using NewMinigameEngine.Core;
 using NewMinigameEngine.Helpers;
 using NewMinigameEngine.Selections;

@@ -1,7 +1,7 @@
 using System;
 using Evtero;
 using Evtero.Entities;
-using Evtero.Tweeners;
+using static Evtero.Tweeners;
 using ReelsEngine;
 using ReelsEngine.Components;
 

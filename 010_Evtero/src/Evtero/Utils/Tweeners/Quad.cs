@@ -1,0 +1,20 @@
+using System;
+
+namespace Evtero.Utils.Tweeners
+{
+    /// <summary>Quadratic easing on the unit interval: maps t in [0, 1] to [0, 1].</summary>
+    public static class Quad
+    {
+        public static readonly Func<float, float> EaseInOnUnitIntervalDelegate = EaseInOnUnitInterval;
+
+        public static float EaseInOnUnitInterval(float t)
+        {
+            return t * t;
+        }
+
+        public static float EaseOutOnUnitInterval(float t)
+        {
+            return t * (2f - t);
+        }
+    }
+}
