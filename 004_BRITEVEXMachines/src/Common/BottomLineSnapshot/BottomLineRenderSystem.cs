@@ -1,6 +1,7 @@
 using System;
 using Evtero;
 using Evtero.Entities;
+using Index = Evtero.Entities.Index;
 using SM.ReelsEngine;
 using ReelsEngine;
 using ReelsEngine.Components;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Evtero;
 using Evtero.Actions;
 using Evtero.Entities;
+using Index = Evtero.Entities.Index;
 using Evtero.Scene;
 using ReelsEngine.Components;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Evtero;
 using Evtero.Entities;
+using Index = Evtero.Entities.Index;
 using ReelsEngine.Components;
 using ReelsEngine.Entities;
 

@@ -5,6 +5,7 @@ using Evtero.Graphics.Models;
 using System;
 using Evtero.Scene.V3;
 using Evtero.Entities;
+using Index = Evtero.Entities.Index;
 using ReelsEngine;
 using ReelsEngine.Components;
 using Evtero.Ext;

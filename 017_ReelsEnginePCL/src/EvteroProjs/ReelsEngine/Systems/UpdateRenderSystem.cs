@@ -2,6 +2,7 @@ using System;
 using Evtero;
 using Evtero.Actions;
 using Evtero.Entities;
+using Index = Evtero.Entities.Index;
 using Evtero.Scene;
 using ReelsEngine.Components;
 using ReelsEngine.ReelsSceneObjects;

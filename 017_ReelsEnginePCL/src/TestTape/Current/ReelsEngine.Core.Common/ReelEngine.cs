@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 using Evtero;
 using Evtero.Entities;
+using Index = Evtero.Entities.Index;
 
 using ReelsEngine.Components;
 using ReelsEngine.Systems;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Evtero.Actions;
 using Evtero.Entities;
+using Index = Evtero.Entities.Index;
 using ReelsEngine;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using ReelsEngine.Components;

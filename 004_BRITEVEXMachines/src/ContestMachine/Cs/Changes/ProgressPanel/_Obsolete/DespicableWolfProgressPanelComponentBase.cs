@@ -5,6 +5,7 @@ using Evtero;
 using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Evtero.Entities;
+using Index = Evtero.Entities.Index;
 using Evtero.Ext;
 using Evtero.Fsm;
 using Evtero.Scene.V3;

@@ -1,6 +1,7 @@
 using System;
 using Evtero;
 using Evtero.Entities;
+using Index = Evtero.Entities.Index;
 using Evtero.Scene;
 using Evtero.Services;
 using MinigameEngine.Model;

@@ -3,6 +3,7 @@ using System.Linq;
 using Evtero;
 using Evtero.Actions;
 using Evtero.Entities;
+using Index = Evtero.Entities.Index;
 using ReelsEngine;
 using ReelsEngine.Components;
 using ReelsEngine.Systems;

@@ -2,6 +2,7 @@ using System;
 using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Evtero.Entities;
+using Index = Evtero.Entities.Index;
 using ReelsEngine;
 using ReelsEngine.BaseGame;
 using ReelsEngine.Components;

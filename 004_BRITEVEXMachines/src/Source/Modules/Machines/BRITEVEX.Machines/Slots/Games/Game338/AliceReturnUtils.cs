@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Evtero;
 using Evtero.Entities;
+using Index = Evtero.Entities.Index;
 using ReelsEngine;
 using ReelsEngine.Components;
 using BRITEVEX.Machines.Slots.Games.Common.StickyIcons;

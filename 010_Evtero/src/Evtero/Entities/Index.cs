@@ -1,0 +1,23 @@
+namespace Evtero.Entities
+{
+    /// <summary>
+    /// Slot of a named component in the entities of one <see cref="Engine"/>.
+    /// </summary>
+    public sealed class Index
+    {
+        internal Index(int value, string name)
+        {
+            Value = value;
+            Name = name;
+        }
+
+        public int Value { get; private set; }
+
+        public string Name { get; private set; }
+
+        public override string ToString()
+        {
+            return Name + "#" + Value;
+        }
+    }
+}
