@@ -1,0 +1,33 @@
+// Namespaces of the engine's extension and utility families that callers import (with `using`) but from
+// which none of the built code takes a type yet. They are declared so those imports resolve; their types
+// are added beside this file as callers need them.
+namespace Evtero.Common { }
+namespace Evtero.Common.Animation { }
+namespace Evtero.Common.Extensions { }
+namespace Evtero.Collections { }
+namespace Evtero.Logging { }
+namespace Evtero.Serialization { }
+namespace Evtero.Extensions { }
+namespace Evtero.EntitiesV2 { }
+namespace Evtero.JSON.Legacy { }
+namespace Evtero.MVC.Events { }
+namespace Evtero.Utils.Logging { }
+namespace Evtero.Utils.Param { }
+namespace Evtero.Utils.FramePulsates { }
+namespace Evtero.Utils.Extensions.FuncAction { }
+namespace Evtero.Src.Utils.PLib { }
+namespace Evtero.Src.Utils.Diagnostics.Assertions { }
+namespace Evtero.Ext.Actions { }
+namespace Evtero.Ext.BezierInterpolations { }
+namespace Evtero.Ext.Components { }
+namespace Evtero.Ext.Contracts { }
+namespace Evtero.Ext.Debugging { }
+namespace Evtero.Ext.Extensions { }
+namespace Evtero.Ext.Layouts.V3 { }
+namespace Evtero.Ext.Legacy { }
+namespace Evtero.Ext.Localization { }
+namespace Evtero.Ext.Scene { }
+namespace Evtero.Ext.Scene.Animation { }
+namespace Evtero.Ext.Scene.Transition { }
+namespace Evtero.Ext.Tasks.ForwardDeclarations { }
+namespace Evtero.Ext.Utils { }

@@ -1,0 +1,18 @@
+using System.IO;
+
+namespace Evtero.Zip
+{
+    public static class StreamExtensions
+    {
+        /// <summary>CRC-32 of the rest of the stream, read in pieces of <paramref name="bufferSize"/> bytes.</summary>
+        public static uint CalculateCrc32(this Stream stream, int bufferSize)
+        {
+            var crc = new Crc32();
+            var buffer = new byte[bufferSize];
+            int read;
+            while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
+                crc.Add(buffer, 0, read);
+            return crc.Value;
+        }
+    }
+}

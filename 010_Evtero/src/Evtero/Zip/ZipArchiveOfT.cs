@@ -1,0 +1,19 @@
+using System.IO;
+
+namespace Evtero.Zip
+{
+    /// <summary>A <see cref="ZipArchive"/> whose integrity test is chosen by <typeparamref name="TStrategy"/>.</summary>
+    public class ZipArchive<TStrategy> : ZipArchive where TStrategy : IZipStrategy, new()
+    {
+        private readonly TStrategy _strategy = new TStrategy();
+
+        public ZipArchive(Stream stream, bool leaveOpen) : base(stream, false, leaveOpen)
+        {
+        }
+
+        public override bool TestArchive()
+        {
+            return TestEntries(_strategy.CheckCrc);
+        }
+    }
+}
