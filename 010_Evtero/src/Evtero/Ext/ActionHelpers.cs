@@ -1,0 +1,56 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using Evtero.Actions;
+
+namespace Evtero.Ext
+{
+    /// <summary>
+    /// Runs interval actions and waits on the frames of a component's game: each frame steps the action by the
+    /// frame's milliseconds until it is done.
+    /// </summary>
+    public static class ActionHelpers
+    {
+        /// <summary>Completes after <paramref name="milliseconds"/> of game frames have passed.</summary>
+        public static Task WaitAsync(this GameComponent component, float milliseconds, CancellationToken token = default(CancellationToken))
+        {
+            return component.StartActionAsync(new EmptyAction(milliseconds), token);
+        }
+
+        /// <summary>Starts the action on the component's frames and completes when it is done (cancelled: ends it).</summary>
+        public static Task StartActionAsync(this GameComponent component, AbstractIntervalAction action, CancellationToken token = default(CancellationToken))
+        {
+            var pulse = component.Game.FramePulse;
+            var completion = new TaskCompletionSource<bool>();
+            Action<float> step = null;
+            CancellationTokenRegistration registration = default(CancellationTokenRegistration);
+            step = milliseconds =>
+            {
+                action.Step(milliseconds);
+                if (!action.IsDone)
+                    return;
+                pulse.FramePulsate -= step;
+                registration.Dispose();
+                completion.TrySetResult(true);
+            };
+            action.Begin();
+            pulse.FramePulsate += step;
+            if (token.CanBeCanceled)
+            {
+                registration = token.Register(() =>
+                {
+                    pulse.FramePulsate -= step;
+                    action.End();
+                    completion.TrySetCanceled(token);
+                });
+            }
+            return completion.Task;
+        }
+
+        /// <summary>Starts the action on the component's frames without waiting for it.</summary>
+        public static void StartAction(this GameComponent component, AbstractIntervalAction action)
+        {
+            component.StartActionAsync(action);
+        }
+    }
+}

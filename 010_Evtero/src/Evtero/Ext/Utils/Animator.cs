@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace Evtero.Ext.Utils
+{
+    /// <summary>
+    /// Animates values over the frames of a pulse: each frame sets the value interpolated for the time passed,
+    /// the last frame sets the end value. Disposing stops every running animation where it stands.
+    /// </summary>
+    public class Animator : IDisposable
+    {
+        private readonly IFramePulse _pulse;
+        private readonly List<Action> _stops = new List<Action>();
+
+        public Animator(IFramePulse pulse)
+        {
+            _pulse = pulse;
+        }
+
+        public Task LinearInterpolationAsync(float duration, float from, float to, Action<float> setter)
+        {
+            return Animate(duration, from, to, setter, (a, b, t) => a + (b - a) * t);
+        }
+
+        public Task LinearInterpolationAsync(float duration, int from, int to, Action<int> setter)
+        {
+            return Animate(duration, from, to, setter, (a, b, t) => (int)Math.Round(a + (b - a) * (double)t));
+        }
+
+        public Task LinearInterpolationAsync(float duration, long from, long to, Action<long> setter)
+        {
+            return Animate(duration, from, to, setter, (a, b, t) => (long)Math.Round(a + (b - a) * (double)t));
+        }
+
+        public Task LinearInterpolationAsync(float duration, double from, double to, Action<double> setter)
+        {
+            return Animate(duration, from, to, setter, (a, b, t) => a + (b - a) * t);
+        }
+
+        public void LinearInterpolation(float duration, float from, float to, Action<float> setter)
+        {
+            LinearInterpolationAsync(duration, from, to, setter);
+        }
+
+        public void LinearInterpolation(float duration, int from, int to, Action<int> setter)
+        {
+            LinearInterpolationAsync(duration, from, to, setter);
+        }
+
+        public void LinearInterpolation(float duration, long from, long to, Action<long> setter)
+        {
+            LinearInterpolationAsync(duration, from, to, setter);
+        }
+
+        public void LinearInterpolation(float duration, double from, double to, Action<double> setter)
+        {
+            LinearInterpolationAsync(duration, from, to, setter);
+        }
+
+        /// <summary>Animates with the given interpolation (from, to, share of time passed in [0, 1]).</summary>
+        public Task Animate<T>(float duration, T from, T to, Action<T> setter, Func<T, T, float, T> interpolate)
+        {
+            var completion = new TaskCompletionSource<bool>();
+            var elapsed = 0f;
+            Action<float> step = null;
+            Action stop = null;
+            stop = () =>
+            {
+                _pulse.FramePulsate -= step;
+                _stops.Remove(stop);
+                completion.TrySetResult(false);
+            };
+            step = milliseconds =>
+            {
+                elapsed += milliseconds;
+                if (duration <= 0 || elapsed >= duration)
+                {
+                    setter(to);
+                    _pulse.FramePulsate -= step;
+                    _stops.Remove(stop);
+                    completion.TrySetResult(true);
+                    return;
+                }
+                setter(interpolate(from, to, elapsed / duration));
+            };
+            setter(from);
+            _stops.Add(stop);
+            _pulse.FramePulsate += step;
+            return completion.Task;
+        }
+
+        public void Dispose()
+        {
+            foreach (var stop in _stops.ToArray())
+                stop();
+        }
+    }
+}

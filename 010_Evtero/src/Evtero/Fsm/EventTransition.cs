@@ -1,0 +1,21 @@
+using System;
+using Evtero.Events;
+
+namespace Evtero.Fsm
+{
+    /// <summary>A transition taken on the events its test accepts (e.g. a named event of the art's state machine).</summary>
+    public class EventTransition : AbstractTransition
+    {
+        private readonly Func<Event, bool> _test;
+
+        public EventTransition(AbstractState targetState, Func<Event, bool> test) : base(targetState)
+        {
+            _test = test;
+        }
+
+        protected internal override bool EventTest(Event e)
+        {
+            return _test(e);
+        }
+    }
+}

@@ -1,0 +1,236 @@
+using System;
+using System.Collections.Generic;
+using Evtero.Actions;
+using Evtero.Events;
+
+namespace Evtero.Fsm
+{
+    /// <summary>
+    /// The root of a state tree. Started, it enters its initial states; an event sent to it takes the first
+    /// transition, innermost active state first, whose test accepts it: the states up to the transition's common
+    /// ancestor with the target are left, the transition's action runs, then the target (and its initial children)
+    /// are entered, each running its enter action. Actions step on the machine's frame pulse; an event that
+    /// arrives while one runs ends it first.
+    /// </summary>
+    public class StateMachine : BaseState
+    {
+        private AbstractIntervalAction _running;
+        private Action _afterRunning;
+
+        public StateMachine(IFramePulse framePulse)
+        {
+            FramePulse = framePulse;
+        }
+
+        public IFramePulse FramePulse { get; private set; }
+
+        public bool IsRunning { get; private set; }
+
+        public void Start()
+        {
+            if (IsRunning)
+                return;
+            IsRunning = true;
+            Enter(this, () => { });
+        }
+
+        public void Stop()
+        {
+            if (!IsRunning)
+                return;
+            Finish();
+            Exit(this);
+            IsRunning = false;
+        }
+
+        public void Restart()
+        {
+            Stop();
+            Start();
+        }
+
+        /// <summary>Goes on if stopped; a running machine is left as it is.</summary>
+        public void Resume()
+        {
+            Start();
+        }
+
+        public void SendEvent(Event e)
+        {
+            if (!IsRunning)
+                return;
+            Finish();
+            var path = ActivePath();
+            for (var i = path.Count - 1; i >= 0; i--)
+            {
+                var state = path[i] as BaseState;
+                if (state == null)
+                    continue;
+                foreach (var transition in state.Transitions)
+                {
+                    if (transition.EventTest(e))
+                    {
+                        Take(transition, e);
+                        return;
+                    }
+                }
+            }
+        }
+
+        /// <summary>The innermost active states.</summary>
+        public List<AbstractState> GetActiveStates()
+        {
+            var path = ActivePath();
+            return new List<AbstractState> { path[path.Count - 1] };
+        }
+
+        private List<AbstractState> ActivePath()
+        {
+            var path = new List<AbstractState>();
+            AbstractState state = this;
+            while (state != null)
+            {
+                path.Add(state);
+                var composite = state as BaseState;
+                state = composite != null ? composite.ActiveState : null;
+            }
+            return path;
+        }
+
+        private void Take(AbstractTransition transition, Event e)
+        {
+            var target = transition.TargetState;
+            var ancestor = CommonAncestor(transition.SourceState, target);
+            Exit(ancestor);
+            transition.RaiseTriggered(e);
+            Run(transition.TakeAction(), () =>
+            {
+                transition.RaiseFinished();
+                EnterPath(ancestor, target);
+            });
+        }
+
+        // the nearest state above (or being) both; a transition to its own source leaves and enters it again
+        private static BaseState CommonAncestor(BaseState source, AbstractState target)
+        {
+            var above = new HashSet<AbstractState>();
+            for (AbstractState s = target.ParentState; s != null; s = s.ParentState)
+                above.Add(s);
+            for (var s = source; s != null; s = s.ParentState)
+            {
+                if (above.Contains(s) && s != target)
+                    return s;
+            }
+            return source.StateMachine;
+        }
+
+        // leaves the active states under 'top', innermost first; 'top' stays
+        private static void Exit(BaseState top)
+        {
+            var child = top.ActiveState;
+            if (child == null)
+                return;
+            var composite = child as BaseState;
+            if (composite != null)
+                Exit(composite);
+            top.ActiveState = null;
+            child.RaiseExited();
+        }
+
+        private void EnterPath(BaseState ancestor, AbstractState target)
+        {
+            var chain = new List<AbstractState>();
+            for (var s = target; s != ancestor && s != null; s = s.ParentState)
+                chain.Insert(0, s);
+            EnterChain(chain, 0);
+        }
+
+        private void EnterChain(List<AbstractState> chain, int index)
+        {
+            if (index == chain.Count)
+                return;
+            var state = chain[index];
+            state.ParentState.ActiveState = state;
+            if (index < chain.Count - 1)
+                Enter(state, () => EnterChain(chain, index + 1), false);
+            else
+                Enter(state, () => { });
+        }
+
+        // enters 'state' (runs its enter action), then its initial child when 'withChildren'
+        private void Enter(AbstractState state, Action then, bool withChildren = true)
+        {
+            if (state != this)
+                state.RaiseEntering();
+            else
+                IsActive = true;
+            Run(state == this ? null : state.EnterAction, () =>
+            {
+                if (state != this)
+                    state.RaiseEntered();
+                var composite = state as BaseState;
+                if (withChildren && composite != null && composite.InitialState != null)
+                {
+                    composite.ActiveState = composite.InitialState;
+                    Enter(composite.InitialState, then);
+                    return;
+                }
+                then();
+            });
+        }
+
+        private void Run(AbstractIntervalAction action, Action then)
+        {
+            if (action == null || FramePulse == null)
+            {
+                if (action != null)
+                {
+                    action.Begin();
+                    EndNow(action);
+                }
+                then();
+                return;
+            }
+            _running = action;
+            _afterRunning = then;
+            action.Begin();
+            FramePulse.FramePulsate += Step;
+        }
+
+        private void Step(float milliseconds)
+        {
+            var action = _running;
+            if (action == null)
+                return;
+            action.Step(milliseconds);
+            if (action.IsDone)
+                Complete();
+        }
+
+        // ends the running actions at once (at their last frame) and goes on from them
+        private void Finish()
+        {
+            while (_running != null)
+            {
+                EndNow(_running);
+                Complete();
+            }
+        }
+
+        private static void EndNow(AbstractIntervalAction action)
+        {
+            if (action.Duration >= 0 && !action.IsDone)
+                action.Step(Math.Max(0f, action.Duration - action.ElapsedTime));
+            action.End();
+        }
+
+        private void Complete()
+        {
+            FramePulse.FramePulsate -= Step;
+            var then = _afterRunning;
+            _running = null;
+            _afterRunning = null;
+            then();
+        }
+    }
+}
