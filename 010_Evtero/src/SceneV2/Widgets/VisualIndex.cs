@@ -1,5 +1,6 @@
 using System;
 using Evtero.MVC;
+using Index = Evtero.MVC.Index;
 using Evtero.Scene;
 
 namespace Evtero.SceneV2.Widgets

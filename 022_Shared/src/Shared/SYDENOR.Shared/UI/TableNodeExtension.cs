@@ -6,6 +6,7 @@ using Evtero.Scene.V3.Widgets;
 using Evtero.Ext.Utils;
 using Core.Utils;
 using Evtero.MVC;
+using Index = Evtero.MVC.Index;
 
 namespace SYDENOR.Common.UI
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Evtero;
 using Evtero.MVC;
+using Index = Evtero.MVC.Index;
 
 namespace SYDENOR.Common.UI.ModelView
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Evtero.MVC;
+using Index = Evtero.MVC.Index;
 using Evtero.Scene.V3;
 
 namespace SYDENOR.Common.View.ParallaxLayout

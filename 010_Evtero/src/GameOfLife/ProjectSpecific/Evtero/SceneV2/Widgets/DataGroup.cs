@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Evtero.Graphics;
 using Evtero.MVC;
+using Index = Evtero.MVC.Index;
 
 namespace Evtero.SceneV2.Widgets
 {

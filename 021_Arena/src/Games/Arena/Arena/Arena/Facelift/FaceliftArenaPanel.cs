@@ -5,6 +5,7 @@ using Evtero.Components;
 using Evtero.Ext;
 using Evtero.Graphics;
 using Evtero.MVC;
+using Index = Evtero.MVC.Index;
 using Evtero.Scene;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;

@@ -1,0 +1,18 @@
+using System;
+
+namespace Evtero.MVC
+{
+    /// <summary>Makes, fills and reuses the items a view shows for the cells of a model.</summary>
+    public interface IDataViewBinding : IDisposable
+    {
+        event Action<IScrollItem, Size> ItemSizeChanged;
+
+        ScrollItemContext CreateItemContext(Index index, object data);
+
+        void CacheItemContext(ScrollItemContext context);
+
+        bool SetData(Index index, IScrollItem item, object data, int role);
+
+        Size SizeHint(Index index, Type dataType);
+    }
+}
