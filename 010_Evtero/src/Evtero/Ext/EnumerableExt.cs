@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Evtero.Ext
 {
-    public static class CollectionExtensions
+    public static class EnumerableExt
     {
         public static bool IsNullOrEmpty(this string value)
         {

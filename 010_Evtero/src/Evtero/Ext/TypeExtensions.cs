@@ -1,12 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
+using System.Reflection;
 
 namespace Evtero.Ext
 {
     /// <summary>
-    /// Number formatting used by texts: "1,234,567", "1,234.5", "1.23M", "12K", "07".
+    /// Number formatting used by texts ("1,234,567", "1,234.5", "1.23M", "12K", "07") and disposal helpers.
     /// </summary>
-    public static class NumberExtensions
+    public static class TypeExtensions
     {
         private const string CommaSeparated = "#,0";
         private const string CommaSeparatedWithFractional = "#,0.##";
@@ -76,6 +79,32 @@ namespace Evtero.Ext
         public static string ToTwoDigitString(this int value) { return value.ToString("00", CultureInfo.InvariantCulture); }
         public static string ToTwoDigitString(this long value) { return value.ToString("00", CultureInfo.InvariantCulture); }
         public static string ToTwoDigitString(this double value) { return Math.Floor(value).ToString("00", CultureInfo.InvariantCulture); }
+
+        public static void DisposeIfNotNull(this IDisposable disposable)
+        {
+            if (disposable != null)
+                disposable.Dispose();
+        }
+
+        /// <summary>Disposes every item (null ones skipped) and empties the collection when it can be emptied.</summary>
+        public static void DisposeAll<T>(this IEnumerable<T> disposables) where T : IDisposable
+        {
+            if (disposables == null)
+                return;
+            foreach (var disposable in disposables.ToArray())
+            {
+                if (disposable != null)
+                    disposable.Dispose();
+            }
+            var collection = disposables as ICollection<T>;
+            if (collection != null && !collection.IsReadOnly)
+                collection.Clear();
+        }
+
+        public static bool IsAssignableFrom(this Type type, Type from)
+        {
+            return type.GetTypeInfo().IsAssignableFrom(from.GetTypeInfo());
+        }
 
         private static int IntegerDigits(decimal positive)
         {
