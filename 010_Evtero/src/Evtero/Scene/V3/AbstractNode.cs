@@ -1,0 +1,295 @@
+using System;
+using System.Collections.Generic;
+using Evtero.Components;
+using Evtero.Events;
+using Evtero.Models;
+using Evtero.Scene.V3.Layout;
+
+namespace Evtero.Scene.V3
+{
+    /// <summary>
+    /// Base of the V3 scene graph: a node with a transform, bounds, draw order, visibility, event filters and a parent.
+    /// A point p of the node's space lies at Position + rotated((p - Origin) * Scale) in its parent's space.
+    /// </summary>
+    public class AbstractNode : GameComponent, IEventListener
+    {
+        protected static readonly AbstractModel[] EmptyModelCollection = new AbstractModel[0];
+        private static readonly IReadOnlyList<AbstractNode> NoChildren = new AbstractNode[0];
+
+        private readonly List<IEventFilter> _eventFilters = new List<IEventFilter>();
+        private List<IDisposable> _ownedObjects;
+        private LayoutElement _layoutElement;
+        private int _drawOrder;
+        private bool _hidden;
+
+        public AbstractNode(Game game) : base(game)
+        {
+            TransformModel = new TransformModel();
+        }
+
+        public ContainerNode Parent { get; internal set; }
+
+        public virtual IReadOnlyList<AbstractNode> Children
+        {
+            get { return NoChildren; }
+        }
+
+        public TransformModel TransformModel { get; private set; }
+
+        /// <summary>Local bounds of the node (in its own space, before Origin is applied).</summary>
+        public Rectangle BoundingRect { get; set; }
+
+        public LayoutElement LayoutElement
+        {
+            get { return _layoutElement ?? (_layoutElement = new LayoutElement(this)); }
+        }
+
+        public int DrawOrder
+        {
+            get { return _drawOrder; }
+            set
+            {
+                if (_drawOrder == value)
+                    return;
+                _drawOrder = value;
+                if (Parent != null)
+                    Parent.OnChildDrawOrderChanged(this);
+            }
+        }
+
+        public bool Hidden
+        {
+            get { return _hidden; }
+            set { _hidden = value; }
+        }
+
+        public bool Visible
+        {
+            get { return !_hidden; }
+            set { _hidden = !value; }
+        }
+
+        /// <summary>An inactive node is neither updated nor takes events.</summary>
+        public bool Active { get; set; } = true;
+
+        public bool BlockEvents { get; set; }
+
+        public List<IEventFilter> EventFilters
+        {
+            get { return _eventFilters; }
+        }
+
+        public IFramePulse FramePulse
+        {
+            get { return Game.FramePulse; }
+        }
+
+        public IFramePulse GetFramePulse()
+        {
+            return FramePulse;
+        }
+
+        public T AddOwnership<T>(T obj)
+        {
+            var disposable = obj as IDisposable;
+            if (disposable != null)
+            {
+                if (_ownedObjects == null)
+                    _ownedObjects = new List<IDisposable>();
+                _ownedObjects.Add(disposable);
+            }
+            return obj;
+        }
+
+        public T RemoveOwnership<T>(T obj)
+        {
+            var disposable = obj as IDisposable;
+            if (disposable != null && _ownedObjects != null)
+                _ownedObjects.Remove(disposable);
+            return obj;
+        }
+
+        #region Search
+        public T FindById<T>(FastString id) where T : class
+        {
+            if (Id == id && this is T)
+                return this as T;
+            var children = Children;
+            for (int i = 0; i < children.Count; i++)
+            {
+                var found = children[i].FindById<T>(id);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        public List<T> FindAllById<T>(FastString id) where T : class
+        {
+            var list = new List<T>();
+            FindAllById(id, list);
+            return list;
+        }
+
+        public void FindAllById<T>(FastString id, ICollection<T> collection) where T : class
+        {
+            if (Id == id && this is T)
+                collection.Add(this as T);
+            var children = Children;
+            for (int i = 0; i < children.Count; i++)
+                children[i].FindAllById(id, collection);
+        }
+
+        public List<T> FindByType<T>() where T : class
+        {
+            var list = new List<T>();
+            FindByType(list);
+            return list;
+        }
+
+        public void FindByType<T>(ICollection<T> collection) where T : class
+        {
+            if (this is T)
+                collection.Add(this as T);
+            var children = Children;
+            for (int i = 0; i < children.Count; i++)
+                children[i].FindByType(collection);
+        }
+
+        /// <summary>Breadth-first search: the node nearest to this one wins.</summary>
+        public T BfSearch<T>(FastString id) where T : class
+        {
+            var queue = new Queue<AbstractNode>();
+            queue.Enqueue(this);
+            while (queue.Count > 0)
+            {
+                var node = queue.Dequeue();
+                if (node.Id == id && node is T)
+                    return node as T;
+                var children = node.Children;
+                for (int i = 0; i < children.Count; i++)
+                    queue.Enqueue(children[i]);
+            }
+            return null;
+        }
+
+        /// <summary>Collects pattern{startIndex}, pattern{startIndex + 1}, ... until one is missing.</summary>
+        public IList<T> GetAllChildByPattern<T>(string pattern, int startIndex = 0) where T : class
+        {
+            var list = new List<T>();
+            for (int i = startIndex; ; i++)
+            {
+                var found = FindById<T>(string.Format(pattern, i));
+                if (found == null)
+                    break;
+                list.Add(found);
+            }
+            return list;
+        }
+        #endregion
+
+        #region Transforms
+        /// <summary>Works out the world transform of this node and its parents from the current local ones.</summary>
+        private void CalculateWorldParams()
+        {
+            if (Parent != null)
+                Parent.CalculateWorldParams();
+            TransformModel.CalculateWorldParams(Parent != null ? Parent.TransformModel : null);
+        }
+
+        /// <summary>A point of this node's space in world space.</summary>
+        public Vector2D CalculateLocalToWorld(Vector2D local)
+        {
+            CalculateWorldParams();
+            return TransformModel.TransformVector(local);
+        }
+
+        /// <summary>A world point in this node's space.</summary>
+        public Vector2D CalculateWorldToLocal(Vector2D world)
+        {
+            CalculateWorldParams();
+            return TransformModel.InvertTransformVector(world);
+        }
+
+        /// <summary>Product of the scales of all parents of this node.</summary>
+        public Vector2D CalculateParentNodeScaleFactor()
+        {
+            float x = 1, y = 1;
+            for (var node = Parent; node != null; node = node.Parent)
+            {
+                x *= node.TransformModel.Scale.X;
+                y *= node.TransformModel.Scale.Y;
+            }
+            return new Vector2D(x, y);
+        }
+
+        /// <summary>True when the world point falls in the node's BoundingRect.</summary>
+        public bool IsInPoint(Point point)
+        {
+            return IsInPoint(point, BoundingRect);
+        }
+
+        public virtual bool IsInPoint(Point point, Rectangle localRect)
+        {
+            var p = CalculateWorldToLocal(new Vector2D(point.X, point.Y));
+            return p.X >= localRect.X && p.X < localRect.X + localRect.Width
+                && p.Y >= localRect.Y && p.Y < localRect.Y + localRect.Height;
+        }
+
+        #endregion
+
+        #region Events
+        /// <summary>
+        /// Offers the event to the filters, then to the children from the topmost down, then to this node;
+        /// hidden, inactive or blocked nodes take nothing.
+        /// </summary>
+        public void SendEvent(Event e)
+        {
+            if (BlockEvents || Hidden || !Active)
+                return;
+            for (int i = 0; i < _eventFilters.Count; i++)
+            {
+                if (_eventFilters[i].FilterEvent(this, e))
+                    return;
+            }
+            var children = Children;
+            for (int i = children.Count - 1; i >= 0; i--)
+            {
+                children[i].SendEvent(e);
+                if (e.IsAccepted)
+                    return;
+            }
+            DispatchEvent(e);
+        }
+
+        public virtual void DispatchEvent(Event e)
+        {
+        }
+        #endregion
+
+        #region Update and draw
+        public override void Update(GameTime time)
+        {
+            Update(time, Parent != null ? Parent.TransformModel : null, EmptyModelCollection);
+        }
+
+        /// <summary>Works out the node's world transform from its parent's (transformModel, null for a root).</summary>
+        public virtual void Update(GameTime time, TransformModel transformModel, AbstractModel[] customModels)
+        {
+            TransformModel.CalculateWorldParams(transformModel);
+        }
+        #endregion
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && _ownedObjects != null)
+            {
+                var owned = _ownedObjects.ToArray();
+                _ownedObjects = null;
+                for (int i = 0; i < owned.Length; i++)
+                    owned[i].Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

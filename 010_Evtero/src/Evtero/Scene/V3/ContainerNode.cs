@@ -1,0 +1,163 @@
+using System.Collections.Generic;
+using Evtero.Components;
+using Evtero.Models;
+
+namespace Evtero.Scene.V3
+{
+    /// <summary>
+    /// A node with children, kept in draw order (lowest DrawOrder first; equal orders keep insertion order).
+    /// Children are updated and drawn in that order and offered events from the last (topmost) down.
+    /// </summary>
+    public class ContainerNode : AbstractNode
+    {
+        private readonly List<AbstractNode> _children;
+
+        public ContainerNode(Game game) : this(game, 0)
+        {
+        }
+
+        public ContainerNode(Game game, int capacity) : base(game)
+        {
+            _children = new List<AbstractNode>(capacity);
+        }
+
+        public override IReadOnlyList<AbstractNode> Children
+        {
+            get { return _children; }
+        }
+
+        public void AddChild(AbstractNode child)
+        {
+            if (child.Parent != null)
+                child.Parent.RemoveChild(child, ComponentRemoveMode.None);
+            child.Parent = this;
+            _children.Insert(FindInsertIndex(child.DrawOrder), child);
+            if (IsInitialized)
+                child.Initialize();
+        }
+
+        public void RemoveChild(AbstractNode child)
+        {
+            RemoveChild(child, ComponentRemoveMode.Deinitialize);
+        }
+
+        /// <summary>None leaves the child as it is, Deinitialize deinitializes it, Dispose disposes it.</summary>
+        public void RemoveChild(AbstractNode child, ComponentRemoveMode mode)
+        {
+            if (!_children.Remove(child))
+                return;
+            child.Parent = null;
+            ApplyRemoveMode(child, mode);
+        }
+
+        public void RemoveAllChildren()
+        {
+            RemoveAllChildren(ComponentRemoveMode.Deinitialize);
+        }
+
+        public void RemoveAllChildren(ComponentRemoveMode mode)
+        {
+            var children = _children.ToArray();
+            _children.Clear();
+            foreach (var child in children)
+            {
+                child.Parent = null;
+                ApplyRemoveMode(child, mode);
+            }
+        }
+
+        public T GetFirstChild<T>() where T : class
+        {
+            for (int i = 0; i < _children.Count; i++)
+            {
+                var child = _children[i] as T;
+                if (child != null)
+                    return child;
+            }
+            return null;
+        }
+
+        /// <summary>Takes all children out of this node (they stay initialized) and returns them.</summary>
+        public List<AbstractNode> ExtractChildren()
+        {
+            var children = new List<AbstractNode>(_children);
+            _children.Clear();
+            foreach (var child in children)
+                child.Parent = null;
+            return children;
+        }
+
+        /// <summary>Moves all children, in their order, under the target node.</summary>
+        public void MoveChildrenToNode(ContainerNode target)
+        {
+            foreach (var child in ExtractChildren())
+                target.AddChild(child);
+        }
+
+        internal void OnChildDrawOrderChanged(AbstractNode child)
+        {
+            _children.Remove(child);
+            _children.Insert(FindInsertIndex(child.DrawOrder), child);
+        }
+
+        private int FindInsertIndex(int drawOrder)
+        {
+            int index = _children.Count;
+            while (index > 0 && _children[index - 1].DrawOrder > drawOrder)
+                index--;
+            return index;
+        }
+
+        private static void ApplyRemoveMode(AbstractNode child, ComponentRemoveMode mode)
+        {
+            switch (mode)
+            {
+                case ComponentRemoveMode.Dispose:
+                    child.Dispose();
+                    break;
+                case ComponentRemoveMode.Deinitialize:
+                    child.Deinitialize();
+                    break;
+            }
+        }
+
+        protected override void OnInitialize()
+        {
+            base.OnInitialize();
+            foreach (var child in _children.ToArray())
+                child.Initialize();
+        }
+
+        protected override void OnDeinitialize()
+        {
+            base.OnDeinitialize();
+            foreach (var child in _children.ToArray())
+                child.Deinitialize();
+        }
+
+        public override void Update(GameTime time, TransformModel transformModel, AbstractModel[] customModels)
+        {
+            base.Update(time, transformModel, customModels);
+            foreach (var child in _children.ToArray())
+            {
+                if (child.Active)
+                    child.Update(time, TransformModel, customModels);
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                var children = _children.ToArray();
+                _children.Clear();
+                foreach (var child in children)
+                {
+                    child.Parent = null;
+                    child.Dispose();
+                }
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

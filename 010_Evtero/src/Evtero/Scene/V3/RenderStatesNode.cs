@@ -1,0 +1,10 @@
+namespace Evtero.Scene.V3
+{
+    /// <summary>A container whose children are drawn with its own render states (blending, stencil).</summary>
+    public class RenderStatesNode : ContainerNode
+    {
+        public RenderStatesNode(Game game) : base(game)
+        {
+        }
+    }
+}
