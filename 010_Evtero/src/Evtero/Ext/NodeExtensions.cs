@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using Evtero.Events;
+using Evtero.Fsm;
+using Evtero.Scene.V3;
+
+namespace Evtero.Ext
+{
+    public static class NodeExtensions
+    {
+        /// <summary>Sends the named event to the node's state machine (a node without one ignores it).</summary>
+        public static void PostStateMachineEvent(this ControlNode node, FastString eventId)
+        {
+            if (node.StateMachine != null)
+                node.StateMachine.SendEvent(new ParamEvent<FastString>(eventId));
+        }
+
+        /// <summary>How long entering the node's state runs (its enter action's duration), 0 for no such state.</summary>
+        public static float FindStateDuration(this ControlNode node, FastString stateId)
+        {
+            if (node.StateMachine == null)
+                return 0f;
+            var state = node.StateMachine.FindStateById<AbstractState>(stateId);
+            return state != null && state.EnterAction != null ? state.EnterAction.Duration : 0f;
+        }
+
+        /// <summary>The node itself when it is a control node, else the nearest control node under it (breadth first).</summary>
+        public static ControlNode FindByControl(this AbstractNode node)
+        {
+            var queue = new Queue<AbstractNode>();
+            queue.Enqueue(node);
+            while (queue.Count > 0)
+            {
+                var current = queue.Dequeue();
+                var control = current as ControlNode;
+                if (control != null)
+                    return control;
+                foreach (var child in current.Children)
+                    queue.Enqueue(child);
+            }
+            return null;
+        }
+    }
+}

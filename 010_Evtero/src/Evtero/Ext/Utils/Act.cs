@@ -1,0 +1,33 @@
+using System;
+using Evtero.Actions;
+using Evtero.Scene.V3;
+
+namespace Evtero.Ext.Utils
+{
+    /// <summary>Short builders of the interval actions animations are made of.</summary>
+    public static class Act
+    {
+        /// <summary>Runs the code once, when the action is reached.</summary>
+        public static AbstractIntervalAction Code(Action code)
+        {
+            return new FuncAction(code);
+        }
+
+        public static AbstractIntervalAction Wait(float milliseconds)
+        {
+            return new EmptyAction(milliseconds);
+        }
+
+        /// <summary>Sends the state's event to the node when reached.</summary>
+        public static AbstractIntervalAction ChangeState(ControlNode node, string state)
+        {
+            return new FuncAction(() => node.PostStateMachineEvent(state));
+        }
+
+        /// <summary>Sends the state's event, then lasts as long as entering that state runs.</summary>
+        public static AbstractIntervalAction ChangeStateAndWait(ControlNode node, string state)
+        {
+            return new SequenceAction(ChangeState(node, state), Wait(node.FindStateDuration(state)));
+        }
+    }
+}
