@@ -39,6 +39,7 @@ namespace Renvatra.Tests.Evtero
             public IGraphicsAdapter DefaultGraphicsAdapter { get { return null; } }
             public IThreadEnvironment GameThreadEnvironment { get { return null; } }
             public TouchPanel TouchPanel { get { return null; } }
+            public IInputManager InputManager { get { return null; } }
             public bool IsDisposed { get { return false; } }
             public void Dispose() { }
         }

@@ -19,6 +19,8 @@ namespace Evtero
 
 		TouchPanel TouchPanel { get; }
 
+		IInputManager InputManager { get; }
+
 		bool IsDisposed { get; }
 	}
 }
