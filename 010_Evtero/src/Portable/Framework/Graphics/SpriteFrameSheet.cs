@@ -1,4 +1,6 @@
-namespace Evtero.Graphics
+using Evtero.Graphics;
+
+namespace Evtero.Sprite
 {
 	public class SpriteFrameSheet : GraphicsResource
 	{
