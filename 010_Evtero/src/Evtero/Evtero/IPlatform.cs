@@ -1,0 +1,26 @@
+using System;
+using Evtero.Graphics;
+using Evtero.Input;
+
+namespace Evtero
+{
+	/// <summary>
+	/// What the device gives the game: its window, graphics, threads and touches.
+	/// </summary>
+	public interface IPlatform : IDisposable
+	{
+		IWindow Window { get; }
+
+		IGraphicsDevice GraphicsDevice { get; }
+
+		IGraphicsAdapter DefaultGraphicsAdapter { get; }
+
+		IThreadEnvironment GameThreadEnvironment { get; }
+
+		TouchPanel TouchPanel { get; }
+
+		IInputManager InputManager { get; }
+
+		bool IsDisposed { get; }
+	}
+}
