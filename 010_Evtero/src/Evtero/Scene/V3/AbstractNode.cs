@@ -79,6 +79,11 @@ namespace Evtero.Scene.V3
             get { return _eventFilters; }
         }
 
+        public RenderSupport RenderSupport
+        {
+            get { return Game.RenderSupport; }
+        }
+
         public IFramePulse FramePulse
         {
             get { return Game.FramePulse; }

@@ -1,0 +1,7 @@
+namespace Evtero.Scene.Widgets.Styles
+{
+    public enum StyleDirection
+    {
+        LeftToRight
+    }
+}

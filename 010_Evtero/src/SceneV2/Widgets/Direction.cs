@@ -1,0 +1,8 @@
+namespace Evtero.SceneV2.Widgets
+{
+    public enum Direction
+    {
+        Horizontal,
+        Vertical
+    }
+}
