@@ -1,6 +1,8 @@
 using System.Linq;
 using Evtero;
+using Evtero.Actions;
 using Evtero.Events;
+using Evtero.Fsm;
 using Evtero.Input;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Layout;
@@ -109,6 +111,32 @@ namespace Renvatra.Tests.Evtero.Scene
         private class BitmapTextNodeStandIn : AbstractNode
         {
             public BitmapTextNodeStandIn() : base(null) { Id = "deep"; }
+        }
+
+        private class Pulse : IFramePulse
+        {
+            public event System.Action<float> FramePulsate { add { } remove { } }
+        }
+
+        [Fact]
+        public void A_control_runs_its_state_machine_while_initialized_and_tells_a_state_duration()
+        {
+            var machine = new StateMachine(new Pulse());
+            var idle = new BaseState { Id = "default" };
+            machine.AddState(idle);
+            machine.AddState(new BaseState { Id = "show", EnterAction = new EmptyAction(250) });
+            var root = new ContainerNode(null);
+            var control = new ControlNode(null) { StateMachine = machine };
+            root.AddChild(control);
+
+            root.Initialize();
+            Assert.True(machine.IsRunning);
+            Assert.True(idle.IsActive);
+            Assert.Equal(250, control.FindStateDuration("show"));
+            Assert.Equal(0, control.FindStateDuration("missing"));
+
+            root.RemoveChild(control);
+            Assert.False(machine.IsRunning);
         }
 
         [Fact]
