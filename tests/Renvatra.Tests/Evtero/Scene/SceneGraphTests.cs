@@ -84,6 +84,25 @@ namespace Renvatra.Tests.Evtero.Scene
         }
 
         [Fact]
+        public void A_check_box_keeps_its_state_between_touches_and_toggles_on_each_click()
+        {
+            var root = new ContainerNode(null);
+            var box = new CheckBoxNode(null) { BoundingRect = new Rectangle(0, 0, 40, 40) };
+            root.AddChild(box);
+            var states = new System.Collections.Generic.List<int>();
+            box.StateChanged += states.Add;
+
+            root.SendEvent(new TouchEvent(At(5, 5)));
+            Assert.False(box.Checked);
+            root.SendEvent(new UpEvent(At(5, 5), At(5, 5)));
+            Assert.True(box.Checked);
+            Tap(root, 5, 5);
+
+            Assert.False(box.Checked);
+            Assert.Equal(new[] { 1, 0 }, states);
+        }
+
+        [Fact]
         public void Children_keep_draw_order_and_are_found_by_id()
         {
             var root = new ContainerNode(null);

@@ -1,28 +1,18 @@
-using System;
-
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>A button that keeps a checked state, toggled by each click; StateChanged gets 1 for checked, 0 for not.</summary>
+    /// <summary>A button whose Checked state is kept between touches and toggled by each click.</summary>
     public class CheckBoxNode : ButtonNode
     {
-        private bool _checked;
-
-        public event Action<int> StateChanged;
-
         public CheckBoxNode(Game game) : base(game)
         {
         }
 
-        public new bool Checked
+        protected override void OnPress()
         {
-            get { return _checked; }
-            set
-            {
-                if (_checked == value)
-                    return;
-                _checked = value;
-                StateChanged?.Invoke(value ? 1 : 0);
-            }
+        }
+
+        protected override void OnRelease()
+        {
         }
 
         protected override void OnClicked()

@@ -4,9 +4,9 @@ using Evtero.Events;
 namespace Evtero.Scene.V3.Widgets
 {
     /// <summary>
-    /// A control that takes touches: a touch pressed inside its touchable area is captured, the widget is
-    /// Checked (pressed) until the touch is released or cancelled, and every touch event it takes is raised in TouchEvent.
-    /// Disabled, hidden or inactive widgets take no touches.
+    /// A control that takes touches: a touch pressed inside its touchable area is captured until it is released or
+    /// cancelled (a plain widget is Checked meanwhile), and every touch event it takes is raised in TouchEvent.
+    /// Disabled, hidden or inactive widgets take no touches. StateChanged gets the state flags (1 = checked) on each change.
     /// </summary>
     public class WidgetNode : ControlNode
     {
@@ -14,9 +14,13 @@ namespace Evtero.Scene.V3.Widgets
         private bool _touchableAreaSet;
         private bool _acceptAllTouchEvents;
         private bool _capture;
+        private bool _checked;
+
+        private const int CheckedState = 1;
 
         public event Action<WidgetNode, AbstractTouchEvent> TouchEvent;
         public event Action<WidgetNode, Event> EventOccured;
+        public event Action<int> StateChanged;
 
         public WidgetNode(Game game) : base(game)
         {
@@ -42,8 +46,17 @@ namespace Evtero.Scene.V3.Widgets
         /// <summary>Whether touches taken by the widget stop there (are not offered to nodes below).</summary>
         public bool AcceptTouch { get; set; } = true;
 
-        /// <summary>Pressed: true from a touch down inside until it is released.</summary>
-        public bool Checked { get; set; }
+        public bool Checked
+        {
+            get { return _checked; }
+            set
+            {
+                if (_checked == value)
+                    return;
+                _checked = value;
+                StateChanged?.Invoke(value ? CheckedState : 0);
+            }
+        }
 
         public WidgetState WidgetState
         {
@@ -65,8 +78,11 @@ namespace Evtero.Scene.V3.Widgets
                 return;
             if (Disabled)
             {
-                _capture = false;
-                Checked = false;
+                if (_capture)
+                {
+                    _capture = false;
+                    OnRelease();
+                }
                 return;
             }
 
@@ -74,7 +90,7 @@ namespace Evtero.Scene.V3.Widgets
             if (IsPress(touchEvent) && inside)
             {
                 _capture = true;
-                Checked = true;
+                OnPress();
             }
 
             if (_capture || inside || _acceptAllTouchEvents)
@@ -87,8 +103,19 @@ namespace Evtero.Scene.V3.Widgets
             if (_capture && (touchEvent is UpEvent || touchEvent is CancelTouchEvent))
             {
                 _capture = false;
-                Checked = false;
+                OnRelease();
             }
+        }
+
+        /// <summary>A touch went down inside the widget: a plain widget or button is checked while pressed.</summary>
+        protected virtual void OnPress()
+        {
+            Checked = true;
+        }
+
+        protected virtual void OnRelease()
+        {
+            Checked = false;
         }
 
         protected virtual void OnTouch(AbstractTouchEvent e)
