@@ -12,7 +12,7 @@ namespace Evtero.Entities
     {
         private readonly Dictionary<FastString, Index> _indexes = new Dictionary<FastString, Index>();
         private readonly List<Filter> _filters = new List<Filter>();
-        private readonly HashSet<Entity> _entities = new HashSet<Entity>();
+        private readonly SetArray<Entity> _entities = new SetArray<Entity>();
         private readonly List<AbstractSystem> _systems = new List<AbstractSystem>();
         private AbstractSystem[] _updating = new AbstractSystem[0];
         private bool _systemsChanged;
@@ -55,7 +55,7 @@ namespace Evtero.Entities
                     return existing;
             }
             var filter = new Filter((Index[])indexes.Clone());
-            foreach (var entity in _entities)
+            foreach (var entity in _entities.Array)
                 filter.Refresh(entity);
             _filters.Add(filter);
             return filter;
@@ -64,6 +64,12 @@ namespace Evtero.Entities
         public IArrayHolder<Entity> GetEntities(Filter filter)
         {
             return filter.Entities;
+        }
+
+        /// <summary>Every registered entity.</summary>
+        public IArrayHolder<Entity> GetAllEntities()
+        {
+            return _entities;
         }
 
         public void Update(GameTime time)

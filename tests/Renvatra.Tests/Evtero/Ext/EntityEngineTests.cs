@@ -87,6 +87,7 @@ namespace Renvatra.Tests.Evtero.Ext
             var entity = Symbol(engine, Vector2D.Zero, null);
 
             Assert.Equal(new[] { entity }, entities.Array);
+            Assert.Equal(new[] { entity }, engine.GetAllEntities().Array);
             entity.Unregister();
             Assert.Empty(entities.Array);
 
