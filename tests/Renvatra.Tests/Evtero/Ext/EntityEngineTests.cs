@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Evtero;
 using Evtero.Entities;
+using Evtero.Ext;
 using ReelsEngine.Components;
 using ReelsEngine.Systems;
 using Xunit;
@@ -90,6 +91,8 @@ namespace Renvatra.Tests.Evtero.Ext
             Assert.Equal(new[] { entity }, engine.GetAllEntities().Array);
             entity.Unregister();
             Assert.Empty(entities.Array);
+
+            Assert.False(((Entity)null).TrySetEntityIndex(position, 3)); // no stopped entity: skipped
 
             engine.GetComponentIndex("second");
             Assert.Throws<InvalidOperationException>(() => engine.GetComponentIndex("third"));
