@@ -138,7 +138,7 @@ namespace Renvatra.Tests.Evtero.Scene
         }
 
         [Fact]
-        public void A_control_runs_its_state_machine_while_initialized_and_tells_a_state_duration()
+        public void A_control_runs_its_state_machine_while_it_is_in_an_initialized_tree()
         {
             var machine = new StateMachine(new Pulse());
             var idle = new BaseState { Id = "default" };
@@ -151,8 +151,6 @@ namespace Renvatra.Tests.Evtero.Scene
             root.Initialize();
             Assert.True(machine.IsRunning);
             Assert.True(idle.IsActive);
-            Assert.Equal(250, control.FindStateDuration("show"));
-            Assert.Equal(0, control.FindStateDuration("missing"));
 
             root.RemoveChild(control);
             Assert.False(machine.IsRunning);

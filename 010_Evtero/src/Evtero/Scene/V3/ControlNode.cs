@@ -15,13 +15,6 @@ namespace Evtero.Scene.V3
 
         public StateMachine StateMachine { get; set; }
 
-        /// <summary>How long the named state's enter animation runs (0 for no such state, animation or machine).</summary>
-        public int FindStateDuration(string stateId)
-        {
-            var state = StateMachine != null ? StateMachine.FindStateById(stateId) : null;
-            return state != null && state.EnterAction != null ? (int)state.EnterAction.Duration : 0;
-        }
-
         protected override void OnInitialize()
         {
             base.OnInitialize();
