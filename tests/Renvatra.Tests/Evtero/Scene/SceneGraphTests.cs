@@ -1,6 +1,8 @@
 using System.Linq;
 using Evtero;
+using Evtero.Actions;
 using Evtero.Events;
+using Evtero.Fsm;
 using Evtero.Input;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Layout;
@@ -82,6 +84,25 @@ namespace Renvatra.Tests.Evtero.Scene
         }
 
         [Fact]
+        public void A_check_box_keeps_its_state_between_touches_and_toggles_on_each_click()
+        {
+            var root = new ContainerNode(null);
+            var box = new CheckBoxNode(null) { BoundingRect = new Rectangle(0, 0, 40, 40) };
+            root.AddChild(box);
+            var states = new System.Collections.Generic.List<int>();
+            box.StateChanged += states.Add;
+
+            root.SendEvent(new TouchEvent(At(5, 5)));
+            Assert.False(box.Checked);
+            root.SendEvent(new UpEvent(At(5, 5), At(5, 5)));
+            Assert.True(box.Checked);
+            Tap(root, 5, 5);
+
+            Assert.False(box.Checked);
+            Assert.Equal(new[] { 1, 0 }, states);
+        }
+
+        [Fact]
         public void Children_keep_draw_order_and_are_found_by_id()
         {
             var root = new ContainerNode(null);
@@ -109,6 +130,30 @@ namespace Renvatra.Tests.Evtero.Scene
         private class BitmapTextNodeStandIn : AbstractNode
         {
             public BitmapTextNodeStandIn() : base(null) { Id = "deep"; }
+        }
+
+        private class Pulse : IFramePulse
+        {
+            public event System.Action<float> FramePulsate { add { } remove { } }
+        }
+
+        [Fact]
+        public void A_control_runs_its_state_machine_while_it_is_in_an_initialized_tree()
+        {
+            var machine = new StateMachine(new Pulse());
+            var idle = new BaseState { Id = "default" };
+            machine.AddState(idle);
+            machine.AddState(new BaseState { Id = "show", EnterAction = new EmptyAction(250) });
+            var root = new ContainerNode(null);
+            var control = new ControlNode(null) { StateMachine = machine };
+            root.AddChild(control);
+
+            root.Initialize();
+            Assert.True(machine.IsRunning);
+            Assert.True(idle.IsActive);
+
+            root.RemoveChild(control);
+            Assert.False(machine.IsRunning);
         }
 
         [Fact]
