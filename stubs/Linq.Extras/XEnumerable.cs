@@ -1,4 +1,5 @@
-// Stand-in for Linq.Extras' XEnumerable (Linq.Extras library): the extension methods the parts call.
+// Stand-in for Linq.Extras' XEnumerable (Linq.Extras library): the extension methods the parts call
+// that System.Linq lacks.
 using System;
 using System.Collections.Generic;
 
@@ -20,6 +21,41 @@ namespace Linq.Extras
             {
                 return !e.MoveNext();
             }
+        }
+
+        public static int IndexOf<T>(this IEnumerable<T> source, T item)
+        {
+            EqualityComparer<T> comparer = EqualityComparer<T>.Default;
+            return source.IndexOf(x => comparer.Equals(x, item));
+        }
+
+        public static int IndexOf<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+        {
+            int index = 0;
+            foreach (T item in source)
+            {
+                if (predicate(item))
+                {
+                    return index;
+                }
+                index++;
+            }
+            return -1;
+        }
+
+        public static int LastIndexOf<T>(this IEnumerable<T> source, Func<T, bool> predicate)
+        {
+            int index = 0;
+            int last = -1;
+            foreach (T item in source)
+            {
+                if (predicate(item))
+                {
+                    last = index;
+                }
+                index++;
+            }
+            return last;
         }
     }
 }
