@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+using EventBus.Extensions.RemoteApi;
+
+namespace EventBus.Extensions.Commands
+{
+    /// <summary>Makes its bindings answer command calls on the bus from BindAll until Dispose.</summary>
+    public abstract class BaseCommandBinder : IEventBusCommandsBinder
+    {
+        private readonly IEventBusSubscriber _subscriber;
+        private readonly List<IDisposable> _subscriptions = new List<IDisposable>();
+
+        protected BaseCommandBinder(IEventBusSubscriber subscriber)
+        {
+            _subscriber = subscriber;
+        }
+
+        public abstract IEnumerable<CommandBinding> Bindings { get; }
+
+        public void BindAll()
+        {
+            if (_subscriptions.Count > 0)
+            {
+                return;
+            }
+            foreach (CommandBinding binding in Bindings)
+            {
+                CommandBinding bound = binding;
+                _subscriptions.Add(_subscriber.Subscribe<CommandCall>(binding.Topic, binding.EventName, call => call.Bind(bound)));
+            }
+        }
+
+        public void Dispose()
+        {
+            foreach (IDisposable subscription in _subscriptions)
+            {
+                subscription.Dispose();
+            }
+            _subscriptions.Clear();
+        }
+    }
+}

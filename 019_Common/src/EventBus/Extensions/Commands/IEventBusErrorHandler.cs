@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace EventBus.Extensions.Commands
+{
+    public interface IEventBusErrorHandler
+    {
+        Task Execute(object error);
+    }
+}

@@ -1,0 +1,7 @@
+namespace EventBus
+{
+    public interface IEventBusPublisher
+    {
+        void Publish<T>(string topic, string eventName, T data);
+    }
+}

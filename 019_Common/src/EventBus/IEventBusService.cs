@@ -1,0 +1,6 @@
+namespace EventBus
+{
+    public interface IEventBusService : IEventBusPublisher, IEventBusSubscriber
+    {
+    }
+}

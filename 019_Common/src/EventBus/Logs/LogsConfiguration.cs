@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace EventBus.Logs
+{
+    /// <summary>Which levels the bus logs per topic; a topic without a setting logs every level.</summary>
+    public class LogsConfiguration
+    {
+        private readonly Dictionary<string, LogLevel> _topics = new Dictionary<string, LogLevel>();
+
+        public void SetForTopic(string topic, LogLevel levels)
+        {
+            _topics[topic] = levels;
+        }
+
+        public bool IsEnabled(string topic, LogLevel level)
+        {
+            LogLevel levels;
+            return !_topics.TryGetValue(topic, out levels) || (levels & level) != 0;
+        }
+    }
+}
