@@ -27,6 +27,5 @@ namespace EventBus.Extensions.RemoteApi
                 _running.Remove(id);
             }
         }
-
     }
 }

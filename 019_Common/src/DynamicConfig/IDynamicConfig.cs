@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+
+namespace DynamicConfig
+{
+    /// <summary>The app's settings document: values by key path ("section:key"), with per-prefix overrides applied by Build.</summary>
+    public interface IDynamicConfig
+    {
+        void SetPrefixes(params string[] prefixes);
+        void InsertPrefix(int index, string prefix);
+        void Build();
+        T Get<T>(string keyPath);
+        List<TItem> GetListOf<TItem>(string keyPath);
+        bool TryGet<T>(string keyPath, out T value);
+        IEnumerable<string> AllKeys { get; }
+    }
+}
