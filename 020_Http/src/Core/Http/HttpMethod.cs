@@ -1,0 +1,10 @@
+namespace Core.Http
+{
+    public enum HttpMethod
+    {
+        Get,
+        Post,
+        GET = Get,
+        POST = Post,
+    }
+}

@@ -1,0 +1,11 @@
+namespace Core.Http
+{
+    /// <summary>Where a POST request's fields go: in a form-encoded body, or in the query string of the URI (GET always uses the query string).</summary>
+    public enum RequestPlacement
+    {
+        WebForms,
+        QueryString,
+        Body = WebForms,
+        Query = QueryString,
+    }
+}
