@@ -1,0 +1,63 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace RemoteResources
+{
+    /// <summary>Keeps each bundle's download state and reports the state changes and the active download's progress.</summary>
+    public class ProgressReporter<TBundleId> : IProgressReporter
+    {
+        private readonly Dictionary<TBundleId, ProgressState> _states = new Dictionary<TBundleId, ProgressState>();
+        private IDownloadableBundle<TBundleId> _activeBundle;
+
+        public event Action<TBundleId[], ProgressState> ProgressStateChanged = delegate { };
+        public event Action<TBundleId, float> ProgressChanged = delegate { };
+
+        public ProgressState GetState(TBundleId bundleId)
+        {
+            lock (_states)
+            {
+                ProgressState state;
+                return _states.TryGetValue(bundleId, out state) ? state : ProgressState.Undefined;
+            }
+        }
+
+        public void SetState(TBundleId bundleId, ProgressState state)
+        {
+            SetState(new[] { bundleId }, state);
+        }
+
+        public void SetState(IEnumerable<TBundleId> bundleIds, ProgressState state)
+        {
+            TBundleId[] ids = bundleIds.ToArray();
+            if (ids.Length == 0)
+            {
+                return;
+            }
+            lock (_states)
+            {
+                foreach (TBundleId id in ids)
+                {
+                    _states[id] = state;
+                }
+            }
+            ProgressStateChanged(ids, state);
+        }
+
+        /// <summary>The bundle now downloading, whose progress Report sends.</summary>
+        public void SetActiveProgress(IDownloadableBundle<TBundleId> bundle)
+        {
+            _activeBundle = bundle;
+            Report();
+        }
+
+        public void Report()
+        {
+            IDownloadableBundle<TBundleId> bundle = _activeBundle;
+            if (bundle != null)
+            {
+                ProgressChanged(bundle.Id, bundle.Progress);
+            }
+        }
+    }
+}
