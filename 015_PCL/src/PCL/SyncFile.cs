@@ -21,6 +21,10 @@ namespace SyncPclStorage.NET {
                 return result;
             case SyncFileMode.Open:
                 return _fileInfo.Open(System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.None);
+            case SyncFileMode.Append:
+                var appended = _fileInfo.Open(System.IO.FileMode.OpenOrCreate, System.IO.FileAccess.ReadWrite, System.IO.FileShare.None);
+                appended.Seek(0, System.IO.SeekOrigin.End);
+                return appended;
             default:
                 throw new System.NotSupportedException();
             }

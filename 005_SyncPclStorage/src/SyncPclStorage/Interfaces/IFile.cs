@@ -5,9 +5,10 @@ using System.IO;
 namespace SyncPclStorage
 {
 	public enum SyncFileMode {
-		Read,
-		Write,
-		ReadWrite
+		OpenForRead,
+		Create,
+		Open,
+		Append
 	}
 	
 	public interface IFile
