@@ -62,6 +62,18 @@ namespace Renvatra.Tests.Infrastructure
         }
 
         [Fact]
+        public void Serialized_data_reaches_a_subscriber_as_its_own_type()
+        {
+            var bus = new EventBusService(null);
+            OtherModuleCoins got = null;
+            bus.SubscribeDeserializableData<OtherModuleCoins>("SM.Bank", "Balance", c => got = c);
+
+            bus.SerializeAndPublish("SM.Bank", "Balance", new Coins { Amount = 7 });
+
+            Assert.Equal(7, got.Amount);
+        }
+
+        [Fact]
         public async Task A_request_is_answered_by_its_responder_in_the_requesters_own_type()
         {
             var bus = new EventBusService(null);

@@ -23,29 +23,6 @@ namespace EventBus.Extensions
             return subscriber.Subscribe<object>(topic, eventName, data => handler());
         }
 
-        public static void SerializeAndPublish(this IEventBusPublisher publisher, string topic, string eventName, IFastSerializable data)
-        {
-            publisher.Publish(topic, eventName, data.Serialize());
-        }
-
-        /// <summary>Delivers events of topic/eventName as a T, deserialized from the data another module published.</summary>
-        public static IDisposable SubscribeDeserializableData<T>(this IEventBusSubscriber subscriber, string topic, string eventName, Action<T> handler)
-            where T : IFastDeserializable, new()
-        {
-            return subscriber.Subscribe<object>(topic, eventName, data =>
-            {
-                T value;
-                if (FastData.TryConvert(data, out value))
-                {
-                    handler(value);
-                }
-                else
-                {
-                    Log.Warn($"{topic}/{eventName}: {data?.GetType()} can't be read as {typeof(T)}");
-                }
-            });
-        }
-
         /// <summary>PublishRequest that never throws: a failed or cancelled request gives default.</summary>
         public static async Task<TResponse> PublishRequestSafe<TResponse>(this IEventBusPublisher publisher, string topic, string eventName,
             object arg = null, CancellationToken token = default(CancellationToken))
