@@ -7,12 +7,11 @@ using System.Threading.Tasks;
 
 namespace Renvatra.Tests.Infrastructure
 {
-    /// <summary>A small file server on 127.0.0.1 for the tests: HEAD and ranged GET of the files it holds, 404 for the others, and the paths asked for.</summary>
+    /// <summary>A small file server on 127.0.0.1 for the tests: HEAD and ranged GET of the files it holds, 404 for the others; or the Handler's text (500 when it gives null).</summary>
     public sealed class LocalHttpServer : IDisposable
     {
         private readonly HttpListener _listener = new HttpListener();
         private readonly Dictionary<string, byte[]> _files;
-        public readonly List<string> Requests = new List<string>();
         public readonly string BaseUrl;
 
         public LocalHttpServer(Dictionary<string, byte[]> files)
@@ -52,10 +51,6 @@ namespace Renvatra.Tests.Infrastructure
             var request = context.Request;
             var response = context.Response;
             string path = request.Url.AbsolutePath.TrimStart('/');
-            lock (Requests)
-            {
-                Requests.Add(request.HttpMethod + " " + path);
-            }
             byte[] body;
             if (Handler != null)
             {
