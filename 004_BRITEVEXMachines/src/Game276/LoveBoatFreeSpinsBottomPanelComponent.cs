@@ -6,7 +6,7 @@ using Evtero.Scene;
 using Evtero.States;
 using ReelsEngine.BaseGame.StateMachine.States;
 using ReelsEngine.BaseGame.StateMachine.Transitions;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components;

@@ -6,7 +6,7 @@ using Evtero.Actions;
 using Evtero.Ext;
 using Evtero.Scene;
 using ReelsEngine;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine;

@@ -7,7 +7,7 @@ using ReelsEngine.BaseGame.StateMachine.States;
 using ReelsEngine.BaseGame.StateMachine.Transitions;
 using SYDENOR.Common.Controllers.Attributes;
 using SYDENOR.Common.Controllers.Infra;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Machines.Components;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;

@@ -13,7 +13,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game320
     using ReelsEngine.BaseGame;
     using ReelsEngine.Components;
 
-    using SYDENOR.Common.Controllers.Infra.Events;
+    using Core.Controllers.Infra.Events;
 
     using BRITEVEX.Machines.Controllers.Events;
     using BRITEVEX.Machines.Networking.Client;

@@ -10,7 +10,7 @@ using Evtero.Ext;
 using SYDENOR.Common;
 using SYDENOR.Common.Controllers;
 using SYDENOR.Common.Controllers.Infra;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.SocialNetwork;
 using SYDENOR.Common.UI;
 using BRITEVEX.Arena.Arena;

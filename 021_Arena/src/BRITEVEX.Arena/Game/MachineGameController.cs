@@ -16,7 +16,7 @@ namespace BRITEVEX.Arena.Game
     using Shared.Common.Views;
     using Shared.Common.Views.Overlays;
     using Evtero.Content;
-    using SYDENOR.Common.Controllers.Infra.Events;
+    using Core.Controllers.Infra.Events;
     using Evtero.Ext;
     using Shared.Logging;
     using Machines;

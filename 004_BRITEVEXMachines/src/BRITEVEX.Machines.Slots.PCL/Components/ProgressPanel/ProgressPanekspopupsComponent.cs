@@ -17,7 +17,7 @@ using ReelsEngine.BaseGame.StateMachine.States;
 using Evtero;
 using ReelsEngine.PCL.GameLogic;
 using SYDENOR.Common.Controllers.Infra;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.UI.Views;
 using BRITEVEX.Machines.Controllers.Events;
 using DynamicConfig;

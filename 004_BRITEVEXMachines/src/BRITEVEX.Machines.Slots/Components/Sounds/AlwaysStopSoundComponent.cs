@@ -10,7 +10,7 @@ using BRITEVEX.Machines.Networking.Model.Base;
 using BRITEVEX.Machines.Processors.ReelEngines;
 using SYDENOR.Common.Controllers.Infra.CommandsSystem;
 using SYDENOR.Common.Controllers.Infra.Commons;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SF.Sound.Controller.Commands;
 using SF.Sound.Controller.Common;
 using BRITEVEX.Machines.NetProviders;

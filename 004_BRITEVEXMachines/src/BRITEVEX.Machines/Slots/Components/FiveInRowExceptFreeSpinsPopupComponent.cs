@@ -8,7 +8,7 @@ namespace BRITEVEX.Machines.Slots.Components
     using Evtero.Scene;
     using ReelsEngine;
     using SYDENOR.Common.Controllers.Infra.Bootstrapper;
-    using SYDENOR.Common.Controllers.Infra.Events;
+    using Core.Controllers.Infra.Events;
     using SYDENOR.Common.Layout.Abstractions;
     using SYDENOR.Common.Layout.Abstractions.Styles;
     using SYDENOR.Common.UI.Utils;

@@ -11,7 +11,7 @@ using ReelsEngine;
 using ReelsEngine.BaseGame;
 using ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.Config;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.UI;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Infrastructure.UIFactories;

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Autofac;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Machines.Networking.API;

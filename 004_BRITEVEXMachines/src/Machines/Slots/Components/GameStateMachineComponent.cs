@@ -35,7 +35,7 @@ using BRITEVEX.Shared.Events;
 using BRITEVEX.Shared.Logging;
 using BRITEVEX.Shared.Mathematic;
 using BRITEVEX.Shared.Resources.Facade;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Resources.Settings;
 using BRITEVEX.Machines.Slots.Components.CustomCheat;
 using BRITEVEX.Machines.Slots.Components.Views.Common;

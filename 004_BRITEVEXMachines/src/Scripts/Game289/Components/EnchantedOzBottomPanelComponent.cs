@@ -1,5 +1,5 @@
 using Evtero;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Resources;
 using BRITEVEX.Machines.Slots.Components.BottomPanelComponents;
 using BRITEVEX.Machines.UI;

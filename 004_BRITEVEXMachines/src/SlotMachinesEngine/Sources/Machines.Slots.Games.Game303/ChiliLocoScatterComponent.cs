@@ -11,7 +11,7 @@ using ReelsEngine.BaseGame;
 using ReelsEngine.BaseGame.Interfaces;
 using ReelsEngine.BaseGame.StateMachine.Core;
 using ReelsEngine.BaseGame.StateMachine.States;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.UI;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;

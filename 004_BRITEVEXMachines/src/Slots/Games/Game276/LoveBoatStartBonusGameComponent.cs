@@ -1,4 +1,4 @@
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Events.Types;
 using BRITEVEX.Machines.Controllers;

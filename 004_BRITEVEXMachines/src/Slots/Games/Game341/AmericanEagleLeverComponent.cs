@@ -2,7 +2,7 @@ using MinigameEngine;
 using Evtero;
 using Evtero.Ext;
 using ReelsEngine.BaseGame.Fsm.Events;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Shared.Common.Model;

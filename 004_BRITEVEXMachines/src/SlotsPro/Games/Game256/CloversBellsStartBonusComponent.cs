@@ -8,7 +8,7 @@ using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.UserControls.Message;
 using BRITEVEX.Shared.Views.Bonus;
 using BRITEVEX.Shared.Views.Bonus.Panels;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Shared.Common.Views.LoadingOverlay;
 using Evtero;
 using Evtero.Plugins;

@@ -5,7 +5,7 @@ using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.UI;
 using SYDENOR.Common.Constant;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared;

@@ -9,7 +9,7 @@ using Evtero.Scene;
 using RemoteResources;
 using SYDENOR.Common;
 using SYDENOR.Common.Controllers.Infra;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Env;
 using SYDENOR.Common.Screen;
 using SYDENOR.Common.SocialNetwork;

@@ -3,7 +3,7 @@ using Evtero;
 using Evtero.Audio;
 using SYDENOR.Common;
 using SYDENOR.Common.Controllers.Infra;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Env;
 using SYDENOR.Common.SocialNetwork;
 using SYDENOR.Common.UI;

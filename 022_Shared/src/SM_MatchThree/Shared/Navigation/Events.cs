@@ -1,4 +1,4 @@
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.SocialNetwork;
 using BRITEVEX.Shared.Common.Model;
 

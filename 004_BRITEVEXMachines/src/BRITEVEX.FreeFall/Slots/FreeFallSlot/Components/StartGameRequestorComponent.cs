@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using ReelsEngine.BaseGame.ReelNetAPI;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Machines.Controllers.Events;

@@ -1,4 +1,4 @@
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 
 namespace BRITEVEX.Machines.Controllers.Events
 {

@@ -1,4 +1,4 @@
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Controllers.Events

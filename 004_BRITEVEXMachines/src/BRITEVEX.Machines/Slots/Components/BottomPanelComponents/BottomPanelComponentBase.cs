@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Evtero;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Extensions;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks;

@@ -2,7 +2,7 @@ using Evtero;
 using Evtero.Events;
 using Evtero.Scene;
 using ReelsEngine.BaseGame.StateMachine.States;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Resources;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;

@@ -2,7 +2,7 @@ using System;
 using Evtero;
 using Evtero.Actions;
 using Evtero.SceneV2.Widgets;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Shared.Tournamania.Views;

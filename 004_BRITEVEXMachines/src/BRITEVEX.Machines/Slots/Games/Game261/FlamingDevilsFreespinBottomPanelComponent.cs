@@ -5,7 +5,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game261
     using Evtero.Ext;
     using Evtero.Ext.Utils;
     using Evtero.Scene;
-    using SYDENOR.Common.Controllers.Infra.Events;
+    using Core.Controllers.Infra.Events;
     using BRITEVEX.Machines.Controllers.Events;
     using BRITEVEX.Machines.LogsFacade;
     using BRITEVEX.Machines.Networking.Model;

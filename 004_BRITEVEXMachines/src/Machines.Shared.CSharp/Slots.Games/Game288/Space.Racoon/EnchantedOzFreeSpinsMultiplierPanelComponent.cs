@@ -2,7 +2,7 @@ using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;
 using ReelsEngine.BaseGame.StateMachine;
 using ReelsEngine.RoboSlots.API.Model;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Machines.Slots.Components.Autospins;
 using BRITEVEX.Machines.Slots.Components.BottomPanelComponents;
 using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks;

@@ -6,7 +6,7 @@ using System.Diagnostics;
 using Evtero.Ext;
 
 using SYDENOR.Common.Controllers.Infra;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Controllers.Infra.Extentions;
 using SYDENOR.Common.Data.Log;
 using SYDENOR.Common.UI;

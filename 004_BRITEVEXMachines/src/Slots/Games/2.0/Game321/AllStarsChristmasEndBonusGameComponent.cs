@@ -1,6 +1,6 @@
 using Evtero.Entities;
 using ReelsEngine.Components;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Slots.Components;
 

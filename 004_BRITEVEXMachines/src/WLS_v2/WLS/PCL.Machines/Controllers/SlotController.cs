@@ -4,7 +4,7 @@ using Autofac;
 using Evtero;
 using Evtero.Scene;
 using SYDENOR.Common.Controllers.Infra;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Screen;
 using SYDENOR.Common.UI;
 using BRITEVEX.Machines.Controllers.Events;

@@ -11,7 +11,7 @@ using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Shared.Common.Model;
 using Evtero.SceneV2.Widgets;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Games.Common;
 using BRITEVEX.Shared;

@@ -4,7 +4,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using Evtero;
 using RemoteResources;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Network;
 using SYDENOR.Common.SocialNetwork;
 using SYDENOR.Common.UI;

@@ -1,6 +1,6 @@
 using SYDENOR.Common.Controllers;
 using SYDENOR.Common.Controllers.Infra;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.UI;
 using Autofac;
 using Newtonsoft.Json;

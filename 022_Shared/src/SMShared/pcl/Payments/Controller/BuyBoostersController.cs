@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using SYDENOR.Common.Controllers.Infra;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Network;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.Controls;

@@ -12,7 +12,7 @@ using BRITEVEX.Machines.UI.Panels;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Common.Views.Overlays;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 
 namespace BRITEVEX.Machines.Slots.Games.Game338
 {

@@ -19,7 +19,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
     using ReelsEngine.Components;
     using SYDENOR.Common.Components.Factories;
     using SYDENOR.Common.Components.Pools;
-    using SYDENOR.Common.Controllers.Infra.Events;
+    using Core.Controllers.Infra.Events;
     using SYDENOR.Common.DataLayer.Repositories;
     using SYDENOR.Common.UI;
     using BRITEVEX.Machines.Controllers.Events;

@@ -2,7 +2,7 @@ using System;
 using Evtero;
 using ReelsEngine.BaseGame.StateMachine;
 using SYDENOR.Common.Controllers.Infra;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SM.Gui.Assets;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;

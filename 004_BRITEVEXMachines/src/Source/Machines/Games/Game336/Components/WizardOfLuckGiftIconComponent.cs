@@ -8,7 +8,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game336
 
     using ReelsEngine.BaseGame;
 
-    using SYDENOR.Common.Controllers.Infra.Events;
+    using Core.Controllers.Infra.Events;
 
     using BRITEVEX.Machines.Controllers.Events;
     using BRITEVEX.Machines.Networking.Model;

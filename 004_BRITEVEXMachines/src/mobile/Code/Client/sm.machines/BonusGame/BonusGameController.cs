@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using BRITEVEX.Machines.Controllers.Events;
 using SYDENOR.Common.Controllers.Infra;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Network;
 using SYDENOR.Common.UI;
 using BRITEVEX.Machines.Networking.API;

@@ -2,7 +2,7 @@ using System;
 using System.Threading.Tasks;
 using DynamicConfig;
 using ReelsEngine.BaseGame.StateMachine.States;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Composite;
 using BRITEVEX.Machines.Slots.Components.Infra;

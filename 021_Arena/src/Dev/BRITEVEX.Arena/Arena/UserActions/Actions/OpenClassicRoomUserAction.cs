@@ -5,7 +5,7 @@ namespace BRITEVEX.Arena.Arena.UserActions.Actions
 	using System.Threading.Tasks;
 
 	using SYDENOR.Common.Controllers.Infra;
-	using SYDENOR.Common.Controllers.Infra.Events;
+	using Core.Controllers.Infra.Events;
 
 	using BRITEVEX.InApp.API.Model;
 	using BRITEVEX.Segmentation.API;

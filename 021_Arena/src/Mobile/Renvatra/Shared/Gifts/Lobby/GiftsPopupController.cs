@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 using Evtero;
 using Evtero.Ext;
 using SYDENOR.Common;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Controllers.Infra.Events.EventTypes;
 using SYDENOR.Common.Network;
 using SYDENOR.Common.SocialNetwork;

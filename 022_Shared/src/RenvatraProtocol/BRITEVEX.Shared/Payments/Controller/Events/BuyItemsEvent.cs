@@ -1,4 +1,4 @@
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Shared.Payments.Results;
 
 namespace BRITEVEX.Shared.Payments.Controller.Events

@@ -1,4 +1,4 @@
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Slots.Components.Composite;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;

@@ -2,7 +2,7 @@ using Evtero.Actions;
 using Evtero.Scene;
 using ReelsEngine.BaseGame.StateMachine.States;
 using ReelsEngine.BaseGame.StateMachine.Transitions;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Machines.Controllers.Events;

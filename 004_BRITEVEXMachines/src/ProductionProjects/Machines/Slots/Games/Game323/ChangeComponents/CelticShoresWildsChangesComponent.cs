@@ -6,7 +6,7 @@ using Evtero.Services;
 using MinigameEngine.Model;
 using MinigameEngine.SceneObjects;
 using ReelsEngine.Components;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Device.Input;
 using SYDENOR.Common.Resources;
 using BRITEVEX.Machines.Controllers.Events;

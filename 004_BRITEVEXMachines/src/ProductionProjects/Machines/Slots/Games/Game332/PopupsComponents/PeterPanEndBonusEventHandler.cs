@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Resources;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Machines.Controllers.Events;

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using Evtero;
 using Evtero.Events;
 using SYDENOR.Common;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Machines.Controllers;

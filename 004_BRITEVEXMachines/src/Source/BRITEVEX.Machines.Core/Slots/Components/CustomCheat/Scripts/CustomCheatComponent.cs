@@ -6,7 +6,7 @@ using Evtero.Content;
 using Evtero.Scene;
 using MinigamePlatform;
 using ReelsEngine.BaseGame.StateMachine.States;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Resources;
 using SYDENOR.Common.UI;
 using BRITEVEX.Machines.Controllers.Events;

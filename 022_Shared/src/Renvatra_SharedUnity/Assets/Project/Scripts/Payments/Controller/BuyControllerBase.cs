@@ -1,6 +1,6 @@
 using BRITEVEX.Shared.Analytics;
 using SYDENOR.Common.Controllers.Infra;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Shared.Analytics.EventStreaming.Events;
 using BRITEVEX.Shared.Benefits;
 using BRITEVEX.Shared.Common.Model;

@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Core.Controllers.Infra.Events;
 using Core.Utils;
-using SYDENOR.Common.Controllers.Infra.Events;
 using SYDENOR.Common.View;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.CommonViews.Items;

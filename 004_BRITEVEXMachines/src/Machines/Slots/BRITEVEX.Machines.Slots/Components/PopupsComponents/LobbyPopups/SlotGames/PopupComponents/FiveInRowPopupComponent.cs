@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 using Evtero;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using ReelsEngine.ReelsSceneObjects;
-using SYDENOR.Common.Controllers.Infra.Events;
+using Core.Controllers.Infra.Events;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Composite;

@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace Core.Events
+{
+    /// <summary>
+    /// An event with an argument as an object: subscribers are called, in order of subscription, each time it is raised.
+    /// </summary>
+    public class EventSource<T> : IDisposable
+    {
+        private readonly object _lock = new object();
+        private List<Action<T>> _handlers = new List<Action<T>>();
+
+        public void Subscribe(Action<T> handler)
+        {
+            lock (_lock)
+            {
+                _handlers = new List<Action<T>>(_handlers) { handler };
+            }
+        }
+
+        /// <summary>Subscribes until the token is cancelled.</summary>
+        public void SubscribeWithCancellation(Action<T> handler, CancellationToken cancellationToken)
+        {
+            if (cancellationToken.IsCancellationRequested) return;
+            Subscribe(handler);
+            cancellationToken.Register(() => Unsubscribe(handler));
+        }
+
+        public void Unsubscribe(Action<T> handler)
+        {
+            lock (_lock)
+            {
+                var handlers = new List<Action<T>>(_handlers);
+                handlers.Remove(handler);
+                _handlers = handlers;
+            }
+        }
+
+        public virtual void Raise(T value)
+        {
+            List<Action<T>> handlers;
+            lock (_lock)
+            {
+                handlers = _handlers;
+            }
+            foreach (var handler in handlers)
+            {
+                handler(value);
+            }
+        }
+
+        public void Dispose()
+        {
+            lock (_lock)
+            {
+                _handlers = new List<Action<T>>();
+            }
+        }
+    }
+}

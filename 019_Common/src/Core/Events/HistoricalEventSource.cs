@@ -1,0 +1,51 @@
+using System;
+using System.Threading;
+
+namespace Core.Events
+{
+    /// <summary>
+    /// An <see cref="EventSource"/> that remembers that it was raised: a subscriber "with replay" that comes
+    /// after the event is called at once, so it cannot miss an event that already happened.
+    /// </summary>
+    public class HistoricalEventSource : EventSource
+    {
+        private readonly object _historyLock = new object();
+        private bool _raised;
+
+        public override void Raise()
+        {
+            lock (_historyLock)
+            {
+                _raised = true;
+                base.Raise();
+            }
+        }
+
+        public void SubscribeWithReplay(Action handler)
+        {
+            bool raised;
+            lock (_historyLock)
+            {
+                Subscribe(handler);
+                raised = _raised;
+            }
+            if (raised) handler();
+        }
+
+        public void SubscribeWithReplayWithCancellation(Action handler, CancellationToken cancellationToken)
+        {
+            if (cancellationToken.IsCancellationRequested) return;
+            SubscribeWithReplay(handler);
+            cancellationToken.Register(() => Unsubscribe(handler));
+        }
+
+        /// <summary>Forgets that the event was raised.</summary>
+        public void Clear()
+        {
+            lock (_historyLock)
+            {
+                _raised = false;
+            }
+        }
+    }
+}

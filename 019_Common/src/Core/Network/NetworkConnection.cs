@@ -1,0 +1,9 @@
+namespace Core.Network
+{
+    public enum NetworkConnection
+    {
+        None,
+        Wifi,
+        Cellular,
+    }
+}

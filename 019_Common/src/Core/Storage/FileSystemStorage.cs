@@ -1,0 +1,11 @@
+namespace Core.Storage
+{
+    /// <summary><see cref="IStorage"/> on the local file system (System.IO).</summary>
+    public class FileSystemStorage : IStorage
+    {
+        public IDirectory OpenDirectory(string path)
+        {
+            return new FileSystemDirectory(path);
+        }
+    }
+}

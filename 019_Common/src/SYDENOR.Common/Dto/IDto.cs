@@ -1,0 +1,9 @@
+namespace SYDENOR.Common.Dto
+{
+    /// <summary>
+    /// Marks a data transfer object sent to or received from the game server.
+    /// </summary>
+    public interface IDto
+    {
+    }
+}
