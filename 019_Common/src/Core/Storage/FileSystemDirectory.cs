@@ -35,7 +35,7 @@ namespace Core.Storage
         public IFile[] GetFiles(string pattern)
         {
             if (!Exists()) return new IFile[0];
-            return Directory.GetFiles(Path, pattern).Select(p => (IFile)new FileSystemFile(p)).ToArray();
+            return Directory.GetFiles(Path, pattern ?? "*").Select(p => (IFile)new FileSystemFile(p)).ToArray();
         }
     }
 }

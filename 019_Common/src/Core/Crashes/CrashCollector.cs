@@ -1,0 +1,95 @@
+using System;
+using System.IO;
+using System.Linq;
+
+namespace Core.Crashes
+{
+    /// <summary>
+    /// Keeps crash reports in the platform storage, one file each (a description line, then the exception text),
+    /// until a sender has delivered them. <see cref="Current"/> is the app's collector, set by the platform's crash handler.
+    /// </summary>
+    public class CrashCollector
+    {
+        private const string Extension = ".crash";
+        private const string DescriptionPrefix = "Description: ";
+
+        private readonly object _lock = new object();
+        private readonly IPlatformStorage _storage;
+        private readonly ExceptionWriter _exceptionWriter;
+        private readonly IPlatformInfoWriter _platformInfoWriter;
+        private Func<HandledThreadType> _handledThreadTypeReader = () => HandledThreadType.None;
+
+        public CrashCollector(IPlatformStorage storage, ExceptionWriter exceptionWriter, IPlatformInfoWriter platformInfoWriter = null)
+        {
+            _storage = storage;
+            _exceptionWriter = exceptionWriter;
+            _platformInfoWriter = platformInfoWriter;
+        }
+
+        public static CrashCollector Current { get; set; }
+
+        /// <summary>Stores every exception the reporter reports.</summary>
+        public void SubscribeOnReporter(IExceptionReporter reporter)
+        {
+            reporter.ExceptionReported += e => Collect(e);
+        }
+
+        public void SetHandledThreadTypeReader(Func<HandledThreadType> reader)
+        {
+            _handledThreadTypeReader = reader;
+        }
+
+        /// <summary>Stores a report of the exception; returns its id.</summary>
+        public string Collect(Exception exception)
+        {
+            var description = new StringWriter();
+            _platformInfoWriter?.Write(description);
+            description.Write("Thread: {0}", _handledThreadTypeReader());
+            var stackTrace = new StringWriter();
+            _exceptionWriter.Write(stackTrace, exception);
+
+            var name = DateTime.UtcNow.ToString("yyyyMMddHHmmssfff") + "-" + Guid.NewGuid().ToString("N");
+            lock (_lock)
+            {
+                using (var writer = new StreamWriter(_storage.OpenWrite(name + Extension)))
+                {
+                    writer.WriteLine(DescriptionPrefix + description.ToString().Replace("\r", string.Empty).Replace("\n", " | "));
+                    writer.Write(stackTrace.ToString());
+                }
+            }
+            return name;
+        }
+
+        /// <summary>Ids of the stored crashes, oldest first.</summary>
+        public string[] GetCrashIds()
+        {
+            lock (_lock)
+            {
+                return _storage.GetFileNames("*" + Extension).OrderBy(id => id, StringComparer.Ordinal).ToArray();
+            }
+        }
+
+        /// <summary>The stored crash, or null when there is none under the id.</summary>
+        public Crash GetCrash(string crashId)
+        {
+            lock (_lock)
+            {
+                if (!_storage.Exists(crashId + Extension)) return null;
+                using (var reader = new StreamReader(_storage.OpenRead(crashId + Extension)))
+                {
+                    var first = reader.ReadLine() ?? string.Empty;
+                    var description = first.StartsWith(DescriptionPrefix, StringComparison.Ordinal) ? first.Substring(DescriptionPrefix.Length) : first;
+                    return new Crash(description, reader.ReadToEnd());
+                }
+            }
+        }
+
+        public bool DeleteCrash(string crashId)
+        {
+            lock (_lock)
+            {
+                return _storage.Delete(crashId + Extension);
+            }
+        }
+    }
+}
