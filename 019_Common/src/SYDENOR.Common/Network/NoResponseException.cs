@@ -1,4 +1,5 @@
 using System;
+using Core;
 
 namespace SYDENOR.Common.Network
 {

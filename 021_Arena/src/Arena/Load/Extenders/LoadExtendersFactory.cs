@@ -1,5 +1,5 @@
 using Autofac;
-using Core.Utils.TasksGraph;
+using SYDENOR.Common.Utils.TasksGraph;
 
 namespace BRITEVEX.Arena.Load.Extenders
 {

@@ -1,4 +1,4 @@
-using Core.Utils.TasksGraph;
+using SYDENOR.Common.Utils.TasksGraph;
 using SYDENOR.Common.Utils.TaskResultNode;
 using SM.Segmentation.Model;
 using BRITEVEX.UserBonuses.API;

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Core.Utils;
-using Core.Utils.TasksGraph;
+using SYDENOR.Common.Utils.TasksGraph;
 using SYDENOR.Common;
 using SYDENOR.Common.Env;
 using SYDENOR.Common.Logging;

@@ -14,7 +14,7 @@ namespace SYDENOR.Common.Utils.TasksGraph
 
         public IReadOnlyList<TaskNode> Nodes { get; private set; }
 
-        public async Task RunAllTasks()
+        public virtual async Task RunAllTasks()
         {
             await Task.WhenAll(Nodes.Select(n => n.Task).ToList());
         }

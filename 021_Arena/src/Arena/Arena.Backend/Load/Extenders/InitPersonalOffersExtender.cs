@@ -1,7 +1,7 @@
 using BRITEVEX.Contracts.Segments;
 using BRITEVEX.Shared.PersonalOffers.Service;
 
-using Core.Utils.TasksGraph;
+using SYDENOR.Common.Utils.TasksGraph;
 
 namespace BRITEVEX.Arena.Load.Extenders
 {

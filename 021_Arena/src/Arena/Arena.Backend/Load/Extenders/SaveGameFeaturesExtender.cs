@@ -6,7 +6,7 @@ using BRITEVEX.Analytics;
 using BRITEVEX.Contracts.Segments;
 using BRITEVEX.Shared.Common.Model;
 
-using Core.Utils.TasksGraph;
+using SYDENOR.Common.Utils.TasksGraph;
 using EventBus;
 
 namespace BRITEVEX.Arena.Load.Extenders

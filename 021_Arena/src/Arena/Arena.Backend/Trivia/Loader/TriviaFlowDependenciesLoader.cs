@@ -4,7 +4,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using Core.Utils;
-using Core.Utils.TasksGraph;
+using SYDENOR.Common.Utils.TasksGraph;
 
 using SYDENOR.Common.Logging;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading.Tasks;
-using Core.Utils.TasksGraph;
+using SYDENOR.Common.Utils.TasksGraph;
 using Evtero;
 
 namespace BRITEVEX.Arena.Load

@@ -10,7 +10,7 @@ using System.Threading;
 using System.Threading.Tasks;
 
 using Core.Utils;
-using Core.Utils.TasksGraph;
+using SYDENOR.Common.Utils.TasksGraph;
 
 using BRITEVEX.Analytics;
 using BRITEVEX.Contracts.Segments;
