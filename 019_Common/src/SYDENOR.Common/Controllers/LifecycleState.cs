@@ -1,0 +1,11 @@
+namespace SYDENOR.Common.Controllers
+{
+    public enum LifecycleState
+    {
+        Undefined,
+        Starting,
+        Started,
+        Stopping,
+        Stopped,
+    }
+}
