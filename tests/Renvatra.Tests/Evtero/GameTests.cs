@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Evtero;
+using Evtero.Components;
 using Evtero.Graphics;
+using Evtero.Input;
+using Evtero.Threading;
 using Xunit;
 
 namespace Renvatra.Tests.Evtero
@@ -35,6 +38,7 @@ namespace Renvatra.Tests.Evtero
             public IGraphicsDevice GraphicsDevice { get { return null; } }
             public IGraphicsAdapter DefaultGraphicsAdapter { get { return null; } }
             public IThreadEnvironment GameThreadEnvironment { get { return null; } }
+            public TouchPanel TouchPanel { get { return null; } }
             public bool IsDisposed { get { return false; } }
             public void Dispose() { }
         }

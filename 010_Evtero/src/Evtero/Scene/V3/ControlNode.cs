@@ -1,0 +1,39 @@
+using Evtero.Fsm;
+
+namespace Evtero.Scene.V3
+{
+    /// <summary>A container driven by a state machine (the art's animations and states), running while the node is initialized.</summary>
+    public class ControlNode : ContainerNode
+    {
+        public ControlNode(Game game) : base(game)
+        {
+        }
+
+        public ControlNode(Game game, int capacity) : base(game, capacity)
+        {
+        }
+
+        public StateMachine StateMachine { get; set; }
+
+        /// <summary>How long the named state's enter animation runs (0 for no such state, animation or machine).</summary>
+        public int FindStateDuration(string stateId)
+        {
+            var state = StateMachine != null ? StateMachine.FindStateById(stateId) : null;
+            return state != null && state.EnterAction != null ? (int)state.EnterAction.Duration : 0;
+        }
+
+        protected override void OnInitialize()
+        {
+            base.OnInitialize();
+            if (StateMachine != null)
+                StateMachine.Start();
+        }
+
+        protected override void OnDeinitialize()
+        {
+            if (StateMachine != null)
+                StateMachine.Stop();
+            base.OnDeinitialize();
+        }
+    }
+}
