@@ -39,6 +39,9 @@ namespace InAppPurchases
         UserCanceled,
         Purchased,
         Failed,
+
+        Succeeded = Purchased,              // names of the Google Play purchase service
+        Canceled = UserCanceled,
     }
 
     public enum PurchaseError
@@ -62,6 +65,10 @@ namespace InAppPurchases
         AmazonStorePurchaseFailed,
         AmazonStorePurchaseInvalidSku,
         AmazonStorePurchaseNotSupported,
+
+        BillingUnavailable,
+        AlreadyPurchased,
+        UnexpectedError,
     }
 
     public abstract class Purchase

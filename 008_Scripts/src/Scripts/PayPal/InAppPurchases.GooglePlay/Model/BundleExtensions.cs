@@ -5,6 +5,7 @@ using Android.Content;
 using Android.OS;
 using Java.Lang;
 using Java.Util;
+using StringBuilder = System.Text.StringBuilder;
 
 namespace InAppPurchases.GooglePlay.Model
 {

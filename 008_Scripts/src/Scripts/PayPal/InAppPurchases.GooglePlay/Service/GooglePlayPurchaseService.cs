@@ -47,7 +47,7 @@ namespace InAppPurchases.GooglePlay
                 var capabilities = result.Item2;
 
                 return
-                    bindState == Android.Common.ServiceBindState.Connected &&
+                    bindState == Android.Common.ServiceBindState.Bound &&
                         capabilities.HasFlag(BillingServiceCapabilities.InApps);
             }
             catch (Exception exc)
@@ -142,7 +142,7 @@ namespace InAppPurchases.GooglePlay
                     purchaseResult.Status = PurchaseStatus.Failed;
                     purchaseResult.Error = PurchaseError.AlreadyPurchased;
 
-                    _logger.Error(string.Format("GooglePlayPurchaseService: Purchase product '{0}' failed, product is already owned.", purchaseResult.ProductName), null);
+                    _logger.Error(string.Format("GooglePlayPurchaseService: Purchase product '{0}' failed, product is already owned.", purchaseResult.ProductName), (Exception)null);
                 }
                 else
                 {

@@ -1,0 +1,19 @@
+namespace InAppPurchases.GooglePlay
+{
+    /// <summary>Hears each step of a Google Play billing flow (for event streaming and logs).</summary>
+    public interface IGooglePlayPurchaseObserver
+    {
+        void OnInitStarted();
+        void OnInitCompleted();
+        void OnInitFailed();
+        void OnGetPurchasesCompleted(string response, bool recovery);
+        void OnGetPurchasesFailed(string message, bool recovery);
+        void OnLaunchStoreViewCompleted(string response);
+        void OnLaunchStoreViewFailed(string message);
+        void OnPurchaseCompleted(string response);
+        void OnPurchaseCanceled(string response);
+        void OnPurchaseFailed(string response, string message);
+        void OnPurchaseConsumed(bool recovery);
+        void OnPurchaseConsumeFailed(string message, bool recovery);
+    }
+}

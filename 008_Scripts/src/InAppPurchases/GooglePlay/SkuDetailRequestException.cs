@@ -1,0 +1,17 @@
+using System;
+
+namespace InAppPurchases.GooglePlay
+{
+    public class SkuDetailRequestException : BillingException
+    {
+        public SkuDetailRequestException(string message)
+            : base(message)
+        {
+        }
+
+        public SkuDetailRequestException(string message, Exception inner)
+            : base(message, inner)
+        {
+        }
+    }
+}

@@ -1,0 +1,447 @@
+// Stand-in for the smaller Android namespaces of Mono.Android (Util, Views, Widget, Media, Hardware, Graphics, Net, Telephony,
+// Provider, Database, Text.Format, Webkit): the stand-in device's screen, sensors, network and settings, called members only.
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.OS;
+
+namespace Android.Util
+{
+    /// <summary>logcat: lines go to the console (stderr) with level and tag, and to Lines for the start program and tests.</summary>
+    public static class Log
+    {
+        public static readonly List<string> Lines = new List<string>();
+        private static int Write(char level, string tag, string msg)
+        {
+            var line = level + "/" + tag + ": " + msg;
+            lock (Lines) { Lines.Add(line); if (Lines.Count > 10000) Lines.RemoveAt(0); }
+            Console.Error.WriteLine(line);
+            return line.Length;
+        }
+        public static int Verbose(string tag, string msg) => Write('V', tag, msg);
+        public static int Debug(string tag, string msg) => Write('D', tag, msg);
+        public static int Info(string tag, string msg) => Write('I', tag, msg);
+        public static int Warn(string tag, string msg) => Write('W', tag, msg);
+        public static int Error(string tag, string msg) => Write('E', tag, msg);
+        public static int Wtf(string tag, string msg) => Write('F', tag, msg);
+        public static int Error(string tag, string msg, Java.Lang.Throwable tr) => Write('E', tag, msg + "\n" + tr);
+    }
+
+    public class DisplayMetrics : Java.Lang.Object
+    {
+        public int WidthPixels { get; set; } = 720;
+        public int HeightPixels { get; set; } = 1280;
+        public float Density { get; set; } = 2f;
+        public int DensityDpi { get; set; } = 320;
+        public float Xdpi { get; set; } = 320f;
+        public float Ydpi { get; set; } = 320f;
+    }
+}
+
+namespace Android.Views
+{
+    public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
+    [Flags] public enum SystemUiFlags { Visible = 0, LowProfile = 1, HideNavigation = 2, Fullscreen = 4, LayoutStable = 256, LayoutHideNavigation = 512, LayoutFullscreen = 1024, Immersive = 2048, ImmersiveSticky = 4096 }
+    [Flags] public enum StatusBarVisibility { Visible = 0, Hidden = 1 }
+    public enum WindowFeatures { NoTitle = 1 }
+    [Flags] public enum WindowManagerFlags { KeepScreenOn = 128, Fullscreen = 1024 }
+    [Flags] public enum KeyEventFlags { FromSystem = 8, SoftKeyboard = 2 }
+    public enum KeyEventActions { Down = 0, Up = 1, Multiple = 2 }
+    public enum Keycode { Back = 4, Menu = 82, Enter = 66, Del = 67 }
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, PointerDown = 5, PointerUp = 6, Mask = 255, PointerIndexMask = 0xff00 }
+    public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
+    [Flags] public enum SoftInput { StateHidden = 2, AdjustResize = 16, AdjustPan = 32 }
+
+    public class View : Java.Lang.Object
+    {
+        public View(Context context) { Context = context; }
+        public Context Context { get; }
+        public int Id { get; set; }
+        public ViewStates Visibility { get; set; }
+        public StatusBarVisibility SystemUiVisibility { get; set; }
+        public IViewParent Parent { get; internal set; }
+        public virtual View FindViewById(int id) => Id == id ? this : null;
+        public void PostInvalidate() { }
+        public void Invalidate() { }
+        public void SetBackgroundColor(Android.Graphics.Color color) { BackgroundColor = color; }
+        public Android.Graphics.Color BackgroundColor { get; private set; }
+    }
+
+    public interface IViewParent { }
+
+    public class ViewGroup : View, IViewParent
+    {
+        private readonly List<View> _children = new List<View>();
+        public ViewGroup(Context context) : base(context) { }
+        public void AddView(View child) { _children.Add(child); child.Parent = this; }
+        public void RemoveView(View child) { if (_children.Remove(child)) child.Parent = null; }
+        public override View FindViewById(int id) { if (Id == id) return this; foreach (var c in _children) { var v = c.FindViewById(id); if (v != null) return v; } return null; }
+    }
+
+    public class Window : Java.Lang.Object
+    {
+        private ViewGroup _decor;
+        public WindowManagerFlags Flags { get; private set; }
+        public View DecorView => _decor ?? (_decor = new ViewGroup(Android.App.Application.Context));
+        public bool RequestFeature(WindowFeatures feature) => true;
+        public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Flags = (Flags & ~mask) | (flags & mask);
+        public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
+        public void ClearFlags(WindowManagerFlags flags) => Flags &= ~flags;
+        internal void SetContentView(View view) => ((ViewGroup)DecorView).AddView(view);
+    }
+
+    public class Display : Java.Lang.Object
+    {
+        public SurfaceOrientation Rotation { get; set; }
+        public void GetRealMetrics(Android.Util.DisplayMetrics outMetrics)
+        {
+            var m = Android.Content.Res.Resources.System.DisplayMetrics;
+            outMetrics.WidthPixels = m.WidthPixels; outMetrics.HeightPixels = m.HeightPixels; outMetrics.Density = m.Density; outMetrics.DensityDpi = m.DensityDpi;
+        }
+        public void GetMetrics(Android.Util.DisplayMetrics outMetrics) => GetRealMetrics(outMetrics);
+    }
+
+    public interface IWindowManager : Java.Interop.IJavaObject { Display DefaultDisplay { get; } }
+
+    internal sealed class WindowManagerImpl : Java.Lang.Object, IWindowManager
+    {
+        public Display DefaultDisplay { get; } = new Display();
+    }
+
+    public class KeyEvent : Java.Lang.Object
+    {
+        public KeyEvent(KeyEventActions action, Keycode code) { Action = action; KeyCode = code; }
+        public KeyEventActions Action { get; }
+        public Keycode KeyCode { get; }
+        public KeyEventFlags Flags { get; set; }
+        public string Characters { get; set; }
+        public int UnicodeChar { get; set; }
+    }
+
+    public class MotionEvent : Java.Lang.Object
+    {
+        private readonly List<(int id, float x, float y)> _pointers = new List<(int, float, float)>();
+        public MotionEvent(MotionEventActions action, params (int id, float x, float y)[] pointers) { Action = action; _pointers.AddRange(pointers); }
+        public MotionEventActions Action { get; }
+        public MotionEventActions ActionMasked => Action & MotionEventActions.Mask;
+        public int ActionIndex => ((int)Action & 0xff00) >> 8;
+        public int PointerCount => _pointers.Count;
+        public int GetPointerId(int index) => _pointers[index].id;
+        public float GetX(int index) => _pointers[index].x;
+        public float GetY(int index) => _pointers[index].y;
+        public float GetX() => GetX(0);
+        public float GetY() => GetY(0);
+    }
+
+    public class LayoutInflater : Java.Lang.Object
+    {
+        private readonly Context _context;
+        private LayoutInflater(Context context) { _context = context; }
+        public static LayoutInflater From(Context context) => new LayoutInflater(context);
+        /// <summary>The stand-in has no layout files: a layout inflates to an empty group whose FindViewById hands out an image view per id.</summary>
+        public View Inflate(int resource, ViewGroup root) => new InflatedLayout(_context) { Id = resource };
+
+        private sealed class InflatedLayout : ViewGroup
+        {
+            public InflatedLayout(Context c) : base(c) { }
+            public override View FindViewById(int id) { var v = base.FindViewById(id); if (v == null) { v = new Android.Widget.ImageView(Context) { Id = id }; AddView(v); } return v; }
+        }
+    }
+}
+
+namespace Android.Views.InputMethods
+{
+    public class InputMethodManager : Java.Lang.Object
+    {
+        public bool SoftInputShown { get; private set; }
+        public bool ShowSoftInput(View view, int flags) { SoftInputShown = true; return true; }
+        public bool HideSoftInputFromWindow(IBinder windowToken, int flags) { SoftInputShown = false; return true; }
+    }
+}
+
+namespace Android.Widget
+{
+    public enum ToastLength { Short = 0, Long = 1 }
+
+    public class Toast : Java.Lang.Object
+    {
+        private readonly string _text;
+        private Toast(string text) { _text = text; }
+        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text);
+        public void Show() => Android.Util.Log.Info("Toast", _text);
+    }
+
+    public class ImageView : Android.Views.View
+    {
+        public ImageView(Context context) : base(context) { }
+        public Android.Graphics.Drawables.Drawable Drawable { get; private set; }
+        public void SetImageDrawable(Android.Graphics.Drawables.Drawable drawable) => Drawable = drawable;
+    }
+
+    /// <summary>A notification's view description: what was set on which view id.</summary>
+    public class RemoteViews : Java.Lang.Object
+    {
+        public RemoteViews(string packageName, int layoutId) { PackageName = packageName; LayoutId = layoutId; }
+        public string PackageName { get; }
+        public int LayoutId { get; }
+        public readonly Dictionary<int, string> Texts = new Dictionary<int, string>();
+        public readonly Dictionary<int, Android.Graphics.Bitmap> Bitmaps = new Dictionary<int, Android.Graphics.Bitmap>();
+        public readonly Dictionary<int, Android.Graphics.Color> TextColors = new Dictionary<int, Android.Graphics.Color>();
+        public void SetTextViewText(int viewId, string text) => Texts[viewId] = text;
+        public void SetImageViewBitmap(int viewId, Android.Graphics.Bitmap bitmap) => Bitmaps[viewId] = bitmap;
+        public void SetTextColor(int viewId, Android.Graphics.Color color) => TextColors[viewId] = color;
+        public void SetFloat(int viewId, string methodName, float value) { }
+    }
+}
+
+namespace Android.Media
+{
+    public enum AudioFocus { Gain = 1, GainTransient = 2, Loss = -1, LossTransient = -2, LossTransientCanDuck = -3 }
+    public enum AudioFocusRequest { Failed = 0, Granted = 1 }
+    public enum Stream { VoiceCall = 0, System = 1, Ring = 2, Music = 3, Alarm = 4, Notification = 5 }
+
+    public class AudioManager : Java.Lang.Object
+    {
+        public interface IOnAudioFocusChangeListener { void OnAudioFocusChange(AudioFocus focusChange); }
+        private IOnAudioFocusChangeListener _holder;
+        public AudioFocusRequest RequestAudioFocus(IOnAudioFocusChangeListener l, Stream streamType, AudioFocus durationHint)
+        {
+            if (_holder != null && _holder != l) _holder.OnAudioFocusChange(AudioFocus.Loss);
+            _holder = l;
+            return AudioFocusRequest.Granted;
+        }
+        public AudioFocusRequest AbandonAudioFocus(IOnAudioFocusChangeListener l) { if (_holder == l) _holder = null; return AudioFocusRequest.Granted; }
+    }
+}
+
+namespace Android.Hardware
+{
+    public enum SensorType { Accelerometer = 1, Gyroscope = 4 }
+    public enum SensorDelay { Fastest = 0, Game = 1, Ui = 2, Normal = 3 }
+    public enum SensorStatus { Unreliable = 0, AccuracyLow = 1, AccuracyMedium = 2, AccuracyHigh = 3 }
+
+    public class Sensor : Java.Lang.Object
+    {
+        internal Sensor(SensorType type) { Type = type; }
+        public SensorType Type { get; }
+    }
+
+    public class SensorEvent : Java.Lang.Object
+    {
+        public SensorEvent(Sensor sensor, IList<float> values) { Sensor = sensor; Values = values; Timestamp = DateTime.UtcNow.Ticks * 100; }
+        public Sensor Sensor { get; }
+        public IList<float> Values { get; }
+        public long Timestamp { get; }
+        public SensorStatus Accuracy { get; set; } = SensorStatus.AccuracyHigh;
+    }
+
+    public interface ISensorEventListener : Java.Interop.IJavaObject
+    {
+        void OnAccuracyChanged(Sensor sensor, SensorStatus accuracy);
+        void OnSensorChanged(SensorEvent e);
+    }
+
+    /// <summary>The device's accelerometer: listeners hear the readings that Feed hands in (the device lies still unless fed).</summary>
+    public class SensorManager : Java.Lang.Object
+    {
+        private readonly Sensor _accelerometer = new Sensor(SensorType.Accelerometer);
+        private readonly List<(ISensorEventListener l, Sensor s)> _listeners = new List<(ISensorEventListener, Sensor)>();
+        public Sensor GetDefaultSensor(SensorType type) => type == SensorType.Accelerometer ? _accelerometer : null;
+        public bool RegisterListener(ISensorEventListener listener, Sensor sensor, SensorDelay rate) { lock (_listeners) _listeners.Add((listener, sensor)); return true; }
+        public void UnregisterListener(ISensorEventListener listener) { lock (_listeners) _listeners.RemoveAll(x => x.l == listener); }
+        public void UnregisterListener(ISensorEventListener listener, Sensor sensor) { lock (_listeners) _listeners.RemoveAll(x => x.l == listener && x.s == sensor); }
+        public void Feed(SensorType type, params float[] values)
+        {
+            List<(ISensorEventListener l, Sensor s)> hit;
+            lock (_listeners) hit = _listeners.FindAll(x => x.s.Type == type);
+            foreach (var x in hit) x.l.OnSensorChanged(new SensorEvent(x.s, values));
+        }
+    }
+}
+
+namespace Android.Graphics
+{
+    public struct Color
+    {
+        public Color(int argb) { ToArgb = argb; }
+        public int ToArgb { get; }
+        public byte A => (byte)(ToArgb >> 24);
+        public byte R => (byte)(ToArgb >> 16);
+        public byte G => (byte)(ToArgb >> 8);
+        public byte B => (byte)ToArgb;
+        public static implicit operator int(Color c) => c.ToArgb;
+
+        private static readonly Dictionary<string, uint> Named = new Dictionary<string, uint>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "black", 0xFF000000 }, { "white", 0xFFFFFFFF }, { "red", 0xFFFF0000 }, { "green", 0xFF00FF00 }, { "blue", 0xFF0000FF },
+            { "yellow", 0xFFFFFF00 }, { "cyan", 0xFF00FFFF }, { "magenta", 0xFFFF00FF }, { "gray", 0xFF888888 }, { "transparent", 0 },
+        };
+
+        /// <summary>android.graphics.Color.parseColor: #RRGGBB, #AARRGGBB or a colour name; else IllegalArgumentException.</summary>
+        public static Color ParseColor(string colorString)
+        {
+            if (colorString != null && colorString.StartsWith("#") && (colorString.Length == 7 || colorString.Length == 9)
+                && uint.TryParse(colorString.Substring(1), System.Globalization.NumberStyles.HexNumber, null, out var v))
+                return new Color((int)(colorString.Length == 7 ? v | 0xFF000000 : v));
+            if (colorString != null && Named.TryGetValue(colorString, out var n)) return new Color((int)n);
+            throw new Java.Lang.IllegalArgumentException("Unknown color");
+        }
+    }
+
+    public class Bitmap : Java.Lang.Object
+    {
+        internal Bitmap(byte[] data) { Data = data; }
+        public byte[] Data { get; }
+    }
+
+    public static class BitmapFactory
+    {
+        public static Bitmap DecodeStream(System.IO.Stream stream)
+        {
+            using (var ms = new System.IO.MemoryStream()) { stream.CopyTo(ms); return ms.Length == 0 ? null : new Bitmap(ms.ToArray()); }
+        }
+    }
+}
+
+namespace Android.Graphics.Drawables
+{
+    public class Drawable : Java.Lang.Object { }
+}
+
+namespace Android.Net
+{
+    public class Uri : Java.Lang.Object
+    {
+        private readonly string _text;
+        private Uri(string text) { _text = text; }
+        public static Uri Parse(string uriString) => new Uri(uriString);
+        public string Scheme => _text.Contains(':') ? _text.Substring(0, _text.IndexOf(':')) : null;
+        public override string ToString() => _text;
+        public override bool Equals(object obj) => obj is Uri u && u._text == _text;
+        public override int GetHashCode() => _text.GetHashCode();
+    }
+
+    public enum ConnectivityType { Mobile = 0, Wifi = 1, Wimax = 6, Ethernet = 9 }
+
+    public class NetworkInfo : Java.Lang.Object
+    {
+        public NetworkInfo(ConnectivityType type, bool connected) { Type = type; IsConnected = connected; }
+        public ConnectivityType Type { get; }
+        public bool IsConnected { get; }
+        public bool IsConnectedOrConnecting => IsConnected;
+        public string TypeName => Type.ToString().ToUpperInvariant();
+    }
+
+    /// <summary>The device is on Wi-Fi unless the start program or a test sets another ActiveNetworkInfo (null: offline).</summary>
+    public class ConnectivityManager : Java.Lang.Object
+    {
+        public const string ConnectivityAction = "android.net.conn.CONNECTIVITY_CHANGE";
+        public NetworkInfo ActiveNetworkInfo { get; set; } = new NetworkInfo(ConnectivityType.Wifi, true);
+    }
+}
+
+namespace Android.Net.Wifi
+{
+    public class WifiInfo : Java.Lang.Object
+    {
+        public string MacAddress => "02:00:00:00:00:00";
+        public string SSID => "<unknown ssid>";
+    }
+
+    public class WifiManager : Java.Lang.Object
+    {
+        public const string WifiStateChangedAction = "android.net.wifi.WIFI_STATE_CHANGED";
+        public WifiInfo ConnectionInfo { get; } = new WifiInfo();
+        public bool IsWifiEnabled => true;
+    }
+}
+
+namespace Android.Telephony
+{
+    public enum PhoneType { None = 0, Gsm = 1, Cdma = 2, Sip = 3 }
+
+    /// <summary>A device without a SIM card: no device id, no operator.</summary>
+    public class TelephonyManager : Java.Lang.Object
+    {
+        public PhoneType PhoneType => PhoneType.None;
+        public string DeviceId => null;
+        public string NetworkOperatorName => string.Empty;
+        public string SimOperatorName => string.Empty;
+        public string NetworkCountryIso => string.Empty;
+        public string SimCountryIso => string.Empty;
+    }
+}
+
+namespace Android.Provider
+{
+    public static class Settings
+    {
+        private static readonly Dictionary<string, string> Values = new Dictionary<string, string> { { "android_id", "9774d56d682e549c" }, { "accelerometer_rotation", "1" } };
+
+        /// <summary>Changes a system setting, as the user does in the settings app; observers of its uri hear of it.</summary>
+        public static void Change(string name, string value)
+        {
+            lock (Values) Values[name] = value;
+            Android.App.Application.DeviceContentResolver.NotifyChange(System.GetUriFor(name), null);
+        }
+
+        private static string Read(string name) { lock (Values) return Values.TryGetValue(name, out var v) ? v : null; }
+
+        public static class Secure
+        {
+            public const string AndroidId = "android_id";
+            public static string GetString(ContentResolver resolver, string name) => Read(name);
+        }
+
+        public static class System
+        {
+            public const string AccelerometerRotation = "accelerometer_rotation";
+            public static Android.Net.Uri GetUriFor(string name) => Android.Net.Uri.Parse("content://settings/system/" + name);
+            public static int GetInt(ContentResolver resolver, string name, int def) => int.TryParse(Read(name), out var v) ? v : def;
+            public static string GetString(ContentResolver resolver, string name) => Read(name);
+        }
+    }
+}
+
+namespace Android.Database
+{
+    public class ContentObserver : Java.Lang.Object
+    {
+        private readonly Handler _handler;
+        public ContentObserver(Handler handler) { _handler = handler; }
+        public virtual void OnChange(bool selfChange) { }
+        public virtual void OnChange(bool selfChange, Android.Net.Uri uri) => OnChange(selfChange);
+        public void DispatchChange(bool selfChange, Android.Net.Uri uri)
+        {
+            if (_handler != null) _handler.Post(() => OnChange(selfChange, uri)); else OnChange(selfChange, uri);
+        }
+    }
+}
+
+namespace Android.Text.Format
+{
+    public static class DateFormat
+    {
+        /// <summary>android.text.format.DateFormat.format for h, hh, H, HH, mm, ss, a/aa, d, M, yyyy.</summary>
+        public static string Format(string inFormat, Java.Util.Date date)
+        {
+            var t = DateTimeOffset.FromUnixTimeMilliseconds(date.Time).ToLocalTime();
+            var net = inFormat.Replace("aa", "a").Replace("a", "tt");
+            return t.ToString(net, System.Globalization.CultureInfo.InvariantCulture);
+        }
+    }
+}
+
+namespace Android.Webkit
+{
+    public class WebSettings : Java.Lang.Object
+    {
+        public string UserAgentString => "Mozilla/5.0 (Linux; Android " + Build.VERSION.Release + "; " + Build.Model + ") AppleWebKit/537.36 (KHTML, like Gecko) Version/4.0 Chrome/37.0.0.0 Mobile Safari/537.36";
+    }
+
+    public class WebView : Android.Views.View
+    {
+        public WebView(Context context) : base(context) { }
+        public WebSettings Settings { get; } = new WebSettings();
+    }
+}

@@ -1,0 +1,190 @@
+// Stand-in for Android.OS and Android.Runtime (Mono.Android): Bundle as a map, a main-thread Handler queue the start program drives, the build constants of the stand-in device.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Android.Runtime
+{
+    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
+    public sealed class RegisterAttribute : Attribute
+    {
+        public RegisterAttribute(string name) { Name = name; }
+        public RegisterAttribute(string name, string signature, string connector) { Name = name; }
+        public string Name { get; }
+        public bool DoNotGenerateAcw { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public sealed class ResourceDesignerAttribute : Attribute
+    {
+        public ResourceDesignerAttribute(string fullName) { FullName = fullName; }
+        public string FullName { get; }
+        public bool IsApplication { get; set; }
+    }
+
+    /// <summary>Copies the app's resource ids into the libraries' Resource classes, as Xamarin does at start: the app's
+    /// designer is the class marked by [ResourceDesigner(IsApplication=true)], else a class named *.Resource with UpdateIdValues.</summary>
+    public static class ResourceIdManager
+    {
+        private static bool _done;
+        public static void UpdateIdValues()
+        {
+            if (_done) return;
+            _done = true;
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                var marked = assembly.GetCustomAttributes(typeof(ResourceDesignerAttribute), false).Cast<ResourceDesignerAttribute>().FirstOrDefault(a => a.IsApplication);
+                var type = marked != null ? assembly.GetType(marked.FullName) : null;
+                if (type == null) continue;
+                type.GetMethod("UpdateIdValues")?.Invoke(null, null);
+                return;
+            }
+        }
+    }
+}
+
+namespace Android.OS
+{
+    public enum BuildVersionCodes
+    {
+        Base = 1, Froyo = 8, Gingerbread = 9, Honeycomb = 11, HoneycombMr2 = 13, IceCreamSandwich = 14, IceCreamSandwichMr1 = 15,
+        JellyBean = 16, JellyBeanMr1 = 17, JellyBeanMr2 = 18, Kitkat = 19, Lollipop = 21, M = 23, N = 24, O = 26,
+    }
+
+    /// <summary>The stand-in device: a Lollipop phone; the start program may change these before the app starts.</summary>
+    public static class Build
+    {
+        public static class VERSION
+        {
+            public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.Lollipop;
+            public static string Release { get; set; } = "5.0";
+        }
+        public static string Model { get; set; } = "StandIn";
+        public static string Manufacturer { get; set; } = "Renvatra";
+        public static string Brand { get; set; } = "standin";
+        public static string Serial { get; set; } = "0123456789ABCDEF";
+        public static string SERIAL => Serial;
+    }
+
+    public interface IParcelable { }
+
+    public class Bundle : Java.Lang.Object, IParcelable
+    {
+        private readonly Dictionary<string, Java.Lang.Object> _map = new Dictionary<string, Java.Lang.Object>();
+
+        public Bundle() { }
+        public Bundle(Bundle other) { if (other != null) PutAll(other); }
+
+        public bool IsEmpty => _map.Count == 0;
+        public int Size() => _map.Count;
+        public ICollection<string> KeySet() => _map.Keys.ToList();
+        public bool ContainsKey(string key) => _map.ContainsKey(key);
+        public void Remove(string key) => _map.Remove(key);
+        public void Clear() => _map.Clear();
+        public void PutAll(Bundle other) { foreach (var kv in other._map) _map[kv.Key] = kv.Value; }
+
+        public Java.Lang.Object Get(string key) => _map.TryGetValue(key, out var v) ? v : null;
+
+        public void PutString(string key, string value) => _map[key] = value;
+        public void PutInt(string key, int value) => _map[key] = value;
+        public void PutLong(string key, long value) => _map[key] = value;
+        public void PutBoolean(string key, bool value) => _map[key] = value;
+        public void PutFloat(string key, float value) => _map[key] = value;
+        public void PutDouble(string key, double value) => _map[key] = value;
+        public void PutBundle(string key, Bundle value) => _map[key] = value;
+        public void PutParcelable(string key, IParcelable value) => _map[key] = Java.Lang.Object.Wrap(value);
+        public void PutStringArrayList(string key, IList<string> value) => _map[key] = value == null ? null : new Java.Util.ArrayList(value);
+        public void PutStringArray(string key, string[] value) => _map[key] = Java.Lang.Object.Wrap((object)value);
+
+        public string GetString(string key) => Get(key) is Java.Lang.String s ? s.ToString() : null;
+        public string GetString(string key, string defaultValue) => GetString(key) ?? defaultValue;
+        public int GetInt(string key, int defaultValue = 0) => Get(key) is Java.Lang.Number n ? n.IntValue() : defaultValue;
+        public long GetLong(string key, long defaultValue = 0) => Get(key) is Java.Lang.Number n ? n.LongValue() : defaultValue;
+        public float GetFloat(string key, float defaultValue = 0) => Get(key) is Java.Lang.Number n ? n.FloatValue() : defaultValue;
+        public bool GetBoolean(string key, bool defaultValue = false) => Get(key) is Java.Lang.Boolean b ? b.BooleanValue() : defaultValue;
+        public Bundle GetBundle(string key) => Get(key) as Bundle;
+        public IParcelable GetParcelable(string key) => Get(key) is IParcelable p ? p : (Java.Lang.Object.Unwrap(Get(key)) as IParcelable);
+        public IList<string> GetStringArrayList(string key) => Get(key) is Java.Util.ArrayList list ? Enumerable.Range(0, list.Size()).Select(i => (string)list.Get(i)).ToList() : null;
+
+        public override string ToString() => "Bundle[{" + string.Join(", ", _map.Select(kv => kv.Key + "=" + kv.Value)) + "}]";
+    }
+
+    public interface IBinder : Java.Interop.IJavaObject { }
+
+    public class Binder : Java.Lang.Object, IBinder { }
+
+    /// <summary>The main thread's message queue. The start program (or a test) runs what is due with RunPending.</summary>
+    public sealed class Looper : Java.Lang.Object
+    {
+        private readonly List<(DateTime due, long seq, Java.Lang.IRunnable work, Handler owner)> _queue = new List<(DateTime, long, Java.Lang.IRunnable, Handler)>();
+        private long _seq;
+
+        public static Looper MainLooper { get; } = new Looper();
+        public static Looper MyLooper() => MainLooper;
+
+        internal void Enqueue(Handler owner, Java.Lang.IRunnable work, long delayMillis)
+        {
+            lock (_queue) _queue.Add((DateTime.UtcNow.AddMilliseconds(Math.Max(0, delayMillis)), _seq++, work, owner));
+        }
+
+        internal void Remove(Handler owner, Java.Lang.IRunnable work)
+        {
+            lock (_queue) _queue.RemoveAll(e => e.owner == owner && (work == null || ReferenceEquals(e.work, work)));
+        }
+
+        public int PendingCount { get { lock (_queue) return _queue.Count; } }
+
+        /// <summary>Runs every queued work item due by now (or all of them, when ignoreDelays), in due order; returns how many ran.</summary>
+        public int RunPending(bool ignoreDelays = false)
+        {
+            int ran = 0;
+            while (true)
+            {
+                (DateTime due, long seq, Java.Lang.IRunnable work, Handler owner) next;
+                lock (_queue)
+                {
+                    var ready = _queue.Where(e => ignoreDelays || e.due <= DateTime.UtcNow).OrderBy(e => e.due).ThenBy(e => e.seq).ToList();
+                    if (ready.Count == 0) return ran;
+                    next = ready[0];
+                    _queue.Remove(next);
+                }
+                next.work.Run();
+                ran++;
+            }
+        }
+    }
+
+    public class Handler : Java.Lang.Object
+    {
+        private readonly Looper _looper;
+        public Handler() : this(Looper.MainLooper) { }
+        public Handler(Looper looper) { _looper = looper; }
+        public Looper Looper => _looper;
+
+        public bool Post(Action action) => Post(new Java.Lang.Runnable(action));
+        public bool Post(Java.Lang.IRunnable r) { _looper.Enqueue(this, r, 0); return true; }
+        public bool PostDelayed(Action action, long delayMillis) => PostDelayed(new Java.Lang.Runnable(action), delayMillis);
+        public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis) { _looper.Enqueue(this, r, delayMillis); return true; }
+        public void RemoveCallbacks(Java.Lang.IRunnable r) => _looper.Remove(this, r);
+        public void RemoveCallbacksAndMessages(Java.Lang.Object token) => _looper.Remove(this, null);
+    }
+
+    public static class Environment
+    {
+        public static Java.IO.File ExternalStorageDirectory => new Java.IO.File(Android.App.Application.DeviceStorage("sdcard"));
+        public static string ExternalStorageState => MediaMounted;
+        public const string MediaMounted = "mounted";
+    }
+
+    public class Vibrator : Java.Lang.Object
+    {
+        public bool HasVibrator => true;
+        public long LastVibration { get; private set; }
+        public void Vibrate(long milliseconds) { LastVibration = milliseconds; Android.Util.Log.Debug("Vibrator", "vibrate " + milliseconds + " ms"); }
+        public void Cancel() => LastVibration = 0;
+    }
+
+    public enum ParcelableWriteFlags { None = 0 }
+}

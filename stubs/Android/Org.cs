@@ -1,0 +1,49 @@
+// Stand-in for Org.Json (Mono.Android's org.json): JSONObject over Newtonsoft-free plain parsing with System.Text.Json.
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+
+namespace Org.Json
+{
+    public class JSONException : Java.Lang.Exception
+    {
+        public JSONException(string message) : base(message) { }
+    }
+
+    public class JSONObject : Java.Lang.Object
+    {
+        private readonly JsonObject _o;
+        public JSONObject() { _o = new JsonObject(); }
+        private JSONObject(JsonObject o) { _o = o; }
+        public JSONObject(string json)
+        {
+            try { _o = JsonNode.Parse(json ?? throw new Java.Lang.NullPointerException()) as JsonObject ?? throw new JSONException("Value is not a JSONObject"); }
+            catch (JsonException e) { throw new JSONException(e.Message); }
+        }
+
+        private JsonNode Node(string name) => _o.TryGetPropertyValue(name, out var n) && n != null ? n : throw new JSONException("No value for " + name);
+        public bool Has(string name) => _o.ContainsKey(name);
+        public bool IsNull(string name) => !_o.TryGetPropertyValue(name, out var n) || n == null;
+        public string GetString(string name) { var n = Node(name); return n is JsonValue v && v.TryGetValue<string>(out var s) ? s : n.ToJsonString(); }
+        public string OptString(string name, string fallback = "") => Has(name) && !IsNull(name) ? GetString(name) : fallback;
+        public int GetInt(string name)
+        {
+            var n = Node(name);
+            if (n is JsonValue v && v.TryGetValue<int>(out var i)) return i;
+            if (n is JsonValue v2 && v2.TryGetValue<string>(out var s) && int.TryParse(s, out var p)) return p;
+            throw new JSONException("Value at " + name + " is not an int");
+        }
+        public long GetLong(string name) { var n = Node(name); if (n is JsonValue v && v.TryGetValue<long>(out var l)) return l; throw new JSONException("Value at " + name + " is not a long"); }
+        public bool GetBoolean(string name) { var n = Node(name); if (n is JsonValue v && v.TryGetValue<bool>(out var b)) return b; throw new JSONException("Value at " + name + " is not a boolean"); }
+        public JSONObject GetJSONObject(string name) => Node(name) is JsonObject o ? new JSONObject(o) : throw new JSONException("Value at " + name + " is not a JSONObject");
+        public JSONObject Put(string name, string value) { _o[name] = value; return this; }
+        public JSONObject Put(string name, int value) { _o[name] = value; return this; }
+        public JSONObject Put(string name, long value) { _o[name] = value; return this; }
+        public JSONObject Put(string name, bool value) { _o[name] = value; return this; }
+        public JSONObject Put(string name, double value) { _o[name] = value; return this; }
+        public JSONObject Put(string name, JSONObject value) { _o[name] = value == null ? null : JsonNode.Parse(value.ToString()); return this; }
+        public IEnumerable<string> Keys() => ((IDictionary<string, JsonNode>)_o).Keys;
+        public override string ToString() => _o.ToJsonString();
+    }
+}
