@@ -56,7 +56,27 @@ namespace Android.App
             lock (_bound) if (!_bound.Remove(connection)) throw new Java.Lang.IllegalArgumentException("Service not registered: " + connection);
         }
 
-        internal ComponentName Start(Context context, Intent intent) { lock (Started) Started.Add(intent); return intent.Component; }
+        /// <summary>Starts the intent's service: an IntentService of the app gets the intent on the main queue.</summary>
+        internal ComponentName Start(Context context, Intent intent)
+        {
+            lock (Started) Started.Add(intent);
+            var type = intent.Component == null ? null : FindType(intent.Component.ClassName);
+            if (type == null || !typeof(IntentService).IsAssignableFrom(type) || type.GetConstructor(Type.EmptyTypes) == null) return null;
+            var service = (IntentService)Activator.CreateInstance(type);
+            var copy = new Intent(intent);
+            new Handler().Post(() => { service.OnCreate(); service.HandleStartedIntent(copy); service.OnDestroy(); });
+            return intent.Component;
+        }
+
+        internal static Type FindType(string fullName)
+        {
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                var t = assembly.IsDynamic ? null : assembly.GetType(fullName, false);
+                if (t != null) return t;
+            }
+            return null;
+        }
     }
 
     /// <summary>Broadcast delivery: receivers registered at run time plus the manifest ones ([BroadcastReceiver] classes with [IntentFilter]).</summary>
