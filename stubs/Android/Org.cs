@@ -26,7 +26,8 @@ namespace Org.Json
         public bool Has(string name) => _o.ContainsKey(name);
         public bool IsNull(string name) => !_o.TryGetPropertyValue(name, out var n) || n == null;
         public string GetString(string name) { var n = Node(name); return n is JsonValue v && v.TryGetValue<string>(out var s) ? s : n.ToJsonString(); }
-        public string OptString(string name, string fallback = "") => Has(name) && !IsNull(name) ? GetString(name) : fallback;
+        public string OptString(string name) => OptString(name, "");
+        public string OptString(string name, string fallback) => Has(name) && !IsNull(name) ? GetString(name) : fallback;
         public int GetInt(string name)
         {
             var n = Node(name);
@@ -37,6 +38,21 @@ namespace Org.Json
         public long GetLong(string name) { var n = Node(name); if (n is JsonValue v && v.TryGetValue<long>(out var l)) return l; throw new JSONException("Value at " + name + " is not a long"); }
         public bool GetBoolean(string name) { var n = Node(name); if (n is JsonValue v && v.TryGetValue<bool>(out var b)) return b; throw new JSONException("Value at " + name + " is not a boolean"); }
         public JSONObject GetJSONObject(string name) => Node(name) is JsonObject o ? new JSONObject(o) : throw new JSONException("Value at " + name + " is not a JSONObject");
+        public JSONArray GetJSONArray(string name) => Node(name) is JsonArray a ? new JSONArray(a) : throw new JSONException("Value at " + name + " is not a JSONArray");
+        public JSONObject OptJSONObject(string name) => _o.TryGetPropertyValue(name, out var n) && n is JsonObject o ? new JSONObject(o) : null;
+        public JSONArray OptJSONArray(string name) => _o.TryGetPropertyValue(name, out var n) && n is JsonArray a ? new JSONArray(a) : null;
+        public bool OptBoolean(string name, bool fallback) => _o.TryGetPropertyValue(name, out var n) && n is JsonValue v && v.TryGetValue<bool>(out var b) ? b : fallback;
+        internal static Java.Lang.Object Wrap(JsonNode n) => n switch
+        {
+            null => null,
+            JsonObject o => new JSONObject(o),
+            JsonArray a => new JSONArray(a),
+            JsonValue v when v.TryGetValue<string>(out var s) => s,
+            JsonValue v when v.TryGetValue<bool>(out var b) => b,
+            JsonValue v when v.TryGetValue<long>(out var l) => l,
+            JsonValue v when v.TryGetValue<double>(out var d) => d,
+            _ => n.ToJsonString(),
+        };
         public JSONObject Put(string name, string value) { _o[name] = value; return this; }
         public JSONObject Put(string name, int value) { _o[name] = value; return this; }
         public JSONObject Put(string name, long value) { _o[name] = value; return this; }
@@ -45,5 +61,21 @@ namespace Org.Json
         public JSONObject Put(string name, JSONObject value) { _o[name] = value == null ? null : JsonNode.Parse(value.ToString()); return this; }
         public IEnumerable<string> Keys() => ((IDictionary<string, JsonNode>)_o).Keys;
         public override string ToString() => _o.ToJsonString();
+    }
+}
+
+namespace Org.Json
+{
+    public class JSONArray : Java.Lang.Object
+    {
+        private readonly JsonArray _a;
+        public JSONArray() { _a = new JsonArray(); }
+        internal JSONArray(JsonArray a) { _a = a; }
+        public int Length() => _a.Count;
+        private JsonNode At(int index) => index >= 0 && index < _a.Count ? _a[index] : throw new JSONException("Index " + index + " out of range [0.." + _a.Count + ")");
+        public Java.Lang.Object Get(int index) => JSONObject.Wrap(At(index)) ?? throw new JSONException("Value at " + index + " is null.");
+        public JSONObject GetJSONObject(int index) => Get(index) as JSONObject ?? throw new JSONException("Value at " + index + " is not a JSONObject");
+        public string GetString(int index) => Get(index).ToString();
+        public override string ToString() => _a.ToJsonString();
     }
 }

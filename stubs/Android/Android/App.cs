@@ -322,6 +322,12 @@ namespace Android.App
 
     public class Notification : Java.Lang.Object
     {
+        public Notification() { }
+        public Notification(int icon, string tickerText) { Icon = icon; TickerText = tickerText; When = Java.Lang.JavaSystem.CurrentTimeMillis(); }
+        public void SetLatestEventInfo(Context context, string contentTitle, string contentText, PendingIntent contentIntent)
+        {
+            ContentTitle = contentTitle; ContentText = contentText; ContentIntent = contentIntent;
+        }
         public NotificationDefaults Defaults { get; set; }
         public NotificationFlags Flags { get; set; }
         public int Priority { get; set; }

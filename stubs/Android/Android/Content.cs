@@ -365,7 +365,7 @@ namespace Android.Content.PM
     [Flags]
     public enum ApplicationInfoFlags { None = 0, Debuggable = 2 }
 
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6, SensorPortrait = 7 }
+    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6, SensorPortrait = 7, ReverseLandscape = 8, ReversePortrait = 9 }
 
     [Flags]
     public enum ConfigChanges { Orientation = 128, KeyboardHidden = 32, Keyboard = 16, ScreenSize = 1024, ScreenLayout = 256 }
@@ -457,7 +457,17 @@ namespace Android.Content.Res
 
         public void DefineIdentifier(string name, string defType, int id) { lock (_ids) _ids[defType + "/" + name] = id; }
         public void DefineString(int id, string value) { lock (_strings) _strings[id] = value; }
-        public int GetIdentifier(string name, string defType, string defPackage) { lock (_ids) return _ids.TryGetValue(defType + "/" + name, out var id) ? id : 0; }
+        /// <summary>The id of a resource by name, from the app's Resource class (its nested Drawable, Id, Layout... classes); 0 if none.</summary>
+        public int GetIdentifier(string name, string defType, string defPackage)
+        {
+            lock (_ids)
+            {
+                if (_ids.TryGetValue(defType + "/" + name, out var id)) return id;
+                var group = Android.Runtime.ResourceIdManager.AppDesigner?.GetNestedTypes().FirstOrDefault(t => string.Equals(t.Name, defType, StringComparison.OrdinalIgnoreCase));
+                var field = group?.GetField(name, global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.Static);
+                return field != null && field.FieldType == typeof(int) ? (int)field.GetValue(null) : 0;
+            }
+        }
         public string GetString(int id)
         {
             lock (_strings) if (_strings.TryGetValue(id, out var s)) return s;

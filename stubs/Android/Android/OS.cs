@@ -24,23 +24,37 @@ namespace Android.Runtime
         public bool IsApplication { get; set; }
     }
 
-    /// <summary>Copies the app's resource ids into the libraries' Resource classes, as Xamarin does at start: the app's
-    /// designer is the class marked by [ResourceDesigner(IsApplication=true)], else a class named *.Resource with UpdateIdValues.</summary>
+    /// <summary>Copies the app's resource ids into the libraries' Resource classes, as Xamarin does at start. The app's designer is
+    /// the class marked by [ResourceDesigner(IsApplication=true)], else the class named Resource that has UpdateIdValues.</summary>
     public static class ResourceIdManager
     {
         private static bool _done;
+        private static Type _appDesigner;
+
         public static void UpdateIdValues()
         {
             if (_done) return;
             _done = true;
-            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+            AppDesigner?.GetMethod("UpdateIdValues", Type.EmptyTypes)?.Invoke(null, null);
+        }
+
+        public static Type AppDesigner => _appDesigner ?? (_appDesigner = FindAppDesigner());
+
+        private static Type FindAppDesigner()
+        {
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic))
             {
                 var marked = assembly.GetCustomAttributes(typeof(ResourceDesignerAttribute), false).Cast<ResourceDesignerAttribute>().FirstOrDefault(a => a.IsApplication);
-                var type = marked != null ? assembly.GetType(marked.FullName) : null;
-                if (type == null) continue;
-                type.GetMethod("UpdateIdValues")?.Invoke(null, null);
-                return;
+                if (marked != null && assembly.GetType(marked.FullName) != null) return assembly.GetType(marked.FullName);
             }
+            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && !a.GetName().Name.StartsWith("System") && !a.GetName().Name.StartsWith("Microsoft")))
+            {
+                Type[] types;
+                try { types = assembly.GetTypes(); } catch (System.Reflection.ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+                var designer = types.FirstOrDefault(t => t.Name == "Resource" && t.GetMethod("UpdateIdValues", System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static, null, Type.EmptyTypes, null) != null);
+                if (designer != null) return designer;
+            }
+            return null;
         }
     }
 }
@@ -75,6 +89,7 @@ namespace Android.OS
         private readonly Dictionary<string, Java.Lang.Object> _map = new Dictionary<string, Java.Lang.Object>();
 
         public Bundle() { }
+        public Bundle(int capacity) { }
         public Bundle(Bundle other) { if (other != null) PutAll(other); }
 
         public bool IsEmpty => _map.Count == 0;

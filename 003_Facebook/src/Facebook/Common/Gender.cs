@@ -4,6 +4,9 @@ namespace Facebook.Common.Model
     {
         Male,
         Female,
-        Other
+        Other,
+
+        None = Other,       // names the facebook DataExtensions read
+        Unknown = Other,
     }
 }

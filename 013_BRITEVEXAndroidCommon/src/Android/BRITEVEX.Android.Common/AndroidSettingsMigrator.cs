@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Android.App;
+using Activity = Android.App.Activity;
 using Android.Content;
 using Android.Util;
 using Android.Widget;

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 
 using Facebook.Common;
 using Xamarin.Facebook;
-using Xamarin.Facebook.Request;
+using static Xamarin.Facebook.Request;
 
 namespace Facebook.Android.Callbacks
 {

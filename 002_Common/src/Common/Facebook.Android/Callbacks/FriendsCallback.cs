@@ -10,7 +10,7 @@ using Org.Json;
 
 using Xamarin.Facebook;
 using Xamarin.Facebook.Model;
-using Xamarin.Facebook.Request;
+using static Xamarin.Facebook.Request;
 
 namespace Facebook.Android.Callbacks
 {

@@ -4,7 +4,7 @@ using Facebook.Common.DTO;
 
 using Newtonsoft.Json;
 using Xamarin.Facebook;
-using Xamarin.Facebook.Request;
+using static Xamarin.Facebook.Request;
 
 namespace Facebook.Android.Callbacks
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Org.Json;
 using Xamarin.Facebook;
-using Xamarin.Facebook.Request;
+using static Xamarin.Facebook.Request;
 
 namespace Facebook.Android.Callbacks
 {

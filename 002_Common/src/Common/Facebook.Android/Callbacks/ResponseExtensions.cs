@@ -6,7 +6,7 @@ using Facebook.Common.Exceptions;
 using Newtonsoft.Json;
 using Xamarin.Facebook;
 using Xamarin.Facebook.Model;
-using Xamarin.Facebook.Request;
+using static Xamarin.Facebook.Request;
 
 using FacebookException = Facebook.Common.Exceptions.FacebookException;
 

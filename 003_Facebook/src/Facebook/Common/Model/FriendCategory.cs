@@ -3,6 +3,8 @@ namespace Facebook.Common.Model
     public enum FriendCategory
     {
         InApp,
-        Invitable
+        Invitable,
+
+        User = InApp,       // name AndroidFacebook reads
     }
 }

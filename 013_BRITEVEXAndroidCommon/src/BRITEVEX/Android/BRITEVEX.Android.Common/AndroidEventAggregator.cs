@@ -3,6 +3,7 @@ using System.Reactive.Subjects;
 using System.Reactive.Linq;
 using System.Diagnostics;
 using Android.App;
+using Activity = Android.App.Activity;
 using Android.Content;
 using Android.OS;
 using Evtero;

@@ -1,6 +1,7 @@
 using Android.App;
 using BRITEVEX.Android.Galmeria;
 using BRITEVEX.Android.Common;
+using Resource = BRITEVEX.Android.Renvatra.Resource;
 
 namespace BRITEVEX.Android
 {
