@@ -32,6 +32,8 @@ namespace InAppPurchases
         NeedRetry,                          // retry verification 
         Verified,                           // verified - send payment to the client
         Unrecoverable,                      // unrecoverable error - store payment info without any further actions  
+
+        Success = Verified,                 // name the Google Play purchase observer reads
     }
 
     public enum PurchaseStatus

@@ -45,6 +45,11 @@ namespace Android.Content
         public override string ToString() => "ComponentInfo{" + PackageName + "/" + ClassName + "}";
     }
 
+    public class ActivityNotFoundException : Java.Lang.RuntimeException
+    {
+        public ActivityNotFoundException(string message) : base(message) { }
+    }
+
     public class IntentSender : Java.Lang.Object
     {
         internal IntentSender(Android.App.PendingIntent owner) { Owner = owner; }

@@ -25,7 +25,10 @@ namespace Android.Util
         public static int Error(string tag, string msg) => Write('E', tag, msg);
         public static int Wtf(string tag, string msg) => Write('F', tag, msg);
         public static int Error(string tag, string msg, Java.Lang.Throwable tr) => Write('E', tag, msg + "\n" + tr);
+        public static int WriteLine(LogPriority priority, string tag, string msg) => Write("??VDIWEA"[(int)priority], tag, msg);
     }
+
+    public enum LogPriority { Verbose = 2, Debug = 3, Info = 4, Warn = 5, Error = 6, Assert = 7 }
 
     public class DisplayMetrics : Java.Lang.Object
     {
@@ -310,6 +313,14 @@ namespace Android.Graphics.Drawables
 
 namespace Android.Net
 {
+    /// <summary>The device's global HTTP proxy: none unless set (Java's http.proxyHost/http.proxyPort properties).</summary>
+    public static class Proxy
+    {
+        public const string ProxyChangeAction = "android.intent.action.PROXY_CHANGE";
+        public static string GetHost(Context context) => Java.Lang.JavaSystem.GetProperty("http.proxyHost");
+        public static int GetPort(Context context) => int.TryParse(Java.Lang.JavaSystem.GetProperty("http.proxyPort"), out var p) ? p : -1;
+    }
+
     public class Uri : Java.Lang.Object
     {
         private readonly string _text;

@@ -16,6 +16,26 @@ namespace Android.Runtime
         public bool DoNotGenerateAcw { get; set; }
     }
 
+    public class RaiseThrowableEventArgs : EventArgs
+    {
+        public RaiseThrowableEventArgs(Exception e) { Exception = e; }
+        public Exception Exception { get; }
+        public bool Handled { get; set; }
+    }
+
+    public static class AndroidEnvironment
+    {
+        public static event EventHandler<RaiseThrowableEventArgs> UnhandledExceptionRaiser;
+
+        /// <summary>An exception that reached the top of the main thread: handlers may mark it handled, else the app dies (rethrown).</summary>
+        public static void RaiseThrowable(Exception e)
+        {
+            var args = new RaiseThrowableEventArgs(e);
+            UnhandledExceptionRaiser?.Invoke(null, args);
+            if (!args.Handled) global::System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e).Throw();
+        }
+    }
+
     [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
     public sealed class ResourceDesignerAttribute : Attribute
     {
@@ -202,4 +222,10 @@ namespace Android.OS
     }
 
     public enum ParcelableWriteFlags { None = 0 }
+
+    public static class Debug
+    {
+        /// <summary>Memory the process holds outside the managed heap.</summary>
+        public static long NativeHeapAllocatedSize => Math.Max(0, global::System.Environment.WorkingSet - GC.GetTotalMemory(false));
+    }
 }

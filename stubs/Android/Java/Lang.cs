@@ -185,7 +185,14 @@ namespace Java.Lang
 
     public static class JavaSystem
     {
+        private static readonly Dictionary<string, string> Properties = new Dictionary<string, string>
+        {
+            { "java.vm.version", "2.1.0" }, { "os.name", "Linux" }, { "line.separator", "\n" }, { "file.separator", "/" },
+        };
         public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        /// <summary>A system property; the device has no proxy set (http.proxyHost and http.proxyPort are absent) unless set.</summary>
+        public static string GetProperty(string key) { lock (Properties) return Properties.TryGetValue(key, out var v) ? v : null; }
+        public static string SetProperty(string key, string value) { lock (Properties) { var old = GetProperty(key); Properties[key] = value; return old; } }
     }
 
     public sealed class Runtime : Object

@@ -4,7 +4,6 @@ using Autofac;
 using Core;
 using DynamicConfig;
 using Facebook.Common;
-using InAppPurchases.Common;
 using Evtero;
 using BRITEVEX.Android.Common.Adx;
 using BRITEVEX.Android.Common.AppsFlyer;
