@@ -1,7 +1,8 @@
 using System;
 using Evtero;
 using Evtero.Entities;
-using Evtero.Tweeners;
+using Index = Evtero.Entities.Index;
+using static Evtero.Tweeners;
 using ReelsEngine;
 using ReelsEngine.Components;
 
