@@ -32,6 +32,8 @@ namespace InAppPurchases
         NeedRetry,                          // retry verification 
         Verified,                           // verified - send payment to the client
         Unrecoverable,                      // unrecoverable error - store payment info without any further actions  
+
+        Success = Verified,                 // name the Google Play purchase observer reads
     }
 
     public enum PurchaseStatus
@@ -39,6 +41,9 @@ namespace InAppPurchases
         UserCanceled,
         Purchased,
         Failed,
+
+        Succeeded = Purchased,              // names of the Google Play purchase service
+        Canceled = UserCanceled,
     }
 
     public enum PurchaseError
@@ -62,6 +67,10 @@ namespace InAppPurchases
         AmazonStorePurchaseFailed,
         AmazonStorePurchaseInvalidSku,
         AmazonStorePurchaseNotSupported,
+
+        BillingUnavailable,
+        AlreadyPurchased,
+        UnexpectedError,
     }
 
     public abstract class Purchase
