@@ -3,6 +3,7 @@ using System.Net;
 using System.Net.NetworkInformation;
 using System.Runtime.ExceptionServices;
 using Core.Utils;
+using StringBuilderPool = BRITEVEX.Shared.StaticStringBuilderPool;
 
 namespace Core.Http
 {

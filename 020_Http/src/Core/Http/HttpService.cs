@@ -8,7 +8,7 @@ using XLog;
 
 namespace Core.Http
 {
-    public class HttpService : IDisposable
+    public class HttpService : IHttpService, IDisposable
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("HttpService");
         private static int _requestCounter;
