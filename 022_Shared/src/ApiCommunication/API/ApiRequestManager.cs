@@ -1,0 +1,121 @@
+using System;
+using System.Text;
+using System.Threading.Tasks;
+using ApiCommunication.API.Infra;
+using ApiCommunication.Exceptions;
+using ApiCommunication.Logger;
+using ApiCommunication.Network;
+using Core.Http;
+using Newtonsoft.Json;
+using SYDENOR.Common.Network;
+
+namespace ApiCommunication.API
+{
+    // Sends one RPC over HttpService and turns its answer into an ApiResponse: data, error code or exception.
+    public class ApiRequestManager : IApiRequestManager
+    {
+        private const string JsonMediaType = "application/json";
+
+        private readonly IDtoFormatter _dtoFormatter;
+        private readonly HttpService _httpService;
+        private readonly UriResolver _uriResolver;
+        private readonly IApiLogger _apiLogger;
+        private readonly IHttpClientConfigurator _httpClientConfigurator;
+
+        public ApiRequestManager(IDtoFormatter dtoFormatter, HttpService httpService, UriResolver uriResolver,
+            IApiLogger apiLogger, IHttpClientConfigurator httpClientConfigurator)
+        {
+            _dtoFormatter = dtoFormatter;
+            _httpService = httpService;
+            _uriResolver = uriResolver;
+            _apiLogger = apiLogger;
+            _httpClientConfigurator = httpClientConfigurator;
+        }
+
+        public async Task<ApiResponse<T>> MakeRequest<T>(RpcAddress rpcAddress, object request, bool ignoreErrorCodes,
+            long[] allowedErrorCodes, Func<object, string> createQuery, string mediaType)
+        {
+            _apiLogger.OnStart(rpcAddress, request);
+
+            var uri = _uriResolver.Resolve(rpcAddress);
+            var httpRequest = CreateHttpRequest(rpcAddress, uri, request, createQuery, mediaType);
+            var response = await _httpService.GetStringResponse(httpRequest,
+                configureClient: client => _httpClientConfigurator?.Configure(client, rpcAddress)).ConfigureAwait(false);
+            _apiLogger.OnExecuted(response);
+
+            if (!response.IsSuccessful)
+            {
+                Exception cause = null;
+                try { response.EnsureSuccess(); }
+                catch (Exception e) { cause = e; }
+                return new ApiResponse<T>(rpcAddress, response,
+                    new NoResponseException("Http request failed: " + uri, cause, response.StatusCode, response.IsLocalException));
+            }
+
+            var responseString = response.GetResult();
+            UniformResponse<T> apiResponse;
+            try
+            {
+                apiResponse = string.IsNullOrEmpty(responseString) && rpcAddress.ExpectNullData
+                    ? new UniformResponse<T>(default(T))
+                    : ProcessResponse<T>(rpcAddress, responseString);
+            }
+            catch (InvalidResponseException ex)
+            {
+                _apiLogger.OnInvalidResponse(rpcAddress, request, response, ex);
+                return new ApiResponse<T>(rpcAddress, response,
+                    new BadResponseException(ex.Message + Environment.NewLine + Environment.NewLine + responseString));
+            }
+
+            _apiLogger.OnProcessed(rpcAddress, request, response, apiResponse);
+
+            if (apiResponse.IsSuccessful || ignoreErrorCodes ||
+                allowedErrorCodes != null && Array.IndexOf(allowedErrorCodes, apiResponse.ErrorCode) != -1)
+            {
+                return new ApiResponse<T>(rpcAddress, response, apiResponse);
+            }
+
+            return new ApiResponse<T>(rpcAddress, response, apiResponse, new ApiResponseException(apiResponse.ErrorCode, uri));
+        }
+
+        private HttpRequest CreateHttpRequest(RpcAddress rpcAddress, string uri, object request, Func<object, string> createQuery, string mediaType)
+        {
+            if (createQuery != null && request != null)
+            {
+                var query = createQuery(request);
+                if (!string.IsNullOrEmpty(query))
+                    uri += (uri.Contains("?") ? "&" : "?") + query;
+                request = null;
+            }
+
+            if (mediaType == JsonMediaType && rpcAddress.HttpMethod != HttpMethod.Get)
+                return new JsonHttpRequest(rpcAddress.HttpMethod, uri, request == null ? null : Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(request)), mediaType);
+
+            return new HttpRequest(rpcAddress.HttpMethod, uri, request, rpcAddress.RequestPlacement);
+        }
+
+        private UniformResponse<T> ProcessResponse<T>(RpcAddress rpcAddress, string responseString)
+        {
+            var communicator = rpcAddress.ServerCommunicator;
+            try
+            {
+                return communicator.ProcessResponse<T>(t => _dtoFormatter.Deserialize(t, responseString));
+            }
+            catch (Exception)
+            {
+                try
+                {
+                    return communicator.ProcessErrorResponse<T>(t => _dtoFormatter.Deserialize(t, responseString));
+                }
+                catch (InvalidResponseException)
+                {
+                    throw;
+                }
+                catch (Exception ex)
+                {
+                    throw new InvalidResponseException(ex.Message, ex);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using ApiCommunication.API.Infra.Communicators;
+using Core.Http;
+
+namespace ApiCommunication.Network
+{
+    public class RpcAddress
+    {
+        public readonly IServerCommunicator ServerCommunicator;
+        public readonly string RpcMethod;
+        public readonly RequestPlacement RequestPlacement;
+        public readonly HttpMethod HttpMethod;
+
+        public bool NoCache { get; private set; }
+        public bool ExpectNonSuccessStatusCode { get; private set; }
+        public bool ExpectNullData { get; private set; }
+
+        public RpcAddress(IServerCommunicator serverCommunicator, string rpcMethod,
+            RequestPlacement requestPlacement = default(RequestPlacement), HttpMethod httpMethod = HttpMethod.Post)
+        {
+            ServerCommunicator = serverCommunicator;
+            RpcMethod = rpcMethod;
+            RequestPlacement = requestPlacement;
+            HttpMethod = httpMethod;
+        }
+
+        public RpcAddress WithNoCache()
+        {
+            NoCache = true;
+            return this;
+        }
+
+        public RpcAddress WithExpectNonSuccessStatusCode()
+        {
+            ExpectNonSuccessStatusCode = true;
+            return this;
+        }
+
+        public RpcAddress WithExpectNullData()
+        {
+            ExpectNullData = true;
+            return this;
+        }
+
+        public override string ToString()
+        {
+            return $"{ServerCommunicator?.Name}:{RpcMethod}";
+        }
+    }
+}
