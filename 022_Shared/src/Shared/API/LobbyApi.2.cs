@@ -27,7 +27,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.API
 {
-	public class LobbyApi : LobbyRawApi, IPersonalOffersServiceApi, IPiggyBankServiceApi, IPromotionsApi, IPaymentServiceApi,
+	public partial class LobbyApi : LobbyRawApi, IPersonalOffersServiceApi, IPiggyBankServiceApi, IPromotionsApi, IPaymentServiceApi,
 		IGiftApi, IContestApi
 	{
 		public async Task<GainResponse> ClaimGift(string couponToken)

@@ -35,9 +35,9 @@ namespace SM.Segmentation.API
             return IsSegmentIdEnabled(feature);
         }
 
-        public bool IsFeatureIdEnabled(string featureId)
+        public bool IsFeatureIdEnabled(GameFeatureString featureId)
         {
-            return _profile.Contains(featureId);
+            return _profile.Contains(featureId.ToString());
         }
 
         public void DisableFeature(GameFeature feature)

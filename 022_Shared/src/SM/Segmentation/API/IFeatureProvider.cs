@@ -14,7 +14,7 @@ namespace SM.Segmentation.API
 
         bool IsFeatureEnabled(GameFeature feature);
 
-        bool IsFeatureIdEnabled(string featureId);
+        bool IsFeatureIdEnabled(GameFeatureString featureId);
 
         void DisableFeature(GameFeature feature);
     }

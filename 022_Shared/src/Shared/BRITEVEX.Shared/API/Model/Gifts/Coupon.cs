@@ -1,6 +1,4 @@
 using BRITEVEX.Shared.API.Infra;
-using BRITEVEX.Shared.BlockingScreenContainer.UI;
-using BRITEVEX.Shared.Consts;
 
 namespace BRITEVEX.Shared.API.Model.Gifts
 {

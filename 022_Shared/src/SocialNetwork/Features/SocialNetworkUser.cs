@@ -1,0 +1,27 @@
+namespace SocialNetwork.Features
+{
+    // The user signed in to a social network, as the network reported them.
+    public class SocialNetworkUser
+    {
+        public string Id;
+        public string AccessToken;
+        public string FirstName;
+        public string LastName;
+        public string Email;
+        public Gender Gender;
+
+        public SocialNetworkUser()
+        {
+        }
+
+        public SocialNetworkUser(SocialNetworkUser other)
+        {
+            Id = other.Id;
+            AccessToken = other.AccessToken;
+            FirstName = other.FirstName;
+            LastName = other.LastName;
+            Email = other.Email;
+            Gender = other.Gender;
+        }
+    }
+}
