@@ -1,8 +1,9 @@
 using System;
+using Core;
 
 namespace ApiCommunication.Exceptions
 {
-    public class ApiResponseException : Exception
+    public class ApiResponseException : AppException
     {
         public long ErrorCode { get; private set; }
 

@@ -1,8 +1,9 @@
 using System;
+using Core;
 
 namespace ApiCommunication.Exceptions
 {
-    public class BadResponseException : Exception
+    public class BadResponseException : AppException
     {
         public BadResponseException(string responseString) : base(responseString)
         {

@@ -1,8 +1,9 @@
 using System;
+using Core;
 
 namespace ApiCommunication.Exceptions
 {
-    public class InvalidResponseException : Exception
+    public class InvalidResponseException : AppException
     {
         public InvalidResponseException(string message) : base(message)
         {

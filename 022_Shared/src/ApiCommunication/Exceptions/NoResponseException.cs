@@ -1,9 +1,10 @@
 using System;
+using Core;
 using System.Net;
 
 namespace ApiCommunication.Exceptions
 {
-    public class NoResponseException : Exception
+    public class NoResponseException : AppException
     {
         public readonly bool IsLocal;
         public readonly HttpStatusCode? StatusCode;

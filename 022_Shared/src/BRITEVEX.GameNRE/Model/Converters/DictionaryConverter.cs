@@ -1,0 +1,7 @@
+namespace BRITEVEX.GameNRE.Model.Converters
+{
+    // The GameNRE models' name for the same converter.
+    public class DictionaryConverter : BRITEVEX.Shared.API.Model.GameNRE.Converters.DictionaryConverter
+    {
+    }
+}
