@@ -1,0 +1,15 @@
+using System;
+using System.Globalization;
+using SM.TextValueFormatter.Contracts;
+
+namespace SM.TextValueFormatter.Implementation
+{
+    // 1234567 -> "1,234,567" (whole units).
+    public class CommaSeparatedRangeFormatter : IValueFormatter
+    {
+        public string Format(double value)
+        {
+            return Math.Truncate(value).ToString("#,0", CultureInfo.InvariantCulture);
+        }
+    }
+}

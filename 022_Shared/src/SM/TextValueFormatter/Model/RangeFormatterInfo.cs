@@ -1,0 +1,17 @@
+using SM.TextValueFormatter.Contracts;
+
+namespace SM.TextValueFormatter.Model
+{
+    // The formatter used for values in one range.
+    public class RangeFormatterInfo
+    {
+        public readonly FormatRangeInfo Range;
+        public readonly IValueFormatter Formatter;
+
+        public RangeFormatterInfo(FormatRangeInfo range, IValueFormatter formatter)
+        {
+            Range = range;
+            Formatter = formatter;
+        }
+    }
+}
