@@ -49,7 +49,7 @@ namespace ApiCommunication.API
                 try { response.EnsureSuccess(); }
                 catch (Exception e) { cause = e; }
                 return new ApiResponse<T>(rpcAddress, response,
-                    new NoResponseException("Http request failed: " + uri, cause, response.StatusCode, response.IsLocalException));
+                    new Exceptions.NoResponseException("Http request failed: " + uri, cause, response.StatusCode, response.IsLocalException));
             }
 
             var responseString = response.GetResult();

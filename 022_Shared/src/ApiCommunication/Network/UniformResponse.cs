@@ -15,6 +15,11 @@ namespace ApiCommunication.Network
             IsSuccessful = false;
         }
 
+        public UniformResponse(T data, long errorCode, string errorMessage) : this(data, errorCode)
+        {
+            ErrorMessage = errorMessage;
+        }
+
         public UniformResponse(T data)
         {
             Data = data;
@@ -26,5 +31,7 @@ namespace ApiCommunication.Network
         public bool IsSuccessful { get; private set; }
 
         public long ErrorCode { get; private set; }
+
+        public string ErrorMessage { get; private set; }
     }
 }

@@ -80,7 +80,7 @@ namespace Renvatra.Tests.Shared
         {
             var rpc = new RpcAddress(new CommonServerCommunicator($"http://127.0.0.1:{FreePort()}/"), "bonus/collect");
 
-            await Assert.ThrowsAsync<NoResponseException>(() =>
+            await Assert.ThrowsAsync<ApiCommunication.Exceptions.NoResponseException>(() =>
                 _conveyor.MakeRequest<CollectResponse>(rpc, () => new CollectRequest(), new RequestExecutionParams(true)));
         }
 
