@@ -1,0 +1,12 @@
+using System;
+using Core;
+
+namespace ApiCommunication.Exceptions
+{
+    public class BadResponseException : AppException
+    {
+        public BadResponseException(string responseString) : base(responseString)
+        {
+        }
+    }
+}
