@@ -18,6 +18,8 @@ namespace XLog
 
         public bool IsEnabled { get; set; } = true;
 
+        public CategoryRegistrar CategoryRegistrar { get; } = new CategoryRegistrar();
+
         public void AddTarget(LogLevel minLevel, LogLevel maxLevel, Target target)
         {
             lock (TargetConfigs)
