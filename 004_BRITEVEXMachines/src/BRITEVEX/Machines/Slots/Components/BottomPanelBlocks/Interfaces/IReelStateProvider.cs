@@ -1,0 +1,20 @@
+using System;
+using BRITEVEX.Machines.Networking.Model;
+
+namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.Interfaces
+{
+    /// <summary>Tells the bottom panel what the reels are doing: spins, free spins, auto spins, idle, and each spin's answer.</summary>
+    public interface IReelStateProvider
+    {
+        event Action<SpinResponseEx> SpinResponse;
+        event Action StartFreeSpins;
+        event Action EndFreeSpins;
+        event Action StartSpins;
+        event Action EndSpins;
+        event Action StartIdle;
+        event Action StopIdle;
+        event Action StartAutospins;
+        event Action StopAutospins;
+        event Action ImmediatelyStop;
+    }
+}

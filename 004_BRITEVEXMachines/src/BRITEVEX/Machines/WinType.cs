@@ -1,0 +1,12 @@
+namespace BRITEVEX.Machines
+{
+    /// <summary>How big a spin's or a bonus's win is, as the server marks it (ProviderHelper.GetWinType: 101 big, 102 big and dust, 103 mega).</summary>
+    public enum WinType
+    {
+        None,
+        Normal,
+        BigWin,
+        BigWinAndDust,
+        MegaWin
+    }
+}

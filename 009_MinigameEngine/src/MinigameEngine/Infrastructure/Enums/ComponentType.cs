@@ -1,0 +1,8 @@
+namespace MinigameEngine.Infrastructure.Enums
+{
+    public enum ComponentType
+    {
+        ButtonSet,
+        Share
+    }
+}

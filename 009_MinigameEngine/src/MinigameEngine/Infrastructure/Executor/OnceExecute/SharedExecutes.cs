@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+
+namespace MinigameEngine.Infrastructure.Executor.OnceExecute
+{
+    /// <summary>
+    /// Executes that outlive a round (a sound that goes on over the next round), by area and name. Pop hands out the
+    /// execute kept under the name; they stay kept until Dispose, when the mini game ends.
+    /// </summary>
+    public sealed class SharedExecutes : IDisposable
+    {
+        public static readonly SharedExecutes Instance = new SharedExecutes();
+
+        private readonly Dictionary<Tuple<string, string>, IOnceExecute> _executes = new Dictionary<Tuple<string, string>, IOnceExecute>();
+
+        private SharedExecutes()
+        {
+        }
+
+        public IOnceExecute Pop(string area, string name)
+        {
+            IOnceExecute result;
+            if (string.IsNullOrEmpty(area) || !_executes.TryGetValue(Tuple.Create(area, name), out result))
+            {
+                return null;
+            }
+            return result;
+        }
+
+        public void Push(string area, string name, IOnceExecute execute)
+        {
+            if (!string.IsNullOrEmpty(area))
+            {
+                _executes[Tuple.Create(area, name)] = execute;
+            }
+        }
+
+        public void Dispose()
+        {
+            foreach (var execute in _executes.Values)
+            {
+                execute.Dispose();
+            }
+            _executes.Clear();
+        }
+    }
+}

@@ -1,0 +1,30 @@
+namespace ReelsEngine.BaseGame
+{
+    /// <summary>An icon on the reels: its reel, its line, and the drawable it shows. Equal when these three are.</summary>
+    public class IconIndex
+    {
+        public int Reel;
+        public int Line;
+        public int DrawableIndex;
+        public bool IsAnimated;
+
+        public IconIndex(int reel, int line, int drawableIndex, bool isAnimated = true)
+        {
+            Reel = reel;
+            Line = line;
+            DrawableIndex = drawableIndex;
+            IsAnimated = isAnimated;
+        }
+
+        public override bool Equals(object obj)
+        {
+            var other = obj as IconIndex;
+            return other != null && other.Reel == Reel && other.Line == Line && other.DrawableIndex == DrawableIndex;
+        }
+
+        public override int GetHashCode()
+        {
+            return (Reel * 397 ^ Line) * 397 ^ DrawableIndex;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ReelsEngine.Systems
+{
+    public interface IAcceleratingSystemAware
+    {
+        AcceleratingSystem AcceleratingSystem { set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ReelsEngine.Systems
+{
+    public interface IAnimationSystemAware
+    {
+        AnimationSystem AnimationSystem { set; }
+    }
+}

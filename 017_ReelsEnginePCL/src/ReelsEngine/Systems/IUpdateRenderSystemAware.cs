@@ -1,0 +1,7 @@
+namespace ReelsEngine.Systems
+{
+    public interface IUpdateRenderSystemAware
+    {
+        UpdateRenderSystem UpdateRenderSystem { set; }
+    }
+}
