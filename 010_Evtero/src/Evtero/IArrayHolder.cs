@@ -1,6 +1,8 @@
 namespace Evtero
 {
-    /// <summary>Holds a set of items and hands them out as an array (see SetArray; Engine.GetEntities).</summary>
+    /// <summary>
+    /// Holds a set of items readable as an array (the entity engine's entity lists, <see cref="SetArray{T}"/>).
+    /// </summary>
     public interface IArrayHolder<T>
     {
         T[] Array { get; }
