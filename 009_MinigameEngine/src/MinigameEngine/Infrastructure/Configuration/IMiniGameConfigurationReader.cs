@@ -1,0 +1,9 @@
+using System;
+
+namespace MinigameEngine.Infrastructure.Configuration
+{
+    public interface IMiniGameConfigurationReader : IDisposable
+    {
+        MiniGameConfiguration Read();
+    }
+}

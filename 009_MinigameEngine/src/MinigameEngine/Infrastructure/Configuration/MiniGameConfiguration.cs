@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace MinigameEngine.Infrastructure.Configuration
+{
+    /// <summary>A whole mini game as its xml describes it: its rounds in order and the templates they share.</summary>
+    public class MiniGameConfiguration
+    {
+        public MiniGameConfiguration(string name, List<RoundConfiguration> rounds, TemplateConfiguration templateConfiguration)
+        {
+            Name = name;
+            Rounds = rounds;
+            TemplateConfiguration = templateConfiguration;
+        }
+
+        public string Name { get; private set; }
+
+        public List<RoundConfiguration> Rounds { get; private set; }
+
+        public TemplateConfiguration TemplateConfiguration { get; private set; }
+    }
+}
