@@ -31,6 +31,7 @@ namespace ReelsEngine
 		
 		#region IUpdateable members
 		public bool Active { get; set; }
+		bool IUpdateable.Enabled { get { return Active; } }
 		public int UpdateOrder { get; set; }
 		public event Action<IUpdateable> UpdateOrderChanged;
 		public event Action<IUpdateable> ActiveChanged;

@@ -455,6 +455,8 @@ namespace ReelsEngine
         public event Action<IUpdateable> UpdateOrderChanged;
         public event Action<IUpdateable> ActiveChanged;
 
+        bool IUpdateable.Enabled { get { return Active; } }
+
         public bool Active { 
             get 
             { 
