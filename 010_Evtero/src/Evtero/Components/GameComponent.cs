@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Generic;
 using Evtero.Actions;
+using Evtero;
 
-namespace Evtero
+namespace Evtero.Components
 {
 	/// <summary>
 	/// A part of the game that is updated every frame while it is enabled.
 	/// </summary>
-	public class GameComponent : IUpdateable, IDisposable
+	public class GameComponent : ReflectComponent, IUpdateable, IDisposable
 	{
 		private bool _enabled = true;
 		private int _updateOrder;
