@@ -37,7 +37,7 @@ namespace Evtero.Scene.V3
         public TransformModel TransformModel { get; private set; }
 
         /// <summary>Local bounds of the node (in its own space, before Origin is applied).</summary>
-        public Rectangle BoundingRect { get; set; }
+        public virtual Rectangle BoundingRect { get; set; }
 
         public LayoutElement LayoutElement
         {

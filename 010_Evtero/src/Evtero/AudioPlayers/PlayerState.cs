@@ -1,0 +1,10 @@
+namespace Evtero.AudioPlayers
+{
+    public enum PlayerState
+    {
+        Stopped,
+        Playing,
+        Paused,
+        Disposed
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+
+namespace Evtero.Graphics
+{
+    /// <summary>
+    /// Lays out one run of text with a glyph map: each glyph advances the pen by its advance (or its width
+    /// without UseAdvance), plus kerning with the glyph before (UseKerning) and LetterSpacing between glyphs.
+    /// </summary>
+    public class GlyphMapRenderContext : IDisposable
+    {
+        internal AbstractGlyphMap _glyphMap;
+        internal int _lineSpacing;
+
+        public AbstractGlyphMap GlyphMap
+        {
+            get { return _glyphMap; }
+            set { _glyphMap = value; }
+        }
+
+        public float LetterSpacing { get; set; }
+
+        public bool UseKerning { get; set; }
+
+        public bool UseAdvance { get; set; } = true;
+
+        /// <summary>The glyphs of the text with their advances; Bounds is the run's width and the map's line height.</summary>
+        public TextLineRenderParameters GetRenderParameters(string text)
+        {
+            var result = new TextLineRenderParameters { Glyphs = new GlyphRenderParameters[0] };
+            if (_glyphMap == null)
+                return result;
+
+            text = text ?? string.Empty;
+            var glyphs = new GlyphRenderParameters[text.Length];
+            int count = 0;
+            float width = 0;
+            char previous = '\0';
+            for (int i = 0; i < text.Length; i++)
+            {
+                var glyph = _glyphMap[text[i]];
+                if (glyph == null)
+                    continue;
+                float advance = UseAdvance ? glyph.XAdvance : glyph.Width;
+                if (count > 0)
+                {
+                    advance += LetterSpacing;
+                    if (UseKerning)
+                        width += _glyphMap.GetKerningValue(previous, text[i]);
+                }
+                glyphs[count++] = new GlyphRenderParameters { Glyph = glyph, Advance = (int)Math.Round(advance) };
+                width += advance;
+                previous = text[i];
+            }
+            Array.Resize(ref glyphs, count);
+
+            result.Glyphs = glyphs;
+            result.Texture = _glyphMap.Texture;
+            result.LineAdvance = _glyphMap.LineHeight + _lineSpacing;
+            result.Bounds = new Size((int)Math.Ceiling(width), _glyphMap.LineHeight);
+            return result;
+        }
+
+        public void Dispose()
+        {
+            _glyphMap = null;
+        }
+    }
+}

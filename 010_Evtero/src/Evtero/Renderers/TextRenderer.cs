@@ -1,0 +1,111 @@
+using System;
+using Evtero.Graphics;
+
+namespace Evtero.Renderers
+{
+    /// <summary>
+    /// Keeps a text and the glyph map it is shown with; TextBounds is worked out from the glyph metrics
+    /// (again after the text, the glyph map, its glyphs or the Size change). Size is the box the text is laid in.
+    /// TextChanged gets the new text. Draws no pixels: the renderer is a stand-in for the GL one.
+    /// </summary>
+    public abstract class TextRenderer
+    {
+        private readonly GlyphMapRenderContext _context;
+        private string _text = string.Empty;
+        private Size _size;
+        private Size _textBounds;
+        private bool _dirty = true;
+
+        protected TextRenderer()
+        {
+            _context = new GlyphMapRenderContext();
+        }
+
+        public event Action<string> TextChanged;
+
+        protected GlyphMapRenderContext Context
+        {
+            get { return _context; }
+        }
+
+        public string Text
+        {
+            get { return _text; }
+            set
+            {
+                value = value ?? string.Empty;
+                if (_text == value)
+                    return;
+                _text = value;
+                _dirty = true;
+                if (TextChanged != null)
+                    TextChanged(value);
+            }
+        }
+
+        public AbstractGlyphMap GlyphMap
+        {
+            get { return _context.GlyphMap; }
+            set
+            {
+                if (_context.GlyphMap == value)
+                    return;
+                if (_context.GlyphMap != null)
+                    _context.GlyphMap.Changed -= Invalidate;
+                _context.GlyphMap = value;
+                if (value != null)
+                    value.Changed += Invalidate;
+                _dirty = true;
+            }
+        }
+
+        public Size Size
+        {
+            get { return _size; }
+            set
+            {
+                _size = value;
+                _dirty = true;
+            }
+        }
+
+        public float LetterSpacing
+        {
+            get { return _context.LetterSpacing; }
+            set { _context.LetterSpacing = value; _dirty = true; }
+        }
+
+        public bool UseKerning
+        {
+            get { return _context.UseKerning; }
+            set { _context.UseKerning = value; _dirty = true; }
+        }
+
+        public bool UseAdvance
+        {
+            get { return _context.UseAdvance; }
+            set { _context.UseAdvance = value; _dirty = true; }
+        }
+
+        /// <summary>Width and height the text takes with the current glyph map.</summary>
+        public Size TextBounds
+        {
+            get
+            {
+                if (_dirty)
+                {
+                    _textBounds = MeasureText(_text);
+                    _dirty = false;
+                }
+                return _textBounds;
+            }
+        }
+
+        protected abstract Size MeasureText(string text);
+
+        private void Invalidate()
+        {
+            _dirty = true;
+        }
+    }
+}
