@@ -8,7 +8,7 @@ namespace Evtero.Renderers
     /// (again after the text, the glyph map, its glyphs or the Size change). Size is the box the text is laid in.
     /// TextChanged gets the new text. Draws no pixels: the renderer is a stand-in for the GL one.
     /// </summary>
-    public abstract class TextRenderer
+    public abstract class TextRenderer : ITextRenderer
     {
         private readonly GlyphMapRenderContext _context;
         private string _text = string.Empty;

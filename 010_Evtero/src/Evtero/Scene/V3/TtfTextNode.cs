@@ -1,7 +1,7 @@
 namespace Evtero.Scene.V3
 {
     /// <summary>A line of text whose glyph map is rendered from a TrueType font (user names and other free text).</summary>
-    public class TtfTextNode : BitmapTextNode
+    public class TtfTextNode : TextRendererNode
     {
         public TtfTextNode(Game game) : base(game)
         {

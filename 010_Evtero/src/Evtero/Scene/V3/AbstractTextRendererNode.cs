@@ -1,0 +1,24 @@
+using Evtero.Renderers;
+
+namespace Evtero.Scene.V3
+{
+    /// <summary>Base of the text nodes: a node showing its TextRenderer, whose Size follows the node's BoundingRect.</summary>
+    public abstract class AbstractTextRendererNode : AbstractNode
+    {
+        protected AbstractTextRendererNode(Game game) : base(game)
+        {
+        }
+
+        public abstract TextRenderer TextRenderer { get; }
+
+        public override Rectangle BoundingRect
+        {
+            get { return base.BoundingRect; }
+            set
+            {
+                base.BoundingRect = value;
+                TextRenderer.Size = value.Size;
+            }
+        }
+    }
+}
