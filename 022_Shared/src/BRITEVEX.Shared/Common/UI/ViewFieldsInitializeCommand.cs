@@ -126,9 +126,9 @@ namespace SYDENOR.Common.UI
             var map = new Dictionary<string, object>(10);
             foreach (var node in FindAllBFS(rootNode))
             {
-                if (!string.IsNullOrWhiteSpace(node.Id))
+                if (!string.IsNullOrWhiteSpace(node.Id?.String))
                 {
-                    var key = ToUnderscoredWithLowerCasedFirstLetter(node.Id);
+                    var key = ToUnderscoredWithLowerCasedFirstLetter(node.Id.String);
                     if (!map.ContainsKey(key))
                     {
                         map.Add(key, node);
@@ -157,7 +157,7 @@ namespace SYDENOR.Common.UI
                         }
                     }
 
-                    if(!string.IsNullOrWhiteSpace(current.Id))
+                    if(!string.IsNullOrWhiteSpace(current.Id?.String))
                         allNodes.Add(current);
                 }
             }
