@@ -1,0 +1,65 @@
+using Evtero.Actions;
+using Evtero.Events;
+using Evtero.Fsm;
+
+namespace BRITEVEX.AnimationActions.StateMachine
+{
+    /// <summary>Sends the state's name to the machine and runs until that state is entered (its enter animation done).</summary>
+    public class WaitStateAction : AbstractIntervalAction
+    {
+        private readonly string _state;
+        private readonly StateMachineSource _source;
+        private AbstractState _target;
+        private bool _entered;
+
+        public WaitStateAction(string state, StateMachineSource source)
+        {
+            _state = state;
+            _source = source;
+            Duration = -1;
+        }
+
+        public override void Begin()
+        {
+            base.Begin();
+            _entered = false;
+            var machine = _source.Get();
+            _target = machine != null ? machine.FindStateById(_state) : null;
+            if (_target == null)
+            {
+                _entered = true;
+                return;
+            }
+            _target.Entered += OnEntered;
+            machine.SendEvent(new ParamEvent<string>(_state));
+        }
+
+        public override void End()
+        {
+            Unsubscribe();
+            base.End();
+        }
+
+        protected override void Update(float elapsedtime, float lastupdatetime)
+        {
+        }
+
+        protected override bool Finished()
+        {
+            return _entered;
+        }
+
+        private void OnEntered()
+        {
+            _entered = true;
+            Unsubscribe();
+        }
+
+        private void Unsubscribe()
+        {
+            if (_target != null)
+                _target.Entered -= OnEntered;
+            _target = null;
+        }
+    }
+}
