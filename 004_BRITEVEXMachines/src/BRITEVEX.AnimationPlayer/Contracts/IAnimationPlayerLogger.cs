@@ -1,0 +1,7 @@
+namespace BRITEVEX.AnimationPlayer.Contracts
+{
+    public interface IAnimationPlayerLogger
+    {
+        void Log(string logText);
+    }
+}

@@ -1,0 +1,10 @@
+namespace BRITEVEX.AnimationPlayer.Types
+{
+    public enum ChannelStatus
+    {
+        Stopped,
+        Playing,
+        Paused,
+        Finished
+    }
+}
