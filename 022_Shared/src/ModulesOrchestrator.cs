@@ -15,7 +15,7 @@ using SYDENOR.Common.Utils;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Common.Core.Utils;
 using BRITEVEX.Orchestrator.Registration.Interfaces;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using XLog;
 
 namespace BRITEVEX.Orchestrator.Registration

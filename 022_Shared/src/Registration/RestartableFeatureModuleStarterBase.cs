@@ -3,7 +3,7 @@ using System.Linq;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Orchestrator.Registration.Interfaces;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.EventBusExtensions.RequestCommands;
 using XLog;

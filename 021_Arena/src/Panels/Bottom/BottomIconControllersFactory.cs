@@ -2,7 +2,7 @@ using BRITEVEX.Arena.Panels.Bottom.Icons;
 using BRITEVEX.Arena.UiConfigurations.Settings;
 using SYDENOR.Common.UI;
 using BRITEVEX.AutofacExtensions.Factories;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 
 namespace BRITEVEX.Arena.Panels.Bottom.Icons
 {

@@ -6,7 +6,7 @@ using BRITEVEX.Arena.Panels.Bottom.Icons.Tournamania;
 using BRITEVEX.Arena.Panels.Bottom.Icons.Views.LockView;
 using BRITEVEX.Arena.UiConfigurations.Settings;
 using BRITEVEX.AutofacExtensions.Factories;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 
 namespace BRITEVEX.Arena.Panels.Bottom.Icons
 {

@@ -1,6 +1,6 @@
 using System.Threading.Tasks;
 using SYDENOR.Common.Logging;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Shared.SlotoClub.Model;
 using BRITEVEX.Shared.SlotoClub.Model.Interfaces;
 using BRITEVEX.Shared.SlotoClub.Service;

@@ -1,4 +1,4 @@
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Evtero.Storage;

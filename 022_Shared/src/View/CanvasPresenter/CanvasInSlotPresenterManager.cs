@@ -3,7 +3,7 @@ using SYDENOR.Common.View.CanvasFactory;
 using SYDENOR.Common.View.CanvasPresenter.Configs;
 using SYDENOR.Common.View.CanvasPresenter.Presenters;
 using SYDENOR.Common.View.CanvasPresenter.Token;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using Evtero.Scene.V3;
 
 namespace SYDENOR.Common.View.CanvasPresenter

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 
 namespace SYDENOR.Common.View.CanvasPresenter.Configs
 {

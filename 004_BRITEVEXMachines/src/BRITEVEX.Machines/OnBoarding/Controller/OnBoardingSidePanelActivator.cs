@@ -5,7 +5,7 @@ using SYDENOR.Common.View.CanvasFactory;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.LeftSideBar;
 using BRITEVEX.Orchestrator.Registration;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Segmentation.API.GameFeatures;
 using BRITEVEX.Tutorial.Api.Command;
 

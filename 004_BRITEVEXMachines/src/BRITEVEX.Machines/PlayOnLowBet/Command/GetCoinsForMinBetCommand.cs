@@ -8,7 +8,7 @@ using BRITEVEX.Contracts.Balance;
 using BRITEVEX.Machines.PlayOnLowBet.Service;
 using BRITEVEX.Machines.PlayOnLowBet.View;
 using BRITEVEX.RemoteResourcesExtensions.Assets;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Segmentation.API.GameFeatures;
 using XLog;
 

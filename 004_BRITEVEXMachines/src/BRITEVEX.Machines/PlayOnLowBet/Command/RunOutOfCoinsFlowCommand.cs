@@ -11,7 +11,7 @@ using BRITEVEX.Contracts.Balance;
 using BRITEVEX.Machines.Controllers.Popups;
 using BRITEVEX.Machines.PlayOnLowBet.Params;
 using BRITEVEX.Machines.PlayOnLowBet.Service;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Segmentation.API.GameFeatures;
 
 namespace BRITEVEX.Machines.PlayOnLowBet.Command

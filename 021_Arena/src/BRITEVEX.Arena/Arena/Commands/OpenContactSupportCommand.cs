@@ -6,7 +6,7 @@ using SYDENOR.Common.Env;
 using SYDENOR.Common.UI;
 using DynamicConfig;
 using BRITEVEX.Arena.Arena.About.Provider;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.EventBusExtensions.Commands;
 using System.Collections.Generic;
 using SYDENOR.Common.View;

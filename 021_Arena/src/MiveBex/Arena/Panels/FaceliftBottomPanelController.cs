@@ -12,7 +12,7 @@ using BRITEVEX.Arena.Panels.Promotion.Bottom;
 using BRITEVEX.Arena.Panels.UI;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.CommonViews.Items;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.StaticAssetsLoadingSettings;
 using System;
 

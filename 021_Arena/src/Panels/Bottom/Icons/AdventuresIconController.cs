@@ -13,7 +13,7 @@ using BRITEVEX.Arena.UiConfigurations.Settings;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Contracts.Settings;
 using BRITEVEX.RemoteResourcesExtensions.Assets;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using XLog;
 
 

@@ -4,7 +4,7 @@ using PaymentPageTemplate.API.Model;
 using PaymentPageTemplate.API.Model.Benefits;
 using PaymentPageTemplate.Api.Response;
 using BRITEVEX.Payments.API.Model;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.SecondCurrency.API;
 
 namespace PaymentPageTemplate.Model.Builder

@@ -1,6 +1,6 @@
 using EventBus;
 using EventBus.Extensions.Commands;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.SlotoCardsV2.UnlockShinySets.Api.Parameters;
 using System.Threading.Tasks;
 

@@ -10,7 +10,7 @@ using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons;
 using BRITEVEX.Machines.Slots.Games.Catalog.Halloween.Components;
 using BRITEVEX.Machines.SlotEngine;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 
 namespace BRITEVEX.Machines.Slots.Components.MultiEngine
 {

@@ -14,7 +14,7 @@ using BRITEVEX.MegaBonus.Api.Service;
 using BRITEVEX.Payments.API.Service;
 using BRITEVEX.Promotions.Contracts;
 using BRITEVEX.Promotions.Model;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Shared.TotalRewardsSocial.Communicator;
 using BRITEVEX.Shared.UserBonuses.SpecialBonus;
 using BRITEVEX.Shared.UserBonuses.SpecialBonus.Model;

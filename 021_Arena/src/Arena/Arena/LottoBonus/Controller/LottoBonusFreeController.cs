@@ -33,7 +33,7 @@ using BRITEVEX.Trs.API.Contracts.Service;
 using BRITEVEX.Trs.API.Model.Loyalty;
 using BRITEVEX.Trs.API.Settings;
 using BRITEVEX.Arena.Arena.LottoBonus.Settings;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Sharing.API;
 using BRITEVEX.Sharing.API.Command;
 using BRITEVEX.Shared.Gifts.View;

@@ -6,7 +6,7 @@ using SYDENOR.Common.View;
 using BRITEVEX.AutofacExtensions.Controllers;
 using SYDENOR.Common.Controllers.Infra;
 using BRITEVEX.AutofacExtensions.Factories;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using EventBus;
 using BRITEVEX.Arena.Arena.Commands;
 using BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts;

@@ -3,7 +3,7 @@ using BRITEVEX.Arena.Arena.Settings.Model;
 using BRITEVEX.Contracts.Notifications;
 using BRITEVEX.Contracts.SocialNetwork;
 using BRITEVEX.Jackpot.Extensions;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Shared.Notifications;
 using BRITEVEX.Shared.OneConnect.Model;
 using BRITEVEX.Shared.OneConnect.Service;

@@ -8,7 +8,7 @@ using SYDENOR.Common.Utils;
 using BRITEVEX.Contracts.Session;
 using BRITEVEX.Contracts.Settings;
 using BRITEVEX.Contracts.SocialNetwork;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 
 namespace BRITEVEX.Arena.Arena.About.Provider
 {

@@ -45,7 +45,7 @@ using BRITEVEX.FeatureOffer.Controller;
 using BRITEVEX.Navigation.Events;
 using BRITEVEX.Payments.API.Contracts.Command;
 using BRITEVEX.PersonalOffers.API;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Shared.Navigation.Events;
 using BRITEVEX.Shared.Notifications.Controller;
 using BRITEVEX.Shared.Notifications.View;

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 using EventBus;
 using SYDENOR.Common.Controllers.Infra;
 using BRITEVEX.InApp.API.Model;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Shared.UserMessages;
 using BRITEVEX.PlayerProfile.API;
 

@@ -4,7 +4,7 @@ using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Challenges.Command;
 using BRITEVEX.Contracts.Features;
 using BRITEVEX.InApp.API.Model;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Shared.UserMessages;
 
 namespace BRITEVEX.Arena.Arena.UserActions.Actions

@@ -4,7 +4,7 @@ using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Logging;
 using SYDENOR.Common.View;
 using BRITEVEX.AutofacExtensions.Controllers;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using XLog;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Shared.VipBox;

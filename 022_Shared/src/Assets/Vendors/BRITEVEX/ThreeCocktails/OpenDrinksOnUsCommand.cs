@@ -9,7 +9,7 @@ using SYDENOR.Common.UI;
 using SYDENOR.Common.View;
 using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.AutofacExtensions.Factories;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Shared.DrinksOnUs.Views.ThreeCocktails;
 using BRITEVEX.UserBonuses.API;
 

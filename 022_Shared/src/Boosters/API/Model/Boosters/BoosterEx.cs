@@ -1,4 +1,4 @@
-using BRITEVEX.Localization.API.PluralText;
+using SM.Localization.API.PluralText;
 
 namespace BRITEVEX.Boosters.API.Model.Boosters
 {

@@ -12,7 +12,7 @@ using InAppPurchases;
 using Core;
 using SYDENOR.Common.Logging;
 using BRITEVEX.Contracts.Balance;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Shared.Payments.Model;
 using SYDENOR.Common.Utils;
 using EventBus;

@@ -8,7 +8,7 @@ using BRITEVEX.EventBusExtensions.Commands;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Games.Common;
 using BRITEVEX.Machines.SlotEngine;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.InGameNotifications.API.Contracts.Repository;
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups

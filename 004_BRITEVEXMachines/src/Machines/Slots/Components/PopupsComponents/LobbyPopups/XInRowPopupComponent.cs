@@ -5,7 +5,7 @@ using BRITEVEX.EventBusExtensions.Commands;
 using BRITEVEX.Machines.Networking.Infos;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.InGameNotifications.API.Contracts.Repository;
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups

@@ -27,7 +27,7 @@ using BRITEVEX.Machines.Slots.Info;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.UI.Popups.NInRow;
 using BRITEVEX.ReelsEngine;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Sharing.API.Command;
 using BRITEVEX.Sharing.API.Model;
 using BRITEVEX.TextResources;

@@ -1,4 +1,4 @@
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using SYDENOR.Common.Settings;
 using SYDENOR.Common;
 using BRITEVEX.Segmentation.API.Extensions;

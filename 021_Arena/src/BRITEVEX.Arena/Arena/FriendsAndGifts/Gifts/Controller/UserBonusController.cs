@@ -64,7 +64,7 @@ using BRITEVEX.Shared.Utils;
 using BRITEVEX.Shared.Utils.Contracts;
 using BRITEVEX.Bonuses.API.Models.Cashback;
 using BRITEVEX.Bonuses.API.Models.DynamicTextInGifts;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Analytic;
 using BRITEVEX.Shared.Segmentation;
 using BRITEVEX.Shared.Segmentation.Navigation;

@@ -16,7 +16,7 @@ using BRITEVEX.Arena.Panels.Tooltips;
 using BRITEVEX.AutofacExtensions;
 using BRITEVEX.BindingsModule.Autofac;
 using BRITEVEX.Contracts.Arena;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Shared.Favorites.Commands;
 using BRITEVEX.Shared.InApp.Commands;
 using BRITEVEX.Shared.InApp.Views.ArenaBanner;

@@ -6,7 +6,7 @@ namespace BRITEVEX.Arena.Arena.UserActions.Actions {
     using BRITEVEX.FeatureOffer.API;
     using BRITEVEX.InApp.API.Model;
     using BRITEVEX.InApp.API.UserMessages;
-    using BRITEVEX.Segmentation.API;
+    using SM.Segmentation.API;
     using BRITEVEX.Shared.UserMessages;
 
     public class OpenHoHintsOfferUserAction : UserActionBase {

@@ -10,7 +10,7 @@ namespace BRITEVEX.Arena.Arena.UserActions.Actions
 	using SYDENOR.Common.Controllers.Infra;
 
 	using BRITEVEX.InApp.API.Model;
-	using BRITEVEX.Segmentation.API;
+	using SM.Segmentation.API;
 	using BRITEVEX.Shared.UserMessages;
 
 	#endregion

@@ -8,7 +8,7 @@ namespace BRITEVEX.Arena.Arena.UserActions.Actions
 	using Core.Controllers.Infra.Events;
 
 	using BRITEVEX.InApp.API.Model;
-	using BRITEVEX.Segmentation.API;
+	using SM.Segmentation.API;
 	using BRITEVEX.Shared.Navigation.Events;
 	using BRITEVEX.Shared.UserMessages;
 

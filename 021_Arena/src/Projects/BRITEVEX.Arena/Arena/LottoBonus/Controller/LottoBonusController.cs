@@ -4,7 +4,7 @@ using BRITEVEX.Arena.Arena.LottoBonus.View;
 using BRITEVEX.AutofacExtensions.Factories;
 using Evtero;
 using BRITEVEX.Gui.Elements.Canvases;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 
 namespace BRITEVEX.Arena.Arena.LottoBonus.Controller {
 	public class LottoBonusController : ControllerWithResultBase {

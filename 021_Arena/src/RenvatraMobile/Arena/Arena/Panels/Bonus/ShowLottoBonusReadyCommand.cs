@@ -12,7 +12,7 @@ using BRITEVEX.Promotions;
 using BRITEVEX.Promotions.Model;
 using BRITEVEX.Promotions.Model.Sharing;
 using BRITEVEX.RemoteResourcesExtensions.Assets;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Sharing.API.Command;
 using BRITEVEX.Sharing.API.Model;
 using Core;

@@ -5,7 +5,7 @@ using EventBus.Extensions;
 using SYDENOR.Common.Controllers.Infra;
 using BRITEVEX.Bakery.Commands;
 using BRITEVEX.InApp.API.Model;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.Shared.UserMessages;
 
 namespace BRITEVEX.Arena.Arena.UserActions.Actions.Bakery

@@ -11,7 +11,7 @@ using BRITEVEX.RemoteResourcesExtensions.Assets;
 using XLog;
 using BRITEVEX.Payments.API.Contracts.Command;
 using BRITEVEX.Payments.API.Model;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 
 namespace BRITEVEX.LevelUp.Command
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using Evtero.Ext;
-using BRITEVEX.Localization.API.PluralText;
+using SM.Localization.API.PluralText;
 
 namespace SYDENOR.Common.Utils
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using ApiCommunication;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.UI;

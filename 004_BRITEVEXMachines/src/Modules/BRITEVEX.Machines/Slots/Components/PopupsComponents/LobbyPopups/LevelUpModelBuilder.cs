@@ -15,7 +15,7 @@ using BRITEVEX.LevelUp.API.Model;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Promotions.Contracts;
 using BRITEVEX.Promotions.Model;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.TextResources;
 using BRITEVEX.Trs.API.Contracts.Service;
 

@@ -10,7 +10,7 @@ using ReelsEngine;
 using BRITEVEX.Eligibility.API.Model;
 using BRITEVEX.Machines.Slots.Games.Common.BetRanges.Contracts;
 using BRITEVEX.Machines.Slots.Games.Common.CompositeTotalBet.Contracts;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.SlotEventDispatcher;
 using BRITEVEX.ValuedSegmentation.API.Model;
 using BRITEVEX.ValuedSegmentation.API.Service;

@@ -6,7 +6,7 @@ using EventBus.Extensions;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.View.CanvasFactory;
 using BRITEVEX.Orchestrator.Registration;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using ControllerBase = SYDENOR.Common.Controllers.Infra.ControllerBase;
 using Evtero.Ext;
 using Evtero.Scene.V3;

@@ -30,7 +30,7 @@ using BRITEVEX.Machines.Utils;
 using BRITEVEX.Payments.API;
 using BRITEVEX.Payments.API.Contracts.Service;
 using BRITEVEX.Payments.API.Model;
-using BRITEVEX.Segmentation.API;
+using SM.Segmentation.API;
 using BRITEVEX.SlotEventDispatcher;
 using BRITEVEX.TextResources;
 using BRITEVEX.Machines.Networking.API;
