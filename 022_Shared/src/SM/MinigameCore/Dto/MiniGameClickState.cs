@@ -1,0 +1,10 @@
+namespace SM.MinigameCore.Dto
+{
+    // What a pick in a mini game leads to: nothing, more picks, or the end of the game.
+    public enum MiniGameClickState
+    {
+        None,
+        Continue,
+        FinishGame
+    }
+}

@@ -1,0 +1,10 @@
+namespace SM.MinigameCore.Dto
+{
+    // How a mini game opens: not at all, as a new game, or restored where the player left it.
+    public enum MiniGameStartState
+    {
+        None,
+        NewGame,
+        Restore
+    }
+}
