@@ -1,4 +1,3 @@
-using SM.Json;
 using BRITEVEX.Shared.Collectibles.Model;
 using BRITEVEX.Shared.Collectibles.Settings;
 using BRITEVEX.SlotoCards.API.Model;

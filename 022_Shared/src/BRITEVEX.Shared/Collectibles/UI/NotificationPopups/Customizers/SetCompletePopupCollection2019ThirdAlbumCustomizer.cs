@@ -1,6 +1,5 @@
 using Linq.Extras;
 
-using SM.Json;
 using BRITEVEX.Shared.Collectibles.Model;
 using BRITEVEX.Shared.Collectibles.Settings;
 using BRITEVEX.SlotoCards.API.Model;
