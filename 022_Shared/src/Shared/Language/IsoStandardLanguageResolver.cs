@@ -1,4 +1,4 @@
-using BRITEVEX.Contracts.Language;
+using SM.MultiLanguage.API.Resolver;
 using BRITEVEX.Contracts.Settings;
 
 namespace BRITEVEX.Shared.Language
