@@ -6,7 +6,7 @@ using BRITEVEX.AnimationActions.Text;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
-using BRITEVEX.TextValueFormatter.Contracts;
+using SM.TextValueFormatter.Contracts;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.JackpotIndication
 {

@@ -14,8 +14,8 @@ using BRITEVEX.Machines.SlotEngine;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using Evtero.Scene.V3;
 using Evtero.Ext.Utils;
-using BRITEVEX.TextValueFormatter.Contracts;
-using BRITEVEX.TextValueFormatter.Implementation;
+using SM.TextValueFormatter.Contracts;
+using SM.TextValueFormatter.Implementation;
 using ReelsEngine.BaseGame.StateMachine.States;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.JackpotIndication

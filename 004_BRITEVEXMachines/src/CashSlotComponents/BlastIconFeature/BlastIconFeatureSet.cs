@@ -3,7 +3,7 @@ using BRITEVEX.Machines.Slots.Components.Promotions;
 using BRITEVEX.Machines.Slots.Games.Common.Features;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
 using BRITEVEX.Machines.Slots.Games.Common.Features.ResourceMonitors;
-using BRITEVEX.TextValueFormatter.Implementation.Container;
+using SM.TextValueFormatter.Implementation.Container;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.BlastIconFeature
 {

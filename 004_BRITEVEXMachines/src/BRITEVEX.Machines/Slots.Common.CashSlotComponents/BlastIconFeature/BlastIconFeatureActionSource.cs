@@ -22,7 +22,7 @@ using BRITEVEX.SlotEventDispatcher;
 using System;
 using ReelsEngine;
 using BRITEVEX.Machines.Slots.Games.Common.ResourceManagement_new.Actions;
-using BRITEVEX.TextValueFormatter.Implementation.Container;
+using SM.TextValueFormatter.Implementation.Container;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons;
 using Core.Controllers.Infra.Events;
 using BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.BlastIconFeature.Diagnostic;

@@ -1,7 +1,7 @@
 using BRITEVEX.Machines.Slots.Games.Common.Commands.ReelsJackpot;
 using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.Contracts;
 using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.ReelsJackpot;
-using BRITEVEX.TextValueFormatter.Contracts;
+using SM.TextValueFormatter.Contracts;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Builders.ReelsJackpot;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent

@@ -14,7 +14,7 @@ using BRITEVEX.SlotEventDispatcher;
 using BRITEVEX.SlotEventDispatcher.EventData;
 using BRITEVEX.Sharing.API.Model;
 using BRITEVEX.GameSharing.API.Model;
-using BRITEVEX.TextValueFormatter.Implementation.Container;
+using SM.TextValueFormatter.Implementation.Container;
 using Evtero.Scene.V3;
 using BRITEVEX.Machines.SlotEngine;
 

@@ -12,7 +12,7 @@ using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureActionSource;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
 using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent;
 using BRITEVEX.SlotEventDispatcher;
-using BRITEVEX.TextValueFormatter.Contracts;
+using SM.TextValueFormatter.Contracts;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.CoinsGrabFeature.DelayPersonalJackpots
 {

@@ -8,9 +8,9 @@ using Evtero.Renderers;
 using Evtero.Scene.V3;
 using Evtero.Utils;
 using BRITEVEX.Machines.Slots.Games.Common;
-using BRITEVEX.TextValueFormatter.Implementation;
-using BRITEVEX.TextValueFormatter.Implementation.Container;
-using BRITEVEX.TextValueFormatter.Model;
+using SM.TextValueFormatter.Implementation;
+using SM.TextValueFormatter.Implementation.Container;
+using SM.TextValueFormatter.Model;
 using Evtero.Ext.Utils;
 using ReelsEngine;
 

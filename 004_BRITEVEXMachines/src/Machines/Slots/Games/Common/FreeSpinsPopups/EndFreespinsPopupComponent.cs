@@ -8,7 +8,7 @@ using BRITEVEX.CommonViews.Contracts;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents;
 using BRITEVEX.Machines.Utils;
-using BRITEVEX.TextValueFormatter.Contracts;
+using SM.TextValueFormatter.Contracts;
 using ContentSystem.Scenes;
 using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Controllers.Infra;

@@ -4,13 +4,13 @@ using Evtero.Events;
 using Evtero.Utils;
 using SYDENOR.Common.UI;
 using BRITEVEX.Machines.UI;
-using BRITEVEX.TextValueFormatter.Contracts;
+using SM.TextValueFormatter.Contracts;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 using Evtero.Components;
 using Evtero.Ext;
 using Evtero.Ext.Utils;
-using BRITEVEX.TextValueFormatter.Implementation.Container;
+using SM.TextValueFormatter.Implementation.Container;
 using Evtero.Content;
 using Evtero.Fsm;
 

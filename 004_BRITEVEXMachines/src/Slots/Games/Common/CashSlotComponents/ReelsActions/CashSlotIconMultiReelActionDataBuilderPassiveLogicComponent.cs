@@ -15,7 +15,7 @@ using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StartReel;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StopReel;
-using BRITEVEX.TextValueFormatter.Implementation.Container;
+using SM.TextValueFormatter.Implementation.Container;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.ReelsActions
 {

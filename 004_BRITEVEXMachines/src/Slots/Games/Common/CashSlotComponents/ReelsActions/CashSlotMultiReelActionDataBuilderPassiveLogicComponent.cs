@@ -11,7 +11,7 @@ using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.FastCash;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.MultiEngine;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto;
-using BRITEVEX.TextValueFormatter.Implementation.Container;
+using SM.TextValueFormatter.Implementation.Container;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.ReelsActions
 {

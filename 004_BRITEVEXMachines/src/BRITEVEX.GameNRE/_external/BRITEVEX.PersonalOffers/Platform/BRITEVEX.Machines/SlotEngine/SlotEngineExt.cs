@@ -9,8 +9,8 @@ namespace BRITEVEX.Machines.SlotEngine
     using ArtEngine;
     using ArtEngine.Contract;
     using ArtEngine.Implementation;
-    using BRITEVEX.TextValueFormatter;
-    using BRITEVEX.TextValueFormatter.Implementation;
+    using SM.TextValueFormatter;
+    using SM.TextValueFormatter.Implementation;
     using JsonParser.Contract;
     using JsonParser.Implementation;
 

@@ -4,7 +4,7 @@ using System.Linq;
 
 using BRITEVEX.Machines.Slots.Components.FakeReels.Models;
 using BRITEVEX.Machines.Slots.Components.FakeReels.RulesChain.Dto;
-using BRITEVEX.TextValueFormatter.Implementation.Container;
+using SM.TextValueFormatter.Implementation.Container;
 
 using Evtero.Ext.Utils;
 

@@ -4,7 +4,7 @@ using BRITEVEX.Machines.Slots.Games.Common.Commands.ReelsJackpot;
 using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent;
 using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.Contracts;
 using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.ReelsJackpot;
-using BRITEVEX.TextValueFormatter.Contracts;
+using SM.TextValueFormatter.Contracts;
 using System.Threading.Tasks;
 using System.Collections.Generic;
 

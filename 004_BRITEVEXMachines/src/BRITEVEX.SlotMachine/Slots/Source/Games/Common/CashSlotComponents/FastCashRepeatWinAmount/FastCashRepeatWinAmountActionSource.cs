@@ -10,8 +10,8 @@ using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.FastCash;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.MultiEngine;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
-using BRITEVEX.TextValueFormatter;
-using BRITEVEX.TextValueFormatter.Implementation.Container;
+using SM.TextValueFormatter;
+using SM.TextValueFormatter.Implementation.Container;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.FastCashRepeatWinAmount
 {

@@ -18,7 +18,7 @@ using BRITEVEX.Machines.Slots.Games.Common.ResourceManagement_new;
 using BRITEVEX.Machines.Slots.Games.Common.ResourceManagement_new.Actions;
 using BRITEVEX.Machines.Slots.Games.Common.SlotState.Dto;
 using BRITEVEX.SlotEventDispatcher;
-using BRITEVEX.TextValueFormatter.Contracts;
+using SM.TextValueFormatter.Contracts;
 using static Evtero.Ext.TypeExtensions;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.FsCompetition

@@ -1,7 +1,7 @@
 using BRITEVEX.Machines.Resources;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
 using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.ReelsJackpot;
-using BRITEVEX.TextValueFormatter.Contracts;
+using SM.TextValueFormatter.Contracts;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Commands.ReelsJackpot
 {
