@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using System;
 using System.Runtime.CompilerServices;
 using BRITEVEX.Machines.Slots.Components.Autospins;

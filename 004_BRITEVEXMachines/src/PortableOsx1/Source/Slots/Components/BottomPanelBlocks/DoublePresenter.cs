@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using System;
 using Evtero;
 using BRITEVEX.Machines.Networking.Actions;

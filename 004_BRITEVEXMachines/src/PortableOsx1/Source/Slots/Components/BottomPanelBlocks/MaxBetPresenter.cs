@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using Evtero;
 using BRITEVEX.Machines.Networking.Actions;
 using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.Interfaces;

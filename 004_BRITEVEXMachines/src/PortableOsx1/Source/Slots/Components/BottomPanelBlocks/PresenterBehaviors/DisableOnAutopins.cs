@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.Interfaces;
 
 namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.PresenterBehaviors

@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.Interfaces;
 

@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using Evtero;
 using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.Interfaces;
 using BRITEVEX.Shared.Utils;

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.Interfaces
+{
+    public interface IBottomPanelButtonsPresenter : IBottomPanelPresenter
+    {
+        BottomPanelItem Item { get; }
+    }
+}

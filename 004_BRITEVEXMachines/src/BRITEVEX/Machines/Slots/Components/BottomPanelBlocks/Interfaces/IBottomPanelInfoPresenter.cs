@@ -1,0 +1,6 @@
+namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.Interfaces
+{
+    public interface IBottomPanelInfoPresenter : IBottomPanelPresenter
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.Interfaces
+{
+    public interface IBottomPanelPresenter : IDisposable
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.Dto
+{
+    public interface IFeatureModelDto
+    {
+    }
+}

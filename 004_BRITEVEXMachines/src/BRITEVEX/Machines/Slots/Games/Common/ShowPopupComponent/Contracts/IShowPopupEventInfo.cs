@@ -1,0 +1,6 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.Contracts
+{
+    public interface IShowPopupEventInfo
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.Contracts
+{
+    public interface IStartable
+    {
+        void StartAnimation(IShowPopupEventInfo showPopupEventInfo);
+    }
+}
