@@ -4,27 +4,14 @@ namespace BRITEVEX.Machines.Slots.Info
 {
     using Autofac;
 
-    using BRITEVEX.Machines.Slots.Clear;
-    using BRITEVEX.Machines.Slots.Common.Attributions;
-    using BRITEVEX.Machines.Slots.Common.Providers;
     using BRITEVEX.Machines.Slots.Components;
     using BRITEVEX.Machines.Slots.Components.Actions;
     using BRITEVEX.Machines.Slots.Components.Actions.SkipAnimationComponents;
-    using BRITEVEX.Machines.Slots.Components.GamePlayBehaviors;
-    using BRITEVEX.Machines.Slots.Components.GamePlayBehaviors.Webgl;
     using BRITEVEX.Machines.Slots.Components.PopupsComponents;
     using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;
     using BRITEVEX.Machines.Slots.Games.Common;
     using BRITEVEX.Machines.Slots.Games.Game339;
-    using BRITEVEX.Machines.Slots.Lines.Components.Dependencies;
-    using BRITEVEX.Machines.Slots.Lines.Components.Decoors;
-    using BRITEVEX.Machines.Slots.Lines.Components.Loadings;
-    using BRITEVEX.Machines.Slots.Lines.Components.Lots;
-    using BRITEVEX.Machines.Slots.Lines.Components.Misc;
-    using BRITEVEX.Machines.Slots.Lines.Components.Paylines;
-    using BRITEVEX.Machines.Slots.Lines.Components.WinText;
 
-    using SyncServiceProvider;
 
     using ReelsEngine;
 
