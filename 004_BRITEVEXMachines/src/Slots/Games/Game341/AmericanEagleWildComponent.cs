@@ -19,10 +19,6 @@ using Evtero.SceneV2.Enums;
 using Evtero.SceneV2.Structure;
 
 namespace BRITEVEX.Machines.Slots.Games.Game341 {
-	public enum WildAnimationType {
-		Big,
-		BigGold
-	}
 	public class AmericanEagleWildComponent : SlotComponentBase {
 		public WildAnimationType WildAnimationType;
 		private Evtero.Scene.SceneObject _popupHolder;
