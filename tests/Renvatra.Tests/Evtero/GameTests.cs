@@ -126,5 +126,34 @@ namespace Renvatra.Tests.Evtero
             Assert.True(ranOnNextFrame);
             Assert.True(wait.IsCompleted);
         }
+
+        private sealed class PulsingComponent : GameComponent
+        {
+            public readonly ManualFramePulse Pulse = new ManualFramePulse();
+            public PulsingComponent(Game game) : base(game) { }
+
+            public override void Update(GameTime time)
+            {
+                Game.PulserPass.Add(Pulse);
+            }
+        }
+
+        [Fact]
+        public void A_manual_pulse_beats_only_in_frames_where_its_component_was_updated()
+        {
+            var platform = new TestPlatform();
+            var game = new Game(platform);
+            var component = new PulsingComponent(game);
+            int beats = 0;
+            component.Pulse.FramePulsate += ms => beats++;
+            game.AddComponent(component);
+            game.Run();
+
+            platform.FrameWindow.Frame();
+            component.Enabled = false;
+            platform.FrameWindow.Frame();
+
+            Assert.Equal(1, beats);
+        }
     }
 }

@@ -21,6 +21,7 @@ namespace Evtero
 		private GameTime _currentTime = GameTime.Zero;
 		private SpriteBatchManager _batchManager;
 		private bool _running;
+		private readonly PulserPass _pulserPass = new PulserPass();
 
 		/// <summary>
 		/// Number of frames updated so far.
@@ -74,6 +75,14 @@ namespace Evtero
 		public IFramePulse FramePulse
 		{
 			get { return this; }
+		}
+
+		/// <summary>
+		/// Manual pulses beaten once at the end of the frame's update (see <see cref="Evtero.PulserPass"/>).
+		/// </summary>
+		public PulserPass PulserPass
+		{
+			get { return _pulserPass; }
 		}
 
 		public IReadOnlyGameComponentCollection<GameComponent> Components
@@ -241,6 +250,8 @@ namespace Evtero
 			IUpdateable[] items = _components.Updateable;
 			for (int i = 0; i < items.Length; i++)
 				items[i].Update(time);
+
+			_pulserPass.Pulsate((float)time.ElapsedTime.TotalMilliseconds);
 		}
 
 		protected virtual void OnRenderFrame(GameTime time, SpriteBatchManager manager)
