@@ -1,10 +1,8 @@
 using System;
-using AndroidShaders.BufferResources;
 using Evtero.Content;
 using Evtero.Dev;
 using Evtero.Events;
 using Evtero.Graphics;
-using Evtero.Graphics.Transitions;
 using Evtero.Input;
 using Evtero.States;
 using OpenTK;

@@ -1,4 +1,3 @@
-using AndroidShaders.BufferResources;
 using Evtero.Content;
 using Evtero.Events;
 using Evtero.Graphics;
