@@ -5,6 +5,7 @@ namespace Evtero.Common { }
 namespace Evtero.Common.Animation { }
 namespace Evtero.Common.Extensions { }
 namespace Evtero.Collections { }
+namespace Evtero.Flash.Core { }
 namespace Evtero.Logging { }
 namespace Evtero.Serialization { }
 namespace Evtero.Extensions { }

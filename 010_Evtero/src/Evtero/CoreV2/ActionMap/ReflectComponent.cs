@@ -1,3 +1,6 @@
+using System;
+using System.Reflection;
+
 namespace Evtero
 {
 	/// <summary>
@@ -10,9 +13,16 @@ namespace Evtero
 
 		private PropertyMap _ownPropertyMap;
 
+		/// <summary>
+		/// The map of type T, filled by the RegisterProperties of a prototype made with T's parameterless constructor.
+		/// </summary>
 		public static PropertyMap CreatePropertyMap<T>() where T : ReflectComponent
 		{
-			return new PropertyMap<T>();
+			var map = new PropertyMap<T>();
+			var type = typeof(T);
+			if (!type.IsAbstract && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				((ReflectComponent)Activator.CreateInstance(type, true)).RegisterProperties(map);
+			return map;
 		}
 
 		public static MethodMap CreateMethodMap<T>() where T : ReflectComponent
@@ -36,6 +46,13 @@ namespace Evtero
 		protected virtual PropertyMap GetPropertyMap()
 		{
 			return _ownPropertyMap ?? (_ownPropertyMap = new PropertyMap(GetType()));
+		}
+
+		/// <summary>
+		/// Registers the type's properties (after its base type's, by calling base) in the map of its type.
+		/// </summary>
+		protected virtual void RegisterProperties(PropertyMap map)
+		{
 		}
 
 		protected virtual MethodMap GetMethodMap()
