@@ -17,6 +17,12 @@ namespace Evtero
 			Y = y;
 		}
 
+		public Vector2D(Point point)
+		{
+			X = point.X;
+			Y = point.Y;
+		}
+
 		public float Length()
 		{
 			return (float)Math.Sqrt(X * X + Y * Y);

@@ -64,7 +64,7 @@ namespace Evtero.Scene
             sceneModel = new SceneObjectModel();
             imageModel = new ImageAdjustModel();
             _eventFilters = new List<IEventFilter>();
-            ActiveChanged += OnActiveChanged;
+            EnabledChanged += OnActiveChanged;
         }
         //-c-tor
 
@@ -524,7 +524,7 @@ namespace Evtero.Scene
 
         public void RemoveAllChildren(ComponentRemoveMode mode = ComponentRemoveMode.Deinitialize)
         {
-            components.RemoveAll(mode);
+            components.Clear(mode);
         }
 
         public override void Update(GameTime time)
