@@ -3,7 +3,7 @@ using Evtero.Actions.Interval;
 using ReelsEngine;
 using ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.ActionPlans.SlotActions;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Games.Common.BigVideo;
 using BRITEVEX.Machines.Slots.Games.Common.SuperStacks;
 

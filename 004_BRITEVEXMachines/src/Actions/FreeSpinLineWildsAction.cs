@@ -9,7 +9,7 @@ using ReelsEngine.BaseGame.Config;
 using Evtero.Scene.V3;
 using Evtero.Actions.Interval;
 using ReelsEngine.BaseGame;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.Lines
 {

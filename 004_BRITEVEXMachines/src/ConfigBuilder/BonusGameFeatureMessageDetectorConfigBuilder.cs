@@ -20,7 +20,7 @@ namespace BRITEVEX.Machines.Slots.Components.BonusGame.Detectors.ConfigBuilder
 
         private static void SortByGameType(Dictionary<string, object> data, BonusGameFeatureMessageDetectorComponentBase target)
         {
-            var sorterList = ArtEngine.Core.ArtEngine.SlotEngineExt.GetStringArr(data["sorterData"]);
+            var sorterList = BRITEVEX.Machines.SlotEngine.SlotEngineExt.GetStringArr(data["sorterData"]);
 
             target.Sorter = new BonusGameByTypeSorter(sorterList);
         }

@@ -1,6 +1,6 @@
 using Core.Controllers.Infra.Events;
 using SYDENOR.Common.View;
-using SM.AnimationActions.StateMachine;
+using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.Contracts.Balance;
 using BRITEVEX.GameNRE;
 using BRITEVEX.GameNRE.Model;

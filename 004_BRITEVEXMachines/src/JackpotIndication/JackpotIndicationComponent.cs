@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using BRITEVEX.AnimationPlayer.Contracts;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Games.Common.AnimationPlayer;

@@ -9,7 +9,7 @@ using ReelsEngine.BaseGame;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using ReelsEngine.Lines;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 using SM.ReelsEngine;
 using Evtero.Actions;
 using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;

@@ -1,8 +1,8 @@
-using ArtEngine.Base.ArtEngine.Exec;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using ArtEngine.Core.ArtEngine.Config;
-using ArtEngine.Core.ArtEngine.Contract;
-using ArtEngine.Core.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using Autofac;
 using Core.Controllers.Infra.Events;
 using EventBus;

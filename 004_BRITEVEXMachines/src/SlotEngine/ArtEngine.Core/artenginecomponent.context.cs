@@ -1,4 +1,4 @@
-using ArtEngine.Core.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
 using SYDENOR.Common.Settings;
 using System;
 using SYDENOR.Common.UI;

@@ -1,6 +1,6 @@
 using Evtero.Actions.Interval;
 using Evtero.Scene.V3;
-using SM.AnimationActions.StateMachine;
+using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.SceneExtentionActions

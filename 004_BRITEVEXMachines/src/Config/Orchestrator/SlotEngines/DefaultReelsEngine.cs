@@ -1,4 +1,4 @@
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using Evtero;
 using ReelsEngine;
 using SM.ReelsEngine;

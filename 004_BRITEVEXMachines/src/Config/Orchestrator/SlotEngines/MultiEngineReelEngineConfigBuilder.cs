@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using BRITEVEX.Machines.Slots.Components.MultiEngine.Detectors;
 using BRITEVEX.Machines.SlotEngine.Builders;
-using static ArtEngine.Core.ArtEngine.SlotEngineExt;
+using static BRITEVEX.Machines.SlotEngine.SlotEngineExt;
 
 namespace BRITEVEX.Machines.Slots.Components.DefaultReelsEngine
 {

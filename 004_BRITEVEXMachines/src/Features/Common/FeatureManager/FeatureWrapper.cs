@@ -4,7 +4,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FeatureManager
     using BRITEVEX.Machines.Slots.Games.Common.Features.BaseFeatureContainerElements.Core.Abstracts;
     using Evtero.Actions.Interval;
     using Contracts;
-    using SM.AnimationPlayer.Contracts;
+    using BRITEVEX.AnimationPlayer.Contracts;
     using BRITEVEX.Machines.Networking.Model;
     using BRITEVEX.Machines.Slots.Games.Common.FeatureManager.Type;
 

@@ -8,7 +8,7 @@ using BRITEVEX.Machines.Slots.Games.Common.IconComparers;
 using BRITEVEX.Machines.Slots.Games.Common.IconComparers.IconComparerFactory.Contracts;
 using BRITEVEX.Machines.Slots.Games.Common.IconComparers.IconComparerFactory.Implementations;
 using BRITEVEX.Machines.SlotEngine.Builders;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components.MultiEngine

@@ -1,7 +1,7 @@
-using ArtEngine.Base.ArtEngine.Exec;
-using ArtEngine.Core.ArtEngine;
-using ArtEngine.Core.ArtEngine.Contract;
-using ArtEngine.Core.SlotEngine.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using Core;
 using EventBus;
 using SYDENOR.Common.View;

@@ -1,7 +1,7 @@
 using System;
-using ArtEngine.Core.ArtEngine;
-using ArtEngine.Core.ArtEngine.Contract;
-using ArtEngine.Core.SlotEngine.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using Core;
 using Core.Utils;
 using EventBus;

@@ -1,7 +1,7 @@
 using System;
-using ArtEngine.Base.ArtEngine.Exec;
-using ArtEngine.Core.ArtEngine.Contract;
-using ArtEngine.Core.SlotEngine.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using Core;
 using Core.Utils;
 using EventBus;

@@ -1,7 +1,7 @@
-using ArtEngine.Base.ArtEngine.Exec;
-using ArtEngine.Base.ArtEngine.Implementation;
-using ArtEngine.Core.ArtEngine;
-using ArtEngine.Core.SlotEngine.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using EventBus;
 using Evtero;
 using Evtero.Actions.Interval;

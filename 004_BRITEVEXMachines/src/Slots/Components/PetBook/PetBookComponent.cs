@@ -27,7 +27,7 @@ using SM.TextValueFormatter.Implementation.Container;
 using Evtero.Ext;
 using Evtero.Ext.Utils;
 using BRITEVEX.Contracts.Arena;
-using SM.AnimationPlayer.Contracts;
+using BRITEVEX.AnimationPlayer.Contracts;
 
 namespace BRITEVEX.Machines.Slots.Components.PetBook
 {

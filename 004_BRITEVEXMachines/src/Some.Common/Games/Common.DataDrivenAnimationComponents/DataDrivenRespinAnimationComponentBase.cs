@@ -48,8 +48,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents
             var funcIntervalAction = new Evtero.Actions.FuncIntervalAction(() => { machine.Resume(); });
             if (ArtMainEngine != null)
             {
-                return new SM.AnimationActions.QuickSeriesAction(
-                    new SM.AnimationActions.GCFriendlyLazyAction(() => ArtMainEngine.BuildAnimation(triggerId)),
+                return new BRITEVEX.AnimationActions.QuickSeriesAction(
+                    new BRITEVEX.AnimationActions.GCFriendlyLazyAction(() => ArtMainEngine.BuildAnimation(triggerId)),
                     funcIntervalAction);
             }
             return funcIntervalAction;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using ReelsEngine;
 using ReelsEngine.BaseGame.StateMachine;
 using ReelsEngine.BaseGame.StateMachine.Transitions;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 using BRITEVEX.Machines.Slots.Games.Common.CompositeUtils;

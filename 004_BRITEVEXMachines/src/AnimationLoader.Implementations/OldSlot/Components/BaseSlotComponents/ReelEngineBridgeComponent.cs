@@ -19,7 +19,7 @@ namespace BRITEVEX.Machines.Slots.Components
     public class ReelEngineBridgeComponent : SlotComponentBase, IPositionOnReelsProvider, IReelEngine
     {
         private readonly DefaultMultiEngineReelEngineComponent _multiEngineReelEngineComponent;
-        private readonly SM.AnimationPlayer.Contracts.IChannelControllable _animationPlayer;
+        private readonly BRITEVEX.AnimationPlayer.Contracts.IChannelControllable _animationPlayer;
         private PositionOnReelsDto _positionOnReelsDto;
 
         public ReelEngineBridgeComponent(AnimationPlayerComponent animationPlayerComponent, DefaultMultiEngineReelEngineComponent multiEngineReelEngineComponent)

@@ -1,8 +1,8 @@
 using System.Collections.ObjectModel;
-using ArtEngine.Base.ArtEngine.Exec;
-using ArtEngine.Base.ArtEngine.Implementation;
-using ArtEngine.Core.ArtEngine;
-using ArtEngine.Core.SlotEngine.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using Evtero;
 using Evtero.Actions.Interval;
 using ReelsEngine;

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using ArtEngine.Base.ArtEngine.Exec;
-using ArtEngine.Core.ArtEngine;
-using ArtEngine.Core.SlotEngine.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using Linq.Extras;
 using Evtero.Ext;
 using ReelsEngine;

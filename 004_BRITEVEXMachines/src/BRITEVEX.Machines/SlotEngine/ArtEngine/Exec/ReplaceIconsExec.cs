@@ -1,7 +1,7 @@
 using System.Collections.ObjectModel;
-using ArtEngine.Base.ArtEngine.Exec;
-using ArtEngine.Core.ArtEngine;
-using ArtEngine.Core.SlotEngine.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using Linq.Extras;
 using ReelsEngine;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Icon.EntityReplacement;

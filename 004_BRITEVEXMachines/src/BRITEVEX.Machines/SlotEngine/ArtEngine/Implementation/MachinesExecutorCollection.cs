@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using ArtEngine.Base.ArtEngine.Exec;
-using ArtEngine.Base.ArtEngine.Implementation;
-using ArtEngine.Core.ArtEngine;
-using ArtEngine.Core.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
 using EventBus;
 using Evtero;
 using SYDENOR.Common.UI;

@@ -115,7 +115,7 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine
             }
             if(data.ContainsKey("dontShowForIcons"))
             {
-                DontShowForIcons = ArtEngine.Core.ArtEngine.SlotEngineExt.GetIntArr(data["dontShowForIcons"]);
+                DontShowForIcons = BRITEVEX.Machines.SlotEngine.SlotEngineExt.GetIntArr(data["dontShowForIcons"]);
             }
         }
     }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using Evtero;
 using Evtero.Scene.V3;
 using BRITEVEX.Machines.SlotEngine;

@@ -4,7 +4,7 @@ using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Evtero.Ext;
 using Evtero.Scene.V3;
-using SM.AnimationActions.StateMachine;
+using BRITEVEX.AnimationActions.StateMachine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions.ActionBuilders
 {

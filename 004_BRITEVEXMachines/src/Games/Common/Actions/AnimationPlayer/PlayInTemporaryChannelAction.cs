@@ -1,6 +1,6 @@
 using Evtero.Actions.Interval;
-using SM.AnimationActions;
-using SM.AnimationPlayer.Contracts;
+using BRITEVEX.AnimationActions;
+using BRITEVEX.AnimationPlayer.Contracts;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions.AnimationPlayer
 {

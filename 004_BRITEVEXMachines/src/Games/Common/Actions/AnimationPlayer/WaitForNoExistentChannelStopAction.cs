@@ -1,6 +1,6 @@
 using Evtero.Actions.Interval;
-using SM.AnimationPlayer.Contracts;
-using SM.AnimationPlayer.Types;
+using BRITEVEX.AnimationPlayer.Contracts;
+using BRITEVEX.AnimationPlayer.Types;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions.AnimationPlayer
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
-using SM.AnimationPlayer;
-using SM.AnimationPlayer.Contracts;
+using BRITEVEX.AnimationPlayer;
+using BRITEVEX.AnimationPlayer.Contracts;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.BonusGame;

@@ -1,5 +1,5 @@
 using Evtero.Actions.Interval;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.SkipAnimationComponents
 {

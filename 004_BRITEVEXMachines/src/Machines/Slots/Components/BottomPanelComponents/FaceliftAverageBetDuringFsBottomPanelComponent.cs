@@ -85,7 +85,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
 
             if (data.ContainsKey("freeSpinModeIds"))
             {
-                _freeSpinModeIds = ArtEngine.Core.ArtEngine.SlotEngineExt.GetIntArr(data["freeSpinModeIds"]);
+                _freeSpinModeIds = BRITEVEX.Machines.SlotEngine.SlotEngineExt.GetIntArr(data["freeSpinModeIds"]);
             }
         }
     }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ArtEngine.Base.ArtEngine.Exec;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
 using EventBus;
 using EventBus.Extensions;
 using SYDENOR.Common.UI;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using ArtEngine.Base.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using ArtEngine.Base.ArtEngine.Loader;
-using ArtEngine.Core.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
 using Evtero.AudioPlayers;
 using Evtero.Components;
 using Evtero.Scene.V3;

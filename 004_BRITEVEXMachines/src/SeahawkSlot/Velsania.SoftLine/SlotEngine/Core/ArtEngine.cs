@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Threading;
-using ArtEngine.Base.ArtEngine.Implementation;
-using ArtEngine.Core.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
 using Evtero.Components;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using BRITEVEX.RemoteResourcesExtensions.Assets;

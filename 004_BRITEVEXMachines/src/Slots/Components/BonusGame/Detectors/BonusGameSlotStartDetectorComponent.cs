@@ -81,7 +81,7 @@ namespace BRITEVEX.Machines.Slots.Components.BonusGame.Detectors
         {
             if (data.ContainsKey("bonusGameTypes"))
             {
-                SetBonusGameTypes(ArtEngine.Core.ArtEngine.SlotEngineExt.GetStringArr(data["bonusGameTypes"]));
+                SetBonusGameTypes(BRITEVEX.Machines.SlotEngine.SlotEngineExt.GetStringArr(data["bonusGameTypes"]));
             }
 
             if (data.ContainsKey("slotStartType"))

@@ -17,7 +17,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features
     using SYDENOR.Common.Logging;
     using SlotEvents = Slots.Games.Common.SlotState.Events;
     using XLog;
-    using ArtEngine.Core.ArtEngine;
+    using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
     using Slots.Games.Common.Features.Abstract;
     using Slots.Games.Common.Features.Builders.FlyIcons;
     using Slots.Games.Common.Features.FeatureEvent;
@@ -102,7 +102,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features
             PromotionsRepositoryComponent = promotionsRepositoryComponent;
             this._eventBusSubscriber = eventBusSubscriber;
             EventBusPublisher = eventBusPublisher;
-            this._subscription = this._eventBusSubscriber.Subscribe<ArtEngine.Base.ArtEngine.Exec.FeatureDtoEvent>("ConfigEvents", "StartDDFeature", RunnerFeature);
+            this._subscription = this._eventBusSubscriber.Subscribe<BRITEVEX.Machines.SlotEngine.ArtEngine.Exec.FeatureDtoEvent>("ConfigEvents", "StartDDFeature", RunnerFeature);
             this._reelConfigComponent = reelConfigComponent;
         }
 
@@ -117,7 +117,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features
             this.AnimationPlayerComponent.AnimationPlayer.RegisterOnChannelFinished(channelId, action);
         }
 
-        private void RunnerFeature(ArtEngine.Base.ArtEngine.Exec.FeatureDtoEvent dto)
+        private void RunnerFeature(BRITEVEX.Machines.SlotEngine.ArtEngine.Exec.FeatureDtoEvent dto)
         {
             PlayAnimationAndSubscribe(dto.Hash,
                 BuildAnimationById(dto.DDFeatureId, dto.AnimationSet),
@@ -128,7 +128,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features
                         return;
                     }
 
-                    this.EventBusPublisher.Publish("ConfigEvents", "FinishDDFeature", new ArtEngine.Base.ArtEngine.Exec.FeatureDtoEvent()
+                    this.EventBusPublisher.Publish("ConfigEvents", "FinishDDFeature", new BRITEVEX.Machines.SlotEngine.ArtEngine.Exec.FeatureDtoEvent()
                     {
                         Hash = id,
                         DDFeatureId = dto.DDFeatureId,

@@ -5,7 +5,7 @@ using Evtero.Actions.Interval;
 using Evtero.Ext;
 using Evtero.Ext.Utils;
 using Evtero.Scene.V3;
-using SM.AnimationActions.StateMachine;
+using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.Machines.Slots.Components.Tooltips.Contracts;
 using BRITEVEX.Machines.Slots.Components.Tooltips.Types;
 

@@ -5,7 +5,7 @@ using Evtero;
 using SYDENOR.Common;
 using SYDENOR.Common.GameExceptions;
 using SYDENOR.Common.View;
-using SM.AnimationPlayer;
+using BRITEVEX.AnimationPlayer;
 using BRITEVEX.Machines.Slots.Components.Balance;
 using BRITEVEX.WelcomeBonus.API;
 using DynamicConfig;

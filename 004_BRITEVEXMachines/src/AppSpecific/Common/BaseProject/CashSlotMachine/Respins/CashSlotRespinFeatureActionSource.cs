@@ -6,7 +6,7 @@ using Evtero.Actions.Interval;
 using Evtero.Ext;
 using Evtero.Fsm;
 using Evtero.Scene.V3;
-using SM.AnimationActions.StateMachine;
+using BRITEVEX.AnimationActions.StateMachine;
 using SM.AnimationActions.Text;
 using BRITEVEX.Machines.Slots.Components.Actions;
 using BRITEVEX.Machines.Slots.Games.Common.Actions;

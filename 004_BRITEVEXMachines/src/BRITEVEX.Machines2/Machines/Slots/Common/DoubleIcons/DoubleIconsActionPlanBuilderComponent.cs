@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using ArtEngine.Core;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using ReelsEngine;
 using BRITEVEX.Machines.SlotEngine;
 using BRITEVEX.Machines.Slots.Components;

@@ -12,7 +12,7 @@ using Evtero.Scene.V3;
 using ReelsEngine.BaseGame;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.View;
-using SM.AnimationPlayer.Contracts;
+using BRITEVEX.AnimationPlayer.Contracts;
 using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.CommonViews.Popups;
 using SM.ContributiveBonus.Api;

@@ -1,4 +1,4 @@
-using ArtEngine.Base.ArtEngine.Exec;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
 using EventBus;
 using BRITEVEX.Machines.Networking.Common;
 

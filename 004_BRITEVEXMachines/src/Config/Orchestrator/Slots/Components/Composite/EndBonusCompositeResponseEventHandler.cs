@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using Core.Controllers.Infra.Events;
 using BRITEVEX.Contracts.Arena;
 using BRITEVEX.GameNRE.Model;

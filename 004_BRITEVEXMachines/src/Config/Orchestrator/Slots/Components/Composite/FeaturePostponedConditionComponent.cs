@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using Core.Controllers.Infra.Events;
 using Evtero.Ext;
 using BRITEVEX.Machines.Controllers.Arena;

@@ -6,7 +6,7 @@ using Evtero.Actions.Interval;
 using Evtero.Ext;
 using ReelsEngine;
 using ReelsEngine.BaseGame;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Games.Common.Actions;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.SpecialIcons;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;

@@ -1,7 +1,7 @@
 using System;
 using Evtero;
 using SYDENOR.Common.Logging;
-using SM.AnimationPlayer.Contracts;
+using BRITEVEX.AnimationPlayer.Contracts;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.UI;
 using XLog;
@@ -22,7 +22,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.AnimationPlayer
 
         public AnimationPlayerComponent(Game game) 
         {
-            _animationPlayer = new global::SM.AnimationPlayer.Implementations.AnimationPlayer(game.FramePulse, _initialChannelPoolSize, this);
+            _animationPlayer = new global::BRITEVEX.AnimationPlayer.Implementations.AnimationPlayer(game.FramePulse, _initialChannelPoolSize, this);
         }
 
         public IChannelControllable AnimationPlayer

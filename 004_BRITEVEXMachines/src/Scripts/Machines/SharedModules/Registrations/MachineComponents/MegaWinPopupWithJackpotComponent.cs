@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using BRITEVEX.Machines.Networking.Interfaces;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots;

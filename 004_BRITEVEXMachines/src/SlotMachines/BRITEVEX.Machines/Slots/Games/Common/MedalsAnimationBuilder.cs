@@ -1,9 +1,9 @@
 using Evtero.Actions.Interval;
 using Evtero.Fsm;
 using Evtero.Scene.V3;
-using SM.AnimationActions;
-using SM.AnimationActions.Hierarchy;
-using SM.AnimationActions.StateMachine;
+using BRITEVEX.AnimationActions;
+using BRITEVEX.AnimationActions.Hierarchy;
+using BRITEVEX.AnimationActions.StateMachine;
 using SM.AnimationActions.Text;
 using BRITEVEX.Machines.Slots.Components.Actions;
 using BRITEVEX.Machines.Slots.Components.Infra;

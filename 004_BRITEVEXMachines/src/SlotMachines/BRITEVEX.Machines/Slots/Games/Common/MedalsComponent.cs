@@ -1,6 +1,6 @@
 using Core.Controllers.Infra.Events;
 using Evtero.Actions.Interval;
-using SM.AnimationPlayer.Contracts;
+using BRITEVEX.AnimationPlayer.Contracts;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.Infra;

@@ -1,4 +1,4 @@
-using ArtEngine.Core.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
 using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.SlotEngine.FeatureEngine.Contract

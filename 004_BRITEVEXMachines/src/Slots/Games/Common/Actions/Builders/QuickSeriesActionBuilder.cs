@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Evtero.Actions.Interval;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Builders
 {

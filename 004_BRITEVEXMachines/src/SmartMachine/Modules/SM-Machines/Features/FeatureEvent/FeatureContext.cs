@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using SM.AnimationPlayer.Contracts;
+using BRITEVEX.AnimationPlayer.Contracts;
 using BRITEVEX.GameNRE.Model;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Games.Common.SlotState.Dto;

@@ -16,7 +16,7 @@ using BRITEVEX.Machines.Slots.Games.Common.Commands.Condition;
 using BRITEVEX.Machines.Slots.Games.Common.FakeReelRules;
 using BRITEVEX.Machines.SlotEngine;
 using BRITEVEX.Machines.SlotEngine.Builders;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 
 namespace BRITEVEX.Machines.Slots.Components.FakeReels
 {

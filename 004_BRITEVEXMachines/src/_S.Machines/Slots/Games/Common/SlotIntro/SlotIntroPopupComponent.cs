@@ -1,4 +1,4 @@
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using Evtero;
 using Evtero.Actions;
 using Evtero.Actions.Interval;

@@ -1,5 +1,5 @@
 using System;
-using ArtEngine.Base.ArtEngine.Exec;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
 using Core;
 using EventBus;
 using Evtero.Threading;

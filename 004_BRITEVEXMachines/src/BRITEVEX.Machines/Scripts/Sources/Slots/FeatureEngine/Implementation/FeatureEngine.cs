@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using ArtEngine.Base.ArtEngine;
-using ArtEngine.Base.ArtEngine.Exec;
-using ArtEngine.Base.ArtEngine.Implementation;
-using ArtEngine.Core.ArtEngine;
-using ArtEngine.Core.ArtEngine.Contract;
-using ArtEngine.Core.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using EventBus;
 using SYDENOR.Common.Logging;
 using BRITEVEX.Machines.Networking.Model;
@@ -31,7 +31,7 @@ namespace BRITEVEX.Machines.SlotEngine.FeatureEngine.Implementation
     public class FeatureEngine : IFeature, IDisposable
     {
         private static readonly Logger Log                            = LogManager.Default.GetLogger("FeatureEngine");
-        private readonly        ArtEngine.Core.ArtEngine                 _artEngine;
+        private readonly        BRITEVEX.Machines.SlotEngine.ArtEngine.Core.ArtEngine                 _artEngine;
         private                 IDataMessage                      _msg;
         private readonly        IArtBuilder                       _artBuilder;
         private readonly        IArtBuilder                       _artBuilderOnStartFeature;
@@ -50,7 +50,7 @@ namespace BRITEVEX.Machines.SlotEngine.FeatureEngine.Implementation
         private                 IDisposable                       _subscription;
 
         public FeatureEngine(
-                             ArtEngine.Core.ArtEngine artEngine,
+                             BRITEVEX.Machines.SlotEngine.ArtEngine.Core.ArtEngine artEngine,
                              string                animId,
                              string                featureId,
                              IArtBuilder           artBuilder,

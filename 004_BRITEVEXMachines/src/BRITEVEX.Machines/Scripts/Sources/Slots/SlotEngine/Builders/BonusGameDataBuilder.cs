@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using ArtEngine.Core.ArtEngine.Contract;
-using ArtEngine.Core.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.BonusGame.Contracts;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;

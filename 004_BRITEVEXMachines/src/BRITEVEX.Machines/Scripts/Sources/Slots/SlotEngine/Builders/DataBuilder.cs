@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ArtEngine.Base.ArtEngine.Exec;
-using ArtEngine.Core.ArtEngine;
-using ArtEngine.Core.ArtEngine.Contract;
-using ArtEngine.Core.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using EventBus;
 using JsonParser.Implementation;
 using Linq.Extras;

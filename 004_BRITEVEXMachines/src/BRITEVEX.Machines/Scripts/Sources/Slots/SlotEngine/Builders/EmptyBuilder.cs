@@ -1,5 +1,5 @@
-using ArtEngine.Core.ArtEngine.Contract;
-using ArtEngine.Core.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.SlotEngine.FeatureEngine.Contract;
 

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using BonusGame.Api.Model.Dto;
 using EventBus;
-using ArtEngine.Core.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
 using Evtero.Ext;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.SlotEngine.FeatureEngine.Contract;
 using BRITEVEX.Payments.API.Model;
 using BRITEVEX.SecondCurrency.API;
 using BRITEVEX.SecondCurrency.API.Enum;
-using ArtEngine.Core.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using BRITEVEX.GameNRE.Model;
 
 namespace BRITEVEX.Machines.SlotEngine.Builders.HappyPaws

@@ -1,8 +1,8 @@
 using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Evtero.Scene.V3;
-using SM.AnimationActions;
-using SM.AnimationActions.StateMachine;
+using BRITEVEX.AnimationActions;
+using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.Machines.Slots.Components.Actions.SceneExtentionActions;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 

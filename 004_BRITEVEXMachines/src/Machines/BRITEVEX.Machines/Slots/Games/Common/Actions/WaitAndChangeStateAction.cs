@@ -2,8 +2,8 @@ using System;
 using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Evtero.Scene.V3;
-using SM.AnimationActions;
-using SM.AnimationActions.StateMachine;
+using BRITEVEX.AnimationActions;
+using BRITEVEX.AnimationActions.StateMachine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions {
     public class WaitAndChangeStateAction : BaseAction {

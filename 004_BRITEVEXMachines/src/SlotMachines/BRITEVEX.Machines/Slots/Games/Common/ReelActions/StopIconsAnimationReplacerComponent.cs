@@ -2,7 +2,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions
 {
 	using System.Collections.Generic;
 	using System.Linq;
-	using ArtEngine.Core.ArtEngine;
+	using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 	using DefaultBehavior;
 	using JetBrains.Annotations;
 	using Evtero.Ext;

@@ -3,7 +3,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.StickyScatter
     using System.Collections.Generic;
     using System.Linq;
 
-    using ArtEngine.Core.ArtEngine;
+    using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 
     using Games.Common;
 

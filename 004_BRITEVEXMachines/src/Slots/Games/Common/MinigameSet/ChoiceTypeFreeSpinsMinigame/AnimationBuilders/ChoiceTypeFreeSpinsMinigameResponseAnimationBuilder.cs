@@ -1,8 +1,8 @@
 using System.Linq;
 using Evtero.Actions.Interval;
 using Evtero.Ext;
-using SM.AnimationActions;
-using SM.AnimationActions.StateMachine;
+using BRITEVEX.AnimationActions;
+using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 using BRITEVEX.Machines.Slots.Games.Common.MinigameSet.Contracts;
 using BRITEVEX.Machines.Slots.Games.Common.MinigameSet.Dto;

@@ -1,5 +1,5 @@
 using Evtero.Actions.Interval;
-using SM.AnimationActions.StateMachine;
+using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.Machines.Slots.Games.Common.MinigameSet.Contracts;
 using BRITEVEX.Machines.Slots.Games.Common.MinigameSet.Dto;
 

@@ -3,7 +3,7 @@ using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Evtero.Scene.V3;
 using ReelsEngine;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 {

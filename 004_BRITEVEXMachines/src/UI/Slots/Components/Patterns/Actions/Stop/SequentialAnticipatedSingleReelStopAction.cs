@@ -4,7 +4,7 @@ using Evtero;
 using Evtero.Actions;
 using Evtero.Actions.Interval;
 using ReelsEngine;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Components.Actions.Sounds;
 using BRITEVEX.Machines.Slots.Games.Common;
 

@@ -3,7 +3,7 @@ using Evtero.Actions;
 using Evtero.Actions.Interval;
 using ReelsEngine;
 using ReelsEngine.BaseGame.Config;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Components.Actions.Sounds;
 using BRITEVEX.Machines.Slots.Games.Common;
 

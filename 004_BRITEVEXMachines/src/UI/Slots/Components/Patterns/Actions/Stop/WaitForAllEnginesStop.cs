@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Evtero.Actions.Interval;
 using ReelsEngine;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 {

@@ -1,6 +1,6 @@
 using Evtero.Actions.Interval;
 using SYDENOR.Common.Logging;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Games.Common.EventSystem;
 using BRITEVEX.Machines.Slots.Games.Common.IconReels;
 using XLog;

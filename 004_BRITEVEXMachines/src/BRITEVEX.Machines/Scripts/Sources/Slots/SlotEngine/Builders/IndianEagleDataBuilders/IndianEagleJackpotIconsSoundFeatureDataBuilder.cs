@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using ArtEngine.Core.ArtEngine.Contract;
-using ArtEngine.Core.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Games.Common.Anticipation.Logic;
 using BRITEVEX.Machines.SlotEngine.FeatureEngine.Contract;

@@ -4,7 +4,7 @@ using Evtero.Actions.Interval;
 using Evtero.Content;
 using Evtero.Fsm;
 using Evtero.Scene.V3;
-using SM.AnimationActions.StateMachine;
+using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Games.Common.BetSelection;
 using BRITEVEX.TextResources;

@@ -7,7 +7,7 @@ using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StopReel;
 using Core.Utils;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.DefaultBehavior;
 using BRITEVEX.Machines.SlotEngine;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions.PreAnticipatingBehavior
 {

@@ -9,7 +9,7 @@ using Evtero.Scene.V3.Widgets;
 
 using SYDENOR.Common.UI;
 
-using SM.AnimationActions.StateMachine;
+using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent;
 using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.Contracts;
 using BRITEVEX.Machines.UI;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Evtero.Actions.Interval;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
 using BRITEVEX.Machines.Slots.Games.Common.IconReplacement.Events;

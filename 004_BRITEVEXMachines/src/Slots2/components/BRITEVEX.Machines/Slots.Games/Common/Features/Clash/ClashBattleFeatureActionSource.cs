@@ -1,7 +1,7 @@
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.Clash
 {
-    using SM.AnimationActions;
-    using SM.AnimationActions.StateMachine;
+    using BRITEVEX.AnimationActions;
+    using BRITEVEX.AnimationActions.StateMachine;
     using BRITEVEX.Machines.Slots.Components.Actions;
     using BRITEVEX.Machines.Slots.Games.Common.Actions;
     using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;

@@ -7,7 +7,7 @@ using ReelsEngine.BaseGame;
 using ReelsEngine.BaseGame.StateMachine.Transitions;
 using SYDENOR.Common.Proto;
 using SYDENOR.Common.Proto.Machines;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Common.SlotEvents;
 using BRITEVEX.Machines.Slots.Components.DefaultReelsEngine;

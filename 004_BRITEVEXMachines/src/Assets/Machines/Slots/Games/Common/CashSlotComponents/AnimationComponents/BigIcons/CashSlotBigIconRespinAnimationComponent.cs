@@ -1,8 +1,8 @@
 using Evtero.Actions.Interval;
 using SYDENOR.Common.Proto;
 using SYDENOR.Common.Proto.Machines;
-using SM.AnimationActions;
-using SM.AnimationPlayer.Contracts;
+using BRITEVEX.AnimationActions;
+using BRITEVEX.AnimationPlayer.Contracts;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Common.SlotEvents;
 using BRITEVEX.Machines.Slots.Components;

@@ -10,8 +10,8 @@ using BRITEVEX.Machines.Slots.Games.Common.GameFieldPresenter.Resource;
 using BRITEVEX.Machines.Slots.Games.Common.GameFieldPresenter;
 using BRITEVEX.Machines.Slots.Games.Common.ResourceManagement_new.Actions;
 using Evtero.Ext;
-using SM.AnimationActions;
-using SM.AnimationActions.StateMachine;
+using BRITEVEX.AnimationActions;
+using BRITEVEX.AnimationActions.StateMachine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.ActionSources.FlyReferenceRenderObject
 {

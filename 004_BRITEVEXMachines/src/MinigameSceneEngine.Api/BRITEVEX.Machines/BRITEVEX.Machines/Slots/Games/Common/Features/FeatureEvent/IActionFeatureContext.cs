@@ -1,4 +1,4 @@
-using SM.AnimationPlayer.Contracts;
+using BRITEVEX.AnimationPlayer.Contracts;
 using BRITEVEX.Machines.Slots.Games.Common.SlotState.Dto;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent

@@ -99,17 +99,17 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.ReelsJackpot
 
         protected virtual AbstractIntervalAction GetAnimateTextAction(AbstractNode jackpotTxt, ReelsJackpotModelDto dto, int jackpotIndex)
         {
-            return new SM.AnimationActions.GCFriendlyLazyAction(() => new SM.AnimationActions.Text.AnimateTextProgressAction(jackpotTxt, dto.JackPotInfos[jackpotIndex].PreviousPrizePool, dto.GetCurrentPrizePool(jackpotIndex), _animationDuration));
+            return new BRITEVEX.AnimationActions.GCFriendlyLazyAction(() => new SM.AnimationActions.Text.AnimateTextProgressAction(jackpotTxt, dto.JackPotInfos[jackpotIndex].PreviousPrizePool, dto.GetCurrentPrizePool(jackpotIndex), _animationDuration));
         }
 
         protected virtual AbstractIntervalAction GetSetTextAction(AbstractNode jackpotTxt, ReelsJackpotModelDto dto, int jackpotIndex)
         {            
-            return new SM.AnimationActions.GCFriendlyLazyAction(() => new SM.AnimationActions.Text.ChangeTextAction(dto.GetCurrentPrizePool(jackpotIndex).ToCommaSeparatedString(), () => jackpotTxt));
+            return new BRITEVEX.AnimationActions.GCFriendlyLazyAction(() => new SM.AnimationActions.Text.ChangeTextAction(dto.GetCurrentPrizePool(jackpotIndex).ToCommaSeparatedString(), () => jackpotTxt));
         }
 
         protected virtual AbstractIntervalAction GetSetResetedTextAction(AbstractNode jackpotTxt, ReelsJackpotModelDto dto, int jackpotIndex)
         {
-            return new SM.AnimationActions.GCFriendlyLazyAction(() => new SM.AnimationActions.Text.ChangeTextAction(dto.GetResetedPrizePool(jackpotIndex).ToCommaSeparatedString(), () => jackpotTxt));
+            return new BRITEVEX.AnimationActions.GCFriendlyLazyAction(() => new SM.AnimationActions.Text.ChangeTextAction(dto.GetResetedPrizePool(jackpotIndex).ToCommaSeparatedString(), () => jackpotTxt));
         }
 
         protected virtual AbstractIntervalAction GetUpdateTextAction(AbstractNode jackpotTxt, ReelsJackpotModelDto dto, int jackpotIndex)

@@ -1,7 +1,7 @@
 using Evtero.Actions;
 using Evtero.Actions.Interval;
 using ReelsEngine;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 using SM.AnimationActions.Sounds;
 using BRITEVEX.Machines.Slots.Components.Actions.FreeFall;
 using BRITEVEX.Machines.Slots.Components.Actions.FreeFall.Rewards;

@@ -1,6 +1,6 @@
 using Evtero.Actions;
 using Evtero.Actions.Interval;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Components.Actions.FreeFall;
 using BRITEVEX.Machines.Slots.Components.Actions.Lines;
 using BRITEVEX.Machines.Slots.Components.Actions.NoWinLines.Animations;

@@ -4,7 +4,7 @@ using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Evtero.Entities;
 using ReelsEngine;
-using SM.AnimationActions;
+using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Components.Actions.Sounds;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;

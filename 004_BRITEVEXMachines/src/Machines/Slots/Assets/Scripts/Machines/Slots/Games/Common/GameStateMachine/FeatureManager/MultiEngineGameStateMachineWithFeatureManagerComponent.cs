@@ -1,6 +1,6 @@
 using System;
 using System.Threading.Tasks;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using Evtero;
 using Evtero.Ext;
 using Evtero.Scene.V3;

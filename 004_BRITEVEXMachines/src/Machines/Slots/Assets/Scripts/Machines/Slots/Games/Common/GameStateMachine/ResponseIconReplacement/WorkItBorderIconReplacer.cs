@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using ReelsEngine.BaseGame.Lines;
 using Evtero;
 using BRITEVEX.Machines.Slots.Games.Common;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.GameStateMachine.ResponseIconReplacement
 {

@@ -7,7 +7,7 @@ using BRITEVEX.Machines.Slots.FreeFallSlot;
 using ReelsEngine.BaseGame.StateMachine.States;
 using Core.Controllers.Infra.Events;
 using System.Collections.Generic;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using EventBus;
 using Newtonsoft.Json;
 using BRITEVEX.Machines.Slots.Components.BottomPanelComponents.Factory;

@@ -11,7 +11,7 @@ using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks;
 using BRITEVEX.Machines.Slots.Games.Common.CompositeTotalBet.Contracts;
 using BRITEVEX.Machines.Slots.Games.Common;
 using BRITEVEX.Machines.UI.Panels;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using Event = Evtero.Events.Event;
 using EventBus;
 using Evtero.Components;

@@ -1,5 +1,5 @@
 using ArtEngine;
-using ArtEngine.Core.ArtEngine;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using Evtero.Scene.V3;
 using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks;
 using BRITEVEX.Machines.Slots.Games.Common.ManualBalance;
