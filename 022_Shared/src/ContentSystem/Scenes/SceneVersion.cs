@@ -6,6 +6,8 @@ namespace ContentSystem.Scenes
         Gmf = 0,
         V1 = 1,
         Version2 = 2,
-        V3 = 3
+        V3 = 3,
+        V03 = V3,
+        Scene3 = V3
     }
 }

@@ -1,0 +1,49 @@
+namespace ContentSystem
+{
+    // Finds content folders of a hierarchy by their slash-separated key ("Game/Common").
+    public class ContentProvider
+    {
+        private readonly ContentHierarchy _hierarchy;
+
+        public ContentProvider(ContentHierarchy hierarchy)
+        {
+            _hierarchy = hierarchy;
+        }
+
+        public bool Contains(string key)
+        {
+            return Find(key) != null;
+        }
+
+        public ContentNode Get(string key)
+        {
+            var node = Find(key);
+            if (node == null)
+                throw new ContentException(string.Format("Content node \"{0}\" not found", key));
+            return node;
+        }
+
+        private ContentNode Find(string key)
+        {
+            var node = _hierarchy.Root;
+            if (string.IsNullOrEmpty(key))
+                return node;
+            foreach (var part in key.Replace('\\', '/').Split(new[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries))
+            {
+                ContentNode next = null;
+                foreach (var child in node.Children)
+                {
+                    if (child.Key == part)
+                    {
+                        next = child;
+                        break;
+                    }
+                }
+                if (next == null)
+                    return null;
+                node = next;
+            }
+            return node;
+        }
+    }
+}
