@@ -8,6 +8,7 @@ namespace ContentSystem
     public class ContentNode : IDisposable
     {
         private readonly List<ContentNode> _children = new List<ContentNode>();
+        private int _references;
 
         public ContentNode(string key, IHierarchicContentManager contentManager)
         {
@@ -19,32 +20,30 @@ namespace ContentSystem
 
         public IHierarchicContentManager ContentManager { get; private set; }
 
-        public ContentNode Parent { get; private set; }
+        private ContentNode _parent;
 
         public IReadOnlyList<ContentNode> Children => _children;
 
         public void AddChild(ContentNode child)
         {
-            child.Parent?._children.Remove(child);
-            child.Parent = this;
+            child._parent?._children.Remove(child);
+            child._parent = this;
             _children.Add(child);
             if (ContentManager != null && child.ContentManager != null)
                 ContentManager.AddChild(child.ContentManager);
         }
 
+        // Each Get of the node through a provider takes a reference; the last release unloads the folder's assets.
+        internal ContentNode Acquire()
+        {
+            _references++;
+            return this;
+        }
+
         public void Dispose()
         {
-            foreach (var child in _children.ToArray())
-                child.Dispose();
-            _children.Clear();
-            if (Parent != null)
-            {
-                Parent._children.Remove(this);
-                if (Parent.ContentManager != null && ContentManager != null)
-                    Parent.ContentManager.RemoveChild(ContentManager);
-                Parent = null;
-            }
-            ContentManager?.Dispose();
+            if (_references > 0 && --_references == 0)
+                ContentManager?.UnLoad();
         }
     }
 }

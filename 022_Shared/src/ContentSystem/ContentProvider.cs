@@ -20,7 +20,7 @@ namespace ContentSystem
             var node = Find(key);
             if (node == null)
                 throw new ContentException(string.Format("Content node \"{0}\" not found", key));
-            return node;
+            return node.Acquire();
         }
 
         private ContentNode Find(string key)

@@ -2,7 +2,7 @@ using Autofac;
 
 namespace ContentSystem.Scenes
 {
-    // Creates a view on its scene: initialize binds the view's fields to the scene's nodes before its constructor runs.
+    // Creates a view on its scene; initialize binds the fields the view left empty to the scene's nodes of the same name.
     public interface IUIFactoryImplementor
     {
         T Create<T>(string path, SceneVersion version, bool initialize, ILifetimeScope scope) where T : IDisposableOwner;

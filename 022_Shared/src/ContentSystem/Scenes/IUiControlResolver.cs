@@ -1,13 +1,12 @@
-using System.Reflection;
 using Autofac;
+using Evtero.Components;
 using Evtero.Content;
-using Evtero.Scene.V3;
 
 namespace ContentSystem.Scenes
 {
-    // Supplies the arguments of a view's constructor: its scene root, its content manager, the rest from the scope.
+    // Builds a view on its scene object and content manager (the view's other constructor arguments come from the scope).
     public interface IUiControlResolver
     {
-        object[] ResolveArguments(ParameterInfo[] parameters, ContainerNode root, IHierarchicContentManager contentManager, ILifetimeScope scope);
+        T Resolve<T>(GameComponent sceneObject, IHierarchicContentManager contentManager, ILifetimeScope scope = null);
     }
 }

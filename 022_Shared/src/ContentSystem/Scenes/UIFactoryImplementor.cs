@@ -1,5 +1,3 @@
-using System.Linq;
-using System.Runtime.CompilerServices;
 using Autofac;
 using Evtero.Content;
 using SYDENOR.Common.UI;
@@ -21,16 +19,10 @@ namespace ContentSystem.Scenes
         {
             IHierarchicContentManager contentManager;
             var root = _sceneFactory.CreateScene(path, out contentManager);
-            var ctor = typeof(T).GetConstructors(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)
-                .OrderByDescending(c => c.GetParameters().Length).First();
-            var args = _uiControlResolver.ResolveArguments(ctor.GetParameters(), root, contentManager, scope);
-            if (!initialize)
-                return (T)ctor.Invoke(args);
-
-            var view = RuntimeHelpers.GetUninitializedObject(typeof(T));
-            new ViewFieldsInitializeCommand().Execute(view, root, root);
-            ctor.Invoke(view, args);
-            return (T)view;
+            var view = _uiControlResolver.Resolve<T>(root, contentManager, scope);
+            if (initialize)
+                new ViewFieldsInitializeCommand().Execute(view, root, root);
+            return view;
         }
     }
 }
