@@ -1,7 +1,7 @@
 namespace ContentSystem
 {
     // Finds content folders of a hierarchy by their slash-separated key ("Game/Common").
-    public class ContentProvider
+    public class ContentProvider : IContentProvider
     {
         private readonly ContentHierarchy _hierarchy;
 
@@ -21,6 +21,12 @@ namespace ContentSystem
             if (node == null)
                 throw new ContentException(string.Format("Content node \"{0}\" not found", key));
             return node.Acquire();
+        }
+
+        // Drops a folder's loaded assets now, whoever still holds it.
+        public void Unload(string key)
+        {
+            Find(key)?.ContentManager?.UnLoad();
         }
 
         private ContentNode Find(string key)
