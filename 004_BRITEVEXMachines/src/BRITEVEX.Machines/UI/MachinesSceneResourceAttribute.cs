@@ -1,8 +1,10 @@
 using System;
+using ContentSystem.Scenes;
+using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Machines.UI
 {
-	public class MachinesSceneResourceAttribute : Attribute
+	public class MachinesSceneResourceAttribute : ResourcePathAttribute
 	{
 		public string SceneObjectResourcePath { get; private set; }
 
@@ -10,5 +12,9 @@ namespace BRITEVEX.Machines.UI
 		{
 			SceneObjectResourcePath = sceneObjectResourcePath;
 		}
+
+		public override string GetPath(object tag) => SceneObjectResourcePath;
+
+		public override SceneVersion Version => SceneVersion.V3;
 	}
 }

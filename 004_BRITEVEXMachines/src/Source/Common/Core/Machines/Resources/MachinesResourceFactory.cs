@@ -3,6 +3,7 @@ using ContentSystem;
 using ContentSystem.Resources;
 using Evtero;
 using Evtero.Content;
+using SYDENOR.Common;
 using Evtero.Media;
 using Evtero.Polyline;
 

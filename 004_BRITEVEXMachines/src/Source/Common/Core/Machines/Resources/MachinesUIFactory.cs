@@ -16,7 +16,7 @@ namespace BRITEVEX.Machines.Resources
         private readonly MachinesContentProvider _contentProvider;
 
         public MachinesUIFactory(MachinesContentProvider contentProvider, MachinesSceneFactory sceneFactory, IUiControlResolver uiControlResolver, IUiControlSceneMetadataResolver uiControlSceneMetadataResolver, Game game, ILifetimeScope scope)
-            : base(sceneFactory, uiControlResolver, uiControlSceneMetadataResolver, game)
+            : base(uiControlSceneMetadataResolver, new UIFactoryImplementor(sceneFactory, uiControlResolver), game)
         {
             _contentProvider = contentProvider;
 
