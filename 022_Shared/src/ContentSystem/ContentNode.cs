@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using Evtero.Content;
+
+namespace ContentSystem
+{
+    // A folder of the content tree: its key, the content manager that loads its assets, and its sub-folders.
+    public class ContentNode : IDisposable
+    {
+        private readonly List<ContentNode> _children = new List<ContentNode>();
+        private int _references;
+
+        public ContentNode(string key, IHierarchicContentManager contentManager)
+        {
+            Key = key;
+            ContentManager = contentManager;
+        }
+
+        public string Key { get; private set; }
+
+        public IHierarchicContentManager ContentManager { get; private set; }
+
+        private ContentNode _parent;
+
+        public IReadOnlyList<ContentNode> Children => _children;
+
+        public void AddChild(ContentNode child)
+        {
+            child._parent?._children.Remove(child);
+            child._parent = this;
+            _children.Add(child);
+            if (ContentManager != null && child.ContentManager != null)
+                ContentManager.AddChild(child.ContentManager);
+        }
+
+        // Each Get of the node through a provider takes a reference; the last release unloads the folder's assets.
+        internal ContentNode Acquire()
+        {
+            _references++;
+            return this;
+        }
+
+        public void Dispose()
+        {
+            if (_references > 0 && --_references == 0)
+                ContentManager?.UnLoad();
+        }
+    }
+}
