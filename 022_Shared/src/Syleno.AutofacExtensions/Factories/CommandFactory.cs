@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Core;
+using SYDENOR.Common.UI;
 using Autofac;
 using XLog;
 
