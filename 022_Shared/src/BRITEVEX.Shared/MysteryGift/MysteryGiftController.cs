@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Core;
+using SYDENOR.Common.UI;
 using DynamicConfig;
 using Evtero;
 using Evtero.Components;

@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using Core;
+using SYDENOR.Common.UI;
 using SYDENOR.Common.Controllers.Infra;
 
 namespace BRITEVEX.Clans.API.InviteJoin

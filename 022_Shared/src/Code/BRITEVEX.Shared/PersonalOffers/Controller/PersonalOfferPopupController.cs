@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Threading.Tasks;
 using Core;
+using SYDENOR.Common.UI;
 using EventBus;
 using EventBus.Extensions;
 using Evtero;

@@ -11,6 +11,8 @@ namespace EventStreaming.Utils
         {
             if (request is Dictionary<string, string> dict)
                 return dict;
+            if (request is EventStreamEvent kvEvent)
+                return kvEvent.ToKeyValuePairs();
 
             var type = request.GetType();
             FieldInfo[] fields;

@@ -1,6 +1,7 @@
 using System;
 using ArtEngine.Base.ArtEngine.Exec;
 using Core;
+using SYDENOR.Common.UI;
 using EventBus;
 using Evtero.Threading;
 using SYDENOR.Common.View;

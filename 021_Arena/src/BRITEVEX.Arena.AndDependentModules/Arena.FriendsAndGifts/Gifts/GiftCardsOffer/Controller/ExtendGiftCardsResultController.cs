@@ -1,5 +1,6 @@
 using System.Linq;
 using Core;
+using SYDENOR.Common.UI;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.View;
 using BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts.Controller;

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Core;
+using SYDENOR.Common.UI;
 using Core.Utils;
 using Evtero;
 using Evtero.Scene.V3;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Core;
+using SYDENOR.Common.UI;
 using Core.Utils;
 using Evtero;
 using Evtero.Ext;

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Core;
+using SYDENOR.Common.UI;
 using Core.Controllers.Infra.Events;
 using SYDENOR.Common.Utils;
 using SYDENOR.Common.View;

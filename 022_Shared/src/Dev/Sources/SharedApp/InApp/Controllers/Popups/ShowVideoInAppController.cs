@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using Autofac;
 using Core;
+using SYDENOR.Common.UI;
 using Evtero.Ext;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.View;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Core;
+using SYDENOR.Common.UI;
 using EventBus;
 using EventBus.Extensions.Commands;
 using EventBus.Extensions.RemoteApi;

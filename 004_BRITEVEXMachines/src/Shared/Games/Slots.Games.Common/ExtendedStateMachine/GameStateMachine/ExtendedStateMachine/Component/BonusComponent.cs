@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Core;
+using SYDENOR.Common.UI;
 using Core.Controllers.Infra.Events;
 using Evtero;
 using ReelsEngine.BaseGame.StateMachine;

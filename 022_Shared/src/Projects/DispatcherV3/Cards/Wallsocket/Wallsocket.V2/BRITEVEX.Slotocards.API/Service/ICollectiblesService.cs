@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Core;
+using SYDENOR.Common.UI;
 using BRITEVEX.SlotoCards.API.Events;
 using BRITEVEX.SlotoCards.API.Model;
 
