@@ -1,3 +1,4 @@
+using BRITEVEX.Shared.Analytics.EventStreaming.Service;
 namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
 {
     #region VerifyTransaction

@@ -1,6 +1,6 @@
 using EventStreaming;
 
-namespace BRITEVEX.Shared.Analytics.EventStreaming
+namespace BRITEVEX.Shared.Analytics.EventStreaming.Service
 {
     public abstract class EventBase : ESEventBase
     {

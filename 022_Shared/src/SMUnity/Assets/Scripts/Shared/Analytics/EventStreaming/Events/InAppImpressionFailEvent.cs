@@ -1,6 +1,7 @@
 using BRITEVEX.Shared.Analytics.EventStreaming;
 using BRITEVEX.Shared.API;
 
+using BRITEVEX.Shared.Analytics.EventStreaming.Service;
 namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
 {
     public class InAppImpressionFailEvent : EventBase

@@ -1,5 +1,6 @@
 using BRITEVEX.Shared.Analytics.EventStreaming;
 
+using BRITEVEX.Shared.Analytics.EventStreaming.Service;
 namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
 {
     public class OopsPopupEvent : EventBase 
