@@ -1,6 +1,7 @@
 using EventStreaming;
 using SYDENOR.Common;
 using BRITEVEX.Shared.Analytics.EventStreaming;
+using BRITEVEX.Shared.Analytics.EventStreaming.Service;
 using BRITEVEX.Shared.Analytics.EventStreaming.Events;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Logging;

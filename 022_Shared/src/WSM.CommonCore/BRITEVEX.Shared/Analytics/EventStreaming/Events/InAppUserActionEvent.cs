@@ -1,4 +1,5 @@
 using BRITEVEX.Shared.API;
+using BRITEVEX.Shared.Analytics.EventStreaming.Service;
 using BRITEVEX.Shared.API.Model.Coupons;
 using BRITEVEX.Shared.Broadcasting;
 using BRITEVEX.Shared.Broadcasting.Events;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using EventStreaming;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Shared.Analytics.EventStreaming;
+using BRITEVEX.Shared.Analytics.EventStreaming.Service;
 using BRITEVEX.Shared.Analytics.EventStreaming.Events;
 using XLog;
 

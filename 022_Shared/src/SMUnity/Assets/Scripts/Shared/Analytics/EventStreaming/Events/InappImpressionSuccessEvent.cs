@@ -1,4 +1,5 @@
 using BRITEVEX.Shared.Analytics.EventStreaming;
+using BRITEVEX.Shared.Analytics.EventStreaming.Service;
 using BRITEVEX.Shared.API;
 
 namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
