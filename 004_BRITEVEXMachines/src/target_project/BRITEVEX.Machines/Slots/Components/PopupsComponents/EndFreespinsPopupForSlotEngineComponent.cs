@@ -1,6 +1,7 @@
 using System;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
 using Core;
+using SYDENOR.Common.UI;
 using EventBus;
 using Evtero.Threading;
 using SYDENOR.Common.View;
