@@ -2,7 +2,7 @@ using System;
 using System.Runtime.ExceptionServices;
 using Core.Http;
 
-namespace BRITEVEX.Shared.API.Infra
+namespace ApiCommunication.Network
 {
     public class ApiResponse<T>
     {
