@@ -38,6 +38,7 @@ namespace Renvatra.Tests.Evtero
             public IGraphicsDevice GraphicsDevice { get { return null; } }
             public IGraphicsAdapter DefaultGraphicsAdapter { get { return null; } }
             public IThreadEnvironment GameThreadEnvironment { get { return null; } }
+            public IThreadEnvironment LoadingThreadEnvironment { get { return null; } }
             public TouchPanel TouchPanel { get { return null; } }
             public IInputManager InputManager { get { return null; } }
             public bool IsDisposed { get { return false; } }

@@ -17,6 +17,8 @@ namespace Evtero
 
 		IThreadEnvironment GameThreadEnvironment { get; }
 
+		IThreadEnvironment LoadingThreadEnvironment { get; }
+
 		TouchPanel TouchPanel { get; }
 
 		IInputManager InputManager { get; }
