@@ -38,6 +38,7 @@ using BRITEVEX.Shared.Common;
 
 namespace BRITEVEX.Arena.Arena
 {
+	using Game = Evtero.Game;
 	public class InAppMessageController : ControllerWithResultBase<InAppResult>
 	{
 		private readonly Game _game;

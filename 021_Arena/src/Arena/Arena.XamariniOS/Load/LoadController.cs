@@ -73,6 +73,7 @@ using BRITEVEX.Shared.Loyalty;
 
 namespace BRITEVEX.Arena.Load
 {
+    using Game = Evtero.Game;
     public class LoadController : ControllerWithResultBase<LoadResult>
     {
         protected static Logger Log = LogManager.Default.GetLogger("LoadController");

@@ -74,6 +74,7 @@ using XLog;
 
 namespace BRITEVEX.Arena.Arena.Arena
 {
+    using Game = Evtero.Game;
     public class ArenaController : UIControllerBase, ICommandFactoryAware
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("ArenaController");

@@ -25,6 +25,7 @@ using Evtero.Widgets;
 
 namespace BRITEVEX.Arena.Arena.Arena
 {
+    using Game = Evtero.Game;
     [SceneResource("Lobby/scene@.object")]
     public class ArenaPanel : UIControl
     {

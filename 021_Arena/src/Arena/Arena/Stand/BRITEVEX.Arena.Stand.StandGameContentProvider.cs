@@ -8,6 +8,7 @@ using SyncPclStorage;
 
 namespace BRITEVEX.Arena.Stand
 {
+    using Game = Evtero.Game;
     public class StandGameContentProvider : IGameContentProvider
     {
         public StandGameContentProvider(Game game, IFile zipFile)

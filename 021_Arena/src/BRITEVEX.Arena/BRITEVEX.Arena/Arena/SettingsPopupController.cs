@@ -26,6 +26,7 @@ using BRITEVEX.Shared.Utils;
 
 namespace BRITEVEX.Arena.Arena
 {
+    using Game = Evtero.Game;
     public class SettingsPopupController : ControllerWithResultBase
     {
         #region Fields

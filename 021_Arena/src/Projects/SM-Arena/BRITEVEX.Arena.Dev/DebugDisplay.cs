@@ -16,6 +16,7 @@ using System.Text.RegularExpressions;
 
 namespace BRITEVEX.Arena.Dev
 {
+    using Game = Evtero.Game;
     public class DebugDisplay : IDebugDisplay
     {
         private const int MaxLinesCount = 12;

@@ -9,6 +9,7 @@ using BRITEVEX.EventBusExtensions.RequestCommands;
 
 namespace BRITEVEX.Arena.Vibration
 {
+	using Game = Evtero.Game;
 	public  class VibrationPlayCommand : IEventBusRequestCommand<VibrateData, UnitSerializable>
 	{
 		private readonly Game _game;

@@ -119,6 +119,7 @@ using XLog;
 
 namespace BRITEVEX.Arena.Arena.Arena.Facelift
 {
+    using Game = Evtero.Game;
     public abstract class FaceliftArenaController : UIControllerBase, ICommandFactoryAware
     {
         private const string ParentName = "ArenaController";

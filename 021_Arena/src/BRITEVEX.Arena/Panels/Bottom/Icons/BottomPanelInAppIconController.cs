@@ -23,6 +23,7 @@ using XLog;
 
 namespace BRITEVEX.Arena.Panels.Bottom.Icons
 {
+    using Game = Evtero.Game;
     public class BottomPanelInAppIconController : BottomIconControllerBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(BottomPanelInAppIconController));

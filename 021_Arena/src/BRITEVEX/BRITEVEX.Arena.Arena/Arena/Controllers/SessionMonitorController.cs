@@ -16,6 +16,7 @@ using SocialNetwork.Features;
 
 namespace BRITEVEX.Arena.Arena.Arena
 {
+    using Game = Evtero.Game;
     public class SessionMonitorController : UIControllerBase
     {
         private readonly ControllerFactory _controllerFactory;

@@ -7,6 +7,7 @@ using XLog;
 
 namespace BRITEVEX.Arena.Backgrounds
 {
+    using Game = Evtero.Game;
     public class LobbyBackgroundProvider : IDisposable
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(LobbyBackgroundProvider));

@@ -7,6 +7,7 @@ using BRITEVEX.Payments.API.Model;
 
 namespace BRITEVEX.Arena.Load.Extenders
 {
+    using Game = Evtero.Game;
     public class InitializePaymentsExtender : TaskResultNodeBase
     {
         private readonly IPaymentService<PaymentExtra> _paymentService;

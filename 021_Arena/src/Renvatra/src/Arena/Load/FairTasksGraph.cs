@@ -7,6 +7,7 @@ using Evtero;
 
 namespace BRITEVEX.Arena.Load
 {
+    using Game = Evtero.Game;
     public class FairTasksGraph : TasksGraph
     {
         private readonly TimeSpan _maxMonopolyTime;

@@ -11,6 +11,7 @@ using BRITEVEX.InApp.API.Model;
 
 namespace BRITEVEX.Arena.Arena.Banner
 {
+    using Game = Evtero.Game;
     public class WebImageBanner : ILobbyBanner, IDisposable
     {
         private readonly WebImageNode _webImageNode;

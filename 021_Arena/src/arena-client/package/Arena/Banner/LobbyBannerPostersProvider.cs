@@ -30,6 +30,7 @@ using XLog;
 
 namespace BRITEVEX.Arena.Arena.Banner
 {
+    using Game = Evtero.Game;
     public class LobbyBannerPostersProvider : IDisposable
     {
         private const string PersonalOfferBannerTag = "PersonalOfferBanner";

@@ -35,6 +35,7 @@ using XLog;
 
 namespace BRITEVEX.Arena.FriendScoreboard
 {
+    using Game = Evtero.Game;
     public class FriendScoreboardController : UIControllerBase, ICommandFactoryAware
     {
         private readonly IRemoteAssetsHandler _assetsHandler;

@@ -16,6 +16,7 @@ using XLog;
 
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts.Commands
 {
+    using Game = Evtero.Game;
     public class CreatePromocodeGiftModelsCommand
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("CreatePromocodeGiftModelsCommand");

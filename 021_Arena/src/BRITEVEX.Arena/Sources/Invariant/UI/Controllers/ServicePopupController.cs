@@ -27,6 +27,7 @@ using XLog;
 
 namespace BRITEVEX.Arena.Dev
 {
+    using Game = Evtero.Game;
     public class ServicePopupController : ControllerWithResultBase
     {
         private const string URL = "http://collector.example/logs/collect";

@@ -48,6 +48,7 @@ using Core.Utils;
 
 namespace BRITEVEX.Arena.Arena.LottoBonus.Controller
 {
+    using Game = Evtero.Game;
     public abstract class LottoBonusControllerBase<TScreen> :
         UIControllerWithResultBase<LottoBonusResult>, ICommandFactoryAware where TScreen : LottoBonusScreenBase
     {

@@ -8,6 +8,7 @@ using BRITEVEX.Contracts.Arena;
 
 namespace BRITEVEX.Arena.Arena.Arena.Facelift
 {
+    using Game = Evtero.Game;
     public class ArenaCanvasProvider : ICanvasProvider, IDisposable
     {
         public delegate ArenaCanvasProvider Factory(Game game);

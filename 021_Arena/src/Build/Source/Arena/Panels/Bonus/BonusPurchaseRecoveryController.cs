@@ -22,6 +22,7 @@ using TJe.UI;
 
 namespace BRITEVEX.Arena.Panels.Bonus
 {
+    using Game = Evtero.Game;
     public class BonusPurchaseRecoveryController : UIControllerBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("BonusPurchaseRecoveryController");

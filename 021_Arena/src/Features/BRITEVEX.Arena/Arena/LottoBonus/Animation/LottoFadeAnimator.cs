@@ -9,6 +9,7 @@ using Evtero.Scene.V3;
 
 namespace BRITEVEX.Arena.Arena.LottoBonus.Animation
 {
+    using Game = Evtero.Game;
     public class LottoFadeAnimator : IDisposable
     {
         private const int FadeInDuration = 1000;

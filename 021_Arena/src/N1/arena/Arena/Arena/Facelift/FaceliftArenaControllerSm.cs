@@ -41,6 +41,7 @@ using System.Threading.Tasks;
 using Evtero;
 
 namespace BRITEVEX.Arena.Arena.Arena.Facelift {
+    using Game = Evtero.Game;
     public class FaceliftArenaControllerSm : FaceliftArenaController {
 
         public FaceliftArenaControllerSm(Game game,

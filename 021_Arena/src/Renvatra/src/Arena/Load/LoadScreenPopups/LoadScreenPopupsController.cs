@@ -18,6 +18,7 @@ using XLog;
 
 namespace BRITEVEX.Arena.Load.LoadScreenPopups
 {
+    using Game = Evtero.Game;
     public class LoadScreenPopupsController : UIControllerWithResultBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(LoadScreenPopupsController));

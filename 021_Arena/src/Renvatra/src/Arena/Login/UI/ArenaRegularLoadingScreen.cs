@@ -11,6 +11,7 @@ using SM.Segmentation;
 
 namespace BRITEVEX.Arena.Login.UI
 {
+    using Game = Evtero.Game;
     [SceneResource("Login/sceneLoading@.object")]
     public class ArenaRegularLoadingScreen : UIControlV3, ILoadingScreen
     {

@@ -6,6 +6,7 @@ using SYDENOR.Common.DebugInfo;
 
 namespace BRITEVEX.Arena.Dev.DebugInfoLines
 {
+	using Game = Evtero.Game;
 	public class FpsDebugLine : DebugLine
 	{
 		private const string Format = "Batches: {0} FPS: {1:N1} OD:{2:F1}";

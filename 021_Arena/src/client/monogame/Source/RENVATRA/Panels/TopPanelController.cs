@@ -67,6 +67,7 @@ using Evtero.Ext.Utils;
 
 namespace BRITEVEX.Arena.Panels
 {
+    using Game = Evtero.Game;
     public class TopPanelController : ControllerBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("TopPanelController");

@@ -8,6 +8,7 @@ using SYDENOR.Common.ThridParty;
 
 namespace BRITEVEX.Arena.ThirdParty.Render.Controller
 {
+   using Game = Evtero.Game;
    public class FadeGameController : ControllerBase
    {
       const float Fade = 0.8f;

@@ -8,6 +8,7 @@ using SYDENOR.Common.ThridParty;
 
 namespace BRITEVEX.Arena.ThirdParty.Render.Controller
 {
+   using Game = Evtero.Game;
    /// <summary>
    /// Controller which prevented all scene objects do to update when VK (Vkonakte social network) or some dialog are opening.
    /// This controller restored updating of all scene objects when dialog was closed.

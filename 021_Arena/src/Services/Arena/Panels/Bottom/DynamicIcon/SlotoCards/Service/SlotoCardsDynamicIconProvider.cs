@@ -7,6 +7,7 @@ using BRITEVEX.Arena.Panels.Bottom.DynamicIcon.SlotoCards.Model;
 
 namespace BRITEVEX.Arena.Panels.Bottom.DynamicIcon.SlotoCards.Service
 {
+	using Game = Evtero.Game;
 	public class SlotoCardsDynamicIconProvider : ISlotoCardsDynamicIconProvider
 	{
 		private readonly Game _game;

@@ -8,6 +8,7 @@ using Evtero.Renderers;
 
 namespace BRITEVEX.Arena.Panels.Bottom.Icons.Views.LockView
 {
+	using Game = Evtero.Game;
 	[SceneResource("BottomBar/Icons/sceneDailyChallengesIcon.object", ScreenConstructor.AllPreviews)]
 	public class DailyChallengesLockIconView : LockIconViewBase
 	{

@@ -8,6 +8,7 @@ using SYDENOR.Common.UI;
 using TextHelpers = Evtero.Ext.Utils.TextHelpers;
 namespace BRITEVEX.Arena.Panels.Bottom.Icons.Views.LockView
 {
+    using Game = Evtero.Game;
     [SceneResource("BottomBar/Icons/sceneDailyChallengesIcon.object")]
     public class DashesLockIconView : LockIconViewBase
     {

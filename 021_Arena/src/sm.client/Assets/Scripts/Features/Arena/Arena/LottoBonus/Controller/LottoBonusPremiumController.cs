@@ -73,6 +73,7 @@ using XLog;
 
 namespace BRITEVEX.Arena.Arena.LottoBonus.Controller
 {
+	using Game = Evtero.Game;
 	public class LottoBonusPremiumController : LottoBonusControllerBase<LottoBonusPremiumScreen>
 	{
 		private const int AutoCloseTime = 20000;

@@ -9,6 +9,7 @@ using TextHelpers = Evtero.Ext.Utils.TextHelpers;
 
 namespace BRITEVEX.Arena.Panels.Bottom.Icons.Views.LockView
 {
+    using Game = Evtero.Game;
     [SceneResource("BottomBar/Icons/sceneSlotoQuestIcon.object")]
     public class AdventuresLockIconView : LockIconViewBase
     {

@@ -6,6 +6,7 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Arena.Panels.Bottom.Icons.Views.LockView
 {
+    using Game = Evtero.Game;
     public static class LockTooltipPosition
     {
         public static string LeftPosition = "left";
