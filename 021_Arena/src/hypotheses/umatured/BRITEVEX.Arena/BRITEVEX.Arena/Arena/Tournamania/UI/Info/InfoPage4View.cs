@@ -1,8 +1,6 @@
 using Evtero.Scene;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.ModelView;
-using BRITEVEX.Arena.Arena.Tournamania.Models;
-using BRITEVEX.Shared.Animations;
 using XLog;
 
 namespace BRITEVEX.Arena.Arena.Tournamania.UI.Info
