@@ -6,8 +6,8 @@ namespace BRITEVEX.Arena.Game
     using System.Reflection;
     using System.Threading.Tasks;
     using Arena.Arena;
-    using Arena.Panels;
-    using Arena.Panels.Promotion;
+    using BRITEVEX.Arena.Panels;
+    using BRITEVEX.Arena.Panels.Promotion;
     using Autofac;
     using Autofac.Builder;
     using BonusPreloaderController = Machines.Controllers.PreloaderController<Machines.Controllers.PreloaderResults.BonusPreloaderResultBase>;

@@ -10,7 +10,6 @@ using SYDENOR.Common.SocialNetwork;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.ViewContext;
 using BRITEVEX.Arena.Arena.Arena;
-using BRITEVEX.Arena.Controls.Views.Overlay.Dev;
 using BRITEVEX.Arena.Dev;
 using BRITEVEX.Arena.Game;
 using BRITEVEX.Arena.Load;

@@ -34,7 +34,7 @@ using BRITEVEX.Arena.Dev;
 using BRITEVEX.Arena.Game;
 using BRITEVEX.Arena.Init;
 using BRITEVEX.Arena.Load;
-using BRITEVEX.Arena.Load.AdxService;
+using static BRITEVEX.Arena.Load.AdxService;
 using BRITEVEX.Arena.Login;
 using BRITEVEX.Arena.Panels;
 using BRITEVEX.Arena.Payments.Controller;

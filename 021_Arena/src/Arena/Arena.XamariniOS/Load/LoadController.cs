@@ -5,7 +5,6 @@ using System.Reactive.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
-using AdxService;
 using Facebook.Common;
 using Evtero;
 using SF.Commercial.FacebookLogic;
