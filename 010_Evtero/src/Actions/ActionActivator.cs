@@ -9,7 +9,7 @@ namespace Evtero.Actions
         private bool _started;
         private		bool					_firstUpdate;
 
-		private WeakEventHandler<IFramePulse, ActionActivator, GameTime> _eventHandler;
+		private WeakEventHandler<IFramePulse, ActionActivator, float> _eventHandler;
 
         public ActionActivator(IFramePulse pulse) : this(pulse, null)
         {            
@@ -36,7 +36,7 @@ namespace Evtero.Actions
             if (!_started && _action != null)
             {
                 _action.Begin();
-				_eventHandler = WeakEventHandler.Make(_pulse, this, 
+				_eventHandler = WeakEventHandler.Make<IFramePulse, ActionActivator, float>(_pulse, this, 
                     (t, n) => t.OnUpdate(n), 
                     (s, e) => s.FramePulsate -= e);
                 _pulse.FramePulsate += _eventHandler;
@@ -71,7 +71,7 @@ namespace Evtero.Actions
             Stop();
         }
 
-        protected void OnUpdate(GameTime gametime)
+        protected void OnUpdate(float elapsedMilliseconds)
         {
 			if (_started && !Pause)
 			{
@@ -82,7 +82,7 @@ namespace Evtero.Actions
 				}
 				else
 				{
-					deltaTime = (float)gametime.ElapsedTime.TotalMilliseconds;
+					deltaTime = elapsedMilliseconds;
 				}
 				_action.Step(deltaTime);
 				if (_action.IsDone)

@@ -15,6 +15,7 @@ namespace Evtero
 			RasterizerStatesManager = new RasterizerStatesManager(device);
 			StencilStatesManager = new StencilStatesManager(device);
 			ProgramManager = new ProgramManager(device);
+			TextureManager = new TextureManager(device);
 		}
 
 		public IGraphicsDevice GraphicsDevice { get; private set; }
@@ -28,5 +29,7 @@ namespace Evtero
 		public StencilStatesManager StencilStatesManager { get; private set; }
 
 		public ProgramManager ProgramManager { get; private set; }
+
+		public TextureManager TextureManager { get; private set; }
 	}
 }
