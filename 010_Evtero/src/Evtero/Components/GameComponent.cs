@@ -39,6 +39,14 @@ namespace Evtero.Components
 			get { return _actions ?? (_actions = new Dictionary<FastString, AbstractIntervalAction>()); }
 		}
 
+		/// <summary>
+		/// Whether any action was given to this component (Actions is made on first use).
+		/// </summary>
+		public bool HaveActions
+		{
+			get { return _actions != null && _actions.Count > 0; }
+		}
+
 		public bool Enabled
 		{
 			get { return _enabled; }

@@ -58,6 +58,11 @@ namespace Evtero
 			get { return Game == null ? null : Game.RenderSupport; }
 		}
 
+		public IGraphicsDevice GraphicsDevice
+		{
+			get { return Game == null ? null : Game.GraphicsDevice; }
+		}
+
 		protected virtual void SetHidden(bool hidden)
 		{
 			Visible = !hidden;

@@ -5,6 +5,44 @@ namespace Evtero.Renderers
     /// <summary>One line of text: its bounds are the sum of the glyph advances by the glyph map's line height.</summary>
     public class TextLineRenderer : TextRenderer
     {
+        public TextLineRenderer()
+        {
+        }
+
+        public TextLineRenderer(GlyphMapRenderContext context)
+            : base(context)
+        {
+        }
+
+        /// <summary>Pixels between letters (a text label's "Spacing").</summary>
+        public int Spacing
+        {
+            get { return (int)LetterSpacing; }
+            set { LetterSpacing = value; }
+        }
+
+        /// <summary>Whether the text is cut at the box (Size) it is laid in.</summary>
+        public bool Clip { get; set; }
+
+        public DimensionSource DimensionSource { get; set; }
+
+        public DimensionSourceScale DimensionSourceScale { get; set; }
+
+        public HAlignment HorizontalAlignment { get; set; }
+
+        public VAlignment VerticalAlignment { get; set; }
+
+        /// <summary>
+        /// Lays the line into the box of the given size (Size follows it). Like the rest of this
+        /// renderer it draws no pixels (the glyph maps hold no glyph rectangles here), so it never breaks the batch.
+        /// </summary>
+        public bool Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, Size size, SpriteBatchManager manager)
+        {
+            if (!Size.Equals(size))
+                Size = size;
+            return false;
+        }
+
         protected override Size MeasureText(string text)
         {
             return Context.GetRenderParameters(text).Bounds;

@@ -17,8 +17,14 @@ namespace Evtero.Renderers
         private bool _dirty = true;
 
         protected TextRenderer()
+            : this(new GlyphMapRenderContext())
         {
-            _context = new GlyphMapRenderContext();
+        }
+
+        /// <summary>A renderer laying its text out with the given context (a scene object's own).</summary>
+        protected TextRenderer(GlyphMapRenderContext context)
+        {
+            _context = context;
         }
 
         public event Action<string> TextChanged;

@@ -94,11 +94,11 @@ namespace Evtero.SceneV2.Widgets
         protected override bool DrawSelf(GameTime time, SpriteBatchManager manager)
         {
             return _sprite.Draw(
-                model.worldPosition,
-                model.origin,
-                model.worldTransform,
-                model.worldColor,
-                model.size,
+                Model.worldPosition,
+                Model.origin,
+                Model.worldTransform,
+                Model.worldColor,
+                Model.size,
                 manager);
         }
 

@@ -85,7 +85,7 @@ namespace Evtero.SceneV2.Widgets
             Resistance = 200.0f;
             ScrollThreshold = 0.01f;
 
-            pulse.FramePulsate += WeakEventHandler.Make<IFramePulse, BounceableScrollBehavior, GameTime>(pulse, this, (c, p) => c.Update(p), (s, e) => s.FramePulsate -= e);
+            pulse.FramePulsate += WeakEventHandler.Make<IFramePulse, BounceableScrollBehavior, float>(pulse, this, (c, p) => c.Update(p), (s, e) => s.FramePulsate -= e);
             ScrollFunction = (v1, v2, amount) => Vector2D.LinearInterpolation(v1, v2, amount);
         }
 
@@ -332,11 +332,11 @@ namespace Evtero.SceneV2.Widgets
 
         #endregion
 
-        private void Update(GameTime time)
+        private void Update(float elapsedMilliseconds)
         {
             if (m_touched)
             {
-                frameDt = (float)time.ElapsedTime.TotalMilliseconds;
+                frameDt = elapsedMilliseconds;
                 m_acceleration *= 0.5f;
             }
         }

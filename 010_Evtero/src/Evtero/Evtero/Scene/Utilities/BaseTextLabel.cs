@@ -3,6 +3,7 @@ using System.Text;
 
 using Evtero.Content;
 using Evtero.Graphics;
+using Evtero.Renderers;
 
 using OpenTK;
 using OpenTK.Graphics;

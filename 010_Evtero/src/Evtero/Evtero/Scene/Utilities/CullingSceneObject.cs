@@ -47,7 +47,7 @@ namespace Evtero.Scene
 
 		public override void Draw(GameTime time, SpriteBatchManager manager)
 		{
-			if (statesFlags != States.None)
+			if (statesFlags != 0)
 			{
 				if (Effect != null)
 				{
