@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Evtero.Actions;
 using Evtero.Scene;
 using Evtero.SceneV2.Resource;
+using Evtero.Anim;
 
 namespace Evtero.SceneV2
 {
