@@ -12,3 +12,7 @@ namespace EventBus.Extensions.Proxies
 namespace EventBus.Base.Command
 {
 }
+
+namespace EventBus.Autofac
+{
+}

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
 using Evtero;
-using BRITEVEX.Shared.AssertExtensions;
 using XLog;
 
 namespace SYDENOR.Common.Utils.TaskResultNode
