@@ -1,0 +1,7 @@
+namespace Messaging
+{
+    public interface IErrorRecognizer
+    {
+        CategorizeResult Categorize(MessagingException messagingException);
+    }
+}

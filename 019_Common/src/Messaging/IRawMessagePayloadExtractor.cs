@@ -1,0 +1,7 @@
+namespace Messaging
+{
+    public interface IRawMessagePayloadExtractor<TRawMessage, TRawPayload>
+    {
+        TRawPayload GetRawPayload(TRawMessage rawMessage);
+    }
+}

@@ -1,0 +1,23 @@
+using System;
+
+namespace Messaging
+{
+    /// <summary>Why the messaging connection went down (callers log it as the reason).</summary>
+    public sealed class MessagingDisconnectedEventArgs : EventArgs
+    {
+        public MessagingDisconnectedEventArgs(string reason, Exception exception = null)
+        {
+            Reason = reason;
+            Exception = exception;
+        }
+
+        public string Reason { get; }
+
+        public Exception Exception { get; }
+
+        public override string ToString()
+        {
+            return Exception == null ? Reason : Reason + ": " + Exception.Message;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Messaging
+{
+    public enum MessagingState
+    {
+        Uninitialized,
+        Connecting,
+        Connected,
+        ConnectionFailed,
+        Disconnecting,
+        Disconnected,
+        TechnicalDisconnection
+    }
+}

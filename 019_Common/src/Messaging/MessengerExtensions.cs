@@ -1,0 +1,44 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Messaging
+{
+    public static class MessengerExtensions
+    {
+        /// <summary>Subscribes a handler that takes every message of the type it is given.</summary>
+        public static Task<IDisposable> Subscribe<TPayload>(this IMessenger messenger, string messageType,
+            Func<Message<TPayload>, Task> asyncHandler)
+        {
+            return messenger.Subscribe<TPayload>(async message =>
+            {
+                await asyncHandler(message);
+                return true;
+            }, messageType);
+        }
+
+        /// <summary>Subscribes a handler to the messages of the type whose payload passes the predicate (all when it is null).</summary>
+        public static Task<IDisposable> Subscribe<TPayload>(this IMessenger messenger, string messageType,
+            Func<Message<TPayload>, Task<bool>> asyncHandler, Func<TPayload, bool> predicate, MessageReplayMode replayMode)
+        {
+            if (predicate == null)
+                return messenger.Subscribe(asyncHandler, messageType, replayMode);
+
+            return messenger.Subscribe<TPayload>(message => predicate(message.Payload)
+                ? asyncHandler(message)
+                : Task.FromResult(false), messageType, replayMode);
+        }
+
+        /// <summary>The first message of the type whose payload passes the predicate; canceled with the token.</summary>
+        public static async Task<Message<TPayload>> WaitForMessageAsync<TPayload>(this IMessenger messenger, string messageType,
+            Func<TPayload, bool> predicate, MessageReplayMode replayMode, CancellationToken cancellationToken)
+        {
+            var tcs = new TaskCompletionSource<Message<TPayload>>(TaskCreationOptions.RunContinuationsAsynchronously);
+            using (cancellationToken.Register(() => tcs.TrySetCanceled(cancellationToken)))
+            using (await messenger.Subscribe<TPayload>(messageType, message => Task.FromResult(tcs.TrySetResult(message)), predicate, replayMode))
+            {
+                return await tcs.Task;
+            }
+        }
+    }
+}
