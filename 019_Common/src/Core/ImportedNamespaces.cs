@@ -24,7 +24,6 @@ namespace Core.Extensions { }
 namespace Core.Framework.Model { }
 namespace Core.HttpApi.Extensions { }
 namespace Core.Json { }
-namespace Core.Log { }
 namespace Core.Logs { }
 namespace Core.Model { }
 namespace Core.OfflineEvents { }

@@ -8,7 +8,6 @@ namespace SYDENOR.Common.Analytics { }
 namespace SYDENOR.Common.Analytics.API.Actions { }
 namespace SYDENOR.Common.Analytics.Attributes { }
 namespace SYDENOR.Common.Animations { }
-namespace SYDENOR.Common.AspectRatio { }
 namespace SYDENOR.Common.Async { }
 namespace SYDENOR.Common.Audio { }
 namespace SYDENOR.Common.Authentication { }
@@ -26,7 +25,6 @@ namespace SYDENOR.Common.Components.Factories { }
 namespace SYDENOR.Common.Components.Pools { }
 namespace SYDENOR.Common.ConfigSystem { }
 namespace SYDENOR.Common.Configs { }
-namespace SYDENOR.Common.Configuration { }
 namespace SYDENOR.Common.Constant { }
 namespace SYDENOR.Common.ContentManaging { }
 namespace SYDENOR.Common.Controllers.Attributes { }
@@ -50,7 +48,6 @@ namespace SYDENOR.Common.Dal.Common.Configs { }
 namespace SYDENOR.Common.Dal.Model.CustomRequestEntry { }
 namespace SYDENOR.Common.Dal.Model.UniformRequest.Base { }
 namespace SYDENOR.Common.Dal.Parsers.ObjectFile { }
-namespace SYDENOR.Common.Data.Log { }
 namespace SYDENOR.Common.DataLayer.Repositories { }
 namespace SYDENOR.Common.Device.Input { }
 namespace SYDENOR.Common.Diagnostics { }
@@ -73,11 +70,8 @@ namespace SYDENOR.Common.I18N.StringFormatters { }
 namespace SYDENOR.Common.Infra { }
 namespace SYDENOR.Common.Infra.View { }
 namespace SYDENOR.Common.Input { }
-namespace SYDENOR.Common.Layout.Abstractions { }
-namespace SYDENOR.Common.Layout.Abstractions.Styles { }
 namespace SYDENOR.Common.Lib.Helpers { }
 namespace SYDENOR.Common.Localization { }
-namespace SYDENOR.Common.Log { }
 namespace SYDENOR.Common.Logging.Cards { }
 namespace SYDENOR.Common.Managers { }
 namespace SYDENOR.Common.MetaProvider { }
@@ -95,12 +89,10 @@ namespace SYDENOR.Common.Networking.OneConnect.Commands { }
 namespace SYDENOR.Common.Operations { }
 namespace SYDENOR.Common.PopupSystem { }
 namespace SYDENOR.Common.Prefabs { }
-namespace SYDENOR.Common.Property { }
 namespace SYDENOR.Common.Proto { }
 namespace SYDENOR.Common.Proto.Machines { }
 namespace SYDENOR.Common.Proto.Networking { }
 namespace SYDENOR.Common.Renderers { }
-namespace SYDENOR.Common.Resource { }
 namespace SYDENOR.Common.ResourceLoading { }
 namespace SYDENOR.Common.Resources.Settings { }
 namespace SYDENOR.Common.SceneResources { }
@@ -120,7 +112,6 @@ namespace SYDENOR.Common.Storages { }
 namespace SYDENOR.Common.Tasking { }
 namespace SYDENOR.Common.Tasks { }
 namespace SYDENOR.Common.Threading { }
-namespace SYDENOR.Common.Types { }
 namespace SYDENOR.Common.UI.Animations { }
 namespace SYDENOR.Common.UI.CollectibleCards { }
 namespace SYDENOR.Common.UI.Components.MessageBox { }
