@@ -16,6 +16,7 @@ using BRITEVEX.Shared.Logging;
 using BRITEVEX.Shared.Settings;
 using BRITEVEX.Shared.Navigation;
 using BRITEVEX.Shared.Navigation.Controller;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Friends;
 
 using Evtero;

@@ -4,6 +4,7 @@ using Autofac;
 using Evtero;
 using Evtero.Content;
 using Evtero.Scene;
+using Evtero.Scene.V3;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Resources;
 using SYDENOR.Common.SocialNetwork;
@@ -30,7 +31,7 @@ namespace BRITEVEX.Arena.Init
     private readonly RenvatraGame _game;
     private readonly ControllerFactory _controllerContext;
     private readonly IOverlayFactory _loadingOverlayFactory;
-    private SceneObject _rootScene;
+    private ContainerNode _rootScene;
     private readonly AppSettings _appSettings;
     private readonly ViewContext.Factory _viewContextFactory;
     private readonly ResourceManager _resourceManager;
@@ -57,8 +58,8 @@ namespace BRITEVEX.Arena.Init
 
     protected override void OnInitialize()
     {
-      _rootScene = new SceneObject(_game) {Id = "RootControllerScene"};
-      var contentRoot = new SceneObject(_game) {DrawOrder = int.MaxValue};
+      _rootScene = new ContainerNode(_game) {Id = "RootControllerScene"};
+      var contentRoot = new ContainerNode(_game) {DrawOrder = int.MaxValue};
       _rootScene.AddChild(contentRoot);
       ViewContext = _viewContextFactory(contentRoot);
 

@@ -48,6 +48,7 @@ using BRITEVEX.Shared.Machines.Cleaner;
 using BRITEVEX.Shared.Machines.Logic;
 using BRITEVEX.Shared.Machines.Views;
 using BRITEVEX.Shared.Navigation.Controller;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Navigation.Events;
 using BRITEVEX.Shared.Notifications;
 using BRITEVEX.Shared.Notifications.Controller;

@@ -6,6 +6,7 @@ using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.InApp.API.Model;
 using BRITEVEX.Shared.InApp.Views;
 using BRITEVEX.Shared.UserMessages;
+using BRITEVEX.InApp.API.UserMessages;
 
 namespace BRITEVEX.Arena.Arena.UserActions
 {

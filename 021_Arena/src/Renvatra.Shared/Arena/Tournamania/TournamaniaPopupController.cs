@@ -31,6 +31,7 @@ using BRITEVEX.Shared.Logging;
 using BRITEVEX.Shared.Machines.Logic;
 using BRITEVEX.Shared.Machines.Views;
 using BRITEVEX.Shared.Navigation.Controller;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Resources;
 using BRITEVEX.Shared.Settings;
 using BRITEVEX.Shared.Tournamania;

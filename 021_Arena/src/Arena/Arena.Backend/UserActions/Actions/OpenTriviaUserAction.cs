@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 
 using BRITEVEX.InApp.API.Model;
 using BRITEVEX.Shared.UserMessages;
+using BRITEVEX.InApp.API.UserMessages;
 
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Logging;

@@ -5,6 +5,7 @@ using BRITEVEX.InApp.API.Model;
 using BRITEVEX.Shared.Raffles.Command;
 using BRITEVEX.Shared.Raffles.UI;
 using BRITEVEX.Shared.UserMessages;
+using BRITEVEX.InApp.API.UserMessages;
 
 namespace BRITEVEX.Arena.Arena.UserActions.Actions
 {

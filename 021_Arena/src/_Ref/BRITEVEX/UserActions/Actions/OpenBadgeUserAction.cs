@@ -5,6 +5,7 @@ using SYDENOR.Common.Controllers.Infra;
 using BRITEVEX.InApp.API.Model;
 using SM.Segmentation.API;
 using BRITEVEX.Shared.UserMessages;
+using BRITEVEX.InApp.API.UserMessages;
 using BRITEVEX.PlayerProfile.API;
 
 namespace BRITEVEX.Arena.Arena.UserActions.Actions

@@ -6,6 +6,7 @@ using BRITEVEX.Contracts.Features;
 using BRITEVEX.InApp.API.Model;
 using SM.Segmentation.API;
 using BRITEVEX.Shared.UserMessages;
+using BRITEVEX.InApp.API.UserMessages;
 
 namespace BRITEVEX.Arena.Arena.UserActions.Actions
 {

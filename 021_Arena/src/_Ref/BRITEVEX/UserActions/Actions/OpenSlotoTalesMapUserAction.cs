@@ -4,6 +4,7 @@ using SYDENOR.Common.UI;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.InApp.API.Model;
 using BRITEVEX.Shared.UserMessages;
+using BRITEVEX.InApp.API.UserMessages;
 using BRITEVEX.SlotoTales.Command;
 
 namespace BRITEVEX.Arena.Arena.UserActions.Actions

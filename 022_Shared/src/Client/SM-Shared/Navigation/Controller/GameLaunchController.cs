@@ -30,6 +30,7 @@ using BRITEVEX.Shared.Resources;
 using EventStreaming;
 using SYDENOR.Common.Env;
 using BRITEVEX.Shared.Remote;
+using BRITEVEX.Games.API.Model;
 
 namespace BRITEVEX.Shared.Navigation.Controller
 {

@@ -7,6 +7,7 @@ using BRITEVEX.Bakery.Commands;
 using BRITEVEX.InApp.API.Model;
 using SM.Segmentation.API;
 using BRITEVEX.Shared.UserMessages;
+using BRITEVEX.InApp.API.UserMessages;
 
 namespace BRITEVEX.Arena.Arena.UserActions.Actions.Bakery
 {

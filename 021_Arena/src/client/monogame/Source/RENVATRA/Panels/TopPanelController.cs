@@ -41,6 +41,7 @@ using BRITEVEX.Shared.Logging;
 using BRITEVEX.Shared.Machines.Logic;
 using BRITEVEX.Shared.Navigation;
 using BRITEVEX.Shared.Navigation.Controller;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Navigation.Events;
 using BRITEVEX.Shared.Notifications;
 using BRITEVEX.Shared.OpenXPCapI;

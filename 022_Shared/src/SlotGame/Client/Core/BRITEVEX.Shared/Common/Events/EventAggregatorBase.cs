@@ -7,7 +7,7 @@ using BRITEVEX.Shared.Logging;
 
 namespace BRITEVEX.Shared
 {
-    public abstract class EventAggregatorBase
+    public abstract class EventAggregatorBase : IDisposable
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("EventAggregatorBase");
 
@@ -22,6 +22,11 @@ namespace BRITEVEX.Shared
             var connectable = subject.Replay();
             connectable.Connect();
             return connectable;
+        }
+
+        // the base holds no sources of its own; aggregators that do dispose them in their override
+        public virtual void Dispose()
+        {
         }
     }
 }
