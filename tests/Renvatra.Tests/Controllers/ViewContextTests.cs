@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using Autofac;
 using Evtero.Scene.V3;
 using SYDENOR.Common;
 using SYDENOR.Common.UI;
@@ -22,6 +23,24 @@ namespace Renvatra.Tests.Controllers
             Assert.False(context.IsAlive);
             Assert.False(child.IsAlive);
             Assert.Throws<ObjectDisposedException>(() => context.CreateChild());
+        }
+
+        [Fact]
+        public void The_factory_the_bootstrapper_registers_makes_a_context_on_the_given_view()
+        {
+            // as LordeRia's bootstrapper registers them
+            var builder = new ContainerBuilder();
+            builder.RegisterInstance(new NavigationStack());
+            builder.RegisterType<ViewContext>().ExternallyOwned();
+            using (var container = builder.Build())
+            {
+                var view = new ContainerNode(null);
+                var context = container.Resolve<ViewContext.Factory>()(view, "Login");
+
+                Assert.Same(view, context.View);
+                Assert.Equal("Login", context.Id);
+                Assert.True(context.IsAlive);
+            }
         }
 
         [Fact]
