@@ -23,6 +23,7 @@ using Core.Utils;
 
 namespace SYDENOR.Common.Network
 {
+    using Image = Evtero.Images.Image;
 	public class WebImageLoader : IWebImageLoader
 	{
 		private static readonly Logger Log = LogManager.Default.GetLogger($"{nameof(WebImageLoader)}");

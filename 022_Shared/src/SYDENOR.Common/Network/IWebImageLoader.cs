@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 
 namespace SYDENOR.Common.Network
 {
+    using Image = Evtero.Images.Image;
     public interface IWebImageLoader
     {
         Task<Stream> LoadInQueue(string url, CancellationToken cancellationToken = default(CancellationToken), bool forceReload = false, TimeSpan httpTimeOut = default(TimeSpan));

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.IO;
+using Evtero.Images;
 
 namespace Evtero.Graphics
 {

@@ -1,5 +1,6 @@
 using System.IO;
 using Evtero.Graphics;
+using Evtero.Images;
 
 namespace Evtero.Content
 {

@@ -1,0 +1,52 @@
+using System.IO;
+using Evtero.Graphics;
+using Evtero.Images;
+
+namespace Evtero.Content
+{
+    /// <summary>Makes textures on the platform's graphics device from decoded images or from encoded image streams.</summary>
+    public class TextureReader
+    {
+        /// <summary>
+        /// Decodes the stream with the image provider and puts the picture in a new texture; null when there is no
+        /// stream or provider, or the provider cannot decode it. The stream stays open unless leaveOpen is false.
+        /// </summary>
+        public static Texture2D ReadTexture(Stream stream, IImageProvider provider, IPlatform platform,
+            string name = "", ImageOption option = default(ImageOption), bool leaveOpen = true)
+        {
+            if (stream == null || provider == null)
+                return null;
+            try
+            {
+                if (stream.CanSeek)
+                    stream.Position = 0;
+                var image = provider.Decode(stream, option);
+                return image != null ? ReadTexture(image, platform, name) : null;
+            }
+            finally
+            {
+                if (!leaveOpen)
+                    stream.Dispose();
+            }
+        }
+
+        /// <summary>Puts the image's pixels in a new texture of its size and format; the image is disposed unless disposeImage is false.</summary>
+        public static Texture2D ReadTexture(Image image, IPlatform platform, string name = "", bool disposeImage = true)
+        {
+            if (image == null)
+                return null;
+            try
+            {
+                var texture = platform.GraphicsDevice.CreateTexture<Texture2D>(
+                    image.GetFormat(), image.GetWidth(), image.GetHeight(), image.PremultipliedAlpha);
+                texture.SetData(image.GetData());
+                return texture;
+            }
+            finally
+            {
+                if (disposeImage)
+                    image.Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using Evtero.Graphics;
+using Evtero.Sprite;
+
+namespace Evtero.Renderers
+{
+    /// <summary>
+    /// Shows one frame of a sprite frame sheet in a box of Size, placed by StretchMode and the alignments.
+    /// Keeps that state; draws no pixels (a stand-in for the GL renderer).
+    /// </summary>
+    public class SpriteRenderer
+    {
+        public SpriteFrameSheet SpriteFrameSheet { get; set; }
+
+        public int Frame { get; set; }
+
+        public Size Size { get; set; }
+
+        public StretchMode StretchMode { get; set; }
+
+        public HAlignment HorizontalAlignment { get; set; }
+
+        public VAlignment VerticalAlignment { get; set; }
+    }
+}

@@ -1,0 +1,49 @@
+using Evtero.Renderers;
+using Evtero.Sprite;
+
+namespace Evtero.Scene.V3
+{
+    /// <summary>
+    /// A sprite node that holds a reference on the frame sheet it shows: setting SpriteFrameSheetReference adds a
+    /// reference to the new sheet and releases the old one (the last owner's release disposes it); disposing the
+    /// node releases its sheet. A node with no size takes the size of the sheet's first frame.
+    /// </summary>
+    public class SpriteReferenceNode : SpriteRendererNode
+    {
+        public SpriteReferenceNode(Game game) : base(game, new SpriteRenderer())
+        {
+        }
+
+        public SpriteRenderer NormalSpriteRenderer
+        {
+            get { return SpriteRenderer; }
+        }
+
+        public SpriteFrameSheet SpriteFrameSheetReference
+        {
+            get { return SpriteRenderer.SpriteFrameSheet; }
+            set
+            {
+                var old = SpriteRenderer.SpriteFrameSheet;
+                if (old == value)
+                    return;
+                if (value != null)
+                    value.AddReference();
+                SpriteRenderer.SpriteFrameSheet = value;
+                if (old != null)
+                    old.Release();
+                if (value != null && value.FrameCount > 0 && BoundingRect.Width == 0 && BoundingRect.Height == 0)
+                    BoundingRect = new Rectangle(0, 0, value[0].Width, value[0].Height);
+                if (SpriteRenderer.Size.IsZero)
+                    SpriteRenderer.Size = new Size(BoundingRect.Width, BoundingRect.Height);
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                SpriteFrameSheetReference = null;
+            base.Dispose(disposing);
+        }
+    }
+}
