@@ -22,6 +22,7 @@ namespace Evtero
 		private SpriteBatchManager _batchManager;
 		private bool _running;
 		private readonly PulserPass _pulserPass = new PulserPass();
+		private readonly DisposeCollector _disposeCollector = new DisposeCollector();
 
 		/// <summary>
 		/// Number of frames updated so far.
@@ -83,6 +84,14 @@ namespace Evtero
 		public PulserPass PulserPass
 		{
 			get { return _pulserPass; }
+		}
+
+		/// <summary>
+		/// Disposables kept for owners that are not components (see <see cref="Evtero.DisposeCollector"/>).
+		/// </summary>
+		public DisposeCollector DisposeCollector
+		{
+			get { return _disposeCollector; }
 		}
 
 		public IReadOnlyGameComponentCollection<GameComponent> Components

@@ -108,25 +108,30 @@ namespace SYDENOR.Common.UI.Controls.V3
             return _cancellation;
         }
 
-        private async void StartDownload(string url, CancellationTokenSource cancellation)
+        /// <summary>Hands the download's stream (null when it failed) to the game thread as soon as it arrives.</summary>
+        private void StartDownload(string url, CancellationTokenSource cancellation)
         {
-            Stream stream = null;
+            Task<Stream> download;
             try
             {
-                var download = _loadInQueue
+                download = _loadInQueue
                     ? _webImageLoader.LoadInQueue(url, cancellation.Token, false, _httpTimeout)
                     : _webImageLoader.Load(url, cancellation.Token, false, _httpTimeout);
-                stream = await download.ConfigureAwait(false);
-            }
-            catch (OperationCanceledException)
-            {
-                return;
             }
             catch (Exception e)
             {
                 Log.Warn($"Image \"{url}\" could not be loaded", e);
+                ShowFromStream(null, cancellation);
+                return;
             }
-            ShowFromStream(stream, cancellation);
+            download.ContinueWith(task =>
+            {
+                if (task.IsCanceled)
+                    return;
+                if (task.IsFaulted)
+                    Log.Warn($"Image \"{url}\" could not be loaded", task.Exception.GetBaseException());
+                ShowFromStream(task.Status == TaskStatus.RanToCompletion ? task.Result : null, cancellation);
+            }, TaskContinuationOptions.ExecuteSynchronously);
         }
 
         /// <summary>On the game thread: decodes the stream and shows it, unless this load was cancelled meanwhile.</summary>
