@@ -1,0 +1,61 @@
+using System;
+using Evtero.Graphics;
+
+namespace Evtero.Renderers
+{
+    /// <summary>
+    /// Draws a node's children into its own texture (TargetTexture) instead of the screen. The texture has Size (or
+    /// the CoordinateSystem's size when Size is empty) and is made anew only when that changes. Each finished pass
+    /// raises TextureReady with the texture. On the GL stand-in a pass binds the target, clears it and binds the screen back.
+    /// </summary>
+    public class RenderTargetRenderer : IDisposable
+    {
+        private RenderTarget2D _target;
+
+        public event Action<Texture2D> TextureReady;
+
+        public RenderTargetRendererMode Mode { get; set; }
+
+        /// <summary>The part of the children's space that is drawn into the texture.</summary>
+        public Rectangle CoordinateSystem { get; set; }
+
+        public Size Size { get; set; }
+
+        public Texture2D TargetTexture
+        {
+            get { return _target; }
+        }
+
+        /// <summary>One pass into the target; false when there is no device or nothing to draw into (an empty size).</summary>
+        public bool Render(IGraphicsDevice device)
+        {
+            var size = Size.IsZero ? CoordinateSystem.Size : Size;
+            if (device == null || size.Width <= 0 || size.Height <= 0)
+                return false;
+            if (_target == null || _target.IsDisposed || _target.Width != size.Width || _target.Height != size.Height)
+            {
+                ReleaseTarget();
+                _target = device.CreateRenderTarget<RenderTarget2D>(size.Width, size.Height, true);
+                _target.AddReference();
+            }
+            device.SetRenderTarget(_target);
+            device.Clear(Color.Transparent);
+            device.SetRenderTarget(null);
+            if (TextureReady != null)
+                TextureReady(_target);
+            return true;
+        }
+
+        private void ReleaseTarget()
+        {
+            if (_target != null)
+                _target.Release();
+            _target = null;
+        }
+
+        public void Dispose()
+        {
+            ReleaseTarget();
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using Evtero.Models;
+using Evtero.Renderers;
+
+namespace Evtero.Scene.V3
+{
+    /// <summary>
+    /// A container whose children are drawn into a texture by its Renderer: once after it starts and after each
+    /// Invalidate, or on every update in Dynamic mode. A renderer with no size draws the node's BoundingRect.
+    /// </summary>
+    public class RenderTargetNode : ContainerNode
+    {
+        private bool _invalid = true;
+
+        public RenderTargetNode(Game game) : base(game)
+        {
+            Renderer = new RenderTargetRenderer();
+        }
+
+        public RenderTargetRenderer Renderer { get; private set; }
+
+        /// <summary>Draws the children into the texture again on the next update.</summary>
+        public void Invalidate()
+        {
+            _invalid = true;
+        }
+
+        public override void Update(GameTime time, TransformModel transformModel, AbstractModel[] customModels)
+        {
+            base.Update(time, transformModel, customModels);
+            if (!_invalid && Renderer.Mode != RenderTargetRendererMode.Dynamic)
+                return;
+            if (Renderer.Size.IsZero && Renderer.CoordinateSystem.Size.IsZero)
+                Renderer.CoordinateSystem = BoundingRect;
+            if (Renderer.Render(Game.GraphicsDevice))
+                _invalid = false;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                Renderer.Dispose();
+            base.Dispose(disposing);
+        }
+    }
+}
