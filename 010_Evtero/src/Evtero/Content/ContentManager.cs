@@ -1,0 +1,145 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Evtero.Graphics;
+using Evtero.Media;
+using Evtero.Sprite;
+using Evtero.Storage;
+
+namespace Evtero.Content
+{
+    /// <summary>
+    /// Loads assets by name from its storage and keeps them, so a second Load of a name gives the same object;
+    /// UnLoad lets all of them go. Textures are decoded by the platform's image provider; a frame sheet is a whole
+    /// texture as one frame. A name that is not in the storage gives null.
+    /// </summary>
+    public class ContentManager : IContentManager
+    {
+        private readonly Game _game;
+        private readonly IStorage _storage;
+        private readonly Dictionary<KeyValuePair<Type, string>, object> _loaded = new Dictionary<KeyValuePair<Type, string>, object>();
+
+        public ContentManager(Game game) : this(game, null)
+        {
+        }
+
+        public ContentManager(Game game, IStorage storage)
+        {
+            _game = game;
+            _storage = storage;
+        }
+
+        /// <summary>Where the content comes from (a folder or package name), for logs.</summary>
+        public string Tag { get; set; }
+
+        public T Load<T>(string name, Stream stream = null) where T : class
+        {
+            return (T)Load(typeof(T), name, stream);
+        }
+
+        public object Load(Type type, string name, Stream stream = null)
+        {
+            return Load(type, new ResourceInfo(name), stream);
+        }
+
+        public T Load<T>(ResourceInfo info, Stream stream = null) where T : class
+        {
+            return (T)Load(typeof(T), info, stream);
+        }
+
+        /// <summary>The loaded asset, read from the stream given or else from the storage; kept unless info forbids caching.</summary>
+        public object Load(Type type, ResourceInfo info, Stream stream = null)
+        {
+            var key = new KeyValuePair<Type, string>(type, info.Name);
+            object asset;
+            lock (_loaded)
+            {
+                if (_loaded.TryGetValue(key, out asset))
+                    return asset;
+            }
+            var source = stream ?? OpenStream(info.Name);
+            if (source == null)
+                return null;
+            try
+            {
+                asset = Read(type, source);
+            }
+            finally
+            {
+                if (stream == null)
+                    source.Dispose();
+            }
+            if (asset != null && info.CachingAllowed)
+            {
+                var resource = asset as GraphicsResource;
+                if (resource != null)
+                    resource.AddReference();
+                lock (_loaded)
+                    _loaded[key] = asset;
+            }
+            return asset;
+        }
+
+        private object Read(Type type, Stream stream)
+        {
+            if (type == typeof(Texture2D) || type == typeof(Texture))
+                return ReadTexture(stream);
+            if (type == typeof(SpriteFrameSheet))
+            {
+                var texture = ReadTexture(stream);
+                return texture != null ? SpriteFrameSheet.Create(texture) : null;
+            }
+            if (type == typeof(byte[]))
+            {
+                var bytes = new MemoryStream();
+                stream.CopyTo(bytes);
+                return bytes.ToArray();
+            }
+            if (type == typeof(string))
+                return new StreamReader(stream).ReadToEnd();
+            throw new NotSupportedException("No reader for " + type.Name + " assets");
+        }
+
+        private Texture2D ReadTexture(Stream stream)
+        {
+            return TextureReader.ReadTexture(stream, _game.Platform.GetMediaProvider<IImageProvider>(), _game.Platform);
+        }
+
+        public Stream OpenStream(string name)
+        {
+            return _storage != null && _storage.StreamExists(name) ? _storage.OpenStream(name) : null;
+        }
+
+        public string MakeAssetPath(string basePath, string assetName)
+        {
+            if (string.IsNullOrEmpty(basePath))
+                return assetName;
+            return basePath.TrimEnd('/') + "/" + assetName.TrimStart('/');
+        }
+
+        /// <summary>Lets go of every kept asset: graphics resources are released (the last owner's release disposes them), others disposed.</summary>
+        public void UnLoad()
+        {
+            object[] assets;
+            lock (_loaded)
+            {
+                assets = new object[_loaded.Count];
+                _loaded.Values.CopyTo(assets, 0);
+                _loaded.Clear();
+            }
+            foreach (var asset in assets)
+            {
+                var resource = asset as GraphicsResource;
+                if (resource != null)
+                    resource.Release();
+                else if (asset is IDisposable)
+                    ((IDisposable)asset).Dispose();
+            }
+        }
+
+        public void Dispose()
+        {
+            UnLoad();
+        }
+    }
+}
