@@ -18,7 +18,7 @@ namespace Renvatra.Tests.EvteroNodes
 
         public ContentManagerTests()
         {
-            _test.Register(typeof(IImageProvider), new SizeTextImageProvider());
+            MediaProviders.Of(_test).Register(typeof(IImageProvider), new SizeTextImageProvider());
             File.WriteAllText(Path.Combine(_shared, "button.png"), "16 16");
             File.WriteAllText(Path.Combine(_screen, "back.png"), "64 32");
         }

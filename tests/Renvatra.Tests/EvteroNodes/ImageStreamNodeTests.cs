@@ -14,7 +14,7 @@ namespace Renvatra.Tests.EvteroNodes
         public void Stored_assets_show_their_decoded_pictures_and_go_with_the_store()
         {
             var test = new NodeTestGame();
-            test.Register(typeof(IImageProvider), new SizeTextImageProvider());
+            MediaProviders.Of(test).Register(typeof(IImageProvider), new SizeTextImageProvider());
             var images = new ShinyWandImagesProvider(test.Game);
 
             images.Store(new Dictionary<string, Stream>

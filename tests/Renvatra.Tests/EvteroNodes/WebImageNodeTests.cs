@@ -14,7 +14,7 @@ namespace Renvatra.Tests.EvteroNodes
         private static NodeTestGame GameWithImages()
         {
             var test = new NodeTestGame();
-            test.Register(typeof(IImageProvider), new SizeTextImageProvider());
+            MediaProviders.Of(test).Register(typeof(IImageProvider), new SizeTextImageProvider());
             return test;
         }
 

@@ -5,16 +5,19 @@ using Evtero.Graphics;
 using Evtero.Media;
 using Evtero.Sprite;
 using Evtero.Storage;
+using XLog;
 
 namespace Evtero.Content
 {
     /// <summary>
     /// Loads assets by name from its storage and keeps them, so a second Load of a name gives the same object;
     /// UnLoad lets all of them go. Textures are decoded by the platform's image provider; a frame sheet is a whole
-    /// texture as one frame. A name that is not in the storage gives null.
+    /// texture as one frame. A name that is not in the storage, or of a type it has no reader for, gives null.
     /// </summary>
     public class ContentManager : IContentManager
     {
+        private static readonly Logger Log = LogManager.Default.GetLogger(nameof(ContentManager));
+
         private readonly Game _game;
         private readonly IStorage _storage;
         private readonly Dictionary<KeyValuePair<Type, string>, object> _loaded = new Dictionary<KeyValuePair<Type, string>, object>();
@@ -97,7 +100,8 @@ namespace Evtero.Content
             }
             if (type == typeof(string))
                 return new StreamReader(stream).ReadToEnd();
-            throw new NotSupportedException("No reader for " + type.Name + " assets");
+            Log.Warn("No reader for " + type.Name + " assets");
+            return null;
         }
 
         private Texture2D ReadTexture(Stream stream)

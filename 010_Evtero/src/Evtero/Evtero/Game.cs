@@ -94,6 +94,14 @@ namespace Evtero
 			get { return _disposeCollector; }
 		}
 
+		/// <summary>
+		/// The media decoders the platform registered (see <see cref="Evtero.Media.MediaProviders"/>).
+		/// </summary>
+		public Evtero.Media.MediaProviders MediaProviders
+		{
+			get { return Evtero.Media.MediaProviders.Of(_platform); }
+		}
+
 		public IReadOnlyGameComponentCollection<GameComponent> Components
 		{
 			get { return _components; }

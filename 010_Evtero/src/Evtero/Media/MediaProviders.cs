@@ -5,40 +5,43 @@ using System.Runtime.CompilerServices;
 namespace Evtero.Media
 {
     /// <summary>
-    /// The decoders a platform offers for media (images, sounds, video), by the provider interface they implement
-    /// (e.g. IImageProvider). The platform registers its providers when it starts; the game looks them up with
-    /// GetMediaProvider.
+    /// The decoders a platform offers for media (images, sounds, polylines...), by the provider interface they
+    /// implement (e.g. IImageProvider). The platform registers its providers when it starts; the game looks them
+    /// up through Game.MediaProviders or IPlatform.GetMediaProvider.
     /// </summary>
-    public static class MediaProviders
+    public class MediaProviders
     {
-        private static readonly ConditionalWeakTable<IPlatform, Dictionary<Type, object>> Providers =
-            new ConditionalWeakTable<IPlatform, Dictionary<Type, object>>();
+        private static readonly ConditionalWeakTable<IPlatform, MediaProviders> OfPlatform = new ConditionalWeakTable<IPlatform, MediaProviders>();
 
-        public static void Register(this IPlatform platform, Type providerType, object provider)
+        private readonly Dictionary<Type, object> _providers = new Dictionary<Type, object>();
+
+        /// <summary>The providers of the platform (none registered yet for a new one).</summary>
+        public static MediaProviders Of(IPlatform platform)
+        {
+            return OfPlatform.GetValue(platform, p => new MediaProviders());
+        }
+
+        public void Register(Type providerType, object provider)
         {
             if (!providerType.IsInstanceOfType(provider))
                 throw new ArgumentException(provider + " is not a " + providerType.Name, "provider");
-            var map = Providers.GetOrCreateValue(platform);
-            lock (map)
-                map[providerType] = provider;
+            lock (_providers)
+                _providers[providerType] = provider;
         }
 
-        /// <summary>The provider of that type the platform registered, or null when it has none.</summary>
-        public static object GetMediaProvider(this IPlatform platform, Type providerType)
+        /// <summary>The provider registered for that type, or null when there is none.</summary>
+        public object GetProvider(Type providerType)
         {
-            Dictionary<Type, object> map;
-            if (platform == null || !Providers.TryGetValue(platform, out map))
-                return null;
-            lock (map)
+            lock (_providers)
             {
                 object provider;
-                return map.TryGetValue(providerType, out provider) ? provider : null;
+                return _providers.TryGetValue(providerType, out provider) ? provider : null;
             }
         }
 
-        public static T GetMediaProvider<T>(this IPlatform platform) where T : class
+        public T GetProvider<T>() where T : class
         {
-            return GetMediaProvider(platform, typeof(T)) as T;
+            return GetProvider(typeof(T)) as T;
         }
     }
 }
