@@ -102,6 +102,11 @@ namespace Evtero
 			get { return Evtero.Media.MediaProviders.Of(_platform); }
 		}
 
+		public AudioSupport AudioSupport
+		{
+			get { return AudioSupport.Of(_platform); }
+		}
+
 		public IReadOnlyGameComponentCollection<GameComponent> Components
 		{
 			get { return _components; }

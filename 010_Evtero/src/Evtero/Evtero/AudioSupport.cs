@@ -1,0 +1,23 @@
+using System.Runtime.CompilerServices;
+using Evtero.Audio;
+
+namespace Evtero
+{
+    /// <summary>The audio device of a platform as the players use it: its voices.</summary>
+    public class AudioSupport
+    {
+        private static readonly ConditionalWeakTable<IPlatform, AudioSupport> OfPlatform = new ConditionalWeakTable<IPlatform, AudioSupport>();
+
+        private readonly VoiceManager _voiceManager = new VoiceManager();
+
+        public static AudioSupport Of(IPlatform platform)
+        {
+            return OfPlatform.GetValue(platform, p => new AudioSupport());
+        }
+
+        public VoiceManager VoiceManager
+        {
+            get { return _voiceManager; }
+        }
+    }
+}
