@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace Evtero.Media
+{
+    /// <summary>
+    /// The decoders a platform offers for media (images, sounds, polylines...), by the provider interface they
+    /// implement (e.g. IImageProvider). The platform registers its providers when it starts; the game looks them
+    /// up through Game.MediaProviders or IPlatform.GetMediaProvider.
+    /// </summary>
+    public class MediaProviders
+    {
+        private static readonly ConditionalWeakTable<IPlatform, MediaProviders> OfPlatform = new ConditionalWeakTable<IPlatform, MediaProviders>();
+
+        private readonly Dictionary<Type, object> _providers = new Dictionary<Type, object>();
+
+        /// <summary>The providers of the platform (none registered yet for a new one).</summary>
+        public static MediaProviders Of(IPlatform platform)
+        {
+            return OfPlatform.GetValue(platform, p => new MediaProviders());
+        }
+
+        public void Register(Type providerType, object provider)
+        {
+            if (!providerType.IsInstanceOfType(provider))
+                throw new ArgumentException(provider + " is not a " + providerType.Name, "provider");
+            lock (_providers)
+                _providers[providerType] = provider;
+        }
+
+        /// <summary>The provider registered for that type, or null when there is none.</summary>
+        public object GetProvider(Type providerType)
+        {
+            lock (_providers)
+            {
+                object provider;
+                return _providers.TryGetValue(providerType, out provider) ? provider : null;
+            }
+        }
+
+        public T GetProvider<T>() where T : class
+        {
+            return GetProvider(typeof(T)) as T;
+        }
+    }
+}
