@@ -200,9 +200,10 @@ namespace Android.App
     /// <summary>Drives an app's lifecycle, as Android's Instrumentation does; the start program and tests call these.</summary>
     public class Instrumentation : Java.Lang.Object
     {
-        public void CallApplicationOnCreate(Application app) => app.OnCreate();
+        public void CallApplicationOnCreate(Application app) { Looper.PrepareMainLooper(); app.OnCreate(); }
         public Activity NewActivity(Type type, Application app, Intent intent)
         {
+            Looper.PrepareMainLooper();
             var activity = (Activity)Activator.CreateInstance(type);
             activity.Attach(app, intent);
             return activity;
@@ -236,6 +237,8 @@ namespace Android.App
         public ComponentName ComponentName => new ComponentName(PackageName, GetType().FullName);
         public Android.Content.PM.ScreenOrientation RequestedOrientation { get; set; }
         public bool IsFinishing => _finished;
+        /// <summary>The audio stream the hardware volume keys change while this activity is shown.</summary>
+        public Android.Media.Stream VolumeControlStream { get; set; }
         public void Finish() => _finished = true;
         public void TakeKeyEvents(bool get) { }
         public void SetContentView(Android.Views.View view) => Window.SetContentView(view);

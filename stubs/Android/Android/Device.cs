@@ -57,12 +57,26 @@ namespace Android.Views
 
     public class View : Java.Lang.Object
     {
+        private ViewStates _visibility;
         public View(Context context) { Context = context; }
         public Context Context { get; }
         public int Id { get; set; }
-        public ViewStates Visibility { get; set; }
+        public ViewStates Visibility
+        {
+            get => _visibility;
+            set { if (_visibility == value) return; _visibility = value; OnVisibilityChanged(this, value); }
+        }
         public StatusBarVisibility SystemUiVisibility { get; set; }
         public IViewParent Parent { get; internal set; }
+        /// <summary>Whether the view is in a shown window (its activity's content view).</summary>
+        public bool IsAttachedToWindow { get; private set; }
+        public IBinder WindowToken => IsAttachedToWindow ? _windowToken : null;
+        private readonly IBinder _windowToken = new Binder();
+        internal void Attach() { IsAttachedToWindow = true; OnAttachedToWindow(); }
+        internal void Detach() { if (!IsAttachedToWindow) return; IsAttachedToWindow = false; OnDetachedFromWindow(); }
+        protected virtual void OnAttachedToWindow() { }
+        protected virtual void OnDetachedFromWindow() { }
+        protected virtual void OnVisibilityChanged(View changedView, ViewStates visibility) { }
         public virtual View FindViewById(int id) => Id == id ? this : null;
         public void PostInvalidate() { }
         public void Invalidate() { }
@@ -76,16 +90,85 @@ namespace Android.Views
     {
         private readonly List<View> _children = new List<View>();
         public ViewGroup(Context context) : base(context) { }
-        public void AddView(View child) { _children.Add(child); child.Parent = this; }
-        public void RemoveView(View child) { if (_children.Remove(child)) child.Parent = null; }
+        public void AddView(View child) { _children.Add(child); child.Parent = this; if (IsAttachedToWindow) child.Attach(); }
+        public void RemoveView(View child) { if (_children.Remove(child)) { child.Parent = null; child.Detach(); } }
         public override View FindViewById(int id) { if (Id == id) return this; foreach (var c in _children) { var v = c.FindViewById(id); if (v != null) return v; } return null; }
+    }
+
+    public interface ISurfaceHolderCallback : Java.Interop.IJavaObject
+    {
+        void SurfaceCreated(ISurfaceHolder holder);
+        void SurfaceChanged(ISurfaceHolder holder, Android.Graphics.Format format, int width, int height);
+        void SurfaceDestroyed(ISurfaceHolder holder);
+    }
+
+    public interface ISurfaceHolder : Java.Interop.IJavaObject
+    {
+        Surface Surface { get; }
+        void AddCallback(ISurfaceHolderCallback callback);
+        void RemoveCallback(ISurfaceHolderCallback callback);
+    }
+
+    public class Surface : Java.Lang.Object
+    {
+        public bool IsValid { get; internal set; }
+    }
+
+    /// <summary>A view with its own drawing surface: the surface is made (on the main queue) once the view is shown in a window,
+    /// sized as the screen, and destroyed when the view is hidden or leaves the window; the holder's callbacks hear of both.</summary>
+    public class SurfaceView : View
+    {
+        private readonly SurfaceHolder _holder = new SurfaceHolder();
+
+        public SurfaceView(Context context) : base(context) { }
+
+        public ISurfaceHolder Holder => _holder;
+
+        protected override void OnAttachedToWindow() { base.OnAttachedToWindow(); RequestSurface(); }
+        protected override void OnDetachedFromWindow() { base.OnDetachedFromWindow(); _holder.Destroy(); }
+
+        protected override void OnVisibilityChanged(View changedView, ViewStates visibility)
+        {
+            base.OnVisibilityChanged(changedView, visibility);
+            if (visibility == ViewStates.Visible) RequestSurface(); else _holder.Destroy();
+        }
+
+        private void RequestSurface() => new Handler().Post(() =>
+        {
+            if (!IsAttachedToWindow || Visibility != ViewStates.Visible || _holder.Surface.IsValid) return;
+            var metrics = new Android.Util.DisplayMetrics();
+            ((IWindowManager)Context.GetSystemService(Context.WindowService)).DefaultDisplay.GetRealMetrics(metrics);
+            _holder.Create(metrics.WidthPixels, metrics.HeightPixels);
+        });
+
+        private sealed class SurfaceHolder : Java.Lang.Object, ISurfaceHolder
+        {
+            private readonly List<ISurfaceHolderCallback> _callbacks = new List<ISurfaceHolderCallback>();
+            public Surface Surface { get; } = new Surface();
+            public void AddCallback(ISurfaceHolderCallback callback) => _callbacks.Add(callback);
+            public void RemoveCallback(ISurfaceHolderCallback callback) => _callbacks.Remove(callback);
+
+            internal void Create(int width, int height)
+            {
+                Surface.IsValid = true;
+                foreach (var c in _callbacks.ToArray()) c.SurfaceCreated(this);
+                foreach (var c in _callbacks.ToArray()) c.SurfaceChanged(this, Android.Graphics.Format.Rgba8888, width, height);
+            }
+
+            internal void Destroy()
+            {
+                if (!Surface.IsValid) return;
+                Surface.IsValid = false;
+                foreach (var c in _callbacks.ToArray()) c.SurfaceDestroyed(this);
+            }
+        }
     }
 
     public class Window : Java.Lang.Object
     {
         private ViewGroup _decor;
         public WindowManagerFlags Flags { get; private set; }
-        public View DecorView => _decor ?? (_decor = new ViewGroup(Android.App.Application.Context));
+        public View DecorView { get { if (_decor == null) { _decor = new ViewGroup(Android.App.Application.Context); _decor.Attach(); } return _decor; } }
         public bool RequestFeature(WindowFeatures feature) => true;
         public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask) => Flags = (Flags & ~mask) | (flags & mask);
         public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
@@ -96,6 +179,7 @@ namespace Android.Views
     public class Display : Java.Lang.Object
     {
         public SurfaceOrientation Rotation { get; set; }
+        public float RefreshRate { get; set; } = 60f;
         public void GetRealMetrics(Android.Util.DisplayMetrics outMetrics)
         {
             var m = Android.Content.Res.Resources.System.DisplayMetrics;
@@ -124,8 +208,10 @@ namespace Android.Views
     public class MotionEvent : Java.Lang.Object
     {
         private readonly List<(int id, float x, float y)> _pointers = new List<(int, float, float)>();
-        public MotionEvent(MotionEventActions action, params (int id, float x, float y)[] pointers) { Action = action; _pointers.AddRange(pointers); }
+        public MotionEvent(MotionEventActions action, params (int id, float x, float y)[] pointers) { Action = action; _pointers.AddRange(pointers); EventTime = global::System.Environment.TickCount64; }
         public MotionEventActions Action { get; }
+        /// <summary>When the event happened, in milliseconds of the device's uptime.</summary>
+        public long EventTime { get; set; }
         public MotionEventActions ActionMasked => Action & MotionEventActions.Mask;
         public int ActionIndex => ((int)Action & 0xff00) >> 8;
         public int PointerCount => _pointers.Count;
@@ -264,6 +350,8 @@ namespace Android.Hardware
 
 namespace Android.Graphics
 {
+    public enum Format { Unknown = 0, Rgba8888 = 1, Rgbx8888 = 2, Rgb888 = 3, Rgb565 = 4 }
+
     public struct Color
     {
         public Color(int argb) { ToArgb = argb; }

@@ -159,6 +159,37 @@ namespace Android.OS
         public static Looper MainLooper { get; } = new Looper();
         public static Looper MyLooper() => MainLooper;
 
+        /// <summary>The thread that drives the main queue (the one that called PrepareMainLooper or RunPending last).</summary>
+        public int ThreadId { get; private set; } = -1;
+
+        /// <summary>Makes the calling thread the main (UI) thread, as Android's process start does: its SynchronizationContext posts to this queue.</summary>
+        public static void PrepareMainLooper()
+        {
+            MainLooper.ThreadId = global::System.Environment.CurrentManagedThreadId;
+            if (!(global::System.Threading.SynchronizationContext.Current is LooperSynchronizationContext))
+                global::System.Threading.SynchronizationContext.SetSynchronizationContext(new LooperSynchronizationContext(MainLooper));
+        }
+
+        /// <summary>The UI thread's context (as Xamarin's): Post queues the work on the looper; Send runs it at once on the looper's thread, else queues it and waits.</summary>
+        private sealed class LooperSynchronizationContext : global::System.Threading.SynchronizationContext
+        {
+            private readonly Looper _looper;
+            public LooperSynchronizationContext(Looper looper) { _looper = looper; }
+            public override void Post(global::System.Threading.SendOrPostCallback d, object state) => new Handler(_looper).Post(() => d(state));
+            public override void Send(global::System.Threading.SendOrPostCallback d, object state)
+            {
+                if (global::System.Environment.CurrentManagedThreadId == _looper.ThreadId) { d(state); return; }
+                using (var done = new global::System.Threading.ManualResetEventSlim())
+                {
+                    Exception error = null;
+                    new Handler(_looper).Post(() => { try { d(state); } catch (Exception e) { error = e; } finally { done.Set(); } });
+                    done.Wait();
+                    if (error != null) global::System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+                }
+            }
+            public override global::System.Threading.SynchronizationContext CreateCopy() => this;
+        }
+
         internal void Enqueue(Handler owner, Java.Lang.IRunnable work, long delayMillis)
         {
             lock (_queue) _queue.Add((DateTime.UtcNow.AddMilliseconds(Math.Max(0, delayMillis)), _seq++, work, owner));
@@ -174,6 +205,7 @@ namespace Android.OS
         /// <summary>Runs every queued work item due by now (or all of them, when ignoreDelays), in due order; returns how many ran.</summary>
         public int RunPending(bool ignoreDelays = false)
         {
+            if (this == MainLooper) PrepareMainLooper();
             int ran = 0;
             while (true)
             {

@@ -172,6 +172,7 @@ namespace OpenTK.Graphics.ES20
         public static void Enable(All cap) { }
         public static void Disable(All cap) { }
         public static void Viewport(int x, int y, int width, int height) { }
+        public static void Flush() { }
         public static void Scissor(int x, int y, int width, int height) { }
         public static void ClearColor(float red, float green, float blue, float alpha) { }
         public static void ClearStencil(int s) { }

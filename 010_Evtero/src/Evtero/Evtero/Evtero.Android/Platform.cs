@@ -10,7 +10,6 @@ using Evtero.Content;
 using Evtero.Graphics;
 using Evtero.Input;
 using Evtero.Internal.OpenGL;
-using Evtero.Serialize;
 using Evtero.Storage;
 using Evtero.Video;
 
@@ -19,6 +18,7 @@ namespace Evtero.Android
 	public sealed class Platform : IPlatform
 	{
 		private readonly IThreadEnvironment _gameThreadEnvironment;
+		private readonly LoadingThread _loadingThread = new LoadingThread("Evtero loading");
 		private readonly AndroidGraphicsAdapter _adapter;
 
 		private bool _initialized;
@@ -159,6 +159,14 @@ namespace Evtero.Android
 			}
 		}
 
+		public IThreadEnvironment LoadingThreadEnvironment
+		{
+			get
+			{
+				return _loadingThread;
+			}
+		}
+
 		public IInputManager InputManager
 		{
 			get
@@ -210,6 +218,8 @@ namespace Evtero.Android
 
 			if (_audioDevice != null)
 				_audioDevice.Dispose();
+
+			_loadingThread.Dispose();
 		}
 	}
 }

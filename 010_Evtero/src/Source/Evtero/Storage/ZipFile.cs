@@ -4,7 +4,7 @@ using Evtero.Zip;
 
 namespace Evtero.Storage
 {
-    public class ZipFile : IDisposable
+    public partial class ZipFile : IDisposable
     {
         private ZipArchive _zipArchive;
         private readonly string _zipName;

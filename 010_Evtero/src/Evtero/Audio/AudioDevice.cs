@@ -1,0 +1,26 @@
+using System;
+
+namespace Evtero.Audio
+{
+	/// <summary>
+	/// The platform's sound output: a mastering voice every sound passes through, and a fixed number of sound sources.
+	/// </summary>
+	public abstract class AudioDevice : IDisposable
+	{
+		private readonly AudioVoice _masteringVoice = new AudioVoice();
+
+		protected AudioDevice(int soundSources)
+		{
+			SoundSources = soundSources;
+		}
+
+		public int SoundSources { get; private set; }
+
+		public AudioVoice MasteringVoice
+		{
+			get { return _masteringVoice; }
+		}
+
+		public abstract void Dispose();
+	}
+}

@@ -1,0 +1,8 @@
+namespace Evtero.Storage
+{
+	public enum SpecialFolder
+	{
+		Asset,
+		Fonts
+	}
+}

@@ -1,0 +1,26 @@
+using System;
+
+namespace Evtero.Dev
+{
+	/// <summary>
+	/// The engine's log: lines of the default output go to the process's standard output.
+	/// </summary>
+	public static class Log
+	{
+		private static ILogOuput _defaultOutput = new ConsoleOutput();
+
+		public static ILogOuput DefaultOutput
+		{
+			get { return _defaultOutput; }
+			set { _defaultOutput = value ?? new ConsoleOutput(); }
+		}
+
+		private sealed class ConsoleOutput : ILogOuput
+		{
+			public void WriteLine(string format, params object[] args)
+			{
+				Console.Out.WriteLine(args == null || args.Length == 0 ? format : string.Format(format, args));
+			}
+		}
+	}
+}
