@@ -141,6 +141,21 @@ namespace Android.App
 
         public static string DeviceStorage(string area) => Path.Combine(DeviceRoot, area);
 
+        /// <summary>Installs the app's package on the device: an APK at DeviceApplicationInfo.SourceDir holding every file of the folder under assets/.</summary>
+        public static void InstallPackage(string assetsFolder)
+        {
+            var apk = DeviceApplicationInfo.SourceDir;
+            Directory.CreateDirectory(Path.GetDirectoryName(apk));
+            if (File.Exists(apk)) File.Delete(apk);
+            using (var zip = global::System.IO.Compression.ZipFile.Open(apk, global::System.IO.Compression.ZipArchiveMode.Create))
+            {
+                zip.CreateEntry("AndroidManifest.xml");
+                if (Directory.Exists(assetsFolder))
+                    foreach (var file in Directory.GetFiles(assetsFolder, "*", SearchOption.AllDirectories))
+                        global::System.IO.Compression.ZipFileExtensions.CreateEntryFromFile(zip, file, "assets/" + Path.GetRelativePath(assetsFolder, file).Replace('\\', '/'));
+            }
+        }
+
         /// <summary>Forgets open preferences (their files stay), as a restart of the app process does.</summary>
         public static void RestartProcess() => FileSharedPreferences.ForgetAll();
 

@@ -202,17 +202,27 @@ namespace Android.OS
 
         public int PendingCount { get { lock (_queue) return _queue.Count; } }
 
-        /// <summary>Runs every queued work item due by now (or all of them, when ignoreDelays), in due order; returns how many ran.</summary>
+        /// <summary>Runs every queued work item due by now (or, when ignoreDelays, also those queued before the call, however delayed),
+        /// in due order; returns how many ran. Work that reposts itself with a delay (a frame loop) waits for a later call.</summary>
         public int RunPending(bool ignoreDelays = false)
         {
+            var previous = global::System.Threading.SynchronizationContext.Current;
             if (this == MainLooper) PrepareMainLooper();
+            try { return RunQueued(ignoreDelays); }
+            finally { global::System.Threading.SynchronizationContext.SetSynchronizationContext(previous); }
+        }
+
+        private int RunQueued(bool ignoreDelays)
+        {
+            long queuedBefore;
+            lock (_queue) queuedBefore = _seq;
             int ran = 0;
             while (true)
             {
                 (DateTime due, long seq, Java.Lang.IRunnable work, Handler owner) next;
                 lock (_queue)
                 {
-                    var ready = _queue.Where(e => ignoreDelays || e.due <= DateTime.UtcNow).OrderBy(e => e.due).ThenBy(e => e.seq).ToList();
+                    var ready = _queue.Where(e => (ignoreDelays && e.seq < queuedBefore) || e.due <= DateTime.UtcNow).OrderBy(e => e.due).ThenBy(e => e.seq).ToList();
                     if (ready.Count == 0) return ran;
                     next = ready[0];
                     _queue.Remove(next);
