@@ -279,6 +279,8 @@ namespace Android.Content
     public class ContentResolver : Java.Lang.Object
     {
         private readonly List<(Android.Net.Uri uri, Android.Database.ContentObserver observer)> _observers = new List<(Android.Net.Uri, Android.Database.ContentObserver)>();
+        /// <summary>Asks another app's content provider; the stand-in device has no other apps installed, so (as Android does for an unknown provider) the answer is null.</summary>
+        public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) => null;
         public void RegisterContentObserver(Android.Net.Uri uri, bool notifyForDescendents, Android.Database.ContentObserver observer) { lock (_observers) _observers.Add((uri, observer)); }
         public void UnregisterContentObserver(Android.Database.ContentObserver observer) { lock (_observers) _observers.RemoveAll(o => o.observer == observer); }
         /// <summary>What a content provider does on change: every observer of the uri hears of it.</summary>

@@ -504,6 +504,13 @@ namespace Android.Provider
 
 namespace Android.Database
 {
+    public interface ICursor : IDisposable
+    {
+        bool MoveToFirst();
+        int GetColumnIndex(string columnName);
+        string GetString(int columnIndex);
+    }
+
     public class ContentObserver : Java.Lang.Object
     {
         private readonly Handler _handler;

@@ -206,7 +206,9 @@ namespace Java.Lang
 
     public sealed class StringBuilder : Object
     {
-        private readonly System.Text.StringBuilder _builder = new System.Text.StringBuilder();
+        private readonly System.Text.StringBuilder _builder;
+        public StringBuilder() { _builder = new System.Text.StringBuilder(); }
+        public StringBuilder(int capacity) { _builder = new System.Text.StringBuilder(capacity); }
         public StringBuilder Append(string value) { _builder.Append(value); return this; }
         public StringBuilder Append(object value) { _builder.Append(value); return this; }
         public override string ToString() => _builder.ToString();

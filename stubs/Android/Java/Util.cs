@@ -1,4 +1,4 @@
-// Stand-in for Java.Util, Java.IO and Java.Text (Mono.Android): collections, dates and files over .NET's own.
+// Stand-in for Java.Util, Java.IO, Java.Text and Java.Net (Mono.Android): collections, dates, files and URL encoding over .NET's own.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -157,5 +157,25 @@ namespace Java.IO
     public class IOException : Java.Lang.Exception
     {
         public IOException(string message) : base(message) { }
+    }
+}
+
+namespace Java.Net
+{
+    /// <summary>java.net.URLEncoder: application/x-www-form-urlencoded (letters, digits and ".-*_" kept, space as '+', the rest %XX of the charset's bytes).</summary>
+    public static class URLEncoder
+    {
+        public static string Encode(string s, string enc)
+        {
+            var result = new System.Text.StringBuilder();
+            foreach (byte b in System.Text.Encoding.GetEncoding(enc).GetBytes(s))
+            {
+                char c = (char)b;
+                if ((c >= 'a' && c <= 'z') || (c >= 'A' && c <= 'Z') || (c >= '0' && c <= '9') || c == '.' || c == '-' || c == '*' || c == '_') result.Append(c);
+                else if (c == ' ') result.Append('+');
+                else result.Append('%').Append(b.ToString("X2"));
+            }
+            return result.ToString();
+        }
     }
 }

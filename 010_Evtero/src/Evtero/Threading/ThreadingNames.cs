@@ -1,3 +1,4 @@
 // IThreadEnvironment lives in Evtero.Threading (newer engine layout) and is used under Evtero as well
 // (older layout, e.g. Evtero.ThreadEnvironment): both namespaces name the same interface.
 global using IThreadEnvironment = Evtero.Threading.IThreadEnvironment;
+global using static Evtero.Threading.ThreadEnvironmentExtensions;

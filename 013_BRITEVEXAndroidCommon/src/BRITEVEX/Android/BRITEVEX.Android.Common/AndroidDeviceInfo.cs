@@ -149,7 +149,7 @@ namespace BRITEVEX.Android.Common
 				{
 					return DeviceType.Tablet;
 				}
-				return DeviceType.Phone;
+				return DeviceType.Mobile;
 			}
 		}
 
@@ -157,7 +157,7 @@ namespace BRITEVEX.Android.Common
 		{
 			get
 			{
-				return DeviceType.Phone;
+				return DeviceType.Mobile;
 			}
 		}
 
