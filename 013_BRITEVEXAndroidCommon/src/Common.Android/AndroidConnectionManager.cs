@@ -22,7 +22,7 @@ namespace BRITEVEX.Android.Common
         private readonly ConnectivityChangeBroadcastReceiver _receiver;
 
         private NetworkConnection _currentConnectionType;
-        private NetworkConnection _lastSucceededConnectionType = NetworkConnection.Disconnected;
+        private NetworkConnection _lastSucceededConnectionType = NetworkConnection.None;
         private Tuple<string, int> _proxySettings;
 
         public AndroidConnectionManager(Context context, IThreadEnvironment mainThreadEnvironment)
@@ -73,7 +73,7 @@ namespace BRITEVEX.Android.Common
         {
             if (connType == _currentConnectionType) return;
 
-            if (connType == NetworkConnection.WiFi || connType == NetworkConnection.Mobile)
+            if (connType == NetworkConnection.NonMetered || connType == NetworkConnection.Metered)
                 _lastSucceededConnectionType = connType;
 
             Log.Trace(string.Format("Network connection changed: old = {0}, new = {1}.", _currentConnectionType, connType));
@@ -90,10 +90,10 @@ namespace BRITEVEX.Android.Common
         private NetworkConnection GetNetworkConnection()
         {
             NetworkInfo networkInfo = _connectivityManager.ActiveNetworkInfo;
-            if (networkInfo == null || !networkInfo.IsConnectedOrConnecting) return NetworkConnection.Disconnected;
+            if (networkInfo == null || !networkInfo.IsConnectedOrConnecting) return NetworkConnection.None;
             ConnectivityType type = networkInfo.Type;
-            if (type == ConnectivityType.Wifi) return NetworkConnection.WiFi;
-            return NetworkConnection.Mobile;
+            if (type == ConnectivityType.Wifi) return NetworkConnection.NonMetered;
+            return NetworkConnection.Metered;
         }
 
         private void OnConnectivityChanged()
