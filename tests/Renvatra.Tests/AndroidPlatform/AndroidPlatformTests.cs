@@ -9,9 +9,12 @@ using Android.OS;
 using Android.Views;
 using Evtero;
 using Evtero.Android;
+using Evtero.Events;
 using Evtero.Input;
 using Evtero.Threading;
 using Xunit;
+using AndroidKeyEvent = Android.Views.KeyEvent;
+using KeyEvent = Evtero.Events.KeyEvent;
 
 namespace Renvatra.Tests.AndroidPlatform
 {
@@ -32,6 +35,14 @@ namespace Renvatra.Tests.AndroidPlatform
                 Platform.TouchPanel.Up += (begin, up) => Touches.Add(up);
                 return Game;
             }
+        }
+
+        private sealed class TypedKeys : IEventListener
+        {
+            public readonly List<KeyEvent> Keys = new List<KeyEvent>();
+            public bool BlockEvents { get; set; }
+            public void SendEvent(Event e) => Keys.Add((KeyEvent)e);
+            public void DispatchEvent(Event e) => SendEvent(e);
         }
 
         private readonly Instrumentation _instrumentation = new Instrumentation();
@@ -138,6 +149,22 @@ namespace Renvatra.Tests.AndroidPlatform
             _activity.OnTouchEvent(new MotionEvent(MotionEventActions.Up, (0, 12f, 10f)));
             Assert.Equal(3, _activity.Touches.Count);
             Assert.True(_activity.Touches[2].IsPrimary);
+        }
+
+        [Fact]
+        public void Typed_keys_reach_the_text_listener_only_while_the_soft_keyboard_is_up()
+        {
+            var edit = new TypedKeys();
+            _activity.Platform.InputManager.ShowSoftInput(edit);
+            _activity.DispatchKeyEvent(new AndroidKeyEvent(KeyEventActions.Up, Keycode.Del));
+            _activity.DispatchKeyEvent(new AndroidKeyEvent(KeyEventActions.Multiple, 0) { Characters = "ok" });
+            _activity.Platform.InputManager.HideSoftInput();
+            _activity.DispatchKeyEvent(new AndroidKeyEvent(KeyEventActions.Up, Keycode.Enter));
+
+            Assert.Equal(5, edit.Keys.Count);
+            Assert.Equal(global::Evtero.Input.Keys.BackSpace, edit.Keys[0].KeyCode);
+            Assert.Equal("ok", new string(new[] { edit.Keys[2].KeySymbol, edit.Keys[4].KeySymbol }));
+            Assert.Equal(global::Evtero.Input.KeyState.Up, edit.Keys[4].State);
         }
 
         [Fact]
