@@ -141,6 +141,21 @@ namespace Android.App
 
         public static string DeviceStorage(string area) => Path.Combine(DeviceRoot, area);
 
+        /// <summary>Installs the app's package on the device: an APK at DeviceApplicationInfo.SourceDir holding every file of the folder under assets/.</summary>
+        public static void InstallPackage(string assetsFolder)
+        {
+            var apk = DeviceApplicationInfo.SourceDir;
+            Directory.CreateDirectory(Path.GetDirectoryName(apk));
+            if (File.Exists(apk)) File.Delete(apk);
+            using (var zip = global::System.IO.Compression.ZipFile.Open(apk, global::System.IO.Compression.ZipArchiveMode.Create))
+            {
+                zip.CreateEntry("AndroidManifest.xml");
+                if (Directory.Exists(assetsFolder))
+                    foreach (var file in Directory.GetFiles(assetsFolder, "*", SearchOption.AllDirectories))
+                        global::System.IO.Compression.ZipFileExtensions.CreateEntryFromFile(zip, file, "assets/" + Path.GetRelativePath(assetsFolder, file).Replace('\\', '/'));
+            }
+        }
+
         /// <summary>Forgets open preferences (their files stay), as a restart of the app process does.</summary>
         public static void RestartProcess() => FileSharedPreferences.ForgetAll();
 
@@ -200,9 +215,10 @@ namespace Android.App
     /// <summary>Drives an app's lifecycle, as Android's Instrumentation does; the start program and tests call these.</summary>
     public class Instrumentation : Java.Lang.Object
     {
-        public void CallApplicationOnCreate(Application app) => app.OnCreate();
+        public void CallApplicationOnCreate(Application app) { Looper.PrepareMainLooper(); app.OnCreate(); }
         public Activity NewActivity(Type type, Application app, Intent intent)
         {
+            Looper.PrepareMainLooper();
             var activity = (Activity)Activator.CreateInstance(type);
             activity.Attach(app, intent);
             return activity;
@@ -236,6 +252,8 @@ namespace Android.App
         public ComponentName ComponentName => new ComponentName(PackageName, GetType().FullName);
         public Android.Content.PM.ScreenOrientation RequestedOrientation { get; set; }
         public bool IsFinishing => _finished;
+        /// <summary>The audio stream the hardware volume keys change while this activity is shown.</summary>
+        public Android.Media.Stream VolumeControlStream { get; set; }
         public void Finish() => _finished = true;
         public void TakeKeyEvents(bool get) { }
         public void SetContentView(Android.Views.View view) => Window.SetContentView(view);
