@@ -19,7 +19,6 @@ using BRITEVEX.Shared.Paging;
 using BRITEVEX.Shared.Payments.Model;
 using BRITEVEX.Shared.Server.Model;
 using BRITEVEX.Shared.Settings;
-using Device = SF.PClStorage.Device;
 
 namespace BRITEVEX.Shared.API
 {

@@ -46,7 +46,6 @@ using BRITEVEX.Shared.API.Infra.Communicators.ClientCommunicatorManager.Business
 using BRITEVEX.Shared.API.Model.Gifts;
 using BRITEVEX.Shared.GameVM.Services.Impl;
 using BRITEVEX.Shared.Payment.Promotions.Model;
-using AutoSubscription = SF.Client.EventStreaming.External.Services.AutoSubscription;
 using ExitGameOfferPlace = BRITEVEX.Shared.API.Model.PersonalOffers.ExitGameOfferPlace;
 using PaymentDataException = BRITEVEX.Shared.API.Model.Payment.PaymentDataException;
 using PaymentServiceException = BRITEVEX.Shared.API.Model.Payment.PaymentServiceException;
