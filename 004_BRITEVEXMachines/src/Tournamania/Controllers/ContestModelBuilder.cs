@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DynamicConfig;
 using SYDENOR.Common.SocialNetwork;
-using BRITEVEX.Shared.API.Model.Contest;
+using BRITEVEX.Tournamania.API.Contest.Dto;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Tournamania.Model;
 namespace BRITEVEX.Machines.Tournamania.Controllers

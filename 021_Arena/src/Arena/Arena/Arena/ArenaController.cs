@@ -27,7 +27,7 @@ using BRITEVEX.Shared;
 using BRITEVEX.Shared.Analytics;
 using BRITEVEX.Shared.Analytics.EventStreaming;
 using BRITEVEX.Shared.Analytics.EventStreaming.Events;
-using BRITEVEX.Shared.API.Model.Contest;
+using BRITEVEX.Tournamania.API.Contest.Dto;
 using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.API.Model.PersonalOffers;
 using BRITEVEX.Shared.Assets;

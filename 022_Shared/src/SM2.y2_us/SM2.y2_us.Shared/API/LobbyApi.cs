@@ -60,7 +60,7 @@ using X360CommandTypes = BRITEVEX.Shared.API.Model.PersonalOffers.X360CommandTyp
 using GlassEggCloseRequest = BRITEVEX.Shared.API.Model.Gifts.GlassEggCloseRequest;
 using GlassEggCloseResponse = BRITEVEX.Shared.API.Model.Gifts.GlassEggCloseResponse;
 using InAppPurchases.Contracts.Dtos;
-using Contest = BRITEVEX.Shared.API.Model.Contest;
+using Contest = BRITEVEX.Tournamania.API.Contest.Dto;
 using GlassEggDataManager = BRITEVEX.Shared.API.Model.Gifts.GlassEggDataManager;
 using GlassEggDataRequest = BRITEVEX.Shared.API.Model.Gifts.GlassEggDataRequest;
 using GlassEggDataResponse = BRITEVEX.Shared.API.Model.Gifts.GlassEggDataResponse;

@@ -10,7 +10,7 @@ using BRITEVEX.Shared.API.Infra;
 using BRITEVEX.Shared.API.Model;
 using BRITEVEX.Shared.API.Model.BurstSale;
 using BRITEVEX.Shared.API.Model.Clan;
-using BRITEVEX.Shared.API.Model.Contest;
+using BRITEVEX.Tournamania.API.Contest.Dto;
 using BRITEVEX.Shared.API.Model.Conversion;
 using BRITEVEX.Shared.API.Model.Decoy;
 using BRITEVEX.Shared.API.Model.Dto;

@@ -5,7 +5,7 @@ using Evtero.Ext;
 using Evtero.Scene;
 using Evtero.SceneV2.Widgets;
 using SYDENOR.Common.UI;
-using BRITEVEX.Shared.API.Model.Contest;
+using BRITEVEX.Tournamania.API.Contest.Dto;
 using BRITEVEX.Shared.Common.Views;
 using BRITEVEX.Shared.Resources;
 using System;

@@ -1,5 +1,5 @@
 using System;
-using BRITEVEX.Shared.API.Model.Contest;
+using BRITEVEX.Tournamania.API.Contest.Dto;
 using BRITEVEX.Shared.Tournamania.Model;
 
 namespace BRITEVEX.Shared.Tournamania

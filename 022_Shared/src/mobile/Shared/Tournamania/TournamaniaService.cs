@@ -10,7 +10,7 @@ using SYDENOR.Common;
 using SYDENOR.Common.Utils;
 using SYDENOR.Common.Utils.Polling;
 using BRITEVEX.Shared.API;
-using BRITEVEX.Shared.API.Model.Contest;
+using BRITEVEX.Tournamania.API.Contest.Dto;
 using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Logging;

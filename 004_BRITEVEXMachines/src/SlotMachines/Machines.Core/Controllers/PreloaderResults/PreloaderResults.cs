@@ -4,7 +4,7 @@ using ReelsEngine.BaseGame.Config;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Resources;
 using BRITEVEX.Machines.Slots.Components.Infra;
-using BRITEVEX.Shared.API.Model.Contest;
+using BRITEVEX.Tournamania.API.Contest.Dto;
 
 namespace BRITEVEX.Machines.Controllers.PreloaderResults
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Evtero.Ext;
-using BRITEVEX.Shared.API.Model.Contest;
+using BRITEVEX.Tournamania.API.Contest.Dto;
 using BRITEVEX.Shared.Common.Model;
 
 namespace BRITEVEX.Arena.Arena.Tournamania

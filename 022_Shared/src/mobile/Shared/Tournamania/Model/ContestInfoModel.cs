@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Evtero;
 using SYDENOR.Common.Utils;
-using BRITEVEX.Shared.API.Model.Contest;
+using BRITEVEX.Tournamania.API.Contest.Dto;
 using BRITEVEX.Shared.Common.Model;
 
 namespace BRITEVEX.Shared.Tournamania.Model

@@ -2,7 +2,7 @@ using Evtero;
 using Evtero.Graphics;
 using SYDENOR.Common.SocialNetwork;
 using SYDENOR.Common.Utils;
-using BRITEVEX.Shared.API.Model.Contest;
+using BRITEVEX.Tournamania.API.Contest.Dto;
 
 namespace BRITEVEX.Shared.Tournamania.Model
 {

@@ -17,7 +17,7 @@ using BRITEVEX.Machines.Slots.Components.Infra;
 using BRITEVEX.Machines.Slots.Config;
 using BRITEVEX.Machines.Slots.Errors;
 using BRITEVEX.Shared.API;
-using BRITEVEX.Shared.API.Model.Contest;
+using BRITEVEX.Tournamania.API.Contest.Dto;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Logging;
 using BRITEVEX.Machines.Controllers.PreloaderResults;

@@ -1,0 +1,18 @@
+using System;
+using System.Threading.Tasks;
+using BRITEVEX.Tournamania.API.Contest.Dto;
+
+namespace BRITEVEX.Shared.API
+{
+    // The lobby server's Tournamania contest calls as the tournament popup and bottom panel use them.
+    public interface IContestApi
+    {
+        bool IsMaintenance { get; }
+
+        event Action<bool> ServerMaintenanceChanged;
+
+        Task<Tuple<ContestResult[], DateTime>> GetContestsList();
+
+        Task<ContestWinningsResponse> GetWinningsHistory();
+    }
+}
