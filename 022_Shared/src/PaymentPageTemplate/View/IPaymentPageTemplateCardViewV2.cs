@@ -1,0 +1,38 @@
+namespace PaymentPageTemplate.View
+{
+    using System;
+    using Evtero.Scene.V3;
+    using BRITEVEX.DynamicAssets.API;
+    using BRITEVEX.Presenters.Presenter;
+
+    // The offer card (second version) as its presenters drive it: price, discount, coupon badges,
+    // benefits, timer and purchase limit, sale badge; the card's art is customizable by dynamic assets.
+    public interface IPaymentPageTemplateCardViewV2 : IPresenterView, ICustomizableViewItem
+    {
+        event Action BuyButtonClicked;
+        event Action Expired;
+
+        ControlNode Coupon { get; }
+
+        void SetPrice(string text);
+        void SetDiscountPercentage(double percentage);
+        void ShowSlotoBucksIndication();
+        void ShowLuckySpinIndication();
+        void ShowSingleCouponBadge();
+        void ShowSingleCouponBadgeAnimated();
+        void ShowMultipleCouponsBadge();
+        void ShowMultipleCouponsBadgeAnimated();
+        void ShowCouponParticlesAnimation();
+        void WithOneBenefit();
+        void WithTwoBenefits();
+        void WithThreeBenefits();
+        void WithFourBenefits();
+        void SetBenefit(int index, ContainerNode icon);
+        void SetTimerText(TimeSpan timeToFinish);
+        void SetRemainingPurchaseCount(int count);
+        void SetShowTimerAndPurchaseLimitState();
+        void FireTimerEnded();
+        void ShowSaleBadge();
+        void HideSaleBadge();
+    }
+}
