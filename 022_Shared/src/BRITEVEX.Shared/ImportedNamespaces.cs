@@ -1,0 +1,25 @@
+// Namespaces that first-commit files import from other versions although nothing they use comes from them
+// (no source of the first commit declares them): declared so those imports stay valid.
+namespace BRITEVEX.Contracts.Slots.Dto
+{
+}
+
+namespace BRITEVEX.Shared.Extensions
+{
+}
+
+namespace BRITEVEX.Shared.Settings.Player
+{
+}
+
+namespace BRITEVEX.Shared.Utility
+{
+}
+
+namespace PaymentPageTemplate.API.Model.Catalog
+{
+}
+
+namespace SM.Gems.Models
+{
+}
