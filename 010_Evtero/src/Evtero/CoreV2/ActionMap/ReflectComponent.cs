@@ -25,9 +25,16 @@ namespace Evtero
 			return map;
 		}
 
+		/// <summary>
+		/// The method map of type T, filled by the RegisterMethods of a prototype made with T's parameterless constructor.
+		/// </summary>
 		public static MethodMap CreateMethodMap<T>() where T : ReflectComponent
 		{
-			return new MethodMap();
+			var map = new MethodMap();
+			var type = typeof(T);
+			if (!type.IsAbstract && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+				((ReflectComponent)Activator.CreateInstance(type, true)).RegisterMethods(map);
+			return map;
 		}
 
 		public PropertyMap PropertyMap
@@ -58,6 +65,13 @@ namespace Evtero
 		protected virtual MethodMap GetMethodMap()
 		{
 			return EmptyMethodMap;
+		}
+
+		/// <summary>
+		/// Registers the type's methods (after its base type's, by calling base) in the method map of its type.
+		/// </summary>
+		protected virtual void RegisterMethods(MethodMap map)
+		{
 		}
 	}
 }
