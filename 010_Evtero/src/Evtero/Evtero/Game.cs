@@ -22,6 +22,7 @@ namespace Evtero
 		private SpriteBatchManager _batchManager;
 		private bool _running;
 		private readonly PulserPass _pulserPass = new PulserPass();
+		private readonly RenderTargetPass _renderTargetPass = new RenderTargetPass(4);
 
 		/// <summary>
 		/// Number of frames updated so far.
@@ -83,6 +84,14 @@ namespace Evtero
 		public PulserPass PulserPass
 		{
 			get { return _pulserPass; }
+		}
+
+		/// <summary>
+		/// Render targets updated in this frame render their content before the frame's drawing.
+		/// </summary>
+		public RenderTargetPass RenderTargetPass
+		{
+			get { return _renderTargetPass; }
 		}
 
 		public IReadOnlyGameComponentCollection<GameComponent> Components
@@ -228,6 +237,7 @@ namespace Evtero
 			if (IsDisposed || IsPaused || _batchManager == null)
 				return;
 
+			_renderTargetPass.Do(_currentTime);
 			_batchManager.Begin();
 			OnRenderFrame(_currentTime, _batchManager);
 			_batchManager.End();

@@ -1,0 +1,45 @@
+using System;
+using System.Threading.Tasks;
+using Evtero.Threading;
+
+namespace Evtero
+{
+	/// <summary>
+	/// Runs code on a thread environment's thread (a game's: its game thread): Marshal runs it there and waits
+	/// (at once when already there), MarshalAsync posts it and returns a task that ends when it has run.
+	/// Without an environment (no platform threads) the code runs at once.
+	/// </summary>
+	public static class ContextMarshaller
+	{
+		public static void Marshal(IThreadEnvironment environment, Action action)
+		{
+			if (environment == null)
+				action();
+			else
+				environment.Marshal(action);
+		}
+
+		public static void Marshal(Game game, Action action)
+		{
+			Marshal(GameThread(game), action);
+		}
+
+		public static Task MarshalAsync(IThreadEnvironment environment, Action action)
+		{
+			if (environment != null)
+				return environment.MarshalAsync(action);
+			action();
+			return Task.CompletedTask;
+		}
+
+		public static Task MarshalAsync(Game game, Action action)
+		{
+			return MarshalAsync(GameThread(game), action);
+		}
+
+		private static IThreadEnvironment GameThread(Game game)
+		{
+			return game.Platform == null ? null : game.Platform.GameThreadEnvironment;
+		}
+	}
+}
