@@ -66,6 +66,8 @@ namespace Renvatra.Tests.EvteroScene
             fade.ValueChange += values.Add;
             var activator = new ActionActivator(root.FramePulse, fade);
             activator.Start();
+            platform.FrameWindow.Frame();
+            Assert.False(fade.IsDone);
             for (int i = 0; i < 50 && !fade.IsDone; i++)
             {
                 platform.FrameWindow.Frame();
@@ -77,7 +79,6 @@ namespace Renvatra.Tests.EvteroScene
             Assert.False(activator.Started);
             Assert.Equal(0f, values[0]);
             Assert.Equal(1f, values[values.Count - 1]);
-            Assert.True(values.Count > 2);
         }
 
         [Fact]
