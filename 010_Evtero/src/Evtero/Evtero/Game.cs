@@ -23,6 +23,7 @@ namespace Evtero
 		private bool _running;
 		private readonly PulserPass _pulserPass = new PulserPass();
 		private readonly DisposeCollector _disposeCollector = new DisposeCollector();
+		private readonly RenderTargetPass _renderTargetPass = new RenderTargetPass(4);
 
 		/// <summary>
 		/// Number of frames updated so far.
@@ -105,6 +106,11 @@ namespace Evtero
 		public AudioSupport AudioSupport
 		{
 			get { return AudioSupport.Of(_platform); }
+		/// Render targets updated in this frame render their content before the frame's drawing.
+		/// </summary>
+		public RenderTargetPass RenderTargetPass
+		{
+			get { return _renderTargetPass; }
 		}
 
 		public IReadOnlyGameComponentCollection<GameComponent> Components
@@ -250,6 +256,7 @@ namespace Evtero
 			if (IsDisposed || IsPaused || _batchManager == null)
 				return;
 
+			_renderTargetPass.Do(_currentTime);
 			_batchManager.Begin();
 			OnRenderFrame(_currentTime, _batchManager);
 			_batchManager.End();
