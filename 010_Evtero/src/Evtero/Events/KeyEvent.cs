@@ -18,20 +18,6 @@ namespace Evtero.Events
 
 		public Keys KeyCode { get; private set; }
 
-	/// <summary>A key of the (soft) keyboard went down or up: its code and the character it types (0 for none).</summary>
-	public class KeyEvent : Event
-	{
-		public KeyEvent(Keys keyCode, KeyState state, char keySymbol)
-		{
-			KeyCode = keyCode;
-			State = state;
-			KeySymbol = keySymbol;
-		}
-
-		public Keys KeyCode { get; private set; }
-
-		public KeyState State { get; private set; }
-
 		public char KeySymbol { get; private set; }
 	}
 }

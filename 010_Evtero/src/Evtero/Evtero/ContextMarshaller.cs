@@ -5,30 +5,19 @@ using Evtero.Threading;
 namespace Evtero
 {
 	/// <summary>
-	/// Runs work on a thread environment (the game thread, the main thread...): Marshal waits for it, MarshalAsync posts it
-	/// (see ThreadEnvironmentExtensions). While Disabled (the platform is gone) the work is dropped.
+	/// Runs code on a thread environment's thread (a game's: its game thread): Marshal runs it there and waits
+	/// (at once when already there), MarshalAsync posts it and returns a task that ends when it has run.
+	/// Without an environment (no platform threads) the code runs at once. While Disabled (the platform is
+	/// gone) the code is dropped.
 	/// </summary>
 	public static class ContextMarshaller
 	{
 		public static bool Disabled { get; set; }
 
-		public static void Marshal(Game game, Action action)
-		{
-			if (!Disabled)
-				game.GameThreadEnvironment.Marshal(action);
-		}
-
-		public static Task MarshalAsync(Game game, Action action)
-		{
-			return MarshalAsync(game.GameThreadEnvironment, action);
-	/// Runs code on a thread environment's thread (a game's: its game thread): Marshal runs it there and waits
-	/// (at once when already there), MarshalAsync posts it and returns a task that ends when it has run.
-	/// Without an environment (no platform threads) the code runs at once.
-	/// </summary>
-	public static class ContextMarshaller
-	{
 		public static void Marshal(IThreadEnvironment environment, Action action)
 		{
+			if (Disabled)
+				return;
 			if (environment == null)
 				action();
 			else
@@ -42,7 +31,8 @@ namespace Evtero
 
 		public static Task MarshalAsync(IThreadEnvironment environment, Action action)
 		{
-			return Disabled ? Task.CompletedTask : environment.MarshalAsync(action);
+			if (Disabled)
+				return Task.CompletedTask;
 			if (environment != null)
 				return environment.MarshalAsync(action);
 			action();

@@ -106,6 +106,9 @@ namespace Evtero
 		public AudioSupport AudioSupport
 		{
 			get { return AudioSupport.Of(_platform); }
+		}
+
+		/// <summary>
 		/// Render targets updated in this frame render their content before the frame's drawing.
 		/// </summary>
 		public RenderTargetPass RenderTargetPass
