@@ -1,4 +1,5 @@
 using BRITEVEX.Machines.Resources;
+using BRITEVEX.Machines.UI;
 
 namespace BRITEVEX.Machines {
 	public class SlotModel {

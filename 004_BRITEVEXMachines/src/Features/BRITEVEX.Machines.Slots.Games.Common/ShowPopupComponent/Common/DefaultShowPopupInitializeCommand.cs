@@ -2,6 +2,7 @@ using System;
 using ContentSystem.Scenes;
 using SYDENOR.Common.UI;
 using BRITEVEX.Machines.Resources;
+using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.Contracts;
 using BRITEVEX.Machines.Settings;
 using BRITEVEX.Sharing.API.Command;

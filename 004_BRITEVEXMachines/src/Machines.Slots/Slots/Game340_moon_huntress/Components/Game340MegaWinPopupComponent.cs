@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using SYDENOR.Common.Controllers;
 using BRITEVEX.Machines.Controllers.Popups.MegaWin;
 using BRITEVEX.Machines.Resources;
+using BRITEVEX.Machines.UI;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.Controllers;

@@ -1,5 +1,6 @@
 using ContentSystem.Scenes;
 using BRITEVEX.Machines.Resources;
+using BRITEVEX.Machines.UI;
 
 namespace BRITEVEX.Machines.Slots.Components.Promotions.Progressive
 {

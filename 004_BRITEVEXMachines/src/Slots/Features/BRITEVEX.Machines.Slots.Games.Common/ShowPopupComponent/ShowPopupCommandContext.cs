@@ -2,6 +2,7 @@ using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.View;
 using BRITEVEX.Machines.Resources;
+using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.Contracts;
 using BRITEVEX.Machines.Settings;
 using System;

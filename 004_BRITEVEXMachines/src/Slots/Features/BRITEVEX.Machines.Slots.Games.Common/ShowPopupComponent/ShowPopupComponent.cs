@@ -7,6 +7,7 @@ using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.ViewContext;
 using SYDENOR.Common.View;
 using BRITEVEX.Machines.Resources;
+using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.Contracts;
 using BRITEVEX.Machines.Settings;

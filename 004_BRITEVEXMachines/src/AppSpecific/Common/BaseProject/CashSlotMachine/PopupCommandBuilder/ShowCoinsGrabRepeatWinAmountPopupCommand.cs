@@ -1,5 +1,6 @@
 using ContentSystem.Scenes;
 using BRITEVEX.Machines.Resources;
+using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.PopupCommandBuilder.UI;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
 using SM.TextValueFormatter.Contracts;

@@ -1,6 +1,7 @@
 using ContentSystem.Scenes;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Resources;
+using BRITEVEX.Machines.UI;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.FreeSpinsPopups
 {

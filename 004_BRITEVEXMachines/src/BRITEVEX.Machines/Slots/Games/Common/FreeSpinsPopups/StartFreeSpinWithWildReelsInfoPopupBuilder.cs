@@ -10,6 +10,7 @@ using ReelsEngine.BaseGame.Slot.Reels;
 using BRITEVEX.GameNRE.Model;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Resources;
+using BRITEVEX.Machines.UI;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.FreeSpinsPopups
 {

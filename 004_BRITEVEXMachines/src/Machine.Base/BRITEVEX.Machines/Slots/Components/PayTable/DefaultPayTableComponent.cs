@@ -6,6 +6,7 @@ using SYDENOR.Common.View;
 using BRITEVEX.RemoteResourcesExtensions.Assets;
 using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.Machines.Resources;
+using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.Slots.Components.PayTable.PayTableAssistant;
 using BRITEVEX.Machines.UI.Popups;
 using Evtero;

@@ -1,5 +1,6 @@
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Resources;
+using BRITEVEX.Machines.UI;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.FreeSpinsPopups
 {

@@ -4,8 +4,7 @@ using ContentSystem.Resources;
 using Evtero;
 using Evtero.Content;
 using SYDENOR.Common;
-using Evtero.Media;
-using Evtero.Polyline;
+using Evtero.Graphics;
 
 namespace BRITEVEX.Machines.Resources
 {
@@ -43,7 +42,7 @@ namespace BRITEVEX.Machines.Resources
                 Stream stream = this.OpenStream(str, null);
                 if (stream == null)
                     return null;
-                var polylineSheet = _game.MediaProviders.GetProvider<IResourceProvider>().GetPolylineSheet(stream);
+                var polylineSheet = PolylineSheetReader.Read(stream);
                 stream.Dispose();
                 return polylineSheet;
             }

@@ -7,9 +7,9 @@ using Evtero.Content;
 using Evtero.Scene.V3;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.View;
-using BRITEVEX.Machines.UI;
+using BRITEVEX.Machines.Resources;
 
-namespace BRITEVEX.Machines.Resources
+namespace BRITEVEX.Machines.UI
 {
     public class MachinesUIFactory : RenvatraUIFactoryBase
     {

@@ -5,6 +5,7 @@ using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.Common;
 using System;
 using System.Collections.Generic;
 using BRITEVEX.Machines.Resources;
+using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.Settings;
 using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.Contracts;
 using BRITEVEX.Sharing.API.Command;

@@ -1,4 +1,5 @@
 using BRITEVEX.Machines.Resources;
+using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
 using BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.ReelsJackpot;
 using SM.TextValueFormatter.Contracts;

@@ -1,6 +1,7 @@
 using System;
 using SYDENOR.Common.UI;
 using BRITEVEX.Machines.Resources;
+using BRITEVEX.Machines.UI;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.ResourceManagement {
 	public class UiControlRefManager<T> : IDisposable where T : UIControlV3 {

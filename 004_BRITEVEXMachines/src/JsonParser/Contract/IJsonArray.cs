@@ -1,0 +1,6 @@
+namespace JsonParser.Contract
+{
+    public interface IJsonArray : IJsonToken
+    {
+    }
+}

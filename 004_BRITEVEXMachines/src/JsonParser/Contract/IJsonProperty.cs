@@ -1,0 +1,9 @@
+namespace JsonParser.Contract
+{
+    public interface IJsonProperty
+    {
+        string Name { get; }
+
+        IJsonToken Value { get; }
+    }
+}
