@@ -117,6 +117,8 @@ namespace Renvatra.Tests.Machines
             Assert.Equal(new[] { 4, 5 }, parsed["ids"].Select(x => x.ToObject<int>()));
             Assert.Null(JsonConvert.ConvertObject<IJsonArray>(parsed));
             Assert.Null(parsed["off"]);
+            var mixed = JsonConvert.ConvertObject(new System.Collections.Generic.Dictionary<string, object> { { "icon", field[3] }, { "level", 2 } });
+            Assert.Equal("bunny", mixed["icon"]["State"].ToString());
         }
     }
 }

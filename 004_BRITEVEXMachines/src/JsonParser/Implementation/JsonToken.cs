@@ -8,7 +8,9 @@ using Newtonsoft.Json.Linq;
 
 namespace JsonParser.Implementation
 {
-    /// <summary>A JSON value over Newtonsoft's token; plain values print as themselves (invariant culture), the rest as compact JSON.</summary>
+    /// <summary>A JSON value over Newtonsoft's token; plain values print as themselves (invariant culture), the rest as compact JSON.
+    /// Serializes as the JSON it holds, so dictionaries mixing parsed tokens and plain values convert whole.</summary>
+    [JsonConverter(typeof(Converter))]
     public class JsonToken : IJsonToken
     {
         protected readonly JToken Token;
@@ -67,6 +69,15 @@ namespace JsonParser.Implementation
             if (Token is JValue value)
                 return value.Value == null ? string.Empty : value.ToString(CultureInfo.InvariantCulture);
             return Token.ToString(Formatting.None);
+        }
+
+        private class Converter : JsonConverter
+        {
+            public override bool CanConvert(System.Type objectType) => typeof(JsonToken).IsAssignableFrom(objectType);
+
+            public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer) => ((JsonToken)value).Token.WriteTo(writer);
+
+            public override object ReadJson(JsonReader reader, System.Type objectType, object existingValue, JsonSerializer serializer) => Wrap(JToken.Load(reader));
         }
     }
 }
