@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using BRITEVEX.Shared.API.Model.GameNRE;
+using BRITEVEX.GameNRE.Model;
 using ReelsEngine.BaseGame.ReelNetAPI;
 
 namespace BRITEVEX.Machines.Networking.Model

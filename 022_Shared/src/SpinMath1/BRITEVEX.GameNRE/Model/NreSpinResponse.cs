@@ -4,6 +4,7 @@ namespace BRITEVEX.GameNRE.Model
     {
         public NreSpinResult spinResult;
         public NreUserStatus userStatus;
+        public NreUserLevel userLevel;
         public NreFeaturesInfo features;
         public string winType;
         public NreShareToken[] sharedTokens;

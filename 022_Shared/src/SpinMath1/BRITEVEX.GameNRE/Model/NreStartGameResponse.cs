@@ -10,6 +10,7 @@ namespace BRITEVEX.GameNRE.Model
         public NreSpinResult lastSpinResult;
         public NrePayTable[] payTable;
         public NreUserStatus userStatus;
+        public NreUserLevel userLevel;
         public bool bonusGameCompleted;
         public NreScatterBucksFeatureData scatterBucksFeatureData;
         public NreStartGameClientConfig clientConfig;

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using BRITEVEX.Shared.API.Model.GameNRE.Converters;
 using BRITEVEX.Shared.Server.Model;
-using BRITEVEX.Shared.UI.Main;
 using System.Collections.Generic;
 
 namespace BRITEVEX.Shared.API.Model.Game
