@@ -16,6 +16,7 @@ using BRITEVEX.Shared.Logging;
 using BRITEVEX.Shared.Settings;
 using BRITEVEX.Shared.Navigation;
 using BRITEVEX.Shared.Navigation.Controller;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Friends;
 
 using Evtero;
@@ -38,6 +39,7 @@ using BRITEVEX.Shared.Common;
 
 namespace BRITEVEX.Arena.Arena
 {
+	using Game = Evtero.Game;
 	public class InAppMessageController : ControllerWithResultBase<InAppResult>
 	{
 		private readonly Game _game;

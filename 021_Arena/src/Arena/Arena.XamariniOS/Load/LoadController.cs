@@ -5,7 +5,6 @@ using System.Reactive.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
-using AdxService;
 using Facebook.Common;
 using Evtero;
 using SF.Commercial.FacebookLogic;
@@ -73,6 +72,7 @@ using BRITEVEX.Shared.Loyalty;
 
 namespace BRITEVEX.Arena.Load
 {
+    using Game = Evtero.Game;
     public class LoadController : ControllerWithResultBase<LoadResult>
     {
         protected static Logger Log = LogManager.Default.GetLogger("LoadController");

@@ -48,6 +48,7 @@ using BRITEVEX.Shared.Machines.Cleaner;
 using BRITEVEX.Shared.Machines.Logic;
 using BRITEVEX.Shared.Machines.Views;
 using BRITEVEX.Shared.Navigation.Controller;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Navigation.Events;
 using BRITEVEX.Shared.Notifications;
 using BRITEVEX.Shared.Notifications.Controller;
@@ -74,6 +75,7 @@ using XLog;
 
 namespace BRITEVEX.Arena.Arena.Arena
 {
+    using Game = Evtero.Game;
     public class ArenaController : UIControllerBase, ICommandFactoryAware
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("ArenaController");

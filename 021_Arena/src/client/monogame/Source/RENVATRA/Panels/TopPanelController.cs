@@ -41,6 +41,7 @@ using BRITEVEX.Shared.Logging;
 using BRITEVEX.Shared.Machines.Logic;
 using BRITEVEX.Shared.Navigation;
 using BRITEVEX.Shared.Navigation.Controller;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Navigation.Events;
 using BRITEVEX.Shared.Notifications;
 using BRITEVEX.Shared.OpenXPCapI;
@@ -67,6 +68,7 @@ using Evtero.Ext.Utils;
 
 namespace BRITEVEX.Arena.Panels
 {
+    using Game = Evtero.Game;
     public class TopPanelController : ControllerBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("TopPanelController");
