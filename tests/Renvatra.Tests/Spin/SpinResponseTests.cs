@@ -3,7 +3,9 @@ using System.Linq;
 using BRITEVEX.GameNRE.Model;
 using BRITEVEX.GameNRE.Model.NreClientConfig;
 using BRITEVEX.GameNRE.Model.NreClientConfig.MinTotalBetGroups;
+using BRITEVEX.Machines;
 using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Machines.Networking.Providers;
 using BRITEVEX.Sharing.API.Model;
 using Newtonsoft.Json;
 using ReelsEngine.BaseGame.ReelNetAPI;
@@ -79,6 +81,57 @@ namespace Renvatra.Tests.Spin
 
             Assert.Equal(3, response.FiveInRowIconId(new List<int> { 9 }));
             Assert.Equal(-1, new SpinResponseEx { WinLines = new List<Line>() }.FiveInRowIconId(new List<int>()));
+        }
+
+        private static string Spin(string result)
+        {
+            return @"{ ""spinResult"": { ""bet"": { ""id"": 3, ""value"": 50 }, ""betMultiplier"": { ""id"": 1, ""value"": 2 }, ""linesCount"": 20, " + result + @" },
+                ""userStatus"": { ""balanceInCoins"": 900, ""experience"": 70 }, ""userLevel"": { ""level"": 4, ""nextLevelExperience"": 100 },
+                ""rewards"": { ""rewardCointAmount"": 5000, ""maxBetValue"": 200 }, ""winType"": ""MEGA_WIN"", ""isForcedInApp"": true }";
+        }
+
+        [Fact]
+        public void NreSpinAnswerBecomesTheMachinesSpinResponse()
+        {
+            var raw = JsonConvert.DeserializeObject<NreSpinResponse>(Spin(
+                @"""viewReels"": [[1,2,3],[4,5,6]], ""winAmount"": 75, ""winLines"": [ { ""lineId"": 2, ""icons"": [0,1,2], ""winAmount"": 75 } ]"));
+
+            var response = new NreSpinResponseProvider().ConvertObject(raw);
+
+            // the server sends rows of icons; the machine reads reels
+            Assert.Equal(new[] { new List<int> { 1, 4 }, new List<int> { 2, 5 }, new List<int> { 3, 6 } }, response.ViewReels);
+            var line = Assert.Single(response.WinLines);
+            Assert.Equal(2, line.LineIndex);
+            Assert.Equal(new List<int> { 0, 1, 2 }, line.IconsIndexes);
+            Assert.Equal(75, response.WinAmount);
+            Assert.Equal(3, response.Bet.BetId);
+            Assert.Equal(2, response.Bet.MultiplierValue);
+            Assert.Equal(4, response.UserStatus.Level);
+            Assert.Equal(900, response.UserStatus.Balance);
+            Assert.Equal(5000, response.LevelUpRewards.Coins);
+            Assert.Equal(WinType.MegaWin, response.WinType);
+            Assert.True(response.IsForcedInApp);
+            Assert.Same(raw, response.AsNre());
+        }
+
+        [Fact]
+        public void FreeSpinsBeginOnTheirScatterAndOnARetriggerAfterACollapse()
+        {
+            var provider = new NreSpinResponseProvider();
+            var scatter = provider.ConvertObject(JsonConvert.DeserializeObject<NreSpinResponse>(Spin(
+                @"""viewReels"": [[1]], ""scatter"": true, ""scatterType"": ""FREE_SPINS"", ""freeSpins"": 10, ""collapsing"": true")));
+            var next = provider.ConvertObject(JsonConvert.DeserializeObject<NreSpinResponse>(Spin(
+                @"""viewReels"": [[1]], ""freeSpins"": 9")));
+            var retrigger = provider.ConvertObject(JsonConvert.DeserializeObject<NreSpinResponse>(Spin(
+                @"""viewReels"": [[1]], ""freeSpins"": 12, ""collapsing"": true")));
+            var afterCollapse = provider.ConvertObject(JsonConvert.DeserializeObject<NreSpinResponse>(Spin(
+                @"""viewReels"": [[1]], ""freeSpins"": 15")));
+
+            Assert.True(scatter.FreeSpins.IsBegin);
+            Assert.False(scatter.IsScatter); // a free-spins scatter starts free spins, not a scatter game
+            Assert.False(next.FreeSpins.IsBegin);
+            Assert.False(retrigger.FreeSpins.IsBegin);
+            Assert.True(afterCollapse.FreeSpins.IsBegin);
         }
     }
 }

@@ -8,6 +8,8 @@ namespace BRITEVEX.GameNRE.Model
         public NreFeaturesInfo features;
         public string winType;
         public NreShareToken[] sharedTokens;
+        public BRITEVEX.Shared.API.Model.GameNRE.NreSpinRewards rewards;
+        public bool isForcedInApp;
         public GameResponseDto GameResponseDto => new GameResponseDto(spinResult);
     }
 }

@@ -45,6 +45,8 @@ namespace BRITEVEX.GameNRE.Model
         public NreCollapsedIcon[] previousCollapsedIcons;
         public NreProgressiveState[] progressiveStates;
         public NreSuperStacks[] superStacks;
+        public NreWildIconInfo wildIconInfo;
+        public int lastScatterChoose;
         public NreFeaturesTrigger[] features;
         public NreFeatureState[] featureStates;
         public List<List<int>> extraIconsStatus;

@@ -16,6 +16,8 @@ namespace BRITEVEX.GameNRE.Model
         public NreStartGameClientConfig clientConfig;
         public NreStartGameConfig[] configs;
         public NreServiceInfo serviceInfo;
+        public double? experienceMultiplier;
+        public bool isReplayBonusDrop;
 
         public GameResponseDto GameResponseDto => new GameResponseDto(lastSpinResult);
     }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using BRITEVEX.Machines.Networking.Model;
-using BRITEVEX.Shared.API.Model.GameNRE;
+using BRITEVEX.GameNRE.Model;
 
 namespace BRITEVEX.Machines.Networking.Providers
 {
