@@ -10,11 +10,14 @@ namespace BRITEVEX.GameNRE.Model
         public NreSpinResult lastSpinResult;
         public NrePayTable[] payTable;
         public NreUserStatus userStatus;
+        public NreUserLevel userLevel;
         public bool bonusGameCompleted;
         public NreScatterBucksFeatureData scatterBucksFeatureData;
         public NreStartGameClientConfig clientConfig;
         public NreStartGameConfig[] configs;
         public NreServiceInfo serviceInfo;
+        public double? experienceMultiplier;
+        public bool isReplayBonusDrop;
 
         public GameResponseDto GameResponseDto => new GameResponseDto(lastSpinResult);
     }
