@@ -3,6 +3,7 @@ namespace ReelsEngine.BaseGame.StateMachine
     using System;
 
     using Evtero;
+    using Evtero.Events;
     using Evtero.States;
 
     using ReelsEngine.BaseGame.ReelNetAPI;
