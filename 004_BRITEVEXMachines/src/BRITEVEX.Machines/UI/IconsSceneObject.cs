@@ -4,7 +4,7 @@ using Evtero.Graphics;
 using Evtero.Models;
 using Evtero.Components;
 using Evtero.Scene.V3;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.UI
 {

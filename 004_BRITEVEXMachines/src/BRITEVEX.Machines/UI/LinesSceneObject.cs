@@ -8,7 +8,7 @@ using Evtero.Graphics.Batching;
 using ReelsEngine.Lines;
 
 using Evtero.Components;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.UI
 {

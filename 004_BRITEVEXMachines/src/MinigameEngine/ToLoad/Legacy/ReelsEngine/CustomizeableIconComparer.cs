@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using SYDENOR.Common.Slot.Icons;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine
 {

@@ -2,7 +2,7 @@ using Evtero;
 using BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine;
 using BRITEVEX.Machines.Slots.Games.Common.IconComparers;
 using BRITEVEX.Machines.UI;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components
 {

@@ -2,7 +2,7 @@ using Evtero;
 using Evtero.Graphics;
 using Evtero.Models;
 using Evtero.Scene.V3;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.IconReels.Renderers
 {

@@ -26,7 +26,7 @@ using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons;
 using BRITEVEX.Machines.Slots.Info;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.UI.Popups.NInRow;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 using SM.Segmentation.API;
 using BRITEVEX.Sharing.API.Command;
 using BRITEVEX.Sharing.API.Model;

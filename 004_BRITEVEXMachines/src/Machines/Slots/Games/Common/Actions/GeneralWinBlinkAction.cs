@@ -1,7 +1,7 @@
 using Evtero.Actions.Interval;
 using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Components.Utils;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions
 {

@@ -1,6 +1,6 @@
 using System;
 using Evtero;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.IconReels.RotatingIcons
 {

@@ -1,5 +1,5 @@
 using Evtero;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.IconReels.RotatingIcons
 {

@@ -10,7 +10,7 @@ using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Components.Actions.Lines;
 using BRITEVEX.Machines.Slots.Components.Actions.NoWinLines;
 using BRITEVEX.Machines.Slots.Components.Actions.Sounds;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components.Promotions.StickyWilds
 {

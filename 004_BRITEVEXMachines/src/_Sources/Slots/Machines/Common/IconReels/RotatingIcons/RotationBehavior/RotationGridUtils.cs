@@ -1,6 +1,6 @@
 using Evtero;
 using BRITEVEX.Machines.Slots.Games.Common.IconReels.IconSource;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.IconReels.RotatingIcons.RotationBehavior
 {

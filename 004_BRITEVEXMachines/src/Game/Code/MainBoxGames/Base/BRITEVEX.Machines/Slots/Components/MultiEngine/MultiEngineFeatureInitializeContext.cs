@@ -21,7 +21,7 @@ using BRITEVEX.SlotEventDispatcher;
 using ContentSystem.Scenes;
 using Evtero.Scene.V3;
 using BRITEVEX.Machines.Slots.Components.Infra;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.Dto.MultiEngine
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.Utils;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.IconComparers
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BRITEVEX.ReelsEngine;
+using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.IconComparers
 {
