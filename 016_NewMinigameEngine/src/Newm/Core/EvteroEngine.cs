@@ -62,7 +62,7 @@ namespace NewMinigameEngine.Core
             {
                 return;
             }
-            _root.RemoveChild(CurrentScene, ComponentRemoveMode.JustDispose);
+            _root.RemoveChild(CurrentScene, ComponentRemoveMode.Dispose);
             if (isNeedDeinitialize)
             {
                 CurrentScene.Deinitialize();
@@ -92,8 +92,8 @@ namespace NewMinigameEngine.Core
             {
                 return;
             }
-            _root.RemoveChild(Popup, ComponentRemoveMode.JustDispose);
-            _root.RemoveChild(_fadeScene, ComponentRemoveMode.JustDispose);
+            _root.RemoveChild(Popup, ComponentRemoveMode.Dispose);
+            _root.RemoveChild(_fadeScene, ComponentRemoveMode.Dispose);
             if (isNeedDeinitialize)
             {
                 Popup.Deinitialize();

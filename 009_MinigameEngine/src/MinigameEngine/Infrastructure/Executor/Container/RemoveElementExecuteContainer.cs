@@ -27,14 +27,14 @@ namespace MinigameEngine.Infrastructure.Executor.Container
 
                 if (((ComplexGameComponent)target).Components.All.Contains(element))
                 {
-                    target.RemoveSceneInUiThread(element, ComponentRemoveMode.RemoveFromUpdateDraw);
+                    target.RemoveSceneInUiThread(element, ComponentRemoveMode.None);
                 }
                 else
                 {
                     var parentOfRemove = ((ComplexGameComponent)element).Parent as SceneObject;
                     if (parentOfRemove != null)
                     {
-                        parentOfRemove.RemoveSceneInUiThread(element, ComponentRemoveMode.RemoveFromUpdateDraw);
+                        parentOfRemove.RemoveSceneInUiThread(element, ComponentRemoveMode.None);
                     }
                 }
 

@@ -86,7 +86,7 @@ namespace MinigameEngine.Infrastructure.Executor.Extensions
         }
 
         public static void RemoveSceneInUiThread(this SceneObject parent, SceneObject child,
-            ComponentRemoveMode mode = ComponentRemoveMode.Recursive)
+            ComponentRemoveMode mode = ComponentRemoveMode.Deinitialize)
         {
             parent.Game.Platform.GameThreadEnvironment.SynchronizationContext.Send(
                 e => { parent.RemoveChild(child, mode); }, null);

@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
+using MinigameEngine.Infrastructure.Executor.OnceExecute;
 
-namespace MinigameEngine.Infrastructure.Executor.OnceExecute
+namespace MinigameEngine.Infrastructure.Executor
 {
     /// <summary>
     /// Executes that outlive a round (a sound that goes on over the next round), by area and name. Pop hands out the
