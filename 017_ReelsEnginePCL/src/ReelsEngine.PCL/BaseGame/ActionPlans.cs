@@ -137,7 +137,7 @@ namespace ReelsEngine.BaseGame
 					if(sound != null) sound.Play();
 				};
 
-				list.Add(new FuncAction(() => engine.ReelDirectionChange += playstop, immidiately: true));
+				list.Add(new FuncAction(() => engine.ReelDirectionChange += playstop, doActionOnEnd: true));
 
 
 				// Проигрывание остановки
@@ -149,7 +149,7 @@ namespace ReelsEngine.BaseGame
 
 					// Ждем начала остановки
 					list.Add(ActionPlans.Delay(spinConfig.SpinStopDelay));
-					list.Add(new FuncAction(() => engine.Stop(closureReel, viewReels[closureReel]), immidiately: true));
+					list.Add(new FuncAction(() => engine.Stop(closureReel, viewReels[closureReel]), doActionOnEnd: true));
 
 					var startAccelerationIndex = list.Count;
 
@@ -205,7 +205,7 @@ namespace ReelsEngine.BaseGame
 								}
 
 								// Запускаем активатор
-								list.Add(new ParallelAction(new FuncAction(() => anticipatorActivators.Start(new ReelActivatorParameters(closureReel, iconPosition, iconIndex, closureAnticipator)), immidiately: true),
+								list.Add(new ParallelAction(new FuncAction(() => anticipatorActivators.Start(new ReelActivatorParameters(closureReel, iconPosition, iconIndex, closureAnticipator)), doActionOnEnd: true),
 																			  ActionPlans.Sounds.Play(sounds.GetAnticipatorSound(closureReel, closureAnticipator))));
 							}
 							else
@@ -246,7 +246,7 @@ namespace ReelsEngine.BaseGame
 														sound.Stop();
 												}
 											}
-										}, immidiately: true));
+										}, doActionOnEnd: true));
 									}
 
 									// Обозначим ряд, как неприносящий выигрыш
@@ -269,7 +269,7 @@ namespace ReelsEngine.BaseGame
 					};
 
 					engine.ReelStoped += stop;
-				}, immidiately: true));
+				}, doActionOnEnd: true));
 
 				return new SequenceAction(list, true);
 			}

@@ -43,7 +43,7 @@ namespace ReelsEngine.BaseGame
 				{
 					var entity = engine.GetStopedEntity(reelIndex, lineIndex);
 					engine.StartAnimation(entity, animation);
-				}, immidiately: true);
+				}, doActionOnEnd: true);
 			}
 
 			public static AbstractIntervalAction StopAnimationOnIcon(ReelEngine engine, int reelIndex, int lineIndex, FastString animation)
@@ -52,7 +52,7 @@ namespace ReelsEngine.BaseGame
 				{
 					var entity = engine.GetStopedEntity(reelIndex, lineIndex);
 					engine.StopAnimation(entity, animation);
-				}, immidiately: true);
+				}, doActionOnEnd: true);
 			}
 
 			public static AbstractIntervalAction AddLinesToDraw(IReelsLinesObject renderer, List<ColoringLine> lines)
@@ -60,7 +60,7 @@ namespace ReelsEngine.BaseGame
 				return new SequenceAction(ClearLines(renderer), new FuncAction(() =>
 				{
 					renderer.DrawableLines.AddRange(lines);
-				}, immidiately: true));
+				}, doActionOnEnd: true));
 			}
 
 			public static AbstractIntervalAction ClearLines(IReelsLinesObject renderer)
@@ -73,7 +73,7 @@ namespace ReelsEngine.BaseGame
 						l.Color = new Color(c.R, c.G, c.B, 255);
 					}
 					renderer.DrawableLines.Clear();
-				}, immidiately: true);
+				}, doActionOnEnd: true);
 			}
 
             public static AbstractIntervalAction StartLineAnimations(ReelEngine engine, IReelsLinesObject renderer, AnimationLinesData animationData, FastString animation, 
@@ -109,7 +109,7 @@ namespace ReelsEngine.BaseGame
 																wildActivator.Start( new ReelActivatorParameters(wildConnectionIcon.Reel, wildConnectionIcon.Line, wildConnectionIcon.DrawableIndex, WildActivator.CycleAnimation));
 															}
 														}
-													}, immidiately: true));
+													}, doActionOnEnd: true));
 					}
 
 					actions.Add(wildDuration > 0 ? new TimedAction(blink, wildDuration) : blink);
@@ -139,7 +139,7 @@ namespace ReelsEngine.BaseGame
 							int wildIndex = wildEnumerator.GetIconIndex(icon.DrawableIndex, reel, line, viewReels);
 							int wildPosition = wildEnumerator.GetIconPosition(icon.DrawableIndex, reel, line, viewReels);
 
-							actions.Add(new FuncAction(() => wildActivator.Stop( new ReelActivatorParameters(reel, wildPosition, wildIndex, WildActivator.CycleAnimation)), immidiately: true));
+							actions.Add(new FuncAction(() => wildActivator.Stop( new ReelActivatorParameters(reel, wildPosition, wildIndex, WildActivator.CycleAnimation)), doActionOnEnd: true));
 						}
 					}
 
@@ -157,7 +157,7 @@ namespace ReelsEngine.BaseGame
 							int wildIndex = wildEnumerator.GetIconIndex(icon.DrawableIndex, reel, line, viewReels);
 							int wildPosition = wildEnumerator.GetIconPosition(icon.DrawableIndex, reel, line, viewReels);
 
-							actions.Add(new FuncAction(() => wildActivator.Start( new ReelActivatorParameters(reel, wildPosition, wildIndex, WildActivator.CycleAnimation)), immidiately: true));
+							actions.Add(new FuncAction(() => wildActivator.Start( new ReelActivatorParameters(reel, wildPosition, wildIndex, WildActivator.CycleAnimation)), doActionOnEnd: true));
 						}
 					}
 

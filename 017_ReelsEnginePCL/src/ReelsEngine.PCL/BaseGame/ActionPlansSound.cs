@@ -61,7 +61,7 @@ namespace ReelsEngine.BaseGame
 					{
 						sound.Stop();
 					}
-				}, immidiately: true); //иначе звук может не остановиться
+				}, doActionOnEnd: true); //иначе звук может не остановиться
 			}
 
 			public static AbstractIntervalAction Pause(BaseSoundSceneObject sound)
@@ -80,7 +80,7 @@ namespace ReelsEngine.BaseGame
 					{
 						sound.Stop();
 					}
-				}, immidiately: true); //иначе звук может не остановиться
+				}, doActionOnEnd: true); //иначе звук может не остановиться
 			}
 
 			public static AbstractIntervalAction FadeStop(BaseSoundSceneObject sound)
@@ -99,7 +99,7 @@ namespace ReelsEngine.BaseGame
 					{
 						sound.Stop();
 					}
-				}, immidiately: true); //иначе звук может не остановиться
+				}, doActionOnEnd: true); //иначе звук может не остановиться
 			}
 
 			public static SceneObject GetParentWithRequiredState(ComplexGameComponent sound, string stateName)

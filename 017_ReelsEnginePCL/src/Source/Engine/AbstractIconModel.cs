@@ -35,7 +35,7 @@ namespace ReelsEngine
 
         protected virtual ReferenceModelSceneObject WrapIcon(SceneObject icon, FastString[] animationNames, bool isAnimated)
         {
-            var result = new ReferenceModelSceneObject(icon.Game);
+            var result = new ReferenceModelSceneObject(icon.Game, icon.ContentManager);
 
             //sacrifice readability of code for small optmization (call icon.SceneParent once)
             var parent = icon.SceneParent;
