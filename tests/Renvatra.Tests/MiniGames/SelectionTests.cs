@@ -1,0 +1,62 @@
+using System;
+using System.Linq;
+using Evtero;
+using Evtero.Graphics;
+using Evtero.Input;
+using Evtero.Scene;
+using Evtero.Threading;
+using NewMinigameEngine.Selections;
+using Xunit;
+
+namespace Renvatra.Tests.MiniGames
+{
+    // The new mini-game engine's pick: the item the player lets go of is the selection's result (its index and object);
+    // it leaves the pickable items and takes no more touches.
+    public class SelectionTests
+    {
+        private sealed class NoWindow : IWindow
+        {
+            public event Action UpdateFrame = () => { };
+            public event Action RenderFrame = () => { };
+            public uint RefreshRateDivider { get { return 1; } }
+            public bool KeepScreenOn { set { } }
+            public bool Fullscreen { set { } }
+            public void Run() { }
+            public void Pause() { }
+            public void Resume() { }
+            public void Dispose() { }
+        }
+
+        private sealed class TestPlatform : IPlatform
+        {
+            public IWindow Window { get { return new NoWindow(); } }
+            public IGraphicsDevice GraphicsDevice { get { return null; } }
+            public IGraphicsAdapter DefaultGraphicsAdapter { get { return null; } }
+            public IThreadEnvironment GameThreadEnvironment { get { return null; } }
+            public IThreadEnvironment LoadingThreadEnvironment { get { return null; } }
+            public TouchPanel TouchPanel { get { return null; } }
+            public IInputManager InputManager { get { return null; } }
+            public bool IsDisposed { get { return false; } }
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void TheItemLetGoOfIsThePickAndLeavesThePickableItems()
+        {
+            var game = new Game(new TestPlatform());
+            var items = Enumerable.Range(0, 3).Select(i => new SceneObject(game, null) { IsTouchable = true }).ToList();
+            var selection = new Selection(items);
+            var touch = new Touch(TouchDeviceType.Finger, true, 1, new Point(5, 5), 0);
+
+            var pick = selection.SelectionResult();
+            Assert.False(pick.IsCompleted);
+            items[1].DoTouchUp(touch, touch);
+
+            Assert.True(pick.IsCompleted);
+            Assert.Equal(1, pick.Result.SelectedIndex);
+            Assert.Same(items[1], pick.Result.SelectedObject);
+            Assert.False(items[1].IsTouchable);
+            Assert.Equal(new[] { items[0], items[2] }, selection.Unselected);
+        }
+    }
+}
