@@ -11,6 +11,8 @@ using System.Diagnostics;
 
 namespace Evtero.Scene
 {
+    using Polyline = Evtero.Graphics.Polyline;
+
     public partial class SceneObject : ComplexGameComponent, IEventListener
     {
         [FlagsAttribute]
