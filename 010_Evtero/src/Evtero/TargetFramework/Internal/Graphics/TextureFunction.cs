@@ -6,6 +6,7 @@ namespace Evtero.Graphics
         Modulate,
         Blend,
         Replace,
-        Keep
+        Keep,
+        Combine
     }
 }
