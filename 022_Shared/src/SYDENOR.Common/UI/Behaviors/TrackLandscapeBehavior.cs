@@ -1,0 +1,49 @@
+using Evtero.Ext;
+using Evtero.Scene.V3;
+using SYDENOR.Common.Screen;
+
+namespace SYDENOR.Common.UI.Behaviors
+{
+    /// <summary>
+    /// Keeps a scene's control in its "_landscape" or "_portrait" state (when it has both): posted when the scene
+    /// opens (Activate) and whenever the game's orientation changes, as ChangeOrientationStateBehavior does for the ScreenManager.
+    /// </summary>
+    public class TrackLandscapeBehavior : ISceneBehavior
+    {
+        private const string LandscapeState = "_landscape";
+        private const string PortraitState = "_portrait";
+
+        private readonly IGameOrientationProvider _orientationProvider;
+        private ControlNode _control;
+
+        public TrackLandscapeBehavior(IGameOrientationProvider orientationProvider)
+        {
+            _orientationProvider = orientationProvider;
+        }
+
+        public void AttachTo(AbstractNode sceneObject)
+        {
+            var control = sceneObject.FindByControl();
+            if (control == null || control.StateMachine.FindStateById(LandscapeState) == null || control.StateMachine.FindStateById(PortraitState) == null)
+                return;
+            _control = control;
+            _orientationProvider.OrientationChanged += PostOrientationState;
+        }
+
+        public void Activate()
+        {
+            if (_control != null)
+                PostOrientationState(_orientationProvider.Orientation);
+        }
+
+        private void PostOrientationState(GameOrientation orientation)
+        {
+            _control.PostStateMachineEvent(orientation == GameOrientation.Landscape ? LandscapeState : PortraitState);
+        }
+
+        public void Dispose()
+        {
+            _orientationProvider.OrientationChanged -= PostOrientationState;
+        }
+    }
+}
