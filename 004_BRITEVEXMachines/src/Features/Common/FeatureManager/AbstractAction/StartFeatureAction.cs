@@ -7,7 +7,7 @@ using BRITEVEX.Machines.Slots.Games.Common.FeatureManager.Components;
 namespace BRITEVEX.Machines.Slots.Games.Common.FeatureManager.AbstractAction
 {
 
-    public class StartFeatureAction : AbstractIntervalAction
+    public class StartFeatureAction : Evtero.Actions.Interval.AbstractIntervalAction
     {
         private readonly FeatureIdentifier _featureIdentifier;
         private readonly ISlotEventDispatcher _slotEventDispatcher;

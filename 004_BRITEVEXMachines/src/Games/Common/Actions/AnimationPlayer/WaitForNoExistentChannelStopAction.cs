@@ -4,7 +4,7 @@ using BRITEVEX.AnimationPlayer.Types;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions.AnimationPlayer
 {
-    public class WaitForNoExistentChannelStopAction : AbstractIntervalAction
+    public class WaitForNoExistentChannelStopAction : Evtero.Actions.Interval.AbstractIntervalAction
     {
         private readonly string _channelId;
         private readonly IChannelControllable _animationPlayer;

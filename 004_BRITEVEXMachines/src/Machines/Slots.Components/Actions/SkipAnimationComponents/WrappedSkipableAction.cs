@@ -3,7 +3,7 @@ using BRITEVEX.AnimationActions;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.SkipAnimationComponents
 {
-    public class WrappedSkipableAction : AbstractIntervalAction
+    public class WrappedSkipableAction : Evtero.Actions.Interval.AbstractIntervalAction
     {
         private bool _skipped;
 

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.SlideAnimator
 {
-    public class StartSliderIntervalAction : AbstractIntervalAction
+    public class StartSliderIntervalAction : Evtero.Actions.Interval.AbstractIntervalAction
     {
         #region constructors
 

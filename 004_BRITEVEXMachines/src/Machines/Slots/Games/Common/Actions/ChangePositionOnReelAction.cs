@@ -12,7 +12,7 @@ using ILogger = XLog.ILogger;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions
 {
-	public class ChangePositionOnReelAction : AbstractIntervalAction
+	public class ChangePositionOnReelAction : Evtero.Actions.Interval.AbstractIntervalAction
 	{
 		private readonly PositionOnReelsEngineDto _positionOnReelsEngineDto;
 		private readonly int _reelNumber;

@@ -10,7 +10,7 @@ using ILogger = XLog.ILogger;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions
 {
-	public class ChangeReelIconDrawIdAction : AbstractIntervalAction
+	public class ChangeReelIconDrawIdAction : Evtero.Actions.Interval.AbstractIntervalAction
 	{
 		private readonly ReelEngine _reelsEngine;
 		private readonly int _newIconDrawId;

@@ -8,7 +8,7 @@ using ILogger = XLog.ILogger;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions
 {
-	public class ChangeReelIconVisibilityAction : AbstractIntervalAction
+	public class ChangeReelIconVisibilityAction : Evtero.Actions.Interval.AbstractIntervalAction
 	{
 		private readonly ReelEngine _reelsEngine;
 		private readonly int _reelNumber;

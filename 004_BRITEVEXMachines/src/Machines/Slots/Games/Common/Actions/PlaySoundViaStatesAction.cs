@@ -13,7 +13,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions
 	/// <summary>
 	/// Проиграть звук на переходах состояний
 	/// </summary>
-	public class PlaySoundViaStatesAction : AbstractIntervalAction
+	public class PlaySoundViaStatesAction : Evtero.Actions.Interval.AbstractIntervalAction
 	{
 		#region Constructors
 

@@ -3,7 +3,7 @@ using Evtero.Actions.Interval;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions
 {
-	public class RunCommandAction : AbstractIntervalAction
+	public class RunCommandAction : Evtero.Actions.Interval.AbstractIntervalAction
 	{
 		#region Constructors
 

@@ -7,7 +7,7 @@ using XLog;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions
 {
-    public class PlaySoundOnceAction : AbstractIntervalAction
+    public class PlaySoundOnceAction : Evtero.Actions.Interval.AbstractIntervalAction
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(PlaySoundOnceAction));
 

@@ -5,7 +5,7 @@ using Evtero.Utils;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions
 {
-    public class WaitForAction : AbstractIntervalAction
+    public class WaitForAction : Evtero.Actions.Interval.AbstractIntervalAction
     {
         protected readonly string ActionName;
         protected readonly object Sender;

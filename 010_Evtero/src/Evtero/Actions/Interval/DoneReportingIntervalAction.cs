@@ -1,0 +1,34 @@
+namespace Evtero.Actions.Interval
+{
+	/// <summary>
+	/// Carries the newer "Update returns done" form over Evtero.Actions' interval action: the frame's Update is
+	/// sealed here and its answer kept, so the action finishes when UpdateDone reports done or its duration passes.
+	/// </summary>
+	public abstract class DoneReportingIntervalAction : Evtero.Actions.AbstractIntervalAction
+	{
+		private bool _done;
+
+		protected DoneReportingIntervalAction()
+		{
+			Duration = -1;
+		}
+
+		public override void Begin()
+		{
+			_done = false;
+			base.Begin();
+		}
+
+		protected sealed override void Update(float elapsedtime, float lastupdatetime)
+		{
+			_done = UpdateDone(elapsedtime, lastupdatetime);
+		}
+
+		protected abstract bool UpdateDone(float elapsedtime, float lastupdatetime);
+
+		protected override bool Finished()
+		{
+			return _done || base.Finished();
+		}
+	}
+}
