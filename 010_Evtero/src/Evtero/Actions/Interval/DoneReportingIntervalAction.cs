@@ -2,16 +2,11 @@ namespace Evtero.Actions.Interval
 {
 	/// <summary>
 	/// Carries the newer "Update returns done" form over Evtero.Actions' interval action: the frame's Update is
-	/// sealed here and its answer kept, so the action finishes when UpdateDone reports done or its duration passes.
+	/// sealed here and its answer kept, and the action finishes once UpdateDone has reported done.
 	/// </summary>
 	public abstract class DoneReportingIntervalAction : Evtero.Actions.AbstractIntervalAction
 	{
 		private bool _done;
-
-		protected DoneReportingIntervalAction()
-		{
-			Duration = -1;
-		}
 
 		public override void Begin()
 		{
@@ -28,7 +23,7 @@ namespace Evtero.Actions.Interval
 
 		protected override bool Finished()
 		{
-			return _done || base.Finished();
+			return _done;
 		}
 	}
 }

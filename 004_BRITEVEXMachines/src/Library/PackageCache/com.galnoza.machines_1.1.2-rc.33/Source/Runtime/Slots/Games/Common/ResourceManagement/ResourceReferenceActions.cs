@@ -100,7 +100,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ResourceManagement_new.Actions
 		}
 	}
 
-	public class LoggedResourceActionBase : AbstractIntervalAction
+	public class LoggedResourceActionBase : Evtero.Actions.Interval.AbstractIntervalAction
 	{
 		protected const string RetainId = "Retain";
 		protected const string ReleaseId = "Release";
