@@ -1,28 +1,28 @@
-using System;
-using BRITEVEX.Machines.Slots.Components.Actions;
+using BRITEVEX.Machines.Slots.Games.Common.Actions;
+using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
 using Xunit;
 
 namespace Renvatra.Tests.EvteroScene
 {
     public class IntervalFormsTests
     {
-        public class Sender
+        private sealed class CountCommand : ICommand
         {
-            public event Action Fired;
-            public void Fire() { Fired(); }
+            public int Runs;
+            public void Execute() { Runs++; }
         }
 
         [Fact]
-        public void WaitForAction_RunsUntilItsEventFires()
+        public void RunCommandAction_FinishesOnceItsCommandRan()
         {
-            var sender = new Sender();
-            var action = new WaitForAction(sender, "Fired");
+            var command = new CountCommand();
+            var action = new RunCommandAction(command);
             action.Begin();
-            action.Step(5f);
             Assert.False(action.IsDone);
-            sender.Fire();
             action.Step(0.1f);
+            action.End();
             Assert.True(action.IsDone);
+            Assert.Equal(1, command.Runs);
         }
     }
 }

@@ -42,7 +42,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FeatureManager
         public void Run()
         {
             Status.State = FeatureState.Ran;
-            AbstractIntervalAction animation = _container.CreateAnimationById(_featureName);
+            var animation = _container.CreateAnimationById(_featureName);
             _animationPlayer.AddInChannel(_channelName, animation);
             _animationPlayer.RegisterOnChannelFinished(_channelName, _ => { Status.State = FeatureState.Idle; });
             _animationPlayer.PlayChannel(_channelName);
