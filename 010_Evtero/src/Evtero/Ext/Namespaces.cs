@@ -31,3 +31,5 @@ namespace Evtero.Ext.Scene { }
 namespace Evtero.Ext.Scene.Animation { }
 namespace Evtero.Ext.Scene.Transition { }
 namespace Evtero.Ext.Tasks.ForwardDeclarations { }
+namespace Evtero.Timing { }
+namespace Evtero.Visual { }
