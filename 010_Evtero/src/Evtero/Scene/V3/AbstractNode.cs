@@ -217,6 +217,12 @@ namespace Evtero.Scene.V3
         }
 
         /// <summary>Product of the scales of all parents of this node.</summary>
+        public void RemoveFromParent()
+        {
+            if (Parent != null)
+                Parent.RemoveChild(this);
+        }
+
         public Vector2D CalculateParentNodeScaleFactor()
         {
             float x = 1, y = 1;
