@@ -32,3 +32,5 @@ namespace Evtero.Ext.Scene.Animation { }
 namespace Evtero.Ext.Scene.Transition { }
 namespace Evtero.Ext.Tasks.ForwardDeclarations { }
 namespace Evtero.Localization { }
+namespace Evtero.Timing { }
+namespace Evtero.Visual { }
