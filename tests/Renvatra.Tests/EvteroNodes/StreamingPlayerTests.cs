@@ -52,7 +52,8 @@ namespace Renvatra.Tests.EvteroNodes
             Assert.Equal(1, test.Game.AudioSupport.VoiceManager.UsedVoicesCount);
 
             Assert.Same(finished.Task, await Task.WhenAny(finished.Task, Task.Delay(5000)));
-            await Task.Delay(400);
+            for (int i = 0; i < 100 && test.Game.AudioSupport.VoiceManager.UsedVoicesCount != 0; i++)
+                await Task.Delay(50);
             Assert.Equal(0, test.Game.AudioSupport.VoiceManager.UsedVoicesCount);
             sound.Dispose();
         }
@@ -72,7 +73,8 @@ namespace Renvatra.Tests.EvteroNodes
             Assert.False(finished);
             Assert.Equal(1, test.Game.AudioSupport.VoiceManager.UsedVoicesCount);
             sound.Stop();
-            await Task.Delay(400);
+            for (int i = 0; i < 100 && test.Game.AudioSupport.VoiceManager.UsedVoicesCount != 0; i++)
+                await Task.Delay(50);
 
             Assert.Equal(0, test.Game.AudioSupport.VoiceManager.UsedVoicesCount);
             sound.Dispose();

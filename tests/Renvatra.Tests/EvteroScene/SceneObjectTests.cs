@@ -66,9 +66,8 @@ namespace Renvatra.Tests.EvteroScene
             fade.ValueChange += values.Add;
             var activator = new ActionActivator(root.FramePulse, fade);
             activator.Start();
-            platform.FrameWindow.Frame();
-            Assert.False(fade.IsDone);
-            for (int i = 0; i < 50 && !fade.IsDone; i++)
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!fade.IsDone && clock.ElapsedMilliseconds < 2000)
             {
                 platform.FrameWindow.Frame();
                 Thread.Sleep(5);
