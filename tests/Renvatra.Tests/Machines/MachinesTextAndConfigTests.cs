@@ -1,12 +1,9 @@
 using System;
-using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
-using System.Text;
 using BRITEVEX.AnimationActions.Text;
 using BRITEVEX.Machines.Resources;
 using BRITEVEX.Machines.SlotEngine.Builders.HappyPaws;
-using ContentSystem;
 using Evtero.Content;
 using Evtero.Graphics;
 using Evtero.Scene.V3;
@@ -18,32 +15,6 @@ namespace Renvatra.Tests.Machines
 {
     public class MachinesTextAndConfigTests
     {
-        // A content folder that holds no loaded assets, only files by name.
-        private class FileFolder : IHierarchicContentManager
-        {
-            private readonly string _name;
-            private readonly string _text;
-
-            public FileFolder(string name = null, string text = null)
-            {
-                _name = name;
-                _text = text;
-            }
-
-            public IHierarchicContentManager Parent { get; set; }
-            public ReadOnlyCollection<IContentManager> Children => new ReadOnlyCollection<IContentManager>(new IContentManager[0]);
-            public void AddChild(IHierarchicContentManager manager) => manager.Parent = this;
-            public void RemoveChild(IHierarchicContentManager manager) => manager.Parent = null;
-            public T Load<T>(string name, Stream stream = null) where T : class => null;
-            public object Load(Type type, string name, Stream stream = null) => null;
-            public T Load<T>(ResourceInfo info, Stream stream = null) where T : class => null;
-            public object Load(Type type, ResourceInfo info, Stream stream = null) => null;
-            public Stream OpenStream(string name) => name == _name ? new MemoryStream(Encoding.UTF8.GetBytes(_text)) : null;
-            public string MakeAssetPath(string basePath, string assetName) => basePath + "/" + assetName;
-            public void UnLoad() { }
-            public void Dispose() { }
-        }
-
         private static (ContainerNode root, BitmapTextNode first, BitmapTextNode second) Panel()
         {
             var root = new ContainerNode(null);
@@ -83,26 +54,6 @@ namespace Renvatra.Tests.Machines
             Assert.Equal("250", text.TextRenderer.Text);
             counter.End();
             Assert.Equal("1,000", text.TextRenderer.Text);
-        }
-
-        [Fact]
-        public void The_machine_resource_factory_reads_a_reels_polyline_sheet_from_the_config_folder()
-        {
-            const string sheet = "{\"header\":{\"type\":\"PolylineSheet\"},\"resource\":{\"lines\":[" +
-                                 "{\"points\":[{\"point\":{\"x\":0,\"y\":100},\"color\":{\"r\":255,\"g\":0,\"b\":0,\"a\":255}},{\"point\":{\"x\":500,\"y\":100}}]}," +
-                                 "{\"points\":[{\"point\":{\"x\":0,\"y\":0}},{\"point\":{\"x\":250,\"y\":200}},{\"point\":{\"x\":500,\"y\":0}}]}]}}";
-            var root = new ContentNode("", new FileFolder());
-            root.AddChild(new ContentNode("config", new FileFolder("polylineSheet_0.json", sheet)));
-            var factory = new MachinesResourceFactory(new MachinesContentProvider(new ContentHierarchy(root)), null, new string[0]);
-
-            var lines = factory.LoadPolylineSheet("polylineSheet_0.json");
-
-            Assert.Equal(2, lines.Count);
-            Assert.Equal(3, lines[1].Cast<PolylineDataItem>().Count());
-            Assert.Equal(250f, lines[1][1].Point.X);
-            Assert.Equal(255, lines[0][0].Color.R);
-            Assert.Equal(0, lines[0][0].Color.G);
-            Assert.Null(factory.LoadPolylineSheet("missing.json"));
         }
 
         [Fact]

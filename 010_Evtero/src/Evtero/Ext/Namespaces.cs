@@ -4,7 +4,6 @@
 namespace Evtero.Common { }
 namespace Evtero.Common.Animation { }
 namespace Evtero.Common.Extensions { }
-namespace Evtero.Collections { }
 namespace Evtero.Flash.Core { }
 namespace Evtero.Logging { }
 namespace Evtero.Serialization { }
@@ -27,7 +26,6 @@ namespace Evtero.Ext.Extensions { }
 namespace Evtero.Ext.Layouts.V3 { }
 namespace Evtero.Ext.Legacy { }
 namespace Evtero.Ext.Localization { }
-namespace Evtero.Ext.Scene { }
 namespace Evtero.Ext.Scene.Animation { }
 namespace Evtero.Ext.Scene.Transition { }
 namespace Evtero.Ext.Tasks.ForwardDeclarations { }

@@ -7,7 +7,8 @@ namespace Evtero.Polyline
 {
     /// <summary>
     /// Reads a polyline sheet from its JSON file:
-    /// {"lines":[{"points":[{"point":{"x":0,"y":0},"color":{"r":255,"g":0,"b":0,"a":255}}, ...]}, ...]}.
+    /// {"lines":[{"points":[{"point":{"x":0,"y":0},"color":{"r":255,"g":0,"b":0,"a":255}}, ...]}, ...]},
+    /// bare or as the "resource" of a content file ({"header":{"type":"PolylineSheet"},"resource":{...}}).
     /// A point without a color is white; a file that is not such JSON gives null.
     /// </summary>
     public class JsonPolylineSheetProvider : IResourceProvider
@@ -23,7 +24,7 @@ namespace Evtero.Polyline
             {
                 return null;
             }
-            var lines = root["lines"] as JArray;
+            var lines = ((root["resource"] as JObject) ?? root)["lines"] as JArray;
             if (lines == null)
                 return null;
             return new PolylineSheet(lines.Select(line => new PolylineData(

@@ -39,6 +39,8 @@ namespace Evtero.Android
 		public Platform(AndroidActivity activity, Size screenSize)
 		{
 			ContextMarshaller.Disabled = false;
+			Evtero.Media.MediaProviders.Of(this).Register(typeof(Evtero.Polyline.IResourceProvider), new Evtero.Polyline.JsonPolylineSheetProvider());
+			Evtero.Media.MediaProviders.Of(this).Register(typeof(Evtero.Media.IAudioDecoderProvider), new Evtero.Audio.Ogg.OggAudioDecoderProvider());
 
 			_activity = activity;
 			_gameThreadEnvironment = new ThreadEnvironment(SynchronizationContext.Current, TaskScheduler.FromCurrentSynchronizationContext(), Thread.CurrentThread.ManagedThreadId);

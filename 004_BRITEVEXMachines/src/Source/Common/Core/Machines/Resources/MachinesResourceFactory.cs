@@ -3,8 +3,9 @@ using ContentSystem;
 using ContentSystem.Resources;
 using Evtero;
 using Evtero.Content;
+using Evtero.Media;
+using Evtero.Polyline;
 using SYDENOR.Common;
-using Evtero.Graphics;
 
 namespace BRITEVEX.Machines.Resources
 {
@@ -42,7 +43,7 @@ namespace BRITEVEX.Machines.Resources
                 Stream stream = this.OpenStream(str, null);
                 if (stream == null)
                     return null;
-                var polylineSheet = PolylineSheetReader.Read(stream);
+                var polylineSheet = _game.MediaProviders.GetProvider<IResourceProvider>().GetPolylineSheet(stream);
                 stream.Dispose();
                 return polylineSheet;
             }
