@@ -18,6 +18,7 @@ using BRITEVEX.Analytics.EventStreaming;
 using XLog;
 using BRITEVEX.Contracts.Session;
 using Evtero.Ext;
+using ResultBase = BRITEVEX.Machines.Controllers.ResultBase;
 
 namespace BRITEVEX.Arena.Stand
 {
