@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Autofac;
+using Core.Utils;
 using Evtero;
 using Evtero.Content;
 using Evtero.Scene;
@@ -181,11 +182,12 @@ namespace BRITEVEX.Arena.Init
       var parentScope = scope == "Game" ? _authScope : _rootScope;
       var scopedLifetimeScope = parentScope.BeginLifetimeScope(scope);
 
-      new ContainerBuilder()
+      var builder = new ContainerBuilder();
+      builder
         .RegisterInstance(scopedLifetimeScope)
         .As<ILifetimeScope>()
-        .As<IComponentContext>()
-        .Update(scopedLifetimeScope.ComponentRegistry);
+        .As<IComponentContext>();
+      builder.Update(scopedLifetimeScope.ComponentRegistry);
 
       return scopedLifetimeScope;
     }
@@ -231,8 +233,8 @@ namespace BRITEVEX.Arena.Init
           await
             _controllerContext.CreateEx<LoginController>(loginScope)
               .Set(c => c.Mode = LoadingResult.UnknownError == result.Result
-                ? LoginScreenMode.NetworkError
-                : LoginScreenMode.MaintenanceError)
+                ? LoginScreenMode.LetUserChooseAfterConnectionError
+                : LoginScreenMode.LetUserChooseAfterError)
               .WithCanvas(_rootScene)
               .BuildAsync();
 
