@@ -4,5 +4,7 @@ namespace BRITEVEX.Arena.Arena.Arena
 	{
 		Default,
 		Classic,
+		Home = Default,
+		Lobby = Default,
 	}
 }
