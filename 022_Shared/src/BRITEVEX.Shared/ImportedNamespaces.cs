@@ -4,7 +4,19 @@ namespace BRITEVEX.Contracts.Slots.Dto
 {
 }
 
+namespace BRITEVEX.Shared.Common.Extensions
+{
+}
+
+namespace BRITEVEX.Shared.Common.Session
+{
+}
+
 namespace BRITEVEX.Shared.Extensions
+{
+}
+
+namespace BRITEVEX.Shared.Milestone
 {
 }
 

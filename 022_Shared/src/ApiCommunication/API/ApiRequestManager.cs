@@ -32,6 +32,26 @@ namespace ApiCommunication.API
             _httpClientConfigurator = httpClientConfigurator;
         }
 
+        // The older generation's forms (ApiBase): error -705 is an answer, not an error.
+        public static readonly long[] IgnorableErrorCodes = { -705L };
+
+        public async Task<T> MakeRequest<T>(RpcAddress rpcAddress, object request) where T : class
+        {
+            var response = await MakeRequest<T>(rpcAddress, request, false, IgnorableErrorCodes, null, RequestContentType.Encoded).ConfigureAwait(false);
+            return response.GetResult().Data;
+        }
+
+        public async Task<BRITEVEX.Shared.API.Infra.UniformResponse<T>> MakeSafeRequest<T>(RpcAddress rpcAddress, object request, params long[] allowedErrorCodes) where T : class
+        {
+            var response = await MakeRequest<T>(rpcAddress, request, false, allowedErrorCodes, null, RequestContentType.Encoded).ConfigureAwait(false);
+            return response.GetResult();
+        }
+
+        public Task<ApiResponse<T>> MakeRawRequest<T>(RpcAddress rpcAddress, object request) where T : class
+        {
+            return MakeRequest<T>(rpcAddress, request, true, new long[0], null, RequestContentType.Encoded);
+        }
+
         public async Task<ApiResponse<T>> MakeRequest<T>(RpcAddress rpcAddress, object request, bool ignoreErrorCodes,
             long[] allowedErrorCodes, Func<object, string> createQuery, string mediaType)
         {
@@ -40,7 +60,13 @@ namespace ApiCommunication.API
             var uri = _uriResolver.Resolve(rpcAddress);
             var httpRequest = CreateHttpRequest(rpcAddress, uri, request, createQuery, mediaType);
             var response = await _httpService.GetStringResponse(httpRequest,
-                configureClient: client => _httpClientConfigurator?.Configure(client, rpcAddress)).ConfigureAwait(false);
+                configureClient: client =>
+                {
+                    if (rpcAddress.Headers != null)
+                        foreach (var header in rpcAddress.Headers)
+                            client.DefaultRequestHeaders.TryAddWithoutValidation(header.Key, header.Value);
+                    _httpClientConfigurator?.Configure(client, rpcAddress);
+                }).ConfigureAwait(false);
             _apiLogger.OnExecuted(response);
 
             if (!response.IsSuccessful)

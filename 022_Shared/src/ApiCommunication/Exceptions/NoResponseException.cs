@@ -1,22 +1,20 @@
 using System;
-using Core;
 using System.Net;
 
 namespace ApiCommunication.Exceptions
 {
-    public class NoResponseException : AppException
+    // The older generation's SYDENOR.Common.Network.NoResponseException with the HTTP status, if one came.
+    public class NoResponseException : SYDENOR.Common.Network.NoResponseException
     {
-        public readonly bool IsLocal;
         public readonly HttpStatusCode? StatusCode;
 
-        public NoResponseException(string message) : base(message)
+        public NoResponseException(string message) : base(message, false)
         {
         }
 
-        public NoResponseException(string message, Exception inner, HttpStatusCode? statusCode, bool isLocal) : base(message, inner)
+        public NoResponseException(string message, Exception inner, HttpStatusCode? statusCode, bool isLocal) : base(message, inner, isLocal)
         {
             StatusCode = statusCode;
-            IsLocal = isLocal;
         }
     }
 }

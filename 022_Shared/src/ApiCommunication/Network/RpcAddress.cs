@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ApiCommunication.API.Infra.Communicators;
 using Core.Http;
 
@@ -9,18 +10,21 @@ namespace ApiCommunication.Network
         public readonly string RpcMethod;
         public readonly RequestPlacement RequestPlacement;
         public readonly HttpMethod HttpMethod;
+        public readonly IDictionary<string, string> Headers;
 
         public bool NoCache { get; private set; }
         public bool ExpectNonSuccessStatusCode { get; private set; }
         public bool ExpectNullData { get; private set; }
 
         public RpcAddress(IServerCommunicator serverCommunicator, string rpcMethod,
-            RequestPlacement requestPlacement = default(RequestPlacement), HttpMethod httpMethod = HttpMethod.Post)
+            RequestPlacement requestPlacement = default(RequestPlacement), HttpMethod httpMethod = HttpMethod.Post,
+            IDictionary<string, string> headers = null)
         {
             ServerCommunicator = serverCommunicator;
             RpcMethod = rpcMethod;
             RequestPlacement = requestPlacement;
             HttpMethod = httpMethod;
+            Headers = headers;
         }
 
         public RpcAddress WithNoCache()

@@ -1,36 +1,24 @@
 namespace ApiCommunication.Network
 {
-    public class UniformResponse<T>
+    // The older generation's answer (BRITEVEX.Shared.API.Infra.UniformResponse) with the server's error message.
+    public class UniformResponse<T> : BRITEVEX.Shared.API.Infra.UniformResponse<T>
     {
-        public UniformResponse(long errorCode)
+        public UniformResponse(long errorCode) : base(errorCode)
         {
-            ErrorCode = errorCode;
-            IsSuccessful = false;
         }
 
-        public UniformResponse(T data, long errorCode)
+        public UniformResponse(T data, long errorCode) : base(data, errorCode)
         {
-            Data = data;
-            ErrorCode = errorCode;
-            IsSuccessful = false;
         }
 
-        public UniformResponse(T data, long errorCode, string errorMessage) : this(data, errorCode)
+        public UniformResponse(T data, long errorCode, string errorMessage) : base(data, errorCode)
         {
             ErrorMessage = errorMessage;
         }
 
-        public UniformResponse(T data)
+        public UniformResponse(T data) : base(data)
         {
-            Data = data;
-            IsSuccessful = true;
         }
-
-        public T Data { get; private set; }
-
-        public bool IsSuccessful { get; private set; }
-
-        public long ErrorCode { get; private set; }
 
         public string ErrorMessage { get; private set; }
     }

@@ -1,5 +1,5 @@
 using System.Threading.Tasks;
-using SYDENOR.Common;
+using Core;
 
 namespace BRITEVEX.Shared.API.Infra
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using SYDENOR.Common.Network;
+using ApiCommunication.Network;
 using BRITEVEX.Shared.API.Model;
 using BRITEVEX.Shared.Logging;
 using Nito.AsyncEx;

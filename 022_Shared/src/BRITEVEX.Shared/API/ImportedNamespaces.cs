@@ -1,0 +1,57 @@
+// Namespaces that first-commit API files import from other versions although nothing they use comes from them
+// (no source of the first commit declares them): declared so those imports stay valid.
+namespace BRITEVEX.Shared.API.Contests
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.User
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.UserSegmentation
+{
+}
+
+namespace BRITEVEX.Shared.API.Config
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.Infra
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.Lobby.Generated
+{
+}
+
+namespace BRITEVEX.Shared.API.Dto.TeamTournaments
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.BurstSale
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.DynamicConfig.BattlePass
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.DynamicConfig.PremiumPass
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.Events.RadioFrenzy
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.Events.SantaMemoMinigame
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.Events.TriviaFiesta
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.Promo
+{
+}

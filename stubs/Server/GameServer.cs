@@ -1,0 +1,452 @@
+// Stand-in for the game's servers (config, guest login, lobby and machines, spins, bonuses): a small HTTP server
+// on 127.0.0.1 that answers the routes the client's RpcAddresses call. Each answer is computed from its request
+// and the players' state it keeps (balance changes with bets, wins and bonuses; a spin's stops come from a random
+// generator seeded per request). Nothing is fixed in advance except the rules in the constants below.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Renvatra.Stubs.Server
+{
+    public class GameServer : IDisposable
+    {
+        // The server's error codes (the client maps -702 to ForceUpdateException, -16 to ServerUnderMaintenanceException;
+        // -705 is an answer the older client does not treat as an error).
+        public const long UnknownCommand = -1;
+        public const long InvalidSession = -3;
+        public const long NotEnoughCoins = -7;
+        public const long BonusNotReady = -705;
+        public const long ForceUpdate = -702;
+        public const long UnderMaintenanceCode = -16;
+
+        public const int ReelsCount = 5;
+        public const int RowsCount = 3;
+        public const int SymbolsCount = 8;
+        public static readonly double[] BetValues = { 10, 20, 50, 100, 200, 500, 1000 };
+
+        private readonly HttpListener _listener = new HttpListener();
+        private readonly ConcurrentDictionary<string, Player> _players = new ConcurrentDictionary<string, Player>();
+        private readonly object _lock = new object();
+        private int _nextUserId = 1000;
+        private Task _loop;
+
+        public GameServer(int port = 0)
+        {
+            Port = port == 0 ? FreePort() : port;
+            BaseUrl = "http://127.0.0.1:" + Port + "/";
+            _listener.Prefixes.Add(BaseUrl);
+        }
+
+        public int Port { get; }
+
+        public string BaseUrl { get; }
+
+        public string MinimalAppVersion { get; set; } = "1.0.0";
+
+        public bool UnderMaintenance { get; set; }
+
+        public Func<DateTime> Clock { get; set; } = () => DateTime.UtcNow;
+
+        public IEnumerable<Player> Players => _players.Values.Distinct();
+
+        public GameServer Start()
+        {
+            _listener.Start();
+            _loop = Task.Run(Loop);
+            return this;
+        }
+
+        public void Dispose()
+        {
+            if (_listener.IsListening)
+            {
+                _listener.Stop();
+            }
+            _listener.Close();
+        }
+
+        private static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
+        private async Task Loop()
+        {
+            while (_listener.IsListening)
+            {
+                HttpListenerContext context;
+                try
+                {
+                    context = await _listener.GetContextAsync().ConfigureAwait(false);
+                }
+                catch (Exception) when (!_listener.IsListening)
+                {
+                    return;
+                }
+                catch (HttpListenerException)
+                {
+                    return;
+                }
+                catch (ObjectDisposedException)
+                {
+                    return;
+                }
+                _ = Task.Run(() => Serve(context));
+            }
+        }
+
+        private void Serve(HttpListenerContext context)
+        {
+            int status = 200;
+            string body;
+            try
+            {
+                var request = ReadRequest(context.Request);
+                lock (_lock)
+                {
+                    body = Answer(context.Request.Url.AbsolutePath, request, out status);
+                }
+            }
+            catch (Exception e)
+            {
+                status = 500;
+                body = JsonSerializer.Serialize(new { error = e.Message });
+            }
+            var bytes = Encoding.UTF8.GetBytes(body);
+            context.Response.StatusCode = status;
+            context.Response.ContentType = "application/json; charset=utf-8";
+            context.Response.ContentLength64 = bytes.Length;
+            context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+            context.Response.Close();
+        }
+
+        // The request's fields: the query, then a form or JSON body.
+        private static Dictionary<string, string> ReadRequest(HttpListenerRequest request)
+        {
+            var fields = ParseForm(request.Url.Query.TrimStart('?'));
+            if (!request.HasEntityBody)
+            {
+                return fields;
+            }
+            string text;
+            using (var reader = new StreamReader(request.InputStream, request.ContentEncoding ?? Encoding.UTF8))
+            {
+                text = reader.ReadToEnd();
+            }
+            var json = text.TrimStart();
+            if (json.StartsWith("{"))
+            {
+                foreach (var property in JsonNode.Parse(json).AsObject())
+                {
+                    fields[property.Key] = property.Value == null ? null
+                        : property.Value.GetValueKind() == JsonValueKind.String ? property.Value.GetValue<string>() : property.Value.ToJsonString();
+                }
+                return fields;
+            }
+            foreach (var pair in ParseForm(text))
+            {
+                fields[pair.Key] = pair.Value;
+            }
+            return fields;
+        }
+
+        private static Dictionary<string, string> ParseForm(string text)
+        {
+            var fields = new Dictionary<string, string>(StringComparer.Ordinal);
+            foreach (var part in text.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                var index = part.IndexOf('=');
+                var key = Uri.UnescapeDataString((index < 0 ? part : part.Substring(0, index)).Replace('+', ' '));
+                fields[key] = index < 0 ? string.Empty : Uri.UnescapeDataString(part.Substring(index + 1).Replace('+', ' '));
+            }
+            return fields;
+        }
+
+        private string Answer(string path, Dictionary<string, string> request, out int status)
+        {
+            status = 200;
+            var route = path.Trim('/');
+            if (route.EndsWith("stages.php") || route.EndsWith("stages.yml"))
+            {
+                return Json(new { stages = new[] { new { name = "local", status = "up", configUrl = BaseUrl + "config/prod.json" } } });
+            }
+            if (route.Contains("config/"))
+            {
+                return Config();
+            }
+            if (route.StartsWith("register/"))
+            {
+                return Json(new { loginToken = Register(request).LoginToken });
+            }
+            if (route == "login" || route == "refresh")
+            {
+                var player = route == "login"
+                    ? Find(p => p.LoginToken != null && p.LoginToken == Get(request, "loginToken"))
+                    : Find(p => p.RefreshToken != null && p.RefreshToken == Get(request, "refreshToken"));
+                if (player == null)
+                {
+                    status = 401;
+                    return Json(new { error = "unknown token" });
+                }
+                player.SessionToken = NewToken();
+                player.RefreshToken = NewToken();
+                return Json(new { sessionToken = player.SessionToken, refreshToken = player.RefreshToken });
+            }
+            if (route.StartsWith("bonusservice/"))
+            {
+                return Bonus(route.Substring("bonusservice/".Length), request);
+            }
+            if (request.ContainsKey("cmd"))
+            {
+                return Main(request);
+            }
+            status = 404;
+            return Json(new { error = "no route " + path });
+        }
+
+        // The stage's dynamic config: every server the client calls is this one.
+        private string Config()
+        {
+            return Json(new
+            {
+                config = new { version = "99.0.0" },
+                stage_data = new
+                {
+                    vs_server_path = BaseUrl,
+                    capi_server_path = BaseUrl,
+                    coupon_server_path = BaseUrl,
+                    time_bonuses_server_path = BaseUrl,
+                    bonus_legacy_path = BaseUrl,
+                    bonus_frontend_server_path = BaseUrl,
+                    bonuscore_service_path = BaseUrl,
+                    welcome_bonus_service_path = BaseUrl,
+                    user_score_service_path = BaseUrl,
+                    shiny_wand_service_path = BaseUrl,
+                    log_service_url = BaseUrl + "log",
+                    maintenance_url = BaseUrl + "maintenance",
+                    data_path = BaseUrl + "data/",
+                    icons_path = "icons/{0}/{1}.png",
+                    machine_unlock_background_path = "unlock/{0}/{1}.png",
+                    remote_resources_path = "resources/",
+                    remote_resource_definitions_path = BaseUrl + "data/resources.json"
+                }
+            });
+        }
+
+        // A guest registers by its device: the same device gets the same account back.
+        private Player Register(Dictionary<string, string> request)
+        {
+            var deviceKey = Get(request, "guid") ?? Get(request, "androidId") ?? Get(request, "udid") ?? NewToken();
+            var player = Find(p => p.DeviceKey == deviceKey);
+            if (player == null)
+            {
+                player = new Player { UserId = (_nextUserId++).ToString(), DeviceKey = deviceKey, NextBonusAt = Clock() };
+                _players[player.UserId] = player;
+            }
+            player.LoginToken = NewToken();
+            return player;
+        }
+
+        // The main server: form requests naming their command; answers as {result, service}.
+        private string Main(Dictionary<string, string> request)
+        {
+            if (UnderMaintenance)
+            {
+                return MainError(UnderMaintenanceCode, "under maintenance");
+            }
+            var appVersion = Get(request, "app_version");
+            if (appVersion != null && Version.TryParse(appVersion, out var version) && version < Version.Parse(MinimalAppVersion))
+            {
+                return MainError(ForceUpdate, "update required");
+            }
+            var player = SessionPlayer(request);
+            if (player == null)
+            {
+                return MainError(InvalidSession, "invalid session");
+            }
+            switch (Get(request, "cmd"))
+            {
+                case "GET_USER_INFO":
+                    return MainResult(UserInfo(player));
+                case "GET_GAMES_INFO":
+                    return MainResult(Enumerable.Range(1, 6).Select(id => new
+                    {
+                        game_type_id = id,
+                        game_position = id,
+                        game_type_name = "Machine " + id,
+                        default_lines_count = 20,
+                        default_bet_value_id = 0,
+                        is_open_by_level = player.Level >= id ? 1 : 0,
+                        featured_level = id,
+                        game_engine = 1
+                    }).ToArray());
+                case "START_GAME":
+                    return MainResult(new { user_bet = new { lines_count = 20, bet = new { bet_id = 0, bet_value = BetValues[0] } }, balance = player.Balance });
+                case "SPIN":
+                    return Spin(player, request);
+                default:
+                    return MainError(UnknownCommand, "unknown command");
+            }
+        }
+
+        private object UserInfo(Player player)
+        {
+            return new
+            {
+                balance = player.Balance,
+                experience = player.Experience,
+                level = player.Level,
+                first_name = "Guest",
+                last_name = player.UserId,
+                next_level_experience = player.NextLevelExperience,
+                prev_level_experience = player.PreviousLevelExperience,
+                is_payer = false
+            };
+        }
+
+        // A spin: the bet (bet_id's value times lines_count) is taken, the stops drawn from a generator seeded by
+        // the request, and each line's win paid: a row of three or more equal symbols from the left pays
+        // bet value x symbol x run length.
+        private string Spin(Player player, Dictionary<string, string> request)
+        {
+            var betId = Math.Max(0, Math.Min(BetValues.Length - 1, GetInt(request, "bet_id")));
+            var lines = Math.Max(1, GetInt(request, "lines_count"));
+            var betValue = BetValues[betId];
+            var totalBet = betValue * lines;
+            if (player.Balance < totalBet)
+            {
+                return MainError(NotEnoughCoins, "not enough coins");
+            }
+            player.Spins++;
+            var random = new Random(HashCode.Combine(player.UserId, player.Spins, Get(request, "game_id")));
+            var reels = new Dictionary<string, int[]>();
+            for (var reel = 0; reel < ReelsCount; reel++)
+            {
+                reels[reel.ToString()] = Enumerable.Range(0, RowsCount).Select(_ => random.Next(1, SymbolsCount + 1)).ToArray();
+            }
+            var winLines = new Dictionary<string, object>();
+            double win = 0;
+            for (var row = 0; row < RowsCount; row++)
+            {
+                var symbol = reels["0"][row];
+                var run = 1;
+                while (run < ReelsCount && reels[run.ToString()][row] == symbol)
+                {
+                    run++;
+                }
+                if (run >= 3)
+                {
+                    var amount = betValue * symbol * run;
+                    win += amount;
+                    winLines[row.ToString()] = new { line_id = row, amount, icons = Enumerable.Repeat(symbol, run).ToArray() };
+                }
+            }
+            player.Balance += win - totalBet;
+            player.AddExperience(totalBet);
+            return MainResult(new
+            {
+                balance = player.Balance,
+                experience = player.Experience,
+                level = player.Level,
+                user_bet = new
+                {
+                    bet = new { bet_id = betId, bet_value = betValue },
+                    lines_count = lines,
+                    win_amount = win,
+                    view_reels = reels,
+                    win_lines = winLines
+                }
+            });
+        }
+
+        // The bonus service: answers as {result, code}. The hourly bonus is ready once its period has passed.
+        private string Bonus(string method, Dictionary<string, string> request)
+        {
+            var player = SessionPlayer(request);
+            if (player == null)
+            {
+                return Json(new { code = InvalidSession });
+            }
+            var now = Clock();
+            switch (method)
+            {
+                case "checkForHourlyBonus.do":
+                    return Json(new { code = 0, result = BonusInfo(player, now) });
+                case "collectBonus.do":
+                    if (player.SecondsToBonus(now) > 0)
+                    {
+                        return Json(new { code = BonusNotReady, result = new { balance = player.Balance, bonusInfo = BonusInfo(player, now), bonusOperationStatus = "NOT_READY" } });
+                    }
+                    var value = Player.HourlyBonus * player.Level;
+                    player.Balance += value;
+                    player.NextBonusAt = now + Player.HourlyBonusPeriod;
+                    return Json(new
+                    {
+                        code = 0,
+                        result = new { balance = player.Balance, bonusId = player.NextBonusAt.Ticks, bonusInfo = BonusInfo(player, now), bonusOperationStatus = "COLLECTED", bonusType = "HOURLY", bonusValue = value }
+                    });
+                default:
+                    return Json(new { code = UnknownCommand });
+            }
+        }
+
+        private static object BonusInfo(Player player, DateTime now)
+        {
+            return new { specialBonusCounter = 0, timeToNextBonus = player.SecondsToBonus(now), lottoActive = false };
+        }
+
+        private Player SessionPlayer(Dictionary<string, string> request)
+        {
+            var session = Get(request, "session_id");
+            return session == null ? null : Find(p => p.SessionToken == session);
+        }
+
+        private Player Find(Func<Player, bool> match)
+        {
+            return _players.Values.FirstOrDefault(match);
+        }
+
+        private static string Get(Dictionary<string, string> request, string key)
+        {
+            return request.TryGetValue(key, out var value) && !string.IsNullOrEmpty(value) ? value : null;
+        }
+
+        private static int GetInt(Dictionary<string, string> request, string key)
+        {
+            return int.TryParse(Get(request, key), out var value) ? value : 0;
+        }
+
+        private static string NewToken()
+        {
+            return Guid.NewGuid().ToString("N");
+        }
+
+        private static string MainResult(object result)
+        {
+            return Json(new { result, service = new { code = 0 } });
+        }
+
+        private static string MainError(long code, string description)
+        {
+            return Json(new { service = new { code, error_desc = description } });
+        }
+
+        private static string Json(object value)
+        {
+            return JsonSerializer.Serialize(value);
+        }
+    }
+}
