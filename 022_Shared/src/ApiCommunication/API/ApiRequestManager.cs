@@ -106,12 +106,14 @@ namespace ApiCommunication.API
 
         private HttpRequest CreateHttpRequest(RpcAddress rpcAddress, string uri, object request, Func<object, string> createQuery, string mediaType)
         {
+            // createQuery writes the request's text: the query of a GET or query-placed request, else the body
+            // (of the given media type; the user service sends its DTOs as JSON this way).
             if (createQuery != null && request != null)
             {
-                var query = createQuery(request);
-                if (!string.IsNullOrEmpty(query))
-                    uri += (uri.Contains("?") ? "&" : "?") + query;
-                request = null;
+                var text = createQuery(request);
+                if (rpcAddress.HttpMethod == HttpMethod.Get || rpcAddress.RequestPlacement == RequestPlacement.QueryString)
+                    return new HttpRequest(rpcAddress.HttpMethod, string.IsNullOrEmpty(text) ? uri : uri + (uri.Contains("?") ? "&" : "?") + text);
+                return new JsonHttpRequest(rpcAddress.HttpMethod, uri, Encoding.UTF8.GetBytes(text ?? string.Empty), mediaType);
             }
 
             if (mediaType == JsonMediaType && rpcAddress.HttpMethod != HttpMethod.Get)
