@@ -56,8 +56,6 @@ namespace Renvatra.Stubs.Server
 
         public Func<DateTime> Clock { get; set; } = () => DateTime.UtcNow;
 
-        public IEnumerable<Player> Players => _players.Values.Distinct();
-
         public GameServer Start()
         {
             _listener.Start();
@@ -331,7 +329,7 @@ namespace Renvatra.Stubs.Server
                 return MainError(NotEnoughCoins, "not enough coins");
             }
             player.Spins++;
-            var random = new Random(HashCode.Combine(player.UserId, player.Spins, Get(request, "game_id")));
+            var random = new Random(Seed(player.UserId + ":" + player.Spins + ":" + Get(request, "game_id")));
             var reels = new Dictionary<string, int[]>();
             for (var reel = 0; reel < ReelsCount; reel++)
             {
@@ -427,6 +425,20 @@ namespace Renvatra.Stubs.Server
         private static int GetInt(Dictionary<string, string> request, string key)
         {
             return int.TryParse(Get(request, key), out var value) ? value : 0;
+        }
+
+        // A stable seed (FNV-1a) of the request: the same player's same spin on the same machine stops the same way.
+        private static int Seed(string text)
+        {
+            unchecked
+            {
+                var hash = (int)2166136261;
+                foreach (var c in text)
+                {
+                    hash = (hash ^ c) * 16777619;
+                }
+                return hash;
+            }
         }
 
         private static string NewToken()
