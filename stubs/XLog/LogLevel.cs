@@ -1,4 +1,4 @@
-// Stand-in for XLog's LogLevel (XLog logging library). Fine/Verbose and Warning are the names older XLog versions used.
+// Stand-in for XLog's LogLevel (XLog logging library). Fine/Verbose, Warning and the upper-case names are the names older XLog versions used.
 namespace XLog
 {
     public enum LogLevel
@@ -13,5 +13,10 @@ namespace XLog
         Warning = Warn,
         Error = 5,
         Fatal = 6,
+        DEBUG = Debug,
+        INFO = Info,
+        WARN = Warn,
+        ERROR = Error,
+        FATAL = Fatal,
     }
 }

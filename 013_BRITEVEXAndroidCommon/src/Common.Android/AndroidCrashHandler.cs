@@ -6,6 +6,7 @@ using Android.App;
 using Android.Runtime;
 using Net.Hockeyapp.Android;
 using SYDENOR.Common.Http;
+using BRITEVEX.Shared.ApiCommunication;
 using BRITEVEX.Arena.Dev;
 using XLog;
 

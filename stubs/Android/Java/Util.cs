@@ -130,6 +130,7 @@ namespace Java.IO
         public bool IsFile => System.IO.File.Exists(_path);
         public bool IsDirectory => System.IO.Directory.Exists(_path);
         public bool IsHidden => Name.StartsWith(".");
+        public File ParentFile => System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(_path.TrimEnd('/'))) is string parent ? new File(parent) : null;
         public bool Exists() => IsFile || IsDirectory;
         public bool Mkdirs() { System.IO.Directory.CreateDirectory(_path); return true; }
         public File[] ListFiles() => IsDirectory ? System.IO.Directory.GetFileSystemEntries(_path).Select(p => new File(p)).ToArray() : null;

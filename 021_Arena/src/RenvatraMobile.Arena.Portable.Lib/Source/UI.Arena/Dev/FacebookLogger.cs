@@ -22,12 +22,12 @@ namespace BRITEVEX.Arena.Dev
 		{
 			switch (level)
 			{
-				case Facebook.Common.LogLevel.None: return XLog.LogLevel.None;
+				case Facebook.Common.LogLevel.Trace: return XLog.LogLevel.Trace;
 				case Facebook.Common.LogLevel.Debug: return XLog.LogLevel.Debug;
 				case Facebook.Common.LogLevel.Info: return XLog.LogLevel.Info;
-				case Facebook.Common.LogLevel.Warning: return XLog.LogLevel.Warn;
+				case Facebook.Common.LogLevel.Warn: return XLog.LogLevel.Warn;
 				case Facebook.Common.LogLevel.Error: return XLog.LogLevel.Fatal;
-				case Facebook.Common.LogLevel.Assert: return XLog.LogLevel.Fatal;
+				case Facebook.Common.LogLevel.Fatal: return XLog.LogLevel.Fatal;
 				default: return XLog.LogLevel.None;
 			}
 		}
