@@ -18,13 +18,13 @@ namespace BRITEVEX.Android
 
         public override string ApplicationVersion => AppVersion;
 
-        public override ClientType StandaloneClientType => ClientType.GoogleGame;
+        public override ClientType StandaloneClientType => ClientType.AndroidGoogleStandalone;
 
-        public override ClientType SocialNetworkClientType => ClientType.GoogleSN;
+        public override ClientType SocialNetworkClientType => ClientType.AndroidGoogle;
 
-        public override ServerPlatformType ServerPlatformType => ServerPlatformType.Android;
+        public override ServerPlatformType ServerPlatformType => ServerPlatformType.AndroidGoogle;
 
-        public override PoPlatformType PoPlatformType => PoPlatformType.Android;
+        public override PoPlatformType PoPlatformType => PoPlatformType.Google;
 
         public override string ServerPlatformName => "Android";
 
@@ -34,7 +34,7 @@ namespace BRITEVEX.Android
 
         public override string VendorType => "Google";
 
-        public override PaymentMethods PaymentMethod => PaymentMethods.GoogleStore;
+        public override PaymentMethods PaymentMethod => PaymentMethods.GooglePlayMarket;
         #endregion
     }
 }
