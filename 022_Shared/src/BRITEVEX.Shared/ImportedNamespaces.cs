@@ -23,3 +23,27 @@ namespace PaymentPageTemplate.API.Model.Catalog
 namespace SM.Gems.Models
 {
 }
+
+namespace BRITEVEX.Shared.Common.Controllers
+{
+}
+
+namespace BRITEVEX.Shared.Controllers
+{
+}
+
+namespace BRITEVEX.Shared.Events
+{
+}
+
+namespace BRITEVEX.Shared.Managers
+{
+}
+
+namespace BRITEVEX.Shared.Services
+{
+}
+
+namespace BRITEVEX.Shared.UI
+{
+}

@@ -14,6 +14,7 @@ using BRITEVEX.Shared.BannerInLobby;
 using BRITEVEX.Shared.BannerInLobby.Model;
 using BRITEVEX.Shared.BannerInLobby.View;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Icons;
 using BRITEVEX.Shared.Machines.Views.GameIcon;
 using Rectangle = Evtero.Rectangle;

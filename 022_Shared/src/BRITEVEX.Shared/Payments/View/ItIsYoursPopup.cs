@@ -5,6 +5,7 @@ using SYDENOR.Common.UI.Controls;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Shared.Analytics;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Icons;
 using BRITEVEX.Shared.Resources;
 using Evtero;

@@ -9,6 +9,7 @@ using Evtero.Content;
 using Evtero.Graphics;
 using SYDENOR.Common.Resources;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 using XLog;
 namespace BRITEVEX.Shared.Icons
 {

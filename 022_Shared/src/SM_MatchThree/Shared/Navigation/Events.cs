@@ -1,6 +1,7 @@
 using Core.Controllers.Infra.Events;
 using SYDENOR.Common.SocialNetwork;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 
 namespace BRITEVEX.Shared.Navigation.Events
 {

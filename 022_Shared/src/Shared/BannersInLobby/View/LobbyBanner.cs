@@ -14,6 +14,7 @@ using SYDENOR.Common.UI.Controls;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Shared.BannerInLobby.Model;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Machines.Views.GameIcon;
 using Nito.AsyncEx;
 

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Evtero.Graphics;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 
 namespace BRITEVEX.Shared.Icons
 {

@@ -5,6 +5,7 @@ using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.UI.Popups.MachineUnlocked;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Icons;
 using BRITEVEX.Shared.Machines.Logic;
 using BRITEVEX.Shared.Navigation.Events;

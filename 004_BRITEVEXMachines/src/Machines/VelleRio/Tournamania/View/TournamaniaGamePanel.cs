@@ -19,6 +19,7 @@ namespace BRITEVEX.Machines.Tournamania.View
 
     using BRITEVEX.Shared;
     using BRITEVEX.Shared.Common.Model;
+    using BRITEVEX.Games.API.Model;
     using BRITEVEX.Shared.Tournamania.Events;
     using BRITEVEX.Shared.Tournamania.Model;
     using BRITEVEX.Shared.Tournamania.Views;

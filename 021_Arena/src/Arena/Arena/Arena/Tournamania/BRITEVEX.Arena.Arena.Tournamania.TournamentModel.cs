@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 
 namespace BRITEVEX.Arena.Arena.Tournamania
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using Evtero.Ext;
 using BRITEVEX.Tournamania.API.Contest.Dto;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 
 namespace BRITEVEX.Arena.Arena.Tournamania
 {

@@ -1,5 +1,6 @@
 using System;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 
 namespace BRITEVEX.Arena.Arena.Tournamania
 {

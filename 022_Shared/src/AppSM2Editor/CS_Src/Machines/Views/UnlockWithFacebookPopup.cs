@@ -4,6 +4,7 @@ using Evtero.Scene;
 using SYDENOR.Common.UI;
 using BRITEVEX.Shared.Analytics;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Icons;
 using BRITEVEX.Shared.Resources;
 

@@ -11,6 +11,7 @@ using BRITEVEX.Shared.Analytics.EventStreaming.Events;
 using BRITEVEX.Shared.Analytics.Ext;
 using BRITEVEX.Shared.Benefits;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.Logging;
 using BRITEVEX.Shared.Payments.Model;

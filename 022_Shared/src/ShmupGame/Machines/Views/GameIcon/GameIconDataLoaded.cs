@@ -1,5 +1,6 @@
 using Evtero.Graphics;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 
 namespace BRITEVEX.Shared.Machines.Views.GameIcon
 {

@@ -1,4 +1,5 @@
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 
 namespace BRITEVEX.Shared.Machines.Views.GameIcon
 {

@@ -1,5 +1,6 @@
 using Evtero;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Icons;
 
 namespace BRITEVEX.Shared.Machines.Views.GameIcon

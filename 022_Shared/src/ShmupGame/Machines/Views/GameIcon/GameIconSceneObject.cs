@@ -5,6 +5,7 @@ using Evtero;
 using Evtero.Graphics;
 using Evtero.Scene;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Icons;
 
 namespace BRITEVEX.Shared.Machines.Views.GameIcon

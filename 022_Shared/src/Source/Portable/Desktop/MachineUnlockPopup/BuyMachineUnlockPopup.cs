@@ -20,6 +20,7 @@ using Evtero.Ext;
 using Newtonsoft.Json.Utilities;
 using SYDENOR.Common.UI.Controls;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Resources;
 using AbstractButton = Evtero.SceneV2.Widgets.AbstractButton;
 using TextAlignment = Evtero.TextAlignment;

@@ -9,6 +9,7 @@ using Evtero.Content;
 using Evtero.Ext;
 using Evtero.Graphics;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Machines.Logic;
 using BRITEVEX.Shared.Logging;
 using SYDENOR.Common.Env;

@@ -4,6 +4,7 @@ using Evtero;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Tournamania.API.Contest.Dto;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 
 namespace BRITEVEX.Shared.Tournamania.Model
 {

@@ -9,6 +9,7 @@ using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Games.Game309;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Gifts.Model.Sharings;
 using BRITEVEX.Shared.Tournamania.Views;
 using System;

@@ -5,6 +5,7 @@ using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.ModelView;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Icons;
 using BRITEVEX.Shared.Machines.Views.GameIcon;
 

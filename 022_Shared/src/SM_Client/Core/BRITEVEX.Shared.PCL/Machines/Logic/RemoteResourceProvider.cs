@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using RemoteResources;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 
 namespace BRITEVEX.Shared.Machines.Logic
 {
