@@ -5,14 +5,14 @@ using BRITEVEX.Shared.Common.Model;
 
 namespace BRITEVEX.Machines
 {
-	public class Bet : IFeature
+	public class Bet : IBetFeature
 	{
 		public int Id { get; set; }
 		public int LevelId { get; set; }
 		public double Value;
 	}
 
-	public class Multiplier : IFeature
+	public class Multiplier : IBetFeature
 	{
 		public int Id { get; set; }
 		public int LevelId { get; set; }
@@ -263,7 +263,7 @@ namespace BRITEVEX.Machines
 			return totalBet;
 		}
 
-		private int GetMaxFeatureIndex(IFeature[] features)
+		private int GetMaxFeatureIndex(IBetFeature[] features)
 		{
 			var level = _gameSession.UserInfo.level;
 			for (int i = 0; i < features.Length; i++)
@@ -277,7 +277,7 @@ namespace BRITEVEX.Machines
 			return Math.Max(0, features.Length - 1);
 		}
 
-		private int GetFeatureIndexById(IFeature[] features, int id, int @default)
+		private int GetFeatureIndexById(IBetFeature[] features, int id, int @default)
 		{
 			var level = _gameSession.UserInfo.level;
 			for (int i = 0; i < features.Length; i++)

@@ -8,12 +8,12 @@ namespace BRITEVEX.Machines.UI
 	{
 		public string SceneObjectResourcePath { get; private set; }
 
-		public MachinesSceneResourceAttribute(string sceneObjectResourcePath)
+		public MachinesSceneResourceAttribute(string sceneObjectPath = null)
 		{
-			SceneObjectResourcePath = sceneObjectResourcePath;
+			SceneObjectResourcePath = sceneObjectPath;
 		}
 
-		public override string GetPath(object tag) => SceneObjectResourcePath;
+		public override string GetPath(object tag) => SceneObjectResourcePath ?? tag as string;
 
 		public override SceneVersion Version => SceneVersion.V3;
 	}

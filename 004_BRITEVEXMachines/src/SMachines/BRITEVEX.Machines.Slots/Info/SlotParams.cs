@@ -5,7 +5,7 @@ using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Info
 {
-  class SlotParams
+  public class SlotParams
   {
     public readonly int SlotRows;
     public readonly int SlotColumns;

@@ -12,7 +12,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
         {
         }
 
-        protected override bool ResponseEventTest(Events.ResponseEvent<TResponse> re)
+        protected override bool ResponseEventTest(global::ReelsEngine.BaseGame.StateMachine.Events.ResponseEvent<TResponse> re)
         {
             return re.Response.Spin.WasFreeSpinsLastRound;
         }

@@ -33,7 +33,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
         }
 
         /// <inheritdoc />
-        protected override bool ResponseEventTest(Events.ResponseEvent<TResponse> re)
+        protected override bool ResponseEventTest(global::ReelsEngine.BaseGame.StateMachine.Events.ResponseEvent<TResponse> re)
         {
             return !_featureAvailabilityByIdProvider.FeatureAvailabilityByIdProvider.HasNextFeature(FeatureKey.BonusManagerId) && re.Response.Spin.NextSpinWillBeFreeSpin &&
                    !re.Response.Spin.NextSpinWillBeFirstFreeSpin;
