@@ -13,6 +13,7 @@ namespace BRITEVEX.Machines.Slots
     using Evtero;
     using Evtero.Actions;
     using Evtero.Actions.Interval;
+    using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction;
     using Evtero.Graphics;
     using Evtero.Graphics.Primitives;
 

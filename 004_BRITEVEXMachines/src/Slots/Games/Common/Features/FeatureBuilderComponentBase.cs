@@ -8,6 +8,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features
     using Evtero;
     using Evtero.Actions;
     using Evtero.Actions.Interval;
+    using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction;
     using Evtero.Ext;
     using SlotEngine;
     using BRITEVEX.Machines.Networking.Model;

@@ -7,6 +7,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.StackedScatter
 
     using Evtero.Actions;
     using Evtero.Actions.Interval;
+    using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction;
 
     using ReelsEngine;
 

@@ -11,6 +11,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BetSelection
     using Contracts.BetRanges;
     using Evtero.Actions;
     using Evtero.Actions.Interval;
+    using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction;
     using Evtero.Content;
     using Evtero.Events;
     using Evtero.Ext;

@@ -6,6 +6,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.LucyScratchCard
 	using System.Threading.Tasks;
 	using Evtero.Actions;
 	using Evtero.Actions.Interval;
+	using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction;
 	using Evtero.Content;
 	using Evtero.Events;
 	using Evtero.Ext;

@@ -8,6 +8,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions
 	using JetBrains.Annotations;
 	using Evtero.Actions;
 	using Evtero.Actions.Interval;
+	using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction;
 	using Slots.Components;
 	using Actions.ActionBuilders;
 

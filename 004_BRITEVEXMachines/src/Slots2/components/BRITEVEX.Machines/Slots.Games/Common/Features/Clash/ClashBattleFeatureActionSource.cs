@@ -22,6 +22,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Clash
     using Evtero;
     using Evtero.Actions;
     using Evtero.Actions.Interval;
+    using AbstractIntervalAction = Evtero.Actions.Interval.AbstractIntervalAction;
     using Evtero.Core.Scenes;
     using Evtero.Ext;
     using Evtero.Fsm;

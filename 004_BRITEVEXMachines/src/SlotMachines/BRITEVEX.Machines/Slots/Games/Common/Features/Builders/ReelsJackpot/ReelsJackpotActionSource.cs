@@ -13,6 +13,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.ReelsJackpot
 
     using Evtero.Actions;
     using Evtero.Actions.Interval;
+    using AbstractIntervalAction = Evtero.Actions.Interval.AbstractIntervalAction;
     using Evtero.Ext;
     using Evtero.Scene.V3;
 
