@@ -14,8 +14,8 @@ public class Container<T>
 
 public static class PerformanceCollector
 {
-    public static ConditionalWeakTable<Sprite, Container<int>> TransparentSpriteDrawCount =
-        new ConditionalWeakTable<Sprite, Container<int>>();
+    public static ConditionalWeakTable<Graphics.Sprite, Container<int>> TransparentSpriteDrawCount =
+        new ConditionalWeakTable<Graphics.Sprite, Container<int>>();
 
     [SuppressMessage("ReSharper", "InconsistentNaming")]
     public static string[] Passes;

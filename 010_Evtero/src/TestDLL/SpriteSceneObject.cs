@@ -2,6 +2,7 @@ using System;
 using Evtero.Graphics;
 namespace Evtero.Scene
 {
+    using Sprite = Evtero.Graphics.Sprite;
     public class SpriteSceneObject : BaseSpriteSceneObject
     {
         static readonly PropertyMap propertyMap = ReflectComponent.CreatePropertyMap<SpriteSceneObject>();

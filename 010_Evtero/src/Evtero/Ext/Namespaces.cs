@@ -32,3 +32,6 @@ namespace Evtero.Ext.Tasks.ForwardDeclarations { }
 namespace Evtero.Localization { }
 namespace Evtero.Timing { }
 namespace Evtero.Visual { }
+namespace Evtero.Tools { }
+namespace Evtero.Tools.Collections { }
+namespace Evtero.Tools.AutofacExtensions { }

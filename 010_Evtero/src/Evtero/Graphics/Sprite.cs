@@ -1,9 +1,9 @@
 using System.Diagnostics;
 using Evtero.Content;
 using Evtero.Dev;
-using Evtero.Src.Graphics.Geometry;
+using Evtero;
 using Evtero.Src.Utils;
-using Point = Evtero.Src.Graphics.Geometry.Point;
+using Point = Evtero.Point;
 
 namespace Evtero.Graphics
 {

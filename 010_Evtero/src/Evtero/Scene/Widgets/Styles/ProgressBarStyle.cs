@@ -5,6 +5,7 @@ using Evtero.Graphics;
 
 namespace Evtero.Scene.Widgets.Styles
 {
+    using Sprite = Evtero.Graphics.Sprite;
     public class ProgressBarStyle : Style
     {
         private readonly ColorModulation _effect;

@@ -3,6 +3,7 @@ using Evtero.Graphics;
 
 namespace Evtero.Scene.Widgets.Styles
 {
+    using Sprite = Evtero.Graphics.Sprite;
     public class TextEditStyle : Style
     {
         private readonly Sprite _sprite;
