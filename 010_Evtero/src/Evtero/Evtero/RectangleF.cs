@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace Evtero
 {
 	[StructLayout(LayoutKind.Sequential)]
-	public struct RectangleF : IEquatable<RectangleF>
+	public partial struct RectangleF : IEquatable<RectangleF>
 	{
 		/// <summary>
 		/// Specifies an empty instance.

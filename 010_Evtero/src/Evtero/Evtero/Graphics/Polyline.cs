@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Evtero.Graphics
 {
-    public class Polyline
+    public partial class Polyline
     {
         #region Subclasses
 

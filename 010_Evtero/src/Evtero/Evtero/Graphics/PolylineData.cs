@@ -40,7 +40,7 @@ namespace Evtero.Graphics
         }
     }
 
-    public class PolylineData : IEnumerable
+    public partial class PolylineData : IEnumerable
     {
         #region Events
 

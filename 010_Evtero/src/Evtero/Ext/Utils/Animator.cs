@@ -58,6 +58,29 @@ namespace Evtero.Ext.Utils
             LinearInterpolationAsync(duration, from, to, setter);
         }
 
+        /// <summary>Like LinearInterpolation, with the share of time passed first run through the easing (none when null).</summary>
+        public void LinearInterpolation(float duration, float from, float to, Action<float> setter, Func<float, float> easing)
+        {
+            Animate(duration, from, to, setter, Eased(easing));
+        }
+
+        /// <summary>Like LinearInterpolation with easing; onDone runs once the end value is set (not when stopped).</summary>
+        public void LinearInterpolationWithDone(float duration, float from, float to, Action<float> setter, Func<float, float> easing, Action onDone)
+        {
+            Animate(duration, from, to, setter, Eased(easing)).ContinueWith(t =>
+            {
+                if (t.Result && onDone != null)
+                    onDone();
+            }, TaskContinuationOptions.ExecuteSynchronously);
+        }
+
+        private static Func<float, float, float, float> Eased(Func<float, float> easing)
+        {
+            if (easing == null)
+                return (a, b, t) => a + (b - a) * t;
+            return (a, b, t) => a + (b - a) * easing(t);
+        }
+
         /// <summary>Animates with the given interpolation (from, to, share of time passed in [0, 1]).</summary>
         public Task Animate<T>(float duration, T from, T to, Action<T> setter, Func<T, T, float, T> interpolate)
         {
