@@ -31,6 +31,9 @@ namespace Evtero.Components
 
 		public FastString Id { get; set; }
 
+		/// <summary>Whether the component is shown (scene nodes draw and take events only while visible).</summary>
+		public virtual bool Visible { get; set; } = true;
+
 		/// <summary>
 		/// Actions of this component by their id.
 		/// </summary>

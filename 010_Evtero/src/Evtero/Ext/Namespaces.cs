@@ -35,3 +35,4 @@ namespace Evtero.Visual { }
 namespace Evtero.Tools { }
 namespace Evtero.Tools.Collections { }
 namespace Evtero.Tools.AutofacExtensions { }
+namespace Evtero.Disposables { }

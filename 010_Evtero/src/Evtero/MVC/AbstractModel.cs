@@ -6,9 +6,13 @@ namespace Evtero.MVC
     /// Data shown by an item view, cell by cell. Views listen to <see cref="DataChanged"/> (the changed block of
     /// cells and the role that changed) to refresh the items they show.
     /// </summary>
-    public abstract class AbstractModel
+    public abstract class AbstractModel : IDataModel
     {
         public event Action<Index, Index, int> DataChanged;
+
+        public abstract int RowsCount { get; }
+
+        public abstract int ColumnsCount { get; }
 
         public abstract object Data(Index index);
 
@@ -25,9 +29,21 @@ namespace Evtero.MVC
             return data != null ? data.GetType() : null;
         }
 
-        public Index Index(int row, int column)
+        public virtual Index Index(int row, int column)
         {
             return new Index(row, column, this);
+        }
+
+        /// <summary>Tells views that the cells from the row down changed (all of them by default), so they refresh.</summary>
+        public void Invalidate(int row = 0)
+        {
+            OnDataChanged(Index(row, 0), Index(System.Math.Max(row, RowsCount - 1), System.Math.Max(0, ColumnsCount - 1)), 0);
+        }
+
+        /// <summary>Takes the rows out of the data; false when the model cannot (a plain model cannot).</summary>
+        protected virtual bool DoRemoveRows(int row, int count)
+        {
+            return false;
         }
 
         protected void OnDataChanged(Index leftTop, Index rightBottom, int role)

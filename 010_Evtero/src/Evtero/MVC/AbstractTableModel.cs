@@ -1,10 +1,7 @@
 namespace Evtero.MVC
 {
-    /// <summary>A model laid out as rows and columns of cells.</summary>
+    /// <summary>A model laid out as rows and columns of cells (RowsCount and ColumnsCount, as every model has).</summary>
     public abstract class AbstractTableModel : AbstractModel
     {
-        public abstract int RowsCount { get; }
-
-        public abstract int ColumnsCount { get; }
     }
 }

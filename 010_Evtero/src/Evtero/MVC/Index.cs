@@ -9,6 +9,10 @@ namespace Evtero.MVC
         {
         }
 
+        public Index(AbstractModel model, int row, int column) : this(row, column, model)
+        {
+        }
+
         public Index(int row, int column, AbstractModel model)
         {
             Row = row;

@@ -1,8 +1,15 @@
+using System;
+
 namespace Evtero.MVC
 {
-    /// <summary>How a scroll area answers touches: pressed, dragged (with the step and time), released, cancelled.</summary>
+    /// <summary>
+    /// How a scroll area answers touches: pressed, dragged (with the step and time), released, cancelled. Position is
+    /// where the content stands (minus the content offset); the behaviour reports each new content offset in ChangePosition.
+    /// </summary>
     public abstract class ScrollBehavior
     {
+        public event Action<Vector2D> ChangePosition;
+
         public abstract void SetParams(in Size scrollSize, in Size contentSize);
 
         public abstract void Down(Vector2D position);
@@ -12,5 +19,11 @@ namespace Evtero.MVC
         public abstract void Up(Vector2D position, float dx, float dy, float dt);
 
         public abstract void Cancel();
+
+        protected void OnChangePosition(Vector2D contentOffset)
+        {
+            if (ChangePosition != null)
+                ChangePosition(contentOffset);
+        }
     }
 }

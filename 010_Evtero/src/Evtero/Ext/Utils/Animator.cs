@@ -81,8 +81,9 @@ namespace Evtero.Ext.Utils
             return (a, b, t) => a + (b - a) * easing(t);
         }
 
-        /// <summary>Animates with the given interpolation (from, to, share of time passed in [0, 1]).</summary>
-        public Task Animate<T>(float duration, T from, T to, Action<T> setter, Func<T, T, float, T> interpolate)
+        /// <summary>Animates with the given interpolation (from, to, share of time passed in [0, 1]); the task answers
+        /// true once the end value is set, false when the animation was stopped.</summary>
+        public Task<bool> Animate<T>(float duration, T from, T to, Action<T> setter, Func<T, T, float, T> interpolate)
         {
             var completion = new TaskCompletionSource<bool>();
             var elapsed = 0f;

@@ -63,7 +63,7 @@ namespace Evtero.Scene.V3
             set { _hidden = value; }
         }
 
-        public bool Visible
+        public override bool Visible
         {
             get { return !_hidden; }
             set { _hidden = !value; }
