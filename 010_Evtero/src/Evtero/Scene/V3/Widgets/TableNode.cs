@@ -414,13 +414,26 @@ namespace Evtero.Scene.V3.Widgets
             _content.TransformModel.Position = ContentPosition;
         }
 
-        /// <summary>Gives the visible cells their items (reusing those already shown) and returns the others to the binding.</summary>
+        /// <summary>Returns the items of cells scrolled out to the binding, then gives the visible cells their items (those
+        /// already shown stay; the binding reuses the returned ones).</summary>
         private void UpdateContent()
         {
             if (!IsInitialized || _model == null || _binding == null)
                 return;
             BeginUpdateContent();
-            foreach (var visual in VisibleIndexes())
+            var visible = VisibleIndexes();
+            var scrolledOut = _current.First;
+            while (scrolledOut != null)
+            {
+                var next = scrolledOut.Next;
+                if (!visible.Exists(v => v.Index == scrolledOut.Value.Index))
+                {
+                    RemoveItem(scrolledOut.Value);
+                    _current.Remove(scrolledOut);
+                }
+                scrolledOut = next;
+            }
+            foreach (var visual in visible)
             {
                 var node = _current.First;
                 while (node != null && node.Value.Index != visual.Index)
@@ -451,7 +464,6 @@ namespace Evtero.Scene.V3.Widgets
                 }
                 _next.AddLast(context);
             }
-            FlushItems();
             var shown = _next;
             _next = _current;
             _current = shown;
