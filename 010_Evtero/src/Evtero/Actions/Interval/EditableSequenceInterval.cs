@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+
+namespace Evtero.Actions.Interval
+{
+	// The older interval action, which Evtero.Actions' sequences take (the newer form of this namespace stands on it).
+	using OlderIntervalAction = global::Evtero.Actions.AbstractIntervalAction;
+
+	/// <summary>
+	/// A sequence whose actions can still be looked up by id and added to until it begins; it then runs them one after
+	/// another as a SequenceAction (ignoreDuration: each starts when the one before is done, whatever its duration).
+	/// </summary>
+	public class EditableSequenceInterval : OlderIntervalAction
+	{
+		private readonly List<OlderIntervalAction> _actions;
+		private readonly bool _ignoreDuration;
+		private SequenceAction _sequence;
+
+		public EditableSequenceInterval(IList<OlderIntervalAction> actions, bool ignoreDuration)
+		{
+			_actions = new List<OlderIntervalAction>(actions);
+			_ignoreDuration = ignoreDuration;
+			UpdateDuration();
+		}
+
+		public OlderIntervalAction GetActionById(FastString id)
+		{
+			return _actions.Find(a => a.Id == id);
+		}
+
+		public void InsertActionBefore(FastString id, OlderIntervalAction action)
+		{
+			InsertActionToIndex(action, IndexOf(id));
+		}
+
+		public void InsertActionAfter(FastString id, OlderIntervalAction action)
+		{
+			InsertActionToIndex(action, IndexOf(id) + 1);
+		}
+
+		public void InsertActionToIndex(OlderIntervalAction action, int index)
+		{
+			_actions.Insert(index, action);
+			UpdateDuration();
+		}
+
+		public override void Begin()
+		{
+			_sequence = new SequenceAction(_actions, _ignoreDuration);
+			base.Begin();
+			_sequence.Begin();
+		}
+
+		public override void End()
+		{
+			if (!IsDone)
+				_sequence.End();
+			base.End();
+		}
+
+		protected override void Update(float elapsedtime, float lastupdatetime)
+		{
+			_sequence.Step(lastupdatetime);
+		}
+
+		protected override bool Finished()
+		{
+			return _sequence.IsDone;
+		}
+
+		private int IndexOf(FastString id)
+		{
+			var index = _actions.FindIndex(a => a.Id == id);
+			if (index < 0)
+				throw new InvalidOperationException("The sequence has no action with id " + id);
+			return index;
+		}
+
+		private void UpdateDuration()
+		{
+			float duration = 0;
+			if (!_ignoreDuration)
+			{
+				foreach (var action in _actions)
+					duration += action.Duration;
+			}
+			Duration = duration;
+		}
+	}
+}

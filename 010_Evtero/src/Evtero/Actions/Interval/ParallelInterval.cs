@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace Evtero.Actions.Interval
+{
+	// The older interval action, which Evtero.Actions' sequences take (the newer form of this namespace stands on it).
+	using OlderIntervalAction = global::Evtero.Actions.AbstractIntervalAction;
+
+	/// <summary>
+	/// Runs its actions together until all are done (Evtero.Actions.ParallelAction under its newer name).
+	/// </summary>
+	public class ParallelInterval : ParallelAction
+	{
+		public ParallelInterval(IList<OlderIntervalAction> actions) : base(actions)
+		{
+		}
+
+		public ParallelInterval(params OlderIntervalAction[] actions) : base(actions)
+		{
+		}
+	}
+}
