@@ -18,7 +18,6 @@ using BRITEVEX.Analytics.EventStreaming;
 using XLog;
 using BRITEVEX.Contracts.Session;
 using Evtero.Ext;
-using ResultBase = BRITEVEX.Machines.Controllers.ResultBase;
 
 namespace BRITEVEX.Arena.Stand
 {
