@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using System.Reactive.Disposables;
 using System.Threading.Tasks;
 using Core.Utils;
 using Evtero.Scene.V3;
@@ -123,9 +122,8 @@ namespace SYDENOR.Common.UI.ViewContext
             _navigationStack.Register(content);
             try
             {
-                // with no behaviour given the content is added to the view as it is (the animated behaviours of
-                // ShowingBehaviors wait on their parts factory: Evtero's SnapshotBackNode and VertexColor effect)
-                using (showingBehavior != null ? showingBehavior.Show(_view, scene) : AddToView(scene))
+                // with no behaviour given the content is shown with the default one (fade + scale)
+                using ((showingBehavior ?? ShowingBehaviors<AbstractNode>.DefaultShowingBehavior()).Show(_view, scene))
                 {
                     var closed = TaskUtils.FromEvent(subscribe, unsubscribe, cancellationToken);
                     content.DoOpen();
@@ -140,12 +138,6 @@ namespace SYDENOR.Common.UI.ViewContext
             {
                 _navigationStack.Unregister(content);
             }
-        }
-
-        IDisposable AddToView(AbstractNode scene)
-        {
-            _view.AddChild(scene);
-            return Disposable.Create(() => _view.RemoveChild(scene));
         }
 
         public async Task<IViewContext> Lock(CancellationToken cancellationToken = default(CancellationToken))

@@ -1,5 +1,6 @@
 using System;
 using Evtero;
+using Evtero.Events;
 using Evtero.Ext;
 using Evtero.Ext.Scene;
 using Evtero.Ext.Utils;
