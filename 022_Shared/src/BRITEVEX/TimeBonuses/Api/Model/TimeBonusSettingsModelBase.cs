@@ -1,0 +1,6 @@
+namespace BRITEVEX.TimeBonuses.API.Model
+{
+    public class TimeBonusSettingsModelBase
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.TimeBonuses.RemoteApi.Dto.LottoBonus.Shuffle
+{
+    public class LottoBonusShuffleDto
+    {
+        public string bonusId;
+    }
+}

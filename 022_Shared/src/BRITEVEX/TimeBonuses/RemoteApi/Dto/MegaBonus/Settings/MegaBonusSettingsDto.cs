@@ -1,0 +1,7 @@
+namespace BRITEVEX.TimeBonuses.RemoteApi.Dto.MegaBonus.Settings
+{
+    public class MegaBonusSettingsDto
+    {
+        public MegaBonusWheelDto wheel;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.TimeBonuses.RemoteApi.Dto.MegaBonus.Spin
+{
+    public class MegaBonusSpinDto
+    {
+        public string bonusId;
+    }
+}

@@ -1,0 +1,7 @@
+namespace BRITEVEX.TimeBonuses.RemoteApi.Dto.StarDice.Settings
+{
+    public class StarDiceBonusSettingsDto
+    {
+        public StarDiceDto dice;
+    }
+}
