@@ -1,0 +1,7 @@
+namespace VipChat.Service
+{
+    public enum ExceptionType
+    {
+        ErrorOther
+    }
+}

@@ -1,0 +1,9 @@
+namespace VipChat.Model
+{
+    public enum MessageOwners
+    {
+        User,
+        Manager,
+        Support
+    }
+}

@@ -1,0 +1,9 @@
+namespace VipChat.Model
+{
+    public enum MessageStatus
+    {
+        Sent,
+        Delivered,
+        Failed
+    }
+}

@@ -1,0 +1,9 @@
+namespace VipChat.View.Api
+{
+    public interface ISubView
+    {
+        void Activate();
+
+        void Deactivate();
+    }
+}

@@ -1,0 +1,9 @@
+namespace VipChat.View.Api
+{
+    public interface IVipChatViewController
+    {
+        void ActivateChat();
+
+        void DeactivateChat();
+    }
+}
