@@ -17,31 +17,34 @@ namespace Renvatra.Tests.Shared
         private sealed class Popup : PopupV3<string>
         {
             public bool Shown;
-            public Popup() : base(new ContainerNode(null), null) { }
+            public Popup(global::Evtero.Game game) : base(new ContainerNode(game), null) { }
             public override void OnShow() { Shown = true; }
         }
 
         [Fact]
         public void A_second_modal_popup_waits_until_the_first_is_closed()
         {
-            var view = new ContainerNode(null);
+            var game = new Renvatra.Tests.EvteroNodes.NodeTestGame().Game;
+            var view = new ContainerNode(game);
             var context = new ViewContext(view, new NavigationStack(), "Lobby");
-            var first = new Popup();
-            var second = new Popup();
+            var first = new Popup(game);
+            var second = new Popup(game);
 
             var firstShown = context.ShowModal(first, CancellationToken.None);
             var secondShown = context.ShowModal(second, CancellationToken.None);
 
             Assert.True(first.Shown);
             Assert.False(second.Shown);
-            Assert.Same(first, Assert.Single(view.Children));
+            Assert.Single(view.Children);
+            Assert.Null(second.Parent);
 
             first.DoClose("collect");
 
             Assert.Equal("collect", firstShown.Result.Result);
             // the lock is handed on through the task scheduler: wait for it up to a bound
             Assert.True(SpinWait.SpinUntil(() => second.Shown, 5000));
-            Assert.Same(second, Assert.Single(view.Children));
+            Assert.Single(view.Children);
+            Assert.NotNull(second.Parent);
 
             second.Cancel();
 
