@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Evtero.Actions.Interval;
 using ReelsEngine;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.ActionPlans.SlotActions;
 using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Games.Common.BigVideo;

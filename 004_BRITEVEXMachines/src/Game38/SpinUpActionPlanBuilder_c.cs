@@ -1,7 +1,7 @@
 using ReelsEngine;
 using ReelsEngine.BaseGame;
 using ReelsEngine.BaseGame.Config;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using BRITEVEX.Gaming.Commands;
 using ReelsEngine.Lines;
 using ReelsEngine.ReelsSceneObjects;

@@ -10,7 +10,7 @@ using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Common.Exchange;
 using ReelsEngine;
 using ReelsEngine.BaseGame;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.StateMachine.Actions;
 using ReelsEngine.BaseGame.StateMachine.States;
 using ReelsEngine.Common;

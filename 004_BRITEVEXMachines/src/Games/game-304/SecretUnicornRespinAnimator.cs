@@ -2,7 +2,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game304 {
     using System.Collections.Generic;
     using System.Linq;
     using BaseGame;
-    using BaseGame.ActionPlans;
+    using static BaseGame.ActionPlans;
     using Common.StickyIcons;
     using Common.Specification;
     using ReelsEngine.BaseGame;

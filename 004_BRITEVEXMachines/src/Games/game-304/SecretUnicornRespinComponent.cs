@@ -1,5 +1,5 @@
 namespace BRITEVEX.Machines.Slots.Games.Game304 {
-    using BaseGame.ActionPlans;
+    using static BaseGame.ActionPlans;
     using BaseGame.StateMachine.Transitions;
     using Common.Respin;
     using Components;

@@ -5,7 +5,7 @@ using System.Linq;
 using Evtero.Actions;
 using BRITEVEX.Machines.Slots.Games.Common;
 using ReelsEngine.BaseGame;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using Evtero;
 using ReelsEngine;
 using ReelsEngine.BaseGame.Config;

@@ -14,7 +14,7 @@ using Evtero.Ext;
 using Evtero.Common;
 using Evtero.Scene;
 using ReelsEngine.BaseGame;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using Evtero.States;
 using ReelsEngine.BaseGame.StateMachine;
 using ReelsEngine.Common;

@@ -12,8 +12,8 @@ using ReelsEngine.BaseGame.ReelNetAPI;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.SoundData;
 using Evtero.Scene;
-using ReelsEngine.BaseGame.ActionPlans;
-using BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
+using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
 using Evtero.Actions;
 
 namespace BRITEVEX.Machines.Slots.Games.Game19

@@ -5,13 +5,13 @@ using ReelsEngine.Configuration;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.Lines;
 using ReelsEngine.BaseGame.ReelNetAPI;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using Evtero;
 using Evtero.Scene;
 using Evtero.Actions;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components;
-using BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
 
 using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
 using BRITEVEX.Machines.Slots.Components.BonusWheel;

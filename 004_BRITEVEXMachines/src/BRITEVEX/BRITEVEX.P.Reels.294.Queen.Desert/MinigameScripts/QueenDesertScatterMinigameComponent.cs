@@ -9,7 +9,7 @@ using Evtero.Scene;
 using Evtero.States;
 using ReelsEngine;
 using ReelsEngine.BaseGame;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.Config;
 using Core.Controllers.Infra.Events;
 using SYDENOR.Common.UI;

@@ -5,14 +5,14 @@ using Evtero;
 using Evtero.Actions;
 using ReelsEngine;
 using ReelsEngine.BaseGame;
-using ReelsEngine.BaseGame.ActionPlans;
-using ReelsEngine.BaseGame.ActionPlans.Line;
+using static ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans.Line;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using ReelsEngine.Lines;
 using ReelsEngine.ReelsSceneObjects;
 using BRITEVEX.Machines.Slots.Games.Common;
-using BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
 using Sounds = ReelsEngine.BaseGame.ActionPlans.Sounds;
 
 namespace BRITEVEX.Machines.Slots.Games.Game332

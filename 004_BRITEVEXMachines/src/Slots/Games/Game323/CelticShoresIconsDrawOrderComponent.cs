@@ -15,14 +15,14 @@ namespace BRITEVEX.Machines.Slots.Games.Game323 {
 			}
 		}
 		
-		private class CelticShoresIconsComparer : IComparer<ReelsEngine.ReelsSceneObjects.IconsInfo> {
+		private class CelticShoresIconsComparer : IComparer<ReelsEngine.IconsInfo> {
 			private readonly List<int> _wildIcons;
 			
 			public CelticShoresIconsComparer(List<int> wildIcons) {
 				_wildIcons = wildIcons;
 			}
 			
-			public int Compare(ReelsEngine.ReelsSceneObjects.IconsInfo x, ReelsEngine.ReelsSceneObjects.IconsInfo y) {
+			public int Compare(ReelsEngine.IconsInfo x, ReelsEngine.IconsInfo y) {
 				bool isXWild = _wildIcons.Contains(x.Id);
 				bool isYWild = _wildIcons.Contains(y.Id);
 					

@@ -1,6 +1,6 @@
 using ReelsEngine;
 using ReelsEngine.BaseGame;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.Components;
 using Evtero;
 using Evtero.Entities;

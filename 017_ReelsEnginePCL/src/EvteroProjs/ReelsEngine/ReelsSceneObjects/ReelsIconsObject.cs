@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Evtero;
 using Evtero.Scene;
 
-namespace ReelsEngine.ReelsSceneObjects
+namespace ReelsEngine
 {
     public struct IconsInfo
     {
@@ -10,7 +10,10 @@ namespace ReelsEngine.ReelsSceneObjects
         public Vector2D Position;
         public int Id;
     }
-    
+}
+
+namespace ReelsEngine.ReelsSceneObjects
+{
     public interface IReelsIconsObject
     {
         List<IconsInfo> DrawableIcons { get; }

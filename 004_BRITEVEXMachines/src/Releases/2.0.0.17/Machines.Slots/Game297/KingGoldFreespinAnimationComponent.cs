@@ -4,7 +4,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game297
 	using Evtero.Scene;
 
 	using ReelsEngine.BaseGame;
-	using ReelsEngine.BaseGame.ActionPlans;
+	using static ReelsEngine.BaseGame.ActionPlans;
 	using ReelsEngine.BaseGame.StateMachine.Transitions;
 
 	using BRITEVEX.Machines.Networking.Model;

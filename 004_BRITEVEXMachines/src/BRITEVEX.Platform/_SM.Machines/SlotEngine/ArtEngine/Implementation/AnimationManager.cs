@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using XLog;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation

@@ -5,7 +5,7 @@ using Evtero;
 using Evtero.Actions;
 using ReelsEngine;
 using ReelsEngine.BaseGame;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using ReelsEngine.Lines;
 using ReelsEngine.ReelsSceneObjects;

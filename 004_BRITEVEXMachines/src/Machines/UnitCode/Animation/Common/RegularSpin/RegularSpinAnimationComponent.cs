@@ -14,8 +14,8 @@ namespace BRITEVEX.Machines.Slots.Components.Animations
     using Lines;
     using ReelsEngine.Lines;
     using Sounds;
-    using ReelsEngine.BaseGame.ActionPlans;
-    using Games.Common.RegularWildActionPlans;
+    using static ReelsEngine.BaseGame.ActionPlans;
+    using static Games.Common.RegularWildActionPlans;
     using Infra.ReelsEngine;
 
     class RegularSpinAnimationComponent : AnimationComponentBase

@@ -6,7 +6,7 @@ using Evtero.Actions;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.Animations;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using Line = ReelsEngine.BaseGame.ActionPlans.Line;
 
 namespace BRITEVEX.Machines.Slots.Games.Game262

@@ -76,7 +76,7 @@ namespace BRITEVEX.Machines.SlotEngine
             return JsonConvert.ConvertObject(data).Select(x => x.ToObject<string>()).ToArray();
         }
 
-        public static int[] GetIntArr(object data)
+        public static int[] GetIntArr(this object data)
         {
             var alreadyIntArr = data as int[];
 
@@ -119,13 +119,13 @@ namespace BRITEVEX.Machines.SlotEngine
             return JsonConvert.ConvertObject(obj);
         }
 
-        public static Dictionary<string, object> ParseJObject(object obj)
+        public static Dictionary<string, object> ParseJObject(this object obj)
         {
 
             return JsonConvert.ConvertObject<IJsonObject>(obj).Properties().ToDictionary(x => x.Name, x => (object)x.Value);
         }
 
-        public static List<Dictionary<string, object>> ParseJArray(object obj)
+        public static List<Dictionary<string, object>> ParseJArray(this object obj)
         {
             var alreadyArray = obj as List<Dictionary<string,object>>;
             if (alreadyArray != null) return alreadyArray;
@@ -184,7 +184,7 @@ namespace BRITEVEX.Machines.SlotEngine
             return result;
         }
 
-        public static string GetCalcText(string text)
+        public static string GetCalcText(this string text)
         {
             var result = string.Empty;
             var d = new Regex(@"\$M\[(.*?)\]");
@@ -262,7 +262,7 @@ namespace BRITEVEX.Machines.SlotEngine
             return text;
         }
 
-        public static bool GetCondition(string text, IDataMessage msg)
+        public static bool GetCondition(this string text, IDataMessage msg)
         {
             if (String.IsNullOrEmpty(text)) return true;
             var result = false;
@@ -277,7 +277,7 @@ namespace BRITEVEX.Machines.SlotEngine
             return result;
         }
 
-        public static string ModifyName(string text, IDataMessage msg)
+        public static string ModifyName(this string text, IDataMessage msg)
         {
             try
             {

@@ -14,7 +14,7 @@ using Evtero.States;
 using Evtero.SceneV2.Widgets;
 using ReelsEngine;
 using ReelsEngine.BaseGame;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.StateMachine.States;
 using ReelsEngine.Components;
 using ReelsEngine.Components.Services;

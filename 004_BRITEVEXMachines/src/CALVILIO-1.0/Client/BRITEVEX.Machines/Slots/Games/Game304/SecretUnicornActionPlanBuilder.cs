@@ -7,7 +7,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game304
     using Evtero;
     using Evtero.Actions;
     using ReelsEngine;
-    using ReelsEngine.BaseGame.ActionPlans;
+    using static ReelsEngine.BaseGame.ActionPlans;
     using ReelsEngine.Lines;
     using ReelsEngine.ReelsSceneObjects;
 

@@ -5,7 +5,7 @@ using Evtero.Scene;
 using Evtero.Ext;
 using MinigameEngine.Infrastructure.Executor.CustomAction;
 using ReelsEngine;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.Helpers;
 using ReelsEngine.ReelsSceneObjects;
 using BRITEVEX.Machines.Slots.Components;

@@ -2,7 +2,7 @@ using System;
 using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Evtero.Fsm;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.BaseGame.StateMachine.Transitions;
 using BRITEVEX.AnimationActions;

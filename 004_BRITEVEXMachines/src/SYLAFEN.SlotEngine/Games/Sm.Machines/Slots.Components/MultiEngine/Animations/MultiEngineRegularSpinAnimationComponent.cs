@@ -1,7 +1,7 @@
 using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Evtero.Fsm;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.StateMachine.Transitions;
 using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Networking.Model;

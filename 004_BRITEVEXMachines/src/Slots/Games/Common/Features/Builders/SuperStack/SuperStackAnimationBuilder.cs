@@ -4,7 +4,7 @@ using Evtero.Scene.V3;
 using BRITEVEX.Machines.Slots.Games.Common.Actions;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using Line = ReelsEngine.BaseGame.ActionPlans.Line;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.SuperStack

@@ -5,7 +5,7 @@ using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Evtero.Scene.V3;
 using ReelsEngine;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using BRITEVEX.AnimationActions.Hierarchy;
 using BRITEVEX.Contracts.Views;
 using BRITEVEX.Machines.Slots.Components.Actions;

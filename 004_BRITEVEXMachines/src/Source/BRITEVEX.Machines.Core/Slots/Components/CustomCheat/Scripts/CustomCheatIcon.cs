@@ -28,7 +28,7 @@ namespace BRITEVEX.Machines.Slots.Components.CustomCheat
         private PositionInReels _positionInReels;
         private readonly ReelsEngine.ReelsSceneObjects.IconsSceneObject _iconsSceneObject;
         private readonly TextSceneObject _txtSceneObject;
-        private ReelsEngine.ReelsSceneObjects.IconsInfo _iconInfo;
+        private ReelsEngine.IconsInfo _iconInfo;
 
         public event Action<CustomCheatIcon> Selected = icon => { };
 
@@ -94,7 +94,7 @@ namespace BRITEVEX.Machines.Slots.Components.CustomCheat
 
             IsSpritePresent = true;
 
-            this._iconInfo = new ReelsEngine.ReelsSceneObjects.IconsInfo
+            this._iconInfo = new ReelsEngine.IconsInfo
             {
                 Icon = sceneObject,
                 Position = this.Model.Position

@@ -30,7 +30,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game339
             var topmostVisibilityIcons = new BaseIconsComparer(RiverCommon.TopMostVisibilityIcons, RiverCommon.PriorityVisibilityIcons);
             return new ReelsEngine.ReelsSceneObjects.IconsSceneObject(_game)
                 {
-                    IconDrawOrderComparer = new CompositeComparer<ReelsEngine.ReelsSceneObjects.IconsInfo>(topmostVisibilityIcons, new DrawIconsTogetherComparer())
+                    IconDrawOrderComparer = new CompositeComparer<ReelsEngine.IconsInfo>(topmostVisibilityIcons, new DrawIconsTogetherComparer())
                 };
         }
     }

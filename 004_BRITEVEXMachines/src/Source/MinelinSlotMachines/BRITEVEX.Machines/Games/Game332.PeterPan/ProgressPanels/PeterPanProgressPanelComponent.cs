@@ -6,7 +6,7 @@ using Evtero.Ext;
 using Evtero.Scene;
 using Evtero.SceneV2;
 using ReelsEngine;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.Components;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components;

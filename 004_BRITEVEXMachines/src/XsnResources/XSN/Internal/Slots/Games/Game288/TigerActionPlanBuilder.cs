@@ -8,7 +8,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game288
 	using Evtero.Scene;
 	using ReelsEngine;
 	using ReelsEngine.BaseGame;
-	using ReelsEngine.BaseGame.ActionPlans;
+	using static ReelsEngine.BaseGame.ActionPlans;
 	using ReelsEngine.BaseGame.Config;
 	using ReelsEngine.Lines;
 	using ReelsEngine.ReelsSceneObjects;

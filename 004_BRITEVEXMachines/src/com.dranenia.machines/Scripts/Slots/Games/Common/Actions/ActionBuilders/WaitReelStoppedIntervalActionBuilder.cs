@@ -1,6 +1,6 @@
 using Evtero.Actions.Interval;
 using ReelsEngine;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions.ActionBuilders
 {

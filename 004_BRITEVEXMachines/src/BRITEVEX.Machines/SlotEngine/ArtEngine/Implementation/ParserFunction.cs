@@ -1,0 +1,42 @@
+using System;
+using System.Collections.Generic;
+
+namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
+{
+    /// <summary>
+    /// A named function of MathParser's expressions ("pow(2, 3)", "pi"). The engine's own ones are known from the
+    /// start; AddFunction adds or replaces one by name.
+    /// </summary>
+    public abstract class ParserFunction
+    {
+        private static readonly Dictionary<string, ParserFunction> Functions = new Dictionary<string, ParserFunction>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "pi", new PiFunction() },
+            { "exp", new ExpFunction() },
+            { "pow", new PowFunction() },
+            { "sin", new SinFunction() },
+            { "abs", new AbsFunction() },
+            { "sqrt", new SqrtFunction() },
+        };
+
+        public static void AddFunction(string name, ParserFunction function)
+        {
+            lock (Functions)
+                Functions[name] = function;
+        }
+
+        internal static bool TryGetFunction(string name, out ParserFunction function)
+        {
+            lock (Functions)
+                return Functions.TryGetValue(name, out function);
+        }
+
+        protected internal abstract double Evaluate(double[] args);
+
+        protected static void CheckArgs(string name, double[] args, int count)
+        {
+            if (args.Length != count)
+                throw new ArtEngineException("MathParser: " + name + " takes " + count + " argument(s), got " + args.Length);
+        }
+    }
+}

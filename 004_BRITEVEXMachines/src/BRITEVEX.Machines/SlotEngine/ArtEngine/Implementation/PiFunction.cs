@@ -1,0 +1,14 @@
+using System;
+
+namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
+{
+    /// <summary>MathParser's "pi".</summary>
+    public class PiFunction : ParserFunction
+    {
+        protected internal override double Evaluate(double[] args)
+        {
+            CheckArgs("pi", args, 0);
+            return Math.PI;
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
+{
+    /// <summary>MathParser's "pow".</summary>
+    public class PowFunction : ParserFunction
+    {
+        protected internal override double Evaluate(double[] args)
+        {
+            CheckArgs("pow", args, 2);
+            return Math.Pow(args[0], args[1]);
+        }
+    }
+}
