@@ -14,6 +14,7 @@ using ReelsEngine.SoundData;
 using Evtero.Scene;
 using static ReelsEngine.BaseGame.ActionPlans;
 using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
 using Evtero.Actions;
 
 namespace BRITEVEX.Machines.Slots.Games.Game19

@@ -5,6 +5,7 @@ using Evtero.Actions;
 using ReelsEngine;
 using ReelsEngine.BaseGame;
 using static ReelsEngine.BaseGame.ActionPlans;
+using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using BRITEVEX.Machines.Slots.RespinsSlot;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BRITEVEX.Machines.Slots.Games.Common;
 using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
 using Evtero;
 using Evtero.Actions;
 using Evtero.Graphics;

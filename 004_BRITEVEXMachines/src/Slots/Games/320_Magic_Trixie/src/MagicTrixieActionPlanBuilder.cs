@@ -13,6 +13,7 @@ using ReelsEngine.BaseGame.ReelNetAPI;
 using ReelsEngine.Lines;
 using ReelsEngine.ReelsSceneObjects;
 using static ReelsEngine.BaseGame.ActionPlans;
+using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
 
 namespace BRITEVEX.Machines.Slots.Games.Game320
 {

@@ -10,6 +10,7 @@ using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Views.Overlays;
 using static Evtero.Actions.Actions;
 using static ReelsEngine.BaseGame.ActionPlans;
+using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
 
 namespace BRITEVEX.Machines.Slots.Games.Game320
 {

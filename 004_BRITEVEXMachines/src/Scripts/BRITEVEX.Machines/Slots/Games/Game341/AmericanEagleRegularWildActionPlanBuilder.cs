@@ -14,6 +14,7 @@ using ReelsEngine.ReelsSceneObjects;
 using ReelsEngine.SequentialAnimations;
 using BRITEVEX.Machines.Slots.Games.Common;
 using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
 
 namespace BRITEVEX.Machines.Slots.Games.Game341
 {
