@@ -12,8 +12,9 @@ using ReelsEngine.BaseGame.ReelNetAPI;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.SoundData;
 using Evtero.Scene;
-using ReelsEngine.BaseGame.ActionPlans;
-using BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
+using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
 using Evtero.Actions;
 
 namespace BRITEVEX.Machines.Slots.Games.Game19
