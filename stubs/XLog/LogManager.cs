@@ -16,6 +16,8 @@ namespace XLog
 
         public Logger GetLogger(string tag, LogConfig config) => new Logger(this, tag, config);
 
+        public Logger GetLogger<T>() => GetLogger(typeof(T).Name);
+
         public void Flush()
         {
             Config?.Flush();

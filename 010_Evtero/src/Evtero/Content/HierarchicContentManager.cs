@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
+using Evtero.Storage;
 
 namespace Evtero.Content
 {
@@ -14,11 +15,19 @@ namespace Evtero.Content
         private readonly IContentManager _content;
         private readonly List<IContentManager> _children = new List<IContentManager>();
         private IHierarchicContentManager _parent;
+        private readonly IStorage _ownedStorage;
 
         public HierarchicContentManager(IHierarchicContentManager parent, IContentManager content)
         {
             _content = content;
             Parent = parent;
+        }
+
+        /// <summary>Content read from the storage; disposeStorage: the storage is disposed with this manager.</summary>
+        public HierarchicContentManager(IHierarchicContentManager parent, Game game, IStorage storage, bool disposeStorage)
+            : this(parent, new ContentManager(game, storage))
+        {
+            _ownedStorage = disposeStorage ? storage : null;
         }
 
         /// <summary>Where the content comes from (a folder or package name), for logs.</summary>
@@ -105,6 +114,8 @@ namespace Evtero.Content
                 child.Dispose();
             Parent = null;
             _content.Dispose();
+            if (_ownedStorage != null)
+                _ownedStorage.Dispose();
         }
     }
 }

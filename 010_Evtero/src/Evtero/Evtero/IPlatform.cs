@@ -1,6 +1,7 @@
 using System;
 using Evtero.Graphics;
 using Evtero.Input;
+using Evtero.Storage;
 
 namespace Evtero
 {
@@ -20,6 +21,8 @@ namespace Evtero
 		IThreadEnvironment LoadingThreadEnvironment { get; }
 
 		TouchPanel TouchPanel { get; }
+
+		IFileSystem FileSystem { get; }
 
 		IInputManager InputManager { get; }
 

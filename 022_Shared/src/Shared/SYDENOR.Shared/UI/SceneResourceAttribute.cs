@@ -28,6 +28,8 @@ namespace SYDENOR.Common.UI
             return _sceneObjectResourcePath;
         }
 
+        public string SceneObjectResourcePath => _sceneObjectResourcePath;
+
         public override SceneVersion Version => _version;
     }
 }
