@@ -37,7 +37,7 @@ namespace Renvatra.Tests.Common
             public IThreadEnvironment GameThreadEnvironment => null;
             public IThreadEnvironment LoadingThreadEnvironment => null;
             public TouchPanel TouchPanel => null;
-            public Evtero.Storage.IFileSystem FileSystem => null;
+            public global::Evtero.Storage.IFileSystem FileSystem => null;
             public IInputManager InputManager => null;
             public bool IsDisposed => false;
             public void Dispose() { }

@@ -35,7 +35,7 @@ namespace Renvatra.Tests.MiniGames
             public IThreadEnvironment GameThreadEnvironment { get { return null; } }
             public IThreadEnvironment LoadingThreadEnvironment { get { return null; } }
             public TouchPanel TouchPanel { get { return null; } }
-            public Evtero.Storage.IFileSystem FileSystem => null;
+            public global::Evtero.Storage.IFileSystem FileSystem => null;
             public IInputManager InputManager { get { return null; } }
             public bool IsDisposed { get { return false; } }
             public void Dispose() { }

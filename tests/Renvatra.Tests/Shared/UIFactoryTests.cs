@@ -82,7 +82,7 @@ namespace Renvatra.Tests.Shared
             lobby.AddChild(new ContentNode("Panel", panelContent));
             root.AddChild(lobby);
 
-            var sceneFactory = new SceneFactory(new ResourceFactory(new ContentProvider(new ContentHierarchy(root))));
+            var sceneFactory = new ContentSystem.Scenes.SceneFactory(new ResourceFactory(new ContentProvider(new ContentHierarchy(root))));
             return new UIFactoryBase(new UIFactoryImplementor(sceneFactory, new ConstructorResolver()), new UiControlSceneMetadataResolver());
         }
 
