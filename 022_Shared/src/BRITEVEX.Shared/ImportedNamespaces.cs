@@ -35,3 +35,7 @@ namespace PaymentPageTemplate.API.Model.Catalog
 namespace SM.Gems.Models
 {
 }
+
+namespace BRITEVEX.Shared.Analytics.EventStreaming.Context
+{
+}

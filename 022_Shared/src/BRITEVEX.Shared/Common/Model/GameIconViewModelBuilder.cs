@@ -5,7 +5,7 @@ using DynamicConfig;
 using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.API.Model.Lobby.Generated;
 using BRITEVEX.Shared.Loyalty;
-using UriResolver = BRITEVEX.Shared.API.Uri.UriResolver;
+using UriResolver = BRITEVEX.Shared.UriResolver;
 
 namespace BRITEVEX.Shared.Common.Model
 {
