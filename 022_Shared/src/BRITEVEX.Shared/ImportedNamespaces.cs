@@ -57,5 +57,6 @@ namespace BRITEVEX.Shared.Services
 }
 
 namespace BRITEVEX.Shared.UI
+namespace BRITEVEX.Shared.Analytics.EventStreaming.Context
 {
 }
