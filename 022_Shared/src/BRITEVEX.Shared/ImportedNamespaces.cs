@@ -57,6 +57,9 @@ namespace BRITEVEX.Shared.Services
 }
 
 namespace BRITEVEX.Shared.UI
+{
+}
+
 namespace BRITEVEX.Shared.Analytics.EventStreaming.Context
 {
 }
