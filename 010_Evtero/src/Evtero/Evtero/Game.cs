@@ -14,7 +14,7 @@ namespace Evtero
 	{
 		private readonly IPlatform _platform;
 		private readonly GameComponentCollection<GameComponent> _components;
-		private readonly List<Action> _nextFrameActions = new List<Action>();
+		private readonly NextFrameActionPass _nextFrameActionPass = new NextFrameActionPass();
 		private readonly Stopwatch _clock = new Stopwatch();
 		private TimeSpan _totalTime;
 		private TimeSpan _lastClockTime;
@@ -116,6 +116,14 @@ namespace Evtero
 			get { return _renderTargetPass; }
 		}
 
+		/// <summary>
+		/// Actions run at the start of the next frame's update (see <see cref="Evtero.NextFrameActionPass"/>).
+		/// </summary>
+		public NextFrameActionPass NextFrameActionPass
+		{
+			get { return _nextFrameActionPass; }
+		}
+
 		public IReadOnlyGameComponentCollection<GameComponent> Components
 		{
 			get { return _components; }
@@ -160,8 +168,7 @@ namespace Evtero
 		/// </summary>
 		public void ExecuteOnNextFrame(Action action)
 		{
-			lock (_nextFrameActions)
-				_nextFrameActions.Add(action);
+			_nextFrameActionPass.Add(action);
 		}
 
 		/// <summary>
@@ -267,14 +274,7 @@ namespace Evtero
 
 		protected virtual void OnUpdateFrame(GameTime time)
 		{
-			Action[] actions;
-			lock (_nextFrameActions)
-			{
-				actions = _nextFrameActions.ToArray();
-				_nextFrameActions.Clear();
-			}
-			for (int i = 0; i < actions.Length; i++)
-				actions[i]();
+			_nextFrameActionPass.Do();
 
 			if (FramePulsate != null)
 				FramePulsate((float)time.ElapsedTime.TotalMilliseconds);

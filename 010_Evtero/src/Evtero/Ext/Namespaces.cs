@@ -28,6 +28,7 @@ namespace Evtero.Ext.Legacy { }
 namespace Evtero.Ext.Localization { }
 namespace Evtero.Ext.Scene.Animation { }
 namespace Evtero.Ext.Scene.Transition { }
+namespace Evtero.Reactions { }
 namespace Evtero.Ext.Tasks.ForwardDeclarations { }
 namespace Evtero.Localization { }
 namespace Evtero.Timing { }

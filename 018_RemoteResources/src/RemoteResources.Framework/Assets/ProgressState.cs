@@ -6,6 +6,7 @@ namespace RemoteResources
         Pending,
         Progress,
         Delayed,
-        Done
+        Done,
+        About
     }
 }

@@ -96,7 +96,7 @@ namespace BRITEVEX.Games.API.Model
         public int GameId { get; }
         public string ResourceVersion { get; }
         public string ResourceFile { get; }
-        public Progress<int> ProgressV3;
+        public RemoteResources.Progress<int> ProgressV3;
         public double PrizePool;
         public JackpotKind JackpotKind;
 
@@ -353,7 +353,7 @@ namespace BRITEVEX.Games.API.Model
             IsLocked = CanBeOpenedByLevel && !IsUnlockedByLevel && !IsOpen;
             IsFacebookUnlock = isFacebookUnlock;
             FacebookUnlockDescription = facebookUnlockDescription;
-            ProgressV3 = new Progress<int>()
+            ProgressV3 = new RemoteResources.Progress<int>()
             {
                 Id = ResourceId,
                 ProgressState = ProgressState.About,
