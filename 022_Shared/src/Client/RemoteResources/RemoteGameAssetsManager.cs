@@ -398,8 +398,8 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets
     public class RemoteGameAssetsProgressReporter
     {
         private readonly object _statesSync = new object();
-        private readonly ConcurrentDictionary<int, Progress<int>> _gameProgress =
-            new ConcurrentDictionary<int, Progress<int>>();
+        private readonly ConcurrentDictionary<int, RemoteResources.Progress<int>> _gameProgress =
+            new ConcurrentDictionary<int, RemoteResources.Progress<int>>();
 
         public event Action<int> Downloaded = (int a) => { };
 
@@ -419,7 +419,7 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets
             }
         }
 
-        public Progress<int> GetProgress(int resourceId)
+        public RemoteResources.Progress<int> GetProgress(int resourceId)
         {
             if (!_gameProgress.TryGetValue(resourceId, out var p))
             {
@@ -427,7 +427,7 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets
                 {
                     if (!_gameProgress.TryGetValue(resourceId, out p))
                     {
-                        p = _gameProgress[resourceId] = new Progress<int>
+                        p = _gameProgress[resourceId] = new RemoteResources.Progress<int>
                         {
                             Id = resourceId,
                             ProgressState = ProgressState.Pending,
