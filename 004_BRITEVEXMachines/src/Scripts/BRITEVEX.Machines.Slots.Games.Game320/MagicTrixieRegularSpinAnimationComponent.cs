@@ -1,3 +1,4 @@
+using ReelsEngine;
 namespace BRITEVEX.Machines.Slots.Games.Game320
 {
     using System;

@@ -13,7 +13,7 @@ using ReelsEngine.BaseGame.Config;
 using ReelsEngine.SoundData;
 using Evtero.Scene;
 using ReelsEngine.BaseGame.ActionPlans;
-using BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using Sounds = BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans.Sounds;
 using Evtero.Actions;
 
 namespace BRITEVEX.Machines.Slots.Games.Game19

@@ -4,7 +4,7 @@ using Evtero;
 using ReelsEngine.BaseGame;
 using BRITEVEX.Machines.Slots.Components.Animations;
 using BRITEVEX.Machines.Slots.Games.Common;
-using BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.BonusWheel;
 

@@ -5,7 +5,7 @@ using Evtero.Scene;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.Animations;
-using BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
 using BRITEVEX.Machines.Networking.Model;
 
 

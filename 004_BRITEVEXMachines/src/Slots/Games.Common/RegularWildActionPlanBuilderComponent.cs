@@ -11,7 +11,7 @@ using Evtero.Scene;
 using Evtero.Actions;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components;
-using BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
 
 using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
 using BRITEVEX.Machines.Slots.Components.BonusWheel;

@@ -12,7 +12,8 @@ using ReelsEngine.BaseGame.ReelNetAPI;
 using ReelsEngine.Lines;
 using ReelsEngine.ReelsSceneObjects;
 using BRITEVEX.Machines.Slots.Games.Common;
-using BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using Sounds = BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans.Sounds;
+using Spin = BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans.Spin;
 using Sounds = ReelsEngine.BaseGame.ActionPlans.Sounds;
 
 namespace BRITEVEX.Machines.Slots.Games.Game332

@@ -1,3 +1,4 @@
+using NreProgressiveState = BRITEVEX.GameNRE.Model.NreProgressiveState;
 using System.Linq;
 using Evtero;
 using Evtero.Events;

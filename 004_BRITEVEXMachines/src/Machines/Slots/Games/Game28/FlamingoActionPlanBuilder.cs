@@ -1,3 +1,4 @@
+using ReelNetAPI = ReelsEngine.BaseGame.ReelNetAPI;
 using Evtero.Actions;
 using Evtero;
 using ReelsEngine;

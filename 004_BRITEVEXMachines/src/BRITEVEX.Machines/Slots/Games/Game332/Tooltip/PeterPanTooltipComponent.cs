@@ -1,3 +1,4 @@
+using NreProgressiveState = BRITEVEX.GameNRE.Model.NreProgressiveState;
 namespace BRITEVEX.Machines.Slots.Games.Game332.ProgressPanels
 {
     using System.Linq;

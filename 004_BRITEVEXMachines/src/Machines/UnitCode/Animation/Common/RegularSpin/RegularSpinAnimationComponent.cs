@@ -1,3 +1,4 @@
+using ReelsEngine;
 using System.Reactive;
 using Evtero;
 using Evtero.Actions;
@@ -15,7 +16,7 @@ namespace BRITEVEX.Machines.Slots.Components.Animations
     using ReelsEngine.Lines;
     using Sounds;
     using ReelsEngine.BaseGame.ActionPlans;
-    using Games.Common.RegularWildActionPlans;
+    using static Games.Common.RegularWildActionPlans;
     using Infra.ReelsEngine;
 
     class RegularSpinAnimationComponent : AnimationComponentBase

@@ -1,3 +1,4 @@
+using ReelNetAPI = ReelsEngine.BaseGame.ReelNetAPI;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -13,7 +13,7 @@ using ReelsEngine.Lines;
 using ReelsEngine.ReelsSceneObjects;
 using ReelsEngine.SequentialAnimations;
 using BRITEVEX.Machines.Slots.Games.Common;
-using BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using Sounds = BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans.Sounds;
 
 namespace BRITEVEX.Machines.Slots.Games.Game341
 {

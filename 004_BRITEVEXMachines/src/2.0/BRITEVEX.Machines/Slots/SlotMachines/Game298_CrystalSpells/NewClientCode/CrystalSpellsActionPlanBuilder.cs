@@ -16,7 +16,7 @@ using BRITEVEX.Machines.Slots.FreeFallSlot.Engine;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.FreeFallSlot;
 using BRITEVEX.Machines.Slots.Games.Common;
-using BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
 
 namespace BRITEVEX.Machines.Slots.Games.Game298
 {

@@ -1,3 +1,4 @@
+using NreProgressiveState = BRITEVEX.GameNRE.Model.NreProgressiveState;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using ReelsConfig = BRITEVEX.Machines.Slots.Components.FakeReels.Config.ReelsConfig;
 using System;
 using System.Collections.Generic;
 

@@ -1,3 +1,4 @@
+using NreProgressiveState = BRITEVEX.GameNRE.Model.NreProgressiveState;
 using System;
 using System.Linq;
 using Core.Controllers.Infra.Events;

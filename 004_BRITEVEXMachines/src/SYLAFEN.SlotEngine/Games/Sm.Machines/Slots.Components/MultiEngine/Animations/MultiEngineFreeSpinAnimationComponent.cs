@@ -1,3 +1,4 @@
+using ReelsEngine;
 using System;
 using Evtero.Actions;
 using Evtero.Actions.Interval;

@@ -1,3 +1,4 @@
+using ReelNetAPI = ReelsEngine.BaseGame.ReelNetAPI;
 namespace BRITEVEX.Machines.Slots.Games.Game288
 {
 	using System;

@@ -1,8 +1,8 @@
 using System;
 using BRITEVEX.Machines.Networking.Model;
-using BRITEVEX.Machines.Slots.Games.Common.MiniGame.SpinMiniGameWinResponse.GameDto;
+using BRITEVEX.Machines.Slots.Games.Common.MiniGame.SpinMiniGameWin.GameDto;
 
-namespace BRITEVEX.Machines.Slots.Games.Common.MiniGame.SpinMiniGameWinResponse.Converters
+namespace BRITEVEX.Machines.Slots.Games.Common.MiniGame.SpinMiniGameWin.Converters
 {
 	public static class MiniGameResponseConverter
 	{

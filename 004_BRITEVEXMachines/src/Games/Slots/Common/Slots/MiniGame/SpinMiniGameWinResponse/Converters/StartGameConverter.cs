@@ -1,7 +1,7 @@
 using BRITEVEX.Machines.Networking.Model;
-using BRITEVEX.Machines.Slots.Games.Common.MiniGame.SpinMiniGameWinResponse.GameDto;
+using BRITEVEX.Machines.Slots.Games.Common.MiniGame.SpinMiniGameWin.GameDto;
 
-namespace BRITEVEX.Machines.Slots.Games.Common.MiniGame.SpinMiniGameWinResponse.Converters
+namespace BRITEVEX.Machines.Slots.Games.Common.MiniGame.SpinMiniGameWin.Converters
 {
 	public static class StartGameConverter
 	{

@@ -1,6 +1,6 @@
 using BRITEVEX.Machines.Networking.Model;
 
-namespace BRITEVEX.Machines.Slots.Games.Common.MiniGame.SpinMiniGameWinResponse.GameDto
+namespace BRITEVEX.Machines.Slots.Games.Common.MiniGame.SpinMiniGameWin.GameDto
 {
 	public class MiniGameResponseDto
 	{

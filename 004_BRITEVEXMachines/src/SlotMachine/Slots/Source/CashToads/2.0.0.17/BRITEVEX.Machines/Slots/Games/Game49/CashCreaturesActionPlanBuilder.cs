@@ -13,7 +13,7 @@ using BRITEVEX.Machines.Slots.Components.Infra;
 using BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine;
 using BRITEVEX.Machines.Slots.Components.Infra.SpinController;
 using BRITEVEX.Machines.Slots.Games.Common;
-using BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
 using BRITEVEX.Machines.Slots.Games.Game49.Animation;
 
 namespace BRITEVEX.Machines.Slots.Games.Game49
