@@ -1,6 +1,6 @@
 using Evtero.Actions.Interval;
 using Evtero.Scene.V3;
-using SM.AnimationActions.Text;
+using BRITEVEX.AnimationActions.Text;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.SceneExtentionActions

@@ -7,7 +7,7 @@ using Evtero.Ext;
 using Evtero.Fsm;
 using Evtero.Scene.V3;
 using BRITEVEX.AnimationActions.StateMachine;
-using SM.AnimationActions.Text;
+using BRITEVEX.AnimationActions.Text;
 using BRITEVEX.Machines.Slots.Components.Actions;
 using BRITEVEX.Machines.Slots.Games.Common.Actions;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;

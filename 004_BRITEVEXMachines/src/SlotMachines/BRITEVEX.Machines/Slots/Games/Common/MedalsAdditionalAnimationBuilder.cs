@@ -6,7 +6,7 @@ using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 using BRITEVEX.AnimationActions;
 using BRITEVEX.AnimationActions.StateMachine;
-using SM.AnimationActions.Text;
+using BRITEVEX.AnimationActions.Text;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 using BRITEVEX.Machines.Slots.Games.Common.AnimationPlayer;
 using BRITEVEX.Machines.Slots.Games.Common.Medals;

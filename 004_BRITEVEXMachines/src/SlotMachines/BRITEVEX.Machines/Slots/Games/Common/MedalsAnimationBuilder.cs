@@ -4,7 +4,7 @@ using Evtero.Scene.V3;
 using BRITEVEX.AnimationActions;
 using BRITEVEX.AnimationActions.Hierarchy;
 using BRITEVEX.AnimationActions.StateMachine;
-using SM.AnimationActions.Text;
+using BRITEVEX.AnimationActions.Text;
 using BRITEVEX.Machines.Slots.Components.Actions;
 using BRITEVEX.Machines.Slots.Components.Infra;
 using BRITEVEX.Machines.Slots.Games.Common.Actions;

@@ -15,7 +15,7 @@ using Evtero.TimingSystem;
 using ReelsEngine.BaseGame;
 using BRITEVEX.AnimationActions;
 using BRITEVEX.AnimationActions.StateMachine;
-using SM.AnimationActions.Text;
+using BRITEVEX.AnimationActions.Text;
 using BRITEVEX.Machines.Utils;
 using BRITEVEX.Machines.Slots.Components.Composite;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
