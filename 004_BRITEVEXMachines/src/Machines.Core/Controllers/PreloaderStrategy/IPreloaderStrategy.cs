@@ -1,0 +1,24 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using SYDENOR.Common.UI;
+using BRITEVEX.Machines.Networking.API;
+using BRITEVEX.Machines.Resources;
+
+namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
+{
+    /// <summary>
+    /// How the preloader readies a machine or bonus: Init with the game api, Load its resources reporting
+    /// progress, then BuildResult; ResourceManager holds what was loaded for the result's controller.
+    /// </summary>
+    public interface IPreloaderStrategy<TResult>
+    {
+        IResourceManager ResourceManager { get; }
+
+        void Init(IGameApi gameApi, IViewContext viewContext, CancellationToken stopToken);
+
+        void Load(IProgress<float> progress, CancellationToken stopToken);
+
+        Task<OperationResult<TResult>> BuildResult(CancellationToken stopToken);
+    }
+}
