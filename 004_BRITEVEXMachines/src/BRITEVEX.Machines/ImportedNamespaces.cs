@@ -1,0 +1,30 @@
+// Namespaces of other versions of the machines library that first-commit files import although nothing they use
+// comes from them (no file of the first commit declares them; the types those files name stand elsewhere):
+// declared so those imports stay valid.
+namespace BRITEVEX.Machines.Models
+{
+}
+
+namespace BRITEVEX.Machines.Models.AutomationTest
+{
+}
+
+namespace BRITEVEX.Machines.Models.Logic
+{
+}
+
+namespace BRITEVEX.Machines.Models.Logic.Collections
+{
+}
+
+namespace BRITEVEX.Machines.Models.Rewards.Base
+{
+}
+
+namespace BRITEVEX.Machines.Models.User
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Modifiers
+{
+}
