@@ -1,7 +1,7 @@
 using NewMinigameEngine.Core;
 using BRITEVEX.Machines.MiniGames.Common.Popups;
 using BRITEVEX.Machines.MiniGames.Infra;
-using BRITEVEX.Shared.API.Model.GameSYDENOR;
+using BRITEVEX.Shared.API.Model.GameNRE;
 
 namespace BRITEVEX.Machines.MiniGames.MiniGame255
 {
