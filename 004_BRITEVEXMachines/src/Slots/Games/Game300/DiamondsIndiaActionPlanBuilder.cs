@@ -4,6 +4,7 @@ using System.Linq;
 using BRITEVEX.Machines.Slots.Games.Common;
 using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
 using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
+using Sounds = BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans.Sounds;
 using Evtero;
 using Evtero.Actions;
 using Evtero.Graphics;

@@ -15,6 +15,7 @@ using ReelsEngine.SequentialAnimations;
 using BRITEVEX.Machines.Slots.Games.Common;
 using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
 using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
+using Sounds = BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans.Sounds;
 
 namespace BRITEVEX.Machines.Slots.Games.Game341
 {
