@@ -20,6 +20,7 @@ namespace Renvatra.Tests.Evtero
             public IGraphicsAdapter DefaultGraphicsAdapter => null;
             public IThreadEnvironment GameThreadEnvironment => GameThread;
             public IThreadEnvironment LoadingThreadEnvironment => null;
+            public global::Evtero.Storage.IFileSystem FileSystem => null;
             public TouchPanel TouchPanel => null;
             public IInputManager InputManager => null;
             public bool IsDisposed => false;

@@ -38,6 +38,7 @@ namespace Renvatra.Tests.Machines
             public IGraphicsAdapter DefaultGraphicsAdapter { get { return null; } }
             public IThreadEnvironment GameThreadEnvironment { get { return null; } }
             public IThreadEnvironment LoadingThreadEnvironment { get { return null; } }
+            public global::Evtero.Storage.IFileSystem FileSystem => null;
             public TouchPanel TouchPanel { get { return null; } }
             public IInputManager InputManager { get { return null; } }
             public bool IsDisposed { get { return false; } }
