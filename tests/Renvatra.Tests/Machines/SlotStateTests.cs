@@ -1,0 +1,38 @@
+using BRITEVEX.Machines.Slots.Components.Infra;
+using Xunit;
+using static BRITEVEX.Machines.Slots.Components.Infra.SlotStateKeyAction;
+
+namespace Renvatra.Tests.Machines
+{
+    public class SlotStateTests
+    {
+        private readonly SlotStateProviderTool _tool = new SlotStateProviderTool();
+
+        [Fact]
+        public void Entering_and_leaving_regular_free_spins_starts_and_stops_both_the_general_and_the_free_spin_actions()
+        {
+            Assert.Equal(new[] { StartGeneralFreeSpins, StartFreeSpins },
+                _tool.GetKeyAction(SlotState.Regular, SlotState.RegularFreespins));
+            Assert.Equal(new[] { BeforeStopFreeSpins, StopFreeSpins, StopGeneralFreeSpins },
+                _tool.GetKeyAction(SlotState.RegularFreespins, SlotState.Regular));
+        }
+
+        [Fact]
+        public void Gift_free_spins_start_and_stop_as_gift_spins_not_as_general_ones()
+        {
+            Assert.Equal(new[] { StartGiftFreeSpins, StartFreeSpins },
+                _tool.GetKeyAction(SlotState.Regular, SlotState.GiftFreespins));
+            Assert.Equal(new[] { BeforeStopFreeSpins, StopFreeSpins, StopGiftFreeSpins },
+                _tool.GetKeyAction(SlotState.GiftFreespins, SlotState.Regular));
+        }
+
+        [Fact]
+        public void A_respin_inside_free_spins_neither_stops_the_free_spins_nor_restarts_them_when_it_ends()
+        {
+            Assert.Equal(new[] { StartGeneralRespin },
+                _tool.GetKeyAction(SlotState.RegularFreespins, SlotState.FreespinRespin));
+            Assert.Equal(new[] { StopGeneralRespin },
+                _tool.GetKeyAction(SlotState.FreespinRespin, SlotState.RegularFreespins));
+        }
+    }
+}
