@@ -1,4 +1,11 @@
+using System;
+using System.Collections.Generic;
+using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Infra;
+using Evtero;
+using ReelsEngine.BaseGame.ReelNetAPI;
+using ReelsEngine.BaseGame.StateMachine;
+using Renvatra.Tests.EvteroNodes;
 using Xunit;
 using static BRITEVEX.Machines.Slots.Components.Infra.SlotStateKeyAction;
 
@@ -33,6 +40,32 @@ namespace Renvatra.Tests.Machines
                 _tool.GetKeyAction(SlotState.RegularFreespins, SlotState.FreespinRespin));
             Assert.Equal(new[] { StopGeneralRespin },
                 _tool.GetKeyAction(SlotState.FreespinRespin, SlotState.RegularFreespins));
+        }
+
+        private sealed class Pulse : IFramePulse
+        {
+            public event Action<float> FramePulsate = delegate { };
+            public void Frame() { FramePulsate(16); }
+        }
+
+        [Fact]
+        public void A_game_restored_into_free_spins_puts_the_provider_into_regular_free_spins_and_starts_them_once()
+        {
+            var pulse = new Pulse();
+            var machine = new GameStateMachine<SpinResponseEx>(new NodeTestGame().Game, pulse, null);
+            var provider = new SlotStateProvider(machine);
+            var started = new List<string>();
+            provider.StartGeneralFreeSpins += r => started.Add("general");
+            provider.StartFreeSpins += r => started.Add("free");
+            provider.StartGiftFreeSpins += r => started.Add("gift");
+
+            machine.DoStart(new SpinResponseEx { FreeSpins = new FreeSpin { Count = 3 } });
+            for (var i = 0; i < 5; i++)
+                pulse.Frame();
+
+            Assert.Equal(SlotState.RegularFreespins, provider.State);
+            Assert.True(provider.IsRegularFreespins);
+            Assert.Equal(new[] { "general", "free" }, started);
         }
     }
 }
