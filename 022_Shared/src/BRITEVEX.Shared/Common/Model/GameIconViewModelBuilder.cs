@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DynamicConfig;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.API.Model.Lobby.Generated;
 using BRITEVEX.Shared.Loyalty;

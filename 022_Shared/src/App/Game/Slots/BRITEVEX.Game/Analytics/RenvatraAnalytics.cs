@@ -1,5 +1,6 @@
 using EventStreaming;
 using SYDENOR.Common;
+using BRITEVEX.Analytics;
 using BRITEVEX.Shared.Analytics.EventStreaming;
 using BRITEVEX.Shared.Analytics.EventStreaming.Service;
 using BRITEVEX.Shared.Analytics.EventStreaming.Events;
