@@ -81,6 +81,9 @@ namespace InAppPurchases
         public PurchaseError  Error;
         public string         ErrorDescription;
 
+        public virtual PurchaseType PurchaseType { get { return PurchaseType.Unknown; } }
+        public virtual bool IsValid { get { return Error == PurchaseError.None; } }
+
         #region Equality & visualization
 
         public abstract string[] GetUniqueKeys();

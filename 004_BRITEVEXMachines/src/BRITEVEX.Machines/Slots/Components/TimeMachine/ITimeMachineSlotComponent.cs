@@ -1,4 +1,4 @@
-using BRITEVEX.TimeMachine.Api;
+using SM.TimeMachine.Api;
 using System.Threading.Tasks;
 
 namespace BRITEVEX.Machines.Slots.Components.TimeMachine

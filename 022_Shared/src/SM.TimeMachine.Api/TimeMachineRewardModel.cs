@@ -1,0 +1,7 @@
+namespace SM.TimeMachine.Api
+{
+    public class TimeMachineRewardModel
+    {
+        public double RewardValue { get; set; }
+    }
+}
