@@ -1,0 +1,7 @@
+namespace NewMinigameEngine.Core
+{
+	public interface IConverter<TIn, TOut>
+	{
+		TOut Convert(TIn input);
+	}
+}

@@ -1,0 +1,6 @@
+namespace SYDENOR.Common.Settings
+{
+    public interface IUserSettingsProvider : ISettingsProvider
+    {
+    }
+}
