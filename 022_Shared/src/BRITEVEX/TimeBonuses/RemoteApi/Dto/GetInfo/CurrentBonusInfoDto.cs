@@ -1,11 +1,3 @@
-using BRITEVEX.Bonuses.API.Models;
-
-namespace BRITEVEX.TimeBonuses.RemoteApi.Dto.GetInfo
-{
-    public class CurrentBonusInfoDto
-    {
-        public BonusTypeId bonusTypeId;
-        public bool extra;
-        public bool ready;
-    }
-}
+// The server's current-bonus part of the time bonuses' info is the first commit's
+// BRITEVEX.Bonuses.API.Models.TimeBonus.CurrentBonusInfoDto (bonusTypeId, extra, ready).
+global using CurrentBonusInfoDto = BRITEVEX.Bonuses.API.Models.TimeBonus.CurrentBonusInfoDto;
