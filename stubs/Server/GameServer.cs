@@ -17,7 +17,7 @@ using System.Threading.Tasks;
 
 namespace Renvatra.Stubs.Server
 {
-    public class GameServer : IDisposable
+    public partial class GameServer : IDisposable
     {
         // The server's error codes (the client maps -702 to ForceUpdateException, -16 to ServerUnderMaintenanceException;
         // -705 is an answer the older client does not treat as an error).
@@ -113,6 +113,14 @@ namespace Renvatra.Stubs.Server
             try
             {
                 var request = ReadRequest(context.Request);
+                // The session as the newer calls send it: in the headers (HeaderParametersHttpClientConfigurator).
+                foreach (var header in new[] { "session_id", "user_id" })
+                {
+                    if (!request.ContainsKey(header) && context.Request.Headers[header] != null)
+                    {
+                        request[header] = context.Request.Headers[header];
+                    }
+                }
                 lock (_lock)
                 {
                     body = Answer(context.Request.Url.AbsolutePath, request, out status);
@@ -211,6 +219,10 @@ namespace Renvatra.Stubs.Server
             {
                 return Main(request);
             }
+            if (IsLobbyRoute(route))
+            {
+                return Lobby(route, request);
+            }
             status = 404;
             return Json(new { error = "no route " + path });
         }
@@ -252,6 +264,7 @@ namespace Renvatra.Stubs.Server
             if (player == null)
             {
                 player = new Player { UserId = (_nextUserId++).ToString(), DeviceKey = deviceKey, NextBonusAt = Clock() };
+                player.AddMessage(1, 1, Clock());
                 _players[player.UserId] = player;
             }
             player.LoginToken = NewToken();
@@ -353,6 +366,7 @@ namespace Renvatra.Stubs.Server
                 }
             }
             player.Balance += win - totalBet;
+            player.PiggyBank += totalBet * Player.PiggyBankShare;
             player.AddExperience(totalBet);
             return MainResult(new
             {

@@ -1,6 +1,7 @@
 // Stand-in for the game's servers: one player's state as the server keeps it (guest account, session, coins,
 // experience, the hourly bonus' clock).
 using System;
+using System.Collections.Generic;
 
 namespace Renvatra.Stubs.Server
 {
@@ -20,6 +21,36 @@ namespace Renvatra.Stubs.Server
         public int Level = 1;
         public int Spins;
         public DateTime NextBonusAt;
+
+        // The lobby's state: the piggy bank (a share of every bet), the inbox and the gifts waiting to be collected.
+        public const double PiggyBankShare = 0.1;
+        public double PiggyBank;
+        public readonly List<Message> Messages = new List<Message>();
+        public long LastSeenMessageId;
+        public readonly List<Gift> Gifts = new List<Gift>();
+
+        public class Message
+        {
+            public long Id;
+            public int Action;
+            public long CreatedTs;
+        }
+
+        public class Gift
+        {
+            public long Id;
+            public string Token;
+            public int Type;
+            public string SenderId;
+            public string SenderFirstName;
+            public string SenderLastName;
+            public long CreatedTs;
+        }
+
+        public void AddMessage(long id, int action, DateTime now)
+        {
+            Messages.Add(new Message { Id = id, Action = action, CreatedTs = new DateTimeOffset(now).ToUnixTimeSeconds() });
+        }
 
         public long NextLevelExperience => Level * 1000L;
 

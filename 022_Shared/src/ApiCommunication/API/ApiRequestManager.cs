@@ -104,6 +104,34 @@ namespace ApiCommunication.API
             return new ApiResponse<T>(rpcAddress, response, apiResponse, new ApiResponseException(apiResponse.ErrorCode, uri));
         }
 
+        // The newer lobby server's calls (LobbyApi): its address, and one call sent as it was made; when no answer
+        // comes, a silent reconnect tries once more before NoResponseException.
+        private static readonly RpcAddress JsonCallAddress = new RpcAddress(null, "/");
+
+        public string RemoteServiceUri => _uriResolver.Resolve(JsonCallAddress);
+
+        public async Task<BRITEVEX.Shared.API.Infra.JsonApiResponse> SendRequest(BRITEVEX.Shared.API.Infra.JsonApiRequest request,
+            TimeSpan? timeout = null, bool withSilentReconnect = true)
+        {
+            var attempts = withSilentReconnect ? 2 : 1;
+            HttpResponse<string> response = null;
+            for (var attempt = 0; attempt < attempts; attempt++)
+            {
+                using (var cancellation = timeout.HasValue ? new System.Threading.CancellationTokenSource(timeout.Value) : new System.Threading.CancellationTokenSource())
+                {
+                    response = await _httpService.GetStringResponse(request.ToHttpRequest(), cancellation.Token,
+                        client => _httpClientConfigurator?.Configure(client, JsonCallAddress)).ConfigureAwait(false);
+                }
+                if (response.IsSuccessful)
+                    return new BRITEVEX.Shared.API.Infra.JsonApiResponse(response, _dtoFormatter);
+            }
+
+            Exception cause = null;
+            try { response.EnsureSuccess(); }
+            catch (Exception e) { cause = e; }
+            throw new Exceptions.NoResponseException("Http request failed: " + request.Uri, cause, response.StatusCode, response.IsLocalException);
+        }
+
         private HttpRequest CreateHttpRequest(RpcAddress rpcAddress, string uri, object request, Func<object, string> createQuery, string mediaType)
         {
             // createQuery writes the request's text: the query of a GET or query-placed request, else the body

@@ -14,7 +14,7 @@ namespace BRITEVEX.Shared.API
     using BRITEVEX.Shared.Common;
     using BRITEVEX.Shared.Server.Model;
 
-    public class LobbyRawApi : ApiBase
+    public partial class LobbyRawApi : ApiBase
     {
         protected readonly IDeviceInfo _deviceInfo;
 

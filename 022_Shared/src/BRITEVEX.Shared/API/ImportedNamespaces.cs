@@ -55,3 +55,56 @@ namespace BRITEVEX.Shared.API.Model.Events.TriviaFiesta
 namespace BRITEVEX.Shared.API.Model.Promo
 {
 }
+
+// LobbyApi's two halves import these from other versions; nothing they name comes from them.
+namespace BRITEVEX.Shared.API.Model.Lobby.INBox
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.InitialScreens
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.Promotions
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.Tournaments
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.Withdrawal
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.Giveaway
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.Inbox
+{
+}
+
+namespace BRITEVEX.Shared.API.Monitor
+{
+}
+
+namespace BRITEVEX.Shared.Paging
+{
+}
+
+namespace BRITEVEX.Shared.Offerwalls
+{
+}
+
+namespace BRITEVEX.Shared.ShareAndGet.Model
+{
+}
+
+namespace BRITEVEX.Shared.Tournaments.Model
+{
+}
+
+namespace SG.Protocol
+{
+}

@@ -1,5 +1,4 @@
 using BRITEVEX.Shared.API.Infra;
-using BRITEVEX.Shared.Core.Data;
 
 namespace BRITEVEX.Shared.API.Model.Gifts
 {
