@@ -23,6 +23,15 @@ namespace BRITEVEX.Shared.API.Infra
 
         public HttpResponse<string> HttpResponse { get; }
 
+        // The answer as the payment calls take it: its data, or its error code as ApiResponseException on EnsureSuccess.
+        public global::ApiCommunication.Network.ApiResponse<T> ToApiResponse<T>(global::ApiCommunication.Network.RpcAddress rpcAddress)
+        {
+            var response = ToUniformResponse<T>();
+            return response.IsSuccessful
+                ? new global::ApiCommunication.Network.ApiResponse<T>(rpcAddress, HttpResponse, response)
+                : new global::ApiCommunication.Network.ApiResponse<T>(rpcAddress, HttpResponse, response, new ApiResponseException(response.ErrorCode, HttpResponse.Request.Uri));
+        }
+
         public global::ApiCommunication.Network.UniformResponse<T> ToUniformResponse<T>()
         {
             var text = HttpResponse.GetResult();

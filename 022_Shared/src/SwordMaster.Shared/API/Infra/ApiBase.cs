@@ -27,7 +27,7 @@ namespace BRITEVEX.Shared.API.Infra
         
         public IEnumerable<IExceptionProcessor> Processors {get; set; }
 
-        protected virtual Task<T> MakeRequest<T>(RpcAddress rpcAddress, Func<object> requestFunc, bool withSilentRetry) where T : class
+        protected virtual Task<T> MakeRequest<T>(RpcAddress rpcAddress, Func<object> requestFunc, bool withSilentRetry = false) where T : class
         {
             return withSilentRetry
                 ? MakeRequest(() => WithSilentRetry(rpcAddress, () => ApiRequestManager.MakeRequest<T>(rpcAddress, requestFunc())))
