@@ -1,4 +1,5 @@
 using System.IO;
+using DynamicConfigTokenizer.YAML;
 
 namespace DynamicConfig
 {
@@ -16,6 +17,12 @@ namespace DynamicConfig
                 }
             }
             return config;
+        }
+
+        /// <summary>A config of YAML documents (the older callers' form: stage and proxy lists are .yml).</summary>
+        public static IDynamicConfig CreateConfig(params Stream[] streams)
+        {
+            return CreateConfig(new YamlDynamicConfigTokenizer(), streams);
         }
     }
 }

@@ -7,5 +7,6 @@ namespace Core.Http
         QueryString,
         Body = WebForms,
         Query = QueryString,
+        Default = WebForms,
     }
 }
