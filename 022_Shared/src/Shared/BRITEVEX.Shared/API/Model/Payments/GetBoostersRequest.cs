@@ -18,7 +18,7 @@ namespace BRITEVEX.Shared.API.Model.Payments
 
     public class BoosterInfo
     {
-        public Boosters.Models.BoosterTypes skuId;
+        public BRITEVEX.Shared.Boosters.Models.BoosterTypes skuId;
         public AdditionalData additionalData;
         public int errorCode;
     }
