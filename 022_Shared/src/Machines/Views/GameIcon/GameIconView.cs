@@ -429,6 +429,7 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
         }
         
 		public IReadOnlyList<SceneObject> Views { get; private set; }
+		IReadOnlyList<GameComponent> IScrollItem.Views => Views;
 		public Size ItemSize { get; private set; }
 	}
 }

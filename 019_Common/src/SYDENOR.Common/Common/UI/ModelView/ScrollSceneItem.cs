@@ -23,6 +23,7 @@ namespace SYDENOR.Common.UI.ModelView
 		}
 
 		public IReadOnlyList<SceneObject> Views => WrappedDetachedSceneObjects;
+		IReadOnlyList<GameComponent> IScrollItem.Views => WrappedDetachedSceneObjects;
 		public virtual Size ItemSize { get; private set; }
 
 		public virtual void Dispose()
