@@ -1,5 +1,6 @@
 using System;
 using ContentSystem.Scenes;
+using SceneFactory = ContentSystem.Scenes.SceneFactory;
 using Evtero.Ext;
 using Evtero.Scene.V3;
 using SYDENOR.Common;

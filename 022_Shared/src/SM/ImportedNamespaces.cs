@@ -64,10 +64,6 @@ namespace SM.Base.Utility
 {
 }
 
-namespace SM.BonusGame.Common
-{
-}
-
 namespace SM.Boom.UI
 {
 }
@@ -105,10 +101,6 @@ namespace SM.Bootstrap.Logic.Start
 }
 
 namespace SM.Bootstrap.Mocks
-{
-}
-
-namespace SM.Calendar.API.Dto
 {
 }
 
@@ -177,10 +169,6 @@ namespace SM.Configs
 }
 
 namespace SM.ConfirmationDialog.Api.Infra
-{
-}
-
-namespace SM.ContributiveBonus.Api
 {
 }
 
@@ -353,10 +341,6 @@ namespace SM.HGCore
 }
 
 namespace SM.HeroGameCore.Api
-{
-}
-
-namespace SM.HeroGameCore.Api.Model
 {
 }
 

@@ -7,6 +7,7 @@ using Evtero.Scene.V3;
 using BRITEVEX.Machines.Networking.API;
 using BRITEVEX.SlotEventDispatcher;
 using ContentSystem.Scenes;
+using SceneFactory = ContentSystem.Scenes.SceneFactory;
 using Evtero.Scene.Loader;
 using SYDENOR.Common.View;
 using BRITEVEX.Machines.Slots.Components;

@@ -1,4 +1,5 @@
 using ContentSystem.Scenes;
+using SceneFactory = ContentSystem.Scenes.SceneFactory;
 using Evtero.Scene.V3;
 using SYDENOR.Common.UI;
 using BRITEVEX.Arena.Login.UI;

@@ -2,6 +2,7 @@ using System;
 using ContentSystem;
 using ContentSystem.Resources;
 using ContentSystem.Scenes;
+using SceneFactory = ContentSystem.Scenes.SceneFactory;
 using Evtero.Ext;
 using SYDENOR.Common.Logging;
 using SYDENOR.Common.Screen;

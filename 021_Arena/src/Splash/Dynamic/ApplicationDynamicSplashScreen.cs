@@ -1,4 +1,5 @@
 using ContentSystem.Scenes;
+using SceneFactory = ContentSystem.Scenes.SceneFactory;
 using Evtero;
 using Evtero.Ext;
 using Evtero.Scene.V3;

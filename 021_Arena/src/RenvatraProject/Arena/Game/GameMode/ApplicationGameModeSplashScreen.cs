@@ -12,6 +12,7 @@ using BRITEVEX.AutofacExtensions;
 using BRITEVEX.Shared.Mobile;
 using BRITEVEX.Shared.SlotoClub.InitSequence;
 using ContentSystem.Scenes;
+using SceneFactory = ContentSystem.Scenes.SceneFactory;
 using SYDENOR.Common.UI;
 using System.Collections.Generic;
 using Evtero.Utils;
