@@ -32,6 +32,8 @@ namespace SYDENOR.Common.SocialNetwork
         /// For all other errors
         /// </summary>
         Unknown,
+        UserChanged,
+        LoginFail,
     }
 
     public interface ISocialNetwork

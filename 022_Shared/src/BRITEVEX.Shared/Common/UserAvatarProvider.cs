@@ -2,6 +2,7 @@ using Evtero;
 using SYDENOR.Common.SocialNetwork;
 using BRITEVEX.Contracts.SocialNetwork;
 using SocialNetwork;
+using ISocialNetwork = SocialNetwork.ISocialNetwork;
 using SocialNetwork.Features;
 
 namespace BRITEVEX.Shared.Common

@@ -8,6 +8,7 @@ namespace SocialNetwork.Features
         public string FirstName;
         public string LastName;
         public string Email;
+        public string AvatarUrl;
         public Gender Gender;
 
         public SocialNetworkUser()
@@ -21,6 +22,7 @@ namespace SocialNetwork.Features
             FirstName = other.FirstName;
             LastName = other.LastName;
             Email = other.Email;
+            AvatarUrl = other.AvatarUrl;
             Gender = other.Gender;
         }
     }

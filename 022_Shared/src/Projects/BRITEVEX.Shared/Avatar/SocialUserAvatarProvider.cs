@@ -3,6 +3,7 @@ using SYDENOR.Common.Logging;
 using SYDENOR.Common.SocialNetwork;
 using SYDENOR.Common.Utils;
 using SocialNetwork;
+using ISocialNetwork = SocialNetwork.ISocialNetwork;
 using SocialNetwork.Features;
 using BRITEVEX.Social.Friends;
 using BRITEVEX.Social.User;

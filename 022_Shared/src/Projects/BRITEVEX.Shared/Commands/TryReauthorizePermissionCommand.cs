@@ -4,6 +4,7 @@ using SYDENOR.Common.SocialNetwork;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Social.Friends;
 using SocialNetwork;
+using ISocialNetwork = SocialNetwork.ISocialNetwork;
 using SocialNetwork.Features;
 using SocialNetwork.Permissions;
 

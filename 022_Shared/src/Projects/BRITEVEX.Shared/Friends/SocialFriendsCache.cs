@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using JetBrains.Annotations;
 using SYDENOR.Common.SocialNetwork;
 using SocialNetwork;
+using ISocialNetwork = SocialNetwork.ISocialNetwork;
 using SocialNetwork.Features;
 
 namespace BRITEVEX.Social.Friends

@@ -1,4 +1,5 @@
 using System.Threading.Tasks;
+using SYDENOR.Common.SocialNetwork;
 using SocialNetwork.Features;
 
 namespace BRITEVEX.Social.Friends
