@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace SocialNetwork.Features
 {
     // The user signed in to a social network, as the network reported them.
@@ -9,6 +11,10 @@ namespace SocialNetwork.Features
         public string LastName;
         public string Email;
         public string AvatarUrl;
+        public string City;
+        public string Country;
+        public int FriendsInAppCount;
+        public List<string> LikedPages = new List<string>();
         public Gender Gender;
 
         public SocialNetworkUser()
@@ -23,6 +29,10 @@ namespace SocialNetwork.Features
             LastName = other.LastName;
             Email = other.Email;
             AvatarUrl = other.AvatarUrl;
+            City = other.City;
+            Country = other.Country;
+            FriendsInAppCount = other.FriendsInAppCount;
+            LikedPages = new List<string>(other.LikedPages);
             Gender = other.Gender;
         }
     }
