@@ -44,7 +44,7 @@ using BRITEVEX.Games.API.GameIcon;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.Games.API.Service;
 using BRITEVEX.InApp.API.Model;
-using BRITEVEX.MachinePlaylists.API.Model;
+using SM.MachinePlaylists.API.Model;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Navigation.Controller;
 using BRITEVEX.Shared.Navigation.Events;
