@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace SocialNetwork.Features
 {
     // The user signed in to a social network, as the network reported them.
@@ -8,6 +10,11 @@ namespace SocialNetwork.Features
         public string FirstName;
         public string LastName;
         public string Email;
+        public string AvatarUrl;
+        public string City;
+        public string Country;
+        public int FriendsInAppCount;
+        public List<string> LikedPages = new List<string>();
         public Gender Gender;
 
         public SocialNetworkUser()
@@ -21,6 +28,11 @@ namespace SocialNetwork.Features
             FirstName = other.FirstName;
             LastName = other.LastName;
             Email = other.Email;
+            AvatarUrl = other.AvatarUrl;
+            City = other.City;
+            Country = other.Country;
+            FriendsInAppCount = other.FriendsInAppCount;
+            LikedPages = new List<string>(other.LikedPages);
             Gender = other.Gender;
         }
     }
