@@ -32,8 +32,8 @@ namespace Evtero.ActiveObject
 		{
 			var obj = new SyncObject ();
 			obj.AddReference ();
-			AddForExecute (new WorkItem (){ routine = routine, syncObj = obj });
 			obj.AddReference ();
+			AddForExecute (new WorkItem (){ routine = routine, syncObj = obj });
 			return obj;
 		}
 

@@ -9,6 +9,8 @@ namespace Evtero.ActiveObject
 
 		protected bool isDisposed;
 
+		int references;
+
 		public SyncObject ()
 		{
 			handle = new ManualResetEvent (false);
@@ -18,6 +20,17 @@ namespace Evtero.ActiveObject
 		{
 			handle.WaitOne ();
 			handle.Dispose ();
+		}
+
+		public void AddReference ()
+		{
+			Interlocked.Increment (ref references);
+		}
+
+		public void Release ()
+		{
+			if (Interlocked.Decrement (ref references) == 0)
+				Dispose ();
 		}
 
 		public void Post ()

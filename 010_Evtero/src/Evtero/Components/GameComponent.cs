@@ -8,7 +8,7 @@ namespace Evtero.Components
 	/// <summary>
 	/// A part of the game that is updated every frame while it is enabled.
 	/// </summary>
-	public class GameComponent : ReflectComponent, IUpdateable, IDisposable
+	public class GameComponent : ReflectComponent, IUpdateable, IDisposable, IGameComponent
 	{
 		private bool _enabled = true;
 		private int _updateOrder;

@@ -1,9 +1,12 @@
+using System;
 using System.Collections.Generic;
 
 namespace Evtero
 {
 	public interface IReadOnlyGameComponentCollection<T> where T : GameComponent
 	{
+		event Action<T> ComponentAdded;
+
 		IReadOnlyList<T> All { get; }
 
 		IUpdateable[] Updateable { get; }
