@@ -10,6 +10,7 @@ namespace BRITEVEX.Arena.Bootstrap
     using SYDENOR.Common.Model;
     using SYDENOR.Common.Settings;
     using Core.Settings;
+    using FilePerKeyValueStorage = Core.Settings.FilePerKeyValueStorage;
     using Lib.RemoteResources;
     using Core.Utils;
     using Extensions;

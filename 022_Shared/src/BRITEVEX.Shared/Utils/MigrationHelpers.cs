@@ -272,7 +272,7 @@ namespace BRITEVEX.Shared.Utils
             gamerSettings.HasSeenWelcomeScreen.Value = legacySettings.GetBoolean(Settings.HasSeenWelcomeScreen, false, userId);
 
             var loyalty = new LoyaltySettings(userSettingsProvider);
-            var oldStatus = (LoyaltyStatus)legacySettings.GetInt32(Settings.SocialStatus, (int)LoyaltyStatus.Member, userId);
+            var oldStatus = (LoyaltyStatus)legacySettings.GetInt32(Settings.SocialStatus, (int)LoyaltyStatus.Bronze, userId);
             loyalty.SocialStatus.Value = oldStatus;
             loyalty.OldSocialStatus.Value = oldStatus;
             loyalty.StatusPoints.Value = legacySettings.GetInt32(Settings.StatusPoints, 0, userId);

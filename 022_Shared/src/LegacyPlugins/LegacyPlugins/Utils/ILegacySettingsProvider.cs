@@ -7,8 +7,8 @@ namespace BRITEVEX.Shared.Utils
     {
         System.Collections.Generic.ICollection<string> Keys { get; }
         bool Contains(string key);
-        Int32 GetInt32(string key, int def, string userId = null);
-        String GetString(string key, string def, string userId = null);
-        Boolean GetBoolean(string key, bool def, string userId = null);
+        Int32 GetInt32(string key, int def = 0, string userId = null);
+        String GetString(string key, string def = null, string userId = null);
+        Boolean GetBoolean(string key, bool def = false, string userId = null);
     }
 }
