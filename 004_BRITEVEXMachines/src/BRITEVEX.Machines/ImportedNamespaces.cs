@@ -28,3 +28,23 @@ namespace BRITEVEX.Machines.Models.User
 namespace BRITEVEX.Machines.Slots.Games.Common.Modifiers
 {
 }
+
+namespace BRITEVEX.Machines.Icons
+{
+}
+
+namespace BRITEVEX.Machines.Networking.Model.Dto
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.FakeReels.UnifiedModels
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.Progressive
+{
+}
+
+namespace BRITEVEX.Machines.Utils.Layout.StandardView
+{
+}
