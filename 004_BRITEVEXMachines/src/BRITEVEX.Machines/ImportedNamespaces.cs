@@ -48,3 +48,11 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Progressive
 namespace BRITEVEX.Machines.Utils.Layout.StandardView
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Components.Features
+{
+}
+
+namespace ReelsEngine.NewLib.Icons
+{
+}

@@ -1,0 +1,6 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.MinigameSet.Contracts
+{
+    public interface IPickerMinigameInitializeContext : IPickerMinigameDataInitializeContext, IPickerMinigameActionInitializeContext
+    {
+    }
+}

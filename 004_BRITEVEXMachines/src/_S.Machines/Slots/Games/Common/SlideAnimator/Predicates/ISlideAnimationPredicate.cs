@@ -1,0 +1,9 @@
+namespace BRITEVEX.Machines.Slots.Games.Common.SlideAnimator.Predicates
+{
+    public interface ISlideAnimationPredicate
+    {
+        bool Evaluate();
+
+        void SetResult();
+    }
+}
