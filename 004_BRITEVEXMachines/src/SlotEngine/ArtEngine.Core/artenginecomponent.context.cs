@@ -7,7 +7,7 @@ using Evtero.Scene.V3;
 using BRITEVEX.Machines.Networking.API;
 using BRITEVEX.SlotEventDispatcher;
 using ContentSystem.Scenes;
-using Evtero.Scene.Loader;
+using SceneFactory = ContentSystem.Scenes.SceneFactory;
 using SYDENOR.Common.View;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.MultiEngine;
