@@ -42,7 +42,7 @@ namespace ReelsEngine.ReelsSceneObjects
                 if(drawable != null)
                 {
                     drawable.Model.Position = DrawableIcons[j].Position;
-                    drawable.Update(time, model, imageModel, null);
+                    drawable.Update(time, sceneModel, imageModel, null);
                     drawable.Draw(time, manager);
                     result |= drawable.IsInterruptBatch;
                 }

@@ -40,11 +40,11 @@ namespace ReelsEngine.ReelsSceneObjects
                 {
                     polylineRenderer.Polyline = DrawableLines[i].Line;
                     result |= polylineRenderer.Draw(
-                        model.WorldPosition,
-                        model.Origin,
-                        model.WorldTransform,
-                        DrawableLines[i].Color * model.Color,
-                        model.Size,
+                        sceneModel.WorldPosition,
+                        sceneModel.Origin,
+                        sceneModel.WorldTransform,
+                        DrawableLines[i].Color * sceneModel.Color,
+                        sceneModel.Size,
                         manager);
                 }
                 manager.PopStates();
