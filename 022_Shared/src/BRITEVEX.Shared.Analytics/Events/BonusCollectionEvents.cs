@@ -6,23 +6,23 @@ using static SYDENOR.Common.Utils.IntToStringExtensions;
 namespace BRITEVEX.Shared.Analytics.Events {
     public static class BonusCollectionEvents {
         public static EventStreamEvent BonusCollectionClickEvent(BonusTypeId bonusTypeId) {
-            return ES.BonusCollectionClickEvent(ToStringFast((int) bonusTypeId));
+            return ES.BonusCollectionClickEvent(((int) bonusTypeId).ToStringFast());
         }
 
         public static EventStreamEvent BonusCollectionSuccessEvent(BonusTypeId bonusTypeId) {
-            return ES.BonusCollectionSuccessEvent(ToStringFast((int) bonusTypeId));
+            return ES.BonusCollectionSuccessEvent(((int) bonusTypeId).ToStringFast());
         }
 
         public static EventStreamEvent BonusCollectionFailEvent(BonusTypeId bonusTypeId, long errorCode) {
-            return ES.BonusCollectionFailEvent(ToStringFast((int) bonusTypeId), ToStringFast(errorCode));
+            return ES.BonusCollectionFailEvent(((int) bonusTypeId).ToStringFast(), errorCode.ToStringFast());
         }
 
         public static EventStreamEvent BonusCollectionGiftBackClickEvent(BonusTypeId bonusTypeId) {
-            return ES.BonusCollectionGiftBackClickEvent(ToStringFast((int) bonusTypeId));
+            return ES.BonusCollectionGiftBackClickEvent(((int) bonusTypeId).ToStringFast());
         }
 
         public static EventStreamEvent BonusSendGiftEvent(BonusTypeId bonusTypeId) {
-            return ES.BonusSendGiftEvent(ToStringFast((int) bonusTypeId));
+            return ES.BonusSendGiftEvent(((int) bonusTypeId).ToStringFast());
         }
     }
 }

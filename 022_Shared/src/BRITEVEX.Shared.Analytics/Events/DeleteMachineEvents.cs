@@ -12,14 +12,14 @@ namespace BRITEVEX.Shared.Analytics.Events
             Manually,
             Obsolete
         }
-        public static EventStreaming.EventStreamEvent DeleteMachineEvent(int deleteReason, string machineName, DeleteReasonWhy deleteReasonWhy)
+        public static global::EventStreaming.EventStreamEvent DeleteMachineEvent(int deleteReason, string machineName, DeleteReasonWhy deleteReasonWhy)
         {
-            return ES.DeleteMachineEvent(ToStringFast(deleteReason), machineName, ToStringFast((int)deleteReasonWhy));
+            return ES.DeleteMachineEvent(deleteReason.ToStringFast(), machineName, ((int) deleteReasonWhy).ToStringFast());
         }
 
-        public static EventStreaming.EventStreamEvent DeleteMachineEndEvent(int count)
+        public static global::EventStreaming.EventStreamEvent DeleteMachineEndEvent(int count)
         {
-            return ES.DeleteMachineEndEvent(ToStringFast(count));
+            return ES.DeleteMachineEndEvent(count.ToStringFast());
         }
     }
 }
