@@ -3,7 +3,6 @@ using Evtero;
 using Evtero.Actions;
 using Evtero.Scene;
 using ReelsEngine;
-using ReelsEngine.Entity;
 using BRITEVEX.Machines.Slots.Games.Common;
 
 namespace BRITEVEX.Machines.Slots.Games

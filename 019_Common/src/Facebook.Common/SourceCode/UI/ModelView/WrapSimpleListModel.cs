@@ -42,7 +42,7 @@ namespace SYDENOR.Common.UI.ModelView
 
         public void Invalidate(Index index)
         {
-            OnDataChanged(index, index);   
+            OnDataChanged(index, index, 0);   
         }
 
         public static IEnumerable<IEnumerable<T>> SplitEnumerable(IEnumerable<T> enumerable, int groupSize)

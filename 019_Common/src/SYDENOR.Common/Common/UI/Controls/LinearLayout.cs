@@ -92,7 +92,7 @@ namespace SYDENOR.Common.UI.Controls
 		}
 		public void Remove(SceneObject child)
 		{
-			RemoveChild(child, ComponentRemoveMode.PerformDeinitializeAndDispose);
+			RemoveChild(child, ComponentRemoveMode.Dispose);
 			_childs.Remove(child);
 		}
 		public void Insert(int index, SceneObject child)
@@ -100,7 +100,7 @@ namespace SYDENOR.Common.UI.Controls
 			AddChild(child);
 			_childs.Insert(index, child);
 		}
-		public void RemoveAll(ComponentRemoveMode mode = ComponentRemoveMode.PerformDeinitializeAndDispose)
+		public void RemoveAll(ComponentRemoveMode mode = ComponentRemoveMode.Dispose)
 		{
 			RemoveAllChildren(mode);
 			_childs.Clear();

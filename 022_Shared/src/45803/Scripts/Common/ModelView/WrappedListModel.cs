@@ -6,6 +6,7 @@ namespace SYDENOR.Common.UI.ModelView
     using System.Linq;
     using Evtero;
     using Evtero.MVC;
+    using Index = Evtero.MVC.Index;
 
     public class SimpleListModel<T> : WrappedListModel<T>
     {
