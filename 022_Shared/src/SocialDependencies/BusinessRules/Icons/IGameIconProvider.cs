@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Evtero.Graphics;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Games.API.Model;
+using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Shared.Icons
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Games.API.Model;
+using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
 namespace BRITEVEX.Arena.Arena.Tournamania
 {

@@ -127,14 +127,14 @@ namespace BRITEVEX.Shared.Analytics
         public void LogTiming(string eventName)
         {
             var span = DateTime.Now - _game.GameCreateTime;
-            _ga.LogTiming(span, eventName);
+            _ga.LogTiming(span, "Timing", eventName, null);
             Log.Trace(LogCategory.Network | LogCategory.Application,
                 string.Format("Timing {0} = {1}", eventName, span));
         }
 
         public void LogTiming(TimeSpan span, string eventName)
         {
-            _ga.LogTiming(span, eventName);
+            _ga.LogTiming(span, "Timing", eventName, null);
             Log.Trace(LogCategory.Network | LogCategory.Application,
                 string.Format("Timing {0} = {1}", eventName, span));
         }

@@ -3,6 +3,7 @@ using Autofac;
 using EventStreaming;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Shared.Analytics.EventStreaming.Events;
 using BRITEVEX.Shared.Loyalty;
 using BRITEVEX.Shared.TotalRewardsSocial.UI;
 using BRITEVEX.Shared.Utils;
