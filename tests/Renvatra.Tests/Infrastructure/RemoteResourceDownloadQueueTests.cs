@@ -117,7 +117,7 @@ namespace Renvatra.Tests.Infrastructure
 
             Assert.Equal(new[] { 3, 1, 2 }, await finished);
             Assert.Equal(Enumerable.Range(0, 70000).Select(i => (byte)i), File.ReadAllBytes(Path.Combine(_dir, "1.zip")));
-            Assert.Equal(ProgressState.Done, _progress.GetState(1));
+            Assert.Equal(ProgressState.Done, _progress.GetState(1).ProgressState);
         }
 
         [Fact]

@@ -7,6 +7,7 @@ namespace RemoteResources
         Progress,
         Delayed,
         Done,
+        Completed = Done,
         About
     }
 }

@@ -13,13 +13,21 @@ namespace RemoteResources
         public event Action<TBundleId[], ProgressState> ProgressStateChanged = delegate { };
         public event Action<TBundleId, float> ProgressChanged = delegate { };
 
-        public ProgressState GetState(TBundleId bundleId)
+        /// <summary>The bundle's state and done part: the active download's progress, 1 once done, else 0.</summary>
+        public Progress<TBundleId> GetState(TBundleId bundleId)
         {
+            ProgressState state;
             lock (_states)
             {
-                ProgressState state;
-                return _states.TryGetValue(bundleId, out state) ? state : ProgressState.Undefined;
+                if (!_states.TryGetValue(bundleId, out state))
+                {
+                    state = ProgressState.Undefined;
+                }
             }
+            IDownloadableBundle<TBundleId> active = _activeBundle;
+            float value = state == ProgressState.Done ? 1f
+                : active != null && EqualityComparer<TBundleId>.Default.Equals(active.Id, bundleId) ? active.Progress : 0f;
+            return new Progress<TBundleId> { Id = bundleId, ProgressState = state, Value = value };
         }
 
         public void SetState(TBundleId bundleId, ProgressState state)

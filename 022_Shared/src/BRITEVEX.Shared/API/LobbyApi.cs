@@ -270,7 +270,7 @@ namespace BRITEVEX.Shared.API
             IList<KeyValuePair<string, string>> additionalParams,
             bool withSilentReconnect = true)
         {
-            var paymentOptionTypes = string.Join(",", (int)GetPaymentMethod(_deviceInfo.ClientType));
+            var paymentOptionTypes = string.Join(",", (int)GetPaymentMethod(_gameSession.Session.ClientType));
             var url = RemoteServiceUri + $"common/paymentPage/{(int)paymentPageType}/{(int)screenResolutionType}/{paymentOptionTypes}";
             var request = CreateJsonRequest(url);
             if (additionalParams != null)

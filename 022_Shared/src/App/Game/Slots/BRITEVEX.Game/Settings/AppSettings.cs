@@ -25,6 +25,7 @@ namespace BRITEVEX.Shared.Settings
         public bool HasUserAlreadyOpenedArena;
         public bool HasSeenTournamaniaMaintenancePopup;
         public SettingProperty<bool?> IsLocalDynamicConfig;
+        public readonly ServerConfigSource ServerConfigSource = new ServerConfigSource();
         
 
         public AppSettings(ApplicationSettingsProvider provider)

@@ -31,5 +31,10 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         {
             get { return DateTime.Today != new DateTime(1970, 1, 1, 0, 0, 0).AddSeconds(lucy_last_ts).Date; }
         }
+
+        public GetUserInfoResponse Clone()
+        {
+            return (GetUserInfoResponse)MemberwiseClone();
+        }
     }
 }

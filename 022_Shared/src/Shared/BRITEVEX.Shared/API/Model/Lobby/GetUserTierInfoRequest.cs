@@ -1,3 +1,5 @@
+using System;
+
 namespace BRITEVEX.Shared.API.Model.Lobby
 {
     public class GetUserTierInfoRequest
@@ -15,5 +17,7 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         public int currentTierId;
         public int? nextTierId;
         public int loyaltyPoints;
+        public double ServerTime;
+        public DateTime ServerTimestampOnResponse;
     }
 }
