@@ -32,7 +32,7 @@ namespace BRITEVEX.Shared.Analytics
         public RenvatraAnalytics(SlotsGame game, 
             IGoogleAnalytics googleAnalytics, 
             IEventStreaming eventStreaming,
-            EventStreamingInitializer eventStreamingInitializer)
+            BRITEVEX.Shared.Analytics.EventStreaming.EventStreamingInitializer eventStreamingInitializer)
         {
             _game = game;
             _ga = googleAnalytics;
