@@ -9,6 +9,7 @@ using SYDENOR.Common;
 using SYDENOR.Common.Logging;
 using SYDENOR.Common.SocialNetwork;
 using BRITEVEX.Analytics;
+using RenvatraAnalytics = BRITEVEX.Analytics.RenvatraAnalytics;
 using BRITEVEX.Analytics.EventStreaming;
 using BRITEVEX.Analytics.EventStreaming.Events;
 using BRITEVEX.Contracts.Session;

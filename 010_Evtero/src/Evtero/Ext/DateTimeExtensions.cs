@@ -19,6 +19,12 @@ namespace Evtero.Ext
             return UnixEpoch.AddMilliseconds(unixTimeMilliseconds);
         }
 
+        // whole seconds, as the event stream's timestamps and the user info's *_ts fields read them
+        public static long ToUnixTime(this DateTime dateTime)
+        {
+            return dateTime.ToUnixTimeTotalMilliseconds() / 1000;
+        }
+
         public static long ToUnixTimeTotalMilliseconds(this DateTime dateTime)
         {
             var utc = dateTime.Kind == DateTimeKind.Local ? dateTime.ToUniversalTime() : dateTime;

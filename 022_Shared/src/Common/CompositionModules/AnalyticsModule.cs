@@ -1,5 +1,6 @@
 using BRITEVEX.AutofacExtensions;
 using BRITEVEX.Analytics;
+using RenvatraAnalytics = BRITEVEX.Analytics.RenvatraAnalytics;
 using BRITEVEX.Analytics.AdWords;
 using BRITEVEX.Analytics.AppsFlyer;
 using Autofac;

@@ -19,6 +19,7 @@ using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Controllers.Services;
 using SYDENOR.Common.Controllers.ControllerProviders;
 using BRITEVEX.Analytics;
+using RenvatraAnalytics = BRITEVEX.Analytics.RenvatraAnalytics;
 using BRITEVEX.Analytics.AdWords;
 using BRITEVEX.Analytics.EventStreaming;
 using BRITEVEX.Analytics.EventStreaming.Common;

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using EventBus;
 using Evtero.Threading;
 using BRITEVEX.Analytics;
+using RenvatraAnalytics = BRITEVEX.Analytics.RenvatraAnalytics;
 using BRITEVEX.Arena.Load.Interfaces;
 using BRITEVEX.Contracts.Notifications;
 using BRITEVEX.Contracts.Settings;

@@ -61,13 +61,19 @@ namespace EventStreaming
 
         public void SendEvent(ESEventBase e)
         {
+            SendEvent(e, false);
+        }
+
+        // force: the event goes out whatever the sampling percent of its type
+        public void SendEvent(ESEventBase e, bool force)
+        {
             if (_conf == null)
             {
                 _dispatcher.Collect(e);
                 return;
             }
             var info = _conf.Get(e);
-            if (Condition(info))
+            if (force ? info != null : Condition(info))
             {
                 _dispatcher.SendEvent(e, info, _conf, Condition);
             }

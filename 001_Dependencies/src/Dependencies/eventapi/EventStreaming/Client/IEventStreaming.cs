@@ -14,5 +14,6 @@ namespace EventStreaming
         void SetVariable(string key, Func<string> valueGetter);
         void ClearVariable(string key);
         void SendEvent(ESEventBase e);
+        void SendEvent(ESEventBase e, bool force);
     }
 }

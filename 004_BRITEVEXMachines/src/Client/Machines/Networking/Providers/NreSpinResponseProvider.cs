@@ -6,6 +6,7 @@ using BRITEVEX.GameNRE.Model;
 
 namespace BRITEVEX.Machines.Networking.Providers
 {
+	using Bet = BRITEVEX.Machines.Networking.Model.Bet;
 	internal class NreSpinResponseProvider : IProvider<NreSpinResponse, SpinResponseEx>
 	{
 		private NreSpinResult _previousResponse;

@@ -3,6 +3,7 @@ using System.Linq;
 using Core.Storage;
 using RemoteResources;
 using BRITEVEX.Analytics;
+using RenvatraAnalytics = BRITEVEX.Analytics.RenvatraAnalytics;
 using BRITEVEX.Analytics.EventStreaming.Events;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.RemoteResourcesExtensions;

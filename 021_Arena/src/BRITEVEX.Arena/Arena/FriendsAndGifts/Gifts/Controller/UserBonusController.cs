@@ -23,6 +23,7 @@ using SYDENOR.Common.Model;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Alert.Popup.Errors.API;
 using BRITEVEX.Analytics;
+using RenvatraAnalytics = BRITEVEX.Analytics.RenvatraAnalytics;
 using BRITEVEX.Arena.Contracts;
 using BRITEVEX.Boosters.API.Service;
 using BRITEVEX.Shared.Analytics.Events;

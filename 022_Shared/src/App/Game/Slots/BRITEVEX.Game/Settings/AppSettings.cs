@@ -34,7 +34,7 @@ namespace BRITEVEX.Shared.Settings
             _lastLoginDateTime = provider.GetProperty("LastLoginDateTime", DateTime.UtcNow.Ticks);
             _previousLoginDateTime = provider.GetProperty("PreviousLoginDateTime", DateTime.UtcNow.Ticks);
             Guid = provider.GetProperty<string>("Guid");
-            if (Guid.Value == null)
+            if (Guid.GetValueOrDefault() == null)
             {
                 Guid.Value = System.Guid.NewGuid().ToString();
             }
