@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using BRITEVEX.GameNRE.Model;
+using BRITEVEX.Machines.Networking.Interfaces;
+using BRITEVEX.Machines.Networking.Model.Interface;
+using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons;
 using ReelsEngine.BaseGame.ReelNetAPI;
 
 namespace BRITEVEX.Machines.Networking.Model
@@ -219,6 +222,19 @@ namespace BRITEVEX.Machines.Networking.Model
         public NreWildIconInfo WildIconInfo;
         public int FreeSpinModeId;
         public int SurpriseType;
+        public NreFeaturesTrigger[] FeaturesTrigger;
+        public NreFeatureState[] FeatureStates;
+        public bool RandomFreeSpins;
+        public bool Scatter;
+        public int FreeSpinsWon;
+        public double InitialReSpinWinAmount;
+        public IReadOnlyList<ReelLinePositionIconInfo> Icons;
+        public ISpinModel Spin;
+        public IRespinModel Respin;
+        public IProgressiveModel Progressive;
+        public IStickyIconsModel StickyIcons;
+        public ICombinationModel Combination;
+        public IJackpotModel Jackpot;
     }
 
     public class StartGameResponseEx : SpinResponseEx

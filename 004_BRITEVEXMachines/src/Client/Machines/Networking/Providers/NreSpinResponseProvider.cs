@@ -3,6 +3,7 @@ using System.Linq;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.GameNRE.Model;
+using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons;
 
 namespace BRITEVEX.Machines.Networking.Providers
 {
@@ -128,6 +129,12 @@ namespace BRITEVEX.Machines.Networking.Providers
 			resp.ProgressiveStates = result.progressiveStates;
 			resp.RandomWilds = result.randomWilds;
 			resp.WildIconInfo = result.wildIconInfo;
+			resp.FeaturesTrigger = result.features ?? new NreFeaturesTrigger[0];
+			resp.FeatureStates = result.featureStates ?? new NreFeatureState[0];
+			resp.RandomFreeSpins = result.randomFreeSpins;
+			resp.Scatter = result.scatter;
+			resp.InitialReSpinWinAmount = result.initialReSpinWinAmount;
+			resp.Icons = resp.ViewReels.SelectMany((reel, r) => reel.Select((icon, l) => new ReelLinePositionIconInfo(r, l, l * resp.ViewReels.Count + r, icon))).ToList();
 
 			_previousResponse = result;
 		}
