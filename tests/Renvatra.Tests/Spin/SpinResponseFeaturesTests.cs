@@ -20,7 +20,7 @@ namespace Renvatra.Tests.Spin
             var response = new NreSpinResponseProvider().ConvertObject(raw);
 
             Assert.True(Array.Exists(response.FeaturesTrigger, f => f.WinType == FeaturesType.FreeSpins));
-            Assert.Equal(10, (int)response.FeaturesTrigger[0].Values[0]);
+            Assert.Equal(10, response.FreeSpinsWon);
             Assert.Empty(response.FeatureStates);
             // position = row * reels + reel: the second row's first icon
             Assert.Equal(4, response.Icons.ByPositions(3).Single().IconId);

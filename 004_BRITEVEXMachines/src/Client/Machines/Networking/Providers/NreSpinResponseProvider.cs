@@ -131,6 +131,7 @@ namespace BRITEVEX.Machines.Networking.Providers
 			resp.WildIconInfo = result.wildIconInfo;
 			resp.FeaturesTrigger = result.features ?? new NreFeaturesTrigger[0];
 			resp.FeatureStates = result.featureStates ?? new NreFeatureState[0];
+			resp.FreeSpinsWon = resp.FeaturesTrigger.Where(f => f.WinType == FeaturesType.FreeSpins && f.Values != null).SelectMany(f => f.Values).Sum(v => System.Convert.ToInt32(v));
 			resp.RandomFreeSpins = result.randomFreeSpins;
 			resp.Scatter = result.scatter;
 			resp.InitialReSpinWinAmount = result.initialReSpinWinAmount;
