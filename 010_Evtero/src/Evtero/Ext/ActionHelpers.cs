@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Evtero.Actions;
+using Evtero.Scene;
 
 namespace Evtero.Ext
 {
@@ -51,6 +52,23 @@ namespace Evtero.Ext
         public static void StartAction(this GameComponent component, AbstractIntervalAction action)
         {
             component.StartActionAsync(action);
+        }
+
+        /// <summary>
+        /// Moves the object onto <paramref name="to"/>'s place over <paramref name="duration"/> ms, first setting it on
+        /// <paramref name="from"/>'s place when given.
+        /// </summary>
+        public static AbstractIntervalAction GetMoveAction(this SceneObject obj, SceneObject to, int duration, SceneObject from = null)
+        {
+            var move = new MoveToObject(obj, to).WithDuration(duration);
+            if (from == null)
+                return move;
+            var place = new FuncAction(() =>
+            {
+                var parent = obj.Parent as SceneObject;
+                obj.Model.Position = parent != null ? parent.TransformWorldToLocal(from.Model.worldPosition) : from.Model.worldPosition;
+            });
+            return new SequenceAction(place, move);
         }
     }
 }

@@ -7,11 +7,10 @@ namespace Evtero.Ext
 {
     public static class NodeExtensions
     {
-        /// <summary>Sends the named event to the node's state machine (a node without one ignores it).</summary>
+        /// <summary>Sends the named event to the node's state machine (the node's own PostStateMachineEvent, by static call).</summary>
         public static void PostStateMachineEvent(this ControlNode node, FastString eventId)
         {
-            if (node.StateMachine != null)
-                node.StateMachine.SendEvent(new ParamEvent<FastString>(eventId));
+            node.PostStateMachineEvent(eventId);
         }
 
         /// <summary>How long entering the node's state runs (its enter action's duration), 0 for no such state.</summary>

@@ -1,3 +1,7 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using Evtero.Events;
 using Evtero.Fsm;
 
 namespace Evtero.Scene.V3
@@ -14,6 +18,49 @@ namespace Evtero.Scene.V3
         }
 
         public StateMachine StateMachine { get; set; }
+
+        /// <summary>Sends the named event to the node's state machine (a node without one ignores it).</summary>
+        public void PostStateMachineEvent(FastString eventId)
+        {
+            if (StateMachine != null)
+                StateMachine.SendEvent(new ParamEvent<FastString>(eventId));
+        }
+
+        /// <summary>Moves the node to the state of that id (the event of the same id leads there).</summary>
+        public void ToState(FastString stateId)
+        {
+            PostStateMachineEvent(stateId);
+        }
+
+        /// <summary>
+        /// Sends the event and completes when the state it names has been entered (its enter action run); at once when
+        /// no state has that id; cancelled with the token.
+        /// </summary>
+        public Task PostStateMachineEventAsync(FastString eventId, CancellationToken token = default(CancellationToken))
+        {
+            var state = StateMachine != null ? StateMachine.FindStateById<AbstractState>(eventId) : null;
+            if (state == null)
+            {
+                PostStateMachineEvent(eventId);
+                return Task.CompletedTask;
+            }
+            var completion = new TaskCompletionSource<bool>();
+            Action entered = null;
+            entered = () =>
+            {
+                state.Entered -= entered;
+                completion.TrySetResult(true);
+            };
+            state.Entered += entered;
+            if (token.CanBeCanceled)
+                token.Register(() =>
+                {
+                    state.Entered -= entered;
+                    completion.TrySetCanceled(token);
+                });
+            PostStateMachineEvent(eventId);
+            return completion.Task;
+        }
 
         protected override void OnInitialize()
         {

@@ -1,0 +1,56 @@
+using System.Threading.Tasks;
+using Evtero.Actions;
+using Evtero.Events;
+using Evtero.Scene;
+using Evtero.States;
+
+namespace Evtero.Ext
+{
+    /// <summary>State machine shortcuts of the older scene objects: an event's id names the state it leads to.</summary>
+    public static class SceneObjectExtensions
+    {
+        /// <summary>Posts the named event to the object's state machine (an object without one ignores it).</summary>
+        public static void PostStateMachineEvent(this SceneObject obj, FastString eventId)
+        {
+            if (obj.StateMachine != null)
+                obj.StateMachine.PostEvent(new ParamEvent<FastString>(eventId));
+        }
+
+        /// <summary>Posts the event and completes when the state it names has run its enter action.</summary>
+        public static Task PostStateMachineEventAsync(this SceneObject obj, FastString eventId)
+        {
+            var completion = new TaskCompletionSource<bool>();
+            var action = obj.GetStateMachineAction(eventId);
+            if (action != null)
+            {
+                System.Action done = null;
+                done = () =>
+                {
+                    action.Done -= done;
+                    completion.TrySetResult(true);
+                };
+                action.Done += done;
+            }
+            obj.PostStateMachineEvent(eventId);
+            if (action == null)
+                completion.TrySetResult(true);
+            return completion.Task;
+        }
+
+        /// <summary>The enter action of the object's state with that id, null for no such state.</summary>
+        public static AbstractIntervalAction GetStateMachineAction(this SceneObject obj, FastString stateId)
+        {
+            if (obj.StateMachine == null)
+                return null;
+            var state = obj.StateMachine.FindStateById(stateId);
+            return state != null ? state.EnterAction : null;
+        }
+
+        /// <summary>How long entering the object's state runs (its enter action's duration), 0 for no such state.</summary>
+        public static float FindStateDuration(this SceneObject obj, FastString stateId)
+        {
+            var action = obj.GetStateMachineAction(stateId);
+            return action != null ? action.Duration : 0f;
+        }
+    }
+}
