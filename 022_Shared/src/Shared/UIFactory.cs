@@ -1,6 +1,7 @@
 using Autofac;
 using SYDENOR.Common.Resources;
 using SYDENOR.Common.UI;
+using IDisposableOwner = ContentSystem.Scenes.IDisposableOwner;
 using System;
 
 namespace BRITEVEX.Shared
@@ -32,7 +33,7 @@ namespace BRITEVEX.Shared
             var res = _serviceLocator.Resolve<T>(new PositionalParameter(0, sc.Scene));
             var disposableOwner = res as IDisposableOwner;
             if (disposableOwner != null)
-                disposableOwner.AddOwnerhip(sc.ContentManagerResource);
+                disposableOwner.AddOwnership(sc.ContentManagerResource);
             else
                 throw new ArgumentException("Type does not implement IDisposableOwner interface");
             return res;

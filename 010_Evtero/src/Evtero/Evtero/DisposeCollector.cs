@@ -12,6 +12,11 @@ namespace Evtero
 	{
 		private readonly ConditionalWeakTable<object, List<IDisposable>> _owned = new ConditionalWeakTable<object, List<IDisposable>>();
 
+		internal ConditionalWeakTable<object, List<IDisposable>> Owned
+		{
+			get { return _owned; }
+		}
+
 		public T Add<T>(object owner, T obj) where T : IDisposable
 		{
 			var list = _owned.GetOrCreateValue(owner);

@@ -95,6 +95,12 @@ namespace Evtero
 			get { return _disposeCollector; }
 		}
 
+		/// <summary>The DisposeCollector's owners and what each owns, for the views that keep the list themselves.</summary>
+		public System.Runtime.CompilerServices.ConditionalWeakTable<object, List<IDisposable>> DisposableOwnershipTable
+		{
+			get { return _disposeCollector.Owned; }
+		}
+
 		/// <summary>
 		/// The media decoders the platform registered (see <see cref="Evtero.Media.MediaProviders"/>).
 		/// </summary>

@@ -8,6 +8,7 @@ using SYDENOR.Common.View;
 
 namespace BRITEVEX.Shared.FeatureInfoVideo.View
 {
+	using UIFactory = SYDENOR.Common.View.UIFactory;
 	public class FeatureInfoImagePopup : PopupV3<Unit>
 	{
 		private readonly BackGroundWebImageNode _imageNode;

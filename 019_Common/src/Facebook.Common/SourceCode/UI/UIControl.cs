@@ -2,6 +2,7 @@ using System.Diagnostics;
 using Evtero;
 using Evtero.Content;
 using Evtero.Scene;
+using IDisposableOwner = ContentSystem.Scenes.IDisposableOwner;
 
 namespace SYDENOR.Common.UI
 {
@@ -27,7 +28,7 @@ namespace SYDENOR.Common.UI
 			base.Dispose(disposing);
 		}
 
-        T IDisposableOwner.AddOwnerhip<T>(T a)
+        T IDisposableOwner.AddOwnership<T>(T a)
         {
             return base.AddOwnerhip(a);
         }

@@ -10,6 +10,7 @@ using BRITEVEX.Shared.Collectibles.Ribbons.UI;
 
 namespace BRITEVEX.Shared.Collectibles.Ribbons.Controller
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
     public class RibbonControllerBase : UIControllerWithResultBase
     {
         #region Static and Constant fields, properties and indexers

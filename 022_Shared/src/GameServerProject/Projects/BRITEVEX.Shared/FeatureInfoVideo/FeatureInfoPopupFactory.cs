@@ -6,6 +6,7 @@ using BRITEVEX.Shared.FeatureInfoVideo.View;
 
 namespace BRITEVEX.Shared.FeatureInfoVideo
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
     public class FeatureInfoPopupFactory
     {
         private readonly Game _game;

@@ -4,6 +4,7 @@ using SYDENOR.Common.View;
 
 namespace BRITEVEX.Shared.SlotoClub.ClubArena
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
     public class SlotoClubArenaBasePageController : UIControllerWithResultBase
     {
         public event Action<SlotoClubArenaPage> PageWasShown = a => { };
