@@ -7,6 +7,8 @@ namespace Evtero.Components
 	{
 		None,
 		Deinitialize,
-		Dispose
+		Dispose,
+		// Removed as it stands (neither deinitialized nor disposed): the caller takes it over, as SpinnerSplash.Hide does.
+		TakeOwnership
 	}
 }
