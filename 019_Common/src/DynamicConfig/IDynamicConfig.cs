@@ -10,6 +10,7 @@ namespace DynamicConfig
         void Build();
         T Get<T>(string keyPath);
         List<TItem> GetListOf<TItem>(string keyPath);
+        TItem[] GetArrayOf<TItem>(string keyPath) => GetListOf<TItem>(keyPath).ToArray();
         bool TryGet<T>(string keyPath, out T value);
         IEnumerable<string> AllKeys { get; }
     }

@@ -5,5 +5,6 @@ namespace Core.Network
         None,
         Wifi,
         Cellular,
+        No = None,
     }
 }

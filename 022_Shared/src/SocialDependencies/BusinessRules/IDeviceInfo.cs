@@ -16,6 +16,14 @@ namespace BRITEVEX.Shared.Common
 
         string OsVersion { get; }
 
+        string Model { get; }
+
+        string Manufacturer { get; }
+
+        string Carrier { get; }
+
+        float ScreenDensity { get; }
+
         Int64 TotalMemory { get; }
 
         Int64 MemoryUsage { get; }

@@ -75,6 +75,14 @@ namespace BRITEVEX.Android.Common
 			}
 		}
 
+		public string Model => Build.Model;
+
+		public string Manufacturer => Build.Manufacturer;
+
+		public string Carrier => ((TelephonyManager)_activity.GetSystemService(Context.TelephonyService)).NetworkOperatorName;
+
+		public float ScreenDensity => _activity.Resources.DisplayMetrics.Density;
+
 		public System.Int64 TotalMemory {
 			get {
 				return _totalMemory.Value;

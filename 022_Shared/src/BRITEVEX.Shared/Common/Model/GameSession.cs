@@ -11,10 +11,13 @@ using BRITEVEX.Shared.API.Model;
 using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.API.Model.Lobby.Generated;
 using BRITEVEX.Shared.Server.Model;
+using BRITEVEX.Shared.SlotoClub;
+using BRITEVEX.Shared.SlotoClub.Model;
+using BRITEVEX.Shared.SlotoClub.Model.Interfaces;
 
 namespace BRITEVEX.Shared.Common.Model
 {
-    public class GameSession : IDisposable
+    public class GameSession : IDisposable, ISlotoClubModelRepositorySaver
     {
         private readonly Dictionary<string, object> _properties;
         private double _balance;
@@ -107,6 +110,13 @@ namespace BRITEVEX.Shared.Common.Model
         }
 
         public PiggyBankModel PiggyBank { get; private set; }
+
+        public ISlotoClubModelRepository SlotoClubModelRepository { get; private set; } = SlotoClubModelRepositoryEmpty.Instance;
+
+        public void SetSlotoClubModel(ISlotoClubModelRepository slotoClubModelRepository)
+        {
+            SlotoClubModelRepository = slotoClubModelRepository ?? SlotoClubModelRepositoryEmpty.Instance;
+        }
 
         public BRITEVEX.Shared.Server.Model.ServerSession Session;
 

@@ -7,6 +7,9 @@ namespace BRITEVEX.CommonViews.Contracts
 	{
 		Close,
 		CloseAndShare,
-		Other
+		Other,
+		Share = CloseAndShare,
+		NotShare = Close,
+		Cancel = Close
 	}
 }

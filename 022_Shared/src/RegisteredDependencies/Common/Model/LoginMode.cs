@@ -6,6 +6,10 @@ namespace BRITEVEX.Shared.Common.Model
         
         Standalone,
 
-        SocialNetwork
+        SocialNetwork,
+
+        Facebook = SocialNetwork,
+
+        FB = SocialNetwork
     }
 }

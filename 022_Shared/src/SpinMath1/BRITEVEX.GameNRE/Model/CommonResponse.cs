@@ -60,5 +60,17 @@ namespace BRITEVEX.GameNRE.Model
         public NreShareToken[] sharedTokens;
         
         public BonusItemsInfo bonusItemInfo;
+
+        public bool HasUserChoises() => userChoices != null && userChoices.Length > 0;
+        public bool HasValues() => values != null && values.Length > 0;
+        public bool HasAdditionalValues() => additionalValues != null && additionalValues.Count > 0;
+
+        public T[] GetAdditionalValuesOrEmpty<T>(string key)
+        {
+            object value;
+            if (additionalValues == null || !additionalValues.TryGetValue(key, out value) || !(value is object[] items))
+                return new T[0];
+            return System.Array.ConvertAll(items, v => (T)System.Convert.ChangeType(v, typeof(T)));
+        }
     }
 }

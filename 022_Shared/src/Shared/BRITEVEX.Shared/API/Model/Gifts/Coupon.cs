@@ -24,5 +24,10 @@ namespace BRITEVEX.Shared.API.Model.Gifts
         public string senderFirstName;
         public string senderLastName;
         public int errorCode;
+        public string token;
+        public int typeId;
+        public int groupId;
+        public double quantity;
+        public Payload payload;
     }
 }
