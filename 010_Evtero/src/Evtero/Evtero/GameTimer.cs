@@ -30,6 +30,25 @@ namespace Evtero
 		{
 		}
 
+		/// <summary>Periodic fires every interval; the other modes (names of other versions) fire once.</summary>
+		public enum TimerMode
+		{
+			Periodic,
+			OneShot,
+			Single = OneShot,
+			Once = OneShot,
+			TimeLeft = OneShot
+		}
+
+		public GameTimer(float interval, TimerMode mode) : this(interval, null, mode)
+		{
+		}
+
+		public GameTimer(float interval, IFramePulse pulser, TimerMode mode)
+			: this(interval, mode == TimerMode.Periodic ? interval : 0, pulser)
+		{
+		}
+
 		public GameTimer(float firstInterval, float interval, IFramePulse pulser)
 		{
 			_firstInterval = firstInterval;
