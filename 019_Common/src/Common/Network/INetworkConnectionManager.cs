@@ -19,8 +19,6 @@ namespace SYDENOR.Common.Network
         None,
         Metered,
         NonMetered,
-        NotConnected = None,
-        WiFi = NonMetered,
     }
 
     public delegate void NetworkConnectionChangedDelegate(NetworkConnection previous, NetworkConnection current);

@@ -5,6 +5,5 @@ namespace Core.Network
         None,
         Wifi,
         Cellular,
-        No = None,
     }
 }

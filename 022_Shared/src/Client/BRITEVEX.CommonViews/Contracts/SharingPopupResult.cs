@@ -7,9 +7,6 @@ namespace BRITEVEX.CommonViews.Contracts
 	{
 		Close,
 		CloseAndShare,
-		Other,
-		Share = CloseAndShare,
-		NotShare = Close,
-		Cancel = Close
+		Other
 	}
 }

@@ -6,10 +6,6 @@ namespace BRITEVEX.Shared.Common.Model
         
         Standalone,
 
-        SocialNetwork,
-
-        Facebook = SocialNetwork,
-
-        FB = SocialNetwork
+        SocialNetwork
     }
 }

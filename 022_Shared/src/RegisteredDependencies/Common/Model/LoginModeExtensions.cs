@@ -1,11 +1,16 @@
 namespace BRITEVEX.Shared.Common.Model
 {
-    // The social network of this generation is Facebook: its login has a social profile, and the player may switch it
-    // (as Contracts.Session's FacebookLoginMode says); a standalone login has none.
+    // The social network of this generation is Facebook (callers of later versions name it Facebook or FB): its login
+    // has a social profile, and the player may switch it (as Contracts.Session's FacebookLoginMode says); a standalone
+    // login has none. Named here rather than as enum aliases, so LoginMode.ToString (sent as #login_mode) keeps its names.
     public static class LoginModeExtensions
     {
         extension(LoginMode mode)
         {
+            public static LoginMode Facebook => LoginMode.SocialNetwork;
+
+            public static LoginMode FB => LoginMode.SocialNetwork;
+
             public bool HasSocialProfile => mode == LoginMode.SocialNetwork;
 
             public bool SocialProfileCanChange => mode == LoginMode.SocialNetwork;
