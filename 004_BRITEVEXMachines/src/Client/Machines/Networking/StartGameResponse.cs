@@ -20,7 +20,7 @@ namespace BRITEVEX.Machines.Networking.Model
         public bool Collect;		// for collect
     }
 
-    public static class ModelExtensions
+    public static partial class ModelExtensions
     {
         //NreSpinResponse
         public static NreSpinResponse AsNre(this SpinResponseEx @this)
