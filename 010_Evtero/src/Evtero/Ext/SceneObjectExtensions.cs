@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Evtero.Actions;
 using Evtero.Events;
@@ -51,6 +52,54 @@ namespace Evtero.Ext
         {
             var action = obj.GetStateMachineAction(stateId);
             return action != null ? action.Duration : 0f;
+        }
+
+        /// <summary>The first direct child of the object of type T, null for none.</summary>
+        public static T GetFirstChild<T>(this SceneObject obj) where T : class
+        {
+            var children = obj.Components.All;
+            for (int i = 0; i < children.Count; i++)
+            {
+                var child = children[i] as T;
+                if (child != null)
+                    return child;
+            }
+            return null;
+        }
+
+        /// <summary>Collects pattern{startIndex}, pattern{startIndex + 1}, ... under the object until one is missing.</summary>
+        public static IList<T> GetAllChildByPattern<T>(this SceneObject obj, string pattern, int startIndex = 0) where T : class
+        {
+            var list = new List<T>();
+            for (int i = startIndex; ; i++)
+            {
+                var found = obj.FindById<T>(string.Format(pattern, i));
+                if (found == null)
+                    break;
+                list.Add(found);
+            }
+            return list;
+        }
+
+        /// <summary>The object itself when it has a state machine, else the nearest object under it that has one (breadth first).</summary>
+        public static SceneObject FindByControl(this SceneObject obj)
+        {
+            var queue = new Queue<SceneObject>();
+            queue.Enqueue(obj);
+            while (queue.Count > 0)
+            {
+                var current = queue.Dequeue();
+                if (current.StateMachine != null)
+                    return current;
+                var children = current.Components.All;
+                for (int i = 0; i < children.Count; i++)
+                {
+                    var child = children[i] as SceneObject;
+                    if (child != null)
+                        queue.Enqueue(child);
+                }
+            }
+            return null;
         }
     }
 }
