@@ -70,5 +70,20 @@ namespace Evtero.Ext
             });
             return new SequenceAction(place, move);
         }
+
+        /// <summary>Moves the object onto <paramref name="to"/>'s place (from <paramref name="from"/>'s when given) and completes when it is there.</summary>
+        public static Task MoveAsync(this SceneObject obj, SceneObject to, float duration = 0, SceneObject from = null)
+        {
+            return obj.StartActionAsync(obj.GetMoveAction(to, (int)duration, from));
+        }
+
+        /// <summary>Scales the object from its scale to <paramref name="scale"/> over <paramref name="duration"/> ms.</summary>
+        public static Task ScaleToAsync(this SceneObject obj, Vector2D scale, float duration)
+        {
+            var action = new InterpolateAction<Vector2D>()
+                .WithParameters(duration, obj.Model.Scale, scale, (start, end, t) => start + (end - start) * t);
+            action.ValueChange += value => obj.Model.Scale = value;
+            return obj.StartActionAsync(action);
+        }
     }
 }
