@@ -65,5 +65,25 @@ namespace NewMinigameEngine.Helpers
             var child = obj.ById(id);
             obj.RemoveChild(child, mode);
         }
+
+        public static IEnumerable<SceneObject> Select(this SceneObject obj, string pattern, int count)
+        {
+            return PatternNodeSelector.Select<SceneObject>(obj, pattern, count);
+        }
+
+        public static IEnumerable<SceneObject> Select(this SceneObject obj, string pattern, IEnumerable<int> indices)
+        {
+            return PatternNodeSelector.Select<SceneObject>(obj, pattern, indices);
+        }
+
+        public static IEnumerable<T> Select<T>(this SceneObject obj, string pattern, int count) where T : GameComponent
+        {
+            return PatternNodeSelector.Select<T>(obj, pattern, count);
+        }
+
+        public static IEnumerable<T> Select<T>(this SceneObject obj, string pattern, IEnumerable<int> indices) where T : GameComponent
+        {
+            return PatternNodeSelector.Select<T>(obj, pattern, indices);
+        }
     }
 }
