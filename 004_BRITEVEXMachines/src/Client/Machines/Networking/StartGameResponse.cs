@@ -20,8 +20,22 @@ namespace BRITEVEX.Machines.Networking.Model
         public bool Collect;		// for collect
     }
 
-    public static partial class ModelExtensions
+    public static class ModelExtensions
     {
+        public static T GetFeatureStateValue<T>(this NreFeatureState featureState, string name, System.Func<object, T> convert)
+        {
+            if (featureState.Values == null)
+                return default(T);
+
+            foreach (var item in featureState.Values)
+            {
+                if (item != null && item.name == name)
+                    return convert(item.value);
+            }
+
+            return default(T);
+        }
+
         //NreSpinResponse
         public static NreSpinResponse AsNre(this SpinResponseEx @this)
         {
