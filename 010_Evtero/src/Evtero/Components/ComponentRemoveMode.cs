@@ -9,6 +9,28 @@ namespace Evtero.Components
 		Deinitialize,
 		Dispose,
 		// Removed as it stands (neither deinitialized nor disposed): the caller takes it over, as SpinnerSplash.Hide does.
-		TakeOwnership
+		TakeOwnership,
+
+		// The names callers give the same three outcomes.
+		// Removed as it stands: the caller keeps it (to add it elsewhere, or with its state and actions as they are).
+		JustRemove = None,
+		RemoveOnly = None,
+		DontDispose = None,
+		RemoveWithState = None,
+		DontDetachActions = None,
+		// What RemoveChild does unless told otherwise.
+		Default = Deinitialize,
+		// Disposed with everything under it (a container disposes its children).
+		Disposable = Dispose,
+		JustDispose = Dispose,
+		DisposeComponent = Dispose,
+		RemoveAndDispose = Dispose,
+		TryToDispose = Dispose,
+		Destroy = Dispose,
+		KillOnRemove = Dispose,
+		Full = Dispose,
+		Recursive = Dispose,
+		DisposeGraph = Dispose,
+		ContentUnloadAndDispose = Dispose
 	}
 }

@@ -36,6 +36,22 @@ namespace Evtero
 
 		public bool IsEmpty { get { return Width == 0 && Height == 0 && X == 0 && Y == 0; } }
 
+		/// <summary>True for the all-zero rectangle (no frame given).</summary>
+		public bool IsZero { get { return X == 0 && Y == 0 && Width == 0 && Height == 0; } }
+
+		/// <summary>The left-top corner.</summary>
+		public Vector2D Position()
+		{
+			return new Vector2D(X, Y);
+		}
+
+		/// <summary>Writes the rectangle's width and height into <paramref name="size"/>.</summary>
+		public void ToSize(ref Size size)
+		{
+			size.Width = Width;
+			size.Height = Height;
+		}
+
 		public bool Contains(int x, int y)
 		{
 			return x >= X && x < X + Width && y >= Y && y < Y + Height;

@@ -77,6 +77,12 @@ namespace Evtero.Ext
             return obj.StartActionAsync(obj.GetMoveAction(to, (int)duration, from));
         }
 
+        /// <summary>Starts moving the object onto <paramref name="to"/>'s place (from <paramref name="from"/>'s when given) without waiting for it.</summary>
+        public static void Move(this SceneObject obj, SceneObject to, float duration = 0, SceneObject from = null)
+        {
+            obj.StartAction(obj.GetMoveAction(to, (int)duration, from));
+        }
+
         /// <summary>Scales the object from its scale to <paramref name="scale"/> over <paramref name="duration"/> ms.</summary>
         public static Task ScaleToAsync(this SceneObject obj, Vector2D scale, float duration)
         {

@@ -16,5 +16,23 @@ namespace Evtero.Models
         public float Saturation { get; set; }
 
         public float Hue { get; set; }
+
+        /// <summary>The adjustment with the parents' applied (worked out by <see cref="CalculateWorldParams"/>).</summary>
+        public float WorldBrightness { get; private set; }
+
+        public float WorldContrast { get; private set; } = 1f;
+
+        public float WorldSaturation { get; private set; } = 1f;
+
+        public float WorldHue { get; private set; }
+
+        /// <summary>Works out the world adjustment: shifts add up, factors multiply (no parent: the node's own).</summary>
+        public void CalculateWorldParams(ColorCorrectionModel parent = null)
+        {
+            WorldBrightness = parent == null ? Brightness : parent.WorldBrightness + Brightness;
+            WorldContrast = parent == null ? Contrast : parent.WorldContrast * Contrast;
+            WorldSaturation = parent == null ? Saturation : parent.WorldSaturation * Saturation;
+            WorldHue = parent == null ? Hue : parent.WorldHue + Hue;
+        }
     }
 }

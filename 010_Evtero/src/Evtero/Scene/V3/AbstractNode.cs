@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Evtero.Components;
 using Evtero.Events;
+using Evtero.Graphics;
 using Evtero.Models;
 using Evtero.Scene.V3.Layout;
 
@@ -11,7 +12,7 @@ namespace Evtero.Scene.V3
     /// Base of the V3 scene graph: a node with a transform, bounds, draw order, visibility, event filters and a parent.
     /// A point p of the node's space lies at Position + rotated((p - Origin) * Scale) in its parent's space.
     /// </summary>
-    public class AbstractNode : GameComponent, IEventListener
+    public class AbstractNode : GameComponent, IEventListener, IDrawable
     {
         protected static readonly AbstractModel[] EmptyModelCollection = new AbstractModel[0];
         private static readonly IReadOnlyList<AbstractNode> NoChildren = new AbstractNode[0];
@@ -288,6 +289,26 @@ namespace Evtero.Scene.V3
         public virtual void Update(GameTime time, TransformModel transformModel, AbstractModel[] customModels)
         {
             TransformModel.CalculateWorldParams(transformModel);
+        }
+
+        /// <summary>Draws the node into the frame's batch; a bare node has nothing of its own to draw.</summary>
+        public virtual void Draw(RenderContext renderContext)
+        {
+        }
+
+        /// <summary>As a game component (a tree's root), the node draws its tree in each frame.</summary>
+        public void Draw(GameTime time, SpriteBatchManager manager)
+        {
+            Draw(new RenderContext(manager));
+        }
+
+        // The nodes' textures and fonts come from their content managers when they are built, not at the game's graphics load.
+        void IDrawable.LoadGfxContent()
+        {
+        }
+
+        void IDrawable.UnloadGfxContent()
+        {
         }
         #endregion
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Evtero.Components;
+using Evtero.Graphics;
 using Evtero.Models;
 
 namespace Evtero.Scene.V3
@@ -142,6 +143,16 @@ namespace Evtero.Scene.V3
             {
                 if (child.Active)
                     child.Update(time, TransformModel, customModels);
+            }
+        }
+
+        /// <summary>Draws the visible children in draw order.</summary>
+        public override void Draw(RenderContext renderContext)
+        {
+            foreach (var child in _children.ToArray())
+            {
+                if (child.Visible)
+                    child.Draw(renderContext);
             }
         }
 
