@@ -59,6 +59,12 @@ namespace Evtero
 			get { return _platform == null ? null : _platform.DefaultGraphicsAdapter; }
 		}
 
+		/// <summary>The device's view the game is shown in (the platform's graphics adapter).</summary>
+		public Evtero.Platform.IGameView GameView
+		{
+			get { return GraphicsAdapter; }
+		}
+
 		public IThreadEnvironment GameThreadEnvironment
 		{
 			get { return _platform == null ? null : _platform.GameThreadEnvironment; }

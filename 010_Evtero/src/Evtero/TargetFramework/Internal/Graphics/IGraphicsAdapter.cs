@@ -1,10 +1,9 @@
 using System;
 
 namespace Evtero.Graphics {
-	public interface IGraphicsAdapter {
+	public interface IGraphicsAdapter : Evtero.Platform.IGameView {
 		event Action AdapterReady;
 		event Action AdapterLost;
-		event Action<DisplayMode> DisplayModeChange;
 		event Action BeginFrame;
 		event Action SwappingBuffers;
 
@@ -12,7 +11,6 @@ namespace Evtero.Graphics {
 		RenderingApi RenderingApi {get;}
 		Size ScreenSize {get;}
 		float ScreenRefreshRate {get;}
-		DisplayMode CurrentDisplayMode {get;}
 
 		void SwapBuffers();
 	}
