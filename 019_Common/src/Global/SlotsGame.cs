@@ -21,6 +21,7 @@ namespace SYDENOR.Common
         public ScreenController ScreenController { get; private set; }
         public NavigationStack NavigationStack { get; private set; }
         private GesturesTranslator _touchTranslator;
+        public GesturesTranslator TouchTranslator => _touchTranslator;
 
         protected abstract ComponentManager RootComponentManager { get; }
 

@@ -3,6 +3,7 @@ using System.Threading;
 using Autofac;
 using Core.Controllers.Infra;
 using Core.Controllers.Infra.Events;
+using SYDENOR.Common.UI;
 
 namespace SYDENOR.Common.Controllers.Infra
 {
@@ -17,6 +18,8 @@ namespace SYDENOR.Common.Controllers.Infra
         PropertyHolder PropertyHolder { get; }
 
         CancellationToken StopToken { get; }
+
+        IViewContext ViewContext { get; }
 
         void Initialize();
 
