@@ -1,10 +1,10 @@
 // Namespaces that first-commit Arena files import from other versions although nothing they use comes from them
 // (no source of the first commit declares them; PostInitConfigurationController takes only its analytics and event
-// streaming): declared so those imports stay valid.
-namespace BRITEVEX.Arena.Machines.Api
-{
-}
-
+// streaming): declared so those imports stay valid. (BRITEVEX.Arena.Machines.Api is not declared: a namespace under
+// BRITEVEX.Arena.Machines hides BRITEVEX.Machines from the relative `using Machines.*` of MachineGameController; its
+// three importers drop that using instead.) Likewise no
+// BRITEVEX.Arena.Shared.UserMessages (it would hide BRITEVEX.Shared from `Shared.*` names in BRITEVEX.Arena code): the
+// user actions that import it use nothing of it and drop that using.
 namespace BRITEVEX.Arena.Services.EventParams
 {
 }

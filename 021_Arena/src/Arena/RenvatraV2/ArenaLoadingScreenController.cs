@@ -20,7 +20,6 @@ using BRITEVEX.Shared.Events;
 using BRITEVEX.Shared.Managers;
 using BRITEVEX.Shared.Resources;
 using BRITEVEX.Arena.Svc;
-using BRITEVEX.Arena.Machines.Api;
 using BRITEVEX.Arena.Arena.ClassicRoom.InactiveUsers;
 using BRITEVEX.Shared.Svc.Context;
 using Evtero;

@@ -27,7 +27,6 @@ using Evtero.SceneV2.Widgets;
 using XLog;
 using Evtero.Scene;
 using BRITEVEX.Shared.Managers;
-using BRITEVEX.Arena.Machines.Api;
 using BRITEVEX.Arena.Svc;
 using BRITEVEX.Arena.Svc.Presenters;
 using BRITEVEX.Arena.Arena.Apollo;

@@ -4,7 +4,6 @@ using SYDENOR.Common.Network;
 using DT;
 using SYDENOR.Common.ConfigSystem;
 using BRITEVEX.Shared;
-using BRITEVEX.Arena.Machines.Api;
 using BRITEVEX.Arena.Services.EventParams;
 using BRITEVEX.Arena.Svc;
 using BRITEVEX.Arena.Svc.Presenters;

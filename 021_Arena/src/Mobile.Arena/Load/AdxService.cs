@@ -5,6 +5,7 @@ namespace BRITEVEX.Arena.Load
 
     using BRITEVEX.Shared;
     using BRITEVEX.Shared.Analytics;
+    using BRITEVEX.Shared.Common.Model;
     using BRITEVEX.Shared.Payments.Model;
     using BRITEVEX.Shared.Utils;
 

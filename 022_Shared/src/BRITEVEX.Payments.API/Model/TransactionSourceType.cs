@@ -518,6 +518,10 @@ namespace BRITEVEX.Payments.API.Model
         /// <summary>
         /// 64576
         /// </summary>
-        HiddenObjectAutoPo = 307
+        HiddenObjectAutoPo = 307,
+
+        InAppMessageN1X2,
+
+        PotentialMatchPopup
     }
 }

@@ -12,6 +12,12 @@ namespace BRITEVEX.InApp.API.UserMessages
         BottomBanner,
         NewsFeed,
         ClanLobby,
-        ArenaTopPanel
+        ArenaTopPanel,
+        CallToActionInMessage,
+        ImageInMessage,
+        CallToActionInBanner,
+        ImageInBanner,
+        MessageInBanner,
+        CallToActionInPotentialMatchPopup
     }
 }

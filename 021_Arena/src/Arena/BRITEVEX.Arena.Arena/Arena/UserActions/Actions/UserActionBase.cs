@@ -3,7 +3,6 @@ using JetBrains.Annotations;
 using BRITEVEX.Payments.API.Model;
 using XLog;
 using SYDENOR.Common.Controllers.Infra;
-using BRITEVEX.Arena.Shared.UserMessages;
 using BRITEVEX.InApp.API.Model;
 using BRITEVEX.Shared.UserMessages;
 using System.Threading.Tasks;

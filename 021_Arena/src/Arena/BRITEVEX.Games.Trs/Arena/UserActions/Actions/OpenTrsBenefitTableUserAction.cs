@@ -4,7 +4,6 @@ using SYDENOR.Common.Controllers.Infra;
 using BRITEVEX.InApp.API.Model;
 using SYDENOR.Common.View;
 using BRITEVEX.Shared.UserMessages;
-using BRITEVEX.Arena.Shared.UserMessages;
 using System.Threading.Tasks;
 using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.CommonViews.Popups;

@@ -1,4 +1,3 @@
-using BRITEVEX.Arena.Shared.UserMessages;
 using BRITEVEX.InApp.API.UserMessages;
 using BRITEVEX.AutofacExtensions.Factories;
 using SYDENOR.Common.Controllers.Infra;

@@ -7,7 +7,6 @@ using BRITEVEX.InApp.API.Model;
 using SYDENOR.Common.View;
 using BRITEVEX.InApp.API.UserMessages;
 using BRITEVEX.Shared.TotalRewardsSocial;
-using BRITEVEX.Arena.Shared.UserMessages;
 using BRITEVEX.Shared.UserMessages;
 using BRITEVEX.Trs.API.Contracts.Service;
 using System.Threading.Tasks;

@@ -4,7 +4,6 @@ using BRITEVEX.AutofacExtensions.Factories;
 using SYDENOR.Common.Controllers.Infra;
 using BRITEVEX.InApp.API.Model;
 using BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts;
-using BRITEVEX.Arena.Shared.UserMessages;
 using BRITEVEX.PlayerProfile.API;
 using SM.Segmentation.API;
 using BRITEVEX.Shared.UserMessages;

@@ -6,7 +6,6 @@ using BRITEVEX.Clans.API.Interfaces.Command;
 using BRITEVEX.InApp.API.Model;
 using SM.Localization.API;
 using SM.Segmentation.API;
-using BRITEVEX.Arena.Shared.UserMessages;
 using BRITEVEX.Shared.UserMessages;
 using EventBus;
 using BRITEVEX.AutofacExtensions.Controllers;
