@@ -5,6 +5,10 @@
 // three importers drop that using instead.) Likewise no
 // BRITEVEX.Arena.Shared.UserMessages (it would hide BRITEVEX.Shared from `Shared.*` names in BRITEVEX.Arena code): the
 // user actions that import it use nothing of it and drop that using.
+namespace BRITEVEX.Arena.Load.Interfaces
+{
+}
+
 namespace BRITEVEX.Arena.Services.EventParams
 {
 }
