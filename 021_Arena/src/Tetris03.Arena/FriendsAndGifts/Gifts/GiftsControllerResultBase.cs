@@ -1,4 +1,5 @@
 using BRITEVEX.Shared.API.Model.Gifts;
+using BRITEVEX.Shared.Gifts.Model.ListItems;
 
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 {
