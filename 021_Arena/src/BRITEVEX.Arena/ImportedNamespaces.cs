@@ -5,7 +5,7 @@
 // three importers drop that using instead.) Likewise no
 // BRITEVEX.Arena.Shared.UserMessages (it would hide BRITEVEX.Shared from `Shared.*` names in BRITEVEX.Arena code): the
 // user actions that import it use nothing of it and drop that using. Arena.LeaderBoard (CollectAllController) and
-// Arena.ClassicRoom.Help (ServicePopupContent, the RenvatraV2 loading screens) are imported, nothing of them used.
+// Arena.ClassicRoom.Help (ServicePopupContent) are imported, nothing of them used.
 namespace BRITEVEX.Arena.Load.Interfaces
 {
 }
