@@ -1,88 +1,51 @@
-using System;
-using System.Collections.Generic;
-using Evtero.Actions;
-
 namespace Evtero.Fsm
 {
     /// <summary>
-    /// A state of a <see cref="StateMachine"/>: entering it runs its <see cref="EnterAction"/> on the machine's frames
-    /// (Entering, then Entered when the action is done); leaving it raises Exited.
+    /// A state of a <see cref="StateMachine"/>: entering it runs its EnterAction on the machine's frames
+    /// (Entering, then Entered when the action is done); leaving it raises Exited. It is an
+    /// <see cref="Evtero.States.AbstractState"/> (id, children, enter action, events, status), so it can also be
+    /// the target of the Evtero.States transitions.
     /// </summary>
-    public abstract class AbstractState
+    public abstract class AbstractState : Evtero.States.AbstractState
     {
-        private readonly List<AbstractState> _children = new List<AbstractState>();
-
-        public event Action Entering;
-        public event Action Entered;
-        public event Action Exited;
-
-        public FastString Id { get; set; }
-
-        public AbstractIntervalAction EnterAction { get; set; }
-
-        public BaseState ParentState { get; internal set; }
-
-        public List<AbstractState> Children
-        {
-            get { return _children; }
-        }
+        /// <summary>The state holding this one in this machine's tree.</summary>
+        internal BaseState Container { get; set; }
 
         public bool IsActive { get; internal set; }
 
         /// <summary>The machine at the root of this state's tree.</summary>
-        public StateMachine StateMachine
+        public new StateMachine StateMachine
         {
             get
             {
                 AbstractState state = this;
-                while (state.ParentState != null)
-                    state = state.ParentState;
+                while (state.Container != null)
+                    state = state.Container;
                 return state as StateMachine;
             }
         }
 
         /// <summary>This state or the first of its descendants (depth first) with the id.</summary>
-        public AbstractState FindStateById(FastString id)
+        public new AbstractState FindStateById(FastString id)
         {
-            if (Id == id)
-                return this;
-            foreach (var child in _children)
-            {
-                var found = child.FindStateById(id);
-                if (found != null)
-                    return found;
-            }
-            return null;
-        }
-
-        public T FindStateById<T>(FastString id) where T : class
-        {
-            return FindStateById(id) as T;
+            return base.FindStateById(id) as AbstractState;
         }
 
         internal void RaiseEntering()
         {
             IsActive = true;
-            if (Entering != null)
-                Entering();
+            OnEntering(null);
         }
 
         internal void RaiseEntered()
         {
-            if (Entered != null)
-                Entered();
+            OnEntered(null);
         }
 
         internal void RaiseExited()
         {
             IsActive = false;
-            if (Exited != null)
-                Exited();
-        }
-
-        public override string ToString()
-        {
-            return GetType().Name + "(" + Id + ")";
+            OnExit(null);
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Evtero.Fsm
 
         public void AddState(AbstractState state)
         {
-            state.ParentState = this;
+            state.Container = this;
             Children.Add(state);
             if (InitialState == null)
                 InitialState = state;

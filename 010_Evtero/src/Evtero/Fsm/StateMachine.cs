@@ -114,9 +114,9 @@ namespace Evtero.Fsm
         private static BaseState CommonAncestor(BaseState source, AbstractState target)
         {
             var above = new HashSet<AbstractState>();
-            for (AbstractState s = target.ParentState; s != null; s = s.ParentState)
+            for (AbstractState s = target.Container; s != null; s = s.Container)
                 above.Add(s);
-            for (var s = source; s != null; s = s.ParentState)
+            for (var s = source; s != null; s = s.Container)
             {
                 if (above.Contains(s) && s != target)
                     return s;
@@ -140,7 +140,7 @@ namespace Evtero.Fsm
         private void EnterPath(BaseState ancestor, AbstractState target)
         {
             var chain = new List<AbstractState>();
-            for (var s = target; s != ancestor && s != null; s = s.ParentState)
+            for (var s = target; s != ancestor && s != null; s = s.Container)
                 chain.Insert(0, s);
             EnterChain(chain, 0);
         }
@@ -150,7 +150,7 @@ namespace Evtero.Fsm
             if (index == chain.Count)
                 return;
             var state = chain[index];
-            state.ParentState.ActiveState = state;
+            state.Container.ActiveState = state;
             if (index < chain.Count - 1)
                 Enter(state, () => EnterChain(chain, index + 1), false);
             else

@@ -103,6 +103,11 @@ namespace Evtero.States
             }
         }
 
+        public void SendEvent(Event e)
+        {
+            PostEvent(e);
+        }
+
         private static void GetStatesForPost(AbstractState s, Stack<AbstractState> stack)
         {
             stack.Push(s);
