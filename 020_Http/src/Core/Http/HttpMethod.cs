@@ -4,6 +4,7 @@ namespace Core.Http
     {
         Get,
         Post,
+        Patch,
         GET = Get,
         POST = Post,
     }

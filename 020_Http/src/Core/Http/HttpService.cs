@@ -51,6 +51,8 @@ namespace Core.Http
                     return Execute(request, r => GetAsync(r, cts.Token, configureClient), r => r.Content.ReadAsStringAsync());
                 case HttpMethod.Post:
                     return Execute(request, r => PostAsync(r, cts.Token, configureClient), r => r.Content.ReadAsStringAsync());
+                case HttpMethod.Patch:
+                    return Execute(request, r => PatchAsync(r, cts.Token, configureClient), r => r.Content.ReadAsStringAsync());
                 default:
                     throw new NotSupportedException();
             }
@@ -76,6 +78,8 @@ namespace Core.Http
                     return Execute(request, r => GetAsync(r, cts.Token, configureClient), r => r.Content.ReadAsByteArrayAsync());
                 case HttpMethod.Post:
                     return Execute(request, r => PostAsync(r, cts.Token, configureClient), r => r.Content.ReadAsByteArrayAsync());
+                case HttpMethod.Patch:
+                    return Execute(request, r => PatchAsync(r, cts.Token, configureClient), r => r.Content.ReadAsByteArrayAsync());
                 default:
                     throw new NotSupportedException();
             }
@@ -101,6 +105,8 @@ namespace Core.Http
                     return Execute(request, r => GetAsync(r, cts.Token, configureClient), r => r.Content.ReadAsStreamAsync());
                 case HttpMethod.Post:
                     return Execute(request, r => PostAsync(r, cts.Token, configureClient), r => r.Content.ReadAsStreamAsync());
+                case HttpMethod.Patch:
+                    return Execute(request, r => PatchAsync(r, cts.Token, configureClient), r => r.Content.ReadAsStreamAsync());
                 default:
                     throw new NotSupportedException();
             }
@@ -172,6 +178,18 @@ namespace Core.Http
                 using (var content = request.GetContent())
                 {
                     return await client.PostAsync(request.Uri, content, token).ConfigureAwait(false);
+                }
+            }
+        }
+
+        private async Task<HttpResponseMessage> PatchAsync(HttpRequest request, CancellationToken token = default(CancellationToken), Action<HttpClient> configureClient = null)
+        {
+            using (var client = _createClient())
+            {
+                if (configureClient != null) configureClient(client);
+                using (var content = request.GetContent())
+                {
+                    return await client.PatchAsync(request.Uri, content, token).ConfigureAwait(false);
                 }
             }
         }

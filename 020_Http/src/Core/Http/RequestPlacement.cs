@@ -6,6 +6,7 @@ namespace Core.Http
         WebForms,
         QueryString,
         Body = WebForms,
+        Data = WebForms,
         Query = QueryString,
         Default = WebForms,
     }

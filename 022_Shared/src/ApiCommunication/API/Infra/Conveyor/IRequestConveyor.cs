@@ -6,7 +6,7 @@ namespace ApiCommunication.API.Infra.Conveyor
 {
     public interface IRequestConveyor
     {
-        Task<T> MakeRequest<T>(RpcAddress rpcAddress, Func<object> requestDtoFactory, RequestExecutionParams reqParams,
+        Task<T> MakeRequest<T>(RpcAddress rpcAddress, Func<object> requestDtoFactory, RequestExecutionParams reqParams = null,
             Func<object, string> createQuery = null, string mediaType = RequestContentType.Encoded) where T : class;
 
         Task<UniformResponse<T>> MakeRequestSafe<T>(RpcAddress rpcAddress, Func<object> requestDtoFactory,

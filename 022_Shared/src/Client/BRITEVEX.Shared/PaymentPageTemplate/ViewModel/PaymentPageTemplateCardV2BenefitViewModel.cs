@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using PaymentPageTemplate.API.Model.Benefits;
 using SYDENOR.Common.Model;
+using SkuId = SYDENOR.Common.Model.SkuId;
 using BRITEVEX.SkuHandler.API.Model;
 
 namespace PaymentPageTemplate.ViewModel

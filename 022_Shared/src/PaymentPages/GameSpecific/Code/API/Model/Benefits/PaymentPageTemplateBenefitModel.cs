@@ -1,6 +1,7 @@
 using PaymentPageTemplate.API.Model.Benefits;
 using BRITEVEX.SkuHandler.API.Model;
 using SYDENOR.Common.Model;
+using SkuId = SYDENOR.Common.Model.SkuId;
 
 namespace PaymentPageTemplate.API.Model.Benefits
 {
