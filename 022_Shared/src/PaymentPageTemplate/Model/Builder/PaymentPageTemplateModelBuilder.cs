@@ -32,9 +32,9 @@ namespace PaymentPageTemplate.Model.Builder
                     .OrderBy(pageModel => pageModel.PositionId)
                     .ToArray(),
         
-            uiContent: ParseUiDynamicModel(dto.uiContent),
+            dynamicUiModel: ParseUiDynamicModel(dto.uiContent),
             
-            comfortZonePositionId: dto.comfortZonePositionId
+            comfortZonePosition: dto.comfortZonePositionId
             );
 
             DefineSkuPackagesSizeIndex(model, SkuId.Coins,
