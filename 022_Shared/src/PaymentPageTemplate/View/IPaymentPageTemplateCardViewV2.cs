@@ -1,6 +1,7 @@
 namespace PaymentPageTemplate.View
 {
     using System;
+    using Evtero;
     using Evtero.Scene.V3;
     using BRITEVEX.DynamicAssets.API;
     using BRITEVEX.Presenters.Presenter;
@@ -12,6 +13,7 @@ namespace PaymentPageTemplate.View
         event Action BuyButtonClicked;
         event Action Expired;
 
+        IFramePulse FramePulse { get; }
         ControlNode Coupon { get; }
 
         void SetPrice(string text);

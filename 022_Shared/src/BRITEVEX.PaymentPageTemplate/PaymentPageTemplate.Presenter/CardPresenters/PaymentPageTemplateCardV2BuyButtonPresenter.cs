@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Threading.Tasks;
 using Linq.Extras;
 using PaymentPageTemplate.API;

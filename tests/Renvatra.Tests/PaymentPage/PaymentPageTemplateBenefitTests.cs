@@ -1,0 +1,44 @@
+using BRITEVEX.SkuHandler.API.Model.Data;
+using Newtonsoft.Json;
+using PaymentPageTemplate.API.Model.Benefits;
+using PaymentPageTemplate.Api.Response;
+using PaymentPageTemplate.Model.BenefitData.Builder;
+using PaymentPageTemplate.Model.Builder;
+using SYDENOR.Common.Model;
+using Xunit;
+
+namespace Renvatra.Tests.PaymentPage
+{
+    public class PaymentPageTemplateBenefitTests
+    {
+        private static PaymentPageTemplateBenefitModel Build(string json)
+        {
+            var dto = JsonConvert.DeserializeObject<PaymentPageTemplateBenefitDto>(json);
+            var builder = new PaymentPageTemplateBenefitModelBuilder(new IPaymentPageTemplateBenefitDataModelBuilder[] { new PaymentPageTemplateBenefitCoinsModelBuilder() });
+            return builder.Build(dto);
+        }
+
+        [Fact]
+        public void CoinsBenefitFromPageConfigKeepsAmountDiscountAndSku()
+        {
+            var benefit = Build("{\"skuId\":0,\"positionId\":2,\"type\":\"main\",\"benefitData\":{\"quantity\":5000,\"discount\":{\"percentage\":25,\"promocodePercentage\":0,\"wasQuantity\":4000}}}");
+
+            Assert.Equal(SkuId.Coins, benefit.SkuId);
+            Assert.Equal(PaymentPageTemplateBenefitType.Main, benefit.Type);
+            var coins = benefit.GetBenefitData<PaymentPageTemplateBenefitDataCoinsModel>();
+            Assert.Equal(5000, coins.Amount);
+            Assert.Equal(4000, coins.WasAmount);
+            Assert.True(coins.HasDiscount);
+            Assert.False(coins.HasPromoCode);
+            var sku = benefit.GetSkuModel();
+            Assert.Equal("0", sku.SkuId);
+            Assert.Equal(5000, sku.GetData<SkuDataAmountModel>().Amount);
+        }
+
+        [Fact]
+        public void BenefitOfUnknownItemTypeIsDropped()
+        {
+            Assert.Same(PaymentPageTemplateBenefitModel.Empty, Build("{\"skuId\":0,\"positionId\":1,\"type\":\"bonus\",\"benefitData\":{\"quantity\":10}}"));
+        }
+    }
+}
