@@ -9,6 +9,7 @@ namespace PaymentPageTemplate.View
     using Evtero.Content;
     using Evtero.Ext;
     using Evtero.Ext.Utils;
+    using Evtero.Graphics;
     using Evtero.Renderers;
     using Evtero.Scene.V3;
     using Evtero.Scene.V3.Widgets;
