@@ -25,6 +25,9 @@ namespace Evtero
 		private readonly DisposeCollector _disposeCollector = new DisposeCollector();
 		private readonly RenderTargetPass _renderTargetPass = new RenderTargetPass(4);
 
+		/// <summary>The game's one random source (particles, shuffles, feature contexts).</summary>
+		public Random Random { get; } = new Random();
+
 		/// <summary>
 		/// Number of frames updated so far.
 		/// </summary>

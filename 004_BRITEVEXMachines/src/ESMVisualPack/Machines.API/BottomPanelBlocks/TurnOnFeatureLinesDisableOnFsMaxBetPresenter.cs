@@ -18,7 +18,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 
         protected override void MaxBetOnMaxBetClick()
         {
-            _betManager.SupportedFeatures |= Features.Lines;
+            _betManager.SupportedFeatures |= BRITEVEX.Machines.Features.Lines;
             base.MaxBetOnMaxBetClick();
         }
     }

@@ -10,7 +10,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 				public FixedLinesPresenter(BottomPanelItemFactory factory, ILinesChangerButtonsBlock buttonsBlock, BetManager betManager, BottomPanelSounds bottomPanelSounds)
 				{
 						Item = factory.Create(buttonsBlock);
-						betManager.SupportedFeatures |= Features.Lines;
+						betManager.SupportedFeatures |= BRITEVEX.Machines.Features.Lines;
 				}
 
 				public void Dispose() { }

@@ -17,7 +17,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
         {
             Item = factory.Create(buttonsBlock);
 
-            betManager.SupportedFeatures |= Features.Multiplier;
+            betManager.SupportedFeatures |= BRITEVEX.Machines.Features.Multiplier;
             _buttonsBlock = buttonsBlock;
             _betManager = betManager;
             _bottomPanelSounds = bottomPanelSounds;

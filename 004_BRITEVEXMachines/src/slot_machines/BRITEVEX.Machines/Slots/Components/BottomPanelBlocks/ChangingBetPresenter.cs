@@ -16,7 +16,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
         {
             Item = factory.Create(buttonsBlock);
 
-            betManager.SupportedFeatures |= Features.Bet;
+            betManager.SupportedFeatures |= BRITEVEX.Machines.Features.Bet;
 
             _buttonsBlock = buttonsBlock;
             _betManager = betManager;

@@ -16,7 +16,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
         {
             Item = factory.Create(buttonsBlock);
 
-            betManager.SupportedFeatures |= Features.Lines;
+            betManager.SupportedFeatures |= BRITEVEX.Machines.Features.Lines;
 
             _buttonsBlock = buttonsBlock;
             _betManager = betManager;
