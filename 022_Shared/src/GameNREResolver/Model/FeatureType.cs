@@ -60,5 +60,36 @@ namespace BRITEVEX.GameNRE.Model {
         Booster = 56,
         AverageTotalBetValue = 58,
         PayLines = 59,
+
+        // The names callers give the values above. The server sends a win type as a number or a name that
+        // NreFeatureTriggerConverter reads with '_' dropped and case ignored, so these are the same values.
+        FREE_SPINS = FreeSpins,
+        FreeSpin = FreeSpins,
+        BONUS_GAME = BonusGame,
+        Minigame = MiniGame,
+        COINS = Coins,
+        MULTIPLIER = Multiplier,
+        CHECKPOINT = Checkpoint,
+        JACKPOT = JackPot,
+        Jackpot = JackPot,
+        GAME_FIELDS = GameFields,
+        EXTERNAL_GAME = ExternalGame,
+        BLAST_ICON_FEATURE = BlastIconFeature,
+        MIN_TOTAL_BET = MinTotalBet,
+        PROGRESSIVE = Progressive,
+        JACKPOT_TYPE = JackpotType,
+        COLLECTING_ITEM = CollectingItem,
+        // CommonConstants.FeatureType.TypeMap pairs Progressive with the server's "PROGRESSIVE_FEATURE".
+        PROGRESSIVE_FEATURE = Progressive,
+        ProgressiveFeature = Progressive,
+        // Read with the value types the converter gives these win types (int mode id, NreReelStripMessage,
+        // NreMoveIconInfo, NreProgressFinishedInfo, NreGameFields).
+        FREE_SPIN_MODE_ID = FreeSpinsModeId,
+        FreespinModeId = FreeSpinsModeId,
+        ReelStrip = ReelStrips,
+        SwitchReel = MoveIcon,
+        Position = MoveIcon,
+        ProgressFinished = FinishedProgressive,
+        MULTI_ENGINE = GameFields,
     }
 }
