@@ -82,13 +82,16 @@ namespace BRITEVEX.GameNRE.Model {
         // CommonConstants.FeatureType.TypeMap pairs Progressive with the server's "PROGRESSIVE_FEATURE".
         PROGRESSIVE_FEATURE = Progressive,
         ProgressiveFeature = Progressive,
-        // Read with the value types the converter gives these win types (int mode id, NreReelStripMessage,
-        // NreMoveIconInfo, NreProgressFinishedInfo, NreGameFields).
+        // NreFeaturesTriggerExtensions reads these for the values it names (GetFreeSpinsModeIdValues,
+        // GetReelStripsValues, GetMoveIconValues, GetPositionTrackerValues, GetNextGameFieldZonesValues,
+        // GetJackPotTypeValues); the others with the value types the converter gives (NreProgressFinishedInfo, NreGameFields).
         FREE_SPIN_MODE_ID = FreeSpinsModeId,
         FreespinModeId = FreeSpinsModeId,
         ReelStrip = ReelStrips,
         SwitchReel = MoveIcon,
-        Position = MoveIcon,
+        Position = PositionTracker,
+        FreeSpinsMultiplier = NextGameFieldZones,
+        JackpotMultiplierFormula = JackpotType,
         ProgressFinished = FinishedProgressive,
         MULTI_ENGINE = GameFields,
     }
