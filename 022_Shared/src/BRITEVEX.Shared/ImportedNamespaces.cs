@@ -63,3 +63,13 @@ namespace BRITEVEX.Shared.UI
 namespace BRITEVEX.Shared.Analytics.EventStreaming.Context
 {
 }
+
+// ModulesOrchestrator and RestartableFeatureModuleStarterBase import these from other versions; nothing they
+// name comes from them (their orchestrator interfaces are in BRITEVEX.Orchestrator.Registration).
+namespace BRITEVEX.Common.Core.Utils
+{
+}
+
+namespace BRITEVEX.Orchestrator.Registration.Interfaces
+{
+}

@@ -51,6 +51,8 @@ using BRITEVEX.Shared.Navigation.Events;
 using BRITEVEX.Shared.Settings;
 using BRITEVEX.Shared.SlotoClub.Model.Interfaces;
 using XLog;
+using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
+using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Arena.Arena.Arena
 {

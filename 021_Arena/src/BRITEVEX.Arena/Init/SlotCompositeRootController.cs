@@ -67,6 +67,8 @@ using BRITEVEX.Shared.Machines.Views.GameIcon;
 using SM.Segmentation.API;
 using SM.UnlockFeature.MenuButtons;
 using SM.UnlockFeature.Utils.Model.Extensions;
+using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
+using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Arena.Init
 {

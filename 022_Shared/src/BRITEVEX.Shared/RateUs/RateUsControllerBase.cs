@@ -9,6 +9,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.RateUs
 {
+	using UIFactory = SYDENOR.Common.View.UIFactory;
 	public class RateUsControllerBase<T> : UIControllerWithResultBase<T>
 	{
 		private readonly IRemoteAssetsHandler _assetsHandler;

@@ -72,6 +72,8 @@ using BRITEVEX.Shared.TotalRewardsSocial.UI;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Tournamania.View;
 using XLog;
+using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
+using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Arena.Arena.Arena
 {

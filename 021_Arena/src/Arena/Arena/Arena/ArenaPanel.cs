@@ -22,6 +22,8 @@ using Size = Evtero.Size;
 using Vector2D = Evtero.Vector2D;
 using System.Threading.Tasks;
 using Evtero.Widgets;
+using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
+using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 
 namespace BRITEVEX.Arena.Arena.Arena

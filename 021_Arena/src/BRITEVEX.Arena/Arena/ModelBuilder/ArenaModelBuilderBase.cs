@@ -3,6 +3,7 @@ using BRITEVEX.Contracts.Arena;
 using BRITEVEX.Games.API.GameIcon;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Common.Model;
+using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
 namespace BRITEVEX.Arena.Arena.ModelBuilder
 {

@@ -4,6 +4,7 @@ using BRITEVEX.Games.API.GameIcon;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.SlotoClub.Model.Dto;
+using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Arena.Arena.ModelBuilder
 {

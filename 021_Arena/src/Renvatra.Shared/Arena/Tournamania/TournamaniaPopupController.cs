@@ -38,6 +38,8 @@ using BRITEVEX.Shared.Tournamania;
 using EventStreaming;
 using RemoteResources;
 using XLog;
+using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
+using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Arena.Arena.Tournamania
 {

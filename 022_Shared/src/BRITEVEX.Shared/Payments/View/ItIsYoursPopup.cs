@@ -11,6 +11,7 @@ using BRITEVEX.Shared.Resources;
 using Evtero;
 using Evtero.Scene;
 using Evtero.SceneV2.Widgets;
+using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
 
 namespace BRITEVEX.Shared.Payments.View
 {

@@ -13,6 +13,7 @@ using BRITEVEX.Shared.PromoCode.UI;
 
 namespace BRITEVEX.Shared.PromoCode
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
     [UsedImplicitly]
     public class PromoCodeErrorPopupController : UIControllerWithResultBase, ICommandFactoryAware
     {

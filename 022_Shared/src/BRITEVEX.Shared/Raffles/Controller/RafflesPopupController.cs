@@ -12,6 +12,7 @@ using BRITEVEX.Shared.Raffles.Service;
 
 namespace BRITEVEX.Shared.Raffles.Controller
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
     public class RafflesPopupController : UIControllerBase
     {
         private readonly IRafflesApi _rafflesApi;

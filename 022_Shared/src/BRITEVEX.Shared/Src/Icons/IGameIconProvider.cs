@@ -11,6 +11,7 @@ using SYDENOR.Common.Resources;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Games.API.Model;
 using XLog;
+using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
 namespace BRITEVEX.Shared.Icons
 {
     public class GameIconProviderWithLocalIcons : IGameIconProvider

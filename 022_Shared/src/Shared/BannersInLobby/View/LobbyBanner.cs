@@ -17,6 +17,8 @@ using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Machines.Views.GameIcon;
 using Nito.AsyncEx;
+using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
+using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Shared.BannerInLobby.View
 {

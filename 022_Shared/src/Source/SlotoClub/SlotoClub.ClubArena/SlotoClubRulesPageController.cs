@@ -11,6 +11,7 @@ using BRITEVEX.Shared.SlotoClub.Command;
 
 namespace BRITEVEX.Shared.SlotoClub.ClubArena
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
     public class SlotoClubRulesPageController : SlotoClubArenaBasePageController
     {
         private readonly UIFactory _uiFactory;

@@ -9,6 +9,7 @@ using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Icons;
 using BRITEVEX.Shared.Machines.Logic;
 using BRITEVEX.Shared.Navigation.Events;
+using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
 
 namespace BRITEVEX.Machines.Controllers.Popups
 {

@@ -24,6 +24,7 @@ namespace BRITEVEX.Machines.Tournamania.View
     using BRITEVEX.Shared.Tournamania.Model;
     using BRITEVEX.Shared.Tournamania.Views;
     using BRITEVEX.Shared.Utils;
+    using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
     [SceneResource("IngameTournamania/sceneTournamaniaPanel@.object", ScreenConstructor.WithScreenController)]
     public class TournamaniaGamePanel : UIControl

@@ -7,6 +7,7 @@ using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Icons;
 using BRITEVEX.Shared.Resources;
+using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
 
 namespace BRITEVEX.Shared.Machines.Views
 {

@@ -31,6 +31,7 @@ using EventStreaming;
 using SYDENOR.Common.Env;
 using BRITEVEX.Shared.Remote;
 using BRITEVEX.Games.API.Model;
+using GameIconViewModel = BRITEVEX.Shared.Common.Model.GameIconViewModel;
 
 namespace BRITEVEX.Shared.Navigation.Controller
 {

@@ -21,6 +21,7 @@ using BRITEVEX.Shared.Resources;
 using BRITEVEX.Shared.TotalRewardsSocial;
 using BRITEVEX.Shared.TotalRewardsSocial.Service;
 using DynamicConfig;
+using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
 
 namespace BRITEVEX.Shared.Payments.Controller
 {

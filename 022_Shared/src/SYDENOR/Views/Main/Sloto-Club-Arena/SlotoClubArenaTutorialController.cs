@@ -17,6 +17,7 @@ using BRITEVEX.Shared.SlotoClub.ClubArena.UI;
 
 namespace BRITEVEX.Shared.SlotoClub.ClubArena
 {
+	using UIFactory = SYDENOR.Common.View.UIFactory;
 	public class SlotoClubArenaTutorialController : UIControllerWithResultBase
 	{
 		private const int PauseBetweenScenes = 2000;

@@ -25,6 +25,7 @@ using BRITEVEX.Shared.Resources;
 using AbstractButton = Evtero.SceneV2.Widgets.AbstractButton;
 using TextAlignment = Evtero.TextAlignment;
 using TextLabel = Evtero.TextLabel;
+using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
 
 namespace BRITEVEX.Shared.Payments.View
 {

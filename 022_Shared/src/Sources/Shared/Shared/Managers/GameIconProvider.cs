@@ -16,6 +16,7 @@ using SYDENOR.Common.Env;
 using SYDENOR.Common.Network;
 using SYDENOR.Common.Utils;
 using XLog;
+using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
 
 namespace BRITEVEX.Shared.Icons
 {

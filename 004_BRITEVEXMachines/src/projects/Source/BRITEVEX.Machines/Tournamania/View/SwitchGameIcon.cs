@@ -8,6 +8,7 @@ using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Icons;
 using BRITEVEX.Shared.Machines.Views.GameIcon;
+using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
 namespace BRITEVEX.Machines.Tournamania.View
 {

@@ -65,6 +65,7 @@ using BRITEVEX.Shared.TotalRewardsSocial.Service;
 using XLog;
 using RemoteResources;
 using Evtero.Ext.Utils;
+using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
 
 namespace BRITEVEX.Arena.Panels
 {

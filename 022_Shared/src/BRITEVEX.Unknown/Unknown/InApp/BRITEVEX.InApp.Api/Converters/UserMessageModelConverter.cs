@@ -79,7 +79,7 @@ namespace BRITEVEX.InApp.API.Model.Converter
             userMessageModel.Url = userMessageModel.ContentType == MessageContentType.Poll
                 ? userMessageModel.Data.Background
                 : userMessageModel.Data.Url;
-            var shouldClarifyContentTypeFromUrl = userMessageModel.ContentType == MessageContentType.Undefined;
+            var shouldClarifyContentTypeFromUrl = userMessageModel.ContentType == MessageContentType.None;
             if (shouldClarifyContentTypeFromUrl)
             {
                 var uri = new Uri(userMessageModel.Url);

@@ -11,6 +11,7 @@ using BRITEVEX.Promotions.Model;
 
 namespace BRITEVEX.Shared.PerksPlus.Controller
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
     public class PerksPlusInAppController : UIControllerWithResultBase<double>, ICommandFactoryAware
     {
         private readonly IPerksPlusView _view;

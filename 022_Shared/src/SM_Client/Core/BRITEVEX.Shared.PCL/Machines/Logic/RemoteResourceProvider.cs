@@ -3,6 +3,7 @@ using System.Linq;
 using RemoteResources;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Games.API.Model;
+using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
 
 namespace BRITEVEX.Shared.Machines.Logic
 {

@@ -15,6 +15,7 @@ using SM.Segmentation.API.Commands;
 
 namespace BRITEVEX.Shared.Collectibles.Controller
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
     public class CollectiblesAceCardNotificationController :
         SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase, ICommandFactoryAware
     {

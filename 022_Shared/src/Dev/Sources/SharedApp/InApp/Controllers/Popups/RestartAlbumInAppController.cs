@@ -7,6 +7,7 @@ using BRITEVEX.Shared.InApp.Views;
 
 namespace BRITEVEX.Shared.InApp
 {
+	using UIFactory = SYDENOR.Common.View.UIFactory;
 	public class RestartAlbumInAppController : UIControllerWithResultBase<InAppPopupResult>
 	{
 		private readonly GenericCommandProxy _commandProxy;

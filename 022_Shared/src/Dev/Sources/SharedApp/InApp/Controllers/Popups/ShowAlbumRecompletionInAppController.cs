@@ -11,6 +11,7 @@ using BRITEVEX.SlotoCardsV2.API.Model;
 
 namespace BRITEVEX.Shared.InApp
 {
+	using UIFactory = SYDENOR.Common.View.UIFactory;
 	public class ShowAlbumRecompletionInAppController : UIControllerWithResultBase<InAppPopupResult>
 	{
 		private readonly GenericCommandProxy _commandProxy;

@@ -11,6 +11,7 @@ using BRITEVEX.Shared.InApp.Views;
 
 namespace BRITEVEX.Shared.InApp
 {
+	using UIFactory = SYDENOR.Common.View.UIFactory;
 	public class ShowVersionUpdateInAppController : UIControllerWithResultBase<InAppPopupResult>
 	{
 		private readonly IRemoteAssetsHandler _assetsHandler;

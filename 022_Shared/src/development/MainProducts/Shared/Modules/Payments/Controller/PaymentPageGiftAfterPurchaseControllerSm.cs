@@ -22,6 +22,7 @@ using BRITEVEX.AutofacExtensions.Controllers;
 
 namespace BRITEVEX.Shared.Payments.Controller
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
     [UsedImplicitly]
     public class PaymentPageGiftAfterPurchaseControllerSm : UIControllerBase, ICommandFactoryAware
     {

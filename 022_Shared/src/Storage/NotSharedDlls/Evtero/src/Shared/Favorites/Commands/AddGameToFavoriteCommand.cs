@@ -8,6 +8,7 @@ using BRITEVEX.Shared.ContactSupport;
 using BRITEVEX.Shared.Favorites.Service;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Games.API.Model;
+using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Shared.Favorites.Commands
 {

@@ -9,6 +9,7 @@ using BRITEVEX.Shared.Favorites.Service;
 using BRITEVEX.TextResources;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Games.API.Model;
+using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Shared.Favorites.Commands
 {

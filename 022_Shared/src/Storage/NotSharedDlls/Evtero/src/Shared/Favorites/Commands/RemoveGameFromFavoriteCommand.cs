@@ -6,6 +6,7 @@ using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Favorites.Service;
 using BRITEVEX.Shared.Common.Model;
+using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Shared.Favorites.Commands
 {
