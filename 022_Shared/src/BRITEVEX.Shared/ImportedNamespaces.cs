@@ -73,3 +73,17 @@ namespace BRITEVEX.Common.Core.Utils
 namespace BRITEVEX.Orchestrator.Registration.Interfaces
 {
 }
+
+// The registration reminder's service, rule and API import these from other versions; nothing they name
+// comes from them.
+namespace BRITEVEX.Shared.Common.Utility
+{
+}
+
+namespace BRITEVEX.Shared.WalletDomain
+{
+}
+
+namespace GameServer.API
+{
+}

@@ -66,7 +66,7 @@ namespace BRITEVEX.Shared.RegistrationReminders
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("RegistrationReminderService");
 
-        private readonly SettingProperty<long> _lastReminderTimeStampProperty;
+        private readonly Settings.SettingProperty<long> _lastReminderTimeStampProperty;
 
         private readonly GameSession _gameSession;
         private readonly GamerSettings _gamerSettings;

@@ -12,6 +12,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using IDisposableOwner = ContentSystem.Scenes.IDisposableOwner;
 namespace BRITEVEX.Shared.Machines.Views.GameIcon
 {
     [RemoteSceneResource("MachineIcons/sceneIcon@.object", ScreenConstructor.Rect) ]
@@ -420,6 +421,8 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
             ds.Add(obj);
             return obj;
         }
+
+        T IDisposableOwner.AddOwnership<T>(T obj) => AddOwnerhip(obj);
 
         public T RemoveOwnership<T>(T obj) where T : IDisposable
         {

@@ -4,6 +4,7 @@ using Evtero;
 using Evtero.Ext;
 using Evtero.MVC;
 using Evtero.Scene;
+using IDisposableOwner = ContentSystem.Scenes.IDisposableOwner;
 
 namespace SYDENOR.Common.UI.ModelView
 {
@@ -55,6 +56,8 @@ namespace SYDENOR.Common.UI.ModelView
 			list.Add(obj);
 			return obj;
 		}
+
+		T IDisposableOwner.AddOwnership<T>(T obj) => AddOwnerhip(obj);
 
 		public T RemoveOwnership<T>(T obj) where T : IDisposable
 		{
