@@ -87,3 +87,9 @@ namespace BRITEVEX.Shared.WalletDomain
 namespace GameServer.API
 {
 }
+
+// In-app and feature popup controllers import this from other versions; the events they log come from
+// BRITEVEX.Shared.Analytics.Events / BRITEVEX.InApp.API.Analytics.
+namespace BRITEVEX.Analytics.Events
+{
+}
