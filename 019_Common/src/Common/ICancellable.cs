@@ -1,6 +1,6 @@
 namespace SYDENOR.Common
 {
-	public interface ICancallable
+	public interface ICancallable : Navigation.ICancellable
 	{
 		void Cancel();
 	}
