@@ -131,7 +131,7 @@ namespace BRITEVEX.Shared.RegistrationReminders
 
                 await _reminderApi.UpdateReminderInfo();
             }
-            catch (AppException ex)
+            catch (Core.AppException ex)
             {
                 // Can be skipped, it's not used on client
                 Log.Warn(LogCategory.Feature | LogCategory.Api,
