@@ -63,3 +63,33 @@ namespace BRITEVEX.Shared.UI
 namespace BRITEVEX.Shared.Analytics.EventStreaming.Context
 {
 }
+
+// ModulesOrchestrator and RestartableFeatureModuleStarterBase import these from other versions; nothing they
+// name comes from them (their orchestrator interfaces are in BRITEVEX.Orchestrator.Registration).
+namespace BRITEVEX.Common.Core.Utils
+{
+}
+
+namespace BRITEVEX.Orchestrator.Registration.Interfaces
+{
+}
+
+// The registration reminder's service, rule and API import these from other versions; nothing they name
+// comes from them.
+namespace BRITEVEX.Shared.Common.Utility
+{
+}
+
+namespace BRITEVEX.Shared.WalletDomain
+{
+}
+
+namespace GameServer.API
+{
+}
+
+// In-app and feature popup controllers import this from other versions; the events they log come from
+// BRITEVEX.Shared.Analytics.Events / BRITEVEX.InApp.API.Analytics.
+namespace BRITEVEX.Analytics.Events
+{
+}

@@ -66,7 +66,7 @@ namespace BRITEVEX.Shared.RegistrationReminders
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("RegistrationReminderService");
 
-        private readonly SettingProperty<long> _lastReminderTimeStampProperty;
+        private readonly Settings.SettingProperty<long> _lastReminderTimeStampProperty;
 
         private readonly GameSession _gameSession;
         private readonly GamerSettings _gamerSettings;
@@ -131,7 +131,7 @@ namespace BRITEVEX.Shared.RegistrationReminders
 
                 await _reminderApi.UpdateReminderInfo();
             }
-            catch (AppException ex)
+            catch (Core.AppException ex)
             {
                 // Can be skipped, it's not used on client
                 Log.Warn(LogCategory.Feature | LogCategory.Api,
