@@ -74,8 +74,6 @@ using BRITEVEX.Machines.Tournamania.View;
 using XLog;
 using GameIconViewModel = BRITEVEX.Shared.Common.Model.GameIconViewModel;
 using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
-using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
-using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Arena.Arena.Arena
 {
