@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Core;
 using EventStreaming;
 using SYDENOR.Common;
 using BRITEVEX.Shared.Analytics.EventStreaming.Events;

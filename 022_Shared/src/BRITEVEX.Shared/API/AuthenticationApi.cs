@@ -1,0 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Threading.Tasks;
+using ApiCommunication.Exceptions;
+using Core.Http;
+using SYDENOR.Common.Env;
+using SYDENOR.Common.Utils;
+using BRITEVEX.Shared.API.Infra;
+using BRITEVEX.Shared.API.Model.Auth;
+using BRITEVEX.Shared.Analytics.SessionTracking;
+using BRITEVEX.Shared.Common;
+using BRITEVEX.Shared.Settings;
+using Dto = BRITEVEX.Shared.UserService.Api.Dto;
+using Response = ApiCommunication.Network;
+
+namespace BRITEVEX.Shared.API
+{
+    // The login API: a guest registers its device (the user service answers a login token) and logs in with that
+    // token; a social (Facebook) or OneConnect user registers by its access token and logs in the same way.
+    // The session the login service answers is the session the other APIs send.
+    public class AuthenticationApi : ApiBase
+    {
+        private static readonly RpcAddress LoginRpc = new RpcAddress(Communicators.ServerCommunicator.LoginService, "login",
+            RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
+
+        private static readonly RpcAddress FbRegisterRpc = new RpcAddress(Communicators.ServerCommunicator.FbRegistrationService,
+            "registration/mobile/accesstoken", RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
+
+        private static readonly RpcAddress OneRegisterRpc = new RpcAddress(Communicators.ServerCommunicator.OneRegistrationService,
+            "registration", RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
+
+        private readonly AppSettings _appSettings;
+        private readonly IIdService _idService;
+        private readonly IDeviceInfo _deviceInfo;
+        private readonly SessionTrackingService _sessionTrackingService;
+        private readonly SessionTrackingSettings _sessionTrackingSettings;
+
+        // The guest's login token from its device's registration.
+        private string _standaloneLoginToken;
+
+        public AuthenticationApi(ApiRequestManager apiRequestManager, AppSettings appSettings, IIdService idService, IDeviceInfo deviceInfo,
+            IAesHelper aesHelper, SessionTrackingService sessionTrackingService, SessionTrackingSettings sessionTrackingSettings)
+            : base(apiRequestManager)
+        {
+            _appSettings = appSettings;
+            _idService = idService;
+            _deviceInfo = deviceInfo;
+            _sessionTrackingService = sessionTrackingService;
+            _sessionTrackingSettings = sessionTrackingSettings;
+        }
+
+        public async Task<Response.UniformResponse<RegisterResponse>> StandaloneRegister()
+        {
+            var identification = new UpdateMobileUserInfoDto();
+            await _idService.FillIdentificationAsync(identification).ConfigureAwait(false);
+
+            var request = new StandaloneRegisterRequest
+            {
+                clientTypeName = _deviceInfo.StandaloneClientType.ToClientTypeName(),
+                guid = _appSettings.Guid.Value,
+                udid = identification.Udid,
+                idForAdvertiser = identification.IdForAdvertiser,
+                androidId = identification.AndroidId,
+                serialNumber = identification.AndroidId,
+                idForVendor = identification.IdForVendor,
+                macAddress = identification.MacAddress
+            };
+            if (_sessionTrackingSettings.IsSessionTrackingAllowed)
+            {
+                _sessionTrackingService.FillAuthenticationRequest(request);
+            }
+
+            var response = await MakeRequestSafe<Dto.RegisterResponse>(RegisterRpc(_deviceInfo.PlatformType), () => request, false).ConfigureAwait(false);
+            _standaloneLoginToken = response.Data.loginToken;
+            return new Response.UniformResponse<RegisterResponse>(new RegisterResponse(), response.ErrorCode);
+        }
+
+        public async Task<Response.UniformResponse<LoginResponse>> StandaloneLogin()
+        {
+            if (_standaloneLoginToken == null)
+            {
+                throw new UserIsNotRegisteredException(LoginRpc.ToString());
+            }
+            try
+            {
+                return await Login(_standaloneLoginToken, _deviceInfo.StandaloneClientType).ConfigureAwait(false);
+            }
+            catch (NoResponseException e) when (e.StatusCode == HttpStatusCode.Unauthorized)
+            {
+                // The login service no longer knows the token: the device has to register again.
+                _standaloneLoginToken = null;
+                throw new UserIsNotRegisteredException(LoginRpc.ToString());
+            }
+        }
+
+        public async Task<Response.UniformResponse<LoginResponse>> SocialLogin(string snId, string accessToken)
+        {
+            var registration = await MakeRequestSafe<Dto.RegisterResponse>(FbRegisterRpc,
+                () => new Dto.RegisterFbRequest { facebookAccessToken = accessToken }, false).ConfigureAwait(false);
+            return await Login(registration.Data.loginToken, _deviceInfo.SocialNetworkClientType).ConfigureAwait(false);
+        }
+
+        public async Task<Response.UniformResponse<LoginResponse>> OneConnectLogin(string token)
+        {
+            var registration = await MakeRequestSafe<Dto.RegisterResponse>(OneRegisterRpc,
+                () => new Dto.RegisterOneRequest { accessToken = token }, false).ConfigureAwait(false);
+            return await Login(registration.Data.loginToken, _deviceInfo.StandaloneClientType).ConfigureAwait(false);
+        }
+
+        private async Task<Response.UniformResponse<LoginResponse>> Login(string loginToken, SYDENOR.Common.Model.ClientType clientType)
+        {
+            var timeZoneHours = (int)_deviceInfo.TimeZoneOffset;
+            var response = await MakeRequestSafe<Dto.LoginResponse>(LoginRpc, () => new Dto.LoginRequest
+            {
+                loginToken = loginToken,
+                clientType = clientType.ToClientTypeName(),
+                clientVersion = _deviceInfo.ApplicationVersion,
+                timeZone = "UTC" + (timeZoneHours >= 0 ? "+" : string.Empty) + timeZoneHours,
+                additionalData = new Dictionary<string, string>()
+            }, false).ConfigureAwait(false);
+
+            return new Response.UniformResponse<LoginResponse>(new LoginResponse
+            {
+                session_id = response.Data.sessionToken,
+                session_token = response.Data.sessionToken
+            }, response.ErrorCode);
+        }
+
+        private static RpcAddress RegisterRpc(PlatformType platform)
+        {
+            var fragment = platform == PlatformType.Android ? "android" : platform == PlatformType.IOS ? "apple" : "windows";
+            return new RpcAddress(Communicators.ServerCommunicator.MobileRegistrationService, "register/" + fragment,
+                RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
+        }
+
+        // The device's registration as the user service reads it, with the session tracking parameters.
+        private class StandaloneRegisterRequest : AuthRequestBase
+        {
+            public string clientTypeName;
+            public string appsflyerId;
+            public string guid;
+            public string idForAdvertiser;
+            public string udid;
+            public string androidId;
+            public string serialNumber;
+            public string idForVendor;
+            public string macAddress;
+        }
+    }
+}
