@@ -193,7 +193,8 @@ namespace Renvatra.Stubs.Server
             {
                 return Config();
             }
-            if (route.StartsWith("register/"))
+            // A guest registers its device (register/<platform>); a Facebook or OneConnect user its access token.
+            if (route.StartsWith("register/") || route == "registration/mobile/accesstoken" || route == "registration")
             {
                 return Json(new { loginToken = Register(request).LoginToken });
             }
@@ -256,10 +257,11 @@ namespace Renvatra.Stubs.Server
             });
         }
 
-        // A guest registers by its device: the same device gets the same account back.
+        // A guest registers by its device, a social user by its access token: the same key gets the same account back.
         private Player Register(Dictionary<string, string> request)
         {
-            var deviceKey = Get(request, "guid") ?? Get(request, "androidId") ?? Get(request, "udid") ?? NewToken();
+            var deviceKey = Get(request, "guid") ?? Get(request, "androidId") ?? Get(request, "udid")
+                ?? Get(request, "facebookAccessToken") ?? Get(request, "accessToken") ?? NewToken();
             var player = Find(p => p.DeviceKey == deviceKey);
             if (player == null)
             {

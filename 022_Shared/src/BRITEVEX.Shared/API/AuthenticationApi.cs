@@ -10,8 +10,9 @@ using BRITEVEX.Shared.API.Infra;
 using BRITEVEX.Shared.API.Model.Auth;
 using BRITEVEX.Shared.Analytics.SessionTracking;
 using BRITEVEX.Shared.Common;
+using BRITEVEX.Shared.Server.Model;
 using BRITEVEX.Shared.Settings;
-using Dto = BRITEVEX.Shared.UserService.Api.Dto;
+using UserServiceDto = BRITEVEX.Shared.UserService.Api.Dto;
 using Response = ApiCommunication.Network;
 
 namespace BRITEVEX.Shared.API
@@ -57,7 +58,7 @@ namespace BRITEVEX.Shared.API
 
             var request = new StandaloneRegisterRequest
             {
-                clientTypeName = _deviceInfo.StandaloneClientType.ToClientTypeName(),
+                clientTypeName = ClientTypeName(_deviceInfo.StandaloneClientType),
                 guid = _appSettings.Guid.Value,
                 udid = identification.Udid,
                 idForAdvertiser = identification.IdForAdvertiser,
@@ -71,7 +72,7 @@ namespace BRITEVEX.Shared.API
                 _sessionTrackingService.FillAuthenticationRequest(request);
             }
 
-            var response = await MakeRequestSafe<Dto.RegisterResponse>(RegisterRpc(_deviceInfo.PlatformType), () => request, false).ConfigureAwait(false);
+            var response = await MakeRequestSafe<UserServiceDto.RegisterResponse>(RegisterRpc(_deviceInfo.PlatformType), () => request, false).ConfigureAwait(false);
             _standaloneLoginToken = response.Data.loginToken;
             return new Response.UniformResponse<RegisterResponse>(new RegisterResponse(), response.ErrorCode);
         }
@@ -96,25 +97,25 @@ namespace BRITEVEX.Shared.API
 
         public async Task<Response.UniformResponse<LoginResponse>> SocialLogin(string snId, string accessToken)
         {
-            var registration = await MakeRequestSafe<Dto.RegisterResponse>(FbRegisterRpc,
-                () => new Dto.RegisterFbRequest { facebookAccessToken = accessToken }, false).ConfigureAwait(false);
+            var registration = await MakeRequestSafe<UserServiceDto.RegisterResponse>(FbRegisterRpc,
+                () => new UserServiceDto.RegisterFbRequest { facebookAccessToken = accessToken }, false).ConfigureAwait(false);
             return await Login(registration.Data.loginToken, _deviceInfo.SocialNetworkClientType).ConfigureAwait(false);
         }
 
         public async Task<Response.UniformResponse<LoginResponse>> OneConnectLogin(string token)
         {
-            var registration = await MakeRequestSafe<Dto.RegisterResponse>(OneRegisterRpc,
-                () => new Dto.RegisterOneRequest { accessToken = token }, false).ConfigureAwait(false);
+            var registration = await MakeRequestSafe<UserServiceDto.RegisterResponse>(OneRegisterRpc,
+                () => new UserServiceDto.RegisterOneRequest { accessToken = token }, false).ConfigureAwait(false);
             return await Login(registration.Data.loginToken, _deviceInfo.StandaloneClientType).ConfigureAwait(false);
         }
 
-        private async Task<Response.UniformResponse<LoginResponse>> Login(string loginToken, SYDENOR.Common.Model.ClientType clientType)
+        private async Task<Response.UniformResponse<LoginResponse>> Login(string loginToken, ClientType clientType)
         {
             var timeZoneHours = (int)_deviceInfo.TimeZoneOffset;
-            var response = await MakeRequestSafe<Dto.LoginResponse>(LoginRpc, () => new Dto.LoginRequest
+            var response = await MakeRequestSafe<UserServiceDto.LoginResponse>(LoginRpc, () => new UserServiceDto.LoginRequest
             {
                 loginToken = loginToken,
-                clientType = clientType.ToClientTypeName(),
+                clientType = ClientTypeName(clientType),
                 clientVersion = _deviceInfo.ApplicationVersion,
                 timeZone = "UTC" + (timeZoneHours >= 0 ? "+" : string.Empty) + timeZoneHours,
                 additionalData = new Dictionary<string, string>()
@@ -125,6 +126,15 @@ namespace BRITEVEX.Shared.API
                 session_id = response.Data.sessionToken,
                 session_token = response.Data.sessionToken
             }, response.ErrorCode);
+        }
+
+        // The user service names the client type; the ids are the servers' (SYDENOR.Common.Model.ClientType's), named where the
+        // names' list has them, else sent as the id.
+        private static string ClientTypeName(ClientType clientType)
+        {
+            return ClientTypeToNameMapping.Map.TryGetValue((SYDENOR.Common.Model.ClientType)(int)clientType, out var name)
+                ? name
+                : ((int)clientType).ToString();
         }
 
         private static RpcAddress RegisterRpc(PlatformType platform)
