@@ -193,8 +193,8 @@ namespace Renvatra.Stubs.Server
             {
                 return Config();
             }
-            // A guest registers its device (register/<platform>); a Facebook or OneConnect user its access token.
-            if (route.StartsWith("register/") || route == "registration/mobile/accesstoken" || route == "registration")
+            // A guest registers its device (register/<platform>); a Facebook user its access token.
+            if (route.StartsWith("register/") || route == "registration/mobile/accesstoken")
             {
                 return Json(new { loginToken = Register(request).LoginToken });
             }
@@ -261,7 +261,7 @@ namespace Renvatra.Stubs.Server
         private Player Register(Dictionary<string, string> request)
         {
             var deviceKey = Get(request, "guid") ?? Get(request, "androidId") ?? Get(request, "udid")
-                ?? Get(request, "facebookAccessToken") ?? Get(request, "accessToken") ?? NewToken();
+                ?? Get(request, "facebookAccessToken") ?? NewToken();
             var player = Find(p => p.DeviceKey == deviceKey);
             if (player == null)
             {

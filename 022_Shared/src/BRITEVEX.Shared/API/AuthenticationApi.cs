@@ -18,7 +18,7 @@ using Response = ApiCommunication.Network;
 namespace BRITEVEX.Shared.API
 {
     // The login API: a guest registers its device (the user service answers a login token) and logs in with that
-    // token; a social (Facebook) or OneConnect user registers by its access token and logs in the same way.
+    // token; a social (Facebook) user registers by its access token and logs in the same way.
     // The session the login service answers is the session the other APIs send.
     public class AuthenticationApi : ApiBase
     {
@@ -27,9 +27,6 @@ namespace BRITEVEX.Shared.API
 
         private static readonly RpcAddress FbRegisterRpc = new RpcAddress(Communicators.ServerCommunicator.FbRegistrationService,
             "registration/mobile/accesstoken", RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
-
-        private static readonly RpcAddress OneRegisterRpc = new RpcAddress(Communicators.ServerCommunicator.OneRegistrationService,
-            "registration", RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
 
         private readonly AppSettings _appSettings;
         private readonly IIdService _idService;
@@ -102,13 +99,6 @@ namespace BRITEVEX.Shared.API
             return await Login(registration.Data.loginToken, _deviceInfo.SocialNetworkClientType).ConfigureAwait(false);
         }
 
-        public async Task<Response.UniformResponse<LoginResponse>> OneConnectLogin(string token)
-        {
-            var registration = await MakeRequestSafe<UserServiceDto.RegisterResponse>(OneRegisterRpc,
-                () => new UserServiceDto.RegisterOneRequest { accessToken = token }, false).ConfigureAwait(false);
-            return await Login(registration.Data.loginToken, _deviceInfo.StandaloneClientType).ConfigureAwait(false);
-        }
-
         private async Task<Response.UniformResponse<LoginResponse>> Login(string loginToken, ClientType clientType)
         {
             var timeZoneHours = (int)_deviceInfo.TimeZoneOffset;
@@ -148,7 +138,6 @@ namespace BRITEVEX.Shared.API
         private class StandaloneRegisterRequest : AuthRequestBase
         {
             public string clientTypeName;
-            public string appsflyerId;
             public string guid;
             public string idForAdvertiser;
             public string udid;
