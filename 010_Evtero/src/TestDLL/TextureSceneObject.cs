@@ -61,7 +61,7 @@ namespace Evtero.Scene
         public TextureSceneObject(
             Game game,
             Content.IContentManager manager,
-            String textureName)
+            String textureName = null)
             : base(game, manager)
         {
             TextureName = textureName;

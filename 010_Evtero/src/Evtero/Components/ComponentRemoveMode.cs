@@ -18,6 +18,8 @@ namespace Evtero.Components
 		DontDispose = None,
 		RemoveWithState = None,
 		DontDetachActions = None,
+		// Only the link to the parent is broken (every removal does that); SnapshotBackSceneObject moves the view elsewhere.
+		BreakLinks = None,
 		// What RemoveChild does unless told otherwise.
 		Default = Deinitialize,
 		// Disposed with everything under it (a container disposes its children).

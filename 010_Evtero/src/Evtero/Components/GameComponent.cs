@@ -64,6 +64,13 @@ namespace Evtero.Components
 			}
 		}
 
+		// The older name of Enabled (SceneObject handles EnabledChanged in OnActiveChanged).
+		public bool Active
+		{
+			get { return Enabled; }
+			set { Enabled = value; }
+		}
+
 		public int UpdateOrder
 		{
 			get { return _updateOrder; }

@@ -6,7 +6,7 @@ namespace Evtero
 	{
 		bool Visible { get; }
 
-		int DrawOrder { get; }
+		int DrawOrder { get; set; }
 
 		void LoadGfxContent();
 

@@ -113,6 +113,13 @@ namespace Evtero.Graphics
             return DrawInternal(texture, ref destRect, ref srcRect, ref origin, ref transform, ref color);
         }
 
+        public bool DrawRect(RectangleF rect, Color color, Vector2D origin, Matrix2D transform)
+        {
+            // No texture: the quad is filled with the color.
+            _srcRect = Rectangle.Empty;
+            return DrawInternal(null, ref rect, ref _srcRect, ref origin, ref transform, ref color);
+        }
+
         public bool Draw(Texture2D texture, Vector2D dest)
         {
             _srcRect.X = 0;

@@ -58,6 +58,12 @@ namespace Evtero.Scene
 
         }
 
+        // A scene object without a content manager of its own (a container, a root).
+        public SceneObject(Game game)
+            : this(game, null)
+        {
+        }
+
         public SceneObject(Game game, IContentManager manager)
             : base(game)
         {

@@ -74,6 +74,29 @@ namespace Evtero.Ext.Utils
             }, TaskContinuationOptions.ExecuteSynchronously);
         }
 
+        /// <summary>Like LinearInterpolation, the value given by a tweener (share of time passed, from, change), as Evtero.Tweeners' functions take them.</summary>
+        public void LinearInterpolation(float duration, float from, float to, Action<float> setter, Func<float, float, float, float> tweener)
+        {
+            Animate(duration, from, to, setter, Tweened(tweener));
+        }
+
+        /// <summary>Like LinearInterpolation with a tweener; onDone runs once the end value is set (not when stopped).</summary>
+        public void LinearInterpolationWithDone(float duration, float from, float to, Action<float> setter, Func<float, float, float, float> tweener, Action onDone)
+        {
+            Animate(duration, from, to, setter, Tweened(tweener)).ContinueWith(t =>
+            {
+                if (t.Result && onDone != null)
+                    onDone();
+            }, TaskContinuationOptions.ExecuteSynchronously);
+        }
+
+        private static Func<float, float, float, float> Tweened(Func<float, float, float, float> tweener)
+        {
+            if (tweener == null)
+                return (a, b, t) => a + (b - a) * t;
+            return (a, b, t) => tweener(t, a, b - a);
+        }
+
         private static Func<float, float, float, float> Eased(Func<float, float> easing)
         {
             if (easing == null)

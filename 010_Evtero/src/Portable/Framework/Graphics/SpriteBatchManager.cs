@@ -178,6 +178,11 @@ namespace Evtero.Graphics
 			return ManageSpriteBatch() | _batch.Draw(texture, destRect, srcRect, origin, transform, color);
 		}
 
+		public bool DrawRect(RectangleF rect, Color color, Vector2D origin, Matrix2D transform)
+		{
+			return ManageSpriteBatch() | _batch.DrawRect(rect, color, origin, transform);
+		}
+
 		public bool Draw(Texture2D texture, Vector2D dest)
 		{
 			return ManageSpriteBatch() | _batch.Draw(texture, dest);

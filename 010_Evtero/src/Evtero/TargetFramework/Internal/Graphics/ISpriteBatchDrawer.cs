@@ -20,6 +20,8 @@ namespace Evtero.Graphics
         bool Draw(Texture2D texture, VertexPosition2DColorTexture[] vertices, int verticesCount);
         bool Draw<T>(Texture2D texture, T[] vertices, int verticesCount) where T : struct, IVertex;
 
+        bool DrawRect(RectangleF rect, Color color, Vector2D origin, Matrix2D transform);
+
         bool DrawNonIndexed<T>(PrimitiveType primitiveType, Texture2D texture, T[] vertices, int verticesCount) where T : struct, IVertex;
     }
 }

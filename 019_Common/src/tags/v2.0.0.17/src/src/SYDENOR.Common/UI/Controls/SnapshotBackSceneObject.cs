@@ -121,7 +121,7 @@ namespace SYDENOR.Common.UI.Controls
             _lastContainer.AddChild(_last);
         }
 
-        public void RemoveView(SceneObject child, int requestId, ComponentRemoveMode mode = ComponentRemoveMode.SkipLinks)
+        public void RemoveView(SceneObject child, int requestId, ComponentRemoveMode mode = ComponentRemoveMode.Deinitialize)
         {
             Log.Info(LogCategory.UiEngine | LogCategory.Delete,
                      $"{Id}: RemoveView[{requestId}]: child is {child.GetType().FullName}");
