@@ -141,6 +141,12 @@ namespace Evtero
 			get { return _components; }
 		}
 
+		// The components added to the game itself (its top scenes).
+		public IReadOnlyList<GameComponent> Children
+		{
+			get { return _components.All; }
+		}
+
 		/// <summary>
 		/// Game time since the start, without the paused spans.
 		/// </summary>
