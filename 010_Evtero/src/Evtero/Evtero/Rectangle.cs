@@ -23,6 +23,10 @@ namespace Evtero
 		{
 		}
 
+		public Rectangle(Vector2D location, Size size) : this((int)location.X, (int)location.Y, size.Width, size.Height)
+		{
+		}
+
 		public Rectangle(Rectangle other) : this(other.X, other.Y, other.Width, other.Height)
 		{
 		}

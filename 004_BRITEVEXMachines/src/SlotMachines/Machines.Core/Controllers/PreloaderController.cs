@@ -25,7 +25,7 @@ namespace BRITEVEX.Machines.Controllers
     {
         #region API
 
-        public class ResultBase : ControllerResultBase
+        public class ResultBase : ControllerResultBase, Bind.IPreloaderResult
         {
             public ResultBase(PreloaderController<TResult> controller) : base(controller) { }
         }

@@ -86,7 +86,7 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 		#region Properties
 
 		public int GameId { get; set; }
-		protected IMiniGame MiniGameEngine { get; private set; }
+		protected MinigameEngine.Infrastructure.Interface.IMiniGame MiniGameEngine { get; private set; }
 		protected BonusState GameState { get; private set; }
 		protected INextRoundMessage StartMessage { get; private set; }
 		protected IMiniGameApi GameApi { get; private set; }
@@ -256,7 +256,7 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 		    var nextRoundMessage = GetNextRoundMessageForEndPopup(lastIndex, message);
 
             //Это сделано только для того чтобы не переписывать весь код игр 8 штук из-за того что нужен информация для дабл бонуса.
-            var isReplay = _gameSession.IsFeatureEnabled(GameFeature.ReplayRound);
+            var isReplay = _gameSession.IsFeatureEnabled(GameFeature.ReplayBonus);
 
             if (isReplay && _lastResponse.replayBonusAvailable)
             {

@@ -1,0 +1,17 @@
+using Evtero;
+using Evtero.Scene;
+using BRITEVEX.Machines.Controllers.PreloaderResults;
+using BRITEVEX.Shared;
+using BRITEVEX.Shared.Common.Model;
+
+namespace BRITEVEX.Machines.MiniGames.Infra
+{
+	/// <summary>A mini game on the old xml engine (MiniGameBase): MiniGameInitializer hands it the game, the preloaded bonus and the canvas.</summary>
+	public interface IMiniGameEngine : IMiniGame
+	{
+		int GameId { get; set; }
+
+		void Init(Game game, GameSession gameSession, BonusPreloaderResult result, MachineScreenController screenController,
+			UIFactory uiFactory, IMiniGameApi miniGameApi, IReplayBonus replayBonus, SceneObject root, Navigator navigator);
+	}
+}
