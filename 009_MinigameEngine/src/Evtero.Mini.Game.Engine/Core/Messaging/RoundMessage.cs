@@ -91,7 +91,7 @@ namespace MinigameEngine.Core.Messaging
             return Properties[key];
         }
 
-      public void SetValue(string key, object value)
+      public RoundMessage SetValue(string key, object value)
       {
         if (Properties.ContainsKey(key))
         {
@@ -101,6 +101,12 @@ namespace MinigameEngine.Core.Messaging
         {
           Properties.Add(key, value);
         }
+        return this;
+      }
+
+      void IRoundMessage.SetValue(string key, object value)
+      {
+        SetValue(key, value);
       }
 
       public Dictionary<string, AbstractAction> DynamicActions { get; private set; }
