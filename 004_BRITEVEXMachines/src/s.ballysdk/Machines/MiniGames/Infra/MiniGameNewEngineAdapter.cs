@@ -107,7 +107,7 @@ namespace BRITEVEX.Machines.MiniGames.Infra
         }
     }
 
-    internal class MinigameResourceManager : MinigameEngine.Infrastructure.Interface.IResourceManager
+    public class MinigameResourceManager : MinigameEngine.Infrastructure.Interface.IResourceManager
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("MinigameResourceManager");
 
