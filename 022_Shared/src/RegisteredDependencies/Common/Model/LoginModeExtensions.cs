@@ -1,6 +1,6 @@
 namespace BRITEVEX.Shared.Common.Model
 {
-    // The social network of this generation is Facebook (callers of later versions name it Facebook or FB): its login
+    // The social network of this generation is Facebook (callers of later versions name it Facebook, FB or Social): its login
     // has a social profile, and the player may switch it (as Contracts.Session's FacebookLoginMode says); a standalone
     // login has none. Named here rather than as enum aliases, so LoginMode.ToString (sent as #login_mode) keeps its names.
     public static class LoginModeExtensions
@@ -10,6 +10,8 @@ namespace BRITEVEX.Shared.Common.Model
             public static LoginMode Facebook => LoginMode.SocialNetwork;
 
             public static LoginMode FB => LoginMode.SocialNetwork;
+
+            public static LoginMode Social => LoginMode.SocialNetwork;
 
             public bool HasSocialProfile => mode == LoginMode.SocialNetwork;
 
