@@ -37,3 +37,4 @@ namespace Evtero.Tools { }
 namespace Evtero.Tools.Collections { }
 namespace Evtero.Tools.AutofacExtensions { }
 namespace Evtero.Disposables { }
+namespace Evtero.Scene.V3.Common { }

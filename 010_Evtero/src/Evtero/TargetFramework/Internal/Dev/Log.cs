@@ -15,6 +15,21 @@ namespace Evtero.Dev
 			set { _defaultOutput = value ?? new ConsoleOutput(); }
 		}
 
+		public static void Info(string message)
+		{
+			_defaultOutput.WriteLine("[Info] {0}", message);
+		}
+
+		public static void Error(string message)
+		{
+			_defaultOutput.WriteLine("[Error] {0}", message);
+		}
+
+		public static void Error(string message, Exception exception)
+		{
+			_defaultOutput.WriteLine("[Error] {0}: {1}", message, exception);
+		}
+
 		private sealed class ConsoleOutput : ILogOuput
 		{
 			public void WriteLine(string format, params object[] args)

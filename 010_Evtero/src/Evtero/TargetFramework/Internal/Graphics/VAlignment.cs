@@ -5,6 +5,7 @@ namespace Evtero.Graphics
         None,
         Top,
         Center,
-        Bottom
+        Bottom,
+        Middle = Center // newer name of Center (vertical middle), set by 022's card views
     }
 }

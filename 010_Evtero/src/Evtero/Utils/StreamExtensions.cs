@@ -1,0 +1,40 @@
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace Evtero.Utils
+{
+	/// <summary>
+	/// Reference counting for a stream shared by several owners (e.g. a downloaded asset held by a repository and
+	/// shown by views): each owner adds a reference, and the last Release disposes the stream.
+	/// </summary>
+	public static class StreamExtensions
+	{
+		private sealed class Counter
+		{
+			public int Count;
+		}
+
+		private static readonly ConditionalWeakTable<Stream, Counter> References = new ConditionalWeakTable<Stream, Counter>();
+
+		public static void AddReference(this Stream stream)
+		{
+			var counter = References.GetOrCreateValue(stream);
+			lock (counter)
+				counter.Count++;
+		}
+
+		public static void Release(this Stream stream)
+		{
+			Counter counter;
+			if (!References.TryGetValue(stream, out counter))
+				return;
+			lock (counter)
+			{
+				if (counter.Count == 0 || --counter.Count > 0)
+					return;
+			}
+			References.Remove(stream);
+			stream.Dispose();
+		}
+	}
+}

@@ -1,0 +1,26 @@
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace SYDENOR.Common.UI
+{
+	public static class CancellableTaskExtensions
+	{
+		/// <summary>
+		/// When <paramref name="condition"/> holds, the returned task ends with OperationCanceledException as soon as
+		/// <paramref name="token"/> is cancelled, without waiting for <paramref name="task"/>; else it is the task itself.
+		/// </summary>
+		public static async Task<T> WithCancellationIf<T>(this Task<T> task, CancellationToken token, bool condition)
+		{
+			if (condition)
+			{
+				var cancelled = new TaskCompletionSource<bool>();
+				using (token.Register(() => cancelled.TrySetCanceled(token)))
+				{
+					if (await Task.WhenAny(task, cancelled.Task) != task)
+						token.ThrowIfCancellationRequested();
+				}
+			}
+			return await task;
+		}
+	}
+}
