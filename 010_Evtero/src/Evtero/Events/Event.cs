@@ -27,5 +27,11 @@ namespace Evtero.Events
 		}
 		
 		public Input.Touch Touch { get { return touch; } }
+
+		/// <summary>Makes the widget hold this touch: it keeps getting the touch's events, inside its area or not, until the touch is up or cancelled.</summary>
+		public void Capture(Scene.V3.Widgets.WidgetNode widget)
+		{
+			widget.CaptureTouch();
+		}
 	}
 }

@@ -69,6 +69,12 @@ namespace Evtero.Scene.V3.Widgets
             _acceptAllTouchEvents = true;
         }
 
+        /// <summary>The widget holds the current touch (AbstractTouchEvent.Capture) until it is up or cancelled.</summary>
+        internal void CaptureTouch()
+        {
+            _capture = true;
+        }
+
         public override void DispatchEvent(Event e)
         {
             EventOccured?.Invoke(this, e);
