@@ -110,12 +110,6 @@ namespace Evtero
 			: this(new ColorF(r, g, b, a)) { }
 
 		/// <summary>
-		/// Constructs color from channel values in range [0..1].
-		/// </summary>
-		public Color(float r, float g, float b, float a)
-			: this(new ColorF(r, g, b, a)) { }
-
-		/// <summary>
 		/// Constructs color from 8 bit per channel values.
 		/// </summary>
 		/// <param name="r">Red channel value.</param>
