@@ -4,13 +4,11 @@ using System.IO;
 namespace BRITEVEX.Machines.Resources
 {
     /// <summary>A machine's loaded resources by path (MachineResourceManager).</summary>
-    public interface IResourceManager : IDisposable
+    public interface IResourceManager : IDisposable, IResourceBuilder
     {
         T Get<T>(string path) where T : class;
 
         bool TryBuild<T>(string path);
-
-        void Build<T>(string path);
 
         Stream OpenStream(string path);
 

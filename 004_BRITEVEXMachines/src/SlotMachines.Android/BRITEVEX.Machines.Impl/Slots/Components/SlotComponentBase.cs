@@ -35,6 +35,8 @@ namespace BRITEVEX.Machines.Slots.Components
     {
         #region Static Fields
 
+        protected static Logger Log;
+
         static SlotComponentBase( )
         {
             Log = XLog.LogManager.Default.GetLogger( "SlotComponentBase", new LogConfig( new RenvatraLogFormatter( ) ) { IsEnabled = false } );

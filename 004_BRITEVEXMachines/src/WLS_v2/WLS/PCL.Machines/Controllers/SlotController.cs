@@ -30,14 +30,6 @@ using BRITEVEX.Shared.Logging;
 
 namespace BRITEVEX.Machines.Controllers
 {
-	public class SlotScenes
-	{
-		public SceneObject ReelSceneContainer;
-		public SceneObject ReelScene;
-		public SceneObject BottomPanelScene;
-		public SceneObject PopupsScene;
-	}
-
 	public class SlotController : ControllerBase
 	{
 		#region Constructors

@@ -1,0 +1,12 @@
+using Evtero.Scene;
+
+namespace BRITEVEX.Machines.Controllers
+{
+	public class SlotScenes
+	{
+		public SceneObject ReelSceneContainer;
+		public SceneObject ReelScene;
+		public SceneObject BottomPanelScene;
+		public SceneObject PopupsScene;
+	}
+}
