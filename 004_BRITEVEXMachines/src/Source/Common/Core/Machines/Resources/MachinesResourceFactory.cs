@@ -43,7 +43,7 @@ namespace BRITEVEX.Machines.Resources
                 Stream stream = this.OpenStream(str, null);
                 if (stream == null)
                     return null;
-                var polylineSheet = _game.MediaProviders.GetProvider<IResourceProvider>().GetPolylineSheet(stream);
+                var polylineSheet = _game.MediaProviders.GetProvider<Evtero.Polyline.IResourceProvider>().GetPolylineSheet(stream);
                 stream.Dispose();
                 return polylineSheet;
             }
