@@ -22,7 +22,7 @@ namespace Renvatra.Tests.EvteroNodes
                 File.WriteAllText(Path.Combine(folder, "lines.json"),
                     "{\"lines\":[{\"points\":[{\"point\":{\"x\":10,\"y\":20},\"color\":{\"r\":255,\"g\":0,\"b\":0,\"a\":255}},{\"point\":{\"x\":30,\"y\":40}}]}]}");
                 var test = new NodeTestGame();
-                test.Game.MediaProviders.Register(typeof(IResourceProvider), new JsonPolylineSheetProvider());
+                test.Game.MediaProviders.Register(typeof(global::Evtero.Polyline.IResourceProvider), new JsonPolylineSheetProvider());
                 var root = new ContentNode("", null);
                 root.AddChild(new ContentNode("config", new HierarchicContentManager(null, new ContentManager(test.Game, new FileStorage(folder)))));
                 var factory = new MachinesResourceFactory(new MachinesContentProvider(new ContentHierarchy(root)), test.Game, new string[0]);
