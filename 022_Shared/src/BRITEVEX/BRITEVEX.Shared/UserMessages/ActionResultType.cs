@@ -7,6 +7,14 @@ namespace BRITEVEX.Shared.UserMessages
         OpenTournamania,
         OpenGame,
         OpenClassicRoom,
-        CollectSecondCurrency
+        CollectSecondCurrency,
+        // the names the later user actions give their results
+        ClosedPopup,
+        PageOpened,
+        DialogOpened,
+        ShowFreeSpins,
+        ShowGems,
+        Coupon,
+        MoneyCoupon
     }
 }
