@@ -17,6 +17,7 @@ using BRITEVEX.Shared.Logging;
 using BRITEVEX.Shared.Resources;
 using SYDENOR.Common.Utils;
 using XLog;
+using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor;
 
 namespace BRITEVEX.Machines
 {

@@ -10,6 +10,7 @@ namespace Evtero.SceneV2.Widgets
 	{
         private bool down;
         private bool capture;
+        private bool active = true;
 
         public ButtonMode Mode {
             get;
@@ -27,6 +28,20 @@ namespace Evtero.SceneV2.Widgets
                 if (down != value) {
                     down = value;
                     DoStateChanged (down);
+                }
+            }
+        }
+		
+        /// <summary>An inactive button takes no touches (and drops a press in progress).</summary>
+        public bool Active {
+            get {
+                return active;
+            }
+            set {
+                active = value;
+                if (!active) {
+                    capture = false;
+                    Down = false;
                 }
             }
         }
@@ -59,7 +74,7 @@ namespace Evtero.SceneV2.Widgets
 
         public override void DispatchEvent (Evtero.Events.Event e)
         {
-            if (IsTouchable) {
+            if (IsTouchable && active) {
                 AbstractTouchEvent touchEvent = e as AbstractTouchEvent;
                 if (touchEvent != null) {
                     if (touchEvent is TouchEvent
