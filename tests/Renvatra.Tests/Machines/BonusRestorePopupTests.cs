@@ -1,6 +1,9 @@
 using BRITEVEX.Machines.UI.Popups.BonusRestore;
+using System.Threading;
+using System.Threading.Tasks;
 using Evtero;
 using Evtero.Scene;
+using Evtero.Scene.V3;
 using Evtero.SceneV2.Widgets;
 using SYDENOR.Common.UI;
 using Xunit;
@@ -28,6 +31,27 @@ namespace Renvatra.Tests.Machines
 
             close.DoClick();
             Assert.True(closed.IsCancelled);
+        }
+
+        // An older popup shown from a node view context is among the game's top components until it closes, and its result is returned.
+        [Fact]
+        public async Task OlderPopupShownFromANodeContextReturnsItsResult()
+        {
+            var game = new Game(null);
+            var root = new SceneObject(game, null);
+            var play = new Button(game, null) { Id = FastString.Make("PlayBtn") };
+            root.AddChild(play);
+            root.AddChild(new Button(game, null) { Id = FastString.Make("CloseBtn") });
+            var popup = new BonusRestorePopup(root);
+            IViewContext context = new SYDENOR.Common.UI.ViewContext.ViewContext(new ContainerNode(null), new SYDENOR.Common.NavigationStack());
+
+            Task<OperationResult<Unit>> shown = context.ShowModal(popup, CancellationToken.None);
+            Assert.Contains(popup, game.Components.All);
+            play.DoClick();
+
+            Assert.True((await shown).IsCompleted);
+            Assert.DoesNotContain(popup, game.Components.All);
+            Assert.False(context.IsLocked);
         }
     }
 }
