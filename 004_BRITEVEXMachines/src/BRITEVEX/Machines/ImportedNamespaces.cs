@@ -5,3 +5,7 @@ namespace BRITEVEX.Machines.Controllers.DynamicConfig { }
 namespace BRITEVEX.Machines.Controllers.SSEvents { }
 namespace BRITEVEX.Machines.Slots.Components.Symbols { }
 namespace BRITEVEX.Machines.Slots.Components.UI { }
+namespace BRITEVEX.Machines.Services { }
+namespace BRITEVEX.Machines.Slots.Common { }
+namespace BRITEVEX.Machines.Slots.Events { }
+namespace BRITEVEX.Machines.Slots.States { }

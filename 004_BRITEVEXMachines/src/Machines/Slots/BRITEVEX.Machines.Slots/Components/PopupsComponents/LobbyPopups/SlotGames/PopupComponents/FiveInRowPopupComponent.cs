@@ -105,7 +105,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
 
         if (result.IsCompleted)
         {
-          if (result.Result == SharingPopupResult.Share)
+          if (result.Result == SharingPopupResult.CloseAndShare)
             ShareResult(current, iconId);
 
           _closed = result.Result == SharingPopupResult.Close;
@@ -129,7 +129,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
     {
       DispatchBubblingEvent(
         new GiftSharingEvent(
-          new NInRowSharing(current.WinAmount, GameId, iconId, IconCount)));
+          new NInRowSharing((long)current.WinAmount, GameId, iconId, IconCount)));
     }
 
     protected virtual List<Line> GetMatchedWinLines(SpinResponseEx response)
