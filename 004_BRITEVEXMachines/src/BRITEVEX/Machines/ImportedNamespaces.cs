@@ -9,3 +9,4 @@ namespace BRITEVEX.Machines.Services { }
 namespace BRITEVEX.Machines.Slots.Common { }
 namespace BRITEVEX.Machines.Slots.Events { }
 namespace BRITEVEX.Machines.Slots.States { }
+namespace BRITEVEX.Machines.UI.Popups.Common { }
