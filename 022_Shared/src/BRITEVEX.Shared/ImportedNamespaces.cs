@@ -93,3 +93,9 @@ namespace GameServer.API
 namespace BRITEVEX.Analytics.Events
 {
 }
+
+// The sharing classes of MobileApp.Arena (BRITEVEX.Shared.Gifts.Model.Sharings) import this from another version;
+// their SharingBase and SharingEvent come from their own namespace.
+namespace BRITEVEX.Gifts.API.Sharing
+{
+}

@@ -36,6 +36,20 @@ namespace BRITEVEX.Shared.Gifts.Model.Sharings
         
         MachineUnlocked = 24,
         
-        LuckySpin = 26
+        LuckySpin = 26,
+
+        LotteryPremiumSharing = 27,
+
+        SuperLotteryPremiumSharing = 28,
+
+        DrinksOnUsSharing = 29,
+
+        MysteryGiftSharing = 30,
+
+        CollectiblesReceiveSharing = 32,
+
+        CollectiblesFinishSetSharing = 33,
+
+        CollectiblesFinishAlbumSharing = 34
     }
 }
