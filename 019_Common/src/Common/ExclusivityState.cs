@@ -4,6 +4,10 @@ namespace SYDENOR.Common
 	{
 		NonExclusive,
 		Exclusive,
-		SemiExclusive
+		SemiExclusive,
+		// Touches outside the allowed areas are taken (like Exclusive); touches inside pass on.
+		ExclusiveOutsideOnly,
+		// Touches outside are taken, and a touch inside is taken too by whoever handles it (a touch hook cancels on it).
+		ExclusiveEverywhere
 	}
 }

@@ -1,0 +1,60 @@
+namespace BRITEVEX.Shared {
+    using Evtero.Events;
+    using Evtero.Events.Filters;
+    using Evtero.Scene;
+    using SYDENOR.Common;
+    using System;
+    using System.Linq;
+    using Logging;
+    using XLog;
+
+    // Filter of the scene-object touch hooks: a touch-down inside the touchable area of one of the objects is
+    // allowed and reported; one outside is reported and, unless the filter is non- or semi-exclusive, taken.
+    public class RectangularTouchFilter : AbstractEventFilter {
+        static readonly Logger Log = LogManager.Default.GetLogger("RectangularTouchFilter");
+
+        public enum Mode {
+            AllowInside
+        }
+
+        readonly Mode _mode;
+        readonly string _name;
+        readonly ExclusivityState _exclusive;
+        readonly SceneObject[] _objects;
+
+        public RectangularTouchFilter(Mode mode, string name, ExclusivityState exclusive, params SceneObject[] objects) {
+            _mode = mode;
+            _name = name;
+            _exclusive = exclusive;
+            _objects = objects;
+        }
+
+        public event Action TouchOutsideAllowedAreas = () => { };
+        public event Action<Event> TouchInsideAllowedAreas = _ => { };
+
+        public override bool FilterEvent(IEventListener listener, Event e) {
+            var touchEvent = e as TouchEvent;
+            if (touchEvent == null)
+                return false;
+
+            var location = touchEvent.Touch.Location;
+            if (_mode == Mode.AllowInside && _objects.Any(o => o != null && o.IsInPoint(location))) {
+                TouchInsideAllowedAreas(e);
+                return e.IsAccepted;
+            }
+
+            Log.Debug(LogCategory.UiEngine, string.Format("TouchOutsideAllowedAreas invoked in {0}", _name));
+            TouchOutsideAllowedAreas();
+            switch (_exclusive) {
+                case ExclusivityState.Exclusive:
+                case ExclusivityState.ExclusiveOutsideOnly:
+                case ExclusivityState.ExclusiveEverywhere:
+                    e.Accept();
+                    return true;
+                default:
+                    return false;
+            }
+        }
+
+    }
+}
