@@ -37,7 +37,8 @@ namespace Evtero
 			OneShot,
 			Single = OneShot,
 			Once = OneShot,
-			TimeLeft = OneShot
+			TimeLeft = OneShot,
+			RunOnceStoppable = OneShot
 		}
 
 		public GameTimer(float interval, TimerMode mode) : this(interval, null, mode)
@@ -96,6 +97,15 @@ namespace Evtero
 		}
 
 		/// <summary>
+		/// Stops the timer and sets it back to its first interval; Start counts from there.
+		/// </summary>
+		public void Reset()
+		{
+			Stop();
+			_left = _firstInterval;
+		}
+
+		/// <summary>
 		/// Sets the time to the next Elapsed.
 		/// </summary>
 		public void ResetTo(float firstInterval)
@@ -135,9 +145,9 @@ namespace Evtero
 			return Wait((float)time.TotalMilliseconds, _defaultPulser, CancellationToken.None);
 		}
 
-		public static Task Wait(float milliseconds, IFramePulse pulser)
+		public static Task Wait(float milliseconds, IFramePulse framePulse)
 		{
-			return Wait(milliseconds, pulser, CancellationToken.None);
+			return Wait(milliseconds, framePulse, CancellationToken.None);
 		}
 
 		public static Task Wait(TimeSpan time, IFramePulse pulser)

@@ -7,5 +7,6 @@ namespace BRITEVEX.Shared.API.Bonus
         RespinMegaBonus,
         GoldenBonus,
         LottoBonus,
+        FreeCoins,
     }
 }
