@@ -10,7 +10,7 @@ using Evtero.Events;
 
 namespace SYDENOR.Common.UI
 {
-	public static class ViewContextExtensions
+	public static partial class ViewContextExtensions
 	{
 		public static async Task<OperationResult<T>> CreateAndShowPopup<T>(
 			this IViewContext viewContext, 

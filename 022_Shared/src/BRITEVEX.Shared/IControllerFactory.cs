@@ -8,5 +8,7 @@ namespace BRITEVEX.Shared
     public interface IControllerFactory
     {
         ControllerBuilder<T> CreateEx<T>(ILifetimeScope scope = null) where T : ControllerBase;
+
+        T CreateSmallController<T>() where T : ControllerBase;
     }
 }

@@ -12,9 +12,45 @@ namespace Core.Http
     /// <summary>
     /// Builds "name=value&amp;..." from a request: a dictionary's entries, or an object's public fields and properties
     /// (null values left out; values that aren't plain are sent as JSON). isForm escapes for a form body (space as '+').
+    /// As an instance it appends escaped arguments to a base URI (after its own query, if it has one); isDecoded says
+    /// the base URI is plain text still to be escaped.
     /// </summary>
-    public static class UriQueryBuilder
+    public class UriQueryBuilder : IDisposable
     {
+        private StringBuilder _uri;
+
+        public UriQueryBuilder(string baseUri, bool isDecoded = true)
+        {
+            _uri = new StringBuilder(isDecoded && Uri.TryCreate(baseUri, UriKind.Absolute, out Uri parsed) ? parsed.AbsoluteUri : baseUri);
+        }
+
+        public UriQueryBuilder AppendArgument(string name, object value)
+        {
+            string text = value == null ? string.Empty : ToText(value);
+            _uri.Append(_uri.ToString().IndexOf('?') < 0 ? '?' : '&').Append(Escape(name, false)).Append('=').Append(Escape(text, false));
+            return this;
+        }
+
+        public UriQueryBuilder AppendArgumentIf(bool condition, string name, object value)
+        {
+            return condition ? AppendArgument(name, value) : this;
+        }
+
+        public string Build()
+        {
+            return _uri.ToString();
+        }
+
+        public override string ToString()
+        {
+            return Build();
+        }
+
+        public void Dispose()
+        {
+            _uri.Clear();
+        }
+
         public static string Build(string uri, object request, bool isForm)
         {
             string query = Build(request, isForm);

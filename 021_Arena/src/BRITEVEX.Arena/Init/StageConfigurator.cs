@@ -60,7 +60,7 @@ namespace BRITEVEX.Arena.Init
 				Log.Info(LogCategory.Network | LogCategory.Application, "Downloading list of stage URLs...");
 
 				var stagesListUrl = DevStagesListUrl + "?rnd=" + new Random().Next(int.MaxValue);
-				var request = new HttpRequest(HttpMethod.Get, stagesListUrl, responseHandler: RequestPlacement.Body);
+				var request = new HttpRequest(HttpMethod.Get, stagesListUrl, requestPlacement: RequestPlacement.Body);
 
 				var response = await _httpService.GetByteArrayResponse(request, configureClient: (c) => {
 					c.DefaultRequestHeaders.CacheControl = new CacheControlHeaderValue()
@@ -189,7 +189,7 @@ namespace BRITEVEX.Arena.Init
 			var builder = new UriQueryBuilder(url, isDecoded: false);
 			builder.AppendArgument("rnd", new Random().Next(int.MaxValue));
 			var urlBuilded = builder.Build();
-			var request = new HttpRequest(HttpMethod.Get, urlBuilded, responseHandler: RequestPlacement.Body);
+			var request = new HttpRequest(HttpMethod.Get, urlBuilded, requestPlacement: RequestPlacement.Body);
 
 			var response = await _httpService.GetByteArrayResponse(request, configureClient: (c) => {
 				c.DefaultRequestHeaders.CacheControl = new CacheControlHeaderValue()

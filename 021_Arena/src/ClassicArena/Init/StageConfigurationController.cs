@@ -12,9 +12,11 @@ using BRITEVEX.Arena.Dev.UI;
 using SM.Gems.Controllers;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Views.Overlays;
+using BRITEVEX.CommonViews.Overlays;
 using BRITEVEX.Shared.CompositionModules;
 using BRITEVEX.Shared.Logging;
 using BRITEVEX.Shared.Settings;
+using SYDENOR.Common.Network;
 using Debug = System.Diagnostics.Debug;
 
 namespace BRITEVEX.Arena.Init

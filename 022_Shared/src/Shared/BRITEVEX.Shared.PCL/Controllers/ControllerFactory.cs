@@ -22,6 +22,12 @@ namespace BRITEVEX.Shared
             Log.Debug(LogCategory.Core | LogCategory.Create, string.Format("Creating '{0}' in '{1}' scope", typeof (T).Name, scope.Tag));
             var controller = scope.Resolve<T>();
             return new ControllerBuilder<T>(controller);
-        }  
+        }
+
+        public T CreateSmallController<T>() where T : ControllerBase
+        {
+            Log.Debug(LogCategory.Core | LogCategory.Create, string.Format("Creating '{0}' in '{1}' scope", typeof (T).Name, _scope.Tag));
+            return _scope.Resolve<T>();
+        }
     }
 }

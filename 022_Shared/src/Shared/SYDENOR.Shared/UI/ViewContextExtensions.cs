@@ -7,7 +7,7 @@ using Evtero.Scene.V3;
 
 namespace SYDENOR.Common.UI
 {
-    public static class ViewContextExtensions
+    public static partial class ViewContextExtensions
     {
         public static async Task<OperationResult<T>> CreateAndShowPopup<T, TScene>(this IViewContext viewContext,
             Func<IContentViewWithResult<T, TScene>> func, CancellationToken stopToken, IShowingBehavior<AbstractNode> showingBehavior = null)

@@ -18,7 +18,7 @@ namespace BRITEVEX.Shared
         public static async Task<OperationResult<TResult>> CreateAndAddController<T, TResult>(
             this ControllerBase thisController,
             IControllerFactory controllerContext, 
-            IOverlayFactory overlayFactory,
+            IOverlayFactory overlayFactory = null,
             Action<T> prepareAction = null,
             Action addAction = null, IViewContext viewContext = null)
             where T : ControllerWithResultBase<TResult>
@@ -32,7 +32,7 @@ namespace BRITEVEX.Shared
             using (IViewContext parentContext = await (viewContext ?? thisController.ViewContext).Lock())
             {
                 T controller;
-                using (thisController.StopToken.IsCancellationRequested ? null : overlayFactory.Show(parentContext))
+                using (thisController.StopToken.IsCancellationRequested ? null : overlayFactory?.Show(parentContext))
                 {
                     controller = await TaskUtils.Run(() => controllerContext.CreateSmallController<T>());
                 }
