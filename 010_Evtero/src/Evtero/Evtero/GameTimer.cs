@@ -150,6 +150,11 @@ namespace Evtero
 			return Wait((float)time.TotalMilliseconds, pulser, token);
 		}
 
+		public static Task Wait(float milliseconds, CancellationToken token, IFramePulse pulser = null)
+		{
+			return Wait(milliseconds, pulser, token);
+		}
+
 		/// <summary>
 		/// A task that ends after the given game time has passed in frames of the pulser (or is cancelled).
 		/// </summary>
