@@ -1,0 +1,26 @@
+using System;
+
+namespace BRITEVEX.PersonalOffers.API.Model
+{
+    /// <summary>An active personal offer as the facelift service hands it to the popups and controllers.</summary>
+    public interface IPersonalOfferModel
+    {
+        DateTime EndTime { get; }
+
+        /// <summary> Client shows offer window</summary>
+        bool Shown { get; set; }
+
+        long OfferId { get; set; }
+        int PaymentPageId { get; set; }
+        PersonalOfferType OfferTypeId { get; set; }
+        bool TakeOrLeave { get; set; }
+        bool HasExpired { get; }
+
+        string MobileProductID { get; }
+        bool IsCocktailBonus { get; }
+        long CoinsAmount { get; }
+        double Cost { get; }
+        long AssetId { get; }
+        long SrPoints { get; }
+    }
+}
