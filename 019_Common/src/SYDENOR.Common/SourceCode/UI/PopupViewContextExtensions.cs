@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Core.Utils;
+using Evtero.Scene;
 using Evtero.Src.Utils;
 
 namespace SYDENOR.Common.UI
@@ -10,10 +11,11 @@ namespace SYDENOR.Common.UI
     /// Shows a popup of the older SceneObject generation (Popup&lt;T&gt;) from a view context of nodes: the context is
     /// locked while it shows (one modal at a time, as its own ShowModal), the popup is put among the game's top
     /// components (drawn and updated over the nodes) until it closes or the token is cancelled (a cancelled result).
+    /// A showing behaviour, when given, shows it in a holder among those components (its fade, snapshot and removal).
     /// </summary>
     public static class PopupViewContextExtensions
     {
-        public static async Task<OperationResult<T>> ShowModal<T>(this IViewContext viewContext, Popup<T> popup, CancellationToken cancellationToken)
+        public static async Task<OperationResult<T>> ShowModal<T>(this IViewContext viewContext, Popup<T> popup, CancellationToken cancellationToken, IShowingBehaviour showingBehaviour = null)
         {
             if (cancellationToken.IsCancellationRequested)
                 return new OperationResult<T>();
@@ -37,7 +39,15 @@ namespace SYDENOR.Common.UI
                 Guard.EnsureThread(Guard.ThreadType.GameThread);
 
                 var game = popup.Game;
-                game.AddComponent(popup);
+                var holder = showingBehaviour == null ? null : new SceneObject(game);
+                IDisposable shown = null;
+                if (holder == null)
+                    game.AddComponent(popup);
+                else
+                {
+                    game.AddComponent(holder);
+                    shown = showingBehaviour.Show(holder, popup);
+                }
                 try
                 {
                     var closed = TaskUtils.FromEvent<OperationResult<T>>(a => popup.Close += a, a => popup.Close -= a, token);
@@ -50,7 +60,13 @@ namespace SYDENOR.Common.UI
                 }
                 finally
                 {
-                    game.RemoveComponent(popup);
+                    if (holder == null)
+                        game.RemoveComponent(popup);
+                    else
+                    {
+                        shown.Dispose();
+                        game.RemoveComponent(holder);
+                    }
                 }
             }
         }
