@@ -1,0 +1,21 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+
+namespace Evtero.Ext
+{
+    /// <summary>The name Evtero.Ext.TaskUtils, as files call it fully qualified (WebImageSceneObjectExtensions, SubRound0).
+    /// Unqualified TaskUtils already means Core.Utils.TaskUtils (019's global alias); this forwards to it.</summary>
+    public static class TaskUtils
+    {
+        public static Task CompletedTask
+        {
+            get { return global::Core.Utils.TaskUtils.CompletedTask; }
+        }
+
+        public static Task<T> FromEvent<T>(Action<Action<T>> subscribe, Action<Action<T>> unsubscribe, CancellationToken cancellationToken = default(CancellationToken))
+        {
+            return global::Core.Utils.TaskUtils.FromEvent(subscribe, unsubscribe, cancellationToken);
+        }
+    }
+}
