@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using Core;
 using EventStreaming;
 using Evtero;
 using Evtero.Ext;

@@ -1,0 +1,20 @@
+using System;
+
+namespace Core.Utils
+{
+    /// <summary>Runs the given action when disposed (e.g. an event unsubscription), once.</summary>
+    public class Disposable : IDisposable
+    {
+        private Action _action;
+
+        public Disposable(Action action)
+        {
+            _action = action;
+        }
+
+        public void Dispose()
+        {
+            System.Threading.Interlocked.Exchange(ref _action, null)?.Invoke();
+        }
+    }
+}
