@@ -8,6 +8,7 @@ namespace Core.Http
         Body = WebForms,
         Data = WebForms,
         Query = QueryString,
+        Uri = QueryString,
         Default = WebForms,
     }
 }

@@ -148,6 +148,10 @@ namespace SYDENOR.Common.Dal.Communicators
 
         public static readonly ServerCommunicator CollectiblesShiny = new CommonServerCommunicator();
 
+        public static readonly ServerCommunicator UserScoreService = new CommonServerCommunicator();
+
+        public static readonly ServerCommunicator LevelUp = new CommonServerCommunicator();
+
         private string _name;
 
         public abstract UniformResponse<T> ProcessResponse<T>(Func<Type, object> responseDataDelegate);

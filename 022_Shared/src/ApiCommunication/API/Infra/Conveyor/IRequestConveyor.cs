@@ -7,7 +7,7 @@ namespace ApiCommunication.API.Infra.Conveyor
     public interface IRequestConveyor
     {
         Task<T> MakeRequest<T>(RpcAddress rpcAddress, Func<object> requestDtoFactory, RequestExecutionParams reqParams = null,
-            Func<object, string> createQuery = null, string mediaType = RequestContentType.Encoded) where T : class;
+            Func<object, string> createQuery = null, string contentType = RequestContentType.Encoded) where T : class;
 
         Task<UniformResponse<T>> MakeRequestSafe<T>(RpcAddress rpcAddress, Func<object> requestDtoFactory,
             RequestExecutionParams reqParams, params long[] allowedErrorCodes) where T : class;

@@ -17,9 +17,9 @@ namespace ApiCommunication.API.Infra.Conveyor
         }
 
         public async Task<T> MakeRequest<T>(RpcAddress rpcAddress, Func<object> requestDtoFactory, RequestExecutionParams reqParams,
-            Func<object, string> createQuery = null, string mediaType = RequestContentType.Encoded) where T : class
+            Func<object, string> createQuery = null, string contentType = RequestContentType.Encoded) where T : class
         {
-            var response = await Execute<T>(rpcAddress, requestDtoFactory, reqParams, false, null, createQuery, mediaType).ConfigureAwait(false);
+            var response = await Execute<T>(rpcAddress, requestDtoFactory, reqParams, false, null, createQuery, contentType).ConfigureAwait(false);
             return response.GetResult().Data;
         }
 
