@@ -10,6 +10,9 @@ namespace ReelsEngine.BaseGame.ReelNetAPI
         public List<int> IconsIndexes;
         // WinAmount is total amount of money won by this line.
         public double WinAmount;
+        // IsBonus/IsScatter: the server marks the line as paid by bonus/scatter icons (NRE winLines bonus/scatter, ORE win_lines is_bonus/is_scatter).
+        public bool IsBonus;
+        public bool IsScatter;
     }
 
     public class FreeSpin

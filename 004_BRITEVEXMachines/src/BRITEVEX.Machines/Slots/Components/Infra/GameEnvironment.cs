@@ -13,6 +13,7 @@ using ReelsEngine.Lines;
 using ReelsEngine.NewLib.Icons;
 using ReelsEngine.ReelsSceneObjects;
 using Evtero.Scene;
+using BRITEVEX.SlotEventDispatcher;
 
 namespace BRITEVEX.Machines.Slots.Components.Infra
 {
@@ -36,6 +37,14 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         public ILineModel LineModel;
 
         public AbstractActionPlanBuilder ActionPlanBuilder { private get; set; }
+
+        public T GetActionPlanBuilder<T>() where T : AbstractActionPlanBuilder
+        {
+            return (T)ActionPlanBuilder;
+        }
+
+        //events of the slot (dispatched down to / bubbled up from the slot's controllers)
+        public ISlotEventDispatcher SlotEventDispatcher;
 
         //Anticipation
         public IReelAnimationActivator AnticipatorActivator;

@@ -62,7 +62,9 @@ namespace BRITEVEX.Machines.Networking.Providers
 					{
 						LineIndex = windata.lineId,
 						IconsIndexes = windata.icons.ToList(),
-						WinAmount = windata.winAmount
+						WinAmount = windata.winAmount,
+						IsBonus = windata.bonus,
+						IsScatter = windata.scatter
 					};
 					resp.WinLines.Add(line);
 				}

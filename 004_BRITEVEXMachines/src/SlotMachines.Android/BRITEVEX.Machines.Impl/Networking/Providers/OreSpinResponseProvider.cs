@@ -47,7 +47,9 @@ namespace BRITEVEX.Machines.Networking.Providers
                     {
                         LineIndex     = p.line_id,
                         IconsIndexes = iconList,
-                        WinAmount    = p.amount
+                        WinAmount    = p.amount,
+                        IsBonus      = p.is_bonus,
+                        IsScatter    = p.is_scatter
                     };
                     result.WinLines.Add( ln );
                 }

@@ -128,6 +128,7 @@ namespace BRITEVEX.Machines.Controllers
 			_slotScenes.PopupsScene = CreateCanvasAndAddToHierarchy(CanvasType.Popups);
 			_slotScenes.ReelSceneContainer.AddChild(_slotScenes.ReelScene);
 			Params.GameEnvironment.RootScene = _slotScenes.ReelScene;
+			Params.GameEnvironment.SlotEventDispatcher = new EventDispatch.SlotEventDispatcher(this);
 
 			_gameViewContext = _viewContextFactory(_slotScenes.PopupsScene);
 
