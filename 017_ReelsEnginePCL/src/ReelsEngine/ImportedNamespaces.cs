@@ -420,3 +420,7 @@ namespace ReelsEngine.configs
 namespace SM.ReelsEngine.API
 {
 }
+
+namespace ReelsEngine.BaseGame.StateMachine.Machina.States
+{
+}
