@@ -1,4 +1,5 @@
 using Core.Utils;
+using SYDENOR.Common.Utils;
 
 using BRITEVEX.EventBusExtensions.Commands;
 using BRITEVEX.Shared.API.UserInfo;
