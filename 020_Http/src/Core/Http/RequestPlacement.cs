@@ -6,6 +6,7 @@ namespace Core.Http
         WebForms,
         QueryString,
         Body = WebForms,
+        BODY = WebForms,
         Data = WebForms,
         Query = QueryString,
         Uri = QueryString,

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
+using Core;
 using SYDENOR.Common;
 using SYDENOR.Common.Extension;
 using SYDENOR.Common.Network;

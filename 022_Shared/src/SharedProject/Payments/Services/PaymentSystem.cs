@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using System.Threading.Tasks;
+using Core;
 using SYDENOR.Common;
 using SYDENOR.Common.UI;
 using BRITEVEX.Shared.Analytics;
