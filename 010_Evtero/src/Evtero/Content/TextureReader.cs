@@ -30,6 +30,13 @@ namespace Evtero.Content
             }
         }
 
+        /// <summary>As above, with the image decoder of the platform's content providers.</summary>
+        public static Texture2D ReadTexture(Stream stream, IContentProvidersFactory providers, IPlatform platform,
+            string name = "", ImageOption option = default(ImageOption), bool leaveOpen = true)
+        {
+            return ReadTexture(stream, providers == null ? null : providers.GetImageProvider(), platform, name, option, leaveOpen);
+        }
+
         /// <summary>Puts the image's pixels in a new texture of its size and format; the image is disposed unless disposeImage is false.</summary>
         public static Texture2D ReadTexture(Image image, IPlatform platform, string name = "", bool disposeImage = true)
         {

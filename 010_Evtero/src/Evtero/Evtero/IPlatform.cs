@@ -1,4 +1,5 @@
 using System;
+using Evtero.Content;
 using Evtero.Graphics;
 using Evtero.Input;
 using Evtero.Storage;
@@ -27,5 +28,11 @@ namespace Evtero
 		IInputManager InputManager { get; }
 
 		bool IsDisposed { get; }
+
+		/// <summary>The platform's content decoders; by default the media providers registered for it.</summary>
+		IContentProvidersFactory ContentProviderFactory
+		{
+			get { return Evtero.Media.MediaProviders.Of(this); }
+		}
 	}
 }

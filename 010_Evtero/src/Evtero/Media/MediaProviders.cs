@@ -9,7 +9,7 @@ namespace Evtero.Media
     /// implement (e.g. IImageProvider). The platform registers its providers when it starts; the game looks them
     /// up through Game.MediaProviders or IPlatform.GetMediaProvider.
     /// </summary>
-    public class MediaProviders
+    public class MediaProviders : Evtero.Content.IContentProvidersFactory
     {
         private static readonly ConditionalWeakTable<IPlatform, MediaProviders> OfPlatform = new ConditionalWeakTable<IPlatform, MediaProviders>();
 
@@ -42,6 +42,11 @@ namespace Evtero.Media
         public T GetProvider<T>() where T : class
         {
             return GetProvider(typeof(T)) as T;
+        }
+
+        public Evtero.Content.IImageProvider GetImageProvider()
+        {
+            return GetProvider<Evtero.Content.IImageProvider>();
         }
     }
 }

@@ -93,7 +93,7 @@ namespace Evtero.Android
 			_initializeCallback = initializeCallBack;
 
 			_fileSystem = new FileSystem(_activity);
-			_contentDataFactory = new AndroidContentProviderFactory();
+			_contentDataFactory = new AndroidContentProviderFactory(this);
 			_touchPanel = new AndroidTouchPanel();
 
 			_audioDevice = new AndroidAudioDevice(_activity, initOptions.SoundSources);

@@ -84,8 +84,8 @@ namespace SYDENOR.Common.UI.Controls
 		private async void StartDownload()
 		{
 			_cancellationToken = new CancellationTokenSource();
-			Stream stream = await (_loadInQueue ? _webImageLoader.LoadInQueue(Url, _cancellationToken.Token, forceFresh: false) :
-				_webImageLoader.Load(Url, _cancellationToken.Token, forceFresh: false)).ConfigureAwait(false);
+			Stream stream = await (_loadInQueue ? _webImageLoader.LoadInQueue(Url, _cancellationToken.Token, forceReload: false) :
+				_webImageLoader.Load(Url, _cancellationToken.Token, forceReload: false)).ConfigureAwait(false);
 			LoadFromStream(stream);
 		}
 
