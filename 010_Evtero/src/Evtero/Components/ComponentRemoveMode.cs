@@ -22,6 +22,8 @@ namespace Evtero.Components
 		BreakLinks = None,
 		// What RemoveChild does unless told otherwise.
 		Default = Deinitialize,
+		// Taken out at once (no removal animation), as RemoveChild does unless told otherwise.
+		Quick = Deinitialize,
 		// Disposed with everything under it (a container disposes its children).
 		Disposable = Dispose,
 		JustDispose = Dispose,
