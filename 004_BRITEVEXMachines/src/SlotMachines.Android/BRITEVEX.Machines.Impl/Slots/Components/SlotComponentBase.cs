@@ -69,6 +69,10 @@ namespace BRITEVEX.Machines.Slots.Components
             }
         }
 
+        public SpinResponseEx CurrentResponse => StateMachine.MakeRequest.CurrentResponse;
+
+        public SpinResponseEx PreviousResponse => StateMachine.MakeRequest.PreviousResponse;
+
         #endregion
 
         #region Methods
