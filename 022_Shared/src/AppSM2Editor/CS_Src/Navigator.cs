@@ -13,7 +13,7 @@ namespace BRITEVEX.Shared
             : base(game)
         {
             _componentManager = new ComponentManager(game);
-            _rootScene = new SceneObject(game, null);
+            _rootScene = new SceneObject(game);
             _rootScene.Id = "Navigator.RootScene";
             _componentManager.Add(_rootScene);
             game.AddComponent(_componentManager);
