@@ -49,7 +49,7 @@ namespace BRITEVEX.Arena.Game
     using SYDENOR.Common.UI.Controls;
     using SYDENOR.Common.UI.ViewContext;
     using Shared;
-    using Shared.API.Model.Contest;
+    using BRITEVEX.Tournamania.API.Contest.Dto;
     using Shared.Assets;
     using Shared.Analytics;
     using Shared.Analytics.EventStreaming.Events;

@@ -1,4 +1,5 @@
 using Core.Controllers.Infra.Events;
+using BRITEVEX.Arena.Arena.Arena;
 
 namespace BRITEVEX.Machines.Controllers.Events
 {
