@@ -5,6 +5,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
 using JetBrains.Annotations;
+using Core;
 using Evtero;
 using Evtero.Ext;
 using SYDENOR.Common;

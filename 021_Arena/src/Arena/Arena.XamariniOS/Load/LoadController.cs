@@ -6,6 +6,7 @@ using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Facebook.Common;
+using Core;
 using Evtero;
 using SF.Commercial.FacebookLogic;
 using SYDENOR.Common;

@@ -1,4 +1,4 @@
-namespace BRITEVEX.Android.Common
+namespace BRITEVEX.Shared.Analytics
 {
 	/// <summary>
 	/// Chartboost ads: the implementation follows the activity's lifecycle from its construction on,
