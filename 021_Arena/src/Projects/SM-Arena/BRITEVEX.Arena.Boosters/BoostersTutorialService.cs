@@ -66,7 +66,7 @@ namespace BRITEVEX.Arena.Boosters
         {
             get
             {
-                return _gameSession.IsFeatureEnabled(GameFeature.Booster) && 
+                return _gameSession.IsFeatureEnabled(GameFeature.Boosters) && 
                        _currentState == BoosterTutorialStates.Empty &&
                        _gameSession.UserInfo.level >= LevelLimit;
             }
@@ -79,7 +79,7 @@ namespace BRITEVEX.Arena.Boosters
         {
             get
             {
-                return _gameSession.IsFeatureEnabled(GameFeature.Booster) &&
+                return _gameSession.IsFeatureEnabled(GameFeature.Boosters) &&
                        (_currentState == BoosterTutorialStates.Empty || _currentState == BoosterTutorialStates.ShowFirstStep) && 
                        _gameSession.UserInfo.level >= LevelLimit;
             }
