@@ -11,6 +11,10 @@ namespace Evtero.Zip
         {
         }
 
+        public ZipArchive(Stream stream, bool caseSensitive, bool leaveOpen) : base(stream, caseSensitive, leaveOpen)
+        {
+        }
+
         public override bool TestArchive()
         {
             return TestEntries(_strategy.CheckCrc);

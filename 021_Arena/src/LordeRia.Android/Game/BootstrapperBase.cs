@@ -54,6 +54,7 @@ using BRITEVEX.Shared.Benefits;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Common.Views.Overlays;
+using BRITEVEX.CommonViews.Overlays;
 using BRITEVEX.Shared.CompositionModules;
 using BRITEVEX.Shared.CouponService;
 using BRITEVEX.Shared.Deeplinking;

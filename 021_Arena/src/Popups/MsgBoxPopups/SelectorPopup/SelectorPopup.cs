@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Evtero;
+using Evtero.MVC;
 using Evtero.Scene;
 using Evtero.SceneV2.Widgets;
 using SYDENOR.Common.UI;

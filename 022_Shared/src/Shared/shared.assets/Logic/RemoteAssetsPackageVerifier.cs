@@ -32,18 +32,18 @@ namespace BRITEVEX.Shared.Assets.Logic
       {
         if (resource == null)
         {
-          _logger.Fatal("Resource is null", null);
+          _logger.Fatal("Resource is null", (Exception)null);
           throw new ArgumentNullException("resource");
         }
 
-        _logger.Error(string.Format("Not supported resource [{0}] type [{1}]", resource.BundleId, resource.GetType()), null);
+        _logger.Error(string.Format("Not supported resource [{0}] type [{1}]", resource.BundleId, resource.GetType()), (Exception)null);
         return false;
       }
 
       PackageVersion version = _provider.GetVersion(package.BundleId, package.Version);
       if (version == null)
       {
-        _logger.Error(string.Format("Incompatible Package[{0}] version[{1}]", package.BundleId, package.Version), null);
+        _logger.Error(string.Format("Incompatible Package[{0}] version[{1}]", package.BundleId, package.Version), (Exception)null);
         return false;
       }
 
@@ -75,7 +75,7 @@ namespace BRITEVEX.Shared.Assets.Logic
       }
 
       if (!result)
-        _logger.Error(string.Format("Zip validation failed for remote resource [{0}]", fileName), null);
+        _logger.Error(string.Format("Zip validation failed for remote resource [{0}]", fileName), (Exception)null);
 
       return result;
     }
@@ -103,7 +103,7 @@ namespace BRITEVEX.Shared.Assets.Logic
       }
 
       if (!result)
-        _logger.Error(string.Format("Crc32 validation failed for remote resource [{0}]", fileName), null);
+        _logger.Error(string.Format("Crc32 validation failed for remote resource [{0}]", fileName), (Exception)null);
 
       return result;
     }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using RemoteResources;
+using Core;
 using SYDENOR.Common;
 using SYDENOR.Common.Env;
 using System.Linq;

@@ -10,7 +10,7 @@ using BRITEVEX.CommonViews.Extensions;
 
 namespace BRITEVEX.CommonViews.Overlays
 {
-    public class InvisibleOverlayFactory : IOverlayFactory
+    public class InvisibleOverlayFactory : IOverlayFactory, BRITEVEX.Shared.Common.Views.Overlays.IOverlayFactory
     {
         private readonly Game _game;
         private readonly INavigationStack _navigationStack;
