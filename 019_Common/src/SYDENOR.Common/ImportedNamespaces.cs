@@ -72,6 +72,7 @@ namespace SYDENOR.Common.Infra.View { }
 namespace SYDENOR.Common.Input { }
 namespace SYDENOR.Common.Lib.Helpers { }
 namespace SYDENOR.Common.Localization { }
+namespace SYDENOR.Common.Log { }
 namespace SYDENOR.Common.Logging.Cards { }
 namespace SYDENOR.Common.Managers { }
 namespace SYDENOR.Common.MetaProvider { }

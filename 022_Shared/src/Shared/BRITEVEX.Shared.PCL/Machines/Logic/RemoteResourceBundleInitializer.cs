@@ -55,7 +55,7 @@ namespace BRITEVEX.Shared.Machines.Logic
                             if (fileSize > 0 && 
                                 (fileSize == newResource.Size || 
                                  (newResource.Size == 0 && fileSize == oldResource.Size)) && 
-                                _remoteResourceVerifier.Verify(oldResource))
+                                _remoteResourceVerifier.Verify(oldResource, false))
                             {
                                 // Resource can be in other versions, but exists in storage
                                 newResource.Offset = fileSize;
@@ -74,7 +74,7 @@ namespace BRITEVEX.Shared.Machines.Logic
                     if (size > 0)
                     {
                         if ((size == newResource.Size || newResource.Size == 0) && 
-                            _remoteResourceVerifier.Verify(newResource))
+                            _remoteResourceVerifier.Verify(newResource, false))
                         {
                             // Check hash/crc
                             var resourceVersion = _storage.GetResourceVersion(newResource.FileName);

@@ -73,7 +73,7 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming
             _eventStreaming.SetVariable(EventFields.Facility, _dynamicConfig.Get<string>("event_streaming:facility"));
             _eventStreaming.SetVariable(EventFields.ClientUid, _deviceInfo.DeviceUniqueIdentifier);
             _eventStreaming.SetVariable(EventFields.PlatformType, ((int)_deviceInfo.ServerPlatformType).ToString());
-            _eventStreaming.SetVariable(EventFields.ClientTimestamp, () => DateTime.Now.ToUnixTime().ToString());
+            _eventStreaming.SetVariable(EventFields.ClientTimestamp, () => Evtero.Ext.DateTimeExtensions.ToUnixTime(DateTime.Now).ToString());
             _eventStreaming.SetVariable(EventFields.ClientRuntimeGuid, RuntimeGuid);
             _eventStreaming.SetVariable(EventFields.AppVersion, _deviceInfo.ApplicationVersion);
             _eventStreaming.SetVariable(EventFields.OsName, _deviceInfo.OsName);
