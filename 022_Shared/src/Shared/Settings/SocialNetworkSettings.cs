@@ -1,4 +1,5 @@
 using System;
+using SYDENOR.Common.SocialNetwork;
 
 namespace BRITEVEX.Shared.Settings
 {
@@ -26,6 +27,21 @@ namespace BRITEVEX.Shared.Settings
 			AssociatedUserId = provider.GetProperty(Setting.AssociatedUserId, string.Empty);
 			FirstName = provider.GetProperty(Setting.FirstName, string.Empty);
 			LastName = provider.GetProperty(Setting.LastName, string.Empty);
+		}
+
+		// Another social user than the one stored: the game user tied to the old one no longer applies.
+		public void Update(SocialNetworkUserInfo socialNetworkUser) {
+			if (socialNetworkUser == null) {
+				return;
+			}
+
+			if (Id.Value != socialNetworkUser.Id) {
+				AssociatedUserId.Value = string.Empty;
+			}
+
+			Id.Value = socialNetworkUser.Id;
+			FirstName.Value = socialNetworkUser.FirstName;
+			LastName.Value = socialNetworkUser.LastName;
 		}
 
 		public static class Setting

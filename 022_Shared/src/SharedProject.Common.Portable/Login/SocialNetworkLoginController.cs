@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Evtero;
+using Core;
 using SYDENOR.Common;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Logging;
@@ -22,6 +23,7 @@ using BRITEVEX.Shared.Analytics.EventStreaming.Events;
 using BRITEVEX.Shared.Analytics.EventStreaming;
 using BRITEVEX.Shared.Analytics;
 using BRITEVEX.Shared.Logging;
+using LogCategory = BRITEVEX.Shared.Logging.LogCategory;
 using Newtonsoft.Json;
 using BRITEVEX.Shared.UI;
 
