@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using Core;
 using SYDENOR.Common;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
@@ -29,7 +30,7 @@ namespace BRITEVEX.Shared.PiggyBank.Service
             Log.Info(LogCategory.Feature | LogCategory.Api, "Retrieving Piggy bank...");
 
             var result = await Exec.AsyncBlock(() => this._api.GetPiggyBank())
-                                   .With(func => _executionStrategies.ReturnOnRecoverableException(func))
+                                   .With(func => _executionStrategies.ReturnOnRecoverableException(func, default))
                                    .Build();
 
             return result;
@@ -54,7 +55,7 @@ namespace BRITEVEX.Shared.PiggyBank.Service
         {
             return await Exec.AsyncBlock(() => this._api.MarkPiggyBankPopupShown())
                              .With(func => _executionStrategies.RetryIfNoInternetWithPopup(func, viewContext, null, stopToken))
-                             .With(func => _executionStrategies.ReturnOnRecoverableException(func))
+                             .With(func => _executionStrategies.ReturnOnRecoverableException(func, default))
                              .Build();
         }
     }
