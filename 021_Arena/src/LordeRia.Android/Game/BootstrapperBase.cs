@@ -291,7 +291,7 @@ namespace BRITEVEX.Arena
             builder.RegisterType<Session>().InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterType<Root>().SingleInstance();
 
-            builder.RegisterBasedOnFeature<ITournamaniaService, TournamaniaService, TournamaniaServiceStub>(GameFeature.Tournament).InstancePerMatchingLifetimeScope("Authenticated");
+            builder.RegisterBasedOnFeature<ITournamaniaService, TournamaniaService, TournamaniaServiceStub>(GameFeature.Tournamania).InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterType<GiftsPopupController>().ExternallyOwned().PropertiesAutowired();
             builder.RegisterType<FriendsAndGiftsTriggerSettings>().InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterInstance(Game.NavigationStack);
