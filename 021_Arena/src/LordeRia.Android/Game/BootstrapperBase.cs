@@ -54,6 +54,7 @@ using BRITEVEX.Shared.Benefits;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Common.Views.Overlays;
+using BRITEVEX.CommonViews.Overlays;
 using BRITEVEX.Shared.CompositionModules;
 using BRITEVEX.Shared.CouponService;
 using BRITEVEX.Shared.Deeplinking;
@@ -290,7 +291,7 @@ namespace BRITEVEX.Arena
             builder.RegisterType<Session>().InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterType<Root>().SingleInstance();
 
-            builder.RegisterBasedOnFeature<ITournamaniaService, TournamaniaService, TournamaniaServiceStub>(GameFeature.Tournament).InstancePerMatchingLifetimeScope("Authenticated");
+            builder.RegisterBasedOnFeature<ITournamaniaService, TournamaniaService, TournamaniaServiceStub>(GameFeature.Tournamania).InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterType<GiftsPopupController>().ExternallyOwned().PropertiesAutowired();
             builder.RegisterType<FriendsAndGiftsTriggerSettings>().InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterInstance(Game.NavigationStack);
