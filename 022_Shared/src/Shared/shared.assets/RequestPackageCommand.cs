@@ -141,7 +141,7 @@ namespace BRITEVEX.Shared.Assets
       var result = new DownloadResult();
       using(var handler = new RequestPackageHandler(packageId, _downloadQueue, _eventAggregator))
       {
-        _remoteAssetsManager.DownloadOrPrioritize(packageId);
+        _remoteAssetsManager.DownloadOrPrioritize(packageId, true);
         try
         {
           // вообще обязательно должен быть таймаут, иначе нельзя будет прервать, но мало ли

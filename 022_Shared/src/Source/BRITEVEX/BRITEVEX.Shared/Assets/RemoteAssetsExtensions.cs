@@ -47,7 +47,7 @@ namespace BRITEVEX.Shared.Assets
                         var packageCommand = commandFactory.Get<RequestPackageCommand>();
                         if (await packageCommand.Execute(@this.StopToken, packageId))
                         {
-                            var resource = await func.Run();
+                            var resource = await TaskUtils.Run(func);
                             return new OperationResult<TResource>(resource);
                         }
 

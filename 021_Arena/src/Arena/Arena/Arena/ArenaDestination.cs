@@ -1,0 +1,11 @@
+namespace BRITEVEX.Arena.Arena.Arena
+{
+	public enum ArenaDestination
+	{
+		Lobby,
+		FreeSpins,
+		TournamentDate,
+		TournamentChess,
+		TournamentTournaments
+	}
+}

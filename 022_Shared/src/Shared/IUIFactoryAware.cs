@@ -1,0 +1,7 @@
+namespace BRITEVEX.Shared
+{
+    public interface IUIFactoryAware
+    {
+        UIFactory UIFactory { get; }
+    }
+}
