@@ -10,7 +10,7 @@ namespace BRITEVEX.Shared.Tournamania {
 
         public TournamaniaPopupBehavior(IDynamicConfig dynamicConfig, IDeviceInfo deviceInfo) {
             _isShowAppleRules = dynamicConfig.Get<bool>("tournamania:show_apple_rules");
-            _isIos = deviceInfo.PlatformType == PlatformType.Ios;
+            _isIos = deviceInfo.PlatformType == PlatformType.IOS;
         }
 
         public void DisplayIosCaution(Action showRule) {
