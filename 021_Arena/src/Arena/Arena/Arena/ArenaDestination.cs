@@ -2,10 +2,11 @@ namespace BRITEVEX.Arena.Arena.Arena
 {
 	public enum ArenaDestination
 	{
-		Lobby,
+		Default,
 		FreeSpins,
 		TournamentDate,
 		TournamentChess,
-		TournamentTournaments
+		TournamentTournaments,
+		Lobby = Default,
 	}
 }
