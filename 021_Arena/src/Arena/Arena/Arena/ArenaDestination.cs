@@ -1,0 +1,12 @@
+namespace BRITEVEX.Arena.Arena.Arena
+{
+	public enum ArenaDestination
+	{
+		Default,
+		FreeSpins,
+		TournamentDate,
+		TournamentChess,
+		TournamentTournaments,
+		Lobby = Default,
+	}
+}
