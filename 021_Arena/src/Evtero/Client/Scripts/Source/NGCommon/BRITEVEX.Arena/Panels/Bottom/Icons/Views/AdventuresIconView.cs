@@ -6,7 +6,7 @@ using Evtero.Renderers;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 using SM.Localization.API.PluralText;
-using BRITEVEX.Tutorial.API;
+using BRITEVEX.Tutorial.Api;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
 using System;

@@ -4,7 +4,7 @@ using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 using System;
 using SM.Localization.API.PluralText;
-using BRITEVEX.Tutorial.API;
+using BRITEVEX.Tutorial.Api;
 using SYDENOR.Common.UI;
 using JetBrains.Annotations;
 using System.Collections.Generic;

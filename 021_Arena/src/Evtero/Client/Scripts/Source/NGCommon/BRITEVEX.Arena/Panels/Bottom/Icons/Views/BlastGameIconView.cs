@@ -7,7 +7,7 @@ using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 using SM.Localization.API.PluralText;
 using SYDENOR.Common.Network;
-using BRITEVEX.Tutorial.API;
+using BRITEVEX.Tutorial.Api;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.Controls.V3;
 using SYDENOR.Common.Utils;
