@@ -5,7 +5,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Evtero;
-using BRITEVEX.NewsFeed.API.Contracts;
+using SM.NewsFeed.API.Contracts;
 using XLog;
 
 namespace BRITEVEX.Arena.NewsFeed
