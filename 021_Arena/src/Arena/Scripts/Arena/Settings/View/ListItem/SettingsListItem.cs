@@ -1,6 +1,7 @@
 using System;
 using ContentSystem.Scenes;
 using Evtero.Content;
+using Evtero.Ext.Utils;
 using Evtero.Renderers;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
@@ -11,7 +12,7 @@ using BRITEVEX.Arena.Arena.Settings.Model;
 
 namespace BRITEVEX.Arena.Arena.Settings.View.ListItem
 {
-    [SceneResource("Popups/CommonPopups/sceneContainerTextFieldItem.object", screenConstructor: ScreenConstructor.Empty)]
+    [SceneResource("Popups/CommonPopups/sceneContainerTextFieldItem.object", ctor: ScreenConstructor.Empty)]
     public abstract class SettingsListItem : ScrollItemNode, IDataView<SettingsModel>, IDataView<InviteFriendModel>
     {
         #region Fields
