@@ -12,10 +12,10 @@ using SYDENOR.Common.Data.Log;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
 
-using BRITEVEX.Machines.Common.Extensions;
+// using BRITEVEX.Machines.Common.Extensions; (another version's namespace, nothing taken from it; declared, BRITEVEX.Machines.Common would capture `Common` in the machines' code)
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;
-using BRITEVEX.Machines.Slots.Machines.Common;
+// using BRITEVEX.Machines.Slots.Machines.Common; (same: BRITEVEX.Machines.Slots.Machines would capture `Machines.Slots...` names)
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Common.Model;
@@ -24,6 +24,7 @@ using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.Resources;
 
 using Unit = Evtero.Unit;
+using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor; // the one GenericErrorPopup.WithText takes (SYDENOR.Common.Utils has another)
 
 #endregion
 
