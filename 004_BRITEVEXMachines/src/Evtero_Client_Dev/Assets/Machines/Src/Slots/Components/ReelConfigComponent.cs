@@ -1,6 +1,7 @@
 using Evtero;
 using Evtero.Scene;
 using ReelsEngine;
+using BRITEVEX.Machines.Slots.Components.MultiEngine;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
@@ -26,6 +27,12 @@ namespace BRITEVEX.Machines.Slots.Components
       (
         iconStep.X * Params.SlotColumns,
         iconStep.Y * Params.SlotRows), iconStep, Params.SlotColumns, Params.SlotRows);
+    }
+
+    // one reel field: no engines whose win lines map onto it (MultiEngineReelConfigComponent maps one per engine)
+    public virtual WinLinesMapping[] GetWinLinesMapping()
+    {
+      return new WinLinesMapping[0];
     }
   }
 
