@@ -5,6 +5,7 @@ using System.Runtime;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using SYDENOR.Common;
+using Core;
 using SYDENOR.Common.SocialNetwork;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Infra;

@@ -6,6 +6,7 @@ using SYDENOR.Common.Network;
 using SYDENOR.Common.SocialNetwork;
 using BRITEVEX.Shared.Common.Model;
 using SYDENOR.Common;
+using Core;
 
 namespace BRITEVEX.Machines.MiniGames.MiniGame37
 {

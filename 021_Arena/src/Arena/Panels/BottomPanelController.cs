@@ -8,6 +8,7 @@ using JetBrains.Annotations;
 using Evtero;
 using Evtero.Ext;
 using SYDENOR.Common;
+using Core;
 using SYDENOR.Common.Controllers;
 using SYDENOR.Common.Controllers.Infra;
 using Core.Controllers.Infra.Events;

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using XLog;
 
 using SYDENOR.Common;
+using Core;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Env;
 using SYDENOR.Common.Network;

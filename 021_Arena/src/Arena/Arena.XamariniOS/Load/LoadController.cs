@@ -9,6 +9,7 @@ using Facebook.Common;
 using Evtero;
 using SF.Commercial.FacebookLogic;
 using SYDENOR.Common;
+using Core;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Env;
 using SYDENOR.Common.Network;

@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using XLog;
 using SYDENOR.Common;
+using Core;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Utils;
 using Evtero.Ext;

@@ -8,6 +8,7 @@ using Evtero;
 using Evtero.Ext;
 using Evtero.Scene;
 using SYDENOR.Common;
+using Core;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Network;
 using SYDENOR.Common.UI;

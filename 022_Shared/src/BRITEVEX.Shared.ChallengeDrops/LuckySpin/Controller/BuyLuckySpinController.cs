@@ -7,6 +7,7 @@ using Evtero;
 using Evtero.Ext;
 using Newtonsoft.Json;
 using SYDENOR.Common;
+using Core;
 using SYDENOR.Common.Network;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;

@@ -5,6 +5,7 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Core.Http;
 using SYDENOR.Common;
+using Core;
 using SYDENOR.Common.Network;
 using Evtero.Ext;
 using SYDENOR.Common.Serialization;

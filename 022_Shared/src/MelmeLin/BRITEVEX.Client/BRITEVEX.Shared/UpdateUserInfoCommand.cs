@@ -1,6 +1,7 @@
 namespace BRITEVEX.Shared {
     using System.Threading.Tasks;
     using SYDENOR.Common;
+    using Core;
     using SYDENOR.Common.SocialNetwork;
     using System.Linq;
     using BRITEVEX.Shared.API;

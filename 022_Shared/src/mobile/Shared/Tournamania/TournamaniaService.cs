@@ -7,6 +7,7 @@ using Evtero;
 using Evtero.Src.Utils;
 using Evtero.Src.Utils.PLib;
 using SYDENOR.Common;
+using Core;
 using SYDENOR.Common.Utils;
 using SYDENOR.Common.Utils.Polling;
 using BRITEVEX.Shared.API;

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using DynamicConfig;
 using Evtero;
 using SYDENOR.Common;
+using Core;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.SocialNetwork;
 using SYDENOR.Common.UI;

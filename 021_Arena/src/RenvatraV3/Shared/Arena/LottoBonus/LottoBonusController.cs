@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Evtero;
 using SYDENOR.Common;
+using Core;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;

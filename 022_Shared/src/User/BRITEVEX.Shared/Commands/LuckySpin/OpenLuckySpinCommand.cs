@@ -16,6 +16,7 @@ namespace BRITEVEX.Shared.LuckySpin
     using Payments.View;
     using Resources;
     using SYDENOR.Common;
+    using Core;
     using SYDENOR.Common.Controllers.Infra;
     using SYDENOR.Common.UI;
     using XLog;

@@ -4,6 +4,7 @@ using Autofac;
 using Evtero;
 using Evtero.Ext;
 using SYDENOR.Common;
+using Core;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.DebugInfo;
 using SYDENOR.Common.Env;

@@ -5,6 +5,7 @@ namespace BRITEVEX.Arena.Panels
     using Evtero.Scene;
     using Nito.AsyncEx;
     using SYDENOR.Common;
+    using Core;
     using SYDENOR.Common.Controllers.Infra;
     using SYDENOR.Common.UI;
     using SYDENOR.Common.UI.ViewContext;

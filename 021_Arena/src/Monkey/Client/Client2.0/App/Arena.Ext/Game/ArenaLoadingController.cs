@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Evtero;
 using RemoteResources;
 using SYDENOR.Common;
+using Core;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Env;
 using SYDENOR.Common.UI;
