@@ -11,7 +11,7 @@ namespace BRITEVEX.Shared.UserBonuses.TimeBonuses.Model
 
         public CurrentBonusInfoModel(CurrentBonusInfoDto dto)
         {
-            BonusTypeId = dto.bonusTypeId;
+            BonusTypeId = (int)dto.bonusTypeId;
             Extra = dto.extra;
             Ready = dto.ready;
         }
