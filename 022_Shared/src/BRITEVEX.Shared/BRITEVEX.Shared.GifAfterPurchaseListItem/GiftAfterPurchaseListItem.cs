@@ -18,6 +18,7 @@ using SYDENOR.Common.UI.MultilineTextFormatter;
 
 namespace BRITEVEX.Shared.Gifts.View.ListItems
 {
+    using TextResources = BRITEVEX.TextResources;
     [SceneResource("Popups/GiftsFriends/SceneCardsGiftItem.object", ScreenConstructor.SharedCM, SceneVersion.V2)]
     public class GiftAfterPurchaseListItem: ScrollItemNode, IDataView<GiftAfterPurchaseItemModel>
     {

@@ -19,6 +19,7 @@ using BRITEVEX.Shared.Gifts.Model.ListItems;
 
 namespace BRITEVEX.Shared.Gifts.View.ListItems.Promocodes
 {
+    using TextResources = BRITEVEX.TextResources;
     [SceneResource("Popups/GiftsFriends/scenePromocode.object", ScreenConstructor.SharedCM, SceneVersion.Version2)]
     public class CoinsPromoCodeListItemView : PromoCodeListItem
     {

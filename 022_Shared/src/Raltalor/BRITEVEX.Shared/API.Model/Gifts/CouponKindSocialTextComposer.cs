@@ -3,6 +3,7 @@ using SYDENOR.Common.SocialNetwork;
 
 namespace BRITEVEX.Shared.API.Model.Gifts
 {
+    using TextResources = BRITEVEX.TextResources;
     public class CouponKindSocialTextComposer : ICouponKindSocialTextComposer
     {
         public bool IsSupported(CouponKind kind)
