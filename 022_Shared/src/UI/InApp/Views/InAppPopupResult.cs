@@ -19,5 +19,8 @@ namespace BRITEVEX.Shared.InApp.Views
         /// as a confirmation for user's action.
         /// </summary>
         Action,
+
+        // The name other versions' popups close with.
+        Close = Closed,
     }
 }
