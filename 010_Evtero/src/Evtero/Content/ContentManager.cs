@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Evtero.Audio;
 using Evtero.Graphics;
 using Evtero.Media;
 using Evtero.Sprite;
@@ -100,6 +101,8 @@ namespace Evtero.Content
             }
             if (type == typeof(string))
                 return new StreamReader(stream).ReadToEnd();
+            if (type == typeof(SoundResource))
+                return SoundResource.Read(stream, _game.Platform.GetMediaProvider<IAudioDecoderProvider>());
             Log.Warn("No reader for " + type.Name + " assets");
             return null;
         }

@@ -32,6 +32,8 @@ namespace Evtero
 			return result;
 		}
 		
+		public FastString(string str) : this(Make(str).Id, str) { }
+
 		protected FastString(int id, string str)
 		{
 			_str = str;
@@ -99,5 +101,6 @@ namespace Evtero
 		}
 
 		static readonly Dictionary<string, FastString> StringsCollection = new Dictionary<string, FastString>(1000);
+		public static readonly FastString Empty = Make(string.Empty);
 	}
 }

@@ -54,6 +54,19 @@ namespace Evtero.Ext
             return action != null ? action.Duration : 0f;
         }
 
+        /// <summary>The nearest of the object's three nearest parents whose state machine has a state with that id, null for none.</summary>
+        public static SceneObject GetParentWithRequiredState(this SceneObject obj, FastString stateId)
+        {
+            var parent = obj.Parent as SceneObject;
+            for (int level = 0; level < 3 && parent != null; level++)
+            {
+                if (parent.StateMachine != null && parent.StateMachine.FindStateById(stateId) != null)
+                    return parent;
+                parent = parent.Parent as SceneObject;
+            }
+            return null;
+        }
+
         /// <summary>The first direct child of the object of type T, null for none.</summary>
         public static T GetFirstChild<T>(this SceneObject obj) where T : class
         {

@@ -5,7 +5,7 @@ namespace Evtero.Scene
 {
     public class SoundEffectSceneObject : BaseSoundSceneObject
     {
-        public SoundEffectSceneObject(Game game, Content.IContentManager contentManager, ComponentLifeMode mode)
+        public SoundEffectSceneObject(Game game, Content.IContentManager contentManager, ComponentLifeMode mode = ComponentLifeMode.Scene)
             : base(game, contentManager, mode)
         {
         }

@@ -5,7 +5,7 @@ namespace ReelsEngine
 {
     public interface IIconModel
     {
-        SceneObject Icon(int reelIndex, int iconIndex, bool animated);
+        SceneObject Icon(int reelIndex, int iconIndex, bool animated = true);
         BaseSoundSceneObject GetIconSound(int iconIndex);
         Dictionary<int, int> StaticIconsMapping { get; }
         Dictionary<int, int> AnimatedIconsMapping { get; }

@@ -12,7 +12,6 @@ using BRITEVEX.Machines.Stats;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.UI.Popups;
 using BRITEVEX.Shared;
-using BRITEVEX.Shared.API.Core;
 using BRITEVEX.Shared.API.Model;
 using BRITEVEX.Shared.Clan.Info;
 using BRITEVEX.Shared.Common.Localization;

@@ -1,0 +1,21 @@
+// Namespaces of other versions that first-commit files import although nothing they use comes from them (no file
+// of the first commit declares them): declared so those imports stay valid.
+namespace BRITEVEX.Machines.Customization.Customizers
+{
+}
+
+namespace BRITEVEX.Machines.Stats
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.FreespinPopupComponents
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.BonusWheel
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.IconEnumerators
+{
+}

@@ -1,0 +1,45 @@
+using System.IO;
+using Evtero.Media;
+
+namespace Evtero.Audio
+{
+    /// <summary>A short sound (an effect) decoded whole into PCM bytes of its Format, as the content manager loads it.</summary>
+    public class SoundResource
+    {
+        public SoundResource(AudioFormat format, byte[] data)
+        {
+            Format = format;
+            Data = data;
+        }
+
+        public AudioFormat Format { get; private set; }
+
+        public byte[] Data { get; private set; }
+
+        /// <summary>Length in seconds.</summary>
+        public double Duration
+        {
+            get { return Format.BytesPerSecond > 0 ? (double)Data.Length / Format.BytesPerSecond : 0; }
+        }
+
+        /// <summary>Decodes the whole stream with the decoder provider; null when it cannot decode it.</summary>
+        public static SoundResource Read(Stream stream, IAudioDecoderProvider decoderProvider)
+        {
+            if (decoderProvider == null)
+                return null;
+            var source = new MemoryStream();
+            stream.CopyTo(source);
+            using (var decoder = decoderProvider.GetAudioDecoder(source))
+            {
+                if (decoder == null)
+                    return null;
+                var pcm = new MemoryStream();
+                var buffer = new byte[16384];
+                int count;
+                while ((count = decoder.Read(buffer, 0, buffer.Length)) > 0)
+                    pcm.Write(buffer, 0, count);
+                return new SoundResource(decoder.Format, pcm.ToArray());
+            }
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// Namespaces of other versions that first-commit files import although nothing they use comes from them (no file
+// of the first commit declares them): declared so those imports stay valid.
+namespace BRITEVEX.Shared.Clan.Info
+{
+}
+
+namespace BRITEVEX.Shared.Common.Localization
+{
+}
+
+namespace BRITEVEX.Shared.Common.Mute
+{
+}
