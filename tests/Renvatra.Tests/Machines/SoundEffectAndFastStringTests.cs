@@ -1,0 +1,67 @@
+using System.IO;
+using System.Threading.Tasks;
+using Evtero;
+using Evtero.Audio;
+using Evtero.AudioPlayers;
+using Evtero.Media;
+using Renvatra.Tests.EvteroNodes;
+using Xunit;
+
+namespace Renvatra.Tests.Machines
+{
+    public class SoundEffectAndFastStringTests
+    {
+        [Fact]
+        public void A_fast_string_made_by_its_constructor_equals_the_interned_one()
+        {
+            Assert.Equal(FastString.Make("spin_stop"), new FastString("spin_stop"));
+            Assert.True(FastString.Empty == string.Empty);
+        }
+
+        /// <summary>"PCM" of the stream's bytes as 8 kHz mono 16-bit sound (16000 bytes a second).</summary>
+        private sealed class RawPcmDecoder : IAudioDecoder, IAudioDecoderProvider
+        {
+            private Stream _stream;
+            public AudioFormat Format { get { return new AudioFormat(1, 16, 8000); } }
+            public long PcmLength { get { return _stream.Length; } }
+            public double Duration { get { return _stream.Length / 16000.0; } }
+            public int Read(byte[] buffer, int offset, int count) { return _stream.Read(buffer, offset, count); }
+            public void Dispose() { }
+            public IAudioDecoder GetAudioDecoder(Stream stream) { _stream = stream; stream.Position = 0; return this; }
+        }
+
+        [Fact]
+        public async Task A_sound_effect_plays_whole_through_a_voice_and_reports_its_end()
+        {
+            var test = new NodeTestGame();
+            var sound = SoundResource.Read(new MemoryStream(new byte[1600]), new RawPcmDecoder());
+            Assert.Equal(0.1, sound.Duration, 3);
+            var player = new SoundPlayer(test, sound);
+            var finished = new TaskCompletionSource<bool>();
+            player.PlayingFinished += () => finished.TrySetResult(true);
+
+            player.Play();
+            Assert.Same(finished.Task, await Task.WhenAny(finished.Task, Task.Delay(5000)));
+            Assert.Equal(PlayerState.Stopped, player.State);
+            Assert.Equal(0, test.Game.AudioSupport.VoiceManager.UsedVoicesCount);
+        }
+
+        [Fact]
+        public async Task A_stopped_sound_effect_gives_back_its_voice_without_reporting_an_end()
+        {
+            var test = new NodeTestGame();
+            var player = new SoundPlayer(test, SoundResource.Read(new MemoryStream(new byte[16000]), new RawPcmDecoder()));
+            bool finished = false;
+            player.PlayingFinished += () => finished = true;
+
+            player.Play();
+            await Task.Delay(100);
+            Assert.Equal(1, test.Game.AudioSupport.VoiceManager.UsedVoicesCount);
+            player.Stop();
+            for (int i = 0; i < 100 && test.Game.AudioSupport.VoiceManager.UsedVoicesCount != 0; i++)
+                await Task.Delay(20);
+            Assert.Equal(0, test.Game.AudioSupport.VoiceManager.UsedVoicesCount);
+            Assert.False(finished);
+        }
+    }
+}
