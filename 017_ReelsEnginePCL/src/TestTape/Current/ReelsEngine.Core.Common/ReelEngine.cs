@@ -203,14 +203,14 @@ namespace ReelsEngine
             commandSystem.SetVisible(entity, isVisible);
         }
 
-        public virtual void StartAnimation(Entity entity, FastString animation)
+        public virtual void StartAnimation(Entity entity, FastString animation = null)
         {
-            commandSystem.StartAnimation(entity, animation);
+            commandSystem.StartAnimation(entity, animation ?? FastString.Empty);
         }
 
-        public virtual void StopAnimation(Entity entity, FastString animation)
+        public virtual void StopAnimation(Entity entity, FastString animation = null)
         {
-            commandSystem.StopAnimation(entity, animation);
+            commandSystem.StopAnimation(entity, animation ?? FastString.Empty);
         }
 
         public virtual void StopAllAnimations()
