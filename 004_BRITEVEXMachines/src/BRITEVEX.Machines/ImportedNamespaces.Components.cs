@@ -19,3 +19,7 @@ namespace BRITEVEX.Machines.Slots.Components.BonusWheel
 namespace BRITEVEX.Machines.Slots.Components.IconEnumerators
 {
 }
+
+namespace BRITEVEX.Machines.UI.Events
+{
+}
