@@ -2,6 +2,6 @@ namespace BRITEVEX.Machines.UI.Panels.BottomPanelItems
 {
 	public interface ITotalWinInfoBlock
 	{
-		void SetTotalWin(double amount, bool fractional);
+		void SetTotalWin(double amount, bool fractional = false);
 	}
 }
