@@ -12,7 +12,7 @@ namespace Evtero.Content
     /// <summary>
     /// Loads assets by name from its storage and keeps them, so a second Load of a name gives the same object;
     /// UnLoad lets all of them go. Textures are decoded by the platform's image provider; a frame sheet is a whole
-    /// texture as one frame. A name that is not in the storage, or of a type it has no reader for, gives null.
+    /// texture as one frame; a TrueType font is a TTFGlyphMapSource. A name that is not in the storage, or of a type it has no reader for, gives null.
     /// </summary>
     public class ContentManager : IContentManager
     {
@@ -97,6 +97,13 @@ namespace Evtero.Content
                 var bytes = new MemoryStream();
                 stream.CopyTo(bytes);
                 return bytes.ToArray();
+            }
+            if (type == typeof(TTFGlyphMapSource))
+            {
+                var font = new MemoryStream();
+                stream.CopyTo(font);
+                font.Position = 0;
+                return new TTFGlyphMapSource(new FreeTypeProvider(font).GetTTFResource(), _game != null ? _game.GraphicsDevice : null);
             }
             if (type == typeof(string))
                 return new StreamReader(stream).ReadToEnd();
