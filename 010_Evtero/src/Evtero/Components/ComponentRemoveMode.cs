@@ -17,6 +17,8 @@ namespace Evtero.Components
 		RemoveOnly = None,
 		DontDispose = None,
 		RemoveWithState = None,
+		// Taken out to be used again (an item view's cached items, a node moved under another parent).
+		Remove = None,
 		DontDetachActions = None,
 		// Only the link to the parent is broken (every removal does that); SnapshotBackSceneObject moves the view elsewhere.
 		BreakLinks = None,

@@ -10,6 +10,12 @@ namespace Evtero.MVC
     {
         public event Action<Index, Index, int> DataChanged;
 
+        /// <summary>Rows or columns came into (or went out of) the model: the first one and how many.</summary>
+        public event Action<int, int> RowsInserted;
+        public event Action<int, int> RowsRemoved;
+        public event Action<int, int> ColumnsInserted;
+        public event Action<int, int> ColumnsRemoved;
+
         public abstract int RowsCount { get; }
 
         public abstract int ColumnsCount { get; }
@@ -40,10 +46,43 @@ namespace Evtero.MVC
             OnDataChanged(Index(row, 0), Index(System.Math.Max(row, RowsCount - 1), System.Math.Max(0, ColumnsCount - 1)), 0);
         }
 
+        /// <summary>Takes the rows out of the model and tells views; false (and nothing told) when the model cannot.</summary>
+        public bool RemoveRows(int row, int count)
+        {
+            if (count <= 0 || !DoRemoveRows(row, count))
+                return false;
+            OnRowsRemoved(row, count);
+            return true;
+        }
+
         /// <summary>Takes the rows out of the data; false when the model cannot (a plain model cannot).</summary>
         protected virtual bool DoRemoveRows(int row, int count)
         {
             return false;
+        }
+
+        protected void OnRowsInserted(int row, int count)
+        {
+            if (RowsInserted != null)
+                RowsInserted(row, count);
+        }
+
+        protected void OnRowsRemoved(int row, int count)
+        {
+            if (RowsRemoved != null)
+                RowsRemoved(row, count);
+        }
+
+        protected void OnColumnsInserted(int column, int count)
+        {
+            if (ColumnsInserted != null)
+                ColumnsInserted(column, count);
+        }
+
+        protected void OnColumnsRemoved(int column, int count)
+        {
+            if (ColumnsRemoved != null)
+                ColumnsRemoved(column, count);
         }
 
         protected void OnDataChanged(Index leftTop, Index rightBottom, int role)

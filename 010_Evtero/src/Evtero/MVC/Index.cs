@@ -26,6 +26,12 @@ namespace Evtero.MVC
 
         public AbstractModel Model { get; private set; }
 
+        /// <summary>Whether the index names a cell its model has.</summary>
+        public bool IsValid
+        {
+            get { return Model != null && Row >= 0 && Column >= 0 && Row < Model.RowsCount && Column < Model.ColumnsCount; }
+        }
+
         public bool Equals(Index other)
         {
             return !ReferenceEquals(other, null) && Row == other.Row && Column == other.Column && Model == other.Model;

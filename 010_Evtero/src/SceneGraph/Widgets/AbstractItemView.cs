@@ -57,7 +57,7 @@ namespace Evtero
         {
           for (int i = 0; i < itemView.Views.Count; ++i)
           {
-            SceneObject view = itemView.Views[i];
+            SceneObject view = (SceneObject)itemView.Views[i];
             contentView.AddChild(view);
           }
         }
@@ -69,7 +69,7 @@ namespace Evtero
         {
           for (int i = 0; i < itemView.Views.Count; ++i)
           {
-            SceneObject view = itemView.Views[i];
+            SceneObject view = (SceneObject)itemView.Views[i];
             contentView.RemoveChild(view, mode);
           }
         }
@@ -179,10 +179,10 @@ namespace Evtero
               if (context.ScrollItem != null)
               {
                 context.SetOrder(model.OrderRole(dataIndex));
-                IReadOnlyList<SceneObject> views = context.ScrollItem.Views;
+                IReadOnlyList<GameComponent> views = context.ScrollItem.Views;
                 for (int j = 0; j < views.Count; ++j)
                 {
-                  SceneObject view = views[j];
+                  SceneObject view = (SceneObject)views[j];
                   view.Model.Position = new Vector2D(index.VisualRect.X, index.VisualRect.Y);
                   if (sizeMode == SizeMode.Fit)
                   {
@@ -206,10 +206,10 @@ namespace Evtero
               {
                 if (setNewPositions == true)
                 {
-                  IReadOnlyList<SceneObject> views = context.ScrollItem.Views;
+                  IReadOnlyList<GameComponent> views = context.ScrollItem.Views;
                   for (int j = 0; j < views.Count; ++j)
                   {
-                    SceneObject view = views[j];
+                    SceneObject view = (SceneObject)views[j];
                     view.Model.Position = new Vector2D(index.VisualRect.X, index.VisualRect.Y);
                   }
                 }
