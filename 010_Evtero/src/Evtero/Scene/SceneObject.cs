@@ -290,6 +290,12 @@ namespace Evtero.Scene
             }
         }
 
+        /// <summary>The model as drawing reads it (world position, transform, color, size); the older widgets' name for Model.</summary>
+        protected SceneObjectModel worldState
+        {
+            get { return sceneModel; }
+        }
+
         public ImageAdjustModel ImageModel
         {
             get
