@@ -146,3 +146,38 @@ namespace Renvatra.Tests.Evtero.Text
         }
     }
 }
+
+namespace Renvatra.Tests.Evtero.Text
+{
+    using global::Evtero.Scene.Widgets;
+
+    public class StackedWidgetTests
+    {
+        [Fact]
+        public void A_stacked_check_box_shows_the_component_of_its_state_as_it_is_checked_and_disabled()
+        {
+            var game = new NodeTestGame().Game;
+            var box = new StackedCheckBox(game, null);
+            var off = new SceneObject(game, null) { Id = "off" };
+            var on = new SceneObject(game, null) { Id = "on" };
+            var disabled = new SceneObject(game, null) { Id = "disabled" };
+            box.AddChild(off);
+            box.AddChild(on);
+            box.AddChild(disabled);
+            box.Layout.SetComponentForState(ButtonState.Enabled, "off");
+            box.Layout.SetComponentForState(ButtonState.PressedEnabled, "on");
+            box.Layout.SetComponentForState(ButtonState.Disabled, "disabled");
+            box.Initialize();
+            Assert.Same(off, box.Layout.Current);
+
+            box.Down = true;
+            Assert.Same(on, box.Layout.Current);
+            Assert.False(off.Visible);
+
+            box.Down = false;
+            box.Enable = false;
+            Assert.Same(disabled, box.Layout.Current);
+            Assert.True(disabled.Visible);
+        }
+    }
+}
