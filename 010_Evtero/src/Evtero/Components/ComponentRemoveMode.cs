@@ -16,6 +16,7 @@ namespace Evtero.Components
 		JustRemove = None,
 		RemoveOnly = None,
 		DontDispose = None,
+		NoDispose = None,
 		RemoveWithState = None,
 		DontDetachActions = None,
 		// Only the link to the parent is broken (every removal does that); SnapshotBackSceneObject moves the view elsewhere.

@@ -92,6 +92,13 @@ namespace Evtero.Models
             WorldColor = Color.Multiply(_color, parent.WorldColor);
         }
 
+        /// <summary>Takes world values worked out elsewhere (an older-generation scene object hosting a V3 node).</summary>
+        internal void SetWorldParams(Vector2D position, Matrix2D transform, Color color)
+        {
+            WorldTransform = new Transformation(position, transform);
+            WorldColor = color;
+        }
+
         /// <summary>A point of this node's local space (the space of its children) in world space.</summary>
         public Vector2D TransformVector(Vector2D local)
         {

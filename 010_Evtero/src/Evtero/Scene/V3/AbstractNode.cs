@@ -37,6 +37,9 @@ namespace Evtero.Scene.V3
 
         public TransformModel TransformModel { get; private set; }
 
+        /// <summary>The world place of the older-generation scene object hosting this (parentless) node, if one does.</summary>
+        internal TransformModel HostTransformModel { get; set; }
+
         /// <summary>Local bounds of the node (in its own space, before Origin is applied).</summary>
         public virtual Rectangle BoundingRect { get; set; }
 
@@ -113,6 +116,15 @@ namespace Evtero.Scene.V3
             if (disposable != null && _ownedObjects != null)
                 _ownedObjects.Remove(disposable);
             return obj;
+        }
+
+        /// <summary>A V3 node in an older-generation tree: its one host scene object (a host node gives back its scene object).</summary>
+        public static implicit operator SceneObject(AbstractNode node)
+        {
+            if (node == null)
+                return null;
+            var host = node as SceneObjectNode;
+            return host != null ? host.SceneObject : NodeSceneObject.For(node);
         }
 
         #region Search
@@ -200,7 +212,7 @@ namespace Evtero.Scene.V3
         {
             if (Parent != null)
                 Parent.CalculateWorldParams();
-            TransformModel.CalculateWorldParams(Parent != null ? Parent.TransformModel : null);
+            TransformModel.CalculateWorldParams(Parent != null ? Parent.TransformModel : HostTransformModel);
         }
 
         /// <summary>A point of this node's space in world space.</summary>
@@ -282,7 +294,7 @@ namespace Evtero.Scene.V3
         #region Update and draw
         public override void Update(GameTime time)
         {
-            Update(time, Parent != null ? Parent.TransformModel : null, EmptyModelCollection);
+            Update(time, Parent != null ? Parent.TransformModel : HostTransformModel, EmptyModelCollection);
         }
 
         /// <summary>Works out the node's world transform from its parent's (transformModel, null for a root).</summary>

@@ -37,6 +37,40 @@ namespace Evtero.Scene.V3
                 child.Initialize();
         }
 
+        /// <summary>Hangs an older-generation scene object here, through its one host node (see SceneObjectNode).</summary>
+        public void AddChild(SceneObject child)
+        {
+            var host = child as NodeSceneObject;
+            if (host != null)
+            {
+                var oldParent = host.Parent as SceneObject;
+                if (oldParent != null)
+                    oldParent.RemoveChild(host, ComponentRemoveMode.None);
+                AddChild(host.Node);
+                return;
+            }
+            AddChild(SceneObjectNode.For(child));
+        }
+
+        public void RemoveChild(SceneObject child)
+        {
+            RemoveChild(child, ComponentRemoveMode.Deinitialize);
+        }
+
+        public void RemoveChild(SceneObject child, ComponentRemoveMode mode)
+        {
+            var host = child as NodeSceneObject;
+            AbstractNode node = host != null ? host.Node : SceneObjectNode.Find(child);
+            if (node != null)
+                RemoveChild(node, mode);
+        }
+
+        /// <summary>An older-generation scene object used as a V3 canvas: the one container hosted inside it.</summary>
+        public static implicit operator ContainerNode(SceneObject sceneObject)
+        {
+            return sceneObject == null ? null : NodeSceneObject.CanvasOf(sceneObject);
+        }
+
         public void RemoveChild(AbstractNode child)
         {
             RemoveChild(child, ComponentRemoveMode.Deinitialize);

@@ -1,0 +1,112 @@
+using System.Runtime.CompilerServices;
+using Evtero.Events;
+using Evtero.Graphics;
+using Evtero.Models;
+
+namespace Evtero.Scene.V3
+{
+    /// <summary>
+    /// Hosts a V3 node in an older-generation <see cref="SceneObject"/> tree (SceneObject.AddChild(node), through the
+    /// node's conversion to SceneObject): the node is updated under this object's world transform, drawn in its place
+    /// and order, offered its events, and initialized, deinitialized and disposed with it. Each node has one host
+    /// (<see cref="For"/>); <see cref="CanvasOf"/> gives the one V3 canvas that hangs inside a scene object.
+    /// </summary>
+    public class NodeSceneObject : SceneObject
+    {
+        private static readonly ConditionalWeakTable<AbstractNode, NodeSceneObject> Hosts = new ConditionalWeakTable<AbstractNode, NodeSceneObject>();
+        private static readonly ConditionalWeakTable<SceneObject, ContainerNode> Canvases = new ConditionalWeakTable<SceneObject, ContainerNode>();
+        private static readonly AbstractModel[] NoCustomModels = new AbstractModel[0];
+
+        private readonly TransformModel _hostModel = new TransformModel();
+        private RenderContext _renderContext;
+
+        private NodeSceneObject(AbstractNode node) : base(node.Game)
+        {
+            Node = node;
+            Node.HostTransformModel = _hostModel;
+            Id = node.Id;
+            DrawOrder = node.DrawOrder;
+        }
+
+        public AbstractNode Node { get; private set; }
+
+        /// <summary>The host of the node (made on first use, the same one afterwards).</summary>
+        public static NodeSceneObject For(AbstractNode node)
+        {
+            return Hosts.GetValue(node, n => new NodeSceneObject(n));
+        }
+
+        /// <summary>
+        /// The V3 canvas inside the scene object: a container hosted as its child, made on first use, the same one
+        /// afterwards (a host of a container gives back that container).
+        /// </summary>
+        public static ContainerNode CanvasOf(SceneObject sceneObject)
+        {
+            var host = sceneObject as NodeSceneObject;
+            if (host != null && host.Node is ContainerNode)
+                return (ContainerNode)host.Node;
+            return Canvases.GetValue(sceneObject, so =>
+            {
+                var canvas = new ContainerNode(so.Game) { Id = so.Id };
+                so.AddChild(For(canvas));
+                return canvas;
+            });
+        }
+
+        /// <summary>Hands this object's world transform and color to the node as its parent's, then updates it.</summary>
+        protected override void UpdateSelf(GameTime time)
+        {
+            base.UpdateSelf(time);
+            DrawOrder = Node.DrawOrder;
+            _hostModel.Origin = sceneModel.origin;
+            _hostModel.SetWorldParams(sceneModel.worldPosition, sceneModel.worldTransform, sceneModel.worldColor);
+            if (Node.Active)
+                Node.Update(time, _hostModel, NoCustomModels);
+        }
+
+        protected override bool DrawSelf(GameTime time, SpriteBatchManager manager)
+        {
+            if (Node.Visible)
+            {
+                if (_renderContext == null || _renderContext.BatchStateManager != manager)
+                    _renderContext = new RenderContext(manager);
+                Node.Draw(_renderContext);
+            }
+            return false;
+        }
+
+        public override void DispatchEvent(Event e)
+        {
+            Node.SendEvent(e);
+            if (!e.IsAccepted)
+                base.DispatchEvent(e);
+        }
+
+        public override void Initialize()
+        {
+            base.Initialize();
+            Node.Initialize();
+        }
+
+        public override void Deinitialize()
+        {
+            Node.Deinitialize();
+            base.Deinitialize();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                Hosts.Remove(Node);
+                Node.HostTransformModel = null;
+                ContainerNode canvas;
+                var parent = Parent as SceneObject;
+                if (parent != null && Canvases.TryGetValue(parent, out canvas) && canvas == Node)
+                    Canvases.Remove(parent);
+                Node.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}

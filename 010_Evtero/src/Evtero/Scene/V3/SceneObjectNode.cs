@@ -1,0 +1,94 @@
+using System.Runtime.CompilerServices;
+using Evtero.Events;
+using Evtero.Graphics;
+using Evtero.Models;
+
+namespace Evtero.Scene.V3
+{
+    /// <summary>
+    /// Hosts an older-generation <see cref="SceneObject"/> in a V3 tree (ContainerNode.AddChild(SceneObject)): the scene
+    /// object is updated under the node's world transform, drawn in the node's place and order, offered the node's events,
+    /// and initialized, deinitialized and disposed with the node. Each scene object has one host (<see cref="For"/>).
+    /// </summary>
+    public class SceneObjectNode : AbstractNode
+    {
+        private static readonly ConditionalWeakTable<SceneObject, SceneObjectNode> Hosts = new ConditionalWeakTable<SceneObject, SceneObjectNode>();
+
+        private readonly SceneObjectModel _parentModel = new SceneObjectModel();
+        private readonly ImageAdjustModel _parentImageModel = new ImageAdjustModel();
+        private readonly ModelCollection _customModels = new ModelCollection();
+        private GameTime _time = GameTime.Zero;
+
+        private SceneObjectNode(SceneObject sceneObject) : base(sceneObject.Game)
+        {
+            SceneObject = sceneObject;
+            Id = sceneObject.Id;
+            DrawOrder = sceneObject.DrawOrder;
+        }
+
+        public SceneObject SceneObject { get; private set; }
+
+        /// <summary>The host of the scene object (made on first use, the same one afterwards).</summary>
+        public static SceneObjectNode For(SceneObject sceneObject)
+        {
+            return Hosts.GetValue(sceneObject, so => new SceneObjectNode(so));
+        }
+
+        /// <summary>The host of the scene object if it has one, else null.</summary>
+        public static SceneObjectNode Find(SceneObject sceneObject)
+        {
+            SceneObjectNode host;
+            return Hosts.TryGetValue(sceneObject, out host) ? host : null;
+        }
+
+        /// <summary>Hands the node's world transform and color to the scene object as its parent's, then updates it.</summary>
+        public override void Update(GameTime time, TransformModel transformModel, AbstractModel[] customModels)
+        {
+            base.Update(time, transformModel, customModels);
+            _time = time;
+            var world = TransformModel.WorldTransform;
+            _parentModel.worldPosition = world.Position;
+            _parentModel.worldTransform = world.Transform;
+            _parentModel.worldColor = TransformModel.WorldColor;
+            _parentModel.origin = TransformModel.Origin;
+            _parentModel.size = new Size(BoundingRect.Width, BoundingRect.Height);
+            _parentModel.Dirty = SceneObjectModel.DirtyFlags.All;
+            if (SceneObject.Enabled)
+                SceneObject.Update(time, _parentModel, _parentImageModel, _customModels);
+        }
+
+        public override void Draw(RenderContext renderContext)
+        {
+            if (SceneObject.Visible)
+                SceneObject.Draw(_time, renderContext.BatchStateManager);
+        }
+
+        public override void DispatchEvent(Event e)
+        {
+            if (SceneObject.Visible)
+                SceneObject.SendEvent(e);
+        }
+
+        protected override void OnInitialize()
+        {
+            base.OnInitialize();
+            SceneObject.Initialize();
+        }
+
+        protected override void OnDeinitialize()
+        {
+            SceneObject.Deinitialize();
+            base.OnDeinitialize();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                Hosts.Remove(SceneObject);
+                SceneObject.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
