@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Evtero;
+using Evtero.AudioPlayers;
 using Evtero.Components;
 using Evtero.Events;
 using Evtero.Graphics;
@@ -56,6 +57,13 @@ namespace Renvatra.Tests.EvteroBridge
                     Touches++;
                     e.Accept();
                 }
+            }
+        }
+
+        private sealed class TestPlayer : AbstractPlayer
+        {
+            protected override void Rewind()
+            {
             }
         }
 
@@ -126,6 +134,27 @@ namespace Renvatra.Tests.EvteroBridge
             root.Dispose();
             Assert.True(button.IsDisposed);
             Assert.True(onCanvas.IsDisposed);
+        }
+    
+        [Fact]
+        public void A_sound_node_taken_as_a_sound_scene_object_plays_and_stops_its_own_looping_player_and_hangs_in_an_old_tree_as_that_one_host()
+        {
+            var host = new NodeTestGame();
+            var sound = new SoundPlayerNode(host.Game);
+            BaseSoundSceneObject early = sound;
+            var player = new TestPlayer { Looping = true };
+            sound.Player = player;
+            var root = new SceneObject(host.Game);
+            root.AddChild(sound);
+            host.Game.AddComponent(root);
+
+            early.Play();
+            Assert.Equal(PlayerState.Playing, player.State);
+            Assert.True(player.Looping);
+            Assert.Same(early, root.Components.All[0]);
+
+            root.Deinitialize();
+            Assert.Equal(PlayerState.Stopped, player.State);
         }
     }
 }

@@ -118,13 +118,16 @@ namespace Evtero.Scene.V3
             return obj;
         }
 
-        /// <summary>A V3 node in an older-generation tree: its one host scene object (a host node gives back its scene object).</summary>
+        /// <summary>A V3 node in an older-generation tree: its one host scene object (a host node gives back its scene object, a sound node its sound host).</summary>
         public static implicit operator SceneObject(AbstractNode node)
         {
             if (node == null)
                 return null;
             var host = node as SceneObjectNode;
-            return host != null ? host.SceneObject : NodeSceneObject.For(node);
+            if (host != null)
+                return host.SceneObject;
+            var sound = node as SoundPlayerNode;
+            return sound != null ? (BaseSoundSceneObject)sound : NodeSceneObject.For(node);
         }
 
         #region Search

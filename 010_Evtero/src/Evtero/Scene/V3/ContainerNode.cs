@@ -40,13 +40,13 @@ namespace Evtero.Scene.V3
         /// <summary>Hangs an older-generation scene object here, through its one host node (see SceneObjectNode).</summary>
         public void AddChild(SceneObject child)
         {
-            var host = child as NodeSceneObject;
-            if (host != null)
+            var node = HostedNode(child);
+            if (node != null)
             {
-                var oldParent = host.Parent as SceneObject;
+                var oldParent = child.Parent as SceneObject;
                 if (oldParent != null)
-                    oldParent.RemoveChild(host, ComponentRemoveMode.None);
-                AddChild(host.Node);
+                    oldParent.RemoveChild(child, ComponentRemoveMode.None);
+                AddChild(node);
                 return;
             }
             AddChild(SceneObjectNode.For(child));
@@ -59,10 +59,19 @@ namespace Evtero.Scene.V3
 
         public void RemoveChild(SceneObject child, ComponentRemoveMode mode)
         {
-            var host = child as NodeSceneObject;
-            AbstractNode node = host != null ? host.Node : SceneObjectNode.Find(child);
+            var node = HostedNode(child) ?? SceneObjectNode.Find(child);
             if (node != null)
                 RemoveChild(node, mode);
+        }
+
+        /// <summary>The V3 node a host scene object stands for (it goes back into a V3 tree as itself), else null.</summary>
+        private static AbstractNode HostedNode(SceneObject sceneObject)
+        {
+            var host = sceneObject as NodeSceneObject;
+            if (host != null)
+                return host.Node;
+            var sound = sceneObject as SoundPlayerNodeSceneObject;
+            return sound != null ? sound.Node : null;
         }
 
         /// <summary>An older-generation scene object used as a V3 canvas: the one container hosted inside it.</summary>

@@ -12,7 +12,33 @@ namespace Evtero.Scene.V3
         {
         }
 
-        public AbstractPlayer Player { get; set; }
+        private AbstractPlayer _player;
+        internal SoundPlayerNodeSceneObject Host;
+
+        public AbstractPlayer Player
+        {
+            get { return _player; }
+            set
+            {
+                _player = value;
+                if (Host != null)
+                    Host.TakeNodePlayer();
+            }
+        }
+
+        /// <summary>The node where the older generation takes a sound scene object: its one host.</summary>
+        public static implicit operator BaseSoundSceneObject(SoundPlayerNode node)
+        {
+            if (node == null)
+                return null;
+            return node.Host ?? (node.Host = new SoundPlayerNodeSceneObject(node));
+        }
+
+        /// <summary>As a scene object, the node is its sound host (the same one as above).</summary>
+        public static implicit operator SceneObject(SoundPlayerNode node)
+        {
+            return (BaseSoundSceneObject)node;
+        }
 
         public PlayerState State
         {
