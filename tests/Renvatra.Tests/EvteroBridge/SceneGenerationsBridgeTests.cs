@@ -67,6 +67,20 @@ namespace Renvatra.Tests.EvteroBridge
             }
         }
 
+        private sealed class SceneSound : BaseSoundSceneObject
+        {
+            public readonly TestPlayer OwnPlayer = new TestPlayer();
+
+            public SceneSound(Game game) : base(game, null, ComponentLifeMode.Scene)
+            {
+            }
+
+            protected override AbstractPlayer CreatePlayer(string soundName)
+            {
+                return OwnPlayer;
+            }
+        }
+
         private static TouchEvent TouchAt(int x, int y)
         {
             return new TouchEvent(new Touch(TouchDeviceType.Finger, true, 1, new Point(x, y), 0));
@@ -155,6 +169,25 @@ namespace Renvatra.Tests.EvteroBridge
 
             root.Deinitialize();
             Assert.Equal(PlayerState.Stopped, player.State);
+        }
+    
+        [Fact]
+        public void An_older_sound_taken_as_a_sound_node_is_played_stopped_and_initialized_through_that_one_node()
+        {
+            var host = new NodeTestGame();
+            var old = new SceneSound(host.Game);
+            SoundPlayerNode node = old;
+            var root = new ContainerNode(host.Game);
+            root.AddChild(node);
+            host.Game.AddComponent(root);
+
+            ((SoundPlayerNode)old).Play();
+            Assert.Equal(PlayerState.Playing, node.State);
+            Assert.Same(old.OwnPlayer, node.Player);
+
+            root.RemoveChild(node);
+            Assert.Equal(PlayerState.Disposed, old.OwnPlayer.State);
+            Assert.False(old.IsInitialized);
         }
     }
 }
