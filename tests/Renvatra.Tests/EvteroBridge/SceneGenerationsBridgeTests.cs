@@ -145,8 +145,10 @@ namespace Renvatra.Tests.EvteroBridge
             Assert.Equal(1, onCanvas.Touches);
             Assert.True(button.IsInitialized);
 
+            root.RemoveChild(button);
+            Assert.False(button.IsInitialized);
             root.Dispose();
-            Assert.True(button.IsDisposed);
+            Assert.False(button.IsDisposed);
             Assert.True(onCanvas.IsDisposed);
         }
     

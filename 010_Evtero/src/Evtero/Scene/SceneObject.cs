@@ -527,7 +527,7 @@ namespace Evtero.Scene
 
         public void RemoveChild(GameComponent component, ComponentRemoveMode mode = ComponentRemoveMode.Deinitialize)
         {
-            components.Remove(component, mode);
+            components.Remove(V3.NodeSceneObject.HostOf(component), mode);
         }
 
         public void RemoveAllChildren(ComponentRemoveMode mode = ComponentRemoveMode.Deinitialize)

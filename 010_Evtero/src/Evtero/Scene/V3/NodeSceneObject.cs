@@ -1,4 +1,5 @@
 using System.Runtime.CompilerServices;
+using Evtero.Components;
 using Evtero.Events;
 using Evtero.Graphics;
 using Evtero.Models;
@@ -34,6 +35,17 @@ namespace Evtero.Scene.V3
         public static NodeSceneObject For(AbstractNode node)
         {
             return Hosts.GetValue(node, n => new NodeSceneObject(n));
+        }
+
+        /// <summary>What stands for the component among a scene object's children: a V3 node's host if it has one.</summary>
+        internal static GameComponent HostOf(GameComponent component)
+        {
+            var sound = component as SoundPlayerNode;
+            if (sound != null)
+                return (GameComponent)sound.Host ?? sound;
+            var node = component as AbstractNode;
+            NodeSceneObject host;
+            return node != null && Hosts.TryGetValue(node, out host) ? host : component;
         }
 
         /// <summary>
