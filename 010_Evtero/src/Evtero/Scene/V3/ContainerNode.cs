@@ -37,19 +37,13 @@ namespace Evtero.Scene.V3
                 child.Initialize();
         }
 
-        /// <summary>Hangs an older-generation scene object here, through its one host node (see SceneObjectNode).</summary>
+        /// <summary>Hangs an older-generation scene object here (taking it out of an older parent), through its one host node.</summary>
         public void AddChild(SceneObject child)
         {
-            var node = HostedNode(child);
-            if (node != null)
-            {
-                var oldParent = child.Parent as SceneObject;
-                if (oldParent != null)
-                    oldParent.RemoveChild(child, ComponentRemoveMode.None);
-                AddChild(node);
-                return;
-            }
-            AddChild(SceneObjectNode.For(child));
+            var oldParent = child.Parent as SceneObject;
+            if (oldParent != null)
+                oldParent.RemoveChild(child, ComponentRemoveMode.None);
+            AddChild(HostedNode(child) ?? SceneObjectNode.For(child));
         }
 
         public void RemoveChild(SceneObject child)
