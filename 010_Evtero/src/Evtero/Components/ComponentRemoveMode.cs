@@ -16,6 +16,7 @@ namespace Evtero.Components
 		JustRemove = None,
 		RemoveOnly = None,
 		DontDispose = None,
+		NoDispose = None,
 		RemoveWithState = None,
 		// Taken out to be used again (an item view's cached items, a node moved under another parent).
 		Remove = None,

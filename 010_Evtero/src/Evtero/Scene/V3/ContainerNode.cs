@@ -37,6 +37,43 @@ namespace Evtero.Scene.V3
                 child.Initialize();
         }
 
+        /// <summary>Hangs an older-generation scene object here (taking it out of an older parent), through its one host node.</summary>
+        public void AddChild(SceneObject child)
+        {
+            var oldParent = child.Parent as SceneObject;
+            if (oldParent != null)
+                oldParent.RemoveChild(child, ComponentRemoveMode.None);
+            AddChild(HostedNode(child) ?? SceneObjectNode.For(child));
+        }
+
+        public void RemoveChild(SceneObject child)
+        {
+            RemoveChild(child, ComponentRemoveMode.Deinitialize);
+        }
+
+        public void RemoveChild(SceneObject child, ComponentRemoveMode mode)
+        {
+            var node = HostedNode(child) ?? SceneObjectNode.Find(child);
+            if (node != null)
+                RemoveChild(node, mode);
+        }
+
+        /// <summary>The V3 node a host scene object stands for (it goes back into a V3 tree as itself), else null.</summary>
+        private static AbstractNode HostedNode(SceneObject sceneObject)
+        {
+            var host = sceneObject as NodeSceneObject;
+            if (host != null)
+                return host.Node;
+            var sound = sceneObject as SoundPlayerNodeSceneObject;
+            return sound != null ? sound.Node : null;
+        }
+
+        /// <summary>An older-generation scene object used as a V3 canvas: the one container hosted inside it.</summary>
+        public static implicit operator ContainerNode(SceneObject sceneObject)
+        {
+            return sceneObject == null ? null : NodeSceneObject.CanvasOf(sceneObject);
+        }
+
         public void RemoveChild(AbstractNode child)
         {
             RemoveChild(child, ComponentRemoveMode.Deinitialize);
