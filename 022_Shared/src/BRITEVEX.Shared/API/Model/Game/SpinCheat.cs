@@ -10,5 +10,7 @@ namespace BRITEVEX.Shared.API.Model.Game
         RandomFreeSpins = 5,
         ConfigFromDevice = 6,
         SurpiseBonus = 7,
+        Default = None,
+        CustomCheat = ConfigFromDevice,
     }
 }
