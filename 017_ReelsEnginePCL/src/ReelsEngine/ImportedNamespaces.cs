@@ -381,6 +381,10 @@ namespace ReelsEngine.Slots
 {
 }
 
+namespace ReelsEngine.Slots.Components
+{
+}
+
 namespace ReelsEngine.Sound
 {
 }
