@@ -9,8 +9,12 @@ namespace Evtero.Graphics
 		public RenderContext(SpriteBatchManager batchStateManager)
 		{
 			BatchStateManager = batchStateManager;
+			VertexBasedQuadBatch = new Batching.QuadBatch(batchStateManager);
 		}
 
 		public SpriteBatchManager BatchStateManager { get; private set; }
+
+		/// <summary>The batch nodes draw their own quads (lines, meshes) through, into <see cref="BatchStateManager"/>.</summary>
+		public Batching.QuadBatch VertexBasedQuadBatch { get; private set; }
 	}
 }

@@ -14,7 +14,7 @@ namespace Evtero.Models
 
         public TransformModel()
         {
-            WorldTransform = new Transformation(Vector2D.Zero, Matrix2D.Identity);
+            _worldTransform = new Transformation(Vector2D.Zero, Matrix2D.Identity);
             WorldColor = Color.White;
         }
 
@@ -73,7 +73,13 @@ namespace Evtero.Models
             set { _color = new Color(_color.R, _color.G, _color.B, value); }
         }
 
-        public Transformation WorldTransform { get; private set; }
+        private Transformation _worldTransform;
+
+        /// <summary>The world transform (its Origin is this node's), ref-able so draws can hand its fields on by ref.</summary>
+        public ref Transformation WorldTransform
+        {
+            get { return ref _worldTransform; }
+        }
 
         public Color WorldColor { get; private set; }
 
@@ -84,11 +90,11 @@ namespace Evtero.Models
             Matrix2D.Scale(ref local, ref _scale);
             if (parent == null)
             {
-                WorldTransform = new Transformation(Position, local);
+                _worldTransform = new Transformation(Position, Origin, local);
                 WorldColor = _color;
                 return;
             }
-            WorldTransform = new Transformation(parent.TransformVector(Position), Matrix2D.Multiply(parent.WorldTransform.Transform, local));
+            _worldTransform = new Transformation(parent.TransformVector(Position), Origin, Matrix2D.Multiply(parent.WorldTransform.Transform, local));
             WorldColor = Color.Multiply(_color, parent.WorldColor);
         }
 

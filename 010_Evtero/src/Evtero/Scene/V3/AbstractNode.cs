@@ -217,6 +217,13 @@ namespace Evtero.Scene.V3
             return TransformModel.InvertTransformVector(world);
         }
 
+        /// <summary>This node's transform model with its world params worked out from the current local ones of it and its parents.</summary>
+        public TransformModel CalculateTransformModel()
+        {
+            CalculateWorldParams();
+            return TransformModel;
+        }
+
         /// <summary>Product of the scales of all parents of this node.</summary>
         public void RemoveFromParent()
         {

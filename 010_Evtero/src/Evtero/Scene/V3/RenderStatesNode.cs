@@ -9,6 +9,10 @@ namespace Evtero.Scene.V3
         {
         }
 
+        public RenderStatesNode(Game game, int capacity) : base(game, capacity)
+        {
+        }
+
         public RenderStates RenderStates
         {
             get { return _renderStates; }
