@@ -8,6 +8,8 @@ namespace SYDENOR.Common
 		// Touches outside the allowed areas are taken (like Exclusive); touches inside pass on.
 		ExclusiveOutsideOnly,
 		// Touches outside are taken, and a touch inside is taken too by whoever handles it (a touch hook cancels on it).
-		ExclusiveEverywhere
+		ExclusiveEverywhere,
+		// A further allowed area added to an open hook (TopPanel's piggy-bank page 2 adds its break button): as the hook's other adds.
+		Second = ExclusiveOutsideOnly
 	}
 }

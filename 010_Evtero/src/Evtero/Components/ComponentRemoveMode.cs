@@ -24,6 +24,8 @@ namespace Evtero.Components
 		Default = Deinitialize,
 		// Taken out at once (no removal animation), as RemoveChild does unless told otherwise.
 		Quick = Deinitialize,
+		// After a removal animation where the component has one; none does here, so as Default (LoginController hides the splash so).
+		DelayedIfPossible = Default,
 		// Disposed with everything under it (a container disposes its children).
 		Disposable = Dispose,
 		JustDispose = Dispose,

@@ -34,6 +34,8 @@ namespace Evtero
 		public enum TimerMode
 		{
 			Periodic,
+			// The plain repeating timer (TopPanel's auto-hide timer stops itself in its Elapsed handler).
+			Normal = Periodic,
 			OneShot,
 			Single = OneShot,
 			Once = OneShot,

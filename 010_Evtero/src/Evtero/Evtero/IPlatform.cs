@@ -28,6 +28,11 @@ namespace Evtero
 		IInputManager InputManager { get; }
 
 		bool IsDisposed { get; }
+		/// <summary>The device's sound output (settings mute it through its mastering voice).</summary>
+		Evtero.Audio.AudioDevice AudioDevice
+		{
+			get { throw new NotSupportedException(GetType().Name + " gives no audio device"); }
+		}
 
 		/// <summary>The platform's content decoders; by default the media providers registered for it.</summary>
 		IContentProvidersFactory ContentProviderFactory

@@ -5,5 +5,7 @@ namespace Evtero.Graphics
         Frame,
         Size,
         ProportionalSize,
+        // Stretched to the scene object's model size (BoosterScene fills its background with a downloaded image).
+        Model = Size,
     }
 }

@@ -1,0 +1,10 @@
+// Namespaces first-commit files import without using a type of them: Extensions (DynamicSplashScreenPreloader,
+// OneConnectUserInfoListItem, PaymentSettingsListItem, FriendScoreboardNotificationController, LeftPanelController)
+// and Effects (ShinyWandApplyScreen).
+namespace Evtero.Scene.V3.Extensions
+{
+}
+
+namespace Evtero.Scene.V3.Effects
+{
+}
