@@ -34,6 +34,12 @@ namespace InAppPurchases
         Unrecoverable,                      // unrecoverable error - store payment info without any further actions  
 
         Success = Verified,                 // name the Google Play purchase observer reads
+
+        Ok = Verified,                      // names of the payment flow and payment popups
+        NeedRepeat = NeedRetry,
+        IN_PROGRESS = NeedRetry,
+        VerificationFailed = Unrecoverable,
+        FAIL = Unrecoverable,
     }
 
     public enum PurchaseStatus
@@ -44,6 +50,9 @@ namespace InAppPurchases
 
         Succeeded = Purchased,              // names of the Google Play purchase service
         Canceled = UserCanceled,
+
+        Ok = Purchased,                     // names of the payment flow
+        Cancelled = UserCanceled,
     }
 
     public enum PurchaseError
@@ -71,6 +80,16 @@ namespace InAppPurchases
         BillingUnavailable,
         AlreadyPurchased,
         UnexpectedError,
+
+        IabNotReady,                        // in-app billing service not set up yet (no signed-in store account)
+
+        // names of the payment popups
+        NONE = None,
+        PAYMENT_NOT_ALLOWED = PaymentsRestricted,
+        UNKNOWN_ERROR = UnexpectedError,
+        GOOGLE_BILLING_UNAVAILBLE = BillingUnavailable,
+        ERROR_ON_PURCHASE_FLOW = GooglePlayStoreError,
+        IAB_NOT_READY = IabNotReady,
     }
 
     public abstract class Purchase
