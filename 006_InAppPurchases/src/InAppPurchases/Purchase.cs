@@ -24,6 +24,8 @@ namespace InAppPurchases
         ProductIsUnfulfilled,               // есть записи о продукте, выполнение которого закончилось не полностью
 
         AlreadyProvided,                    // загрузка статуса верификации показала, что такой продукт уже был доставлен 
+
+        TransactionDuplicated = AlreadyProvided, // name the payment api sets on the server's ALREADY_PROVIDED
     }
 
     public enum VerifyStatus
@@ -40,6 +42,8 @@ namespace InAppPurchases
         IN_PROGRESS = NeedRetry,
         VerificationFailed = Unrecoverable,
         FAIL = Unrecoverable,
+        Failed = Unrecoverable,             // name of the buy controllers
+        Provided = Verified,                // name of the payment api (server status OK / ALREADY_PROVIDED)
     }
 
     public enum PurchaseStatus
@@ -53,6 +57,7 @@ namespace InAppPurchases
 
         Ok = Purchased,                     // names of the payment flow
         Cancelled = UserCanceled,
+        Completed = Purchased,              // name of the buy controllers
     }
 
     public enum PurchaseError

@@ -68,8 +68,8 @@ namespace BRITEVEX.Shared.Payments.View
 		    _navigationStack = navigationStack;
             _threadEnvironment = rootSceneObject.Game.Platform.GameThreadEnvironment;
 			
-			_customCoinsBackground = new WebImageSceneObject(Game, webImageLoader, withStateMachine: true);
-		    _customBoostersBackground = new WebImageSceneObject(Game, webImageLoader, withStateMachine: true);
+			_customCoinsBackground = new WebImageSceneObject(Game, webImageLoader);
+		    _customBoostersBackground = new WebImageSceneObject(Game, webImageLoader);
 
 			_coinsTabBtn.Clicked += () => CoinsTabClicked();
 		    _boostersTabBtn.Clicked += () => BoostersTabClicked();

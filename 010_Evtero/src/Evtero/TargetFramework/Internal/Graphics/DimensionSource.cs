@@ -5,5 +5,7 @@ namespace Evtero.Graphics
         Frame,
         Size,
         ProportionalSize,
+
+        Model = Size,   // sized as the object's model
     }
 }

@@ -1,4 +1,5 @@
 using Evtero;
+using BRITEVEX.Shared.Boosters;
 using BRITEVEX.Shared.Boosters.Models;
 using BRITEVEX.Shared.Payments.Model;
 using BRITEVEX.Shared.Resources;
