@@ -70,7 +70,7 @@ namespace BRITEVEX.Shared.Payments.View {
         _touchHook.Remove();
       });
       _tellMeButton.Clicked += _benefitsToggle.Toggle;
-      _touchHook.Canceled += _benefitsToggle.ToggleOff;
+      _touchHook.Canceled += () => _benefitsToggle.ToggleOff();
 
       BottomPanel_ShowNew();
     }
