@@ -24,6 +24,8 @@ namespace InAppPurchases
         ProductIsUnfulfilled,               // есть записи о продукте, выполнение которого закончилось не полностью
 
         AlreadyProvided,                    // загрузка статуса верификации показала, что такой продукт уже был доставлен 
+
+        TransactionDuplicated = AlreadyProvided, // name the payment api sets on the server's ALREADY_PROVIDED
     }
 
     public enum VerifyStatus
@@ -34,6 +36,14 @@ namespace InAppPurchases
         Unrecoverable,                      // unrecoverable error - store payment info without any further actions  
 
         Success = Verified,                 // name the Google Play purchase observer reads
+
+        Ok = Verified,                      // names of the payment flow and payment popups
+        NeedRepeat = NeedRetry,
+        IN_PROGRESS = NeedRetry,
+        VerificationFailed = Unrecoverable,
+        FAIL = Unrecoverable,
+        Failed = Unrecoverable,             // name of the buy controllers
+        Provided = Verified,                // name of the payment api (server status OK / ALREADY_PROVIDED)
     }
 
     public enum PurchaseStatus
@@ -44,6 +54,10 @@ namespace InAppPurchases
 
         Succeeded = Purchased,              // names of the Google Play purchase service
         Canceled = UserCanceled,
+
+        Ok = Purchased,                     // names of the payment flow
+        Cancelled = UserCanceled,
+        Completed = Purchased,              // name of the buy controllers
     }
 
     public enum PurchaseError
@@ -71,6 +85,16 @@ namespace InAppPurchases
         BillingUnavailable,
         AlreadyPurchased,
         UnexpectedError,
+
+        IabNotReady,                        // in-app billing service not set up yet (no signed-in store account)
+
+        // names of the payment popups
+        NONE = None,
+        PAYMENT_NOT_ALLOWED = PaymentsRestricted,
+        UNKNOWN_ERROR = UnexpectedError,
+        GOOGLE_BILLING_UNAVAILBLE = BillingUnavailable,
+        ERROR_ON_PURCHASE_FLOW = GooglePlayStoreError,
+        IAB_NOT_READY = IabNotReady,
     }
 
     public abstract class Purchase

@@ -11,5 +11,7 @@ namespace SYDENOR.Common
 		ExclusiveEverywhere,
 		// A further allowed area added to an open hook (TopPanel's piggy-bank page 2 adds its break button): as the hook's other adds.
 		Second = ExclusiveOutsideOnly
+		// Name of the buy popups' benefit tooltips: the tooltip's button keeps its input, touches outside are taken.
+		ExclusiveInput = ExclusiveOutsideOnly
 	}
 }
