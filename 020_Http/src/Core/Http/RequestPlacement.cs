@@ -11,5 +11,6 @@ namespace Core.Http
         Query = QueryString,
         Uri = QueryString,
         Default = WebForms,
+        ParameterOrBody = WebForms, // in the query for GET, in the body otherwise: HttpRequest's rule for WebForms
     }
 }

@@ -42,13 +42,11 @@ namespace BRITEVEX.Shared.Machines.Logic
             switch (connection)
             {
                 case NetworkConnection.None:
-                    return DownloadMode.Off;
-                case NetworkConnection.Wifi:
-                    return DownloadMode.Wifi;
-                case NetworkConnection.Mobile2G:
-                    return DownloadMode.Mobile2G;
-                case NetworkConnection.Mobile3G:
-                    return DownloadMode.Mobile3G;
+                    return DownloadMode.Restricted;
+                case NetworkConnection.NonMetered:
+                    return DownloadMode.Unlimited;
+                case NetworkConnection.Metered:
+                    return DownloadMode.Limited;
                 default:
                     throw new ArgumentOutOfRangeException("connection");
             }
