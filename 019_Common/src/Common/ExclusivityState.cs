@@ -10,7 +10,7 @@ namespace SYDENOR.Common
 		// Touches outside are taken, and a touch inside is taken too by whoever handles it (a touch hook cancels on it).
 		ExclusiveEverywhere,
 		// A further allowed area added to an open hook (TopPanel's piggy-bank page 2 adds its break button): as the hook's other adds.
-		Second = ExclusiveOutsideOnly
+		Second = ExclusiveOutsideOnly,
 		// Name of the buy popups' benefit tooltips: the tooltip's button keeps its input, touches outside are taken.
 		ExclusiveInput = ExclusiveOutsideOnly
 	}

@@ -7,7 +7,5 @@ namespace Evtero.Graphics
         ProportionalSize,
         // Stretched to the scene object's model size (BoosterScene fills its background with a downloaded image).
         Model = Size,
-
-        Model = Size,   // sized as the object's model
     }
 }
