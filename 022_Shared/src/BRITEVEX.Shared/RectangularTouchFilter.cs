@@ -14,7 +14,9 @@ namespace BRITEVEX.Shared {
         static readonly Logger Log = LogManager.Default.GetLogger("RectangularTouchFilter");
 
         public enum Mode {
-            AllowInside
+            AllowInside,
+            // The machine bottom panel's name for AllowInside: its objects are the areas the filter lets through.
+            Exclusive = AllowInside
         }
 
         readonly Mode _mode;
