@@ -12,7 +12,7 @@ namespace SYDENOR.Common
 		// A further allowed area added to an open hook (TopPanel's piggy-bank page 2 adds its break button): as the hook's other adds.
 		Second = ExclusiveOutsideOnly,
 		// Name of the buy popups' benefit tooltips: the tooltip's button keeps its input, touches outside are taken.
-		ExclusiveInput = ExclusiveOutsideOnly
+		ExclusiveInput = ExclusiveOutsideOnly,
 		// The machine bottom panel's name for ExclusiveOutsideOnly: only the allowed areas get touches.
 		AllowedArea = ExclusiveOutsideOnly
 	}
