@@ -10,7 +10,7 @@ using XLog;
 namespace BRITEVEX.Shared.RateUs
 {
 	using UIFactory = SYDENOR.Common.View.UIFactory;
-	public class RateUsControllerBase<T> : UIControllerWithResultBase<T>
+	public class RateUsControllerBase<T> : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<T>
 	{
 		private readonly IRemoteAssetsHandler _assetsHandler;
 		private readonly IApplicationMarketplace _applicationMarketplace;

@@ -11,7 +11,7 @@ using BRITEVEX.Shared.Collectibles.Ribbons.UI;
 namespace BRITEVEX.Shared.Collectibles.Ribbons.Controller
 {
     using UIFactory = SYDENOR.Common.View.UIFactory;
-    public class RibbonControllerBase : UIControllerWithResultBase
+    public class RibbonControllerBase : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase
     {
         #region Static and Constant fields, properties and indexers
 

@@ -18,7 +18,7 @@ using BRITEVEX.Shared.SlotoClub.ClubArena.UI;
 namespace BRITEVEX.Shared.SlotoClub.ClubArena
 {
 	using UIFactory = SYDENOR.Common.View.UIFactory;
-	public class SlotoClubArenaTutorialController : UIControllerWithResultBase
+	public class SlotoClubArenaTutorialController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase
 	{
 		private const int PauseBetweenScenes = 2000;
 		

@@ -5,7 +5,7 @@ using SYDENOR.Common.View;
 namespace BRITEVEX.Shared.SlotoClub.ClubArena
 {
     using UIFactory = SYDENOR.Common.View.UIFactory;
-    public class SlotoClubArenaBasePageController : UIControllerWithResultBase
+    public class SlotoClubArenaBasePageController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase
     {
         public event Action<SlotoClubArenaPage> PageWasShown = a => { };
 

@@ -8,7 +8,7 @@ using BRITEVEX.Shared.InApp.Views;
 namespace BRITEVEX.Shared.InApp
 {
 	using UIFactory = SYDENOR.Common.View.UIFactory;
-	public class RestartAlbumInAppController : UIControllerWithResultBase<InAppPopupResult>
+	public class RestartAlbumInAppController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<InAppPopupResult>
 	{
 		private readonly GenericCommandProxy _commandProxy;
 

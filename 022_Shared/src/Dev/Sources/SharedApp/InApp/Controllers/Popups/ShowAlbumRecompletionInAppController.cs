@@ -12,7 +12,7 @@ using BRITEVEX.SlotoCardsV2.API.Model;
 namespace BRITEVEX.Shared.InApp
 {
 	using UIFactory = SYDENOR.Common.View.UIFactory;
-	public class ShowAlbumRecompletionInAppController : UIControllerWithResultBase<InAppPopupResult>
+	public class ShowAlbumRecompletionInAppController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<InAppPopupResult>
 	{
 		private readonly GenericCommandProxy _commandProxy;
 		private readonly IFeatureProvider _featureProvider;
