@@ -61,7 +61,7 @@ namespace BRITEVEX.Arena.Game
     using Shared.Login;
     using XLog;
 
-    public class MachineGameController : UIControllerBase, ICommandFactoryAware, ICancallable
+    public class MachineGameController : BRITEVEX.Shared.UIControllerBase, ICommandFactoryAware, ICancallable
     {
         private readonly IComponentContext _componentContext;
 

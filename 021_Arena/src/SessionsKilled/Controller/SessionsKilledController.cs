@@ -20,7 +20,7 @@ using Core;
 
 namespace BRITEVEX.Arena.SessionsKilled.Controller
 {
-    public class SessionsKilledController : UIControllerBase
+    public class SessionsKilledController : SYDENOR.Common.Controllers.Infra.UIControllerBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("SessionsKilledController");
 

@@ -78,7 +78,7 @@ using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
 namespace BRITEVEX.Arena.Arena.Arena
 {
     using Game = Evtero.Game;
-    public class ArenaController : UIControllerBase, ICommandFactoryAware
+    public class ArenaController : BRITEVEX.Shared.UIControllerBase, ICommandFactoryAware
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("ArenaController");
         private readonly Game _game;

@@ -52,7 +52,7 @@ using XLog;
 
 namespace BRITEVEX.Arena.Arena.StarDiceBonus
 {
-    public class StarDiceBonusController : UIControllerWithResultBase
+    public class StarDiceBonusController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("StarDiceBonusController");
 

@@ -44,7 +44,7 @@ using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Arena.Arena.Tournamania
 {
-	internal class TournamaniaPopupController : UIControllerWithResultBase<Unit>, ICommandFactoryAware, ICancallable
+	internal class TournamaniaPopupController : BRITEVEX.Shared.UIControllerWithResultBase<Unit>, ICommandFactoryAware, ICancallable
 	{
 		private static readonly Logger Log = LogManager.Default.GetLogger("TournamaniaPopupController", null);
 

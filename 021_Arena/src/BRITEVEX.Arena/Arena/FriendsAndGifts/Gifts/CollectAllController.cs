@@ -25,7 +25,7 @@ using BRITEVEX.Shared.Resources;
 
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 {
-    public class CollectAllController : UIControllerWithResultBase<CollectAllModel>, ICommandFactoryAware
+    public class CollectAllController : BRITEVEX.Shared.UIControllerWithResultBase<CollectAllModel>, ICommandFactoryAware
     {
         static readonly XLog.Logger Log = XLog.LogManager.Default.GetLogger("CollectAll");
 

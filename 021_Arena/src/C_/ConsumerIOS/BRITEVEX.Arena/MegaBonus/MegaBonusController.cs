@@ -39,7 +39,7 @@ using FbDialogTypes = BRITEVEX.Shared.Analytics.EventStreaming.Events.FbDialogTy
 
 namespace BRITEVEX.Arena.Arena.MegaBonus
 {
-  public class MegaBonusController : UIControllerWithResultBase, ICommandFactoryAware
+  public class MegaBonusController : BRITEVEX.Shared.UIControllerWithResultBase, ICommandFactoryAware
   {
     private static readonly Logger Log = LogManager.Default.GetLogger("MegaBonus");
     private static readonly int[] DefaultFakeBonusPercentages = {10, 15, 20, 25, 30, 50};

@@ -25,7 +25,7 @@ using BRITEVEX.Shared.Logging;
 using BRITEVEX.Shared.Panels;
 
 namespace BRITEVEX.Arena.Arena.LottoBonus {
-    public class LottoBonusController : UIControllerWithResultBase, ICommandFactoryAware {
+    public class LottoBonusController : BRITEVEX.Shared.UIControllerWithResultBase, ICommandFactoryAware {
         private static readonly XLog.Logger Log = XLog.LogManager.Default.GetLogger("LottoBonusController");
         
         public bool IsFake;

@@ -18,7 +18,7 @@ using BRITEVEX.Shared.RateUs;
 
 namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
 {
-    public class MegaWinController : UIControllerWithResultBase, ICommandFactoryAware
+    public class MegaWinController : BRITEVEX.Shared.UIControllerWithResultBase, ICommandFactoryAware
     {
         private readonly Game _game;
         private readonly ControllerFactory _controllerFactory;

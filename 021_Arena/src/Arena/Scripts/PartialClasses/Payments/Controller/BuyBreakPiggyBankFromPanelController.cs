@@ -24,7 +24,7 @@ using Evtero.Ext;
 
 namespace BRITEVEX.Arena.Payments.Controller
 {
-	public class BuyBreakPiggyBankFromPanelController : UIControllerWithResultBase<double>, ICommandFactoryAware
+	public class BuyBreakPiggyBankFromPanelController : BRITEVEX.Shared.UIControllerWithResultBase<double>, ICommandFactoryAware
 	{
 		private readonly PaymentFlow _paymentFlow;
 		private readonly PaymentSystem _paymentSystem;

@@ -50,7 +50,7 @@ namespace BRITEVEX.Arena.Arena.LottoBonus.Controller
 {
     using Game = Evtero.Game;
     public abstract class LottoBonusControllerBase<TScreen> :
-        UIControllerWithResultBase<LottoBonusResult>, ICommandFactoryAware where TScreen : LottoBonusScreenBase
+        SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<LottoBonusResult>, ICommandFactoryAware where TScreen : LottoBonusScreenBase
     {
         protected readonly GameSession GameSession;
         protected readonly Game Game;

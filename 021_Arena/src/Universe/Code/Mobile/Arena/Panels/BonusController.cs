@@ -45,7 +45,7 @@ namespace BRITEVEX.Arena.Panels
     using System.Threading.Tasks;
     using XLog;
 
-    public class BonusController : UIControllerBase
+    public class BonusController : BRITEVEX.Shared.UIControllerBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("BonusController");
 

@@ -21,7 +21,7 @@ using BRITEVEX.Shared;
 
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 {
-    public class UserBonusController : UIControllerBase
+    public class UserBonusController : BRITEVEX.Shared.UIControllerBase
     {
         private const int PromotionalBonusAnalyticsId = 29;
         private const int CompensationBonusAnalyticsId = 30;
