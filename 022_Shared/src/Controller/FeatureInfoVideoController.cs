@@ -16,7 +16,7 @@ using System.IO;
 
 namespace BRITEVEX.Shared.FeatureInfoVideo.Controller
 {
-	public class FeatureInfoVideoController : UIControllerWithResultBase
+	public class FeatureInfoVideoController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase
 	{
 		private static readonly Logger Log = LogManager.Default.GetLogger("FeatureInfoVideoController");
 

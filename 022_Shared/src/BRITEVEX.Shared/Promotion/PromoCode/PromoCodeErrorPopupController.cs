@@ -15,7 +15,7 @@ namespace BRITEVEX.Shared.PromoCode
 {
     using UIFactory = SYDENOR.Common.View.UIFactory;
     [UsedImplicitly]
-    public class PromoCodeErrorPopupController : UIControllerWithResultBase, ICommandFactoryAware
+    public class PromoCodeErrorPopupController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase, ICommandFactoryAware
     {
         private readonly IRemoteAssetsHandler _assetsHandler;
         private readonly IDynamicConfig _dynamicConfig;

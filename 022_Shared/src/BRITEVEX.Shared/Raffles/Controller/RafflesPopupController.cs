@@ -13,7 +13,7 @@ using BRITEVEX.Shared.Raffles.Service;
 namespace BRITEVEX.Shared.Raffles.Controller
 {
     using UIFactory = SYDENOR.Common.View.UIFactory;
-    public class RafflesPopupController : UIControllerBase
+    public class RafflesPopupController : SYDENOR.Common.Controllers.Infra.UIControllerBase
     {
         private readonly IRafflesApi _rafflesApi;
         private readonly IRafflesService _rafflesService;

@@ -13,7 +13,7 @@ using BRITEVEX.SocialLogin.API.Controller;
 
 namespace BRITEVEX.Shared.RegistrationReminders
 {
-	public class RegistrationInfoPopupController : UIControllerWithResultBase, ICommandFactoryAware
+	public class RegistrationInfoPopupController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase, ICommandFactoryAware
 	{
 		private readonly IFeatureProvider _featureProvider;
 		private readonly IRemoteAssetsHandler _assetsHandler;

@@ -12,7 +12,7 @@ using BRITEVEX.Promotions.Model;
 namespace BRITEVEX.Shared.PerksPlus.Controller
 {
     using UIFactory = SYDENOR.Common.View.UIFactory;
-    public class PerksPlusInAppController : UIControllerWithResultBase<double>, ICommandFactoryAware
+    public class PerksPlusInAppController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<double>, ICommandFactoryAware
     {
         private readonly IPerksPlusView _view;
         private readonly GameSession _gameSession;

@@ -12,7 +12,7 @@ using BRITEVEX.Shared.InApp.Views;
 namespace BRITEVEX.Shared.InApp
 {
 	using UIFactory = SYDENOR.Common.View.UIFactory;
-	public class ShowVersionUpdateInAppController : UIControllerWithResultBase<InAppPopupResult>
+	public class ShowVersionUpdateInAppController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<InAppPopupResult>
 	{
 		private readonly IRemoteAssetsHandler _assetsHandler;
 		private string _notificationText;
