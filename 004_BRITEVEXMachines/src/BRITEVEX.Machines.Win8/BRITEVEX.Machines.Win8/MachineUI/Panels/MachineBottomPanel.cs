@@ -15,6 +15,7 @@ using BRITEVEX.Shared.Resources;
 
 namespace BRITEVEX.Machines.UI.Panels
 {
+    using RectangularTouchFilter = BRITEVEX.Shared.RectangularTouchFilter;
 	[SceneResource(@"Panels/BottomInSlot/scene@.object", ScreenConstructor.Portrait)]
 	public class MachineBottomPanel : UIControl, ILinesChangerButtonsBlock,
 		IBetChangerButtonsBlock, IMultiplierChangerButtonsBlock, ITotalWinInfoBlock, ILinesInfoBlock,
