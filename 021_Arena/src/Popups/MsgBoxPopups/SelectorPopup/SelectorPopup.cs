@@ -15,7 +15,7 @@ namespace BRITEVEX.Arena.Dev.UI
     public class SelectorPopup : Popup<SelectItemModel>
     {
         private readonly UIFactory _uiFactory;
-        private IList<Selectable<SelectItemModel>> _itemList;
+        private List<Selectable<SelectItemModel>> _itemList;
         private SimpleListModel<Selectable<SelectItemModel>> _dataModel;
         protected SceneObject _placeForItem;
         protected TextSceneObject _titleText;
