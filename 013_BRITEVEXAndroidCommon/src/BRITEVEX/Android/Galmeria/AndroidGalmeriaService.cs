@@ -66,7 +66,7 @@ namespace BRITEVEX.Android.Galmeria
 				editor.PutBoolean("inboxEnabled", _settings.IsInboxEnabled);
 				editor.Commit();
 			}
-			GalmeriaManager.PushEnabled_V3 = _settings.NotificationsEnabled.Value;
+			GalmeriaManager.PushEnabled_V3 = _settings.NotificationsEnabled.GetValueOrDefault(true);
 			_settings.NotificationsEnabled.ValueChanged += enabled => GalmeriaManager.PushEnabled_V3 = enabled;
 			RegisteredForPush = true;
 			IsInboxEnabledChanged(IsInboxEnabled);
