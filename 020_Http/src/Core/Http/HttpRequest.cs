@@ -1,5 +1,6 @@
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Text;
 
 namespace Core.Http
 {
@@ -8,10 +9,18 @@ namespace Core.Http
         public readonly HttpMethod Method;
         public readonly string Uri;
         public readonly string Query;
+        public readonly Encoding Encoding;
+        public readonly string ContentType;
+        /// <summary>Send once more if the first attempt fails before a response (see HttpService).</summary>
+        public readonly bool Retry;
 
-        public HttpRequest(HttpMethod method, string uri, object request = null, RequestPlacement requestPlacement = RequestPlacement.WebForms)
+        public HttpRequest(HttpMethod method, string uri, object request = null, RequestPlacement requestPlacement = RequestPlacement.WebForms,
+                           Encoding encoding = null, string contentType = null, bool retry = false)
         {
             Method = method;
+            Encoding = encoding ?? Encoding.UTF8;
+            ContentType = contentType ?? "application/x-www-form-urlencoded";
+            Retry = retry;
 
             if (method == HttpMethod.Get || requestPlacement == RequestPlacement.QueryString)
             {
@@ -29,10 +38,10 @@ namespace Core.Http
 
         public virtual HttpContent GetContent()
         {
-            var content = new ByteArrayContent(HttpUtil.GetRequestBytes(Query));
-            content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded")
+            var content = new ByteArrayContent(string.IsNullOrEmpty(Query) ? new byte[0] : Encoding.GetBytes(Query));
+            content.Headers.ContentType = new MediaTypeHeaderValue(ContentType)
                                           {
-                                              CharSet = "utf-8"
+                                              CharSet = Encoding.WebName
                                           };
             return content;
         }

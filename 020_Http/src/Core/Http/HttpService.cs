@@ -140,6 +140,19 @@ namespace Core.Http
                 {
                     response = await execute(request).ConfigureAwait(false);
                 }
+                catch (Exception e) when (request.Retry && !(e is OperationCanceledException) && !_disposeToken.IsCancellationRequested)
+                {
+                    Log.Error(string.Format("HTTP request <?#{0} ?>@{1} failed, retrying", requestId, request.Uri), e);
+                    try
+                    {
+                        response = await execute(request).ConfigureAwait(false);
+                    }
+                    catch (Exception e2)
+                    {
+                        Log.Error(string.Format("HTTP request <?#{0} ?>@{1} timed out", requestId, request.Uri), e2);
+                        return new HttpResponse<T>(request, e2, stopwatch.ElapsedMilliseconds);
+                    }
+                }
                 catch (Exception e)
                 {
                     Log.Error(string.Format("HTTP request <?#{0} ?>@{1} timed out", requestId, request.Uri), e);

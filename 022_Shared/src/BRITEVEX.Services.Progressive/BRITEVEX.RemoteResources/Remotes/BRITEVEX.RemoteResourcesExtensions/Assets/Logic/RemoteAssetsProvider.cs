@@ -132,7 +132,7 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets.Logic
             var uri = $"{AssetsMapUrl}&rnd={new Random().Next(int.MaxValue)}";
             Log.Info($"Assets map uri: {uri}");
             var version = _downloadAssetsSettings.RemoteAssetsVersion.ToString();
-            var response = await _httpService.GetStringResponse(new HttpRequest(HttpMethod.Get, uri, contentType: "application/x-www-form-urlencoded", options: true)).ConfigureAwait(false);
+            var response = await _httpService.GetStringResponse(new HttpRequest(HttpMethod.Get, uri, contentType: "application/x-www-form-urlencoded", retry: true)).ConfigureAwait(false);
             string json;
             try
             {
