@@ -464,10 +464,6 @@ namespace SM.Network.Settings
 {
 }
 
-namespace SM.NewsFeed.API.Contracts
-{
-}
-
 namespace SM.NewsFeed.Registration
 {
 }
