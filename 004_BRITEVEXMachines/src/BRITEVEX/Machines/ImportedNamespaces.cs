@@ -10,3 +10,6 @@ namespace BRITEVEX.Machines.Slots.Common { }
 namespace BRITEVEX.Machines.Slots.Events { }
 namespace BRITEVEX.Machines.Slots.States { }
 namespace BRITEVEX.Machines.UI.Popups.Common { }
+namespace BRITEVEX.Machines.Sound.Modules { }
+namespace BRITEVEX.Machines.Slots.Errors { }
+namespace BRITEVEX.Machines.UI.Errors { }

@@ -15,6 +15,7 @@ namespace BRITEVEX.Arena.Game
     using Shared.Common.Model;
     using Shared.Common.Views;
     using Shared.Common.Views.Overlays;
+    using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFactory;
     using Evtero.Content;
     using Core.Controllers.Infra.Events;
     using Evtero.Ext;

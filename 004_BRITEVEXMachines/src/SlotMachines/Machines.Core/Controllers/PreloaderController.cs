@@ -18,6 +18,7 @@ using BRITEVEX.Machines.UI.Controls;
 using BRITEVEX.Shared.API.Model;
 using BRITEVEX.Shared.API.Model.GameNRE;
 using BRITEVEX.Shared.Logging;
+using XLog;
 
 namespace BRITEVEX.Machines.Controllers
 {
@@ -54,6 +55,8 @@ namespace BRITEVEX.Machines.Controllers
         private readonly TaskCompletionSource<ResultBase> _preloaderResult = new TaskCompletionSource<ResultBase>();
 
         #endregion
+
+        private static readonly Logger Log = LogManager.Default.GetLogger("PreloaderController");
 
         private readonly Game _game;
         private readonly IGameApi _gameApi;
