@@ -4,5 +4,6 @@ namespace BRITEVEX.Shared.API.Model.Game
     {
         None = 0,
         WinBonusRound = 1,
+        Loss = 2,
     }
 }

@@ -28,6 +28,7 @@ using BRITEVEX.Shared.Logging;
 using BRITEVEX.Shared.Payments.Controller;
 using BRITEVEX.Shared.Resources;
 using BRITEVEX.Shared.Common.Views;
+using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor;
 using XLog;
 
 namespace BRITEVEX.Machines.Controllers
