@@ -89,7 +89,7 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
 
             if (rounds.Length == 2)
             {
-                if (rounds[0].Type == RoundType.Cinematic)
+                if (string.Equals(rounds[0].Type, RoundType.Cinematic.ToString(), StringComparison.OrdinalIgnoreCase))
                 {
                     return rounds.Select(r => new MinigameResourceLoader(r.Scene))
                         .OfType<IResourceLoader>()
