@@ -4,7 +4,7 @@ using BRITEVEX.Tournamania.API.Contest.Dto;
 
 namespace BRITEVEX.Shared.API
 {
-    // The lobby server's Tournamania contest calls as the tournament popup and bottom panel use them.
+    // The lobby server's Tournamania contest calls as the tournament popup, bottom panel and slot preloader use them.
     public interface IContestApi
     {
         bool IsMaintenance { get; }
@@ -14,5 +14,7 @@ namespace BRITEVEX.Shared.API
         Task<Tuple<ContestResult[], DateTime>> GetContestsList();
 
         Task<ContestWinningsResponse> GetWinningsHistory();
+
+        Task<ContestInfoResponse> GetContestsInfo(long contestId, int gameSubTypeId, int nextUsersLimit, int highScoresLimit);
     }
 }

@@ -114,7 +114,7 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
 
 				env.GameConfig =
 					new GameConfig(
-						(Config.Dto.Config)new JsonDeserializer(typeof(Config.Dto.Config)).Deserialize(baseConfigJson),
+						(Slots.Config.Dto.Config)new JsonDeserializer(typeof(Slots.Config.Dto.Config)).Deserialize(baseConfigJson),
 						_coordinateSystem.Height);
 			}
 
