@@ -35,6 +35,7 @@ namespace Renvatra.Tests.Machines.Preloading
             public Stream OpenStream(string path) { return null; }
             public void Unload<T>(string path, bool dispose = false) where T : class { _built.Remove(path); }
             public void Unload(bool dispose = false) { Unloaded = true; }
+            public void Initialize() { }
             public void Dispose() { }
         }
 

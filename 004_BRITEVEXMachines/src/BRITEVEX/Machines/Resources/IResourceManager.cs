@@ -10,5 +10,8 @@ namespace BRITEVEX.Machines.Resources
         void Unload<T>(string path, bool dispose = false) where T : class;
 
         void Unload(bool dispose = false);
+
+        // Initializes again what was loaded once it was unloaded (a machine's resources when the machine starts again).
+        void Initialize();
     }
 }

@@ -193,7 +193,7 @@ namespace BRITEVEX.Machines.Controllers
 
 		private void OnActiveChanged(IUpdateable updateable)
 		{
-			Params.GameEnvironment.TickableObject.Active = !updateable.Active;
+			Params.GameEnvironment.TickableObject.Active = !updateable.Enabled;
 		}
 
 		protected override void OnStart()
@@ -206,7 +206,7 @@ namespace BRITEVEX.Machines.Controllers
 			((MachinesViewContext)ViewContext).ContextLocked += _activeSceneHolder.Hold;
 			((MachinesViewContext)ViewContext).ContextUnlocked += _activeSceneHolder.Release;
 
-			Params.GameEnvironment.RootScene.ActiveChanged += OnActiveChanged;
+			Params.GameEnvironment.RootScene.EnabledChanged += OnActiveChanged;
 
 			Params.ResourceProvider.Initialize();
 			Canvas.AddChild(_gameView);
@@ -227,7 +227,7 @@ namespace BRITEVEX.Machines.Controllers
 			((MachinesViewContext)ViewContext).ContextLocked -= _activeSceneHolder.Hold;
 			((MachinesViewContext)ViewContext).ContextUnlocked -= _activeSceneHolder.Release;
 
-			Params.GameEnvironment.RootScene.ActiveChanged -= OnActiveChanged;
+			Params.GameEnvironment.RootScene.EnabledChanged -= OnActiveChanged;
 
 			Canvas.RemoveChild(_gameView);
 			Params.ResourceProvider.Unload();
