@@ -17,6 +17,7 @@ using BRITEVEX.Machines.Slots;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.Infra;
 using BRITEVEX.Machines.Slots.Config;
+using BRITEVEX.Machines.Tournamania;
 using BRITEVEX.Machines.Tournamania.Controllers;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Shared;
