@@ -2,14 +2,12 @@
 
 using System.Threading.Tasks;
 using ReelsEngine.BaseGame.StateMachine.States;
-using BRITEVEX.Machines.BaseGame.Data;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.UI.Popups.FreeSpinsGift;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Assets;
 using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.Commands;
-using BRITEVEX.Shared.Machine;
 
 #endregion
 

@@ -11,6 +11,7 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         PersonalOffers = 20,
         ReplayBonusSpecificMessage = 24,
         AutoSpin = 26,
+        SecretAutoPlay = AutoSpin,
         NoOutOfCoinsDialog = 52,
         RespinMegaBonus = 55,
         SpecialBonusShorterIteration = 57,

@@ -87,7 +87,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
       {
         await ShowPopup(current, iconId);
 
-        await _commandFactory.Get<RegistrationReminderCommand>().Execute<AfterFiveInRowRegistrationInfoForReminderPopup>(this, RegistrationReminderTriggers.After5InARow, "after-5-in-a-row");
+        await _commandFactory.Get<RegistrationReminderCommand>().Execute<AfterFiveInRowRegistrationInfoForReminderPopup>(this, RegistrationReminderTriggers.FiveInRow, "after-5-in-a-row");
       }
     }
 
