@@ -82,7 +82,7 @@ namespace BRITEVEX.Machines.Slots.Components.Autospins
 			StartTimer();
 		}
 
-		private bool IsPopup(ICancallable item)
+		private bool IsPopup(SYDENOR.Common.Navigation.ICancellable item)
 		{
 			if (item == null)
 			{

@@ -10,6 +10,11 @@ namespace ReelsEngine.ReelsSceneObjects
     {
         protected ImageAdjustModel imageModel;
 
+        public IconsSceneObject(Game game)
+            : this(game, null)
+        {
+        }
+
         public IconsSceneObject(Game game, IContentManager manager) 
             : base(game, manager)
         {

@@ -17,7 +17,7 @@ namespace BRITEVEX.Machines.Slots.Components.Animations
     using Sounds;
     using static ReelsEngine.BaseGame.ActionPlans;
     // using ReelsEngine.BaseGame.ActionPlans; (ActionPlans is a class here: imported by the `using static` above)
-    using static Games.Common.RegularWildActionPlans;
+    using RegularWildActionPlans = Games.Common.RegularWildActionPlans;
     using Infra.ReelsEngine;
 
     class RegularSpinAnimationComponent : AnimationComponentBase

@@ -35,8 +35,8 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Lines
                     lineRenderer: LineRenderer, 
                     config: Config, 
                     animation: Animation, 
-                    lineAnimations: CreateAnimationItem(), 
-                    preserveLines: new int[0]),
+                    animationData: CreateAnimationItem(), 
+                    wildIcons: new int[0]),
             };
             return new SeriesAction(actions);
         }

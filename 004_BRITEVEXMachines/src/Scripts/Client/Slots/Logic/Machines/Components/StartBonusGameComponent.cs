@@ -59,7 +59,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
 		private void OnBonusEntered()
 		{
-			if (StandMode.On)
+			if (BRITEVEX.Shared.StandMode.On)
 			{
 				IgnoreBonus();
 				return;
