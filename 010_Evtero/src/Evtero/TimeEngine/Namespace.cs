@@ -1,3 +1,4 @@
-// Imported (with `using`) by BRITEVEX.Machines' StickyIconsAnimator, which takes no type from it:
-// declared so the import resolves.
+// Imported (with `using`) by BRITEVEX.Machines' StickyIconsAnimator and BRITEVEX.Shared's BuyBreakPiggyBankPopup,
+// which take no type from them: declared so the imports resolve.
 namespace Evtero.TimeEngine { }
+namespace Evtero.States.Transitions { }

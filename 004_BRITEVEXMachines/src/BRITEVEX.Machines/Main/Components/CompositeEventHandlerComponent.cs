@@ -107,7 +107,7 @@ namespace BRITEVEX.Machines.Slots.Components.Composite
         {
             if (!GameEnvironment.SlotState.IsFreespins)
             {
-                await this._megaWinComponent.ShowPopup(e.WinType, e.WinAmount);
+                await this._megaWinComponent.ShowPopup(e.WinType, e.WinAmount, false);
             }
         }
     }

@@ -19,7 +19,7 @@ namespace BRITEVEX.Machines.Slots.Components.Composite {
         }
 
         protected override void OnInitialize() {
-            Subscribe<GameStateMachine<SpinResponseEx>, StateParamedAction<SpinResponseEx>>((s, a) => s.Stop.ParamedEntered += a,
+            Subscribe((s, a) => s.Stop.ParamedEntered += a,
                                                                                             (s, a) => s.Stop.ParamedEntered -= a);
 
             this.WithHandler<FiveInRowPopupComponent>();

@@ -15,6 +15,7 @@ using ReelsEngine.Lines;
 using ReelsEngine.Slots.Components;
 using SYDENOR.Common.Resources;
 using SYDENOR.Common.UI;
+using SYDENOR.Common.UI.Controls;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Resources;
@@ -270,7 +271,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.LucyOnReels
 				(
 					async () =>
 					{
-					    _response = await _requestor.DoRequest();
+					    _response = await _requestor.DoRequest(0);
                         _waitAction.Skip = true;
 					},
 					false
@@ -365,7 +366,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.LucyOnReels
                     },
                     false
                 ),
-                ActionPlans.Line.StartAnimationOnIcon(GameEnvironment.ReelEngine, reel, line),
+                ActionPlans.Line.StartAnimationOnIcon(GameEnvironment.ReelEngine, reel, line, FastString.Make(string.Empty)),
                 ActionPlans.Delay(duration - NoIconTwitchCorrectionTime),
 				new FuncAction
 				(
