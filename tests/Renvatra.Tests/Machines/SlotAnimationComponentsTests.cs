@@ -142,5 +142,34 @@ namespace Renvatra.Tests.Machines
 
             Assert.Equal(new[] { "stand_icons/icons/icons.object", "sounds.object" }, resources.Built);
         }
+
+        private sealed class AnimIcons : AnimIconRenderObjectComponent
+        {
+            public AnimIcons(Game game) : base(game) { }
+
+            public void Init()
+            {
+                OnInitialize();
+            }
+        }
+
+        [Fact]
+        public void The_animated_icons_layer_goes_into_the_anim_icons_holder_at_the_slots_start()
+        {
+            var game = new Game(null);
+            var root = new global::Evtero.Scene.SceneObject(game, null);
+            var start = new global::Evtero.Scene.SceneObject(game, null) { Id = FastString.Make("slot_start") };
+            start.Model.Position = new Vector2D(40, 120);
+            var holder = new global::Evtero.Scene.SceneObject(game, null) { Id = FastString.Make("anim_icons_holder") };
+            root.AddChild(start);
+            root.AddChild(holder);
+            var component = new AnimIcons(game) { GameEnvironment = new GameEnvironment { RootScene = root } };
+
+            component.Init();
+
+            var layer = Assert.IsType<ReelsEngine.ReelsSceneObjects.IconsSceneObject>(component.GameEnvironment.AnimIconRenderObject);
+            Assert.Same(holder, layer.SceneParent);
+            Assert.Equal(new Vector2D(40, 120), layer.Model.Position);
+        }
     }
 }
