@@ -23,6 +23,9 @@ namespace Evtero.Components
 		DontDetachActions = None,
 		// Only the link to the parent is broken (every removal does that); SnapshotBackSceneObject moves the view elsewhere.
 		BreakLinks = None,
+		// Moved under a new parent as it stands (ReferenceAnticipatorsActivator and Mojo's wrap each anticipator so).
+		ChildOnly = None,
+		DoNotHandleComponentEvents = None,
 		// What RemoveChild does unless told otherwise.
 		Default = Deinitialize,
 		// Taken out at once (no removal animation), as RemoveChild does unless told otherwise.

@@ -41,7 +41,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game319
                 states.BlendState = RenderSupport.BlendStatesManager.AlphaBlend;
                 states.Effect = null;
                 manager.PushStates(states);
-                _featureObject.Update(time, model, imageModel, null);
+                _featureObject.Update(time, sceneModel, imageModel, null);
                 _featureObject.Draw(time, manager);
                 manager.PopStates();
 

@@ -59,7 +59,7 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators
 
             if (!_anticipatorsByReels.Any(a => a.HasValue && a.Value.IconId != iconId && a.Value.ReelIndex != reel))
             {
-                settedObj.Item3.Components.All[0].PostStateMachineEvent(_animationConvention.GetStartStateName());
+                ((SceneObject)settedObj.Item3.Components.All[0]).PostStateMachineEvent(_animationConvention.GetStartStateName());
             }
 
             _anticipatorsByReels.Add(new ReelAnticipatorInfo(iconId, reel, settedObj.Item3));
@@ -79,7 +79,7 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators
                     
             if (_anticipatorsByReels.All(a => a.HasValue && a.Value.ReelIndex != parameters.IconIndex))
             {
-                anticipator.Value.Anticipator.Components.All[0].PostStateMachineEvent(_animationConvention.GetStopStateName());
+                ((SceneObject)anticipator.Value.Anticipator.Components.All[0]).PostStateMachineEvent(_animationConvention.GetStopStateName());
             }
         }
 

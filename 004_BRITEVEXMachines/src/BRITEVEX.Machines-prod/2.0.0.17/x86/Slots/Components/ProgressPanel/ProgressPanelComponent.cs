@@ -25,7 +25,6 @@ using ReelsEngine.PCL;
 using SYDENOR.Common.Screen;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Machines.Networking.Model;
-using BRITEVEX.Machines.Shared;
 using BRITEVEX.Machines.Slots.Components.Infra;
 using BRITEVEX.Shared.API.Model;
 using BRITEVEX.Shared.API.Model.GameNRE;
@@ -491,6 +490,7 @@ namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
                      // if iconSize > 1 then icon for animation at 1st position, iconSize - nth position.
                      var n = ProgressPanelConstants.IconSize > 1 ? j - counter + 1 : j;
                      winItems.Add(new Tuple<int, int>(i, n));
+                     counter = 0;
                   }
                }
             }

@@ -8,7 +8,7 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators {
     internal class ReferenceAnticipatorsRenderObject: SceneObject {
         public List<ReferenceAnticipator> Anticipators { get; private set; }
 
-        public ReferenceAnticipatorsRenderObject(Game game, IContentManager manager): base(game, manager) {
+        public ReferenceAnticipatorsRenderObject(Game game, IContentManager manager = null): base(game, manager) {
             Anticipators = new List<ReferenceAnticipator>();
         }
 
@@ -24,7 +24,7 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators {
 
                 if ( matrix != null ) {
                     matrix.Model.Position = anticipator.Position;
-                    matrix.Update(time, model, imageModel, null);
+                    matrix.Update(time, sceneModel, imageModel, null);
                     matrix.Draw(time, manager);
 
                     isInterrupted |= matrix.IsInterruptBatch;

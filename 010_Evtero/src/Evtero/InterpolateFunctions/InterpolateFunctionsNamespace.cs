@@ -1,0 +1,2 @@
+// Evtero.InterpolateFunctions: ProgressPanelComponent imports it but takes no type from it. Declared so the import resolves.
+namespace Evtero.InterpolateFunctions { }
