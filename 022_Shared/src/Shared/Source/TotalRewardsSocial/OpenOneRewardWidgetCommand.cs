@@ -7,6 +7,7 @@ using BRITEVEX.Shared.Analytics.EventStreaming;
 using BRITEVEX.Shared.Analytics.EventStreaming.Events;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Common.Views.Overlays;
+using BRITEVEX.CommonViews.Overlays;
 using BRITEVEX.Shared.TotalRewardsSocial.Service;
 using System;
 using System.Threading.Tasks;

@@ -23,12 +23,12 @@ namespace BRITEVEX.Shared.Payments.Service
 
 		#endregion
 
-		private readonly IPaymentServiceApi _api;
+		private readonly LobbyApi _api;
 		private readonly PaymentSettings _settings;
 		private readonly ExecutionStrategies _executionStrategies;
 		private readonly IPurchaseObserver _purchaseObserver;
 
-		public PaymentApi(IPaymentServiceApi api, PaymentSettings settings,
+		public PaymentApi(LobbyApi api, PaymentSettings settings,
 			ExecutionStrategies executionStrategies, IPurchaseObserver purchaseObserver)
 		{
 			_api = api;
