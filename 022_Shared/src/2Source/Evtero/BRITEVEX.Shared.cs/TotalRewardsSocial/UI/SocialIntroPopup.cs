@@ -2,7 +2,6 @@ using System;
 using Evtero;
 using Evtero.Events;
 using Evtero.Ext;
-using Evtero.InputManager;
 using Evtero.Scene;
 using Evtero.Scene.Animation;
 using Evtero.SceneV2.Widgets;
