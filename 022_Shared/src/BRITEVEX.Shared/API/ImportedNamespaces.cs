@@ -108,3 +108,8 @@ namespace BRITEVEX.Shared.Tournaments.Model
 namespace SG.Protocol
 {
 }
+
+// TournamaniaPopupController imports it; nothing it names comes from it.
+namespace BRITEVEX.Shared.API.Launch
+{
+}
