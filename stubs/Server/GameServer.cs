@@ -194,6 +194,23 @@ namespace Renvatra.Stubs.Server
                 return Config();
             }
             // A guest registers its device (register/<platform>); a Facebook user its access token.
+            // A guest's account joined to a Facebook user: the access token registers into the guest's account from then on.
+            if (route == "registration/mobile/merge")
+            {
+                var guest = Find(p => p.LoginToken != null && p.LoginToken == Get(request, "loginToken"));
+                var socialKey = Get(request, "facebookAccessToken");
+                if (guest == null || socialKey == null)
+                {
+                    status = 401;
+                    return Json(new { error = "unknown token" });
+                }
+                foreach (var other in _players.Values.Where(p => p != guest && (p.DeviceKey == socialKey || p.SocialKey == socialKey)).ToList())
+                {
+                    _players.TryRemove(other.UserId, out _);
+                }
+                guest.SocialKey = socialKey;
+                return Json(new { loginToken = guest.LoginToken });
+            }
             if (route.StartsWith("register/") || route == "registration/mobile/accesstoken")
             {
                 return Json(new { loginToken = Register(request).LoginToken });
@@ -262,7 +279,7 @@ namespace Renvatra.Stubs.Server
         {
             var deviceKey = Get(request, "guid") ?? Get(request, "androidId") ?? Get(request, "udid")
                 ?? Get(request, "facebookAccessToken") ?? NewToken();
-            var player = Find(p => p.DeviceKey == deviceKey);
+            var player = Find(p => p.DeviceKey == deviceKey || p.SocialKey == deviceKey);
             if (player == null)
             {
                 player = new Player { UserId = (_nextUserId++).ToString(), DeviceKey = deviceKey, NextBonusAt = Clock() };

@@ -13,6 +13,8 @@ namespace Renvatra.Stubs.Server
 
         public string UserId;
         public string DeviceKey;
+        // The Facebook access token a guest's account was joined to (registration/mobile/merge).
+        public string SocialKey;
         public string LoginToken;
         public string SessionToken;
         public string RefreshToken;

@@ -28,6 +28,9 @@ namespace BRITEVEX.Shared.API
         private static readonly RpcAddress FbRegisterRpc = new RpcAddress(Communicators.ServerCommunicator.FbRegistrationService,
             "registration/mobile/accesstoken", RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
 
+        private static readonly RpcAddress MergeRpc = new RpcAddress(Communicators.ServerCommunicator.FbRegistrationService,
+            "registration/mobile/merge", RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
+
         private readonly AppSettings _appSettings;
         private readonly IIdService _idService;
         private readonly IDeviceInfo _deviceInfo;
@@ -99,6 +102,23 @@ namespace BRITEVEX.Shared.API
             return await Login(registration.Data.loginToken, _deviceInfo.SocialNetworkClientType).ConfigureAwait(false);
         }
 
+        // Joins this device's guest account (its registration's login token) to the social user: the social user's
+        // registrations answer the guest's account from then on.
+        public async Task Merge(ServerSession socialSession, string accessToken, string snId)
+        {
+            if (_standaloneLoginToken == null)
+            {
+                throw new UserIsNotRegisteredException(MergeRpc.ToString());
+            }
+            await MakeRequestSafe<UserServiceDto.RegisterResponse>(MergeRpc, () => new MergeRequest
+            {
+                loginToken = _standaloneLoginToken,
+                facebookAccessToken = accessToken,
+                snId = snId,
+                socialUserId = socialSession.UserId
+            }, false).ConfigureAwait(false);
+        }
+
         private async Task<Response.UniformResponse<LoginResponse>> Login(string loginToken, ClientType clientType)
         {
             var timeZoneHours = (int)_deviceInfo.TimeZoneOffset;
@@ -132,6 +152,14 @@ namespace BRITEVEX.Shared.API
             var fragment = platform == PlatformType.Android ? "android" : platform == PlatformType.IOS ? "apple" : "windows";
             return new RpcAddress(Communicators.ServerCommunicator.MobileRegistrationService, "register/" + fragment,
                 RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
+        }
+
+        private class MergeRequest
+        {
+            public string loginToken;
+            public string facebookAccessToken;
+            public string snId;
+            public string socialUserId;
         }
 
         // The device's registration as the user service reads it, with the session tracking parameters.

@@ -13,7 +13,7 @@ namespace BRITEVEX.Shared.Common.Views.Overlays
         public SpinnerOverlay(Evtero.Scene.SceneObject rootSceneObject)
             : base(rootSceneObject)
         {
-            _hidingObject = _sceneObject.GetFirstChild().Components.All.OfType<Evtero.Scene.SpriteSceneObject>().First();
+            _hidingObject = _sceneObject.GetFirstChild<Evtero.Scene.SceneObject>().Components.All.OfType<Evtero.Scene.SpriteSceneObject>().First();
         }
         public byte Alpha { get { return _hidingObject.Model.Color.A; } }
 

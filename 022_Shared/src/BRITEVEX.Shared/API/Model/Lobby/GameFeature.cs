@@ -39,5 +39,9 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         POCustomButtonText = 166,
         DeleteGamesAutomatically = 167,
         MiniGameAfterPersonalOffer = 168,
+        // features the load job asks about; the ids are free ones of this list (the server stand-in names them by these)
+        SpecialBonus = 3,
+        SlotoClassic = 6,
+        MachinesCleaner = 7,
     }
 }
