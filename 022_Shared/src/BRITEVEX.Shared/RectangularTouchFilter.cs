@@ -16,7 +16,9 @@ namespace BRITEVEX.Shared {
         public enum Mode {
             AllowInside,
             // The machine bottom panel's name for AllowInside: its objects are the areas the filter lets through.
-            Exclusive = AllowInside
+            Exclusive = AllowInside,
+            // The top panel's tutorial name for AllowInside: touches outside its objects are swallowed.
+            IgnoreTouchesOutside = AllowInside
         }
 
         readonly Mode _mode;
@@ -29,6 +31,10 @@ namespace BRITEVEX.Shared {
             _name = name;
             _exclusive = exclusive;
             _objects = objects;
+        }
+
+        public RectangularTouchFilter(Mode mode, params SceneObject[] objects)
+            : this(mode, null, ExclusivityState.Exclusive, objects) {
         }
 
         public event Action TouchOutsideAllowedAreas = () => { };

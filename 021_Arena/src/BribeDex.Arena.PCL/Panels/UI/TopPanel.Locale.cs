@@ -29,7 +29,7 @@ namespace BRITEVEX.Arena.Panels.UI
     public partial class TopPanel
     {
         private const int AutoHideInterval = 20000;
-        private RectangularTouchFilter _filter;
+        private BRITEVEX.Shared.RectangularTouchFilter _filter;
         public bool IsBoostersTutorial;
         private string _piggyTooltipBody;
         private GameTimer _timer;
@@ -795,7 +795,7 @@ namespace BRITEVEX.Arena.Panels.UI
             IsBoostersTutorial = true;
             BlackAreaForTutorial_ShowElement();
             TutorialTopButtonContainer_ShowElement();
-            _filter = new RectangularTouchFilter(RectangularTouchFilter.Mode.IgnoreTouchesOutside, _tutorialTopButton);
+            _filter = new BRITEVEX.Shared.RectangularTouchFilter(BRITEVEX.Shared.RectangularTouchFilter.Mode.IgnoreTouchesOutside, _tutorialTopButton);
             _blackAreaForTutorial.EventFilters.Add(_filter);
             _blackAreaForTutorial.IsTouchable = false;
             _tutorialTopButton.SceneParent.RemoveChild(_tutorialTopButton);

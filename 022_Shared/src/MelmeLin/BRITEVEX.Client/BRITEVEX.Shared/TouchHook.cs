@@ -84,7 +84,7 @@ namespace BRITEVEX.Shared {
             Remove();
         }
 
-        public void AddIgnoredObjects(SceneObject[] ignoredObjects) {
+        public void AddIgnoredObjects(params SceneObject[] ignoredObjects) {
             _ignoredObjects = _ignoredObjects.Concat(ignoredObjects).ToArray();
         }
 
