@@ -23,7 +23,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame12
                     {
                         Icons = icons,
                         Selection = userChoice,
-                        TotalWin = response.amount,
+                        TotalWin = (long) response.amount,
                         LevelAmount = type == PickDto.PickType.Win ? amount : icons.Where(o => o > 0).Sum(),
                         PickTypes = icons.Select(PickConverter.GetPickType).ToArray()
                     });
@@ -34,7 +34,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame12
             {
                 BonusRoom = System.Convert.ToInt32(bonusInfo["NUMBER_OF_ROOM"]),
                 CardIndexes = GetRandFrame(System.Convert.ToString(bonusInfo["ADDITIONAL_ITEMS"])),
-                TotalWin = response.amount,
+                TotalWin = (long) response.amount,
                 History = history.ToArray()
             };
         }
@@ -66,8 +66,8 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame12
             return new PickDto
             {
                 Icons = response.icons,
-                LevelAmount = response.levelAmount,
-                TotalWin = response.amount,
+                LevelAmount = (long) response.levelAmount,
+                TotalWin = (long) response.amount,
                 PickTypes = response.icons.Select(GetPickType).ToArray(),
                 Selection = response.userSelection
             };

@@ -33,6 +33,12 @@ namespace NewMinigameEngine.Helpers
             return returnedSceneObject;
         }
 
+        public static IEnumerable<SceneObject> AllById(this SceneObject obj,
+            FastString id)
+        {
+            return obj.AllById<SceneObject>(id);
+        }
+
         public static IEnumerable<T> AllById<T>(this SceneObject obj,
             FastString id) where T : SceneObject
         {

@@ -88,7 +88,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame17
 		    var isReplayAvailable = await IsReplayAvailable();
 			if (!isReplayAvailable)
 			{
-				var executedPopup = await Engine.BuildSceneAsync(() => new FinishPopupBase(GetFormula(), GetTotalWin(), new[] { "txt_totalWin" }, new[] { "txt_formulaText" }, WinType.None, "btn_backToGame", "ckx_share"));
+				var executedPopup = await Engine.BuildSceneAsync(() => new FinishPopupBase(GetFormula(), GetTotalWin(), new[] { "txt_totalWin" }, new[] { "txt_formulaText" }, Common.Popups.WinType.None, "btn_backToGame", "ckx_share"));
 				Engine.AddAsPopup(executedPopup.Scene, true, true);
 
 				var result = await executedPopup.WaitForResult();

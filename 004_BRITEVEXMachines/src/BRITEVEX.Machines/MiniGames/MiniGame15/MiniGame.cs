@@ -40,7 +40,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame15
         private async Task IntroRound()
         {
             Engine.SetAsCurrentScene(_tombsRound.Scene);
-            Engine.AddAsPopup(_startPopup.Scene, fillPercentage: 0.5f);
+            Engine.AddAsPopup(_startPopup.Scene, fadeAmount: 0.5f);
             await _startPopup.WaitForResult();
 #pragma warning disable 4014
             Engine.RemovePopup();
@@ -72,7 +72,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame15
             if (!isReplayAvailable)
             {
                 finishPopup = await Engine.BuildSceneAsync(CreateFinishPopup);
-                Engine.AddAsPopup(finishPopup.Scene, fillPercentage: 0.5f);
+                Engine.AddAsPopup(finishPopup.Scene, fadeAmount: 0.5f);
                 var isBackToGame = await finishPopup.WaitForResult();
 
                 ResultSource.SetResult(new Result(isBackToGame));

@@ -18,7 +18,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame255
                 IsFinished = response.GetState() == BonusState.Closed,
                 BonusFinishType = response.bonusFinishType,
                 CurrentRound = response.bonusLevel,
-                WinType = (WinType)response.bonusFinishType
+                WinType = (Common.Popups.WinType)response.bonusFinishType
 
             };
 

@@ -5,7 +5,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame255
 {
     public class MiniGame255Dto : DtoBase
     {
-        public WinType WinType;
+        public Common.Popups.WinType WinType;
         public bool IsFinished;
         public int CurrentRound;
         public int UserSelection;

@@ -54,7 +54,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame42
             Engine.SetAsCurrentScene(_panel.Scene, true);
             _panel.SetRound(_round, _restoreDto.RoundId);
             _panel.SetWin(_restoreDto.TotalWin);
-            Engine.AddAsPopup(_transition.Scene, true, true, dimming: 0.5f);
+            Engine.AddAsPopup(_transition.Scene, true, true, fadeAmount: 0.5f);
             await _transition.Restore(_nextRoundIndex);
             await _transition.Hide();
             Engine.RemovePopup(true);
@@ -78,9 +78,9 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame42
 
         private async Task IntroRound()
         {
-            Engine.SetAsCurrentScene(_panel.Scene, playTransition: true);
+            Engine.SetAsCurrentScene(_panel.Scene, true);
             _panel.SetRound(_round, 0);
-            Engine.AddAsPopup(_introPopup.Scene, true, true, dimming: 0.5f);
+            Engine.AddAsPopup(_introPopup.Scene, true, true, fadeAmount: 0.5f);
             await _introPopup.WaitForResult();
             await _introPopup.Hide();
             Engine.RemovePopup(true);
@@ -100,7 +100,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame42
                 if (!isFinish)
                 {
                     BaseRound oldRound = _round;
-                    Engine.AddAsPopup(_transition.Scene, true, true, dimming: 0.5f);
+                    Engine.AddAsPopup(_transition.Scene, true, true, fadeAmount: 0.5f);
                     int nextRoundIndex = _nextRoundIndex;
                     Task <BaseRound> buildTask = Engine.BuildSceneAsync<BaseRound>(GetNextRound());
                     await Task.WhenAll(buildTask, _transition.Show(nextRoundIndex));
@@ -125,7 +125,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame42
                     {
                         return new FinishPopup(GetFormula(), GetTotalWin(), isWin);
                     });
-                Engine.AddAsPopup(popup.Scene, true, true, dimming: 0.5f);
+                Engine.AddAsPopup(popup.Scene, true, true, fadeAmount: 0.5f);
                 bool result = await popup.WaitForResult();
                 ResultSource.SetResult(new Result(result));
 

@@ -78,7 +78,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame264
                         "txt_formulaTextBig"
                     };
                     return new FinishPopupBase(formulaText, totalWinText, totalWinTextName, formulaTextName,
-                        WinType.None, "btn_backToGame", "ckx_share");
+                        Common.Popups.WinType.None, "btn_backToGame", "ckx_share");
                 });
 
                 Engine.AddAsPopup(finishPopup.Scene, true, true, .5f);
