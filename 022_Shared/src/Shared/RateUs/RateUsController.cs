@@ -7,6 +7,7 @@ using BRITEVEX.Shared.Analytics;
 using BRITEVEX.Shared.Assets;
 using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.Logging;
+using XLog;
 
 namespace BRITEVEX.Shared.RateUs
 {
@@ -15,6 +16,7 @@ namespace BRITEVEX.Shared.RateUs
 	public class RateUsController : UIControllerWithResultBase<bool>, ICommandFactoryAware
 	{
 		private const LogCategory BaseCategory = LogCategory.Feature;
+		private static readonly Logger Log = LogManager.Default.GetLogger("RateUsController");
 
 		private readonly IApplicationMarketplace _applicationMarketplace;
 		private readonly RateUsSettings _rateUsSettings;

@@ -6,6 +6,7 @@ using Evtero.Ext;
 using Evtero.Events;
 using Evtero.Scene;
 using BRITEVEX.Shared;
+using RectangularTouchFilter = BRITEVEX.Shared.RectangularTouchFilter;
 
 namespace BRITEVEX.Machines.UI.Popups.MegaWin
 {
@@ -86,7 +87,7 @@ namespace BRITEVEX.Machines.UI.Popups.MegaWin
 
 		protected virtual RectangularTouchFilter CreateTouchFilter()
 		{
-			return new RectangularTouchFilter(new Rectangle[0]);
+			return new RectangularTouchFilter(RectangularTouchFilter.Mode.AllowInside, "MegaWin", ExclusivityState.Exclusive);
 		}
 	}
 }

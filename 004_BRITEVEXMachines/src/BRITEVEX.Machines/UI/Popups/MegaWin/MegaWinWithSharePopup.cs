@@ -1,6 +1,7 @@
 using Evtero.Scene;
 using SYDENOR.Common;
 using BRITEVEX.Shared;
+using RectangularTouchFilter = BRITEVEX.Shared.RectangularTouchFilter;
 
 namespace BRITEVEX.Machines.UI.Popups.MegaWin
 {
@@ -27,9 +28,9 @@ namespace BRITEVEX.Machines.UI.Popups.MegaWin
 		protected override RectangularTouchFilter CreateTouchFilter()
 		{
 			return new RectangularTouchFilter(
-				RectangularTouchFilter.Mode.WithoutException,
+				RectangularTouchFilter.Mode.AllowInside,
 				"MegaWin",
-				ExclusivityState.NormalDependence,
+				ExclusivityState.ExclusiveOutsideOnly,
 				new SceneObject[] { _shareBtn });
 		}
 	}

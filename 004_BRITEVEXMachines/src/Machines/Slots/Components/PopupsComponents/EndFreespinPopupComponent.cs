@@ -133,7 +133,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
 
                 var result = await this.CreateAndShowPopup(this._loadingOverlayFactory, () => this._uiFactory.CreateAndInitialize<ShareFreespinsPopup>(), viewContext: globalContext);
 
-                if (result.IsCompleted && result.Result == SharingPopupResult.Shared)
+                if (result.IsCompleted && result.Result == SharingPopupResult.CloseAndShare)
                 {
                     if (this._gameSession.LoginMode == LoginMode.Facebook)
                     {

@@ -12,6 +12,7 @@ using BRITEVEX.Shared.Analytics;
 using BRITEVEX.Shared.Assets;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Common.Views.Overlays;
+using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFactory;
 using BRITEVEX.Shared.Gifts;
 using BRITEVEX.Shared.Gifts.Model.Sharings;
 using BRITEVEX.Shared.RateUs;
@@ -81,11 +82,11 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
 
                 if (result.IsCompleted && result.Result == false && IsControllerAlive)
                 {
-                    await _commandFactory.Get<SendGiftsTriggerCommand>().Execute(this, SendGiftsTrigger.MegaWins);
+                    await _commandFactory.Get<SendGiftsTriggerCommand>().Execute(this, SendGiftsTrigger.BigWin);
                 }
             }
 
-            Complete();
+            Complete(Unit.Nothing);
         }
 
         protected override void OnStop()
@@ -127,7 +128,7 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
                 var createFunc = new Func<Popup<MegaWinResult>>(delegate
                     {
                         var popup = createPopupFunc();
-                        _animator.LinearInterpolation(2500, 0d, amount, (v) =>
+                        _animator.Animate(2500, 0d, amount, (v) =>
                             {
                                 popup.SetWinAmount(v);
                             }, MathHelper.LinearInterpolation);

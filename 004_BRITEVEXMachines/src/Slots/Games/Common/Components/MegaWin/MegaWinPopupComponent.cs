@@ -7,6 +7,7 @@ using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Composite;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Views.Overlays;
+using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFactory;
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
 {
@@ -31,7 +32,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
                 return TaskUtils.CompletedTask;
             }
 
-            if (current.WinType == WinType.Regular)
+            if (current.WinType == WinType.Normal)
             {
                 return TaskUtils.CompletedTask;
             }
@@ -42,7 +43,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
         public virtual Task ShowPopup(WinType winType, double winAmount, bool canShare,
             IViewContext viewContext = null)
         {
-            if (winType == WinType.Regular)
+            if (winType == WinType.Normal)
             {
                 return TaskUtils.CompletedTask;
             }

@@ -24,7 +24,7 @@ namespace BRITEVEX.Machines.UI.Popups.ShareFreespins
 			
 			_titleTxt.Text = AppResources.Popups_title_ShareYourLuck;
 			_btnName.Text = AppResources.Popups_btnName_ShareFreeSpins;
-			_shareBtn.Clicked += () => base.DoClose( SharingPopupResult.Share );
+			_shareBtn.Clicked += () => base.DoClose( SharingPopupResult.CloseAndShare );
 		}
 		
 		protected override void InitializeComponents()
