@@ -5,6 +5,7 @@ using Core.Http;
 using DynamicConfig;
 using Evtero;
 using SYDENOR.Common.Controllers.Infra;
+using SYDENOR.Common.UI;
 using BRITEVEX.Shared.Common.Views;
 using BRITEVEX.Shared.Logging;
 using XLog;
