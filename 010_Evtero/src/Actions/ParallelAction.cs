@@ -1,21 +1,22 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 namespace Evtero.Actions
 {
-	public class ParallelAction : AbstractIntervalAction
+	public class ParallelAction : AbstractIntervalAction, IEnumerable<AbstractIntervalAction>
 	{
-		readonly AbstractIntervalAction[] _list;
+		readonly List<AbstractIntervalAction> _list;
 		bool _finished;
 
 		public ParallelAction (IList<AbstractIntervalAction> actions)
 		{
 			var maxDuration = -1f;
 			var c = actions.Count;
-			_list = new AbstractIntervalAction[c];
+			_list = new List<AbstractIntervalAction> (c);
 			for (int i = 0; i < c; i++) {
 				var temp = actions [i];
-				_list [i] = temp;
+				_list.Add (temp);
 				if (maxDuration < temp._duration)
 					maxDuration = temp._duration;
 			}
@@ -26,9 +27,27 @@ namespace Evtero.Actions
 		{
 		}
 
+		// Collection initializer form (new ParallelAction { a, b }): runs the action alongside the others.
+		public void Add (AbstractIntervalAction action)
+		{
+			_list.Add (action);
+			if (_list.Count == 1 || _duration < action._duration)
+				Duration = action._duration;
+		}
+
+		public IEnumerator<AbstractIntervalAction> GetEnumerator ()
+		{
+			return _list.GetEnumerator ();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator ()
+		{
+			return GetEnumerator ();
+		}
+
 		public ReadOnlyCollection<AbstractIntervalAction> ChildActions {
 			get {
-				return new ReadOnlyCollection<AbstractIntervalAction> (_list);
+				return _list.AsReadOnly ();
 			}
 		}
 
@@ -37,7 +56,7 @@ namespace Evtero.Actions
 			base.Begin ();
 			_finished = false;
 
-			var l = _list.Length;
+			var l = _list.Count;
 			for (var i = 0; i < l; i++) {
 				_list [i].Begin ();
 			}
@@ -47,7 +66,7 @@ namespace Evtero.Actions
 		{
 			_finished = true;
 
-			var l = _list.Length;
+			var l = _list.Count;
 			for (var i = 0; i < l; i++) {
 				_list [i].End ();
 			}
@@ -57,7 +76,7 @@ namespace Evtero.Actions
 		protected override void Update (float elapsedtime, float lastupdatetime)
 		{
 			_finished = true;
-			var l = _list.Length;
+			var l = _list.Count;
 			for (var i = 0; i < l; i++) {
 				var action = _list [i];
 				action.Step (lastupdatetime);

@@ -1,12 +1,13 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 namespace Evtero.Actions
 {
-	public class SequenceAction : AbstractIntervalAction
+	public class SequenceAction : AbstractIntervalAction, IEnumerable<AbstractIntervalAction>
 	{
-		readonly Tuple<float,AbstractIntervalAction>[] _list;
+		readonly List<Tuple<float,AbstractIntervalAction>> _list;
 
 		readonly bool _ignoreDuration;
 		int _index;
@@ -22,18 +23,18 @@ namespace Evtero.Actions
 			_index = 0;
 
 			var actionsCount = actions.Count;
-			_list = new Tuple<float,AbstractIntervalAction>[actionsCount];
+			_list = new List<Tuple<float,AbstractIntervalAction>> (actionsCount);
 
 			int i;
 			if (ignoreDuration) {
 				for (i = 0; i < actionsCount; ++i) {
-					_list [i] = new Tuple<float,AbstractIntervalAction> (0, actions [i]);
+					_list.Add (new Tuple<float,AbstractIntervalAction> (0, actions [i]));
 				}
 			} else {
 				var start = _duration;
 				for (i = 0; i < actionsCount; ++i) {
 					var action = actions [i];
-					_list [i] = new Tuple<float,AbstractIntervalAction> (start, action);
+					_list.Add (new Tuple<float,AbstractIntervalAction> (start, action));
 					start += action._duration;
 				}
 				Duration = start;
@@ -42,6 +43,29 @@ namespace Evtero.Actions
 
 		public SequenceAction (params AbstractIntervalAction[] actions) : this((IList<AbstractIntervalAction>)actions)
 		{
+		}
+
+		// Collection initializer form (new SequenceAction { a, b }): appends an action after the last one.
+		public void Add (AbstractIntervalAction action)
+		{
+			if (_ignoreDuration) {
+				_list.Add (new Tuple<float,AbstractIntervalAction> (0, action));
+				return;
+			}
+			var start = _duration;
+			_list.Add (new Tuple<float,AbstractIntervalAction> (start, action));
+			Duration = start + action._duration;
+		}
+
+		public IEnumerator<AbstractIntervalAction> GetEnumerator ()
+		{
+			foreach (var tuple in _list)
+				yield return tuple.Item2;
+		}
+
+		IEnumerator IEnumerable.GetEnumerator ()
+		{
+			return GetEnumerator ();
 		}
 
 		public ReadOnlyCollection<Tuple<float,AbstractIntervalAction>> ChildActions {
@@ -62,7 +86,7 @@ namespace Evtero.Actions
 		public override void End ()
 		{
 			if (!IsDone) {
-				var c = _list.Length;
+				var c = _list.Count;
 				_list [_index].Item2.End ();
 				for (var i = _index + 1; i < c; i++) {
 					var tuple = _list [i];
@@ -79,7 +103,7 @@ namespace Evtero.Actions
 			var tuple = _list [_index];
 			tuple.Item2.Step (lastupdatetime);
 			while (tuple.Item2.IsDone) {
-				if (_index >= _list.Length - 1)
+				if (_index >= _list.Count - 1)
 					break;
 
 				_index++;
@@ -97,7 +121,7 @@ namespace Evtero.Actions
 
 		protected override bool Finished ()
 		{
-			return (_index == _list.Length - 1 && _list [_index].Item2.IsDone);
+			return (_index == _list.Count - 1 && _list [_index].Item2.IsDone);
 		}
 	}
 }
