@@ -11,6 +11,10 @@ namespace Evtero.Scene
 
         }
 
+        public ReferenceModelSceneObject(Game game) : this(game, null)
+        {
+        }
+
         public ReferenceModelSceneObject(Game game, IContentManager contentManager) : base(game, contentManager)
         {
             _customModels = new ModelCollection();

@@ -13,6 +13,9 @@ namespace SYDENOR.Common
 		Second = ExclusiveOutsideOnly,
 		// Name of the buy popups' benefit tooltips: the tooltip's button keeps its input, touches outside are taken.
 		ExclusiveInput = ExclusiveOutsideOnly,
+		// The same benefits-tooltip hook as named by BuyBreakPiggyBankPopup (Modal) and BuyMachineUnlockPopup (SubOnly).
+		Modal = ExclusiveOutsideOnly,
+		SubOnly = ExclusiveOutsideOnly,
 		// The machine bottom panel's name for ExclusiveOutsideOnly: only the allowed areas get touches.
 		AllowedArea = ExclusiveOutsideOnly
 	}

@@ -21,7 +21,10 @@ namespace Evtero.Entities
         {
             Game = game;
             ComponentCapacity = componentCapacity;
+            SystemCollection = new SystemCollection(_systems);
         }
+
+        public SystemCollection SystemCollection { get; private set; }
 
         public Game Game { get; private set; }
 

@@ -6,5 +6,7 @@ namespace Evtero.States
         Exited,
         Entering,
         Entered,
+        // The other generation's name for a state that is current (entered).
+        Active = Entered,
     }
 }

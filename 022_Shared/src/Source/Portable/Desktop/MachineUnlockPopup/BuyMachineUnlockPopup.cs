@@ -23,8 +23,6 @@ using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Resources;
 using AbstractButton = Evtero.SceneV2.Widgets.AbstractButton;
-using TextAlignment = Evtero.TextAlignment;
-using TextLabel = Evtero.TextLabel;
 using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
 
 namespace BRITEVEX.Shared.Payments.View
