@@ -71,7 +71,7 @@ namespace BRITEVEX.Shared.RegistrationReminders
             var popup = _uiFactory.CreateAndInitialize<TPopup>();
             if (popup is StandalonePopup)
             {
-                (popup as StandalonePopup).WithBonus(_gameSession.Features.Contains(API.Model.Lobby.GameFeature.LucyBonus));
+                (popup as StandalonePopup).WithBonus(_gameSession.Features.Contains(Shared.API.Model.Lobby.GameFeature.LucyBonus));
             }
 
             return popup;
@@ -118,6 +118,7 @@ namespace BRITEVEX.Shared.RegistrationReminders
             }
         }
  
+#if SOCIAL_NETWORK_LOGIN // left out until Login.SocialNetworkLoginController compiles (needs MaintenanceModeController); nothing calls it
         private async Task<SocialNetworkUserInfo> LoginToFacebook()
         {
             var result = await this.CreateAndAddController<Login.SocialNetworkLoginController, SocialNetworkUserInfo>(
@@ -132,6 +133,7 @@ namespace BRITEVEX.Shared.RegistrationReminders
 
             return result.IsCompleted ? result.Result : null;
         }
+#endif
 
         protected override void OnStop()
         {
