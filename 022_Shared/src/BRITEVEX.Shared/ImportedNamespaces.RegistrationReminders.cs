@@ -1,2 +1,7 @@
-// Namespaces the registration-reminder files import and use no type of.
+// Namespaces the registration-reminder and level-up popup files import and use no type of.
 namespace BRITEVEX.Shared.Common.Dispatching { }
+namespace BRITEVEX.Shared.Api.ClassicRoom { }
+namespace BRITEVEX.Shared.Api.Reward { }
+namespace BRITEVEX.Shared.LevelUp.MegaBonus { }
+namespace BRITEVEX.Shared.API.EventStreaming { }
+namespace BRITEVEX.Shared.BottomPanel.Tutorial { }
