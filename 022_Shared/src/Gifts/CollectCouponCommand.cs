@@ -27,6 +27,8 @@ using BRITEVEX.Shared.TotalRewardsSocial.Service;
 using BRITEVEX.Shared.TotalRewardsSocial.UI;
 using XLog;
 using XLog.Targets;
+using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFactory; // the built copy
+using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor; // the one ExecutionStrategies takes (SYDENOR.Common.Utils has another)
 
 namespace BRITEVEX.Shared
 {

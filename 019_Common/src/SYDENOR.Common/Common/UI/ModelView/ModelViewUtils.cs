@@ -4,16 +4,16 @@ using Evtero.SceneV2.Widgets;
 
 namespace SYDENOR.Common.UI.ModelView
 {
-	public class ModelViewUtils
+	public static class ModelViewUtils
 	{
-		public static TableView CreateTable(Game game, DataViewBinding binding, Size size, int columns = 1)
+		public static TableView CreateTable(this Game game, DataViewBinding binding, Size size, int columns = 1)
 		{
 			var table = new TableView(game, binding);
 			InitTable(table, size, columns);
 			return table;
 		}
 
-		public static GroupTableView CreateGroupTable(Game game, DataViewBinding binding, Size size, int columns = 1)
+		public static GroupTableView CreateGroupTable(this Game game, DataViewBinding binding, Size size, int columns = 1)
 		{
 			var table = new GroupTableView(game, binding);
 			InitTable(table, size, columns);
