@@ -118,7 +118,6 @@ namespace BRITEVEX.Shared.RegistrationReminders
             }
         }
  
-#if SOCIAL_NETWORK_LOGIN // left out until Login.SocialNetworkLoginController compiles (needs MaintenanceModeController); nothing calls it
         private async Task<SocialNetworkUserInfo> LoginToFacebook()
         {
             var result = await this.CreateAndAddController<Login.SocialNetworkLoginController, SocialNetworkUserInfo>(
@@ -133,7 +132,6 @@ namespace BRITEVEX.Shared.RegistrationReminders
 
             return result.IsCompleted ? result.Result : null;
         }
-#endif
 
         protected override void OnStop()
         {
