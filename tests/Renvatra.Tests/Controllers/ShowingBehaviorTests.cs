@@ -13,6 +13,9 @@ namespace Renvatra.Tests.Controllers
 {
     public class ShowingBehaviorTests
     {
+        // A disposed Platform (other tests) leaves ContextMarshaller dropping the game's events: turn it back on.
+        public ShowingBehaviorTests() { global::Evtero.ContextMarshaller.Disabled = false; }
+
         private sealed class Popup : IContentViewWithResult<string, AbstractNode>
         {
             public Popup(ContainerNode content) { Content = content; }

@@ -13,6 +13,9 @@ namespace Renvatra.Tests.Machines
 {
     public class SlotStateTests
     {
+        // A disposed Platform (other tests) leaves ContextMarshaller dropping the game's events: turn it back on.
+        public SlotStateTests() { global::Evtero.ContextMarshaller.Disabled = false; }
+
         private readonly SlotStateProviderTool _tool = new SlotStateProviderTool();
 
         [Fact]

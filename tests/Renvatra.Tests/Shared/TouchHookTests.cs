@@ -15,6 +15,9 @@ namespace Renvatra.Tests.Shared
 {
     public class TouchHookTests
     {
+        // A disposed Platform (other tests) leaves ContextMarshaller dropping the game's events: turn it back on.
+        public TouchHookTests() { global::Evtero.ContextMarshaller.Disabled = false; }
+
         private sealed class FrameWindow : IWindow
         {
             public event Action UpdateFrame;

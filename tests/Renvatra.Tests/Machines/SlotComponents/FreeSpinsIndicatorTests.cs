@@ -16,6 +16,9 @@ namespace Renvatra.Tests.Machines.SlotComponents
     /// <summary>Needs FreeSpinsIndicatorComponent in the build (comps-b: drop its excluded.props line).</summary>
     public class FreeSpinsIndicatorTests
     {
+        // A disposed Platform (other tests) leaves ContextMarshaller dropping the game's events: turn it back on.
+        public FreeSpinsIndicatorTests() { global::Evtero.ContextMarshaller.Disabled = false; }
+
         private sealed class Pulse : IFramePulse
         {
             public event Action<float> FramePulsate = delegate { };
