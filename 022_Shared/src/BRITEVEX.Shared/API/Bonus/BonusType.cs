@@ -8,5 +8,6 @@ namespace BRITEVEX.Shared.API.Bonus
         GoldenBonus,
         LottoBonus,
         FreeCoins,
+        MEGA_BONUS = MegaBonus, LOTTO_BONUS = LottoBonus, SPECIAL_BONUS = SpecialBonus, GOLDEN_SPIN = GoldenBonus,
     }
 }
