@@ -13,5 +13,6 @@ namespace BRITEVEX.Shared.Payments.Service
         RestrictedByClient = 4,
 
         CreateTransactionFailed = 5,
+        TransactionFailed = CreateTransactionFailed,
     }
 }

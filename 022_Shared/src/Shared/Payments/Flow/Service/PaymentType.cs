@@ -13,6 +13,7 @@ namespace BRITEVEX.Shared.Payments.Service
         ReSpinMegaBonus = 5,
 
         BreakPiggyBank = 7,
+        BreakPiggybankProduct = BreakPiggyBank,
 
         LuckySpin = 8,
 
