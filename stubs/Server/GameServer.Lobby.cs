@@ -173,6 +173,10 @@ namespace Renvatra.Stubs.Server
                 pending.Status = "CANCELED";
                 return CommonResult(TransactionStatus(pending));
             }
+            if (IsGiftCollectRoute(route))
+            {
+                return CollectGifts(player, route, request);
+            }
             if (route == "piggybank/info")
             {
                 return CommonResult(new { balance = player.PiggyBank, isPiggyBankPopupShown = false, goal = PiggyBankGoal, piggyCap = PiggyBankGoal * 2 });

@@ -327,6 +327,10 @@ namespace Renvatra.Stubs.Server
                     return MainResult(new { user_bet = new { lines_count = 20, bet = new { bet_id = 0, bet_value = BetValues[0] } }, balance = player.Balance });
                 case "SPIN":
                     return Spin(player, request);
+                case "collect_coupon":
+                    return GainGift(player, request);
+                case "collect_all_coupons":
+                    return GainAllCoins(player);
                 default:
                     return MainError(UnknownCommand, "unknown command");
             }

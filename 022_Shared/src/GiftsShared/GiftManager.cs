@@ -29,8 +29,8 @@ namespace BRITEVEX.Shared.Gifts.Facade
 		public async Task<Tuple<GainResponse, CouponData<CouponLight>>> CollectGift(string couponToken)
 		{
 			Log.Info(LogCategory.Feature | LogCategory.Api, string.Format("Collect gift from couponToken {0}", couponToken));
-			CouponData<CouponLight> coupon =
-				await _giftApi.CollectGift(couponToken).ConfigureAwait(false);
+			CollectedCouponInfo collected = await _giftApi.CollectGift(couponToken).ConfigureAwait(false);
+			CouponData<CouponLight> coupon = collected == null ? null : new CouponData<CouponLight>(new CouponLight { couponToken = collected.token }, null);
 			if (coupon == null || coupon.Data == null)
 			{
 				Log.Warn(LogCategory.Feature | LogCategory.Api, string.Format("Unable to collect gift from token {0}", couponToken));
@@ -91,7 +91,7 @@ namespace BRITEVEX.Shared.Gifts.Facade
 		private async Task SendGiftInternal(CouponType giftType, string notificationText, IEnumerable<string> recievers)
 		{
 			Log.Info(LogCategory.Feature | LogCategory.Api, string.Format("Sending gift {0} with text {1}", giftType, notificationText));
-			CouponLight couponModel = await _giftApi.SendGift(giftType, _gameSession.SocialNetworkProfile, recievers).ConfigureAwait(false);
+			CouponLight couponModel = await _giftApi.SendGift((int)giftType, _gameSession.SocialNetworkProfile == null ? null : new global::SocialNetwork.Features.SocialNetworkUser { Id = _gameSession.SocialNetworkProfile.Id, FirstName = _gameSession.SocialNetworkProfile.FirstName, LastName = _gameSession.SocialNetworkProfile.LastName }, recievers).ConfigureAwait(false);
 			if (couponModel == null)
 			{
 				throw new AppException("Response data is malformed");

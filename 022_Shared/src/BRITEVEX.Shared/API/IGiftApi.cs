@@ -17,6 +17,10 @@ namespace BRITEVEX.Shared.API
 
         Task<CollectAllGiftsResponse> CollectAllGifts();
 
+        Task<GainResponse> GainGift(string couponToken);
+
+        Task<GainAllCoinsResponse> GainAllCoins();
+
         Task<GetCardOptionsResponse> GetCardOptions(GiftAfterPurchasePaymentId paymentId, long[] paymentOptionIds);
 
         Task<UserStatsSettings> SetSettingsValueByName(string settingsName, bool value);

@@ -138,6 +138,11 @@ namespace BRITEVEX.Shared.API
             return httpResponse.ToUniformResponse<CollectAllGiftsResponse>().Data;
         }
 
+        // A collected gift's (or all collected gifts') coins paid to the balance: the main server's gift service.
+        Task<GainResponse> IGiftApi.GainGift(string couponToken) => ClaimGift(couponToken);
+
+        Task<GainAllCoinsResponse> IGiftApi.GainAllCoins() => ClaimHourGift();
+
         public async Task<GetCardOptionsResponse> GetCardOptions(GiftAfterPurchasePaymentId paymentId, long[] paymentOptionIds)
         {
             var request = CreateJsonRequest(RemoteServiceUri + "coupon/v2/card_options");

@@ -52,6 +52,16 @@ namespace BRITEVEX.Shared.API
             return _giftApi.CollectAllGifts();
         }
 
+        public Task<GainResponse> GainGift(string couponToken)
+        {
+            return _giftApi.GainGift(couponToken);
+        }
+
+        public Task<GainAllCoinsResponse> GainAllCoins()
+        {
+            return _giftApi.GainAllCoins();
+        }
+
         public Task<GetCardOptionsResponse> GetCardOptions(GiftAfterPurchasePaymentId paymentId, long[] paymentOptionIds)
         {
             return _giftApi.GetCardOptions(paymentId, paymentOptionIds);

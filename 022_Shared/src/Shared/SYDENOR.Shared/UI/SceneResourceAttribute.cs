@@ -6,6 +6,7 @@ namespace SYDENOR.Common.UI
     public class SceneResourceAttribute : ResourcePathAttribute
     {
         public ScreenConstructor Ctor { get; private set; }
+        public ScreenConstructor Constructor { get => Ctor; set => Ctor = value; }
 
         public const string AspectPattern = "@";
         public const char AspectPatternChar = '@';

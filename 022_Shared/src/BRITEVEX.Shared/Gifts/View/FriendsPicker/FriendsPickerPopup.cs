@@ -10,7 +10,7 @@ using Evtero.Scene;
 using Evtero.SceneV2.Widgets;
 using Evtero.Ext.Scene.Animation;
 
-using Navigator = Evtero.SceneV2.Navigator;
+using Navigator = BRITEVEX.Shared.Navigator;
 using IContentManager = Evtero.Content.IContentManager;
 
 using SYDENOR.Common;

@@ -1,0 +1,3 @@
+// Only imported (by CollectLimitPopup, GenericInfoPopup, ...); the files use no type of it.
+namespace BRITEVEX.Shared.Features {
+}

@@ -1,0 +1,3 @@
+// Only imported (by SendGiftController); the file uses no type of it.
+namespace BRITEVEX.Shared.Gifts.Triggers.Infra {
+}

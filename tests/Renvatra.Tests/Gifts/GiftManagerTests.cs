@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Threading.Tasks;
+using ApiCommunication.API;
+using ApiCommunication.API.Infra;
+using ApiCommunication.API.Infra.Conveyor;
+using ApiCommunication.Logger;
+using ApiCommunication.Network;
+using BRITEVEX.Shared.API;
+using BRITEVEX.Shared.API.Infra;
+using BRITEVEX.Shared.API.Model.Gifts;
+using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Shared.Gifts.Facade;
+using BRITEVEX.Shared.Server.Model;
+using BRITEVEX.Shared.UserService.Api.Dto;
+using Core.Http;
+using Renvatra.Stubs.Server;
+using SYDENOR.Common.Dal.Communicators;
+using SYDENOR.Common.Network;
+using Xunit;
+
+namespace Renvatra.Tests.Gifts
+{
+    // GiftManager over LobbyApi against stubs/Server: a gift one guest sends is collected by the other.
+    public class GiftManagerTests : IDisposable
+    {
+        private class SessionHeaders : IHttpClientConfigurator
+        {
+            public string SessionId;
+
+            public void Configure(HttpClient client, RpcAddress rpcAddress)
+            {
+                if (SessionId != null)
+                    client.DefaultRequestHeaders.Add("session_id", SessionId);
+            }
+        }
+
+        private readonly GameServer _server = new GameServer().Start();
+        private readonly SessionHeaders _headers = new SessionHeaders();
+        private readonly ApiRequestManager _manager;
+
+        public GiftManagerTests()
+        {
+            _manager = new ApiRequestManager(new JsonFormatter(), new HttpService(() => new HttpClient(), HttpThrottler.NullThrottler),
+                new UriResolver(_server.BaseUrl), new DefaultApiLogger(), _headers);
+        }
+
+        public void Dispose()
+        {
+            _server.Dispose();
+        }
+
+        private async Task<(string UserId, LobbyApi Api)> LogInGuest(string device)
+        {
+            var conveyor = new RequestConveyor(_manager);
+            var headers = new Dictionary<string, string> { { "User-Agent", "platform" } };
+            var register = new RpcAddress(ServerCommunicator.MobileRegistrationService, "register/android", RequestPlacement.Body, Core.Http.HttpMethod.POST, headers);
+            var login = new RpcAddress(ServerCommunicator.LoginService, "login", RequestPlacement.Body, Core.Http.HttpMethod.POST, headers);
+            var registered = (await conveyor.MakeRequestSafe<RegisterResponse>(register, () => new RegisterAndroidRequest { guid = device, androidId = device },
+                new RequestExecutionParams(), Newtonsoft.Json.JsonConvert.SerializeObject, "application/json")).Data;
+            var token = (await conveyor.MakeRequestSafe<LoginResponse>(login, () => new LoginRequest { loginToken = registered.loginToken },
+                new RequestExecutionParams(), Newtonsoft.Json.JsonConvert.SerializeObject, "application/json")).Data.sessionToken;
+            var userId = _server.UserIdOfSession(token);
+            _headers.SessionId = token;
+            var session = new GameSession(ServerSession.CreateStandalone(userId, token, default(ClientType)), LoginMode.Standalone, false);
+            return (userId, new LobbyApi(_manager, null, session, null, null, null));
+        }
+
+        [Fact]
+        public async Task Collecting_a_coins_gift_adds_its_coins_to_the_balance_once()
+        {
+            var receiver = await LogInGuest("device-r");
+            var sender = await LogInGuest("device-s");
+            var sent = await sender.Api.SendGift(CouponType.Coins, null, new[] { receiver.UserId });
+
+            receiver = await LogInGuest("device-r");
+            var gifts = new GiftManager(null, null, receiver.Api);
+            var collected = await gifts.CollectGift(sent.couponToken);
+
+            Assert.Equal(Player.StartBalance + 1000, collected.Item1.balance);
+            Assert.Equal(Player.StartBalance + 1000, _server.BalanceOf(receiver.UserId));
+            await Assert.ThrowsAsync<ApiCommunication.Exceptions.ApiResponseException>(() => gifts.CollectGift(sent.couponToken));
+            Assert.Equal(Player.StartBalance + 1000, _server.BalanceOf(receiver.UserId));
+        }
+    }
+}
