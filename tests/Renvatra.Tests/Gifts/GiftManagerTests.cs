@@ -83,5 +83,21 @@ namespace Renvatra.Tests.Gifts
             await Assert.ThrowsAsync<ApiCommunication.Exceptions.ApiResponseException>(() => gifts.CollectGift(sent.couponToken));
             Assert.Equal(Player.StartBalance + 1000, _server.BalanceOf(receiver.UserId));
         }
+
+        [Fact]
+        public async Task Collecting_all_gifts_pays_the_coins_gifts_and_leaves_the_free_spins()
+        {
+            var receiver = await LogInGuest("device-r");
+            var sender = await LogInGuest("device-s");
+            var coins = await sender.Api.SendGift(CouponType.Coins, null, new[] { receiver.UserId });
+            await sender.Api.SendGift(CouponType.Spins5, null, new[] { receiver.UserId });
+
+            receiver = await LogInGuest("device-r");
+            var collected = await new GiftManager(null, null, receiver.Api).CollectAllGifts();
+
+            Assert.Equal(1000, collected.CollectedRewards);
+            Assert.Equal(coins.couponToken, Assert.Single(collected.Coupons.Data).couponToken);
+            Assert.Equal(Player.StartBalance + 1000, _server.BalanceOf(receiver.UserId));
+        }
     }
 }
