@@ -43,6 +43,8 @@ namespace Evtero.Components
 		Full = Dispose,
 		Recursive = Dispose,
 		DisposeGraph = Dispose,
-		ContentUnloadAndDispose = Dispose
+		ContentUnloadAndDispose = Dispose,
+		// A feature's loaded scene taken out of its container once its resource is released (FeatureResourceMonitorBase).
+		DisposeAndFree = Dispose
 	}
 }

@@ -19,19 +19,19 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent
             _builderAvailable = builderAvailable;
         }
 
-        public Evtero.Actions.Interval.AbstractIntervalAction GetAnimationById(string featureId, string animationId)
+        public Evtero.Actions.AbstractIntervalAction GetAnimationById(string featureId, string animationId)
         {
             return _animationBuilder.BuildAnimationById(featureId, animationId);
         }
 
-        public Evtero.Actions.Interval.AbstractIntervalAction[] GetAnimationsById(string featureId, params string[] animationIds)
+        public Evtero.Actions.AbstractIntervalAction[] GetAnimationsById(string featureId, params string[] animationIds)
         {
             if (string.IsNullOrWhiteSpace(featureId) || animationIds == null)
             {
                 throw new ArgumentNullException("Parameters can't be 'NULL' or Empty");
             }
 
-            Evtero.Actions.Interval.AbstractIntervalAction[] result = new Evtero.Actions.Interval.AbstractIntervalAction[animationIds.Length];
+            Evtero.Actions.AbstractIntervalAction[] result = new Evtero.Actions.AbstractIntervalAction[animationIds.Length];
 
             for (int i = 0; i < animationIds.Length; i++)
             {
