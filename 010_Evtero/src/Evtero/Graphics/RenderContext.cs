@@ -10,11 +10,15 @@ namespace Evtero.Graphics
 		{
 			BatchStateManager = batchStateManager;
 			VertexBasedQuadBatch = new Batching.QuadBatch(batchStateManager);
+			QuadBatch = new Batching.QuadBatch(batchStateManager);
 		}
 
 		public SpriteBatchManager BatchStateManager { get; private set; }
 
 		/// <summary>The batch nodes draw their own quads (lines, meshes) through, into <see cref="BatchStateManager"/>.</summary>
 		public Batching.QuadBatch VertexBasedQuadBatch { get; private set; }
+
+		/// <summary>The batch nodes draw textured quads (text glyphs) through, into <see cref="BatchStateManager"/>.</summary>
+		public Batching.QuadBatch QuadBatch { get; private set; }
 	}
 }

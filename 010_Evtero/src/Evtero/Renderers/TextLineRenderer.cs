@@ -43,6 +43,31 @@ namespace Evtero.Renderers
             return false;
         }
 
+        /// <summary>
+        /// Draws the line into the quad batch: one quad on the glyph map's texture per glyph, its glyph's width and
+        /// the line's height, the pen moving by the glyph's advance (the glyphs carry no texture rectangles here).
+        /// </summary>
+        public void Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, Graphics.Batching.QuadBatch quadBatch)
+        {
+            var parameters = Context.GetRenderParameters(Text);
+            var glyphs = parameters.Glyphs;
+            if (glyphs.Length == 0)
+                return;
+            var vertices = new VertexPosition2DColorTexture[glyphs.Length * 4];
+            float pen = 0, height = parameters.Bounds.Height;
+            for (int i = 0; i < glyphs.Length; i++)
+            {
+                float right = pen + glyphs[i].Glyph.Width;
+                vertices[i * 4] = new VertexPosition2DColorTexture(new Vector2D(pen, 0), color, Vector2D.Zero);
+                vertices[i * 4 + 1] = new VertexPosition2DColorTexture(new Vector2D(right, 0), color, Vector2D.Zero);
+                vertices[i * 4 + 2] = new VertexPosition2DColorTexture(new Vector2D(right, height), color, Vector2D.Zero);
+                vertices[i * 4 + 3] = new VertexPosition2DColorTexture(new Vector2D(pen, height), color, Vector2D.Zero);
+                pen += glyphs[i].Advance;
+            }
+            quadBatch.BeginBatch(parameters.Texture, glyphs.Length);
+            quadBatch.AddQuads(vertices, glyphs.Length, ref position, ref origin, ref transform, ref color);
+        }
+
         protected override Size MeasureText(string text)
         {
             return Context.GetRenderParameters(text).Bounds;

@@ -1,7 +1,6 @@
 using ContentSystem;
 using Evtero;
 using Evtero.Ext;
-using Evtero.Glyph;
 using Evtero.Graphics;
 using Evtero.Graphics.Effects;
 using Evtero.Renderers;
@@ -20,6 +19,8 @@ namespace SYDENOR.Common
        
 
         public SYDENOR.Common.DebugInfo.IDebugDisplay DebugDisplay { get { return _debugDisplay; } }
+
+        public float OffsetX { get; set; }
 
         public DebugConsoleComponent(Game game, SYDENOR.Common.DebugInfo.IDebugDisplay debugDisplay,
             IContentProvider contentProvider, DebugConsoleSettings settings)
@@ -52,9 +53,10 @@ namespace SYDENOR.Common
 
         public override void Draw(RenderContext renderSupport)
         {
-            renderSupport.BatchStateManager.PushStates(RenderSupport.BlendStatesManager.AlphaBlend, _effect);
+            renderSupport.BatchStateManager.PushStates(_effect, RenderSupport.BlendStatesManager.AlphaBlend);
             var currentLines = _debugDisplay.GetDebugLines();
             var leftTop = Game.GetCurrentProjection().GetLeftTop();
+            leftTop.X = OffsetX;
             for (int i = 0; i < currentLines.Count; i++)
             {
                 var debugLine = currentLines[i];
