@@ -1,0 +1,25 @@
+namespace Evtero
+{
+	/// <summary>
+	/// Where and how a component that draws itself directly (an FPS meter, a chart) is drawn: its position, origin,
+	/// transform and tint, and the box it draws in.
+	/// </summary>
+	public class TwoDimensionalModel
+	{
+		public TwoDimensionalModel()
+		{
+			Transform = Matrix2D.Identity;
+			Color = Color.White;
+		}
+
+		public Vector2D Position { get; set; }
+
+		public Vector2D Origin { get; set; }
+
+		public Matrix2D Transform { get; set; }
+
+		public Color Color { get; set; }
+
+		public Size Size { get; set; }
+	}
+}
