@@ -13,6 +13,7 @@ namespace SYDENOR.Common
         private readonly SYDENOR.Common.DebugInfo.IDebugDisplay _debugDisplay;
         private readonly DebugConsoleSettings _settings;
         private readonly ContentNode _contentNode;
+        private readonly SYDENOR.Common.Resources.OwnedResource<Evtero.Content.IHierarchicContentManager> _ownedContentManager;
 
         private Effect _effect;
         private TextLineRenderer[] _fonts;
@@ -30,6 +31,17 @@ namespace SYDENOR.Common
             _settings = settings;
 
             _contentNode = contentProvider.Get(_settings.ContentPath);
+        }
+
+        // The form the bootstrapper registers: the font's folder as an owned content manager (released with the console), and the font's path.
+        public DebugConsoleComponent(Game game, SYDENOR.Common.DebugInfo.IDebugDisplay debugDisplay,
+            SYDENOR.Common.Resources.OwnedResource<Evtero.Content.IHierarchicContentManager> contentManager, string fontPath)
+            : base(game)
+        {
+            _debugDisplay = debugDisplay;
+            _settings = new DebugConsoleSettings(null, fontPath);
+            _ownedContentManager = contentManager;
+            _contentNode = new ContentNode(null, contentManager.Resource);
         }
 
         protected override void OnInitialize()
@@ -76,6 +88,8 @@ namespace SYDENOR.Common
             if (disposing)
             {
                 _contentNode.Dispose();
+                if (_ownedContentManager != null)
+                    _ownedContentManager.Dispose();
             }
         }
     }
