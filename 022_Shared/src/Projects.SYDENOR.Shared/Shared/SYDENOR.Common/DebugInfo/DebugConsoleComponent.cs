@@ -1,7 +1,6 @@
 using ContentSystem;
 using Evtero;
 using Evtero.Ext;
-using Evtero.Glyph;
 using Evtero.Graphics;
 using Evtero.Graphics.Effects;
 using Evtero.Renderers;
@@ -14,12 +13,15 @@ namespace SYDENOR.Common
         private readonly SYDENOR.Common.DebugInfo.IDebugDisplay _debugDisplay;
         private readonly DebugConsoleSettings _settings;
         private readonly ContentNode _contentNode;
+        private readonly SYDENOR.Common.Resources.OwnedResource<Evtero.Content.IHierarchicContentManager> _ownedContentManager;
 
         private Effect _effect;
         private TextLineRenderer[] _fonts;
        
 
         public SYDENOR.Common.DebugInfo.IDebugDisplay DebugDisplay { get { return _debugDisplay; } }
+
+        public float OffsetX { get; set; }
 
         public DebugConsoleComponent(Game game, SYDENOR.Common.DebugInfo.IDebugDisplay debugDisplay,
             IContentProvider contentProvider, DebugConsoleSettings settings)
@@ -29,6 +31,17 @@ namespace SYDENOR.Common
             _settings = settings;
 
             _contentNode = contentProvider.Get(_settings.ContentPath);
+        }
+
+        // The form the bootstrapper registers: the font's folder as an owned content manager (released with the console), and the font's path.
+        public DebugConsoleComponent(Game game, SYDENOR.Common.DebugInfo.IDebugDisplay debugDisplay,
+            SYDENOR.Common.Resources.OwnedResource<Evtero.Content.IHierarchicContentManager> contentManager, string fontPath)
+            : base(game)
+        {
+            _debugDisplay = debugDisplay;
+            _settings = new DebugConsoleSettings(null, fontPath);
+            _ownedContentManager = contentManager;
+            _contentNode = new ContentNode(null, contentManager.Resource);
         }
 
         protected override void OnInitialize()
@@ -52,9 +65,10 @@ namespace SYDENOR.Common
 
         public override void Draw(RenderContext renderSupport)
         {
-            renderSupport.BatchStateManager.PushStates(RenderSupport.BlendStatesManager.AlphaBlend, _effect);
+            renderSupport.BatchStateManager.PushStates(_effect, RenderSupport.BlendStatesManager.AlphaBlend);
             var currentLines = _debugDisplay.GetDebugLines();
             var leftTop = Game.GetCurrentProjection().GetLeftTop();
+            leftTop.X = OffsetX;
             for (int i = 0; i < currentLines.Count; i++)
             {
                 var debugLine = currentLines[i];
@@ -74,6 +88,8 @@ namespace SYDENOR.Common
             if (disposing)
             {
                 _contentNode.Dispose();
+                if (_ownedContentManager != null)
+                    _ownedContentManager.Dispose();
             }
         }
     }
