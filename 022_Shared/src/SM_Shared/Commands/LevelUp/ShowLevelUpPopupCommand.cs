@@ -12,7 +12,6 @@ using BRITEVEX.Shared.Assets;
 using BRITEVEX.Shared.Boosters;
 using BRITEVEX.Shared.Boosters.Models;
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Shared.Common.ViewModels;
 using BRITEVEX.Shared.Common.Views;
 using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.Friends;

@@ -50,7 +50,7 @@ namespace BRITEVEX.Machines.Controllers.Popups
 
             if (result.IsCompleted)
             {
-                if (result.Result == MachineUnlockedPopupDestination.Default)
+                if (result.Result == MachineUnlockedPopupDestination.PlayNow)
                 {
                     DispatchBubblingEvent(new SwitchGameEvent(Games[0]));
                 }
