@@ -43,6 +43,7 @@ namespace Evtero.Components
 		Full = Dispose,
 		Recursive = Dispose,
 		DisposeGraph = Dispose,
-		ContentUnloadAndDispose = Dispose
+		ContentUnloadAndDispose = Dispose,
+		DisposeObject = Dispose
 	}
 }

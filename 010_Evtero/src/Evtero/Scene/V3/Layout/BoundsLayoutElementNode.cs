@@ -6,5 +6,10 @@ namespace Evtero.Scene.V3.Layout
         public BoundsLayoutElementNode(Game game) : base(game)
         {
         }
+
+        public Evtero.Layouts.ILayoutElement LayoutElementInterface
+        {
+            get { return LayoutElement; }
+        }
     }
 }
