@@ -46,5 +46,6 @@ namespace Evtero.Components
 		ContentUnloadAndDispose = Dispose,
 		// A feature's loaded scene taken out of its container once its resource is released (FeatureResourceMonitorBase).
 		DisposeAndFree = Dispose
+		DisposeObject = Dispose
 	}
 }
