@@ -9,7 +9,6 @@ using SYDENOR.Common.Resources;
 using SYDENOR.Common.SocialNetwork;
 using SYDENOR.Common.UI;
 using BRITEVEX.Machines.Networking.Model;
-using BRITEVEX.Machines.Networking.Model.Events;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.UI.Popups;
 using BRITEVEX.Machines.UI.Popups.ShareFreespins;
@@ -17,7 +16,6 @@ using BRITEVEX.Shared;
 using BRITEVEX.Shared.API.Model.Gifts;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Common.Views.Overlays;
-using BRITEVEX.Shared.Controllers.Impl;
 using BRITEVEX.Shared.Gifts.Controller;
 using BRITEVEX.Shared.Gifts.Model.Sharings;
 using BRITEVEX.Shared.RegistrationReminders;
@@ -26,8 +24,6 @@ using BRITEVEX.Shared.Tournamania.Views;
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
 {
     using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;
-    using BRITEVEX.Machines.UI.Popups.ReferralProgram;
-    using BRITEVEX.Shared.Common.Exceptions;
     using BRITEVEX.Shared.RegistrationReminders.Views;
 
     internal class EndFreespinPopupComponent : SlotComponentBase
