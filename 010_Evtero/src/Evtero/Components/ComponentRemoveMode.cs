@@ -45,7 +45,7 @@ namespace Evtero.Components
 		DisposeGraph = Dispose,
 		ContentUnloadAndDispose = Dispose,
 		// A feature's loaded scene taken out of its container once its resource is released (FeatureResourceMonitorBase).
-		DisposeAndFree = Dispose
+		DisposeAndFree = Dispose,
 		DisposeObject = Dispose
 	}
 }
