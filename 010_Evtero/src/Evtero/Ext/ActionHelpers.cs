@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Evtero.Actions;
@@ -90,6 +92,42 @@ namespace Evtero.Ext
                 .WithParameters(duration, obj.Model.Scale, scale, (start, end, t) => start + (end - start) * t);
             action.ValueChange += value => obj.Model.Scale = value;
             return obj.StartActionAsync(action);
+        }
+
+        /// <summary>
+        /// Counts the number the object's texts show (its own text or its text children) from the current one to
+        /// <paramref name="value"/> over <paramref name="duration"/> ms, comma separated, and completes at the value.
+        /// </summary>
+        public static Task AnimateDigitValueAsync(this SceneObject obj, double value, float duration)
+        {
+            var action = new InterpolateAction<double>()
+                .WithParameters(duration, CurrentDigitValue(obj), value, (start, end, t) => start + (end - start) * t);
+            action.ValueChange += current => SetDigitText(obj, current.ToCommaSeparatedString());
+            return obj.StartActionAsync(action);
+        }
+
+        /// <summary>Starts counting the object's number to <paramref name="value"/> without waiting for it.</summary>
+        public static void AnimateDigitValue(this SceneObject obj, double value, float duration)
+        {
+            obj.AnimateDigitValueAsync(value, duration);
+        }
+
+        // The number the first text under the object shows (digits only, "1,250" is 1250); 0 when it shows none.
+        private static double CurrentDigitValue(SceneObject obj)
+        {
+            var label = obj.FindByType<BaseTextLabel>().FirstOrDefault();
+            var text = label != null ? label.Text : obj.FindByType<MultilineTextLabel>().Select(m => m.Text).FirstOrDefault();
+            var digits = new string((text ?? string.Empty).Where(c => char.IsDigit(c) || c == '.' || c == '-').ToArray());
+            double current;
+            return double.TryParse(digits, NumberStyles.Float, CultureInfo.InvariantCulture, out current) ? current : 0;
+        }
+
+        private static void SetDigitText(SceneObject obj, string text)
+        {
+            foreach (var label in obj.FindByType<BaseTextLabel>())
+                label.Text = text;
+            foreach (var label in obj.FindByType<MultilineTextLabel>())
+                label.Text = text;
         }
     }
 }

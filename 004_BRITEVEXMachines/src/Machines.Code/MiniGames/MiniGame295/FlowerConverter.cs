@@ -11,7 +11,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame295
 		{
 			FlowerDto dto = new FlowerDto
 			{
-				LevelAmount = response.levelAmount,
+				LevelAmount = ( long )response.levelAmount,
 				TotalWin = ( long )response.amount
 			};
 
