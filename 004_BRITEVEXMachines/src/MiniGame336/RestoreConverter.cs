@@ -24,7 +24,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame336
     {
         public override PickDto Convert(CommonResponse response)
         {
-            var levelAmount = response.levelAmount;
+            var levelAmount = (long) response.levelAmount;
 
             var icons = new List<int>();
             if (response.zIcons != null)

@@ -13,8 +13,8 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame314
         {
             var dto = new BeerDto()
             {
-                LevelAmount = response.levelAmount,
-                TotalWin = response.amount,
+                LevelAmount = (long) response.levelAmount,
+                TotalWin = (long) response.amount,
                 SelectedIndex = response.userSelection,
                 FailsCount = response.failsCount,
                 Finished = response.failsCount == FailsCountMax,
@@ -38,7 +38,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame314
             {
                 FailsCount = response.failsCount,
                 RandomIndex = -1,
-                TotalWin = response.amount
+                TotalWin = (long) response.amount
             };
 
             if (response.icons != null && response.icons.Any())

@@ -15,8 +15,8 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame321
             {
                 SelectedIndex = response.userSelection,
 
-                LevelAmount = response.levelAmount,
-                TotalWin = response.amount,
+                LevelAmount = (long) response.levelAmount,
+                TotalWin = (long) response.amount,
 
                 Finished = response.icons != null && response.icons.Length > 1,
                 BoxType = BoxTypes.WinPoints
@@ -46,7 +46,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame321
         {
             var dto = new RestoreDto
             {
-                TotalWin = response.bonusWinSum,
+                TotalWin = (long) response.bonusWinSum,
                 SelectedIndexes = response.userChoices ?? new int[0],
                 SelectedValues = response.icons ?? new int[0],
                 CharacterIndexes = new Queue<int>(response.values ?? new int[0])

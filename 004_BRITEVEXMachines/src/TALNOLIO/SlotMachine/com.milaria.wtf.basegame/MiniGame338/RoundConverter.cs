@@ -10,8 +10,8 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame337
             new RoundDto
             {
                 Icons = response.icons,
-                LevelAmount = response.levelAmount,
-                TotalWin = response.totalWin,
+                LevelAmount = (long) response.levelAmount,
+                TotalWin = (long) response.totalWin,
                 UserSelection = response.userSelection,
                 Multiplier = response.multiplayer,
                 Values = response.values,

@@ -9,8 +9,6 @@ using NewMinigameEngine.Core;
 using NewMinigameEngine.Helpers;
 using NewMinigameEngine.Selections;
 using BRITEVEX.Machines.MiniGames.Infra;
-using BRITEVEX.Machines.MiniGames.MiniGame306Sample.Processor;
-using BRITEVEX.Machines.MiniGames.MiniGame306Sample.Sender;
 
 namespace BRITEVEX.Machines.MiniGames.MiniGame306Sample.Rounds
 {

@@ -1,0 +1,2 @@
+// Imported (using NewMinigameEngine.Animations) by MiniGame306's CollectWeaponRound without using any type of it.
+namespace NewMinigameEngine.Animations { }
