@@ -17,6 +17,8 @@ namespace SYDENOR.Common
 		Modal = ExclusiveOutsideOnly,
 		SubOnly = ExclusiveOutsideOnly,
 		// The machine bottom panel's name for ExclusiveOutsideOnly: only the allowed areas get touches.
-		AllowedArea = ExclusiveOutsideOnly
+		AllowedArea = ExclusiveOutsideOnly,
+		// FriendsPickerPopup's friend tooltip: as the buy popups' benefit tooltips.
+		Tooltip = ExclusiveOutsideOnly
 	}
 }

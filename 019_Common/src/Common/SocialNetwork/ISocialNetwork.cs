@@ -9,6 +9,8 @@ namespace SYDENOR.Common.SocialNetwork
         Email,
         Friends,
         Sharing,
+        // The publish permission as the gift-sharing and login code names it.
+        Publish = Sharing,
     }
 
     public enum SocialErrorType
@@ -34,6 +36,8 @@ namespace SYDENOR.Common.SocialNetwork
         Unknown,
         UserChanged,
         LoginFail,
+        // The cancel as FriendsPickerProcessingControllerBase names it.
+        OperationCancelled = Cancelled,
     }
 
     public interface ISocialNetwork

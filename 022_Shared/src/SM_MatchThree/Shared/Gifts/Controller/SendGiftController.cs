@@ -103,10 +103,11 @@ namespace BRITEVEX.Shared.Gifts.Controller
         protected override async Task<Tuple<FriendsPickerListModel[], int>> LoadFriends()
         {
             Log.Info(LogCategory.Feature | LogCategory.Api, "Loading friends for gifts...");
-            var friends = await _socialNetwork.GetFriends().ConfigureAwait(false);
+            var friends = await _socialNetwork.GetFriends(SocialNetworkFriend.Kind.App).ConfigureAwait(false);
 
             Log.Info(LogCategory.Feature | LogCategory.Api, "Extract friends, who can receive gifts today");
-            var todayRecievers = await _giftApi.GetTodayReceivers();
+            var todayRecievers = ((await _giftApi.GetTodayReceivers())?.dailyStats ?? new CouponGroupDailyStatus[0])
+                .Where(g => g.types != null).SelectMany(g => g.types).Where(t => t.receivers != null).SelectMany(t => t.receivers).ToArray();
             var sendableFriends = friends.Where(f => _giftManager.CanSendGiftTo(f.Id) && !todayRecievers.Contains(f.Id));
 
             var toArray = sendableFriends.OrderBy(f => f.FullName)
