@@ -21,7 +21,6 @@ namespace Evtero.Ext.Actions { }
 namespace Evtero.Ext.BezierInterpolations { }
 namespace Evtero.Ext.Components { }
 namespace Evtero.Ext.Contracts { }
-namespace Evtero.Ext.Debugging { }
 namespace Evtero.Ext.Extensions { }
 namespace Evtero.Ext.Layouts.V3 { }
 namespace Evtero.Ext.Legacy { }
