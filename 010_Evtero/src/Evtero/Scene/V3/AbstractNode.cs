@@ -194,6 +194,11 @@ namespace Evtero.Scene.V3
             return null;
         }
 
+        public AbstractNode BfSearch(FastString id)
+        {
+            return BfSearch<AbstractNode>(id);
+        }
+
         /// <summary>Collects pattern{startIndex}, pattern{startIndex + 1}, ... until one is missing.</summary>
         public IList<T> GetAllChildByPattern<T>(string pattern, int startIndex = 0) where T : class
         {

@@ -61,12 +61,14 @@ namespace Evtero.Scene.V3
             get { return Player != null ? Player.State : PlayerState.Stopped; }
         }
 
-        public void Play()
+        /// <summary>Starts the sound; true when it plays now (false without a player or once it is disposed).</summary>
+        public bool Play()
         {
             if (_sceneSound != null)
                 _sceneSound.Play();
             else if (Player != null)
                 Player.Play();
+            return State == PlayerState.Playing;
         }
 
         public void Pause()

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using Evtero.Scene.V3;
+
+namespace Evtero.Scene
+{
+    // Breadth-first search by id as V3 callers make it on a scene root: through the scene objects and on into the
+    // V3 nodes they host, so the match nearest to this object wins.
+    public partial class SceneObject
+    {
+        public T BfSearch<T>(FastString id) where T : class
+        {
+            var queue = new Queue<GameComponent>();
+            queue.Enqueue(this);
+            while (queue.Count > 0)
+            {
+                var component = queue.Dequeue();
+                var host = component as NodeSceneObject;
+                var sound = component as SoundPlayerNodeSceneObject;
+                if (host != null)
+                    component = host.Node;
+                else if (sound != null)
+                    component = sound.Node;
+                if (component.Id == id && component is T)
+                    return component as T;
+                var node = component as AbstractNode;
+                var complex = component as ComplexGameComponent;
+                var children = node != null ? node.Children : complex != null ? complex.Components.All : null;
+                for (int i = 0; children != null && i < children.Count; i++)
+                    queue.Enqueue(children[i]);
+            }
+            return null;
+        }
+
+        public AbstractNode BfSearch(FastString id)
+        {
+            return BfSearch<AbstractNode>(id);
+        }
+    }
+}
