@@ -19,6 +19,8 @@ namespace SYDENOR.Common
 		// The machine bottom panel's name for ExclusiveOutsideOnly: only the allowed areas get touches.
 		AllowedArea = ExclusiveOutsideOnly,
 		// FriendsPickerPopup's friend tooltip: as the buy popups' benefit tooltips.
-		Tooltip = ExclusiveOutsideOnly
+		Tooltip = ExclusiveOutsideOnly,
+		// The mega-win share popup's name: its share button keeps its touches, touches outside are taken.
+		NormalDependence = ExclusiveOutsideOnly
 	}
 }

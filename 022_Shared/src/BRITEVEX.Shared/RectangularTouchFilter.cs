@@ -1,4 +1,5 @@
 namespace BRITEVEX.Shared {
+    using Evtero;
     using Evtero.Events;
     using Evtero.Events.Filters;
     using Evtero.Scene;
@@ -18,13 +19,16 @@ namespace BRITEVEX.Shared {
             // The machine bottom panel's name for AllowInside: its objects are the areas the filter lets through.
             Exclusive = AllowInside,
             // The top panel's tutorial name for AllowInside: touches outside its objects are swallowed.
-            IgnoreTouchesOutside = AllowInside
+            IgnoreTouchesOutside = AllowInside,
+            // The mega-win share popup's name for AllowInside: its share button keeps its touches.
+            WithoutException = AllowInside
         }
 
         readonly Mode _mode;
         readonly string _name;
         readonly ExclusivityState _exclusive;
         readonly SceneObject[] _objects;
+        readonly Rectangle[] _areas = new Rectangle[0];
 
         public RectangularTouchFilter(Mode mode, string name, ExclusivityState exclusive, params SceneObject[] objects) {
             _mode = mode;
@@ -37,6 +41,12 @@ namespace BRITEVEX.Shared {
             : this(mode, null, ExclusivityState.Exclusive, objects) {
         }
 
+        // Allowed areas given as screen rectangles (the mega-win popup passes none: every touch is outside).
+        public RectangularTouchFilter(params Rectangle[] areas)
+            : this(Mode.AllowInside, null, ExclusivityState.Exclusive) {
+            _areas = areas;
+        }
+
         public event Action TouchOutsideAllowedAreas = () => { };
         public event Action<Event> TouchInsideAllowedAreas = _ => { };
 
@@ -46,7 +56,7 @@ namespace BRITEVEX.Shared {
                 return false;
 
             var location = touchEvent.Touch.Location;
-            if (_mode == Mode.AllowInside && _objects.Any(o => o != null && o.IsInPoint(location))) {
+            if (_mode == Mode.AllowInside && (_objects.Any(o => o != null && o.IsInPoint(location)) || _areas.Any(a => a.Contains(location)))) {
                 TouchInsideAllowedAreas(e);
                 return e.IsAccepted;
             }

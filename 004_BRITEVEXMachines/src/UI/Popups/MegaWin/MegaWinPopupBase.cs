@@ -87,7 +87,7 @@ namespace BRITEVEX.Machines.UI.Popups.MegaWin
 
 		protected virtual RectangularTouchFilter CreateTouchFilter()
 		{
-			return new RectangularTouchFilter(RectangularTouchFilter.Mode.AllowInside, "MegaWin", ExclusivityState.Exclusive);
+			return new RectangularTouchFilter(new Rectangle[0]);
 		}
 	}
 }

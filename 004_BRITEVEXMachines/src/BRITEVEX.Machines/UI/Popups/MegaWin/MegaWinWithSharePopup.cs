@@ -28,9 +28,9 @@ namespace BRITEVEX.Machines.UI.Popups.MegaWin
 		protected override RectangularTouchFilter CreateTouchFilter()
 		{
 			return new RectangularTouchFilter(
-				RectangularTouchFilter.Mode.AllowInside,
+				RectangularTouchFilter.Mode.WithoutException,
 				"MegaWin",
-				ExclusivityState.ExclusiveOutsideOnly,
+				ExclusivityState.NormalDependence,
 				new SceneObject[] { _shareBtn });
 		}
 	}
