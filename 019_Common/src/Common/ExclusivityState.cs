@@ -21,6 +21,9 @@ namespace SYDENOR.Common
 		// FriendsPickerPopup's friend tooltip: as the buy popups' benefit tooltips.
 		Tooltip = ExclusiveOutsideOnly,
 		// The mega-win share popup's name: its share button keeps its touches, touches outside are taken.
-		NormalDependence = ExclusiveOutsideOnly
+		NormalDependence = ExclusiveOutsideOnly,
+		// ArenaPanel's classic-room intro tooltip: it stays until a touch, which closes it and goes no further.
+		// value chosen: no file of the first commit gives it
+		Sticky = Exclusive
 	}
 }

@@ -41,7 +41,17 @@ namespace Evtero
 			_components.ComponentRemoved += OnComponentRemoved;
 		}
 
-		public event Action<float> FramePulsate;
+		/// <summary>Raised each frame with the frame's time (the form the game's own subscribers take: ArenaPanel, DebugDisplay, mini games).</summary>
+		public event Action<GameTime> FramePulsate;
+
+		private Action<float> _framePulsateMilliseconds;
+
+		/// <summary>The frame pulse as <see cref="IFramePulse"/> gives it (<see cref="FramePulse"/>): the frame's elapsed milliseconds.</summary>
+		event Action<float> IFramePulse.FramePulsate
+		{
+			add { _framePulsateMilliseconds += value; }
+			remove { _framePulsateMilliseconds -= value; }
+		}
 
 		public event Action Paused;
 
@@ -298,7 +308,9 @@ namespace Evtero
 			_nextFrameActionPass.Do();
 
 			if (FramePulsate != null)
-				FramePulsate((float)time.ElapsedTime.TotalMilliseconds);
+				FramePulsate(time);
+			if (_framePulsateMilliseconds != null)
+				_framePulsateMilliseconds((float)time.ElapsedTime.TotalMilliseconds);
 
 			IUpdateable[] items = _components.Updateable;
 			for (int i = 0; i < items.Length; i++)

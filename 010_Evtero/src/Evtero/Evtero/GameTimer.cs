@@ -40,7 +40,9 @@ namespace Evtero
 			Single = OneShot,
 			Once = OneShot,
 			TimeLeft = OneShot,
-			RunOnceStoppable = OneShot
+			RunOnceStoppable = OneShot,
+			// LobbyBanner's poster rotation: fires every interval.
+			Repeatable = Periodic
 		}
 
 		public GameTimer(float interval, TimerMode mode) : this(interval, null, mode)

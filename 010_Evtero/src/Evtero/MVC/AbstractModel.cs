@@ -85,7 +85,7 @@ namespace Evtero.MVC
                 ColumnsRemoved(column, count);
         }
 
-        protected void OnDataChanged(Index leftTop, Index rightBottom, int role)
+        protected void OnDataChanged(Index leftTop, Index rightBottom, int role = 0)
         {
             if (DataChanged != null)
                 DataChanged(leftTop, rightBottom, role);

@@ -7,5 +7,8 @@ namespace Evtero.MVC
         Scroll,
         Grow,
         Relative,
+        // Neither fitted nor scrolled: items keep their own size, the view the size its owner sets (ArenaPanel's games table).
+        // value chosen: no file of the first commit gives it
+        Manual,
     }
 }

@@ -8,6 +8,12 @@ namespace RemoteResources
         Delayed,
         Done,
         Completed = Done,
-        About
+        About,
+        // The lobby game icon's names (GameIconView): no state yet, a bundle waiting to be downloaded (the icon shows its
+        // download mark), and a bundle coming down (the icon shows its progress).
+        // value chosen: no file of the first commit gives it
+        NotStarted = Undefined,
+        Downloading = Pending,
+        Installing = Progress
     }
 }

@@ -14,7 +14,6 @@ using BRITEVEX.Shared.BannerInLobby;
 using BRITEVEX.Shared.BannerInLobby.Model;
 using BRITEVEX.Shared.BannerInLobby.View;
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Icons;
 using BRITEVEX.Shared.Machines.Views.GameIcon;
 using Rectangle = Evtero.Rectangle;
@@ -22,8 +21,7 @@ using Size = Evtero.Size;
 using Vector2D = Evtero.Vector2D;
 using System.Threading.Tasks;
 using Evtero.Widgets;
-using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
-using GameModel = BRITEVEX.Games.API.Model.GameModel;
+using SizeMode = Evtero.MVC.SizeMode;
 
 
 namespace BRITEVEX.Arena.Arena.Arena

@@ -2,6 +2,7 @@ using Evtero;
 using Evtero.Events;
 using Evtero.Ext;
 using Evtero.Graphics;
+using Evtero.Graphics.RenderFilters;
 using Evtero.MVC;
 using Evtero.Scene;
 using Evtero.SceneV2.Widgets;

@@ -14,11 +14,8 @@ using SYDENOR.Common.UI.Controls;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Shared.BannerInLobby.Model;
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Machines.Views.GameIcon;
 using Nito.AsyncEx;
-using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
-using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Shared.BannerInLobby.View
 {
@@ -317,13 +314,13 @@ namespace BRITEVEX.Shared.BannerInLobby.View
 
 		protected override void InitializeComponents()
 		{
-			_banner = _sceneObject.FindById("Banner");
-			_indicatorContainer = _banner.FindById("IndicatorContainer");
-			_shadowIndicator = _banner.FindById("ShadowIndicator");
-			_placeItem = _banner.FindById("PlaceItem");
-			_p1 = _placeItem.FindById("p1");
-			_p2 = _placeItem.FindById("p2");
-			_p3 = _placeItem.FindById("p3");
+			_banner = _sceneObject.FindById<SceneObject>("Banner");
+			_indicatorContainer = _banner.FindById<SceneObject>("IndicatorContainer");
+			_shadowIndicator = _banner.FindById<SceneObject>("ShadowIndicator");
+			_placeItem = _banner.FindById<SceneObject>("PlaceItem");
+			_p1 = _placeItem.FindById<SceneObject>("p1");
+			_p2 = _placeItem.FindById<SceneObject>("p2");
+			_p3 = _placeItem.FindById<SceneObject>("p3");
 			
 			base.InitializeComponents();
 		}

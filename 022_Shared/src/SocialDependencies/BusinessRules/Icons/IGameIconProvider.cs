@@ -3,8 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Evtero.Graphics;
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Games.API.Model;
-using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Shared.Icons
 {

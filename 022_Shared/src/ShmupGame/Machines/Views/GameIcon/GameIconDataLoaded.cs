@@ -1,7 +1,5 @@
 using Evtero.Graphics;
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Games.API.Model;
-using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
 namespace BRITEVEX.Shared.Machines.Views.GameIcon
 {

@@ -1,6 +1,4 @@
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Games.API.Model;
-using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
 namespace BRITEVEX.Shared.Machines.Views.GameIcon
 {

@@ -1,8 +1,6 @@
 using Evtero;
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Icons;
-using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
 namespace BRITEVEX.Shared.Machines.Views.GameIcon
 {

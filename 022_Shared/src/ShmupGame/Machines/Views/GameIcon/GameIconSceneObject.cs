@@ -5,9 +5,7 @@ using Evtero;
 using Evtero.Graphics;
 using Evtero.Scene;
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Icons;
-using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
 namespace BRITEVEX.Shared.Machines.Views.GameIcon
 {
