@@ -44,6 +44,7 @@ namespace InAppPurchases
         FAIL = Unrecoverable,
         Failed = Unrecoverable,             // name of the buy controllers
         Provided = Verified,                // name of the payment api (server status OK / ALREADY_PROVIDED)
+        PurchaseWasAlreadyConsumed = Unrecoverable, // BuyMachineUnlockController: nothing more to verify (value chosen: no file of the first commit gives it)
     }
 
     public enum PurchaseStatus
@@ -58,6 +59,7 @@ namespace InAppPurchases
         Ok = Purchased,                     // names of the payment flow
         Cancelled = UserCanceled,
         Completed = Purchased,              // name of the buy controllers
+        Saved = Purchased,                  // BuyMachineUnlockController: bought and kept for verification (value chosen: no file of the first commit gives it)
     }
 
     public enum PurchaseError

@@ -13,6 +13,10 @@ namespace BRITEVEX.Shared.Common.Model
 
             public static LoginMode Social => LoginMode.SocialNetwork;
 
+            // The player's own account without a social profile, as the top panel's promotion controller names it.
+            // value chosen: no file of the first commit gives it
+            public static LoginMode UserAccount => LoginMode.Standalone;
+
             public bool HasSocialProfile => mode == LoginMode.SocialNetwork;
 
             public bool SocialProfileCanChange => mode == LoginMode.SocialNetwork;

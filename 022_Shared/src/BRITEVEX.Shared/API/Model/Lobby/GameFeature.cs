@@ -44,5 +44,15 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         SpecialBonus = 3,
         SlotoClassic = 6,
         MachinesCleaner = 7,
+        // The classic room as ArenaController names it.
+        FeatureClassicRoom = ClassicRoom,
+        // features the top panel and its promotion controller ask about; value chosen: no file of the first commit gives it (free ids of this list)
+        LuckySpinOffer = 169,
+        PiggyBank_PiggyGaugeOnLobby = 170,
+        PurchaseCoins_MGAP_Indication = 171,
+        PromotionLevelBlastBoostMeUI = 172,
+        UIFixElementsOverlap = 173,
+        PromotionTopSaleOfferUI = 174,
+        PromotionLuckyBowOfferUI = 175,
     }
 }

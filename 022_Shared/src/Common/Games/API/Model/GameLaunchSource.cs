@@ -28,6 +28,8 @@ namespace BRITEVEX.Games.API.Model
         Slot,
         NoGame,
         Gcp,
-        SlotoHeroes
+        SlotoHeroes,
+        // A game launched by the top panel's purchase recovery (a bought bonus replayed). value chosen: no file of the first commit gives it
+        Direct
     }
 }

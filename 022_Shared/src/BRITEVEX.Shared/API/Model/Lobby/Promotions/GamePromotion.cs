@@ -26,6 +26,19 @@ namespace BRITEVEX.Shared.API.Model.Lobby.Promotions
         ShareFromUi = 22,
         PiggyMoreCoins = 23,
         MultiplySpecialBonus = 24,
-        CollectAll = 26
+        CollectAll = 26,
+
+        // The promotions' names as the arena's TopPanelPromotionController writes them (the server's ids): multiply_xp is
+        // MultiplyXp, double_sp the multiplied status points (MultiplySp), fan_page the share-from-UI promotion (its
+        // caller keeps it in _isShareFromUIEnabled). value chosen: no file of the first commit gives it
+        none = None,
+        multiply_xp = MultiplyXp,
+        level_blast = LevelBlast,
+        double_boom = DoubleBoom,
+        piggy_seed = PiggySeed,
+        status_boost = StatusBoost,
+        double_sp = MultiplySp,
+        fan_page = ShareFromUi,
+        piggy_more_coins = PiggyMoreCoins
     }
 }

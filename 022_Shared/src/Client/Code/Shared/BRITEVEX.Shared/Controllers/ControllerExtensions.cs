@@ -19,7 +19,7 @@ namespace BRITEVEX.Shared
             this ControllerBase thisController,
             IControllerFactory controllerContext, 
             IOverlayFactory overlayFactory = null,
-            Action<T> prepareAction = null,
+            Action<T> customize = null,
             Action addAction = null, IViewContext viewContext = null)
             where T : ControllerWithResultBase<TResult>
         {
@@ -38,7 +38,7 @@ namespace BRITEVEX.Shared
                 }
 
                 var builder = new ControllerBuilder<T>(controller);
-                prepareAction?.Invoke(controller);
+                customize?.Invoke(controller);
                 addAction?.Invoke();
                 TResult result = await thisController.AddAndWaitResult<T, TResult>(builder);
                 return new OperationResult<TResult>(result);

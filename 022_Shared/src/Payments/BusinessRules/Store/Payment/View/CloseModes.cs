@@ -6,6 +6,11 @@ namespace BRITEVEX.Shared.Payments.View
 
         CompletedCancelled,
 
-        Cancelled
+        Cancelled,
+
+        // The top panel's purchase recovery: both buttons complete (All), or the close button cancels so only the first
+        // button starts the bought bonus (HideFirst). value chosen: no file of the first commit gives it
+        All = Completed,
+        HideFirst = CompletedCancelled
     }
 }

@@ -19,5 +19,16 @@ namespace BRITEVEX.Shared.Payments.Model
         LuckySpin,
 
         Boosters = 11,
+
+        // The page types as the top panel's purchase recovery names them: a machine bought (Game), its bonus replayed
+        // (SecondChanceBonus), the piggy bank broken, the lucky bonus replayed and boosters bought; the two grind packages
+        // take free ids (the recovery does nothing for them). value chosen: no file of the first commit gives it
+        Game = UnlockMachine,
+        SecondChanceBonus = ReplayBonusGame,
+        Piggy = BreakPiggyBank,
+        ReplayBonus = LuckySpin,
+        GoahBooster = Boosters,
+        GrindPackage = 9,
+        UltimateGrind = 10,
     }
 }

@@ -155,5 +155,11 @@ namespace BRITEVEX.Shared.Payments.Model
         CoinsTab = 100,
         
         BoostersTab = 101,
+
+        // Sources as the top panel and its promotion controller name them: its buy-coins button, its boost-me click, and
+        // the boosters page opened after a recovered booster purchase. value chosen: no file of the first commit gives it
+        TopPanelButton = BuyCoinsButton,
+        Boosters = BoostMe,
+        BoosterRecovery = BoostersPurchaseSuccessful,
     }
 }

@@ -1,0 +1,10 @@
+// Namespaces the arena's TopPanelPromotionController (and BuyMachineUnlockController: Analytics.Ext) imports from other versions although it takes no type from them
+// (no file of the first commit declares them): declared so those imports resolve.
+namespace BRITEVEX.Shared.AnalitiScreens { }
+namespace BRITEVEX.Shared.Notifications.FanPage { }
+namespace BRITEVEX.Shared.LuckyBow { }
+namespace BRITEVEX.Shared.Analytics.EventStreaming.ModelStates { }
+namespace BRITEVEX.Shared.PersonalOffers.ModelView { }
+namespace BRITEVEX.Shared.Analytics.RegistrationUI.Controllers { }
+namespace BRITEVEX.Shared.Analytics.RegistrationUI.Info { }
+namespace BRITEVEX.Shared.Analytics.Ext { }
