@@ -14,7 +14,8 @@ namespace SYDENOR.Common.Controllers.Infra
 {
     public abstract class ControllerBase : IControllerBase, IDisposable
     {
-        private static readonly Logger Log = LogManager.Default.GetLogger(nameof(ControllerBase));
+        // Protected: the purchase controllers (BuyBreakPiggyBankController, BuyMachineUnlockController, ...) log through it.
+        protected static readonly Logger Log = LogManager.Default.GetLogger(nameof(ControllerBase));
 
         protected readonly List<IControllerBase> _childControllers;
         private readonly string _controllerName;

@@ -1,8 +1,6 @@
 using Core.Controllers.Infra.Events;
 using SYDENOR.Common.SocialNetwork;
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Games.API.Model;
-using GameModel = BRITEVEX.Games.API.Model.GameModel;
 
 namespace BRITEVEX.Shared.Navigation.Events
 {

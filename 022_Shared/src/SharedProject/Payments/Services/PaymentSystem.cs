@@ -140,7 +140,7 @@ namespace BRITEVEX.Shared.Payments.Service
 
 		public async Task<CreateTransactionResult> CreateTransaction
 			(PaymentType paymentType, string mobileProductName, double cost, int paymentPageId, int paymentOptionId, TransactionSourceType transactionSourceType, 
-			 IList<KeyValuePair<string, string>> additionalParams)
+			 IList<KeyValuePair<string, string>> additionalParams = null)
 		{
 			await _adx.SendEvent("begin_pp_purchase");
 

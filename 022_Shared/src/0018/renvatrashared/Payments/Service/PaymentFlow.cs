@@ -46,7 +46,7 @@ namespace BRITEVEX.Shared.Payments.Service
         }
 
         public async Task<PaymentFlowResult> Buy(PaymentType paymentType, string mobileProductName, double cost,
-            Func<Task<CreateTransactionResult>> createTransactionFactory)
+            Func<Task<CreateTransactionResult>> createTransaction)
         {
             var result = new PaymentFlowResult();
 
@@ -77,7 +77,7 @@ namespace BRITEVEX.Shared.Payments.Service
                 (int)Math.Round(cost));
             _analytics.LogEvent(() => new PaymentStartedEvent(paymentType, mobileProductName, cost.ToString("F2", CultureInfo.InvariantCulture)));
 
-            result.CreateTransactionResult = await createTransactionFactory();
+            result.CreateTransactionResult = await createTransaction();
             String transactionId = result.CreateTransactionResult.TransactionId;
             if (String.IsNullOrEmpty(transactionId))
             {
