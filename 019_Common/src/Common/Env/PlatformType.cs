@@ -5,5 +5,7 @@ namespace SYDENOR.Common.Env
 		IOS,
         Android,
         WP8,
+		// AboutPopupController's name for it.
+		Ios = IOS,
 	}
 }

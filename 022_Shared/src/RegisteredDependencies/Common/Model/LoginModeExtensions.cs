@@ -13,6 +13,9 @@ namespace BRITEVEX.Shared.Common.Model
 
             public static LoginMode Social => LoginMode.SocialNetwork;
 
+            // AboutPopupController's name for the social login (its support link then carries the profile).
+            public static LoginMode FullMode => LoginMode.SocialNetwork;
+
             // The player's own account without a social profile, as the top panel's promotion controller names it.
             // value chosen: no file of the first commit gives it
             public static LoginMode UserAccount => LoginMode.Standalone;
