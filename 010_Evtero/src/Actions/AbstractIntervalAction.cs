@@ -22,6 +22,13 @@ namespace Evtero.Actions
             }
         }   
 
+        /// <summary>The duration under its newer name, in whole milliseconds (durations are in milliseconds).</summary>
+        public int DurationInMilliseconds
+        {
+            get { return (int)_duration; }
+            set { Duration = value; }
+        }
+
         protected override bool Finished()
         {
             return _duration >= 0 && Elapsed >= _duration;

@@ -46,6 +46,9 @@ public static class MathHelper
     {
         return value1 + (value2 - value1) * amount;
     }
+    /// <summary>LinearInterpolation(float, float, float) as a delegate, for interpolate actions' InterpolateFunction.</summary>
+    public static readonly System.Func<float, float, float, float> LinearFloatInterpolationDelegate = LinearInterpolation;
+
     public static double LinearInterpolation(double value1, double value2, float amount)
     {
         return value1 + (value2 - value1) * amount;

@@ -5,6 +5,12 @@ namespace Evtero.AudioPlayers
         Stopped,
         Playing,
         Paused,
-        Disposed
+        Disposed,
+
+        // the same states under the names other engine versions' callers use
+        Stop = Stopped,
+        Play = Playing,
+        Pause = Paused,
+        Destroyed = Disposed
     }
 }

@@ -27,6 +27,10 @@ namespace Evtero
 		{
 		}
 
+		public Rectangle(Point location, Size size) : this(location.X, location.Y, size.Width, size.Height)
+		{
+		}
+
 		public Rectangle(Rectangle other) : this(other.X, other.Y, other.Width, other.Height)
 		{
 		}

@@ -45,7 +45,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents
             BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMachine.Respin.
                 ExtendedRespinGameStateMachine<Networking.Model.SpinResponseEx> machine)
         {
-            var funcIntervalAction = new Evtero.Actions.FuncIntervalAction(() => { machine.Resume(); });
+            var funcIntervalAction = new Evtero.Actions.Interval.FuncIntervalAction(() => { machine.Resume(); });
             if (ArtMainEngine != null)
             {
                 return new BRITEVEX.AnimationActions.QuickSeriesAction(

@@ -36,9 +36,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents
             stateMachine.EndFreeSpinToRespinRecovery.SetLazyAnimation(BuildEndFreeSpinToRespinRecoveryAnimation);
 
             stateMachine.EndRespinsToIdle.Action = stateMachine.RegularSpinToIdle.Action;
-            stateMachine.BeginRespins.EnterAction = new Evtero.Actions.FuncIntervalAction(stateMachine.Resume);
-            stateMachine.EndOfRespins.EnterAction = new Evtero.Actions.FuncIntervalAction(stateMachine.Resume);
-            stateMachine.RespinsRecovery.EnterAction = new Evtero.Actions.FuncIntervalAction(stateMachine.Resume);
+            stateMachine.BeginRespins.EnterAction = new Evtero.Actions.Interval.FuncIntervalAction(stateMachine.Resume);
+            stateMachine.EndOfRespins.EnterAction = new Evtero.Actions.Interval.FuncIntervalAction(stateMachine.Resume);
+            stateMachine.RespinsRecovery.EnterAction = new Evtero.Actions.Interval.FuncIntervalAction(stateMachine.Resume);
         }
 
         protected override Evtero.Actions.Interval.AbstractIntervalAction GetFeatureAnimationBeforeWinLines()

@@ -145,6 +145,11 @@ namespace Evtero.Scene.V3
             return null;
         }
 
+        public AbstractNode FindById(FastString id)
+        {
+            return FindById<AbstractNode>(id);
+        }
+
         public List<T> FindAllById<T>(FastString id) where T : class
         {
             var list = new List<T>();

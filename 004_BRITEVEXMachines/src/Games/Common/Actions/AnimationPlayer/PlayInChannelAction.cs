@@ -21,7 +21,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions.AnimationPlayer
 
         protected override AbstractIntervalAction Build()
         {
-            return new Evtero.Actions.FuncIntervalAction(() =>
+            return new Evtero.Actions.Interval.FuncIntervalAction(() =>
             {
                 _animationPlayer.PlayChannel(_channelId);
             }, _doOnActionEnd);

@@ -19,7 +19,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions.AnimationPlayer
 
         protected override AbstractIntervalAction Build()
         {
-            return new Evtero.Actions.FuncIntervalAction(() =>
+            return new Evtero.Actions.Interval.FuncIntervalAction(() =>
             {
                 _animationPlayer.StopChannel(_channelId);
             }, _doOnActionEnd);

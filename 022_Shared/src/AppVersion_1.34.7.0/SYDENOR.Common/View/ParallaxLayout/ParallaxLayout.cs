@@ -44,7 +44,7 @@ namespace SYDENOR.Common.View.ParallaxLayout
             foreach (var layer in _layers)
             {
                 var layerBounds = layer.Node.BoundingRect;
-                var contentNodeSize = contentNode.BoundingRect.Size();
+                var contentNodeSize = contentNode.BoundingRect.Size;
                 var contentSize = new Vector2D(contentNodeSize.Width, contentNodeSize.Height);
                 layer.Initialize(layerBounds, viewportSize, contentSize, _inverseScroll);
             }
@@ -73,7 +73,7 @@ namespace SYDENOR.Common.View.ParallaxLayout
             for (int i = 0; i < _visibilityControlItems.Length; i++)
             {
                 var node = _visibilityControlItems[i];
-                var r = new Rectangle(node.TransformModel.WorldTransform.Position, node.BoundingRect.Size());
+                var r = new Rectangle(node.TransformModel.WorldTransform.Position, node.BoundingRect.Size);
                 node.Visible = HasIntersection(_visibilityRect, r);
             }
         }

@@ -77,7 +77,7 @@ namespace SYDENOR.Common.UI.ContentScroll
                     
                     var view = _binding.Resolve(type);
                     _elementsPool[type].Add(view);
-                    _sizeHints[type] = view.ViewItem.BoundingRect.Size();
+                    _sizeHints[type] = view.ViewItem.BoundingRect.Size;
                 }
             }
         }
@@ -98,8 +98,8 @@ namespace SYDENOR.Common.UI.ContentScroll
                 var fixedGlobal = new Rectangle(
                     globalBounds.Position()
                         + ViewportOffset.Position(),
-                    globalBounds.Size() 
-                    + ViewportOffset.Size());
+                    globalBounds.Size 
+                    + ViewportOffset.Size);
                 
                 var itemBounds = new Rectangle(itemOffset, sizeHint);
                 

@@ -60,7 +60,7 @@ namespace BRITEVEX.SlotoCardsV2.Common.Component.MultipleItemsPresentation.Anima
             {
                 var item = items[index];
                 ConfigureItem(item, index, itemsCount, centerItemsXPos);
-                if (itemRect.IsEmpty())
+                if (itemRect.IsEmpty)
                 {
                     itemRect = item.ItemBoundingRect;
                 }

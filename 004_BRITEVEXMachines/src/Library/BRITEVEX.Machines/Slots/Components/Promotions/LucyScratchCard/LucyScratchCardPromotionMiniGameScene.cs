@@ -185,7 +185,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.LucyScratchCard
         {
             var data = results.Zip(_items, (result, item) => new { Result = result, Button = item.Button, Win = item.Win, RTarget = item.RTarget });
 
-            return new Evtero.Actions.FuncIntervalAction(
+            return new Evtero.Actions.Interval.FuncIntervalAction(
                 () =>
                 {
                     foreach (var item in data)
@@ -210,7 +210,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.LucyScratchCard
         {
             var data = results.Zip(_items, (result, item) => new { Result = result, Button = item.Button, Dim = item.Dim });
 
-            return new Evtero.Actions.FuncIntervalAction(
+            return new Evtero.Actions.Interval.FuncIntervalAction(
                 () =>
                 {
                     foreach (var item in data)

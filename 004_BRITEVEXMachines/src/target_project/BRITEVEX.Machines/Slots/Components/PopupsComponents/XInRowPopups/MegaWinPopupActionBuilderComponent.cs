@@ -23,7 +23,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
 
         public AbstractIntervalAction BuildMegaWinAction()
         {
-            return new Evtero.Actions.FuncIntervalAction(async () =>
+            return new Evtero.Actions.Interval.FuncIntervalAction(async () =>
             {
                 await base.HandleEvent(_currentResponse, null);
             }, false);
