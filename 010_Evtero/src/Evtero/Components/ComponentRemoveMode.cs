@@ -46,6 +46,19 @@ namespace Evtero.Components
 		ContentUnloadAndDispose = Dispose,
 		// A feature's loaded scene taken out of its container once its resource is released (FeatureResourceMonitorBase).
 		DisposeAndFree = Dispose,
-		DisposeObject = Dispose
+		DisposeObject = Dispose,
+
+		// value chosen: no file of the first commit gives it (each as its callers use it).
+		// Moved under a new parent as it stands (GiantWolf's particle and render target, JadeEmpress' wrapped feature object).
+		KeepChildren = None,
+		SmoothWhenCan = None,
+		// Taken out at once, as Quick.
+		Immediate = Quick,
+		// After a removal animation where the component has one, as DelayedIfPossible.
+		Animate = DelayedIfPossible,
+		// Taken out as RemoveChild/RemoveAllChildren do unless told otherwise (the caller disposes the popup itself after).
+		FromAll = Default,
+		KeepDrawOrder = Default,
+		AddToUnloadTitlesQueue = Default
 	}
 }

@@ -35,5 +35,19 @@ namespace Evtero.Scene
         {
             return BfSearch<AbstractNode>(id);
         }
+
+        /// <summary>Collects pattern{startIndex}, pattern{startIndex + 1}, ... (each the nearest by id) until one is missing.</summary>
+        public IList<T> GetAllChildByPattern<T>(string pattern, int startIndex = 0) where T : class
+        {
+            var list = new List<T>();
+            for (int i = startIndex; ; i++)
+            {
+                var found = BfSearch<T>(string.Format(pattern, i));
+                if (found == null)
+                    break;
+                list.Add(found);
+            }
+            return list;
+        }
     }
 }

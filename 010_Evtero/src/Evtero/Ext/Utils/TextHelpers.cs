@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Evtero.Components;
+using Evtero.Scene;
 using Evtero.Scene.V3;
 
 namespace Evtero.Ext.Utils
@@ -29,6 +31,36 @@ namespace Evtero.Ext.Utils
         public static void ChangeText(this AbstractNode node, long value)
         {
             node.ChangeText(value.ToCommaSeparatedString());
+        }
+
+        /// <summary>
+        /// Sets the text of every text label in the older scene object's tree (the object itself included), and of the
+        /// text nodes of the V3 nodes it hosts.
+        /// </summary>
+        public static void ChangeText(this SceneObject sceneObject, string text)
+        {
+            var host = sceneObject as NodeSceneObject;
+            if (host != null)
+            {
+                host.Node.ChangeText(text);
+                return;
+            }
+            var label = sceneObject as BaseTextLabel;
+            if (label != null)
+                label.Text = text;
+            var multiline = sceneObject as MultilineTextLabel;
+            if (multiline != null)
+                multiline.Text = text;
+            var children = sceneObject.Components.All;
+            for (int i = 0; i < children.Count; i++)
+            {
+                var child = children[i] as SceneObject;
+                var node = children[i] as AbstractNode;
+                if (child != null)
+                    child.ChangeText(text);
+                else if (node != null)
+                    node.ChangeText(text);
+            }
         }
 
         public static void ChangeText(this IEnumerable<AbstractNode> nodes, string text)
