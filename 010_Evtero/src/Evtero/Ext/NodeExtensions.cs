@@ -7,6 +7,21 @@ namespace Evtero.Ext
 {
     public static class NodeExtensions
     {
+        /// <summary>The node's first direct child of type T (a container's own GetFirstChild), null when it has none.</summary>
+        public static T GetFirstChild<T>(this AbstractNode node) where T : class
+        {
+            if (node == null)
+                return null;
+            var children = node.Children;
+            for (int i = 0; i < children.Count; i++)
+            {
+                var child = children[i] as T;
+                if (child != null)
+                    return child;
+            }
+            return null;
+        }
+
         /// <summary>Sends the named event to the node's state machine (the node's own PostStateMachineEvent, by static call).</summary>
         public static void PostStateMachineEvent(this ControlNode node, FastString eventId)
         {
