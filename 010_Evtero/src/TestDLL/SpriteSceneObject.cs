@@ -41,12 +41,6 @@ namespace Evtero.Scene
         {
         }
 
-        // The machine unlock popups make their icon sprite with the game alone (no content manager: the icon comes from the web).
-        public SpriteSceneObject(Game game)
-            : this(game, null)
-        {
-        }
-
         public SpriteSceneObject(Game game, Content.IContentManager manager, String spriteName)
             :base(game, manager, new Sprite(), spriteName)
         {
