@@ -56,3 +56,19 @@ namespace BRITEVEX.Machines.Slots.Components.Features
 namespace ReelsEngine.NewLib.Icons
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Components.EngineChoosers
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Teasers
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Teasers.Initializer
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Systems.Jackpots
+{
+}

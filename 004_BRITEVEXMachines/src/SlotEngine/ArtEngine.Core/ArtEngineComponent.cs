@@ -18,7 +18,6 @@ using SYDENOR.Common.Settings;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
 using SYDENOR.Common.View;
-using BRITEVEX.Boosters.Api.Rcc;
 using BRITEVEX.CommonViews.Overlays;
 using BRITEVEX.GameNRE.Model;
 using BRITEVEX.Machines.Controllers.Events;
@@ -30,23 +29,14 @@ using BRITEVEX.Machines.SlotEngine.Builders;
 using BRITEVEX.Machines.SlotEngine.FeatureEngine.Contract;
 using BRITEVEX.Machines.SlotEngine.FeatureEngine.Implementation;
 using BRITEVEX.Machines.Slots;
-using BRITEVEX.Machines.Slots.Base.StateMachine.Transitions;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.EngineChoosers;
 using BRITEVEX.Machines.Slots.Components.Infra;
 using BRITEVEX.Machines.Slots.Components.MultiEngine;
-using BRITEVEX.Machines.Slots.Context;
 using BRITEVEX.Machines.Slots.Games.Common.FeatureManager;
 using BRITEVEX.Machines.Slots.Games.Common.FeatureManager.Contracts;
-using BRITEVEX.Machines.Slots.Games.Common.FeatureManager.Contracts.EventArgs;
-using BRITEVEX.Machines.Slots.Games.Common.ReelEngine;
-using BRITEVEX.Machines.Slots.Games.Common.ReelEngine.Contracts;
-using BRITEVEX.Machines.Slots.Games.Common.ReelEngine.Model;
 using BRITEVEX.Machines.Slots.Games.Common.SlotState;
 using BRITEVEX.Machines.Slots.Games.Common.SlotState.Events;
-using BRITEVEX.Machines.Slots.ReelEngine.Base.Core;
-using BRITEVEX.Machines.Slots.StateMachine.Transitions;
-using BRITEVEX.Machines.Slots.StateMachines;
 using BRITEVEX.Machines.Slots.Teasers;
 using BRITEVEX.Machines.Slots.Teasers.Initializer;
 using BRITEVEX.RemoteResourcesExtensions.Assets;
@@ -59,6 +49,7 @@ using Evtero.Fsm;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Core
 {
+    using Contracts = BRITEVEX.Contracts;
     public class ArtEngineComponent : SlotComponentBase, IFeatureProvider, IFeatureCore
     {
         public const string EventBusBuildAnimationTemplate = "event_{0}";

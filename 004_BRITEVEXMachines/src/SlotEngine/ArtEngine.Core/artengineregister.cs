@@ -2,7 +2,6 @@ using Evtero.Actions;
 using Evtero.Actions.Interval;
 using BRITEVEX.Machines.Slots.Games.Common.FeatureManager;
 using BRITEVEX.Machines.Slots.Games.Common.FeatureManager.AbstractAction;
-using BRITEVEX.Machines.Slots.Games.Common.FeatureManager.Contracts.EventArgs;
 using BRITEVEX.SlotEventDispatcher;
 using System;
 using System.Collections.Generic;

@@ -7,6 +7,7 @@ using Core.Utils;
 using EventBus;
 using SYDENOR.Common.Logging;
 using SYDENOR.Common.Model.Game;
+using SYDENOR.Common.Network;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Contracts.Balance;
@@ -19,6 +20,7 @@ using XLog;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
 {
+    using BonusCheat = BRITEVEX.Shared.API.Model.Game.BonusCheat;
     public class RequestClickBonusItemExec : RequestBonusExec
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("RequestClickBonusItemExec");
@@ -54,7 +56,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
             var cheatType = BonusCheat.None;
             var cheatValue = string.Empty;
 
-            _requestTask = await global::Core.Utils.Exec.AsyncBlock(() => GameApi.BonusChoose(GameId, clickItem, bonusUniqueId, cheatType, cheatValue).AsMachinesRequestResult())
+            _requestTask = await SYDENOR.Common.Utils.Exec.AsyncBlock(() => GameApi.BonusChoose(GameId, clickItem, bonusUniqueId, cheatType, cheatValue).AsMachinesRequestResult())
                 .With(func => ExecutionStrategies.ExecuteOnException<NoResponseException, MachinesRequestResult<CommonResponse>>(func, () => TaskUtils.CompletedTask, LogNoInternetException, null))
 
                 .With(func => MachinesExecutionStrategies.ShowErrorOnConnectionLostInBonus(func, ViewContext, MachinesRequestResult<CommonResponse>.CancelledResult, stopToken))

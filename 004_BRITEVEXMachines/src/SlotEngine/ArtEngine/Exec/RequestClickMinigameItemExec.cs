@@ -18,6 +18,7 @@ using XLog;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
 {
+    using SpinCheat = BRITEVEX.Shared.API.Model.Game.SpinCheat;
     public class RequestClickMinigameItemExec : BaseRequestExec
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("RequestClickMinigameItemExec");
@@ -67,7 +68,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
             using (overlay)
             {
                 var cheatValue = SpinCheat.None;
-                 lastResult = await global::Core.Utils.Exec.AsyncBlock(() =>
+                 lastResult = await SYDENOR.Common.Utils.Exec.AsyncBlock(() =>
                     GameApi.SpinMiniGameWin(GameId, cheatValue, clickItem).WithCancellation(stopToken).AsMachinesRequestResult())
                     .With(func => ExecutionStrategies.RetryIfNoInternetWithPopup(func, ViewContext, MachinesRequestResult<SpinMiniGameWinResponse>.CancelledResult, stopToken))
                     .With(func => MachinesExecutionStrategies.ShowErrorOnMultisessionResponseException(func, ViewContext, MachinesRequestResult<SpinMiniGameWinResponse>.CancelledResult, stopToken))

@@ -50,7 +50,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
             Log.Trace(LogCategory.Machine | LogCategory.Feature | LogCategory.Api, $"Start bonus game #{GameId}");
             using (_loadingOverlayFactory.Show(ViewContext))
             {
-                var requestTask = await global::Core.Utils.Exec.AsyncBlock(() => GameApi.StartBonusGame(GameId, bonusChoosenRoom).AsMachinesRequestResult())
+                var requestTask = await SYDENOR.Common.Utils.Exec.AsyncBlock(() => GameApi.StartBonusGame(GameId, bonusChoosenRoom).AsMachinesRequestResult())
                     .With(func => ExecutionStrategies.RetryIfNoInternetWithPopup(func, ViewContext, MachinesRequestResult<CommonResponse>.CancelledResult, stopToken))
                     .With(func => MachinesExecutionStrategies.ShowErrorOnMultisessionResponseException(func, ViewContext, MachinesRequestResult<CommonResponse>.CancelledResult, stopToken))
                     .With(func => MachinesExecutionStrategies.ShowErrorOnBonusResponseException(func, ViewContext, MachinesRequestResult<CommonResponse>.CancelledResult, stopToken))

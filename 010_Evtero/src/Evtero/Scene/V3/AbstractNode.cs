@@ -30,6 +30,18 @@ namespace Evtero.Scene.V3
 
         public ContainerNode Parent { get; internal set; }
 
+        /// <summary>The topmost node of the tree this node stands in (the node itself when it has no parent).</summary>
+        public AbstractNode Root
+        {
+            get
+            {
+                AbstractNode node = this;
+                while (node.Parent != null)
+                    node = node.Parent;
+                return node;
+            }
+        }
+
         public virtual IReadOnlyList<AbstractNode> Children
         {
             get { return NoChildren; }

@@ -6,5 +6,9 @@ namespace Evtero.Scene.V3
         public ReferenceNode(Game game) : base(game)
         {
         }
+
+        public ReferenceNode(Game game, int capacity) : base(game, capacity)
+        {
+        }
     }
 }

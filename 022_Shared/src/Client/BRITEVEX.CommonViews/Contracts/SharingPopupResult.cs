@@ -7,6 +7,10 @@ namespace BRITEVEX.CommonViews.Contracts
 	{
 		Close,
 		CloseAndShare,
-		Other
+		Other,
+		// value chosen: no file of the first commit gives it (ArtEngine's OpenArtExec: the popup's share box is checked)
+		WantToShareItem,
+		// value chosen: no file of the first commit gives it (ArtEngine's OpenArtExec: the popup is closed on cancel)
+		ClosePopup
 	}
 }

@@ -3,6 +3,7 @@ using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using Evtero.Actions.Interval;
 using Evtero.Scene.V3.Widgets;
 using Evtero.Utils;
+using Evtero;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
 {

@@ -23,7 +23,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
         private readonly bool _wrapIcon;
 
         public ChangePositionOnReelActionExec(string condition, string resId, string positions, string reel, string line, string gameField,
-            ResourceManager resourceManager, IFramePulse pulse, string wrapIcon = "") : base(resourceManager, pulse)
+            ResourceManager resourceManager = null, IFramePulse pulse = null, string wrapIcon = "") : base(resourceManager, pulse)
         {
             _condition = condition;
             _resId = resId;

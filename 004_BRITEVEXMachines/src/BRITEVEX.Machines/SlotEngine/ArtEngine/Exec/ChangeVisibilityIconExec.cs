@@ -20,7 +20,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
         private readonly ReadOnlyCollection<ReelEngine> _reelEngines;
 
         public ChangeVisibilityIconExec(string gameField, string reel, string line, bool isVisible, string condition, ReadOnlyCollection<ReelEngine> reelEngines,
-            IFramePulse pulse) : base(null, pulse)
+            IFramePulse pulse = null) : base(null, pulse)
         {
             _gameField = gameField;
             _reel = reel;

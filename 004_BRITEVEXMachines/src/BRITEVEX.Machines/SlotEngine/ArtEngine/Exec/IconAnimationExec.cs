@@ -22,7 +22,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
         private readonly string _condition;
 
         public IconAnimationExec(string condition, Lazy<ReelEngine> engine, string reel, string line, string anim, string action,
-            IFramePulse pulse) : base(null, pulse)
+            IFramePulse pulse = null) : base(null, pulse)
         {
             _condition = condition;
             _engine = engine;

@@ -79,7 +79,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
                 for (int rowIndex = 0; rowIndex < upperLine; rowIndex++)
                 {
                     int idIndex = randomizer.Next(iconIds.Length - rowIndex);
-                    engine.GetStopedEntity(reelIndex).TrySetEntityIndex(drawableIndex, iconIds[idIndex]);
+                    engine.GetStopedEntity(reelIndex, rowIndex).TrySetEntityIndex(drawableIndex, iconIds[idIndex]);
                 }
             }
 

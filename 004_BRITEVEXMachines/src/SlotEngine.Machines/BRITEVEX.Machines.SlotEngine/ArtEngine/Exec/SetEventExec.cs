@@ -14,7 +14,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
         public string FeatureId;
         public string AnimationSet;
         public string TriggerId;
-        public Core.OperationResult<CommonViews.Contracts.SharingPopupResult> Result;
+        public SYDENOR.Common.UI.OperationResult<CommonViews.Contracts.SharingPopupResult> Result;
     }
     
     public class SetEventExec : BaseExec

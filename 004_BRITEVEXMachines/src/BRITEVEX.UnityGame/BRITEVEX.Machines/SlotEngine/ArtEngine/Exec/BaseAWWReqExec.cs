@@ -23,7 +23,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
         /// <param name="requestTask">Задача ответа в promise</param>
         /// <param name="gameId">Уникальный номер игрового экрана</param>
         /// <returns>True - состояние отмены подтверждено</returns>
-        protected bool LogCancelled(int clickItem, MachinesRequestResult<GameNRE.Model.CommonResponse> requestTask, int gameId, MachinesRequestResult<Networking.Model.SpinMiniGameWinResponse> requestTaskMG)
+        protected bool LogCancelled(int clickItem, MachinesRequestResult<GameNRE.Model.CommonResponse> requestTask, int gameId, MachinesRequestResult<Networking.Model.SpinMiniGameWinResponse> requestTaskMG = null)
         {
             bool isTtaskCanceled = false;
             if (requestTask != null && requestTask.IsCancelled)

@@ -217,7 +217,7 @@ namespace BRITEVEX.Machines.SlotEngine
             return new Tuple<string, bool>(null, false);
         }
 
-        public static string StrToFormat(string text, string format = "#,0")
+        public static string StrToFormat(this string text, string format = "#,0")
         {
             if (format == "not" || text == " " || text == string.Empty) return text;
             try

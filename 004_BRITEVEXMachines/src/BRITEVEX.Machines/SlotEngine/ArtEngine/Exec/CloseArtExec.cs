@@ -1,0 +1,48 @@
+using BRITEVEX.CommonViews.Contracts;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
+using BRITEVEX.Machines.SlotEngine.Managers;
+using Evtero.Scene.V3;
+
+namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
+{
+    /// <summary>
+    /// Closes the art popup that OpenArtExec ("showMode") opened on the resource: with CloseAndShare when it is a sharing
+    /// close, else with Close. The popup's own OpenArtExec then removes and disposes it.
+    /// </summary>
+    public class CloseArtExec : BaseExec
+    {
+        private readonly string _condition;
+        private readonly string _resId;
+        private readonly bool _isShare;
+
+        public CloseArtExec(string condition, string resId, bool isShare)
+            : base(null)
+        {
+            _condition = condition;
+            _resId = resId;
+            _isShare = isShare;
+        }
+
+        public override void Exec(AnimationContext context)
+        {
+            if (!_condition.GetCondition(context.Message))
+            {
+                context.Ended();
+                return;
+            }
+            base.Exec(context);
+
+            var node = GetResource<AbstractNode>(_resId, context.Message);
+            ConfigPopup popup;
+            if (node != null && AnimationRepository.PopupCollection.TryGetValue(node, out popup))
+            {
+                AnimationRepository.PopupCollection.Remove(node);
+                popup.DoClose(_isShare ? SharingPopupResult.CloseAndShare : SharingPopupResult.Close);
+            }
+
+            context.Ended();
+            context.Executing.Remove(this);
+        }
+    }
+}
