@@ -72,3 +72,7 @@ namespace BRITEVEX.Machines.Slots.Teasers.Initializer
 namespace BRITEVEX.Machines.Slots.Systems.Jackpots
 {
 }
+
+namespace BRITEVEX.Machines.Logging
+{
+}

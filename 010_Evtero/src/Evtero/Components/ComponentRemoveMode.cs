@@ -38,6 +38,8 @@ namespace Evtero.Components
 		DisposeComponent = Dispose,
 		RemoveAndDispose = Dispose,
 		TryToDispose = Dispose,
+		// DisposeResourceAction unloads a resource instance so.
+		Delete = Dispose,
 		Destroy = Dispose,
 		KillOnRemove = Dispose,
 		Full = Dispose,

@@ -6,6 +6,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ResourceManagement_new.Actions
         ProcessingStarted,
         Run,
         HandlingResultStarted,
-        Finished
+        Finished,
+        // An action not yet started (ResourceReferenceActions' name for the first state).
+        Created = None
     }
 }

@@ -1,0 +1,4 @@
+namespace Evtero.Graphics.Models
+{
+    // Imported by BRITEVEX.Machines.UI.Icons.IconReelIconsSceneObject, which uses no type of it.
+}
