@@ -35,6 +35,12 @@ namespace NewMinigameEngine.Helpers
 			obj.StateMachine.PostEvent(new ParamEvent<FastString>(eventId));
 		}
 
+		/// <summary>Back to the object's "default" state (the form MiniGame330's rounds call).</summary>
+		public static void ToState(this SceneObject obj)
+		{
+			obj.ToState("default");
+		}
+
 		public static void ToState(this IEnumerable<SceneObject> sceneObjects, FastString eventId, FastString fromStateId = null)
 		{
 			foreach (var item in sceneObjects)
@@ -115,6 +121,12 @@ namespace NewMinigameEngine.Helpers
 			}
 
 			await Task.WhenAll(list);
+		}
+
+		/// <summary>The same with the states named by plain strings (the form MiniGame45's rounds call).</summary>
+		public static Task ToStateAsync(this IEnumerable<SceneObject> sceneObjects, IEnumerable<string> eventIds, FastString fromStateId = null)
+		{
+			return sceneObjects.ToStateAsync(eventIds.Select(id => (FastString)id), fromStateId);
 		}
 
 		private static void CheckLength(IEnumerable<SceneObject> sceneObjects, IEnumerable<FastString> eventIds)

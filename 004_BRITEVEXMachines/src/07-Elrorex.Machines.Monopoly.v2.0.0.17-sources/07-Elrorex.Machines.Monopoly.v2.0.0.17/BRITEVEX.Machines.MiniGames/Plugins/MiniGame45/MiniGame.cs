@@ -111,7 +111,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame45
             Engine.AddAsPopup(popup.Scene, true, true, 0.5f);
 
             var decision = await popup.WaitForResult();
-            ResultSource.SetResult(new Result(decision));
+            ResultSource.SetResult(new NewMinigameEngine.Core.Result(decision));
 
             popup.Dispose();
             _round.Dispose();

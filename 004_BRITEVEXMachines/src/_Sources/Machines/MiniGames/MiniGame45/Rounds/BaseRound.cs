@@ -18,6 +18,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame45.Rounds
 	using NewMinigameEngine.Selections;
 
 	using BRITEVEX.Machines.MiniGames.Infra;
+	using Result = BRITEVEX.Machines.MiniGames.MiniGame45.Result;
 
 
 	internal abstract class BaseRound : SceneBase
