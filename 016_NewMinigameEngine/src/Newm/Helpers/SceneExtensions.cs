@@ -19,6 +19,14 @@ namespace NewMinigameEngine.Helpers
             return returnedSceneObject;
         }
 
+        /// <summary>The object named id inside parent (a part of obj's scene: the form MiniGame337's rounds call).</summary>
+        public static SceneObject ById(this SceneObject obj,
+            SceneObject parent,
+            FastString id)
+        {
+            return (parent ?? obj).ById(id);
+        }
+
         public static T ById<T>(this SceneObject obj,
             FastString id) where T : SceneObject
         {
