@@ -7,6 +7,9 @@ namespace BRITEVEX.Machines
         Normal,
         BigWin,
         BigWinAndDust,
-        MegaWin
+        MegaWin,
+
+        /// <summary>MiniGame33's finish popup's name for a win that is not big (the server's bonusFinishType 1).</summary>
+        SmallWin = Normal
     }
 }

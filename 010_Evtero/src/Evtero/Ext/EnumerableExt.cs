@@ -36,6 +36,13 @@ namespace Evtero.Ext
             return !source.GetEnumerator().MoveNext();
         }
 
+        /// <summary>Runs action on each item, in order.</summary>
+        public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            foreach (var item in source)
+                action(item);
+        }
+
         /// <summary>The array itself when the sequence already is one, else a new array.</summary>
         public static T[] ToArrayOrSelf<T>(this IEnumerable<T> source)
         {

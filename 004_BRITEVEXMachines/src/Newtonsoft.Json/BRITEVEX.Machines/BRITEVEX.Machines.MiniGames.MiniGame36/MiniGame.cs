@@ -40,7 +40,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame36
             
             _digRound.TurnOnBgMusic();
             
-            Engine.AddAsPopup(_startPopup.Scene, true, enableBackgroundTouch: true, backScreenAlpha: 0.5f);
+            Engine.AddAsPopup(_startPopup.Scene, true, true, fadeAmount: 0.5f);
 
             await _startPopup.WaitForResult();
             Engine.RemovePopup();
@@ -70,7 +70,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame36
             if (isReplayAvailable)
             {
                 finishPopup = await Engine.BuildSceneAsync(() => new Rounds.FinishPopup(GetFormula(), GetTotalWin(), winType));
-                Engine.AddAsPopup(finishPopup.Scene, true, enableBackgroundTouch: true, backScreenAlpha: 0.5f);
+                Engine.AddAsPopup(finishPopup.Scene, true, true, fadeAmount: 0.5f);
                 
                 var replay = await finishPopup.WaitForResult();
                 ResultSource.SetResult(new NewMinigameEngine.Core.Result(replay));

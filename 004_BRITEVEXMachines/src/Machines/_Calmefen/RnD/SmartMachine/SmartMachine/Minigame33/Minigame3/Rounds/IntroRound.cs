@@ -21,7 +21,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame33.Rounds
 
         protected override void OnInitialize()
         {
-            _decades = Scene.Select("item_{0}", Enumerable.Range(0, 5))
+            _decades = Scene.Select<Button>("item_{0}", Enumerable.Range(0, 5))
                 .Select((x, i) => new {x, i})
                 .Select(t => new DecadeItem(t.x, (BandType) (byte)t.i, Scene.ById($"click_{t.i}")))
                 .ToArray();

@@ -1,0 +1,4 @@
+// MiniGame36's finish popup imports this namespace (another engine version's name) but uses none of its types; declared for the using directive.
+namespace NewMinigameEngine.Logic
+{
+}
