@@ -16,7 +16,6 @@ using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Common;
 using BRITEVEX.Machines.Slots.Components;
-using BRITEVEX.Machines.Slots.Controllers;
 using BRITEVEX.Machines.Slots.Games.Common;
 
 namespace BRITEVEX.Machines.Slots.Games.Game46
