@@ -99,3 +99,8 @@ namespace BRITEVEX.Analytics.Events
 namespace BRITEVEX.Gifts.API.Sharing
 {
 }
+
+// The in-game tournamania panel (TournamaniaGamePanel) imports this from another version; the events it raises are its own.
+namespace BRITEVEX.Shared.Tournamania.Events
+{
+}

@@ -6,6 +6,9 @@ namespace BRITEVEX.Shared.Common.Model
         
         Standalone,
 
+        // The player without a social login, as the in-game tournamania player icon names it.
+        Anonymous = Standalone,
+
         SocialNetwork
     }
 }

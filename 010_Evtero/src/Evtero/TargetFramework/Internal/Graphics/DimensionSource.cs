@@ -7,5 +7,7 @@ namespace Evtero.Graphics
         ProportionalSize,
         // Stretched to the scene object's model size (BoosterScene fills its background with a downloaded image).
         Model = Size,
+        // The frame fitted into the model size keeping its proportions (StandaloneIntroPopup's avatar).
+        FramePixelSizeAdjustable = ProportionalSize,
     }
 }

@@ -9,6 +9,8 @@ namespace BRITEVEX.Games.API.Model
         Tournamania,
         InGameTournamania,
         MachineUnlocked,
+        // A game launched from the machine-unlocked promotion (MachineUnlockedViewControllerBase); same value, so the numbering below stays.
+        Promo = MachineUnlocked,
         InAppMessage,
         LobbyBanner,
         Adventures,

@@ -6,6 +6,9 @@ namespace BRITEVEX.InGameNotifications.API.Model
 
         Shown,
 
-        ButtonClicked
+        ButtonClicked,
+
+        // The player took the notification's offer (its button), as MachineUnlockedNotificationController names it.
+        Accept = ButtonClicked
     }
 }

@@ -18,6 +18,9 @@ namespace BRITEVEX.InGameNotifications.API.Model
 
         SlotoClub,
 
-        SpecialIngredientsFeaturedGame
+        SpecialIngredientsFeaturedGame,
+
+        // A machine unlocked, as MachineUnlockedNotificationController names it.
+        GameUnlocked = MachineUnlocked
     }
 }
