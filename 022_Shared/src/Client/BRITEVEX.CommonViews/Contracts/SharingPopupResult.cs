@@ -7,6 +7,9 @@ namespace BRITEVEX.CommonViews.Contracts
 	{
 		Close,
 		CloseAndShare,
-		Other
+		Other,
+		// As EndFreespinsPopup answers its share check box: closed with sharing asked, or closed plainly.
+		Yes = CloseAndShare,
+		No = Close
 	}
 }

@@ -4,6 +4,11 @@ namespace BRITEVEX.Shared.Tournamania.Views
     {
         Close,
 
-        CloseAndShare
+        CloseAndShare,
+
+        // The names the machines' scatter and free-spins popups give: closed with sharing asked, or closed plainly.
+        Share = CloseAndShare,
+        Ok = Close,
+        Cancel = Close
     }
 }
