@@ -9,6 +9,10 @@ namespace BRITEVEX.Shared.Tournamania.Views
         // The names the machines' scatter and free-spins popups give: closed with sharing asked, or closed plainly.
         Share = CloseAndShare,
         Ok = Close,
-        Cancel = Close
+        Cancel = Close,
+        Cancelled = Close,
+        Shared = CloseAndShare,
+        ShareAndClose = CloseAndShare,
+        Sharing = CloseAndShare
     }
 }

@@ -12,6 +12,7 @@ using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Gifts.Model.Sharings;
 using BRITEVEX.Shared.Tournamania.Views;
+using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
