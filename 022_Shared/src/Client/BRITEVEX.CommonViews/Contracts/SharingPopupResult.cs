@@ -12,5 +12,8 @@ namespace BRITEVEX.CommonViews.Contracts
 		WantToShareItem,
 		// value chosen: no file of the first commit gives it (ArtEngine's OpenArtExec: the popup is closed on cancel)
 		ClosePopup
+		// As EndFreespinsPopup answers its share check box: closed with sharing asked, or closed plainly.
+		Yes = CloseAndShare,
+		No = Close
 	}
 }
