@@ -11,7 +11,7 @@ namespace BRITEVEX.CommonViews.Contracts
 		// value chosen: no file of the first commit gives it (ArtEngine's OpenArtExec: the popup's share box is checked)
 		WantToShareItem,
 		// value chosen: no file of the first commit gives it (ArtEngine's OpenArtExec: the popup is closed on cancel)
-		ClosePopup
+		ClosePopup,
 		// As EndFreespinsPopup answers its share check box: closed with sharing asked, or closed plainly.
 		Yes = CloseAndShare,
 		No = Close
