@@ -5,7 +5,8 @@
 // three importers drop that using instead.) Likewise no
 // BRITEVEX.Arena.Shared.UserMessages (it would hide BRITEVEX.Shared from `Shared.*` names in BRITEVEX.Arena code): the
 // user actions that import it use nothing of it and drop that using. Arena.LeaderBoard (CollectAllController) and
-// Arena.ClassicRoom.Help (ServicePopupContent) are imported, nothing of them used.
+// Arena.ClassicRoom.Help (ServicePopupContent) and Arena.Meta.UiElements (SlotoClubLinkedJackpotController)
+// are imported, nothing of them used.
 namespace BRITEVEX.Arena.Load.Interfaces
 {
 }
@@ -15,6 +16,10 @@ namespace BRITEVEX.Arena.Arena.LeaderBoard
 }
 
 namespace BRITEVEX.Arena.Arena.ClassicRoom.Help
+{
+}
+
+namespace BRITEVEX.Arena.Arena.Meta.UiElements
 {
 }
 

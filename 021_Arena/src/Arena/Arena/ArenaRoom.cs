@@ -6,5 +6,6 @@ namespace BRITEVEX.Arena.Arena.Arena
 		Classic,
 		Home = Default,
 		Lobby = Default,
+		ClassicArena = Classic,
 	}
 }

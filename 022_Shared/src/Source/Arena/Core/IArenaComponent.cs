@@ -38,7 +38,9 @@ namespace BRITEVEX.Contracts.Arena
     public enum ArenaNavigationType
     {
         SingleRoom,
-        MultiRoom
+        MultiRoom,
+        // the name SlotoClubLinkedJackpotController gives the one-room lobby
+        OneRoom = SingleRoom
     }
 
     public enum ArenaRoom

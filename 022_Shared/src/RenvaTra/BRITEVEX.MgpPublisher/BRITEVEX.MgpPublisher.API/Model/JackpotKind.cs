@@ -2,6 +2,8 @@ namespace BRITEVEX.Jackpot.API.Model
 {
     public enum JackpotKind
     {
+        Compact = 1, // value chosen: no file of the first commit gives it
+
         Super = 2,
 
         CashLink = 3

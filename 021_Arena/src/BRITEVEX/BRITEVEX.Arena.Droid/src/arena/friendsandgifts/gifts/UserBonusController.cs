@@ -21,6 +21,8 @@ using BRITEVEX.Shared;
 
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 {
+    using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor;
+
     public class UserBonusController : BRITEVEX.Shared.UIControllerBase
     {
         private const int PromotionalBonusAnalyticsId = 29;
