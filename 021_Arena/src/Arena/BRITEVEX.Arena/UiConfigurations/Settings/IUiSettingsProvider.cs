@@ -1,6 +1,6 @@
 namespace BRITEVEX.Arena.UiConfigurations.Settings
 {
-    using BRITEVEX.Arena.Panels.Bottom.FaceliftBottomPanel;
+    using static BRITEVEX.Arena.Panels.Bottom.FaceliftBottomPanel;
 
     public interface IUiSettingsProvider
     {

@@ -4,6 +4,8 @@ namespace BRITEVEX.Arena.UiConfigurations.Settings
     {
         NotUsed,
         Remote,
-        Embeded
+        Embeded,
+        // the name UiSettingsProvider gives settings read from the app's own (embedded) config
+        Local = Embeded
     }
 }

@@ -1,4 +1,4 @@
-using BRITEVEX.Arena.Panels.Bottom.FaceliftBottomPanel;
+using static BRITEVEX.Arena.Panels.Bottom.FaceliftBottomPanel;
 
 namespace BRITEVEX.Arena.UiConfigurations.Settings
 {

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+using ContentSystem.Scenes;
+using Evtero.Components;
+using Evtero.Content;
+using Evtero.Scene.V3;
+using Evtero.Scene.V3.Layout;
+using SYDENOR.Common.UI;
+using SYDENOR.Common.View;
+using BRITEVEX.Arena.Panels.Bottom.Icons;
+
+namespace BRITEVEX.Arena.Panels.Bottom
+{
+    /// <summary>
+    /// The lobby's bottom bar (FaceliftBottomPanelController makes it, one scene for the inner circle, one without): the
+    /// feature icons stand on its two sides, each side a row its BottomSideController fills with the icon holders
+    /// that have an icon, a divider between two holders.
+    /// Scene paths and the two side nodes' names are chosen: no file of the first commit gives them.
+    /// </summary>
+    [SceneResource("BottomBar/scene@.object", ScreenConstructor.SynchronousLoading, SceneVersion.V3),
+     MultiSceneResource(SceneVersion.V3, "BottomBar/scene@.object", "BottomBar/sceneInnerCircle@.object")]
+    public class FaceliftBottomPanel : UIControlV3
+    {
+        public enum Position
+        {
+            Left,
+            Right
+        }
+
+        private readonly UIFactory _uiFactory;
+        private readonly Dictionary<Position, List<BottomPanelIconDivider>> _dividers = new Dictionary<Position, List<BottomPanelIconDivider>>
+        {
+            { Position.Left, new List<BottomPanelIconDivider>() },
+            { Position.Right, new List<BottomPanelIconDivider>() }
+        };
+
+        public LinearLayoutGroupNode _leftSide;
+        public LinearLayoutGroupNode _rightSide;
+
+        public FaceliftBottomPanel(ContainerNode rootNode, IHierarchicContentManager contentManager, UIFactory uiFactory)
+            : base(rootNode, contentManager)
+        {
+            _uiFactory = uiFactory;
+        }
+
+        /// <summary>Takes the side's holders and dividers off the bar; the holders stay their controller's.</summary>
+        public void ClearPanel(Position position)
+        {
+            var side = SideOf(position);
+            side.RemoveAllChildren(ComponentRemoveMode.None);
+            foreach (var divider in _dividers[position])
+            {
+                divider.Dispose();
+            }
+            _dividers[position].Clear();
+        }
+
+        /// <summary>Sets the holders on the side in order, with a divider sized for their count between each two.</summary>
+        public void SetElements(IList<BottomPanelIconLayoutContainer> elements, Position position)
+        {
+            var side = SideOf(position);
+            for (var i = 0; i < elements.Count; i++)
+            {
+                if (i > 0)
+                {
+                    var divider = _uiFactory.CreateAndInitialize<BottomPanelIconDivider>();
+                    divider.SetDividerSize(elements.Count);
+                    _dividers[position].Add(divider);
+                    side.AddChild(divider);
+                }
+                side.AddChild(elements[i]);
+            }
+            side.Arrange();
+        }
+
+        private LinearLayoutGroupNode SideOf(Position position)
+        {
+            return position == Position.Left ? _leftSide : _rightSide;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                ClearPanel(Position.Left);
+                ClearPanel(Position.Right);
+            }
+            base.Dispose(disposing);
+        }
+
+        protected override void InitializeComponents()
+        {
+            _leftSide = _sceneObject.FindById<LinearLayoutGroupNode>("LeftSide");
+            _rightSide = _sceneObject.FindById<LinearLayoutGroupNode>("RightSide");
+            base.InitializeComponents();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+// Namespaces the bottom panel's files import although no file of the first commit declares them and nothing they
+// use comes from them (BottomSideController and BottomPanelIconsController: Bottom.Factories; the icon controllers'
+// factory interface: Icons.Controllers and DynamicIcon.SlotoCards.Controllers): declared so those imports stay valid.
+namespace BRITEVEX.Arena.Panels.Bottom.Factories
+{
+}
+
+namespace BRITEVEX.Arena.Panels.Bottom.Icons.Controllers
+{
+}
+
+namespace BRITEVEX.Arena.Panels.Bottom.DynamicIcon.SlotoCards.Controllers
+{
+}
