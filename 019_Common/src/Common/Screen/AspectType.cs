@@ -25,6 +25,16 @@ namespace SYDENOR.Common.Screen
         /// <summary>
         /// Ratio 16:9, 21:9, 32:9.
         /// </summary>
-        Ratio16X9OrBigger
+        Ratio16X9OrBigger,
+
+        // the names the machines' screen scale settings give the same ratios
+        Aspect4X3 = Ratio4X3,
+        Aspect3X2 = Ratio3X2,
+        Aspect5X3 = Ratio5X3,
+        Aspect16X9 = Ratio16X9OrBigger,
+
+        // 19.5:9, which the screen scale settings keep apart from 16:9; no supported AspectRatio has it (a screen as
+        // wide takes Ratio16X9OrBigger). value chosen: no file of the first commit gives it
+        Aspect19_5X9 = 5
     }
 }

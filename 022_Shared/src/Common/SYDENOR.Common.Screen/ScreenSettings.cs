@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Evtero;
 using Evtero.Platform;
+using Evtero.Graphics;
 using Evtero.Utils;
 using SYDENOR.Common.Logging;
 using SYDENOR.Common.Utils;
