@@ -6,11 +6,12 @@ using Evtero.Events;
 using Evtero.Renderers;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
-using TextResources = BRITEVEX.TextResources.AppResources;
 
 namespace BRITEVEX.Arena.FriendScoreboard
 {
-	[global::SYDENOR.Common.UI.SceneResource("Popups/GiftsFriends/sceneSendCollectGiftsScoreboard@.object", ScreenConstructor.Custom, global::ContentSystem.Scenes.SceneVersion.Version_1)]
+	using TextResources = BRITEVEX.TextResources.AppResources;
+
+	[global::SYDENOR.Common.UI.SceneResource("Popups/GiftsFriends/sceneSendCollectGiftsScoreboard@.object", global::SYDENOR.Common.UI.ScreenConstructor.Custom, global::ContentSystem.Scenes.SceneVersion.Version_1)]
 	public partial class FriendScoreboardGiftPopup: global::SYDENOR.Common.UI.PopupV3<global::Evtero.Unit>
 	{
 		public event Action SendCoinsClicked = () => {};

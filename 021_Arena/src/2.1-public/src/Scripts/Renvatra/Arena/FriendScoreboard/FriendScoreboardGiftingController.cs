@@ -29,6 +29,8 @@ using Evtero.Ext;
 
 namespace BRITEVEX.Arena.FriendScoreboard
 {
+	using ICollectiblesService = BRITEVEX.Shared.Collectibles.ICollectiblesService;
+
 	public partial class FriendScoreboardGiftingController : UIControllerWithResultBase<Unit>, ICommandFactoryAware
 	{
 		public class Parameters
