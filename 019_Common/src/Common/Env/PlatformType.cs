@@ -5,5 +5,8 @@ namespace SYDENOR.Common.Env
 		IOS,
         Android,
         WP8,
+
+        // the name AboutPopupController gives iOS
+        Ios = IOS,
 	}
 }

@@ -6,6 +6,9 @@ namespace BRITEVEX.Shared.Common.Model
         
         Standalone,
 
-        SocialNetwork
+        SocialNetwork,
+
+        // the name AboutPopupController gives a player logged in by a social network (its "social network mode")
+        FullMode = SocialNetwork
     }
 }

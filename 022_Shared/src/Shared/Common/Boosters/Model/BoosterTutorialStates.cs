@@ -6,5 +6,13 @@ namespace BRITEVEX.Shared.Boosters.Models
         FirstStepShown,
         SecondStepShown,
         Shown,
+
+        // the names BoostersTutorialService gives the same states: none shown yet, first step on, all shown
+        Empty = NotShown,
+        ShowFirstStep = FirstStepShown,
+        Completed = Shown,
+
+        // the player skipped the tutorial (the service takes it as completed). value chosen: no file of the first commit gives it
+        Skip = 4,
     }
 }
