@@ -46,6 +46,8 @@ namespace Evtero.Components
 		ContentUnloadAndDispose = Dispose,
 		// A feature's loaded scene taken out of its container once its resource is released (FeatureResourceMonitorBase).
 		DisposeAndFree = Dispose,
-		DisposeObject = Dispose
+		DisposeObject = Dispose,
+		// The nodes a custom image replaces, let go with the image data they hold (ViewCustomizationExtensions.AddCustomImage).
+		ReleaseDataContext = Dispose
 	}
 }

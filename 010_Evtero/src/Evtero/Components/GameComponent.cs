@@ -35,6 +35,16 @@ namespace Evtero.Components
 		public virtual bool Visible { get; set; } = true;
 
 		/// <summary>
+		/// Whether the component is hidden: here the other side of Visible; scene objects and nodes keep their own
+		/// (ViewCustomizationExtensions hides a component of either generation so).
+		/// </summary>
+		public virtual bool Hidden
+		{
+			get { return !Visible; }
+			set { Visible = !value; }
+		}
+
+		/// <summary>
 		/// Actions of this component by their id.
 		/// </summary>
 		public Dictionary<FastString, AbstractIntervalAction> Actions

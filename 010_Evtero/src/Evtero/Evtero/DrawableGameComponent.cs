@@ -45,7 +45,7 @@ namespace Evtero
 		/// <summary>
 		/// Hidden components are neither drawn nor updated.
 		/// </summary>
-		public bool Hidden
+		public override bool Hidden
 		{
 			get { return GetHidden(); }
 			set { SetHidden(value); }

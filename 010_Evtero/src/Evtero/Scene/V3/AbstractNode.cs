@@ -61,7 +61,7 @@ namespace Evtero.Scene.V3
             }
         }
 
-        public bool Hidden
+        public override bool Hidden
         {
             get { return _hidden; }
             set { _hidden = value; }

@@ -6,5 +6,8 @@ namespace BRITEVEX.PlayerProfile.API
         Stash = 1,
         Inbox = 2,
         Trophies = 3,
+
+        // the name the lobby's stash icon (StashIconController) gives the profile page it opens: the stash
+        Customization = Stash,
     }
 }
