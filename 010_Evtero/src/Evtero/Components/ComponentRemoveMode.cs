@@ -62,5 +62,7 @@ namespace Evtero.Components
 		FromAll = Default,
 		KeepDrawOrder = Default,
 		AddToUnloadTitlesQueue = Default
+		// The nodes a custom image replaces, let go with the image data they hold (ViewCustomizationExtensions.AddCustomImage).
+		ReleaseDataContext = Dispose
 	}
 }

@@ -7,5 +7,8 @@ namespace SYDENOR.Common.Env
         WP8,
 		// AboutPopupController's name for it.
 		Ios = IOS,
+
+        // the name AboutPopupController gives iOS
+        Ios = IOS,
 	}
 }

@@ -10,5 +10,9 @@ namespace BRITEVEX.Shared.Common.Model
         Anonymous = Standalone,
 
         SocialNetwork
+        SocialNetwork,
+
+        // the name AboutPopupController gives a player logged in by a social network (its "social network mode")
+        FullMode = SocialNetwork
     }
 }
