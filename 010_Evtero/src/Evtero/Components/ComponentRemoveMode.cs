@@ -61,7 +61,7 @@ namespace Evtero.Components
 		// Taken out as RemoveChild/RemoveAllChildren do unless told otherwise (the caller disposes the popup itself after).
 		FromAll = Default,
 		KeepDrawOrder = Default,
-		AddToUnloadTitlesQueue = Default
+		AddToUnloadTitlesQueue = Default,
 		// The nodes a custom image replaces, let go with the image data they hold (ViewCustomizationExtensions.AddCustomImage).
 		ReleaseDataContext = Dispose
 	}

@@ -5,8 +5,6 @@ namespace SYDENOR.Common.Env
 		IOS,
         Android,
         WP8,
-		// AboutPopupController's name for it.
-		Ios = IOS,
 
         // the name AboutPopupController gives iOS
         Ios = IOS,

@@ -9,7 +9,6 @@ namespace BRITEVEX.Shared.Common.Model
         // The player without a social login, as the in-game tournamania player icon names it.
         Anonymous = Standalone,
 
-        SocialNetwork
         SocialNetwork,
 
         // the name AboutPopupController gives a player logged in by a social network (its "social network mode")
