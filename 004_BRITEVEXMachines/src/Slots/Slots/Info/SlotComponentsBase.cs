@@ -47,7 +47,7 @@ namespace BRITEVEX.Machines.Slots.Info
             _components.Add(new ComponentType(t, t, null));
         }
 
-        protected void Append<T>(Action<T> initializeAction)
+        protected void Append<T>(Action<T> initializeAction = null)
             where T : SlotComponentBase
         {
             _components.Add(GetValue(initializeAction));
@@ -58,7 +58,7 @@ namespace BRITEVEX.Machines.Slots.Info
             _components.Add(new ComponentType(t, tBase, null));
         }
 
-        protected void AppendAs<T, TBase>(Action<T> initializeAction)
+        protected void AppendAs<T, TBase>(Action<T> initializeAction = null)
             where T : TBase
             where TBase : SlotComponentBase
         {
@@ -69,6 +69,8 @@ namespace BRITEVEX.Machines.Slots.Info
         {
             _components.RemoveAt(IndexOf(t));
         }
+
+        protected void Remove<T>() => Remove(typeof(T));
 
         protected void Replace(Type tOld, Type tNew)
         {
@@ -85,7 +87,7 @@ namespace BRITEVEX.Machines.Slots.Info
             _components[i] = new ComponentType(tNew, tBase, null);
         }
 
-        protected void Replace<TOld, TNew>(Action<TNew> initializeAction)
+        protected void Replace<TOld, TNew>(Action<TNew> initializeAction = null)
             where TOld : SlotComponentBase
             where TNew : SlotComponentBase
         {
