@@ -36,6 +36,7 @@ namespace InAppPurchases
         Unrecoverable,                      // unrecoverable error - store payment info without any further actions  
 
         Success = Verified,                 // name the Google Play purchase observer reads
+        Fail = Unrecoverable,               // name of the piggy bank buy controller
 
         Ok = Verified,                      // names of the payment flow and payment popups
         NeedRepeat = NeedRetry,
@@ -54,6 +55,7 @@ namespace InAppPurchases
 
         Succeeded = Purchased,              // names of the Google Play purchase service
         Canceled = UserCanceled,
+        Successful = Purchased,             // name of the piggy bank buy controller
 
         Ok = Purchased,                     // names of the payment flow
         Cancelled = UserCanceled,

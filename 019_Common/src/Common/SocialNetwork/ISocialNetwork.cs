@@ -11,6 +11,8 @@ namespace SYDENOR.Common.SocialNetwork
         Sharing,
         // The publish permission as the gift-sharing and login code names it.
         Publish = Sharing,
+        // The end-of-freespins sharing's name for it.
+        PostInFeed = Sharing,
     }
 
     public enum SocialErrorType

@@ -129,9 +129,9 @@ namespace BRITEVEX.Shared.Utils
             return tableView;
         }
 
-        public static Evtero.Graphics.Joint CreateMaskAndGlowEffect(IContentManager cm,Evtero.Game game)
+        public static Evtero.Graphics.RenderFilters.Joint CreateMaskAndGlowEffect(IContentManager cm,Evtero.Game game)
         {
-            var effect = (Evtero.Graphics.Joint)game.EffectRegistrator.CreateEffect(typeof(IMask), typeof(IMultiTexture));
+            var effect = (Evtero.Graphics.RenderFilters.Joint)game.EffectRegistrator.CreateEffect(typeof(IMask), typeof(IMultiTexture));
             effect.SecondTexture = cm.Load<Texture2D>("texture mask.png");
             effect.ThirdTexture = cm.Load<Texture2D>("texture border glow.png");
             effect.SecondTextureFunction = TextureFunction.Mask;

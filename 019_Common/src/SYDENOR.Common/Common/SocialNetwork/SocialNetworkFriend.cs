@@ -9,7 +9,9 @@ namespace SYDENOR.Common.SocialNetwork
 		public enum Kind
 		{
 			InGame,
-			All
+			All,
+			// The gift sender's name for friends who play the app.
+			App = InGame
 		}
 
 		public string FullName;

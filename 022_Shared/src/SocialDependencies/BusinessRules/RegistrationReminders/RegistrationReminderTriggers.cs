@@ -13,5 +13,11 @@ namespace BRITEVEX.Shared.RegistrationReminders
         LevelUp,
 
         UserPurchaseCoins,
+
+        // The level-up popup's name for LevelUp.
+        AfterLevelUp = LevelUp,
+
+        // The end-of-freespins popup's name for FinishFreeSpins (it reports "finish-free-spins").
+        FeatureWithRestrictions = FinishFreeSpins,
     }
 }

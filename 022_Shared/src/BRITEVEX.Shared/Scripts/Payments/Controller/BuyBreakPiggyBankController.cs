@@ -25,6 +25,8 @@ namespace BRITEVEX.Shared.Payments.Controller
 {
     public class BuyBreakPiggyBankController : UIControllerWithResultBase<double>, ICommandFactoryAware
     {
+        private static readonly XLog.Logger Log = XLog.LogManager.Default.GetLogger("BuyBreakPiggyBankController");
+
         public ApplicationState UserLocation;
         public bool Silent;
         public bool IsPiggyBankFull;

@@ -40,7 +40,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
             return ShowPopup(current.WinType, current.WinAmount, CanShare(current));
         }
 
-        public virtual Task ShowPopup(WinType winType, double winAmount, bool canShare,
+        public virtual Task ShowPopup(WinType winType, double winAmount, bool canShare = false,
             IViewContext viewContext = null)
         {
             if (winType == WinType.Normal)

@@ -8,27 +8,13 @@ using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;
 using BRITEVEX.Shared;
-using BRITEVEX.Shared.Networking;
 using BRITEVEX.Shared.RateUs;
 using BRITEVEX.Shared.RegistrationReminders;
 using BRITEVEX.Shared.RegistrationReminders.Views;
-using BRITEVEX.Shared.Session;
-using BRITEVEX.Shared.Session.Balance;
-using BRITEVEX.Shared.Session.Events;
-using BRITEVEX.Shared.Slots.Utils;
-using BRITEVEX.Shared.Slots.Utils.Configs;
-using BRITEVEX.Shared.Slots.Utils.Configs.Types;
-using BRITEVEX.Shared.Slots.Utils.Configs.Types.Freespins;
 using SYDENOR.Common.UI;
 using SM.Client.Common.HttpManager;
-using BRITEVEX.Shared.Rewards;
 using SYDENOR.Common.UI.ControllerLock;
 using BRITEVEX.Shared.Common.Views.Overlays;
-using BRITEVEX.Machines.Manager;
-using BRITEVEX.Shared.Game;
-using BRITEVEX.Machines.Slots.Components.SplashScreen;
-using BRITEVEX.Shared.Game.Events;
-using DisconnectHandler = BRITEVEX.Shared.Game.DisconnectHandler;
 
 namespace BRITEVEX.Machines.Slots.Components.Composite {
     class EndBonusCompositeEventHandler : SlotComponentBase {

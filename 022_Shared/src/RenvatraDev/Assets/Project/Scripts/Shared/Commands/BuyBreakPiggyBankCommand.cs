@@ -27,10 +27,11 @@ namespace BRITEVEX.Shared
             _piggyBankService = piggyBankService;
         }
 
-        public async Task<bool> Execute(ControllerBase controller, ApplicationState location=ApplicationState.Lobby, bool refresh=true, bool silent=true)
+        public async Task<bool> Execute(ControllerBase controller, ApplicationState location=ApplicationState.Lobby, bool refresh=true, bool silent=true, bool isAutoInvokedBreaking=false)
         {
             var success = false;
-            if (refresh)
+            // an automatic break comes from a caller that has just refreshed the bank itself
+            if (refresh && !isAutoInvokedBreaking)
             {
                 using (_overlayFactory.Show(controller.ViewContext))
                 {
