@@ -152,6 +152,8 @@ namespace SYDENOR.Common.SocialNetwork
 					return FbPermissions.Email;
 				case SocialNetworkPermission.Friends:
 					return FbPermissions.Friends;
+				case SocialNetworkPermission.UserLikes:
+					return FbPermissions.Likes;
 				default:
 					return FbPermissions.Publish;
 			}

@@ -10,7 +10,6 @@ using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.Resources;
 using BRITEVEX.Shared.Services;
-using BRITEVEX.Shared.Services.Analytics;
 
 namespace BRITEVEX.Shared.Friends
 {

@@ -22,7 +22,7 @@ namespace SYDENOR.Common.Utils
 			}
 		}
 
-		public async Task<T> IgnoreException<TException, T>(Func<Task<T>> action, T defVal, Func<TException, bool> func = null)
+		public async Task<T> IgnoreException<TException, T>(Func<Task<T>> action, T defVal = default(T), Func<TException, bool> func = null)
 			where TException : Exception
 		{
 			try

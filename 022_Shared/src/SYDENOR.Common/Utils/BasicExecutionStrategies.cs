@@ -40,7 +40,7 @@ namespace SYDENOR.Common.Utils
 
         Task IgnoreCancellation(Func<Task> action);
 
-        Task<T> IgnoreException<TException, T>(Func<Task<T>> action, T defVal, Func<TException, bool> func = null)
+        Task<T> IgnoreException<TException, T>(Func<Task<T>> action, T defVal = default(T), Func<TException, bool> func = null)
             where TException: Exception;
 
         Task IgnoreException<TException>(Func<Task> action, Func<TException, bool> func = null)

@@ -103,6 +103,12 @@ namespace Evtero.States
             }
         }
 
+        // a named event, as the scene popups post a state's name: a ParamEvent carrying it
+        public void PostEvent(FastString name)
+        {
+            PostEvent(new ParamEvent<FastString>(name));
+        }
+
         public void SendEvent(Event e)
         {
             PostEvent(e);

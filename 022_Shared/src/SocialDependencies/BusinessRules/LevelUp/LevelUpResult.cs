@@ -5,5 +5,13 @@ namespace BRITEVEX.Shared.LevelUp
         Close,
 
         CloseAndShare,
+
+        // the level-up popups' names for these two results
+        Closed = Close,
+        None = Close,
+        CollectWithoutShare = Close,
+        Share = CloseAndShare,
+        Facebook = CloseAndShare,
+        CollectWithShare = CloseAndShare,
     }
 }

@@ -4,9 +4,7 @@ using Evtero;
 using Evtero.Scene;
 using Evtero.SceneV2.Widgets;
 using SYDENOR.Common.UI;
-using BRITEVEX.Shared.AppsFlyer;
 using BRITEVEX.Shared.Resources;
-using BRITEVEX.Shared.Services.Analytics;
 
 namespace BRITEVEX.Shared.Friends.UI
 {
