@@ -45,7 +45,6 @@ namespace InAppPurchases
         FAIL = Unrecoverable,
         Failed = Unrecoverable,             // name of the buy controllers
         Provided = Verified,                // name of the payment api (server status OK / ALREADY_PROVIDED)
-        Fail = Unrecoverable,               // BuyBreakPiggyBankController (value chosen: no file of the first commit gives it)
         PurchaseWasAlreadyConsumed = Unrecoverable, // BuyMachineUnlockController: nothing more to verify (value chosen: no file of the first commit gives it)
     }
 
@@ -62,7 +61,6 @@ namespace InAppPurchases
         Ok = Purchased,                     // names of the payment flow
         Cancelled = UserCanceled,
         Completed = Purchased,              // name of the buy controllers
-        Successful = Purchased,             // BuyBreakPiggyBankController (value chosen: no file of the first commit gives it)
         Saved = Purchased,                  // BuyMachineUnlockController: bought and kept for verification (value chosen: no file of the first commit gives it)
     }
 
