@@ -36,6 +36,8 @@ namespace SYDENOR.Common.SocialNetwork
         Unknown,
         UserChanged,
         LoginFail,
+        // The share dialog could not be shown (GiftSharingManager then posts through the feed dialog).
+        DialogUnavailable,
         // The cancel as FriendsPickerProcessingControllerBase names it.
         OperationCancelled = Cancelled,
     }
@@ -51,7 +53,7 @@ namespace SYDENOR.Common.SocialNetwork
         string Api { get; }
         Task<int> InviteFriendsAsync(string message, IEnumerable<string> requestTokens);
         Task PostToWall(PostToWallMessage message, bool forcePermissionlessMode);
-        Task<bool> PostOg(string ogAction, Dictionary<string, string> ogObject, string previewParam, bool forcePermissionlessMode);
+        Task<bool> PostOg(string ogAction, Dictionary<string, string> ogObject, string previewParam, bool forcePermissionlessMode = false);
         Task<bool> AquirePermission(string source, params SocialNetworkPermission[] permission);
         Task<bool> HasPermission(SocialNetworkPermission permission);
     }

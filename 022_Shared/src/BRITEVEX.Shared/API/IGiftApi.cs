@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using BRITEVEX.Shared.API.Model.Gifts;
+using BRITEVEX.Shared.Gifts.Model.Sharings;
+using SYDENOR.Common.SocialNetwork;
 using SocialNetwork.Features;
 
 namespace BRITEVEX.Shared.API
@@ -26,5 +28,11 @@ namespace BRITEVEX.Shared.API
         Task<UserStatsSettings> SetSettingsValueByName(string settingsName, bool value);
 
         Task<CouponLight> CollectCouponPromoCode(string couponToken);
+
+        // A wall sharing's gift: the main server names the coupon type an event gives, the coupon server then
+        // creates the coupon whose token the post carries.
+        Task<CreateShareGiftResponse> CreateSharingVsGift(SharingEvent sharingEvent);
+
+        Task<CouponLight> CreateSharingCoupon(CouponType couponType, SocialNetworkUserInfo userProfile);
     }
 }

@@ -143,6 +143,12 @@ namespace BRITEVEX.Shared.API
 
         Task<GainAllCoinsResponse> IGiftApi.GainAllCoins() => ClaimHourGift();
 
+        // A sharing's gift: the event's coupon type from the main server (create_event_coupon), then the sharing
+        // coupon from the coupon server (createCoupon.do with isSharing).
+        Task<CreateShareGiftResponse> IGiftApi.CreateSharingVsGift(BRITEVEX.Shared.Gifts.Model.Sharings.SharingEvent sharingEvent) => CreateShareGift(sharingEvent);
+
+        Task<CouponLight> IGiftApi.CreateSharingCoupon(CouponType couponType, SYDENOR.Common.SocialNetwork.SocialNetworkUserInfo userProfile) => CreateGift(couponType, userProfile);
+
         public async Task<GetCardOptionsResponse> GetCardOptions(GiftAfterPurchasePaymentId paymentId, long[] paymentOptionIds)
         {
             var request = CreateJsonRequest(RemoteServiceUri + "coupon/v2/card_options");

@@ -76,5 +76,15 @@ namespace BRITEVEX.Shared.API
         {
             return _giftApi.CollectCouponPromoCode(couponToken);
         }
+
+        public Task<CreateShareGiftResponse> CreateSharingVsGift(BRITEVEX.Shared.Gifts.Model.Sharings.SharingEvent sharingEvent)
+        {
+            return _giftApi.CreateSharingVsGift(sharingEvent);
+        }
+
+        public Task<CouponLight> CreateSharingCoupon(CouponType couponType, SYDENOR.Common.SocialNetwork.SocialNetworkUserInfo userProfile)
+        {
+            return _giftApi.CreateSharingCoupon(couponType, userProfile);
+        }
     }
 }

@@ -10,12 +10,12 @@ namespace BRITEVEX.Shared.Gifts.Facade
 		public readonly Dictionary<string, string> UrlParameters;
 		public readonly string UrlParamName;
 
-		public SharingDetails(SharingEvent @event, string ogAction, string urlParamName, Dictionary<string, string> urlParameters = null)
+		public SharingDetails(SharingEvent eventName, string name, string token, Dictionary<string, string> publishParams = null)
 		{
-			Event = @event;
-			OgAction = ogAction;
-			UrlParamName = urlParamName;
-			UrlParameters = urlParameters ?? new Dictionary<string, string>();
+			Event = eventName;
+			OgAction = name;
+			UrlParamName = token;
+			UrlParameters = publishParams ?? new Dictionary<string, string>();
 		}
 	}
 }
