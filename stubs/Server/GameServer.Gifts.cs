@@ -26,6 +26,7 @@ namespace Renvatra.Stubs.Server
             if (route == "coupon/v2/collect_coupon")
             {
                 var token = Get(request, "couponToken");
+                TakeSharingCoupon(player, token);
                 var gift = player.Gifts.FirstOrDefault(g => g.Token == token);
                 if (token != null && _collectedGifts.Contains(token))
                 {

@@ -233,6 +233,10 @@ namespace Renvatra.Stubs.Server
             {
                 return Bonus(route.Substring("bonusservice/".Length), request);
             }
+            if (route == "web/createCoupon.do")
+            {
+                return CreateSharingCoupon(request);
+            }
             if (request.ContainsKey("cmd"))
             {
                 return Main(request);
@@ -331,6 +335,8 @@ namespace Renvatra.Stubs.Server
                     return GainGift(player, request);
                 case "collect_all_coupons":
                     return GainAllCoins(player);
+                case "create_event_coupon":
+                    return CreateEventCoupon(player, request);
                 default:
                     return MainError(UnknownCommand, "unknown command");
             }

@@ -64,7 +64,9 @@ namespace Renvatra.Tests.Gifts
             var userId = _server.UserIdOfSession(token);
             _headers.SessionId = token;
             var session = new GameSession(ServerSession.CreateStandalone(userId, token, default(ClientType)), LoginMode.Standalone, false);
-            return (userId, new LobbyApi(_manager, null, session, null, null, null));
+            var deviceInfo = System.Reflection.DispatchProxy.Create<BRITEVEX.Shared.Common.IDeviceInfo, Renvatra.Tests.Api.ApiCallTests.Device>();
+            ((Renvatra.Tests.Api.ApiCallTests.Device)(object)deviceInfo).Version = "1.0.0";
+            return (userId, new LobbyApi(_manager, deviceInfo, session, null, null, null));
         }
 
         [Fact]
@@ -98,6 +100,23 @@ namespace Renvatra.Tests.Gifts
             Assert.Equal(1000, collected.CollectedRewards);
             Assert.Equal(coins.couponToken, Assert.Single(collected.Coupons.Data).couponToken);
             Assert.Equal(Player.StartBalance + 1000, _server.BalanceOf(receiver.UserId));
+        }
+
+        [Fact]
+        public async Task A_sharing_coupon_is_created_once_per_sharing_gift_and_a_friend_collects_it()
+        {
+            var sharer = await LogInGuest("device-s");
+            IGiftApi sharerGifts = sharer.Api;
+            var profile = new SYDENOR.Common.SocialNetwork.SocialNetworkUserInfo(null) { FirstName = "Sam", LastName = "Sharer" };
+            var gift = await sharerGifts.CreateSharingVsGift(BRITEVEX.Shared.Gifts.Model.Sharings.SharingEvent.LevelUp);
+            var coupon = await sharerGifts.CreateSharingCoupon(gift.coupon_type, profile);
+            await Assert.ThrowsAsync<ApiCommunication.Exceptions.ApiResponseException>(() => sharerGifts.CreateSharingCoupon(gift.coupon_type, profile));
+
+            var friend = await LogInGuest("device-f");
+            var collected = await new GiftManager(null, null, friend.Api).CollectGift(coupon.couponToken);
+
+            Assert.Equal(Player.StartBalance + 1000, collected.Item1.balance);
+            Assert.Equal(Player.StartBalance, _server.BalanceOf(sharer.UserId));
         }
     }
 }
