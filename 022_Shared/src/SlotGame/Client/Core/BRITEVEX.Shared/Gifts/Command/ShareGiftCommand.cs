@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using Evtero;
+using Core;
 using SYDENOR.Common;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.UI;
