@@ -99,3 +99,12 @@ namespace BRITEVEX.Analytics.Events
 namespace BRITEVEX.Gifts.API.Sharing
 {
 }
+
+// CoinsCollectedPopup imports these from other versions; nothing it names comes from them.
+namespace BRITEVEX.Shared.Common.Services
+{
+}
+
+namespace BRITEVEX.Shared.DataStorage
+{
+}

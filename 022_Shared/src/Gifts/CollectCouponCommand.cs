@@ -29,6 +29,7 @@ using XLog;
 using XLog.Targets;
 using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFactory; // the built copy
 using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor; // the one ExecutionStrategies takes (SYDENOR.Common.Utils has another)
+using ViewContext = SYDENOR.Common.UI.ViewContext; // the namespace of NullShowingBeahaviour
 
 namespace BRITEVEX.Shared
 {

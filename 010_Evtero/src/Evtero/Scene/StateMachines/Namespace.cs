@@ -1,0 +1,4 @@
+namespace Evtero.Scene.StateMachines
+{
+    // Imported by BRITEVEX.Shared.TotalRewardsSocial.UI.CoinsCollectedTRSPopup, which uses no type of it.
+}
