@@ -8,6 +8,10 @@ namespace SYDENOR.Common.UI.ViewContext
         None = 0,
         Fade = 1,
         Scale = 2,
-        Snapshot = 4
+        Snapshot = 4,
+        // The names RafflesGotTicketsPopup (another version) gives: it fades in over the others, which stay shown
+        // (hiding the others is the snapshot of the back, which it does not ask for).
+        FadeIn = Fade,
+        DoNotHideOthers = None
     }
 }
