@@ -108,3 +108,12 @@ namespace BRITEVEX.Shared.Common.Services
 namespace BRITEVEX.Shared.DataStorage
 {
 }
+
+// UserMessagesControllerBase imports these from other versions; nothing it names comes from them.
+namespace BRITEVEX.Contracts.AppsFlyer.V2
+{
+}
+
+namespace BRITEVEX.InApp.API.Events
+{
+}

@@ -59,5 +59,13 @@ namespace Evtero.Threading
 		{
 			return environment.ToThis();
 		}
+
+		/// <summary>
+		/// await environment.Switch() continues on the environment's thread (at once when already there).
+		/// </summary>
+		public static SwitchContext.Awaitable Switch(this IThreadEnvironment environment)
+		{
+			return SwitchContext.To(environment);
+		}
 	}
 }

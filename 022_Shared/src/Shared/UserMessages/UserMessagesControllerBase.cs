@@ -20,7 +20,8 @@ using SYDENOR.Common.Utils.Attributes;
 
 namespace BRITEVEX.Shared.UserMessages
 {
-    public abstract class UserMessagesControllerBase<T> : ControllerWithResultBase<T> where T : ControllerFeatureResult
+    // (another version bound T to a ControllerFeatureResult no file gives; its subclasses here take Unit and ActionResult)
+    public abstract class UserMessagesControllerBase<T> : ControllerWithResultBase<T>
     {
         protected readonly RenvatraAnalytics Analytics;
 
