@@ -117,3 +117,33 @@ namespace BRITEVEX.Contracts.AppsFlyer.V2
 namespace BRITEVEX.InApp.API.Events
 {
 }
+
+// BuyPersonalOfferV2Controller imports these from other versions; nothing it names comes from them.
+namespace BRITEVEX.Orchestrator.Contracts
+{
+}
+
+namespace BRITEVEX.Shared.Model
+{
+}
+
+namespace BRITEVEX.SlotoCards.API.Extensions
+{
+}
+
+namespace BRITEVEX.StampCards.Api.Extensions
+{
+}
+
+namespace BRITEVEX.Tournamania.API.Extensions
+{
+}
+
+// SetCompletePopup and ExtendedRemoteAssetsProvider import these from other versions; nothing they name comes from them.
+namespace ContentSystem.Assets
+{
+}
+
+namespace BRITEVEX.Analytics.RenvatraEvents
+{
+}

@@ -51,6 +51,7 @@ using BRITEVEX.Trs.API.Model;
 using BRITEVEX.SlotoCards.API.Extensions;
 using XLog;
 using IApplicationStateHolder = BRITEVEX.Contracts.GameState.IApplicationStateHolder;
+using CreateTransactionResult = BRITEVEX.Payments.API.Model.Result.CreateTransactionResult; // the one IPaymentFlow.Buy takes (with OfferId)
 
 
 namespace BRITEVEX.Shared.PersonalOffersV2.Controller

@@ -1,0 +1,4 @@
+namespace Evtero.Scene.AnimationUtils.NState
+{
+    // Imported by BRITEVEX.Shared.DrinksOnUs.Views.DrinkOnUsPresenter, which uses no type of it.
+}
