@@ -102,6 +102,9 @@ namespace BRITEVEX.Gifts.API.Sharing
 
 // The in-game tournamania panel (TournamaniaGamePanel) imports this from another version; the events it raises are its own.
 namespace BRITEVEX.Shared.Tournamania.Events
+{
+}
+
 // CoinsCollectedPopup imports these from other versions; nothing it names comes from them.
 namespace BRITEVEX.Shared.Common.Services
 {
