@@ -32,5 +32,9 @@ namespace SYDENOR.Common.Controllers.Infra
 
     public abstract class ControllerWithResultBase : ControllerWithResultBase<Unit>
     {
+        protected void Complete()
+        {
+            Complete(Unit.Nothing);
+        }
     }
 }

@@ -34,7 +34,7 @@ namespace BRITEVEX.Machines.Controllers.Popups
             _popup = _uiFactory.CreateAndInitialize<MachineUnlockedPopup>();
             _popup.CanPlayNow = Games.Length == 1 && _remoteResourceManager.IsDownloaded(Games[0].GameId) && !Games[0].AppUpdateRequired;
             var image1 = _gameIconProvider.Get(Games[0], default(CancellationToken)).Result;
-            var image2 = default(Evtero.Graphics.SpriteFrameSheet);
+            var image2 = default(Evtero.Sprite.SpriteFrameSheet);
 
             if (Games.Length > 1)
             {

@@ -9,6 +9,10 @@ namespace BRITEVEX.Machines.Controllers.Events
 
         public readonly ArenaDestination Destination;
 
+        public BackToArenaEvent() : this(ArenaDestination.Default)
+        {
+        }
+
         public BackToArenaEvent(ArenaDestination dst)
         {
             Destination = dst;

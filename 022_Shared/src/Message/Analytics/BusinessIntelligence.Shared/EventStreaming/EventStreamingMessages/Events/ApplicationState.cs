@@ -9,5 +9,6 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
     {
         Lobby,
         Game,
+        Slot, // value chosen: no file of the first commit gives it (own value, not an alias of Game: BuyBreakPiggyBankController tracks UserLocation.ToString())
     }
 }
