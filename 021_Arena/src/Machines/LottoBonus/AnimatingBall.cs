@@ -60,6 +60,8 @@ namespace BRITEVEX.Arena.Arena.LottoBonus
             OnStop();
         }
 
+        private void OnFramePulsate(float elapsedMs) => OnFramePulsate(new GameTime(TimeSpan.FromMilliseconds(elapsedMs), TimeSpan.Zero)); // IFramePulse gives the elapsed milliseconds
+
         private void OnFramePulsate(GameTime obj)
         {
             var point = _lemniscata.GetNextPoint();

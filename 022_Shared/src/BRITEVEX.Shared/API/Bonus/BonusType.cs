@@ -9,5 +9,6 @@ namespace BRITEVEX.Shared.API.Bonus
         LottoBonus,
         FreeCoins,
         MEGA_BONUS = MegaBonus, LOTTO_BONUS = LottoBonus, SPECIAL_BONUS = SpecialBonus, GOLDEN_SPIN = GoldenBonus,
+        Mega = MegaBonus, Respin = RespinMegaBonus, Golden = GoldenBonus, Lotto = LottoBonus, // short names MegaBonusScreen and LottoBonusController use
     }
 }

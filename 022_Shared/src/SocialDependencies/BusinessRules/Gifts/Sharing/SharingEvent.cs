@@ -16,6 +16,8 @@ namespace BRITEVEX.Shared.Gifts.Model.Sharings
 
         MegaBonus = 5,
 
+        MegabonusSharing = MegaBonus, // name MegaBonusSharing uses
+
         MiniBonusGame = 6,
 
         MegaWin = 13,
