@@ -10,5 +10,6 @@ namespace BRITEVEX.Shared.API.Bonus
         FreeCoins,
         MEGA_BONUS = MegaBonus, LOTTO_BONUS = LottoBonus, SPECIAL_BONUS = SpecialBonus, GOLDEN_SPIN = GoldenBonus,
         Mega = MegaBonus, Respin = RespinMegaBonus, Golden = GoldenBonus, Lotto = LottoBonus, // short names MegaBonusScreen and LottoBonusController use
+        DailyBonus = MegaBonus, GoldenSpin = GoldenBonus, // names MegaBonusController uses
     }
 }

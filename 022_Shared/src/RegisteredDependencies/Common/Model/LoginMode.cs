@@ -9,6 +9,9 @@ namespace BRITEVEX.Shared.Common.Model
         // The player without a social login, as the in-game tournamania player icon names it.
         Anonymous = Standalone,
 
+        // the name MegaBonusController gives the same player (no social network permissions to ask)
+        Guest = Standalone,
+
         SocialNetwork,
 
         // the name AboutPopupController gives a player logged in by a social network (its "social network mode")

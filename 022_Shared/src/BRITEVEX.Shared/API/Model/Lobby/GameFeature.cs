@@ -54,5 +54,7 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         UIFixElementsOverlap = 173,
         PromotionTopSaleOfferUI = 174,
         PromotionLuckyBowOfferUI = 175,
+        BoosterPackOptIn = 176, // value chosen: no file of the first commit gives it
+        RespinMetricsPhase1 = 177, // value chosen: no file of the first commit gives it
     }
 }

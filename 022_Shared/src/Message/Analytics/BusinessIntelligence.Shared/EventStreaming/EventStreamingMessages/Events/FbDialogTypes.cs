@@ -8,5 +8,7 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
         MegaBonus,
         Email,
         MegaBonusReminder,
+        // names MegaBonusController and its friends-permission popups give the same two dialogs
+        MegaBonusFacebookPermission = MegaBonus, FBPointLoss = MegaBonusReminder, POST_20_POPUP = MegaBonus, POST_20_REMINDER = MegaBonusReminder,
     }
 }
