@@ -7,6 +7,10 @@ namespace Evtero.Graphics
         Blend,
         Replace,
         Keep,
-        Combine
+        Combine,
+        // The texture masks what is under it: its colour and alpha multiply (MvcUtils' mask-and-glow effect, second texture).
+        Mask = Modulate,
+        // The texture's pixels lie over what is under it, added to it (MvcUtils' border glow, third texture).
+        FrontPixel = Add
     }
 }
