@@ -21,7 +21,7 @@ namespace BRITEVEX.Shared.Utils
 
             var slider = uiFactory.CreateAndInitialize<Slider>();
             var sprite = slider.Sprite;
-            var scrollBar = new FixedScrollBar(game, sprite.SpriteFrameSheet, sprite, Direction.Vertical);
+            var scrollBar = new FixedScrollBar(game, sprite.SpriteFrameSheet, sprite, Evtero.SceneV2.Widgets.Direction.Vertical);
             scrollBar.Model.Size = sprite.SpriteFrameSheet.GetFrames()[sprite.Frame].Dimension;
             scrollBar.Style = ScrollBarStyle.Fixed;
 

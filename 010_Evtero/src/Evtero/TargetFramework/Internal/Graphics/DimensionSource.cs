@@ -9,5 +9,7 @@ namespace Evtero.Graphics
         Model = Size,
         // The frame fitted into the model size keeping its proportions (StandaloneIntroPopup's avatar).
         FramePixelSizeAdjustable = ProportionalSize,
+        // Stretched to the size of the container it stands in (MvcUtils' slider container background).
+        Container = Size,
     }
 }

@@ -402,7 +402,7 @@ namespace BRITEVEX.Shared.Gifts.View.FriendsPicker
 			_selectAllCheckbox.Down = allSelected;
 		}
 
-		async Task<TableView> CreateScroll(GroupTableModel dataModel)
+		async Task<TableView> CreateScroll(Evtero.MVC.AbstractModel dataModel)
 		{
 			var dataViewBinding = new DataViewBindingEx();
 
