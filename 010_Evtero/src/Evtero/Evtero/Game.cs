@@ -85,6 +85,27 @@ namespace Evtero
 
 		public RenderSupport RenderSupport { get; private set; }
 
+		private Evtero.Graphics.RenderFilters.EffectRegistrator _effectRegistrator;
+
+		/// <summary>
+		/// Makes the render-filter effects (Joint covers every filter interface) once there is a RenderSupport.
+		/// </summary>
+		public Evtero.Graphics.RenderFilters.EffectRegistrator EffectRegistrator
+		{
+			get
+			{
+				if (_effectRegistrator == null)
+				{
+					var registrator = new Evtero.Graphics.RenderFilters.EffectRegistrator();
+					registrator.RegisterEffect(types => new Evtero.Graphics.RenderFilters.Joint(RenderSupport, types),
+						typeof(IBrightness), typeof(IContrast), typeof(ISaturation), typeof(IHue), typeof(IColorModulation),
+						typeof(IColorOffset), typeof(IMask), typeof(IYUVConversion), typeof(IMultiTexture));
+					_effectRegistrator = registrator;
+				}
+				return _effectRegistrator;
+			}
+		}
+
 		/// <summary>
 		/// The game's coordinate system on the screen (empty before there is a graphics device).
 		/// </summary>

@@ -5,6 +5,8 @@ namespace Evtero.SceneV2.Widgets
     {
         AlwaysVisible,
         AutoHide,
-        DependsContent
+        DependsContent,
+        // A fixed-size bar (FixedScrollBar) shown only while there is content to scroll (MvcUtils mirrors its visibility).
+        Fixed = DependsContent
     }
 }
