@@ -46,6 +46,8 @@ namespace SYDENOR.Common.SocialNetwork
         DialogUnavailable,
         // The cancel as FriendsPickerProcessingControllerBase names it.
         OperationCancelled = Cancelled,
+        // The friends list's name for a refused friends permission (FriendsPopupController then shows its no-permission mode).
+        AuthDisabled = NoPermission,
     }
 
     public interface ISocialNetwork

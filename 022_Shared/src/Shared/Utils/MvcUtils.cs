@@ -33,7 +33,7 @@ namespace BRITEVEX.Shared.Utils
         }
 
         public static async Task<TableView> CreateScroll<TViewItem, TModelItem>(
-            GroupTableModel dataModel,
+            Evtero.MVC.AbstractModel dataModel,
             UIFactory uiFactory, 
             Evtero.Scene.SceneObject scrollContainer, 
             Evtero.Scene.SceneObject sliderContainer, 

@@ -11,7 +11,11 @@ namespace SYDENOR.Common.SocialNetwork
 			InGame,
 			All,
 			// The gift sender's name for friends who play the app.
-			App = InGame
+			App = InGame,
+			// The friends list's name for them (FriendsPopupController).
+			AppUser = InGame,
+			// The invite popup's name for the friends it may invite: all of them, as FacebookSocialNetwork asks for FriendCategory.Invitable when the kind is not InGame.
+			Invitable = All
 		}
 
 		public string FullName;

@@ -11,6 +11,7 @@ namespace SYDENOR.Common.UI.ModelView
     public class SimpleListModel<T> : WrappedListModel<T>
     {
         public SimpleListModel(List<T> dataList) : base(dataList, 1) { }
+        public SimpleListModel(T[] dataList) : base(dataList, 1) { }
     }
 
     public class WrappedListModel<T> : AbstractModel, IEnumerable<T>

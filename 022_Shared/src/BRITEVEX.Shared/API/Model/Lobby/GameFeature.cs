@@ -56,5 +56,6 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         PromotionLuckyBowOfferUI = 175,
         BoosterPackOptIn = 176, // value chosen: no file of the first commit gives it
         RespinMetricsPhase1 = 177, // value chosen: no file of the first commit gives it
+        AutomaticGameRestore = 178, // the settings popup asks about it; value chosen: no file of the first commit gives it
     }
 }

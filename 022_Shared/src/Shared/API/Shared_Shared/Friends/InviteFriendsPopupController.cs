@@ -79,7 +79,7 @@ namespace BRITEVEX.Shared.Friends
                 _uiFactory.CreateAndInitialize<GenericErrorPopup>().WithText(new PopupTextDescriptor(
                     AppResources.Popups_title_OopsEMark,
                     AppResources.Popups_line_InviteNotSent + "\r\n" + AppResources.Popups_line_PleaseTryAgain,
-                    AppResources.Popups_btnName_Ok)), lockedContext: lockedContext);
+                    AppResources.Popups_btnName_Ok)), viewContext: lockedContext);
         }
 
         protected override async Task OnAreadySentToAllFriends()

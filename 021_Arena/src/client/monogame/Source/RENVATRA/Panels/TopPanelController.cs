@@ -259,12 +259,12 @@ namespace BRITEVEX.Arena.Panels
             _analytics.TrackUI(location);
             _analytics.LogEvent(() => new LobbyBuyCoinsClickEvent());
             await _commandFactory.Get<OpenPaymentPageCommand>().Execute(this,
-                TransactionSourceType.TopPanelButton, PanelLocation, PaymentPageTabs.Coins);
+                TransactionSourceType.TopPanelButton, (ApplicationState)PanelLocation, PaymentPageTabs.Coins);
         }
 
         private async void OnPiggyBankClick()
         {
-            await _commandFactory.Get<BuyBreakPiggyBankCommand>().Execute(this,PanelLocation, true, false);
+            await _commandFactory.Get<BuyBreakPiggyBankCommand>().Execute(this,(ApplicationState)PanelLocation, true, false);
         }
 
         private void OnBuyPersonalOfferClick()
@@ -312,7 +312,7 @@ namespace BRITEVEX.Arena.Panels
                 _activeBuyPersonalOfferController = c;
                 c.PersonalOffer = personalOffer;
                 personalOffer.Shown = true;
-                c.PopupLocation = PanelLocation;
+                c.PopupLocation = (ApplicationState)PanelLocation;
             };
             try
             {
@@ -845,7 +845,7 @@ CultureInfo.InvariantCulture,
                 {
                     var result = await
                         _commandFactory.Get<OpenLuckySpinCommand>()
-                            .Execute(this, true, PanelLocation, 0, string.Empty, null, null);
+                            .Execute(this, true, (ApplicationState)PanelLocation, 0, string.Empty, null, null);
                     if (!result.AlreadyCollected)
                     {
                         _gameSession.Balance += result.Amount;

@@ -27,6 +27,7 @@ using BRITEVEX.Shared.Gifts.View;
 using BRITEVEX.Shared.Login;
 using BRITEVEX.Shared.Logging;
 using BRITEVEX.Shared.Navigation.Events;
+using AppException = Core.AppException;
 
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Friends
 {

@@ -10,6 +10,7 @@ using SYDENOR.Common.UI.ModelView;
 using BRITEVEX.Shared.Resources;
 using BRITEVEX.Shared.Utils;
 using Color = Evtero.Color;
+using UIFactory = BRITEVEX.Shared.UIFactory;
 
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Friends
 {
