@@ -38,7 +38,7 @@ namespace BRITEVEX.Shared.Common.Views.Overlays
             var cancelHandler = new ActionCancellable( () => { } );
             _navigationStack.Register( cancelHandler );
             var touchHook = new FadeSceneObject( _game, null, 0 );
-            touchHook.Model.CalculateWorldParams( viewContext.View.Model );
+            touchHook.Model.CalculateWorldParams( viewContext.View );
             touchHook.TouchEvent += ( o, @event ) => @event.Accept();
             _spinnerOverlay.Model.Position = new Vector2D( _coordinateSystem.Left + _coordinateSystem.Width / 2, _coordinateSystem.Top + _coordinateSystem.Height / 2 );
             _spinnerOverlay.CollectParallelAction( "show" ).Begin();

@@ -109,7 +109,7 @@ namespace BRITEVEX.Shared.LuckySpin
                 c.OriginalTransactionId = transactionId;
                 c.UserLocation = applicationState;
                 c.PersonalOfferId = personalOfferId;
-            }, overlayContext: viewContext_);
+            }, viewContext: viewContext_);
 
             if (!buyResultOp.IsCompleted)
             {
