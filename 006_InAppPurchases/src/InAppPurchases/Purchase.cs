@@ -45,6 +45,7 @@ namespace InAppPurchases
         FAIL = Unrecoverable,
         Failed = Unrecoverable,             // name of the buy controllers
         Provided = Verified,                // name of the payment api (server status OK / ALREADY_PROVIDED)
+        InvalidReceipt = Unrecoverable,     // name of the lucky spin buy controller: the receipt failed verification
         PurchaseWasAlreadyConsumed = Unrecoverable, // BuyMachineUnlockController: nothing more to verify (value chosen: no file of the first commit gives it)
     }
 

@@ -31,6 +31,8 @@ using BRITEVEX.Shared.Payments.Event;
 using BRITEVEX.Shared.Payments.Model;
 using BRITEVEX.Shared.Payments.Service;
 using BRITEVEX.Shared.Resources;
+using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor;
+using ViewContext = SYDENOR.Common.UI.ViewContext;
 
 namespace BRITEVEX.Shared.LuckySpin.Controller
 {

@@ -1308,6 +1308,13 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
     /// <param name="userAction">user action</param>
     public class MgapUserActionEvent : EventBase
     {
+        // The user's actions on the lucky spin popup (BuyLuckySpinController); the event carries the name.
+        public enum UserActions
+        {
+            Allow,
+            Close,
+        }
+
         public string orig_tran_id;
         public string user_action;
 
