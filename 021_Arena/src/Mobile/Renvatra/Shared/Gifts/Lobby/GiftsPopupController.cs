@@ -43,6 +43,7 @@ using BRITEVEX.Shared.Settings;
 using BRITEVEX.Shared.TotalRewardsSocial.Service;
 using DynamicConfig;
 using LoginMode = BRITEVEX.Shared.Common.Model.LoginMode;
+using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFactory;
 
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 {
