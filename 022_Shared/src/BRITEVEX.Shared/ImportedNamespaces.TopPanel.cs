@@ -1,4 +1,4 @@
-// Namespaces that PaymentPageController and BuyLuckySpinController import from other versions although nothing
+// Namespaces that PaymentPageController, BuyLuckySpinController and GiftsPopupController import from other versions although nothing
 // they use comes from them (no source of the first commit declares them): declared so those imports stay valid.
 namespace BRITEVEX.Shared.Outer.View.Common
 {
@@ -9,5 +9,9 @@ namespace BRITEVEX.Shared.Outer.View.Common.Balance
 }
 
 namespace BRITEVEX.Shared.Payments.Event
+{
+}
+
+namespace BRITEVEX.Shared.GoogleAnalytics
 {
 }
