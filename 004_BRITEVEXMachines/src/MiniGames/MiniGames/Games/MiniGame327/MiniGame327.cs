@@ -5,7 +5,8 @@ using MiniGames;
 using MiniGames.Rounds;
 using BRITEVEX.Machines.MiniGames.Infra;
 using BRITEVEX.Machines.MiniGames.MiniGame327.Rounds;
-using BRITEVEX.Machines.Shared.MiniGame.Visual;
+using IntroPopup = BRITEVEX.Machines.MiniGames.MiniGame327.Rounds.IntroPopup;
+using FinishPopup = BRITEVEX.Machines.MiniGames.MiniGame327.Rounds.FinishPopup;
 
 namespace BRITEVEX.Machines.MiniGames.MiniGame327
 {
