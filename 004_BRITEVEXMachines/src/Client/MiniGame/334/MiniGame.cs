@@ -5,7 +5,6 @@ using NewMinigameEngine.Core;
 using BRITEVEX.Machines.MiniGames.Common.Dtos;
 using BRITEVEX.Machines.MiniGames.Common.Popups;
 using BRITEVEX.Machines.MiniGames.Infra;
-using BRITEVEX.Machines.Shared;
 using BRITEVEX.Machines.Utils;
 using Evtero.Scene;
 
@@ -51,7 +50,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame334
             string[] stringTxtValues = { "total_win" };
             string[] stringCloudValues = { "txt_formula" };
 
-            return new FinishPopupBase(totalWin, totalWin2, stringTxtValues, stringCloudValues, WinType.None, "btn_backToGame", "ckx_share");
+            return new FinishPopupBase(totalWin, totalWin2, stringTxtValues, stringCloudValues, Common.Popups.WinType.None, "btn_backToGame", "ckx_share");
         }
 
         private async Task IntroRound()
