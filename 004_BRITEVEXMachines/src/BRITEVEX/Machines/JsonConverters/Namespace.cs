@@ -1,0 +1,4 @@
+// MiniGame275 imports this namespace but uses none of its types; declared for the using directive.
+namespace BRITEVEX.Machines.JsonConverters
+{
+}
