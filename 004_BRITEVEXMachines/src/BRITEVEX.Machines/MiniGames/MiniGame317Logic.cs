@@ -12,7 +12,16 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame317
         {
             Bat = -1,
             Key = 0,
-            Win = 1
+            Win = 1,
+
+            // Another version's names (its ResultConvertor reads the server icon's sign as Bat/Key/Win do):
+            // a jackpot is a positive icon, an empty one zero, a refill negative.
+            Jackpot = Win,
+            Empty = Key,
+            Refill = Bat,
+
+            // FrameHandler's no-result case. Value chosen: no file of the first commit gives it.
+            Null = 2
         }
     }
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Evtero.Scene;
+using NewMinigameEngine.Helpers;
 using NewMinigameEngine.Selections;
 using Evtero.SceneV2.Widgets;
 
