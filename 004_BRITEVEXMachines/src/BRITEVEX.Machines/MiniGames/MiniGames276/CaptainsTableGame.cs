@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Engine.Enums;
-using Engine.UnitScripts;
 using MinigameEngine.Infrastructure.Messaging;
 using BRITEVEX.Shared.API.Model.GameNRE;
 using MinigameEngine.Core.Messaging;

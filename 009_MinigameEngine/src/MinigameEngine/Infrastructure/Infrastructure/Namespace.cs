@@ -1,0 +1,4 @@
+// MiniGame276's ShipOfFoolsGame imports this namespace (another engine version's name) but uses none of its types; declared for the using directive.
+namespace MinigameEngine.Infrastructure.Infrastructure
+{
+}
