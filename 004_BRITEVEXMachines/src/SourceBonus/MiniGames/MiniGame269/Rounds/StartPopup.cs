@@ -54,7 +54,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame269.Rounds
             try
             {
                 Scene.Effect = new ColorModulation(Scene.RenderSupport);
-                animator.LinearInterpolation(FadeOutDuration, 255, 0, OnChanging);
+                animator.LinearInterpolation(FadeOutDuration, 255f, 0f, OnChanging);
                 await Scene.WaitAsync(FinishDelay);
                 Scene.RemoveChild(_fadeScene);
             }
