@@ -36,6 +36,12 @@ namespace Evtero.Ext
             return !source.GetEnumerator().MoveNext();
         }
 
+        /// <summary>The distinct items of source followed by item unless source already holds it (Enumerable.Union with one item).</summary>
+        public static IEnumerable<T> Union<T>(this IEnumerable<T> source, T item)
+        {
+            return source.Union(new[] { item });
+        }
+
         /// <summary>Runs action on each item, in order.</summary>
         public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
         {
