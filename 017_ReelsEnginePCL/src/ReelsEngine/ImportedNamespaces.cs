@@ -428,3 +428,12 @@ namespace SM.ReelsEngine.API
 namespace ReelsEngine.BaseGame.StateMachine.Machina.States
 {
 }
+
+// MiniGame26 imports these two (nothing of them used).
+namespace ReelsEngine.MachineModel.Results
+{
+}
+
+namespace ReelsEngine.MachineModel.Processing
+{
+}

@@ -16,7 +16,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame26
 
             if (data.RestoredRoundIndex >= 0)
             {
-                data.TotalWin = response.bonusWinSum;                    // BonusWinSum
+                data.TotalWin = (long)response.bonusWinSum;                  // BonusWinSum
                 data.Icons = response.savedDataByLevels.Last();          // AllIcons
                 data.SelectedIndex = response.userChoices.Last();        // AllChoices
                 data.LevelAmount = data.Icons[data.SelectedIndex];

@@ -38,7 +38,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame21
         IsFinished = response.GetState() == BonusState.Closed,
         BonusFinishType = response.bonusFinishType,
         CurrentRound = response.bonusLevel,
-        WinType = (WinType)response.bonusFinishType
+        WinType = (Common.Popups.WinType)response.bonusFinishType
       };
 
       return dto;
@@ -47,7 +47,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame21
 
   public class MiniGame21Dto : DtoBase
   {
-    public WinType WinType;
+    public Common.Popups.WinType WinType;
     public bool IsFinished;
     public int CurrentRound;
     public int UserSelection;

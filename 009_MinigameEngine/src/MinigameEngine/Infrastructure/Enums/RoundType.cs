@@ -6,6 +6,13 @@ namespace MinigameEngine.Infrastructure.Enums
     {
         Full,
         Popup,
-        Cinematic
+        Cinematic,
+
+        // The round types the older games' xml names (Round parses the type by name): MiniGame256 and
+        // MiniGame50's Richie round are Normal, Fonzie's lose/win videos Video and its board View.
+        // Values chosen: no file of the first commit gives them.
+        Normal,
+        Video,
+        View
     }
 }

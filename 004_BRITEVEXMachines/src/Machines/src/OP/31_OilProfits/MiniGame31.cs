@@ -9,7 +9,6 @@ using BRITEVEX.Machines.MiniGames.Infra;
 using BRITEVEX.Machines.MiniGames.Infra.Components;
 using SM.Platform.Utility;
 using BRITEVEX.Shared.API.Model.GameNRE;
-using BRITEVEX.Shared.Core;
 using MinigameEngine.Infrastructure.Interface;
 using Evtero.Scene;
 

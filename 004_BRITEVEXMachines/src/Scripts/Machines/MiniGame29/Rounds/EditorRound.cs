@@ -105,6 +105,8 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame29.Rounds
             Multiplier = 1;
         }
 
+        public Task Prepare() => Prepare(MaxPicks, 0);
+
         public async Task Prepare(
             int picksLeft, int currentLine, Dictionary<int, bool> videosToBuild = null)
         {

@@ -14,7 +14,6 @@ using BRITEVEX.Machines.MiniGames.Infra.Model.TemplRush;
 using BRITEVEX.Machines.MiniGames.Parameters;
 using SM.MachinesContent.Api.MiniGames;
 using BRITEVEX.Shared.API.Model.GameNRE;
-using BRITEVEX.Shared.Core.Services;
 using BRITEVEX.Shared.GameIntegration;
 using BRITEVEX.Shared.Infra.EventService;
 using BRITEVEX.Shared.Machines.Paytable;
