@@ -15,6 +15,8 @@ namespace SYDENOR.Common.SocialNetwork
         PostInFeed = Sharing,
         // Facebook's own name of the friends permission (level-up friend requests)
         user_friends = Friends,
+        // MiniGame37's players provider's name for it.
+        ReadFriendsList = Friends,
         // the likes read permission the friend-permission controller asks for (value chosen: no file of the first commit gives it)
         UserLikes = 3,
     }

@@ -12,6 +12,7 @@ using NewMinigameEngine.Selections;
 using BRITEVEX.Machines.MiniGames;
 using BRITEVEX.Machines.MiniGames.Infra;
 using BRITEVEX.Machines.MiniGames.MiniGame34;
+using MiniGame34 = BRITEVEX.Machines.MiniGames.MiniGame34;
 
 namespace MiniGames.Rounds
 {

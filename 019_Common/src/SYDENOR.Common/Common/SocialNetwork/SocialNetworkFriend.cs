@@ -11,7 +11,9 @@ namespace SYDENOR.Common.SocialNetwork
 			InGame,
 			All,
 			// The gift sender's name for friends who play the app.
-			App = InGame
+			App = InGame,
+			// MiniGame37's players provider's name for them.
+			Playing = InGame
 		}
 
 		public string FullName;

@@ -5,6 +5,7 @@ using MiniGames.Rounds;
 using NewMinigameEngine.Core;
 using BRITEVEX.Machines.MiniGames.Infra;
 using BRITEVEX.Machines.MiniGames.MiniGame34.Rounds;
+using FinishPopup = BRITEVEX.Machines.MiniGames.MiniGame34.Rounds.FinishPopup;
 
 namespace BRITEVEX.Machines.MiniGames.MiniGame34
 {
