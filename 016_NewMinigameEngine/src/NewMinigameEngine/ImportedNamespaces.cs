@@ -1,6 +1,6 @@
 // Namespaces of other versions of the new mini-game engine that first-commit mini games import although no file of
 // the first commit declares them and nothing they use comes from them (MiniGame26: Infra; MiniGame29: Logging; MiniGame37's
-// rounds: Patterns, Reels.Rotation):
+// rounds: Patterns, Reels.Rotation; MiniGame32's sub-rounds: Transformations, and Core.Orientation by an alias):
 // declared empty so those imports stay valid.
 namespace NewMinigameEngine.Infra
 {
@@ -15,5 +15,13 @@ namespace NewMinigameEngine.Patterns
 }
 
 namespace NewMinigameEngine.Reels.Rotation
+{
+}
+
+namespace NewMinigameEngine.Transformations
+{
+}
+
+namespace NewMinigameEngine.Core.Orientation
 {
 }

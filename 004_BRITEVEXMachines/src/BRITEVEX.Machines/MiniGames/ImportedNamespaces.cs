@@ -1,7 +1,8 @@
 // Namespaces of other versions of the mini games that first-commit mini games import although no file of the
 // first commit declares them and nothing they use comes from them (MiniGame29: Infra.Managers; MiniGame31:
 // Infra.Components; MiniGame44: Infra.Data, Infra.Model, Infra.Model.TemplRush, Parameters, Helpers; MiniGame21's
-// BackgroundRound: MiniGame21.Rounds.Round2; MiniGame37: Multipliers, and its rounds MiniGame37.Reels): declared empty so those imports stay valid.
+// BackgroundRound: MiniGame21.Rounds.Round2; MiniGame37: Multipliers, and its rounds MiniGame37.Reels;
+// MiniGame32: the global Rox): declared empty so those imports stay valid.
 namespace BRITEVEX.Machines.MiniGames.Infra.Managers
 {
 }
@@ -39,5 +40,9 @@ namespace BRITEVEX.Machines.MiniGames.Multipliers
 }
 
 namespace BRITEVEX.Machines.MiniGames.MiniGame37.Reels
+{
+}
+
+namespace Rox
 {
 }
