@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Evtero.Actions;
+using Evtero.Ext.Scene.Transition;
 using Evtero.Scene;
 
 namespace Evtero.Ext
@@ -110,6 +111,25 @@ namespace Evtero.Ext
         public static void AnimateDigitValue(this SceneObject obj, double value, float duration)
         {
             obj.AnimateDigitValueAsync(value, duration);
+        }
+
+        /// <summary>
+        /// A circle transition over the screen, centred on it, hung on <paramref name="scene"/>: opening (the circle grows
+        /// from nothing until the whole screen shows, and the transition is taken off) or closing (the circle shrinks until
+        /// the screen is black; the transition stays until the caller takes it off its SceneParent).
+        /// </summary>
+        public static async Task<TransitionSceneObject> CenterScreenTransition(SceneObject scene, float duration, bool open)
+        {
+            var screen = scene.Game.GetCurrentProjection();
+            var position = new Vector2D(screen.X, screen.Y);
+            var size = new Size((int)Math.Ceiling(screen.Width), (int)Math.Ceiling(screen.Height));
+            var full = (float)Math.Sqrt(screen.Width * screen.Width + screen.Height * screen.Height) / 2;
+
+            var transition = scene.PrepareCircleTransition(position, size, open ? 0f : full);
+            await transition.CircleTransition(open ? full : 0f, duration);
+            if (open)
+                scene.RemoveChild(transition);
+            return transition;
         }
 
         // The number the first text under the object shows (digits only, "1,250" is 1250); 0 when it shows none.

@@ -37,3 +37,7 @@ namespace Evtero.Tools.Collections { }
 namespace Evtero.Tools.AutofacExtensions { }
 namespace Evtero.Disposables { }
 namespace Evtero.Scene.V3.Common { }
+
+// MiniGame30's MagicCarpetRound and MiniGame25's LobbyRound import these (nothing of them used).
+namespace Evtero.Actions.Basic { }
+namespace Evtero.SceneV2.Builders { }

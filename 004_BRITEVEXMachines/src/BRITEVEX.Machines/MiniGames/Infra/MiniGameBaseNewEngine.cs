@@ -19,6 +19,9 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 		protected AdditionalBonusGameParams AdditionalParams;
 
 		protected TaskCompletionSource<Result> ResultSource;
+
+		/// <summary>What the player chose on the game's own finish popup (share), which the game hands on as its Result.</summary>
+		protected bool IsAuto { get; set; }
 		private readonly CancellationTokenSource _cancellationTokenSource;
 		
 		private IReplayBonus _replayBonus;

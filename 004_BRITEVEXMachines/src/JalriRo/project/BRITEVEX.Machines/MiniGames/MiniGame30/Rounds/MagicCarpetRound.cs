@@ -144,7 +144,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame30.Rounds
             _selection = new Selection(_wrappers.Values.Select(gw => gw.Button));
 
             var gemDto = new GemDto();
-            var framePulse = Scene.FramePulse;
+            var framePulse = Scene.Game;
             framePulse.FramePulsate += UpdateSpawn;
             framePulse.FramePulsate += UpdateGems;
 
