@@ -1,6 +1,7 @@
+using Evtero.Ext.Scene.Transition;
 using Evtero.Scene;
 
-namespace Evtero.Ext.Scene.Transition
+namespace Evtero.Ext
 {
 	public static class TransitionExtensions
 	{
