@@ -11,6 +11,7 @@ using SYDENOR.Common.UI.Controls;
 using BRITEVEX.Machines.MiniGames.Infra;
 using BRITEVEX.Shared.API.Model.GameNRE;
 using BRITEVEX.Shared.Common.Model;
+using Saturation = Evtero.Graphics.RenderFilters.Saturation;
 
 namespace BRITEVEX.Machines.MiniGames
 {

@@ -54,6 +54,15 @@ namespace NewMinigameEngine.Helpers
             return new PatternNodeSelector(pattern, count).Select<T>(parent);
         }
 
+        /// <summary>The scene objects named by the pattern with 0..count-1 (the older rounds' call form, no type argument).</summary>
+        public static IEnumerable<SceneObject> Select(
+            SceneObject parent,
+            string pattern,
+            int count)
+        {
+            return Select<SceneObject>(parent, pattern, count);
+        }
+
         public static IEnumerable<T> Select<T>(
             SceneObject parent,
             string pattern,

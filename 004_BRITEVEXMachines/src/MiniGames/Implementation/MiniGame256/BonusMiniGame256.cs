@@ -10,6 +10,7 @@ using MinigameEngine.Infrastructure.Interface;
 using MinigameEngine.Infrastructure.Messaging;
 using BRITEVEX.Machines.MiniGames.Infra;
 using BRITEVEX.Shared.API.Model.GameNRE;
+using IMiniGame = MinigameEngine.Infrastructure.Interface.IMiniGame;
 
 namespace BRITEVEX.Machines.MiniGames
 {

@@ -169,6 +169,7 @@ namespace MinigameEngine.Infrastructure.Messaging
         StopSound,
         SubgameBackgroundAnimation,
         SubgameExtraPick,
+        SubgameMiniMessage,
         SubgameRoundResult,
         SubmitCompleted,
         Success,
