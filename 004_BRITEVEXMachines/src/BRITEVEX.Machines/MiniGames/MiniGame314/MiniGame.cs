@@ -28,7 +28,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame314
             {
                 _beerRound.OnRestore(dto);
 
-                Engine.SetAsCurrentScene(_beerRound.Scene, skipHideProcess: true);
+                Engine.SetAsCurrentScene(_beerRound.Scene, isNeedDeinitializePrev: true);
                 await BeerRound(dto.RandomIndex);
             }
         }
@@ -48,7 +48,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame314
         {
             using (var beerRound = _beerRound)
             {
-                Engine.SetAsCurrentScene(_beerRound.Scene, skipHideProcess: true);
+                Engine.SetAsCurrentScene(_beerRound.Scene, isNeedDeinitializePrev: true);
                 await ShowIntroPopup();
                 await BeerRound(RoundIndexEmpty);
             }
@@ -58,7 +58,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame314
         {
             using (var startPopup = _startPopup)
             {
-                Engine.AddAsPopup(_startPopup.Scene, skipProcess: true, skipShadow: true, shadowAlpha: 0.5f);
+                Engine.AddAsPopup(_startPopup.Scene, isNeedDeinitializePrev: true, isFadeNeed: true, fadeAmount: 0.5f);
                 await _startPopup.WaitForResult();
                 Engine.RemovePopup(true);
             }
@@ -82,7 +82,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame314
 
             using (var finishPopup = await Engine.BuildSceneAsync(() => new FinishPopup(GetFormula(), GetTotalWin())))
             {
-                Engine.AddAsPopup(finishPopup.Scene, skipProcess: true, skipShadow: true, shadowAlpha: 0.5f);
+                Engine.AddAsPopup(finishPopup.Scene, isNeedDeinitializePrev: true, isFadeNeed: true, fadeAmount: 0.5f);
                 var result = await finishPopup.WaitForResult();
                 ResultSource.SetResult(new Result(result));
             }
