@@ -1,0 +1,61 @@
+using System;
+using System.Threading.Tasks;
+using Evtero.Actions;
+using Evtero.Scene;
+
+namespace Evtero.Ext
+{
+    public static class WheelRotationExtensions
+    {
+        /// <summary>
+        /// Spins the object like a wheel on the game's frames: it speeds up evenly over <paramref name="accelDuration"/> ms
+        /// to <paramref name="speed"/> degrees a millisecond, turns at that speed for <paramref name="rotationDuration"/> ms
+        /// and brakes evenly over <paramref name="brakingDuration"/> ms, stopping at <paramref name="finalAngle"/> degrees
+        /// (the speed is adjusted a little so the stop falls there while the durations hold). Clockwise unless
+        /// <paramref name="counterClockwise"/>. The task ends when the wheel stands.
+        /// </summary>
+        public static Task Rotate(this SceneObject obj, float accelDuration, float rotationDuration, float brakingDuration,
+            float speed, float finalAngle, bool counterClockwise = false)
+        {
+            var direction = counterClockwise ? -1f : 1f;
+            var startAngle = obj.Model.Angle;
+            var total = accelDuration + rotationDuration + brakingDuration;
+            // the distance covered at unit speed: half the ramps, all the even part
+            var unitDistance = accelDuration / 2 + rotationDuration + brakingDuration / 2;
+
+            var nominal = speed * unitDistance;
+            var toTarget = Mod(direction * (finalAngle - startAngle) - nominal, 360f);
+            var distance = nominal + toTarget;
+            var velocity = unitDistance > 0 ? distance / unitDistance : 0f;
+
+            var action = new InterpolateAction<float>()
+                .WithParameters(total, 0f, total, (start, end, t) => start + (end - start) * t);
+            action.ValueChange += elapsed =>
+            {
+                obj.Model.Angle = elapsed >= total
+                    ? Mod(finalAngle, 360f)
+                    : startAngle + direction * Covered(elapsed, velocity, accelDuration, rotationDuration, brakingDuration);
+            };
+            return obj.StartActionAsync(action);
+        }
+
+        // Degrees covered after elapsed ms: even speed-up, even speed, even braking.
+        private static float Covered(float elapsed, float velocity, float accel, float rotation, float braking)
+        {
+            if (elapsed < accel)
+                return velocity * elapsed * elapsed / (2 * accel);
+            var covered = velocity * accel / 2;
+            if (elapsed < accel + rotation)
+                return covered + velocity * (elapsed - accel);
+            covered += velocity * rotation;
+            var braked = Math.Min(elapsed - accel - rotation, braking);
+            return braking > 0 ? covered + velocity * braked - velocity * braked * braked / (2 * braking) : covered;
+        }
+
+        private static float Mod(float value, float modulus)
+        {
+            var result = value % modulus;
+            return result < 0 ? result + modulus : result;
+        }
+    }
+}
