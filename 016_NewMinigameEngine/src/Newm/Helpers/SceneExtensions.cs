@@ -99,5 +99,11 @@ namespace NewMinigameEngine.Helpers
         {
             return PatternNodeSelector.Select<T>(obj, pattern, indices);
         }
+
+        /// <summary>The objects named by the pattern with startIndex..startIndex+count-1 (MiniGame324's cars and scores from 1).</summary>
+        public static IEnumerable<T> Select<T>(this SceneObject obj, string pattern, int count, int startIndex) where T : GameComponent
+        {
+            return PatternNodeSelector.Select<T>(obj, pattern, count, startIndex);
+        }
     }
 }
