@@ -16,6 +16,8 @@ namespace SYDENOR.Common.SocialNetwork
 			AppUser = InGame,
 			// The invite popup's name for the friends it may invite: all of them, as FacebookSocialNetwork asks for FriendCategory.Invitable when the kind is not InGame.
 			Invitable = All
+			// MiniGame37's players provider's name for them.
+			Playing = InGame
 		}
 
 		public string FullName;
