@@ -13,6 +13,8 @@ namespace SYDENOR.Common.SocialNetwork
         Publish = Sharing,
         // The end-of-freespins sharing's name for it.
         PostInFeed = Sharing,
+        // The arena's BottomPanelPromotionController's name for it.
+        Publishing = Sharing,
         // Facebook's own name of the friends permission (level-up friend requests)
         user_friends = Friends,
         // the likes read permission the friend-permission controller asks for (value chosen: no file of the first commit gives it)

@@ -11,6 +11,14 @@ namespace BRITEVEX.Shared.API
     {
         Task<Coupon[]> GetGifts(bool useCache);
 
+        // The user's coupons with the day's collect counters, as the arena's bottom panel and gifts popup read them;
+        // LobbyApi answers it from the server itself, other gift apis from their own list (no counters).
+        async Task<CouponData<IReadOnlyList<Coupon>>> GetGifts()
+        {
+            var gifts = await GetGifts(false).ConfigureAwait(false);
+            return new CouponData<IReadOnlyList<Coupon>>(gifts ?? new Coupon[0], null);
+        }
+
         Task<GetUserStatsResponse> GetTodayReceivers();
 
         Task<CouponLight> SendGift(int giftType, SocialNetworkUser userProfile, IEnumerable<string> recieversId);

@@ -20,6 +20,10 @@ namespace BRITEVEX.Shared.Common.Model
             // value chosen: no file of the first commit gives it
             public static LoginMode UserAccount => LoginMode.Standalone;
 
+            // The player without Facebook whom the arena's BottomPanelPromotionController reminds to connect it (its
+            // Game Center login has no Facebook profile either).
+            public static LoginMode GameCenter => LoginMode.Standalone;
+
             public bool HasSocialProfile => mode == LoginMode.SocialNetwork;
 
             public bool SocialProfileCanChange => mode == LoginMode.SocialNetwork;

@@ -6,5 +6,10 @@ namespace BRITEVEX.Shared.API.Model.Gifts
         Spins5 = 2,
         Spins10 = 3,
         UserBonus = 4,
+        // A collected user bonus as a gift: the gift page command (SPINBACK_BONUS) makes it with the bonus's id, the
+        // arena's bottom panel (Ubext) reads it back; never a server coupon (UserBonus keeps its name in the coupon
+        // routes). value chosen: no file of the first commit gives it
+        Ubext = 5,
+        SPINBACK_BONUS = Ubext,
     }
 }

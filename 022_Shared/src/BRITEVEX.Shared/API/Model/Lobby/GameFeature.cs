@@ -6,6 +6,8 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         Loyalty = 2,
         Reminders = 4,
         Tournamania = 5,
+        // The tournaments button of the arena's bottom panel (InitTournamaniaButton) names it so.
+        Tournaments = Tournamania,
         ReplayBonus = 9,
         BuyUnlockMachine = 13,
         PersonalOffers = 20,
@@ -56,5 +58,17 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         PromotionLuckyBowOfferUI = 175,
         BoosterPackOptIn = 176, // value chosen: no file of the first commit gives it
         RespinMetricsPhase1 = 177, // value chosen: no file of the first commit gives it
+        // The arena's BonusController: the 3-hour special bonus power and the mega bonus's boost-me coins offer.
+        // value chosen: no file of the first commit gives it (free ids, apart from the ones above)
+        Hr3 = 301,
+        BoostMeCoins = 302,
+        // The features as the arena's BottomPanelPromotionController names them: the two white wedges, the collect-all
+        // gifts promotion ("open to all"), the boost-me offer, and the last hourly-bonus power of its chain (the same
+        // place BonusController gives Hr3).
+        Null = None,
+        TwoWhiteWedgesPromo = TwoWhiteWedges,
+        SeasonalPromo = PromoCollectAll,
+        IsBoostMeEnabled = BoostMeCoins,
+        HourlyXWhenShareForMoreMinutes = Hr3,
     }
 }

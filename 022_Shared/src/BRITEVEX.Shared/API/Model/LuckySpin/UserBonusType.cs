@@ -38,6 +38,9 @@ namespace BRITEVEX.Shared.API.Model.LuckySpin
         MysteryGift = 33,
         TrsMegaBonus = 34,
         StampCardBonus = 35,
-        MgapBonus = 36
+        MgapBonus = 36,
+        // tournament entries the arena's bottom panel counts; value chosen: no file of the first commit gives it
+        SpecialTournamentEntry = 37,
+        FullScreenSpecialTournamentEntry = 38
     }
 }

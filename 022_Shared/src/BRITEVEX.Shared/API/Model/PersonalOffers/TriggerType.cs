@@ -13,6 +13,9 @@ namespace BRITEVEX.Shared.API.Model.PersonalOffers
         SpecialBonus,
         ReturnToLobby,
         BeforeTournamentEnds,
-        BeforeLevelUp
+        BeforeLevelUp,
+
+        // The special bonus's trigger as the arena's BonusController names it (after a collected mega or hourly bonus).
+        QuestCompleted = SpecialBonus
     }
 }

@@ -6,6 +6,9 @@ namespace BRITEVEX.Shared.Gifts
 
         CloseTournamaniaEndedPopup,
 
-        CollectSpecialBonus
+        CollectSpecialBonus,
+
+        // The special bonus's trigger as the arena's BonusController names it.
+        BonusCollected = CollectSpecialBonus
     }
 }

@@ -11,6 +11,9 @@ namespace BRITEVEX.Shared.Payments.View
         // The top panel's purchase recovery: both buttons complete (All), or the close button cancels so only the first
         // button starts the bought bonus (HideFirst). value chosen: no file of the first commit gives it
         All = Completed,
-        HideFirst = CompletedCancelled
+        HideFirst = CompletedCancelled,
+
+        // The bonus controller's restored mega bonus: the button plays it, closing the popup leaves it for later.
+        CanCloseByTapBackground = CompletedCancelled
     }
 }

@@ -30,5 +30,8 @@ namespace BRITEVEX.Shared.Payments.Model
         GoahBooster = Boosters,
         GrindPackage = 9,
         UltimateGrind = 10,
+        // The bought mega bonuses as the arena's BonusController names them in its purchase recovery (golden spin, respin).
+        HumanoidsBonusPack = GoldenSpin,
+        KawaiiBonusPack = ReSpinMegaBonus,
     }
 }

@@ -161,5 +161,7 @@ namespace BRITEVEX.Shared.Payments.Model
         TopPanelButton = BuyCoinsButton,
         Boosters = BoostMe,
         BoosterRecovery = BoostersPurchaseSuccessful,
+        // The boost-me click of the arena's BonusController.
+        Bonus_Mega_BestValue_Coins = BoostMe,
     }
 }

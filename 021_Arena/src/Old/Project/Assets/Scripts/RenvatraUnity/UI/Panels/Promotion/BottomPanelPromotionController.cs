@@ -136,10 +136,10 @@ namespace BRITEVEX.Arena.Panels.Promotion
 			{
 				switch (_gameSession.LoginMode)
 				{
-					case LoginMode.Facebook:
+					case LoginMode.SocialNetwork:
 						_isShareFromUIEnabled = await _socialNetwork.HasPermission(SocialNetworkPermission.Publishing);
 						break;
-					case LoginMode.GameCenter:
+					case LoginMode.Standalone:
 						_isShareFromUIEnabled = true;
 						break;
 				}
