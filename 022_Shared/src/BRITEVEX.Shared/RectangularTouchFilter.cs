@@ -21,7 +21,9 @@ namespace BRITEVEX.Shared {
             // The top panel's tutorial name for AllowInside: touches outside its objects are swallowed.
             IgnoreTouchesOutside = AllowInside,
             // The mega-win share popup's name for AllowInside: its share button keeps its touches.
-            WithoutException = AllowInside
+            WithoutException = AllowInside,
+            // ArenaController's free-spins selector: touches inside its area are let through.
+            HandleInside = AllowInside
         }
 
         readonly Mode _mode;

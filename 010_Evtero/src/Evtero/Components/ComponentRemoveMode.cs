@@ -63,6 +63,10 @@ namespace Evtero.Components
 		KeepDrawOrder = Default,
 		AddToUnloadTitlesQueue = Default,
 		// The nodes a custom image replaces, let go with the image data they hold (ViewCustomizationExtensions.AddCustomImage).
-		ReleaseDataContext = Dispose
+		ReleaseDataContext = Dispose,
+		// ArenaController: the snapshot view taken out of its parent only (it is added elsewhere), and the fades taken
+		// out with everything under them.
+		ParentOnly = None,
+		WithAllChildren = Dispose
 	}
 }

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using SYDENOR.Common;
 using SYDENOR.Common.Controllers.Infra;
 using BRITEVEX.Shared;
-using BRITEVEX.Shared.CollectCouponCommand;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.CouponService;
 using BRITEVEX.Shared.Logging;

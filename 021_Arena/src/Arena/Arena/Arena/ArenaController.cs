@@ -74,6 +74,7 @@ using BRITEVEX.Machines.Tournamania.View;
 using XLog;
 using GameIconViewModel = BRITEVEX.Shared.Common.Model.GameIconViewModel;
 using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
+using RectangularTouchFilter = BRITEVEX.Shared.RectangularTouchFilter;
 
 namespace BRITEVEX.Arena.Arena.Arena
 {
@@ -754,7 +755,7 @@ namespace BRITEVEX.Arena.Arena.Arena
         {
             Log.Trace(LogCategory.Application | LogCategory.Machine | LogCategory.Event, $"Try to remove game {game.GameId}");
 
-            bool unlocked = game.IsUnlocked(level: _gameSession.UserInfo.level, socialStatus: _loyaltyService.SocialStatus);
+            bool unlocked = game.IsUnlocked(_gameSession.UserInfo.level, _loyaltyService.SocialStatus);
             if (game.IsEmbedded && unlocked)
             {
                 await this.CreateAndShowPopup(() => _uiFactory.CreateAndInitialize<CannotRemoveGamePopup>().WithGame(game.Name));
@@ -907,7 +908,7 @@ namespace BRITEVEX.Arena.Arena.Arena
 
                     if (IsControllerAlive)
                     {
-                        if (await _emailReminderService.ShouldInArena(checkForDevelopers: false) && Room == ArenaRoom.Home)
+                        if (await _emailReminderService.ShouldInArena(false) && Room == ArenaRoom.Home)
                         {
                             await this.CreateAndAddController<EmailReminderPopupController, Unit>(_controllerContext, _overlayFactory);
                         }

@@ -1,6 +1,7 @@
 using System;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Arena.Arena.Tournamania.UI;
+using BRITEVEX.Arena.Arena.Arena;
 
 namespace BRITEVEX.Arena.Arena.Tournamania
 {

@@ -19,5 +19,7 @@ namespace BRITEVEX.Shared.RegistrationReminders
 
         // The end-of-freespins popup's name for FinishFreeSpins (it reports "finish-free-spins").
         FeatureWithRestrictions = FinishFreeSpins,
+        // ArenaController's name for the return from a machine (it reports "back-to-lobby").
+        Game = BackToLobbyFromMachine,
     }
 }

@@ -16,6 +16,11 @@ namespace BRITEVEX.Shared.API.Model.PersonalOffers
         BeforeLevelUp,
 
         // The special bonus's trigger as the arena's BonusController names it (after a collected mega or hourly bonus).
-        QuestCompleted = SpecialBonus
+        QuestCompleted = SpecialBonus,
+
+        // ArenaController's names: the arena entered from the login, and the return to it (as FaceliftArenaController
+        // triggers UserLogin and ReturnToLobby there).
+        FreeChipsPopup = UserLogin,
+        Jackpots = ReturnToLobby
     }
 }

@@ -4,6 +4,8 @@ namespace BRITEVEX.Shared.Payments.Controller
     {
         Coins,
         
-        Boosters
+        Boosters,
+        // The store opened on its first tab, as OpenGiftPageCommand names it.
+        All = Coins
     }
 }

@@ -9,6 +9,9 @@ namespace BRITEVEX.Shared.Gifts
         CollectSpecialBonus,
 
         // The special bonus's trigger as the arena's BonusController names it.
-        BonusCollected = CollectSpecialBonus
+        BonusCollected = CollectSpecialBonus,
+
+        // OpenGiftPageCommand's trigger when the gifts popup closed with nothing collected.
+        None = CloseGiftCollectPopup
     }
 }

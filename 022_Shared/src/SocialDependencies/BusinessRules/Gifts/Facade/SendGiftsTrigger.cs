@@ -6,6 +6,8 @@ namespace BRITEVEX.Shared.Gifts
 
         BackToLobby,
 
-        BigWin
+        BigWin,
+        // ArenaController's name for the arena entered again, not from the login (the back-to-lobby trigger).
+        ArenaInit = BackToLobby
     }
 }

@@ -14,6 +14,8 @@ namespace BRITEVEX.Shared.Navigation.Controller
 
         InAppMessage,
 
-        LobbyBanner
+        LobbyBanner,
+        // A machine launched from the arena's machine panel (ArenaController), the lobby itself.
+        ArenaPanel = Lobby
     }
 }

@@ -17,7 +17,10 @@ namespace BRITEVEX.Shared.TotalRewardsSocial.UI
         {
             KeepSpinning,
             LearnMore,
-            OpenWidget
+            OpenWidget,
+            // ArenaController's names: keep spinning, and the social button accepted.
+            KeepClicked = KeepSpinning,
+            AcceptClicked = OpenWidget
         }
 
         protected SceneObject _light;

@@ -163,5 +163,7 @@ namespace BRITEVEX.Shared.Payments.Model
         BoosterRecovery = BoostersPurchaseSuccessful,
         // The boost-me click of the arena's BonusController.
         Bonus_Mega_BestValue_Coins = BoostMe,
+        // The store opened from the gifts popup (OpenGiftPageCommand). value chosen: no file of the first commit gives it
+        Gifts = 60,
     }
 }

@@ -99,7 +99,7 @@ namespace SYDENOR.Common.UI.Controls
 
         #region Additional Methods
 
-        public void AddView(SceneObject child, int requestId)
+        public void AddView(SceneObject child, int requestId = -1)
         {
             if (_last != null)
             {
