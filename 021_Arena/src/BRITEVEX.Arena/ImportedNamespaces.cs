@@ -46,3 +46,8 @@ namespace DT
 namespace StarMaidLogicProxy.Objects
 {
 }
+
+// HandleWelcomeScreenCommand imports it from another version; its WelcomeScreen is Login.UI's.
+namespace BRITEVEX.Arena.Login.UI.WelcomeScreenBonus
+{
+}

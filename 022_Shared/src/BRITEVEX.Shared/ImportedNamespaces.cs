@@ -152,3 +152,17 @@ namespace ContentSystem.Assets
 namespace BRITEVEX.Analytics.RenvatraEvents
 {
 }
+
+// HandleWelcomeScreenCommand imports it from another version; nothing it names comes from it.
+namespace BRITEVEX.Shared.TotalRewardsSocial.Model.Analytics
+{
+}
+
+// The arena's WelcomeScreen imports these from another version; nothing it names comes from them.
+namespace BRITEVEX.Shared.Payment
+{
+}
+
+namespace BRITEVEX.Shared.Price
+{
+}

@@ -47,6 +47,13 @@ namespace BRITEVEX.Shared.Common.Model
 
         public int SessionType;
 
+        // The session kinds as HandleWelcomeScreenCommand names them: a Renvatra session is the regular one (as
+        // ArenaController checks SessionType.Regular with the same registration states).
+        public static class EntryType
+        {
+            public const int RENVATRA = Model.SessionType.Regular;
+        }
+
         public string RegistrationState;
 
         public double StatusBonus;
