@@ -13,6 +13,8 @@ namespace SYDENOR.Common.SocialNetwork
         Publish = Sharing,
         // The end-of-freespins sharing's name for it.
         PostInFeed = Sharing,
+        // The arena's BottomPanelPromotionController's name for it.
+        Publishing = Sharing,
         // Facebook's own name of the friends permission (level-up friend requests)
         user_friends = Friends,
         // MiniGame37's players provider's name for it.

@@ -13,6 +13,14 @@ namespace BRITEVEX.Shared.API.Model.PersonalOffers
         SpecialBonus,
         ReturnToLobby,
         BeforeTournamentEnds,
-        BeforeLevelUp
+        BeforeLevelUp,
+
+        // The special bonus's trigger as the arena's BonusController names it (after a collected mega or hourly bonus).
+        QuestCompleted = SpecialBonus,
+
+        // ArenaController's names: the arena entered from the login, and the return to it (as FaceliftArenaController
+        // triggers UserLogin and ReturnToLobby there).
+        FreeChipsPopup = UserLogin,
+        Jackpots = ReturnToLobby
     }
 }
