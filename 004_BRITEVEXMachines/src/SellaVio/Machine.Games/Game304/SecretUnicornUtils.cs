@@ -7,7 +7,7 @@ using BRITEVEX.Machines.Slots.Games.Common.Respin;
 
 namespace BRITEVEX.Machines.Slots.Games.Game304
 {
-    internal class SecretUnicornUtils
+    internal static class SecretUnicornUtils
     {
         private static Random _random = new Random();
 
@@ -24,7 +24,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game304
         }
 
 
-        public static int[] GetRestoredIndexes(object[] restoredIndexes)
+        public static int[] GetRestoredIndexes(this object[] restoredIndexes)
         {
             return restoredIndexes == null || restoredIndexes.Length == 0
                 ? new int[0]
@@ -32,7 +32,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game304
         }
 
 
-        public static IEnumerable<int> GetExcludedReels(SpinResponseEx response, int slotColumns, int slotLines)
+        public static IEnumerable<int> GetExcludedReels(this SpinResponseEx response, int slotColumns, int slotLines)
         {
             var excludedReels = new List<int>();
             if (!response.IsRespin())
@@ -83,7 +83,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game304
         /// </summary>
         /// <param name="addedIconsInfo"> Added veiled icons start indexes </param>
         /// <param name="maxLinesCount">Max count of lines on reel </param>
-        public static IEnumerable<RespinItemInfo> GetRespinIconsAnticipationParams(IEnumerable<RespinItemInfo> addedIconsInfo, int maxLinesCount)
+        public static IEnumerable<RespinItemInfo> GetRespinIconsAnticipationParams(this IEnumerable<RespinItemInfo> addedIconsInfo, int maxLinesCount)
         {
             var res = new List<RespinItemInfo>();
 

@@ -1,5 +1,6 @@
 using Evtero.Actions;
 using Evtero.Scene;
+using ReelsEngine.BaseGame;
 using ReelsEngine.BaseGame.StateMachine;
 using ReelsEngine.BaseGame.StateMachine.Transitions;
 using BRITEVEX.Machines.Networking.Model;

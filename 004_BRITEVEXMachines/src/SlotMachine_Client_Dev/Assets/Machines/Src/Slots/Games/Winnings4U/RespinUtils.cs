@@ -3,12 +3,12 @@ using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Respin
 {
-  public class RespinUtils
+  public static class RespinUtils
   {
     /// <summary>
     /// Проверка: разыграна ли эта игра в респин моде
     /// </summary>
-    public static bool IsRespin(SpinResponseEx response)
+    public static bool IsRespin(this SpinResponseEx response)
     {
       return response.RespinCount > 0;
     }
