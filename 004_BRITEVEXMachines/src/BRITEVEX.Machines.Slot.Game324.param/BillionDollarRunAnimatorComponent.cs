@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ReelsEngine.Lines;
 using ReelsEngine.ReelsSceneObjects;
+using IconsSceneObject = ReelsEngine.ReelsSceneObjects.IconsSceneObject;
 using SYDENOR.Common.UI;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Actions.NoWinLines;

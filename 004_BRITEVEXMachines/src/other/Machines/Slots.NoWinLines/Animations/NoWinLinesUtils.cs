@@ -10,7 +10,7 @@ using BRITEVEX.Machines.Slots.NoWinLinesSlot;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.NoWinLines
 {
-	internal class NoWinLinesUtils
+	internal static class NoWinLinesUtils
 	{
 		public static IEnumerable<ColoringLine> GetColoringLines(IEnumerable<Line> winLines, List<List<int>> viewReels, ReelEngine engine, ILineModel lineModel)
 		{			
@@ -28,7 +28,7 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.NoWinLines
 			return coloringLines;
 		}
 
-		public static Color GetBoundColor(int index, ILineModel lineModel)
+		public static Color GetBoundColor(this int index, ILineModel lineModel)
 		{			
 			var noWinLinesLineModel = lineModel as NoWinLinesLineModel;
 			if (noWinLinesLineModel == null)

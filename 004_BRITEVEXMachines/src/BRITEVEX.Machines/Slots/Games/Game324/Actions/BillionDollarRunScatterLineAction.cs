@@ -3,6 +3,7 @@ using System.Linq;
 using Evtero;
 using Evtero.Actions;
 using Evtero.Scene;
+using ReelsEngine.BaseGame;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using ReelsEngine.Lines;
