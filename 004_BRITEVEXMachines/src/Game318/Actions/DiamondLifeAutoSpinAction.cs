@@ -51,7 +51,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game318.Actions
 
         protected override AbstractIntervalAction CreateSingleLineSoundBlinkAction(ReelsEngine.BaseGame.AnimationLinesDataItem animationItem)
         {
-            return new SingleLineSoundBlinkAction(Engine, WinLines, LineModel, LineRenderer, Config, Animation, animationItem, new int[0], winSoundLayerId: "anim0");
+            return new SingleLineSoundBlinkAction(Engine, WinLines, LineModel, LineRenderer, Config, Animation, animationItem, new int[0], singleAnimName: "anim0");
         }
     }
 

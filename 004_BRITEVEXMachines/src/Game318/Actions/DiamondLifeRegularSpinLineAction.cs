@@ -41,7 +41,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game318.Actions
 
         protected override AbstractIntervalAction GetSingleLineWithSoundAction(Line line)
         {
-            return new SingleLineSoundBlinkAction(Engine, WinLines, LineModel, LineRenderer, Config, Animation, GetAnimationItem(line), WildIcons, winSoundLayerId: "anim0");
+            return new SingleLineSoundBlinkAction(Engine, WinLines, LineModel, LineRenderer, Config, Animation, GetAnimationItem(line), WildIcons, singleAnimName: "anim0");
         }
     }
 }
