@@ -1,4 +1,4 @@
-// Namespaces of other versions that the machines' game files (Game25, Game275) import although nothing they use comes
+// Namespaces of other versions that the machines' game files (Game25, Game275, Game37) import although nothing they use comes
 // from them (no file of the first commit declares them): declared so those imports stay valid.
 namespace BRITEVEX.Shared.Configs
 {
@@ -17,5 +17,9 @@ namespace BRITEVEX.Shared.Common.Views.Popups
 }
 
 namespace BRITEVEX.Common.Logging
+{
+}
+
+namespace BRITEVEX.Shared.Common.Logging
 {
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Evtero;
 using Evtero.Actions;
 using ReelsEngine;
 using ReelsEngine.BaseGame.Config;

@@ -3,6 +3,7 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.ExpandableWilds
 	using System.Collections.Generic;
 	using global::Evtero;
 	using global::Evtero.Actions;
+	using global::Evtero.Graphics;
 	using global::Evtero.Scene;
 	using global::ReelsEngine;
 	using global::ReelsEngine.BaseGame;

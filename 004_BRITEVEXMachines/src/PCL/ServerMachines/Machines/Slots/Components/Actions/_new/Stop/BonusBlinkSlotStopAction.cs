@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Evtero;
 using Evtero.Actions;
+using Evtero.Ext;
 using ReelsEngine;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.ReelsSceneObjects;
