@@ -11,6 +11,6 @@ namespace BRITEVEX.Shared.API.Model.Gifts
         // routes). value chosen: no file of the first commit gives it
         Ubext = 5,
         SPINBACK_BONUS = Ubext,
-        FreeSpinsSharing = 5, // value chosen: no file of the first commit gives it
+        FreeSpinsSharing = 6, // value chosen: no file of the first commit gives it
     }
 }
