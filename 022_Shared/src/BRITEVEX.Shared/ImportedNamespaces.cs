@@ -152,3 +152,7 @@ namespace ContentSystem.Assets
 namespace BRITEVEX.Analytics.RenvatraEvents
 {
 }
+
+namespace BRITEVEX.Features.Api.Bonus
+{
+}

@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using Core.Utils;
+using SYDENOR.Common.Utils;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Model.Gifts;

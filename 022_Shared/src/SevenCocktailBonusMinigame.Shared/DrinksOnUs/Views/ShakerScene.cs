@@ -8,7 +8,6 @@ using Evtero.Content;
 using Evtero.Ext;
 using Evtero.Events;
 using Evtero.Events.Filters;
-using Evtero.Math;
 using SYDENOR.Common;
 using SYDENOR.Common.UI;
 using Evtero.Scene.V3;

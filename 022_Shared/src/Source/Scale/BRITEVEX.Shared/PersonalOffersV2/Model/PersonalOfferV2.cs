@@ -4,6 +4,8 @@ using System.Linq;
 using Core;
 using BRITEVEX.Payments.API.Model;
 using BRITEVEX.PersonalOffers.API.Model;
+using BRITEVEX.Shared.PersonalOffers.Model;
+using BRITEVEX.Shared.API.Model.PersonalOffers;
 
 namespace BRITEVEX.Shared.PersonalOffersV2.Model
 {

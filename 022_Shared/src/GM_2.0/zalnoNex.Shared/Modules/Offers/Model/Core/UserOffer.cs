@@ -11,6 +11,7 @@ namespace BRITEVEX.Shared.API.Model.PersonalOffers
         public double offerCoinsCost;
         public int controlGroupPercentage;
         public string imageUrl;
+        public System.IO.Stream imageStream;
         public string discountPercentImageUrl;
         public string coinsAmountImageUrl;
         public int deviceID;

@@ -1,6 +1,6 @@
 namespace BRITEVEX.SlotoCardsV2.UnlockShinySets.UnlockShinySetsScreen.Interactor
 {
-    using Common.Model.Config;
+    using BRITEVEX.SlotoCardsV2.Common.Model.Config;
     using Common.Storage;
 
     internal class UnlockShinySetsScreenInteractor : IUnlockShinySetsScreenInteractor

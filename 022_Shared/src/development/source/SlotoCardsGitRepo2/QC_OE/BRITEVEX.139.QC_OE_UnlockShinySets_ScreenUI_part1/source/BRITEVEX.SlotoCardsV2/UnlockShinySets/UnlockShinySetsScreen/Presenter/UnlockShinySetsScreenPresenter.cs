@@ -3,7 +3,7 @@ namespace BRITEVEX.SlotoCardsV2.UnlockShinySets.UnlockShinySetsScreen.Presenter
     using System;
     using System.Threading.Tasks;
     using Api.Model;
-    using Common.Model.Config;
+    using BRITEVEX.SlotoCardsV2.Common.Model.Config;
     using Component.ScreenAnimation;
     using Component.UnlockedSets;
     using Interactor;

@@ -1,9 +1,9 @@
 namespace BRITEVEX.SlotoCardsV2.UnlockShinySets.UnlockShinySetsScreen.Component.UnlockedSets
 {
     using System.Threading.Tasks;
-    using Common.Component.MultipleItemsPresentation;
-    using Common.Component.MultipleItemsPresentation.Settings;
-    using Common.Model.Config;
+    using BRITEVEX.SlotoCardsV2.Common.Component.MultipleItemsPresentation;
+    using BRITEVEX.SlotoCardsV2.Common.Component.MultipleItemsPresentation.Settings;
+    using BRITEVEX.SlotoCardsV2.Common.Model.Config;
     using Evtero;
     using UnlockShinySets.UnlockShinySetsScreen.View;
     using UnlockedSets.Factory;

@@ -1,6 +1,6 @@
 namespace BRITEVEX.SlotoCardsV2.UnlockShinySets.UnlockShinySetsScreen.Component.UnlockedSets.Factory
 {
-    using Common.Model.Config;
+    using BRITEVEX.SlotoCardsV2.Common.Model.Config;
     using Evtero;
     using SYDENOR.Common.Network;
     using SYDENOR.Common.UI;

@@ -1,7 +1,7 @@
 namespace BRITEVEX.SlotoCardsV2.UnlockShinySets.UnlockShinySetsScreen.Component.UnlockedSets.View
 {
     using System.Threading.Tasks;
-    using Common.Component.MultipleItemsPresentation.View;
+    using BRITEVEX.SlotoCardsV2.Common.Component.MultipleItemsPresentation.View;
     using Evtero;
     using Evtero.Components;
     using Evtero.Ext;
