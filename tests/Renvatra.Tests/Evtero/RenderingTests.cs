@@ -20,6 +20,7 @@ namespace Renvatra.Tests.Evtero
             public Size ScreenSize { get { return new Size(640, 960); } }
             public float ScreenRefreshRate { get { return 60; } }
             public DisplayMode CurrentDisplayMode { get { return new DisplayMode(640, 960, ScreenOrientation.PortraitUp, 8); } }
+            public ScreenOrientation SupportedOrientation { get; set; }
             public void SwapBuffers() { }
             public void NewFrame() { BeginFrame(); }
         }

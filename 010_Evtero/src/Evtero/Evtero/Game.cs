@@ -114,6 +114,19 @@ namespace Evtero
 			return GraphicsDevice == null ? RectangleF.Empty : Rectangle.ToRectangleF(GraphicsDevice.CoordinateSystem);
 		}
 
+		/// <summary>
+		/// The part of the screen the game draws into: the default rasterizer context's viewport, else the graphics device's.
+		/// </summary>
+		public ViewPort GetCurrentViewPort()
+		{
+			if (RenderSupport != null && RenderSupport.DefaultRasterizerContext != null)
+				return RenderSupport.DefaultRasterizerContext.ViewPort;
+			if (GraphicsDevice == null)
+				return default(ViewPort);
+			Rectangle view = GraphicsDevice.ViewPort;
+			return new ViewPort(view.X, view.Y, view.Width, view.Height);
+		}
+
 		public IFramePulse FramePulse
 		{
 			get { return this; }

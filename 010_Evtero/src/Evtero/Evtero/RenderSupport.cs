@@ -31,5 +31,41 @@ namespace Evtero
 		public ProgramManager ProgramManager { get; private set; }
 
 		public TextureManager TextureManager { get; private set; }
+
+		private Evtero.Graphics.States.RasterizerContext _defaultRasterizerContext;
+		private Evtero.Graphics.States.ProjectionState _defaultProjectionState;
+
+		/// <summary>
+		/// The rasterizer context frames are drawn with; setting it puts its viewport on the graphics device.
+		/// </summary>
+		public Evtero.Graphics.States.RasterizerContext DefaultRasterizerContext
+		{
+			get { return _defaultRasterizerContext; }
+			set
+			{
+				_defaultRasterizerContext = value;
+				if (value != null && GraphicsDevice != null)
+					GraphicsDevice.ViewPort = value.ViewPort.Bounds;
+			}
+		}
+
+		/// <summary>
+		/// The projection frames are drawn with; setting it makes its rectangle the graphics device's coordinate system.
+		/// </summary>
+		public Evtero.Graphics.States.ProjectionState DefaultProjectionState
+		{
+			get { return _defaultProjectionState; }
+			set
+			{
+				_defaultProjectionState = value;
+				if (value != null && GraphicsDevice != null)
+				{
+					RectangleF projection = value.Projection;
+					GraphicsDevice.CoordinateSystem = new Rectangle(
+						(int)System.Math.Round(projection.X), (int)System.Math.Round(projection.Y),
+						(int)System.Math.Round(projection.Width), (int)System.Math.Round(projection.Height));
+				}
+			}
+		}
 	}
 }

@@ -12,5 +12,8 @@ namespace Evtero.Platform
 		event Action<DisplayMode> DisplayModeChange;
 
 		DisplayMode CurrentDisplayMode { get; }
+
+		/// <summary>The orientations the device may turn the view to.</summary>
+		ScreenOrientation SupportedOrientation { get; set; }
 	}
 }

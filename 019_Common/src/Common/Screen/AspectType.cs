@@ -33,8 +33,14 @@ namespace SYDENOR.Common.Screen
         Aspect5X3 = Ratio5X3,
         Aspect16X9 = Ratio16X9OrBigger,
 
-        // 19.5:9, which the screen scale settings keep apart from 16:9; no supported AspectRatio has it (a screen as
-        // wide takes Ratio16X9OrBigger). value chosen: no file of the first commit gives it
-        Aspect19_5X9 = 5
+        // 19.5:9, which the screen scale settings keep apart from 16:9 (AspectRatio.Aspect19_5X9).
+        // value chosen: no file of the first commit gives it
+        Aspect19_5X9 = 5,
+
+        // the names the Unity room's AspectRatio (built with its ScreenManager) gives its named ratios: 16:9 is the one above,
+        // 19.5:9 the one just named; 18:9 is its own. value chosen: no file of the first commit gives it
+        Ratio16X9 = Ratio16X9OrBigger,
+        Ratio18X9 = 6,
+        Ratio19_5X9 = Aspect19_5X9
     }
 }

@@ -1,5 +1,6 @@
 using BRITEVEX.Shared.Common;
 using Core.Utils;
+using SYDENOR.Common.Utils;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Logging;
 using SYDENOR.Common.Navigation;

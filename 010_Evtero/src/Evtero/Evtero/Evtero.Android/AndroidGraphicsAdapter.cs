@@ -53,6 +53,38 @@ namespace Evtero.Android
 			get { return _displayMode; }
 		}
 
+		private ScreenOrientation _supportedOrientation = ScreenOrientation.All;
+
+		/// <summary>
+		/// The orientations the game allows; the activity showing the view is asked for the matching orientation.
+		/// </summary>
+		public ScreenOrientation SupportedOrientation
+		{
+			get { return _supportedOrientation; }
+			set
+			{
+				_supportedOrientation = value;
+				ApplySupportedOrientation();
+			}
+		}
+
+		private void ApplySupportedOrientation()
+		{
+			var activity = _view == null ? null : _view.Context as global::Android.App.Activity;
+			if (activity == null)
+				return;
+
+			bool portrait = (_supportedOrientation & ScreenOrientation.PortraitSensor) != 0;
+			bool landscape = (_supportedOrientation & ScreenOrientation.LandscapeSensor) != 0;
+			activity.RequestedOrientation = portrait && landscape
+				? global::Android.Content.PM.ScreenOrientation.Sensor
+				: portrait
+					? global::Android.Content.PM.ScreenOrientation.SensorPortrait
+					: landscape
+						? global::Android.Content.PM.ScreenOrientation.SensorLandscape
+						: global::Android.Content.PM.ScreenOrientation.Unspecified;
+		}
+
 		public void SetView(GLView view)
 		{
 			Unsubscribe();
@@ -67,6 +99,7 @@ namespace Evtero.Android
 			view.ContextLost += OnContextLost;
 			view.SurfaceSizeChanged += OnSurfaceSizeChanged;
 			view.RenderFrame += OnRenderFrame;
+			ApplySupportedOrientation();
 			if (view.HasContext)
 				OnContextCreated();
 		}

@@ -12,6 +12,10 @@ namespace Evtero.Graphics
         LandscapeRight = 1 << 3,
         LandscapeLeft = 1 << 4,
         LandscapeSensor = (1 << 3) | (1 << 4),
-        All = (1 << 0) | (1 << 1) | (1 << 3) | (1 << 4)
+        All = (1 << 0) | (1 << 1) | (1 << 3) | (1 << 4),
+
+        // the names the Unity room's ScreenManager asks for (either way up); value chosen: no file of the first commit gives it
+        Portrait = PortraitSensor,
+        Landscape = LandscapeSensor
     }
 }

@@ -5,6 +5,7 @@ using XLog;
 using Linq.Extras;
 using Evtero.Ext;
 using Evtero.Platform;
+using Evtero.Graphics;
 using SYDENOR.Common.Logging;
 
 namespace SYDENOR.Common.Screen
@@ -13,7 +14,7 @@ namespace SYDENOR.Common.Screen
     {
         public static AspectRatio GetAspectByType(AspectType type)
         {
-            return All.FirstOrDefault(a => a.Type == type);
+            return All.FirstOrDefault(a => a.Type == type) ?? new AspectRatio(type, MinAspectRatio);
         }
 
         public AspectType Type { get; }
@@ -41,6 +42,10 @@ namespace SYDENOR.Common.Screen
 
         public static readonly float MinAspectRatio = All.MinBy(item => item.Ratio).Ratio;
         public static readonly float MaxAspectRatio = All.MaxBy(item => item.Ratio).Ratio;
+
+        public AspectRatio(AspectType type, float ratio) : this(type, ratio, type.ToString())
+        {
+        }
 
         public AspectRatio(AspectType type, float ratio, string name)
         {

@@ -1,0 +1,15 @@
+namespace Evtero.Graphics.States
+{
+	/// <summary>
+	/// The game's coordinate system on the screen: an orthogonal projection of a rectangle.
+	/// </summary>
+	public struct ProjectionDescription
+	{
+		public RectangleF Projection;
+
+		public static ProjectionDescription Orthogonal(RectangleF projection)
+		{
+			return new ProjectionDescription { Projection = projection };
+		}
+	}
+}
