@@ -12,6 +12,7 @@ namespace BRITEVEX.Shared.DrinksOnUs.Views
 	using System.Collections.Generic;
 	using global::SYDENOR.Common.Utils;
 	using global::Evtero.Scene.V3.Widgets;
+	using TypeExtensions = global::Evtero.Ext.TypeExtensions;
 	[global::SYDENOR.Common.UI.SceneResource(@"SevenCocktailBonusMinigame/scene@.object", global::SYDENOR.Common.UI.ScreenConstructor.SharedCM, (global::ContentSystem.Scenes.SceneVersion)1)]
 	public class DrinksOnUsScene : global::SYDENOR.Common.UI.PopupV3<global::Evtero.Unit>, global::BRITEVEX.Shared.DrinksOnUs.Views.IDrinkOnUsView, global::SYDENOR.Common.UI.IContentViewWithResult<global::Evtero.Unit, global::Evtero.Scene.V3.AbstractNode>, global::BRITEVEX.CommonViews.BalanceAnimation.IBalanceIndication
 	{
