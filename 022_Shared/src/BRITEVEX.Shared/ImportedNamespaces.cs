@@ -164,5 +164,6 @@ namespace BRITEVEX.Shared.Payment
 }
 
 namespace BRITEVEX.Shared.Price
+namespace BRITEVEX.Features.Api.Bonus
 {
 }
