@@ -164,6 +164,9 @@ namespace BRITEVEX.Shared.Payment
 }
 
 namespace BRITEVEX.Shared.Price
+{
+}
+
 namespace BRITEVEX.Features.Api.Bonus
 {
 }
