@@ -33,6 +33,15 @@ namespace ContentSystem
                 ContentManager.AddChild(child.ContentManager);
         }
 
+        public void RemoveChild(ContentNode child)
+        {
+            if (!_children.Remove(child))
+                return;
+            child._parent = null;
+            if (ContentManager != null && child.ContentManager != null)
+                ContentManager.RemoveChild(child.ContentManager);
+        }
+
         // Each Get of the node through a provider takes a reference; the last release unloads the folder's assets.
         internal ContentNode Acquire()
         {

@@ -88,6 +88,8 @@ namespace Renvatra.Tests.RemoteResources
             public bool Update(int bundleId) => throw new NotSupportedException();
             public void Delete(int bundleId) => throw new NotSupportedException();
             public void DownloadOrPrioritize(int bundleId, bool ensureAllowedInLimitedMode) => throw new NotSupportedException();
+            public void CancelDownload(int bundleId) => throw new NotSupportedException();
+            public int[] GetAllBundeIds() => throw new NotSupportedException();
             public void Dispose() { }
         }
 

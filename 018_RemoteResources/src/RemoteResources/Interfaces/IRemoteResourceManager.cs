@@ -35,5 +35,9 @@ namespace RemoteResources
         void DownloadOrPrioritize(TBundleId bundleId, bool ensureAllowedInLimitedMode);
 
         void SwitchDownloadMode(DownloadMode downloadMode);
+
+        void CancelDownload(TBundleId bundleId);
+
+        TBundleId[] GetAllBundeIds();
     }
 }

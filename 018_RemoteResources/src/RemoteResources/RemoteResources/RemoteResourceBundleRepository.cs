@@ -16,6 +16,11 @@ namespace RemoteResources
             get { lock (_bundles) return _bundles.Count == 0; }
         }
 
+        public TBundleId[] Ids
+        {
+            get { lock (_bundles) return new List<TBundleId>(_bundles.Keys).ToArray(); }
+        }
+
         public void SetBundles(RemoteResourceBundle<TBundleId, TResource>[] bundles)
         {
             lock (_bundles)

@@ -226,12 +226,18 @@ namespace RemoteResources
             DownloadStarting(item.Id);
 
             var result = await _downloader.Download(item.Id);
+            var canceled = _canceledBundleIds.Remove(item.Id);
 
             if (result.IsSuccess)
             {
                 _allowedInLimitedModeBundleIds.Remove(item.Id);
                 _progressReporter.SetState(item.Id, ProgressState.Done);
                 Downloaded(item.Id);
+            }
+            else if (canceled)
+            {
+                DownloadCanceled(item.Id);
+                return;
             }
             else
             {

@@ -99,6 +99,16 @@ namespace RemoteResources
             _remoteResourceDownloadQueue.SwitchDownloadMode(downloadMode);
         }
 
+        public void CancelDownload(TBundleId bundleId)
+        {
+            _remoteResourceDownloadQueue.Cancel(bundleId);
+        }
+
+        public TBundleId[] GetAllBundeIds()
+        {
+            return _bundleRepository.Ids;
+        }
+
         public virtual void Run(RemoteResourceBundle<TBundleId, TResource>[] bundles, IEnumerable<TBundleId> pendingBundleIds, IEnumerable<TBundleId> lockedBundleIds, bool preDownloadNextLocked = false, TBundleId nextUnlockedBundleId = default(TBundleId))
         {
             if (_ran)
@@ -406,6 +416,21 @@ namespace RemoteResources
             {
                 _remoteResourceManager.SwitchDownloadMode(downloadMode);
             });
+        }
+
+        public void CancelDownload(TBundleId bundleId)
+        {
+            _context.Post(() => _remoteResourceManager.CancelDownload(bundleId));
+        }
+
+        public TBundleId[] GetAllBundeIds()
+        {
+            TBundleId[] result = null;
+            _context.Send(() =>
+            {
+                result = _remoteResourceManager.GetAllBundeIds();
+            });
+            return result;
         }
 
         public void Dispose()

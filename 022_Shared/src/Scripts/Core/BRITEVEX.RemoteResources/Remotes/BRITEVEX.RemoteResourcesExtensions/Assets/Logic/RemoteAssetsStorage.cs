@@ -59,5 +59,11 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets.Logic
         {
             return _deviceInfo.AvailableFreeSpace;
         }
+
+        public string GetResourceVersion(string bundleId)
+        {
+            var resources = _settings.Get(bundleId);
+            return resources != null && resources.Count > 0 ? resources[0].Version : null;
+        }
     }
 }
