@@ -19,6 +19,12 @@ namespace SYDENOR.Common.Controllers.Infra
             _resultSource.TrySetResult(result);
         }
 
+        // Completes with no result (the default of T): closed without one.
+        protected void Complete()
+        {
+            Complete(default(T));
+        }
+
         protected void Cancel()
         {
             _resultSource.TrySetCanceled();
@@ -32,7 +38,7 @@ namespace SYDENOR.Common.Controllers.Infra
 
     public abstract class ControllerWithResultBase : ControllerWithResultBase<Unit>
     {
-        protected void Complete()
+        protected new void Complete()
         {
             Complete(Unit.Nothing);
         }
