@@ -20,7 +20,6 @@ namespace SYDENOR.Common.Controllers.Infra
         }
 
         // Completes with no result (the default of T): PaymentPageController closes so when nothing was bought.
-        // Completes with no result (the default of T): closed without one.
         protected void Complete()
         {
             Complete(default(T));
