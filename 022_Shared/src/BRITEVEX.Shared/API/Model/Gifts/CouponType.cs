@@ -6,5 +6,7 @@ namespace BRITEVEX.Shared.API.Model.Gifts
         Spins5 = 2,
         Spins10 = 3,
         UserBonus = 4,
+        // value chosen: no file of the first commit gives it
+        FreeSpinsSharing = 5,
     }
 }
