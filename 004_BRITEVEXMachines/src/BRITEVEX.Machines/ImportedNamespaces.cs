@@ -76,3 +76,19 @@ namespace BRITEVEX.Machines.Slots.Systems.Jackpots
 namespace BRITEVEX.Machines.Logging
 {
 }
+
+namespace BRITEVEX.Machines.Common
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.Common
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.ControlsComponents.Panels.Bonus
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.GiftPopups
+{
+}
