@@ -92,3 +92,23 @@ namespace BRITEVEX.Machines.Slots.Components.ControlsComponents.Panels.Bonus
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.GiftPopups
 {
 }
+
+namespace BRITEVEX.Machines.LogsFacade
+{
+}
+
+namespace BRITEVEX.Machines.UI.Models
+{
+}
+
+namespace EvteroExt.Engines
+{
+}
+
+namespace BRITEVEX.GamePlatform.Core.CrossPlatform.Helpers
+{
+}
+
+namespace BRITEVEX.GamePlatform.ScreenBase.Media.Logic
+{
+}

@@ -5,6 +5,8 @@ namespace SYDENOR.Common.API.Messages.ViewCustomization { }
 namespace SYDENOR.Common.Alerts { }
 namespace SYDENOR.Common.Algorithm { }
 namespace SYDENOR.Common.Analytics { }
+namespace SYDENOR.Common.Layout.Abstractions { }
+namespace SYDENOR.Common.Layout.Abstractions.Styles { }
 namespace SYDENOR.Common.Analytics.API.Actions { }
 namespace SYDENOR.Common.Analytics.Attributes { }
 namespace SYDENOR.Common.Animations { }

@@ -19,6 +19,12 @@ namespace BRITEVEX.Shared.Gifts.Model.Sharings
 			_sharingEvent = GetShareEvent(rows);
 		}
 
+		public NInRowSharing(double coins, int subgameId, int iconId, int rows)
+			: this(0L, subgameId, iconId, rows)
+		{
+			Coins = coins;
+		}
+
 		public int Rows { get { return _rows; } }
 
 		public override SharingEvent Event { get { return _sharingEvent; } }
