@@ -20,6 +20,10 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Bonus
 		{
 		}
 
+		public SilentLoopPostBonusBlinkingLineAction(ReelEngine engine, List<List<int>> viewReels, IEnumerable<Line> winLines, ILineModel lineModel, IReelsLinesObject lineRenderer, ISpinConfig config, FastString animation, SoundPlayerNode winSound) : this(engine, viewReels, winLines, lineModel, lineRenderer, config, animation.String, winSound)
+		{
+		}
+
 		protected override AbstractIntervalAction Build()
 		{
 			var blinkAction = new List<AbstractIntervalAction>

@@ -7,5 +7,11 @@ namespace Evtero.Actions.Interval
 	/// </summary>
 	public class InterpolateIntervalAction<T> : InterpolateAction<T> where T : IEquatable<T>
 	{
+		/// <summary>Sets duration, start and end values and the interpolation, keeping the newer type for its callers.</summary>
+		public new InterpolateIntervalAction<T> WithParameters(float duration, T start, T end, Func<T, T, float, T> intFunc)
+		{
+			base.WithParameters(duration, start, end, intFunc);
+			return this;
+		}
 	}
 }
