@@ -12,7 +12,5 @@ namespace BRITEVEX.Shared.API.Model.Gifts
         Ubext = 5,
         SPINBACK_BONUS = Ubext,
         FreeSpinsSharing = 6, // value chosen: no file of the first commit gives it
-        // value chosen: no file of the first commit gives it
-        FreeSpinsSharing = 5,
     }
 }
