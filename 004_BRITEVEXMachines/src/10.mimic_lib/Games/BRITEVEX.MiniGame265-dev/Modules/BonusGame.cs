@@ -52,7 +52,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame265
         private async Task IntroRound()
         {
             Engine.SetAsCurrentScene(_pandaRound.Scene);
-            Engine.AddAsPopup(_startPopup.Scene, useDefaultBackground: true, useDim: true);
+            Engine.AddAsPopup(_startPopup.Scene, isNeedDeinitializePrev: true, isFadeNeed: true);
 
             await _startPopup.WaitForResult();
             Engine.RemovePopup();

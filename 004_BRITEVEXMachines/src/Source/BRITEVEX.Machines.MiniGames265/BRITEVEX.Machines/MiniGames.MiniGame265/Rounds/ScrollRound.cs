@@ -1,6 +1,6 @@
 using System.Linq;
 using System.Threading.Tasks;
-using LanternsConverter;
+using static BRITEVEX.Machines.MiniGames.MiniGame265.LanternsConverter;
 using Evtero;
 using Evtero.Scene;
 using Evtero.SceneV2.Widgets;

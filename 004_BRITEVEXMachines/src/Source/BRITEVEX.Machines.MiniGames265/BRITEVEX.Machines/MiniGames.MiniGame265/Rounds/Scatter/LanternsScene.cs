@@ -10,7 +10,7 @@ using BRITEVEX.Machines.MiniGames.Infra;
 
 namespace BRITEVEX.Machines.MiniGames.MiniGame265.Rounds.Scatter
 {
-	internal class LanternsScene : SceneBase
+	internal class LanternsScene : SceneBase, ICompletion<int?>
 	{
 		private const float Delay = 1750f;
 
@@ -114,6 +114,13 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame265.Rounds.Scatter
 			await Scene.WaitAsync(Delay);
 			_sound.ToState("stop");
 			return _freeSpins;
+		}
+
+		// LanternsGame's WaitCompletion: the free spins won, none when no lantern gave any
+		public async Task<int?> Complete(Processor processor)
+		{
+			var freeSpins = await Play(processor);
+			return freeSpins > 0 ? freeSpins : (int?) null;
 		}
 
 		public void SetLantern(int index, int amount, LanternType type)

@@ -2,10 +2,11 @@ using System.Threading.Tasks;
 using Evtero.Scene;
 using NewMinigameEngine.Core;
 using NewMinigameEngine.Helpers;
+using BRITEVEX.Machines.MiniGames.Infra;
 
 namespace BRITEVEX.Machines.MiniGames.MiniGame265.Rounds.Scatter
 {
-	internal class StartFreeSpinsPopup : SceneBase
+	internal class StartFreeSpinsPopup : SceneBase, ICompletion
 	{
 		private readonly int _freeSpins;
 		private SceneObject _freeSpinsText;
@@ -29,6 +30,12 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame265.Rounds.Scatter
 		public Task Start()
 		{
 			return new StartPopupHandler(Scene, "start").Result;
+		}
+
+		// LanternsGame's WaitCompletion
+		public Task Complete(Processor processor)
+		{
+			return Start();
 		}
 	}
 }
