@@ -64,7 +64,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame341
                     await _introPopup.WaitForResult();
                     await _introPopup.Scene.ToStateAsync("play");
 
-                    Engine.RemovePopup(changePopupSceneToState: true);
+                    Engine.RemovePopup(isNeedDeinitialize: true);
                     _introPopup.Dispose();
                 }
 
@@ -97,13 +97,13 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame341
           
             if (!isReplayAvalialbe)
             {
-                var winType = _round0.IsJackpot() ?WinType.Jackpot : WinType.Bonus;
+                var winType = _round0.IsJackpot() ?Common.Popups.WinType.Jackpot : Common.Popups.WinType.Bonus;
                 var popup = await Engine.BuildSceneAsync(() => new FinishPopupBase(GetFormula(), GetTotalWin(), new[] { "txt_totalWinBig" }, new[] { "txt_formulaTextBig" }, winType, "btn_backToGame", "ckx_share"));
                 Engine.AddAsPopup(popup.Scene, true, true);
 
                 finish = await popup.WaitForResult();
 
-                Engine.RemovePopup(changePopupSceneToState: true);
+                Engine.RemovePopup(isNeedDeinitialize: true);
                 popup.Dispose();
             }
 

@@ -5,6 +5,11 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
 	{
 		None,
 		SmallWin,
-		BigWin
+		BigWin,
+
+		// MiniGame341's BonusGameScenario names the pages of its win scene, which has small_win and big_win
+		// only (Mg341Constants): a jackpot shows the big page, any other bonus win the small one
+		Jackpot = BigWin,
+		Bonus = SmallWin
 	}
 }

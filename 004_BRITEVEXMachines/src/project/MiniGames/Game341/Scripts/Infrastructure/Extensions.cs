@@ -44,5 +44,11 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame341
                 soundObj.ToState(onState);
             }
         }
+
+        // the sound's own states "off" and "play" (Mg341Constants' sound states)
+        public static void PlaySound(this SceneObject soundObj)
+        {
+            soundObj.PlaySound("off", "play");
+        }
     }
 }
