@@ -41,7 +41,10 @@ namespace BRITEVEX.Shared
             Collected,
             FinishFreeSpins,
             CouponExpired,
-            AlreadyCollected
+            AlreadyCollected,
+            // The coupon's free spins collected (FreeSpinsAmount set), as the arena's DeeplinkingController reads it after
+            // CollectCouponFlowCommand, which passes on only this result.
+            Success = FinishFreeSpins
         }
 
         public class CollectCouponResult

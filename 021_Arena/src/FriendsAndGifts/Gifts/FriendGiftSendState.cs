@@ -6,5 +6,7 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 		SentToday,
 		SentNow,
 		SendingFailed,
+		// the gifts popup's name for a gift sent back now
+		SendingFinishedSuccessfuly = SentNow,
 	}
 }

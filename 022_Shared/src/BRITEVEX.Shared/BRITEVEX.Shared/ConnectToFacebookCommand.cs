@@ -46,7 +46,7 @@ namespace BRITEVEX.Shared
         /// <summary>
         /// Executes process that convert Standalone account to Facebook profile.
         /// </summary>
-        public async Task<bool> Execute( ControllerBase controller, bool silent = true )
+        public async Task<bool> Execute( ControllerBase controller, bool force = true )
         {
             CollectInStandaloneModePopup collectInStandaloneModePopup;
             using ( var overlay = _overlayFactory.Show( controller.ViewContext ) )

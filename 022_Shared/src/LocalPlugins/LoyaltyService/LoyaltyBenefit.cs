@@ -18,6 +18,8 @@ namespace BRITEVEX.Shared.Loyalty
         PlayingFriends = 9,
         VipLoungeGames = 10,
         WelcomeBonusMultiplier = 15,
-        TRSMegaBonusMultiplier = 16
+        TRSMegaBonusMultiplier = 16,
+        // the gifts popup's name for the free coin gift benefit (the multiplier of coins in collected coupons)
+        FreeCoinsInCouponsCollected = FreeCoinGift
     }
 }

@@ -24,6 +24,12 @@ namespace BRITEVEX.Shared.Common.Model
             // Game Center login has no Facebook profile either).
             public static LoginMode GameCenter => LoginMode.Standalone;
 
+            // The gifts popup's names: a player registered by the social network (collect all, friends permission), and the
+            // standalone player.
+            public static LoginMode Registered => LoginMode.SocialNetwork;
+
+            public static LoginMode StandAlone => LoginMode.Standalone;
+
             public bool HasSocialProfile => mode == LoginMode.SocialNetwork;
 
             public bool SocialProfileCanChange => mode == LoginMode.SocialNetwork;

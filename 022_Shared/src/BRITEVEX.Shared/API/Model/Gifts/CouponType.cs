@@ -11,5 +11,10 @@ namespace BRITEVEX.Shared.API.Model.Gifts
         // routes). value chosen: no file of the first commit gives it
         Ubext = 5,
         SPINBACK_BONUS = Ubext,
+        // The gift types as the arena's gifts popup names them: coins, 5 free spins, 10 free spins (the popup collects
+        // both spin gifts alike; OpenGiftPageCommand counts 5 and 10 spins for ids 2 and 3).
+        FreeCoins = Coins,
+        FreeSpins = Spins5,
+        FreePlayersToken = Spins10,
     }
 }

@@ -71,5 +71,7 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         SeasonalPromo = PromoCollectAll,
         IsBoostMeEnabled = BoostMeCoins,
         HourlyXWhenShareForMoreMinutes = Hr3,
+        // the collect-all button of the arena's gifts popup
+        GiftsCollectAll = CollectAllFunctionality,
     }
 }

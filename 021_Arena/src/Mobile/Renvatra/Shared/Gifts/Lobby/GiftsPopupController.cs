@@ -44,6 +44,7 @@ using BRITEVEX.Shared.TotalRewardsSocial.Service;
 using DynamicConfig;
 using LoginMode = BRITEVEX.Shared.Common.Model.LoginMode;
 using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFactory;
+using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor;
 
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 {
@@ -418,7 +419,7 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 					{
 						lucyGift.IsCollected = true;
 						_lucyGiftCollected = true;
-						_session.UserInfo.lucy_last_ts = DateTime.Now.ToUnixTime();
+						_session.UserInfo.lucy_last_ts = Evtero.Ext.DateTimeExtensions.ToUnixTime(DateTime.Now);
 						_session.Balance = response.balance;
 						callback();
 						_popup.SubstractGiftsNumber(1);
