@@ -21,6 +21,9 @@ namespace BRITEVEX.Shared.API
 
         Task<GetUserStatsResponse> GetTodayReceivers();
 
+        // Lucy's daily gift, as the arena's gifts popup collects it (LobbyApi's lotto route).
+        Task<LucyGiftCollectResponse> CollectLucyGift();
+
         Task<CouponLight> SendGift(int giftType, SocialNetworkUser userProfile, IEnumerable<string> recieversId);
 
         Task<CollectedCouponInfo> CollectGift(string token);

@@ -37,6 +37,11 @@ namespace BRITEVEX.Shared.API
             return _giftApi.GetTodayReceivers();
         }
 
+        public Task<LucyGiftCollectResponse> CollectLucyGift()
+        {
+            return _giftApi.CollectLucyGift();
+        }
+
         public Task<CouponLight> SendGift(int giftType, SocialNetworkUser userProfile, IEnumerable<string> recieversId)
         {
             return _giftApi.SendGift(giftType, userProfile, recieversId);

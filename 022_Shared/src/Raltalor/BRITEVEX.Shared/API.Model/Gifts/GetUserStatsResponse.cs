@@ -1,4 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
+using System.Linq;
 
 namespace BRITEVEX.Shared.API.Model.Gifts
 {
@@ -9,6 +10,14 @@ namespace BRITEVEX.Shared.API.Model.Gifts
         public bool collectAllAvailable;
         public UserStatsSettings userSettings;
         public CouponGroupDailyStatus[] dailyStats;
+
+        // The friends sent a gift today, of every group and kind, as the arena's gifts popup reads the stats.
+        public static implicit operator string[](GetUserStatsResponse stats)
+        {
+            if (stats == null || stats.dailyStats == null) return null;
+            return stats.dailyStats.Where(g => g != null && g.types != null).SelectMany(g => g.types)
+                .Where(t => t != null && t.receivers != null).SelectMany(t => t.receivers).Distinct().ToArray();
+        }
     }
 
     public class CouponGroupDailyStatus
