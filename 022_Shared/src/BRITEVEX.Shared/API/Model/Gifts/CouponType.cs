@@ -16,5 +16,8 @@ namespace BRITEVEX.Shared.API.Model.Gifts
         FreeCoins = Coins,
         FreeSpins = Spins5,
         FreePlayersToken = Spins10,
+        // the arena's gift list item's names for the two spin gifts
+        FreeSpins5 = Spins5,
+        FreeSpins10 = Spins10,
     }
 }
