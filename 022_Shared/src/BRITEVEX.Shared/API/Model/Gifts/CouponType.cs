@@ -12,5 +12,13 @@ namespace BRITEVEX.Shared.API.Model.Gifts
         Ubext = 5,
         SPINBACK_BONUS = Ubext,
         FreeSpinsSharing = 6, // value chosen: no file of the first commit gives it
+        // The gift types as the arena's gifts popup names them: coins, 5 free spins, 10 free spins (the popup collects
+        // both spin gifts alike; OpenGiftPageCommand counts 5 and 10 spins for ids 2 and 3).
+        FreeCoins = Coins,
+        FreeSpins = Spins5,
+        FreePlayersToken = Spins10,
+        // the arena's gift list item's names for the two spin gifts
+        FreeSpins5 = Spins5,
+        FreeSpins10 = Spins10,
     }
 }
