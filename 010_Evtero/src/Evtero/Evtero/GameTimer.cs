@@ -42,7 +42,9 @@ namespace Evtero
 			TimeLeft = OneShot,
 			RunOnceStoppable = OneShot,
 			// LobbyBanner's poster rotation: fires every interval.
-			Repeatable = Periodic
+			Repeatable = Periodic,
+			// TournamaniaPopupController's history and list refresh timers: fire every interval.
+			Loop = Periodic
 		}
 
 		public GameTimer(float interval, TimerMode mode) : this(interval, null, mode)

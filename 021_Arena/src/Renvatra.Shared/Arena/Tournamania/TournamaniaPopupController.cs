@@ -39,8 +39,8 @@ using BRITEVEX.Shared.Tournamania;
 using EventStreaming;
 using RemoteResources;
 using XLog;
-using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
-using GameModel = BRITEVEX.Games.API.Model.GameModel;
+using GameIconViewModel = BRITEVEX.Shared.Common.Model.GameIconViewModel;
+using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
 
 namespace BRITEVEX.Arena.Arena.Tournamania
 {

@@ -11,5 +11,7 @@ namespace Evtero.Graphics
         FramePixelSizeAdjustable = ProportionalSize,
         // Stretched to the size of the container it stands in (MvcUtils' slider container background).
         Container = Size,
+        // The sprite frame's own size (the tournament history item's game icon).
+        SpriteFrame = Frame,
     }
 }

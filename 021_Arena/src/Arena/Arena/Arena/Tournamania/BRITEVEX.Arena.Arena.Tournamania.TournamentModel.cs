@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Games.API.Model;
-using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
+using GameIconViewModel = BRITEVEX.Shared.Common.Model.GameIconViewModel;
 
 namespace BRITEVEX.Arena.Arena.Tournamania
 {
@@ -24,8 +24,8 @@ namespace BRITEVEX.Arena.Arena.Tournamania
 		public long Prize;
 		public int Players;
 		public int PlayersTotal;
-		public int Ttf;
-		public int Duration;
+		public long Ttf;
+		public long Duration;
 		public TimeSpan TimeToFinish;
 		public List<GameIconViewModel> Machines;
 	}

@@ -1,7 +1,7 @@
 using System;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Games.API.Model;
-using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
+using GameIconViewModel = BRITEVEX.Shared.Common.Model.GameIconViewModel;
 
 namespace BRITEVEX.Arena.Arena.Tournamania
 {

@@ -80,7 +80,7 @@ namespace BRITEVEX.Shared.Assets
             return CreateRemote(@this, @this.CommandFactory, func, suppressErrors, viewContext);
         }
 
-        public static Popup<Unit> CreateRemoteErrorPopup(UIFactory uiFactory, Exception error)
+        public static Popup<Unit> CreateRemoteErrorPopup(this UIFactory uiFactory, Exception error)
         {
             if (error is RemoteResourceLowDiskSpaceException)
             {

@@ -45,6 +45,18 @@ namespace BRITEVEX.Shared
             }
         }
 
+        // The result-less controllers (UIControllerWithResultBase, a Unit result): TournamaniaPopupController launches a game so.
+        public static Task<OperationResult<Unit>> CreateAndAddController<T>(
+            this ControllerBase thisController,
+            IControllerFactory controllerContext,
+            IOverlayFactory overlayFactory = null,
+            Action<T> customize = null,
+            Action addAction = null, IViewContext viewContext = null)
+            where T : ControllerWithResultBase<Unit>
+        {
+            return thisController.CreateAndAddController<T, Unit>(controllerContext, overlayFactory, customize, addAction, viewContext);
+        }
+
         public static async Task<OperationResult<T>> CreateAndShowPopup<T>(
             this ControllerBase @this,
             IOverlayFactory overlayFactory,

@@ -10,6 +10,7 @@ using Evtero.Actions;
 using Evtero.Events;
 using Evtero.Ext;
 using SYDENOR.Common;
+using JetBrains.Annotations;
 using Evtero.Input;
 
 namespace BRITEVEX.Arena.Arena.Tournamania.UI.Tournaments.View
