@@ -170,3 +170,16 @@ namespace BRITEVEX.Shared.Price
 namespace BRITEVEX.Features.Api.Bonus
 {
 }
+
+// The arena's InAppMessageController imports these from other versions; nothing it names comes from them.
+namespace BRITEVEX.Shared.CQRS
+{
+}
+
+namespace BRITEVEX.Shared.Quareno
+{
+}
+
+namespace BRITEVEX.Shared.Gifts.Views
+{
+}

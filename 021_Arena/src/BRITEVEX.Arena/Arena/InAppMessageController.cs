@@ -37,6 +37,7 @@ using BRITEVEX.Shared.Analytics;
 using BRITEVEX.Shared.Analytics.EventStreaming.Events;
 using BRITEVEX.Shared.Analytics.EventStreaming;
 using BRITEVEX.Shared.Common;
+using GameIconViewModel = BRITEVEX.Shared.Common.Model.GameIconViewModel;
 
 namespace BRITEVEX.Arena.Arena
 {

@@ -48,6 +48,12 @@ namespace BRITEVEX.Shared
 			_boostersService = boostersService;
 		}
 
+		// The form the arena's InAppMessageController calls: only the tab to open; the source is not known.
+		public Task<PaymentPageResult> Execute(ControllerBase controller, PaymentPageTabs shopsource = PaymentPageTabs.Coins)
+		{
+			return Execute(controller, TransactionSourceType.Unknown, ApplicationState.Lobby, shopsource);
+		}
+
 		public async Task<PaymentPageResult> Execute(ControllerBase controller,
 			TransactionSourceType source,
 			ApplicationState location = ApplicationState.Lobby,

@@ -22,5 +22,8 @@ namespace BRITEVEX.Shared.InApp.Views
 
         // The name other versions' popups close with.
         Close = Closed,
+
+        // The name the arena's InAppMessageController reads the action result by.
+        ActionTriggered = Action,
     }
 }

@@ -13,5 +13,7 @@ namespace Evtero.Graphics
         Container = Size,
         // The sprite frame's own size (the tournament history item's game icon).
         SpriteFrame = Frame,
+        // Stretched to the model size (InAppPopup sizes its web image after loading).
+        Normal = Size,
     }
 }

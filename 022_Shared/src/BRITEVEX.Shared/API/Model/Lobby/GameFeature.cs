@@ -63,6 +63,8 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         // value chosen: no file of the first commit gives it (free ids, apart from the ones above)
         Hr3 = 301,
         BoostMeCoins = 302,
+        // The packs store tab of the arena's InAppMessageController. value chosen: no file of the first commit gives it
+        LightitoPacks = 303,
         // The features as the arena's BottomPanelPromotionController names them: the two white wedges, the collect-all
         // gifts promotion ("open to all"), the boost-me offer, and the last hourly-bonus power of its chain (the same
         // place BonusController gives Hr3).

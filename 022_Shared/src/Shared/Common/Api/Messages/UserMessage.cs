@@ -18,7 +18,17 @@ namespace BRITEVEX.Shared.API
             InviteFriends = 7,
             OpenMachine = 10,
             OpenTournaments = 14,
-            Boosters = 16
+            Boosters = 16,
+            // The names the arena's InAppMessageController (another version) gives the same actions.
+            OpenShop = OpenBuyCoins,
+            OpenUrl = OpenLink,
+            OpenInviteFriends = InviteFriends,
+            OpenTournamania = OpenTournaments,
+            OpenCoupon = CollectCoupon,
+            // A message whose image is a page of its own (a tap does not close it), and the store opened on its packs tab.
+            // value chosen: no file of the first commit gives it
+            OpenAdditionalPage = 20,
+            OpenLightitoPacks = 21
         }
         public Action message_act_id;
 
@@ -26,7 +36,12 @@ namespace BRITEVEX.Shared.API
         {
             Notification = 1,
             Promotional = 2,
-            Forced = 3
+            Forced = 3,
+            // The arena's InAppMessageController (another version) shows its messages in three passes: pictures, gifts
+            // (first run only), the rest. Pairing chosen: no file of the first commit gives it.
+            Pic = Notification,
+            Other = Promotional,
+            Gift = Forced
         }
         public Type message_type_id;
 

@@ -6,6 +6,9 @@ namespace BRITEVEX.Shared.Payments.Controller
         
         Boosters,
         // The store opened on its first tab, as OpenGiftPageCommand names it.
-        All = Coins
+        All = Coins,
+        // The packs tab the arena's InAppMessageController opens when GameFeature.LightitoPacks is on.
+        // value chosen: no file of the first commit gives it
+        Packs = 2
     }
 }

@@ -8,6 +8,8 @@ namespace BRITEVEX.Shared.Gifts
 
         BigWin,
         // ArenaController's name for the arena entered again, not from the login (the back-to-lobby trigger).
-        ArenaInit = BackToLobby
+        ArenaInit = BackToLobby,
+        // The arena's InAppMessageController's name for a coupon collected from an in-app offer (the coupon trigger).
+        OffersPopUp = CollectCoupon
     }
 }
