@@ -51,3 +51,8 @@ namespace StarMaidLogicProxy.Objects
 namespace BRITEVEX.Arena.Login.UI.WelcomeScreenBonus
 {
 }
+
+// LobbyBannersController imports it from another product's version (segmentation); nothing it names comes from it.
+namespace SlotoFest.Segmentation.Abstractions
+{
+}

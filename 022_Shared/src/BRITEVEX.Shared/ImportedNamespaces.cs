@@ -183,3 +183,8 @@ namespace BRITEVEX.Shared.Quareno
 namespace BRITEVEX.Shared.Gifts.Views
 {
 }
+
+// LobbyBannersController imports it from another version; nothing it names comes from it.
+namespace BRITEVEX.Shared.InApp.Helpers
+{
+}
