@@ -71,5 +71,9 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         SeasonalPromo = PromoCollectAll,
         IsBoostMeEnabled = BoostMeCoins,
         HourlyXWhenShareForMoreMinutes = Hr3,
+        // The machines' BalanceCheckController: the store's payment page opened in place of the out-of-coins dialog
+        // (the same meaning as NoOutOfCoinsDialog), and breaking the piggy bank offered from the cash window.
+        StorePaymentPage = NoOutOfCoinsDialog,
+        PiggyBankBreakFromCashWindow = 311, // value chosen: no file of the first commit gives it
     }
 }

@@ -21,6 +21,11 @@ namespace BRITEVEX.Shared.API.Model.PersonalOffers
         // ArenaController's names: the arena entered from the login, and the return to it (as FaceliftArenaController
         // triggers UserLogin and ReturnToLobby there).
         FreeChipsPopup = UserLogin,
-        Jackpots = ReturnToLobby
+        Jackpots = ReturnToLobby,
+
+        // The machines' BalanceCheckController: the balance below the bet but not below the minimum bet, and below the
+        // minimum bet (as the play-on-low-bet service marks run-out-of-money only when the minimum bet is not covered).
+        OutOfGameCoins = RunOutOfCoins,
+        OutOfMinGameCoins = RunOutOfMoney
     }
 }

@@ -165,5 +165,9 @@ namespace BRITEVEX.Shared.Payments.Model
         Bonus_Mega_BestValue_Coins = BoostMe,
         // The store opened from the gifts popup (OpenGiftPageCommand). value chosen: no file of the first commit gives it
         Gifts = 60,
+        // The machines' BalanceCheckController: the store opened when the balance is below the bet (its not-enough-coins
+        // popup) and when it is below the minimum bet (its out-of-coins popup).
+        OutOfGameCoinsWindow = NotEnoughMoneyDialog,
+        OutOfMinGameCoinsWindow = NotEnoughCoinsDialog,
     }
 }
