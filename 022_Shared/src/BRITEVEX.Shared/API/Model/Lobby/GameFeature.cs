@@ -75,5 +75,9 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         HourlyXWhenShareForMoreMinutes = Hr3,
         // the collect-all button of the arena's gifts popup
         GiftsCollectAll = CollectAllFunctionality,
+        // The machines' BalanceCheckController: the store's payment page opened in place of the out-of-coins dialog
+        // (the same meaning as NoOutOfCoinsDialog), and breaking the piggy bank offered from the cash window.
+        StorePaymentPage = NoOutOfCoinsDialog,
+        PiggyBankBreakFromCashWindow = 311, // value chosen: no file of the first commit gives it
     }
 }
