@@ -407,9 +407,10 @@ namespace Evtero.Scene
         public virtual void DispatchEvent(Event e)
         {
             var touchEvent = e as AbstractTouchEvent;
-            if (touchEvent != null && IsTouchable && IsInPoint(touchEvent.Touch.Location))
+            if (touchEvent != null && IsTouchable && (_acceptAllTouchEvents || IsInPoint(touchEvent.Touch.Location)))
             {
                 OnTouch(touchEvent);
+                if (_acceptAllTouchEvents) touchEvent.Accept();
             }
         }
 

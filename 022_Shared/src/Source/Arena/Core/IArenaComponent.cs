@@ -32,7 +32,11 @@ namespace BRITEVEX.Contracts.Arena
         AdventureMap,
         AdventureMapFromWidget,
         CollectiblesAlbum,
-        SocialLiftFromMachine
+        SocialLiftFromMachine,
+        // names the in-game Tournamania controller uses
+        Tournomania = Tournamania,
+        TournomaniaInfo = TournamaniaInfoAvatars,
+        CompletedTournaments = TournamaniaHistory
     }
 
     public enum ArenaNavigationType

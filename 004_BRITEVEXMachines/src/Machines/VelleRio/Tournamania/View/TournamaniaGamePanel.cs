@@ -4,6 +4,7 @@ namespace BRITEVEX.Machines.Tournamania.View
     using System.Linq;
 
     using Evtero;
+    using Evtero.Events;
     using Evtero.Ext;
     using Evtero.Graphics;
     using Evtero.Input;

@@ -32,6 +32,8 @@ namespace BRITEVEX.Games.API.Model
         Gcp,
         SlotoHeroes,
         // A game launched by the top panel's purchase recovery (a bought bonus replayed). value chosen: no file of the first commit gives it
-        Direct
+        Direct,
+        // A game launched from a Tournamania banner (the in-game panel opens). value chosen: no file of the first commit gives it
+        TournamaniaBanner
     }
 }

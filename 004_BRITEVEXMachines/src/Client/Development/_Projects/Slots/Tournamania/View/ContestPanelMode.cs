@@ -7,6 +7,9 @@ namespace BRITEVEX.Machines.Tournamania.View
 		LevelIsNotEnough,
 		Maintenance,
 		ContestIsFull,
-		SaIsForbidden
+		SaIsForbidden,
+		// names the in-game Tournamania controller uses
+		ContestIsRunning = Normal,
+		ContestIsNotRunning = NoContest
 	}
 }
