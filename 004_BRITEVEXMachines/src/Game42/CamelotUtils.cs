@@ -7,7 +7,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game42
         public static bool IsRegularFreespins;
         public static double BonusAmountOnLastFreeSpin;
 
-        public static double ToFreeSpinAmount(double totalAmount, float multiplier)
+        public static double ToFreeSpinAmount(this double totalAmount, float multiplier)
         {
             return totalAmount / (multiplier > 0 ? multiplier : 1);
         }
