@@ -1,5 +1,11 @@
-// A namespace of another version of the machines library that CamelotSwordIndicatorComponent (Game42) imports
-// although nothing it uses comes from it (no file of the first commit declares it): declared so that import stays valid.
+// Namespaces of other versions of the machines library that machine files import although nothing they use comes
+// from them (no file of the first commit declares them): declared so those imports stay valid.
+// CamelotSwordIndicatorComponent (Game42):
 namespace BRITEVEX.Machines.Slots.Components.BottomPanelItems
+{
+}
+
+// ImmortalWinsGiftPopupsComponent (Game279):
+namespace BRITEVEX.Machines.Controllers.Popups.BonusFinishPopups
 {
 }

@@ -31,7 +31,7 @@ namespace BRITEVEX.Machines.Slots.Info
             Replace(typeof(AdditionalStartFreespinPopupComponent), typeof(StartFreeSpinsPopupComponent));
             Replace(typeof(IconModelComponent), typeof(JosephineIconModelComponent));
             Replace(typeof(Components.BalanceComponent), typeof(FreeFallSlot.Components.BalanceComponent));
-            Replace(typeof(GameStateMachineComponent), typeof(GameStateMachineWithRecoveryComponent));
+            Replace(typeof(Components.GameStateMachineComponent), typeof(GameStateMachineWithRecoveryComponent));
             Replace(typeof(Components.Animations.FreespinAnimationComponent), typeof(FreeFallSlot.Components.Animations.FreespinAnimationComponent));
             Replace(typeof(Components.Animations.RegularSpinAnimationComponent), typeof(FreeFallSlot.Components.Animations.RegularSpinAnimationComponent));
 			Replace(typeof(MegaWinPopupComponent), typeof(FreeFallMegaWinPopupComponent));

@@ -23,7 +23,7 @@ namespace BRITEVEX.Machines.Slots.Info
 			Replace(typeof(BottomPanelComponentBase), typeof(SkipBottomPanelComponent));
 			Replace(typeof(IconModelComponent), typeof(DragonLoreIconModelComponent));
 			Replace(typeof(Components.BalanceComponent), typeof(Slots.FreeFallSlot.Components.BalanceComponent));
-			Replace(typeof(GameStateMachineComponent), typeof(GameStateMachineWithRecoveryComponent));
+			Replace(typeof(Components.GameStateMachineComponent), typeof(GameStateMachineWithRecoveryComponent));
 			Replace(typeof(FreespinAnimationComponent), typeof(Slots.FreeFallSlot.Components.Animations.FreespinAnimationComponent));
 			Replace(typeof(RegularSpinAnimationComponent), typeof(Slots.FreeFallSlot.Components.Animations.RegularSpinAnimationComponent));
 			Replace(typeof(MegaWinPopupComponent), typeof(FreeFallMegaWinPopupComponent));			

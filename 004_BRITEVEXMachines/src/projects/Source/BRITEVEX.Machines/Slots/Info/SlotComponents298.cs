@@ -29,7 +29,7 @@ namespace BRITEVEX.Machines.Slots.Info
             Append<CrystalSpellsProgressComponent>();
             Replace<IconModelComponent, CrystalSpellsIconModelComponent>();
             Replace<BRITEVEX.Machines.Slots.Components.BalanceComponent, BRITEVEX.Machines.Slots.FreeFallSlot.Components.BalanceComponent>();
-            Replace<GameStateMachineComponent, CrystalSpellsGameStateMachineComponent>();
+            Replace<Components.GameStateMachineComponent, CrystalSpellsGameStateMachineComponent>();
             Replace<BRITEVEX.Machines.Slots.Components.Animations.FreespinAnimationComponent, BRITEVEX.Machines.Slots.FreeFallSlot.Components.Animations.FreespinAnimationComponent>();
             Replace<BRITEVEX.Machines.Slots.Components.Animations.RegularSpinAnimationComponent, BRITEVEX.Machines.Slots.FreeFallSlot.Components.Animations.RegularSpinAnimationComponent>();
             Replace<MegaWinPopupComponent, FreeFallMegaWinPopupComponent>();

@@ -10,8 +10,9 @@ using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.Lines;
 using ReelsEngine.ReelsSceneObjects;
-using ReelsEngine.StateMachine.States;
-using BRITEVEX.Machines.CustomEvents;
+// using ReelsEngine.StateMachine.States; (other version: these states stand in ReelsEngine.BaseGame.StateMachine.States)
+using ReelsEngine.BaseGame.StateMachine.States;
+// using BRITEVEX.Machines.CustomEvents; (other version; nothing used here comes from it)
 using BRITEVEX.Machines.Slots.FreeFallSlot.Engine;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.FreeFallSlot;
