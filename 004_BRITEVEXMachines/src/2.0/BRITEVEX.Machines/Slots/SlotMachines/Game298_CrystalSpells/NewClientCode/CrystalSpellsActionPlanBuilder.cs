@@ -18,6 +18,9 @@ using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.FreeFallSlot;
 using BRITEVEX.Machines.Slots.Games.Common;
 using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
+// RegularWildActionPlans also has Sounds and Line; the calls here are ReelsEngine's (Pause/Stop/Play/FadeStop, StartLineAnimations/Blink)
+using Sounds = ReelsEngine.BaseGame.ActionPlans.Sounds;
+using Line = ReelsEngine.BaseGame.ActionPlans.Line;
 
 namespace BRITEVEX.Machines.Slots.Games.Game298
 {
