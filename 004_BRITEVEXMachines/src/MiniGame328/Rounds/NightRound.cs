@@ -37,7 +37,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame328.Rounds
             {
                 Vector2D winHolder = selected.ById(new FastString("win_holder")).Model.WorldPosition;
                 selected.ToState(new FastString("win"));
-                await _panel.Animation(winHolder, selected);
+                await _panel.Animation(winHolder, selected, dto.LevelAmount, true);
                 _panel.TotalWinUpdate(dto.TotalWin);
             }
             else
