@@ -39,7 +39,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame336
         private async Task StartPopup()
         {
             Engine.SetAsCurrentScene(_starsRound.Scene);
-            Engine.AddAsPopup(_startPopup.Scene, allowMultipleInstance: true);
+            Engine.AddAsPopup(_startPopup.Scene, isNeedDeinitializePrev: true);
             await _startPopup.WaitForResult();
             Engine.RemovePopup();
         }
@@ -57,7 +57,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame336
 
         private async Task FinishPopup()
         {
-            _starsRound.SwitchBgSound(wantOn: false);
+            _starsRound.SwitchBgSound(isOn: false);
             bool isReplayAvailable = await IsReplayAvailable();
             if (!isReplayAvailable)
             {
@@ -68,9 +68,9 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame336
                 var popupObjectName = new[] { "total_win_text" };
                 var formulaObjectName = new[] { "formula_text" };
 
-                return new FinishPopupBase(formula, totalWin, popupObjectName, formulaObjectName, WinType.None, "back_to_game", "share");
+                return new FinishPopupBase(formula, totalWin, popupObjectName, formulaObjectName, Common.Popups.WinType.None, "back_to_game", "share");
             });
-                Engine.AddAsPopup(finishPopup.Scene, allowMultipleInstance: true);
+                Engine.AddAsPopup(finishPopup.Scene, isNeedDeinitializePrev: true);
                 var result = await finishPopup.WaitForResult();
                 ResultSource.SetResult(new NewMinigameEngine.Core.Result(result));
                 finishPopup.Dispose();

@@ -51,6 +51,12 @@ namespace Evtero.Ext
             return completion.Task;
         }
 
+        /// <summary>Runs the actions one after another on the component's frames and completes when the last is done.</summary>
+        public static Task StartSequenceAsync(this GameComponent component, params AbstractIntervalAction[] actions)
+        {
+            return component.StartActionAsync(new SequenceAction(actions));
+        }
+
         /// <summary>Starts the action on the component's frames without waiting for it.</summary>
         public static void StartAction(this GameComponent component, AbstractIntervalAction action)
         {

@@ -8,22 +8,22 @@ namespace NewMinigameEngine.Helpers
 {
 	public static class Act
 	{
-		public static AbstractIntervalAction Text(SceneObject so, int value)
+		public static AbstractIntervalAction Text(this SceneObject so, int value)
 		{
 			return new FuncAction(() => so.ChangeText(value), true);
 		}
 
-		public static AbstractIntervalAction Text(SceneObject so, long value)
+		public static AbstractIntervalAction Text(this SceneObject so, long value)
 		{
 			return new FuncAction(() => so.ChangeText(value), true);
 		}
 
-		public static AbstractIntervalAction Text(SceneObject so, string template, int value)
+		public static AbstractIntervalAction Text(this SceneObject so, string template, int value)
 		{
 			return new FuncAction(() => so.ChangeText(string.Format(template, value)), true);
 		}
 
-		public static AbstractIntervalAction ChangeState(SceneObject so, FastString stateName, FastString fromState = null)
+		public static AbstractIntervalAction ChangeState(this SceneObject so, FastString stateName, FastString fromState = null)
 		{
 			return new FuncAction(() => so.ToState(stateName, fromState), true);
 		}
@@ -33,7 +33,7 @@ namespace NewMinigameEngine.Helpers
 			return new EmptyAction(howLongToWait);
 		}
 
-		public static AbstractIntervalAction ChangeStateAndWait(SceneObject so, FastString stateName)
+		public static AbstractIntervalAction ChangeStateAndWait(this SceneObject so, FastString stateName)
 		{
 			return so.GetStateMachineAction(stateName);
 		}
