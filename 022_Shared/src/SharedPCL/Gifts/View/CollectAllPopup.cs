@@ -2,6 +2,7 @@ using Evtero;
 using Evtero.Actions;
 using Evtero.Actions.Mutators;
 using Evtero.Audio;
+using Evtero.Events;
 using Evtero.Ext;
 using Evtero.Ext.Utils;
 using Evtero.Hardware;
@@ -70,7 +71,7 @@ namespace BRITEVEX.Shared.Gifts.View
             {
                 _giftsCount.Text = ((int) v) + giftsPattern;
                 _progressBar.Numeric.Value = v;
-            }, null, () =>
+            }, (System.Func<float, float>) null, () =>
             {
                 CollectBtn_Up();
                 _collectBtn.IsTouchable = true;
