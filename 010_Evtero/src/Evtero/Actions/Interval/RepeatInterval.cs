@@ -1,5 +1,3 @@
-using System;
-
 namespace Evtero.Actions.Interval
 {
 	// The older interval action, which Evtero.Actions' RepeatAction takes (the newer form of this namespace stands on it).
@@ -19,17 +17,8 @@ namespace Evtero.Actions.Interval
 		{
 		}
 
-		public RepeatInterval(OlderIntervalAction action, int iterations) : base(action, ToIterations(iterations))
+		public RepeatInterval(OlderIntervalAction action, int iterations) : base(action, (uint)iterations)
 		{
-		}
-
-		private static uint ToIterations(int iterations)
-		{
-			if (iterations < 0)
-			{
-				throw new ArgumentOutOfRangeException("iterations", iterations, "A repeat runs its action 0 (without end) or more times.");
-			}
-			return (uint)iterations;
 		}
 	}
 }
