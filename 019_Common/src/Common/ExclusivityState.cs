@@ -24,6 +24,8 @@ namespace SYDENOR.Common
 		NormalDependence = ExclusiveOutsideOnly,
 		// ArenaPanel's classic-room intro tooltip: it stays until a touch, which closes it and goes no further.
 		// value chosen: no file of the first commit gives it
-		Sticky = Exclusive
+		Sticky = Exclusive,
+		// GiftPopup's collect-all intro tooltip hook: only the given scene objects keep their touches, touches outside are taken.
+		OnlyForScenes = ExclusiveOutsideOnly
 	}
 }

@@ -15,6 +15,7 @@ using BRITEVEX.Shared;
 using BRITEVEX.Shared.Analytics;
 using BRITEVEX.Shared.Analytics.EventStreaming;
 using BRITEVEX.Shared.Analytics.EventStreaming.Events;
+using BRITEVEX.Shared.Analytics.EventStreaming.Service;
 using BRITEVEX.Shared.Gifts.View;
 using BRITEVEX.Shared.Loyalty;
 using BRITEVEX.Shared.TotalRewardsSocial.UI;
@@ -107,6 +108,36 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
         protected TextSceneObject _nextBtnBtnName;
         protected TextSceneObject _connectBtnBtnName;
         protected TextSceneObject _okBtnBtnName;
+		// How long the collect-all intro tooltip stays up untouched (ms).
+		// value chosen: no file of the first commit gives it
+		private const float CollectAllTooltipAutoHideInterval = 5000f;
+		public GiftPopup(SceneObject rootSceneObject, UIFactory uiFactory, RenvatraAnalytics analytics, Navigator navigator, NavigationStack navigationStack) : base(rootSceneObject)
+		{
+			_uiFactory = uiFactory;
+			_analytics = analytics;
+			_touchHook = new TouchHook("GiftPopup", navigator, navigationStack, rootSceneObject.Game.Platform.GameThreadEnvironment);
+			_touchHook.Canceled += () =>
+			{
+				_timer.Stop();
+				Tooltip_HideElement();
+			};
+			_timer = new GameTimer(CollectAllTooltipAutoHideInterval, rootSceneObject.Game.FramePulse, GameTimer.TimerMode.OneShot);
+			_timer.Stop();
+			_timer.Elapsed += () => _touchHook.Cancel();
+			_collectTabModeSwitcher = WindowFrame_ShowPreloader;
+			_sendTabModeSwitcher = WindowFrame_ShowPreloader;
+			HandleCloseButton(_closeBtn);
+			HandleCloseButton(_okBtn);
+			_collectTabBtn.Clicked += OpenCollectTab;
+			_sendTabBtn.Clicked += OpenSendTab;
+			_sendGiftsBtn.Clicked += OpenSendTab;
+			_sendSpinsBtn.Clicked += SendSpinsBtnOnClicked;
+			_sendCoinsBtn.Clicked += SendCoinsBtnOnClicked;
+			_inviteFriendsBtn.Clicked += OnInviteFriends;
+			_collectAllBtn.Clicked += OnCollectAll;
+			_connectBtn.Clicked += OnConnectToFacebook;
+			_nextBtn.Clicked += OnProvidePermissions;
+		}
 		private void SendSpinsBtnOnClicked()
 		{
             _analytics.TrackUI("/free-gifts/send-gift/send-spins-button/");
