@@ -48,7 +48,7 @@ using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor;
 
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 {
-	public class GiftsPopupController : UIControllerWithResultBase<GiftsControllerResultBase>, ICommandFactoryAware
+	public partial class GiftsPopupController : UIControllerWithResultBase<GiftsControllerResultBase>, ICommandFactoryAware
 	{
 		private readonly EmailReminderService _emailService;
 		private readonly IDynamicConfig _dynamicConfig;
