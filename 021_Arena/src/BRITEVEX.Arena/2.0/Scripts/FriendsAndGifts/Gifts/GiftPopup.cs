@@ -123,7 +123,11 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 			};
 			_timer = new GameTimer(CollectAllTooltipAutoHideInterval, rootSceneObject.Game.FramePulse, GameTimer.TimerMode.OneShot);
 			_timer.Stop();
-			_timer.Elapsed += () => _touchHook.Cancel();
+			_timer.Elapsed += () =>
+			{
+				if (!IsDisposed)
+					_touchHook.Cancel();
+			};
 			_collectTabModeSwitcher = WindowFrame_ShowPreloader;
 			_sendTabModeSwitcher = WindowFrame_ShowPreloader;
 			HandleCloseButton(_closeBtn);
