@@ -56,3 +56,31 @@ namespace BRITEVEX.Arena.Login.UI.WelcomeScreenBonus
 namespace SlotoFest.Segmentation.Abstractions
 {
 }
+
+// Imported by the Arena loading screens (ArenaLoadingScreenController, and ClassicRoomLoadingScreenController also
+// Arena.Apollo), which use nothing of them; no file of the first commit declares them.
+namespace BRITEVEX.Arena.Resources
+{
+}
+
+namespace BRITEVEX.Arena.Arena.ClassicRoom.InactiveUsers
+{
+}
+
+namespace BRITEVEX.Arena.Arena.Apollo
+{
+}
+
+// Imported by the service (debug) popup ServicePopup from another version, which uses nothing of them; no file of
+// the first commit declares them.
+namespace BRITEVEX.Arena.Dev.UI.Boxes
+{
+}
+
+namespace BRITEVEX.Arena.Dev.UI.Gifts
+{
+}
+
+namespace BRITEVEX.UI.TournamentScreens
+{
+}

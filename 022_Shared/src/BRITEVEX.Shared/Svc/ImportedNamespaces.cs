@@ -8,3 +8,21 @@ namespace BRITEVEX.Shared.Entities.VirtualKeys
 namespace BRITEVEX.Shared.Svc.Context
 {
 }
+
+// Imported by the Arena loading screens (ArenaLoadingScreenController, ClassicRoomLoadingScreenController), which use
+// nothing of them; no file of the first commit declares them.
+namespace BRITEVEX.Shared.Api.LobbyApi
+{
+}
+
+namespace BRITEVEX.Shared.Entities.Chat
+{
+}
+
+namespace BRITEVEX.Shared.Entities.Purchases
+{
+}
+
+namespace BRITEVEX.Shared.Inbox.QuestModel
+{
+}
