@@ -207,6 +207,17 @@ namespace Evtero
 			get { return _frameUid; }
 		}
 
+		private int _timeMultiplicator = 1;
+
+		/// <summary>
+		/// How many times faster than the clock the game's time runs (the service popup's 1x, 2x, 4x and 8x); at least 1.
+		/// </summary>
+		public int TimeMultiplicator
+		{
+			get { return _timeMultiplicator; }
+			set { _timeMultiplicator = Math.Max(1, value); }
+		}
+
 		public bool IsInitialized { get; private set; }
 
 		public bool IsPaused { get; private set; }
@@ -316,6 +327,8 @@ namespace Evtero
 			TimeSpan now = _clock.Elapsed;
 			TimeSpan elapsed = now - _lastClockTime;
 			_lastClockTime = now;
+			if (_timeMultiplicator != 1)
+				elapsed = TimeSpan.FromTicks(elapsed.Ticks * _timeMultiplicator);
 			_totalTime += elapsed;
 			_frameUid++;
 			_currentTime = new GameTime(_frameUid, elapsed, _totalTime);

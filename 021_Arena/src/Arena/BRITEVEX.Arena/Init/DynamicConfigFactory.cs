@@ -21,6 +21,12 @@ namespace BRITEVEX.Arena.Init
 			_screenSettings = screenSettings;
 		}
 
+		/// <summary>The older callers' form (StageConfigurator, ProxyConfigurator, in this namespace): a config of the YAML documents.</summary>
+		public static IDynamicConfig CreateConfig(params Stream[] streams)
+		{
+			return global::DynamicConfig.DynamicConfigFactory.CreateConfig(streams);
+		}
+
 		public IDynamicConfig CreateAndConfigure(Stream stream, bool ignoreVersionCheck)
 		{
 			if (stream == null)

@@ -6,6 +6,7 @@ using BRITEVEX.Shared.Resources;
 using BRITEVEX.UI.TournamentScreens;
 using Evtero;
 using Evtero.Scene;
+using Evtero.Events;
 using Evtero.SceneV2.Widgets;
 using SYDENOR.Common.UI;
 using BRITEVEX.Shared;

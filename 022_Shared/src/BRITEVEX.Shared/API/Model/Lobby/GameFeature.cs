@@ -79,5 +79,9 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         // (the same meaning as NoOutOfCoinsDialog), and breaking the piggy bank offered from the cash window.
         StorePaymentPage = NoOutOfCoinsDialog,
         PiggyBankBreakFromCashWindow = 311, // value chosen: no file of the first commit gives it
+        // ArenaLoadingController's names for the two features LoadController reads at the same places of its load: the
+        // lotto state of the hourly bonus and the sloto classic room's info.
+        HourlyBonusAvailable = SpecialBonus,
+        SlotoClassicRoom = SlotoClassic,
     }
 }

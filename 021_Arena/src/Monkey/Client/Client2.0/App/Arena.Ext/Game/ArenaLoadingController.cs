@@ -35,6 +35,7 @@ using BRITEVEX.Shared.Resources;
 
 namespace BRITEVEX.Arena.Game
 {
+    using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor;
     public class ArenaLoadingController : ControllerWithResultBase<LoadResult>, ICancallable
     {
         readonly LobbyApi _lobbyApi;
