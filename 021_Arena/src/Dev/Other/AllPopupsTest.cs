@@ -7,7 +7,7 @@ using BRITEVEX.Shared.Machines.Views;
 // ReSharper disable once CheckNamespace
 namespace BRITEVEX.Arena.Dev {
     using J = BRITEVEX.Shared.Resources.AppResources;
-    class AllPopupsTest {
+    partial class AllPopupsTest {
         private UIFactory _uiFactory;
 
         #region Common

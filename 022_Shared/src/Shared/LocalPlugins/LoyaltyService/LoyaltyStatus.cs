@@ -8,6 +8,14 @@ namespace BRITEVEX.Shared.Loyalty
         Gold = 3,
         Platinum = 4,
         Diamond = 5,
-        RoyalDiamond = 6
+        RoyalDiamond = 6,
+        // The six tiers by another version's names, as the service popup's popup tester (AllPopupsTest) shows them,
+        // lowest first. value chosen: no file of the first commit gives them
+        Visitor = Bronze,
+        Rocket = Silver,
+        SpaceCraft = Gold,
+        FastSpinStarter = Platinum,
+        FastSpinSpecialist = Diamond,
+        FastSpinMaster = RoyalDiamond
     }
 }

@@ -14,6 +14,10 @@ namespace BRITEVEX.Shared.Payments.View
         HideFirst = CompletedCancelled,
 
         // The bonus controller's restored mega bonus: the button plays it, closing the popup leaves it for later.
-        CanCloseByTapBackground = CompletedCancelled
+        CanCloseByTapBackground = CompletedCancelled,
+
+        // The service popup's popup tester (AllPopupsTest) shows its purchase successes so: both buttons complete.
+        // value chosen: no file of the first commit gives it
+        DoNotNeedToShowGPACase = Completed
     }
 }
