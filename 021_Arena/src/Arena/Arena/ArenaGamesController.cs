@@ -64,10 +64,10 @@ namespace BRITEVEX.Arena.Arena.Arena
         {
             public readonly ContainerNode ArenaCanvas;
             public readonly bool IsVipLobby;
-            public readonly ArenaRoom ArenaRoom;
+            public readonly BRITEVEX.Contracts.Arena.ArenaRoom ArenaRoom;
             public readonly ArenaNavigationSource ArenaNavigationSource;
             public readonly ArenaNavigationType ArenaNavigationType;
-            public Parameters(ContainerNode arenaCanvas, bool isVipLobby, ArenaRoom arenaRoom,
+            public Parameters(ContainerNode arenaCanvas, bool isVipLobby, BRITEVEX.Contracts.Arena.ArenaRoom arenaRoom,
                     ArenaNavigationSource arenaNavigationSource, ArenaNavigationType arenaNavigationType)
             {
                 ArenaCanvas = arenaCanvas;
@@ -87,7 +87,7 @@ namespace BRITEVEX.Arena.Arena.Arena
         private readonly RenvatraAnalytics _renvatraAnalytics;
         private readonly IControllerFactory _controllerFactory;
         private readonly ArenaNavigationSource _arenaNavigationSource;
-        private readonly ArenaRoom _arenaRoom;
+        private readonly BRITEVEX.Contracts.Arena.ArenaRoom _arenaRoom;
         private readonly bool _isVipLobby;
         private readonly ContainerNode _arenaCanvas;
         private readonly ICommandFactory _commandFactory;
@@ -304,7 +304,7 @@ namespace BRITEVEX.Arena.Arena.Arena
         {
             if (_arenaNavigationSource == ArenaNavigationSource.Arena)
             {
-                if (_arenaRoom == ArenaRoom.SlotClassic || _arenaRoom == ArenaRoom.Favorites)
+                if (_arenaRoom == BRITEVEX.Contracts.Arena.ArenaRoom.SlotClassic || _arenaRoom == BRITEVEX.Contracts.Arena.ArenaRoom.Favorites)
                 {
                     _lastPlayedGamesStorage.ResetSavedGames();
                     _gamerSettings.LastOpenGameId.Value = 0;
@@ -359,7 +359,7 @@ namespace BRITEVEX.Arena.Arena.Arena
         private void InitBanner()
         {
             Log.Debug(LogCategory.Application | LogCategory.Init, "Init banner");
-            var parameters = new LobbyBannersController.Parameters(true, _arenaRoom == ArenaRoom.All);
+            var parameters = new LobbyBannersController.Parameters(true, _arenaRoom == BRITEVEX.Contracts.Arena.ArenaRoom.All);
             _lobbyBannerController = _controllerFactory
                 .CreateEx<LobbyBannersController>(parameters)
                 .WithContext(this.ViewContext)
@@ -378,7 +378,7 @@ namespace BRITEVEX.Arena.Arena.Arena
             _lobbyBannerController.GameLongTap += OnGameLongTap;
             _lobbyBannerController.LobbyBannersCleared += OnLobbyBannersCleared;
 
-            if (_arenaRoom == ArenaRoom.All)
+            if (_arenaRoom == BRITEVEX.Contracts.Arena.ArenaRoom.All)
             {
                 InitMachinePlaylists();
                 _subscriptions.Add(_eventBusService.Subscribe<List<MachinePlaylistViewModel>>("BRITEVEX.MachinePlaylists",
@@ -433,7 +433,7 @@ namespace BRITEVEX.Arena.Arena.Arena
         {
             Log.Trace(LogCategory.Machine | LogCategory.Application | LogCategory.Event, string.Format("Game {0} clicked", game.GameModel.GameId));
 
-            if (_arenaRoom == ArenaRoom.SlotClassic)
+            if (_arenaRoom == BRITEVEX.Contracts.Arena.ArenaRoom.SlotClassic)
             {
                 _renvatraAnalytics.LogEvent(ES.SlotoClassicRoomMachinePlayEvent(game.GameModel.GameId.ToStringFast(), game.GameModel.Name));
             }
@@ -550,7 +550,7 @@ namespace BRITEVEX.Arena.Arena.Arena
         private void UpdateDummyIconListeners()
         {
             ClearDummyIcons();
-            _favoriteGameDummies.AddRange(_arenaModelBuilder.DummyGames.Where(icon => icon.ArenaRoom == ArenaRoom.Favorites));
+            _favoriteGameDummies.AddRange(_arenaModelBuilder.DummyGames.Where(icon => icon.ArenaRoom == BRITEVEX.Contracts.Arena.ArenaRoom.Favorites));
 
             foreach (var icon in _favoriteGameDummies)
             {
@@ -639,7 +639,7 @@ namespace BRITEVEX.Arena.Arena.Arena
 
             if (e is GameRemovedFromFavoritesEvent removedFromFavoritesEvent)
             {
-                if (_arenaRoom == ArenaRoom.Favorites)
+                if (_arenaRoom == BRITEVEX.Contracts.Arena.ArenaRoom.Favorites)
                 {
                     RemoveGameFromArena(removedFromFavoritesEvent.Game);
                 }

@@ -45,6 +45,30 @@ namespace BRITEVEX.Shared.Common.Model
             _onTooltipRequested(text);
         }
 
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Games.API.Model.GameIconViewModel, GameIconViewModel> _fromGamesIcon =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Games.API.Model.GameIconViewModel, GameIconViewModel>();
+
+        // The newer games model's icon (BRITEVEX.Games.API.Model) handed to an older view or controller (GameLaunchController,
+        // GameIconSceneObject): one older icon a newer one, whose clicks and long taps reach the newer icon's listeners.
+        public static implicit operator GameIconViewModel(BRITEVEX.Games.API.Model.GameIconViewModel icon)
+        {
+            if (icon == null)
+                return null;
+            var old = _fromGamesIcon.GetValue(icon, i =>
+            {
+                var created = new GameIconViewModel();
+                created.Clicked += _ => i.Click();
+                created.LongTap += _ => i.DoLongTap();
+                return created;
+            });
+            old.GameModel = GameModel.From(icon.GameModel);
+            old.IsDummy = icon.IsDummy;
+            old.IsFreeSpinsMode = icon.IsFreeSpinsMode;
+            old.IgnoreProgress = icon.IgnoreProgress;
+            old.IsMainFeatured = icon.IsMainFeatured;
+            return old;
+        }
+
         public override string ToString()
         {
             return GameModel != null ? GameModel.ToString() : base.ToString();

@@ -208,6 +208,60 @@ namespace BRITEVEX.Shared.Common.Model
             };
         }
 
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Games.API.Model.GameModel, GameModel> _fromGamesModel =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Games.API.Model.GameModel, GameModel>();
+
+        // The newer games model (BRITEVEX.Games.API.Model) as this older one, for the older views and controllers it is handed to;
+        // one older model a newer one, kept up to date when the newer one refreshes.
+        public static GameModel From(BRITEVEX.Games.API.Model.GameModel model)
+        {
+            if (model == null)
+                return null;
+            return _fromGamesModel.GetValue(model, m =>
+            {
+                var game = new GameModel { GameIconVer = new System.Version(0, 0, 0, 0) };
+                game.CopyFrom(m);
+                m.Refreshed += () =>
+                {
+                    game.CopyFrom(m);
+                    game.Refresh();
+                };
+                return game;
+            });
+        }
+
+        private void CopyFrom(BRITEVEX.Games.API.Model.GameModel m)
+        {
+            Name = m.Name;
+            Version = m.ResourceVersion;
+            MinAppVersion = m.MinAppVersion;
+            ResourceFile = m.ResourceFile;
+            GameId = m.GameId;
+            RoomTypeId = m.IsClassicRoom ? SlotoClassicsRoomTypeId : DefaultRoomTypeId;
+            IsAvailable = m.IsActiveOrDeveloper;
+            IsDefaultRoom = m.IsDefaultRoom;
+            IsClassicRoom = m.IsClassicRoom;
+            IsEmbedded = m.IsEmbedded;
+            AppUpdateRequired = m.AppUpdateRequired;
+            IsSupportedByCode = m.IsSupportedByCode;
+            GameIconUrl = m.GameIconUrl;
+            MachineUnlockBackgroundUrl = m.MachineUnlockBackgroundUrl;
+            IsComingSoon = m.IsComingSoon;
+            IsNew = m.IsNew;
+            IsMaintenance = m.IsMaintenance;
+            IsFeatured = m.IsFeatured;
+            UnlockedFromLevel = m.UnlockedFromLevel;
+            UnlockedAsRegularFromLevel = m.UnlockedAsRegularFromLevel;
+            UnlockedAsFeaturedFromLevel = m.UnlockedFromLevel;
+            CanBeOpenedByLevel = m.CanBeOpenedByLevel;
+            IsUnlockedByLevel = m.IsUnlockedByLevel;
+            IsFacebookUnlock = m.IsFacebookUnlock;
+            FacebookUnlockDescription = m.FacebookUnlockDescription;
+            IsLocked = m.IsLocked;
+            _progress = m.Progress;
+            _progressState = m.ProgressState;
+        }
+
         public override string ToString()
         {
             return string.Format("Name: {0}, GameId: {1}", Name, GameId);

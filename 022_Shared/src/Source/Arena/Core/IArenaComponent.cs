@@ -51,7 +51,10 @@ namespace BRITEVEX.Contracts.Arena
     {
         Default,
         Classic,
-        Favorites
+        Favorites,
+        // the names ArenaGamesController gives the main room (all games) and the classic room
+        All = Default,
+        SlotClassic = Classic
     }
 
     public enum CanvasType

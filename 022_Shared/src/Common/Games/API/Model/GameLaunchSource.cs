@@ -34,6 +34,8 @@ namespace BRITEVEX.Games.API.Model
         // A game launched by the top panel's purchase recovery (a bought bonus replayed). value chosen: no file of the first commit gives it
         Direct,
         // A game launched from a Tournamania banner (the in-game panel opens). value chosen: no file of the first commit gives it
-        TournamaniaBanner
+        TournamaniaBanner,
+        // A machine launched from the classic lobby's machine panel (ArenaController), the default room. value chosen: no file of the first commit gives it
+        ArenaPanel = LobbyDefaultRoom
     }
 }
