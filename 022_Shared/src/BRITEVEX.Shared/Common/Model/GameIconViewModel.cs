@@ -45,6 +45,9 @@ namespace BRITEVEX.Shared.Common.Model
             _onTooltipRequested(text);
         }
 
+        // The newer icon this one was made from, if any.
+        public BRITEVEX.Games.API.Model.GameIconViewModel GamesIcon { get; private set; }
+
         private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Games.API.Model.GameIconViewModel, GameIconViewModel> _fromGamesIcon =
             new System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Games.API.Model.GameIconViewModel, GameIconViewModel>();
 
@@ -56,7 +59,7 @@ namespace BRITEVEX.Shared.Common.Model
                 return null;
             var old = _fromGamesIcon.GetValue(icon, i =>
             {
-                var created = new GameIconViewModel();
+                var created = new GameIconViewModel { GamesIcon = i };
                 created.Clicked += _ => i.Click();
                 created.LongTap += _ => i.DoLongTap();
                 return created;

@@ -50,6 +50,7 @@ namespace BRITEVEX.Shared.Navigation.Controller
         private readonly ICommandFactory _commandFactory;
         private readonly MachinesStatistics _machineStatistics;
         private readonly IEventStreaming _es;
+        private readonly SessionEventAggregator _eventAggregator;
 
         public bool IsFreeSpinsMode;
         public GameIconViewModel Game;
@@ -58,7 +59,7 @@ namespace BRITEVEX.Shared.Navigation.Controller
         public GameLaunchController(RenvatraAnalytics analytics, UIFactory uiFactory, GamerSettings gamerSettings, IRemoteResourceManager<int, RemoteResource> remoteResourceManager,
             ProgressReporter<int> progressReporter, INetworkConnectionManager netwrokConnectionManager, IOverlayFactory overlayFactory,
             GameSession gameSession, LoyaltyService loyaltyService, ITournamaniaService tournamaniaService, ControllerFactory controllerContext,
-            IApplicationMarketplace applicationMarketplace, ICommandFactory commandFactory, MachinesStatistics machinesStatistics, IEventStreaming es)
+            IApplicationMarketplace applicationMarketplace, ICommandFactory commandFactory, MachinesStatistics machinesStatistics, IEventStreaming es, SessionEventAggregator eventAggregator)
             : base(uiFactory, overlayFactory)
         {
             _analytics = analytics;
@@ -74,6 +75,7 @@ namespace BRITEVEX.Shared.Navigation.Controller
             _commandFactory = commandFactory;
             _machineStatistics = machinesStatistics;
             _es = es;
+            _eventAggregator = eventAggregator;
         }
 
         public override bool HasFastInitialization
@@ -349,10 +351,14 @@ namespace BRITEVEX.Shared.Navigation.Controller
 
             var status = _remoteResourceManager.GetStatus(game.GameId, false);
             if (status.IsDownloading)
+            {
+                RaiseMachineLoadingStarts();
                 await ShowItsOnTheWay();
+            }
             else if (status.IsInQueue)
             {
                 _remoteResourceManager.DownloadOrPrioritize(game.GameId, false);
+                RaiseMachineLoadingStarts();
                 await ShowItsOnTheWay();
             }
             else if (status.IsDownloaded)
@@ -392,11 +398,21 @@ namespace BRITEVEX.Shared.Navigation.Controller
                         shouldDownload = await ShouldDownload();
 
                     if (shouldDownload)
+                    {
                         _remoteResourceManager.DownloadOrPrioritize(game.GameId, is3G);
+                        RaiseMachineLoadingStarts();
+                    }
                 }
             }
 
             Complete(Unit.Nothing);
+        }
+
+        // The lobby's newer icon (when the game came from one) is the machine AutoLaunchGameController launches once downloaded.
+        private void RaiseMachineLoadingStarts()
+        {
+            if (Game.GamesIcon != null)
+                _eventAggregator.MachineLoadingStarts.Raise(Game.GamesIcon);
         }
 
         private void StartGame()

@@ -57,6 +57,34 @@ namespace BRITEVEX.Shared
             return thisController.CreateAndAddController<T, Unit>(controllerContext, overlayFactory, customize, addAction, viewContext);
         }
 
+        // The V3 overlay factory (SYDENOR.Common.View) beside this controller factory, as AutoLaunchGameController hands them.
+        public static Task<OperationResult<TResult>> CreateAndAddController<T, TResult>(
+            this ControllerBase thisController,
+            IControllerFactory controllerContext,
+            SYDENOR.Common.View.IOverlayFactory overlayFactory,
+            Action<T> customize = null,
+            Action addAction = null, IViewContext viewContext = null)
+            where T : ControllerWithResultBase<TResult>
+        {
+            return thisController.CreateAndAddController<T, TResult>(controllerContext,
+                overlayFactory == null ? null : new ViewOverlayFactory(overlayFactory), customize, addAction, viewContext);
+        }
+
+        private sealed class ViewOverlayFactory : IOverlayFactory
+        {
+            private readonly SYDENOR.Common.View.IOverlayFactory _overlayFactory;
+
+            public ViewOverlayFactory(SYDENOR.Common.View.IOverlayFactory overlayFactory)
+            {
+                _overlayFactory = overlayFactory;
+            }
+
+            public IDisposable Show(IViewContext viewContext)
+            {
+                return _overlayFactory.Show(viewContext);
+            }
+        }
+
         public static async Task<OperationResult<T>> CreateAndShowPopup<T>(
             this ControllerBase @this,
             IOverlayFactory overlayFactory,
