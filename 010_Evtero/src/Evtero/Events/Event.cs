@@ -15,6 +15,14 @@ namespace Evtero.Events
 		{
 			accept = true;
 		}
+
+		/// <summary>
+		/// Leaves this instance to others (a button's tap that the view under it handles).
+		/// </summary>
+		public void Ignore()
+		{
+			accept = false;
+		}
 	}
 
 	public class AbstractTouchEvent : Event

@@ -105,6 +105,9 @@ namespace BRITEVEX.Shared.UserMessages
             await UpdateMessages();
         }        
         
+        // the view the messages' controller works in (LobbyBannersController switches to its game's thread)
+        protected GameComponent View => (GameComponent)ViewContext.View;
+
         protected async Task UpdateMessages()
         {
             _currentStatus |= MessagesStatus.Updating;

@@ -159,6 +159,12 @@ namespace SYDENOR.Common.Utils
             }));
         }
 
+        // a whole amount (PersonalOfferBannerView's former coins), as the double is shown
+        public static string ToCommaSeparatedLineThroughStringWithFractional(this long value)
+        {
+            return ((double)value).ToCommaSeparatedLineThroughStringWithFractional();
+        }
+
         public static string ToCommaSeparatedLineThroughStringWithFractional(this double value)
         {
             var text = value.ToCommaSeparatedStringWithFractional();

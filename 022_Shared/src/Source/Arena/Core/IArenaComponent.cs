@@ -54,7 +54,9 @@ namespace BRITEVEX.Contracts.Arena
         Favorites,
         // the names ArenaGamesController gives the main room (all games) and the classic room
         All = Default,
-        SlotClassic = Classic
+        SlotClassic = Classic,
+        // FaceliftArenaPanel's name for the classic room
+        ClassicArena = Classic
     }
 
     public enum CanvasType

@@ -38,6 +38,7 @@ namespace BRITEVEX.Arena.Arena.Banner
     using SYDENOR.Common.Logging;
     using Evtero;
     using Evtero.Ext;
+    using TaskUtils = Core.Utils.TaskUtils;
     using Evtero.Threading;
     using XLog;
     public class LobbyBannersController : UserMessagesControllerBase<Unit>

@@ -6,6 +6,9 @@ namespace PaymentPageTemplate.API.Model.Benefits
 		Main,
 		Key,
 		Additional,
-		BuyButton
+		BuyButton,
+		// the names PersonalOfferPosterBenefitBox gives: the offer's items (the first shown as key benefits) and its popular items (shown with the rest)
+		Item = Key,
+		PopularItem = Additional
 	}
 }

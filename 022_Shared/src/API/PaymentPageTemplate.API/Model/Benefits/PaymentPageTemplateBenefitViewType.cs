@@ -5,6 +5,8 @@ namespace PaymentPageTemplate.API.Model.Benefits
 		Undefined,
 		Big,
 		Middle,
-		Small
+		Small,
+		// the lobby's personal offer poster (PersonalOfferPosterBenefitBox) shows its benefits small
+		PersonalOffer = Small
 	}
 }

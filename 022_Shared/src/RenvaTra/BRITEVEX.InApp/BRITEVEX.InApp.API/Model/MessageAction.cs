@@ -152,6 +152,17 @@ namespace BRITEVEX.InApp.API.Model
         /// Open any personal offer by specific template Id
         /// This is same as InapStore action - buton id == "tid:" + template Id
         /// </summary>
-        OpenPersonalOfferByTemplateId = 83
+        OpenPersonalOfferByTemplateId = 83,
+
+        // the names the lobby banners' poster provider and controller give (another version's)
+        MachineOpen = OpenMachine,
+        MessagePersonalOffer = PersonalOffer,
+        CallPersonalOffer = PersonalOffer,
+
+        // a poll poster, shown until the user has voted. value chosen: no file of the first commit gives it
+        Poll = 84,
+
+        // a poster hidden while XHunt hides the payment. value chosen: no file of the first commit gives it
+        HidePayment = 85
     }
 }

@@ -38,6 +38,7 @@ using System.Threading.Tasks;
 namespace BRITEVEX.Arena.Arena.Arena.Facelift
 {
     using Game = Evtero.Game;
+    using ArenaRoom = BRITEVEX.Contracts.Arena.ArenaRoom;
     [SceneResource("Lobby/scene@.object", ScreenConstructor.Landscape, SceneVersion.VectorMask),
      MultiSceneResource(SceneVersion.VectorMask, "Lobby/scene@.object", "Lobby/sceneHaxe.object")]
     public class FaceliftArenaPanel : UIControlV3, INetworkView

@@ -75,7 +75,7 @@ namespace BRITEVEX.Arena.Arena.Banner.View
 
 		public ContainerNode KeyBenefitsContainer => _keyBenefitsContainer;
 		
-		public Size GetShowButtonSize => _expandButton.BoundingRect.Size();
+		public Size GetShowButtonSize => _expandButton.BoundingRect.Size;
 
 		public void SetBuyButtonBenefitType(SYDENOR.Common.Model.SkuId benefitSkuId) { }
 

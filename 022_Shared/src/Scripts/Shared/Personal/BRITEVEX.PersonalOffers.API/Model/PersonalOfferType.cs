@@ -12,5 +12,7 @@ namespace BRITEVEX.PersonalOffers.API.Model
         QuickBuy = 6,
         Special = 7,
         PaymentPage = 8,
+        // the offer a personal offer lobby poster shows (LobbyBannerPostersProvider). value chosen: no file of the first commit gives it
+        Bump = 9,
     }
 }

@@ -20,8 +20,9 @@ using SM.Localization.API.PluralText;
 
 namespace BRITEVEX.Shared.InApp.Views.ArenaBanner
 {
+    using TextResources = BRITEVEX.TextResources;
     [SceneResource("PersonalOffer/OfferFromBanner/sceneBannerPO@.object", ScreenConstructor.SharedCM, SceneVersion.V3)]
-    public class PersonalOfferBannerView : SYDENOR.Common.UI.UIControlV3, IPersonalOfferBannerView
+    public class PersonalOfferBannerView : SYDENOR.Common.UI.UIControlV3, IPersonalOfferBannerView, ILobbyBanner
     {
         private const string PluralCoinTemplate = "plural_coin_{0}";
         private readonly IPluralTextResolver _textResolver;
