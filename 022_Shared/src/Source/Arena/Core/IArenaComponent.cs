@@ -51,7 +51,12 @@ namespace BRITEVEX.Contracts.Arena
     {
         Default,
         Classic,
-        Favorites
+        Favorites,
+        // the names ArenaGamesController gives the main room (all games) and the classic room
+        All = Default,
+        SlotClassic = Classic,
+        // FaceliftArenaPanel's name for the classic room
+        ClassicArena = Classic
     }
 
     public enum CanvasType
