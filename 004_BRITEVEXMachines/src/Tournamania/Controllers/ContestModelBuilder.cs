@@ -55,6 +55,12 @@ namespace BRITEVEX.Machines.Tournamania.Controllers
             return model;
         }
 
+        private static List<ContestDistributionModel> BuildPrizeDistribution(List<BRITEVEX.Tournamania.API.Model.ContestDistributionModel> prizesDistribution)
+        {
+            return (prizesDistribution ?? new List<BRITEVEX.Tournamania.API.Model.ContestDistributionModel>())
+                .Select(p => new ContestDistributionModel { From = p.From, To = p.To, Prize = p.Prize }).ToList();
+        }
+
         private static List<ContestDistributionModel> BuildPrizeDistribution(double[] prizesDistribution)
         {
             if (prizesDistribution == null || prizesDistribution.Length == 0)

@@ -20,12 +20,10 @@ namespace BRITEVEX.Machines.Tournamania.View
 
     using BRITEVEX.Shared;
     using BRITEVEX.Shared.Common.Model;
-    using BRITEVEX.Games.API.Model;
     using BRITEVEX.Shared.Tournamania.Events;
     using BRITEVEX.Shared.Tournamania.Model;
     using BRITEVEX.Shared.Tournamania.Views;
     using BRITEVEX.Shared.Utils;
-    using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
     [SceneResource("IngameTournamania/sceneTournamaniaPanel@.object", ScreenConstructor.WithScreenController)]
     public class TournamaniaGamePanel : UIControl

@@ -4,8 +4,6 @@ using Evtero;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Tournamania.API.Contest.Dto;
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Games.API.Model;
-using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
 namespace BRITEVEX.Shared.Tournamania.Model
 {
