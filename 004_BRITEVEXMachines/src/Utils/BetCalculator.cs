@@ -31,6 +31,12 @@ namespace BRITEVEX.Machines
 			return true;
 		}
 
+		// The newer balance checks' name for lowering the total bet to what the balance covers.
+		public bool DecreaseTotalBetTo(double value)
+		{
+			return AdjustTotalBetTo(value);
+		}
+
 		private bool TryIncreaseFeature(Features feature, ref int index, Func<int, double> totalBet, double value)
 		{
 			if ((_betManager.SupportedFeatures & feature) == feature)

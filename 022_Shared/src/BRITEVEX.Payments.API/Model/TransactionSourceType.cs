@@ -522,6 +522,16 @@ namespace BRITEVEX.Payments.API.Model
 
         InAppMessageN1X2,
 
-        PotentialMatchPopup
+        PotentialMatchPopup,
+
+        // The machines' balance checks (BalanceCheckClassic/BestValue/OnlyPiggyController): the store opened from the
+        // not-enough-coins popup (balance below the bet), from the out-of-coins popup (below the minimum bet), and the piggy
+        // bank broken after running out of coins, plainly and as the best-value and only-piggy flows recommend it.
+        // value chosen: no file of the first commit gives it (as the older Shared.Payments.Model copy pairs its windows)
+        NotEnoughCoins = NotEnoughMoneyDialog,
+        OutOfCoins = NotEnoughCoinsDialog,
+        OutOfCoins_piggybank = PiggyBankAfterOutOfCoins,
+        OutOfCoins_recommendation = PiggyBankOutOfCoinsBestValueFlow,
+        OutOfCoins_piggybank_recommendation = PiggyBankOutOfCoinsOnlyPiggyFlow
     }
 }

@@ -12,6 +12,25 @@ namespace BRITEVEX.Payments.API.Model.Result
         public bool IsBoosterResult;
         public int BoosterType;
 
+        // What the store sold, when it sold anything (OpenPaymentPageCommandBase); not serialized.
+        public BuyResultBase BuyResult;
+
+        public PaymentPageResult()
+        {
+        }
+
+        public PaymentPageResult(BuyResultBase buyResult, bool isHandled)
+        {
+            BuyResult = buyResult;
+            IsHandled = isHandled;
+            IsCoinsResult = buyResult is BuyCoinsResult;
+            IsGemsResult = buyResult is BuySecondCurrencyResult;
+            var boosters = buyResult as BRITEVEX.Boosters.API.Model.BuyBoostersResultBase;
+            IsBoosterResult = boosters != null;
+            if (boosters != null)
+                BoosterType = (int) boosters.Type;
+        }
+
         public IDictionary<string, object> Serialize()
         {
             return new Dictionary<string, object>

@@ -34,5 +34,10 @@ namespace BRITEVEX.PersonalOffers.API.Model
         DidntCompletePOTransaction = 47, //by default must be set for the trigger with ID 47 (47)
         CardSetComplete = 48, //by default must be set for the trigger with ID 48 (48)
         OpenPaymentPage = 49,
+
+        // The machines' balance checks: the balance below the bet but not below the minimum bet, and below the minimum
+        // bet (as the older BalanceCheckController's OutOfGameCoins/OutOfMinGameCoins). value chosen: no file of the first commit gives it
+        ChipsNotEnoughForCurrentBet = RunOutOfCoins,
+        ChipsNotEnoughForMinBet = RunOutOfMoney,
     }
 }

@@ -1,0 +1,41 @@
+using System;
+using System.Threading.Tasks;
+using SYDENOR.Common.Controllers.Infra;
+using SYDENOR.Common.UI;
+using SYDENOR.Common.View;
+
+namespace BRITEVEX.AutofacExtensions.Controllers
+{
+    /// <summary>
+    /// An older Popup&lt;T&gt; created and shown by a controller whose overlay factory is the newer
+    /// SYDENOR.Common.View.IOverlayFactory (the machines' balance checks): the same showing as
+    /// BRITEVEX.Shared.ControllerExtensions.CreateAndShowPopup, the overlay shown while the popup is created.
+    /// </summary>
+    public static class PopupControllerExtensions
+    {
+        public static Task<OperationResult<T>> CreateAndShowPopup<T>(
+            this ControllerBase @this,
+            IOverlayFactory overlayFactory,
+            Func<Popup<T>> func,
+            IViewContext viewContext = null,
+            IShowingBehaviour showingBehaviour = null)
+        {
+            return BRITEVEX.Shared.ControllerExtensions.CreateAndShowPopup(@this, new OverlayFactoryAdapter(overlayFactory), func, viewContext, showingBehaviour);
+        }
+
+        private sealed class OverlayFactoryAdapter : BRITEVEX.Shared.Common.Views.Overlays.IOverlayFactory
+        {
+            private readonly IOverlayFactory _overlayFactory;
+
+            public OverlayFactoryAdapter(IOverlayFactory overlayFactory)
+            {
+                _overlayFactory = overlayFactory;
+            }
+
+            public IDisposable Show(IViewContext viewContext)
+            {
+                return _overlayFactory.Show(viewContext);
+            }
+        }
+    }
+}
