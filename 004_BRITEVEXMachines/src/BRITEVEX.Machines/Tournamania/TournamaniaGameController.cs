@@ -43,6 +43,8 @@ using XLog;
 
 namespace BRITEVEX.Machines.Tournamania
 {
+    using ContestInfoModel = BRITEVEX.Shared.Tournamania.Model.ContestInfoModel;
+
     public class TournamaniaGameController : LeftPanelFeatureController, ICommandFactoryAware
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(TournamaniaGameController), null);
@@ -81,6 +83,12 @@ namespace BRITEVEX.Machines.Tournamania
         private readonly IEventBusService _busService;
         private readonly LaunchGameProxy _launchGameProxy;
         public GameModel GameInfo;
+
+        /// <summary>
+        /// The slot's top-most canvas (SlotController's older host): the panel goes onto the controller's canvas and the
+        /// player's own tube icon over the reels, on this view.
+        /// </summary>
+        public Evtero.Scene.SceneObject TopMostView;
 
         private readonly GenericCommandProxy _commandProxy;
 
@@ -149,6 +157,11 @@ namespace BRITEVEX.Machines.Tournamania
             _panel.TransformModel.Position = _screenSettings.LandscapeCoordinateSystem.GetLeftTop();
 
             _panel.Id = "Tournamania";
+            if (TopMostView != null)
+            {
+                Canvas.AddChild(_panel);
+                _panel.SetTopMostView(TopMostView);
+            }
 
             _refreshTimer = new GameTimer(100f, _panel.Game.FramePulse, GameTimer.TimerMode.Periodic);
             _refreshTimer.Stop();

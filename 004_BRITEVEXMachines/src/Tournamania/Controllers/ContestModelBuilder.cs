@@ -49,7 +49,7 @@ namespace BRITEVEX.Machines.Tournamania.Controllers
                     .Select(g => _gameSession.Games.GetById(g))
                     .Where(g => g != null && !g.IsComingSoon && g.IsAvailable && !g.IsMaintenance)
                     .OrderBy(g => g.UnlockedFromLevel)
-                    .Select(g => _builder.Build(g))
+                    .Select(g => (BRITEVEX.Games.API.Model.GameIconViewModel)_builder.Build(g))
                     .ToArray()
             };
             return model;

@@ -17,5 +17,15 @@ namespace SYDENOR.Common.UI
             }
             contentManager.UnLoad();
         }
+
+        /// <summary>A manager of either kind: a hierarchic one with the managers under it, any other by itself.</summary>
+        public static void UnloadHierarchy(this IContentManager contentManager)
+        {
+            var hierarchic = contentManager as IHierarchicContentManager;
+            if (hierarchic != null)
+                hierarchic.UnloadHierarchy();
+            else
+                contentManager.UnLoad();
+        }
     }
 }

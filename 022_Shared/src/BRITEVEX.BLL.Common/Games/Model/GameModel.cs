@@ -385,6 +385,70 @@ namespace BRITEVEX.Games.API.Model
             _isDevModeEligible = isDevModeEligible;
         }
 
+        private GameModel(int gameId, int resourceId, string resourceVersion, string resourceFile)
+        {
+            GameId = gameId;
+            ResourceId = resourceId;
+            ResourceVersion = resourceVersion;
+            ResourceFile = resourceFile;
+        }
+
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Shared.Common.Model.GameModel, GameModel> _fromOlderModel =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Shared.Common.Model.GameModel, GameModel>();
+
+        // The older games model (BRITEVEX.Shared.Common.Model, the older GamesRepository's) as this newer one, for the newer
+        // code it is handed to: one newer model an older one, kept up to date when the older one refreshes. The older
+        // model names its resources by the game id (its icon and machine-unlock urls are the game id's).
+        public static GameModel From(BRITEVEX.Shared.Common.Model.GameModel model)
+        {
+            if (model == null)
+                return null;
+            return _fromOlderModel.GetValue(model, m =>
+            {
+                var game = new GameModel(m.GameId, m.GameId, m.Version, m.ResourceFile);
+                Version version;
+                game.DbResourceVersion = Version.TryParse(m.Version, out version) ? version : new Version(0, 0);
+                game.ProgressV3 = new RemoteResources.Progress<int>
+                {
+                    Id = game.ResourceId,
+                    ProgressState = ProgressState.About,
+                    Value = 0
+                };
+                game.LaunchSource = _launchGameSource;
+                game.CopyFrom(m);
+                m.Refreshed += () =>
+                {
+                    game.CopyFrom(m);
+                    game.Refresh();
+                };
+                return game;
+            });
+        }
+
+        private void CopyFrom(BRITEVEX.Shared.Common.Model.GameModel m)
+        {
+            Name = m.Name;
+            MinAppVersion = m.MinAppVersion;
+            IsDefaultRoom = m.IsDefaultRoom;
+            IsClassicRoom = m.IsClassicRoom;
+            IsEmbedded = m.IsEmbedded;
+            AppUpdateRequired = m.AppUpdateRequired;
+            IsSupportedByCode = m.IsSupportedByCode;
+            GameIconUrl = m.GameIconUrl;
+            MachineUnlockBackgroundUrl = m.MachineUnlockBackgroundUrl;
+            IsComingSoon = m.IsComingSoon;
+            IsNew = m.IsNew;
+            IsMaintenance = m.IsMaintenance;
+            IsFeatured = m.IsFeatured;
+            UnlockedFromLevel = m.UnlockedFromLevel;
+            UnlockedAsRegularFromLevel = m.UnlockedAsRegularFromLevel;
+            CanBeOpenedByLevel = m.CanBeOpenedByLevel;
+            IsUnlockedByLevel = m.IsUnlockedByLevel;
+            IsFacebookUnlock = m.IsFacebookUnlock;
+            FacebookUnlockDescription = m.FacebookUnlockDescription;
+            IsLocked = m.IsLocked;
+        }
+
         public override string ToString()
         {
             return string.Format("Name: {0}, GameId: {1}", Name, GameId);
@@ -403,6 +467,17 @@ namespace BRITEVEX.Games.API.Model
             LaunchSource = launchSource;
             LaunchSourceAdditionalId = launchSourceAdditionalId;
             OriginId = originId;
+        }
+
+        // A launch source read as its kind (GameInfo.LaunchSource == GameLaunchSource.TournamaniaBanner).
+        public static bool operator ==(LaunchGameSource source, GameLaunchSource launchSource)
+        {
+            return !ReferenceEquals(source, null) && source.LaunchSource == launchSource;
+        }
+
+        public static bool operator !=(LaunchGameSource source, GameLaunchSource launchSource)
+        {
+            return !(source == launchSource);
         }
 
         public override string ToString()

@@ -20,13 +20,15 @@ namespace BRITEVEX.Machines.Tournamania.View
 
     using BRITEVEX.Shared;
     using BRITEVEX.Shared.Common.Model;
+    using BRITEVEX.Games.API.Model;
     using BRITEVEX.Shared.Tournamania.Events;
     using BRITEVEX.Shared.Tournamania.Model;
     using BRITEVEX.Shared.Tournamania.Views;
     using BRITEVEX.Shared.Utils;
+    using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
     [SceneResource("IngameTournamania/sceneTournamaniaPanel@.object", ScreenConstructor.WithScreenController)]
-    public class TournamaniaGamePanel : UIControl
+    public partial class TournamaniaGamePanel : UIControl
     {
         #region Constants and Fields
         private const int PlayersCount = 3;

@@ -55,6 +55,31 @@ namespace BRITEVEX.Games.API.Model
 			TooltipRequested(this, isLevelMapSession);
 		}
 
+		private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Shared.Common.Model.GameIconViewModel, GameIconViewModel> _fromOlderIcon =
+			new System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Shared.Common.Model.GameIconViewModel, GameIconViewModel>();
+
+		// The older icon model (BRITEVEX.Shared.Common.Model: what the older GameIconViewModelBuilder makes, as
+		// ContestModelBuilder's games) handed to newer code: one newer icon an older one, over GameModel.From; a click or
+		// long tap on the older icon reaches the newer icon's listeners.
+		public static implicit operator GameIconViewModel(BRITEVEX.Shared.Common.Model.GameIconViewModel icon)
+		{
+			if (icon == null)
+				return null;
+			var newer = _fromOlderIcon.GetValue(icon, i =>
+			{
+				var created = new GameIconViewModel();
+				i.Clicked += _ => created.Click();
+				i.LongTap += _ => created.DoLongTap();
+				return created;
+			});
+			newer.GameModel = GameModel.From(icon.GameModel);
+			newer.IsDummy = icon.IsDummy;
+			newer.IsFreeSpinsMode = icon.IsFreeSpinsMode;
+			newer.IgnoreProgress = icon.IgnoreProgress;
+			newer.IsMainFeatured = icon.IsMainFeatured;
+			return newer;
+		}
+
 		public override string ToString()
 		{
 			if (GameModel != null) {

@@ -4,10 +4,12 @@ using Evtero;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Tournamania.API.Contest.Dto;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
+using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
 namespace BRITEVEX.Shared.Tournamania.Model
 {
-    public class ContestInfoModel
+    public partial class ContestInfoModel
     {
         public readonly long Id;
         public ContestUserInfoModel Me;

@@ -5,8 +5,10 @@ using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.ModelView;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Icons;
 using BRITEVEX.Shared.Machines.Views.GameIcon;
+using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
 namespace BRITEVEX.Machines.Tournamania.View
 {

@@ -1,0 +1,54 @@
+using System;
+using System.Threading.Tasks;
+using Evtero.Scene;
+using Evtero.Scene.V3;
+using SYDENOR.Common.Controllers.Infra;
+using SYDENOR.Common.UI;
+using SYDENOR.Common.View;
+
+namespace BRITEVEX.AutofacExtensions.Controllers
+{
+    /// <summary>
+    /// An older Popup&lt;T&gt; from a newer controller (TournamaniaGameController): created and shown with the controller's
+    /// own overlay factory (it is IOverlayFactoryAware), or shown with a showing behaviour of the V3 generation
+    /// (IShowingBehavior&lt;AbstractNode&gt;), which puts the popup's host node onto the holder's V3 canvas.
+    /// </summary>
+    public static class OverlayAwarePopupExtensions
+    {
+        public static Task<OperationResult<TResult>> CreateAndShowPopup<TResult, TController>(
+            this TController @this,
+            Func<Popup<TResult>> func,
+            IViewContext viewContext = null,
+            IShowingBehaviour showingBehaviour = null)
+            where TController : ControllerBase, IOverlayFactoryAware
+        {
+            return @this.CreateAndShowPopup(@this.OverlayFactory, func, viewContext, showingBehaviour);
+        }
+
+        public static Task<OperationResult<T>> ShowPopup<T>(
+            this ControllerBase @this,
+            Popup<T> popup,
+            IViewContext viewContext,
+            IShowingBehavior<AbstractNode> showingBehavior)
+        {
+            return BRITEVEX.Shared.ControllerExtensions.ShowPopup(@this, popup, viewContext,
+                showingBehavior == null ? null : new NodeShowingBehaviour(showingBehavior));
+        }
+
+        private sealed class NodeShowingBehaviour : IShowingBehaviour
+        {
+            private readonly IShowingBehavior<AbstractNode> _showingBehavior;
+
+            public NodeShowingBehaviour(IShowingBehavior<AbstractNode> showingBehavior)
+            {
+                _showingBehavior = showingBehavior;
+            }
+
+            public IDisposable Show(SceneObject view, SceneObject child)
+            {
+                ContainerNode canvas = view;
+                return _showingBehavior.Show(canvas, SceneObjectNode.For(child));
+            }
+        }
+    }
+}
