@@ -9,7 +9,7 @@ using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
 namespace BRITEVEX.Shared.Tournamania.Model
 {
-    public class ContestInfoModel
+    public partial class ContestInfoModel
     {
         public readonly long Id;
         public ContestUserInfoModel Me;
