@@ -14,5 +14,7 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
         // (in the lobby) opens the store (Lobby keeps its name in ToString: first declared).
         Arena = Lobby,
         FromGifts = Lobby,
+        // The machine as MachineGameController names it once it starts loading one (the player is in the game).
+        MachineLoaded = Game,
     }
 }

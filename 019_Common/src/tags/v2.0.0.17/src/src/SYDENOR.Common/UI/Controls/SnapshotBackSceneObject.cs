@@ -121,6 +121,12 @@ namespace SYDENOR.Common.UI.Controls
             _lastContainer.AddChild(_last);
         }
 
+        // Removal with no request id to log (MachineGameController, ArenaCanvasProvider), as SnapshotBackNode's.
+        public void RemoveView(SceneObject child, ComponentRemoveMode mode = ComponentRemoveMode.Deinitialize)
+        {
+            RemoveView(child, -1, mode);
+        }
+
         public void RemoveView(SceneObject child, int requestId, ComponentRemoveMode mode = ComponentRemoveMode.Deinitialize)
         {
             Log.Info(LogCategory.UiEngine | LogCategory.Delete,

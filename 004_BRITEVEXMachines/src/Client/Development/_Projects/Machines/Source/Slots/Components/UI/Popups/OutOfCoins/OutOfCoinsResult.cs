@@ -3,6 +3,8 @@ namespace BRITEVEX.Machines.UI.Popups.OutOfCoins
 	public enum OutOfCoinsResult
 	{
 		Close,
-		BuyCoins
+		BuyCoins,
+		// The popup left without an answer (BalanceCheckOnlyPiggyController goes on with its flow). value chosen: no file of the first commit gives it
+		Continue
 	}
 }
