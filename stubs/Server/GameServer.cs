@@ -328,7 +328,8 @@ namespace Renvatra.Stubs.Server
                         game_engine = 1
                     }).ToArray());
                 case "START_GAME":
-                    return MainResult(new { user_bet = new { lines_count = 20, bet = new { bet_id = 0, bet_value = BetValues[0] } }, balance = player.Balance });
+                    return MainResult(new { user_bet = new { lines_count = 20, bet = new { bet_id = 0, bet_value = BetValues[0], id = 0, value = BetValues[0] } }, lines_count = 20,
+                        bets_info = BetValues.Select((value, i) => new { id = i, value, level_id = 0 }).ToDictionary(b => b.id.ToString(), b => (object)b), balance = player.Balance });
                 case "SPIN":
                     return Spin(player, request);
                 case "collect_coupon":

@@ -112,3 +112,7 @@ namespace BRITEVEX.GamePlatform.Core.CrossPlatform.Helpers
 namespace BRITEVEX.GamePlatform.ScreenBase.Media.Logic
 {
 }
+
+namespace BRITEVEX.Machines.Slots.StateMachines.BonusFlow
+{
+}

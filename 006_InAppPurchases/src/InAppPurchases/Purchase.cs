@@ -63,6 +63,7 @@ namespace InAppPurchases
         Cancelled = UserCanceled,
         Completed = Purchased,              // name of the buy controllers
         Saved = Purchased,                  // BuyMachineUnlockController: bought and kept for verification (value chosen: no file of the first commit gives it)
+        Success = Purchased,                // BuyReplayBonusController: bought, its payment then verified
     }
 
     public enum PurchaseError

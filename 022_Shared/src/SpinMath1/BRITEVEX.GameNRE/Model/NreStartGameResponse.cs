@@ -5,6 +5,7 @@ namespace BRITEVEX.GameNRE.Model
     public class NreStartGameResponse : IGameResponse
     {
         public int linesCount;
+        public NreGameFeature[] gameFeatures;
         public int[][] reelsToSpin;
         public int[][] freeSpinsReelsToSpin;
         public NreSpinResult lastSpinResult;

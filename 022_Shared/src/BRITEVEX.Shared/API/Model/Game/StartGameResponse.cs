@@ -1,9 +1,11 @@
 namespace BRITEVEX.Shared.API.Model.Game
 {
-    // Ore server's answer to a game start: the last bet, the reels to spin.
+    // Ore server's answer to a game start: the last bet, the game's bets (by id) and lines, the reels to spin.
     public class StartGameResponse
     {
         public UserBet user_bet;
+        public System.Collections.Generic.Dictionary<string, BRITEVEX.Shared.Server.Model.Bet> bets_info;
+        public int lines_count;
         public bool is_user_has_bonus;
         public int[][] reels_to_spin;
         public bool replay_bonus_drop;

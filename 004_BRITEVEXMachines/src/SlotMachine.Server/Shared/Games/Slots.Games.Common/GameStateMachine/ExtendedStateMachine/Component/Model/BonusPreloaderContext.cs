@@ -1,7 +1,7 @@
 using BRITEVEX.Machines.Settings;
 using BRITEVEX.Machines.Slots.Components.Promotions;
 
-namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Component.Model
+namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Component
 {
     public class BonusPreloaderContext
     {
