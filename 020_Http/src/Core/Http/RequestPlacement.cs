@@ -11,6 +11,7 @@ namespace Core.Http
         Query = QueryString,
         Uri = QueryString,
         Default = WebForms,
+        InBody = WebForms,
         ParameterOrBody = WebForms, // in the query for GET, in the body otherwise: HttpRequest's rule for WebForms
     }
 }

@@ -8,6 +8,10 @@ namespace SYDENOR.Common.UI.Controls
 	public class FadeSceneObject : SceneObject
 	{
 		public float Fade;
+		public FadeSceneObject(Game game, IContentManager manager) : this(game, manager, 0f)
+		{
+		}
+
 		public FadeSceneObject(Game game, IContentManager manager, float fade) : base(game, manager)
 		{
 			Fade = fade;

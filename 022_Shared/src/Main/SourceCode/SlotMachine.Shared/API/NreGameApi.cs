@@ -9,6 +9,10 @@ using BRITEVEX.Shared.API.Model.Game;
 using BRITEVEX.Shared.API.Model.GameNRE;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.StateSaver;
+using NreStartGameResponse = BRITEVEX.GameNRE.Model.NreStartGameResponse;
+using NreSpinResponse = BRITEVEX.GameNRE.Model.NreSpinResponse;
+using NreSpinMiniGameWinResponse = BRITEVEX.GameNRE.Model.NreSpinMiniGameWinResponse;
+using NreBonusGameResponse = BRITEVEX.GameNRE.Model.NreBonusGameResponse;
 
 namespace BRITEVEX.Shared.API
 {

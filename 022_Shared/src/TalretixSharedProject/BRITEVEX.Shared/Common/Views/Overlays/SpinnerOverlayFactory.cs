@@ -61,7 +61,7 @@ namespace BRITEVEX.Shared.Common.Views.Overlays
                 _navigationStack.Register(overlay);
                 
                 var touchHook = new FadeSceneObject(overlay.Game, overlay.ContentManager);
-                touchHook.Model.CalculateWorldParams(viewContext.View.Model);
+                touchHook.Model.CalculateWorldParams(viewContext.View);
                 touchHook.TouchEvent += (o, @event) => @event.Accept();
                 touchHook.AddChild(new SpinnerContainer(overlay));
                 viewContext.View.AddChild(touchHook);

@@ -1,0 +1,15 @@
+namespace BRITEVEX.Shared.API.Model.Game
+{
+    // The player's choice in a running bonus game.
+    public class BonusChooseRequest : AuthenticatedRequestBase
+    {
+        // value chosen: no file of the first commit gives it (the NRE server's action of the same step)
+        public readonly string cmd = "BONUS_ACTION_PROCESS";
+
+        public int game_id;
+        public long bonus_uid;
+        public int choose;
+        public int cheat_id;
+        public string add_info;
+    }
+}

@@ -1,0 +1,15 @@
+namespace BRITEVEX.Shared.API.Model.Game
+{
+    // One spin on the main (Ore) server: the bet and the lines played.
+    public class SpinRequest : AuthenticatedRequestBase
+    {
+        // value chosen: no file of the first commit gives it (the command stubs/Server answers)
+        public readonly string cmd = "SPIN";
+
+        public int game_id;
+        public int lines_count;
+        public int bet_id;
+        public int cheat_id;
+        public bool accept_rb;
+    }
+}

@@ -1,0 +1,12 @@
+namespace BRITEVEX.Shared.API.Model.Game
+{
+    // Starts (or restores, by restore_bi) the bonus game of a machine on the main (Ore) server.
+    public class StartBonusGameRequest : AuthenticatedRequestBase
+    {
+        // value chosen: no file of the first commit gives it (the NRE server's action of the same step)
+        public readonly string cmd = "START_BONUS_GAME";
+
+        public int game_id;
+        public string restore_bi;
+    }
+}

@@ -1,0 +1,11 @@
+namespace BRITEVEX.Shared.API.Model.Game
+{
+    // Starts a machine on the main (Ore) server.
+    public class StartGameRequest : AuthenticatedRequestBase
+    {
+        // value chosen: no file of the first commit gives it (the command stubs/Server answers)
+        public readonly string cmd = "START_GAME";
+
+        public int game_id;
+    }
+}
