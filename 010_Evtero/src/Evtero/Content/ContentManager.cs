@@ -33,6 +33,12 @@ namespace Evtero.Content
             _storage = storage;
         }
 
+        /// <summary>The game whose platform decodes and holds what this manager loads.</summary>
+        public Game Game
+        {
+            get { return _game; }
+        }
+
         /// <summary>Where the content comes from (a folder or package name), for logs.</summary>
         public string Tag { get; set; }
 

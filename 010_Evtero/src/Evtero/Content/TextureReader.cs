@@ -1,4 +1,5 @@
 using System.IO;
+using Evtero.Media;
 using Evtero.Graphics;
 using Evtero.Images;
 
@@ -35,6 +36,39 @@ namespace Evtero.Content
             string name = "", ImageOption option = default(ImageOption), bool leaveOpen = true)
         {
             return ReadTexture(stream, providers == null ? null : providers.GetImageProvider(), platform, name, option, leaveOpen);
+        }
+
+        /// <summary>
+        /// Reads the reader's image stream into the texture given (a texture whose graphics context was lost gets its
+        /// pixels back, so the same size is expected), or into a new texture when none is given; null when the stream
+        /// cannot be decoded.
+        /// </summary>
+        public object ReadObject(ContentReader reader, object instance)
+        {
+            var game = reader.ContentManager != null ? reader.ContentManager.Game : null;
+            if (game == null)
+                return null;
+            var stream = reader.BaseStream;
+            if (stream.CanSeek)
+                stream.Position = 0;
+            var image = game.Platform.GetMediaProvider<IImageProvider>().Decode(stream);
+            if (image == null)
+                return null;
+            var texture = instance as Texture2D;
+            if (texture == null)
+                return ReadTexture(image, game.Platform, reader.ResourceInfo != null ? reader.ResourceInfo.Name : "");
+            try
+            {
+                if (image.GetWidth() != texture.Width || image.GetHeight() != texture.Height)
+                    throw new InvalidDataException(string.Format("Image of {0}x{1} can't fill a texture of {2}x{3}",
+                        image.GetWidth(), image.GetHeight(), texture.Width, texture.Height));
+                texture.SetData(image.GetData());
+                return texture;
+            }
+            finally
+            {
+                image.Dispose();
+            }
         }
 
         /// <summary>Puts the image's pixels in a new texture of its size and format; the image is disposed unless disposeImage is false.</summary>

@@ -171,7 +171,7 @@ namespace BRITEVEX.Shared.Icons
 
 		private async Task<SpriteFrameSheet> CreateFrame(Stream stream)
 		{
-			var image = await Ext.TaskUtils.Run(() => _game.Platform.ContentProviderFactory.GetImageProvider().Decode(stream));
+			var image = await Evtero.Ext.TaskUtils.Run(() => _game.Platform.ContentProviderFactory.GetImageProvider().Decode(stream));
 
 			if (image != null)
 			{
