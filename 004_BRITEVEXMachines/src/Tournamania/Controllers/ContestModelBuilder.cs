@@ -49,10 +49,16 @@ namespace BRITEVEX.Machines.Tournamania.Controllers
                     .Select(g => _gameSession.Games.GetById(g))
                     .Where(g => g != null && !g.IsComingSoon && g.IsAvailable && !g.IsMaintenance)
                     .OrderBy(g => g.UnlockedFromLevel)
-                    .Select(g => _builder.Build(g))
+                    .Select(g => (BRITEVEX.Games.API.Model.GameIconViewModel)_builder.Build(g))
                     .ToArray()
             };
             return model;
+        }
+
+        private static List<ContestDistributionModel> BuildPrizeDistribution(List<BRITEVEX.Tournamania.API.Model.ContestDistributionModel> prizesDistribution)
+        {
+            return (prizesDistribution ?? new List<BRITEVEX.Tournamania.API.Model.ContestDistributionModel>())
+                .Select(p => new ContestDistributionModel { From = p.From, To = p.To, Prize = p.Prize }).ToList();
         }
 
         private static List<ContestDistributionModel> BuildPrizeDistribution(double[] prizesDistribution)

@@ -28,7 +28,7 @@ namespace BRITEVEX.Machines.Tournamania.View
     using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 
     [SceneResource("IngameTournamania/sceneTournamaniaPanel@.object", ScreenConstructor.WithScreenController)]
-    public class TournamaniaGamePanel : UIControl
+    public partial class TournamaniaGamePanel : UIControl
     {
         #region Constants and Fields
         private const int PlayersCount = 3;
