@@ -6,9 +6,12 @@ using ReelsEngine.BaseGame.ReelNetAPI;
 using BRITEVEX.Machines.Networking.Model;
 
 using BRITEVEX.Shared.API.Model.Game;
+using SpinResponse = BRITEVEX.Shared.API.Model.Game.SpinResponse;
 
 namespace BRITEVEX.Machines.Networking.Providers
 {
+    using Bet = BRITEVEX.Machines.Networking.Model.Bet;
+
     internal class OreSpinResponseProvider : IProvider<SpinResponse, SpinResponseEx>
     {
         private UserBet _previousResponse;

@@ -1,6 +1,6 @@
 namespace BRITEVEX.Shared.API.Model.Game
 {
-    // Ore server's answer to a game start: the last bet, the game's bets (by id) and lines, the reels to spin.
+    // Ore server's answer to a game start: the last bet, the game's bets (by id) and lines, the reels to spin, a double-or-nothing game left open.
     public class StartGameResponse
     {
         public UserBet user_bet;
@@ -10,5 +10,6 @@ namespace BRITEVEX.Shared.API.Model.Game
         public int[][] reels_to_spin;
         public bool replay_bonus_drop;
         public int multiplier;
+        public DonObject don_object;
     }
 }
