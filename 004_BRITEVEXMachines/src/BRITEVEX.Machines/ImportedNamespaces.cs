@@ -116,3 +116,19 @@ namespace BRITEVEX.GamePlatform.ScreenBase.Media.Logic
 namespace BRITEVEX.Machines.Slots.StateMachines.BonusFlow
 {
 }
+
+namespace BRITEVEX.Machines.Factories
+{
+}
+
+namespace BRITEVEX.Machines.Networking.Api
+{
+}
+
+namespace BRITEVEX.Machines.Networking.Model.Don
+{
+}
+
+namespace BRITEVEX.Machines.Networking.Provider
+{
+}

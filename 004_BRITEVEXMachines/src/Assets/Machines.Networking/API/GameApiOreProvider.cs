@@ -8,6 +8,7 @@ using BRITEVEX.Machines.Networking.Model.Don;
 using BRITEVEX.Machines.Networking.Provider;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Model.Game;
+using SpinResponse = BRITEVEX.Shared.API.Model.Game.SpinResponse;
 using BRITEVEX.Shared.API.Model.GameNRE;
 using BRITEVEX.Shared.Common.Model;
 using InvalidOperationException = System.InvalidOperationException;

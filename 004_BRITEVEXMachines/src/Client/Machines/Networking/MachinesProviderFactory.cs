@@ -2,6 +2,10 @@ using ReelsEngine.BaseGame.ReelNetAPI;
 using BRITEVEX.Machines.Networking.Providers;
 using BRITEVEX.Shared.API.Model.Game;
 using BRITEVEX.Shared.API.Model.GameNRE;
+using NreStartGameResponse = BRITEVEX.GameNRE.Model.NreStartGameResponse;
+using NreSpinResponse = BRITEVEX.GameNRE.Model.NreSpinResponse;
+using NreBonusGameResponse = BRITEVEX.GameNRE.Model.NreBonusGameResponse;
+using NreSpinMiniGameWinResponse = BRITEVEX.GameNRE.Model.NreSpinMiniGameWinResponse;
 using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Networking

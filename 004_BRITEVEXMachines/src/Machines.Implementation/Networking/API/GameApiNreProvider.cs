@@ -4,11 +4,15 @@ using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Model.Game;
 using BRITEVEX.Shared.API.Model.GameNRE;
+using NreStartGameResponse = BRITEVEX.GameNRE.Model.NreStartGameResponse;
+using NreSpinResponse = BRITEVEX.GameNRE.Model.NreSpinResponse;
+using NreBonusGameResponse = BRITEVEX.GameNRE.Model.NreBonusGameResponse;
+using NreSpinMiniGameWinResponse = BRITEVEX.GameNRE.Model.NreSpinMiniGameWinResponse;
 using ICommonRequest = ReelsEngine.BaseGame.ReelNetAPI.ICommonRequest;
 
 namespace BRITEVEX.Machines.Networking.API
 {
-    public class GameApiNreProvider : IGameApi
+    public partial class GameApiNreProvider : IGameApi
     {
         private readonly NreGameApi _gameApi;
         private readonly MachinesProviderFactory _providerFactory;

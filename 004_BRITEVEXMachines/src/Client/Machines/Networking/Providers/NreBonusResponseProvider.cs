@@ -1,5 +1,6 @@
 using ReelsEngine.BaseGame.ReelNetAPI;
 using BRITEVEX.Shared.API.Model.GameNRE;
+using NreBonusGameResponse = BRITEVEX.GameNRE.Model.NreBonusGameResponse;
 
 namespace BRITEVEX.Machines.Networking.Providers
 {

@@ -2,6 +2,7 @@ using System.Linq;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Shared.API.Model.GameNRE;
+using NreSpinMiniGameWinResponse = BRITEVEX.GameNRE.Model.NreSpinMiniGameWinResponse;
 
 namespace BRITEVEX.Machines.Networking.Providers
 {

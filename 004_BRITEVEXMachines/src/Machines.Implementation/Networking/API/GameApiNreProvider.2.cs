@@ -1,0 +1,33 @@
+using System;
+using System.Threading.Tasks;
+using BRITEVEX.Machines.Networking.Model;
+
+namespace BRITEVEX.Machines.Networking.API
+{
+    // The double-or-nothing game (IGameApi's MultiplyWin calls) stands only on the Ore server (GameApi's Don routes, as
+    // GameApiOreProvider calls them); NreGameApi has no such route, so on an NRE machine the request fails as unsupported.
+    public partial class GameApiNreProvider
+    {
+        public Task<MultiplyWinResponse> MultiplyWinStart(int gameSubTypeId)
+        {
+            return Unsupported(gameSubTypeId);
+        }
+
+        public Task<MultiplyWinResponse> MultiplyWinSelect(int gameSubTypeId, int userSelection)
+        {
+            return Unsupported(gameSubTypeId);
+        }
+
+        public Task<MultiplyWinResponse> MultiplyWinCollect(int gameSubTypeId)
+        {
+            return Unsupported(gameSubTypeId);
+        }
+
+        private static Task<MultiplyWinResponse> Unsupported(int gameSubTypeId)
+        {
+            var result = new TaskCompletionSource<MultiplyWinResponse>();
+            result.SetException(new NotSupportedException($"Game {gameSubTypeId}: the NRE server has no double-or-nothing game"));
+            return result.Task;
+        }
+    }
+}
