@@ -148,6 +148,42 @@ namespace BRITEVEX.Machines
             return defVal;
         }
 
+        /// <summary>A request of a game session the player went on with elsewhere: says so and ends with the default result.</summary>
+        public async Task<T> ShowErrorOnMultisessionResponseException<T>(Func<Task<T>> funcOfTask, IViewContext viewContext,
+            T defVal, CancellationToken token)
+        {
+            Guard.EnsureThread(Guard.ThreadType.ui);
+            try
+            {
+                return await funcOfTask();
+            }
+            catch (BRITEVEX.Machines.Networking.Common.MultisessionResponseException exception)
+            {
+                Log.Warn(LogCategory.Machine | LogCategory.Api, "Multisession response", exception);
+            }
+
+            if (token.IsCancellationRequested)
+                return defVal;
+
+            var textDescriptor = new PopupTextDescriptor(
+                AppResources.Popups_title_OopsEMark,
+                AppResources.Popups_line_YouPlayingSomewhereElse + "\r\n" + AppResources.Popups_line_ClosePlatform,
+                AppResources.Popups_btnName_Ok);
+
+            var popup = await TaskUtils.Run(() =>
+                _uiFactory.CreateAndInitialize<GenericErrorPopup>()
+                    .WithText(textDescriptor));
+            using (popup)
+            {
+                if (token.IsCancellationRequested)
+                    return defVal;
+
+                await viewContext.ShowModal(popup, token);
+            }
+
+            return defVal;
+        }
+
         public async Task<T> ShowErrorOnBonusAlreadyPlayedResponseException<T>(Func<Task<T>> funcOfTask, IViewContext viewContext,
             T defVal, CancellationToken token)
         {

@@ -12,6 +12,7 @@ namespace BRITEVEX.Machines.Networking.API
         Task IgnoreBonus(int gameSubTypeId);
         Task DropReplayBonus(int gameSubTypeId);
         Task<CommonResponse> StartBonusGame(int gameSubTypeId, bool isRestored, int userChoice);
+        Task<CommonResponse> StartBonusGame(int gameSubTypeId, int userChoice) => StartBonusGame(gameSubTypeId, false, userChoice);
         Task<CommonResponse> BonusChoose(int gameSubTypeId, int userChoice, long bonusId, BonusCheat cheat = BonusCheat.None, string addInfo = null);
         Task<SpinMiniGameWinResponse> SpinMiniGameWin(int gameSubTypeId, SpinCheat cheat = SpinCheat.None, int choose = 1);
         Task<MultiplyWinResponse> MultiplyWinStart(int gameSubTypeId);
