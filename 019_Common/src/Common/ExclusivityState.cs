@@ -26,6 +26,8 @@ namespace SYDENOR.Common
 		// value chosen: no file of the first commit gives it
 		Sticky = Exclusive,
 		// GiftPopup's collect-all intro tooltip hook: only the given scene objects keep their touches, touches outside are taken.
-		OnlyForScenes = ExclusiveOutsideOnly
+		OnlyForScenes = ExclusiveOutsideOnly,
+		// AliceMachineBottomPanel's autospin panel hook: touches outside its spin button and panel go no further.
+		Forbident = ExclusiveOutsideOnly
 	}
 }

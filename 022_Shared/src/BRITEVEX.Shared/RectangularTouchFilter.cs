@@ -23,7 +23,9 @@ namespace BRITEVEX.Shared {
             // The mega-win share popup's name for AllowInside: its share button keeps its touches.
             WithoutException = AllowInside,
             // ArenaController's free-spins selector: touches inside its area are let through.
-            HandleInside = AllowInside
+            HandleInside = AllowInside,
+            // AliceMachineBottomPanel's autospin panel: its spin button and panel keep their touches, a touch elsewhere hides it.
+            IgnoreOtherTouches = AllowInside
         }
 
         readonly Mode _mode;

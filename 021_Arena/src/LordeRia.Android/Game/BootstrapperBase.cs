@@ -80,6 +80,7 @@ using BRITEVEX.Shared.Settings;
 using BRITEVEX.Shared.Tournamania;
 using SyncPclStorage;
 using Task = System.Threading.Tasks.Task;
+using CacheManager = Core.Cache.CacheManager;
 
 namespace BRITEVEX.Arena
 {
