@@ -12,6 +12,7 @@ namespace Core.Http
         Uri = QueryString,
         Default = WebForms,
         InBody = WebForms,
+        InUrl = QueryString,
         ParameterOrBody = WebForms, // in the query for GET, in the body otherwise: HttpRequest's rule for WebForms
     }
 }
