@@ -7,6 +7,7 @@ using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;
 using BRITEVEX.Machines.Slots.Games.Game276.MegaWin;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Views.Overlays;
+using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFactory;
 
 namespace BRITEVEX.Machines.Slots.Games.Game276
 {

@@ -15,7 +15,7 @@ using Evtero.Scene;
 using static ReelsEngine.BaseGame.ActionPlans;
 using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
 using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
-using ReelsEngine.BaseGame.ActionPlans;
+using static ReelsEngine.BaseGame.ActionPlans;
 using Sounds = BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans.Sounds;
 using Evtero.Actions;
 

@@ -1,5 +1,6 @@
 using Autofac;
 using BRITEVEX.Machines.Slots.Components;
+using BRITEVEX.Machines.Slots.Components.PopupsComponents;
 using BRITEVEX.Machines.Slots.Components.Promotions.StickyWilds;
 using BRITEVEX.Machines.Slots.Games.Common;
 using BRITEVEX.Machines.Slots.Games.Game32;

@@ -9,7 +9,8 @@ using ReelsEngine.BaseGame;
 using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.BaseGame.ReelNetAPI;
-using ReelsEngine.Entity.ReelVisualModel.Activator;
+using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
+// using ReelsEngine.Entity.ReelVisualModel.Activator; (another version's namespace, nothing taken from it; not declared: ReelsEngine.Entity would hide the class Evtero.Entities.Entity in the reels engine)
 using ReelsEngine.Lines;
 using ReelsEngine.ReelsSceneObjects;
 using BRITEVEX.Machines.Slots.Games.Common;
@@ -66,7 +67,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game282
         {
             return new SequenceAction(
                 BuildStopAnticipatorAnimations(anticipatorConfig),
-                Line.ClearLines(lineRenderer),
+                ActionPlans.Line.ClearLines(lineRenderer),
                 PlayRegularSpinSound ? playlist.GetPlayAction() : new EmptyAction(),
                 Spin.SpinStart(
                     engine,
@@ -329,8 +330,8 @@ namespace BRITEVEX.Machines.Slots.Games.Game282
 
             foreach (var iconInfo in superStack.AdditionalIcons)
             {
-                shows.Add(Line.StartAnimationOnIcon(engine, iconInfo.ReelId, iconInfo.RowId, "repeated"));
-                removables.Add(Line.StopAnimationOnIcon(engine, iconInfo.ReelId, iconInfo.RowId, "repeated"));
+                shows.Add(ActionPlans.Line.StartAnimationOnIcon(engine, iconInfo.ReelId, iconInfo.RowId, "repeated"));
+                removables.Add(ActionPlans.Line.StopAnimationOnIcon(engine, iconInfo.ReelId, iconInfo.RowId, "repeated"));
             }
 
             var show = new ParallelAction(shows);

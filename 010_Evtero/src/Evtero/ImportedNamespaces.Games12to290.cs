@@ -1,0 +1,41 @@
+// Namespaces of other versions that the machines' game components (machines 12..290) import although nothing
+// they use comes from them (no file of the first commit declares them): declared so those imports stay valid.
+namespace Evtero.Execution
+{
+}
+
+namespace Evtero.GameConfigurations
+{
+}
+
+namespace Evtero.Plugins
+{
+}
+
+namespace Evtero.SDK
+{
+}
+
+namespace Evtero.SceneV2.Managers
+{
+}
+
+namespace Evtero.Execution.Actions
+{
+}
+
+namespace Evtero.Scene.Ext
+{
+}
+
+namespace Evtero.ComponentVisitor
+{
+}
+
+namespace Evtero.Impl
+{
+}
+
+namespace Evtero.Impl.Graphics
+{
+}

@@ -1,0 +1,50 @@
+// Namespaces of other versions that the machines' game components (machines 12..290) import although nothing
+// they use comes from them (no file of the first commit declares them): declared so those imports stay valid.
+namespace ReelsEngine.Actions
+{
+}
+
+namespace ReelsEngine.Common.Animation
+{
+}
+
+namespace ReelsEngine.CommonGame.ReelRenderObjects
+{
+}
+
+
+namespace ReelsEngine.GameStateMachine
+{
+}
+
+namespace ReelsEngine.Regular.API
+{
+}
+
+namespace ReelsEngine.RoboSlots.API
+{
+}
+
+namespace ReelsEngine.Sounds
+{
+}
+
+namespace ReelsEngine.GameStateMachine.Plans
+{
+}
+
+namespace ReelsEngine.Regular.API.Model
+{
+}
+
+namespace ReelsEngine.RoboSlots.API.Model
+{
+}
+
+namespace ReelsEngine.ReelsSceneObjects.AnimationStates.Lines
+{
+}
+
+namespace ReelsEngine.BaseGame.Reel
+{
+}
