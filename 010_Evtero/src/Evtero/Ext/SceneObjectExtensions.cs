@@ -67,6 +67,12 @@ namespace Evtero.Ext
             return null;
         }
 
+        /// <summary>The object as a text label: itself when it is one, else its first direct text child (null for none).</summary>
+        public static TextSceneObject AsText(this SceneObject obj)
+        {
+            return obj as TextSceneObject ?? obj.GetFirstChild<TextSceneObject>();
+        }
+
         /// <summary>The first direct child of the object of type T, null for none.</summary>
         public static T GetFirstChild<T>(this SceneObject obj) where T : class
         {

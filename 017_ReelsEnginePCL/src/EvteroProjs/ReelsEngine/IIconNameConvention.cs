@@ -2,7 +2,7 @@ namespace ReelsEngine
 {
     public interface IIconNameConvention
     {
-        string GetName(int iconIndex, bool isAnimated);
+        string GetName(int iconIndex, bool isAnimated = false);
         string GetSoundName(int iconIndex);
     }
 }

@@ -22,7 +22,7 @@ namespace ReelsEngine.BaseGame
 
 		public static class Spin
 		{
-			public static AbstractIntervalAction ReelAction(int reelsCount, int reelsDelay, Action<int> reelsNumberChange)
+			public static AbstractIntervalAction ReelAction(int reelsCount, float reelsDelay, Action<int> reelsNumberChange)
 			{
 				var list = new List<AbstractIntervalAction>();
 

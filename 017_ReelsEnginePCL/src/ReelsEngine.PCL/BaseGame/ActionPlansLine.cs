@@ -46,7 +46,7 @@ namespace ReelsEngine.BaseGame
 				}, doActionOnEnd: true);
 			}
 
-			public static AbstractIntervalAction StopAnimationOnIcon(ReelEngine engine, int reelIndex, int lineIndex, FastString animation)
+			public static AbstractIntervalAction StopAnimationOnIcon(ReelEngine engine, int reelIndex, int lineIndex, FastString animation = null)
 			{
 				return new FuncAction(() =>
 				{

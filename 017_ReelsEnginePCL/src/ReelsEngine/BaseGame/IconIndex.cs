@@ -7,9 +7,12 @@ namespace ReelsEngine.BaseGame
         public int Line;
         public int DrawableIndex;
         public bool IsAnimated;
+        /// <summary>Whether showing this icon in a win plays the win sound (TalesAndFables' scatter lines set it).</summary>
+        public bool WinSound;
 
-        public IconIndex(int reel, int line, int drawableIndex, bool isAnimated = true)
+        public IconIndex(int reel, int line, int drawableIndex, bool isAnimated = true, bool winSound = false)
         {
+            WinSound = winSound;
             Reel = reel;
             Line = line;
             DrawableIndex = drawableIndex;

@@ -24,6 +24,7 @@ using BRITEVEX.Machines.UI.Popups;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Games.API.Model;
+using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
 using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.Gifts.Model.Sharings;
 using BRITEVEX.Shared.Tournamania.Views;

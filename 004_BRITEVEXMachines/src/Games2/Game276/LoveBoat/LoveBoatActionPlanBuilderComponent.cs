@@ -1,4 +1,5 @@
 using Evtero;
+using ReelsEngine;
 using ReelsEngine.BaseGame;
 using BRITEVEX.Machines.Slots.Games.Common;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Evtero;
+using Evtero.Events;
 using Evtero.Actions;
 using Evtero.Scene;
 using ReelsEngine;

@@ -13,6 +13,9 @@ namespace BRITEVEX.Shared.Tournamania.Views
         Cancelled = Close,
         Shared = CloseAndShare,
         ShareAndClose = CloseAndShare,
-        Sharing = CloseAndShare
+        Sharing = CloseAndShare,
+        Show = CloseAndShare,
+        NoShow = Close,
+        ShareResult = CloseAndShare
     }
 }

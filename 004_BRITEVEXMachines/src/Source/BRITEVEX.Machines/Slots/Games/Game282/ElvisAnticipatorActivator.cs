@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Evtero;
+using Evtero.Events;
 using Evtero.Scene;
 using ReelsEngine;
 // using ReelsEngine.Entity; (another version's namespace, nothing taken from it; not declared: ReelsEngine.Entity would hide the class Evtero.Entities.Entity in the reels engine)

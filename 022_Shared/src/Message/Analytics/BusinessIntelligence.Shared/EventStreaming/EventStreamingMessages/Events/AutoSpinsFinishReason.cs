@@ -69,5 +69,15 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
         /// Stopped by auto spins count end
         /// </summary>
         Ended,
+
+        /// <summary>
+        /// Stopped by bonus scatter (EnchantedOz's autospin names it so)
+        /// </summary>
+        scatter = Scatter,
+
+        /// <summary>
+        /// Stopped by a scatter mini game in spin-until-bonus mode (HippieHippo's autospin names it so)
+        /// </summary>
+        SpinUntilBonusTriggered = BonusGameMenu,
     }
 }
