@@ -10,6 +10,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game320
     using ReelsEngine.BaseGame;
 
     using SYDENOR.Common.Controllers;
+    using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFactory;
     using SYDENOR.Common.Controllers.Infra;
 
     using BRITEVEX.Machines.Networking.Model;

@@ -1,5 +1,6 @@
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components;
+using BRITEVEX.Machines.Slots.Components.ScatterMinigame;
 using BRITEVEX.Machines.Slots.Components.ScatterMinigame.FreeSpins;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Shared.Common.Views.Overlays;

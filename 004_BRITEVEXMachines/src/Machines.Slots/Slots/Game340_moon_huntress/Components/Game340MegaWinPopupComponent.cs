@@ -11,6 +11,7 @@ using BRITEVEX.Machines.Resources;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Views.Overlays;
+using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFactory;
 using BRITEVEX.Shared.Controllers;
 
 namespace BRITEVEX.Machines.Slots.Games.Game340

@@ -3,7 +3,7 @@ using ReelsEngine.BaseGame.StateMachine.Transitions;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.Animations;
-using StateMachineExtensions = ReelsEngine.BaseGame.StateMachine.StateMachineExtensions;
+using StateMachineExtensions = BRITEVEX.Machines.Slots.StateMachineExtensions;
 
 namespace BRITEVEX.Machines.Slots.Games.Game309
 {

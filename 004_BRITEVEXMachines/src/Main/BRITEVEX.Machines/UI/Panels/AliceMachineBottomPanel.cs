@@ -14,6 +14,7 @@ using BRITEVEX.Machines.UI.Panels.BottomPanelItems;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Resources;
 using Touch = Evtero.Input.Touch;
+using RectangularTouchFilter = BRITEVEX.Shared.RectangularTouchFilter;
 
 namespace BRITEVEX.Machines.UI.Panels
 {

@@ -4,6 +4,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game327
     using System.Linq;
     using Evtero;
     using Evtero.Actions;
+    using BRITEVEX.Machines.Resources;
     using Evtero.Scene;
     using Evtero.Translate;
     using Networking.Model;

@@ -9,7 +9,7 @@ using Evtero.Ext;
 using Evtero.Scene;
 using NewMinigameEngine.Helpers;
 using NewMinigameEngine.UI.Controls;
-using SYDENOR.Common.Core.Token;
+// using SYDENOR.Common.Core.Token; (another version's namespace, nothing taken from it; not declared: SYDENOR.Common.Core would capture `Core` in the machines' code)
 using SYDENOR.Common.Screen;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.Controls;
@@ -47,7 +47,7 @@ using BRITEVEX.Machines.UI.UserInterfaceControlStateComponents;
 using BRITEVEX.Machines.UI.UserInterfaceControlStateComponents.Containers;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Machines.Engine;
+// using BRITEVEX.Machines.Engine; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Engine would capture `Engine` in the machines' code)
 using GameEnvironment = Evtero.GameEnvironment;
 using VectorExtensions = SYDENOR.Common.UI.Description.VectorExtensions;
 

@@ -1,7 +1,7 @@
 using Evtero.Ext;
 using Evtero.Scene;
 using SYDENOR.Common.Screen;
-using BRITEVEX.Machines.Slots.Common.Scenes;
+// using BRITEVEX.Machines.Slots.Common.Scenes; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Common.Scenes would capture `Scenes` in the machines' code)
 using BRITEVEX.Machines.Slots.Components;
 using Scenes = BRITEVEX.Machines.Slots.Common.Scenes.Scenes;
 

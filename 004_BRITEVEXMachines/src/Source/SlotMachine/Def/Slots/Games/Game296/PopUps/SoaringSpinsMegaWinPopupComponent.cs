@@ -6,6 +6,7 @@ using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Views.Overlays;
+using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFactory;
 using SYDENOR.Common.UI;
 
 #endregion

@@ -1,0 +1,38 @@
+// Namespaces of other versions that the component files of machines 296..341 import although nothing they use
+// comes from them (no file of the first commit declares them; the types those files name stand elsewhere):
+// declared so those imports stay valid.
+namespace Evtero.Animation.Infra
+{
+}
+
+namespace Evtero.Arithmetics
+{
+}
+
+namespace Evtero.Log
+{
+}
+
+namespace Evtero.SceneV2.Controls
+{
+}
+
+namespace Evtero.SceneV2.Enums
+{
+}
+
+namespace Evtero.SceneV2.Structure
+{
+}
+
+namespace Evtero.Scheduling.MonoGameAbstraction
+{
+}
+
+namespace Evtero.Sound
+{
+}
+
+namespace Evtero.Translate
+{
+}
