@@ -339,3 +339,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game266
 namespace BRITEVEX.Machines.Slots.Games.Game97
 {
 }
+
+namespace Game335.Common
+{
+}

@@ -35,7 +35,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game307
 				{
 					var receiver = wildHolder.FindById<SceneObject>(string.Format("receiver_{0}", i + Params.SlotColumns * j));
 					receiver.Model.Position = ((SceneObject)GameEnvironment.IconRenderObject).Model.Position + new Evtero.Vector2D(symbolSize.X * i, 0);
-					receiver.SceneParent.RemoveChild(receiver, Evtero.ComponentRemoveMode.Soft);
+					receiver.SceneParent.RemoveChild(receiver, ComponentRemoveMode.Soft);
 					reelReceivers.Add(receiver);
 
 					animIconsHolder.AddChild(receiver);
@@ -55,7 +55,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game307
 				if (icon != null)
 				{
 					icon.Visible = false;
-					icon.SceneParent.RemoveChild(icon, Evtero.ComponentRemoveMode.Soft);
+					icon.SceneParent.RemoveChild(icon, ComponentRemoveMode.Soft);
 					animIconsHolder.AddChild(icon);
 				}
 				else

@@ -8,6 +8,7 @@ using ReelsEngine.ReelsSceneObjects;
 using BRITEVEX.Machines.Slots.Games.Common;
 using System.Collections.Generic;
 using System.Linq;
+using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
 
 namespace BRITEVEX.Machines.Slots.Games.Game312
 {

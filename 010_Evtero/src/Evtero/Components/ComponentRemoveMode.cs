@@ -53,6 +53,8 @@ namespace Evtero.Components
 		// value chosen: no file of the first commit gives it (each as its callers use it).
 		// Moved under a new parent as it stands (GiantWolf's particle and render target, JadeEmpress' wrapped feature object).
 		KeepChildren = None,
+		// MermaidMoney's wild receivers and icons, moved under the animation holder as they stand.
+		Soft = None,
 		SmoothWhenCan = None,
 		// Taken out at once, as Quick.
 		Immediate = Quick,

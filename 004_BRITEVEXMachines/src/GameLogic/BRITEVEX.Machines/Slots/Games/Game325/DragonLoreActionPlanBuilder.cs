@@ -12,6 +12,7 @@ using ReelsEngine.ReelsSceneObjects;
 using BRITEVEX.Machines.Slots.FreeFallSlot;
 using BRITEVEX.Machines.Slots.FreeFallSlot.Engine;
 using BRITEVEX.Machines.Slots.Games.Common;
+using Line = ReelsEngine.BaseGame.ActionPlans.Line;
 
 namespace BRITEVEX.Machines.Slots.Games.Game325
 {
@@ -57,7 +58,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game325
             return new SequenceAction(actions);
         }
 
-        protected override bool IsDoubled(int drawIdx, Line winLine, IReadOnlyList<List<int>> viewReels)
+        protected override bool IsDoubled(int drawIdx, ReelsEngine.BaseGame.ReelNetAPI.Line winLine, IReadOnlyList<List<int>> viewReels)
         {
             return this._doubleIcons.Contains(drawIdx) || (this._wildIcons.Contains(drawIdx) && winLine.IconsIndexes.Any(icon => DragonLoreConstants.HighIcons.Contains(viewReels[icon % reelCount][icon / reelCount])));
         }
