@@ -86,6 +86,18 @@ namespace SYDENOR.Common.Utils
             return this;
         }
 
+        // The same step with its argument and result types named (RespinsRequestorComponent writes
+        // With<Func<Task<T>>, Task<T>>(policy)): only a step over this builder's action fits.
+        public ExecBuilder<T> With<TAction, TResult>(Func<TAction, TResult> recovery)
+        {
+            var step = recovery as Func<Func<Task<T>>, Task<T>>;
+            if (step == null)
+            {
+                throw new ArgumentException("The step must take a Func<Task<" + typeof(T).Name + ">> and return its task", "recovery");
+            }
+            return With(step);
+        }
+
         public Task<T> Build()
         {
             return _action();
