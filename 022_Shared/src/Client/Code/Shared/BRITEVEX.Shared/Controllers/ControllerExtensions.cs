@@ -60,7 +60,7 @@ namespace BRITEVEX.Shared
         // The V3 overlay factory (SYDENOR.Common.View) beside this controller factory, as AutoLaunchGameController hands them.
         public static Task<OperationResult<TResult>> CreateAndAddController<T, TResult>(
             this ControllerBase thisController,
-            IControllerFactory controllerContext,
+            ControllerFactory controllerContext,
             SYDENOR.Common.View.IOverlayFactory overlayFactory,
             Action<T> customize = null,
             Action addAction = null, IViewContext viewContext = null)
