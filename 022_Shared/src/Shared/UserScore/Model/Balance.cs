@@ -9,7 +9,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.UserScore.Model
 {
-    public class Balance : IBalance
+    public partial class Balance : IBalance
     {
         private static readonly Logger Log = LogManager.Default.GetLogger($"{nameof(Balance)}");
         private readonly ICommandFactory _commandFactory;

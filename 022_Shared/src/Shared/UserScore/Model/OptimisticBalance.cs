@@ -6,7 +6,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.UserScore.Model
 {
-    public class OptimisticBalance : IBalance
+    public partial class OptimisticBalance : IBalance
     {
         private double _displayBalance;
         private double _realBalance;

@@ -12,7 +12,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.UserScore.Service
 {
-    public class UserScoreService : IBalanceProvider, IBalanceUpdater, IDisposable
+    public partial class UserScoreService : IBalanceProvider, IBalanceUpdater, IDisposable
     {
         private const int DefaultDuration = 500;
         
