@@ -12,6 +12,7 @@ using SYDENOR.Common;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
 using SYDENOR.Common.View;
+using ViewContext = SYDENOR.Common.UI.ViewContext;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Raffles.Model;
 using BRITEVEX.TextResources;

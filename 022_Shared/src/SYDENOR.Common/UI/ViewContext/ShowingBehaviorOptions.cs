@@ -12,6 +12,10 @@ namespace SYDENOR.Common.UI.ViewContext
         // The names RafflesGotTicketsPopup (another version) gives: it fades in over the others, which stay shown
         // (hiding the others is the snapshot of the back, which it does not ask for).
         FadeIn = Fade,
-        DoNotHideOthers = None
+        DoNotHideOthers = None,
+        // The names RafflesMainScreenView and RafflesResultsPopup (another version) give: a full screen that opens
+        // as it is (no fade or scale in) and hides what is behind it (the snapshot of the back) while it is shown.
+        OpeningInactivated = None,
+        AutoHiding = Snapshot
     }
 }
