@@ -44,7 +44,9 @@ namespace Evtero
 			// LobbyBanner's poster rotation: fires every interval.
 			Repeatable = Periodic,
 			// TournamaniaPopupController's history and list refresh timers: fire every interval.
-			Loop = Periodic
+			Loop = Periodic,
+			// CurrentRaffleState's draw countdown: updates the time left every interval until the draw.
+			LastTime = Periodic
 		}
 
 		public GameTimer(float interval, TimerMode mode) : this(interval, null, mode)
