@@ -26,9 +26,9 @@ namespace BRITEVEX.CommonViews.Items
         {
             _node = node;
             Game = node.Game;
-            ItemSize = node.BoundingRect.Size();
+            ItemSize = node.BoundingRect.Size;
 
-            _controlNodes = node.FindByType<ControlNode>().Where(cn => !string.IsNullOrEmpty(cn.Id)).ToList();
+            _controlNodes = node.FindByType<ControlNode>().Where(cn => !string.IsNullOrEmpty(cn.Id?.ToString())).ToList();
             Views = _node.ExtractChildren();
         }
 

@@ -106,7 +106,7 @@ namespace BRITEVEX.Shared.Collectibles.UI.Card
         private ContainerNode _iconContainerDisabled;
         private PuzzleCardView _puzzleCardView;
 
-        private readonly TouchHook _touchHook;
+        private readonly BRITEVEX.CommonViews.Items.TouchHook _touchHook;
 
         private readonly Color _pinkColor = new Color(229, 26, 168, 255);
         private readonly Color _whiteColor = new Color(255, 255, 255, 255);
@@ -121,7 +121,7 @@ namespace BRITEVEX.Shared.Collectibles.UI.Card
         public SmallCardView(ControlNode node,
             WebImageLoader webImageLoader,
             SlotoCardsUrlResolver slotoCardsUrlResolver,
-            UIFactory uiFactory, TouchHook.Factory touchHookFactory) : base(
+            UIFactory uiFactory, BRITEVEX.CommonViews.Items.TouchHook.Factory touchHookFactory) : base(
                 node)
         {
             _slotoCardsUrlResolver = slotoCardsUrlResolver;
