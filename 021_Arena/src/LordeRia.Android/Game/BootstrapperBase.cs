@@ -295,7 +295,7 @@ namespace BRITEVEX.Arena
             builder.RegisterBasedOnFeature<ITournamaniaService, TournamaniaService, TournamaniaServiceStub>(GameFeature.Tournamania).InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterType<GiftsPopupController>().ExternallyOwned().PropertiesAutowired();
             builder.RegisterType<FriendsAndGiftsTriggerSettings>().InstancePerMatchingLifetimeScope("Authenticated");
-            builder.RegisterInstance(Game.NavigationStack);
+            builder.RegisterInstance(Game.NavigationStack).AsSelf().As<SYDENOR.Common.Navigation.INavigationStack>();
             builder.RegisterType<SYDENOR.Common.UI.ViewContext.ViewContext>().ExternallyOwned();
             builder.RegisterType<ArenaLoadJob>();
             builder.RegisterType<BenefitsUICustomizer>();

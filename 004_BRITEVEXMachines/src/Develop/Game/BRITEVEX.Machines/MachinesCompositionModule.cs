@@ -4,9 +4,11 @@ using BRITEVEX.Machines.MiniGames.Infra;
 using BRITEVEX.Machines.Networking;
 using BRITEVEX.Machines.Networking.API;
 using BRITEVEX.Machines.Slots;
+using BRITEVEX.Machines.Tournamania;
 using BRITEVEX.Machines.Tournamania.Controllers;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Shared.API;
+using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Machines.Controllers.Popups;
 

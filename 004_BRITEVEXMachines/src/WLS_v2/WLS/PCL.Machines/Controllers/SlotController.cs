@@ -166,7 +166,7 @@ namespace BRITEVEX.Machines.Controllers
 				AddController(component);
 
 			Params.GameEnvironment.RootScene.AddChild(
-				new Slots.UpdatebleSceneObject(_game, new IUpdateable[] { Params.GameEnvironment.ReelEngine }));
+				new global::BRITEVEX.Machines.Slots.UpdatebleSceneObject(_game, new IUpdateable[] { Params.GameEnvironment.ReelEngine }));
 
 			_activeSceneHolder = new HoldAction(OnContextLocked, OnContextUnlocked);
 		}

@@ -114,7 +114,7 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
 
 				env.GameConfig =
 					new GameConfig(
-						(Slots.Config.Dto.Config)new JsonDeserializer(typeof(Slots.Config.Dto.Config)).Deserialize(baseConfigJson),
+						(global::BRITEVEX.Machines.Slots.Config.Dto.Config)new JsonDeserializer(typeof(global::BRITEVEX.Machines.Slots.Config.Dto.Config)).Deserialize(baseConfigJson),
 						_coordinateSystem.Height);
 			}
 

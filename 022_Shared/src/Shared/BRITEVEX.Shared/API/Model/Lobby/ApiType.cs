@@ -4,6 +4,10 @@ namespace BRITEVEX.Shared.API.Model.Lobby
     public enum ApiType
     {
         Official,
-        BestApps
+        BestApps,
+        // The machines' composition module keys the game API and bet manager by engine: ORE (the official
+        // request engine) and NRE (the new one, BestApps' game_engine 3), the same engines under their API names.
+        Ore = Official,
+        Nre = BestApps
     }
 }
