@@ -343,3 +343,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game97
 namespace Game335.Common
 {
 }
+
+namespace BRITEVEX.Machines.Tutorials
+{
+}

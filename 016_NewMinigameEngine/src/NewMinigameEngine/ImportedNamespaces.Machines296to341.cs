@@ -4,3 +4,15 @@
 namespace NewMinigameEngine.UI.Controls
 {
 }
+
+namespace NewMinigameEngine.MachineComponents
+{
+}
+
+namespace NewMinigameEngine.Reel
+{
+}
+
+namespace NewMinigameEngine.Widgets
+{
+}

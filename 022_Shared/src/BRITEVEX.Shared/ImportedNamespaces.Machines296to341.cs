@@ -68,3 +68,7 @@ namespace BRITEVEX.Shared.Sounds
 namespace BRITEVEX.Shared.TaggedLogging
 {
 }
+
+namespace BRITEVEX.Shared.Common.Views.TopBar
+{
+}

@@ -1,5 +1,6 @@
 using Game335;
 using Evtero;
+using Scene = Evtero.Scene;
 using ReelsEngine.ReelsSceneObjects;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine;

@@ -9,6 +9,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
     using Evtero.Scene;
     using ReelsEngine;
     using ReelsEngine.BaseGame;
+    using static ReelsEngine.BaseGame.ActionPlans;
     using ReelsEngine.BaseGame.Config;
     using ReelsEngine.Lines;
     using ReelsEngine.ReelsSceneObjects;
