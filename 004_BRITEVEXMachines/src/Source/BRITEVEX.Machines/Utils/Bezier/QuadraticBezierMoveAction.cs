@@ -12,6 +12,10 @@ namespace BRITEVEX.Machines.Utils.Bezier
             : base(new NodePositionWrapper(node), duration, p0, p1, p2)
         { }
 
+        public QuadraticBezierMoveAction(Evtero.Scene.SceneObject sceneObject, float duration, Vector2D p0, Vector2D p1, Vector2D p2)
+            : base(new SceneObjectPositionWrapper(sceneObject), (int)duration, p0, p1, p2)
+        { }
+
         public QuadraticBezierMoveAction(ReferenceSource refSource, int duration, Vector2D p0, Vector2D p1, Vector2D p2)
             : base(new ResourceReferencePositionWrapper(refSource), duration, p0, p1, p2)
         { }

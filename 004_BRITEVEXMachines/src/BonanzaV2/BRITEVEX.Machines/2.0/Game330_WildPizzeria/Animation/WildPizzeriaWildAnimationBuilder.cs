@@ -9,6 +9,7 @@ using Evtero.Ext.Actions;
 using Evtero.Scene;
 using ReelsEngine;
 using BRITEVEX.Machines.Slots.Games.Common.StickyIcons;
+using BRITEVEX.Machines.Utils.Bezier;
 
 namespace BRITEVEX.Machines.Slots.Games.Game330
 {
