@@ -66,6 +66,11 @@ namespace BRITEVEX.Machines.Slots.Games.Common
         /// </summary>
         public static class Sounds
         {
+            // other version's forms: the plain sound actions are ReelsEngine's (AmericanEagle 341 calls them through this class)
+            public static AbstractIntervalAction Play(BaseSoundSceneObject sound) => global::ReelsEngine.BaseGame.ActionPlans.Sounds.Play(sound);
+            public static AbstractIntervalAction Stop(BaseSoundSceneObject sound) => global::ReelsEngine.BaseGame.ActionPlans.Sounds.Stop(sound);
+            public static AbstractIntervalAction FadeStop(BaseSoundSceneObject sound) => global::ReelsEngine.BaseGame.ActionPlans.Sounds.FadeStop(sound);
+
             public static AbstractIntervalAction StartLineSound(ReelEngine engine,
                 AnimationLinesData animationData,
                 FastString animation,
@@ -159,6 +164,13 @@ namespace BRITEVEX.Machines.Slots.Games.Common
         /// </summary>
         public static class Line
         {
+            // other version's forms: the plain line actions are ReelsEngine's (AmericanEagle 341 calls them through this class)
+            public static AbstractIntervalAction Blink(IReelsLinesObject renderer, float blinkDuration, int iterations) => global::ReelsEngine.BaseGame.ActionPlans.Line.Blink(renderer, blinkDuration, iterations);
+            public static AbstractIntervalAction StartAnimationOnIcon(ReelEngine engine, int reelIndex, int lineIndex, FastString animation) => global::ReelsEngine.BaseGame.ActionPlans.Line.StartAnimationOnIcon(engine, reelIndex, lineIndex, animation);
+            public static AbstractIntervalAction StopAnimationOnIcon(ReelEngine engine, int reelIndex, int lineIndex, FastString animation = null) => global::ReelsEngine.BaseGame.ActionPlans.Line.StopAnimationOnIcon(engine, reelIndex, lineIndex, animation);
+            public static AbstractIntervalAction AddLinesToDraw(IReelsLinesObject renderer, List<ColoringLine> lines) => global::ReelsEngine.BaseGame.ActionPlans.Line.AddLinesToDraw(renderer, lines);
+            public static AbstractIntervalAction ClearLines(IReelsLinesObject renderer) => global::ReelsEngine.BaseGame.ActionPlans.Line.ClearLines(renderer);
+
             public static AbstractIntervalAction EndBlink(IReelsLinesObject renderer, float blinkDuration)
             {
                 Action<byte> action = alpha =>

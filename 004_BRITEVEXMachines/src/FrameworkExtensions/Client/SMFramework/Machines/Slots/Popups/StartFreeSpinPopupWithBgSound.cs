@@ -59,7 +59,7 @@ namespace BRITEVEX.Machines.UI.Popups
             return this;
         }
 
-        public virtual StartFreeSpinPopupWithBgSound WithBgSound(bool turnBgMusic) 
+        public virtual StartFreeSpinPopupWithBgSound WithBgSound(bool turnBgMusic = true) 
         {
             if (turnBgMusic && _soundBg != null) _soundBg.PostStateMachineEvent("play");
             return this;
