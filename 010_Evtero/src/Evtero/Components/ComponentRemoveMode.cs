@@ -56,6 +56,9 @@ namespace Evtero.Components
 		// MermaidMoney's wild receivers and icons, moved under the animation holder as they stand.
 		Soft = None,
 		SmoothWhenCan = None,
+		// DogShow's popups, taken out and then disposed by their component itself.
+		RemoveWithoutDispose = None,
+		FLAGS = None,
 		// Taken out at once, as Quick.
 		Immediate = Quick,
 		// After a removal animation where the component has one, as DelayedIfPossible.

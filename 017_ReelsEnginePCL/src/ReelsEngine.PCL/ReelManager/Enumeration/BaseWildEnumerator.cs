@@ -8,6 +8,9 @@ namespace ReelsEngine
 		{
 			WildSize = wildSize;
 		}
+		public BaseWildEnumerator(BaseWildMode mode) : this((int)mode)
+		{
+		}
 		#region IWildEnumerator implementation
 		public virtual int GetIconPosition(int icon, int reel, int line, List<List<int>> viewReels)
 		{

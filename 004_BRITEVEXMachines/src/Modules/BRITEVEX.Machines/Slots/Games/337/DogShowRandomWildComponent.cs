@@ -10,6 +10,7 @@ using BRITEVEX.Machines.Slots.Games.Common.StickyIcons;
 using BRITEVEX.Machines.Slots.Observables;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Shared.API.Model.GameNRE;
+using NreWildIconInfo = BRITEVEX.GameNRE.Model.NreWildIconInfo; // the spin response's wild info
 
 namespace BRITEVEX.Machines.Slots.Games.Game337
 {
