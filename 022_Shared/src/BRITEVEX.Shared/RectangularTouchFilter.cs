@@ -25,7 +25,9 @@ namespace BRITEVEX.Shared {
             // ArenaController's free-spins selector: touches inside its area are let through.
             HandleInside = AllowInside,
             // AliceMachineBottomPanel's autospin panel: its spin button and panel keep their touches, a touch elsewhere hides it.
-            IgnoreOtherTouches = AllowInside
+            IgnoreOtherTouches = AllowInside,
+            // MoonHuntress' mega-win share popup (340): its share button keeps its touches.
+            AllowSelected = AllowInside
         }
 
         readonly Mode _mode;

@@ -90,11 +90,11 @@ namespace BRITEVEX.Machines.Slots.Games.Game340.MegaWin
             this._contentContainer.PostStateMachineEvent(this._isShare ? "HideElementShare" : "HideElement");
         }
 
-        protected override SYDENOR.Common.RectangularTouchFilter CreateTouchFilter()
+        protected override BRITEVEX.Shared.RectangularTouchFilter CreateTouchFilter()
         {
             return !this._isShare ? base.CreateTouchFilter()
-                                        : new SYDENOR.Common.RectangularTouchFilter(
-                                            SYDENOR.Common.RectangularTouchFilter.Mode.AllowSelected,
+                                        : new BRITEVEX.Shared.RectangularTouchFilter(
+                                            BRITEVEX.Shared.RectangularTouchFilter.Mode.AllowSelected,
                                             "MegaWin",
                                             SYDENOR.Common.ExclusivityState.Exclusive,
                                             new Evtero.Scene.SceneObject[] { this._shareBtn });
