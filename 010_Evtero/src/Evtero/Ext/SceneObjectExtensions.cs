@@ -73,6 +73,12 @@ namespace Evtero.Ext
             return obj as TextSceneObject ?? obj.GetFirstChild<TextSceneObject>();
         }
 
+        /// <summary>Turns the object to point along the direction from <paramref name="from"/> to <paramref name="to"/> (its x axis along it).</summary>
+        public static void Rotate(this SceneObject obj, Vector2D from, Vector2D to)
+        {
+            obj.Model.Angle = (float)(Vector2D.Angle(from, to) * 180.0 / System.Math.PI);
+        }
+
         /// <summary>The first direct child of the object of type T, null for none.</summary>
         public static T GetFirstChild<T>(this SceneObject obj) where T : class
         {

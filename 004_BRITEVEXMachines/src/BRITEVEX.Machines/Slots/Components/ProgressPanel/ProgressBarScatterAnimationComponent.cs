@@ -1,0 +1,28 @@
+using Evtero.Actions;
+using ReelsEngine.BaseGame;
+using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Machines.Slots.Components.Animations;
+
+namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
+{
+    /// <summary>
+    /// A scatter win on a progress-panel machine: the progress icons the spin landed fly to the panel and fill its
+    /// bar before the scatter line animation.
+    /// </summary>
+    internal class ProgressBarScatterAnimationComponent : ScatterAnimationComponent
+    {
+        private readonly ProgressPanelComponent _progressPanelComponent;
+
+        public ProgressBarScatterAnimationComponent(ProgressPanelComponent progressPanelComponent)
+        {
+            _progressPanelComponent = progressPanelComponent;
+        }
+
+        protected override AbstractIntervalAction BuildScatterLineAnimation(BaseActionPlanBuilder apb, SpinResponseEx response)
+        {
+            return new SequenceAction(
+                _progressPanelComponent.CreateProgressBarAnimation(response, GetRegularSoundModel()),
+                base.BuildScatterLineAnimation(apb, response));
+        }
+    }
+}
