@@ -49,6 +49,10 @@ namespace ReelsEngine.BaseGame.Extension
 {
 }
 
+namespace ReelsEngine.BaseGame.Extension.Config
+{
+}
+
 namespace ReelsEngine.BaseGame.Fsm
 {
 }

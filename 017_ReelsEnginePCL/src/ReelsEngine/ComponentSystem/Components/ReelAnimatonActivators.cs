@@ -16,12 +16,14 @@ namespace ReelsEngine
 		public int AnimationNumber { get; private set; }
 
 		
-		public ReelActivatorParameters(int reelNumber, int iconPosition, int iconIndex, int animationNumber)
+		// Parameter names as QueenDesert's callers give them (reel, position, level = icon index, animation);
+		// no caller names the earlier ones.
+		public ReelActivatorParameters(int reel, int position, int level, int animation)
 		{
-			ReelNumber = reelNumber;
-			IconPosition = iconPosition;
-			IconIndex = iconIndex;
-			AnimationNumber = animationNumber;
+			ReelNumber = reel;
+			IconPosition = position;
+			IconIndex = level;
+			AnimationNumber = animation;
 		}	
 	}
 
