@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using Evtero.Components;
 using Evtero.Actions;
 using Evtero.Events;
 using Evtero.Scene;
@@ -15,6 +16,14 @@ namespace Evtero.Ext
         {
             if (obj.StateMachine != null)
                 obj.StateMachine.PostEvent(new ParamEvent<FastString>(eventId));
+        }
+
+        /// <summary>Posts the named event to a child component that is a scene object (a render target's
+        /// content, Components.All[0]); any other component has no state machine and ignores it.</summary>
+        public static void PostStateMachineEvent(this GameComponent component, FastString eventId)
+        {
+            if (component is SceneObject obj)
+                obj.PostStateMachineEvent(eventId);
         }
 
         /// <summary>Posts the event and completes when the state it names has run its enter action.</summary>

@@ -24,7 +24,8 @@ namespace BRITEVEX.Machines.Slots.Components
             _machinesExecutionStrategies = machinesExecutionStrategies;
         }
 
-        public async Task<SpinMiniGameWinResponse> DoRequest(int selectedIndex)
+        // selectedIndex 0 for a scatter minigame the player picks nothing in (as Mojo passes; ChiliLoco calls it bare)
+        public async Task<SpinMiniGameWinResponse> DoRequest(int selectedIndex = 0)
         {
             try
             {

@@ -49,7 +49,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game289
         {
             if (current.MinigameId == 1)
             {
-                var resultWitch = await CreateAndShowPopup(_loadingOverlayFactory, () => _uiFactory.CreateAndInitialize<EnchantedOzWitchPopup>(ResourceManager)
+                var resultWitch = await this.CreateAndShowPopup(_loadingOverlayFactory, () => _uiFactory.CreateAndInitialize<EnchantedOzWitchPopup>(ResourceManager)
                                                                                                   .WithParams(current, _minigameRequestorComponent));
                 if (resultWitch.IsCompleted && resultWitch.Result != null)
                 {
@@ -70,7 +70,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game289
             }
             else if (current.MinigameId == 3)
             {
-                var resultWizard = await CreateAndShowPopup(_loadingOverlayFactory, () => _uiFactory.CreateAndInitialize<EnchantedOzWizardPopup>(ResourceManager)
+                var resultWizard = await this.CreateAndShowPopup(_loadingOverlayFactory, () => _uiFactory.CreateAndInitialize<EnchantedOzWizardPopup>(ResourceManager)
                                                                                                       .WithParams(current, _minigameRequestorComponent));
                 if (resultWizard.IsCompleted && resultWizard.Result != null)
                 {
@@ -84,12 +84,12 @@ namespace BRITEVEX.Machines.Slots.Games.Game289
         {
             StateMachine.DoStop();
 
-            var result = await CreateAndShowPopup(_loadingOverlayFactory, () => _uiFactory.CreateAndInitialize<EnchantedOzEmeraldCityPopup>(ResourceManager)
+            var result = await this.CreateAndShowPopup(_loadingOverlayFactory, () => _uiFactory.CreateAndInitialize<EnchantedOzEmeraldCityPopup>(ResourceManager)
                                                                                           .WithParams(current, _minigameRequestorComponent));
 
             if (result.IsCompleted && result.Result != null)
             {
-                 await CreateAndShowPopup(_loadingOverlayFactory, () => _uiFactory.CreateAndInitialize<EnchantedOzStartFreeSpinPopup>(ResourceManager)
+                 await this.CreateAndShowPopup(_loadingOverlayFactory, () => _uiFactory.CreateAndInitialize<EnchantedOzStartFreeSpinPopup>(ResourceManager)
                                                                                                      .WithMultiplier((int)result.Result.ProgressiveMultiplier)
                                                                                                      .WithTotalWin(result.Result.ProgressivePrizePool)
                                                                                                      .WithFormula(string.Format("{0} X {1} = {2}", (result.Result.ProgressivePrizePool / result.Result.ProgressiveMultiplier).ToCommaSeparatedStringWithFractional(), (int)result.Result.ProgressiveMultiplier, result.Result.ProgressivePrizePool.ToCommaSeparatedStringWithFractional()))

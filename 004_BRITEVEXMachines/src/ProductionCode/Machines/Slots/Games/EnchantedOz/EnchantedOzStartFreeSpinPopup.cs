@@ -33,7 +33,8 @@ namespace BRITEVEX.Machines.Slots.Games.Game289
 			}
 		}
 
-		public EnchantedOzStartFreeSpinPopup WithParams(int minigameId, bool isAdditional)
+		// isAdditional false when not given: free spins that start ("start_show"), not more added to running ones
+		public EnchantedOzStartFreeSpinPopup WithParams(int minigameId, bool isAdditional = false)
 		{
 			_isAdditional = isAdditional;
 

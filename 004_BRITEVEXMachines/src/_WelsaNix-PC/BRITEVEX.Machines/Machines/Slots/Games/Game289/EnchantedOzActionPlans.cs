@@ -1,8 +1,8 @@
 namespace BRITEVEX.Machines.Slots.Games.Game289
 {
-    internal class EnchantedOzActionPlans
+    internal partial class EnchantedOzActionPlans
     {
-        public class Spin
+        public partial class Spin
         {
         }
     }

@@ -156,7 +156,8 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
 		/// <returns>
 		/// The <see cref="Popup"/>.
 		/// </returns>
-		public ScatterMinigamePopup WithParams(SpinResponseEx response, ScatterMinigameRequestorComponent minigameRequestorComponent, int picks)
+		// picks 1 when not given: the single pick every caller passes (EnchantedOz's popups give none)
+		public ScatterMinigamePopup WithParams(SpinResponseEx response, ScatterMinigameRequestorComponent minigameRequestorComponent, int picks = 1)
 		{
 			this.InitResponse = response;
 			this.Picks = picks;
