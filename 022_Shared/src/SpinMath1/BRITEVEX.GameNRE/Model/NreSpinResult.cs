@@ -13,6 +13,8 @@ namespace BRITEVEX.GameNRE.Model
         public int accumulatedFreeSpinAmount;
         public int bonusChoosenRoom;
         public double freeSpinsAmount;
+        // the bonus game's win within the free spins (LoveBoat's end-of-free-spins formula), as the server sends it
+        public double freeSpinsBonusWin;
         public double initialFsWinAmount;
         public double initialReSpinWinAmount;
         public double accumulatedWinAmount;
