@@ -25,6 +25,8 @@ namespace Evtero.Components
 		BreakLinks = None,
 		// Moved under a new parent as it stands (ReferenceAnticipatorsActivator and Mojo's wrap each anticipator so).
 		ChildOnly = None,
+		// value chosen: no file of the first commit gives it. WildSeasons takes the sunshine out of its placeholder only.
+		DetachParent = None,
 		DoNotHandleComponentEvents = None,
 		// What RemoveChild does unless told otherwise.
 		Default = Deinitialize,

@@ -13,7 +13,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game327
         {
             Model.Position = position;
             Texture = new TextureSceneObject(game, null) { DrawOrder = 1 };
-            Texture.Model.Origin = rt.CoordinateSystem.Position * -1;
+            Texture.Model.Origin = rt.CoordinateSystem.Position() * -1;
             Sprite = new SpriteSceneObject(game, manager, sourceSprite.SpriteName) { DrawOrder = 2 }; ;
             Sprite.Model.Origin = sourceSprite.Model.Origin;
             Texture[0] = rt;

@@ -1,6 +1,7 @@
 using Autofac;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.Promotions.StickyWilds;
+using BRITEVEX.Machines.Slots.Components.PopupsComponents;
 using BRITEVEX.Machines.Slots.Games.Common;
 using BRITEVEX.Machines.Slots.Games.Game317;
 using Animations = BRITEVEX.Machines.Slots.Components.Animations;

@@ -40,7 +40,7 @@ namespace BRITEVEX.Machines.Slots.Info
             Append<DiamondLifeFreeSpinSoundComponent>();
 
             Replace<Components.BalanceComponent, FreeFallSlot.Components.BalanceComponent>();
-            Replace<GameStateMachineComponent, GameStateMachineWithRecoveryComponent>();
+            Replace<Components.GameStateMachineComponent, GameStateMachineWithRecoveryComponent>();
             Replace<FreespinAnimationComponent, DiamondLifeFreeSpinAnimationComponent>();
             Replace<RegularSpinAnimationComponent, DiamondLifeRegularSpinAnimationComponent>();
             Replace<MegaWinPopupComponent, FreeFallMegaWinPopupComponent>();

@@ -16,6 +16,9 @@ namespace BRITEVEX.Shared.Tournamania.Views
         Sharing = CloseAndShare,
         Show = CloseAndShare,
         NoShow = Close,
-        ShareResult = CloseAndShare
+        ShareResult = CloseAndShare,
+        // WitchyWins' scatter game popup: closed with sharing asked, or closed plainly.
+        Yes = CloseAndShare,
+        No = Close
     }
 }
