@@ -4,6 +4,7 @@ using ReelsEngine.BaseGame;
 using Evtero.Actions;
 using Evtero.Scene;
 using Evtero;
+using Evtero.Ext;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,6 @@
 using Evtero;
-using Evtero.Config;
+// using Evtero.Config; (another version's namespace, nothing taken from it; declaring it would capture the name Config in Evtero)
+using Evtero.Graphics.RenderFilters;
 using Evtero.Scene;
 using ReelsEngine;
 using ReelsEngine.ReelsSceneObjects.Data;

@@ -9,6 +9,9 @@ namespace Evtero.Graphics.GL
 
 		public int PrimitivesCount { get; set; }
 
+		// The API the device renders through: the built device (OpenGL20GraphicsDevice) is OpenGL ES 2.
+		public RenderingApi RenderingApi { get; set; } = RenderingApi.OpenGLES2;
+
 		public void Reset()
 		{
 			DrawCallsCount = 0;
