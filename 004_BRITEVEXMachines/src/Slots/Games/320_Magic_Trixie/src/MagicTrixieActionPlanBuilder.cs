@@ -39,7 +39,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game320
                 if (value > MagicTrixieConstants.LastOrdinaryIconIndex)
                 {
                     var state = MagicTrixieConstants.GetScatterState(value);
-                    if (state == ScatterIcons.None)
+                    if (state == Game320.ScatterIcons.None)
                     {
                         viewReels[reel][line] = value - MagicTrixieConstants.OffsetOrdinarySecretIcons;
                         return;
@@ -47,10 +47,10 @@ namespace BRITEVEX.Machines.Slots.Games.Game320
 
                     switch (state)
                     {
-                        case ScatterIcons.SecretStickyWild:
+                        case Game320.ScatterIcons.SecretStickyWild:
                             viewReels[reel][line] = 0;
                             return;
-                        case ScatterIcons.SecretOrdinary:
+                        case Game320.ScatterIcons.SecretOrdinary:
                             viewReels[reel][line] = 1;
                             return;
                     }
