@@ -164,10 +164,6 @@ namespace BRITEVEX.Machines.Domain.StateMachine
 {
 }
 
-namespace BRITEVEX.Machines.Slots.ReelsEngineEvtero
-{
-}
-
 namespace BRITEVEX.Machines.GameDescriptors.Holders.OneWay
 {
 }

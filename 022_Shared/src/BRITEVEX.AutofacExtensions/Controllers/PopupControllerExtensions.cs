@@ -20,22 +20,7 @@ namespace BRITEVEX.AutofacExtensions.Controllers
             IViewContext viewContext = null,
             IShowingBehaviour showingBehaviour = null)
         {
-            return BRITEVEX.Shared.ControllerExtensions.CreateAndShowPopup(@this, new OverlayFactoryAdapter(overlayFactory), func, viewContext, showingBehaviour);
-        }
-
-        private sealed class OverlayFactoryAdapter : BRITEVEX.Shared.Common.Views.Overlays.IOverlayFactory
-        {
-            private readonly IOverlayFactory _overlayFactory;
-
-            public OverlayFactoryAdapter(IOverlayFactory overlayFactory)
-            {
-                _overlayFactory = overlayFactory;
-            }
-
-            public IDisposable Show(IViewContext viewContext)
-            {
-                return _overlayFactory.Show(viewContext);
-            }
+            return BRITEVEX.Shared.ControllerExtensions.CreateAndShowPopup(@this, new BRITEVEX.Shared.ControllerExtensions.ViewOverlayFactory(overlayFactory), func, viewContext, showingBehaviour);
         }
     }
 }

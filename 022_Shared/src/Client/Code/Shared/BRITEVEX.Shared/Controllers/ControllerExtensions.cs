@@ -70,7 +70,7 @@ namespace BRITEVEX.Shared
                 overlayFactory == null ? null : new ViewOverlayFactory(overlayFactory), customize, addAction, viewContext);
         }
 
-        private sealed class ViewOverlayFactory : IOverlayFactory
+        internal sealed class ViewOverlayFactory : IOverlayFactory
         {
             private readonly SYDENOR.Common.View.IOverlayFactory _overlayFactory;
 
