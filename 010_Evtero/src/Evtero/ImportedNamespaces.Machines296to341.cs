@@ -33,6 +33,10 @@ namespace Evtero.Sound
 {
 }
 
+namespace Evtero.Storyboard
+{
+}
+
 namespace Evtero.Translate
 {
 }

@@ -33,6 +33,10 @@ namespace ReelsEngine.PCL.GameLogic
 {
 }
 
+namespace ReelsEngine.ReelNet.Model
+{
+}
+
 namespace ReelsEngine.StateMachine
 {
 }

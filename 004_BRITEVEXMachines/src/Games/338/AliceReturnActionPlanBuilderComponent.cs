@@ -1,4 +1,5 @@
 using BRITEVEX.Machines.Slots.Components;
+using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Game338
 {

@@ -86,6 +86,12 @@ namespace Evtero.Entities
                 system.Update(time);
         }
 
+        /// <summary>Takes an entity out of the engine and its filters (as Entity.Unregister does).</summary>
+        public void UnregisterEntity(Entity entity)
+        {
+            Unregister(entity);
+        }
+
         internal void Register(Entity entity)
         {
             if (!_entities.Add(entity))

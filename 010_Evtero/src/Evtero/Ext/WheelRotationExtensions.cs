@@ -39,6 +39,13 @@ namespace Evtero.Ext
             return obj.StartActionAsync(action);
         }
 
+        /// <summary>The same spin under the name the scatter wheels' popups call it (AliceReturnScatterPopup).</summary>
+        public static Task RotateAsync(this SceneObject obj, float accelDuration, float rotationDuration, float brakingDuration,
+            float speed, float finalAngle, bool counterClockwise = false)
+        {
+            return obj.Rotate(accelDuration, rotationDuration, brakingDuration, speed, finalAngle, counterClockwise);
+        }
+
         // Degrees covered after elapsed ms: even speed-up, even speed, even braking.
         private static float Covered(float elapsed, float velocity, float accel, float rotation, float braking)
         {

@@ -38,7 +38,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game338
 
         protected override void OnInitialize()
         {
-            CheshireCat.SceneParent.RemoveChild(CheshireCat, (Evtero.ComponentRemoveMode)1);
+            CheshireCat.SceneParent.RemoveChild(CheshireCat, (Evtero.Components.ComponentRemoveMode)1);
             GameEnvironment.RootScene.FindById<Evtero.Scene.SceneObject>((Evtero.FastString)"cat_placeholder").AddChild(CheshireCat);
         }
 

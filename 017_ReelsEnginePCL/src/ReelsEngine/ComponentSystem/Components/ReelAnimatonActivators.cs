@@ -24,7 +24,15 @@ namespace ReelsEngine
 			IconPosition = position;
 			IconIndex = level;
 			AnimationNumber = animation;
-		}	
+		}
+
+		// The respins activators' form (AliceReturn's respins builder): no reel named means the feature as a
+		// whole (reel -1, as AliceReturnRespinsActivator reads it); stickyRespinsCounter is the respin count the
+		// feature shows, which that activator reads as the animation number (-1: none, the award state).
+		public ReelActivatorParameters(int reel = -1, int stickyRespinsCounter = -1)
+			: this(reel, 0, 0, stickyRespinsCounter)
+		{
+		}
 	}
 
 	public class CompositeReelAnimationActivator : IReelAnimationActivator
