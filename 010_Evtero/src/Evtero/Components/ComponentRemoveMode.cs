@@ -60,6 +60,8 @@ namespace Evtero.Components
 		SmoothWhenCan = None,
 		// DogShow's popups, taken out and then disposed by their component itself.
 		RemoveWithoutDispose = None,
+		// River Boat's wild animation, moved under the wheel holder as it stands.
+		SkipDispose = None,
 		FLAGS = None,
 		// Taken out at once, as Quick.
 		Immediate = Quick,

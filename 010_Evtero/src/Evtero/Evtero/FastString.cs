@@ -34,6 +34,12 @@ namespace Evtero
 		
 		public FastString(string str) : this(Make(str).Id, str) { }
 
+		/// <summary>Another version's name for Make (the River Boat machine calls it).</summary>
+		public static FastString Get(string str)
+		{
+			return Make(str);
+		}
+
 		protected FastString(int id, string str)
 		{
 			_str = str;

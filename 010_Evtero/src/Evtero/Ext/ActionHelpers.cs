@@ -101,6 +101,12 @@ namespace Evtero.Ext
             return obj.StartActionAsync(action);
         }
 
+        /// <summary>Starts scaling the object to <paramref name="scale"/> over <paramref name="duration"/> ms without waiting for it.</summary>
+        public static void ScaleTo(this SceneObject obj, Vector2D scale, float duration)
+        {
+            obj.ScaleToAsync(scale, duration);
+        }
+
         /// <summary>
         /// Counts the number the object's texts show (its own text or its text children) from the current one to
         /// <paramref name="value"/> over <paramref name="duration"/> ms, comma separated, and completes at the value.

@@ -4,7 +4,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 {
 	public class ReelsProbe
 	{
-        public static bool DoReelsContainSymbolWithIndex(List<List<int>> reels, int[] symbolsArr)
+        public static bool DoReelsContainSymbolWithIndex(List<List<int>> reels, params int[] symbolsArr)
         {
             bool res = false;
             int reelsCount = reels.Count;

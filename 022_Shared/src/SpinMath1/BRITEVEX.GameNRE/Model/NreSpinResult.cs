@@ -44,6 +44,8 @@ namespace BRITEVEX.GameNRE.Model
         public int freeSpinModeId;
         public int surpriseType;
         public double randomEventMultiplier;
+        // the coins a random event pays on its own (River Boat's brilliant scatter pay), as the server sends it
+        public double randomCoinsWin;
         public NreCollapsedIcon[] previousCollapsedIcons;
         public NreProgressiveState[] progressiveStates;
         public NreSuperStacks[] superStacks;

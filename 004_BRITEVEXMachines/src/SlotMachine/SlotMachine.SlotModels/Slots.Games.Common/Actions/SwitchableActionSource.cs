@@ -11,7 +11,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions
 
         protected SwitchableSourceItem[] _alternatives;
 
-        public SwitchableActionSource(string initialItem, SwitchableSourceItem[] alternatives)
+        public SwitchableActionSource(string initialItem, params SwitchableSourceItem[] alternatives)
         {
             _alternatives = alternatives;
             SwitchTo(initialItem);

@@ -17,6 +17,7 @@ namespace BRITEVEX.Shared.Tournamania.Views
         Show = CloseAndShare,
         NoShow = Close,
         ShareResult = CloseAndShare,
+        ShareClick = CloseAndShare,
         // WitchyWins' scatter game popup: closed with sharing asked, or closed plainly.
         Yes = CloseAndShare,
         No = Close

@@ -48,8 +48,8 @@ using BRITEVEX.Machines.UI.UserInterfaceControlStateComponents.Containers;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Model;
 // using BRITEVEX.Machines.Engine; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Engine would capture `Engine` in the machines' code)
-using GameEnvironment = Evtero.GameEnvironment;
-using VectorExtensions = SYDENOR.Common.UI.Description.VectorExtensions;
+// using GameEnvironment = Evtero.GameEnvironment; (another version's type, the alias is not used: the component's own GameEnvironment field is what it reads)
+// using VectorExtensions = SYDENOR.Common.UI.Description.VectorExtensions; (another version's type, the alias is not used)
 
 namespace BRITEVEX.Machines.Slots.Games.Game339
 {

@@ -6,6 +6,7 @@ using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents;
 using BRITEVEX.Machines.Slots.Games.Game339.Popups;
 using BRITEVEX.Machines.UI;
+using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.Tournamania.Views;
 
