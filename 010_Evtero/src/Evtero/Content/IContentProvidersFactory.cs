@@ -2,11 +2,13 @@ namespace Evtero.Content
 {
 	/// <summary>
 	/// The platform's content decoders (images, video), made by the platform because they use its codecs.
-	/// Its video decoders (GetVideoDecoder) wait on Evtero.Video.IVideoDecoder.
 	/// </summary>
 	public interface IContentProvidersFactory
 	{
 		/// <summary>The platform's image decoder, or null when it has none.</summary>
 		IImageProvider GetImageProvider();
+
+		/// <summary>A decoder of the video in the stream (which it takes), or null when it can't decode it.</summary>
+		Evtero.Video.IVideoDecoder GetVideoDecoder(System.IO.Stream stream);
 	}
 }

@@ -41,3 +41,6 @@ namespace Evtero.Scene.V3.Common { }
 // MiniGame30's MagicCarpetRound and MiniGame25's LobbyRound import these (nothing of them used).
 namespace Evtero.Actions.Basic { }
 namespace Evtero.SceneV2.Builders { }
+
+// VideoSpriteSceneObject imports this (another version's home of PropertyMap/ReflectComponent; nothing of it used).
+namespace Evtero.Scene.Reflection { }

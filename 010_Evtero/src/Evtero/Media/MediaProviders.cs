@@ -48,5 +48,11 @@ namespace Evtero.Media
         {
             return GetProvider<Evtero.Content.IImageProvider>();
         }
+
+        /// <summary>The video decoder: the stand-in for the native Bink decoder (reads the file's header).</summary>
+        public Evtero.Video.IVideoDecoder GetVideoDecoder(System.IO.Stream stream)
+        {
+            return Evtero.Video.StandInVideoDecoder.FromStream(stream);
+        }
     }
 }

@@ -27,6 +27,11 @@ namespace Evtero.SceneV2
             _videoPlayer = new VideoPlayer(Game.Platform, FramePulse);
         }
 
+        // A video whose decoder is set by its owner (no content manager of its own: VideoSceneObjectWithDynamicDecoder).
+        public VideoSceneObject(Game game) : this(game, null)
+        {
+        }
+
         #endregion
 
         #region Properties and Declarations

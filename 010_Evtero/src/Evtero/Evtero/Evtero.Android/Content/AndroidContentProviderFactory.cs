@@ -5,7 +5,7 @@ namespace Evtero.Android.Content
 {
 	/// <summary>
 	/// The content decoders of the Android platform: the image decoder registered with the platform's media providers
-	/// (its video decoders wait on the decoder types, see IContentProvidersFactory).
+	/// and, for video, the stand-in of the native Bink decoder (Evtero.Video.StandInVideoDecoder).
 	/// </summary>
 	public sealed class AndroidContentProviderFactory : IContentProvidersFactory
 	{
@@ -19,6 +19,11 @@ namespace Evtero.Android.Content
 		public IImageProvider GetImageProvider()
 		{
 			return _platform.GetMediaProvider<IImageProvider>();
+		}
+
+		public Evtero.Video.IVideoDecoder GetVideoDecoder(System.IO.Stream stream)
+		{
+			return Evtero.Video.StandInVideoDecoder.FromStream(stream);
 		}
 	}
 }
