@@ -347,3 +347,7 @@ namespace Game335.Common
 namespace BRITEVEX.Machines.Tutorials
 {
 }
+
+namespace BRITEVEX.Machines.Networking.NetworkClient
+{
+}

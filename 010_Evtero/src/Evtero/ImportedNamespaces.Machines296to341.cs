@@ -36,3 +36,7 @@ namespace Evtero.Sound
 namespace Evtero.Translate
 {
 }
+
+namespace Evtero.Stateful
+{
+}

@@ -16,3 +16,7 @@ namespace NewMinigameEngine.Reel
 namespace NewMinigameEngine.Widgets
 {
 }
+
+namespace NewMinigameEngine.Processor
+{
+}

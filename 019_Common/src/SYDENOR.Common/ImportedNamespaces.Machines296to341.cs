@@ -4,3 +4,7 @@
 namespace SYDENOR.Shared.Sound
 {
 }
+
+namespace SYDENOR.Common.Configuration
+{
+}

@@ -1,11 +1,12 @@
+using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
 namespace Evtero.Actions
 {
-    public class SeriesAction : AbstractIntervalAction
+    public class SeriesAction : AbstractIntervalAction, IEnumerable<AbstractIntervalAction>
     {
-        private readonly IList<AbstractIntervalAction> _actions;
+        private IList<AbstractIntervalAction> _actions;
         private int _index;
 
         public SeriesAction(IList<AbstractIntervalAction> actions) : base()
@@ -17,6 +18,26 @@ namespace Evtero.Actions
         public SeriesAction(params AbstractIntervalAction[] actions) 
             : this((IList<AbstractIntervalAction>)actions)
         {
+        }
+
+        // Collection initializer form (new SeriesAction { a, b }): appends an action after the last one.
+        public void Add(AbstractIntervalAction action)
+        {
+            if (_actions.IsReadOnly)
+            {
+                _actions = new List<AbstractIntervalAction>(_actions);
+            }
+            _actions.Add(action);
+        }
+
+        public IEnumerator<AbstractIntervalAction> GetEnumerator()
+        {
+            return _actions.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
 
         public ReadOnlyCollection<AbstractIntervalAction> ChildActions

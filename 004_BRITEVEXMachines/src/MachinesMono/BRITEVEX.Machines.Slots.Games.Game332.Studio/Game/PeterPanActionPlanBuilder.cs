@@ -13,7 +13,7 @@ using ReelsEngine.Lines;
 using ReelsEngine.ReelsSceneObjects;
 using BRITEVEX.Machines.Slots.Games.Common;
 using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
-using Sounds = BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans.Sounds;
+// using Sounds = BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans.Sounds; (the alias stands twice: the calls below are ReelsEngine's forms; RegularWildActionPlans.Sounds is named in full where meant)
 using Spin = BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans.Spin;
 using Sounds = ReelsEngine.BaseGame.ActionPlans.Sounds;
 
@@ -185,7 +185,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game332
 			return false;
 		}
 
-		public override AbstractIntervalAction BuildFreeSpinsLineAnimation(List<Line> winLines,
+		public override AbstractIntervalAction BuildFreeSpinsLineAnimation(List<ReelsEngine.BaseGame.ReelNetAPI.Line> winLines,
 			List<List<int>> viewReels,
 			ISpinConfig config, IReelSoundModel sounds)
 		{
@@ -201,14 +201,14 @@ namespace BRITEVEX.Machines.Slots.Games.Game332
 			var actions = new List<AbstractIntervalAction>
 			{
 				Sounds.Play(sounds.GetWinSound()),
-				StartLineAnimations(engine, lineRenderer, lines, animationName, config.BlinkDuration, config.BlinkIterations,
+				ActionPlans.Line.StartLineAnimations(engine, lineRenderer, lines, animationName, config.BlinkDuration, config.BlinkIterations,
 					WildIcons,
 					WildEnumerator, viewReels, wildActivator)
 			};
 			return new SequenceAction(actions);
 		}
 
-		public override AbstractIntervalAction BuildScatterLineAnimation(List<Line> winLines,
+		public override AbstractIntervalAction BuildScatterLineAnimation(List<ReelsEngine.BaseGame.ReelNetAPI.Line> winLines,
 			List<List<int>> viewReels, ISpinConfig config, IAnticipationConfig anticipatorConfig, IReelSoundModel sounds)
 		{
 			var lines = new AnimationLinesData();
@@ -256,7 +256,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game332
 		private AbstractIntervalAction StartLineAnimations(IReelsLinesObject renderer, AnimationLinesData animationData,
 			FastString animation, float blinkDuration, int blinkIterations)
 		{
-			var blink = Line.Blink(renderer, blinkDuration, blinkIterations);
+			var blink = ActionPlans.Line.Blink(renderer, blinkDuration, blinkIterations);
 			var actions = new List<AbstractIntervalAction>();
 			if (animationData[0].LinesBatch.Count > 0)
 			{
@@ -304,7 +304,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game332
 			return new EmptyAction();
 		}
 
-		public override AbstractIntervalAction BuildBonusLineAnimation(List<Line> winLines, List<List<int>> viewReels,
+		public override AbstractIntervalAction BuildBonusLineAnimation(List<ReelsEngine.BaseGame.ReelNetAPI.Line> winLines, List<List<int>> viewReels,
 			ISpinConfig config, IAnticipationConfig anticipatorConfig, IReelSoundModel sounds)
 		{
 			var lines = new AnimationLinesData();
@@ -341,7 +341,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game332
 			var actions = new List<AbstractIntervalAction>
 			{
 				new ParallelAction(
-					StartLineAnimations(engine, lineRenderer, lines, animationName, config.BlinkDuration,
+					ActionPlans.Line.StartLineAnimations(engine, lineRenderer, lines, animationName, config.BlinkDuration,
 						config.BlinkIterations,
 						WildIcons,
 						WildEnumerator, viewReels, wildActivator),

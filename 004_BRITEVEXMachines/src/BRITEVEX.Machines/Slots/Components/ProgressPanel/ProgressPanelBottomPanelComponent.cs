@@ -14,12 +14,22 @@ namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
 	// balance outside a spin (ProgressPanelPopupsComponent).
 	public class ProgressPanelBottomPanelComponent : DefaultBottomPanelComponent
 	{
+		private readonly GameSession _session;
+
 		public ProgressPanelBottomPanelComponent(Game game, BetManager betManager, ResourceManager resourceManager,
 			UIFactory uiFactory, MachinesUIFactory machinesUIFactory, IOverlayFactory loadingOverlayFactory,
 			GameSession gameSession, MachinesEventAggregator machinesEventAggregator, AutospinFeature autospinFeature)
 			: base(game, betManager, resourceManager, uiFactory, machinesUIFactory, loadingOverlayFactory, gameSession,
 				machinesEventAggregator, autospinFeature)
 		{
+			_session = gameSession;
+		}
+
+		// A prize paid out outside a spin (PeterPan's scatter mini games, SlotComponents332): the spin's balance
+		// component adds only the spin's own win, so the feature adds its prize to the player's balance here.
+		public void AddBalanceManually(double amount)
+		{
+			_session.Balance += amount;
 		}
 
 		public void SetTotalWin(double value)

@@ -49,6 +49,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common
                 return new SequenceAction(actions);
             }
 
+            // other version's form: waiting for a reel is ReelsEngine's (PeterPan 332 calls it through this class)
+            public static AbstractIntervalAction WaitForStopReel(ReelEngine engine, int reelNumber) => global::ReelsEngine.BaseGame.ActionPlans.Spin.WaitForStopReel(engine, reelNumber);
+
             public static AbstractIntervalAction RegularSpinStop(ReelEngine engine, int delay, List<List<int>> viewReels, IReelSoundModel sounds)
             {
                 var actions = new List<AbstractIntervalAction>

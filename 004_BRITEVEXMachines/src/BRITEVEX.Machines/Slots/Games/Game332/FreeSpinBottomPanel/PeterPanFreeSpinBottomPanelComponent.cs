@@ -7,6 +7,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game332.FreeSpinBottomPanel
     using Evtero;
     using Evtero.Actions;
     using Evtero.Ext;
+    using Evtero.Scene;
     using Evtero.States;
     using Evtero.SceneV2.Widgets;
 

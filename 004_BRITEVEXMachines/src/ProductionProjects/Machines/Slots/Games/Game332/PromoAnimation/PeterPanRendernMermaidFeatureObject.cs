@@ -46,7 +46,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game332
                 newStates.BlendState = base.RenderSupport.BlendStatesManager.AlphaBlend;
                 newStates.Effect = null;
                 manager.PushStates(newStates);
-                _featureObject.Update(time, base.model, imageModel, null);
+                _featureObject.Update(time, sceneModel, imageModel, null);
                 _featureObject.Draw(time, manager);
                 manager.PopStates();
                 result = result || _featureObject.IsInterruptBatch;

@@ -39,7 +39,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game332.ScatterMinigames
         private readonly SceneObject _pickAThimble;
         private readonly SceneObject _itemSound;
         private readonly SceneObject _fireworks;
-        private Bet _bet;
+        private BRITEVEX.Machines.Networking.Model.Bet _bet;
 
         public WendyPopup(SceneObject rootSceneObject) : base(rootSceneObject)
         {
