@@ -40,3 +40,7 @@ namespace Evtero.Storyboard
 namespace Evtero.Translate
 {
 }
+
+namespace Evtero.Stateful
+{
+}
