@@ -217,6 +217,10 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Plans
 {
 }
 
+namespace BRITEVEX.Machines.Slots.Games.Game328.Models
+{
+}
+
 namespace BRITEVEX.Machines.Slots.Games.Game329.Models
 {
 }

@@ -6,6 +6,7 @@ using BRITEVEX.Machines.Slots.Info;
 using Evtero;
 using BRITEVEX.Machines.Networking.Model;
 using Evtero.Ext;
+using Evtero.Scene;
 using BRITEVEX.Machines.Slots.Components;
 
 namespace BRITEVEX.Machines.Slots.Games.Game329

@@ -69,6 +69,8 @@ namespace Evtero.Components
 		FromAll = Default,
 		KeepDrawOrder = Default,
 		AddToUnloadTitlesQueue = Default,
+		// BigVideoSceneObject takes its video out of the placeholder so between plays, and sets its decoder again after.
+		All = Default,
 		// The nodes a custom image replaces, let go with the image data they hold (ViewCustomizationExtensions.AddCustomImage).
 		ReleaseDataContext = Dispose,
 		// ArenaController: the snapshot view taken out of its parent only (it is added elsewhere), and the fades taken
