@@ -17,6 +17,10 @@ namespace BRITEVEX.Machines.CustomEvents
 {
 }
 
+namespace BRITEVEX.Machines.Expanding_wilds
+{
+}
+
 namespace BRITEVEX.Machines.General
 {
 }
@@ -118,6 +122,10 @@ namespace BRITEVEX.Machines.Slots.Components.CvViewComponents
 }
 
 namespace BRITEVEX.Machines.Slots.Components.ExpandingWilds.Animation
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.ExpandingWilds.Dto
 {
 }
 

@@ -17,6 +17,10 @@ namespace Evtero.SceneV2.Controls
 {
 }
 
+namespace Evtero.SceneV2.DataBinding.Helpers
+{
+}
+
 namespace Evtero.SceneV2.Enums
 {
 }
@@ -34,5 +38,9 @@ namespace Evtero.Sound
 }
 
 namespace Evtero.Translate
+{
+}
+
+namespace Evtero.UnityEditor.Ext
 {
 }

@@ -8,7 +8,7 @@ namespace BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine
     {
         private readonly int[] _groupArray = new int[20];
 
-        public GroupedByBatchIconComparer(int[][] groups)
+        public GroupedByBatchIconComparer(params int[][] groups)
         {
             for (int index = 0; index < groups.Length; index++)
             {

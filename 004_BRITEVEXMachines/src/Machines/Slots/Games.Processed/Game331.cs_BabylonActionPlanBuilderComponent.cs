@@ -6,7 +6,7 @@ using BRITEVEX.Machines.Configuration;
 using BRITEVEX.Machines.Slots.Common.ActionPlanBuilder;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Utils.Wild;
-using Game = BRITEVEX.Machines.Slots.Actions.Game;
+// using Game = BRITEVEX.Machines.Slots.Actions.Game; (another version's type, unused here; not declared: BRITEVEX.Machines.Slots.Actions would capture `Actions` in the machines' code)
 
 namespace BRITEVEX.Machines.Slots.Games.Game331
 {

@@ -8,7 +8,7 @@ namespace BRITEVEX.Machines
 {
     public static class SceneObjectsOptimizer
     {
-        public static void RemoveDuplicatedDecoders(IEnumerable<SceneObject> objects)
+        public static void RemoveDuplicatedDecoders(this IEnumerable<SceneObject> objects)
         {
             var decoders = new Dictionary<string, IVideoDecoder>();
             foreach (var item in objects)

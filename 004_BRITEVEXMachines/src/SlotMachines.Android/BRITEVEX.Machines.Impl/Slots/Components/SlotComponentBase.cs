@@ -73,6 +73,8 @@ namespace BRITEVEX.Machines.Slots.Components
 
         public SpinResponseEx PreviousResponse => StateMachine.MakeRequest.PreviousResponse;
 
+        public SceneObject RootScene => GameEnvironment.RootScene;
+
         #endregion
 
         #region Methods
