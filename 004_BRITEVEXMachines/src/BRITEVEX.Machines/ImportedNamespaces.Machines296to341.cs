@@ -17,6 +17,10 @@ namespace BRITEVEX.Machines.CustomEvents
 {
 }
 
+namespace BRITEVEX.Machines.Expanding_wilds
+{
+}
+
 namespace BRITEVEX.Machines.General
 {
 }
@@ -121,6 +125,10 @@ namespace BRITEVEX.Machines.Slots.Components.ExpandingWilds.Animation
 {
 }
 
+namespace BRITEVEX.Machines.Slots.Components.ExpandingWilds.Dto
+{
+}
+
 namespace BRITEVEX.Machines.Slots.Components.ExpandingWilds.LayeringPolicy
 {
 }
@@ -214,6 +222,10 @@ namespace BRITEVEX.Machines.Slots.GameFlow
 }
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Plans
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Game328.Models
 {
 }
 

@@ -17,6 +17,10 @@ namespace Evtero.SceneV2.Controls
 {
 }
 
+namespace Evtero.SceneV2.DataBinding.Helpers
+{
+}
+
 namespace Evtero.SceneV2.Enums
 {
 }
@@ -42,5 +46,6 @@ namespace Evtero.Translate
 }
 
 namespace Evtero.Stateful
+namespace Evtero.UnityEditor.Ext
 {
 }
