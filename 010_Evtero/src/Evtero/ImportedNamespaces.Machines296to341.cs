@@ -46,6 +46,9 @@ namespace Evtero.Translate
 }
 
 namespace Evtero.Stateful
+{
+}
+
 namespace Evtero.UnityEditor.Ext
 {
 }
