@@ -1,5 +1,6 @@
 using Evtero;
 using Evtero.Ext;
+using Scene = Evtero.Scene;
 using BRITEVEX.Machines.Resources;
 using BRITEVEX.Machines.Slots.Components.Attributes;
 using BRITEVEX.Machines.UI.Popups;

@@ -2,6 +2,7 @@ using JetBrains.Annotations;
 using SYDENOR.Common;
 using SYDENOR.Common.Infra;
 using SYDENOR.Common.UI;
+using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks;
 using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.Interfaces;
 using BRITEVEX.Machines.UI;

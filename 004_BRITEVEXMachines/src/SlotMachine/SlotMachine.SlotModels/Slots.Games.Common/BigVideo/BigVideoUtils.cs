@@ -10,7 +10,7 @@ namespace BRITEVEX.Machines
 		{
 			public static class BigVideoUtils
 			{
-				public static AbstractIntervalAction AppendDecodeAction(AbstractIntervalAction baseAction, SuperStackDescription superStack, MachinesEventAggregator aggregator, BigVideoSceneObject bigVideo)
+				public static AbstractIntervalAction AppendDecodeAction(this AbstractIntervalAction baseAction, SuperStackDescription superStack, MachinesEventAggregator aggregator, BigVideoSceneObject bigVideo)
 				{
 					return
 						new SeriesAction(
