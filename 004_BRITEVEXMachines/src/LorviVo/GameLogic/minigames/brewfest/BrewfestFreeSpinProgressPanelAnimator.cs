@@ -10,6 +10,9 @@ using ReelsEngine.Components;
 
 namespace BRITEVEX.Machines.Slots.Games.Game314
 {
+    using Components = ReelsEngine.Components; // inside the namespace: BRITEVEX.Machines.Slots.Components would be found first
+    using Sounds = ReelsEngine.BaseGame.ActionPlans.Sounds;
+
     internal class BrewfestFreeSpinProgressPanelAnimator
     {
         private const int ProgressiveCount = 15;

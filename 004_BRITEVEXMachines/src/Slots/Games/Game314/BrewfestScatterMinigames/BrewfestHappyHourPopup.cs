@@ -109,7 +109,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game314.BrewfestScatterMinigames
             int freeSpins = response.FreeSpins.Count + 1;
             _spinText.Text = freeSpins.ToCommaSeparatedString();
 
-            long totalWin = response.FreeSpinsAmount;
+            double totalWin = response.FreeSpinsAmount;
             _totalWinText.Text = totalWin.ToCommaSeparatedStringWithFractional();
         }
 

@@ -163,7 +163,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game314
 
                 await this.CreateAndShowPopup<Evtero.Unit>(_loadingOverlayFactory,
                     () => _uiFactory.CreateAndInitialize<StartBeerBootBonusPopup>(ResourceManager),
-                    behaviour: new FadeShowingBeahaviour());
+                    showingBehaviour: new FadeShowingBeahaviour());
 
                 if (IsControllerAlive)
                 {
@@ -173,7 +173,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game314
                     {
                         var scatterPopup = scatterPopupResult.Result;
 
-                        var result = await this.ShowPopup(scatterPopup, behaviour: new FadeShowingBeahaviour{ShowDuration = 10f});
+                        var result = await this.ShowPopup(scatterPopup, showingBehaviour: new FadeShowingBeahaviour{ShowDuration = 10f});
 
                         var spinMiniGameWinResponse = result;
 
