@@ -34,5 +34,17 @@ namespace BRITEVEX.Machines.Slots.Info
       DubleIdOffset = dubleIdOffset;
       WildSize = wildSize;
     }
+
+    // The machine's scatter: the first of its scatter icons (-1 when it has none).
+    public int ScatterId
+    {
+      get { return ScatterIcons.Count > 0 ? ScatterIcons[0] : -1; }
+    }
+
+    // The machine's super symbol: the index of the first of its symbols (-1 when it has none).
+    public int SuperSymbolId
+    {
+      get { return Symbols.Count > 0 ? Symbols[0].Index : -1; }
+    }
   }
 }

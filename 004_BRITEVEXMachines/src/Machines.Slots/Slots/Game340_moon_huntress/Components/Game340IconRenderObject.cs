@@ -40,11 +40,11 @@ namespace BRITEVEX.Machines.Slots.Games.Game340
             public int Compare(IconsInfo x, IconsInfo y)
             {
                 bool xWild = x.Id == (int)SymbolIds.BonusId
-                             || x.Id == Params.SuperSymbolId
+                             || x.Id == (int)SymbolIds.SuperSymbolId
                              || this._wildIcons.Contains(x.Id);
 
                 bool yWild = y.Id == (int)SymbolIds.BonusId
-                             || y.Id == Params.SuperSymbolId
+                             || y.Id == (int)SymbolIds.SuperSymbolId
                              || this._wildIcons.Contains(y.Id);
 
                 if (xWild == yWild)

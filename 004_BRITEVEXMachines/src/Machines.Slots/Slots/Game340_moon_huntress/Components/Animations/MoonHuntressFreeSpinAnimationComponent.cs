@@ -72,10 +72,10 @@ namespace BRITEVEX.Machines.Slots.Games.Game340.Animations
                     this.GameEnvironment.LineModel,
                     this.GameEnvironment.LineRenderObject,
                     this.GameEnvironment.GameConfig.FreeSpinConfig,
-                    repeatName: "repeated",
-                    winSound: this.GameEnvironment.FreeSpinSoundModel.GetWinSound(),
-                    startSound: this.GameEnvironment.FreeSpinSoundModel.GetStartSpinSound(),
-                    scatterIconIds: this.Params.ScatterIcons);
+                    animation: "repeated",
+                    winLinesSound: this.GameEnvironment.FreeSpinSoundModel.GetWinSound(),
+                    spinSound: this.GameEnvironment.FreeSpinSoundModel.GetStartSpinSound(),
+                    scatterIcons: this.Params.ScatterIcons);
         }
 
     }

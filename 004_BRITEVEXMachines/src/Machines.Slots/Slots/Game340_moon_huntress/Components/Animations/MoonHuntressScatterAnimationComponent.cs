@@ -31,10 +31,10 @@ namespace BRITEVEX.Machines.Slots.Games.Game340.Animations
                 this.GameEnvironment.LineModel,
                 this.GameEnvironment.LineRenderObject,
                 this.GetRegularSpinConfig(),
-                repeatName: "repeated",
-                winSound: this.GetRegularSoundModel().GetWinSound(),
-                startSound: this.GetRegularSoundModel().GetStartSpinSound(),
-                scatterIconIds: this.Params.ScatterIcons);
+                animation: "repeated",
+                winLinesSound: this.GetRegularSoundModel().GetWinSound(),
+                spinSound: this.GetRegularSoundModel().GetStartSpinSound(),
+                scatterIcons: this.Params.ScatterIcons);
         }
     }
 }

@@ -1,3 +1,4 @@
+using Evtero.Ext;
 using BRITEVEX.Machines.Controllers.Popups.MegaWin;
 using BRITEVEX.Machines.Resources;
 using BRITEVEX.Machines.UI;
