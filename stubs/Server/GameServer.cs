@@ -56,6 +56,9 @@ namespace Renvatra.Stubs.Server
 
         public Func<DateTime> Clock { get; set; } = () => DateTime.UtcNow;
 
+        /// <summary>Raised after each answer: the request's path and the answer's status (the start prints them).</summary>
+        public event Action<string, int> Served;
+
         public GameServer Start()
         {
             _listener.Start();
@@ -137,6 +140,7 @@ namespace Renvatra.Stubs.Server
             context.Response.ContentLength64 = bytes.Length;
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
+            Served?.Invoke(context.Request.Url.AbsolutePath, status);
         }
 
         // The request's fields: the query, then a form or JSON body.
