@@ -68,6 +68,7 @@ namespace Renvatra.Stubs.Server
 
         public void Dispose()
         {
+            _proxy?.Stop();
             if (_listener.IsListening)
             {
                 _listener.Stop();

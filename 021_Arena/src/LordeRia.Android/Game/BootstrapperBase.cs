@@ -203,6 +203,9 @@ namespace BRITEVEX.Arena
             builder.RegisterType<NreGameApi>().InstancePerMatchingLifetimeScope("Authenticated").PropertiesAutowired();
             builder.RegisterType<ApiRequestManager>().InstancePerLifetimeScope();
             builder.RegisterType<UriResolver>().As<UriResolver>().SingleInstance();
+            builder.Register(c => new ApiCommunication.API.Infra.UriResolver(c.Resolve<DynamicConfig.IDynamicConfig>().Get<string>("stage_data:vs_server_path"))).SingleInstance();
+            builder.RegisterType<ApiCommunication.Logger.DefaultApiLogger>().As<ApiCommunication.Logger.IApiLogger>().SingleInstance();
+            builder.RegisterType<ApiCommunication.API.Infra.CacheControlHttpClientConfigurator>().As<ApiCommunication.API.Infra.IHttpClientConfigurator>().SingleInstance();
 
 		    builder.RegisterType<HttpService>().WithParameter(ResolvedParameter.ForNamed<Func<HttpClient>>("WithDebugTraceHandler")).InstancePerDependency();
             builder.Register(c => new HttpThrottler(HttpServiceMode.SequencialRequests, 1)).SingleInstance();
