@@ -56,7 +56,7 @@ namespace Renvatra.Stubs.Server
 
         public Func<DateTime> Clock { get; set; } = () => DateTime.UtcNow;
 
-        /// <summary>Raised after each answer: the request's path and the answer's status (the start prints them).</summary>
+        /// <summary>Raised after each answer: the request's path (and its command, if it names one) and the answer's status (the start prints them).</summary>
         public event Action<string, int> Served;
 
         public GameServer Start()
@@ -114,9 +114,11 @@ namespace Renvatra.Stubs.Server
         {
             int status = 200;
             string body;
+            string command = null;
             try
             {
                 var request = ReadRequest(context.Request);
+                request.TryGetValue("cmd", out command);
                 // The session as the newer calls send it: in the headers (HeaderParametersHttpClientConfigurator).
                 foreach (var header in new[] { "session_id", "user_id" })
                 {
@@ -141,7 +143,7 @@ namespace Renvatra.Stubs.Server
             context.Response.ContentLength64 = bytes.Length;
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
             context.Response.Close();
-            Served?.Invoke(context.Request.Url.AbsolutePath, status);
+            Served?.Invoke(context.Request.Url.AbsolutePath + (command == null ? "" : " " + command), status);
         }
 
         // The request's fields: the query, then a form or JSON body.
