@@ -36,5 +36,11 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 
 	        return false;
 	    }
+
+	    // The icon's place on the reels counted line by line (row * reelsCount + reel), as LinearMatrixUtils counts.
+	    public static int GetIconPosition(int reel, int line, int reelsCount)
+	    {
+	        return LinearMatrixUtils.GetLinearIndex(reel, line, reelsCount);
+	    }
 	}
 }
