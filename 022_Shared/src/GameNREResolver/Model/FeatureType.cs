@@ -94,5 +94,13 @@ namespace BRITEVEX.GameNRE.Model {
         JackpotMultiplierFormula = JackpotType,
         ProgressFinished = FinishedProgressive,
         MULTI_ENGINE = GameFields,
+        // MinTotalBetCollection reads the config's minimum total bets (ConfigToFeatureMessageConverter's "minTotalBet")
+        // under this name.
+        Int64Selection = MinTotalBet,
+
+        // Win types whose first value is the id of what they start, as a mini game's (NreFeaturesTriggerExtensions'
+        // GetIdByWinType): value chosen: no file of the first commit gives it.
+        Drop = 60,
+        Lever = 61,
     }
 }
