@@ -132,3 +132,15 @@ namespace BRITEVEX.Machines.Networking.Model.Don
 namespace BRITEVEX.Machines.Networking.Provider
 {
 }
+
+namespace BRITEVEX.AnimationActions.Common.ReferenceSource
+{
+    // Imported by BRITEVEX.Machines.Slots.Games.Common.GameFieldPresenter.GameFieldModel, which uses no type of it
+    // (its ReferenceSource is BRITEVEX.Machines.Slots.Games.Common.ReferenceObject's).
+}
+
+namespace ClassExtension
+{
+    // Imported by BRITEVEX.Machines.Slots.ConfigLoader, which uses no type of it (its extension methods come
+    // from Evtero.Ext, Core and JsonParser.Implementation).
+}

@@ -52,3 +52,9 @@ namespace Evtero.Stateful
 namespace Evtero.UnityEditor.Ext
 {
 }
+
+namespace Evtero.Graphics.Content
+{
+    // Imported by BRITEVEX.Machines.Slots.Components.MultiEngine's MultiEngineIconRenderObjectComponent and
+    // MultiEngineNInRowPopupComponent, which use no type of it.
+}

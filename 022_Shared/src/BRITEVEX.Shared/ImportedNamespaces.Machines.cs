@@ -11,3 +11,8 @@ namespace BRITEVEX.Shared.Common.Localization
 namespace BRITEVEX.Shared.Common.Mute
 {
 }
+
+namespace BRITEVEX.EventBusExtensions.Attributes
+{
+    // Imported by BRITEVEX.Machines.Slots.Components.HigherMaxBet.HmbPriorityController, which uses no type of it.
+}
