@@ -15,8 +15,7 @@ namespace BRITEVEX.Shared.Utils.Pool
         {
             _pool = pool;
             Object = pool.Take();
-            BoundingRect.Width = Object.BoundingRect.Width;
-            BoundingRect.Height = Object.BoundingRect.Height;
+            BoundingRect = new Evtero.Rectangle(BoundingRect.X, BoundingRect.Y, Object.BoundingRect.Width, Object.BoundingRect.Height);
         }
 
         protected override void OnInitialize()

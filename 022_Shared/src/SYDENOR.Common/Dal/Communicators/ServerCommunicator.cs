@@ -40,6 +40,8 @@ namespace SYDENOR.Common.Dal.Communicators
 
         public static readonly ServerCommunicator Promotions = new CommonServerCommunicator();
 
+        public static readonly ServerCommunicator Raffles = new CommonServerCommunicator();
+
         public static readonly ServerCommunicator SlotoClub = new CommonServerCommunicator();
 
         public static readonly ServerCommunicator SlotoClubConfig = new CommonServerCommunicator();

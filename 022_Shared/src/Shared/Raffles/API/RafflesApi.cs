@@ -15,6 +15,7 @@ namespace BRITEVEX.Shared.Raffles.API
     using Core.Utils;
     using Messaging;
     using Model.Dto;
+    using IRenvatraMessagingService = global::BRITEVEX.Messaging.IRenvatraMessagingService;
 
     public class RafflesApi : IRafflesApi
     {

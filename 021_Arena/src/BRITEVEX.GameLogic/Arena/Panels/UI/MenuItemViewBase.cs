@@ -22,8 +22,8 @@ namespace BRITEVEX.Arena.Panels.UI
 		protected MenuItemViewBase(ContainerNode rootNode, IHierarchicContentManager contentManager) : base(rootNode, contentManager)
 		{
 			var button = rootNode.FindByType<ButtonNode>().First();
-			BoundingRect.Height = _sceneObject.BoundingRect.Height = button.TouchableArea.Height;
-			BoundingRect.Width = _sceneObject.BoundingRect.Width = button.TouchableArea.Width;
+			BoundingRect = new Evtero.Rectangle(BoundingRect.X, BoundingRect.Y, button.TouchableArea.Width, button.TouchableArea.Height);
+			_sceneObject.BoundingRect = new Evtero.Rectangle(_sceneObject.BoundingRect.X, _sceneObject.BoundingRect.Y, button.TouchableArea.Width, button.TouchableArea.Height);
 			button.TouchEvent += (w, e) => e.FilterEvent<UpEvent>(() =>
 			{
 				Clicked();

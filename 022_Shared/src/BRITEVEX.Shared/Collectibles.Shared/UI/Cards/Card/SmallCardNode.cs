@@ -17,8 +17,7 @@ namespace BRITEVEX.Shared.Collectibles.UI.Card
             _view.CardClicked += OnCardClicked;
             _view.CardCanceledTouch += OnCardCanceledTouch;
 
-            BoundingRect.Height = _view.ItemSize.Height;
-            BoundingRect.Width = _view.ItemSize.Width;
+            BoundingRect = new Rectangle(BoundingRect.X, BoundingRect.Y, _view.ItemSize.Width, _view.ItemSize.Height);
 
             foreach (AbstractNode components in _view.Views)
             {
