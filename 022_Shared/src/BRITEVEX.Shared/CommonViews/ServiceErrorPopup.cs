@@ -59,7 +59,7 @@ namespace BRITEVEX.CommonViews.Popups
 
         public override void OnShow() {
             if (IsOopsTitle()) {
-                _analytics.LogEvent(Events.ES.OopsPopupEvent(_line1Txt.TextBlockRenderer.Text));
+                _analytics.LogEvent(Analytics.EventStreaming.Events.ES.OopsPopupEvent(_line1Txt.TextBlockRenderer.Text));
             }
 
             if (!_canCancel) {

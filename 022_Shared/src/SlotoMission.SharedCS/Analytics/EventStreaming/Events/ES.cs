@@ -500,6 +500,11 @@ namespace BRITEVEX.Analytics.EventStreaming.Events
             return Create("NOTIFICATIONS_STATE_ON_LOGIN", "state", state);
         }
 
+        public static EventStreamEvent OopsPopupEvent(object message)
+        {
+            return Create("OOPS_POPUP", "message", message);
+        }
+
         public static EventStreamEvent PackageDownloadAttemptEvent(object package, object pkgVersion, object url, string attempt)
         {
             return Create("PACKAGE_DOWNLOAD_ATTEMPT", "package", package, "pkg_version", pkgVersion, "url", url, "attempt", attempt);

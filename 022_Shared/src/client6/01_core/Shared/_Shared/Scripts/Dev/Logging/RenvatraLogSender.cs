@@ -11,6 +11,7 @@ using SYDENOR.Common.Env;
 using System.Threading.Tasks;
 using BRITEVEX.Contracts.Settings;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Shared.Common;
 
 namespace BRITEVEX.Shared.Dev.Logging
 {
