@@ -23,6 +23,34 @@ namespace Linq.Extras
             }
         }
 
+        /// <summary>An array of the sequence made with its length known beforehand (sized anew if the count was wrong).</summary>
+        public static T[] ToArray<T>(this IEnumerable<T> source, int count)
+        {
+            if (source == null)
+            {
+                throw new ArgumentNullException(nameof(source));
+            }
+            if (count < 0)
+            {
+                throw new ArgumentOutOfRangeException(nameof(count));
+            }
+            var result = new T[count];
+            int index = 0;
+            foreach (T item in source)
+            {
+                if (index == result.Length)
+                {
+                    Array.Resize(ref result, Math.Max(4, result.Length * 2));
+                }
+                result[index++] = item;
+            }
+            if (index != result.Length)
+            {
+                Array.Resize(ref result, index);
+            }
+            return result;
+        }
+
         public static int IndexOf<T>(this IEnumerable<T> source, T item)
         {
             EqualityComparer<T> comparer = EqualityComparer<T>.Default;

@@ -91,6 +91,12 @@ namespace Evtero
 			return _stringId;
 		}
 		
+		/// <summary>Whether the string holds value (ordinal), as string.Contains.</summary>
+		public bool Contains(string value)
+		{
+			return _str != null && _str.Contains(value);
+		}
+
 		public override string ToString()
 		{
 			return _str;

@@ -77,6 +77,13 @@ namespace Evtero.Fsm
             }
         }
 
+        /// <summary>Older engines' form with event arguments; this machine's transitions test the event alone,
+        /// so the event is sent as SendEvent(e) does.</summary>
+        public void SendEvent(Event e, params object[] args)
+        {
+            SendEvent(e);
+        }
+
         /// <summary>The innermost active states.</summary>
         public List<AbstractState> GetActiveStates()
         {

@@ -1,4 +1,5 @@
 using System;
+using BRITEVEX.Shared.API.Model.PersonalOffers;
 
 namespace BRITEVEX.PersonalOffers.API.Model
 {
@@ -22,5 +23,8 @@ namespace BRITEVEX.PersonalOffers.API.Model
         double Cost { get; }
         long AssetId { get; }
         long SrPoints { get; }
+
+        /// <summary>The server's offer the model was made from (images, discount, coin amounts).</summary>
+        UserOffer Offer { get; }
     }
 }

@@ -220,7 +220,7 @@ namespace PaymentPageTemplate.Presenter.CardPresenters
                 (float) startValue,
                 (float) endValue,
                 currentValue => action.Invoke(currentValue),
-                null,
+                (Func<float, float>) null,
                 () => action.Invoke(endValue)
             );
         }

@@ -3,6 +3,7 @@ using BRITEVEX.Analytics.EventStreaming.Events;
 using BRITEVEX.PersonalOffers.API.Model;
 using EventStreaming;
 using BRITEVEX.Shared.PersonalOffers;
+using BRITEVEX.Shared.API.Model.PersonalOffers;
 
 namespace BRITEVEX.Shared.Analytics.Events
 {

@@ -24,6 +24,12 @@ namespace SYDENOR.Common.UI
             Ctor = ctor;
         }
 
+        /// <summary>The form that names the screen constructor screenConstructor (scene version Gmf).</summary>
+        public SceneResourceAttribute(string sceneObjectResourcePath, ScreenConstructor screenConstructor)
+            : this(sceneObjectResourcePath, screenConstructor, SceneVersion.Gmf)
+        {
+        }
+
         public override string GetPath(object tag)
         {
             return _sceneObjectResourcePath;

@@ -5,6 +5,7 @@ using PaymentPageTemplate.API.Model.Benefits;
 using PaymentPageTemplate.API.View.Benefits;
 using Evtero.Ext;
 using XLog;
+using BenefitStampType = BRITEVEX.StampCards.Api.StampType;
 
 #endregion
 
