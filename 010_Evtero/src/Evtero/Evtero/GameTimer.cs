@@ -53,6 +53,11 @@ namespace Evtero
 		{
 		}
 
+		/// <summary>The form with the interval as a double (PushNotificationInstructionPopup's).</summary>
+		public GameTimer(double interval, TimerMode mode) : this((float)interval, null, mode)
+		{
+		}
+
 		public GameTimer(float interval, IFramePulse pulser, TimerMode mode)
 			: this(interval, mode == TimerMode.Periodic ? interval : 0, pulser)
 		{
