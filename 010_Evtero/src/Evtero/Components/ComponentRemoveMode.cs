@@ -78,6 +78,8 @@ namespace Evtero.Components
 		// ArenaController: the snapshot view taken out of its parent only (it is added elsewhere), and the fades taken
 		// out with everything under them.
 		ParentOnly = None,
+		// value chosen: no file of the first commit gives it. FaceliftArenaPanel moves its icon container and takes its games table out as they stand.
+		KeepController = None,
 		WithAllChildren = Dispose
 	}
 }

@@ -27,6 +27,7 @@ namespace Evtero.MVC
         public override void Up(Vector2D position, float dx, float dy, float dt)
         {
             Move(position, dx, dy, dt);
+            OnScrollFinished();
         }
 
         public override void Cancel()

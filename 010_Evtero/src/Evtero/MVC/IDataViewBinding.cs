@@ -11,7 +11,7 @@ namespace Evtero.MVC
 
         void CacheItemContext(ScrollItemContext context);
 
-        bool SetData(Index index, IScrollItem item, object data, int role);
+        bool SetData(Index index, IScrollItem item, object data, int role = 0);
 
         Size SizeHint(Index index, Type dataType);
     }

@@ -10,6 +10,9 @@ namespace Evtero.MVC
     {
         public event Action<Vector2D> ChangePosition;
 
+        // The content has come to rest: a drag released, or a scroll the table was told to make done.
+        public event Action ScrollFinished;
+
         public abstract void SetParams(in Size scrollSize, in Size contentSize);
 
         public abstract void Down(Vector2D position);
@@ -24,6 +27,12 @@ namespace Evtero.MVC
         {
             if (ChangePosition != null)
                 ChangePosition(contentOffset);
+        }
+
+        internal protected void OnScrollFinished()
+        {
+            if (ScrollFinished != null)
+                ScrollFinished();
         }
     }
 }

@@ -91,6 +91,9 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
+        // The name the lobby's games table (FaceliftArenaPanel) gives the same behaviour, to wait for a scroll's end.
+        public ScrollBehavior ScrollToBehaviour => ScrollBehaviour;
+
         public IScrollBar VerticalBar
         {
             get { return _verticalBar; }
@@ -178,6 +181,7 @@ namespace Evtero.Scene.V3.Widgets
             float maxX = Math.Max(0, _contentSize.Width - viewport.Width);
             float maxY = Math.Max(0, _contentSize.Height - viewport.Height);
             ContentOffset = new Vector2D(Math.Min(maxX, Math.Max(0, offset.X)), Math.Min(maxY, Math.Max(0, offset.Y)));
+            _scrollBehaviour?.OnScrollFinished();
         }
 
         public int ColumnWidth(int column)

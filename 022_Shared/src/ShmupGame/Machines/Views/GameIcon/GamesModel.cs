@@ -16,12 +16,48 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
         private readonly GameIconViewModel[,] _games;
         private readonly IGameIconProvider _iconProvider;
         private int _separatorWidth;
+        private readonly BRITEVEX.Games.API.Model.ArenaIconViewModel[,] _arenaIcons;
+        private readonly BRITEVEX.Games.API.GameIcon.IGameIconProvider _gamesIconProvider;
+        private bool _cancelSpriteLoading;
 
         public GamesModel(Game game, GameIconViewModel[,] games, IGameIconProvider iconProvider)
         {
             _game =  game;
             _games = games;
             _iconProvider = iconProvider;
+        }
+
+        // The newer lobby (FaceliftArenaPanel) hands its arena model (games, banners, playlists, separators) and the newer
+        // icon provider: its games are read through the older icons made from them, its other items go to the binding as they are.
+        public GamesModel(Game game, BRITEVEX.Games.API.Model.ArenaIconViewModel[,] arenaIcons, BRITEVEX.Games.API.GameIcon.IGameIconProvider iconProvider)
+        {
+            _game = game;
+            _arenaIcons = arenaIcons;
+            _gamesIconProvider = iconProvider;
+            _games = new GameIconViewModel[arenaIcons.GetLength(0), arenaIcons.GetLength(1)];
+            for (int i = 0; i < arenaIcons.GetLength(0); i++)
+                for (int j = 0; j < arenaIcons.GetLength(1); j++)
+                    _games[i, j] = arenaIcons[i, j] as BRITEVEX.Games.API.Model.GameIconViewModel;
+        }
+
+        // Refreshes the table's items once the model is in the game loop (before that OnAddedToGameLoop does it).
+        public void SafeInvalidate()
+        {
+            if (_readyTask.Task.IsCompleted)
+                Invalidate();
+        }
+
+        // The panel is going: icons still loading no longer refresh the table.
+        public void SetCancelSpriteLoading()
+        {
+            _cancelSpriteLoading = true;
+        }
+
+        private bool TryGetIcon(GameIconViewModel icon, out SpriteFrameSheet sheet)
+        {
+            if (_gamesIconProvider != null)
+                return _gamesIconProvider.TryGet(icon.GamesIcon.GameModel, out sheet);
+            return _iconProvider.TryGet(icon.GameModel, out sheet);
         }
 
         public void UpdateSeparatorWidth(int width)
@@ -51,7 +87,7 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
 
             SpriteFrameSheet gameData;
 
-            if (_iconProvider.TryGet(iconData.GameModel, out gameData))
+            if (TryGetIcon(iconData, out gameData))
                 return new GameIconDataLoaded(iconData, gameData);
 
             LoadAsync(index);
@@ -61,18 +97,34 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
         private async void LoadAsync(Index idx)
         {
             var vm = GameForIndex(idx);
+            if (_gamesIconProvider != null)
+            {
+                var sheet = _gamesIconProvider.Get(vm.GamesIcon.GameModel);
+                if (sheet == null)
+                    return;
+                await _readyTask.Task;
+                await SwitchContext.To(_game);
+                if (!_cancelSpriteLoading)
+                    this.OnDataChanged(idx, idx);
+                return;
+            }
             using (var q = await _iconProvider.Get(vm.GameModel))
             {
                 if (q == null)
                     return;
                 await _readyTask.Task;
                 await SwitchContext.To(_game);
-                this.OnDataChanged(idx, idx);
+                if (!_cancelSpriteLoading)
+                    this.OnDataChanged(idx, idx);
             }
         }
 
         public override object Data(Index index)
         {
+            var arenaItem = _arenaIcons?[index.Column, index.Row];
+            if (arenaItem != null && !(arenaItem is BRITEVEX.Games.API.Model.GameIconViewModel))
+                return arenaItem;
+
             var iconData = GameForIndex(index);
 
             if (iconData == null)

@@ -14,5 +14,10 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
             IsNewGameIndicator = newGameIndicator;
             SeparatorWidth = separatorWidth;
         }
+
+        // The newer lobby's separators (EmptyPageSeparatorData, FaceliftPageSeparatorData) take their width from the table.
+        public PageSeparatorData(bool newGameIndicator) : this(0, newGameIndicator)
+        {
+        }
     }
 }

@@ -83,8 +83,8 @@ namespace BRITEVEX.Arena.Arena.Arena.Facelift
             GamesTable.DefaultRowHeight = (int)(_iconViewTemplate.ItemSize.Height * 0.95f);
             GamesTable.TransformModel.Position = new Vector2D(((float)tableRectangle.X - _sceneObject.TransformModel.PositionX + screenNotch.GetNotchLeftWidth()) / _scaleCoefficient, 0);
             _iconContainer.TransformModel.PositionX *= 2;
-            GamesTable.BoundingRect.Height = tableRectangle.Height;
-            GamesTable.BoundingRect.Width = (int)((tableRectangle.Width - _iconContainer.TransformModel.PositionX) / _scaleCoefficient);
+            GamesTable.BoundingRect = new Rectangle(GamesTable.BoundingRect.X, GamesTable.BoundingRect.Y, GamesTable.BoundingRect.Width, tableRectangle.Height);
+            GamesTable.BoundingRect = new Rectangle(GamesTable.BoundingRect.X, GamesTable.BoundingRect.Y, (int)((tableRectangle.Width - _iconContainer.TransformModel.PositionX) / _scaleCoefficient), GamesTable.BoundingRect.Height);
             GamesTable.DefaultColumnResizeMode = ResizeMode.Horizontal;
             GamesTable.Initialize();
             UpdatePanelForMachinePlaylists();
@@ -124,8 +124,8 @@ namespace BRITEVEX.Arena.Arena.Arena.Facelift
             _banner.TransformModel.PositionX = GamesTable.TransformModel.PositionX + GetBannerLeftPadding();
             _tableOffset = CalculateTableOffset();
             GamesTable.TransformModel.PositionX += _tableOffset;
-            GamesTable.BoundingRect.Width -= _tableOffset;
-            GamesTable.ViewportSize = RectangleExtension.Size(ref GamesTable.BoundingRect);
+            GamesTable.BoundingRect = new Rectangle(GamesTable.BoundingRect.X, GamesTable.BoundingRect.Y, GamesTable.BoundingRect.Width - _tableOffset, GamesTable.BoundingRect.Height);
+            GamesTable.ViewportSize = GamesTable.BoundingRect.Size;
             BannerAdded = true;
             _leftPaddingMask.RasterizerModel.ScissorEnable = true;
             CorrectMaskScissor();
@@ -143,8 +143,8 @@ namespace BRITEVEX.Arena.Arena.Arena.Facelift
                 if (updateGamesTable)
                 {
                     GamesTable.TransformModel.PositionX -= _tableOffset;
-                    GamesTable.BoundingRect.Width += _tableOffset;
-                    GamesTable.ViewportSize = RectangleExtension.Size(ref GamesTable.BoundingRect);
+                    GamesTable.BoundingRect = new Rectangle(GamesTable.BoundingRect.X, GamesTable.BoundingRect.Y, GamesTable.BoundingRect.Width + _tableOffset, GamesTable.BoundingRect.Height);
+                    GamesTable.ViewportSize = GamesTable.BoundingRect.Size;
                     Update();
                 }
             }
