@@ -4,7 +4,8 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
     {
     }
 
-    public class PageSeparatorData
+    // An item of the newer lobby's arena model too (ArenaModelBuilder, FaceliftArenaPanel put separators among the icons).
+    public class PageSeparatorData : BRITEVEX.Games.API.Model.ArenaIconViewModel
     {
         public int SeparatorWidth;
         public bool IsNewGameIndicator;
