@@ -569,6 +569,7 @@ namespace BRITEVEX.Arena.Game
                                                 .Set(c => c.Params = preloaderResult)
                                                 .Set(c => c.Params.GameEnvironment.FreeSpinIndicator = freeSpinIndicator)
                                                 .Set(c => c.GameId = GameInfo.GameId)
+                                                .Set(c => c.GameInfo = GameInfo)
                                                 .Set(c => c.ContestId = ContestId)
                                                 .BuildAsync();
         }

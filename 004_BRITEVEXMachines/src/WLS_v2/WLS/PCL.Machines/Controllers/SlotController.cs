@@ -67,6 +67,7 @@ namespace BRITEVEX.Machines.Controllers
 		private readonly RenvatraAnalytics _analytics;
 		public SlotPreloaderResult Params;
 		public int GameId;
+		public GameModel GameInfo; // the machine's game (older Shared.Common model), handed on to the Tournamania panel
 		public long ContestId;
 		private TaskCompletionSource<ResultBase> _slotResult;
 		private SlotComponentBase[] _components;
@@ -185,6 +186,7 @@ namespace BRITEVEX.Machines.Controllers
 			return _controllerContext.CreateEx<TournamaniaGameController>()
 				.Set(c => c.InfoRequestTask = Params.ContestInfoTask)
 				.Set(c => c.GameId = GameId)
+				.Set(c => c.GameInfo = BRITEVEX.Games.API.Model.GameModel.From(GameInfo))
 				.Set(c => c.TopMostView = _topMostView)
 				.Set(c => c.OnStateChange += TournamaniaControllerOnOnStateChange)
 				.WithContext(ViewContext)
