@@ -26,6 +26,7 @@ namespace InAppPurchases
         AlreadyProvided,                    // загрузка статуса верификации показала, что такой продукт уже был доставлен 
 
         TransactionDuplicated = AlreadyProvided, // name the payment api sets on the server's ALREADY_PROVIDED
+        AlreadyProvidedOnBank = AlreadyProvided, // name PaymentVerifier sets on the server's ALREADY_PROVIDED
     }
 
     public enum VerifyStatus
@@ -93,6 +94,7 @@ namespace InAppPurchases
         UnexpectedError,
 
         IabNotReady,                        // in-app billing service not set up yet (no signed-in store account)
+        PaymentRewardFailed,                // PaymentVerifier: the server could not give the purchase's reward (REWARD_FAILED) (value chosen: no file of the first commit gives it)
 
         // names of the payment popups
         NONE = None,

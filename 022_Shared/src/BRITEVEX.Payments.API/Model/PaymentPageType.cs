@@ -14,6 +14,16 @@ namespace BRITEVEX.Payments.API.Model
         /// Монеты
         /// </summary>
         Coins = 1,
+
+        /// <summary>
+        /// Gems store (TransactionStatusModelV3 reads its bundle as gems; value chosen: no file of the first commit gives it)
+        /// </summary>
+        Gems = 2,
+
+        /// <summary>
+        /// the newer gems store: the V2 one (TransactionStatusModelV3)
+        /// </summary>
+        GemsNew = GemsV2,
         
         /// <summary>
         /// Золотого вращения

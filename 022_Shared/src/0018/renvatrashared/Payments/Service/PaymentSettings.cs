@@ -11,6 +11,14 @@ namespace BRITEVEX.Shared.Payments.Service
 
         public readonly TimeSpan PaymentUnrecoverableTimeout;
 
+        // PaymentVerifier: the timeout of its update-transaction calls, and how many times (and how far apart) it asks again
+        // for a transaction still IN_PROCESS. Keys and defaults chosen: no file of the first commit gives them.
+        public readonly TimeSpan HttpTimeout = TimeSpan.FromSeconds(30);
+
+        public readonly int InProcessRetryCount = 3;
+
+        public readonly TimeSpan InProcessRetryTimeout = TimeSpan.FromSeconds(5);
+
         public PaymentSettings(IDynamicConfig dynamicConfig)
         {
             dynamicConfig.TryGet<bool>("payments:disabled", out IsDisabled);
@@ -18,6 +26,14 @@ namespace BRITEVEX.Shared.Payments.Service
                 TimeSpan.FromSeconds(dynamicConfig.Get<long>("payments:payment_unrecoverable_state_interval"));
             PaymentNeedRetryTimeout =
                 TimeSpan.FromSeconds(dynamicConfig.Get<long>("payments:payment_need_retry_state_interval"));
+            long seconds;
+            if (dynamicConfig.TryGet<long>("payments:http_timeout", out seconds))
+                HttpTimeout = TimeSpan.FromSeconds(seconds);
+            int count;
+            if (dynamicConfig.TryGet<int>("payments:in_process_retry_count", out count))
+                InProcessRetryCount = count;
+            if (dynamicConfig.TryGet<long>("payments:in_process_retry_interval", out seconds))
+                InProcessRetryTimeout = TimeSpan.FromSeconds(seconds);
         }
     }
 }
