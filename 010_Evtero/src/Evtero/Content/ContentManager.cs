@@ -39,6 +39,12 @@ namespace Evtero.Content
             get { return _game; }
         }
 
+        /// <summary>The platform's content decoders (images, video, scene descriptions).</summary>
+        public IContentProvidersFactory ContentProviderFactory
+        {
+            get { return _game != null ? _game.Platform.ContentProviderFactory : null; }
+        }
+
         /// <summary>Where the content comes from (a folder or package name), for logs.</summary>
         public string Tag { get; set; }
 

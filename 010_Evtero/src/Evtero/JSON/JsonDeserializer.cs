@@ -31,6 +31,13 @@ namespace Evtero.JSON
             return ReadObject(Type, json, null);
         }
 
+        /// <summary>The object read from a JSON value: a JSON object fills a new Type; any other value gives null.</summary>
+        public object Deserialize(object json)
+        {
+            var dict = json as Dictionary<string, object>;
+            return dict != null ? Deserialize(dict) : null;
+        }
+
         private static object ReadObject(Type type, IDictionary<string, object> json, string key)
         {
             var result = Activator.CreateInstance(type, true);

@@ -54,5 +54,12 @@ namespace Evtero.Media
         {
             return Evtero.Video.StandInVideoDecoder.FromStream(stream);
         }
+
+        /// <summary>The scene description in the stream, read as JSON; null when it is not a JSON object.</summary>
+        public Evtero.ContentV2.ISceneProvider GetSceneProvider(System.IO.Stream stream)
+        {
+            var scene = new Evtero.JSON.JSONReader().Read(stream) as Dictionary<string, object>;
+            return scene != null ? new Evtero.ContentV2.JsonSceneProvider(scene) : null;
+        }
     }
 }

@@ -25,5 +25,11 @@ namespace Evtero.Android.Content
 		{
 			return Evtero.Video.StandInVideoDecoder.FromStream(stream);
 		}
+
+		public Evtero.ContentV2.ISceneProvider GetSceneProvider(System.IO.Stream stream)
+		{
+			var scene = new Evtero.JSON.JSONReader().Read(stream) as System.Collections.Generic.Dictionary<string, object>;
+			return scene != null ? new Evtero.ContentV2.JsonSceneProvider(scene) : null;
+		}
 	}
 }
