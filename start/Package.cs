@@ -2,9 +2,14 @@
 // manager opens at the game's start. The first commit holds no art (no scenes, images or fonts), so the package holds
 // only what the code reads to start: the scene coordinate system ("scene.resolution", the height in game units),
 // and the content folders the bootstrapper opens by name (each a content manager of the resource hierarchy).
+using System;
+using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
 using System.Text;
+using SYDENOR.Common.UI;
 
 namespace Renvatra.Start
 {
@@ -31,6 +36,51 @@ namespace Renvatra.Start
                 {
                     Add(zip, folder + "/folder.txt", folder);
                 }
+                foreach (var scene in PlaceholderScenes())
+                {
+                    Add(zip, scene, BlankScene);
+                    Console.WriteLine("[package] placeholder scene " + scene);
+                }
+            }
+        }
+
+        /// <summary>A blank placeholder scene: the root only, no children (the first commit holds no scene files).</summary>
+        public const string BlankScene = "{ \"root\": { } }\n";
+
+        /// <summary>The aspect suffixes a scene path's '@' stands for (SceneFactory.ResolvePath).</summary>
+        private static readonly string[] AspectSuffixes = { "16x9", "5x3", "3x2", "4x3" };
+
+        /// <summary>
+        /// The scene files the app's views name ([SceneResource] on their classes), each in its folder's content manager
+        /// under every aspect it may ask for: the package answers them with blank placeholders.
+        /// </summary>
+        public static IEnumerable<string> PlaceholderScenes()
+        {
+            var names = new SortedSet<string>(StringComparer.Ordinal);
+            foreach (var type in AppTypes(typeof(SceneResourceAttribute).Assembly))
+            {
+                foreach (var attribute in type.GetCustomAttributes<SceneResourceAttribute>(false))
+                {
+                    var path = attribute.SceneObjectResourcePath;
+                    if (string.IsNullOrEmpty(path))
+                        continue;
+                    path = path.Replace('\\', '/');
+                    foreach (var suffix in AspectSuffixes)
+                        names.Add(path.Replace(SceneResourceAttribute.AspectPattern, suffix));
+                }
+            }
+            return names;
+        }
+
+        private static IEnumerable<Type> AppTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null);
             }
         }
 

@@ -13,7 +13,7 @@ namespace Evtero.Content
     /// <summary>
     /// Loads assets by name from its storage and keeps them, so a second Load of a name gives the same object;
     /// UnLoad lets all of them go. Textures are decoded by the platform's image provider; a frame sheet is a whole
-    /// texture as one frame; a TrueType font is a TTFGlyphMapSource. A name that is not in the storage, or of a type it has no reader for, gives null.
+    /// texture as one frame; a TrueType font is a TTFGlyphMapSource. A scene object is built from its scene description (SceneObjectReader). A name that is not in the storage, or of a type it has no reader for, gives null.
     /// </summary>
     public class ContentManager : IContentManager
     {
@@ -78,7 +78,7 @@ namespace Evtero.Content
                 return null;
             try
             {
-                asset = Read(type, source);
+                asset = Read(type, info, source);
             }
             finally
             {
@@ -96,8 +96,12 @@ namespace Evtero.Content
             return asset;
         }
 
-        private object Read(Type type, Stream stream)
+        private object Read(Type type, ResourceInfo info, Stream stream)
         {
+            if (typeof(Evtero.Scene.SceneObject).IsAssignableFrom(type))
+                return new Evtero.ContentV2.SceneObjectReader().ReadType(new ContentReader(stream, info, this), null);
+            if (type == typeof(Evtero.SceneV2.Resource.SceneResource))
+                return new Evtero.ContentV2.SceneResourceReader().ReadType(new ContentReader(stream, info, this), null);
             if (type == typeof(Texture2D) || type == typeof(Texture))
                 return ReadTexture(stream);
             if (type == typeof(SpriteFrameSheet))

@@ -26,6 +26,19 @@ namespace Evtero.Storage
 			get { return System.IO.Path.GetFileName(Path.TrimEnd('/', '\\')); }
 		}
 
+		// Entries are equal by kind and path: a storage's listing (a SetArray) holds each directory once, however many
+		// files of it the package names.
+		public override bool Equals(object obj)
+		{
+			var other = obj as StorageEntry;
+			return other != null && other.Type == Type && other.Path == Path;
+		}
+
+		public override int GetHashCode()
+		{
+			return (Path ?? string.Empty).GetHashCode() * 2 + (int)Type;
+		}
+
 		public override string ToString()
 		{
 			return Type + ": " + Path;
