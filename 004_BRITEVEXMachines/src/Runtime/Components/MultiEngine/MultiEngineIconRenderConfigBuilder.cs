@@ -7,6 +7,7 @@ using BRITEVEX.Machines.Slots.Components.MultiEngine;
 using BRITEVEX.Machines.Slots.Games.Common.IconComparers;
 using BRITEVEX.Machines.Slots.Games.Common.IconComparers.IconComparerFactory.Contracts;
 using BRITEVEX.Machines.Slots.Games.Common.IconComparers.IconComparerFactory.Implementations;
+using BRITEVEX.Machines.SlotEngine;
 using BRITEVEX.Machines.SlotEngine.Builders;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using SM.ReelsEngine;

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Shared.Panels;
@@ -61,6 +62,14 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
 
         //config
         public IGameConfig GameConfig;
+
+        //config of each engine of a multi-engine machine; where none is set, every engine plays the machine's one config
+        private IList<IGameConfig> _gameConfigs;
+        public IList<IGameConfig> GameConfigs
+        {
+            get { return _gameConfigs ?? (GameConfig != null ? new List<IGameConfig> { GameConfig } : new List<IGameConfig>()); }
+            set { _gameConfigs = value; }
+        }
 
         //properties
         public TickableObject TickableObject;

@@ -83,7 +83,7 @@ namespace BRITEVEX.Machines.SlotEngine
             return alreadyIntArr ?? JsonConvert.ConvertObject(data).Select(x => x.ToObject<int>()).ToArray();
         }
 
-        public static int[][] GetDoubleIntArr(object data)
+        public static int[][] GetDoubleIntArr(this object data)
         {
             var jarray = JsonConvert.ConvertObject(data);
             return jarray.Select(array => array.Select(x => x.ToObject<int>()).ToArray()).ToArray();
