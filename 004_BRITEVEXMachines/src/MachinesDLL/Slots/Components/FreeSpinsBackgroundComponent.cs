@@ -51,12 +51,12 @@ namespace BRITEVEX.Machines.Slots.Components
             GameEnvironment.SlotState.StopGeneralFreeSpins -= OnStopFreeSpins;
         }
 
-        private void OnStopFreeSpins(SpinResponseEx spinResponseEx)
+        protected void OnStopFreeSpins(SpinResponseEx spinResponseEx)
         {
             SetRegularSpinBg();
         }
 
-        private void OnStartFreeSpins(SpinResponseEx spinResponseEx)
+        protected void OnStartFreeSpins(SpinResponseEx spinResponseEx)
         {
             SetFreeSpinBg();
         }
