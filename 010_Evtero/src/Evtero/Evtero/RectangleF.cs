@@ -18,6 +18,11 @@ namespace Evtero
 		public float Y;
 		public float Width;
 		public float Height;
+
+		public Vector2D Position
+		{
+			get { return new Vector2D(X, Y); }
+		}
 		
 		public RectangleF(float x, float y, float width, float height)
 		{

@@ -249,6 +249,7 @@ namespace BRITEVEX.Machines.Networking.Model
         public IStickyIconsModel StickyIcons;
         public ICombinationModel Combination;
         public IJackpotModel Jackpot;
+        public IAllWinModel AllWins;
     }
 
     public class StartGameResponseEx : SpinResponseEx
@@ -258,6 +259,7 @@ namespace BRITEVEX.Machines.Networking.Model
         public List<List<int>> SpinedReels;
         public double ExperienceMultiplier;
         public bool IsReplayBonusDrop;
+        public NreFeaturesTrigger[] ConfigTriggers;
         
     }
 }

@@ -6,6 +6,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.IconReels.RotatingIcons.RotationB
         Starting,
         Started,
         Rotation,
+        Rotating = Rotation, // LinearRotationBehavior names the rotating state so
         Stopping,
         Stopped,
         Swap,
