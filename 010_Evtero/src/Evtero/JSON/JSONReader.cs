@@ -34,7 +34,8 @@ namespace Evtero.JSON
                     var list = new List<object>();
                     foreach (var item in element.EnumerateArray())
                         list.Add(ToValue(item));
-                    return list;
+                    // arrays as object[]: the first commit's readers take them "as object[]" (JsonSceneProvider's children, ...)
+                    return list.ToArray();
                 case JsonValueKind.String:
                     return element.GetString();
                 case JsonValueKind.Number:
