@@ -80,6 +80,8 @@ namespace Evtero.Components
 		ParentOnly = None,
 		// value chosen: no file of the first commit gives it. FaceliftArenaPanel moves its icon container and takes its games table out as they stand.
 		KeepController = None,
+		// value chosen: no file of the first commit gives it. LeftPanelController takes a panel's content out of its placeholder as it stands.
+		DontAttach = None,
 		WithAllChildren = Dispose
 	}
 }

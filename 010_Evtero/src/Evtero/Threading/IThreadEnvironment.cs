@@ -10,6 +10,9 @@ namespace Evtero.Threading
 	{
 		int ManagedThreadID { get; }
 
+		/// <summary>ManagedThreadID under the spelling newer callers use.</summary>
+		int ManagedThreadId => ManagedThreadID;
+
 		SynchronizationContext SynchronizationContext { get; }
 
 		TaskScheduler TaskScheduler { get; }

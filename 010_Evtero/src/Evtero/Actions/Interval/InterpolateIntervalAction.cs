@@ -13,5 +13,26 @@ namespace Evtero.Actions.Interval
 			base.WithParameters(duration, start, end, intFunc);
 			return this;
 		}
+
+		/// <summary>Calls the action with each value the interpolation reaches.</summary>
+		public InterpolateIntervalAction<T> WithAction(Action<T> action)
+		{
+			ValueChange += action;
+			return this;
+		}
+
+		/// <summary>Sets the time function, keeping the newer type for its callers.</summary>
+		public new InterpolateIntervalAction<T> WithTimeFunction(Func<float, float, float, float> func)
+		{
+			base.WithTimeFunction(func);
+			return this;
+		}
+
+		/// <summary>Sets the easing of the elapsed part of the duration (0..1 to 0..1).</summary>
+		public InterpolateIntervalAction<T> WithTimeFunction(Func<float, float> easing)
+		{
+			base.WithTimeFunction((time, start, dx) => start + dx * easing(time));
+			return this;
+		}
 	}
 }

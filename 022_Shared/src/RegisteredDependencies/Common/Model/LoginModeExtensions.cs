@@ -33,6 +33,14 @@ namespace BRITEVEX.Shared.Common.Model
             public bool HasSocialProfile => mode == LoginMode.SocialNetwork;
 
             public bool SocialProfileCanChange => mode == LoginMode.SocialNetwork;
+
+            // The network the player signed in with (as Contracts.Session's LoginMode carries it): the social login is
+            // Facebook's, a standalone login is standalone, and a player not logged in yet has chosen none.
+            public SYDENOR.Common.Env.SocialPlatform SocialPlatform => mode == LoginMode.SocialNetwork
+                ? SYDENOR.Common.Env.SocialPlatform.Facebook
+                : mode == LoginMode.Standalone
+                    ? SYDENOR.Common.Env.SocialPlatform.Standalone
+                    : SYDENOR.Common.Env.SocialPlatform.NotChosenYet;
         }
     }
 }

@@ -27,7 +27,7 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets
             _manager = manager;
             _assetsEventAggregator = assetsEventAggregator;
 
-			var queue = new PriorityQueue<ImportanceQueue>(
+			var queue = new Model.PriorityQueue<ImportanceQueue>(
 				MaxPriorities,
 				rq => (int)rq.Importance);
             _queues = new BlockingCollection<ImportanceQueue>(queue);

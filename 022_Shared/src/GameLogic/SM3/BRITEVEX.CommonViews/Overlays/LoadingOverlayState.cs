@@ -4,5 +4,9 @@ namespace BRITEVEX.CommonViews.Overlays
     {
         Regular,
         InnerCircle,
+
+        // the newer SegmentedOverlayFactory names the two states so
+        DefaultRock = Regular,
+        DisabledIC = InnerCircle,
     }
 }

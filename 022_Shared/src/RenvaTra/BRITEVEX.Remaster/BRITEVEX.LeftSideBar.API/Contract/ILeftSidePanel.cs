@@ -65,6 +65,8 @@ namespace BRITEVEX.LeftSideBar
     public enum LeftPanelType
     {
         Nothing           = 0,
+        // the name LeftPanelController gives it
+        None              = Nothing,
         Tournamania       = 0x00000001,
         SnakeAndLadder    = 0x00000002,
         OnBoardingProgress = 0x000000008,

@@ -370,6 +370,11 @@ namespace BRITEVEX.Analytics.EventStreaming.Events
             return Create("INSTALLATION_TRACKING", "get_all_keys", getAllKeys);
         }
 
+        public static EventStreamEvent LeftPanelSwitchedEvent(string fromPanel, string toPanel)
+        {
+            return Create("LEFT_PANEL_SWITCHED", "from_panel", fromPanel, "to_panel", toPanel);
+        }
+
         public static EventStreamEvent LoadingEvent(string step)
         {
             return Create("LOADING", "step", step);

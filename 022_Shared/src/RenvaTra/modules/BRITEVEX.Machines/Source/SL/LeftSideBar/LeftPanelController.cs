@@ -12,6 +12,7 @@ using EventBus;
 using EventBus.Extensions;
 using BRITEVEX.Orchestrator.Registration;
 using XLog;
+using Events = BRITEVEX.Analytics.EventStreaming.Events;
 
 namespace BRITEVEX.LeftSideBar
 {

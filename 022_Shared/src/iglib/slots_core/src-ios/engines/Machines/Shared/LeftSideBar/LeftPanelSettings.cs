@@ -1,6 +1,7 @@
 using DynamicConfig;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using XLog;
 using Linq.Extras;
 
