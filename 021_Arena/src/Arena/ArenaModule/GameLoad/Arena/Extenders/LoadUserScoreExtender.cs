@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using SYDENOR.Common.Utils.TaskResultNode;
 using BRITEVEX.Shared.Analytics;
 using SM.UserScore.Service;
+using UserScoreService = BRITEVEX.Shared.UserScore.Service.UserScoreService;
 
 namespace BRITEVEX.Arena.Load.Extenders
 {
