@@ -8,5 +8,8 @@ namespace SYDENOR.Common.Env
 
         // the name AboutPopupController gives iOS
         Ios = IOS,
+
+        // the name MobileRegistrationService gives iOS (its registration goes to register/apple)
+        Apple = IOS,
 	}
 }
