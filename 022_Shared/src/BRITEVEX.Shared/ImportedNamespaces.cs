@@ -188,3 +188,7 @@ namespace BRITEVEX.Shared.Gifts.Views
 namespace BRITEVEX.Shared.InApp.Helpers
 {
 }
+
+namespace BRITEVEX.Shared.StaticAssetsLoadingSettings
+{
+}

@@ -10,6 +10,8 @@ using XLog;
 
 namespace BRITEVEX.Shared.Common
 {
+    using Assets = BRITEVEX.RemoteResourcesExtensions.Assets.Model.Assets;
+
     public class EmbeddedGamesAssetsMap
     {
         private const string GameStorageNamePrefix = "game";

@@ -5,7 +5,6 @@ using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Logging;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.View;
-using SlotFactory.Common.AssetProvider;
 using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.RemoteResourcesExtensions;
