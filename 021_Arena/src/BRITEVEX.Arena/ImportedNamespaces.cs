@@ -84,3 +84,7 @@ namespace BRITEVEX.Arena.Dev.UI.Gifts
 namespace BRITEVEX.UI.TournamentScreens
 {
 }
+
+namespace BRITEVEX.Arena.SlotoClubLogic.Analytics
+{
+}

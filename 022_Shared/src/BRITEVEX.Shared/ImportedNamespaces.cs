@@ -192,3 +192,23 @@ namespace BRITEVEX.Shared.InApp.Helpers
 namespace BRITEVEX.Shared.StaticAssetsLoadingSettings
 {
 }
+
+namespace BRITEVEX.Analytics.Events.SlotoClub
+{
+}
+
+namespace BRITEVEX.Shared.SlotoClub.Analytics
+{
+}
+
+namespace BRITEVEX.AutofacExtensions.Views
+{
+}
+
+namespace BRITEVEX.SlotoCards.Command
+{
+}
+
+namespace BRITEVEX.Clans.Arena.Commands.Params
+{
+}

@@ -29,6 +29,12 @@ namespace Evtero.Ext.Utils
 
         public double LastValue { get; private set; }
 
+        /// <summary>The value the next animation starts from (a panel restored with a value already shown), not shown now.</summary>
+        public void SetRespinRecoveryInitialValue(double value)
+        {
+            LastValue = value;
+        }
+
         public void Animate(double to, float durationMs)
         {
             Animate(LastValue, to, durationMs);

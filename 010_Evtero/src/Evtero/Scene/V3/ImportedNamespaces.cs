@@ -12,3 +12,11 @@ namespace Evtero.Scene.V3.Effects
 namespace Evtero.Scene.V3.Semantics.Controller
 {
 }
+
+namespace Evtero.Scene.V3.StringStateMachine
+{
+}
+
+namespace Evtero.Interfaces
+{
+}

@@ -24,7 +24,6 @@ using BRITEVEX.Shared;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Model.Gifts;
 using BRITEVEX.Shared.Collectibles;
-using BRITEVEX.Shared.CollectCouponCommand;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.CouponService;
@@ -44,6 +43,8 @@ using XLog;
 
 namespace BRITEVEX.Arena.Arena.Deeplink
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
+
     public class DeeplinkingProcessorController:ControllerWithResultBase<DeeplinkResult>
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("DeeplinkingProcessorController");

@@ -247,6 +247,42 @@ namespace BRITEVEX.AutofacExtensions.Controllers
             }
         }
 
+        /// <summary>
+        /// An older Popup&lt;T&gt; created and shown by the same call as the V3 content views (DeleteGameResourcesCommand
+        /// names the scene type): the overlay stands while the popup is created, then the popup is shown modal in the
+        /// locked context and its result returned.
+        /// </summary>
+        public static async Task<OperationResult<T>> CreateAndShowPopup<T, TScene>([NotNull] this IControllerBase @this,
+            [NotNull] IOverlayFactory overlayFactory, [NotNull] Func<Popup<T>> func,
+            IViewContext viewContext = null, IShowingBehaviour showingBehaviour = null,
+            CancellationToken cancellationToken = new CancellationToken())
+            where TScene : AbstractNode
+        {
+            using (var cts = CancellationTokenSource.CreateLinkedTokenSource(@this.StopToken, cancellationToken))
+            {
+                var linkedToken = cts.Token;
+                if (linkedToken.IsCancellationRequested)
+                {
+                    return new OperationResult<T>();
+                }
+                using (var lockedContext = await (viewContext ?? @this.ViewContext).Lock())
+                {
+                    if (linkedToken.IsCancellationRequested)
+                    {
+                        return new OperationResult<T>();
+                    }
+                    OperationResult<Popup<T>> popup;
+                    using (overlayFactory.Show(lockedContext))
+                    {
+                        popup = await func.TryOnBackgroundThread(linkedToken);
+                    }
+                    if (!popup.IsCompleted) return new OperationResult<T>();
+                    using (var view = popup.Result)
+                        return await lockedContext.ShowModal(view, linkedToken, showingBehaviour);
+                }
+            }
+        }
+
         public static async Task<OperationResult<T>> ShowPopup<T>([NotNull] this IControllerBase thisController,
             [NotNull] IContentViewWithResult<T, AbstractNode> popup, IViewContext viewContext = null,
             IShowingBehavior<AbstractNode> showingBehavior = null, CancellationToken cancellationToken = default(CancellationToken))
