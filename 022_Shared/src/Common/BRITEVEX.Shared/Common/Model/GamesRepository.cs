@@ -92,6 +92,16 @@ namespace BRITEVEX.Shared.Common.Model
             return gameModel;
         }
 
+        public void AddFavoriteGame(BRITEVEX.Games.API.Model.GameModel game)
+        {
+            game.UpdateFavorite(true);
+        }
+
+        public void DeleteFavoriteGame(BRITEVEX.Games.API.Model.GameModel game)
+        {
+            game.UpdateFavorite(false);
+        }
+
         public int GetSize(int gameId)
         {
             var game = this[gameId];
