@@ -45,6 +45,21 @@ namespace BRITEVEX.Promotions.Model
 
         ChooseYourPromoMgap = 56,
         ChooseYourPromoPiggy = 55,
-        PiggySlotoClubBonus = 64
+        PiggySlotoClubBonus = 64,
+
+        // value chosen: no file of the first commit gives it (the top panel's "no promotion running" state)
+        NotAvailable = -1,
+
+        // The promotions as the arena's GamePromotionExtensions (analytics pages) names them: jumbo_gifts_sp,
+        // jumbo_coins_sp, jumbo_spins_sp are the jumbo free gifts/coins/spins; two_white_wedges_sp is TwoWhiteWedges.
+        JumboGifts = JumboFreeGifts,
+        JumboCoins = JumboFreeCoins,
+        JumboSpins = JumboFreeSpins,
+        SpecialPromotionNoFreeSpins_Fixed = TwoWhiteWedges,
+        // value chosen: no file of the first commit gives it (double_trs_sp, the doubled treasures promotion)
+        DoubleTreasures = 100,
+        // value chosen: no file of the first commit gives it (mystery_gift, the mystery gift promotion and its trigger)
+        MysteryGift = 101,
+        MysteryGiftTrigger = 102
     }
 }
