@@ -55,7 +55,7 @@ namespace BRITEVEX.Arena.Panels.Promotion.Bottom
         {
             base.HandleEvent(e);
 
-            var propertyDispatchEvent = e as PropertyDispatchEvent;
+            var propertyDispatchEvent = e as Core.Controllers.Infra.PropertyDispatchEvent;
 
             if (propertyDispatchEvent != null)
             {
