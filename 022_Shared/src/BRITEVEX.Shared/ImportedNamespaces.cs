@@ -212,3 +212,9 @@ namespace BRITEVEX.SlotoCards.Command
 namespace BRITEVEX.Clans.Arena.Commands.Params
 {
 }
+
+// PaymentPageTemplateBenefitsHolderView imports this namespace (benefit controller events of another version)
+// but uses none of its types; declared for its using directive.
+namespace PaymentPageTemplate.API.Controller.Benefits.Events
+{
+}

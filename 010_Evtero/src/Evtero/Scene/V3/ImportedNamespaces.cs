@@ -20,3 +20,15 @@ namespace Evtero.Scene.V3.StringStateMachine
 namespace Evtero.Interfaces
 {
 }
+
+// Evtero's scene content readers (ContentV2: SceneObjectReader, SceneResourceReader, ContentManagerWraper) import this
+// namespace (another engine version's name) but use none of its types; declared for the using directive.
+namespace Evtero.Scene.Components
+{
+}
+
+// 022's InApp views (InAppBottomDescriptionControl, InAppTimerRibbonOfPopup, InAppGetUserInfoDetailsPopup) import
+// this namespace (another engine version's layout controls) but use none of its types; declared for their using directives.
+namespace Evtero.Scene.V3.Widgets.Layout.Controls
+{
+}

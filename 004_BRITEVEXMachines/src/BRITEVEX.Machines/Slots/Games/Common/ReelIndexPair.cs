@@ -14,10 +14,5 @@ namespace BRITEVEX.Machines.Slots.Games.Common
         public TReels Reels { get; }
 
         public TIndex Index { get; }
-
-        public override string ToString()
-        {
-            return $"Reel {Index}: {Reels}";
-        }
     }
 }
