@@ -23,3 +23,7 @@ namespace BRITEVEX.Machines.Slots.Components.IconEnumerators
 namespace BRITEVEX.Machines.UI.Events
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Games.Common.FeatureManager.Components
+{
+}

@@ -11,6 +11,12 @@ namespace ReelsEngine
 		{
 		}
 
+		/// <summary>The newer models' form: the first iconsCount icons.</summary>
+		public DefaultIconModel(SceneObject icons, SceneObject soundsScene, IIconNameConvention nameConvention, FastString animationName, int iconsCount) :
+			base(icons, soundsScene, nameConvention, new FastString[] { animationName }, iconsCount)
+		{
+		}
+
 		protected override SceneObject GetIconInternal(int reelIndex, int iconIndex, bool animated)
 		{
 			SceneObject result;

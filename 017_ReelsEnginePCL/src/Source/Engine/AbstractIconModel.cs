@@ -29,6 +29,19 @@ namespace ReelsEngine
             ProcessIcons(iconsCount, icons, sounds, nameConvention, animationNames);
         }
 
+        /// <summary>The newer models' form: iconsCount icons from startIndex on (icon indexes startIndex .. startIndex + iconsCount - 1).</summary>
+        protected AbstractIconModel(SceneObject icons, SceneObject sounds, IIconNameConvention nameConvention, FastString[] animationNames, int iconsCount, int startIndex)
+        {
+            StaticIconsMapping = new Dictionary<int, int>();
+            AnimatedIconsMapping = new Dictionary<int, int>();
+            SoundsMapping = new Dictionary<int, int>();
+
+            for (var i = startIndex; i < startIndex + iconsCount; i++)
+            {
+                ProcessIcon(i, icons, sounds, nameConvention, animationNames);
+            }
+        }
+
         protected abstract SceneObject GetIconInternal(int reelIndex, int iconIndex, bool animated);
 
         protected abstract BaseSoundSceneObject GetIconSoundInternal(int iconIndex);

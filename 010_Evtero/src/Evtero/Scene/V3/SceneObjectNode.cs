@@ -34,6 +34,23 @@ namespace Evtero.Scene.V3
             return Hosts.GetValue(sceneObject, so => new SceneObjectNode(so));
         }
 
+        /// <summary>
+        /// The V3 node standing for a scene object where V3 code takes one: the node it hosts if it is a node's host, else
+        /// its host node (which goes back to the scene object itself); null for null.
+        /// </summary>
+        public static AbstractNode AsNode(SceneObject sceneObject)
+        {
+            if (sceneObject == null)
+                return null;
+            var nodeHost = sceneObject as NodeSceneObject;
+            if (nodeHost != null)
+                return nodeHost.Node;
+            var soundHost = sceneObject as SoundPlayerNodeSceneObject;
+            if (soundHost != null)
+                return soundHost.Node;
+            return For(sceneObject);
+        }
+
         /// <summary>The host of the scene object if it has one, else null.</summary>
         public static SceneObjectNode Find(SceneObject sceneObject)
         {

@@ -25,6 +25,21 @@ namespace BRITEVEX.Machines.Slots.Games.Common
             CollectSymbols(iconsScene, soundsScene, nameConvention, animationNames);
         }
 
+        /// <summary>The newer models' form (as the multi-engine SymbolIconModelFactory makes it): iconsCount icons from startIndex on.</summary>
+        public SymbolIconModel(SceneObject iconsScene, SceneObject soundsScene,
+            int iconsCount, IIconNameConvention nameConvention, IList<Symbol> superSymbols,
+            string[] animationNames, int startIndex)
+            : base(iconsScene, soundsScene, nameConvention, ToFastStrings(animationNames), iconsCount, startIndex)
+        {
+            Symbols = new System.Collections.ObjectModel.ReadOnlyCollection<Symbol>(superSymbols ?? new List<Symbol>(0));
+            CollectSymbols(iconsScene, soundsScene, nameConvention, ToFastStrings(animationNames));
+        }
+
+        private static FastString[] ToFastStrings(string[] names)
+        {
+            return names.Select(name => (FastString)name).ToArray();
+        }
+
         private void CollectSymbols(SceneObject icons, SceneObject soundsScene, IIconNameConvention nameConvention, FastString[] animationNames)
         {
             foreach (var symbol in Symbols)

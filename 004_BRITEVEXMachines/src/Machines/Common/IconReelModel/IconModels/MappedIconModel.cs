@@ -8,7 +8,7 @@ using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.IconModels
 {
-    public class MappedIconModel : IIconModel
+    public partial class MappedIconModel : IIconModel
     {
         private readonly IIconModel _iconModel;
         private readonly IReadOnlyList<Symbol> _symbols;
@@ -32,7 +32,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.IconModels
         {
             var internalIndex = GetMappedIconIndex(_iconMapping, ToSimpleIconIndex(iconIndex));
             var globalIndex = ToComplexIconIndex(internalIndex);
-            return _iconModel.Icon(reelIndex, globalIndex, animated);
+            return SceneObjectNode.AsNode(_iconModel.Icon(reelIndex, globalIndex, animated));
         }
 
         public SoundPlayerNode GetIconSound(int iconIndex)

@@ -8,7 +8,7 @@ namespace BRITEVEX.Machines.Slots.Components
 {
     //This component creates IconModel
     //paths for Icons and Sounds
-    public class IconModelComponent : SlotComponentBase
+    public partial class IconModelComponent : SlotComponentBase
     {
         private const string _iconsPath = "icons.object";
         private const string _soundsPath = "sounds.object";
@@ -68,7 +68,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
         protected virtual IIconModel CreateIconModel(SceneObject icons, SceneObject sounds)
         {
-            return new DefaultIconModel(icons, sounds, CreateIconNameConvention(), (FastString)"");
+            return CreateIconModel(Evtero.Scene.V3.SceneObjectNode.AsNode(icons), Evtero.Scene.V3.SceneObjectNode.AsNode(sounds));
         }
 
         protected virtual IIconNameConvention CreateIconNameConvention()
@@ -77,7 +77,7 @@ namespace BRITEVEX.Machines.Slots.Components
         }
     }
 
-    internal class DividedIconModelComponent : IconModelComponent
+    public class DividedIconModelComponent : IconModelComponent
     {
         public override string IconsPath
         {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Evtero.Scene.V3;
 using ReelsEngine;
 using BRITEVEX.Machines.Slots.Games.Common.IconModels;
+using SymbolIconModel = BRITEVEX.Machines.Slots.Games.Common.SymbolIconModel;
 
 namespace BRITEVEX.Machines.Slots.Components.MultiEngine.IconModelFactorys
 {
