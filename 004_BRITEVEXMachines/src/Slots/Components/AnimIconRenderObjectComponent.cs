@@ -7,6 +7,11 @@ namespace BRITEVEX.Machines.Slots.Components
     {
         private readonly Game _game;
 
+        protected Game Game
+        {
+            get { return _game; }
+        }
+
         public AnimIconRenderObjectComponent(Game game)
         {
             _game = game;

@@ -11,6 +11,11 @@ namespace BRITEVEX.Machines.Slots.Components
 	{
 		private readonly Game _game;
 
+		protected Game Game
+		{
+			get { return _game; }
+		}
+
 		public IconRenderObjectComponent(Game game)
 		{
 			_game = game;

@@ -20,6 +20,18 @@ namespace ReelsEngine
 			_slotSize = new Vector2D(config.SlotSize.X, config.SymbolSize.Y * (_lineCount - 1) );
 		}
 		
+		/// <summary>
+		/// The newer engines' form: spareLines lines beyond those the slot shows and its offset needs (the form above
+		/// keeps one, the default engine's config none).
+		/// </summary>
+		public InternalReelsConfig(IReelsConfig config, int spareLines)
+		{
+			_config = config;
+			_additionalLines = Math.Abs(Convert.ToInt32(config.Offset.Y / config.SymbolSize.Y));
+			_lineCount = (int)Math.Ceiling(config.SlotSize.Y / config.SymbolSize.Y) + spareLines + _additionalLines;
+			_slotSize = new Vector2D(config.SlotSize.X, config.SymbolSize.Y * (_lineCount - 1) );
+		}
+
 		public virtual int ReelCount
 		{
 			get { return _config.ReelCount; }

@@ -11,7 +11,7 @@ using ReelsEngine.ReelsSceneObjects;
 
 namespace ReelsEngine
 {
-    public class ReelEngine : IUpdateable, IEntityCacheProvider
+    public class ReelEngine : IUpdateable, IEntityCacheProvider, ReelEngineBase
     {
         private readonly FrameCounter _fpsCounter;
 
@@ -130,6 +130,12 @@ namespace ReelsEngine
         public IIconEnumerator IconEnumerator
         {
             get { return _iconEnumerator; }
+        }
+
+        /// <summary>Stops the engine for good: it is no longer active, so whatever updates it leaves it.</summary>
+        public virtual void Dispose()
+        {
+            Active = false;
         }
 
         public IReelsConfig ReelConfig 

@@ -60,6 +60,21 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine
             return result;
         }
 
+        /// <summary>
+        /// The same in a machine scene of the older generation (GameEnvironment.RootScene): the icons node hangs in the
+        /// holder through its scene-object host, placed where the start object stands.
+        /// </summary>
+        public static IconsSceneObject AppendIconsSceneObject(Evtero.Scene.SceneObject rootScene, Func<int, IconsSceneObject> renderObjFunc, string startNameTemplate, string holderNameTemplate, int index)
+        {
+            var start = rootScene.BFSearch<Evtero.Scene.SceneObject>(string.Format(startNameTemplate, index));
+            var middle = rootScene.BFSearch<Evtero.Scene.SceneObject>(string.Format(holderNameTemplate, index));
+
+            var result = renderObjFunc.Invoke(index);
+            result.TransformModel.Position = start.Model.Position;
+            middle.AddSceneAsChild(result);
+            return result;
+        }
+
         public static ISpinConfig GetRegularOrAutospinSpinConfig(SlotStateProvider slotState, IGameConfig config)
         {
             return slotState.IsAutospins

@@ -29,6 +29,25 @@ namespace BRITEVEX.Machines.Networking.Providers
         }
 
 
+        /// <summary>
+        /// The server's view reels (reel by reel, each top to bottom) as the icons of one game field: reel, line,
+        /// position (reel + line * reel count, as the multi-engine switcher numbers a field that fills the view) and icon id.
+        /// </summary>
+        public static IReadOnlyList<BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons.ReelLinePositionIconInfo> ConvertViewReels( List<List<int>> viewReels, int gameFieldId )
+        {
+            var res = new List<BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons.ReelLinePositionIconInfo>();
+
+            for( var reel = 0; reel < viewReels.Count; reel++ )
+            {
+                for( var line = 0; line < viewReels[ reel ].Count; line++ )
+                {
+                    res.Add( new BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons.ReelLinePositionIconInfo( reel, line, reel + line * viewReels.Count, viewReels[ reel ][ line ], gameFieldId ) );
+                }
+            }
+
+            return res;
+        }
+
         public static WinType GetWinType( string winType )
         {
             switch( winType )
