@@ -144,3 +144,9 @@ namespace ClassExtension
     // Imported by BRITEVEX.Machines.Slots.ConfigLoader, which uses no type of it (its extension methods come
     // from Evtero.Ext, Core and JsonParser.Implementation).
 }
+
+namespace BRITEVEX.Machines.Slots.Components.Balance
+{
+    // Imported by BRITEVEX.Machines.Slots.Games.Common.WinLinesExtensions, which uses no type of it; its classes
+    // (BalanceDeltaCalculatorComponent ...) stand in files still out of the build.
+}

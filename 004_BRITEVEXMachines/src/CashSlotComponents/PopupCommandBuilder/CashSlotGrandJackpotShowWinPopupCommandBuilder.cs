@@ -32,7 +32,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.PopupCommandBu
                 new ReelsJackpotInitializeWinPopupCommand<CashSlotGrandJackpotPopup>(_path,
                     context.MachineUiFactory,
                     info.PrizePool,
-                    new RangeFormatContainer(SimpleRangeFormatContainer)),
+                    new RangeFormatContainer(TextValueFormatter.RangeFormatterInfoPresets.SimpleRangeFormatContainer)),
                 context.StopTokenSource,
                 context.DefaultShowingBehavior);
         }

@@ -28,6 +28,14 @@ namespace Evtero.Ext
             node.PostStateMachineEvent(eventId);
         }
 
+        /// <summary>Sends the named event to the state machine of the container's art (its nearest control node; none: ignored).</summary>
+        public static void PostStateMachineEvent(this ContainerNode node, FastString eventId)
+        {
+            var control = node.FindByControl();
+            if (control != null)
+                control.PostStateMachineEvent(eventId);
+        }
+
         /// <summary>How long entering the node's state runs (its enter action's duration), 0 for no such state.</summary>
         public static float FindStateDuration(this ControlNode node, FastString stateId)
         {

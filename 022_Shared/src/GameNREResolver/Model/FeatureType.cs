@@ -98,6 +98,18 @@ namespace BRITEVEX.GameNRE.Model {
         // under this name.
         Int64Selection = MinTotalBet,
 
+        // The machines' spin response models (JackpotModel, ProgressiveModel, RespinModel) name these win types
+        // after what they read: the jackpot's award type, progressive and multiplier in the config triggers, the
+        // won jackpot ids, a progressive's step, its checkpoints and their prizes, the respin's end.
+        JackpotAwardType = JackpotType,
+        JackpotProgressive = Progressive,
+        MultValue = Multiplier,
+        JackpotWon = JackPot,
+        ProgressStep = ChangedProgress,
+        CheckpointsGroup = Checkpoint,
+        Prize = PrizePool,
+        FeatureModeTrigger = FinishedRespin,
+
         // Win types whose first value is the id of what they start, as a mini game's (NreFeaturesTriggerExtensions'
         // GetIdByWinType): value chosen: no file of the first commit gives it.
         Drop = 60,

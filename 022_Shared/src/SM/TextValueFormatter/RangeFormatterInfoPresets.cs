@@ -18,6 +18,17 @@ namespace SM.TextValueFormatter
         // Fast cash promotion panel: full numbers below a million.
         public static readonly RangeFormatterInfo[] FastCashPromotionRangeFormatterInfos = Split(1000000);
 
+        // Cash wins of the machines' popups: full numbers below a million (as the fast cash panel).
+        public static readonly RangeFormatterInfo[] SimpleCashRangeFormatterInfos = Split(1000000);
+
+        // Fractional values: two decimals below a thousand, whole numbers below a million, short form above.
+        public static readonly RangeFormatterInfo[] DoubleRangeFormatterInfos =
+        {
+            new RangeFormatterInfo(new FormatRangeInfo(double.MinValue, 1000), new DecimalRangeFormatter()),
+            new RangeFormatterInfo(new FormatRangeInfo(1000, 1000000), new CommaSeparatedRangeFormatter()),
+            new RangeFormatterInfo(new FormatRangeInfo(1000000, double.MaxValue), new SimpleDigitRangeFormatter())
+        };
+
         private static RangeFormatterInfo[] Split(double shortFrom)
         {
             return new[]

@@ -2,7 +2,7 @@ using System;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.GameNRE.Model;
 
-namespace BRITEVEX.Machines.Networking
+namespace BRITEVEX.Machines.Networking.Model
 {
     public static class ResponseModifier
     {

@@ -73,5 +73,11 @@ namespace Evtero.Ext.Utils
         {
             nodes.ChangeText(value.ToCommaSeparatedString());
         }
+
+        /// <summary>A counted value (a progress animator's): its whole part, as the long overload shows it.</summary>
+        public static void ChangeText(this IEnumerable<AbstractNode> nodes, double value)
+        {
+            nodes.ChangeText((long)value);
+        }
     }
 }

@@ -27,6 +27,20 @@ namespace Evtero.Scene.V3
             get { return _children; }
         }
 
+        /// <summary>
+        /// The state machine driving this container's art: a control node's own (ControlNode's property), else that of
+        /// the nearest control node under it (breadth first), as a popup's scene root holds its animated control; null
+        /// when there is none.
+        /// </summary>
+        public Evtero.Fsm.StateMachine StateMachine
+        {
+            get
+            {
+                var control = Evtero.Ext.NodeExtensions.FindByControl(this);
+                return control != null ? control.StateMachine : null;
+            }
+        }
+
         public void AddChild(AbstractNode child)
         {
             if (child.Parent != null)

@@ -17,7 +17,7 @@ namespace Evtero.Scene.V3
         {
         }
 
-        public StateMachine StateMachine { get; set; }
+        public new StateMachine StateMachine { get; set; }
 
         /// <summary>Sends the named event to the node's state machine (a node without one ignores it).</summary>
         public void PostStateMachineEvent(FastString eventId)

@@ -20,6 +20,15 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.Common
     private Func<ISharing, Task<ShareResult>> _shareAction;
     private MachinePopupSharingSettings _machinePopupSharingSettings;
 
+    public DefaultShowPopupInitializeCommand()
+    {
+    }
+
+    public DefaultShowPopupInitializeCommand(string path, IShowPopupEventInfo showPopupEventInfo, MachinesUIFactory machineUiFactory, Func<ISharing, Task<ShareResult>> shareAction, MachinePopupSharingSettings machinePopupSharingSettings)
+    {
+      SetData(path, showPopupEventInfo, machineUiFactory, shareAction, machinePopupSharingSettings);
+    }
+
     public void SetData(string path, IShowPopupEventInfo showPopupEventInfo, MachinesUIFactory machineUiFactory, Func<ISharing, Task<ShareResult>> shareAction, MachinePopupSharingSettings machinePopupSharingSettings)
     {
       _path = path;

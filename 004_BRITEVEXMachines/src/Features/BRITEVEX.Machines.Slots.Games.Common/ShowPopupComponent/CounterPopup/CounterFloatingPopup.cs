@@ -31,7 +31,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.CounterPopup
 
       _timer = rootSceneObject.FindById<ControlNode>("timer");
       _timer0State = _timer.StateMachine.FindStateById(Play0State);
-      _countingDuration = _timer.FindStateDuration(Play1State);
+      _countingDuration = (int)_timer.FindStateDuration(Play1State);
     }
 
     protected override void Dispose(bool disposing)

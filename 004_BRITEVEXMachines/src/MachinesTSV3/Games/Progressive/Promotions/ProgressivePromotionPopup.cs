@@ -1,3 +1,4 @@
+using Evtero;
 using Evtero.Content;
 using Evtero.Ext;
 using Evtero.Scene.V3;

@@ -1,4 +1,4 @@
-using BRITEVEX.Gifts.API.Sharing.Nre;
+using BRITEVEX.GameSharing.API.Model;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.ShowPopupComponent.Share
 {

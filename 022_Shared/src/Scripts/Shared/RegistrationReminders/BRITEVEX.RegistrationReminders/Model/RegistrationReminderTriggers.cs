@@ -42,5 +42,10 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// When completed some specific lotto stage
         /// </summary>
         LottoBonus = 7,
+
+        /// <summary>
+        /// When user shares a machine feature's win (popups of the machines' ShowPopupComponent)
+        /// </summary>
+        Feature = 8, // value chosen: no file of the first commit gives it
     }
 }
