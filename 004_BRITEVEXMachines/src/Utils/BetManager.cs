@@ -56,6 +56,12 @@ namespace BRITEVEX.Machines
 		public double TotalBet => CurrentBet.Value * CurrentLines * CurrentMultiplier.Value;
 		public double MaxTotalBet => GetMaxTotalBet();
 		public double MinTotalBet => GetMinTotalBet();
+
+		/// <summary>
+		/// Which bets can be set: those the user's level opens (Available, the usual mode) or all of them (All: the
+		/// bet of free spins or a bonus reward, an average bet, may stand above the level's maximum).
+		/// </summary>
+		public BetsFeaturesMode BetsFeaturesMode { get; private set; }
 		#endregion
 
 		protected BetManager(GameSession gameSession)
@@ -63,6 +69,18 @@ namespace BRITEVEX.Machines
 			_gameSession = gameSession;
 			_lastLevelForBet = -1;
 			_lastLevelForMultiplier = -1;
+			BetsFeaturesMode = BetsFeaturesMode.Available;
+		}
+
+		/// <summary>Switches which bets can be set; back to Available, a bet above the level's maximum comes down to it.</summary>
+		public void SetBetsFeaturesMode(BetsFeaturesMode mode)
+		{
+			BetsFeaturesMode = mode;
+			if (mode == BetsFeaturesMode.Available && BetsFeatures != null && CurrentBetIndex > GetMaxBetIdx())
+			{
+				CurrentBetIndex = GetMaxBetIdx();
+				BetChanged(CurrentBet);
+			}
 		}
 
 		public void Initialize(StartGameResponseEx response, int gameId)
@@ -283,7 +301,7 @@ namespace BRITEVEX.Machines
 			for (int i = 0; i < features.Length; i++)
 			{
 				var f = features[i];
-				if (f.LevelId > level)
+				if (f.LevelId > level && BetsFeaturesMode == BetsFeaturesMode.Available)
 				{
 					break;
 				}

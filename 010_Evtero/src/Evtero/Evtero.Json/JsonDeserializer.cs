@@ -14,6 +14,21 @@ namespace Evtero.Json
             return JsonConvert.DeserializeObject<T>(json, Settings);
         }
 
+        /// <summary>
+        /// Reads a value a server message holds untyped (a feature state's value): JSON text is parsed, an already read
+        /// JSON token is converted, anything else is taken through its JSON form.
+        /// </summary>
+        public static T Deserialize<T>(object value)
+        {
+            var json = value as string;
+            if (json != null)
+                return Deserialize<T>(json);
+            var token = value as Newtonsoft.Json.Linq.JToken;
+            if (token != null)
+                return token.ToObject<T>(JsonSerializer.Create(Settings));
+            return Deserialize<T>(JsonConvert.SerializeObject(value, Settings));
+        }
+
         private class MemberNameResolver : DefaultContractResolver
         {
             protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
