@@ -42,5 +42,59 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	    {
 	        return LinearMatrixUtils.GetLinearIndex(reel, line, reelsCount);
 	    }
+
+	    // Where each run of the icon starts on a reel strip (the strip wraps round): the cell holding it whose
+	    // previous cell does not; a strip of that icon only starts at 0.
+	    public static List<int> GetOccurenceIndexes(List<int> reel, int icon)
+	    {
+	        var indexes = new List<int>();
+	        var count = reel.Count;
+	        for (int i = 0; i < count; i++)
+	        {
+	            if (reel[i] == icon && reel[(i - 1 + count) % count] != icon)
+	            {
+	                indexes.Add(i);
+	            }
+	        }
+	        if (indexes.Count == 0 && count > 0 && reel[0] == icon)
+	        {
+	            indexes.Add(0);
+	        }
+	        return indexes;
+	    }
+
+	    // The icon at index stands alone on the strip (wrapping round): neither neighbour is the same icon.
+	    public static bool IsSingleIcon(int[] reel, int index)
+	    {
+	        var count = reel.Length;
+	        if (count < 2)
+	        {
+	            return true;
+	        }
+	        var icon = reel[index];
+	        return reel[(index - 1 + count) % count] != icon && reel[(index + 1) % count] != icon;
+	    }
+
+	    // Any of the icons stands within distance cells of index (either way, wrapping round, the cell itself included).
+	    public static bool DoesHaveIconsInRange(int[] reel, int index, int distance, IReadOnlyList<int> icons)
+	    {
+	        if (icons == null || icons.Count == 0 || reel.Length == 0 || distance < 0)
+	        {
+	            return false;
+	        }
+	        var count = reel.Length;
+	        for (int d = -distance; d <= distance; d++)
+	        {
+	            var cell = reel[((index + d) % count + count) % count];
+	            for (int i = 0; i < icons.Count; i++)
+	            {
+	                if (icons[i] == cell)
+	                {
+	                    return true;
+	                }
+	            }
+	        }
+	        return false;
+	    }
 	}
 }
