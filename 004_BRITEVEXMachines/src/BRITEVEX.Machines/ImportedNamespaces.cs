@@ -144,3 +144,13 @@ namespace ClassExtension
     // Imported by BRITEVEX.Machines.Slots.ConfigLoader, which uses no type of it (its extension methods come
     // from Evtero.Ext, Core and JsonParser.Implementation).
 }
+
+namespace BRITEVEX.Machines.UI.WelcomeBonus
+{
+    // Imported by ServiceComponentsHolder, which uses no type of it.
+}
+
+namespace BRITEVEX.Machines.UI.Dto
+{
+    // Imported by IFaceliftBottomPanelPresenterFactory, which uses no type of it.
+}

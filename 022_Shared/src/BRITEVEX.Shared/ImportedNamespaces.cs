@@ -218,3 +218,8 @@ namespace BRITEVEX.Clans.Arena.Commands.Params
 namespace PaymentPageTemplate.API.Controller.Benefits.Events
 {
 }
+
+// ServiceComponentsHolder (004) imports this namespace and uses none of its types; declared for its using directive.
+namespace BRITEVEX.WelcomeBonus.API
+{
+}

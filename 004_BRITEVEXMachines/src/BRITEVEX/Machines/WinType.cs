@@ -10,6 +10,9 @@ namespace BRITEVEX.Machines
         MegaWin,
 
         /// <summary>MiniGame33's finish popup's name for a win that is not big (the server's bonusFinishType 1).</summary>
-        SmallWin = Normal
+        SmallWin = Normal,
+
+        /// <summary>No big win, as XInRowPopupComponentBase names it.</summary>
+        Non = None
     }
 }

@@ -137,6 +137,8 @@ namespace BRITEVEX.Machines.UI.Panels
             ChangeTotalBetText(AmountToFractionalString(value, fractional));
         }
 
+        public void SetTotalBet(double value, bool fractional) => SetTotalBetInfoText(value, fractional);
+
         protected virtual string AmountToFractionalString(double value, bool fractional)
         {
             return value.ToString(fractional ? "#,0.00" : "#,0", CultureInfo.InvariantCulture);

@@ -250,6 +250,11 @@ namespace BRITEVEX.Machines.Networking.Model
         public ICombinationModel Combination;
         public IJackpotModel Jackpot;
         public IAllWinModel AllWins;
+
+        /// <summary>
+        /// The evidence tokens the server gave this spin for sharing its events (N in a row, big wins...).
+        /// </summary>
+        public BRITEVEX.GameSharing.API.Model.ShareTokenProvider ShareTokens;
     }
 
     public class StartGameResponseEx : SpinResponseEx

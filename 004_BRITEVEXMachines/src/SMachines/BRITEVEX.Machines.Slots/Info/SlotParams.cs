@@ -41,6 +41,13 @@ namespace BRITEVEX.Machines.Slots.Info
       get { return ScatterIcons.Count > 0 ? ScatterIcons[0] : -1; }
     }
 
+    // The fewest icons of a win line that show the N-in-row popup: a full line across the reels, as
+    // FiveInRowPopupComponent counts.
+    public int MinIconsForRowPopup
+    {
+      get { return SlotColumns; }
+    }
+
     // The machine's super symbol: the index of the first of its symbols (-1 when it has none).
     public int SuperSymbolId
     {

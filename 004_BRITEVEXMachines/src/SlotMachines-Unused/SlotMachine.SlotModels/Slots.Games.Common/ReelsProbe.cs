@@ -42,5 +42,11 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	    {
 	        return LinearMatrixUtils.GetLinearIndex(reel, line, reelsCount);
 	    }
+
+	    // The reel (X) and line (Y) of a place counted line by line on the machine's reels, as GetIconPosition counts.
+	    public static Evtero.Point GetReelLine(int position, ReelsEngine.IReelsConfig reelsConfig)
+	    {
+	        return LinearMatrixUtils.LinearToMatrixIndex(position, reelsConfig.ReelCount);
+	    }
 	}
 }

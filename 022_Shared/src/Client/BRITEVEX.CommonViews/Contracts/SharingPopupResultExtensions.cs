@@ -12,6 +12,8 @@ namespace BRITEVEX.CommonViews.Contracts
 			public static SharingPopupResult NotShare => SharingPopupResult.Close;
 
 			public static SharingPopupResult Cancel => SharingPopupResult.Close;
+
+			public static SharingPopupResult Sharing => SharingPopupResult.CloseAndShare;
 		}
 	}
 }

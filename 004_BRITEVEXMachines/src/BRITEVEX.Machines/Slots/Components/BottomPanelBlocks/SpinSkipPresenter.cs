@@ -5,7 +5,7 @@ using BRITEVEX.Machines.UI.Panels.BottomPanelItems;
 
 namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 {
-    class SpinSkipPresenter : IBottomPanelButtonsPresenter
+    public class SpinSkipPresenter : IBottomPanelButtonsPresenter
     {
         private readonly ISpinButton _spinButton;
         private readonly ISkipButton _skipButton;

@@ -41,6 +41,11 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
             _machinesEventAggregator = machinesEventAggregator;
         }
 
+        /// <summary>
+        /// The panel whose spin/stop button a click from code goes to (panels that have one say which).
+        /// </summary>
+        protected virtual BRITEVEX.Machines.UI.Panels.ISpinStopClickProvider ClickProvider => null;
+
         protected abstract void Show();
 
         protected abstract void Hide();
@@ -130,13 +135,13 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
             _blocks.Add(new DisableOnAutopins(presenter, this));
         }
 
-        protected void RestoreBlocks()
+        protected virtual void RestoreBlocks()
         {
             foreach (var model in _blocks.OfType<IBottomPanelButtonsPresenter>())
                 model.Item.Restore();
         }
 
-        protected void DisableBlocks()
+        protected virtual void DisableBlocks()
         {
             foreach (var model in _blocks.OfType<IBottomPanelButtonsPresenter>())
                 model.Item.LockAndDisable();

@@ -16,6 +16,7 @@ namespace BRITEVEX.Machines.Networking.Providers
 		{
 			var resp = new SpinResponseEx();
 			InitSpinRespone(resp, response.spinResult);
+			resp.ShareTokens = new BRITEVEX.GameSharing.API.Model.ShareTokenProvider(response.sharedTokens);
 			resp.UserStatus = new UserStatus();
 			if (response.userStatus != null)
 			{

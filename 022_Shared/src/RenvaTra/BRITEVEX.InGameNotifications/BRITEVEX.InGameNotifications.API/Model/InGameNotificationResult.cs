@@ -9,6 +9,9 @@ namespace BRITEVEX.InGameNotifications.API.Model
         ButtonClicked,
 
         // The player took the notification's offer (its button), as MachineUnlockedNotificationController names it.
-        Accept = ButtonClicked
+        Accept = ButtonClicked,
+
+        // The notification was shown, as XInRowPopupComponentBase names it.
+        Displayed = Shown
     }
 }

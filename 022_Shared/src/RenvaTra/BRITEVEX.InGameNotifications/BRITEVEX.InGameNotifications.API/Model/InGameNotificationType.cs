@@ -21,6 +21,9 @@ namespace BRITEVEX.InGameNotifications.API.Model
         SpecialIngredientsFeaturedGame,
 
         // A machine unlocked, as MachineUnlockedNotificationController names it.
-        GameUnlocked = MachineUnlocked
+        GameUnlocked = MachineUnlocked,
+
+        // N icons of a kind in a row on a machine, as XInRowPopupComponentBase names it.
+        SymbolPays = XOfAKind
     }
 }

@@ -3,7 +3,7 @@ using BRITEVEX.Machines.UI.Panels.BottomPanelItems;
 
 namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 {
-    internal class BottomPanelItemFactory
+    public class BottomPanelItemFactory
     {
         internal BottomPanelItem Create(ILinesChangerButtonsBlock item)
         {

@@ -42,5 +42,10 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// When completed some specific lotto stage
         /// </summary>
         LottoBonus = 7,
+
+        /// <summary>
+        /// X icons in a row on a machine (the N-in-row popup's sharing), as XInRowPopupComponentBase names the five-in-row trigger
+        /// </summary>
+        AfterXInRow = FiveInRow,
     }
 }

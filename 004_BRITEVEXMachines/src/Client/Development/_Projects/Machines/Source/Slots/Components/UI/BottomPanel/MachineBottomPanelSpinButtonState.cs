@@ -1,6 +1,6 @@
 namespace BRITEVEX.Machines.UI.Panels
 {
-	internal enum MachineBottomPanelSpinButtonState
+	public enum MachineBottomPanelSpinButtonState
 	{
 		Spin,
 		Stop,
