@@ -17,7 +17,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
     /// <summary>
     /// Popup настроенный на показ различных id-шников
     /// </summary>
-    internal class CustomIdsNInRowPopupComponent : NInRowPopupComponent
+    internal class CustomIdsNInRowPopupComponent : LobbyPopups.NInRowPopupComponent
     {
         #region Fields
 

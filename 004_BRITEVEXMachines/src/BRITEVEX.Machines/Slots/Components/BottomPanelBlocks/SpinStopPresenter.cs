@@ -5,7 +5,7 @@ using BRITEVEX.Machines.UI.Panels.BottomPanelItems;
 
 namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 {
-    class SpinStopPresenter : IBottomPanelButtonsPresenter
+    public class SpinStopPresenter : IBottomPanelButtonsPresenter
     {
         private readonly ISpinButton _spinButton;
         private readonly IStopButton _stopButton;

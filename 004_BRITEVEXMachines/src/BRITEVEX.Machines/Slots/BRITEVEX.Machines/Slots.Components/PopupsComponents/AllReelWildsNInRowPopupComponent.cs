@@ -10,7 +10,7 @@ using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
 {
-    internal class AllReelWildsNInRowPopupComponent : NInRowPopupComponent
+    internal class AllReelWildsNInRowPopupComponent : LobbyPopups.NInRowPopupComponent
     {
         public AllReelWildsNInRowPopupComponent(UIFactory uiFactory, IOverlayFactory loadingOverlayFactory, CommandFactory commandFactory, IFeatureProvider featureProvider, IInGameNotificationsRepositoryProducer inGameNotificationsRepository, GenericCommandProxy commandProxy) : base(uiFactory, loadingOverlayFactory, commandFactory, featureProvider, inGameNotificationsRepository, commandProxy)
         {

@@ -7,7 +7,7 @@ using BRITEVEX.Shared.Common.Model;
 
 namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 {
-    internal class MaxBetPresenter : IBottomPanelButtonsPresenter
+    public class MaxBetPresenter : IBottomPanelButtonsPresenter
     {
         private const string TooltipKey = "Machines_BottomPanel_Tooltip_Count";
         private const int TooltipMaxCount = 3;
@@ -18,7 +18,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 
         private readonly BetManager _betManager;
 
-        private readonly GameSession _gameSession;
+        private readonly BRITEVEX.Contracts.Property.IPropertyProvider _gameSession;
         private readonly BottomPanelSounds _bottomPanelSounds;
         private readonly MachinesEventAggregator _eventAggregator;
 
@@ -29,7 +29,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             [NotNull] MaxBetTooltipBlock tooltip,
             [NotNull] IReelStateProvider reelStateProvider,
             [NotNull] BetManager betManager,
-            [NotNull] GameSession gameSession,
+            [NotNull] BRITEVEX.Contracts.Property.IPropertyProvider gameSession,
             [NotNull] BottomPanelSounds bottomPanelSounds,
             [NotNull] MachinesEventAggregator eventAggregator)
         {

@@ -18,7 +18,7 @@ using SM.SoundManager.Core.Projects;
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
 {
-    public class HqNInRowPopupComponent : NInRowPopupComponent
+    public class HqNInRowPopupComponent : LobbyPopups.NInRowPopupComponent
     {
         private const string IconsSceneObject = "slot/slot_addition/scene.object";
         private AbstractNode _iconScene;

@@ -12,7 +12,7 @@ using Evtero;
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
 {
-    public class LongIconNInRowPopupComponent : NInRowPopupComponent
+    public class LongIconNInRowPopupComponent : LobbyPopups.NInRowPopupComponent
     {
            public LongIconNInRowPopupComponent(UIFactory uiFactory,
                                        IOverlayFactory loadingOverlayFactory, CommandFactory commandFactory,
