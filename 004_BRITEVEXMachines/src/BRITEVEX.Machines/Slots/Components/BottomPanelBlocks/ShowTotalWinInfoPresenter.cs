@@ -47,6 +47,15 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             _reelStateProvider.SpinResponse -= OnSpinResponse;
             _reelStateProvider.StartSpins -= OnSpinRequest;
             _reelStateProvider.EndSpins -= OnEndSpins;
+            OnDispose();
+        }
+
+        protected IReelStateProvider ReelStateProvider => _reelStateProvider;
+
+        // What a presenter releases beyond the base's subscriptions; the base's own last one is the free spins' end.
+        protected virtual void OnDispose()
+        {
+            _reelStateProvider.EndFreeSpins -= OnEndFreespins;
         }
 
         protected virtual void OnSpinResponse(SpinResponseEx spinResponseEx)

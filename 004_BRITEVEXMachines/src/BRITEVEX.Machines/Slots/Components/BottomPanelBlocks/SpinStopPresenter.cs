@@ -14,6 +14,8 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
         private readonly MachinesEventAggregator _eventAggregator;
         private bool _isSpinButton = true;
 
+        protected MachinesEventAggregator EventAggregator => _eventAggregator;
+
         public SpinStopPresenter(BottomPanelItemFactory factory, ISpinButton spinButton,
             IStopButton stopButton, IReelStateProvider reelStateProvider,
             BottomPanelSounds bottomPanelSounds,MachinesEventAggregator eventAggregator)
@@ -46,7 +48,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             _reelStateProvider.ImmediatelyStop -= OnImmediatelyStop;
         }
 
-        private void OnStartIdle()
+        protected virtual void OnStartIdle()
         {
             Enable(true);
         }
@@ -56,12 +58,12 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             Disable(false);
         }
 
-        private void OnEndSpins()
+        protected virtual void OnEndSpins()
         {
             Enable(true);
         }
 
-        private void OnSpinResponse(SpinResponseEx spinResponseEx)
+        protected virtual void OnSpinResponse(SpinResponseEx spinResponseEx)
         {
             Enable(false);
         }

@@ -1,3 +1,4 @@
+using Evtero.Ext;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.UI.Panels.BottomPanelItems;
 using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.Interfaces;

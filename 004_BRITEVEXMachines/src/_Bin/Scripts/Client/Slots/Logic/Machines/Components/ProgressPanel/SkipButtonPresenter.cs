@@ -7,8 +7,8 @@ namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
 	public class SkipButtonPresenter
 	{
 		public event Action SkipTriggered = () => { };
-		private readonly ISpinButton _spinButton;
-		private readonly ISkipButton _skipButton;
+		protected readonly ISpinButton _spinButton;
+		protected readonly ISkipButton _skipButton;
 
 		private readonly MachinesEventAggregator _aggregator;
 
@@ -27,19 +27,19 @@ namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
 			SkipTriggered();
 		}
 
-		public void Enable()
+		public virtual void Enable()
 		{
 			_skipButton.Enable();
 			_aggregator.DisableCheatArea.OnNext(Unit.Nothing);
 		}
 
-		public void Disable()
+		public virtual void Disable()
 		{
 			_spinButton.Enable();
 			_aggregator.EnableChaetArea.OnNext(Unit.Nothing);
 		}
 
-		public void DisableSkip()
+		public virtual void DisableSkip()
 		{
 			_skipButton.Disable();
 			_aggregator.EnableChaetArea.OnNext(Unit.Nothing);
