@@ -46,7 +46,12 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	    // The reel (X) and line (Y) of a place counted line by line on the machine's reels, as GetIconPosition counts.
 	    public static Evtero.Point GetReelLine(int position, ReelsEngine.IReelsConfig reelsConfig)
 	    {
-	        return LinearMatrixUtils.LinearToMatrixIndex(position, reelsConfig.ReelCount);
+	        return GetReelLine(position, reelsConfig.ReelCount);
+	    }
+
+	    public static Evtero.Point GetReelLine(int position, int reelsCount)
+	    {
+	        return LinearMatrixUtils.LinearToMatrixIndex(position, reelsCount);
 	    }
 	}
 }
