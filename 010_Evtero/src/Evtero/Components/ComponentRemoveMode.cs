@@ -82,6 +82,8 @@ namespace Evtero.Components
 		KeepController = None,
 		// value chosen: no file of the first commit gives it. LeftPanelController takes a panel's content out of its placeholder as it stands.
 		DontAttach = None,
-		WithAllChildren = Dispose
+		WithAllChildren = Dispose,
+		// Disposed at once: FaceliftMachineBottomPanel lets its placed external content go so.
+		DisposeImmediately = Dispose
 	}
 }

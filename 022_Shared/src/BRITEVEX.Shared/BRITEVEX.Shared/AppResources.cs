@@ -19,6 +19,9 @@ namespace BRITEVEX.TextResources
 		public static string Panel_top_Mulply_XP_VIPField { get { return "Panel_top_Mulply_XP_VIP"; } }
 		public static string Panels_BottomInSlotline_toolTipLine_ClickAgainToSpinField { get { return "Panels_BottomInSlotline_toolTipLine_ClickAgainToSpin"; } }
 		public static string Panels_BottomInSlotline_toolTipLine_NCoinsField { get { return "Panels_BottomInSlotline_toolTipLine_NCoins"; } }
+		public static string Panels_BottomInSlotline_toolTipLine_YouAreAboutToBetField { get { return "Panels_BottomInSlotline_toolTipLine_YouAreAboutToBet"; } }
+		public static string Panels_BottomInSlotline_MenuItem_UntilBonusField { get { return "Panels_BottomInSlotline_MenuItem_UntilBonus"; } }
+		public static string Panels_CustomMaxBetTooltip_line_NCoinsField { get { return "Panels_CustomMaxBetTooltip_line_NCoins"; } }
 		public static string Panels_Bottom_FreeSpinWinLabelTextField { get { return "Panels_Bottom_FreeSpinWinLabelText"; } }
 		public static string Panels_Bottom_OrdinaryWinLabelTextField { get { return "Panels_Bottom_OrdinaryWinLabelText"; } }
 		public static string Panels_Bottom_YouGet2BlackField { get { return "Panels_Bottom_YouGet2Black"; } }
@@ -131,6 +134,9 @@ namespace BRITEVEX.TextResources
 		public static string Panel_top_Mulply_XP_VIP { get { return TranslateString(Panel_top_Mulply_XP_VIPField); } }
 		public static string Panels_BottomInSlotline_toolTipLine_ClickAgainToSpin { get { return TranslateString(Panels_BottomInSlotline_toolTipLine_ClickAgainToSpinField); } }
 		public static string Panels_BottomInSlotline_toolTipLine_NCoins { get { return TranslateString(Panels_BottomInSlotline_toolTipLine_NCoinsField); } }
+		public static string Panels_BottomInSlotline_toolTipLine_YouAreAboutToBet { get { return TranslateString(Panels_BottomInSlotline_toolTipLine_YouAreAboutToBetField); } }
+		public static string Panels_BottomInSlotline_MenuItem_UntilBonus { get { return TranslateString(Panels_BottomInSlotline_MenuItem_UntilBonusField); } }
+		public static string Panels_CustomMaxBetTooltip_line_NCoins { get { return TranslateString(Panels_CustomMaxBetTooltip_line_NCoinsField); } }
 		public static string Panels_Bottom_FreeSpinWinLabelText { get { return TranslateString(Panels_Bottom_FreeSpinWinLabelTextField); } }
 		public static string Panels_Bottom_OrdinaryWinLabelText { get { return TranslateString(Panels_Bottom_OrdinaryWinLabelTextField); } }
 		public static string Panels_Bottom_YouGet2Black { get { return TranslateString(Panels_Bottom_YouGet2BlackField); } }

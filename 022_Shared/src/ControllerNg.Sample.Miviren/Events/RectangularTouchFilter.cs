@@ -19,7 +19,9 @@ namespace SYDENOR.Common
         public enum Mode
         {
             TouchArea = 0,
-            Size = 1
+            Size = 1,
+            // The node's own touchable area, as FaceliftMachineBottomPanel names it for its autospin panel's filter.
+            Original = TouchArea
         }
 
         private static int _instanceCounter;

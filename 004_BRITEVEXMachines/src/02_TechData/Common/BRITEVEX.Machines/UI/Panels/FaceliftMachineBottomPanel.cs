@@ -219,7 +219,7 @@ namespace BRITEVEX.Machines.UI.Panels
 				    holderContainer.Id != null && 
 				    holderContainer.Id.Contains(ExternalHolderIdPattern))
 				{
-					Holders[holderContainer.Id] = holderContainer;
+					Holders[holderContainer.Id.ToString()] = holderContainer;
 				}
 
 				if (node.Children?.Count > 0)
