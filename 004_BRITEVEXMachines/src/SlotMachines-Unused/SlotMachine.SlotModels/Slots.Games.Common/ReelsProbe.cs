@@ -95,6 +95,15 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	            }
 	        }
 	        return false;
+	    // The reel (X) and line (Y) of a place counted line by line on the machine's reels, as GetIconPosition counts.
+	    public static Evtero.Point GetReelLine(int position, ReelsEngine.IReelsConfig reelsConfig)
+	    {
+	        return GetReelLine(position, reelsConfig.ReelCount);
+	    }
+
+	    public static Evtero.Point GetReelLine(int position, int reelsCount)
+	    {
+	        return LinearMatrixUtils.LinearToMatrixIndex(position, reelsCount);
 	    }
 	}
 }

@@ -5,7 +5,7 @@ using BRITEVEX.Machines.UI.Panels.BottomPanelItems;
 
 namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 {
-    class SpinStopPresenter : IBottomPanelButtonsPresenter
+    public class SpinStopPresenter : IBottomPanelButtonsPresenter
     {
         private readonly ISpinButton _spinButton;
         private readonly IStopButton _stopButton;
@@ -13,6 +13,8 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
         private readonly BottomPanelSounds _bottomPanelSounds;
         private readonly MachinesEventAggregator _eventAggregator;
         private bool _isSpinButton = true;
+
+        protected MachinesEventAggregator EventAggregator => _eventAggregator;
 
         public SpinStopPresenter(BottomPanelItemFactory factory, ISpinButton spinButton,
             IStopButton stopButton, IReelStateProvider reelStateProvider,
@@ -46,7 +48,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             _reelStateProvider.ImmediatelyStop -= OnImmediatelyStop;
         }
 
-        private void OnStartIdle()
+        protected virtual void OnStartIdle()
         {
             Enable(true);
         }
@@ -56,12 +58,12 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             Disable(false);
         }
 
-        private void OnEndSpins()
+        protected virtual void OnEndSpins()
         {
             Enable(true);
         }
 
-        private void OnSpinResponse(SpinResponseEx spinResponseEx)
+        protected virtual void OnSpinResponse(SpinResponseEx spinResponseEx)
         {
             Enable(false);
         }
