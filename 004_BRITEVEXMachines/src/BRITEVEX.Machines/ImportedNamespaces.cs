@@ -149,6 +149,8 @@ namespace BRITEVEX.Machines.Slots.Components.Balance
 {
     // Imported by BRITEVEX.Machines.Slots.Games.Common.WinLinesExtensions, which uses no type of it; its classes
     // (BalanceDeltaCalculatorComponent ...) stand in files still out of the build.
+}
+
 namespace BRITEVEX.Machines.UI.WelcomeBonus
 {
     // Imported by ServiceComponentsHolder, which uses no type of it.

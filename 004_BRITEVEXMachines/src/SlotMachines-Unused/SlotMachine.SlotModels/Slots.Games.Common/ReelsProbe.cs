@@ -95,6 +95,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	            }
 	        }
 	        return false;
+	    }
+
 	    // The reel (X) and line (Y) of a place counted line by line on the machine's reels, as GetIconPosition counts.
 	    public static Evtero.Point GetReelLine(int position, ReelsEngine.IReelsConfig reelsConfig)
 	    {
