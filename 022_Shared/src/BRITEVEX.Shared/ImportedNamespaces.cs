@@ -218,3 +218,12 @@ namespace BRITEVEX.Clans.Arena.Commands.Params
 namespace PaymentPageTemplate.API.Controller.Benefits.Events
 {
 }
+
+// TopPanelUpdatablePromotionControllerBase and TopPanelAllPromotionsController import them from another version.
+namespace BRITEVEX.Contracts.Promotions
+{
+}
+
+namespace BRITEVEX.Promotions.Service
+{
+}

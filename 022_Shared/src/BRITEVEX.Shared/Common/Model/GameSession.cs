@@ -198,7 +198,10 @@ namespace BRITEVEX.Shared.Common.Model
         public void SetPromotions(PromotionsRepository promotions)
         {
             Promotions = promotions;
+            PromotionsUpdated(promotions);
         }
+
+        public event Action<PromotionsRepository> PromotionsUpdated = delegate { };
 
         public void SetInApps(UserMessage[] inApps)
         {

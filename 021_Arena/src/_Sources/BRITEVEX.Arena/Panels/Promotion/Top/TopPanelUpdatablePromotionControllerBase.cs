@@ -5,6 +5,7 @@ using BRITEVEX.Analytics;
 using BRITEVEX.Contracts.Promotions;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Promotions.Service;
+using PromotionsRepository = BRITEVEX.Shared.Common.Model.PromotionsRepository;
 namespace BRITEVEX.Arena.Panels.Promotion.Top
 {
 	public abstract class TopPanelUpdatablePromotionControllerBase : TopPanelPromotionControllerBase
