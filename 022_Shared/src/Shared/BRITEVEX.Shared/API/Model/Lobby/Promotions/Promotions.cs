@@ -79,10 +79,6 @@ namespace BRITEVEX.Shared.API.Model.Lobby.Promotions
 
         public PromotionDataBase data;
 
-        public GamePromotion Id => id;
-
-        public string Type => type;
-
         public TData GetData<TData>() where TData : PromotionDataBase
         {
             return data as TData;    
