@@ -159,6 +159,10 @@ namespace BRITEVEX.InApp.API.Model
         MessagePersonalOffer = PersonalOffer,
         CallPersonalOffer = PersonalOffer,
 
+        // the names the gifts user actions give (OpenCollectGiftsUserAction, OpenSendGiftsUserAction; another version's)
+        CollectGifts = OpenCollectGifts,
+        SendGifts = OpenSendGifts,
+
         // a poll poster, shown until the user has voted. value chosen: no file of the first commit gives it
         Poll = 84,
 

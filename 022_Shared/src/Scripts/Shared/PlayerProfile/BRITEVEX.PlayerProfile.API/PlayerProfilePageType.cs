@@ -9,5 +9,10 @@ namespace BRITEVEX.PlayerProfile.API
 
         // the name the lobby's stash icon (StashIconController) gives the profile page it opens: the stash
         Customization = Stash,
+
+        // the names the gift openers (OpenGiftsPopupDeeplinkCommand, OpenGiftsEventBus, the inbox icon) give the profile page
+        // that holds the gifts, where OpenGiftsUserActionBase opens Inbox in the same case: the inbox
+        Gifts = Inbox,
+        Friends = Inbox,
     }
 }

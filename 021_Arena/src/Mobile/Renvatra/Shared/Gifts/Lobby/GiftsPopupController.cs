@@ -338,6 +338,7 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 				}
 			}
 
+			OpenInitialTab();
 			await ViewContext.Show(_popup, StopToken, new FadeShowingBeahaviour());
 		}
 

@@ -23,13 +23,19 @@ namespace BRITEVEX.Arena.Arena
 			public OpenGiftPageCommand.Result Result;
 			
 			public int FreeSpinsAmount;
+
+			// the gifts of this popup are coins and free spins: no gift it collects gives gems, so this stays 0
+			public int GemsAmount;
 		}
 
 		public enum Result
 		{
 			Default,
 			GiftsCollected,
-			OpenFreeSpins
+			OpenFreeSpins,
+			// named by the user actions' switch (OpenGiftsUserActionBase); no gift of this popup gives gems.
+			// value chosen: no file of the first commit gives it
+			CollectGems
 		}
 
 		private readonly SessionEventAggregator _eventAggregator;
@@ -51,10 +57,15 @@ namespace BRITEVEX.Arena.Arena
 			_resourceManager = resourceManager;
 		}
 
-		public async Task<OpenGiftPageCommand.OpenGiftPageResult> Execute(ControllerBase controller)
+		public Task<OpenGiftPageCommand.OpenGiftPageResult> Execute(IControllerBase controller, GiftPopupTabs tab)
+		{
+			return Execute((ControllerBase)controller, tab);
+		}
+
+		public async Task<OpenGiftPageCommand.OpenGiftPageResult> Execute(ControllerBase controller, GiftPopupTabs tab = GiftPopupTabs.None)
 		{
 			Log.Info(LogCategory.Feature, "Executing command...");
-			OperationResult<GiftsControllerResultBase> operationResult = await controller.CreateAndAddController<GiftsPopupController, GiftsControllerResultBase>(_controllerFactory, _overlayFactory);
+			OperationResult<GiftsControllerResultBase> operationResult = await controller.CreateAndAddController<GiftsPopupController, GiftsControllerResultBase>(_controllerFactory, _overlayFactory, popup => popup.InitialTab = tab);
 			if (!operationResult.IsCompleted)
 				return new OpenGiftPageCommand.OpenGiftPageResult { Result = Result.Default };
 			GiftsControllerResult controllerResult = operationResult.Result as GiftsControllerResult;
