@@ -14,5 +14,8 @@ namespace BRITEVEX.PlayerProfile.API
         // that holds the gifts, where OpenGiftsUserActionBase opens Inbox in the same case: the inbox
         Gifts = Inbox,
         Friends = Inbox,
+
+        // the name the lobby's profile icon (PlayerProfileIconController) gives the page it opens the profile on: its home
+        MyStats = Home,
     }
 }
