@@ -10,6 +10,9 @@ namespace BRITEVEX.LevelMap.API
 
         AchievedMilestone,
         
-        Restoring
+        Restoring,
+
+        // the name another version's lobby icon (LevelMapIconController) gives the source it opens the map from: the lobby icon
+        MainMenu = LobbyIcon
     }
 }

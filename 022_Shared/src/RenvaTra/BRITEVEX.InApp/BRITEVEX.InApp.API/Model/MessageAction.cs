@@ -163,6 +163,22 @@ namespace BRITEVEX.InApp.API.Model
         CollectGifts = OpenCollectGifts,
         SendGifts = OpenSendGifts,
 
+        // the names other versions' user actions give the same server actions (each the member it pairs with)
+        OpenReferralInviteOverlay = ShareReferralInvitationLink,
+        BannerUpdateSlot = UpdateRenvatraVersion,
+        ClanArena = OpenClanArena,
+        JoinToPublicClan = ClanQuickJoin,
+        OpenPersonalOffer = PersonalOffer,
+        ShowRollingOffer = OpenRollingOffer,
+        OpenTournamentsScreen = OpenTournaments,
+        OpenClanTurnamentsPage = OpenClansTournamentsArena,
+        OpenDashesV2 = OpenDashesArena,
+        DashOfferPopUp = OpenDashesMaxOffer,
+        OpenDashesBarHelpPopup = OpenDashesInfoPage,
+        OpenAuctionInfoScreen = OpenAuctionsInfoScreen,
+        OpenAuctionInventory = OpenAuctionsInventory,
+        AlbumRecompletionOpen = OpenAlbumRecompletion,
+
         // a poll poster, shown until the user has voted. value chosen: no file of the first commit gives it
         Poll = 84,
 
