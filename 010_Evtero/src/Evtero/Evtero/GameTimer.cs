@@ -46,7 +46,9 @@ namespace Evtero
 			// TournamaniaPopupController's history and list refresh timers: fire every interval.
 			Loop = Periodic,
 			// CurrentRaffleState's draw countdown: updates the time left every interval until the draw.
-			LastTime = Periodic
+			LastTime = Periodic,
+			// the expirable feature icons' one-second countdown (ExpirableFeatureIconControllerBase): fires every interval.
+			Repeat = Periodic
 		}
 
 		public GameTimer(float interval, TimerMode mode) : this(interval, null, mode)

@@ -14,6 +14,9 @@ namespace BRITEVEX.InApp.API.Model
 
         PauseAutoScroll,
 
-        ResumeAutoScroll
+        ResumeAutoScroll,
+
+        // the name another version's bottom panel in-app icon (BottomPanelInAppIconController) gives the user's click on it
+        Click = Action
     }
 }

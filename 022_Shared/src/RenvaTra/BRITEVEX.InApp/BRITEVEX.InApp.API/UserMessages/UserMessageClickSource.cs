@@ -18,6 +18,9 @@ namespace BRITEVEX.InApp.API.UserMessages
         CallToActionInBanner,
         ImageInBanner,
         MessageInBanner,
-        CallToActionInPotentialMatchPopup
+        CallToActionInPotentialMatchPopup,
+
+        // the name another version's bottom panel in-app icon (BottomPanelInAppIconController) gives its source
+        BottomPanelIcon = BottomPanelInApp
     }
 }
