@@ -44,7 +44,9 @@ namespace BRITEVEX.Contracts.Arena
         SingleRoom,
         MultiRoom,
         // the name SlotoClubLinkedJackpotController gives the one-room lobby
-        OneRoom = SingleRoom
+        OneRoom = SingleRoom,
+        // the name the arena model builder (ArenaModelBuilderBase) gives the paged lobby map
+        Map = MultiRoom
     }
 
     public enum ArenaRoom
