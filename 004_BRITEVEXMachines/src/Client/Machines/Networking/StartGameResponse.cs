@@ -260,6 +260,7 @@ namespace BRITEVEX.Machines.Networking.Model
         public double ExperienceMultiplier;
         public bool IsReplayBonusDrop;
         public NreFeaturesTrigger[] ConfigTriggers;
+        public ScatterBucksReelInfo[] ScatterBucksReelInfos = new ScatterBucksReelInfo[0];
         
     }
 }

@@ -42,6 +42,7 @@ namespace BRITEVEX.Machines.Networking.Providers
             resp.ExperienceMultiplier = response.experienceMultiplier ?? 1;
             resp.IsReplayBonusDrop = response.isReplayBonusDrop;
             resp.PayTable = response.payTable;
+            resp.ScatterBucksReelInfos = response.scatterBucksFeatureData?.scatterBucksReelInfos?.Select(i => new ScatterBucksReelInfo { IconId = i.iconId, Multipliers = i.multipliers, MultipliersTypes = i.multipliersTypes, ReelId = i.reelId }).ToArray() ?? new ScatterBucksReelInfo[0];
             return resp;
         }
     }

@@ -3,7 +3,7 @@ using Evtero.Scene;
 
 namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators
 {
-    internal class ReferenceAnticipator
+    public class ReferenceAnticipator
     {
         public SceneObject Anticipator;
         public Vector2D Position;

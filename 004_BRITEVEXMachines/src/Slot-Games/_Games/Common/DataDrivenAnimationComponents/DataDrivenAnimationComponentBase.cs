@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using AbstractState = Evtero.Fsm.AbstractState;
 using IEventBusPublisher = global::EventBus.IEventBusPublisher;
-using AbstractIntervalAction = Evtero.Actions.Interval.AbstractIntervalAction;
 using EmptyIntervalAction = Evtero.Actions.Interval.EmptyIntervalAction;
 using ActionHelpers = Evtero.Ext.ActionHelpers;
 using IEvent = global::Core.Controllers.Infra.Events.IEvent;
@@ -16,7 +15,6 @@ using SpinResponseEx = global::BRITEVEX.Machines.Networking.Model.SpinResponseEx
 using Sounds = global::ReelsEngine.BaseGame.ActionPlans.Sounds;
 using Spin = global::ReelsEngine.BaseGame.ActionPlans.Spin;
 using DispatchEventAction = global::BRITEVEX.AnimationActions.DispatchEventAction;
-using SeriesAction = global::Evtero.Actions.SeriesAction;
 using FuncIntervalAction = global::Evtero.Actions.Interval.FuncIntervalAction;
 using ReelsStartAnimationDto = global::BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StartReel.ReelsStartAnimationDto;
 using ReelsStopAnimationDto = global::BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StopReel.ReelsStopAnimationDto;
@@ -31,13 +29,15 @@ using IFeatureBuilderInfo = global::BRITEVEX.Machines.Slots.Games.Common.Feature
 using ReelsAnimationBuilderComponent = global::BRITEVEX.Machines.Slots.Games.Common.ReelActions.ReelsAnimationBuilderComponent;
 using ArtEngineComponent = global::BRITEVEX.Machines.SlotEngine.ArtEngine.Core.ArtEngineComponent;
 using SlotComponentBase = global::BRITEVEX.Machines.Slots.Components.SlotComponentBase;
-using StateMachineExtensions = global::ReelsEngine.BaseGame.StateMachine.StateMachineExtensions;
+using StateMachineExtensions = global::BRITEVEX.Machines.Slots.StateMachineExtensions;
 using IActionBuilder = global::BRITEVEX.Machines.Slots.Games.Common.Actions.Builders.IActionBuilder;
 using ParallelActionBuilder = global::BRITEVEX.Machines.Slots.Games.Common.Actions.Builders.ParallelActionBuilder;
 using SeriesActionBuilder = global::BRITEVEX.Machines.Slots.Games.Common.Actions.Builders.SeriesActionBuilder;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents
 {
+    using AbstractIntervalAction = Evtero.Actions.Interval.AbstractIntervalAction;
+    using SeriesAction = global::Evtero.Actions.SeriesAction;
     public abstract class DataDrivenAnimationComponentBase : SlotComponentBase
     {
         protected readonly MachinesEventAggregator MachinesEventAggregator;

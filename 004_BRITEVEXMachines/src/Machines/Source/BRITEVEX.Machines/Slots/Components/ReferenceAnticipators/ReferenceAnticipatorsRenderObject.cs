@@ -5,7 +5,7 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators {
     using Evtero.Graphics;
     using Evtero.Scene;
 
-    internal class ReferenceAnticipatorsRenderObject: SceneObject {
+    public class ReferenceAnticipatorsRenderObject: SceneObject {
         public List<ReferenceAnticipator> Anticipators { get; private set; }
 
         public ReferenceAnticipatorsRenderObject(Game game, IContentManager manager = null): base(game, manager) {
