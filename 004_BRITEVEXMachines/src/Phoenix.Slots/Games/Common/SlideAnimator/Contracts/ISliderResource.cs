@@ -7,6 +7,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.SlideAnimator.Contracts
     /// </summary>
     public interface ISliderResource
     {
-        BaseState StateMachine { get; }
+        StateMachine StateMachine { get; }
     }
 }

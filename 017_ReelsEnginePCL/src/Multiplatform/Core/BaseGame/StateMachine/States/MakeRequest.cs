@@ -7,7 +7,7 @@ using ReelsEngine.BaseGame.StateMachine.Events;
 
 namespace ReelsEngine.BaseGame.StateMachine.States
 {
-    public class MakeRequest<TResponse> : State, IResponseState<TResponse>
+    public class MakeRequest<TResponse> : ResponseState<TResponse>, IResponseState<TResponse>
         where TResponse : SpinResponse
     {
         private readonly ISpinRequestor<TResponse> _requestor;
@@ -36,7 +36,7 @@ namespace ReelsEngine.BaseGame.StateMachine.States
         }
 
         public MakeRequest(State parent, ISpinRequestor<TResponse> requestor, ResponseHolder<TResponse> responseHolder, string id)
-            : base(parent)
+            : base(parent, (FastString)id, responseHolder)
         {
             _requestor = requestor;
             _responseHolder = responseHolder;

@@ -90,14 +90,14 @@ namespace BRITEVEX.Machines.Slots.Games.Common.SlideAnimator.Implementation
 
         private void InitializeStateDurations(ControlNode resource, SliderResourceConfiguration configuration)
         {
-            LoopStateDuration = resource.FindStateDuration(configuration.TimerLoopState);
+            LoopStateDuration = (int)resource.FindStateDuration(configuration.TimerLoopState);
             if (LoopStateDuration == 0)
             {
                 throw new InvalidOperationException($"State {configuration.TimerLoopState} is absent or empty.");
             }
 
 
-            AccelerationStateDuration = resource.FindStateDuration(configuration.TimerAccelerationState);
+            AccelerationStateDuration = (int)resource.FindStateDuration(configuration.TimerAccelerationState);
             if (AccelerationStateDuration == 0)
             {
                 throw new InvalidOperationException($"State {configuration.TimerAccelerationState} is absent or empty.");

@@ -18,7 +18,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.SlideAnimator.Implementation
 
         #region properties
 
-        public BaseState StateMachine { get; }
+        public StateMachine StateMachine { get; }
 
         #endregion properties
     }
