@@ -102,5 +102,8 @@ namespace BRITEVEX.GameNRE.Model {
         // GetIdByWinType): value chosen: no file of the first commit gives it.
         Drop = 60,
         Lever = 61,
+        // IsLastRespinCommand: the trigger that resets a feature after its last respin (read by name, as "FEATURE_RESET");
+        // value chosen: no file of the first commit gives it.
+        FeatureReset = 62,
     }
 }
