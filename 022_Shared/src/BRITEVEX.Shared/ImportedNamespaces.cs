@@ -221,6 +221,9 @@ namespace PaymentPageTemplate.API.Controller.Benefits.Events
 
 // ServiceComponentsHolder (004) imports this namespace and uses none of its types; declared for its using directive.
 namespace BRITEVEX.WelcomeBonus.API
+{
+}
+
 // TopPanelUpdatablePromotionControllerBase and TopPanelAllPromotionsController import them from another version.
 namespace BRITEVEX.Contracts.Promotions
 {
