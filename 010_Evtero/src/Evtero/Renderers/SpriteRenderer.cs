@@ -7,12 +7,8 @@ namespace Evtero.Renderers
     /// Shows one frame of a sprite frame sheet in a box of Size, placed by StretchMode and the alignments.
     /// Keeps that state; draws no pixels (a stand-in for the GL renderer).
     /// </summary>
-    public class SpriteRenderer
+    public class SpriteRenderer : AbstractSpriteRenderer
     {
-        public SpriteFrameSheet SpriteFrameSheet { get; set; }
-
-        public int Frame { get; set; }
-
         public Size Size { get; set; }
 
         public StretchMode StretchMode { get; set; }

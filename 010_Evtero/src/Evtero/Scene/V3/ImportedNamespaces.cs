@@ -32,3 +32,9 @@ namespace Evtero.Scene.Components
 namespace Evtero.Scene.V3.Widgets.Layout.Controls
 {
 }
+
+// 022's scroll slider views (BackgroundBorder.cs: BaseSlider, SliderContainer) import this namespace (another engine
+// version's 3D nodes) but use none of its types; declared for the using directive.
+namespace Evtero.Scene.V3.Nodes3D
+{
+}
