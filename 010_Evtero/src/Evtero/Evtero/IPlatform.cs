@@ -21,6 +21,15 @@ namespace Evtero
 
 		IThreadEnvironment LoadingThreadEnvironment { get; }
 
+		/// <summary>
+		/// The device's main (UI) thread, where platform dialogs are shown. A platform that runs the game's frames on
+		/// that thread (the Android platform here: GLView's frames run on the main looper) gives the game thread's.
+		/// </summary>
+		IThreadEnvironment MainThreadEnvironment
+		{
+			get { return GameThreadEnvironment; }
+		}
+
 		TouchPanel TouchPanel { get; }
 
 		IFileSystem FileSystem { get; }

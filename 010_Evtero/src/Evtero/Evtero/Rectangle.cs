@@ -19,6 +19,11 @@ namespace Evtero
 			Height = height;
 		}
 
+		/// <summary>A rectangle of game units given in floats (the browser dialog's bounds), each cut to whole units.</summary>
+		public Rectangle(float x, float y, float width, float height) : this((int)x, (int)y, (int)width, (int)height)
+		{
+		}
+
 		public Rectangle(Size size) : this(0, 0, size.Width, size.Height)
 		{
 		}

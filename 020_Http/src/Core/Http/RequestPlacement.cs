@@ -13,6 +13,7 @@ namespace Core.Http
         Default = WebForms,
         InBody = WebForms,
         InUrl = QueryString,
+        Path = QueryString,         // WelcomeBonusApi: the data is in the address (its path); value chosen: no file of the first commit gives it
         ParameterOrBody = WebForms, // in the query for GET, in the body otherwise: HttpRequest's rule for WebForms
     }
 }

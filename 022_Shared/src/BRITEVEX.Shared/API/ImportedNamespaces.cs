@@ -113,3 +113,14 @@ namespace SG.Protocol
 namespace BRITEVEX.Shared.API.Launch
 {
 }
+
+// WelcomeBonusApi and the BonusGameService V1/V2 APIs import this namespace (another version's response parsers)
+// but use none of its types.
+namespace ApiCommunication.API.Infra.Parsing
+{
+}
+
+// VipChatApi imports this namespace (another version's response validators) but uses none of its types.
+namespace ApiCommunication.API.Infra.Validators
+{
+}

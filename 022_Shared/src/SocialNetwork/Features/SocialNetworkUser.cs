@@ -7,6 +7,7 @@ namespace SocialNetwork.Features
     {
         public string Id;
         public string AccessToken;
+        public string AuthorizationToken;
         public string FirstName;
         public string LastName;
         public string Email;
@@ -25,6 +26,7 @@ namespace SocialNetwork.Features
         {
             Id = other.Id;
             AccessToken = other.AccessToken;
+            AuthorizationToken = other.AuthorizationToken;
             FirstName = other.FirstName;
             LastName = other.LastName;
             Email = other.Email;

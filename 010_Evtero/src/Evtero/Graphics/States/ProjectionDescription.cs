@@ -7,6 +7,12 @@ namespace Evtero.Graphics.States
 	{
 		public RectangleF Projection;
 
+		/// <summary>The projection's planes (left, top, width, height) in game units: the rectangle it projects.</summary>
+		public RectangleF Planes
+		{
+			get { return Projection; }
+		}
+
 		public static ProjectionDescription Orthogonal(RectangleF projection)
 		{
 			return new ProjectionDescription { Projection = projection };

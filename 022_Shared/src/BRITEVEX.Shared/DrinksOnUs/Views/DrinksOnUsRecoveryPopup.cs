@@ -1,3 +1,4 @@
+using Evtero;
 using Evtero.Content;
 using Evtero.Events;
 using Evtero.Scene.V3;

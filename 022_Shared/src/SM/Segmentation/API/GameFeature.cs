@@ -103,5 +103,6 @@ namespace SM.Segmentation.API
         WelcomeBonus,
         special_ingredients_for_bakery_on,
         PaymentsV3,                 // PaymentVerifier: verify by the V3 payment api (value chosen: no file of the first commit gives it)
+        CheatPanel,                 // CheatModuleStarter: the cheat panel (dev servers) (value chosen: no file of the first commit gives it)
     }
 }

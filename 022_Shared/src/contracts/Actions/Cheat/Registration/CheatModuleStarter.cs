@@ -10,7 +10,7 @@ namespace BRITEVEX.Cheat.Registration
     using Orchestrator;
     using Orchestrator.Registration;
     using AutofacExtensions.Factories;
-    using Segmentation.API;
+    using SM.Segmentation.API;
     public class CheatModuleStarter : FeatureModuleStarterBase
     {
         public CheatModuleStarter(

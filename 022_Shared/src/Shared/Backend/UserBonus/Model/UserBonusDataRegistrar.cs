@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+
+namespace BRITEVEX.UserBonuses.API.Model
+{
+    /// <summary>
+    /// Keeps, for each bonus key (the server's bonus type name) and operation, the type of the bonus info the answer
+    /// carries. Each feature's registrar registers its own keys when it is made; the types registered last win.
+    /// </summary>
+    public abstract class UserBonusDataRegistrar
+    {
+        private static readonly object Sync = new object();
+        private static readonly Dictionary<string, Dictionary<Operation, Type>> DataTypes =
+            new Dictionary<string, Dictionary<Operation, Type>>();
+
+        protected static void Register(string bonusKey, Operation operation, Type dataType)
+        {
+            if (string.IsNullOrEmpty(bonusKey))
+                throw new ArgumentException("A bonus key is needed", nameof(bonusKey));
+            if (dataType == null)
+                throw new ArgumentNullException(nameof(dataType));
+
+            lock (Sync)
+            {
+                Dictionary<Operation, Type> byOperation;
+                if (!DataTypes.TryGetValue(bonusKey, out byOperation))
+                {
+                    byOperation = new Dictionary<Operation, Type>();
+                    DataTypes[bonusKey] = byOperation;
+                }
+                byOperation[operation] = dataType;
+            }
+        }
+
+        /// <summary>The bonus info type registered for the key and operation, or null when none is.</summary>
+        public static Type GetDataType(string bonusKey, Operation operation)
+        {
+            if (string.IsNullOrEmpty(bonusKey))
+                return null;
+
+            lock (Sync)
+            {
+                Dictionary<Operation, Type> byOperation;
+                Type dataType;
+                return DataTypes.TryGetValue(bonusKey, out byOperation) && byOperation.TryGetValue(operation, out dataType)
+                    ? dataType
+                    : null;
+            }
+        }
+    }
+}
