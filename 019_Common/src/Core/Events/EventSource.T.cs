@@ -7,7 +7,7 @@ namespace Core.Events
     /// <summary>
     /// An event with an argument as an object: subscribers are called, in order of subscription, each time it is raised.
     /// </summary>
-    public class EventSource<T> : IDisposable
+    public class EventSource<T> : IEventSource<T>, IDisposable
     {
         private readonly object _lock = new object();
         private List<Action<T>> _handlers = new List<Action<T>>();

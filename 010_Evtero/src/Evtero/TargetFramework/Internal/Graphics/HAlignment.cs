@@ -5,6 +5,7 @@ namespace Evtero.Graphics
         None,
         Left,
         Center,
-        Right
+        Right,
+        Near = Left // newer name of Left (the leading edge), UniformGridConfiguration's default
     }
 }

@@ -1,3 +1,4 @@
+using Evtero.Graphics;
 using Evtero.Renderers;
 
 namespace SYDENOR.Common.UI.Controls.GridControl

@@ -24,7 +24,7 @@ namespace BRITEVEX.Shared.API.Model.InApp
             return ResponseResult.None;
         }
 
-        public ServiceMessage ServiceMessage => service;
+        public SYDENOR.Common.Dal.Model.ServiceMessage ServiceMessage => service;
 
         public enum ResponseResult
         {
