@@ -11,3 +11,9 @@ namespace Evtero.Transforms
 namespace Evtero.Actions.Mutators
 {
 }
+
+// 022's WebLoader (SYDENOR.Common.Network) imports this namespace (another engine version's network helpers) but uses
+// none of its types (its HttpClientFactory is 019's); declared for the using directive.
+namespace Evtero.Src.Network
+{
+}

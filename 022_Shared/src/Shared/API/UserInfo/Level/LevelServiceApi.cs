@@ -11,6 +11,6 @@ namespace BRITEVEX.Shared.API.UserInfo.Level
     public class UserLevelRewardDto
     {
         public SkuId skuId;
-        public UserBonuses.API.Model.Dto.UserBonusSkuDataDto skuData;
+        public BRITEVEX.UserBonuses.API.Model.Dto.UserBonusSkuDataDto skuData;
     }
 }
