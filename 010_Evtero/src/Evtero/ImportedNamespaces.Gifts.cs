@@ -17,3 +17,13 @@ namespace Evtero.Actions.Mutators
 namespace Evtero.Src.Network
 {
 }
+
+// 022's MysteryGiftBoxView and VideoAdListItemView import these namespaces (another engine version's) but use none of
+// their types; declared for their using directives.
+namespace Evtero.Drawing
+{
+}
+
+namespace Evtero.Attributes
+{
+}

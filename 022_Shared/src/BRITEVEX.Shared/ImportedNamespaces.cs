@@ -218,3 +218,21 @@ namespace BRITEVEX.Clans.Arena.Commands.Params
 namespace PaymentPageTemplate.API.Controller.Benefits.Events
 {
 }
+
+// GetAdventuresImageUrlCommand, NreSpinWithCheatRequestObject, LegacyBonus and the two purchase-source enums (PurchaseSource,
+// InAppPurchaseSource) import these namespaces (other versions') but use none of their types.
+namespace BRITEVEX.Adventures.API.EventBus.Responses
+{
+}
+
+namespace BRITEVEX.API.Core
+{
+}
+
+namespace ApiCommunication.Dto
+{
+}
+
+namespace BRITEVEX.Shared.API.Model.Notification
+{
+}

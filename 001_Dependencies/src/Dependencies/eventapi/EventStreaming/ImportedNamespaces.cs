@@ -3,3 +3,8 @@
 namespace EventStreaming.ClientRxStuff
 {
 }
+
+// 022's AppsFlyerBase imports this namespace (another version's event names) but uses none of its types.
+namespace EventStreaming.Evts
+{
+}
