@@ -11,3 +11,19 @@ namespace Evtero.Transforms
 namespace Evtero.Actions.Mutators
 {
 }
+
+// 022's WebLoader (SYDENOR.Common.Network) imports this namespace (another engine version's network helpers) but uses
+// none of its types (its HttpClientFactory is 019's); declared for the using directive.
+namespace Evtero.Src.Network
+{
+}
+
+// 022's MysteryGiftBoxView and VideoAdListItemView import these namespaces (another engine version's) but use none of
+// their types; declared for their using directives.
+namespace Evtero.Drawing
+{
+}
+
+namespace Evtero.Attributes
+{
+}
