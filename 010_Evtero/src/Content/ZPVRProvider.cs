@@ -2,6 +2,7 @@ using System.IO;
 using Evtero.Graphics;
 using System.Text;
 using Evtero.Zlib;
+using Evtero.Images;
 
 namespace Evtero.Content
 {

@@ -17,6 +17,12 @@ namespace Evtero
 			_element = element;
 		}
 
+		/// <summary>The element's name (without namespace).</summary>
+		public string Name
+		{
+			get { return _element.Name.LocalName; }
+		}
+
 		public IEnumerable<XmlNode> Elements()
 		{
 			return _element.Elements().Select(e => new XmlNode(e));
@@ -44,25 +50,6 @@ namespace Evtero
 		{
 			var attribute = _element.Attribute(name);
 			return attribute == null ? null : attribute.Value;
-		}
-
-		public string ReadAttributeAsString(string name)
-		{
-			return Attribute(name);
-		}
-
-		public int ReadAttributeAsInt32(string name, int defaultValue)
-		{
-			int result;
-			var value = Attribute(name);
-			return value != null && int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out result) ? result : defaultValue;
-		}
-
-		public float ReadAttributeAsFloat(string name, float defaultValue)
-		{
-			float result;
-			var value = Attribute(name);
-			return value != null && float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out result) ? result : defaultValue;
 		}
 	}
 }

@@ -31,6 +31,14 @@ namespace Evtero.JSON
             return ReadObject(Type, json, null);
         }
 
+        /// <summary>Reads as Deserialize(json), giving key to the Type's JSONKey member (the object's name in its map).</summary>
+        public object Deserialize(Dictionary<string, object> json, string key)
+        {
+            if (Type == null)
+                throw new InvalidOperationException("JsonDeserializer has no Type to read");
+            return ReadObject(Type, json, key);
+        }
+
         /// <summary>The object read from a JSON value: a JSON object fills a new Type; any other value gives null.</summary>
         public object Deserialize(object json)
         {

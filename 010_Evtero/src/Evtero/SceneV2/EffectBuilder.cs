@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Evtero.Graphics;
 using Evtero.SceneV2.Resource;
+using Evtero.Graphics.RenderFilters;
 
 namespace Evtero.SceneV2
 {

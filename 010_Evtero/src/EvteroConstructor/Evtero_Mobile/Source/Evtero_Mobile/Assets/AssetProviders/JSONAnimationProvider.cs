@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 
 namespace Evtero.Content
 {
+	using Animation = Evtero.Scene.Resource.Animation;
 	/*обработчик json словаря, отвечающий за генерацию анимаций 
 	из готового типа AnimationDescription*/
 	public class JSONAnimationProvider : IAnimationProvider

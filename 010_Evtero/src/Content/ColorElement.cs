@@ -1,0 +1,19 @@
+namespace Evtero.Content
+{
+	/// <summary>A colour of a particle description (.pex: red, green, blue, alpha in 0..1).</summary>
+	public class ColorElement
+	{
+		public float Red { get; set; }
+
+		public float Green { get; set; }
+
+		public float Blue { get; set; }
+
+		public float Alpha { get; set; }
+
+		public ColorF ToColorF()
+		{
+			return new ColorF(Red, Green, Blue, Alpha);
+		}
+	}
+}

@@ -1,0 +1,18 @@
+namespace Evtero.Content
+{
+	/// <summary>The "common" block of a bitmap font file (AngelCode BMFont): line metrics and the pages' size.</summary>
+	public class FontCommon
+	{
+		public int LineHeight { get; set; }
+
+		public int Base { get; set; }
+
+		public int ScaleW { get; set; }
+
+		public int ScaleH { get; set; }
+
+		public int Pages { get; set; }
+
+		public bool Packed { get; set; }
+	}
+}

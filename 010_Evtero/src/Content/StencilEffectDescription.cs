@@ -1,0 +1,36 @@
+using Evtero.Graphics;
+using Evtero.JSON;
+
+namespace Evtero.Content
+{
+	/// <summary>A "stencilEffect" of a scene description: the stencil test a placeholder's gpuStates name.
+	/// "enabled" and "function" as the blend and alpha-test effects name theirs; the other JSON names value chosen:
+	/// no file of the first commit gives them.</summary>
+	public class StencilEffectDescription : SceneObjectDescription
+	{
+		[JSONValue(Name = "enabled")]
+		public bool Enable;
+		[JSONValue(Name = "reference")]
+		public int ReferenceValue;
+		[JSONValue(Name = "mask")]
+		public uint Mask;
+		[JSONValue(Name = "writeMask")]
+		public uint WriteMask;
+		[JSONValue(Name = "fail")]
+		public StencilOperation Fail;
+		[JSONValue(Name = "zFail")]
+		public StencilOperation ZFail;
+		[JSONValue(Name = "zPass")]
+		public StencilOperation ZPass;
+		[JSONValue(Name = "function")]
+		public CompareFunction Function;
+
+		public StencilEffectDescription()
+		{
+			Enable = true;
+			Mask = uint.MaxValue;
+			WriteMask = uint.MaxValue;
+			Function = CompareFunction.Always;
+		}
+	}
+}
