@@ -10,6 +10,8 @@ namespace Evtero.Serialization { }
 namespace Evtero.Extensions { }
 namespace Evtero.EntitiesV2 { }
 namespace Evtero.JSON.Legacy { }
+namespace Evtero.Space { }
+namespace Evtero.Parallels { }
 namespace Evtero.MVC.Events { }
 namespace Evtero.Utils.Logging { }
 namespace Evtero.Utils.Param { }

@@ -10,6 +10,7 @@ using Evtero.States;
 
 namespace Evtero.SceneV2
 {
+	using State = Evtero.States.State;
 	/// <summary>
 	/// A concreate implementation of IStateMachineBuilder.
 	/// </summary>
