@@ -27,6 +27,12 @@ namespace Evtero
 
 		IInputManager InputManager { get; }
 
+		/// <summary>The on-screen keyboard, over InputManager.</summary>
+		ISoftInput SoftInput
+		{
+			get { return Evtero.Input.SoftInput.For(InputManager); }
+		}
+
 		bool IsDisposed { get; }
 		/// <summary>The device's sound output (settings mute it through its mastering voice).</summary>
 		Evtero.Audio.AudioDevice AudioDevice

@@ -12,6 +12,14 @@ namespace Evtero.EntitiesV2 { }
 namespace Evtero.JSON.Legacy { }
 namespace Evtero.Space { }
 namespace Evtero.Parallels { }
+namespace Evtero.Components.Extensions.Nodes { }
+namespace Evtero.Scene.Sound { }
+namespace Evtero.Actions.Interval.Periodic { }
+namespace Evtero.Rendering.Text { }
+namespace Evtero.XMath { }
+namespace Evtero.Drawing { }
+namespace Evtero.Src.Network { }
+namespace Evtero.Attributes { }
 namespace Evtero.MVC.Events { }
 namespace Evtero.Utils.Logging { }
 namespace Evtero.Utils.Param { }

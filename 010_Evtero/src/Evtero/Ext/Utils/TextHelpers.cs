@@ -14,6 +14,12 @@ namespace Evtero.Ext.Utils
             return node.TextRenderer.Text;
         }
 
+        /// <summary>The text the node draws used as a format ("... {0} ..."), filled with the arguments.</summary>
+        public static string GetFormattedText(this AbstractTextRendererNode node, params object[] args)
+        {
+            return string.Format(node.TextRenderer.Text ?? string.Empty, args);
+        }
+
         /// <summary>Sets the text of the node when it is a text node, else of every text node under it.</summary>
         public static void ChangeText(this AbstractNode node, string text)
         {

@@ -14,6 +14,9 @@ namespace BRITEVEX.CommonViews.Contracts
 		ClosePopup,
 		// As EndFreespinsPopup answers its share check box: closed with sharing asked, or closed plainly.
 		Yes = CloseAndShare,
-		No = Close
+		No = Close,
+		// Game 309's ExternalScatterPopup names the two answers so: share box checked (a sharing popup is to open), or plainly closed.
+		OpenSharePopup = CloseAndShare,
+		None = Close
 	}
 }

@@ -25,6 +25,9 @@ namespace SYDENOR.Common.Model.Game
     {
         None = 0,
         WinBonusRound = 1,
-        LoseBonusRound = 2
+        LoseBonusRound = 2,
+        // The cheat popup's win and lose buttons (BonusCheatPopup) pick the bonus round's outcome under these names.
+        PredefinedWin = WinBonusRound,
+        PredefinedLose = LoseBonusRound
     }
 }
