@@ -8,7 +8,7 @@ using BRITEVEX.Shared.Loyalty;
 
 namespace BRITEVEX.Shared.Common.Model
 {
-    public class GamesRepository : IDisposable
+    public partial class GamesRepository : IDisposable
     {
         private readonly ProgressReporter<int> _progressReporter;
         private readonly GameModel[] _gameModels;
