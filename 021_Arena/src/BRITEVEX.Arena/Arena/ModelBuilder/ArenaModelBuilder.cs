@@ -4,6 +4,7 @@ using BRITEVEX.Games.API.GameIcon;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Machines.Views.GameIcon;
+using RoomTitleType = BRITEVEX.Games.API.Model.RoomTitleType;
 
 namespace BRITEVEX.Arena.Arena.ModelBuilder
 {

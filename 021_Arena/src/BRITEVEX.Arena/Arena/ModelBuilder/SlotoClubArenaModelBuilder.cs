@@ -32,7 +32,7 @@ namespace BRITEVEX.Arena.Arena.ModelBuilder
 
             foreach (var machineBenefit in benefitsArray)
             {
-                var slotoclubGameModel = GameSession.Games.GetById(machineBenefit.machineId);
+                var slotoclubGameModel = ((BRITEVEX.Games.API.Games.IGamesRepository)GameSession.Games).GetById(machineBenefit.machineId);
                 if (slotoclubGameModel != null)
                 {
                     slotoclubGameModel.SlotoClubPosition = machineBenefit.positionId;

@@ -44,7 +44,10 @@ namespace BRITEVEX.Contracts.Arena
         SingleRoom,
         MultiRoom,
         // the name SlotoClubLinkedJackpotController gives the one-room lobby
-        OneRoom = SingleRoom
+        OneRoom = SingleRoom,
+        // the names the arena model builders give the paged lobby map and the one-screen lobby
+        Map = MultiRoom,
+        OneScreen = SingleRoom
     }
 
     public enum ArenaRoom
@@ -56,7 +59,9 @@ namespace BRITEVEX.Contracts.Arena
         All = Default,
         SlotClassic = Classic,
         // FaceliftArenaPanel's name for the classic room
-        ClassicArena = Classic
+        ClassicArena = Classic,
+        // ArenaModelBuilderFactory's name for the main room
+        Main = Default
     }
 
     public enum CanvasType

@@ -5,6 +5,8 @@ namespace BRITEVEX.Games.API.Model
         None,
         Favorites,
         SlotoClassic,
-        SlotoClub
+        SlotoClub,
+        // ArenaModelBuilder's name for the classic room's title
+        ClassicSlot = SlotoClassic
     }
 }
