@@ -3,6 +3,10 @@ namespace SYDENOR.Common.ToastNotifications
     public enum Notification
     {
         Unknown,
-        Jackpot
+        Jackpot,
+        // the friend scoreboard's toasts (FriendPassingNotification, TopWinNotification)
+        // value chosen: no file of the first commit gives it
+        FriendPassing,
+        TopWin
     }
 }

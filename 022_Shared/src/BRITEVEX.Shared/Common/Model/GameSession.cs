@@ -131,6 +131,9 @@ namespace BRITEVEX.Shared.Common.Model
 
         public SocialNetworkUserInfo SocialNetworkProfile;
 
+        // the name the friend scoreboard's notification factory gives the social network profile
+        public SocialNetworkUserInfo NetworkProfile => SocialNetworkProfile;
+
         public string FirstName
         {
             get

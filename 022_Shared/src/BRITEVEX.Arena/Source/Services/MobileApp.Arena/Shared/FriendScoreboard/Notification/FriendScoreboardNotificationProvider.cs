@@ -20,8 +20,8 @@ namespace BRITEVEX.Shared.FriendScoreboard.Notification
 
         private readonly IRenvatraMessagingService _messagingService;
         private readonly FriendScoreboardNotificationFactory _notificationFactory;
-        private SubscriptionToken<FriendPassingDto> _friendPassingSubscriptionToken;
-        private SubscriptionToken<TopWinDto> _topWinSubscriptionToken; 
+        private System.IDisposable _friendPassingSubscriptionToken;
+        private System.IDisposable _topWinSubscriptionToken; 
         private FriendPassingDto _lastFriendPassingMessage;
         private TopWinDto _lastTopWinMessage;
         
