@@ -86,6 +86,12 @@ namespace Evtero.Scene.V3
                 return;
             child.Parent = null;
             ApplyRemoveMode(child, mode);
+            OnChildRemoved(child, mode);
+        }
+
+        /// <summary>Called after a child has been taken out of this node (and deinitialized or disposed by the mode).</summary>
+        protected virtual void OnChildRemoved(AbstractNode child, ComponentRemoveMode mode)
+        {
         }
 
         public void RemoveAllChildren()
@@ -101,6 +107,7 @@ namespace Evtero.Scene.V3
             {
                 child.Parent = null;
                 ApplyRemoveMode(child, mode);
+                OnChildRemoved(child, mode);
             }
         }
 

@@ -1,6 +1,7 @@
 namespace BRITEVEX.CommonViews.Items
 {
     using System;
+    using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
     using Evtero;
@@ -18,6 +19,12 @@ namespace BRITEVEX.CommonViews.Items
 
         private readonly Animator _fadeAnimator;
         private CancellationTokenSource _cancellation;
+
+        // The side menu's fade: over the container's children of the default draw order (value chosen: no file of the
+        // first commit gives it)
+        public FadeLayer(Game game, ContainerNode container) : this(game, container, 0)
+        {
+        }
 
         public FadeLayer(Game game, ContainerNode container, int drawOrder) : base(game)
         {
