@@ -15,7 +15,7 @@ namespace SYDENOR.Common.UI
         public const char PlatformPatternChar = '#';
 
         private readonly string _sceneObjectResourcePath;
-        private readonly SceneVersion _version;
+        private SceneVersion _version;
 
         public SceneResourceAttribute(string sceneObjectResourcePath, ScreenConstructor ctor = ScreenConstructor.SharedCM, SceneVersion version = SceneVersion.Gmf)
         {
@@ -38,5 +38,8 @@ namespace SYDENOR.Common.UI
         public string SceneObjectResourcePath => _sceneObjectResourcePath;
 
         public override SceneVersion Version => _version;
+
+        /// <summary>The scene hierarchy's generation, as other versions' views name the scene version.</summary>
+        public SceneVersion Hierarchy { get => _version; set => _version = value; }
     }
 }

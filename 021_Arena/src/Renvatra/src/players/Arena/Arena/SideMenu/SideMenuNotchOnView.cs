@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using ContentSystem.Scenes;
 using Evtero.Content;
+using Evtero.Events;
 using Evtero.Ext;
 using Evtero.Ext.Utils;
 using Evtero.Scene.V3;
