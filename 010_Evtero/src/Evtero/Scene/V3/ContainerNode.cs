@@ -100,6 +100,12 @@ namespace Evtero.Scene.V3
                 return;
             child.Parent = null;
             ApplyRemoveMode(child, mode);
+            OnChildRemoved(child, mode);
+        }
+
+        /// <summary>Called after a child has been taken out of this node (and deinitialized or disposed by the mode).</summary>
+        protected virtual void OnChildRemoved(AbstractNode child, ComponentRemoveMode mode)
+        {
         }
 
         public void RemoveAllChildren()
@@ -115,6 +121,7 @@ namespace Evtero.Scene.V3
             {
                 child.Parent = null;
                 ApplyRemoveMode(child, mode);
+                OnChildRemoved(child, mode);
             }
         }
 

@@ -47,6 +47,9 @@ namespace BRITEVEX.Contracts.Arena
         OneRoom = SingleRoom,
         // the name the arena model builder (ArenaModelBuilderBase) gives the paged lobby map
         Map = MultiRoom
+        // the names the arena model builders give the paged lobby map and the one-screen lobby
+        Map = MultiRoom,
+        OneScreen = SingleRoom
     }
 
     public enum ArenaRoom
@@ -58,7 +61,9 @@ namespace BRITEVEX.Contracts.Arena
         All = Default,
         SlotClassic = Classic,
         // FaceliftArenaPanel's name for the classic room
-        ClassicArena = Classic
+        ClassicArena = Classic,
+        // ArenaModelBuilderFactory's name for the main room
+        Main = Default
     }
 
     public enum CanvasType
