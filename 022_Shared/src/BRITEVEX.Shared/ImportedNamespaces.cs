@@ -230,6 +230,9 @@ namespace BRITEVEX.Contracts.Promotions
 }
 
 namespace BRITEVEX.Promotions.Service
+{
+}
+
 // GetAdventuresImageUrlCommand, NreSpinWithCheatRequestObject, LegacyBonus and the two purchase-source enums (PurchaseSource,
 // InAppPurchaseSource) import these namespaces (other versions') but use none of their types.
 namespace BRITEVEX.Adventures.API.EventBus.Responses

@@ -45,8 +45,6 @@ namespace BRITEVEX.Contracts.Arena
         MultiRoom,
         // the name SlotoClubLinkedJackpotController gives the one-room lobby
         OneRoom = SingleRoom,
-        // the name the arena model builder (ArenaModelBuilderBase) gives the paged lobby map
-        Map = MultiRoom
         // the names the arena model builders give the paged lobby map and the one-screen lobby
         Map = MultiRoom,
         OneScreen = SingleRoom
