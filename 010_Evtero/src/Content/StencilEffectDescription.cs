@@ -4,13 +4,12 @@ using Evtero.JSON;
 namespace Evtero.Content
 {
 	/// <summary>A "stencilEffect" of a scene description: the stencil test a placeholder's gpuStates name.
-	/// "enabled" and "function" as the blend and alpha-test effects name theirs; the other JSON names value chosen:
-	/// no file of the first commit gives them.</summary>
+	/// Its JSON names and defaults are those SceneV2's StencilEffectResource reads.</summary>
 	public class StencilEffectDescription : SceneObjectDescription
 	{
 		[JSONValue(Name = "enabled")]
 		public bool Enable;
-		[JSONValue(Name = "reference")]
+		[JSONValue(Name = "referenceValue")]
 		public int ReferenceValue;
 		[JSONValue(Name = "mask")]
 		public uint Mask;
@@ -27,7 +26,6 @@ namespace Evtero.Content
 
 		public StencilEffectDescription()
 		{
-			Enable = true;
 			Mask = uint.MaxValue;
 			WriteMask = uint.MaxValue;
 			Function = CompareFunction.Always;
