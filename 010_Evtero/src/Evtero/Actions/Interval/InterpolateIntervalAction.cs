@@ -3,10 +3,22 @@ using System;
 namespace Evtero.Actions.Interval
 {
 	/// <summary>
-	/// Interpolates a value over its duration (Evtero.Actions.InterpolateAction under its newer name).
+	/// Interpolates a value over its duration (Evtero.Actions.InterpolateAction under its newer name), in the newer
+	/// form: Update interpolates and returns true once the duration has passed (a negative duration never passes).
 	/// </summary>
-	public class InterpolateIntervalAction<T> : InterpolateAction<T> where T : IEquatable<T>
+	public class InterpolateIntervalAction<T> : DoneReportingInterpolateAction<T> where T : IEquatable<T>
 	{
+		protected new virtual bool Update(float elapsedtime, float lastupdatetime)
+		{
+			Interpolate(elapsedtime, lastupdatetime);
+			return Duration >= 0 && elapsedtime >= Duration;
+		}
+
+		protected sealed override bool UpdateDone(float elapsedtime, float lastupdatetime)
+		{
+			return Update(elapsedtime, lastupdatetime);
+		}
+
 		/// <summary>Sets duration, start and end values and the interpolation, keeping the newer type for its callers.</summary>
 		public new InterpolateIntervalAction<T> WithParameters(float duration, T start, T end, Func<T, T, float, T> intFunc)
 		{

@@ -5,6 +5,7 @@ using Evtero.Ext;
 using Evtero.Scene.V3;
 using BRITEVEX.AnimationActions;
 using SM.AnimationActions.Bezier;
+using BRITEVEX.Machines.Utils.Bezier;
 using SM.AnimationActions.Common.ReferenceSource;
 using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.Machines.Slots.Games.Common.Actions;
