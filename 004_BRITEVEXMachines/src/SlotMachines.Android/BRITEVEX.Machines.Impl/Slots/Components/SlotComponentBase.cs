@@ -54,6 +54,7 @@ namespace BRITEVEX.Machines.Slots.Components
         public SYDENOR.Common.UI.IViewContext GameViewContext;
         public SYDENOR.Common.UI.IViewContext GlobalViewContext;
         public int GameId;
+        public int ResourceId; // the machine's resources' id (the slot controller sets it)
         public long ContestId;
         public SlotScenes Scenes;
 

@@ -150,6 +150,7 @@ namespace BRITEVEX.Machines.Controllers
 			{
 				component.Parent = this;
 				component.GameId = Params.GameId;
+				component.ResourceId = Params.GameId; // the older game model's resources are the game's own (as GameModel.From takes them)
 				component.ContestId = Params.ContestId;
 				component.GameViewContext = _gameViewContext;
 				component.GlobalViewContext = ViewContext;
