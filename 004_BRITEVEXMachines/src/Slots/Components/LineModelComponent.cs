@@ -5,13 +5,12 @@ using BRITEVEX.Machines.Resources;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    public class LineModelComponent : SlotComponentBase
+    public partial class LineModelComponent : SlotComponentBase
     {
         public override void Load(IResourceBuilder resourceBuilder)
         {
-            resourceBuilder.Build<PolylineSheet>("polylineSheet.json");
-            resourceBuilder.Build<PolylineSheet>("reelsBounds.json");
-            resourceBuilder.Build<PolylineSheet>("symbolsBounds.json");
+            _resourceBuilder = resourceBuilder;
+            OnLoad();
         }
 
         protected override void OnInitialize()

@@ -1,0 +1,18 @@
+using Evtero.Polyline;
+using BRITEVEX.Machines.Resources;
+
+namespace BRITEVEX.Machines.Slots.Components
+{
+    /// <summary>The loads the newer slot components make from the machine's resources (their ResourceFactory).</summary>
+    public static class ResourceManagerExtensions
+    {
+        /// <summary>
+        /// Loads a polyline sheet of the machine by file name (as MachinesResourceFactory.LoadPolylineSheet does):
+        /// the loaded sheet, or null when the machine has no such file.
+        /// </summary>
+        public static PolylineSheet LoadPolylineSheet(this IResourceManager resources, string filename)
+        {
+            return resources.TryBuild<PolylineSheet>(filename) ? resources.Get<PolylineSheet>(filename) : null;
+        }
+    }
+}
