@@ -7,7 +7,7 @@ using BRITEVEX.Machines.Resources;
 
 namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators
 {
-    internal class ReferenceAnticipatorsActivatorComponent : AnticipatorActivatorComponent
+    internal partial class ReferenceAnticipatorsActivatorComponent : AnticipatorActivatorComponent
     {
         protected const string AnticipatorsPath = "anticipators/scene.object";
 
