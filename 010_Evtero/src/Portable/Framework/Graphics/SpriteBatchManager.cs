@@ -100,6 +100,14 @@ namespace Evtero.Graphics
 		}
 
 		/// <summary>
+		/// Pushes a blend state and an effect (the newer callers' order). Null for not changing.
+		/// </summary>
+		public void PushStates(BlendState blendState, Effect effect)
+		{
+			PushStates(effect, blendState, null, null, null);
+		}
+
+		/// <summary>
 		/// Pushes the states to the states stack using specific arguments.
 		/// </summary>
 		/// <param name="effect">The effect to change. Null for not changing.</param>
