@@ -6,7 +6,7 @@ using BRITEVEX.Machines.Resources;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    public class LineRendererComponent : SlotComponentBase
+    public partial class LineRendererComponent : SlotComponentBase
     {
         private readonly Game _game;
         private LinesSceneObject _lso;

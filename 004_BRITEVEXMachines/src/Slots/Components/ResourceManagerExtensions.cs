@@ -14,5 +14,14 @@ namespace BRITEVEX.Machines.Slots.Components
         {
             return resources.TryBuild<PolylineSheet>(filename) ? resources.Get<PolylineSheet>(filename) : null;
         }
+
+        /// <summary>
+        /// Loads a resource of the machine by path for the object that uses it (the newer callers name it; the machine's
+        /// resource manager keeps the resource until it unloads): the loaded resource, or null when the machine has none.
+        /// </summary>
+        public static T Load<T>(this IResourceManager resources, string path, object user) where T : class
+        {
+            return resources.TryBuild<T>(path) ? resources.Get<T>(path) : null;
+        }
     }
 }
