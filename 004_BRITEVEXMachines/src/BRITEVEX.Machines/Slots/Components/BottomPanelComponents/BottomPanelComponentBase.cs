@@ -46,6 +46,13 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
         /// </summary>
         protected virtual BRITEVEX.Machines.UI.Panels.ISpinStopClickProvider ClickProvider => null;
 
+        protected MachinesEventAggregator MachinesEventAggregator => _machinesEventAggregator;
+
+        /// <summary>
+        /// The registered presenters (disposed with the component).
+        /// </summary>
+        protected List<IBottomPanelPresenter> Blocks => _blocks;
+
         protected abstract void Show();
 
         protected abstract void Hide();

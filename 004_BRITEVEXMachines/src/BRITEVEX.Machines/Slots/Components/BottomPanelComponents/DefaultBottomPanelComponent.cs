@@ -44,9 +44,19 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
             _autospinFeature = autospinFeature;
         }
 
+        /// <summary>
+        /// The newer form: a component that makes its own panel and blocks (the default panel is not made).
+        /// </summary>
+        protected DefaultBottomPanelComponent(MachinesEventAggregator machinesEventAggregator) :
+            base(machinesEventAggregator)
+        {
+            _machinesEventAggregator = machinesEventAggregator;
+        }
+
         protected override void OnInitialize()
         {
             base.OnInitialize();
+            if (_uiFactory == null) return;
             BottomPanel = _uiFactory.CreateAndInitialize<MachineBottomPanel>();
             RegisterPanelBlocks();
             RegisterBetBlocks();
@@ -90,7 +100,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
 
         protected override void OnDispose()
         {
-            BottomPanel.Dispose();
+            BottomPanel?.Dispose();
             base.OnDispose();
         }
 
@@ -111,7 +121,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
 
         protected override bool HandleEvent(IEvent e)
         {
-            if (e is WinAmountEvent)
+            if (e is WinAmountEvent && _showTotalWinInfo != null)
             {
                 _showTotalWinInfo.SetTotalWin(((WinAmountEvent) e).WinAmount);
             }

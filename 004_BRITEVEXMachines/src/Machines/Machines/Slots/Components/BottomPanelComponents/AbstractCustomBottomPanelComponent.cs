@@ -4,6 +4,7 @@ using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Autospins;
 using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks;
 using BRITEVEX.Machines.UI.Panels;
+using Evtero.Ext;
 
 #endregion
 

@@ -8,7 +8,7 @@ using BRITEVEX.Shared.Utils;
 
 namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 {
-    internal class AutoSpinPresenter : IBottomPanelButtonsPresenter
+    public class AutoSpinPresenter : IBottomPanelButtonsPresenter
     {
         private readonly IAutoSpin _autoSpin;
         private readonly AutospinFeature _autospinFeature;
@@ -38,6 +38,21 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             reelStateProvider.EndFreeSpins += _autoSpin.Resume;
 
             machinesEventAggregator.UpdateAutoSpinCounter.WeakSubscribe(this, (o, v) => o.SetSpinCount(v));
+        }
+
+        /// <summary>
+        /// The newer form (the slot's state given too): the component is the one whose reel states are given.
+        /// </summary>
+        public AutoSpinPresenter([NotNull] BottomPanelItemFactory factory,
+            [NotNull] IAutoSpin autoSpin,
+            IReelStateProvider reelStateProvider,
+            AutoSpinValue[] autospinValues,
+            AutospinFeature autospinFeature,
+            MachinesEventAggregator machinesEventAggregator,
+            BRITEVEX.Machines.Slots.Components.Infra.SlotStateProvider slotState)
+            : this(factory, autoSpin, reelStateProvider, autospinValues, autospinFeature,
+                (SlotComponentBase) reelStateProvider, machinesEventAggregator)
+        {
         }
 
         public void Dispose()

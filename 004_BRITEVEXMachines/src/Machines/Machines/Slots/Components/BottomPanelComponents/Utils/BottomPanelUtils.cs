@@ -1,6 +1,7 @@
 using System;
 using Evtero.Actions;
 using Evtero.Actions.Interval;
+using Evtero.Ext;
 
 namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
 {

@@ -8,9 +8,10 @@ using BRITEVEX.Machines.UI.Panels.BottomPanelItems;
 
 namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 {
-    internal class CustomSpinStopPanel : ISpinButton, IStopButton, IAutoSpin
+    internal class CustomSpinStopPanel : ISpinButton, IStopButton, IAutoSpin, BRITEVEX.Machines.UI.Panels.ISpinStopClickProvider
     {
         private readonly Evtero.SceneV2.Widgets.Button _spinBtn;
+        private readonly Evtero.Scene.V3.Widgets.ButtonNode _spinBtnNode;
 
         public bool EnableAutospin;
 
@@ -29,7 +30,21 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             _spinBtn.TouchUp += OnSpinBtnTouch;
         }
 
+        /// <summary>
+        /// The same panel over a V3 spin button (the newer machines' scenes): its click does what the touch does.
+        /// </summary>
+        internal CustomSpinStopPanel(Evtero.Scene.V3.Widgets.ButtonNode spinBtn)
+        {
+            _spinBtnNode = spinBtn;
+            _spinBtnNode.Clicked += Click;
+        }
+
         private void OnSpinBtnTouch(SceneObject sceneObject, Touch touch, Touch arg3)
+        {
+            Click();
+        }
+
+        public void Click()
         {
             switch (_spinButtonState)
             {
@@ -54,29 +69,25 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
         void ISpinButton.Enable()
         {
             _spinButtonState = SpinButtonState.Spin;
-            _spinBtn.IsTouchable = true;
-            _spinBtn.PostStateMachineEvent("up_1");
+            SetButton(true, "up_1");
         }
 
         void ISpinButton.Disable()
         {
             _spinButtonState = SpinButtonState.Spin;
-            _spinBtn.IsTouchable = false;
-            _spinBtn.PostStateMachineEvent("dis_1");
+            SetButton(false, "dis_1");
         }
 
         void IStopButton.Enable()
         {
             _spinButtonState = SpinButtonState.Stop;
-            _spinBtn.IsTouchable = true;
-            _spinBtn.PostStateMachineEvent("up_2");
+            SetButton(true, "up_2");
         }
 
         void IStopButton.Disable()
         {
             _spinButtonState = SpinButtonState.Stop;
-            _spinBtn.IsTouchable = false;
-            _spinBtn.PostStateMachineEvent("dis_2");
+            SetButton(false, "dis_2");
         }
 
         void IAutoSpin.Init(AutoSpinValue[] values)
@@ -102,15 +113,25 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
         void IAutoSpin.Enable()
         {
             _spinButtonState = SpinButtonState.AutospinStop;
-            _spinBtn.IsTouchable = true;
-            _spinBtn.PostStateMachineEvent("up_6");
+            SetButton(true, "up_6");
         }
 
         void IAutoSpin.Disable()
         {
             _spinButtonState = SpinButtonState.AutospinStop;
-            _spinBtn.IsTouchable = false;
-            _spinBtn.PostStateMachineEvent("up_6");
+            SetButton(false, "up_6");
+        }
+
+        private void SetButton(bool touchable, string stateEvent)
+        {
+            if (_spinBtnNode != null)
+            {
+                _spinBtnNode.Disabled = !touchable;
+                _spinBtnNode.PostStateMachineEvent(stateEvent);
+                return;
+            }
+            _spinBtn.IsTouchable = touchable;
+            _spinBtn.PostStateMachineEvent(stateEvent);
         }
 
         void IAutoSpin.ReleaseSpinButton()

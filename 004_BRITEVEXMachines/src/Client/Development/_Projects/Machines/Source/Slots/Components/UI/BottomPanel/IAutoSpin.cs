@@ -3,7 +3,7 @@ using BRITEVEX.Machines.Slots.Components.Autospins;
 
 namespace BRITEVEX.Machines.UI.Panels.BottomPanelItems
 {
-	internal interface IAutoSpin
+	public interface IAutoSpin
 	{
 		event Action<AutoSpinValue>  AutoSpin;
 		event Action StopAutoSpin;
