@@ -192,6 +192,11 @@ namespace ReelsEngine.BaseGame.StateMachine
 
         public MakeRequest<TResponse> MakeRequest { get; private set; }
 
+        /// <summary>
+        /// The state a spin begins with, as newer components name it: here the spin begins by entering the request state.
+        /// </summary>
+        public MakeRequest<TResponse> BeginMakeRequest { get { return MakeRequest; } }
+
         public ResponseState<TResponse> RegularSpin { get; private set; }
 
         public StopState<TResponse> Stop { get; private set; }

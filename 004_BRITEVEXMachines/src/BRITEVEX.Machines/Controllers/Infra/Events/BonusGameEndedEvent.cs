@@ -7,9 +7,17 @@ namespace BRITEVEX.Machines.Controllers.Events
     {
         public double WinAmount;
 
+        /// <summary>The amount is added to the total win shown (false: it is the total win).</summary>
+        public bool IsAdditional;
+
         public WinAmountEvent(double winAmount)
         {
             WinAmount = winAmount;
+        }
+
+        public WinAmountEvent(double winAmount, bool isAdditional) : this(winAmount)
+        {
+            IsAdditional = isAdditional;
         }
     }
 

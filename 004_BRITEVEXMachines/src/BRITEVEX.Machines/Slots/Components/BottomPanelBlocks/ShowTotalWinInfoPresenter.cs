@@ -7,13 +7,15 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 {
     using Evtero.Ext.Utils;
 
-    public class ShowTotalWinInfoPresenter : IBottomPanelInfoPresenter
+    public class ShowTotalWinInfoPresenter : IBottomPanelInfoPresenter, IShowTotalWinInfoPresenter
     {
         private readonly IReelStateProvider _reelStateProvider;
         private readonly BetManager _betManager;
         private readonly ITotalWinInfoBlock _infoBlock;
         protected readonly ProgressAnimator _progressAnimator;
         protected SpinResponseEx _spinResponse;
+        private double _totalWin;
+        private System.Func<SpinResponseEx, double> _freeSpinsWinAmountCalculator = response => response.FreeSpinsAmount;
 
         public ShowTotalWinInfoPresenter(ITotalWinInfoBlock infoBlock, IReelStateProvider reelStateProvider, IFramePulse framePulse, BetManager betManager)
         {
@@ -31,6 +33,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 
         public virtual void SetTotalWin(double value)
         {
+            _totalWin = value < 0.01 ? 0 : value;
             if (value < 0.01)
             {
                 _progressAnimator.Animate(0, 0);
@@ -38,6 +41,28 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             }
 
             _progressAnimator.Animate(value, 500);
+        }
+
+        /// <summary>Adds to the total win shown (counted up from what it shows).</summary>
+        public void AddTotalWin(double delta)
+        {
+            SetTotalWin(_totalWin + delta);
+        }
+
+        /// <summary>Shows a restored total win at once (free spins recovered with their win so far).</summary>
+        public void SetRecoveryTotalWin(double value, bool isFractional = true)
+        {
+            _totalWin = value;
+            _progressAnimator.Dispose();
+            _progressAnimator.SetRespinRecoveryInitialValue(value);
+            _infoBlock.SetTotalWin(value, isFractional);
+        }
+
+        /// <summary>What the total win shows when the free spins end (their whole win by default).</summary>
+        public ShowTotalWinInfoPresenter SetFreeSpinsWinAmountCalculator(System.Func<SpinResponseEx, double> winAmountCalculator)
+        {
+            _freeSpinsWinAmountCalculator = winAmountCalculator;
+            return this;
         }
 
         public void Dispose()
@@ -80,7 +105,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
         {
             if (_spinResponse != null)
             {
-                SetTotalWin(_spinResponse.FreeSpinsAmount);
+                SetTotalWin(_freeSpinsWinAmountCalculator(_spinResponse));
             }
         }
 

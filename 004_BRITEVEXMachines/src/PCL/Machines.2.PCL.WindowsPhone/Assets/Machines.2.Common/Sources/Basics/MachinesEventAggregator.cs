@@ -28,6 +28,10 @@ namespace BRITEVEX.Machines
 
         public readonly ISubject<Unit> ClickBottomPanelButton = new Subject<Unit>();
 
+        /// <summary>The machine's screen turned (panels and reels lay themselves out for the new orientation).</summary>
+        public readonly Core.Events.EventSource<SYDENOR.Common.Screen.GameOrientation> OrientationChanged =
+            new Core.Events.EventSource<SYDENOR.Common.Screen.GameOrientation>();
+
         public MachinesEventAggregator()
         {
             ViewPortOffsetReplay = CreateConnectedReplay(ViewPortOffset);
