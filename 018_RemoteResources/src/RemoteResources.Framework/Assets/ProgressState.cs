@@ -14,6 +14,12 @@ namespace RemoteResources
         // value chosen: no file of the first commit gives it
         NotStarted = Undefined,
         Downloading = Pending,
-        Installing = Progress
+        Installing = Progress,
+        // GameDownloadProgressReporter's and GameResourcesController's names: a download held back (the queue's
+        // Delayed), and a bundle that is in (Done).
+        // value chosen: no file of the first commit gives it
+        Paused = Delayed,
+        Ready = Done,
+        Received = Done
     }
 }

@@ -75,7 +75,11 @@ namespace BRITEVEX.Shared.Common.Model
         {
             Games.DisposeIfNotNull();
             Games = repository;
+            GamesUpdated(repository);
         }
+
+        // Raised each time the session takes a new games repository (GameDownloadProgressReporter, GamesUpdatesCenter).
+        public event Action<BRITEVEX.Games.API.Games.IGamesRepository> GamesUpdated = delegate { };
 
         public void SetUser(GetUserInfoResponse getUserInfoResponse)
         {
