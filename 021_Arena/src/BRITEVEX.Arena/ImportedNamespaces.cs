@@ -88,3 +88,12 @@ namespace BRITEVEX.UI.TournamentScreens
 namespace BRITEVEX.Arena.SlotoClubLogic.Analytics
 {
 }
+
+// SideMenuPresenter imports these two of another version (windows, objective progress) and takes nothing from them.
+namespace BRITEVEX.Arena.windows
+{
+}
+
+namespace ObjectiveProgress
+{
+}

@@ -4,3 +4,5 @@ namespace BRITEVEX.Shared.API.Model.Coupons { }
 namespace BRITEVEX.Shared.Broadcasting { }
 namespace BRITEVEX.Shared.Broadcasting.Events { }
 namespace BRITEVEX.Shared.Mvp.Router.Screens.Windows.NewPopupDialog.Dto { }
+// SideMenuPresenter imports this one of another version and takes nothing from it.
+namespace BRITEVEX.Analytics.EventStreaming.Common { }

@@ -4,7 +4,6 @@ using Autofac;
 using Evtero.Scene.V3;
 using ObjectiveProgress;
 using SYDENOR.Common;
-using SYDENOR.Common.Game;
 using SYDENOR.Common.Prefabs;
 using BRITEVEX.Analytics;
 using BRITEVEX.Analytics.EventStreaming.Common;
