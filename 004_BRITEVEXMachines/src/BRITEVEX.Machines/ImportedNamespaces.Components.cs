@@ -31,3 +31,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FeatureManager.Components
 namespace BRITEVEX.Machines.SlotEngine.Assemblers.InitData
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Games.Common.StandardIcons
+{
+}

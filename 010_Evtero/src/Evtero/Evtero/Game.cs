@@ -20,6 +20,7 @@ namespace Evtero
 		private TimeSpan _lastClockTime;
 		private GameTime _currentTime = GameTime.Zero;
 		private SpriteBatchManager _batchManager;
+		private RenderContext _renderContext;
 		private bool _running;
 		private readonly PulserPass _pulserPass = new PulserPass();
 		private readonly DisposeCollector _disposeCollector = new DisposeCollector();
@@ -84,6 +85,12 @@ namespace Evtero
 		}
 
 		public RenderSupport RenderSupport { get; private set; }
+
+		/// <summary>The frames' drawing context over the game's sprite batch (null before there is a graphics device).</summary>
+		public RenderContext RenderContext
+		{
+			get { return _renderContext; }
+		}
 
 		private Evtero.Graphics.RenderFilters.EffectRegistrator _effectRegistrator;
 
@@ -305,6 +312,7 @@ namespace Evtero
 			{
 				RenderSupport = new RenderSupport(GraphicsDevice);
 				_batchManager = new SpriteBatchManager(RenderSupport);
+				_renderContext = new RenderContext(_batchManager);
 			}
 
 			IReadOnlyList<GameComponent> all = _components.All;

@@ -11,7 +11,11 @@ namespace Evtero.Graphics
 			BatchStateManager = batchStateManager;
 			VertexBasedQuadBatch = new Batching.QuadBatch(batchStateManager);
 			QuadBatch = new Batching.QuadBatch(batchStateManager);
+			DeviceContext = new DeviceContext(batchStateManager.RenderSupport);
 		}
+
+		/// <summary>The graphics device's own states the frame is drawn with (its default rasterizer context and projection).</summary>
+		public DeviceContext DeviceContext { get; private set; }
 
 		public SpriteBatchManager BatchStateManager { get; private set; }
 

@@ -72,6 +72,14 @@ namespace Evtero.Graphics
             _spriteBatchItem.Begin(null);
         }
 
+        /// <summary>Begins with a rasterizer context: its state is drawn with, and its scissor rectangle put on the device.</summary>
+        public void Begin(BlendState blendState, SamplerState samplerState, RasterizerState rasterizerState, StencilState stencilState, Effect effect, Evtero.Graphics.States.RasterizerContext rasterizerContext)
+        {
+            Begin(blendState, samplerState, rasterizerContext != null ? rasterizerContext.State : rasterizerState, stencilState, effect);
+            if (rasterizerContext != null)
+                _device.ScissorRectangle = rasterizerContext.Scissor;
+        }
+
         public void End()
         {
             Flush();

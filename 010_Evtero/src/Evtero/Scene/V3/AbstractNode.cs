@@ -261,13 +261,25 @@ namespace Evtero.Scene.V3
             return TransformModel;
         }
 
-        /// <summary>Product of the scales of all parents of this node.</summary>
+        /// <summary>
+        /// Works out the world params of the given model, its local ones taken as this node's, under this node's parents (their
+        /// world transforms worked out from the current local ones first); returns the model.
+        /// </summary>
+        public TransformModel CalculateTransformModel(TransformModel transformModel)
+        {
+            if (Parent != null)
+                Parent.CalculateWorldParams();
+            transformModel.CalculateWorldParams(Parent != null ? Parent.TransformModel : HostTransformModel);
+            return transformModel;
+        }
+
         public void RemoveFromParent()
         {
             if (Parent != null)
                 Parent.RemoveChild(this);
         }
 
+        /// <summary>Product of the scales of all parents of this node.</summary>
         public Vector2D CalculateParentNodeScaleFactor()
         {
             float x = 1, y = 1;
@@ -329,10 +341,25 @@ namespace Evtero.Scene.V3
             Update(time, Parent != null ? Parent.TransformModel : HostTransformModel, EmptyModelCollection);
         }
 
+        /// <summary>Updates the node under the given parent transform, with no custom models.</summary>
+        public void Update(GameTime time, TransformModel transformModel)
+        {
+            Update(time, transformModel, EmptyModelCollection);
+        }
+
         /// <summary>Works out the node's world transform from its parent's (transformModel, null for a root).</summary>
         public virtual void Update(GameTime time, TransformModel transformModel, AbstractModel[] customModels)
         {
             TransformModel.CalculateWorldParams(transformModel);
+        }
+
+        /// <summary>
+        /// Whether the node's last drawing interrupted the frame's batch (the batch was flushed to change states); a bare
+        /// node draws nothing of its own, so never does.
+        /// </summary>
+        public virtual bool IsInterruptBatch
+        {
+            get { return false; }
         }
 
         /// <summary>Draws the node into the frame's batch; a bare node has nothing of its own to draw.</summary>

@@ -12,6 +12,7 @@ namespace Evtero.Scene.V3
     public class ContainerNode : AbstractNode
     {
         private readonly List<AbstractNode> _children;
+        private bool _interruptBatch;
 
         public ContainerNode(Game game) : this(game, 0)
         {
@@ -207,11 +208,21 @@ namespace Evtero.Scene.V3
         /// <summary>Draws the visible children in draw order.</summary>
         public override void Draw(RenderContext renderContext)
         {
+            _interruptBatch = false;
             foreach (var child in _children.ToArray())
             {
                 if (child.Visible)
+                {
                     child.Draw(renderContext);
+                    _interruptBatch |= child.IsInterruptBatch;
+                }
             }
+        }
+
+        /// <summary>Whether drawing any child interrupted the batch in the container's last drawing.</summary>
+        public override bool IsInterruptBatch
+        {
+            get { return _interruptBatch; }
         }
 
         protected override void Dispose(bool disposing)

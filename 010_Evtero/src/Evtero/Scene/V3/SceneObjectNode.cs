@@ -80,6 +80,12 @@ namespace Evtero.Scene.V3
                 SceneObject.Draw(_time, renderContext.BatchStateManager);
         }
 
+        /// <summary>Whether the scene object's last drawing interrupted the batch.</summary>
+        public override bool IsInterruptBatch
+        {
+            get { return SceneObject.Visible && SceneObject.IsInterruptBatch; }
+        }
+
         public override void DispatchEvent(Event e)
         {
             if (SceneObject.Visible)

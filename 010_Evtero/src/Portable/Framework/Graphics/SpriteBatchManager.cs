@@ -10,6 +10,8 @@ namespace Evtero.Graphics
 		public RasterizerState RasterizerState;
 		public StencilState StencilState;
 		public Effect Effect;
+		/// <summary>When set, the batch draws with its state and clips to its scissor rectangle.</summary>
+		public Evtero.Graphics.States.RasterizerContext RasterizerContext;
 
 		public bool Equals(SpriteBatchStates other)
 		{
@@ -18,7 +20,8 @@ namespace Evtero.Graphics
 				(Effect == other.Effect || (Effect != null && Effect.Equals(other.Effect))) &&
 				(StencilState == other.StencilState) &&
 				(SamplerState == other.SamplerState) &&
-				(RasterizerState == other.RasterizerState);
+				(RasterizerState == other.RasterizerState) &&
+				(RasterizerContext == other.RasterizerContext);
 		}
 	}
 
@@ -79,7 +82,7 @@ namespace Evtero.Graphics
 
 			SpriteBatchStates states = _statesStack.Peek();
 			_lastDrawingStates = states;
-			_batch.Begin(states.BlendState, states.SamplerState, states.RasterizerState, states.StencilState, states.Effect);
+			_batch.Begin(states.BlendState, states.SamplerState, states.RasterizerState, states.StencilState, states.Effect, states.RasterizerContext);
 		}
 
 		/// <summary>
@@ -243,7 +246,7 @@ namespace Evtero.Graphics
 				if (!states.Equals(_lastDrawingStates))
 				{
 					_batch.End();
-					_batch.Begin(states.BlendState, states.SamplerState, states.RasterizerState, states.StencilState, states.Effect);
+					_batch.Begin(states.BlendState, states.SamplerState, states.RasterizerState, states.StencilState, states.Effect, states.RasterizerContext);
 					_lastDrawingStates = states;
 					finished = true;
 				}

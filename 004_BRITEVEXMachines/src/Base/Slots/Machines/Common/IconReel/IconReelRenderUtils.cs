@@ -11,7 +11,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.IconReels.Renderers
         public static bool DrawIcon(GameTime time, RenderContext renderContext, ContainerNode self, ColorCorrectionModel imageModel, IconsInfo iconInfo)
         {
             bool isInterruptBatch = false;
-            var icon = (AbstractNode)iconInfo.Icon;
+            var icon = SceneObjectNode.AsNode(iconInfo.Icon);
             if (icon != null)
             {
                 icon.TransformModel.Position = iconInfo.Position;
