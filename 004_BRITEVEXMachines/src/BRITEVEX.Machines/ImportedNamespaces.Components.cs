@@ -35,3 +35,7 @@ namespace BRITEVEX.Machines.SlotEngine.Assemblers.InitData
 namespace BRITEVEX.Machines.Slots.Games.Common.StandardIcons
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Components.IconReel
+{
+}

@@ -8,6 +8,7 @@ using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StartReel;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StopReel;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.IconReels;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.IconReels.ActionBuilders;
+using StopIconReelActionBuilder = BRITEVEX.Machines.Slots.Games.Common.ReelActions.IconReels.ActionBuilders.StopIconReelActionBuilder;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.MultiReelTypes.ReelActions
 {
