@@ -12,9 +12,22 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.StickyWilds
             _promoInfo = promoInfoComponent;
         }
 
+        /// <summary>Controlled by a promotion repository (PromoInfo, set by the subclass) instead of the promotion info.</summary>
+        public StickyWildWithPromoComponent(PromotionsRepositoryComponent repositoryComponent)
+        {
+        }
+
+        /// <summary>The promotion repository whose promo enables the sticky wilds, when the component is controlled by one.</summary>
+        protected IPromotionRepository PromoInfo { get; set; }
+
+        private bool HasPromo()
+        {
+            return PromoInfo != null ? PromoInfo.PromoEnabled : _promoInfo.StickyWild.HasPromo();
+        }
+
         protected override void OnStart()
         {
-            if (_promoInfo.StickyWild.HasPromo())
+            if (HasPromo())
             {
                 base.OnStart();
             }
@@ -22,7 +35,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.StickyWilds
 
         protected override void OnStop()
         {
-            if (_promoInfo.StickyWild.HasPromo())
+            if (HasPromo())
             {
                 base.OnStop();
             }
