@@ -31,3 +31,11 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FeatureManager.Components
 namespace BRITEVEX.Machines.SlotEngine.Assemblers.InitData
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Games.Common.StandardIcons
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.IconReel
+{
+}
