@@ -160,3 +160,8 @@ namespace BRITEVEX.Machines.UI.Dto
 {
     // Imported by IFaceliftBottomPanelPresenterFactory, which uses no type of it.
 }
+
+namespace BRITEVEX.Machines.Contracts.BetRanges
+{
+    // Imported by DefaultBetSelectionPopup (as Contracts.BetRanges), which uses no type of it.
+}

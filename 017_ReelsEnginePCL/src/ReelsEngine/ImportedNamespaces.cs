@@ -441,3 +441,7 @@ namespace ReelsEngine.MachineModel.Results
 namespace ReelsEngine.MachineModel.Processing
 {
 }
+
+namespace ReelsEngine.MultiGame.Reels
+{
+}

@@ -34,6 +34,12 @@ namespace Evtero
 			get { throw new NotSupportedException(GetType().Name + " gives no audio device"); }
 		}
 
+		/// <summary>The options the platform was started with (the engine's defaults when it was given none).</summary>
+		PlatformInitOptions Options
+		{
+			get { return new PlatformInitOptions(); }
+		}
+
 		/// <summary>The platform's content decoders; by default the media providers registered for it.</summary>
 		IContentProvidersFactory ContentProviderFactory
 		{

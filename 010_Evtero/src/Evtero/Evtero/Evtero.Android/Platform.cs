@@ -33,6 +33,7 @@ namespace Evtero.Android
 		private AndroidAudioDevice _audioDevice;
 
 		private Action _initializeCallback;
+		private AndroidInitOptions _options;
 
 		private bool _isDisposed;
 
@@ -72,6 +73,11 @@ namespace Evtero.Android
 			}
 		}
 
+		public PlatformInitOptions Options
+		{
+			get { return _options ?? new AndroidInitOptions(); }
+		}
+
 		public AndroidActivity Activity
 		{
 			get
@@ -91,6 +97,7 @@ namespace Evtero.Android
 		public void Initialize(AndroidInitOptions initOptions, Action initializeCallBack)
 		{
 			_initializeCallback = initializeCallBack;
+			_options = initOptions;
 
 			_fileSystem = new FileSystem(_activity);
 			_contentDataFactory = new AndroidContentProviderFactory(this);

@@ -33,6 +33,21 @@ namespace Evtero.Scene.V3
         }
 
         /// <summary>
+        /// Moves the node to the state of that id, only while the node stands in the state fromStateId
+        /// (any state when fromStateId is null).
+        /// </summary>
+        public void ToState(FastString stateId, FastString fromStateId)
+        {
+            if (fromStateId != null && StateMachine != null)
+            {
+                var from = StateMachine.FindStateById<AbstractState>(fromStateId);
+                if (from == null || !from.IsActive)
+                    return;
+            }
+            PostStateMachineEvent(stateId);
+        }
+
+        /// <summary>
         /// Sends the event and completes when the state it names has been entered (its enter action run); at once when
         /// no state has that id; cancelled with the token.
         /// </summary>

@@ -6,8 +6,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BetSelection
     using Actions;
     using Actions.Builders;
     using AnimationActions.StateMachine;
-    using Components.Actions.SceneExtentionActions;
-    using Components.PopupsComponents;
+    using global::BRITEVEX.Machines.Slots.Components.Actions.SceneExtentionActions;
+    using global::BRITEVEX.Machines.Slots.Components.PopupsComponents;
     using Contracts.BetRanges;
     using Evtero.Actions;
     using Evtero.Actions.Interval;
@@ -15,6 +15,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BetSelection
     using Evtero.Content;
     using Evtero.Events;
     using Evtero.Ext;
+    using Evtero.Ext.Utils;
     using Evtero.Fsm;
     using Evtero.Scene.V3;
     using Evtero.Scene.V3.Widgets;
