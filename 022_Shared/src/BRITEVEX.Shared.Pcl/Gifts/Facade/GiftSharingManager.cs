@@ -103,6 +103,8 @@ namespace BRITEVEX.Shared.Gifts.Facade
 
             else if (sharing is CompleteFreeSpinsSharing)
                 await PostCompleteFreeSpinsAsync((CompleteFreeSpinsSharing) sharing);
+            else if (sharing is BRITEVEX.Gifts.API.Sharing.Features.MachineJackpotSharing)
+                await PostMachineJackpotAsync((BRITEVEX.Gifts.API.Sharing.Features.MachineJackpotSharing) sharing);
             else
                 throw new NotSupportedException(string.Format("Sharing of type '{0}' is not supported",sharing.GetType().Name));
 
@@ -179,6 +181,20 @@ namespace BRITEVEX.Shared.Gifts.Facade
                     {"machine_id",sharing.GameId.ToString(System.Globalization.CultureInfo.InvariantCulture)},
                     {"m",sharing.GameId.ToString()},
                     {"user_name", _gameSession.SocialNetworkProfile.FirstName}
+                }));
+        }
+
+        private Task PostMachineJackpotAsync(BRITEVEX.Gifts.API.Sharing.Features.MachineJackpotSharing sharing)
+        {
+            return SharePromotion(new SharingDetails(
+                eventName: sharing.Event,
+                name: "hit",
+                token: "jackpot",
+                publishParams: new Dictionary<string, string>{
+                    {"jp_name", sharing.JackpotName},
+                    {"amount", sharing.WinAmount.ToCommaSeparatedString()},
+                    {"user_name", _gameSession.SocialNetworkProfile.FirstName},
+                    {"game", sharing.GameName}
                 }));
         }
 

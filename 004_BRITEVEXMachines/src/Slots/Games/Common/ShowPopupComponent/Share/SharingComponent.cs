@@ -2,6 +2,7 @@ using System;
 using Core.Controllers.Infra.Events;
 using BRITEVEX.Gifts.API.Sharing;
 using BRITEVEX.Gifts.API.Sharing.Features;
+using SharingBase = BRITEVEX.Shared.Gifts.Model.Sharings.SharingBase;
 using BRITEVEX.Games.API.Games;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.Machines.Controllers.Events;

@@ -47,6 +47,7 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// When user shares a machine feature's win (popups of the machines' ShowPopupComponent)
         /// </summary>
         Feature = 8, // value chosen: no file of the first commit gives it
+        ShareButtonClicked = 9, // value chosen: no file of the first commit gives it
 
         /// <summary>
         /// X icons in a row on a machine (the N-in-row popup's sharing), as XInRowPopupComponentBase names the five-in-row trigger
