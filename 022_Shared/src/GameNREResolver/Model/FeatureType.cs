@@ -114,5 +114,10 @@ namespace BRITEVEX.GameNRE.Model {
         // GetIdByWinType): value chosen: no file of the first commit gives it.
         Drop = 60,
         Lever = 61,
+
+        // The older jackpot win types IsMachineJackpotPredicate reads (a jackpot shared with the neighbours, and
+        // FancyCats 370's): value chosen: no file of the first commit gives it.
+        JackpotForNeighbors = 62,
+        NoMatchWinCoordinates = 63,
     }
 }
