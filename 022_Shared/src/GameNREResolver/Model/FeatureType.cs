@@ -119,5 +119,19 @@ namespace BRITEVEX.GameNRE.Model {
         // FancyCats 370's): value chosen: no file of the first commit gives it.
         JackpotForNeighbors = 62,
         NoMatchWinCoordinates = 63,
+
+        // The prize pool's reset as JackpotComponent names it (it reads NrePrizePoolReset values).
+        JackpotPrizeReset = PrizePoolReset,
+
+        // Win types single machines' data builders read (medals' merits, Queen of Hearts' bonus intro, the cash wheel's
+        // result spin, a respin feature's reset, personal jackpots, repeat win, sticky wild icons):
+        // value chosen: no file of the first commit gives it.
+        Merit = 64,
+        BonusGameIntro = 65,
+        BonusCashWheelResultSpin = 66,
+        FeatureReset = 67,
+        PERSONAL_JACKPOTS = 68,
+        RepeatWin = 69,
+        IconWinStickyFeature = 70,
     }
 }
