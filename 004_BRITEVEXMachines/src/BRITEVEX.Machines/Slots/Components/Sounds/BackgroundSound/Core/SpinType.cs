@@ -4,5 +4,6 @@ namespace BRITEVEX.Machines.Slots.Components.Sounds.BackgroundSound.Core
     {
         Regular,
         FreeSpin,
+        Free = FreeSpin, // the name BackgroundSoundOrchestrator gives
     }
 }
