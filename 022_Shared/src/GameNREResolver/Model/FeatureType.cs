@@ -117,5 +117,23 @@ namespace BRITEVEX.GameNRE.Model {
         // IsLastRespinCommand: the trigger that resets a feature after its last respin (read by name, as "FEATURE_RESET");
         // value chosen: no file of the first commit gives it.
         FeatureReset = 62,
+
+        // The older jackpot win types IsMachineJackpotPredicate reads (a jackpot shared with the neighbours, and
+        // FancyCats 370's): value chosen: no file of the first commit gives it.
+        JackpotForNeighbors = 63,
+        NoMatchWinCoordinates = 64,
+
+        // The prize pool's reset as JackpotComponent names it (it reads NrePrizePoolReset values).
+        JackpotPrizeReset = PrizePoolReset,
+
+        // Win types single machines' data builders read (medals' merits, Queen of Hearts' bonus intro, the cash wheel's
+        // result spin, personal jackpots, repeat win, sticky wild icons):
+        // value chosen: no file of the first commit gives it.
+        Merit = 65,
+        BonusGameIntro = 66,
+        BonusCashWheelResultSpin = 67,
+        PERSONAL_JACKPOTS = 68,
+        RepeatWin = 69,
+        IconWinStickyFeature = 70,
     }
 }
