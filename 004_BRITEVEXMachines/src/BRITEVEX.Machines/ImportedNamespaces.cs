@@ -160,3 +160,35 @@ namespace BRITEVEX.Machines.UI.Dto
 {
     // Imported by IFaceliftBottomPanelPresenterFactory, which uses no type of it.
 }
+
+// Seahawk.SDK: another product's name for the SDK this repository holds as BRITEVEX.Shared.Dev.Infrastructure
+// (022: CodeContracts.CodeContract, Common.ISingleArgStatement). Machine files of that product import these;
+// the types they use come from BRITEVEX.Shared.Dev.Infrastructure.
+namespace Seahawk.SDK
+{
+}
+
+namespace Seahawk.SDK.CodeContracts
+{
+}
+
+namespace Seahawk.SDK.Extensions.Systems
+{
+}
+
+namespace Seahawk.SDK.Resource
+{
+}
+
+namespace Seahawk.SDK.Statements.Contracts
+{
+}
+
+// Imported by the respins slot's feature transitions (004 Slots/RespinsSlot/Transitions), which use no type of them.
+namespace BRITEVEX.Machines.Slots.RespinsSlot.InGame
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Utility
+{
+}

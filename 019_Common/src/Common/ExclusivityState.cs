@@ -28,6 +28,8 @@ namespace SYDENOR.Common
 		// GiftPopup's collect-all intro tooltip hook: only the given scene objects keep their touches, touches outside are taken.
 		OnlyForScenes = ExclusiveOutsideOnly,
 		// AliceMachineBottomPanel's autospin panel hook: touches outside its spin button and panel go no further.
-		Forbident = ExclusiveOutsideOnly
+		Forbident = ExclusiveOutsideOnly,
+		// TouchOutsideAllowedAreasHandler's all-screen hook (no allowed area): every touch is taken.
+		FullExclusive = ExclusiveEverywhere
 	}
 }

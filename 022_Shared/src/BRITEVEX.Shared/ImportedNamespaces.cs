@@ -250,3 +250,9 @@ namespace ApiCommunication.Dto
 namespace BRITEVEX.Shared.API.Model.Notification
 {
 }
+
+// Imported by 004's PersonalJackpotPanelManagerComponent, which takes IAdditionalPersonalJackpotPanelInfo from
+// BRITEVEX.Contracts.Slots.
+namespace BRITEVEX.Contracts.Slots.Features.PersonalJackpots
+{
+}

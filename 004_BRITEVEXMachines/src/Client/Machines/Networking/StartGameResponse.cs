@@ -240,6 +240,8 @@ namespace BRITEVEX.Machines.Networking.Model
         public NreFeatureState[] FeatureStates;
         public bool RandomFreeSpins;
         public bool Scatter;
+        /// <summary>Other versions' name of <see cref="SpinResponse.IsBonus"/>.</summary>
+        public bool Bonus { get { return IsBonus; } set { IsBonus = value; } }
         public int FreeSpinsWon;
         public double InitialReSpinWinAmount;
         public IReadOnlyList<ReelLinePositionIconInfo> Icons;

@@ -107,5 +107,73 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	    {
 	        return LinearMatrixUtils.LinearToMatrixIndex(position, reelsCount);
 	    }
+		    // The config's reel strips made ready for the fake reels: each strip turned by a random shift (when applyShift),
+	    // never stopping inside a run of a symbol (the machine's Symbols), as GameConfigIconEnumeratorComponent prepares
+	    // its reels. No strips in the config: null (the caller falls back on the start response's reels).
+	    public static List<List<int>> PrepareSpinedReels(BRITEVEX.Machines.Slots.Info.SlotParams slotParams, int[][] reels,
+	        System.Random random, bool applyShift = true)
+	    {
+	        if (reels == null || reels.Length == 0)
+	        {
+	            return null;
+	        }
+
+	        var reelsCount = reels.Length;
+	        var reelShift = new int[reelsCount];
+	        if (applyShift)
+	        {
+	            var rnd = random ?? new System.Random();
+	            var symbols = new List<int>();
+	            if (slotParams != null)
+	            {
+	                foreach (var symbol in slotParams.Symbols)
+	                {
+	                    symbols.Add(symbol.Index);
+	                }
+	            }
+	            for (var i = 0; i < reelsCount; i++)
+	            {
+	                if (reels[i].Length == 0)
+	                {
+	                    continue;
+	                }
+	                reelShift[i] = rnd.Next(0, System.Math.Max(1, reels[i].Length - 1)); // any place but the last one
+	                if (symbols.Count > 0)
+	                {
+	                    reelShift[i] = GetSymbolShift(symbols, reels[i], reelShift[i]);
+	                }
+	            }
+	        }
+
+	        var resultReels = new List<List<int>>(reelsCount);
+	        for (var reelNumber = 0; reelNumber < reelsCount; reelNumber++)
+	        {
+	            var reelLength = reels[reelNumber].Length;
+	            var columnElements = new List<int>(reelLength);
+	            for (var reelIconNumber = 0; reelIconNumber < reelLength; reelIconNumber++)
+	            {
+	                columnElements.Add(reels[reelNumber][(reelIconNumber + reelShift[reelNumber]) % reelLength]);
+	            }
+	            resultReels.Add(columnElements);
+	        }
+	        return resultReels;
+	    }
+
+	    // The first place from shift on where the strip does not go on with the same symbol into the next cell.
+	    private static int GetSymbolShift(IList<int> symbols, IList<int> reel, int shift)
+	    {
+	        var reelSize = reel.Count;
+	        for (var i = 0; i < reelSize; i++)
+	        {
+	            var reelPosition = (i + shift) % reelSize;
+	            var nextReelPosition = (i + shift + 1) % reelSize;
+	            if ((!symbols.Contains(reel[reelPosition]) && !symbols.Contains(reel[nextReelPosition]))
+	                || reel[reelPosition] != reel[nextReelPosition])
+	            {
+	                return nextReelPosition;
+	            }
+	        }
+	        return shift;
+	    }
 	}
 }

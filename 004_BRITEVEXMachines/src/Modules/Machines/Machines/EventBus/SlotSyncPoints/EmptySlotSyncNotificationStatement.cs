@@ -1,4 +1,5 @@
 using Seahawk.SDK.Statements.Contracts;
+using BRITEVEX.Shared.Dev.Infrastructure.Common;
 
 namespace BRITEVEX.Machines.EventBus.SlotSyncPoints
 {

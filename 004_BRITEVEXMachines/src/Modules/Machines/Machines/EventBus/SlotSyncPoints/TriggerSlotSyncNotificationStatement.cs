@@ -2,7 +2,9 @@ using EventBus;
 
 using Seahawk.SDK;
 using Seahawk.SDK.CodeContracts;
+using BRITEVEX.Shared.Dev.Infrastructure.CodeContracts;
 using Seahawk.SDK.Statements.Contracts;
+using BRITEVEX.Shared.Dev.Infrastructure.Common;
 
 using XLog;
 

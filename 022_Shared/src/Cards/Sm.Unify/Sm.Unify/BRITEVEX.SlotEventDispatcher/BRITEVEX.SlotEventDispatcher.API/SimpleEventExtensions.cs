@@ -1,0 +1,20 @@
+using Core.Controllers.Infra.Events;
+
+namespace BRITEVEX.SlotEventDispatcher
+{
+    /// <summary>
+    ///   <para>Extension form of <see cref="SimpleEventWithId"/>'s checks: e.IsSimpleEvent("Id").</para>
+    /// </summary>
+    public static class SimpleEventExtensions
+    {
+        public static bool IsSimpleEvent(this IEvent e, string eventId)
+        {
+            return SimpleEventWithId.IsSimpleEvent(e, eventId);
+        }
+
+        public static bool TryGetSimpleEventData<T>(this IEvent e, string eventId, out T eventData) where T : IEventData
+        {
+            return SimpleEventWithId.TryGetSimpleEventData(e, eventId, out eventData);
+        }
+    }
+}
