@@ -31,5 +31,7 @@ namespace SYDENOR.Common
 		Forbident = ExclusiveOutsideOnly,
 		// SideMenuPresenter's open side menu: its own nodes (the exceptions) keep their touches, touches outside are taken.
 		WithException = ExclusiveOutsideOnly
+		// TouchOutsideAllowedAreasHandler's all-screen hook (no allowed area): every touch is taken.
+		FullExclusive = ExclusiveEverywhere
 	}
 }
