@@ -28,7 +28,14 @@ namespace BRITEVEX.Shared.TotalRewardsSocial {
 			_analytics = analytics;
 		}
 
-		public async Task Execute(ControllerBase controller, IViewContext viewContext = null) {
+		public Task Execute(IControllerBase controller, IViewContext viewContext, string deeplink) {
+			// this version's widget (TrsService.ShowPopup) opens at its start page: the deeplink is only logged
+			if (!string.IsNullOrEmpty(deeplink))
+				Log.Info("OneReward widget opened from deeplink " + deeplink);
+			return Execute(controller, viewContext);
+		}
+
+		public async Task Execute(IControllerBase controller, IViewContext viewContext = null) {
 			var context = viewContext ?? controller.ViewContext;
 			using (var lockedContext = await context.Lock()) {
 				using (_loadingOverlayFactory.Show(lockedContext)) {
@@ -46,6 +53,8 @@ namespace BRITEVEX.Shared.TotalRewardsSocial {
 				}
 			}
 		}
+
+		private static readonly XLog.Logger Log = XLog.LogManager.Default.GetLogger("OpenOneRewardWidgetCommand");
 
 		public class Cancelable : ICancallable {
 			private readonly Action _onCancel;

@@ -178,6 +178,9 @@ namespace BRITEVEX.InApp.API.Model
         OpenAuctionInfoScreen = OpenAuctionsInfoScreen,
         OpenAuctionInventory = OpenAuctionsInventory,
         AlbumRecompletionOpen = OpenAlbumRecompletion,
+        OpenTotalRewards = OpenTrsWidget,
+        OpenTRSBenefitTable = OpenTrsBenefit,
+        FriendsSocialLogin = InviteFriends,
 
         // a poll poster, shown until the user has voted. value chosen: no file of the first commit gives it
         Poll = 84,
