@@ -524,6 +524,11 @@ namespace BRITEVEX.Payments.API.Model
 
         PotentialMatchPopup,
 
+        // The store bonus in-app message's store (StoreBonusOpenBuyCoinsUserAction): the store bonus, as its banner names it
+        StoreBonus = GcpStoreBonusBanner,
+        // The piggy bank opened from an in-app message (OpenPiggyBankUserAction). value chosen: no file of the first commit gives it
+        PiggyBankInApp = 310,
+
         // The machines' balance checks (BalanceCheckClassic/BestValue/OnlyPiggyController): the store opened from the
         // not-enough-coins popup (balance below the bet), from the out-of-coins popup (below the minimum bet), and the piggy
         // bank broken after running out of coins, plainly and as the best-value and only-piggy flows recommend it.

@@ -21,7 +21,9 @@ namespace SYDENOR.Common
             TouchArea = 0,
             Size = 1,
             // The node's own touchable area, as FaceliftMachineBottomPanel names it for its autospin panel's filter.
-            Original = TouchArea
+            Original = TouchArea,
+            // The news feed icon's reminder (NewsFeedIconReminderView): the icon's touchable area keeps its touches, a touch outside closes the reminder.
+            MakeInside = TouchArea
         }
 
         private static int _instanceCounter;

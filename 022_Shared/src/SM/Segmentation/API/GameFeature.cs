@@ -104,5 +104,6 @@ namespace SM.Segmentation.API
         special_ingredients_for_bakery_on,
         PaymentsV3,                 // PaymentVerifier: verify by the V3 payment api (value chosen: no file of the first commit gives it)
         CheatPanel,                 // CheatModuleStarter: the cheat panel (dev servers) (value chosen: no file of the first commit gives it)
+        ClassicRoomInApp,           // OpenClassicRoomUserAction: the in-app message opening the classic room (value chosen: no file of the first commit gives it)
     }
 }

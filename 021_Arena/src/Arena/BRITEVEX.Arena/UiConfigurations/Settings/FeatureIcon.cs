@@ -28,6 +28,8 @@ namespace BRITEVEX.Arena.UiConfigurations.Settings
         LevelMap = 30,
         Auctions = 31,
         Dashes = 32,
-        Saga = 33
+        Saga = 33,
+        // BadgeIconController's icon. value chosen: no file of the first commit gives it
+        Badge = 34
     }
 }

@@ -25,7 +25,7 @@ namespace BRITEVEX.Arena.Arena.UserActions.Actions
 
         public override async Task<ActionResult> Execute(IControllerBase controller, UserMessageModel message, ActionSource source)
         {
-            await _commandFactory.Get<IOpenPaymentPageCommand>().Execute(controller, transactionSourceType: TransactionSourceType.StoreBonus);
+            await _commandFactory.Get<IOpenPaymentPageCommand>().Execute(controller, source: TransactionSourceType.StoreBonus);
             
             return ActionResult.Default;
         }

@@ -35,6 +35,8 @@ namespace BRITEVEX.Games.API.Model
         Direct,
         // A game launched from a Tournamania banner (the in-game panel opens). value chosen: no file of the first commit gives it
         TournamaniaBanner,
+        // A machine launched from a menu feature (OpenMachineCommand, after going back to the lobby). value chosen: no file of the first commit gives it
+        MenuFeature,
         // A machine launched from the classic lobby's machine panel (ArenaController), the default room. value chosen: no file of the first commit gives it
         ArenaPanel = LobbyDefaultRoom
     }

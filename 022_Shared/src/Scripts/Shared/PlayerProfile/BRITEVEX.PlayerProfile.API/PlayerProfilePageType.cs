@@ -17,5 +17,8 @@ namespace BRITEVEX.PlayerProfile.API
 
         // the name the lobby's profile icon (PlayerProfileIconController) gives the page it opens the profile on: its home
         MyStats = Home,
+
+        // the name the in-app message's profile action (OpenPlayerProfileUserAction) gives the page it opens the profile on: its home
+        Export = Home,
     }
 }
