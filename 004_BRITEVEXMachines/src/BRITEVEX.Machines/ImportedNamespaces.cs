@@ -164,6 +164,8 @@ namespace BRITEVEX.Machines.UI.Dto
 namespace BRITEVEX.Machines.Contracts.BetRanges
 {
     // Imported by DefaultBetSelectionPopup (as Contracts.BetRanges), which uses no type of it.
+}
+
 // Seahawk.SDK: another product's name for the SDK this repository holds as BRITEVEX.Shared.Dev.Infrastructure
 // (022: CodeContracts.CodeContract, Common.ISingleArgStatement). Machine files of that product import these;
 // the types they use come from BRITEVEX.Shared.Dev.Infrastructure.

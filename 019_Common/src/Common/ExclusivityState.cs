@@ -30,7 +30,7 @@ namespace SYDENOR.Common
 		// AliceMachineBottomPanel's autospin panel hook: touches outside its spin button and panel go no further.
 		Forbident = ExclusiveOutsideOnly,
 		// SideMenuPresenter's open side menu: its own nodes (the exceptions) keep their touches, touches outside are taken.
-		WithException = ExclusiveOutsideOnly
+		WithException = ExclusiveOutsideOnly,
 		// TouchOutsideAllowedAreasHandler's all-screen hook (no allowed area): every touch is taken.
 		FullExclusive = ExclusiveEverywhere
 	}
