@@ -1,6 +1,7 @@
 using System;
 using Evtero;
 using Evtero.Components;
+using Evtero.Graphics;
 using Evtero.Renderers;
 using Evtero.Scene.V3;
 using XLog;
@@ -136,8 +137,7 @@ namespace SYDENOR.Common.UI.Controls.GridControl
             }
 
             var totalSize = CalculateTotalSize();
-            BoundingRect.Width = totalSize.Width;
-            BoundingRect.Height = totalSize.Height;
+            BoundingRect = new Rectangle(BoundingRect.X, BoundingRect.Y, totalSize.Width, totalSize.Height);
 
             CheckAlignment();
         }

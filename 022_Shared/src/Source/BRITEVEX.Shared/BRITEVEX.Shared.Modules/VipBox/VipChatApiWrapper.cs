@@ -26,7 +26,7 @@ namespace BRITEVEX.Shared.VipBox
 
         public Task<ManagerInfoData> GetManagerInfo(string managerId)
         {
-            return Core.Utils.Exec.AsyncBlock(() => _vipChatApi.GetManagerInfo(managerId))
+            return SYDENOR.Common.Utils.Exec.AsyncBlock(() => _vipChatApi.GetManagerInfo(managerId))
                 .With(func => _executionStrategies.ReturnOnRecoverableException(func, new ManagerInfoData()))
                 .Build();
         }
