@@ -250,3 +250,7 @@ namespace ApiCommunication.Dto
 namespace BRITEVEX.Shared.API.Model.Notification
 {
 }
+
+namespace BRITEVEX.Shared.Context
+{
+}

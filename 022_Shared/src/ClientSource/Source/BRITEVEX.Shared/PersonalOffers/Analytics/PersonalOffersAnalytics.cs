@@ -60,7 +60,7 @@ namespace BRITEVEX.Shared.PersonalOffers.Analytics
                 "0",
                 personalOffer.CoinsAmount.ToString(),
                 1,
-                funnelType: "BUSINESS_MONITORING"
+                filterEventType: "BUSINESS_MONITORING"
             ));            
         }
 

@@ -4,6 +4,7 @@ using DynamicConfig;
 using BRITEVEX.Analytics;
 using BRITEVEX.AutofacExtensions;
 using BRITEVEX.Shared.Context;
+using EventStreamingTarget = BRITEVEX.Shared.Analytics.EventStreamingTarget;
 
 namespace BRITEVEX.Shared.Dev.Logging
 {
