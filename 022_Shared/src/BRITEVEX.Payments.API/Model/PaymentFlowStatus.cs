@@ -34,5 +34,8 @@ namespace BRITEVEX.Payments.API.Model
         /// создания транзакции не удалось
         /// </summary>
         CreateTransactionFailed,
+
+        // Another version's name of a completed purchase (PersonalOfferPopupController tests it): the same value as Completed.
+        Success = Completed,
     }
 }
