@@ -254,5 +254,6 @@ namespace BRITEVEX.Shared.API.Model.Notification
 // Imported by 004's PersonalJackpotPanelManagerComponent, which takes IAdditionalPersonalJackpotPanelInfo from
 // BRITEVEX.Contracts.Slots.
 namespace BRITEVEX.Contracts.Slots.Features.PersonalJackpots
+namespace BRITEVEX.Shared.Context
 {
 }
