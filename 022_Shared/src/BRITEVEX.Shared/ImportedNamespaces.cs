@@ -254,6 +254,10 @@ namespace BRITEVEX.Shared.API.Model.Notification
 // Imported by 004's PersonalJackpotPanelManagerComponent, which takes IAdditionalPersonalJackpotPanelInfo from
 // BRITEVEX.Contracts.Slots.
 namespace BRITEVEX.Contracts.Slots.Features.PersonalJackpots
+{
+}
+
+// Imported by RenvatraLogConfigurator, which uses no type of it.
 namespace BRITEVEX.Shared.Context
 {
 }
