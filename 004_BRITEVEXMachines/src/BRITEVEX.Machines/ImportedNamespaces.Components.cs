@@ -24,10 +24,6 @@ namespace BRITEVEX.Machines.UI.Events
 {
 }
 
-namespace BRITEVEX.Machines.Slots.Games.Common.FeatureManager.Components
-{
-}
-
 namespace BRITEVEX.Machines.SlotEngine.Assemblers.InitData
 {
 }

@@ -17,9 +17,6 @@ namespace Evtero.Scene.Sound { }
 namespace Evtero.Actions.Interval.Periodic { }
 namespace Evtero.Rendering.Text { }
 namespace Evtero.XMath { }
-namespace Evtero.Drawing { }
-namespace Evtero.Src.Network { }
-namespace Evtero.Attributes { }
 namespace Evtero.MVC.Events { }
 namespace Evtero.Utils.Logging { }
 namespace Evtero.Utils.Param { }
