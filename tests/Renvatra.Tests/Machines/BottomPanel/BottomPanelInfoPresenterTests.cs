@@ -58,6 +58,21 @@ namespace Renvatra.Tests.Machines.BottomPanel
         }
 
         [Fact]
+        public void AFreeSpinsBetAboveTheLevelIsSetOnlyInAllBetsModeAndComesDownToTheLevelsMaxAfter()
+        {
+            var bets = MachineBets(5);
+            var field = new TotalBetField();
+            new ShowTotalBetInfoPresenter(field, bets);
+
+            bets.SetBet(3); // the 50 bet opens at level 10: the bet stays
+            bets.SetBetsFeaturesMode(BetsFeaturesMode.All);
+            bets.SetBet(3);
+            bets.SetBetsFeaturesMode(BetsFeaturesMode.Available);
+
+            Assert.Equal(new[] { (10.0, true), (10.0, true), (1000.0, false), (100.0, false) }, field.Shown);
+        }
+
+        [Fact]
         public void DisposedPresenterNoLongerFollowsTheBet()
         {
             var bets = MachineBets(5);
