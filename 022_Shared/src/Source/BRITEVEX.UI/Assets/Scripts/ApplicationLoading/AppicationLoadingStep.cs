@@ -10,6 +10,8 @@ namespace BRITEVEX.Shared.ApplicationLoading
         UnlockFeaturesLoaderCompleted,
         LoadControllerCompleted,
         ArenaPanelInitialized,
-        ArenaControllerInitialized
+        ArenaControllerInitialized,
+        // the splash's first step, before any is completed (progress 0), as ApplicationSplashScreenController logs it
+        StartLoading
     }
 }
