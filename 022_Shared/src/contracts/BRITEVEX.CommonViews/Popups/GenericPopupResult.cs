@@ -4,6 +4,8 @@ namespace BRITEVEX.CommonViews.Popups
     {
         FirstButton,
         SecondButton,
-        CloseButton
+        CloseButton,
+        // the name GenericBonusRestorePopup (another version) gives the close button's and the back key's result
+        Skip = CloseButton
     }
 }

@@ -70,6 +70,8 @@ namespace BRITEVEX.LeftSideBar
         Tournamania       = 0x00000001,
         SnakeAndLadder    = 0x00000002,
         OnBoardingProgress = 0x000000008,
+        // the name the machines' on-boarding side panel (OnBoardingSidePanelActivator, its view) gives it
+        ONBOARDING        = OnBoardingProgress,
         BlastGame         = 0x00000010,
         HiddenObjects     = 0x00000020,
         Adventure         = 0x00000040,
