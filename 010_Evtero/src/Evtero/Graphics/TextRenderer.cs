@@ -44,17 +44,27 @@ namespace Evtero.Graphics
 					break;
 			}
 
+			GlyphQuads(parameters, left, top, color, _vertices);
+			return manager.Draw(parameters.Texture, position, _vertices, count, origin, transform, color);
+		}
+
+		/// <summary>
+		/// Fills vertices (four a glyph) with the line's glyph quads from (left, top): each the glyph's width by the line's
+		/// height, the pen moving by each glyph's advance.
+		/// </summary>
+		public static void GlyphQuads(TextLineRenderParameters parameters, float left, float top, Color color, VertexPosition2DColorTexture[] vertices)
+		{
+			var glyphs = parameters.Glyphs;
 			float pen = left, bottom = top + parameters.Bounds.Height;
 			for (int i = 0; i < glyphs.Length; i++)
 			{
 				float right = pen + glyphs[i].Glyph.Width;
-				_vertices[i * 4] = new VertexPosition2DColorTexture(new Vector2D(pen, top), color, Vector2D.Zero);
-				_vertices[i * 4 + 1] = new VertexPosition2DColorTexture(new Vector2D(right, top), color, Vector2D.Zero);
-				_vertices[i * 4 + 2] = new VertexPosition2DColorTexture(new Vector2D(right, bottom), color, Vector2D.Zero);
-				_vertices[i * 4 + 3] = new VertexPosition2DColorTexture(new Vector2D(pen, bottom), color, Vector2D.Zero);
+				vertices[i * 4] = new VertexPosition2DColorTexture(new Vector2D(pen, top), color, Vector2D.Zero);
+				vertices[i * 4 + 1] = new VertexPosition2DColorTexture(new Vector2D(right, top), color, Vector2D.Zero);
+				vertices[i * 4 + 2] = new VertexPosition2DColorTexture(new Vector2D(right, bottom), color, Vector2D.Zero);
+				vertices[i * 4 + 3] = new VertexPosition2DColorTexture(new Vector2D(pen, bottom), color, Vector2D.Zero);
 				pen += glyphs[i].Advance;
 			}
-			return manager.Draw(parameters.Texture, position, _vertices, count, origin, transform, color);
 		}
 	}
 }

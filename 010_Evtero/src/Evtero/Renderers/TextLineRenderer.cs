@@ -54,16 +54,7 @@ namespace Evtero.Renderers
             if (glyphs.Length == 0)
                 return;
             var vertices = new VertexPosition2DColorTexture[glyphs.Length * 4];
-            float pen = 0, height = parameters.Bounds.Height;
-            for (int i = 0; i < glyphs.Length; i++)
-            {
-                float right = pen + glyphs[i].Glyph.Width;
-                vertices[i * 4] = new VertexPosition2DColorTexture(new Vector2D(pen, 0), color, Vector2D.Zero);
-                vertices[i * 4 + 1] = new VertexPosition2DColorTexture(new Vector2D(right, 0), color, Vector2D.Zero);
-                vertices[i * 4 + 2] = new VertexPosition2DColorTexture(new Vector2D(right, height), color, Vector2D.Zero);
-                vertices[i * 4 + 3] = new VertexPosition2DColorTexture(new Vector2D(pen, height), color, Vector2D.Zero);
-                pen += glyphs[i].Advance;
-            }
+            Graphics.TextRenderer.GlyphQuads(parameters, 0, 0, color, vertices);
             quadBatch.BeginBatch(parameters.Texture, glyphs.Length);
             quadBatch.AddQuads(vertices, glyphs.Length, ref position, ref origin, ref transform, ref color);
         }
