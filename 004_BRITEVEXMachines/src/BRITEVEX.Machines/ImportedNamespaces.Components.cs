@@ -35,3 +35,11 @@ namespace BRITEVEX.Machines.Slots.Games.Common.StandardIcons
 namespace BRITEVEX.Machines.Slots.Components.IconReel
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Multiplier
+{
+}
+
+namespace BRITEVEX.Machines.Utilities.Events
+{
+}

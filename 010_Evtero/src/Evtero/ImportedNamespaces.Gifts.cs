@@ -27,3 +27,7 @@ namespace Evtero.Drawing
 namespace Evtero.Attributes
 {
 }
+
+namespace Evtero.Starling.GUI.Engine
+{
+}

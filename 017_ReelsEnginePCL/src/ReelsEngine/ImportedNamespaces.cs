@@ -445,3 +445,7 @@ namespace ReelsEngine.MachineModel.Processing
 namespace ReelsEngine.MultiGame.Reels
 {
 }
+
+namespace ReelsEngine.GameControllers.Interfaces
+{
+}

@@ -50,6 +50,8 @@ namespace Evtero.Components
 		ContentUnloadAndDispose = Dispose,
 		// A feature's loaded scene taken out of its container once its resource is released (FeatureResourceMonitorBase).
 		DisposeAndFree = Dispose,
+		// FaceliftSkipBottomPanelComponent takes its panel out of the bottom panel scene for good when hidden.
+		DETACH_AND_DISPOSE = Dispose,
 		DisposeObject = Dispose,
 
 		// value chosen: no file of the first commit gives it (each as its callers use it).

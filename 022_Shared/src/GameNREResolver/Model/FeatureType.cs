@@ -135,5 +135,9 @@ namespace BRITEVEX.GameNRE.Model {
         PERSONAL_JACKPOTS = 68,
         RepeatWin = 69,
         IconWinStickyFeature = 70,
+
+        // The spin lock feature CustomTotalWinInfoPresenter looks for among a response's features:
+        // value chosen: no file of the first commit gives it.
+        SpinLock = 71,
     }
 }

@@ -6,6 +6,8 @@ using BRITEVEX.Machines.UI.Panels.BottomPanelItems;
 namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 {
     using Evtero.Ext.Utils;
+    using TotalWinUpdatingInfo = global::BRITEVEX.EventBusExtensions.Params.SlotSyncEvents.TotalWinUpdatingInfo;
+    using SlotSyncStatement = global::BRITEVEX.Shared.Dev.Infrastructure.Common.ISingleArgStatement<global::BRITEVEX.EventBusExtensions.Params.SlotSyncEvents.TotalWinUpdatingInfo>;
 
     public class ShowTotalWinInfoPresenter : IBottomPanelInfoPresenter, IShowTotalWinInfoPresenter
     {
@@ -34,6 +36,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
         public virtual void SetTotalWin(double value)
         {
             _totalWin = value < 0.01 ? 0 : value;
+            SlotSyncNotificationStatement.Execute(new TotalWinUpdatingInfo(_progressAnimator.LastValue, _totalWin));
             if (value < 0.01)
             {
                 _progressAnimator.Animate(0, 0);
@@ -76,6 +79,32 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
         }
 
         protected IReelStateProvider ReelStateProvider => _reelStateProvider;
+
+        /// <summary>
+        /// What the panel tells the slot's sync points each time the total win it shows changes (from the value shown
+        /// to the new one): nothing unless a statement is set (a TriggerSlotSyncNotificationStatement publishes it).
+        /// </summary>
+        protected SlotSyncStatement SlotSyncNotificationStatement { get; private set; } =
+            new global::BRITEVEX.Machines.EventBus.SlotSyncPoints.EmptySlotSyncNotificationStatement<TotalWinUpdatingInfo>();
+
+        public ShowTotalWinInfoPresenter SetSlotSyncNotificationStatement(SlotSyncStatement statement)
+        {
+            SlotSyncNotificationStatement = statement ??
+                new global::BRITEVEX.Machines.EventBus.SlotSyncPoints.EmptySlotSyncNotificationStatement<TotalWinUpdatingInfo>();
+            return this;
+        }
+
+        /// <summary>The last spin's response (null before the first).</summary>
+        protected SpinResponseEx SpinResponse => _spinResponse;
+
+        /// <summary>The animator that counts the shown total win up.</summary>
+        protected ProgressAnimator ProgressAnimator => _progressAnimator;
+
+        /// <summary>What the total win shows at the free spins' end for the last response (the calculator set).</summary>
+        protected double GetFreeSpinsWinAmount()
+        {
+            return _freeSpinsWinAmountCalculator(_spinResponse);
+        }
 
         // What a presenter releases beyond the base's subscriptions; the base's own last one is the free spins' end.
         protected virtual void OnDispose()

@@ -85,13 +85,13 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             _bottomPanelSounds.OnStopClick();
         }
 
-        private void Enable(bool spinButton)
+        protected void Enable(bool spinButton)
         {
             _isSpinButton = spinButton;
             Item.Enable();
         }
 
-        private void Disable(bool spinButton)
+        protected void Disable(bool spinButton)
         {
             _isSpinButton = spinButton;
             Item.Disable();

@@ -35,6 +35,8 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
         public event Action StartAutospins = () => { };
         public event Action StopAutospins = () => { };
         public event Action ImmediatelyStop = () => { };
+        /// <summary>Respins begin: the slot's state turns to a respin one (regular or within free spins).</summary>
+        public event Action StartReSpins = () => { };
 
         protected BottomPanelComponentBase(MachinesEventAggregator machinesEventAggregator)
         {
@@ -85,6 +87,10 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
             StateMachine.EndOfFreeSpins.Entering += DisableBlocks;
             StateMachine.EndOfFreeSpins.Exited += RestoreBlocks;
             GameEnvironment.SlotState.StartAutospins += () => StartAutospins();
+            GameEnvironment.SlotState.StateChanged += (state, previous, _) =>
+            {
+                if (IsRespinState(state) && !IsRespinState(previous)) StartReSpins();
+            };
             GameEnvironment.SlotState.StopAutospins += () => StopAutospins();
         }
 
@@ -113,6 +119,11 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
                 DisableBlocks();
             }
             return base.HandleEvent(e);
+        }
+
+        private static bool IsRespinState(Infra.SlotState state)
+        {
+            return (state & (Infra.SlotState.RegularRespin | Infra.SlotState.FreespinRespin)) != 0;
         }
 
         protected void RegisterBlock(IBottomPanelPresenter presenter)

@@ -77,5 +77,10 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         public GameStateMachine<SpinResponseEx> GameStateMachine;
         public SlotStateProvider SlotState;
         public FreeSpinIndicator FreeSpinIndicator;
+
+        //free spins indicators of the newer panels: the one the game counts free spins on (the top panel's, or the
+        //bottom panel's where the machine shows them at the bottom) and the bottom panel's own
+        public BRITEVEX.Contracts.Slots.IFreeSpinIndicator PrimaryFreeSpinIndicator;
+        public BRITEVEX.Contracts.Slots.IFreeSpinIndicator SecondaryFreeSpinIndicator;
     }
 }

@@ -12,6 +12,7 @@ using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.ReelsJackpot;
 using BRITEVEX.Machines.Slots.Games.Common.ManualBalance;
 using BRITEVEX.Machines.UI.Panels.BottomPanelItems;
 using BRITEVEX.SlotEventDispatcher;
+using Evtero;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.ReelsJackpot
 {

@@ -8,6 +8,8 @@ using BRITEVEX.Machines.UI.Panels.BottomPanelItems;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.Controllers.Scenes.CoinGame;
+using BRITEVEX.Machines.Slots.Components.PayTable;
+using BRITEVEX.SlotEventDispatcher;
 
 namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 {
@@ -18,6 +20,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
         private readonly SlotComponentBase _component;
         private readonly MachinesUIFactory _uiFactory;
         private readonly IOverlayFactory _loadingOverlayFactory;
+        private readonly ISlotEventDispatcher _slotEventDispatcher;
 
         public PaytablePresenter(BottomPanelItemFactory factory,
             IPaytableButton paytableButton,
@@ -36,6 +39,23 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             _paytableButton.PaytableClick += OnPaytableClick;
         }
 
+        /// <summary>
+        /// The newer form: a click asks the slot's paytable component to show the paytable (an OpenPayTableEvent
+        /// dispatched to the slot's components) instead of making the popup here.
+        /// </summary>
+        public PaytablePresenter(BottomPanelItemFactory factory,
+            IPaytableButton paytableButton,
+            BottomPanelSounds bottomPanelSounds,
+            ISlotEventDispatcher slotEventDispatcher)
+        {
+            Item = factory.Create(paytableButton);
+            _paytableButton = paytableButton;
+            _bottomPanelSounds = bottomPanelSounds;
+            _slotEventDispatcher = slotEventDispatcher;
+
+            _paytableButton.PaytableClick += OnPaytableClick;
+        }
+
         public void Dispose()
         {
             _paytableButton.PaytableClick -= OnPaytableClick;
@@ -44,6 +64,12 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
         protected virtual async void OnPaytableClick()
         {
             _bottomPanelSounds.OnPaytableClick();
+
+            if (_slotEventDispatcher != null)
+            {
+                _slotEventDispatcher.Dispatch(new OpenPayTableEvent());
+                return;
+            }
 
             _component.SetViewContext(_component.GameViewContext);
             await _component.CreateAndShowPopup(_loadingOverlayFactory, () =>

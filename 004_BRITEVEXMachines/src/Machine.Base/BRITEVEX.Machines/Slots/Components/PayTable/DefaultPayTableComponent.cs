@@ -143,7 +143,7 @@ namespace BRITEVEX.Machines.Slots.Components.PayTable
         }
     }
 
-    public class OpenPayTableEvent : IEvent
+    public partial class OpenPayTableEvent : IEvent
     {
     }
 }

@@ -15,7 +15,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             MaxBetTooltipBlock tooltip,
             IReelStateProvider reelStateProvider,
             BetManager betManager,
-            GameSession gameSession,
+            BRITEVEX.Contracts.Property.IPropertyProvider gameSession,
             BottomPanelSounds bottomPanelSounds,
             MachinesEventAggregator eventAggregator) : base(factory, maxBet, tooltip, reelStateProvider, betManager, gameSession, bottomPanelSounds, eventAggregator)
         {

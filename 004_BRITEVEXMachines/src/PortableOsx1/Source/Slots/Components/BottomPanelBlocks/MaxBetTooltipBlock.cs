@@ -20,8 +20,16 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 
         public void Show()
         {
-            _tooltip.Show(_betManager.MaxTotalBet);
+            _tooltip.Show(GetTooltipValue());
             _game.Platform.TouchPanel.Up += TouchPanelOnUp;
+        }
+
+        protected BetManager BetManager => _betManager;
+
+        /// <summary>The value the tooltip shows: the max total bet (subclasses may count it their way).</summary>
+        protected virtual double GetTooltipValue()
+        {
+            return _betManager.MaxTotalBet;
         }
 
         private void TouchPanelOnUp(Touch touch, Touch touch1)

@@ -11,6 +11,8 @@ using SYDENOR.Common.UI.Controls.V3;
 
 namespace BRITEVEX.Machines.Slots.Components.PayTable.GenericPayTable
 {
+    using Unit = Evtero.Unit;
+
     [SceneResource("GenericPayTable/scene.object")]
     public class GenericPayTablePopup : PopupV3<Unit>
     {

@@ -16,5 +16,6 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.Interfaces
         event Action StartAutospins;
         event Action StopAutospins;
         event Action ImmediatelyStop;
+        event Action StartReSpins;
     }
 }

@@ -6,6 +6,8 @@ using Evtero;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.ManualBalance
 {
+    using SlotState = BRITEVEX.Machines.Slots.Components.Infra.SlotState;
+
     public class ManualBalanceAccumulativeTotalWinInfoPresenter : ManualBalanceTotalWinInfoPresenter
     {
         protected readonly SlotStateProvider SlotStateProvider;

@@ -3,6 +3,7 @@ using Evtero;
 using Evtero.Scene.V3;
 using ReelsEngine.BaseGame.StateMachine.States;
 using SYDENOR.Common.View;
+using SYDENOR.Common.UI;
 using BRITEVEX.Contracts.Property;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;

@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using Evtero;
+
+namespace BRITEVEX.Machines
+{
+    /// <summary>
+    /// Handlers without an argument on the machines' value-less event streams (MachinesEventAggregator's
+    /// ShowBottomPanel, HideBottomPanel, ...), as other versions' callers subscribe them: Subscribe(handler) and,
+    /// later, Unsubscribe(handler) with the same handler ends that subscription.
+    /// </summary>
+    public static class UnitSubjectExtensions
+    {
+        private static readonly ConditionalWeakTable<object, Dictionary<Action, List<IDisposable>>> Subscriptions =
+            new ConditionalWeakTable<object, Dictionary<Action, List<IDisposable>>>();
+
+        public static IDisposable Subscribe(this IObservable<Unit> observable, Action handler)
+        {
+            if (handler == null) throw new ArgumentNullException(nameof(handler));
+
+            var subscription = observable.Subscribe(new HandlerObserver(handler));
+            var byHandler = Subscriptions.GetOrCreateValue(observable);
+            lock (byHandler)
+            {
+                List<IDisposable> list;
+                if (!byHandler.TryGetValue(handler, out list))
+                {
+                    byHandler[handler] = list = new List<IDisposable>();
+                }
+                list.Add(subscription);
+            }
+
+            return subscription;
+        }
+
+        /// <summary>Ends the last subscription of the handler (as removing a delegate from an event does).</summary>
+        public static void Unsubscribe(this IObservable<Unit> observable, Action handler)
+        {
+            if (handler == null) return;
+
+            Dictionary<Action, List<IDisposable>> byHandler;
+            if (!Subscriptions.TryGetValue(observable, out byHandler)) return;
+
+            IDisposable subscription = null;
+            lock (byHandler)
+            {
+                List<IDisposable> list;
+                if (byHandler.TryGetValue(handler, out list) && list.Count > 0)
+                {
+                    subscription = list[list.Count - 1];
+                    list.RemoveAt(list.Count - 1);
+                    if (list.Count == 0) byHandler.Remove(handler);
+                }
+            }
+
+            subscription?.Dispose();
+        }
+
+        private sealed class HandlerObserver : IObserver<Unit>
+        {
+            private readonly Action _handler;
+
+            public HandlerObserver(Action handler)
+            {
+                _handler = handler;
+            }
+
+            public void OnNext(Unit value)
+            {
+                _handler();
+            }
+
+            // As Rx's handler subscriptions: a failed stream's error is thrown on.
+            public void OnError(Exception error)
+            {
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
+            }
+
+            // A completed stream sends no more; the handler has nothing to do.
+            public void OnCompleted()
+            {
+                return;
+            }
+        }
+    }
+}
