@@ -3,9 +3,9 @@ namespace BRITEVEX.EventBusExtensions.Params {
         public readonly int SkinId;
         public readonly bool SuppressPopup;
 
-        public OpenProgressMapParams(int skinId, bool suppressPopup = false) {
+        public OpenProgressMapParams(int skinId, bool silent = false) {
             SkinId = skinId;
-            SuppressPopup = suppressPopup;
+            SuppressPopup = silent;
         }
     }
 }

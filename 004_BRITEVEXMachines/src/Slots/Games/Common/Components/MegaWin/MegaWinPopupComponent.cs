@@ -11,7 +11,7 @@ using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFa
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
 {
-    internal class MegaWinPopupComponent : SlotComponentBase, IEventHandler
+    public class MegaWinPopupComponent : SlotComponentBase, IEventHandler
     {
         private readonly ComponentFactory _componentFactory;
         private readonly ControllerFactory _controllerFactory;
@@ -59,7 +59,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
             );
         }
 
-        protected bool CanShare(SpinResponseEx response)
+        protected virtual bool CanShare(SpinResponseEx response)
         {
             var key = _componentFactory.IsRegistered<FiveInRowPopupComponent>();
             if (key)

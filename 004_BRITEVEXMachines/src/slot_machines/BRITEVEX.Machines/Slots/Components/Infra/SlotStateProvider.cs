@@ -20,6 +20,10 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         public event Action<SpinResponseEx> StopFreeSpins = delegate { };
         public event Action<SpinResponseEx> StopGiftFreeSpins = delegate { };
 
+        // Respins (regular or within free spins) begin / end: the state turns to a respin one from none, or back.
+        public event Action<SpinResponseEx> StartGeneralRespin = delegate { };
+        public event Action<SpinResponseEx> StopGeneralRespin = delegate { };
+
         public event Action StartAutospins = delegate { };
         public event Action StopAutospins = delegate { };
 
@@ -27,6 +31,9 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         public bool IsFreespins { get { return IsFreeSpinState(_state); } }
         public bool IsRegularFreespins { get { return IsRegularFreeSpins(_state); } }
         public bool IsGiftFreeSpins { get { return IsGiftFreeSpinsState(_state); } }
+        public bool IsRegularRespin { get { return (_state & SlotState.RegularRespin) == SlotState.RegularRespin; } }
+        public bool IsFreespinRespin { get { return (_state & SlotState.FreespinRespin) == SlotState.FreespinRespin; } }
+        public bool IsAnyRespin { get { return IsRegularRespin || IsFreespinRespin; } }
 
         public bool IsAutospins
         {
@@ -95,6 +102,12 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
                 StopGiftFreeSpins(response);
             else if (!IsRegularFreeSpins(value) && IsRegularFreeSpins(previousValue))
                 StopGeneralFreeSpins(response);
+
+            var respinActions = new SlotStateProviderTool().GetKeyAction(previousValue, value);
+            if (respinActions.Contains(SlotStateKeyAction.StartGeneralRespin))
+                StartGeneralRespin(response);
+            if (respinActions.Contains(SlotStateKeyAction.StopGeneralRespin))
+                StopGeneralRespin(response);
 
             OnStateChanged(value, previousValue, response);
         }
