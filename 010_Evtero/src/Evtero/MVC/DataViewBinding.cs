@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Evtero.MVC
 {
@@ -69,8 +70,35 @@ namespace Evtero.MVC
                 ItemSizeChanged(item, size);
         }
 
+        /// <summary>The kept items by item type (what a subclass unhooks and disposes in Dispose(bool)).</summary>
+        protected IReadOnlyDictionary<Type, IEnumerable<IDisposable>> Cache
+        {
+            get
+            {
+                var cache = new Dictionary<Type, IEnumerable<IDisposable>>();
+                foreach (var pair in _cache)
+                    cache[pair.Key] = pair.Value.Select(context => context.ScrollItem).OfType<IDisposable>().ToList();
+                return cache;
+            }
+        }
+
+        /// <summary>What a resizable item reports of its new size, handed on as OnSizeChanged.</summary>
+        protected void OnChangeContentSize(IScrollItem item, Size size)
+        {
+            OnSizeChanged(item, size);
+        }
+
         public virtual void Dispose()
         {
+            Dispose(true);
+            _cache.Clear();
+        }
+
+        /// <summary>Disposes the kept items; subclasses that hooked them unhook them here.</summary>
+        protected virtual void Dispose(bool disposing)
+        {
+            if (!disposing)
+                return;
             foreach (var cached in _cache.Values)
             {
                 foreach (var context in cached)
@@ -80,7 +108,6 @@ namespace Evtero.MVC
                         disposable.Dispose();
                 }
             }
-            _cache.Clear();
         }
     }
 }

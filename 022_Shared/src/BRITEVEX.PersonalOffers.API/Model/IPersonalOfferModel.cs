@@ -26,5 +26,8 @@ namespace BRITEVEX.PersonalOffers.API.Model
 
         /// <summary>The server's offer the model was made from (images, discount, coin amounts).</summary>
         UserOffer Offer { get; }
+
+        /// <summary>Takes the offer's background image, downloaded from its dynamic assets.</summary>
+        void InitializeUserOffer(System.IO.Stream bgStream);
     }
 }

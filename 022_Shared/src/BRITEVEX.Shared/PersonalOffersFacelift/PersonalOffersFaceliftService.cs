@@ -36,7 +36,7 @@ namespace BRITEVEX.Shared.PersonalOffersFacelift.Service
         private readonly IPaymentPageTemplateService _paymentPageTemplateService;
         private readonly IDynamicAssetsService _assetService;
         private readonly IExecutionStrategies _executionStrategies;
-        private readonly AsyncEvent<Unit> _showActiveOfferRequested = new AsyncEvent<Unit>();
+        private readonly Core.Utils.AsyncEvent<Unit> _showActiveOfferRequested = new Core.Utils.AsyncEvent<Unit>();
         private IDisposable _subscriptionToken;
         private IPersonalOfferModel _activeOffer;
         public event Func<Unit, Task> ShowActiveOfferRequested

@@ -27,6 +27,10 @@ namespace BRITEVEX.DynamicAssets.API
         public static Task<Stream> GetMediaAsset(this IDynamicAssetsService service, string assetsId, string assetName, CancellationToken token = default)
             => service.GetAsset<Stream>(new[] { assetsId }, assetName, token);
 
+        // The asset's id as a number, as older offers keep it (PersonalOffersFaceliftService.GetOfferAssets).
+        public static Task<Stream> GetMediaAsset(this IDynamicAssetsService service, long assetsId, string assetName, CancellationToken token = default)
+            => service.GetMediaAsset(assetsId.ToString(System.Globalization.CultureInfo.InvariantCulture), assetName, token);
+
         public static Task<Stream> GetMediaAssetWithCache(this IDynamicAssetsService service, string assetsId, string assetName, CancellationToken token = default)
             => service.GetAssetWithCache<Stream>(new[] { assetsId }, assetName, token);
         #endregion

@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using Core;
 using Core.Utils;
+using SYDENOR.Common.Utils;
 using SYDENOR.Common.Logging;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.Common;

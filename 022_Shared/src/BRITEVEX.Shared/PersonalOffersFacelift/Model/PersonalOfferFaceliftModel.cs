@@ -12,6 +12,8 @@ using PaymentPageTemplate.API.Model.Benefits;
 using SYDENOR.Common.Logging;
 
 using BRITEVEX.PersonalOffers.API.Model;
+using BRITEVEX.Shared.API.Model.PersonalOffers;
+using BRITEVEX.Shared.PersonalOffersV2.Model;
 
 namespace BRITEVEX.Shared.PersonalOffersFacelift.Model
 {
@@ -114,7 +116,7 @@ namespace BRITEVEX.Shared.PersonalOffersFacelift.Model
         {
             get
             {
-                return PaymentPageTemplateModel.DynamicUi.AssetId;
+                return long.TryParse(PaymentPageTemplateModel.DynamicUi.AssetId, out var assetId) ? assetId : 0L;
             }
         }
 

@@ -1,3 +1,4 @@
+using Evtero;
 using Evtero.Ext;
 using Evtero.Scene.V3;
 using SYDENOR.Common.Screen;
@@ -16,6 +17,12 @@ namespace SYDENOR.Common.UI.Behaviors
         private readonly IGameOrientationProvider _orientationProvider;
         private ControlNode _control;
 
+        /// <summary>
+        /// Seconds the control's state waits after an orientation change before following it (the screen's own turn
+        /// plays first); 0 follows at once. The state posted on open (Activate) never waits.
+        /// </summary>
+        public float Duration { get; set; }
+
         public TrackLandscapeBehavior(IGameOrientationProvider orientationProvider)
         {
             _orientationProvider = orientationProvider;
@@ -27,7 +34,17 @@ namespace SYDENOR.Common.UI.Behaviors
             if (control == null || control.StateMachine.FindStateById(LandscapeState) == null || control.StateMachine.FindStateById(PortraitState) == null)
                 return;
             _control = control;
-            _orientationProvider.OrientationChanged += PostOrientationState;
+            _orientationProvider.OrientationChanged += OnOrientationChanged;
+        }
+
+        private async void OnOrientationChanged(GameOrientation orientation)
+        {
+            if (Duration > 0f)
+            {
+                await GameTimer.Wait((int)(Duration * 1000f), _control.FramePulse);
+            }
+            if (_control != null)
+                PostOrientationState(_orientationProvider.Orientation);
         }
 
         public void Activate()
@@ -43,7 +60,8 @@ namespace SYDENOR.Common.UI.Behaviors
 
         public void Dispose()
         {
-            _orientationProvider.OrientationChanged -= PostOrientationState;
+            _orientationProvider.OrientationChanged -= OnOrientationChanged;
+            _control = null;
         }
     }
 }

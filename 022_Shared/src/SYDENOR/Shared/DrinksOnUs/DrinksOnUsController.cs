@@ -43,7 +43,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.DrinksOnUs
 {
-    public class DrinksOnUsController : UIControllerWithResultBase, ICommandFactoryAware
+    public class DrinksOnUsController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase, ICommandFactoryAware
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("DrinksOnUsController");
         public delegate DrinksOnUsController Factory(Parameters parameters, IDrinkOnUsService service);

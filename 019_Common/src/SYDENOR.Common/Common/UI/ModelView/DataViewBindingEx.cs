@@ -28,6 +28,19 @@ namespace SYDENOR.Common.UI.ModelView
 			_viewFactory.Add(viewType, () => viewFactoryFunc());
 		}
 
+		/// <summary>Makes count items of the view type ahead, from its registered factory, and keeps them for reuse.</summary>
+		public void PreCacheItem<TViewType>(int count) where TViewType : IScrollItem
+		{
+			var viewType = typeof(TViewType);
+			for (var i = 0; i < count; i++)
+			{
+				var item = CreateItemByType(viewType);
+				if (item == null)
+					return;
+				CacheItemContext(new ScrollItemContext(null, item, viewType));
+			}
+		}
+
 		protected override Type DataTypeToItemType(Type type, Index index)
 		{
 			if (type != null && _dataTypeToViewType.TryGetValue(type, out var viewType))

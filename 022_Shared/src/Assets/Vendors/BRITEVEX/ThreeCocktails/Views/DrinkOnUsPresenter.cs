@@ -45,7 +45,7 @@ namespace BRITEVEX.Shared.DrinksOnUs.Views
         public DrinkOnUsPresenter(
             [NotNull] PresenterParameters parameters,
             [NotNull] Model.DrinkOnUsSettingsFactory settingsFactory,
-            [NotNull] UIFactory uiFactory,
+            [NotNull] SYDENOR.Common.View.UIFactory uiFactory,
             [NotNull] BalanceIndicationSettings balanceIndicationSettings,
             [NotNull] Game game) : base(parameters)
         {

@@ -26,7 +26,10 @@ namespace BRITEVEX.CommonViews.BalanceAnimation {
 
         public event Action<int> RunUpdateBalance = delegate { };
 
-        public BalanceIndicationAnimator(BalanceIndicationSettings settings, BalanceIndicationScreen screen, ControlNode node, IBalanceIndication balanceIndication, bool fadeEnabled = true, float startFade = 0.8f)
+        // animateWithExchangingSupport (named by newer callers, DrinkOnUsPresenter): the node's content is exchanged into the
+        // fade node, faded with it and given back at the end (as the older callers always had it); false lays the fade node
+        // over the content without taking it.
+        public BalanceIndicationAnimator(BalanceIndicationSettings settings, BalanceIndicationScreen screen, ControlNode node, IBalanceIndication balanceIndication, bool fadeEnabled = true, float startFade = 0.8f, bool animateWithExchangingSupport = true)
         {
             _settings = settings;
             _screen = screen;
@@ -34,7 +37,10 @@ namespace BRITEVEX.CommonViews.BalanceAnimation {
             _balanceIndication = balanceIndication;
             Configuration = _balanceIndication.GetBalanceIndicationConfiguration();
             _fadeNode = new FadeNode(_node.Game, startFade) { FadeEnabled = fadeEnabled };
-            _node.MoveChildrenToNode(_fadeNode);
+            if (animateWithExchangingSupport)
+            {
+                _node.MoveChildrenToNode(_fadeNode);
+            }
             _node.AddChild(_fadeNode);
         }
 

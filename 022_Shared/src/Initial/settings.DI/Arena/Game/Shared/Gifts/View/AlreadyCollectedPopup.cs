@@ -55,6 +55,12 @@ namespace BRITEVEX.Shared.Gifts.View
 			return this;
 		}
 
+		public AlreadyCollectedPopup AsDrinksOnUs()
+		{
+			this._line1Txt.Text = BRITEVEX.TextResources.AppResources.Popups_sceneAlreadyCollected_DrinksOnUs;
+			return this;
+		}
+
 	    public AlreadyCollectedPopup AsCoupons()
 	    {
 	        this._line1Txt.Text = Resources.AppResources.Popups_sceneAlreadyCollected_Coupons;

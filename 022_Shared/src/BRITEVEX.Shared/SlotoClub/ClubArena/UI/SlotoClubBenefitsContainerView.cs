@@ -1,0 +1,59 @@
+using System;
+using ContentSystem.Scenes;
+using Evtero.Content;
+using Evtero.Scene.V3;
+using Evtero.Scene.V3.Layout;
+using SYDENOR.Common.UI;
+
+namespace BRITEVEX.Shared.SlotoClub.ClubArena.UI
+{
+    /// <summary>
+    /// The benefits page of the club arena: the club's machines (a table the page controller hangs in MachinesContainer)
+    /// and the bonus benefits (icon holders laid out in BonusesContainer). The machines' part comes in first; the bonuses'
+    /// part comes in next and then asks for the icons' own start animations one by one (ShowBonusIconsStartAnim).
+    /// Scene path and node names are chosen (no scene of the first commit gives them), in the style of the club's other
+    /// pages (SlotoClubRulesPageView).
+    /// </summary>
+    [SceneResource("SlotoClub/Benefits/sceneSlotoClubBenefitsPage@.object", ScreenConstructor.SharedCM, SceneVersion.Version3)]
+    public class SlotoClubBenefitsContainerView : UIControlV3
+    {
+        private const string ShowMachineBenefitsEvent = "ShowMachineBenefits";
+        private const string ShowBonusBenefitsEvent = "ShowBonusBenefits";
+
+        public ControlNode _benefitsContainer;
+        public ContainerNode _machinesContainer;
+        public LayoutGroupNode _bonusesContainer;
+
+        public event Action ShowBonusIconsStartAnim = () => { };
+
+        public SlotoClubBenefitsContainerView(ContainerNode rootNode, IHierarchicContentManager contentManager)
+            : base(rootNode, contentManager)
+        {
+        }
+
+        public ContainerNode MachinesContainer => _machinesContainer;
+
+        public LayoutGroupNode BonusesContainer => _bonusesContainer;
+
+        public void PlayMachineBenefitsStartAnimation()
+        {
+            _benefitsContainer.PostStateMachineEvent(ShowMachineBenefitsEvent);
+        }
+
+        /// <summary>Shows the bonuses' part (hidden when no bonus benefit is given), then starts the icons' animations.</summary>
+        public async void PlayBonusBenefitsStartAnimation(int iconsCount)
+        {
+            _bonusesContainer.Visible = iconsCount > 0;
+            await _benefitsContainer.PostStateMachineEventAsync(ShowBonusBenefitsEvent);
+            ShowBonusIconsStartAnim();
+        }
+
+        protected override void InitializeComponents()
+        {
+            _benefitsContainer = _sceneObject.FindById<ControlNode>("BenefitsContainer");
+            _machinesContainer = _benefitsContainer.FindById<ContainerNode>("MachinesContainer");
+            _bonusesContainer = _benefitsContainer.FindById<LayoutGroupNode>("BonusesContainer");
+            base.InitializeComponents();
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using ContentSystem.Scenes;
+using Evtero;
+using Evtero.Content;
+using Evtero.Layouts;
+using Evtero.Scene.V3;
+using Evtero.Scene.V3.Layout;
+using SYDENOR.Common.UI;
+
+namespace BRITEVEX.Shared.SlotoClub.ClubArena.UI
+{
+    /// <summary>
+    /// The holder one bonus benefit icon stands in on the benefits page: a layout element in the page's bonuses group,
+    /// holding the icon it is given (as BottomPanelIconLayoutContainer holds a panel icon). Scene path and node name are
+    /// chosen (no scene of the first commit gives them).
+    /// </summary>
+    [SceneResource("SlotoClub/Benefits/sceneSlotoClubBonusIconContainer.object", ScreenConstructor.SharedCM, SceneVersion.Version3)]
+    public class SlotoClubBonusIconContainerView : UIControlV3, ILayoutElementHolder
+    {
+        private AbstractNode _content;
+
+        public BoundsLayoutElementNode _iconContainer;
+
+        public SlotoClubBonusIconContainerView(ContainerNode rootNode, IHierarchicContentManager contentManager)
+            : base(rootNode, contentManager)
+        {
+        }
+
+        public ILayoutElement LayoutElementInterface => _iconContainer.LayoutElementInterface;
+
+        public void AddContent(AbstractNode content)
+        {
+            if (_content != null)
+            {
+                _iconContainer.RemoveChild(_content, ComponentRemoveMode.DisposeObject);
+            }
+
+            _content = content;
+            _iconContainer.AddChild(content);
+        }
+
+        protected override void InitializeComponents()
+        {
+            _iconContainer = _sceneObject.FindById<BoundsLayoutElementNode>("IconContainer");
+            base.InitializeComponents();
+        }
+    }
+}
