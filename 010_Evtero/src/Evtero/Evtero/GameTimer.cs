@@ -48,7 +48,9 @@ namespace Evtero
 			// CurrentRaffleState's draw countdown: updates the time left every interval until the draw.
 			LastTime = Periodic,
 			// the expirable feature icons' one-second countdown (ExpirableFeatureIconControllerBase): fires every interval.
-			Repeat = Periodic
+			Repeat = Periodic,
+			// SlotoClubTimerPresenter's club countdown: updated by the frame pulse every interval.
+			PulseUpdate = Periodic
 		}
 
 		public GameTimer(float interval, TimerMode mode) : this(interval, null, mode)
@@ -127,6 +129,15 @@ namespace Evtero
 		{
 			_firstInterval = firstInterval;
 			_left = firstInterval;
+		}
+
+		/// <summary>
+		/// Raises Elapsed now, the interval running on as it was (SlotoClubTimerPresenter shows its countdown at once).
+		/// </summary>
+		public void Fire()
+		{
+			if (Elapsed != null)
+				Elapsed();
 		}
 
 		private void OnPulse(float frameTime)

@@ -241,6 +241,8 @@ namespace BRITEVEX.Payments.API.Model
         BottomBarButton = 97,
 
         PersonalOfferFacelift = 151,
+        // another version's name of the personal offer's popup (PurchasePersonalOfferUserAction): the facelift offer popup
+        PersonalOffer_Pop_Up = PersonalOfferFacelift,
         
         HintOffer = 152,
 

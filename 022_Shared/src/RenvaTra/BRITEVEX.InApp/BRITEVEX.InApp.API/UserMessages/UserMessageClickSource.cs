@@ -21,6 +21,10 @@ namespace BRITEVEX.InApp.API.UserMessages
         CallToActionInPotentialMatchPopup,
 
         // the name another version's bottom panel in-app icon (BottomPanelInAppIconController) gives its source
-        BottomPanelIcon = BottomPanelInApp
+        BottomPanelIcon = BottomPanelInApp,
+
+        // a message's action run from a purchase (PurchasePersonalOfferUserAction); value chosen: no file of the first
+        // commit gives it
+        Purchase = 15
     }
 }
