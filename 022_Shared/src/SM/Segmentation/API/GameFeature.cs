@@ -105,5 +105,6 @@ namespace SM.Segmentation.API
         PaymentsV3,                 // PaymentVerifier: verify by the V3 payment api (value chosen: no file of the first commit gives it)
         CheatPanel,                 // CheatModuleStarter: the cheat panel (dev servers) (value chosen: no file of the first commit gives it)
         ClassicRoomInApp,           // OpenClassicRoomUserAction: the in-app message opening the classic room (value chosen: no file of the first commit gives it)
+        DrinkOnUs3Cocktails,        // OpenDrinksOnUsCommand: the three-cocktail drinks on us (value chosen: no file of the first commit gives it)
     }
 }

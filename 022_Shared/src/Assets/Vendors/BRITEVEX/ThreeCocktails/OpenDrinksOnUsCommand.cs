@@ -15,6 +15,7 @@ using BRITEVEX.UserBonuses.API;
 
 namespace BRITEVEX.Shared.DrinksOnUs
 {
+    using ControllerFactory = BRITEVEX.AutofacExtensions.Factories.ControllerFactory;
     public class OpenDrinksOnUsCommand
     {
         private readonly IFeatureProvider _featureProvider;

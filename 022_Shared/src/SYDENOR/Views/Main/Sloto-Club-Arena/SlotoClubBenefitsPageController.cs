@@ -21,6 +21,8 @@ using BRITEVEX.Shared.SlotoClub.ClubArena.UI;
 using System.Linq;
 namespace BRITEVEX.Shared.SlotoClub.ClubArena
 {
+	using UIFactory = SYDENOR.Common.View.UIFactory;
+	using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFactory;
 	public class SlotoClubBenefitsPageController : SlotoClubArenaBasePageController
 	{
 		private const float ColumnCount = 3.65f;
