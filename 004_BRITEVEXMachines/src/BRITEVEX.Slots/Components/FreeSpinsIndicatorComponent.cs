@@ -22,13 +22,25 @@ namespace BRITEVEX.Machines.Slots.Components
 {
 	public class FreeSpinsIndicatorComponent : SlotComponentBase
 	{
+		/// <summary>The machine's event bus, for indicators that talk to the panels through it (may be null).</summary>
+		protected readonly global::EventBus.IEventBusService EventBusService;
+
+		public FreeSpinsIndicatorComponent()
+		{
+		}
+
+		public FreeSpinsIndicatorComponent(global::EventBus.IEventBusService eventBus)
+		{
+			EventBusService = eventBus;
+		}
+
 		protected override void OnInitialize()
 		{
-			StateMachine.BeginFreeSpins.ParamedExited += (c, a) => UpdateIndicator(c);
-			StateMachine.FreeSpinRecovery.ParamedEntered += (c, a) => UpdateIndicator(c);
+			StateMachine.BeginFreeSpins.ParamedExited += BeginFreeSpinsOnParamedExited;
+			StateMachine.FreeSpinRecovery.ParamedEntered += FreeSpinRecoveryOnParamedEntered;
 			StateMachine.GiftSpinRecovery.ParamedEntered += (c, a) => UpdateIndicator(c);
-			StateMachine.MakeRequest.ParamedEntering += (c, a) => UpdateIndicator(c);
-			StateMachine.FreeSpin.ParamedEntered += UpdateIndicator;
+			StateMachine.MakeRequest.ParamedEntering += BeginMakeRequestOnParamedEntering;
+			StateMachine.FreeSpin.ParamedEntered += FreeSpinOnParamedEntered;
 			StateMachine.GiftSpin.ParamedEntered += UpdateIndicator;
 
 			StateMachine.BonusToFreeSpin.Triggered += a => UpdateIndicator(StateMachine.BonusToFreeSpin.CurrentResponse);
@@ -38,6 +50,28 @@ namespace BRITEVEX.Machines.Slots.Components
 			StateMachine.EndOfFreeSpins.Entered += HideIndicator;
 			StateMachine.Bonus.Entering += HideIndicator;
 			StateMachine.Scatter.Entering += HideIndicator;
+		}
+
+		// The state handlers by name, so that a derived indicator (a fixed count, sticky wilds, several engines) can
+		// take them over one by one.
+		protected virtual void BeginFreeSpinsOnParamedExited(SpinResponseEx current, SpinResponseEx previous)
+		{
+			UpdateIndicator(current);
+		}
+
+		protected virtual void FreeSpinRecoveryOnParamedEntered(SpinResponseEx current, SpinResponseEx previous)
+		{
+			UpdateIndicator(current);
+		}
+
+		protected virtual void BeginMakeRequestOnParamedEntering(SpinResponseEx current, SpinResponseEx previous)
+		{
+			UpdateIndicator(current);
+		}
+
+		protected virtual void FreeSpinOnParamedEntered(SpinResponseEx current, SpinResponseEx previous)
+		{
+			UpdateIndicator(current, previous);
 		}
 
 		protected virtual void HideIndicator()

@@ -15,7 +15,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
     {
         private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
 
-        public ManagedBonusRecoveryToBonusTransition(BaseState targetState, ResponseHolder<TResponse> responseHolder,
+        public ManagedBonusRecoveryToBonusTransition(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder,
             FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) : base(targetState, responseHolder)
         {
             _featureAvailabilityByIdProvider = featureAvailabilityByIdProvider;

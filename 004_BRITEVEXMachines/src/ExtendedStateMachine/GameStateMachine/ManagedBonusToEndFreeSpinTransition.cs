@@ -13,7 +13,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
     {
         private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
 
-        public ManagedBonusToEndFreeSpinTransition(BaseState targetState, ResponseHolder<TResponse> responseHolder, FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) : base(targetState, responseHolder)
+        public ManagedBonusToEndFreeSpinTransition(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder, FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) : base(targetState, responseHolder)
         {
             _featureAvailabilityByIdProvider = featureAvailabilityByIdProvider;
         }

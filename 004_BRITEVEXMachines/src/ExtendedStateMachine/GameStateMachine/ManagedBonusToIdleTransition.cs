@@ -13,7 +13,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
     {
         private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
 
-        public ManagedBonusToIdleTransition(BaseState targetState, ResponseHolder<TResponse> responseHolder, FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) : base(targetState, responseHolder)
+        public ManagedBonusToIdleTransition(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder, FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) : base(targetState, responseHolder)
         {
             _featureAvailabilityByIdProvider = featureAvailabilityByIdProvider;
         }

@@ -14,7 +14,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
     {
         private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
 
-        public ManagedBonusToScatterTransition(BaseState targetState, ResponseHolder<TResponse> responseHolder,
+        public ManagedBonusToScatterTransition(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder,
             FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) : base(targetState, responseHolder)
         {
             _featureAvailabilityByIdProvider = featureAvailabilityByIdProvider;

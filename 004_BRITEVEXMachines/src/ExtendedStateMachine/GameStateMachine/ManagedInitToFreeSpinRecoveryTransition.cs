@@ -15,7 +15,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
     {
         private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
 
-        public ManagedInitToFreeSpinRecoveryTransition(BaseState targetState, ResponseHolder<TResponse> responseHolder, FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) : base(targetState, responseHolder)
+        public ManagedInitToFreeSpinRecoveryTransition(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder, FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) : base(targetState, responseHolder)
         {
             _featureAvailabilityByIdProvider = featureAvailabilityByIdProvider;
         }

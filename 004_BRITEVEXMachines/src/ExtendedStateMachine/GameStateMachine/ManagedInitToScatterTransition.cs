@@ -13,7 +13,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
     {
         private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
 
-        public ManagedInitToScatterTransition(BaseState targetState, ResponseHolder<TResponse> responseHolder, FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) : base(targetState, responseHolder)
+        public ManagedInitToScatterTransition(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder, FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) : base(targetState, responseHolder)
         {
             _featureAvailabilityByIdProvider = featureAvailabilityByIdProvider;
         }

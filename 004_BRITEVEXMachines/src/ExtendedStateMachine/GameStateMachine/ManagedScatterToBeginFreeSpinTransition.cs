@@ -15,7 +15,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
     {
         private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
 
-        public ManagedScatterToBeginFreeSpinTransition(BaseState targetState, ResponseHolder<TResponse> responseHolder,
+        public ManagedScatterToBeginFreeSpinTransition(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder,
             FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) : base(targetState, responseHolder)
         {
             _featureAvailabilityByIdProvider = featureAvailabilityByIdProvider;

@@ -14,7 +14,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
     {
         private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
 
-        public ManagedStopToBeginFreeSpinTransition(BaseState targetState, ResponseHolder<TResponse> responseHolder,
+        public ManagedStopToBeginFreeSpinTransition(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder,
             FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) : base(targetState, responseHolder)
         {
             _featureAvailabilityByIdProvider = featureAvailabilityByIdProvider;

@@ -72,7 +72,7 @@ namespace ReelsEngine.BaseGame.StateMachine
             Bonus.AddTransition(BonusToFreeSpin);
             BonusToBeginFreeSpin = new BonusToBeginFreeSpin<TResponse>(BeginFreeSpins, ResponseHolder);
             Bonus.AddTransition(BonusToBeginFreeSpin);
-            BonusToEndFreeSpin = new BonusToEndFreeSpin<TResponse>(EndOfFreeSpins, ResponseHolder);
+            BonusToEndFreeSpin = CreateBonusToEndFreeSpinTransition();
             Bonus.AddTransition(BonusToEndFreeSpin);
             BonusToEndGiftFreeSpin = new BonusToEndGiftFreeSpin<TResponse>(EndOfFreeSpins, ResponseHolder);
             Bonus.AddTransition(BonusToEndGiftFreeSpin);
@@ -80,13 +80,13 @@ namespace ReelsEngine.BaseGame.StateMachine
             Bonus.AddTransition(BonusToGiftSpin);
             BonusToBeginGiftSpin = new BonusToBeginGiftSpin<TResponse>(BeginGiftSpins, ResponseHolder);
             Bonus.AddTransition(BonusToBeginGiftSpin);
-            BonusToIdle = new BonusToIdle<TResponse>(Idle, ResponseHolder);
+            BonusToIdle = CreateBonusToIdleTransition();
             Bonus.AddTransition(BonusToIdle);
-            BonusToScatter = new BonusToScatter<TResponse>(Scatter, ResponseHolder);
+            BonusToScatter = CreateBonusToScatterTransition();
             Bonus.AddTransition(BonusToScatter);
-            EndFreeSpinToIdle = new EndFreeSpinToIdle<TResponse>(Idle, ResponseHolder);
+            EndFreeSpinToIdle = CreateEndFreeSpinToIdleTransition();
             EndOfFreeSpins.AddTransition(EndFreeSpinToIdle);
-            StopToEndFreeSpin = new StopToEndFreeSpin<TResponse>(EndOfFreeSpins, ResponseHolder);
+            StopToEndFreeSpin = CreateStopToEndFreeSpinTransition();
             Stop.AddTransition(StopToEndFreeSpin);
             StopToEndGiftFreeSpin = new StopToEndGiftFreeSpin<TResponse>(EndOfFreeSpins, ResponseHolder);
             Stop.AddTransition(StopToEndGiftFreeSpin);
@@ -102,15 +102,15 @@ namespace ReelsEngine.BaseGame.StateMachine
             Idle.AddTransition(IdleToMakeRequest);
             StopToImmediatelyStop = new StopToImmediatelyStop<TResponse>(ImmediatelyStop, ResponseHolder);
             Stop.AddTransition(StopToImmediatelyStop);
-            InitToBonusRecovery = new InitToBonusRecovery<TResponse>(BonusRecovery, ResponseHolder);
+            InitToBonusRecovery = CreateInitToBonusRecoveryTransition();
             InitGame.AddTransition(InitToBonusRecovery);
-            InitToFreeSpinRecovery = new InitToFreeSpinRecovery<TResponse>(FreeSpinRecovery, ResponseHolder);
+            InitToFreeSpinRecovery = CreateInitToFreeSpinRecoveryTransition();
             InitGame.AddTransition(InitToFreeSpinRecovery);
             InitToGiftSpinRecovery = new InitToGiftSpinRecovery<TResponse>(GiftSpinRecovery, ResponseHolder);
             InitGame.AddTransition(InitToGiftSpinRecovery);
-            InitToScatter = new InitToScatter<TResponse>(Scatter, ResponseHolder);
+            InitToScatter = CreateInitToScatterTransition();
             InitGame.AddTransition(InitToScatter);
-            InitToIdle = new InitToIdle<TResponse>(Idle, ResponseHolder);
+            InitToIdle = CreateInitToIdleTransition();
             InitGame.AddTransition(InitToIdle);
             ImmediatelyStopToStop = new ImmediatelyStopToStop<TResponse>(Stop, ResponseHolder);
             ImmediatelyStop.AddTransition(ImmediatelyStopToStop);
@@ -132,27 +132,27 @@ namespace ReelsEngine.BaseGame.StateMachine
             MakeRequest.AddTransition(MakeRequestToStopScatter);
             RegularSpinToIdle = new RegularSpinToIdle<TResponse>(Idle, ResponseHolder);
             RegularSpin.AddTransition(RegularSpinToIdle);
-            ScatterToBonus = new ScatterToBonus<TResponse>(Bonus, ResponseHolder);
+            ScatterToBonus = CreateScatterToBonusTransition();
             Scatter.AddTransition(ScatterToBonus);
             ScatterToRegularSpin = new ScatterToRegularSpin<TResponse>(RegularSpin, ResponseHolder);
             Scatter.AddTransition(ScatterToRegularSpin);
-            ScatterToBeginFreeSpin = new ScatterToBeginFreeSpin<TResponse>(BeginFreeSpins, ResponseHolder);
+            ScatterToBeginFreeSpin = CreateScatterToBeginFreeSpinTransition();
             Scatter.AddTransition(ScatterToBeginFreeSpin);
             ScatterToBeginGiftSpin = new ScatterToBeginGiftSpin<TResponse>(BeginGiftSpins, ResponseHolder);
             Scatter.AddTransition(ScatterToBeginGiftSpin);
-            ScatterToFreeSpin = new ScatterToFreeSpin<TResponse>(FreeSpin, ResponseHolder);
+            ScatterToFreeSpin = CreateScatterToFreeSpinTransition();
             Scatter.AddTransition(ScatterToFreeSpin);
             ScatterToGiftSpin = new ScatterToGiftSpin<TResponse>(GiftSpin, ResponseHolder);
             Scatter.AddTransition(ScatterToGiftSpin);
-            ScatterToEndFreespin = new ScatterToEndFreespin<TResponse>(EndOfFreeSpins, ResponseHolder);
+            ScatterToEndFreespin = CreateScatterToEndFreespinTransition();
             Scatter.AddTransition(ScatterToEndFreespin);
             ScatterToEndGiftFreespin = new ScatterToEndGiftFreespin<TResponse>(EndOfFreeSpins, ResponseHolder);
             Scatter.AddTransition(ScatterToEndGiftFreespin);
-            StopToBeginFreeSpin = new StopToBeginFreeSpin<TResponse>(BeginFreeSpins, ResponseHolder);
+            StopToBeginFreeSpin = CreateStopToBeginFreeSpinTransition();
             Stop.AddTransition(StopToBeginFreeSpin);
             StopToBeginGiftSpin = new StopToBeginGiftSpin<TResponse>(BeginGiftSpins, ResponseHolder);
             Stop.AddTransition(StopToBeginGiftSpin);
-            StopToBonus = new StopToBonus<TResponse>(Bonus, ResponseHolder);
+            StopToBonus = CreateStopToBonusTransition();
             Stop.AddTransition(StopToBonus);
             StopToFreeSpin = new StopToFreeSpin<TResponse>(FreeSpin, ResponseHolder);
             Stop.AddTransition(StopToFreeSpin);
@@ -160,14 +160,108 @@ namespace ReelsEngine.BaseGame.StateMachine
             Stop.AddTransition(StopToGiftSpin);
             StopToRegularSpin = new StopToRegularSpin<TResponse>(RegularSpin, ResponseHolder);
             Stop.AddTransition(StopToRegularSpin);
-            StopToScatter = new StopToScatter<TResponse>(Scatter, ResponseHolder);
+            StopToScatter = CreateStopToScatterTransition();
             Stop.AddTransition(StopToScatter);
             FreeSpinRecoveryToFreeSpin = new FreeSpinRecoveryToFreeSpin<TResponse>(FreeSpin, ResponseHolder);
             FreeSpinRecovery.AddTransition(FreeSpinRecoveryToFreeSpin);
-            BonusRecoveryToBonus = new BonusRecoveryToBonus<TResponse>(Bonus, ResponseHolder);
+            BonusRecoveryToBonus = CreateBonusRecoveryToBonusTransition();
             BonusRecovery.AddTransition(BonusRecoveryToBonus);
-            BonusRecoveryToInit = new BonusRecoveryToInit<TResponse>(InitGame, ResponseHolder);
+            BonusRecoveryToInit = CreateBonusRecoveryToInitTransition();
             BonusRecovery.AddTransition(BonusRecoveryToInit);
+        }
+
+        /// <summary>
+        /// The transitions a derived machine may make in its own form (as the extended machines do, each with its
+        /// feature-availability check); by default the plain transitions.
+        /// </summary>
+        protected virtual BonusRecoveryToInit<TResponse> CreateBonusRecoveryToInitTransition()
+        {
+            return new BonusRecoveryToInit<TResponse>(InitGame, ResponseHolder);
+        }
+
+        protected virtual BonusRecoveryToBonus<TResponse> CreateBonusRecoveryToBonusTransition()
+        {
+            return new BonusRecoveryToBonus<TResponse>(Bonus, ResponseHolder);
+        }
+
+        protected virtual BonusToEndFreeSpin<TResponse> CreateBonusToEndFreeSpinTransition()
+        {
+            return new BonusToEndFreeSpin<TResponse>(EndOfFreeSpins, ResponseHolder);
+        }
+
+        protected virtual BonusToIdle<TResponse> CreateBonusToIdleTransition()
+        {
+            return new BonusToIdle<TResponse>(Idle, ResponseHolder);
+        }
+
+        protected virtual BonusToScatter<TResponse> CreateBonusToScatterTransition()
+        {
+            return new BonusToScatter<TResponse>(Scatter, ResponseHolder);
+        }
+
+        protected virtual InitToBonusRecovery<TResponse> CreateInitToBonusRecoveryTransition()
+        {
+            return new InitToBonusRecovery<TResponse>(BonusRecovery, ResponseHolder);
+        }
+
+        protected virtual InitToFreeSpinRecovery<TResponse> CreateInitToFreeSpinRecoveryTransition()
+        {
+            return new InitToFreeSpinRecovery<TResponse>(FreeSpinRecovery, ResponseHolder);
+        }
+
+        protected virtual InitToIdle<TResponse> CreateInitToIdleTransition()
+        {
+            return new InitToIdle<TResponse>(Idle, ResponseHolder);
+        }
+
+        protected virtual InitToScatter<TResponse> CreateInitToScatterTransition()
+        {
+            return new InitToScatter<TResponse>(Scatter, ResponseHolder);
+        }
+
+        protected virtual ScatterToBonus<TResponse> CreateScatterToBonusTransition()
+        {
+            return new ScatterToBonus<TResponse>(Bonus, ResponseHolder);
+        }
+
+        protected virtual ScatterToBeginFreeSpin<TResponse> CreateScatterToBeginFreeSpinTransition()
+        {
+            return new ScatterToBeginFreeSpin<TResponse>(BeginFreeSpins, ResponseHolder);
+        }
+
+        protected virtual ScatterToFreeSpin<TResponse> CreateScatterToFreeSpinTransition()
+        {
+            return new ScatterToFreeSpin<TResponse>(FreeSpin, ResponseHolder);
+        }
+
+        protected virtual ScatterToEndFreespin<TResponse> CreateScatterToEndFreespinTransition()
+        {
+            return new ScatterToEndFreespin<TResponse>(EndOfFreeSpins, ResponseHolder);
+        }
+
+        protected virtual StopToScatter<TResponse> CreateStopToScatterTransition()
+        {
+            return new StopToScatter<TResponse>(Scatter, ResponseHolder);
+        }
+
+        protected virtual StopToBeginFreeSpin<TResponse> CreateStopToBeginFreeSpinTransition()
+        {
+            return new StopToBeginFreeSpin<TResponse>(BeginFreeSpins, ResponseHolder);
+        }
+
+        protected virtual StopToBonus<TResponse> CreateStopToBonusTransition()
+        {
+            return new StopToBonus<TResponse>(Bonus, ResponseHolder);
+        }
+
+        protected virtual StopToEndFreeSpin<TResponse> CreateStopToEndFreeSpinTransition()
+        {
+            return new StopToEndFreeSpin<TResponse>(EndOfFreeSpins, ResponseHolder);
+        }
+
+        protected virtual EndFreeSpinToIdle<TResponse> CreateEndFreeSpinToIdleTransition()
+        {
+            return new EndFreeSpinToIdle<TResponse>(Idle, ResponseHolder);
         }
 
         #endregion
