@@ -6,7 +6,7 @@ using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
-	internal class EndRespinsToFreeSpin<TResponse> : RepostResponseTransition<TResponse> 
+	public class EndRespinsToFreeSpin<TResponse> : RepostResponseTransition<TResponse> 
 		where TResponse : SpinResponseEx
 	{
 		public EndRespinsToFreeSpin(AbstractState targetState, ResponseHolder<TResponse> responseHolder) :

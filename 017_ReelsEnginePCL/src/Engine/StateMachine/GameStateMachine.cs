@@ -295,6 +295,9 @@ namespace ReelsEngine.BaseGame.StateMachine
 
         public StopState<TResponse> Stop { get; private set; }
 
+        /// <summary>The stop state by the name newer machines give it.</summary>
+        public StopState<TResponse> Stopping { get { return Stop; } }
+
         public ResponseState<TResponse> ImmediatelyStop { get; private set; }
 
         public ResponseState<TResponse> Scatter { get; private set; }

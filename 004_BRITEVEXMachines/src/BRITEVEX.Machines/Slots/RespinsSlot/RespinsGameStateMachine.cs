@@ -6,7 +6,7 @@ using BRITEVEX.Machines.Slots.RespinsSlot.Transitions;
 
 namespace BRITEVEX.Machines.Slots.RespinsSlot
 {
-    internal class RespinsGameStateMachine<TResponse> : GameStateMachine<TResponse> where TResponse : SpinResponseEx
+    public class RespinsGameStateMachine<TResponse> : GameStateMachine<TResponse> where TResponse : SpinResponseEx
     {
         public ResponseState<TResponse> BeginRespins { get; private set; }
         public ResponseState<TResponse> Respins { get; private set; }
@@ -49,28 +49,28 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot
         {
             base.CreateTransitions();
 
-            MakeRequestToStopBeginRespins = new MakeRequestToStopBeginRespins<TResponse>(Stop, ResponseHolder);
+            MakeRequestToStopBeginRespins = CreateMakeRequestToStopBeginRespins();
             MakeRequest.AddTransition(MakeRequestToStopBeginRespins);
 
-            StopToBeginRespins = new StopToBeginRespins<TResponse>(BeginRespins, ResponseHolder);
+            StopToBeginRespins = CreateStopToBeginRespins();
             Stop.AddTransition(StopToBeginRespins);
 
-            BeginRespinsToRespins = new BeginRespinsToRespins<TResponse>(Respins, ResponseHolder);
+            BeginRespinsToRespins = CreateBeginRespinsToRespins();
             BeginRespins.AddTransition(BeginRespinsToRespins);
             
-            MakeRequestToStopRespins = new MakeRequestToStopRespins<TResponse>(Stop, ResponseHolder);
+            MakeRequestToStopRespins = CreateMakeRequestToStopRespins();
             MakeRequest.AddTransition(MakeRequestToStopRespins);
 
-            StopToRespins = new StopToRespins<TResponse>(Respins, ResponseHolder);
+            StopToRespins = CreateStopToRespins();
             Stop.AddTransition(StopToRespins);
 
             RespinsToMakeRequest = new RespinsToMakeRequest(MakeRequest);
             Respins.AddTransition(RespinsToMakeRequest);
 
-            MakeRequestToEndRespins = new MakeRequestToEndRespins<TResponse>(Stop, ResponseHolder);
+            MakeRequestToEndRespins = CreateMakeRequestToEndRespins();
             MakeRequest.AddTransition(MakeRequestToEndRespins);
 
-            StopToEndRespins = new StopToEndRespins<TResponse>(EndOfRespins, ResponseHolder);
+            StopToEndRespins = CreateStopToEndRespins();
             Stop.AddTransition(StopToEndRespins);
 
             EndRespinsToIdle = new EndRespinsToIdle<TResponse>(Idle, ResponseHolder);
@@ -85,20 +85,81 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot
             EndRespinsToEndFreeSpin = new EndRespinsToEndFreeSpin<TResponse>(EndOfFreeSpins, ResponseHolder);
             EndOfRespins.AddTransition(EndRespinsToEndFreeSpin);
 
-            InitToRespinsRecovery = new InitToRespinsRecovery<TResponse>(RespinsRecovery, ResponseHolder);
+            InitToRespinsRecovery = CreateInitToRespinsRecovery();
             InitGame.AddTransition(InitToRespinsRecovery);
 
-            FreeSpinRecoveryToRespinsRecovery = new FreeSpinRecoveryToRespinsRecovery<TResponse>(RespinsRecovery, ResponseHolder);
+            FreeSpinRecoveryToRespinsRecovery = CreateFreeSpinRecoveryToRespinsRecovery();
             FreeSpinRecovery.AddTransition(FreeSpinRecoveryToRespinsRecovery);
 
-            GiftSpinRecoveryToRespinsRecovery = new GiftSpinRecoveryToRespinsRecovery<TResponse>(RespinsRecovery, ResponseHolder);
+            GiftSpinRecoveryToRespinsRecovery = CreateGiftSpinRecoveryToRespinsRecovery();
             GiftSpinRecovery.AddTransition(GiftSpinRecoveryToRespinsRecovery);
 
-            EndFreeSpinToRespinRecovery = new EndFreeSpinToRespinRecovery<TResponse>(RespinsRecovery, ResponseHolder);
+            EndFreeSpinToRespinRecovery = CreateEndFreeSpinToRespinRecovery();
             EndOfFreeSpins.AddTransition(EndFreeSpinToRespinRecovery);
 
-            RespinsRecoveryToRespin = new RespinsRecoveryToRespin<TResponse>(Respins, ResponseHolder);
+            RespinsRecoveryToRespin = CreateRespinsRecoveryToRespin();
             RespinsRecovery.AddTransition(RespinsRecoveryToRespin);
+        }
+
+        // The respin transitions a derived machine may make in its own form (the feature machine's, checked by feature).
+        protected virtual MakeRequestToStopBeginRespins<TResponse> CreateMakeRequestToStopBeginRespins()
+        {
+            return new MakeRequestToStopBeginRespins<TResponse>(Stop, ResponseHolder);
+        }
+
+        protected virtual StopToBeginRespins<TResponse> CreateStopToBeginRespins()
+        {
+            return new StopToBeginRespins<TResponse>(BeginRespins, ResponseHolder);
+        }
+
+        protected virtual BeginRespinsToRespins<TResponse> CreateBeginRespinsToRespins()
+        {
+            return new BeginRespinsToRespins<TResponse>(Respins, ResponseHolder);
+        }
+
+        protected virtual MakeRequestToStopRespins<TResponse> CreateMakeRequestToStopRespins()
+        {
+            return new MakeRequestToStopRespins<TResponse>(Stop, ResponseHolder);
+        }
+
+        protected virtual StopToRespins<TResponse> CreateStopToRespins()
+        {
+            return new StopToRespins<TResponse>(Respins, ResponseHolder);
+        }
+
+        protected virtual MakeRequestToEndRespins<TResponse> CreateMakeRequestToEndRespins()
+        {
+            return new MakeRequestToEndRespins<TResponse>(Stop, ResponseHolder);
+        }
+
+        protected virtual StopToEndRespins<TResponse> CreateStopToEndRespins()
+        {
+            return new StopToEndRespins<TResponse>(EndOfRespins, ResponseHolder);
+        }
+
+        protected virtual InitToRespinsRecovery<TResponse> CreateInitToRespinsRecovery()
+        {
+            return new InitToRespinsRecovery<TResponse>(RespinsRecovery, ResponseHolder);
+        }
+
+        protected virtual FreeSpinRecoveryToRespinsRecovery<TResponse> CreateFreeSpinRecoveryToRespinsRecovery()
+        {
+            return new FreeSpinRecoveryToRespinsRecovery<TResponse>(RespinsRecovery, ResponseHolder);
+        }
+
+        protected virtual GiftSpinRecoveryToRespinsRecovery<TResponse> CreateGiftSpinRecoveryToRespinsRecovery()
+        {
+            return new GiftSpinRecoveryToRespinsRecovery<TResponse>(RespinsRecovery, ResponseHolder);
+        }
+
+        protected virtual EndFreeSpinToRespinRecovery<TResponse> CreateEndFreeSpinToRespinRecovery()
+        {
+            return new EndFreeSpinToRespinRecovery<TResponse>(RespinsRecovery, ResponseHolder);
+        }
+
+        protected virtual RespinsRecoveryToRespin<TResponse> CreateRespinsRecoveryToRespin()
+        {
+            return new RespinsRecoveryToRespin<TResponse>(Respins, ResponseHolder);
         }
     }
 }

@@ -10,7 +10,7 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
 	public class FeatureBeginRespinsToRespins<TResponse> : BeginRespinsToRespins<TResponse> where TResponse : SpinResponseEx
 	{
-		public FeatureBeginRespinsToRespins(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+		public FeatureBeginRespinsToRespins(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
 			: base(targetState, responseHolder)
 		{
 		}

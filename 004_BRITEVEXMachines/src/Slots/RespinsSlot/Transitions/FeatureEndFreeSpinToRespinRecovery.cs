@@ -10,7 +10,7 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 	internal class FeatureEndFreeSpinToRespinRecovery<TResponse> : EndFreeSpinToRespinRecovery
 		<TResponse> where TResponse : SpinResponseEx
 	{
-		public FeatureEndFreeSpinToRespinRecovery(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+		public FeatureEndFreeSpinToRespinRecovery(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
 			: base(targetState, responseHolder)
 		{
 		}

@@ -10,7 +10,7 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
 	public class FeatureEndOfRespinsToBeginFreeSpin<TResponse> : ResponseTransition<TResponse> where TResponse : SpinResponseEx
 	{
-		public FeatureEndOfRespinsToBeginFreeSpin(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+		public FeatureEndOfRespinsToBeginFreeSpin(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
 			: base(targetState, responseHolder)
 		{
 		}

@@ -11,7 +11,7 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 	internal class FeatureFreeSpinRecoveryToRespinsRecovery<TResponse> : FreeSpinRecoveryToRespinsRecovery
 		<TResponse> where TResponse : SpinResponseEx
 	{
-		public FeatureFreeSpinRecoveryToRespinsRecovery(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+		public FeatureFreeSpinRecoveryToRespinsRecovery(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
 			: base(targetState, responseHolder)
 		{
 		}

@@ -10,7 +10,7 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 	internal class FeatureGiftSpinRecoveryToRespinsRecovery<TResponse> : GiftSpinRecoveryToRespinsRecovery
 		<TResponse> where TResponse : SpinResponseEx
 	{
-		public FeatureGiftSpinRecoveryToRespinsRecovery(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+		public FeatureGiftSpinRecoveryToRespinsRecovery(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
 			: base(targetState, responseHolder)
 		{
 		}

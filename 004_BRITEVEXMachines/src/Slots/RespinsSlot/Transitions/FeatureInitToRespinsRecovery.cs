@@ -9,7 +9,7 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
 	internal class FeatureInitToRespinsRecovery<TResponse> : InitToRespinsRecovery<TResponse> where TResponse : SpinResponseEx
 	{
-		public FeatureInitToRespinsRecovery(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+		public FeatureInitToRespinsRecovery(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
 			: base(targetState, responseHolder)
 		{
 		}

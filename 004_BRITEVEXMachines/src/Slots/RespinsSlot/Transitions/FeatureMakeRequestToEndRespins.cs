@@ -9,7 +9,7 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
 	internal class FeatureMakeRequestToEndRespins<TResponse> : MakeRequestToEndRespins<TResponse> where TResponse : SpinResponseEx
 	{
-		public FeatureMakeRequestToEndRespins(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+		public FeatureMakeRequestToEndRespins(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
 			: base(targetState, responseHolder)
 		{
 		}

@@ -10,7 +10,7 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
 	internal class FeatureMakeRequestToStopBeginRespins<TResponse> : MakeRequestToStopBeginRespins<TResponse> where TResponse : SpinResponseEx
 	{
-		public FeatureMakeRequestToStopBeginRespins(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+		public FeatureMakeRequestToStopBeginRespins(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
 			: base(targetState, responseHolder)
 		{
 		}

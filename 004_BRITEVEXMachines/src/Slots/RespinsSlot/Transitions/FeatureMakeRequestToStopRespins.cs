@@ -9,7 +9,7 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
 	internal class FeatureMakeRequestToStopRespins<TResponse> : MakeRequestToStopRespins<TResponse> where TResponse : SpinResponseEx
 	{
-		public FeatureMakeRequestToStopRespins(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+		public FeatureMakeRequestToStopRespins(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
 			: base(targetState, responseHolder)
 		{
 		}

@@ -9,7 +9,7 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
 	internal class FeatureRespinsRecoveryToRespin<TResponse> : RespinsRecoveryToRespin<TResponse> where TResponse : SpinResponseEx
 	{
-		public FeatureRespinsRecoveryToRespin(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+		public FeatureRespinsRecoveryToRespin(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
 			: base(targetState, responseHolder)
 		{
 		}

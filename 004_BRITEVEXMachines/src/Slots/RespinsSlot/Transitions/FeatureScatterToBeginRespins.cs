@@ -11,7 +11,7 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
 	public class FeatureScatterToBeginRespins<TResponse> : FeatureBeginRespinsToRespins<TResponse> where TResponse : SpinResponseEx
 	{
-		public FeatureScatterToBeginRespins(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+		public FeatureScatterToBeginRespins(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
 			: base(targetState, responseHolder)
 		{
 		}

@@ -10,7 +10,7 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
 	internal class FeatureStopToBeginRespins<TResponse> : StopToBeginRespins<TResponse> where TResponse : SpinResponseEx
 	{
-		public FeatureStopToBeginRespins(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+		public FeatureStopToBeginRespins(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
 			: base(targetState, responseHolder)
 		{
 		}

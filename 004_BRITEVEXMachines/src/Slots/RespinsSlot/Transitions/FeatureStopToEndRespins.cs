@@ -9,7 +9,7 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
 	internal class FeatureStopToEndRespins<TResponse> : StopToEndRespins<TResponse> where TResponse : SpinResponseEx
 	{
-		public FeatureStopToEndRespins(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+		public FeatureStopToEndRespins(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
 			: base(targetState, responseHolder)
 		{
 		}

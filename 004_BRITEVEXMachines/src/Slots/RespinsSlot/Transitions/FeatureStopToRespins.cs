@@ -10,7 +10,7 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
 	internal class FeatureStopToRespins<TResponse> : StopToRespins<TResponse> where TResponse : SpinResponseEx
 	{
-		public FeatureStopToRespins(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+		public FeatureStopToRespins(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
 			: base(targetState, responseHolder)
 		{
 		}

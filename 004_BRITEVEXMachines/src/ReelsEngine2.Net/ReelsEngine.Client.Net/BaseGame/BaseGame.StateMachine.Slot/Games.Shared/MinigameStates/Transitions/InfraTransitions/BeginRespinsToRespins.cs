@@ -4,7 +4,7 @@ using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
-    class BeginRespinsToRespins<TResponse> : RepostResponseTransition<TResponse> where TResponse : SpinResponseEx
+    public class BeginRespinsToRespins<TResponse> : RepostResponseTransition<TResponse> where TResponse : SpinResponseEx
     {
         public BeginRespinsToRespins(Evtero.States.AbstractState targetState, ReelsEngine.BaseGame.StateMachine.ResponseHolder<TResponse> responseHolder)
             : base(targetState, responseHolder)

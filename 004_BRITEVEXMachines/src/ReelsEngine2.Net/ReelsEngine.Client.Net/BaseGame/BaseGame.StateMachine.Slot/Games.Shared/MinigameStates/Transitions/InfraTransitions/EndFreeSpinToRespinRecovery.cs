@@ -4,7 +4,7 @@ using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
-    class EndFreeSpinToRespinRecovery<TResponse> : ResponseTransition<TResponse> where TResponse : SpinResponseEx
+    public class EndFreeSpinToRespinRecovery<TResponse> : ResponseTransition<TResponse> where TResponse : SpinResponseEx
     {
         public EndFreeSpinToRespinRecovery(Evtero.States.AbstractState targetState, ReelsEngine.BaseGame.StateMachine.ResponseHolder<TResponse> responseHolder)
             : base(targetState, responseHolder)

@@ -4,7 +4,7 @@ using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
-    class EndRespinsToIdle<TResponse> : RepostResponseTransition<TResponse> where TResponse : SpinResponseEx
+    public class EndRespinsToIdle<TResponse> : RepostResponseTransition<TResponse> where TResponse : SpinResponseEx
     {
         public EndRespinsToIdle(Evtero.States.AbstractState targetState, ReelsEngine.BaseGame.StateMachine.ResponseHolder<TResponse> responseHolder)
             : base(targetState, responseHolder)

@@ -4,7 +4,7 @@ using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
-    class FreeSpinRecoveryToRespinsRecovery<TResponse> : ResponseTransition<TResponse> where TResponse : SpinResponseEx
+    public class FreeSpinRecoveryToRespinsRecovery<TResponse> : ResponseTransition<TResponse> where TResponse : SpinResponseEx
     {
         public FreeSpinRecoveryToRespinsRecovery(Evtero.States.AbstractState targetState, ReelsEngine.BaseGame.StateMachine.ResponseHolder<TResponse> responseHolder)
             : base(targetState, responseHolder)

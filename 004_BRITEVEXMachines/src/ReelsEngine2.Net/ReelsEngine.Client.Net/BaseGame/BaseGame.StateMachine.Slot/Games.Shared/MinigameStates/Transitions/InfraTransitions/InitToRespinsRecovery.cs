@@ -4,7 +4,7 @@ using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Slots.RespinsSlot.Transitions
 {
-    class InitToRespinsRecovery<TResponse> : ResponseTransition<TResponse> where TResponse : SpinResponseEx
+    public class InitToRespinsRecovery<TResponse> : ResponseTransition<TResponse> where TResponse : SpinResponseEx
     {
         public InitToRespinsRecovery(Evtero.States.AbstractState targetState, ReelsEngine.BaseGame.StateMachine.ResponseHolder<TResponse> responseHolder)
             : base(targetState, responseHolder)

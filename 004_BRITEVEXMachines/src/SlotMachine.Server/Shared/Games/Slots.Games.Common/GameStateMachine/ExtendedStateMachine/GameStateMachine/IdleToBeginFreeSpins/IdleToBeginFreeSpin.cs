@@ -9,7 +9,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
     public class IdleToBeginFreeSpin<TResponse> : RepostResponseTransition<TResponse>
         where TResponse : SpinResponseEx
     {
-        public IdleToBeginFreeSpin(BaseState targetState,
+        public IdleToBeginFreeSpin(Evtero.States.AbstractState targetState,
             ResponseHolder<TResponse> responseHolder) : base(targetState, responseHolder)
         { }
 
