@@ -455,6 +455,12 @@ namespace ReelsEngine.BaseGame.StateMachine
             return new ResponseState<TResponse>(Stm, id, ResponseHolder);
         }
 
+        /// <summary>A state of the given kind (a response state taking the machine, its id and the response holder).</summary>
+        protected TState CreateState<TState>(string id) where TState : ResponseState<TResponse>
+        {
+            return (TState)Activator.CreateInstance(typeof(TState), Stm, (FastString)id, ResponseHolder);
+        }
+
         protected void PostEvent(Event e)
         {
             ContextMarshaller.MarshalAsync(_game, () => Stm.PostEvent(e));

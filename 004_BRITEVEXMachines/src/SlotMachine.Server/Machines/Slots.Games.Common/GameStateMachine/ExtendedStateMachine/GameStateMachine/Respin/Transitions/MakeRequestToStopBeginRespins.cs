@@ -9,7 +9,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
     public class MakeRequestToStopBeginRespins<TResponse> : RepostResponseTransition<TResponse>
         where TResponse : SpinResponseEx
     {
-        public MakeRequestToStopBeginRespins(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+        public MakeRequestToStopBeginRespins(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
             : base(targetState, responseHolder)
         { }
 

@@ -9,7 +9,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
     public class MakeRequestToStopRespins<TResponse> : RepostResponseTransition<TResponse>
         where TResponse : SpinResponseEx
     {
-        public MakeRequestToStopRespins(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+        public MakeRequestToStopRespins(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
             : base(targetState, responseHolder)
         { }
 

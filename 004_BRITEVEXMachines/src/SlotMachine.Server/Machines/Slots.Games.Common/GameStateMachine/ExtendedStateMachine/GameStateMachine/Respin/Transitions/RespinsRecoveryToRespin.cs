@@ -9,7 +9,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
     public class RespinsRecoveryToRespin<TResponse> : RepostResponseTransition<TResponse>
         where TResponse : SpinResponseEx
     {
-        public RespinsRecoveryToRespin(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+        public RespinsRecoveryToRespin(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
             : base(targetState, responseHolder)
         { }
 

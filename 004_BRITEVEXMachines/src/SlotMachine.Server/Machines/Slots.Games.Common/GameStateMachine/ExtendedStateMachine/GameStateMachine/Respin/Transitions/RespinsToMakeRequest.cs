@@ -8,9 +8,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
 {
     public class RespinsToMakeRequest : RepostTransition
     {
-        public RespinsToMakeRequest(BaseState targetState) : base(targetState){}
+        public RespinsToMakeRequest(Evtero.States.AbstractState targetState) : base(targetState){}
 
-        public override bool EventTest(Event e)
+        protected override bool EventTest(Event e)
         {
             return true;
         }

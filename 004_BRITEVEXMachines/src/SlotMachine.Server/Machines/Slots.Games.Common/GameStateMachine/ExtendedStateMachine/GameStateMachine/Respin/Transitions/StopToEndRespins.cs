@@ -9,7 +9,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
     public class StopToEndRespins<TResponse> : ResponseTransition<TResponse>
         where TResponse : SpinResponseEx
     {
-        public StopToEndRespins(BaseState targetState,
+        public StopToEndRespins(Evtero.States.AbstractState targetState,
             ResponseHolder<TResponse> responseHolder) : base(targetState, responseHolder) { }
 
         protected override bool ResponseEventTest(ResponseEvent<TResponse> re)

@@ -9,7 +9,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
     public class StopToRespins<TResponse> : RepostResponseTransition<TResponse>
         where TResponse : SpinResponseEx
     {
-        public StopToRespins(BaseState targetState, ResponseHolder<TResponse> responseHolder)
+        public StopToRespins(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder)
             : base(targetState, responseHolder)
         { }
 

@@ -15,7 +15,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
         where TResponse: SpinResponseEx
     {
         /// <inheritdoc />
-        public BeginRespinsToRespins(Evtero.Fsm.BaseState targetState, ResponseHolder<
+        public BeginRespinsToRespins(Evtero.States.AbstractState targetState, ResponseHolder<
             TResponse> responseHolder) : base(targetState, responseHolder)
         {
         }

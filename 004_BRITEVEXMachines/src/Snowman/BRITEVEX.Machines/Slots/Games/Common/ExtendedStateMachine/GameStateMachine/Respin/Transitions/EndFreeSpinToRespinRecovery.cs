@@ -8,7 +8,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
         where TResponse: SpinResponseEx
     {
         /// <inheritdoc />
-        public EndFreeSpinToRespinRecovery(Evtero.Fsm.BaseState targetState, 
+        public EndFreeSpinToRespinRecovery(Evtero.States.AbstractState targetState, 
             ResponseHolder<TResponse> responseHolder) : base(targetState, responseHolder)
         {
         }

@@ -15,7 +15,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
         where TResponse: SpinResponseEx
     {
         /// <inheritdoc />
-        public FeatureEndOfRespinsToBeginFreeSpin(Evtero.Fsm.BaseState targetState, ResponseHolder<TResponse> responseHolder) : base(targetState, responseHolder)
+        public FeatureEndOfRespinsToBeginFreeSpin(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder) : base(targetState, responseHolder)
         {
         }
 

@@ -8,7 +8,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
         where TResponse : SpinResponseEx
     {
         /// <inheritdoc />
-        public EndRespinsToEndFreeSpin(Evtero.Fsm.BaseState targetState, ResponseHolder<TResponse> responseHolder) : base(targetState, responseHolder)
+        public EndRespinsToEndFreeSpin(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder) : base(targetState, responseHolder)
         {
         }
 

@@ -19,7 +19,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
         private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
 
         /// <inheritdoc />
-        public EndRespinsToFreeSpin(Evtero.Fsm.BaseState targetState, ResponseHolder<TResponse> responseHolder,
+        public EndRespinsToFreeSpin(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder,
             FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider)
             : base(targetState, responseHolder)
         {

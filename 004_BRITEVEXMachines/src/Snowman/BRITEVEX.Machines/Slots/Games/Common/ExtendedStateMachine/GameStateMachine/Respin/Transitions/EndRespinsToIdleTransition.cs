@@ -18,7 +18,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
         private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
 
         /// <inheritdoc />
-        public EndRespinsToIdle(Evtero.Fsm.BaseState targetState, ResponseHolder<
+        public EndRespinsToIdle(Evtero.States.AbstractState targetState, ResponseHolder<
             TResponse> responseHolder, FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) 
             : base(targetState, responseHolder)
         {

@@ -18,7 +18,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
         private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
 
         /// <inheritdoc />
-        public EndRespinsToScatter(Evtero.Fsm.BaseState targetState, ResponseHolder<
+        public EndRespinsToScatter(Evtero.States.AbstractState targetState, ResponseHolder<
             TResponse> responseHolder, FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) 
             : base(targetState, responseHolder)
         {

@@ -18,7 +18,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
         private readonly FeatureAvailabilityByIdProviderHolder _featureAvailabilityByIdProvider;
 
         /// <inheritdoc />
-        public FeatureScatterToBeginRespins(Evtero.Fsm.BaseState targetState, ResponseHolder<
+        public FeatureScatterToBeginRespins(Evtero.States.AbstractState targetState, ResponseHolder<
             TResponse> responseHolder, FeatureAvailabilityByIdProviderHolder featureAvailabilityByIdProvider) 
             : base(targetState, responseHolder)
         {

@@ -8,7 +8,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
         where TResponse: SpinResponseEx
     {
         /// <inheritdoc />
-        public FreeSpinRecoveryToRespinsRecovery(Evtero.Fsm.BaseState targetState, 
+        public FreeSpinRecoveryToRespinsRecovery(Evtero.States.AbstractState targetState, 
             ResponseHolder<TResponse> responseHolder) : base(targetState, responseHolder)
         {
         }

@@ -14,7 +14,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
         where TResponse: SpinResponseEx
     {
         /// <inheritdoc />
-        public IdleToBeginRespins(Evtero.Fsm.BaseState targetState, ResponseHolder<TResponse> responseHolder) : base(targetState, responseHolder)
+        public IdleToBeginRespins(Evtero.States.AbstractState targetState, ResponseHolder<TResponse> responseHolder) : base(targetState, responseHolder)
         {
         }
 

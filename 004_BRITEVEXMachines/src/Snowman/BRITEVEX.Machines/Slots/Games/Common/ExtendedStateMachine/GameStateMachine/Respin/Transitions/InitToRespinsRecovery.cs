@@ -8,7 +8,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
         where TResponse: SpinResponseEx
     {
         /// <inheritdoc />
-        public InitToRespinsRecovery(Evtero.Fsm.BaseState targetState, 
+        public InitToRespinsRecovery(Evtero.States.AbstractState targetState, 
             ResponseHolder<TResponse> responseHolder) : base(targetState, responseHolder)
         {
         }

@@ -14,7 +14,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
         where TResponse: SpinResponseEx
     {
         /// <inheritdoc />
-        public MakeRequestToEndRespins(Evtero.Fsm.BaseState targetState, 
+        public MakeRequestToEndRespins(Evtero.States.AbstractState targetState, 
             ResponseHolder<TResponse> responseHolder) : base(targetState, responseHolder)
         {
         }
