@@ -197,3 +197,12 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.InGame
 namespace BRITEVEX.Machines.Slots.Utility
 {
 }
+
+// Imported by the bet mode switcher and the cash slot's free-spins indicator, which use no type of them.
+namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMachine.Base
+{
+}
+
+namespace BRITEVEX.Machines.UI.Indicators
+{
+}

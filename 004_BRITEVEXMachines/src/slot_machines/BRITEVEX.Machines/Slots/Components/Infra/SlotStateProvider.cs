@@ -9,6 +9,7 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         private readonly GameStateMachine<SpinResponseEx> _stateMachine;
         private SlotState _state;
         private bool _isAutospins;
+        private bool _isRespins;
 
         public event Action<SlotState, SlotState, SpinResponseEx> StateChanged = delegate { };
 
@@ -20,6 +21,11 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         public event Action<SpinResponseEx> StopFreeSpins = delegate { };
         public event Action<SpinResponseEx> StopGiftFreeSpins = delegate { };
 
+        // Respins (the respin machines' run of spins while the server counts respins): begun when a stopping response
+        // has respins left after one that had none, over when a stopping response has none left after one that had.
+        public event Action<SpinResponseEx> StartGeneralRespin = delegate { };
+        public event Action<SpinResponseEx> StopGeneralRespin = delegate { };
+
         public event Action StartAutospins = delegate { };
         public event Action StopAutospins = delegate { };
 
@@ -27,6 +33,7 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         public bool IsFreespins { get { return IsFreeSpinState(_state); } }
         public bool IsRegularFreespins { get { return IsRegularFreeSpins(_state); } }
         public bool IsGiftFreeSpins { get { return IsGiftFreeSpinsState(_state); } }
+        public bool IsRespins { get { return _isRespins; } }
 
         public bool IsAutospins
         {
@@ -59,6 +66,8 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
             stateMachine.GiftSpinRecovery.ParamedEntered += (c, p) => SetState(c, SlotState.GiftFreespins);
             stateMachine.BeginGiftSpins.ParamedExited += (c, p) => SetState(c, SlotState.GiftFreespins);
             stateMachine.GiftSpin.ParamedEntered += (c, p) => SetState(c, SlotState.GiftFreespins);
+
+            stateMachine.Stop.ParamedEntered += (c, p) => SetRespins(c);
 
             stateMachine.EndOfFreeSpins.ParamedEntered += (c, p) => BeforeStopFreeSpins(c);
             stateMachine.EndOfFreeSpins.ParamedExited += (c, p) =>
@@ -97,6 +106,19 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
                 StopGeneralFreeSpins(response);
 
             OnStateChanged(value, previousValue, response);
+        }
+
+        private void SetRespins(SpinResponseEx response)
+        {
+            var isRespins = response != null && response.RespinCount > 0;
+            if (isRespins == _isRespins)
+                return;
+
+            _isRespins = isRespins;
+            if (isRespins)
+                StartGeneralRespin(response);
+            else
+                StopGeneralRespin(response);
         }
 
         private void OnStateChanged(SlotState value, SlotState previous, SpinResponseEx response)
