@@ -9,6 +9,7 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         private readonly GameStateMachine<SpinResponseEx> _stateMachine;
         private SlotState _state;
         private bool _isAutospins;
+        private bool _isRespins;
 
         public event Action<SlotState, SlotState, SpinResponseEx> StateChanged = delegate { };
 
@@ -21,6 +22,8 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         public event Action<SpinResponseEx> StopGiftFreeSpins = delegate { };
 
         // Respins (regular or within free spins) begin / end: the state turns to a respin one from none, or back.
+        // Respins (the respin machines' run of spins while the server counts respins): begun when a stopping response
+        // has respins left after one that had none, over when a stopping response has none left after one that had.
         public event Action<SpinResponseEx> StartGeneralRespin = delegate { };
         public event Action<SpinResponseEx> StopGeneralRespin = delegate { };
 
@@ -34,6 +37,7 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         public bool IsRegularRespin { get { return (_state & SlotState.RegularRespin) == SlotState.RegularRespin; } }
         public bool IsFreespinRespin { get { return (_state & SlotState.FreespinRespin) == SlotState.FreespinRespin; } }
         public bool IsAnyRespin { get { return IsRegularRespin || IsFreespinRespin; } }
+        public bool IsRespins { get { return _isRespins; } }
 
         public bool IsAutospins
         {
@@ -66,6 +70,8 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
             stateMachine.GiftSpinRecovery.ParamedEntered += (c, p) => SetState(c, SlotState.GiftFreespins);
             stateMachine.BeginGiftSpins.ParamedExited += (c, p) => SetState(c, SlotState.GiftFreespins);
             stateMachine.GiftSpin.ParamedEntered += (c, p) => SetState(c, SlotState.GiftFreespins);
+
+            stateMachine.Stop.ParamedEntered += (c, p) => SetRespins(c);
 
             stateMachine.EndOfFreeSpins.ParamedEntered += (c, p) => BeforeStopFreeSpins(c);
             stateMachine.EndOfFreeSpins.ParamedExited += (c, p) =>
@@ -110,6 +116,19 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
                 StopGeneralRespin(response);
 
             OnStateChanged(value, previousValue, response);
+        }
+
+        private void SetRespins(SpinResponseEx response)
+        {
+            var isRespins = response != null && response.RespinCount > 0;
+            if (isRespins == _isRespins)
+                return;
+
+            _isRespins = isRespins;
+            if (isRespins)
+                StartGeneralRespin(response);
+            else
+                StopGeneralRespin(response);
         }
 
         private void OnStateChanged(SlotState value, SlotState previous, SpinResponseEx response)
