@@ -21,7 +21,6 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         public event Action<SpinResponseEx> StopFreeSpins = delegate { };
         public event Action<SpinResponseEx> StopGiftFreeSpins = delegate { };
 
-        // Respins (regular or within free spins) begin / end: the state turns to a respin one from none, or back.
         // Respins (the respin machines' run of spins while the server counts respins): begun when a stopping response
         // has respins left after one that had none, over when a stopping response has none left after one that had.
         public event Action<SpinResponseEx> StartGeneralRespin = delegate { };
@@ -108,12 +107,6 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
                 StopGiftFreeSpins(response);
             else if (!IsRegularFreeSpins(value) && IsRegularFreeSpins(previousValue))
                 StopGeneralFreeSpins(response);
-
-            var respinActions = new SlotStateProviderTool().GetKeyAction(previousValue, value);
-            if (respinActions.Contains(SlotStateKeyAction.StartGeneralRespin))
-                StartGeneralRespin(response);
-            if (respinActions.Contains(SlotStateKeyAction.StopGeneralRespin))
-                StopGeneralRespin(response);
 
             OnStateChanged(value, previousValue, response);
         }
