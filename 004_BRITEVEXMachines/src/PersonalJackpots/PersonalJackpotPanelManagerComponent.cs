@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EventBus;
+using Evtero.Ext;
 using BRITEVEX.Contracts.Slots;
 using BRITEVEX.Contracts.Slots.Features.PersonalJackpots;
 using SM.MBus.Injection;

@@ -1,8 +1,10 @@
 using System;
+using System.Linq;
+using BRITEVEX.Machines.Bind;
 
 namespace BRITEVEX.Machines
 {
-	public class BetCalculator
+	public class BetCalculator : IBetCalculator
 	{
 		private readonly BetManager _betManager;
 		public BetCalculator(BetManager betManager)
@@ -35,6 +37,118 @@ namespace BRITEVEX.Machines
 		public bool DecreaseTotalBetTo(double value)
 		{
 			return AdjustTotalBetTo(value);
+		}
+
+		/// <summary>
+		/// Sets the highest total bet not above the value (the lowest there is when all are above it). The bet and the
+		/// multiplier move as the machine supports them; the lines move too only when decreaseLines says so, else they
+		/// stay as they are.
+		/// </summary>
+		public void ChangeTotalBetLowerOrEqualThen(double value, bool decreaseLines = false)
+		{
+			var choice = ChooseLowerOrEqual(value, decreaseLines);
+			if (choice != null)
+				Apply(choice);
+		}
+
+		/// <summary>Sets the lowest total bet not below the value (the highest there is when all are below it).</summary>
+		public void ChangeTotalBetHigherOrEqualThen(double value)
+		{
+			var choice = ChooseHigherOrEqual(value);
+			if (choice != null)
+				Apply(choice);
+		}
+
+		/// <summary>The highest total bet the machine offers not above the value (the lowest when all are above it).</summary>
+		public double GetLowerOrEqualTotalBetThen(double value)
+		{
+			var choice = ChooseLowerOrEqual(value, true);
+			return choice == null ? _betManager.MinTotalBet : choice.TotalBet;
+		}
+
+		/// <summary>The lowest total bet the machine offers not below the value (the highest when all are below it).</summary>
+		public double GetHigherOrEqualTotalBetThen(double value)
+		{
+			var choice = ChooseHigherOrEqual(value);
+			return choice == null ? _betManager.MaxTotalBet : choice.TotalBet;
+		}
+
+		private sealed class Combination
+		{
+			public int BetIndex;
+			public int LinesIndex;
+			public int MultiplierIndex;
+			public double TotalBet;
+		}
+
+		private Combination ChooseLowerOrEqual(double value, bool varyLines)
+		{
+			var all = Combinations(varyLines).ToList();
+			if (all.Count == 0)
+				return null;
+			var below = all.Where(c => c.TotalBet <= value).ToList();
+			if (below.Count == 0)
+				return Best(all, all.Min(c => c.TotalBet));
+			return Best(below, below.Max(c => c.TotalBet));
+		}
+
+		private Combination ChooseHigherOrEqual(double value)
+		{
+			var all = Combinations(true).ToList();
+			if (all.Count == 0)
+				return null;
+			var above = all.Where(c => c.TotalBet >= value).ToList();
+			if (above.Count == 0)
+				return Best(all, all.Max(c => c.TotalBet));
+			return Best(above, above.Min(c => c.TotalBet));
+		}
+
+		// Among the combinations making that total: the most lines, then the biggest bet (the smallest multiplier).
+		private static Combination Best(System.Collections.Generic.IEnumerable<Combination> combinations, double totalBet)
+		{
+			return combinations.Where(c => c.TotalBet == totalBet)
+				.OrderByDescending(c => c.LinesIndex)
+				.ThenByDescending(c => c.BetIndex)
+				.First();
+		}
+
+		// Every total bet the player can set: the supported features from their first step to the highest the player's
+		// level allows, the others as they stand.
+		private System.Collections.Generic.IEnumerable<Combination> Combinations(bool varyLines)
+		{
+			var m = _betManager;
+			if (m.BetsFeatures == null || m.BetsFeatures.Length == 0 || m.Lines == null || m.Lines.Length == 0
+				|| m.MultipliersFeatures == null || m.MultipliersFeatures.Length == 0)
+				yield break;
+
+			var bets = Range(Features.Bet, m.CurrentBetIndex, Array.IndexOf(m.BetsFeatures, m.MaxBet));
+			var lines = varyLines ? Range(Features.Lines, m.CurrentLinesIndex, m.Lines.Length - 1) : new[] { m.CurrentLinesIndex };
+			var multipliers = Range(Features.Multiplier, m.CurrentMultiplierIndex, Array.IndexOf(m.MultipliersFeatures, m.MaxMultiplier));
+
+			foreach (var b in bets)
+				foreach (var l in lines)
+					foreach (var x in multipliers)
+						yield return new Combination
+						{
+							BetIndex = b,
+							LinesIndex = l,
+							MultiplierIndex = x,
+							TotalBet = m.BetsFeatures[b].Value * m.Lines[l] * m.MultipliersFeatures[x].Value
+						};
+		}
+
+		private int[] Range(Features feature, int current, int maxIndex)
+		{
+			if ((_betManager.SupportedFeatures & feature) != feature || maxIndex < 0)
+				return new[] { current };
+			return Enumerable.Range(0, maxIndex + 1).ToArray();
+		}
+
+		private void Apply(Combination choice)
+		{
+			_betManager.SetLines(_betManager.Lines[choice.LinesIndex], true);
+			_betManager.SetBet(_betManager.BetsFeatures[choice.BetIndex].Id);
+			_betManager.SetMultiplier(_betManager.MultipliersFeatures[choice.MultiplierIndex].Id);
 		}
 
 		private bool TryIncreaseFeature(Features feature, ref int index, Func<int, double> totalBet, double value)

@@ -97,6 +97,13 @@ namespace Evtero
 			return _str != null && _str.Contains(value);
 		}
 
+		/// <summary>The string with every oldValue replaced by newValue, as string.Replace (a node id read as the string
+		/// it was in other versions: PersonalJackpotsView).</summary>
+		public string Replace(string oldValue, string newValue)
+		{
+			return _str == null ? null : _str.Replace(oldValue, newValue);
+		}
+
 		public override string ToString()
 		{
 			return _str;

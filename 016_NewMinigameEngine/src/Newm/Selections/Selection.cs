@@ -4,6 +4,8 @@ using System.Linq;
 using System.Threading.Tasks;
 using Evtero.Ext;
 using Evtero.Scene;
+using Evtero.Scene.V3;
+using Evtero.Scene.V3.Widgets;
 
 namespace NewMinigameEngine.Selections
 {
@@ -44,6 +46,31 @@ namespace NewMinigameEngine.Selections
                                        {
                                            OnTouchUp(sceneObject, index1);
                                        };
+            }
+        }
+
+        /// <summary>
+        /// A selection among V3 buttons (LucyScratchCardPromotionMiniGameScene): each stands in it as its host scene
+        /// object (NodeSceneObject); a click selects it as a touch-up does and disables the button.
+        /// </summary>
+        public Selection(IEnumerable<ButtonNode> buttons)
+        {
+            _selections = new Queue<SelectionResult>();
+            _unselected = new List<SceneObject>();
+            var index = 0;
+            foreach (var button in buttons)
+            {
+                var index1 = index++;
+                var node = button;
+                var host = NodeSceneObject.For(node);
+                _unselected.Add(host);
+                node.Clicked += delegate
+                                {
+                                    if (!_unselected.Contains(host))
+                                        return;
+                                    node.Disabled = true;
+                                    OnTouchUp(host, index1);
+                                };
             }
         }
 

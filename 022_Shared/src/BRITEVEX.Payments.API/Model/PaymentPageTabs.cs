@@ -7,6 +7,10 @@ namespace BRITEVEX.Payments.API.Model
     {
         Coins = 0,
         Boosters = 1,
-        Gems = 2
+        Gems = 2,
+
+        // The coins tab as another version names it (CompositeBetRunOutOfCoinsFlowCommand opens the store there).
+        // value chosen: no file of the first commit gives it
+        Buy = Coins
     }
 }

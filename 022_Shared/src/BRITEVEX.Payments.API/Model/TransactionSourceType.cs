@@ -537,6 +537,9 @@ namespace BRITEVEX.Payments.API.Model
         OutOfCoins = NotEnoughCoinsDialog,
         OutOfCoins_piggybank = PiggyBankAfterOutOfCoins,
         OutOfCoins_recommendation = PiggyBankOutOfCoinsBestValueFlow,
-        OutOfCoins_piggybank_recommendation = PiggyBankOutOfCoinsOnlyPiggyFlow
+        OutOfCoins_piggybank_recommendation = PiggyBankOutOfCoinsOnlyPiggyFlow,
+        // The piggy bank broken after running out of coins, as another version names it (CompositeBetRunOutOfCoinsFlowCommand).
+        // value chosen: no file of the first commit gives it
+        OutOfCoinsBiddClub = PiggyBankAfterOutOfCoins
     }
 }

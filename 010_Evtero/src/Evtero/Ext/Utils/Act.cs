@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Evtero.Actions;
 using Evtero.Scene.V3;
 
@@ -22,6 +24,17 @@ namespace Evtero.Ext.Utils
         public static AbstractIntervalAction ChangeState(ControlNode node, string state)
         {
             return new FuncAction(() => node.PostStateMachineEvent(state));
+        }
+
+        /// <summary>Sends the state's event to each of the nodes when reached.</summary>
+        public static AbstractIntervalAction ChangeState(IEnumerable<ControlNode> nodes, string state)
+        {
+            var all = nodes.ToList();
+            return new FuncAction(() =>
+            {
+                foreach (var node in all)
+                    node.PostStateMachineEvent(state);
+            });
         }
 
         /// <summary>Sends the state's event, then lasts as long as entering that state runs.</summary>

@@ -81,5 +81,8 @@ namespace BRITEVEX.Bonuses.API.Models
 		ShinyShowMiniGame = 327,
 		LevelRushRally = 336,
 		Saga = 339,
+		// The coins granted when the balance runs out below the lowest bet, as another version names the play-on-low-bet
+		// bonus (PlayOnLowBetService). value chosen: no file of the first commit gives it
+		OutOfTokensCoins = PlayOnLowBet,
 	}
 }

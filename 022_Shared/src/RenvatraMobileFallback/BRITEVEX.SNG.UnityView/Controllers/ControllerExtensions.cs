@@ -283,6 +283,18 @@ namespace BRITEVEX.AutofacExtensions.Controllers
             }
         }
 
+        /// <summary>
+        /// The same, as the machines' out-of-coins flow calls it (CompositeBetRunOutOfCoinsFlowCommand), naming the token
+        /// that stops it <c>stopToken</c>.
+        /// </summary>
+        public static Task<OperationResult<T>> CreateAndShowPopup<T, TScene>([NotNull] this IControllerBase @this,
+            [NotNull] IOverlayFactory overlayFactory, [NotNull] Func<Popup<T>> func, CancellationToken stopToken,
+            IViewContext viewContext = null, IShowingBehaviour showingBehaviour = null)
+            where TScene : AbstractNode
+        {
+            return @this.CreateAndShowPopup<T, TScene>(overlayFactory, func, viewContext, showingBehaviour, stopToken);
+        }
+
         public static async Task<OperationResult<T>> ShowPopup<T>([NotNull] this IControllerBase thisController,
             [NotNull] IContentViewWithResult<T, AbstractNode> popup, IViewContext viewContext = null,
             IShowingBehavior<AbstractNode> showingBehavior = null, CancellationToken cancellationToken = default(CancellationToken))

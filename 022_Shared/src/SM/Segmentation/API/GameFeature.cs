@@ -105,5 +105,8 @@ namespace SM.Segmentation.API
         PaymentsV3,                 // PaymentVerifier: verify by the V3 payment api (value chosen: no file of the first commit gives it)
         CheatPanel,                 // CheatModuleStarter: the cheat panel (dev servers) (value chosen: no file of the first commit gives it)
         ClassicRoomInApp,           // OpenClassicRoomUserAction: the in-app message opening the classic room (value chosen: no file of the first commit gives it)
+        GET_COINS_IF_MIN_BET_IS_MISSED, // GetCoinsForMinBetCommand: coins granted when the balance misses the lowest bet (value chosen: no file of the first commit gives it)
+        BEST_VALUE_BALANCE_CHECK_POPUP, // RunOutOfCoinsFlowCommand: the best-value offer as the balance check popup (value chosen: no file of the first commit gives it)
+        BALANCE_CHECK_ONLY_PIGGY_POPUP, // RunOutOfCoinsFlowCommand: only the piggy bank as the balance check popup (value chosen: no file of the first commit gives it)
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using EventBus;
+using EventBus.Extensions;
 using Evtero.Actions;
 using Evtero.Actions.Interval;
 using BRITEVEX.Machines.Slots.Components.PersonalJackpots.EventInfoType;

@@ -57,6 +57,7 @@ namespace BRITEVEX.Machines.Slots.Components
         public int ResourceId; // the machine's resources' id (the slot controller sets it)
         public long ContestId;
         public SlotScenes Scenes;
+        public global::BRITEVEX.Machines.UI.MachinesUIFactory MachinesUIFactory; // the machine's popups (the slot controller sets it)
 
         #endregion
 

@@ -52,6 +52,17 @@ namespace BRITEVEX.Machines.Controllers
 			_analytics = analytics;
 		}
 
+		/// <summary>The same, with the machine's popup factory, which every slot component is handed (MachinesUIFactory).</summary>
+		public SlotController(ScreenController screenController, Game game, SlotFactory slotFactory,
+			ControllerFactory controllerContext, IOverlayFactory loadingOverlayFactory,
+			BetManager betManager, GameSession gameSession, MachinesViewContext.Factory viewContextFactory,
+			MachinesEventAggregator machinesEventAggregator, RenvatraAnalytics analytics, MachinesUIFactory machinesUIFactory)
+			: this(screenController, game, slotFactory, controllerContext, loadingOverlayFactory, betManager, gameSession,
+				viewContextFactory, machinesEventAggregator, analytics)
+		{
+			_machinesUIFactory = machinesUIFactory;
+		}
+
 		#endregion
 
 		#region Fields
@@ -65,6 +76,7 @@ namespace BRITEVEX.Machines.Controllers
 		private readonly MachinesViewContext.Factory _viewContextFactory;
 		private readonly MachinesEventAggregator _machinesEventAggregator;
 		private readonly RenvatraAnalytics _analytics;
+		private readonly MachinesUIFactory _machinesUIFactory;
 		public SlotPreloaderResult Params;
 		public int GameId;
 		public GameModel GameInfo; // the machine's game (older Shared.Common model), handed on to the Tournamania panel
@@ -160,6 +172,7 @@ namespace BRITEVEX.Machines.Controllers
 				component.ResourceManager = Params.ResourceProvider;
 				component.StartGameResponse = Params.Response;
 				component.GameEnvironment = Params.GameEnvironment;
+				component.MachinesUIFactory = _machinesUIFactory;
 				component.Initialize();
 			}
 			_gameStateMachine = Params.GameEnvironment.GameStateMachine;

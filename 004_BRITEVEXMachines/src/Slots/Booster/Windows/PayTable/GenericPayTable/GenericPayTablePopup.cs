@@ -1,5 +1,6 @@
 using Facebook.Common;
 using Evtero;
+using Unit = Evtero.Unit;
 using Evtero.Components;
 using Evtero.Content;
 using Evtero.Events;

@@ -23,6 +23,8 @@ namespace BRITEVEX.Machines
         public readonly ISubject<int>  UpdateAutoSpinCounter = new Subject<int>();
         public readonly ISubject<Unit> OutOfCoins = new Subject<Unit>();
         public readonly ISubject<Unit> BalanceToLow = new Subject<Unit>();
+        /// <summary>The same stream as another version spells it (BaseRunOutOfCoinsFlowCommand).</summary>
+        public ISubject<Unit> BalanceTooLow => BalanceToLow;
         public readonly ISubject<float> ViewPortOffset = new Subject<float>();
         public readonly IObservable<float> ViewPortOffsetReplay;
 
