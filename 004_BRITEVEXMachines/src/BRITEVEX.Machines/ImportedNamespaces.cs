@@ -197,3 +197,21 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.InGame
 namespace BRITEVEX.Machines.Slots.Utility
 {
 }
+
+// Imported by DefaultBetSelectionPopupComponent (and StartFreeSpinsPopupComponent: Games.Common.Extensions), which use no
+// type of them.
+namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Utils
+{
+}
+
+namespace BRITEVEX.Machines.Contracts.BetCalculating
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Reels.Contracts.Chips
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Extensions
+{
+}

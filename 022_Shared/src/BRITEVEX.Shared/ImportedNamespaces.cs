@@ -261,3 +261,82 @@ namespace BRITEVEX.Contracts.Slots.Features.PersonalJackpots
 namespace BRITEVEX.Shared.Context
 {
 }
+
+// Imported by 004's DefaultBetSelectionPopupComponent (a newer machines library's bet selection), which uses no type of
+// them: its bet range, balance and popup types stand in BRITEVEX.Machines and BRITEVEX.Contracts.Balance.
+namespace BRITEVEX.Shared.ApplicationContextHolder
+{
+}
+
+namespace BRITEVEX.Shared.ApplicationContextHolder.Extensions.TextValueBindings
+{
+}
+
+namespace BRITEVEX.Shared.Services.Applications.Anr
+{
+}
+
+namespace BRITEVEX.Shared.FormatNumber.Contract
+{
+}
+
+namespace BRITEVEX.Shared.LocalizationContract
+{
+}
+
+namespace BRITEVEX.GameNRE.Contracts.Chips
+{
+}
+
+namespace BRITEVEX.GameNRE.Contracts.Games
+{
+}
+
+namespace BRITEVEX.Trs.API.Enums
+{
+}
+
+namespace BRITEVEX.Trs.API.Models
+{
+}
+
+namespace BRITEVEX.Trs.API.Services
+{
+}
+
+namespace BRITEVEX.Trs.Core.Model.Projections
+{
+}
+
+namespace BRITEVEX.SlotsTrs.MachineNameProvider
+{
+}
+
+namespace BRITEVEX.SlotsTrs.TestGame
+{
+}
+
+namespace BRITEVEX.SlotsTrs.Utils
+{
+}
+
+namespace BRITEVEX.Sessions.Contracts.Service.Sessions
+{
+}
+
+namespace BRITEVEX.LeftSideBars.Contracts.Components
+{
+}
+
+namespace BRITEVEX.MachinesCommon.Model.Contracts
+{
+}
+
+namespace BRITEVEX.MachinesCommon.Model.Extensions
+{
+}
+
+// Imported by 004's DynamicPaytableBetSelectionPopups, which uses no type of it.
+namespace BRITEVEX.Contracts.Versioning
+{
+}

@@ -108,5 +108,6 @@ namespace SM.Segmentation.API
         GET_COINS_IF_MIN_BET_IS_MISSED, // GetCoinsForMinBetCommand: coins granted when the balance misses the lowest bet (value chosen: no file of the first commit gives it)
         BEST_VALUE_BALANCE_CHECK_POPUP, // RunOutOfCoinsFlowCommand: the best-value offer as the balance check popup (value chosen: no file of the first commit gives it)
         BALANCE_CHECK_ONLY_PIGGY_POPUP, // RunOutOfCoinsFlowCommand: only the piggy bank as the balance check popup (value chosen: no file of the first commit gives it)
+        GAME_FACELIFT_ENABLED,          // SlotContextInitializer: the machines' facelifted look (value chosen: no file of the first commit gives it)
     }
 }

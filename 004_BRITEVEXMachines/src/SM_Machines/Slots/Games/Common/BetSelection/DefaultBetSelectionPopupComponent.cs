@@ -5,7 +5,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BetSelection
     using Actions.Builders;
     using Actions.Utils;
     using AutofacExtensions.Controllers;
-    using Components.PopupsComponents;
+    using global::BRITEVEX.Machines.Slots.Components.PopupsComponents;
     using Contracts.BetCalculating;
     using EventBusExtensions;
     using Games.Common.BetRanges.Contracts;
@@ -18,7 +18,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BetSelection
     using Evtero.Fsm;
     using Evtero.Scene.V3;
     using UI;
-    using global::SYDENOR.Common.Core.Events.Dispatch;
+    // using global::SYDENOR.Common.Core.Events.Dispatch; (another version's namespace, of no type used here: a
+    // SYDENOR.Common.Core namespace would hide the global Core from every SYDENOR.Common file)
     using global::SYDENOR.Common.UI;
     using global::SYDENOR.Common.UI.ViewContext;
     using global::SYDENOR.Common.Utils;
@@ -34,7 +35,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BetSelection
     using Shared.FormatNumber.Contract;
     using Shared.LocalizationContract;
     using Shared.Services.Applications.Anr;
-    using Slots.Contracts.DefaultSettingsStore;
+    // using Slots.Contracts.DefaultSettingsStore; (another version's namespace, of no type used here: a
+    // BRITEVEX.Machines.Slots.Contracts namespace would hide BRITEVEX.Machines.Contracts from the bet selection popup)
     using SlotsTrs.MachineNameProvider;
     using SlotsTrs.TestGame;
     using SlotsTrs.Utils;
@@ -45,7 +47,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BetSelection
     using Utils;
     using static Shared.FormatNumber.Contract.Utils.NumberExtentions;
     using BRITEVEX.SlotEventDispatcher;
-    using Contracts.Balance;
+    using global::BRITEVEX.Contracts.Balance;
     using Extensions;
     using SlotEngine;
     using MachinesCommon.Model.Extensions;
