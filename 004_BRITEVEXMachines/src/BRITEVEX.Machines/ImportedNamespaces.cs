@@ -215,3 +215,8 @@ namespace BRITEVEX.Machines.Slots.Reels.Contracts.Chips
 namespace BRITEVEX.Machines.Slots.Games.Common.Extensions
 {
 }
+
+// Imported by JackpotMinigameComponent, which uses no type of it.
+namespace BRITEVEX.Machines.Networking.Extensions
+{
+}

@@ -59,6 +59,29 @@ namespace BRITEVEX.Machines
 				Apply(choice);
 		}
 
+		/// <summary>
+		/// The features (Features flags) that lowering the total bet leaves as they stand or raises, never lowers
+		/// (BetCalculatorConfiguratorComponent sets them for its machine).
+		/// </summary>
+		public uint FeaturesThatNotDecreaseMask { get; set; }
+
+		/// <summary>The highest total bet the machine offers below the value (the lowest when none is below it).</summary>
+		public double GetLowerTotalBetThen(double value)
+		{
+			var all = Combinations(true, true).ToList();
+			if (all.Count == 0)
+				return _betManager.MinTotalBet;
+			var below = all.Where(c => c.TotalBet < value).ToList();
+			return below.Count == 0 ? all.Min(c => c.TotalBet) : below.Max(c => c.TotalBet);
+		}
+
+		/// <summary>The bet (per line) of the total bet the machine sets for that value (the highest not above it).</summary>
+		public double GetBetForTotalBet(double totalBet)
+		{
+			var choice = ChooseLowerOrEqual(totalBet, false);
+			return choice == null ? _betManager.CurrentBet.Value : _betManager.BetsFeatures[choice.BetIndex].Value;
+		}
+
 		/// <summary>The highest total bet the machine offers not above the value (the lowest when all are above it).</summary>
 		public double GetLowerOrEqualTotalBetThen(double value)
 		{
@@ -83,7 +106,7 @@ namespace BRITEVEX.Machines
 
 		private Combination ChooseLowerOrEqual(double value, bool varyLines)
 		{
-			var all = Combinations(varyLines).ToList();
+			var all = Combinations(varyLines, true).ToList();
 			if (all.Count == 0)
 				return null;
 			var below = all.Where(c => c.TotalBet <= value).ToList();
@@ -94,7 +117,7 @@ namespace BRITEVEX.Machines
 
 		private Combination ChooseHigherOrEqual(double value)
 		{
-			var all = Combinations(true).ToList();
+			var all = Combinations(true, false).ToList();
 			if (all.Count == 0)
 				return null;
 			var above = all.Where(c => c.TotalBet >= value).ToList();
@@ -113,17 +136,18 @@ namespace BRITEVEX.Machines
 		}
 
 		// Every total bet the player can set: the supported features from their first step to the highest the player's
-		// level allows, the others as they stand.
-		private System.Collections.Generic.IEnumerable<Combination> Combinations(bool varyLines)
+		// level allows, the others as they stand; when lowering, the features of FeaturesThatNotDecreaseMask from where
+		// they stand.
+		private System.Collections.Generic.IEnumerable<Combination> Combinations(bool varyLines, bool lowering)
 		{
 			var m = _betManager;
 			if (m.BetsFeatures == null || m.BetsFeatures.Length == 0 || m.Lines == null || m.Lines.Length == 0
 				|| m.MultipliersFeatures == null || m.MultipliersFeatures.Length == 0)
 				yield break;
 
-			var bets = Range(Features.Bet, m.CurrentBetIndex, Array.IndexOf(m.BetsFeatures, m.MaxBet));
-			var lines = varyLines ? Range(Features.Lines, m.CurrentLinesIndex, m.Lines.Length - 1) : new[] { m.CurrentLinesIndex };
-			var multipliers = Range(Features.Multiplier, m.CurrentMultiplierIndex, Array.IndexOf(m.MultipliersFeatures, m.MaxMultiplier));
+			var bets = Range(Features.Bet, m.CurrentBetIndex, Array.IndexOf(m.BetsFeatures, m.MaxBet), lowering);
+			var lines = varyLines ? Range(Features.Lines, m.CurrentLinesIndex, m.Lines.Length - 1, lowering) : new[] { m.CurrentLinesIndex };
+			var multipliers = Range(Features.Multiplier, m.CurrentMultiplierIndex, Array.IndexOf(m.MultipliersFeatures, m.MaxMultiplier), lowering);
 
 			foreach (var b in bets)
 				foreach (var l in lines)
@@ -137,11 +161,12 @@ namespace BRITEVEX.Machines
 						};
 		}
 
-		private int[] Range(Features feature, int current, int maxIndex)
+		private int[] Range(Features feature, int current, int maxIndex, bool lowering)
 		{
 			if ((_betManager.SupportedFeatures & feature) != feature || maxIndex < 0)
 				return new[] { current };
-			return Enumerable.Range(0, maxIndex + 1).ToArray();
+			var from = lowering && (FeaturesThatNotDecreaseMask & (uint)feature) != 0 ? Math.Min(current, maxIndex) : 0;
+			return Enumerable.Range(from, maxIndex - from + 1).ToArray();
 		}
 
 		private void Apply(Combination choice)

@@ -37,6 +37,8 @@ namespace BRITEVEX.Machines
 		public event Action<int, bool> LinesChanged = delegate { };
 		public event Action<Bet> BetChanged = delegate { };
 		public event Action<Multiplier> MultiplierChanged = delegate { };
+		/// <summary>The total bet may have changed: raised with each change of the lines, the bet or the multiplier.</summary>
+		public event Action TotalBetChanged = delegate { };
 		#endregion
 
 		#region General properties
@@ -70,6 +72,9 @@ namespace BRITEVEX.Machines
 			_lastLevelForBet = -1;
 			_lastLevelForMultiplier = -1;
 			BetsFeaturesMode = BetsFeaturesMode.Available;
+			LinesChanged += (lines, silent) => TotalBetChanged();
+			BetChanged += bet => TotalBetChanged();
+			MultiplierChanged += multiplier => TotalBetChanged();
 		}
 
 		/// <summary>Switches which bets can be set; back to Available, a bet above the level's maximum comes down to it.</summary>

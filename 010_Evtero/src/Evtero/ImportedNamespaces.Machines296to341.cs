@@ -58,3 +58,8 @@ namespace Evtero.Graphics.Content
     // Imported by BRITEVEX.Machines.Slots.Components.MultiEngine's MultiEngineIconRenderObjectComponent and
     // MultiEngineNInRowPopupComponent, which use no type of it.
 }
+
+// Imported by 004's SuperBonusPromotionActionSource, which uses no type of it.
+namespace Evtero.Actions.SlotInterval
+{
+}

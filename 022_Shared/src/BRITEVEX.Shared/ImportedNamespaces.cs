@@ -340,3 +340,8 @@ namespace BRITEVEX.MachinesCommon.Model.Extensions
 namespace BRITEVEX.Contracts.Versioning
 {
 }
+
+// Imported by 004's CustomWinPopupFactory, which uses no type of it.
+namespace BRITEVEX.AutofacExtensions.Resources
+{
+}

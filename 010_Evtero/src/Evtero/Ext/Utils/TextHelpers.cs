@@ -39,6 +39,12 @@ namespace Evtero.Ext.Utils
             node.ChangeText(value.ToCommaSeparatedString());
         }
 
+        /// <summary>A counted value (a progress goal): its whole part, as the long overload shows it.</summary>
+        public static void ChangeText(this AbstractNode node, double value)
+        {
+            node.ChangeText((long)value);
+        }
+
         /// <summary>
         /// Sets the text of every text label in the older scene object's tree (the object itself included), and of the
         /// text nodes of the V3 nodes it hosts.
@@ -67,6 +73,12 @@ namespace Evtero.Ext.Utils
                 else if (node != null)
                     node.ChangeText(text);
             }
+        }
+
+        /// <summary>A counted value (a jackpot's prize pool) on an older scene object: comma separated, as the nodes show it.</summary>
+        public static void ChangeText(this SceneObject sceneObject, double value)
+        {
+            sceneObject.ChangeText(((long)value).ToCommaSeparatedString());
         }
 
         public static void ChangeText(this IEnumerable<AbstractNode> nodes, string text)

@@ -7,6 +7,9 @@ namespace Core.Controllers.Infra
 		Starting,
 		Running,
 		Stopped,
-		Disposed
+		Disposed,
+		// The state after the controller is done, as another version names it (OnBoardingPanelController).
+		// value chosen: no file of the first commit gives it
+		Unloaded = Disposed
 	}
 }
