@@ -296,6 +296,12 @@ namespace Evtero.Scene
             get { return sceneModel; }
         }
 
+        /// <summary>The same model under the name the cheat panels' scene objects use (ColoringSceneObject, CustomCheatConfigPanel).</summary>
+        protected SceneObjectModel model
+        {
+            get { return sceneModel; }
+        }
+
         public ImageAdjustModel ImageModel
         {
             get

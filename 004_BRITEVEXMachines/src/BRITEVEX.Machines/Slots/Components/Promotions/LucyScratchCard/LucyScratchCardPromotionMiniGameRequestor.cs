@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Core.Utils;
-using Exec = SYDENOR.Common.Utils.Exec;
 using SYDENOR.Common.UI;
 using BRITEVEX.GameNRE.Model;
 using BRITEVEX.Machines.Networking.API;
