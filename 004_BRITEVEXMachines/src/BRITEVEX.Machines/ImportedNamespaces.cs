@@ -204,5 +204,25 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
 }
 
 namespace BRITEVEX.Machines.UI.Indicators
+// Imported by DefaultBetSelectionPopupComponent (and StartFreeSpinsPopupComponent: Games.Common.Extensions), which use no
+// type of them.
+namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Utils
+{
+}
+
+namespace BRITEVEX.Machines.Contracts.BetCalculating
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Reels.Contracts.Chips
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Extensions
+{
+}
+
+// Imported by JackpotMinigameComponent, which uses no type of it.
+namespace BRITEVEX.Machines.Networking.Extensions
 {
 }
