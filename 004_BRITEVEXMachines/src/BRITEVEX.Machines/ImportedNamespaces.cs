@@ -204,6 +204,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMac
 }
 
 namespace BRITEVEX.Machines.UI.Indicators
+{
+}
+
 // Imported by DefaultBetSelectionPopupComponent (and StartFreeSpinsPopupComponent: Games.Common.Extensions), which use no
 // type of them.
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Utils

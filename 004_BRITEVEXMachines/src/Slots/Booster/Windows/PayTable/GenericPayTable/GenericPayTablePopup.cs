@@ -1,6 +1,5 @@
 using Facebook.Common;
 using Evtero;
-using Unit = Evtero.Unit;
 using Evtero.Components;
 using Evtero.Content;
 using Evtero.Events;
