@@ -261,3 +261,12 @@ namespace BRITEVEX.Contracts.Slots.Features.PersonalJackpots
 namespace BRITEVEX.Shared.Context
 {
 }
+
+// Imported by 021's RegularSplashScreen (a splash view of another version), which uses no type of them.
+namespace BRITEVEX.CommonViews.View
+{
+}
+
+namespace BRITEVEX.Promotions.Utils
+{
+}

@@ -18,6 +18,11 @@ namespace ContentSystem.Resources
             return GetContentNode(fullPath).ContentManager.Load<T>(Path.GetFileName(fullPath));
         }
 
+        public Stream OpenStream(string fullPath)
+        {
+            return OpenStream(fullPath, null);
+        }
+
         public Stream OpenStream(string fullPath, ContentNode contentNode)
         {
             return (contentNode ?? GetContentNode(fullPath)).ContentManager.OpenStream(Path.GetFileName(fullPath));

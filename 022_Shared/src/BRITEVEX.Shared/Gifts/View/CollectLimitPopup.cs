@@ -51,6 +51,16 @@ namespace BRITEVEX.Shared.Gifts.View
             return this;
         }
 
+        // The collect limit of the gift cards a purchase brings (gift after purchase): the try-again-tomorrow state,
+        // with the gift card limit's title and text.
+        public CollectLimitPopup WithCollectLimitGiftAfterPurchase()
+        {
+            Content_ShowTryAgainTomorrow();
+            _titleText.Text = BRITEVEX.TextResources.AppResources.Popups_line_CollectGiftCardLimitTitle;
+            _line1Txt.Text = BRITEVEX.TextResources.AppResources.Popups_line_CollectGiftCardLimitDesc;
+            return this;
+        }
+
         public CollectLimitPopup SendLimit()
         {
             Content_ShowSendLimit();

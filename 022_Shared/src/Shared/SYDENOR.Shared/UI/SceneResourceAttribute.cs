@@ -30,6 +30,12 @@ namespace SYDENOR.Common.UI
         {
         }
 
+        /// <summary>The form other versions' views write with named arguments (path:, screenConstructor:, sceneVersion:).</summary>
+        public SceneResourceAttribute(string path, SceneVersion sceneVersion, ScreenConstructor screenConstructor)
+            : this(path, screenConstructor, sceneVersion)
+        {
+        }
+
         public override string GetPath(object tag)
         {
             return _sceneObjectResourcePath;

@@ -12,6 +12,8 @@ using BRITEVEX.TextResources;
 
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 {
+  using MysteryGiftTryLaterPopup = BRITEVEX.Shared.MysteryGift.Popup.MysteryGiftTryLaterPopup;
+
   public class GiftErrorPopups
   {
     private readonly UIFactory _uiFactory;

@@ -1,0 +1,23 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using Evtero.Scene.V3;
+
+namespace SYDENOR.Common.UI
+{
+    // The forms other versions' callers write without a stop token: the popup is shown until it closes.
+    public static partial class ViewContextExtensions
+    {
+        public static Task<OperationResult<T>> CreateAndShowPopup<T>(this IViewContext viewContext, Func<Popup<T>> func)
+        {
+            return viewContext.CreateAndShowPopup(func, CancellationToken.None);
+        }
+
+        public static Task<OperationResult<T>> CreateAndShowPopup<T, TScene>(this IViewContext viewContext,
+            Func<IContentViewWithResult<T, TScene>> func)
+            where TScene : AbstractNode
+        {
+            return viewContext.CreateAndShowPopup(func, CancellationToken.None);
+        }
+    }
+}
