@@ -270,3 +270,8 @@ namespace BRITEVEX.CommonViews.View
 namespace BRITEVEX.Promotions.Utils
 {
 }
+
+// Imported by 021's SessionsKilledPopup, which uses no type of it.
+namespace BRITEVEX.EventsBus.Events.Popups
+{
+}

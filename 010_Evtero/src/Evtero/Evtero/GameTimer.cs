@@ -48,7 +48,9 @@ namespace Evtero
 			// CurrentRaffleState's draw countdown: updates the time left every interval until the draw.
 			LastTime = Periodic,
 			// the expirable feature icons' one-second countdown (ExpirableFeatureIconControllerBase): fires every interval.
-			Repeat = Periodic
+			Repeat = Periodic,
+			// ThankYouPopup's auto-close: fires once.
+			Singular = OneShot
 		}
 
 		public GameTimer(float interval, TimerMode mode) : this(interval, null, mode)

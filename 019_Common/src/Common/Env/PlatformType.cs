@@ -11,5 +11,8 @@ namespace SYDENOR.Common.Env
 
         // the name MobileRegistrationService gives iOS (its registration goes to register/apple)
         Apple = IOS,
+
+        // a desktop build (OpenContactSupportCommand sends its support mail otherwise). value chosen: no file of the first commit gives it
+        PC = 3,
 	}
 }

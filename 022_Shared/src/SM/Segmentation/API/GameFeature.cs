@@ -105,5 +105,7 @@ namespace SM.Segmentation.API
         PaymentsV3,                 // PaymentVerifier: verify by the V3 payment api (value chosen: no file of the first commit gives it)
         CheatPanel,                 // CheatModuleStarter: the cheat panel (dev servers) (value chosen: no file of the first commit gives it)
         ClassicRoomInApp,           // OpenClassicRoomUserAction: the in-app message opening the classic room (value chosen: no file of the first commit gives it)
+        SendLogIdToSupport,         // OpenContactSupportCommand: the log id goes with the support mail (value chosen: no file of the first commit gives it)
+        ShowBadge,                  // OpenBadgeUserAction: the in-app message opening the player's badges (value chosen: no file of the first commit gives it)
     }
 }

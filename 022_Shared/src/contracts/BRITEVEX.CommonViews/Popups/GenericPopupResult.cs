@@ -6,6 +6,9 @@ namespace BRITEVEX.CommonViews.Popups
         SecondButton,
         CloseButton,
         // the name GenericBonusRestorePopup (another version) gives the close button's and the back key's result
-        Skip = CloseButton
+        Skip = CloseButton,
+        // the name SessionsKilledPopup (another version) gives the result it closes with when it is taken down to be shown
+        // again (CloseWithResult); its one button answers FirstButton
+        Result2 = SecondButton
     }
 }

@@ -186,6 +186,8 @@ namespace BRITEVEX.InApp.API.Model
         Poll = 84,
 
         // a poster hidden while XHunt hides the payment. value chosen: no file of the first commit gives it
-        HidePayment = 85
+        HidePayment = 85,
+        // a thank-you message (ShowThankYouPopupAction). value chosen: no file of the first commit gives it
+        ThankYou = 86
     }
 }

@@ -21,6 +21,11 @@ namespace BRITEVEX.InApp.API.UserMessages
         CallToActionInPotentialMatchPopup,
 
         // the name another version's bottom panel in-app icon (BottomPanelInAppIconController) gives its source
-        BottomPanelIcon = BottomPanelInApp
+        BottomPanelIcon = BottomPanelInApp,
+
+        // the sources ShowThankYouPopupAction shows its popup for: a message shown at login and one from an advert.
+        // value chosen: no file of the first commit gives it
+        Login = 100,
+        Advert = 101
     }
 }

@@ -20,5 +20,8 @@ namespace BRITEVEX.PlayerProfile.API
 
         // the name the in-app message's profile action (OpenPlayerProfileUserAction) gives the page it opens the profile on: its home
         Export = Home,
+
+        // the name OpenBadgeUserAction gives the profile page of the player's badges: the trophies page
+        Badges = Trophies,
     }
 }
