@@ -55,6 +55,21 @@ namespace SYDENOR.Common.DebugInfo
             }
         }
 
+        // The older debug display's form (DebugLinesManager hands each line the frame's GameTime): the same sampling, the
+        // line updated through UpdateDebugLine(GameTime).
+        public virtual void Update(GameTime gameTime)
+        {
+            if (!Freeze)
+            {
+                FramesAfterUpdate++;
+                if (FramesAfterUpdate == SamplesRateInFrame)
+                {
+                    UpdateDebugLine(gameTime);
+                    FramesAfterUpdate = 0;
+                }
+            }
+        }
+
         public void Update(string text, Color? color = null)
         {
             var debugColor = color ?? DebugColors.InfoColor;
@@ -77,6 +92,12 @@ namespace SYDENOR.Common.DebugInfo
 
         protected virtual void UpdateDebugLine(float gameTime)
         {
+        }
+
+        // A line of the float form updated from the GameTime form gets the frame's time in milliseconds.
+        protected virtual void UpdateDebugLine(GameTime gameTime)
+        {
+            UpdateDebugLine((float)gameTime.ElapsedTime.TotalMilliseconds);
         }
 
         protected bool Equals(DebugLine other)
