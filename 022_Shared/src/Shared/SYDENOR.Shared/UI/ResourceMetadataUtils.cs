@@ -19,7 +19,7 @@ namespace SYDENOR.Common.UI
             return new SceneMetadata(attr.GetPath(attributeTag), attr.Version);
         }
 
-        public static SceneMetadata GetResourceMetadata<TAttr>(Type t, object attributeTag = null) where TAttr : ResourcePathAttribute
+        public static SceneMetadata GetResourceMetadata<TAttr>(this Type t, object attributeTag = null) where TAttr : ResourcePathAttribute
         {
             var attrType = typeof(TAttr);
             var type = t.GetTypeInfo();
