@@ -20,6 +20,8 @@ using BRITEVEX.TextResources;
 
 namespace BRITEVEX.Arena.Maintenance
 {
+    using BlockedRequestErrorDto = BRITEVEX.Arena.Login.Maintenance.BlockedRequestErrorDto;
+
     public class BlockedRequestController : UIControllerBase
     {
         private readonly IEventBusService _eventBus;

@@ -9,6 +9,8 @@ namespace BRITEVEX.CommonViews.Popups
         Skip = CloseButton,
         // the name SessionsKilledPopup (another version) gives the result it closes with when it is taken down to be shown
         // again (CloseWithResult); its one button answers FirstButton
-        Result2 = SecondButton
+        Result2 = SecondButton,
+        // the name BlockedRequestController (another version) gives the answer of the popup's one (first) button
+        Yes = FirstButton
     }
 }
