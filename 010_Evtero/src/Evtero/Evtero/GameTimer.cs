@@ -51,6 +51,8 @@ namespace Evtero
 			Repeat = Periodic,
 			// SlotoClubTimerPresenter's club countdown: updated by the frame pulse every interval.
 			PulseUpdate = Periodic
+			// ThankYouPopup's auto-close: fires once.
+			Singular = OneShot
 		}
 
 		public GameTimer(float interval, TimerMode mode) : this(interval, null, mode)

@@ -110,5 +110,7 @@ namespace SM.Segmentation.API
         BEST_VALUE_BALANCE_CHECK_POPUP, // RunOutOfCoinsFlowCommand: the best-value offer as the balance check popup (value chosen: no file of the first commit gives it)
         BALANCE_CHECK_ONLY_PIGGY_POPUP, // RunOutOfCoinsFlowCommand: only the piggy bank as the balance check popup (value chosen: no file of the first commit gives it)
         GAME_FACELIFT_ENABLED,          // SlotContextInitializer: the machines' facelifted look (value chosen: no file of the first commit gives it)
+        SendLogIdToSupport,         // OpenContactSupportCommand: the log id goes with the support mail (value chosen: no file of the first commit gives it)
+        ShowBadge,                  // OpenBadgeUserAction: the in-app message opening the player's badges (value chosen: no file of the first commit gives it)
     }
 }
