@@ -343,6 +343,9 @@ namespace BRITEVEX.Contracts.Versioning
 
 // Imported by 004's CustomWinPopupFactory, which uses no type of it.
 namespace BRITEVEX.AutofacExtensions.Resources
+{
+}
+
 // Imported by 021's RegularSplashScreen (a splash view of another version), which uses no type of them.
 namespace BRITEVEX.CommonViews.View
 {

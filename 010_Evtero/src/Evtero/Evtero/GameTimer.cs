@@ -50,7 +50,7 @@ namespace Evtero
 			// the expirable feature icons' one-second countdown (ExpirableFeatureIconControllerBase): fires every interval.
 			Repeat = Periodic,
 			// SlotoClubTimerPresenter's club countdown: updated by the frame pulse every interval.
-			PulseUpdate = Periodic
+			PulseUpdate = Periodic,
 			// ThankYouPopup's auto-close: fires once.
 			Singular = OneShot
 		}

@@ -25,7 +25,7 @@ namespace BRITEVEX.InApp.API.UserMessages
 
         // a message's action run from a purchase (PurchasePersonalOfferUserAction); value chosen: no file of the first
         // commit gives it
-        Purchase = 15
+        Purchase = 15,
         // the sources ShowThankYouPopupAction shows its popup for: a message shown at login and one from an advert.
         // value chosen: no file of the first commit gives it
         Login = 100,
