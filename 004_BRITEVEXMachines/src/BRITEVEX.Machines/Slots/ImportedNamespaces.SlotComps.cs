@@ -9,3 +9,31 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelItems
 namespace BRITEVEX.Machines.Controllers.Popups.BonusFinishPopups
 {
 }
+
+// ReelsActionDataBuilderPassiveLogicComponent (ReelActions.DefaultBehavior):
+namespace SlotMachine.Outcome.ResultActions.ReelActions
+{
+}
+
+// FastCashWinLinesFeatureDataBuilder, FastCashWinLinesFeatureActionSource (Features.Builders.WinLines):
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.Wheel.FeaturesDataContract
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.PlugIns
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.Actions.RepeatedWinLines
+{
+}
+
+// MultiEngineFakeReelsIconEnumeratorComponent (FakeReels):
+namespace BRITEVEX.Machines.Slots.Components.Contracts
+{
+}
+
+// DefaultWinLinesFeatureActionSource (Features.Builders.WinLines):
+namespace BRITEVEX.Machines.Slots.Games.Common.Actions.SpecialIcons
+{
+}

@@ -118,6 +118,18 @@ public static class MathHelper
         return (float)(num6 * value1 + 3f * num * num5 * value2 + 3f * num2 * num4 * value3 + num3 * value4);
     }
 
+    /// <summary>How many bits of the value are set (the flags of a flags enum taken as uint).</summary>
+    public static int BitsCount(uint value)
+    {
+        int count = 0;
+        while (value != 0)
+        {
+            value &= value - 1;
+            count++;
+        }
+        return count;
+    }
+
     public static bool IsPowerOfTwo(int value)
     {
         return value > 0 && (value & (value - 1)) == 0;

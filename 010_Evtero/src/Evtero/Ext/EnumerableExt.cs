@@ -26,6 +26,12 @@ namespace Evtero.Ext
                 return !enumerator.MoveNext();
         }
 
+        /// <summary>An array's own form, so that files importing both this and Linq.Extras (the same test on IEnumerable) call one.</summary>
+        public static bool IsNullOrEmpty<T>(this T[] source)
+        {
+            return source == null || source.Length == 0;
+        }
+
         public static bool IsNullOrEmpty(this IEnumerable source)
         {
             if (source == null)

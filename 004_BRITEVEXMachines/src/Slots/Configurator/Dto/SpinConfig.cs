@@ -8,6 +8,10 @@ namespace BRITEVEX.Machines.Slots.Config.Dto
         public int[][] reels;
         [JSONValue(Name = "spinSpeed")]
         public int spinSpeed;
+        // the spin speed of each free-spin mode (by mode id) where a machine's modes spin at their own speeds; the key is
+        // chosen: no file of the first commit gives it
+        [JSONValue(Name = "spinSpeedById", Type = JSONType.Array)]
+        public int[] spinSpeedById;
         [JSONValue(Name = "nextSpinDelay")]
         public int nextSpinDelay;
         [JSONValue(Name = "spinDuration")]

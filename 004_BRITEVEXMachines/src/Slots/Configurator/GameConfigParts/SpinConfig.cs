@@ -34,6 +34,23 @@ namespace BRITEVEX.Machines.Slots.Config
             }
         }
 
+        public int[] SpinSpeedById
+        {
+            get
+            {
+                if (_config.spinSpeedById == null)
+                {
+                    return null;
+                }
+                var speeds = new int[_config.spinSpeedById.Length];
+                for (int i = 0; i < speeds.Length; i++)
+                {
+                    speeds[i] = _config.spinSpeedById[i]*_fps*_heightResolution/640;
+                }
+                return speeds;
+            }
+        }
+
         public bool UseAnticipation { get { return _config.UseAntisipation; } }
         public int[] Directions { get { return _config.directions; } }
         public int AccelerationDuration { get { return _config.spinDuration.accelerationDuration; } }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Evtero;
 using Evtero.Utils;
 using ReelsEngine;
 using BRITEVEX.Machines.Networking.Model;

@@ -5,12 +5,14 @@ namespace ReelsEngine.BaseGame.Config
         int[][] SpinedReels { get; }
 
         int SpinSpeed { get; }
+        int[] SpinSpeedById { get; }
         bool UseAnticipation { get; }
         int[] Directions { get; }
         int AccelerationDuration { get; }
         
         int SpinStartDelay { get; }
         int SpinStopDelay { get; }
+        int ContinueDuration { get; }
         int NoWinDelay { get; }
         
         float BlinkDuration { get; }
