@@ -39,6 +39,12 @@ namespace Evtero.Ext.Utils
             node.ChangeText(value.ToCommaSeparatedString());
         }
 
+        /// <summary>A prize pool or other counted amount, comma separated (as the older SceneObject overload of the mini games shows it).</summary>
+        public static void ChangeText(this AbstractNode node, double value)
+        {
+            node.ChangeText(value.ToCommaSeparatedString());
+        }
+
         /// <summary>
         /// Sets the text of every text label in the older scene object's tree (the object itself included), and of the
         /// text nodes of the V3 nodes it hosts.
