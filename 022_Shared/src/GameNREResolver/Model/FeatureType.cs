@@ -135,5 +135,9 @@ namespace BRITEVEX.GameNRE.Model {
         PERSONAL_JACKPOTS = 68,
         RepeatWin = 69,
         IconWinStickyFeature = 70,
+
+        // A player's contribution to a progressive jackpot's prize pool (GetPrizePoolByJackpotIndex reads the jackpot's
+        // prize pool through it): value chosen: no file of the first commit gives it.
+        Contribution = 71,
     }
 }

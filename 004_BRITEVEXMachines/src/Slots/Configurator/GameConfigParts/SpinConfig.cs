@@ -20,6 +20,7 @@ namespace BRITEVEX.Machines.Slots.Config
         }
 
         public int[][] SpinedReels { get { return _config.reels; } }
+        public System.Collections.Generic.Dictionary<int, int[][]> ReelsByFreeSpinModeId { get { return _config.reelsByFreeSpinModeId; } }
 
         public int SpinSpeed
         {

@@ -1,8 +1,11 @@
+using System.Collections.Generic;
+
 namespace ReelsEngine.BaseGame.Config
 {
     public interface ISpinConfig
     {
         int[][] SpinedReels { get; }
+        Dictionary<int, int[][]> ReelsByFreeSpinModeId { get; }
 
         int SpinSpeed { get; }
         int[] SpinSpeedById { get; }
