@@ -4,6 +4,21 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 {
 	public class ReelsProbe
 	{
+        /// <summary>A copy of the reels (each reel a new list), to change without touching the response's own.</summary>
+        public static List<List<int>> CopyReels(List<List<int>> reels)
+        {
+            if (reels == null)
+            {
+                return null;
+            }
+            var copy = new List<List<int>>(reels.Count);
+            foreach (var reel in reels)
+            {
+                copy.Add(reel != null ? new List<int>(reel) : null);
+            }
+            return copy;
+        }
+
         public static bool DoReelsContainSymbolWithIndex(List<List<int>> reels, params int[] symbolsArr)
         {
             bool res = false;
