@@ -139,5 +139,8 @@ namespace BRITEVEX.GameNRE.Model {
         // The spin lock feature CustomTotalWinInfoPresenter looks for among a response's features:
         // value chosen: no file of the first commit gives it.
         SpinLock = 71,
+        // A player's contribution to a progressive jackpot's prize pool (GetPrizePoolByJackpotIndex reads the jackpot's
+        // prize pool through it): value chosen: no file of the first commit gives it.
+        Contribution = 71,
     }
 }

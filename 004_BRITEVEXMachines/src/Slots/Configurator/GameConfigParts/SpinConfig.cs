@@ -20,6 +20,7 @@ namespace BRITEVEX.Machines.Slots.Config
         }
 
         public int[][] SpinedReels { get { return _config.reels; } }
+        public System.Collections.Generic.Dictionary<int, int[][]> ReelsByFreeSpinModeId { get { return _config.reelsByFreeSpinModeId; } }
 
         public int SpinSpeed
         {
@@ -31,6 +32,23 @@ namespace BRITEVEX.Machines.Slots.Config
                     Log.Error(LogCategory.Core | LogCategory.Machine, $"Negative spin speed! Config.SpinSpeed = {_config.spinSpeed}, FPS = {_fps}, HeightResolution = {_heightResolution}");
                 }
                 return spinSpeed;
+            }
+        }
+
+        public int[] SpinSpeedById
+        {
+            get
+            {
+                if (_config.spinSpeedById == null)
+                {
+                    return null;
+                }
+                var speeds = new int[_config.spinSpeedById.Length];
+                for (int i = 0; i < speeds.Length; i++)
+                {
+                    speeds[i] = _config.spinSpeedById[i]*_fps*_heightResolution/640;
+                }
+                return speeds;
             }
         }
 

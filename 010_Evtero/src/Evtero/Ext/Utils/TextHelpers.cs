@@ -43,6 +43,10 @@ namespace Evtero.Ext.Utils
         public static void ChangeText(this AbstractNode node, double value)
         {
             node.ChangeText((long)value);
+        /// <summary>A prize pool or other counted amount, comma separated (as the older SceneObject overload of the mini games shows it).</summary>
+        public static void ChangeText(this AbstractNode node, double value)
+        {
+            node.ChangeText(value.ToCommaSeparatedString());
         }
 
         /// <summary>
