@@ -36,10 +36,6 @@ namespace BRITEVEX.Machines.Slots.Components.IconReel
 {
 }
 
-namespace BRITEVEX.Machines.Slots.Games.Common.Multiplier
-{
-}
-
 namespace BRITEVEX.Machines.Utilities.Events
 {
 }

@@ -141,6 +141,6 @@ namespace BRITEVEX.GameNRE.Model {
         SpinLock = 71,
         // A player's contribution to a progressive jackpot's prize pool (GetPrizePoolByJackpotIndex reads the jackpot's
         // prize pool through it): value chosen: no file of the first commit gives it.
-        Contribution = 71,
+        Contribution = 72,
     }
 }

@@ -39,10 +39,6 @@ namespace Evtero.Ext.Utils
             node.ChangeText(value.ToCommaSeparatedString());
         }
 
-        /// <summary>A counted value (a progress goal): its whole part, as the long overload shows it.</summary>
-        public static void ChangeText(this AbstractNode node, double value)
-        {
-            node.ChangeText((long)value);
         /// <summary>A prize pool or other counted amount, comma separated (as the older SceneObject overload of the mini games shows it).</summary>
         public static void ChangeText(this AbstractNode node, double value)
         {
