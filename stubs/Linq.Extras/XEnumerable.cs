@@ -85,5 +85,39 @@ namespace Linq.Extras
             }
             return last;
         }
+
+        /// <summary>The elements of the sequence whose key (by the selector) no element of <paramref name="other"/> has, in order, each key once.</summary>
+        public static IEnumerable<TSource> ExceptBy<TSource, TKey>(this IEnumerable<TSource> source, IEnumerable<TSource> other, Func<TSource, TKey> keySelector)
+        {
+            if (source == null)
+            {
+                throw new ArgumentNullException(nameof(source));
+            }
+            if (other == null)
+            {
+                throw new ArgumentNullException(nameof(other));
+            }
+            if (keySelector == null)
+            {
+                throw new ArgumentNullException(nameof(keySelector));
+            }
+            return ExceptByIterator(source, other, keySelector);
+        }
+
+        private static IEnumerable<TSource> ExceptByIterator<TSource, TKey>(IEnumerable<TSource> source, IEnumerable<TSource> other, Func<TSource, TKey> keySelector)
+        {
+            var seen = new HashSet<TKey>();
+            foreach (TSource item in other)
+            {
+                seen.Add(keySelector(item));
+            }
+            foreach (TSource item in source)
+            {
+                if (seen.Add(keySelector(item)))
+                {
+                    yield return item;
+                }
+            }
+        }
     }
 }

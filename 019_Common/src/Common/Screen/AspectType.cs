@@ -41,6 +41,9 @@ namespace SYDENOR.Common.Screen
         // 19.5:9 the one just named; 18:9 is its own. value chosen: no file of the first commit gives it
         Ratio16X9 = Ratio16X9OrBigger,
         Ratio18X9 = 6,
-        Ratio19_5X9 = Aspect19_5X9
+        Ratio19_5X9 = Aspect19_5X9,
+
+        // 022's ScenePathResolver's name for the 18:9 row (its scene fragment is AspectRatio.Aspect18X9's)
+        Aspect18_5X9 = Ratio18X9
     }
 }

@@ -8,3 +8,8 @@ namespace EventStreaming.ClientRxStuff
 namespace EventStreaming.Evts
 {
 }
+
+// 022's HandleDeeplinkOnFirstLoginController imports this namespace (another version's Unity client) but uses none of its types.
+namespace EventStreaming.Unity
+{
+}

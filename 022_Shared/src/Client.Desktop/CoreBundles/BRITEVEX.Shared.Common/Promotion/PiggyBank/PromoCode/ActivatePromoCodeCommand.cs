@@ -10,6 +10,7 @@ using BRITEVEX.PromoCodes.API.Model;
 
 namespace BRITEVEX.Shared.PromoCode
 {
+    using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFactory;
     public class ActivatePromoCodeCommand
     {
         private readonly IPromoCodeService _promoCodeService;

@@ -13,7 +13,7 @@ namespace BRITEVEX.Shared.PromoCode.Command
         private static readonly Logger Log = LogManager.Default.GetLogger("GetPromoCodeModelsCommand");
         private readonly IPromoCodeService _promoCodeService;
 
-        public GetPromoCodeModelsCommand(ResponseWithTopic responseWithTopic, EventBus.IEventBusService busService,
+        public GetPromoCodeModelsCommand(ResponseWithTopic responseWithTopic, global::EventBus.IEventBusService busService,
             IPromoCodeService promoCodeService) : base(responseWithTopic, busService)
         {
             _promoCodeService = promoCodeService;

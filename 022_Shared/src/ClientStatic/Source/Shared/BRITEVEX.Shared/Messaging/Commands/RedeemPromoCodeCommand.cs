@@ -10,7 +10,7 @@ namespace BRITEVEX.Shared.PromoCode.Command
     {
         private readonly CommandFactory _commandFactory;
 
-        public RedeemPromoCodeCommand(ResponseWithTopic responseWithTopic, EventBus.IEventBusService busService,
+        public RedeemPromoCodeCommand(ResponseWithTopic responseWithTopic, global::EventBus.IEventBusService busService,
         CommandFactory commandFactory) : base(responseWithTopic, busService)
         {
             _commandFactory = commandFactory;

@@ -284,7 +284,7 @@ namespace BRITEVEX.LeftSideBar
         private void ShowPanel(ILeftSidePanel panel)
         {
             _analytics.LogEvent(_analytics
-                .CreateEventBuilder(Events.ES.LeftPanelSwitchedEvent(_currentOpenedPanelType.ToString(),
+                .CreateEventBuilder(ES.LeftPanelSwitchedEvent(_currentOpenedPanelType.ToString(),
                     panel.PanelType.ToString()))
                 .ApplyFunnel("left_side_panels")
                 .Build());

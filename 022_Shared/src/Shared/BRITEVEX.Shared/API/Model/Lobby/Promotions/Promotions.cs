@@ -79,6 +79,9 @@ namespace BRITEVEX.Shared.API.Model.Lobby.Promotions
 
         public PromotionDataBase data;
 
+        // The UI indications the server names for the promotion (its data's comma-separated "promotionIndicators"), lower case.
+        public string[] promotionIndicators = new string[0];
+
         public TData GetData<TData>() where TData : PromotionDataBase
         {
             return data as TData;    
