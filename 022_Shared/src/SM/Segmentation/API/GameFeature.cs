@@ -60,6 +60,7 @@ namespace SM.Segmentation.API
         OneRewardShop,
         PIGGYBANK,
         PayPalViaAppland,
+        PaymentPageUpdatedPopup,    // ShowPaymentPageUpdatedPopupCommand: the popup after the level-up that says the payment page changed
         PersonalOfferBasicCoinsAmountDataOn,
         PersonalOfferDaOn,
         PlayOnLowBet,
