@@ -21,6 +21,7 @@ namespace SM.Segmentation.API
         Collectibles,
         CollectiblesNotification,
         CrossPromoLevelUp,
+        DailyChallengeNotification, // CanvasInSlotPriorityConfig: the daily challenge notification on a machine's canvas
         DoorsGame,
         DrinksOnUsGame,
         DynamicAssetsIOS,

@@ -20,6 +20,7 @@ namespace SM.Segmentation.API
         PriceDiscount,
         PriceDiscountBadgeIndication,
         PriceDiscountButtonIndication,
+        QuickBuyOffer,
         Saga,
         ShinyWand,
         Show3HRPowerReminderTooltip,
