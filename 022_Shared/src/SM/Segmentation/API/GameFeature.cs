@@ -21,6 +21,7 @@ namespace SM.Segmentation.API
         Collectibles,
         CollectiblesNotification,
         CrossPromoLevelUp,
+        DailyChallengeNotification, // CanvasInSlotPriorityConfig: the daily challenge notification on a machine's canvas
         DoorsGame,
         DrinksOnUsGame,
         DynamicAssetsIOS,
@@ -60,6 +61,7 @@ namespace SM.Segmentation.API
         OneRewardShop,
         PIGGYBANK,
         PayPalViaAppland,
+        PaymentPageUpdatedPopup,    // ShowPaymentPageUpdatedPopupCommand: the popup after the level-up that says the payment page changed
         PersonalOfferBasicCoinsAmountDataOn,
         PersonalOfferDaOn,
         PlayOnLowBet,
