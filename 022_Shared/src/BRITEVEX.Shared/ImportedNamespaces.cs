@@ -261,3 +261,16 @@ namespace BRITEVEX.Contracts.Slots.Features.PersonalJackpots
 namespace BRITEVEX.Shared.Context
 {
 }
+
+// The arena's promotion sharing controllers (TopPanelPromotionSharingController, BottomPanelPromotionSharingController)
+namespace BRITEVEX.Shared.Promotion.Model
+{
+}
+
+namespace BRITEVEX.Shared.Settings.Properties
+{
+}
+
+namespace BRITEVEX.Shared.UIMessages
+{
+}

@@ -30,6 +30,10 @@ namespace BRITEVEX.Arena.UiConfigurations.Settings
         Dashes = 32,
         Saga = 33,
         // BadgeIconController's icon. value chosen: no file of the first commit gives it
-        Badge = 34
+        Badge = 34,
+        // BakeryArenaIconHolderController's and ChallengesLobbyIconController's icons.
+        // value chosen: no file of the first commit gives it
+        Bakery = 35,
+        Challenges = 36
     }
 }

@@ -60,6 +60,10 @@ namespace BRITEVEX.Promotions.Model
         DoubleTreasures = 100,
         // value chosen: no file of the first commit gives it (mystery_gift, the mystery gift promotion and its trigger)
         MysteryGift = 101,
-        MysteryGiftTrigger = 102
+        MysteryGiftTrigger = 102,
+        // The loyalty promotions as the arena's SRPromotionController names them: the loyalty SR promotion shows the
+        // status boost badge, the boost-me trigger the double SP badge (MultiplySp, the multiplied status points).
+        PromoLoyaltySR = StatusBoost,
+        PromoBoostMeTrigger = MultiplySp
     }
 }
