@@ -4,7 +4,7 @@ using BRITEVEX.Shared.API.Model.Lobby.Promotions;
 
 namespace BRITEVEX.Shared.Common.Model
 {
-    public class PromotionsRepository
+    public partial class PromotionsRepository
     {
         public Dictionary<GamePromotion, PromotionInfo> _promotions;
 

@@ -64,6 +64,12 @@ namespace BRITEVEX.Promotions.Model
         // The loyalty promotions as the arena's SRPromotionController names them: the loyalty SR promotion shows the
         // status boost badge, the boost-me trigger the double SP badge (MultiplySp, the multiplied status points).
         PromoLoyaltySR = StatusBoost,
-        PromoBoostMeTrigger = MultiplySp
+        PromoBoostMeTrigger = MultiplySp,
+        // The XP promotions as TopPanelPromotionSharingController names them (the XP popup's sharing; the analytics
+        // pages say which: double_xp_sp, 10_levelup_sp), and the turbo special bonus as
+        // BottomPanelPromotionSharingController names it (its data is TurboSpecialBonusData).
+        PromoDoubleXpTrigger = MultiplyXp,
+        PromoLevelUpXp = LevelBlast,
+        Turbo = TurboSpecialBonus
     }
 }

@@ -53,5 +53,11 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// X icons in a row on a machine (the N-in-row popup's sharing), as XInRowPopupComponentBase names the five-in-row trigger
         /// </summary>
         AfterXInRow = FiveInRow,
+
+        /// <summary>
+        /// A promotion shared from the panels' tooltips, as BottomPanelPromotionSharingController and TooltipControllerBase name it
+        /// </summary>
+        Sharing = PromotionSharing,
+        SharingWindow = PromotionSharing,
     }
 }

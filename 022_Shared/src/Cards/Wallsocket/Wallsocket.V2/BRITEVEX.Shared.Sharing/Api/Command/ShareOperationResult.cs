@@ -6,6 +6,9 @@ namespace BRITEVEX.Sharing.API.Command
         Successful = 2,
         Cancelled = 3,
         Unavailable = 4,
-        Unsupported = 5
+        Unsupported = 5,
+        // Other versions' names for a share that went through (the promotion sharing controllers)
+        Success = Successful,
+        Completed = Successful
     }
 }

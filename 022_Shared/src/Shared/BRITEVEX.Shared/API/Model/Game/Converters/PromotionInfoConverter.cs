@@ -12,6 +12,7 @@ namespace BRITEVEX.Shared.API.Model.Lobby.Promotions.Converters
         {
             JObject jo = JObject.Load(reader);
             PromotionInfo info = new PromotionInfo();
+            info.source = jo;
             info.id = (GamePromotion)jo.Value<int>("id");
             info.type = jo.Value<string>("type");
             info.segment_id = jo.Value<int>("segment_id");

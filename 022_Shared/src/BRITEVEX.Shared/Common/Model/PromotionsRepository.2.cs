@@ -1,0 +1,86 @@
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using BRITEVEX.Shared.API.Model.Lobby.Promotions;
+using NewerGamePromotion = BRITEVEX.Promotions.Model.GamePromotion;
+using NewerPromotionModel = BRITEVEX.Promotions.Model.PromotionModel;
+using NewerPromotionsRepository = BRITEVEX.Promotions.Repository.PromotionsRepository;
+
+namespace BRITEVEX.Shared.Common.Model
+{
+    // The session's promotions as the newer promotion model (BRITEVEX.Promotions) reads them: the arena's promotion
+    // controllers ask GameSession.Promotions by BRITEVEX.Promotions.Model.GamePromotion and read PromotionModels (Id,
+    // Type, their own data classes, the UI indications). Each PromotionModel is read from the promotion as the server
+    // wrote it, by the newer model's own converter; the newer repository answers the lookups.
+    public partial class PromotionsRepository
+    {
+        private NewerPromotionsRepository _newer;
+
+        private NewerPromotionsRepository Newer
+        {
+            get
+            {
+                if (_newer == null)
+                {
+                    _newer = new NewerPromotionsRepository(_promotions.Values.Select(ToPromotionModel).ToList());
+                }
+
+                return _newer;
+            }
+        }
+
+        public NewerPromotionModel Get(NewerGamePromotion promotion)
+        {
+            return Newer.Get(promotion);
+        }
+
+        public NewerPromotionModel GetFirstEnabled(params NewerGamePromotion[] requestedPromos)
+        {
+            return Newer.GetFirstEnabled(requestedPromos);
+        }
+
+        public NewerPromotionModel GetLobbyFirstEnabled(params NewerGamePromotion[] requestedPromos)
+        {
+            return Newer.GetLobbyFirstEnabled(requestedPromos);
+        }
+
+        public NewerPromotionModel GetFirstEnabledIgnoringUiIndication(params NewerGamePromotion[] requestedPromos)
+        {
+            return Newer.GetFirstEnabledIgnoringUiIndication(requestedPromos);
+        }
+
+        public bool IsEnabled(NewerGamePromotion promotion, bool ignoreUiIndication = false)
+        {
+            return Newer.IsEnabled(promotion, ignoreUiIndication);
+        }
+
+        public bool IsEnabled(NewerGamePromotion promotion, string promotionIndication)
+        {
+            return Newer.IsEnabled(promotion, promotionIndication);
+        }
+
+        private static NewerPromotionModel ToPromotionModel(PromotionInfo info)
+        {
+            // The newer model names the expiry "expiry" where the older one says "due".
+            var json = new JObject
+            {
+                ["id"] = (int) info.id,
+                ["type"] = info.type,
+                ["expiry"] = info.due
+            };
+
+            var data = info.source?.GetValue("data");
+            if (data != null)
+            {
+                json["data"] = data;
+            }
+            else
+            {
+                // A promotion made without the server's record: its data as the older model holds it, if any.
+                json["data"] = info.data != null ? JObject.FromObject(info.data) : new JObject();
+            }
+
+            return json.ToObject<NewerPromotionModel>();
+        }
+    }
+}
