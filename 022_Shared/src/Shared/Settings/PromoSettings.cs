@@ -22,5 +22,7 @@ namespace BRITEVEX.Shared.Settings
 		public bool IsPromoTurboShared;
 		public bool IsPromoPiggyMoreCoinsShared;
 		public bool IsPromoTwoWhiteWedgesShared;
+		// The promotions shared in this session (the panels' tooltips offer no second share)
+		public readonly System.Collections.Generic.HashSet<BRITEVEX.Promotions.Model.GamePromotion> SharedPromotions = new System.Collections.Generic.HashSet<BRITEVEX.Promotions.Model.GamePromotion>();
 	}
 }

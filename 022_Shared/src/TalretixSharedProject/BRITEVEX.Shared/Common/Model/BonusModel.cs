@@ -53,6 +53,8 @@ namespace BRITEVEX.Shared.Common.Model
 
         public bool LottoBonusEnabled { get; set; }
 
+        public bool RecentPayer { get; private set; }
+
         public void Update(int timeTillNextBonus, int counter)
         {
             ReadyTime = DateTime.Now.AddSeconds(timeTillNextBonus);
@@ -64,6 +66,7 @@ namespace BRITEVEX.Shared.Common.Model
         {
             Counter = bonusInfo.specialBonusCounter;
             LottoBonusEnabled = lottBonuseEnabled;
+            RecentPayer = bonusInfo.recentPayer;
 
             if (lottBonuseEnabled)
             {

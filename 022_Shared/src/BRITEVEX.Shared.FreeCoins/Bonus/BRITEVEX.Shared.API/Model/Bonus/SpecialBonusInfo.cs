@@ -11,5 +11,8 @@ namespace BRITEVEX.Shared.API.Bonus
         public int timeToDisableLottoBonus;
 
         public bool lottoActive;
+
+        // Whether the player paid lately (the newer BRITEVEX.Bonuses SpecialBonusInfo's field of the same answer)
+        public bool recentPayer;
     }
 }
