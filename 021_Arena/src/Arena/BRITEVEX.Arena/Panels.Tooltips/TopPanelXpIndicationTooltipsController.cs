@@ -20,6 +20,7 @@ using SM.StaticAssetsLoadingSettings;
 
 namespace BRITEVEX.Arena.Panels.Tooltips
 {
+    using Boosters = BRITEVEX.Boosters;
     // ReSharper disable once ClassNeverInstantiated.Global
     public class TopPanelXpIndicationTooltipsController : TopPanelTooltipsControllerBase
     {

@@ -145,6 +145,12 @@ namespace BRITEVEX.Arena.Panels.Tooltips
 			this.HidePiggyTooltip();
 		}
 
+		// The level's last digit as a number, as TopPanelXpIndicationTooltipsController hands it
+		public void ShowLevelBlastTooltip(bool withSharing, string multiplier, int level)
+		{
+			ShowLevelBlastTooltip(withSharing, multiplier, level.ToString());
+		}
+
 		public void ShowLevelBlastTooltip(bool withSharing, string multiplier, string level)
 		{
 			if (withSharing)
