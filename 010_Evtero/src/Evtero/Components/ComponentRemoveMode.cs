@@ -83,6 +83,8 @@ namespace Evtero.Components
 		// value chosen: no file of the first commit gives it. LeftPanelController takes a panel's content out of its placeholder as it stands.
 		DontAttach = None,
 		WithAllChildren = Dispose,
+		// The nodes a custom image replaces, disposed with everything under them (SagaIconView's dynamic icon, as ReleaseDataContext).
+		RemoveAll = Dispose,
 		// Disposed at once: FaceliftMachineBottomPanel lets its placed external content go so.
 		DisposeImmediately = Dispose
 	}

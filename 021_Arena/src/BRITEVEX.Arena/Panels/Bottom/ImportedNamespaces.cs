@@ -12,3 +12,8 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons.Controllers
 namespace BRITEVEX.Arena.Panels.Bottom.DynamicIcon.SlotoCards.Controllers
 {
 }
+
+// SagaIconController imports the Saga views' own namespace of another version (its SagaIconView stands in Icons.Views)
+namespace BRITEVEX.Arena.Panels.Bottom.Icons.Views.Saga
+{
+}

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using ContentSystem.Scenes;
 using Evtero.Components;
+using Evtero.Content;
 using Evtero.Ext.Utils;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
