@@ -48,7 +48,9 @@ namespace Evtero
 			// CurrentRaffleState's draw countdown: updates the time left every interval until the draw.
 			LastTime = Periodic,
 			// the expirable feature icons' one-second countdown (ExpirableFeatureIconControllerBase): fires every interval.
-			Repeat = Periodic
+			Repeat = Periodic,
+			// HiddenObjectIconController's feature countdown: updates the time left every second until it stops the timer.
+			CountDown = Periodic
 		}
 
 		public GameTimer(float interval, TimerMode mode) : this(interval, null, mode)

@@ -7,6 +7,8 @@ namespace Core.Controllers.Infra
 		Starting,
 		Running,
 		Stopped,
-		Disposed
+		Disposed,
+		// Another version's name for a started controller (HiddenObjectIconController)
+		Started = Running
 	}
 }
