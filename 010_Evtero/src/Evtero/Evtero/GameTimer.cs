@@ -53,6 +53,8 @@ namespace Evtero
 			PulseUpdate = Periodic,
 			// ThankYouPopup's auto-close: fires once.
 			Singular = OneShot
+			// HiddenObjectIconController's feature countdown: updates the time left every second until it stops the timer.
+			CountDown = Periodic
 		}
 
 		public GameTimer(float interval, TimerMode mode) : this(interval, null, mode)

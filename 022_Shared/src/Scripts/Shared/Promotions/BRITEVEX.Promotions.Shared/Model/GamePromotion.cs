@@ -60,6 +60,16 @@ namespace BRITEVEX.Promotions.Model
         DoubleTreasures = 100,
         // value chosen: no file of the first commit gives it (mystery_gift, the mystery gift promotion and its trigger)
         MysteryGift = 101,
-        MysteryGiftTrigger = 102
+        MysteryGiftTrigger = 102,
+        // The loyalty promotions as the arena's SRPromotionController names them: the loyalty SR promotion shows the
+        // status boost badge, the boost-me trigger the double SP badge (MultiplySp, the multiplied status points).
+        PromoLoyaltySR = StatusBoost,
+        PromoBoostMeTrigger = MultiplySp,
+        // The XP promotions as TopPanelPromotionSharingController names them (the XP popup's sharing; the analytics
+        // pages say which: double_xp_sp, 10_levelup_sp), and the turbo special bonus as
+        // BottomPanelPromotionSharingController names it (its data is TurboSpecialBonusData).
+        PromoDoubleXpTrigger = MultiplyXp,
+        PromoLevelUpXp = LevelBlast,
+        Turbo = TurboSpecialBonus
     }
 }

@@ -81,6 +81,8 @@ namespace BRITEVEX.Shared.API.Model.Lobby.Promotions
 
         // The UI indications the server names for the promotion (its data's comma-separated "promotionIndicators"), lower case.
         public string[] promotionIndicators = new string[0];
+        // The promotion as the server wrote it (kept by PromotionInfoConverter): the newer BRITEVEX.Promotions model is read from it.
+        [JsonIgnore] public Newtonsoft.Json.Linq.JObject source;
 
         public TData GetData<TData>() where TData : PromotionDataBase
         {
