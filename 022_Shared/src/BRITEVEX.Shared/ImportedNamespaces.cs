@@ -357,6 +357,9 @@ namespace BRITEVEX.Promotions.Utils
 
 // Imported by 021's SessionsKilledPopup, which uses no type of it.
 namespace BRITEVEX.EventsBus.Events.Popups
+{
+}
+
 // The arena's promotion sharing controllers (TopPanelPromotionSharingController, BottomPanelPromotionSharingController)
 namespace BRITEVEX.Shared.Promotion.Model
 {

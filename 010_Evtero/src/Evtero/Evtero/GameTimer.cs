@@ -52,7 +52,7 @@ namespace Evtero
 			// SlotoClubTimerPresenter's club countdown: updated by the frame pulse every interval.
 			PulseUpdate = Periodic,
 			// ThankYouPopup's auto-close: fires once.
-			Singular = OneShot
+			Singular = OneShot,
 			// HiddenObjectIconController's feature countdown: updates the time left every second until it stops the timer.
 			CountDown = Periodic
 		}

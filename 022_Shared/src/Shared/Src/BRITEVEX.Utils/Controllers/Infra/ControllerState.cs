@@ -10,7 +10,7 @@ namespace Core.Controllers.Infra
 		Disposed,
 		// The state after the controller is done, as another version names it (OnBoardingPanelController).
 		// value chosen: no file of the first commit gives it
-		Unloaded = Disposed
+		Unloaded = Disposed,
 		// Another version's name for a started controller (HiddenObjectIconController)
 		Started = Running
 	}
