@@ -28,10 +28,6 @@ namespace BRITEVEX.Shared.API.Model.Lobby.Promotions.Converters
                     info.active = false;
             }
 
-            var indicators = jo["data"]?["promotionIndicators"];
-            if (indicators != null && indicators.Type == JTokenType.String)
-                info.promotionIndicators = ((string)indicators).ToLowerInvariant().Split(',');
-
             return info;
         }
 

@@ -79,8 +79,6 @@ namespace BRITEVEX.Shared.API.Model.Lobby.Promotions
 
         public PromotionDataBase data;
 
-        // The UI indications the server names for the promotion (its data's comma-separated "promotionIndicators"), lower case.
-        public string[] promotionIndicators = new string[0];
         // The promotion as the server wrote it (kept by PromotionInfoConverter): the newer BRITEVEX.Promotions model is read from it.
         [JsonIgnore] public Newtonsoft.Json.Linq.JObject source;
 
