@@ -177,10 +177,6 @@ namespace Seahawk.SDK.CodeContracts
 {
 }
 
-namespace Seahawk.SDK.Extensions.Systems
-{
-}
-
 namespace Seahawk.SDK.Resource
 {
 }

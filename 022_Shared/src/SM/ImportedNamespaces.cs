@@ -348,10 +348,6 @@ namespace SM.HeroGameCore.Api.Parameters
 {
 }
 
-namespace SM.HiddenObject.Service
-{
-}
-
 namespace SM.IoC.Common
 {
 }

@@ -7,7 +7,6 @@ namespace BRITEVEX.Machines.Slots.Components.Symbols { }
 namespace BRITEVEX.Machines.Slots.Components.UI { }
 namespace BRITEVEX.Machines.Services { }
 namespace BRITEVEX.Machines.Slots.Common { }
-namespace BRITEVEX.Machines.Slots.Events { }
 namespace BRITEVEX.Machines.Slots.States { }
 namespace BRITEVEX.Machines.UI.Popups.Common { }
 namespace BRITEVEX.Machines.Sound.Modules { }
