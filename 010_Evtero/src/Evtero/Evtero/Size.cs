@@ -23,6 +23,12 @@ namespace Evtero
 			}
 		}
 
+		/// <summary>The size in fractional units.</summary>
+		public static void ToSizeF(ref Size size, out SizeF sizeF)
+		{
+			sizeF = new SizeF(size.Width, size.Height);
+		}
+
 		public static Size LinearInterpolation(Size size1, Size size2, float amount)
 		{
 			return new Size(MathHelper.LinearInterpolation(size1.Width, size2.Width, amount),

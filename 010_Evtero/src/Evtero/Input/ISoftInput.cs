@@ -1,3 +1,4 @@
+using System;
 using Evtero.Events;
 
 namespace Evtero.Input
@@ -12,5 +13,16 @@ namespace Evtero.Input
         void Show(IEventListener listener, SoftInputType type);
 
         void Hide();
+
+        /// <summary>The keyboard is being shown.</summary>
+        event Action ShowingKeyboard;
+
+        /// <summary>The height (device pixels) the keyboard takes of the screen changed: 0 once it is hidden.</summary>
+        event Action<int> KeyboardHeightChanged;
+
+        int KeyboardHeight { get; }
+
+        /// <summary>The platform tells the keyboard's height as it measures it.</summary>
+        void SetKeyboardHeight(int height);
     }
 }

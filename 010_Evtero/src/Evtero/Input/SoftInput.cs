@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.CompilerServices;
 using Evtero.Events;
 
@@ -6,7 +7,8 @@ namespace Evtero.Input
     /// <summary>
     /// The on-screen keyboard over a platform's input manager: Show and Hide go to its ShowSoftInput/HideSoftInput,
     /// and IsOpened follows its ShowingSoftInput/HiddingSoftInput events (the activity hides it on its own too).
-    /// One per input manager (For).
+    /// ShowingKeyboard is raised as it is shown; the keyboard's height is what the platform measures (SetKeyboardHeight),
+    /// 0 once it is hidden, each change raising KeyboardHeightChanged. One per input manager (For).
     /// </summary>
     public sealed class SoftInput : ISoftInput
     {
@@ -17,8 +19,31 @@ namespace Evtero.Input
         private SoftInput(IInputManager inputManager)
         {
             _inputManager = inputManager;
-            _inputManager.ShowingSoftInput += listener => IsOpened = true;
-            _inputManager.HiddingSoftInput += () => IsOpened = false;
+            _inputManager.ShowingSoftInput += listener =>
+            {
+                IsOpened = true;
+                ShowingKeyboard?.Invoke();
+            };
+            _inputManager.HiddingSoftInput += () =>
+            {
+                IsOpened = false;
+                SetKeyboardHeight(0);
+            };
+        }
+
+        public event Action ShowingKeyboard;
+
+        public event Action<int> KeyboardHeightChanged;
+
+        public int KeyboardHeight { get; private set; }
+
+        public void SetKeyboardHeight(int height)
+        {
+            height = Math.Max(0, height);
+            if (height == KeyboardHeight)
+                return;
+            KeyboardHeight = height;
+            KeyboardHeightChanged?.Invoke(height);
         }
 
         public static SoftInput For(IInputManager inputManager)

@@ -43,7 +43,7 @@ namespace Evtero.Renderers
                 if (_text == value)
                     return;
                 _text = value;
-                _dirty = true;
+                MarkDirty();
                 if (TextChanged != null)
                     TextChanged(value);
             }
@@ -61,7 +61,7 @@ namespace Evtero.Renderers
                 _context.GlyphMap = value;
                 if (value != null)
                     value.Changed += Invalidate;
-                _dirty = true;
+                MarkDirty();
             }
         }
 
@@ -71,26 +71,26 @@ namespace Evtero.Renderers
             set
             {
                 _size = value;
-                _dirty = true;
+                MarkDirty();
             }
         }
 
         public float LetterSpacing
         {
             get { return _context.LetterSpacing; }
-            set { _context.LetterSpacing = value; _dirty = true; }
+            set { _context.LetterSpacing = value; MarkDirty(); }
         }
 
         public bool UseKerning
         {
             get { return _context.UseKerning; }
-            set { _context.UseKerning = value; _dirty = true; }
+            set { _context.UseKerning = value; MarkDirty(); }
         }
 
         public bool UseAdvance
         {
             get { return _context.UseAdvance; }
-            set { _context.UseAdvance = value; _dirty = true; }
+            set { _context.UseAdvance = value; MarkDirty(); }
         }
 
         /// <summary>Width and height the text takes with the current glyph map.</summary>
@@ -109,9 +109,21 @@ namespace Evtero.Renderers
 
         protected abstract Size MeasureText(string text);
 
-        private void Invalidate()
+        /// <summary>Called each time the laid-out text may have changed (text, glyph map, box, spacing).</summary>
+        protected virtual void OnLayoutChanged()
+        {
+        }
+
+        /// <summary>Marks the laid-out text for measuring again (a subclass's own layout settings changed).</summary>
+        protected void Invalidate()
+        {
+            MarkDirty();
+        }
+
+        private void MarkDirty()
         {
             _dirty = true;
+            OnLayoutChanged();
         }
     }
 }

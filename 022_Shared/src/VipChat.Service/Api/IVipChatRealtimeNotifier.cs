@@ -3,7 +3,7 @@ using VipChat.Service.Dto;
 
 namespace VipChat.Service.Api
 {
-    public interface IVipChatRealtimeNotifier
+    public interface IVipChatRealtimeNotifier : IDisposable
     {
         event Action<MessageData> MessageReceived;
         event Action<string> MessageRemoved;

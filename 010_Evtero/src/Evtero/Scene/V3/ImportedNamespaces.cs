@@ -38,3 +38,8 @@ namespace Evtero.Scene.V3.Widgets.Layout.Controls
 namespace Evtero.Scene.V3.Nodes3D
 {
 }
+
+// 022's VIP chat view (VipChatView) imports this namespace (another engine version's) and uses none of its types.
+namespace Evtero.Containers
+{
+}

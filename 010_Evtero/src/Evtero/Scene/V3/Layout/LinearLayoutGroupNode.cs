@@ -1,14 +1,25 @@
+using Evtero.Layouts.Elements;
+
 namespace Evtero.Scene.V3.Layout
 {
     /// <summary>
     /// Places its visible children one after another in draw order, left to right (or top to bottom when Vertical),
     /// Spacing apart, each taking its bounds times its scale; children whose LayoutElement is ignored keep their place.
     /// The group's BoundingRect becomes the size of the row. Arranged on every update and on Arrange().
+    /// AbstractLayoutGroup tells what the row asks for: a text block child asks for the height its wrapped text takes.
     /// </summary>
     public class LinearLayoutGroupNode : ContainerNode
     {
+        private Evtero.Layouts.AbstractLayoutGroup _layoutGroup;
+
         public LinearLayoutGroupNode(Game game) : base(game)
         {
+        }
+
+        /// <summary>The group's layout seen as one element (its preferred size, from its children's).</summary>
+        public Evtero.Layouts.AbstractLayoutGroup AbstractLayoutGroup
+        {
+            get { return _layoutGroup ?? (_layoutGroup = new LinearLayoutGroup(this)); }
         }
 
         public bool Vertical { get; set; }
@@ -53,6 +64,56 @@ namespace Evtero.Scene.V3.Layout
         {
             Arrange();
             base.Update(time, transformModel, customModels);
+        }
+
+        /// <summary>
+        /// Measures the row as Arrange lays it: the children's sizes (times their scale) one after another, Spacing apart,
+        /// along the direction, the largest across it. A child showing a text block asks for its wrapped text's height.
+        /// </summary>
+        private sealed class LinearLayoutGroup : Evtero.Layouts.AbstractLayoutGroup
+        {
+            private readonly LinearLayoutGroupNode _node;
+
+            public LinearLayoutGroup(LinearLayoutGroupNode node)
+            {
+                _node = node;
+            }
+
+            public override void GetElementInfo(out ElementInfo info)
+            {
+                float length = 0, thickness = 0;
+                bool first = true;
+                foreach (var child in _node.Children)
+                {
+                    if (child.Hidden || child.LayoutElement.Ignore)
+                        continue;
+                    if (!first)
+                        length += _node.Spacing;
+                    first = false;
+
+                    var scale = child.TransformModel.Scale;
+                    var rect = child.BoundingRect;
+                    float width = rect.Width, height = rect.Height;
+                    var text = child as TextBlockRendererNode;
+                    if (text != null && !string.IsNullOrEmpty(text.TextBlockRenderer.Text))
+                        height = text.TextBlockRenderer.FormatBounds.Height;
+                    width *= scale.X;
+                    height *= scale.Y;
+                    if (_node.Vertical)
+                    {
+                        length += height;
+                        if (width > thickness) thickness = width;
+                    }
+                    else
+                    {
+                        length += width;
+                        if (height > thickness) thickness = height;
+                    }
+                }
+                var along = new ElementAxisInfo(length, length, length);
+                var across = new ElementAxisInfo(thickness, thickness, thickness);
+                info = _node.Vertical ? new ElementInfo(across, along) : new ElementInfo(along, across);
+            }
         }
     }
 }

@@ -19,7 +19,7 @@ using VipChat.View.Api;
 
 namespace BRITEVEX.Shared.VipBox
 {
-    public class VipBoxController : UIControllerWithResultBase
+    public class VipBoxController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase
     {
         private readonly IVipChatService _vipChat;
         private readonly IVipBoxService _vipBoxService;
@@ -35,7 +35,7 @@ namespace BRITEVEX.Shared.VipBox
         (
             IVipBoxService vipBoxService,
             IVipChatService vipChat,
-            UIFactory uiFactory,
+            SYDENOR.Common.View.UIFactory uiFactory,
             IOverlayFactory overlayFactory,
             IRemoteAssetsHandler assetsHandler,
             IDynamicFontBuilder fontBuilder

@@ -12,6 +12,7 @@ namespace BRITEVEX.Shared.VipBox.View
 {
 	using Evtero.Scene.V3;
 	using Evtero.Scene.V3.Widgets;
+	using UIFactory = SYDENOR.Common.View.UIFactory;
 
 	internal class MessagesListView : IVipChatMessagesList
 	{

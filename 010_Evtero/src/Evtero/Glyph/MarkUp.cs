@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+namespace Evtero.Glyph
+{
+    /// <summary>A text as a markup creator read it: the characters shown (tags taken out) and the coloured spans.</summary>
+    public sealed class MarkUp
+    {
+        private static readonly MarkUpSpan[] NoSpans = new MarkUpSpan[0];
+
+        public MarkUp(string text, IReadOnlyList<MarkUpSpan> spans)
+        {
+            Text = text ?? string.Empty;
+            Spans = spans ?? NoSpans;
+        }
+
+        public string Text { get; }
+
+        public IReadOnlyList<MarkUpSpan> Spans { get; }
+    }
+}

@@ -1,0 +1,37 @@
+using Evtero.SceneV2.Widgets;
+using Direction = Evtero.SceneV2.Widgets.Direction;
+
+namespace Evtero.Scene.V3.Widgets
+{
+    /// <summary>
+    /// A scroll bar whose slider is drawn with nine-patch images (AbstractScrollBarNode): as the slider takes its length
+    /// from the viewport's share of the content, the nine-patches it holds are stretched to that length along the bar.
+    /// </summary>
+    public class NinePatchScrollBarNode : AbstractScrollBarNode
+    {
+        public NinePatchScrollBarNode(Game game) : base(game)
+        {
+        }
+
+        public NinePatchScrollBarNode(Game game, Direction direction) : base(game, direction)
+        {
+        }
+
+        protected override void OnBarLengthChanged(float length)
+        {
+            bool isHorizontal = Direction == Direction.Horizontal;
+            foreach (var child in Children)
+            {
+                var patch = child as NinePatchNode;
+                if (patch == null)
+                    continue;
+                var rect = patch.BoundingRect;
+                if (isHorizontal)
+                    rect.Width = (int)length;
+                else
+                    rect.Height = (int)length;
+                patch.BoundingRect = rect;
+            }
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using Evtero;
+using Evtero.Components;
+using Evtero.Ext;
+using Evtero.Ext.Utils;
+using Evtero.Layouts.Elements;
+using Evtero.Scene.V3;
+using Evtero.Scene.V3.Layout;
+using SYDENOR.Common.UI;
+using BRITEVEX.DynamicFont.API;
+
+namespace BRITEVEX.Shared.VipBox.View.ListItems
+{
+	/// <summary>
+	/// A message the player sent, in a blob on the right of the chat: sized, as LeftMessageListItem, to the row's width by
+	/// the height its wrapped text asks for. The player's text is shown as typed (no markup read). Scene path and node
+	/// names chosen after the manager's blob: no file of the first commit gives them.
+	/// </summary>
+	[SceneResource("Chat/VIPBox/sceneVIPBoxChatBlobUserItem.object")]
+	public class RightMessageListItem : MessageListItem
+	{
+		public RightMessageListItem(AbstractNode node, IDynamicFontBuilder fontBuilder)
+			: base(node)
+		{
+			fontBuilder.Build(_outPutTxt, DynamicFontType.NotoSansRegular);
+			Views = new List<GameComponent>() {_sceneObject};
+			_outPutTxt.TextBlockRenderer.MarkupCreator = Evtero.Glyph.MarkUpCollection.DefaultMarkup[0];
+		}
+
+		public LinearLayoutGroupNode _blobUser;
+
+		public SpriteLayoutElementNode _blobBg;
+
+		public MultilineBitmapTextNode _outPutTxt;
+
+		public override void SetData(MessageListItemModel model, int tag)
+		{
+			SetMessage(model.Text);
+			ElementInfo elementInfo;
+			_blobUser.AbstractLayoutGroup.GetElementInfo(out elementInfo);
+			ItemSize = new Size(model.RowWidth, (int) elementInfo.Height.PrefferedSize);
+			_blobUser.BoundingRect = new Rectangle(0, 0, model.RowWidth, ItemSize.Height);
+		}
+
+		protected override void SetMessage(string text)
+		{
+			_outPutTxt.ChangeText(text);
+		}
+
+		protected override void InitializeComponents()
+		{
+			_blobUser = _sceneObject.FindById<LinearLayoutGroupNode>("BlobUser");
+			_blobBg = _blobUser.FindById<SpriteLayoutElementNode>("BlobBg");
+			_outPutTxt = _blobUser.FindById<MultilineBitmapTextNode>("OutPutTxt");
+			base.InitializeComponents();
+		}
+	}
+}
