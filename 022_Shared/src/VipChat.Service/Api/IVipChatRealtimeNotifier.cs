@@ -3,7 +3,7 @@ using VipChat.Service.Dto;
 
 namespace VipChat.Service.Api
 {
-    public interface IVipChatRealtimeNotifier : IDisposable
+    public interface IVipChatRealtimeNotifier
     {
         event Action<MessageData> MessageReceived;
         event Action<string> MessageRemoved;
