@@ -261,3 +261,7 @@ namespace BRITEVEX.Contracts.Slots.Features.PersonalJackpots
 namespace BRITEVEX.Shared.Context
 {
 }
+
+namespace BRITEVEX.Extensions.Logs
+{
+}

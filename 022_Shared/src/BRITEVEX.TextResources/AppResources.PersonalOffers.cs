@@ -30,5 +30,10 @@ namespace BRITEVEX.TextResources
     public static string RaffleTicketsGoldenPersonalOfferSingularField { get { return "RaffleTicketsGoldenPersonalOfferSingular"; } }
 
     public static string RaffleTicketsGoldenPersonalOfferSingular { get { return TranslateString(RaffleTicketsGoldenPersonalOfferSingularField); } }
+
+    // the buy button's text when the offer's custom button text is on and the config gives none (BuyPersonalOfferController)
+    public static string PersonalOffer_AcceptNowField { get { return "PersonalOffer_AcceptNow"; } }
+
+    public static string PersonalOffer_AcceptNow { get { return TranslateString(PersonalOffer_AcceptNowField); } }
   }
 }

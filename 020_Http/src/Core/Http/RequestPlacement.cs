@@ -15,5 +15,8 @@ namespace Core.Http
         InUrl = QueryString,
         Path = QueryString,         // WelcomeBonusApi: the data is in the address (its path); value chosen: no file of the first commit gives it
         ParameterOrBody = WebForms, // in the query for GET, in the body otherwise: HttpRequest's rule for WebForms
+        // SlotoClubApi, PromoCodeApi, UiConfigurationApi: the fields up front, in the address (the config's cache-busting rnd).
+        // value chosen: no file of the first commit gives it
+        Forefront = QueryString,
     }
 }

@@ -6,9 +6,12 @@ namespace ApiCommunication.Network
         public readonly bool Retryable;
         public readonly bool IsLongTimeRequest;
 
-        public RequestExecutionParams(bool needSession = false, bool retryable = false, bool IsLongTimeRequest = false)
+        // autoSendRequest (PersonalOffersV2Api): the conveyor sends the request again by itself after a lost session's
+        // re-login, which it does for the requests that need the session
+        public RequestExecutionParams(bool needSession = false, bool retryable = false, bool IsLongTimeRequest = false,
+            bool autoSendRequest = false)
         {
-            NeedSession = needSession;
+            NeedSession = needSession || autoSendRequest;
             Retryable = retryable;
             this.IsLongTimeRequest = IsLongTimeRequest;
         }

@@ -105,6 +105,12 @@ namespace BRITEVEX.Payments.API.Analytics
 
         [Description("tartopPopup")] ClickOnPoInLobby = 38,
 
+        // PersonalOfferButtonController's names: the offer opened from the deal button and shown by itself at the game's
+        // start, as PersonalOfferRootController reports the same two (ClickOnPoInLobby, PoDialog).
+        // value chosen: no file of the first commit gives it
+        ButtonOnFlagAnimation = ClickOnPoInLobby,
+        GameLaunch = PoDialog,
+
         [Description("storeBonusBanner")]
         GcpStoreBonusBanner = 40,
 

@@ -37,5 +37,19 @@ namespace BRITEVEX.Payments.API.Model
 
         // Another version's name of a completed purchase (PersonalOfferPopupController tests it): the same value as Completed.
         Success = Completed,
+
+        // Other versions' names, as the personal offer controllers switch on them (BuyPersonalOfferController,
+        // BuyPersonalOfferV2Controller): the user left the purchase, the server's geo/user restriction, a failed
+        // purchase. Declined (the store declined: the popup chosen by the payment), Suspicious and Refund are outcomes
+        // this enum has no name for. value chosen: no file of the first commit gives it
+        Cancelled = Canceled,
+        GeoIpRestricted = RestrictedByServer,
+        RestrictedUser = RestrictedByServer,
+        Error = Failed,
+        Successful = Completed,
+        Declined = 7,
+        Unavailable = Declined,
+        Suspicious = 8,
+        Refund = 9,
     }
 }

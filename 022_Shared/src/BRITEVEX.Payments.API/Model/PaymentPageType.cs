@@ -64,6 +64,10 @@ namespace BRITEVEX.Payments.API.Model
         /// Предложить
         /// </summary>
         Offers = 24,
+
+        // BuyPersonalOfferController's name for the personal offer popup's page, where PersonalOfferPopupController
+        // publishes Offers for the same popup events. value chosen: no file of the first commit gives it
+        Po4Iap = Offers,
         
         /// <summary>
         /// Восстановить Ваш Баланс

@@ -104,6 +104,11 @@ namespace BRITEVEX.Payments.API.Model
         /// покупка через платёжный вызов Генерал-магазин Еженедельно
         /// </summary>
         PersonalOfferWithJourney = 101,
+
+        // The personal offer controllers' names for the offer's purchase (BuyPersonalOfferController pays it by card,
+        // BuyPersonalOfferV2Controller buys the second generation of offers). value chosen: no file of the first commit gives it
+        CreditCard = PersonalOffer,
+        PersonalOfferV2 = PersonalOffer,
         
         /// <summary>
         /// Дверей Дополнительные Билеты

@@ -27,6 +27,12 @@ namespace BRITEVEX.PersonalOffers.API.Model
         /// <summary>The server's offer the model was made from (images, discount, coin amounts).</summary>
         UserOffer Offer { get; }
 
+        /// <summary>The offer's payment page (its options and bundles), as BuyPersonalOfferController reads it.</summary>
+        BRITEVEX.Shared.PersonalOffersV2.Model.PaymentPage PaymentPage { get; }
+
+        /// <summary>The payment page attribute the offer is bought by (its first option's).</summary>
+        long AttributeId { get; }
+
         /// <summary>Takes the offer's background image, downloaded from its dynamic assets.</summary>
         void InitializeUserOffer(System.IO.Stream bgStream);
     }

@@ -25,7 +25,7 @@ namespace BRITEVEX.Shared
 		/// <summary>
 		/// Загружает бонус-предложения для покупки подарочными картами.
 		/// </summary>
-		public async Task<PaymentOptionCard[]> LoadCardOptions(GiftAfterPurchasePaymentId paymentId, long[] typeLinkIds)
+		public async Task<PaymentOptionCard[]> LoadCardOptions(GiftAfterPurchasePaymentId paymentId, params long[] typeLinkIds)
 		{
 			var r = await Exec.AsyncBlock(() => _giftApi.GetCardOptions(paymentId, typeLinkIds))
 				.With(func => _executionStrategies.ReturnOnRecoverableException(func, null))

@@ -10,6 +10,9 @@ namespace BRITEVEX.FeatureOffer.API {
         InappMessageCta = 7,
         FeatureFlow = 8,
         HiddenObjectAutoPo = 9,
-        HiddenObjectBulbIndicator = 10
+        HiddenObjectBulbIndicator = 10,
+        // PersonalOfferButtonController: the decoy offer shown by itself in place of a personal offer the user did not buy.
+        // value chosen: no file of the first commit gives it
+        AutoTriggerByIgnoreBuy = 11
     }
 }

@@ -9,6 +9,7 @@ namespace BRITEVEX.FeatureOffer.API
         RunOutOfSecondCurrency = 4,
         RollingOffer = 5,
         DecoyOffer = 6,
+        Decoy = DecoyOffer, // PersonalOfferButtonController's name
         DoorsOffer = 7,
         DoubleOffer = 8,
         PuzzleGameOutOfGemsOffer = 9,

@@ -10,7 +10,12 @@ namespace BRITEVEX.Arena.CompositionModules
         protected override void Load(ContainerBuilder builder)
         {
             base.Load(builder);
+            Register(builder);
+        }
 
+        // the newer module form (IModuleBootstrapper.Register) that DrinksOnUsModule overrides
+        public virtual void Register(ContainerBuilder builder)
+        {
             builder.RegisterType<BoostersApi>();
             builder.RegisterType<BoostersService>().AsSelf().SingleInstance().InstancePerMatchingLifetimeScope("Authenticated");
 

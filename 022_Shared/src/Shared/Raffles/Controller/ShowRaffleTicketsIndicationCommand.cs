@@ -17,6 +17,12 @@ namespace BRITEVEX.Shared.Raffles.Controller
             _rafflesService = rafflesService;
         }
 
+        // one price (the personal offer controllers)
+        public Task<bool> Execute(CancellationToken cancellationToken, double price, IRaffleTicketsRewardIndication view)
+        {
+            return Execute(cancellationToken, new[] { price }, view);
+        }
+
         public async Task<bool> Execute(CancellationToken cancellationToken, double[] prices, IRaffleTicketsRewardIndication view)
         {
             var paymentRewards = await _rafflesService.GetPaymentRewards(prices);

@@ -25,6 +25,13 @@ namespace BRITEVEX.Shared.TotalRewardsSocial {
 			}
 		}
 
+		// the V3 personal offer popup (BuyPersonalOfferController), which shows the Trs SDK's tiers (the same numbers)
+		public void Customize(BRITEVEX.Shared.PersonalOffersCommon.View.IBuyPersonalOfferPopup popup, long srPoints) {
+			if (_trsService.Enabled && !IsMaintenance) {
+				popup.ApplyTotalRewardsSocialView((BRITEVEX.Trs.API.Model.Loyalty.LoyaltyStatus)(int)_loyaltyService.SocialStatus, srPoints);
+			}
+		}
+
 		public void Customize(BuyMachineUnlockPopup popup, int srPoints) {
 			if (_trsService.Enabled) {
 				popup.ApplyTotalRewardsSocialView(_loyaltyService.SocialStatus, srPoints, IsMaintenance);

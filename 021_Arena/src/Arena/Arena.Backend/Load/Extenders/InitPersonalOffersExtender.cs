@@ -1,4 +1,5 @@
 using BRITEVEX.Contracts.Segments;
+using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.PersonalOffers.Service;
 
 using SYDENOR.Common.Utils.TasksGraph;

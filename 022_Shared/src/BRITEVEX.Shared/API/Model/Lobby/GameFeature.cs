@@ -83,5 +83,15 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         // lotto state of the hourly bonus and the sloto classic room's info.
         HourlyBonusAvailable = SpecialBonus,
         SlotoClassicRoom = SlotoClassic,
+        // BuyPersonalOfferV2Controller's names: the lucky spin in the offer (the top panel's LuckySpinOffer), the base price
+        // and the coins before the bonus crossed out (POCrossOutDiscount, POCrossOutQuantity), the button's own text
+        // (POCustomButtonText), and three features no other name stands for. value chosen: no file of the first commit gives it
+        LuckySpin = LuckySpinOffer,
+        PersonalOfferShowBasePrice = POCrossOutDiscount,
+        PersonalOfferBonusInfo = POCrossOutQuantity,
+        PersonalOfferAcceptNowButton = POCustomButtonText,
+        RaffleTickets_PersonalOffer_PerRaffle = 321,
+        StampCardsV2 = 322,
+        StampCardIndicationFixes = 323,
     }
 }

@@ -26,6 +26,8 @@ using XLog;
 
 namespace BRITEVEX.Shared.PersonalOffers.Controller
 {
+    using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFactory; // the imported one, not BRITEVEX.Shared's
+
     public class PersonalOfferRootController : ControllerBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(PersonalOfferRootController));

@@ -20,7 +20,7 @@ using BRITEVEX.Shared.TotalRewardsSocial.UI;
 namespace BRITEVEX.Shared.PersonalOffers.View
 {
     [SceneResource("Popups/PersonalOffer/scenePersonalOfferPopup@.object", ScreenConstructor.Normal)]
-    public class BuyPersonalOfferPopup : SYDENOR.Common.UI.Popup<Unit>
+    public partial class BuyPersonalOfferPopup : SYDENOR.Common.UI.Popup<Unit>
     {
         #region members
         private readonly WebImageSceneObject _customBackground;

@@ -46,6 +46,8 @@ using BRITEVEX.ExtraBenefitsBox.Api.Events;
 
 namespace BRITEVEX.Shared.PersonalOffersCommon.Controller
 {
+    using CrossoutPo = BRITEVEX.Shared.PersonalOffers.CrossoutPo; // the one PoEvents takes
+
     public class BuyPersonalOfferController : ControllerWithResultBase<double>
     {
         private static readonly XLog.Logger Log = XLog.LogManager.Default.GetLogger("BuyPersonalOfferController");

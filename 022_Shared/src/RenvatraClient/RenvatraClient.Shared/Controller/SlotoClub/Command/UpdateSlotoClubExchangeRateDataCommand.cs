@@ -18,7 +18,7 @@ namespace BRITEVEX.Shared.SlotoClub.Command
             _slotoClubDataService = slotoClubDataService;
         }
 
-        public async Task Execute(double[] payments)
+        public async Task Execute(params double[] payments)
         {
             var paymentsForRequesting = GetPaymentValueForUpdating(payments);
             if (paymentsForRequesting.Length == 0)

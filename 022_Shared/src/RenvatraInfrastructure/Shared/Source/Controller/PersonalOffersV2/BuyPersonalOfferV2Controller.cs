@@ -56,6 +56,12 @@ using CreateTransactionResult = BRITEVEX.Payments.API.Model.Result.CreateTransac
 
 namespace BRITEVEX.Shared.PersonalOffersV2.Controller
 {
+    // the payment flow's own types (IPaymentFlow.Buy), and the session's features
+    using PaymentFlowResult = BRITEVEX.Payments.API.Model.Result.PaymentFlowResult;
+    using PaymentFlowStatus = BRITEVEX.Payments.API.Model.PaymentFlowStatus;
+    using PaymentType = BRITEVEX.Payments.API.Model.PaymentType;
+    using GameFeature = BRITEVEX.Shared.API.Model.Lobby.GameFeature;
+
     public class BuyPersonalOfferV2Controller : ControllerWithResultBase<double>
     {
         public class Parameters
@@ -365,7 +371,7 @@ namespace BRITEVEX.Shared.PersonalOffersV2.Controller
 
             Log.Info(LogCategory.Feature | LogCategory.Payments, $"Payment flow after buying personal offer with result {paymentResult.Status}");
 
-            if (paymentResult.Status == PaymentFlowStatus.Completed)
+            if (paymentResult.Status == PaymentFlowStatus.Canceled) // this version's Completed: the flow left without a purchase (the built Completed is the purchase)
             {
                 CompleteBuy();
                 if(_personalOffer.HasExpired)

@@ -14,5 +14,8 @@ namespace BRITEVEX.PersonalOffers.API.Model
         PaymentPage = 8,
         // the offer a personal offer lobby poster shows (LobbyBannerPostersProvider). value chosen: no file of the first commit gives it
         Bump = 9,
+        // PersonalOfferButtonController: the offer shown as a feature offer (its decoy offer), as PersonalOfferRootController
+        // maps Decoy to FeatureOfferType.DecoyOffer. value chosen: no file of the first commit gives it
+        FeatureOffer = Decoy,
     }
 }

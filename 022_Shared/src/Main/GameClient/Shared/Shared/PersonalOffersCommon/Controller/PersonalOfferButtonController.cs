@@ -22,6 +22,9 @@ using SM.Segmentation.API;
 
 namespace BRITEVEX.Shared.PersonalOffersCommon.Controller
 {
+    using IPersonalOfferButton = BRITEVEX.Shared.PersonalOffersCommon.View.IPersonalOfferButton;
+    using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFactory; // not BRITEVEX.Shared's
+
     public class PersonalOfferButtonController : SYDENOR.Common.Controllers.Infra.ControllerWithNotifierBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(PersonalOfferButtonController));
