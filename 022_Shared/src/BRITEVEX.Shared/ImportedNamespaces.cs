@@ -265,3 +265,7 @@ namespace BRITEVEX.Shared.Context
 namespace BRITEVEX.Extensions.Logs
 {
 }
+
+namespace BRITEVEX.Shared.Common.Controller
+{
+}

@@ -14,6 +14,7 @@ namespace BRITEVEX.Payments.API.Model
         /// Монеты
         /// </summary>
         Coins = 1,
+        EarnChips = Coins, // PaymentPageCacheService's name for the coins page (its six options). value chosen: no file of the first commit gives it
 
         /// <summary>
         /// Gems store (TransactionStatusModelV3 reads its bundle as gems; value chosen: no file of the first commit gives it)

@@ -93,5 +93,9 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         RaffleTickets_PersonalOffer_PerRaffle = 321,
         StampCardsV2 = 322,
         StampCardIndicationFixes = 323,
+        // AfterPurchaseBonusIndicatorsService: the payment page's after-purchase indications, the mini game after purchase
+        // (MiniGameAfterPurchaseUIIndication) and the drinks-on-us cocktail. value chosen: no file of the first commit gives it
+        PAYMENT_PAGE_MGAP_BONUS = MiniGameAfterPurchaseUIIndication,
+        PAYMENT_PAGE_COCKTAIL_BONUS = 324,
     }
 }

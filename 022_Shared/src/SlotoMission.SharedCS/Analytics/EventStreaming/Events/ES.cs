@@ -535,6 +535,11 @@ namespace BRITEVEX.Analytics.EventStreaming.Events
             return Create("PACKAGE_PENDING", "package_name", packageName, "version", version, "url", url);
         }
 
+        public static EventStreamEvent PaymentPageImpressionFailEvent(object imageUrl, object buyButtonUrl, object pageId)
+        {
+            return Create("PAYMENT_PAGE_IMPRESSION_FAIL", "image_url", imageUrl, "buy_button_url", buyButtonUrl, "page_id", pageId);
+        }
+
         public static EventStreamEvent PaymentPageUserActionEvent(object filterEventType, object imageUrl, object buyButtonUrl, string actionId, object optionCost, object optionSkuId, object chosenOptionNumber, object optionQuantity, string isQuickBuyPayment, object skuData)
         {
             return Create("PAYMENT_PAGE_USER_ACTION", "filter_event_type", filterEventType, "image_url", imageUrl, "buy_button_url", buyButtonUrl, "action_id", actionId, "option_cost", optionCost, "option_sku_id", optionSkuId, "chosen_option_number", chosenOptionNumber, "option_quantity", optionQuantity, "is_quick_buy_payment", isQuickBuyPayment, "sku_data", skuData);

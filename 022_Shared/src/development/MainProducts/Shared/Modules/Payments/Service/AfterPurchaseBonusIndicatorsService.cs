@@ -6,6 +6,8 @@ using BRITEVEX.Contracts.Segments;
 
 namespace BRITEVEX.Shared.Payments.Service
 {
+    using GameFeature = BRITEVEX.Shared.API.Model.Lobby.GameFeature; // the session's features
+
     /// <summary>
     ///     Defines methods for indication required for Payment Page.
     /// </summary>

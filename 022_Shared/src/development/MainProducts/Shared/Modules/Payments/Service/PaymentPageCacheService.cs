@@ -12,6 +12,8 @@ using SYDENOR.Common.Utils;
 
 namespace BRITEVEX.Shared.Payments.Service
 {
+    using Events = BRITEVEX.Analytics.EventStreaming.Events; // the imported event stream's, not BRITEVEX.Shared.Events
+
     public class PaymentPageCacheService : IDisposable
     {
         private const int MaximumRefreshAttempts = 5;
