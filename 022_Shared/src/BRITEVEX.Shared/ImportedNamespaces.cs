@@ -370,5 +370,10 @@ namespace BRITEVEX.Shared.Settings.Properties
 }
 
 namespace BRITEVEX.Shared.UIMessages
+namespace BRITEVEX.Extensions.Logs
+{
+}
+
+namespace BRITEVEX.Shared.Common.Controller
 {
 }

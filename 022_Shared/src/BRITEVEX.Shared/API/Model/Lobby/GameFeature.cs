@@ -83,5 +83,19 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         // lotto state of the hourly bonus and the sloto classic room's info.
         HourlyBonusAvailable = SpecialBonus,
         SlotoClassicRoom = SlotoClassic,
+        // BuyPersonalOfferV2Controller's names: the lucky spin in the offer (the top panel's LuckySpinOffer), the base price
+        // and the coins before the bonus crossed out (POCrossOutDiscount, POCrossOutQuantity), the button's own text
+        // (POCustomButtonText), and three features no other name stands for. value chosen: no file of the first commit gives it
+        LuckySpin = LuckySpinOffer,
+        PersonalOfferShowBasePrice = POCrossOutDiscount,
+        PersonalOfferBonusInfo = POCrossOutQuantity,
+        PersonalOfferAcceptNowButton = POCustomButtonText,
+        RaffleTickets_PersonalOffer_PerRaffle = 321,
+        StampCardsV2 = 322,
+        StampCardIndicationFixes = 323,
+        // AfterPurchaseBonusIndicatorsService: the payment page's after-purchase indications, the mini game after purchase
+        // (MiniGameAfterPurchaseUIIndication) and the drinks-on-us cocktail. value chosen: no file of the first commit gives it
+        PAYMENT_PAGE_MGAP_BONUS = MiniGameAfterPurchaseUIIndication,
+        PAYMENT_PAGE_COCKTAIL_BONUS = 324,
     }
 }
