@@ -370,6 +370,9 @@ namespace BRITEVEX.Shared.Settings.Properties
 }
 
 namespace BRITEVEX.Shared.UIMessages
+{
+}
+
 namespace BRITEVEX.Extensions.Logs
 {
 }
