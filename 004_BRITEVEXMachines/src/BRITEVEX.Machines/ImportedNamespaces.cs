@@ -229,3 +229,31 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Extensions
 namespace BRITEVEX.Machines.Networking.Extensions
 {
 }
+
+// Imported by SegmentedMultipliersReelsJackpotModelInfoFactory, which uses no type of it (the newer home of ReelsJackpotModelInfo).
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.Dto.ReelsJackpot.Info
+{
+}
+
+// Imported by ReelsActionDataBuilderComponent, which uses no type of them.
+namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions.Data.Stop
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions.Data.Summer
+{
+}
+
+// Imported by ConsecutiveAnticipatingReelsActionSourceComponent and MultiEngineAnticipatingReelsActionDataBuilderComponent, which use no type of it.
+namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions.Interfaces
+{
+}
+
+// Imported by NoBlinkReelsActionSourceComponent, which uses no type of them.
+namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Interval
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Interval.ActionTypes
+{
+}

@@ -39,3 +39,8 @@ namespace Evtero.Impl
 namespace Evtero.Impl.Graphics
 {
 }
+
+// Imported by ReelsActionDataBuilderComponent (004), which uses no type of it.
+namespace Evtero.Components.Common.ReelActionsModule.ReelActionInfo
+{
+}

@@ -27,6 +27,7 @@ namespace ReelsEngine
         private readonly uint[][] _mappedTopCorrectionIndex;
         private readonly uint[][] _mappedBottomCorrectionIndex;
         private readonly Func<int, int> _correctFunction;
+        private readonly bool _extendedBottomCorrection;
 
         public SymbolPlacementSystem SymbolPlacementSystem { get; set; }
 
@@ -40,6 +41,11 @@ namespace ReelsEngine
         public int[][] WinTapes
         {
             get { return _winTapes; }
+        }
+
+        protected int LineCount
+        {
+            get { return _lineCount; }
         }
 
         protected uint[] EnumerationCache
@@ -73,7 +79,16 @@ namespace ReelsEngine
         }
 
         public SymbolEnumerator(int reelCount, int lineCount, IEnumerable<Symbol> symbols, Func<int, int> correctFunction, int[][] symbolReels = null)
+            : this(reelCount, lineCount, symbols, correctFunction, symbolReels, false)
         {
+        }
+
+        // extendedBottomCorrection: the bottom correction after a stop goes on over two screens of lines
+        // below the stop (the lines the reel still shows while it settles) instead of ending at the first line
+        // past the tallest symbol that needed none.
+        public SymbolEnumerator(int reelCount, int lineCount, IEnumerable<Symbol> symbols, Func<int, int> correctFunction, int[][] symbolReels, bool extendedBottomCorrection)
+        {
+            _extendedBottomCorrection = extendedBottomCorrection;
             _reelCount = reelCount;
             _lineCount = lineCount;
             Dictionary<int, List<Symbol>>
@@ -302,14 +317,7 @@ namespace ReelsEngine
                 {
                     var enumerationId = (uint)(_enumerationCache[r] + (l + 1) + _lineCount);
                     if (_mappedTopCorrectionIndex[r][l] == enumerationId) continue;
-                    var topEnumerationId = (int)((enumerationId - 1) % _originalReels[r].Length);
-                    var topIconIndex = _originalReels[r][topEnumerationId];
-
-                    var previousEnumerationId = (int)(enumerationId % _originalReels[r].Length);
-                    var previousIconIndex = _originalReels[r][previousEnumerationId];
-
-                    if (topIconIndex != previousIconIndex) continue;
-                    if (!_symbols.ContainsKey(previousIconIndex)) continue;
+                    if (!IsNeedCorrecting(enumerationId - 1, r)) continue;
 
                     _topCorrectionTapes[r][l] = _correctFunction(r);
                     _mappedTopCorrectionIndex[r][l] = enumerationId;
@@ -319,29 +327,33 @@ namespace ReelsEngine
                 if (l >= minBackLine && !refreshed) break;
             }
 
-            for (var l = 0; l < _lineCount; l++)
+            var bottomLineCount = _extendedBottomCorrection ? _lineCount * 2 : _lineCount;
+            for (var l = 0; l < bottomLineCount; l++)
             {
                 var refreshed = false;
                 for (var r = firstSymbolReel; r <= lastSymbolReel; r++)
                 {
                     var enumerationId = (uint)(_enumerationCache[r] - l);
-                    if (_mappedBottomCorrectionIndex[r][l] == enumerationId) continue;
-                    var topEnumerationId = (int)((enumerationId + 1) % _originalReels[r].Length);
-                    var topIconIndex = _originalReels[r][topEnumerationId];
-
-                    var previousEnumerationId = (int)(enumerationId % _originalReels[r].Length);
-                    var previousIconIndex = _originalReels[r][previousEnumerationId];
-
-                    if (topIconIndex != previousIconIndex) continue;
-                    if (!_symbols.ContainsKey(previousIconIndex)) continue;
+                    if (l < _lineCount && _mappedBottomCorrectionIndex[r][l] == enumerationId) continue;
+                    if (!IsNeedCorrecting(enumerationId, r)) continue;
 
                     var drawableId = _correctFunction(r);
                     SymbolPlacementSystem.SetDrawableId(drawableId, r, enumerationId);
                     refreshed = true;
                 }
 
-                if (l >= maxFrontLine && !refreshed) break;
+                if (!_extendedBottomCorrection && l >= maxFrontLine && !refreshed) break;
             }
+        }
+
+        // True when the icon at enumerationIndex and the one above it (enumerationIndex + 1) on the spun reel
+        // are the same big symbol's part: a big symbol cut by the win tapes there must be replaced.
+        protected virtual bool IsNeedCorrecting(uint enumerationIndex, int reelIndex)
+        {
+            var reel = _originalReels[reelIndex];
+            var iconIndex = reel[(int)(enumerationIndex % reel.Length)];
+            var upperIconIndex = reel[(int)((enumerationIndex + 1) % reel.Length)];
+            return iconIndex == upperIconIndex && _symbols.ContainsKey(iconIndex);
         }
 
         private void MapCache(int reelIndex, int lineIndex, Symbol symbol)

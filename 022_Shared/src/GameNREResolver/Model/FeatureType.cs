@@ -102,6 +102,8 @@ namespace BRITEVEX.GameNRE.Model {
         // after what they read: the jackpot's award type, progressive and multiplier in the config triggers, the
         // won jackpot ids, a progressive's step, its checkpoints and their prizes, the respin's end.
         JackpotAwardType = JackpotType,
+        // SegmentedMultipliersReelsJackpotModelInfoFactory: a progressive's award (the jackpot's award type) in the config triggers.
+        PROGRESSIVE_AWARD = JackpotType,
         JackpotProgressive = Progressive,
         MultValue = Multiplier,
         JackpotWon = JackPot,

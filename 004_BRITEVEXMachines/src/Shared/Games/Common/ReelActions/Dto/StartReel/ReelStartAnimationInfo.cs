@@ -22,9 +22,19 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StartReel
             public readonly int AfterReelAcceleratedDelay;
             public readonly bool ShouldStart;
             public readonly int[] ReelIcons;
+            public readonly bool PlaySound;
 
-            public ReelInfo(int reelNumber, Vector2D speed, int accelerationDuration, int reelStartDelay, int[] reelIcons, bool shouldStart = true, int afterReelAcceleratedDelay = 0, System.Action startReelAction = null, System.Action acceleratedReelAction = null)
+            public int ContinueDuration
             {
+                get { return AfterReelAcceleratedDelay; }
+            }
+
+            // playSound/continueDuration: the newer callers' names of shouldStart/afterReelAcceleratedDelay.
+            public ReelInfo(int reelNumber, Vector2D speed, int accelerationDuration, int reelStartDelay, int[] reelIcons, bool shouldStart = true, int afterReelAcceleratedDelay = 0, System.Action startReelAction = null, System.Action acceleratedReelAction = null, bool playSound = true, int continueDuration = 0)
+            {
+                shouldStart = shouldStart && playSound;
+                PlaySound = shouldStart;
+                afterReelAcceleratedDelay = continueDuration != 0 ? continueDuration : afterReelAcceleratedDelay;
                 ReelNumber = reelNumber;
                 Speed = speed;
                 StartReelAction = startReelAction;

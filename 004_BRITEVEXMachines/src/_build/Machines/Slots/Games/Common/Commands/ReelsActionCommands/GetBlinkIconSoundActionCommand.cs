@@ -9,17 +9,21 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands.ReelsActionCommands
 		private readonly bool _autoStopSoundWhenItFinished;
 		private readonly bool _playSoundOnEnd;
 		private readonly ReelStopAnimationInfo _currentReelStopAnimationInfo;
+		private readonly bool _playSound;
 
-		public GetBlinkIconSoundActionCommand(ReelStopAnimationInfo currentReelStopAnimationInfo, bool autoStopSoundWhenItFinished = false, bool playSoundOnEnd = false)
+		// playSound: false leaves the blink sound out. rightToLeft (newer callers): the sound is played as the action
+		// ends rather than as it begins (the meaning chosen: no file of the first commit says more of it).
+		public GetBlinkIconSoundActionCommand(ReelStopAnimationInfo currentReelStopAnimationInfo, bool autoStopSoundWhenItFinished = false, bool playSoundOnEnd = false, bool playSound = true, bool rightToLeft = false)
 		{
 			_currentReelStopAnimationInfo = currentReelStopAnimationInfo;
 			_autoStopSoundWhenItFinished = autoStopSoundWhenItFinished;
-			_playSoundOnEnd = playSoundOnEnd;
+			_playSoundOnEnd = playSoundOnEnd || rightToLeft;
+			_playSound = playSound;
 		}
 
 		public void Execute()
 		{
-			if (_currentReelStopAnimationInfo.IsBlinkIconStopSoundPresent())
+			if (_playSound && _currentReelStopAnimationInfo.IsBlinkIconStopSoundPresent())
 			{
 				Result = new IIntervalActionBuilder[]
 				{

@@ -13,11 +13,11 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.ReelsJackpot
 
     using Evtero.Actions;
     using Evtero.Actions.Interval;
-    using AbstractIntervalAction = Evtero.Actions.Interval.AbstractIntervalAction;
+    using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction; // the form FeatureActionSourceBase and the builders use
     using Evtero.Ext;
     using Evtero.Scene.V3;
 
-    using SlotEventDispatcher;
+    using BRITEVEX.SlotEventDispatcher;
 
     [UsedImplicitly]
     public class ReelsJackpotActionSource : FeatureActionSourceBase
@@ -100,17 +100,17 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.ReelsJackpot
 
         protected virtual AbstractIntervalAction GetAnimateTextAction(AbstractNode jackpotTxt, ReelsJackpotModelDto dto, int jackpotIndex)
         {
-            return new BRITEVEX.AnimationActions.GCFriendlyLazyAction(() => new SM.AnimationActions.Text.AnimateTextProgressAction(jackpotTxt, dto.JackPotInfos[jackpotIndex].PreviousPrizePool, dto.GetCurrentPrizePool(jackpotIndex), _animationDuration));
+            return new BRITEVEX.AnimationActions.GCFriendlyLazyAction(() => new BRITEVEX.AnimationActions.Text.AnimateTextProgressAction(jackpotTxt, dto.JackPotInfos[jackpotIndex].PreviousPrizePool, dto.GetCurrentPrizePool(jackpotIndex), _animationDuration));
         }
 
         protected virtual AbstractIntervalAction GetSetTextAction(AbstractNode jackpotTxt, ReelsJackpotModelDto dto, int jackpotIndex)
         {            
-            return new BRITEVEX.AnimationActions.GCFriendlyLazyAction(() => new SM.AnimationActions.Text.ChangeTextAction(dto.GetCurrentPrizePool(jackpotIndex).ToCommaSeparatedString(), () => jackpotTxt));
+            return new BRITEVEX.AnimationActions.GCFriendlyLazyAction(() => new BRITEVEX.AnimationActions.Text.ChangeTextAction(dto.GetCurrentPrizePool(jackpotIndex).ToCommaSeparatedString(), () => jackpotTxt));
         }
 
         protected virtual AbstractIntervalAction GetSetResetedTextAction(AbstractNode jackpotTxt, ReelsJackpotModelDto dto, int jackpotIndex)
         {
-            return new BRITEVEX.AnimationActions.GCFriendlyLazyAction(() => new SM.AnimationActions.Text.ChangeTextAction(dto.GetResetedPrizePool(jackpotIndex).ToCommaSeparatedString(), () => jackpotTxt));
+            return new BRITEVEX.AnimationActions.GCFriendlyLazyAction(() => new BRITEVEX.AnimationActions.Text.ChangeTextAction(dto.GetResetedPrizePool(jackpotIndex).ToCommaSeparatedString(), () => jackpotTxt));
         }
 
         protected virtual AbstractIntervalAction GetUpdateTextAction(AbstractNode jackpotTxt, ReelsJackpotModelDto dto, int jackpotIndex)
@@ -119,7 +119,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.ReelsJackpot
             if (dto.JackPotInfos[jackpotIndex].ShouldCollectPrizePool) prizePoolValue = dto.GetResetedPrizePool(jackpotIndex).ToCommaSeparatedString();
             else prizePoolValue = dto.GetCurrentPrizePool(jackpotIndex).ToCommaSeparatedString();
 
-            return new SM.AnimationActions.Text.ChangeTextAction(prizePoolValue, () => jackpotTxt);
+            return new BRITEVEX.AnimationActions.Text.ChangeTextAction(prizePoolValue, () => jackpotTxt);
         }
 
         protected virtual AbstractIntervalAction GetShowPopupActions(AbstractNode jackpotTxt, ReelsJackpotModelDto dto, int jackpotIndex)
