@@ -16,5 +16,10 @@ namespace BRITEVEX.SlotEventDispatcher
         {
             return SimpleEventWithId.TryGetSimpleEventData(e, eventId, out eventData);
         }
+
+        public static T GetData<T>(this IEvent e) where T : IEventData
+        {
+            return SimpleEventWithId.GetData<T>(e);
+        }
     }
 }
