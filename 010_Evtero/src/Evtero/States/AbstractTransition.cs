@@ -121,6 +121,15 @@ namespace Evtero.States
         public AbstractIntervalAction Animation { get; set; }
 
         /// <summary>
+        /// The transition's animation under the newer versions' name (Evtero.Fsm's transitions call it Action).
+        /// </summary>
+        public AbstractIntervalAction Action
+        {
+            get { return Animation; }
+            set { Animation = value; }
+        }
+
+        /// <summary>
         /// Идентификатор перехода.
         /// </summary>
         public FastString Id { get; set; }

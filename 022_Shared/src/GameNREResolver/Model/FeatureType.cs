@@ -139,5 +139,11 @@ namespace BRITEVEX.GameNRE.Model {
         // The spin lock feature CustomTotalWinInfoPresenter looks for among a response's features:
         // value chosen: no file of the first commit gives it.
         SpinLock = 71,
+
+        // A bonus game started by a progressive jackpot (BonusGameFeatureMessageDetectorComponent takes the external
+        // game infos of its values, as of EXTERNAL_GAME's; the server's name "PROGRESSIVE_JACKPOT" is read by name):
+        // value chosen: no file of the first commit gives it.
+        ProgressiveJackpot = 76,
+        PROGRESSIVE_JACKPOT = ProgressiveJackpot,
     }
 }

@@ -19,6 +19,16 @@ namespace Evtero.Scene.V3
 
         public new StateMachine StateMachine { get; set; }
 
+        /// <summary>
+        /// An older-generation scene object taken as a control node: the control node it hosts (a V3 node handed to older
+        /// code as its NodeSceneObject comes back as itself), else null (an older scene object is no control node).
+        /// </summary>
+        public static implicit operator ControlNode(SceneObject sceneObject)
+        {
+            var host = sceneObject as NodeSceneObject;
+            return host != null ? host.Node as ControlNode : null;
+        }
+
         /// <summary>Sends the named event to the node's state machine (a node without one ignores it).</summary>
         public void PostStateMachineEvent(FastString eventId)
         {

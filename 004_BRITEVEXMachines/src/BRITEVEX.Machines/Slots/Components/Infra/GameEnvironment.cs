@@ -75,6 +75,14 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         public TickableObject TickableObject;
 
         public GameStateMachine<SpinResponseEx> GameStateMachine;
+
+        //the spins' responses (the current one and the one before), as the game state machine's request state holds them
+        private IResponseHolder _responseHolder;
+        public IResponseHolder ResponseHolder
+        {
+            get { return _responseHolder ?? (_responseHolder = new StateMachineResponseHolder(this)); }
+            set { _responseHolder = value; }
+        }
         public SlotStateProvider SlotState;
         public FreeSpinIndicator FreeSpinIndicator;
 

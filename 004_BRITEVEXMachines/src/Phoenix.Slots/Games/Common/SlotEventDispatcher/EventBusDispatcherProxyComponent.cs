@@ -1,4 +1,5 @@
 using System;
+using BRITEVEX.Machines.SlotEngine;
 using System.Collections.Generic;
 using System.Linq;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;

@@ -102,5 +102,14 @@ namespace BRITEVEX.Machines.Slots.Components
         #endregion
 
         public virtual void Load( IResourceBuilder resourceBuilder ) { }
+
+        // the component's part of the machine's config, as the slot's config hands it; components that read their
+        // settings from it override InitData, the others keep it here as given
+        public System.Collections.Generic.Dictionary< string, object > ConfigData { get; private set; }
+
+        public virtual void InitData( System.Collections.Generic.Dictionary< string, object > data )
+        {
+            ConfigData = data;
+        }
     }
 }

@@ -4,7 +4,8 @@ namespace BonusGame.Api.Model.Dto
     {
         SlotBonus,
         SlotLockedBonus,
-        MfeBonus
+        MfeBonus,
+        None // a bonus game the machine's detectors find without a launch mode (value chosen: no file of the first commit gives it)
     }
 
 }
