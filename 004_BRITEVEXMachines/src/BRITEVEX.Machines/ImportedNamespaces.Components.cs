@@ -43,3 +43,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Multiplier
 namespace BRITEVEX.Machines.Utilities.Events
 {
 }
+
+// Imported by BonusGameArtEngineComponent, which uses no type of it.
+namespace BRITEVEX.Machines.Slots.Games.Common.SlotState.Events.SlotStateHandlers
+{
+}

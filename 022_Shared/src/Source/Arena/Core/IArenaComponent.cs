@@ -36,7 +36,9 @@ namespace BRITEVEX.Contracts.Arena
         // names the in-game Tournamania controller uses
         Tournomania = Tournamania,
         TournomaniaInfo = TournamaniaInfoAvatars,
-        CompletedTournaments = TournamaniaHistory
+        CompletedTournaments = TournamaniaHistory,
+        // the name BonusGameArtEngineComponent gives the lobby as it stands, where a machine goes back when its bonus game can't start
+        UiStates = Default
     }
 
     public enum ArenaNavigationType

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using BRITEVEX.Machines.SlotEngine;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using ReelsEngine.BaseGame.Lines;
 using Evtero;

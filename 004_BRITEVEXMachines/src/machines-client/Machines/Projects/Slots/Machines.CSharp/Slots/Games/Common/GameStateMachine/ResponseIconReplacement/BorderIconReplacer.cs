@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BRITEVEX.Machines.SlotEngine;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.GameStateMachine.ResponseIconReplacement
