@@ -48,3 +48,9 @@ namespace BRITEVEX.Machines.Utilities.Events
 namespace BRITEVEX.Machines.Slots.Games.Common.SlotState.Events.SlotStateHandlers
 {
 }
+
+// Imported by CustomFreeSpinsIndicatorComponent, which uses no type of it (its base, FreeSpinsIndicatorComponent, stands in
+// BRITEVEX.Machines.Slots.Components).
+namespace BRITEVEX.Machines.Slots.Games.Common.FreeSpinsIndicator
+{
+}
