@@ -7,7 +7,7 @@ namespace BRITEVEX.Machines.Slots.Components
     {
         protected SceneObject _bgSoundObject;
         protected BaseSoundSceneObject _bgSound;
-        private HoldAction _soundHoldAction;
+        private protected HoldAction _soundHoldAction; // HoldAction is internal: the derived sounds of this assembly hold it
 
         public SceneObject SoundObject { get { return _bgSoundObject; } protected set { _bgSoundObject = value; } }
 
@@ -15,11 +15,27 @@ namespace BRITEVEX.Machines.Slots.Components
 
         protected override void OnInitialize()
         {
+            CreateBgSound();
+            CreateHoldAction();
+            SubscribeHoldActionOnFreeSpins();
+            SubscribeHoldActionOnAutospins();
+            SubscribeToStateMachine();
+        }
+
+        protected virtual void CreateBgSound()
+        {
             _bgSoundObject = GameEnvironment.RootScene.BFSearch<SceneObject>(GetBgSoundObjectId());
             _bgSound = _bgSoundObject.FindByType<BaseSoundSceneObject>().First();
             _bgSound.Loop = true;
-            _soundHoldAction = new HoldAction(StartBgSound, EndBgSound, false);
+        }
 
+        protected virtual void CreateHoldAction()
+        {
+            _soundHoldAction = new HoldAction(StartBgSound, EndBgSound, false);
+        }
+
+        protected virtual void SubscribeHoldActionOnFreeSpins()
+        {
             GameEnvironment.SlotState.StartFreeSpins += _ =>
             {
                 _soundHoldAction.Hold();
@@ -28,7 +44,10 @@ namespace BRITEVEX.Machines.Slots.Components
             {
                 _soundHoldAction.Release();
             };
+        }
 
+        protected virtual void SubscribeHoldActionOnAutospins()
+        {
             GameEnvironment.SlotState.StartAutospins += () =>
             {
                 _soundHoldAction.Hold();
@@ -37,7 +56,10 @@ namespace BRITEVEX.Machines.Slots.Components
             {
                 _soundHoldAction.Release();
             };
+        }
 
+        protected virtual void SubscribeToStateMachine()
+        {
             StateMachine.Bonus.Entering += PlayIconSound;
             StateMachine.Bonus.Exited += RestoreBackgroundSound;
             StateMachine.Scatter.Entering += PlayIconSound;
@@ -46,12 +68,17 @@ namespace BRITEVEX.Machines.Slots.Components
             StateMachine.BeginFreeSpins.Exited += RestoreBackgroundSound;
         }
 
-        protected void RestoreBackgroundSound()
+        protected virtual void RestoreBackgroundSound()
         {
-            if (GameEnvironment.SlotState.IsFreespins || GameEnvironment.SlotState.IsAutospins)
+            if (ShouldRestoreBackgroundSound())
             {
                 StartBgSound();
             }
+        }
+
+        protected virtual bool ShouldRestoreBackgroundSound()
+        {
+            return GameEnvironment.SlotState.IsFreespins || GameEnvironment.SlotState.IsAutospins;
         }
 
         protected virtual void PlayIconSound()
