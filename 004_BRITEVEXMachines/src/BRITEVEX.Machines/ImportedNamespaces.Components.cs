@@ -39,3 +39,14 @@ namespace BRITEVEX.Machines.Slots.Components.IconReel
 namespace BRITEVEX.Machines.Utilities.Events
 {
 }
+
+// Imported by BonusGameArtEngineComponent, which uses no type of it.
+namespace BRITEVEX.Machines.Slots.Games.Common.SlotState.Events.SlotStateHandlers
+{
+}
+
+// Imported by CustomFreeSpinsIndicatorComponent, which uses no type of it (its base, FreeSpinsIndicatorComponent, stands in
+// BRITEVEX.Machines.Slots.Components).
+namespace BRITEVEX.Machines.Slots.Games.Common.FreeSpinsIndicator
+{
+}
