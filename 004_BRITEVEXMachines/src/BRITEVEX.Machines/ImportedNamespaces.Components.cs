@@ -39,3 +39,8 @@ namespace BRITEVEX.Machines.Slots.Components.IconReel
 namespace BRITEVEX.Machines.Utilities.Events
 {
 }
+
+// Imported by BonusGameArtEngineComponent, which uses no type of it.
+namespace BRITEVEX.Machines.Slots.Games.Common.SlotState.Events.SlotStateHandlers
+{
+}

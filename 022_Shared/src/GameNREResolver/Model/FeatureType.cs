@@ -142,5 +142,11 @@ namespace BRITEVEX.GameNRE.Model {
         // A player's contribution to a progressive jackpot's prize pool (GetPrizePoolByJackpotIndex reads the jackpot's
         // prize pool through it): value chosen: no file of the first commit gives it.
         Contribution = 72,
+
+        // A bonus game started by a progressive jackpot (BonusGameFeatureMessageDetectorComponent takes the external
+        // game infos of its values, as of EXTERNAL_GAME's; the server's name "PROGRESSIVE_JACKPOT" is read by name):
+        // value chosen: no file of the first commit gives it.
+        ProgressiveJackpot = 76,
+        PROGRESSIVE_JACKPOT = ProgressiveJackpot,
     }
 }
