@@ -44,3 +44,13 @@ namespace BRITEVEX.Machines.Utilities.Events
 namespace BRITEVEX.Machines.Slots.Games.Common.SlotState.Events.SlotStateHandlers
 {
 }
+
+// Imported by DataDrivenFreeSpinsAnimationComponent, which uses no type of it.
+namespace BRITEVEX.Machines.Slots.Events.MachineEvents
+{
+}
+
+// Imported by DataDrivenScatterAnimationComponent, which uses no type of it.
+namespace BRITEVEX.Machines.Slots.Games.Common.CompositeUtils
+{
+}

@@ -118,8 +118,8 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Core
             base.OnInitialize();
 
             var ctx = new ArtEngineContext { GameId = GameId, SceneFactory = SceneFactory,
-                ConfDataRes = _confDataRes, ConfDataAnim = _confDataAnims, PopupsRootScene = Scenes.PopupsScene,
-                RootScene = Scenes.ReelScene, GameViewContext = GameViewContext, GlobalViewContext = GlobalViewContext, LoadingOverlayFactory = _loadingOverlayFactory,
+                ConfDataRes = _confDataRes, ConfDataAnim = _confDataAnims, PopupsRootScene = (Evtero.Scene.V3.ContainerNode)Scenes.PopupsScene,
+                RootScene = (Evtero.Scene.V3.ContainerNode)Scenes.ReelScene, GameViewContext = GameViewContext, GlobalViewContext = GlobalViewContext, LoadingOverlayFactory = _loadingOverlayFactory,
                 DisposeToken = DisposeToken, EventBus = _eventBus, MachinesEventAggregator = _machinesEventAggregator,
                 MachinePopupSharingSettings = _machinePopupSharingSettings, GameApi = _gameApi,
                 ExecutionStrategies = _executionStrategies, MachinesExecutionStrategies = _machinesExecutionStrategies, GameEnvironment = GameEnvironment,

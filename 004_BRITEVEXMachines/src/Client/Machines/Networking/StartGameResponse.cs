@@ -149,6 +149,9 @@ namespace BRITEVEX.Machines.Networking.Model
 
         public int WinBetMultiplier;
         public int Choose;
+
+        /// <summary>The win the free spins won by this choice start from (the server's initialFreeSpinsAmount).</summary>
+        public double InitialFsWinAmount;
     }
 
     public class ScatterFeature
@@ -222,6 +225,9 @@ namespace BRITEVEX.Machines.Networking.Model
         /// Ore DB progressive data
         /// </summary>
         public NreProgressiveState[] ProgressiveStates;
+
+        /// <summary>The integer progress bars (INT_PROGRESS) of this answer, with their change since the previous one.</summary>
+        public DynamicIntProgressive DynamicIntProgressive;
 
         public NreSuperStacks[] SuperStacks;
         public NrePayTable[] PayTable;

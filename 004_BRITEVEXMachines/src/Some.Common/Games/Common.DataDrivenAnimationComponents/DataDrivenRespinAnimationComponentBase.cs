@@ -40,7 +40,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents
 
         #region Private methods
 
-        private Evtero.Actions.Interval.AbstractIntervalAction CreateAnimation(
+        private Evtero.Actions.AbstractIntervalAction CreateAnimation(
             string triggerId,
             BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMachine.Respin.
                 ExtendedRespinGameStateMachine<Networking.Model.SpinResponseEx> machine)

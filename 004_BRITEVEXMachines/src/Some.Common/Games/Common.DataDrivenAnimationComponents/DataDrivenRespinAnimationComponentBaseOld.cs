@@ -41,14 +41,14 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents
             stateMachine.RespinsRecovery.EnterAction = new Evtero.Actions.Interval.FuncIntervalAction(stateMachine.Resume);
         }
 
-        protected override Evtero.Actions.Interval.AbstractIntervalAction GetFeatureAnimationBeforeWinLines()
+        protected override Evtero.Actions.AbstractIntervalAction GetFeatureAnimationBeforeWinLines()
         {
             return new Evtero.Actions.SeriesAction(
                 GetDisableBottomPanelAction(),
                 base.GetFeatureAnimationBeforeWinLines());
         }
 
-        protected override Evtero.Actions.Interval.AbstractIntervalAction GetFeatureAnimationBeforeReelsStop()
+        protected override Evtero.Actions.AbstractIntervalAction GetFeatureAnimationBeforeReelsStop()
         {
             return new Evtero.Actions.SeriesAction(
                 GetEnableBottomPanelAction(),
@@ -59,7 +59,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents
 
         #region Overridables
 
-        protected virtual Evtero.Actions.Interval.AbstractIntervalAction BuildMakeRequestToStopBeginRespinsAnimation(
+        protected virtual Evtero.Actions.AbstractIntervalAction BuildMakeRequestToStopBeginRespinsAnimation(
             Networking.Model.SpinResponseEx currentResponse,
             Networking.Model.SpinResponseEx previousResponse)
         {
@@ -70,13 +70,13 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents
                 GetFeatureAnimationAfterReelsStop());
         }
 
-        protected virtual Evtero.Actions.Interval.AbstractIntervalAction BuildStopToBeginRespinsAnimation(
+        protected virtual Evtero.Actions.AbstractIntervalAction BuildStopToBeginRespinsAnimation(
             Networking.Model.SpinResponseEx currentResponse, Networking.Model.SpinResponseEx previousResponse)
         {
             return BuildRespinsLineAnimation(currentResponse, previousResponse);
         }
 
-        protected virtual Evtero.Actions.Interval.AbstractIntervalAction BuildRespinsToMakeRequestAnimation()
+        protected virtual Evtero.Actions.AbstractIntervalAction BuildRespinsToMakeRequestAnimation()
         {
             return new Evtero.Actions.SeriesAction(
                 GetClearLineAction(), 
@@ -87,7 +87,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents
                     ReelsAnimationBuilderComponent.BuildReelsStartAnimation(ReelsStartAnimationDto)));
         }
 
-        protected virtual Evtero.Actions.Interval.AbstractIntervalAction BuildMakeRequestToStopRespinsAnimation(
+        protected virtual Evtero.Actions.AbstractIntervalAction BuildMakeRequestToStopRespinsAnimation(
             Networking.Model.SpinResponseEx currentResponse,
             Networking.Model.SpinResponseEx previousResponse)
         {
@@ -98,13 +98,13 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents
                 GetFeatureAnimationAfterReelsStop());
         }
 
-        protected virtual Evtero.Actions.Interval.AbstractIntervalAction BuildStopToRespinsAnimation(
+        protected virtual Evtero.Actions.AbstractIntervalAction BuildStopToRespinsAnimation(
             Networking.Model.SpinResponseEx currentResponse, Networking.Model.SpinResponseEx previousResponse)
         {
             return BuildRespinsLineAnimation(currentResponse, previousResponse);
         }
 
-        protected virtual Evtero.Actions.Interval.AbstractIntervalAction BuildMakeRequestToEndRespinsAnimation(
+        protected virtual Evtero.Actions.AbstractIntervalAction BuildMakeRequestToEndRespinsAnimation(
             Networking.Model.SpinResponseEx currentResponse, Networking.Model.SpinResponseEx previousResponse)
         {
             return new Evtero.Actions.SeriesAction(
@@ -115,17 +115,17 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents
         }
 
 
-        protected virtual Evtero.Actions.Interval.AbstractIntervalAction BuildStopToEndRespinsAnimation(
+        protected virtual Evtero.Actions.AbstractIntervalAction BuildStopToEndRespinsAnimation(
             Networking.Model.SpinResponseEx currentResponse, Networking.Model.SpinResponseEx previousResponse)
         {
             return new Evtero.Actions.Interval.EmptyIntervalAction();
         }
 
-        protected virtual Evtero.Actions.Interval.AbstractIntervalAction BuildRespinsLineAnimation(
+        protected virtual Evtero.Actions.AbstractIntervalAction BuildRespinsLineAnimation(
             Networking.Model.SpinResponseEx currentResponse, Networking.Model.SpinResponseEx previousResponse)
         {
             var respinsLineFeature = FeaturesEventDto.GetFeatureBuilderInfo("Win Lines");
-            var actions = new List<Evtero.Actions.Interval.AbstractIntervalAction> {GetFeatureAnimationBeforeWinLines()};
+            var actions = new List<Evtero.Actions.AbstractIntervalAction> {GetFeatureAnimationBeforeWinLines()};
 
             if (respinsLineFeature.IsAvailable)
             {
@@ -147,31 +147,31 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents
                 .Build(actions);
         }
 
-        protected virtual Evtero.Actions.Interval.AbstractIntervalAction PlayAnimationPerLineAction()
+        protected virtual Evtero.Actions.AbstractIntervalAction PlayAnimationPerLineAction()
         {
             return new Evtero.Actions.Interval.EmptyIntervalAction();
         }
 
-        protected virtual Evtero.Actions.Interval.AbstractIntervalAction BuildEndFreeSpinToRespinRecoveryAnimation(
+        protected virtual Evtero.Actions.AbstractIntervalAction BuildEndFreeSpinToRespinRecoveryAnimation(
             Networking.Model.SpinResponseEx currentResponse, Networking.Model.SpinResponseEx previousResponse)
         {
             return new Evtero.Actions.Interval.EmptyIntervalAction();
         }
 
-        protected virtual Evtero.Actions.Interval.AbstractIntervalAction BuildGiftSpinRecoveryToRespinsRecoveryAnimation(
+        protected virtual Evtero.Actions.AbstractIntervalAction BuildGiftSpinRecoveryToRespinsRecoveryAnimation(
             Networking.Model.SpinResponseEx currentResponse, Networking.Model.SpinResponseEx previousResponse)
         {
             return new Evtero.Actions.Interval.EmptyIntervalAction();
         }
 
 
-        protected virtual Evtero.Actions.Interval.AbstractIntervalAction BuildFreeSpinRecoveryToRespinsRecoveryAnimation(
+        protected virtual Evtero.Actions.AbstractIntervalAction BuildFreeSpinRecoveryToRespinsRecoveryAnimation(
             Networking.Model.SpinResponseEx currentResponse, Networking.Model.SpinResponseEx previousResponse)
         {
             return new Evtero.Actions.Interval.EmptyIntervalAction();
         }
 
-        protected virtual Evtero.Actions.Interval.AbstractIntervalAction BuildInitToRespinsRecoveryAnimation(
+        protected virtual Evtero.Actions.AbstractIntervalAction BuildInitToRespinsRecoveryAnimation(
             Networking.Model.SpinResponseEx currentResponse, Networking.Model.SpinResponseEx previousResponse)
         {
             return new Evtero.Actions.Interval.EmptyIntervalAction();

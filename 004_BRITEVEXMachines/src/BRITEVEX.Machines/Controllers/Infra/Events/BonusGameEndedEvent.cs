@@ -32,6 +32,29 @@ namespace BRITEVEX.Machines.Controllers.Events
             WinType = winType;
             FreeSpinsCount = freeSpinsCount;
         }
+
+        public readonly int BonusId;
+
+        public readonly global::BRITEVEX.GameNRE.Model.CommonResponse LastBonusResponse;
+
+        public readonly SpinMiniGameWinResponse LastScatterResponse;
+
+        public readonly System.Threading.CancellationToken StopToken;
+
+        /// <summary>The game that ended is a mini game of the machine (false: a bonus game).</summary>
+        public readonly bool IsMiniGame;
+
+        /// <summary>A bonus or mini game ended with its last answers; the free spins won are the scatter answer's.</summary>
+        public BonusGameEndedEvent(int bonusId, double winAmount, WinType winType, global::BRITEVEX.GameNRE.Model.CommonResponse lastBonusResponse,
+            SpinMiniGameWinResponse lastScatterResponse, System.Threading.CancellationToken stopToken, bool isMiniGame)
+            : this(winAmount, winType, lastScatterResponse != null ? lastScatterResponse.WinFreeSpinsCount : 0)
+        {
+            BonusId = bonusId;
+            LastBonusResponse = lastBonusResponse;
+            LastScatterResponse = lastScatterResponse;
+            StopToken = stopToken;
+            IsMiniGame = isMiniGame;
+        }
     }
 
     public class ScatterMinigameEndedEvent : IEvent

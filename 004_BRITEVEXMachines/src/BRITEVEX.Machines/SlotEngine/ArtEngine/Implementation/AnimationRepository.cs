@@ -9,5 +9,14 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
     {
         public CancellationToken DisposeToken;
         public Dictionary<AbstractNode, ConfigPopup> PopupCollection = new Dictionary<AbstractNode, ConfigPopup>();
+
+        public AnimationRepository()
+        {
+        }
+
+        public AnimationRepository(CancellationToken disposeToken)
+        {
+            DisposeToken = disposeToken;
+        }
     }
 }

@@ -21,6 +21,9 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
             _data = data ?? new Dictionary<string, object>();
         }
 
+        /// <summary>A message holding no values (what a builder with nothing to add gives).</summary>
+        public static readonly Message EmptyMsg = new Message(null);
+
         public bool TryGetMessage<T>(string key, out T value)
         {
             value = default(T);

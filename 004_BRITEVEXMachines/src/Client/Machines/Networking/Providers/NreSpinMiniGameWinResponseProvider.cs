@@ -43,6 +43,7 @@ namespace BRITEVEX.Machines.Networking.Providers
 				FreeSpinModeId = obj.freeSpinModeId,
 				WinType = ProviderHelper.GetWinType(obj.winType),
 				Choose = obj.choose,
+				InitialFsWinAmount = obj.initialFreeSpinsAmount,
 			};
         }
     }

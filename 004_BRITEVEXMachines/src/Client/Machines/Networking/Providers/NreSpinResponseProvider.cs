@@ -130,6 +130,7 @@ namespace BRITEVEX.Machines.Networking.Providers
 			resp.FreeSpinModeId = result.freeSpinModeId;
 			resp.SurpriseType = result.surpriseType;
 			resp.ProgressiveStates = result.progressiveStates;
+			resp.DynamicIntProgressive = new DynamicIntProgressive(result.progressiveStates, _previousResponse?.progressiveStates);
 			resp.RandomWilds = result.randomWilds;
 			resp.WildIconInfo = result.wildIconInfo;
 			resp.FeaturesTrigger = result.features ?? new NreFeaturesTrigger[0];

@@ -36,8 +36,9 @@ using SeriesActionBuilder = global::BRITEVEX.Machines.Slots.Games.Common.Actions
 
 namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents
 {
-    using AbstractIntervalAction = Evtero.Actions.Interval.AbstractIntervalAction;
+    using AbstractIntervalAction = global::Evtero.Actions.AbstractIntervalAction;
     using SeriesAction = global::Evtero.Actions.SeriesAction;
+    using GameStateMachine = global::ReelsEngine.BaseGame.StateMachine.GameStateMachine<global::BRITEVEX.Machines.Networking.Model.SpinResponseEx>;
     public abstract class DataDrivenAnimationComponentBase : SlotComponentBase
     {
         protected readonly MachinesEventAggregator MachinesEventAggregator;
@@ -156,7 +157,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents
         protected AbstractIntervalAction GetClearLineAction()
         {
             return new DispatchEventAction(GameEnvironment.SlotEventDispatcher,
-                new SimpleEventWithId("ClearAllDrawableLinesEvent", null),
+                new SimpleEventWithId("ClearAllDrawableLinesEvent", (BRITEVEX.SlotEventDispatcher.IEventData)null),
                 true);
         }
 

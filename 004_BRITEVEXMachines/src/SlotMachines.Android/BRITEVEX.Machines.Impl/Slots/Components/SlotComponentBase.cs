@@ -58,6 +58,8 @@ namespace BRITEVEX.Machines.Slots.Components
         public long ContestId;
         public SlotScenes Scenes;
         public global::BRITEVEX.Machines.UI.MachinesUIFactory MachinesUIFactory; // the machine's popups (the slot controller sets it)
+        // the machine's scenes: the scene factory the machine's popup factory makes its scenes with
+        public global::ContentSystem.Scenes.SceneFactory SceneFactory => MachinesUIFactory?.SceneFactory;
         // the stand (offline) mode the machine runs in: off, as the app plays against the server, unless its host sets it
         public global::BRITEVEX.Shared.GameMode.OfflineModeOptions OfflineModeOptions = new global::BRITEVEX.Shared.GameMode.OfflineModeOptions();
 

@@ -14,6 +14,11 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
         private ArtEngineContext _context;
         private ResourceManager _resource;
 
+        public void Init(Dictionary<string, IFeatureExecuter> animCollection)
+        {
+            _animCollection = animCollection;
+        }
+
         public void Init(Dictionary<string, IFeatureExecuter> animCollection
             , AnimationRepository animationRepository
             , ConfAnimationParser confAnimationParser

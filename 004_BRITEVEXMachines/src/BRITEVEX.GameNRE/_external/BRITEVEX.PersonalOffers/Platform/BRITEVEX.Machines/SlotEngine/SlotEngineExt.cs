@@ -140,7 +140,7 @@ namespace BRITEVEX.Machines.SlotEngine
             return list;
         }
 
-        public static IDataMessage ParseContext(IJsonObject arr)
+        public static IDataMessage ParseContext(this IJsonObject arr)
         {
             if (arr == null) return null;
             var dict = new Dictionary<string, object>();

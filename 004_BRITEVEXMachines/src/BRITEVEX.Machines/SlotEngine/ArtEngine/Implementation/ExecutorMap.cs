@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using Evtero;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
+
+namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
+{
+    /// <summary>
+    /// An executor collection's map (config type to executor maker) with the context the parser
+    /// initializes those executors with: frame pulse, resources and the animation repository.
+    /// </summary>
+    public class ExecutorMap : Dictionary<string, Func<object, List<IFeatureExecuter>, IFeatureExecuter>>
+    {
+        public readonly IFramePulse Pulse;
+        public readonly ResourceManager ResourceManager;
+        public readonly AnimationRepository AnimationRepository;
+
+        public ExecutorMap(IFramePulse pulse, ResourceManager resourceManager, AnimationRepository animationRepository)
+        {
+            Pulse = pulse;
+            ResourceManager = resourceManager;
+            AnimationRepository = animationRepository;
+        }
+    }
+}
