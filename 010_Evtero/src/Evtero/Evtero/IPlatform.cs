@@ -55,6 +55,12 @@ namespace Evtero
 			get { return new PlatformInitOptions(); }
 		}
 
+		/// <summary>The device's vibration motor; a platform without one gives the null device, which never vibrates.</summary>
+		Evtero.Device.IVibrationDevice VibrationDevice
+		{
+			get { return Evtero.Device.NullDevice.NullVibrationDevice.Instance; }
+		}
+
 		/// <summary>The platform's content decoders; by default the media providers registered for it.</summary>
 		IContentProvidersFactory ContentProviderFactory
 		{

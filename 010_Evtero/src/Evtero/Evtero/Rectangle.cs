@@ -115,5 +115,13 @@ namespace Evtero
 		{
 			return String.Format("Rectangle (X: {0}, Y: {1}, Width: {2}, Height: {3})", X, Y, Width, Height);
 		}
+
+		/// <summary>"x": width x height and the origin ("960x640+0+0"), as Size's "x"; other formats: the long form.</summary>
+		public string ToString(string format)
+		{
+			if (format == "x")
+				return String.Format("{0}x{1}{2:+0;-0}{3:+0;-0}", Width, Height, X, Y);
+			return ToString();
+		}
 	}
 }

@@ -48,6 +48,11 @@ namespace Evtero
 			return ToString("l", null);
 		}
 
+		public string ToString(string format)
+		{
+			return ToString(format, null);
+		}
+
 		public string ToString(string format, IFormatProvider formatProvider)
 		{
 			switch (format)

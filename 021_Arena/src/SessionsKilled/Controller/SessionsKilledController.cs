@@ -17,9 +17,11 @@ using SYDENOR.Common.View.Communication;
 using System.Collections.Generic;
 using System;
 using Core;
+using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Arena.SessionsKilled.Controller
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
     public class SessionsKilledController : SYDENOR.Common.Controllers.Infra.UIControllerBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("SessionsKilledController");

@@ -15,7 +15,7 @@ using Evtero.Video;
 
 namespace Evtero.Android
 {
-	public sealed class Platform : IPlatform
+	public sealed partial class Platform : IPlatform
 	{
 		private readonly IThreadEnvironment _gameThreadEnvironment;
 		private readonly LoadingThread _loadingThread = new LoadingThread("Evtero loading");

@@ -12,14 +12,18 @@ namespace Evtero.Ext.Utils
         private readonly Action<double> _setter;
         private readonly Action _onStart;
         private readonly Action _onEnd;
+        private readonly bool _animateDown;
         private double _from;
         private double _to;
         private float _duration;
         private float _elapsed;
         private bool _running;
 
-        public ProgressAnimator(IFramePulse pulse, double initialValue, Action<double> setter, Action onStart = null, Action onEnd = null)
+        /// <param name="anim">Whether a target below the value shown is counted down over time too (true); when false
+        /// a drop (a reset) is shown at once and only rises are counted.</param>
+        public ProgressAnimator(IFramePulse pulse, double initialValue, Action<double> setter, Action onStart = null, Action onEnd = null, bool anim = true)
         {
+            _animateDown = anim;
             _pulse = pulse;
             _setter = setter;
             _onStart = onStart;
@@ -42,6 +46,8 @@ namespace Evtero.Ext.Utils
 
         public void Animate(double from, double to, float durationMs)
         {
+            if (!_animateDown && to < from)
+                durationMs = 0;
             _from = from;
             _to = to;
             _duration = durationMs;

@@ -51,6 +51,12 @@ namespace BRITEVEX.Shared.Deeplinking
             return dict.TryGetValue(key, out string value) && value == expected;
         }
 
+        // The form without a login mode (ProcessOneConnectDeeplinkCommand's): every link in the queue is handled.
+        public Task ProcessLinks(Func<DeeplinkBase, Task<bool>> process)
+        {
+            return ProcessLinks(process, LoginMode.None);
+        }
+
         public async Task ProcessLinks(Func<DeeplinkBase, Task<bool>> process, LoginMode loginMode)
         {
             await _semaphore.WaitAsync();

@@ -36,7 +36,13 @@ namespace BRITEVEX.Contracts.Arena
         // names the in-game Tournamania controller uses
         Tournomania = Tournamania,
         TournomaniaInfo = TournamaniaInfoAvatars,
-        CompletedTournaments = TournamaniaHistory
+        CompletedTournaments = TournamaniaHistory,
+        // names SlimArenaRedirector gives: no destination (the lobby itself), the social lift, and the basic and
+        // classic games rooms (values chosen: no file of the first commit gives them)
+        None = Default,
+        SocialLift = SocialLiftFromMachine,
+        BasicGame = 10,
+        ClassicGame = 11
     }
 
     public enum ArenaNavigationType

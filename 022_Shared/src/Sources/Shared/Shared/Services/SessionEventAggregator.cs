@@ -12,7 +12,7 @@ namespace BRITEVEX.Shared
 	using System;
 
 
-	public class SessionEventAggregator : EventAggregatorBase
+	public partial class SessionEventAggregator : EventAggregatorBase
 	{
 		#region Events
 

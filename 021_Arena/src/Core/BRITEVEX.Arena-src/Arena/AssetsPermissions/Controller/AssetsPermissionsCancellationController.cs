@@ -54,7 +54,7 @@ namespace BRITEVEX.Arena.AssetsPermissions.Controller
                 await
                     this.CreateAndShowPopup(() =>
                             UIFactory.CreateAndInitialize<AssetsRequiredPopup>().WithDownloadSize(remainingSize),
-                        showingBehaviors: ViewContext.ShowingBehaviors<AbstractNode>.SnapshotBackShowingBehavior())
+                        showingBehaviors: SYDENOR.Common.UI.ViewContext.ShowingBehaviors<AbstractNode>.SnapshotBackShowingBehavior())
                         .IsCompleted;
             if (isCanceled)
             {

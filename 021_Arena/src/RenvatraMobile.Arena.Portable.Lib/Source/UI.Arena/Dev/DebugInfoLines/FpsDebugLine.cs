@@ -49,7 +49,7 @@ namespace BRITEVEX.Arena.Dev.DebugInfoLines
 			fps = ((float)Math.Round(fps * 2f)) / 2f;
 
 			int displayArea = _game.Platform.GraphicsDevice.CoordinateSystem.Width * _game.Platform.GraphicsDevice.CoordinateSystem.Height;
-			Int64 drawn = PerformanceCollector.DrawnPixels;
+			Int64 drawn = (Int64)PerformanceCollector.DrawnPixels;
 			float overdraw = (float)drawn / (float)displayArea;
 			var message = string.Format(Format, _game.Platform.GraphicsDevice.Info.DrawCallsCount, fps, overdraw);
 

@@ -53,7 +53,7 @@ namespace BRITEVEX.Arena.Arena.SlimArena
                 "GetNavigationType",
                 UnitSerializable.Nothing);
             
-            return result != null && result.NavigationType != Segmentation.API.SagaNavigationType.None;
+            return result != null && result.NavigationType != SM.Segmentation.API.SagaNavigationType.None;
         }
         
         private bool IsAdventures(ArenaDestination destination)

@@ -1,0 +1,26 @@
+using System.Threading.Tasks;
+using SYDENOR.Common.UI;
+
+namespace BRITEVEX.AutofacExtensions.Controllers
+{
+    // A popup being shown (ShowingBehaviorsPopupExtensions.CreateAndShowPopup): Result answers when it closes;
+    // IsCompleted answers whether it closed with a result (true) or was cancelled (false).
+    public class PopupShowing<TResult>
+    {
+        public PopupShowing(Task<OperationResult<TResult>> result)
+        {
+            Result = result;
+            IsCompleted = WhenCompleted(result);
+        }
+
+        public Task<OperationResult<TResult>> Result { get; }
+
+        public Task<bool> IsCompleted { get; }
+
+        private static async Task<bool> WhenCompleted(Task<OperationResult<TResult>> result)
+        {
+            var operationResult = await result;
+            return operationResult != null && operationResult.IsCompleted;
+        }
+    }
+}

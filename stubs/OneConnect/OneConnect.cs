@@ -1,0 +1,53 @@
+// Stand-in for the OneConnect account SDK (the company's own sign-in service, its pages shown in the SDK's web view).
+// No OneConnect service is reachable here: a page the app opens is kept in OpenedPages (and logged) and closes at
+// once, as if the player closed it. Only the members the parts call are here.
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace OneConnect
+{
+    public interface IOneConnect
+    {
+        /// <summary>Opens one of the SDK's pages (a deeplink's reset-password page and the like) with its payload.</summary>
+        Task OpenCustomPage(string page, string payload);
+    }
+
+    public class OneConnectStandIn : IOneConnect
+    {
+        private readonly List<KeyValuePair<string, string>> _openedPages = new List<KeyValuePair<string, string>>();
+
+        public IReadOnlyList<KeyValuePair<string, string>> OpenedPages
+        {
+            get { lock (_openedPages) return _openedPages.ToArray(); }
+        }
+
+        public Task OpenCustomPage(string page, string payload)
+        {
+            if (string.IsNullOrEmpty(page))
+                throw new ArgumentException("page is empty", nameof(page));
+            lock (_openedPages)
+                _openedPages.Add(new KeyValuePair<string, string>(page, payload));
+            Console.WriteLine("[OneConnect] page " + page + " opened and closed (stand-in)");
+            return Task.CompletedTask;
+        }
+    }
+}
+
+namespace OneConnect.Exceptions
+{
+    public class OneConnectException : Exception
+    {
+        public OneConnectException(string message) : base(message) { }
+    }
+
+    public class OneConnectUserCanceledException : OneConnectException
+    {
+        public OneConnectUserCanceledException() : base("the player closed the OneConnect page") { }
+    }
+
+    public class OneConnectNoInternetException : OneConnectException
+    {
+        public OneConnectNoInternetException() : base("no connection to OneConnect") { }
+    }
+}
