@@ -48,6 +48,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.SlotState.Events.SlotStateHandler
 // Imported by CustomFreeSpinsIndicatorComponent, which uses no type of it (its base, FreeSpinsIndicatorComponent, stands in
 // BRITEVEX.Machines.Slots.Components).
 namespace BRITEVEX.Machines.Slots.Games.Common.FreeSpinsIndicator
+{
+}
+
 // Imported by DataDrivenFreeSpinsAnimationComponent, which uses no type of it.
 namespace BRITEVEX.Machines.Slots.Events.MachineEvents
 {
