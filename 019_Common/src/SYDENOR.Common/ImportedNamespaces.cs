@@ -96,6 +96,7 @@ namespace SYDENOR.Common.Proto { }
 namespace SYDENOR.Common.Proto.Machines { }
 namespace SYDENOR.Common.Proto.Networking { }
 namespace SYDENOR.Common.Renderers { }
+namespace SYDENOR.Common.Resource { }
 namespace SYDENOR.Common.ResourceLoading { }
 namespace SYDENOR.Common.Resources.Settings { }
 namespace SYDENOR.Common.SceneResources { }

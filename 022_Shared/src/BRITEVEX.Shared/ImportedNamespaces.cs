@@ -372,3 +372,13 @@ namespace BRITEVEX.Shared.Settings.Properties
 namespace BRITEVEX.Shared.UIMessages
 {
 }
+
+// Imported by 021's OpenBakeryAction, which opens the bakery by an event and uses no type of it.
+namespace BRITEVEX.Bakery.Commands
+{
+}
+
+// Imported by 021's SalePromotionController, whose indicators service is BRITEVEX.Shared.Payments.Service's.
+namespace BRITEVEX.Payments.Service
+{
+}

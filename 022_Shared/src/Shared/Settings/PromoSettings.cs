@@ -11,6 +11,7 @@ namespace BRITEVEX.Shared.Settings
 		public bool HasSeenCollectAllTooltipInThisSession;
 		public bool HasSeenPiggySeedInThisSession;
 		public bool HasSeenPiggyMoreCoinsInThisSession;
+		public bool HasSeenTrsTooltipInThisSession;
 		public bool IsPromoDoubleSPShared;
 		public bool IsPromoBoostShared;
 		public bool IsPromoJumboGiftsShared;

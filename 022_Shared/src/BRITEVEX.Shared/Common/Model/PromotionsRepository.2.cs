@@ -5,6 +5,7 @@ using BRITEVEX.Shared.API.Model.Lobby.Promotions;
 using NewerGamePromotion = BRITEVEX.Promotions.Model.GamePromotion;
 using NewerPromotionModel = BRITEVEX.Promotions.Model.PromotionModel;
 using NewerPromotionsRepository = BRITEVEX.Promotions.Repository.PromotionsRepository;
+using BRITEVEX.Promotions.Repository;
 
 namespace BRITEVEX.Shared.Common.Model
 {
@@ -57,6 +58,16 @@ namespace BRITEVEX.Shared.Common.Model
         public bool IsEnabled(NewerGamePromotion promotion, string promotionIndication)
         {
             return Newer.IsEnabled(promotion, promotionIndication);
+        }
+
+        public bool IsEnabled(NewerGamePromotion promotion, params string[] promotionIndications)
+        {
+            return Newer.IsEnabled(promotion, promotionIndications);
+        }
+
+        public double GetSpecialBonusPromotionMultiplier()
+        {
+            return Newer.GetSpecialBonusPromotionMultiplier();
         }
 
         private static NewerPromotionModel ToPromotionModel(PromotionInfo info)

@@ -4,6 +4,8 @@ namespace BRITEVEX.Shared.UserBonuses
     {        
         Success,
         Error,
-        AlreadyCollected
+        AlreadyCollected,
+        // The success as the arena's bonus model extenders name it.
+        Ok = Success
     }
 }

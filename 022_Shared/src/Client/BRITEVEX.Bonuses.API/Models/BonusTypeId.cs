@@ -84,5 +84,9 @@ namespace BRITEVEX.Bonuses.API.Models
 		// The coins granted when the balance runs out below the lowest bet, as another version names the play-on-low-bet
 		// bonus (PlayOnLowBetService). value chosen: no file of the first commit gives it
 		OutOfTokensCoins = PlayOnLowBet,
+		// The restore bonuses (what a player who missed bonuses gets back, now or after a "not now"), as the arena's bonus
+		// model extenders ask the user bonus service for them. value chosen: no file of the first commit gives it
+		RestoreBonus = 340,
+		NotNowRestoreBonus = 341,
 	}
 }

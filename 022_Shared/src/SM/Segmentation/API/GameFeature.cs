@@ -114,5 +114,6 @@ namespace SM.Segmentation.API
         GAME_FACELIFT_ENABLED,          // SlotContextInitializer: the machines' facelifted look (value chosen: no file of the first commit gives it)
         SendLogIdToSupport,         // OpenContactSupportCommand: the log id goes with the support mail (value chosen: no file of the first commit gives it)
         ShowBadge,                  // OpenBadgeUserAction: the in-app message opening the player's badges (value chosen: no file of the first commit gives it)
+        BakeryMain,                 // OpenBakeryAction: the in-app message opening the bakery's main screen (value chosen: no file of the first commit gives it)
     }
 }

@@ -33,10 +33,10 @@ namespace BRITEVEX.Arena.Load.Extenders
 
         public override async Task Execute()
         {
-            var features = GetResult(SegmentationProfile) as SegmentationProfile;
+            var features = GetResult(TaskNodeResultKeyNames.SegmentationProfile) as SegmentationProfile;
             var boostersService = GetResult("IBoostersService") as IBoostersService;
             var bonusModel = await GetSpecialBonus(features, boostersService);
-            SetResult(BonusModel, bonusModel);
+            SetResult(TaskNodeResultKeyNames.BonusModel, bonusModel);
         }
     }
 }

@@ -188,6 +188,8 @@ namespace BRITEVEX.InApp.API.Model
         // a poster hidden while XHunt hides the payment. value chosen: no file of the first commit gives it
         HidePayment = 85,
         // a thank-you message (ShowThankYouPopupAction). value chosen: no file of the first commit gives it
-        ThankYou = 86
+        ThankYou = 86,
+        // a message opening the bakery's main screen (OpenBakeryAction). value chosen: no file of the first commit gives it
+        OpenBakery = 87
     }
 }

@@ -4,7 +4,7 @@ using BRITEVEX.Shared.API.Bonus;
 
 namespace BRITEVEX.Shared.Common.Model
 {
-    public class BonusModel
+    public partial class BonusModel
     {
         public BonusType BonusType;
         public DateTime ReadyTime;

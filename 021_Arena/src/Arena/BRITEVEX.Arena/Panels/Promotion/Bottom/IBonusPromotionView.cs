@@ -36,7 +36,7 @@ namespace BRITEVEX.Arena.Panels.Promotion.Bottom
 
         IFramePulse FramePulse { get; }
 
-        void ShowHrBadge(bool enabled);
+        void ShowHrBadge(bool enabled = true);
 
         void ShowTurboBadge();
 

@@ -211,7 +211,7 @@ namespace BRITEVEX.Arena.Panels.Promotion.Bottom
 
 		private void ShowStarDiceTooltip()
 		{
-			if (_gameSession.BonusModel.BonusType == BonusTypeId.StarDice && !_boostersSettings.HasSeenStarDiceGiveYourMoreTooltip && (_gameSession.BonusModel.IsReady || !_boostersService.IsBonanzaActive))
+			if (_gameSession.BonusModel.BonusTypeId == BonusTypeId.StarDice && !_boostersSettings.HasSeenStarDiceGiveYourMoreTooltip && (_gameSession.BonusModel.IsReady || !_boostersService.IsBonanzaActive))
 			{
 				ShowStarDiceGiveYourMoreTooltip();
 				_boostersSettings.MarkStarDiceGiveYourMoreTooltipShown(true);

@@ -70,6 +70,29 @@ namespace BRITEVEX.Promotions.Model
         // BottomPanelPromotionSharingController names it (its data is TurboSpecialBonusData).
         PromoDoubleXpTrigger = MultiplyXp,
         PromoLevelUpXp = LevelBlast,
-        Turbo = TurboSpecialBonus
+        Turbo = TurboSpecialBonus,
+        // The promotions as the arena's top and bottom panel controllers name them: the piggy's day badge is the piggy
+        // seed promotion, its happy hour/day the piggy's more coins (its data is PiggyMoreCoinsData); the special bonus
+        // promotion is the multiplied special bonus (its multiplier is what GetSpecialBonusPromotionMultiplier reads), the
+        // turbo the turbo special bonus (TurboSpecialBonusData), and the additional bonanza multiplier the doubled white
+        // wedges (what GetWhiteMultiplier adds to the bonanza's multiplier).
+        PiggyBoost = PiggySeed,
+        PiggyHappyHour = PiggyMoreCoins,
+        PromoSpecial = MultiplySpecialBonus,
+        PromoTurbo = TurboSpecialBonus,
+        PromAdditionalBonanzaMultiplier = DoubleWhiteWedges,
+        // The coins sale as the arena's SalePromotionController names it (its "special" indication is the special sale).
+        CoinsSale = Sale,
+        // The multiplied status points as the arena's TrsPromotionsInBottomPanelController names them (the double SP badge).
+        DoubleSp = MultiplySp,
+        // The special bonus's promotions as the arena's FaceliftSpecialBonusTooltipsController names them (Turbo, Bonus,
+        // Drink, in that order of weight) and as SpecialBonusPromotionInidicationBehaviour writes the server's ids (turbo,
+        // double_white_wedges_boost, multiply_special_bonus).
+        Bonus = MultiplySpecialBonus,
+        turbo = TurboSpecialBonus,
+        double_white_wedges_boost = DoubleWhiteWedges,
+        multiply_special_bonus = MultiplySpecialBonus,
+        // value chosen: no file of the first commit gives it (the drinks-on-us promotion of the special bonus)
+        Drink = 103
     }
 }
