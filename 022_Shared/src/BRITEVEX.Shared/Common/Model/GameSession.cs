@@ -239,6 +239,13 @@ namespace BRITEVEX.Shared.Common.Model
             SetBonus(bonusModel);
         }
 
+        // The update of the games and the bonus alone, as the arena's UpdateGameSessionExtender makes it after a reload.
+        public void UpdateState([NotNull] GamesRepository gamesRepository, [NotNull] BonusModel bonusModel)
+        {
+            SetGames(gamesRepository);
+            SetBonus(bonusModel);
+        }
+
         public void SetState([NotNull] GetUserInfoResponse userInfo, [NotNull] GameFeatures features, [NotNull] GamesRepository gamesRepository,
             [NotNull] BonusModel bonusModel, [NotNull] UserMessage[] inApps, [NotNull] ClassicRoomSettings classicRoomSettings, [NotNull] PromotionsRepository promotions)
         {
