@@ -382,3 +382,8 @@ namespace BRITEVEX.Bakery.Commands
 namespace BRITEVEX.Payments.Service
 {
 }
+
+// Imported by 021's RewardedVideosSpecialBonusController, which uses no type of it.
+namespace BRITEVEX.RewardedVideos.API.Model.BonusModels
+{
+}

@@ -5,5 +5,7 @@ namespace BRITEVEX.RewardedVideos.API
         Unknown = 0,
         GCP = 1,
         SpecialBonus = 2,
+        // The special bonus's entry point on the bottom panel, as the arena's RewardedVideosSpecialBonusController names it.
+        GameEntryPointBottom = SpecialBonus,
     }
 }
