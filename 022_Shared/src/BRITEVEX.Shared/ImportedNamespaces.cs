@@ -378,5 +378,17 @@ namespace BRITEVEX.Extensions.Logs
 }
 
 namespace BRITEVEX.Shared.Common.Controller
+// Imported by 021's OpenBakeryAction, which opens the bakery by an event and uses no type of it.
+namespace BRITEVEX.Bakery.Commands
+{
+}
+
+// Imported by 021's SalePromotionController, whose indicators service is BRITEVEX.Shared.Payments.Service's.
+namespace BRITEVEX.Payments.Service
+{
+}
+
+// Imported by 021's RewardedVideosSpecialBonusController, which uses no type of it.
+namespace BRITEVEX.RewardedVideos.API.Model.BonusModels
 {
 }
