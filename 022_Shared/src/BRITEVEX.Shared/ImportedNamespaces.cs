@@ -378,6 +378,9 @@ namespace BRITEVEX.Extensions.Logs
 }
 
 namespace BRITEVEX.Shared.Common.Controller
+{
+}
+
 // Imported by 021's OpenBakeryAction, which opens the bakery by an event and uses no type of it.
 namespace BRITEVEX.Bakery.Commands
 {
