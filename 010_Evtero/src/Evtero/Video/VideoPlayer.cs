@@ -122,6 +122,26 @@ namespace Evtero.Video
 				_playing = false;
 		}
 
+		/// <summary>Whether the player is moving through its frames now.</summary>
+		public bool IsPlaying
+		{
+			get { lock (_sync) return _playing; }
+		}
+
+		/// <summary>Plays on from the frame shown (after Stop); a player that was never started starts at its first frame.</summary>
+		public void Resume()
+		{
+			bool start;
+			lock (_sync)
+			{
+				start = _position < 0f;
+				if (!start && _decoder != null)
+					_playing = true;
+			}
+			if (start)
+				Start();
+		}
+
 		/// <summary>Ends the playing at once on the last frame, and is done if it was playing.</summary>
 		public void Finish()
 		{

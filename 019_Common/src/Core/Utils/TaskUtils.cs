@@ -131,7 +131,7 @@ namespace Core.Utils
         }
 
         /// <summary>A task that completes when the token is cancelled.</summary>
-        public static Task FromCancellationToken(CancellationToken cancellationToken)
+        public static Task FromCancellationToken(this CancellationToken cancellationToken)
         {
             var tcs = new TaskCompletionSource<bool>();
             cancellationToken.Register(() => tcs.TrySetResult(true));
@@ -141,7 +141,7 @@ namespace Core.Utils
         /// <summary>
         /// A task that completes when the token is cancelled; the abandoned <paramref name="observedTask"/>'s failure is observed so it is not lost unhandled.
         /// </summary>
-        public static Task FromCancellationToken(CancellationToken cancellationToken, Task observedTask)
+        public static Task FromCancellationToken(this CancellationToken cancellationToken, Task observedTask)
         {
             observedTask.ContinueWith(t => t.Exception, TaskContinuationOptions.OnlyOnFaulted);
             return FromCancellationToken(cancellationToken);

@@ -65,6 +65,10 @@ namespace ApiCommunication.API
                     if (rpcAddress.Headers != null)
                         foreach (var header in rpcAddress.Headers)
                             client.DefaultRequestHeaders.TryAddWithoutValidation(header.Key, header.Value);
+                    if (rpcAddress.Timeout > TimeSpan.Zero)
+                        client.Timeout = rpcAddress.Timeout;
+                    if (rpcAddress.CloseConnection)
+                        client.DefaultRequestHeaders.ConnectionClose = true;
                     _httpClientConfigurator?.Configure(client, rpcAddress);
                 }).ConfigureAwait(false);
             _apiLogger.OnExecuted(response);

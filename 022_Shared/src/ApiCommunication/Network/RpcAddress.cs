@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using ApiCommunication.API.Infra.Communicators;
 using Core.Http;
@@ -15,6 +16,10 @@ namespace ApiCommunication.Network
         public bool NoCache { get; private set; }
         public bool ExpectNonSuccessStatusCode { get; private set; }
         public bool ExpectNullData { get; private set; }
+        // How long the client waits for the answer; zero: the HTTP client's own timeout.
+        public TimeSpan Timeout { get; private set; }
+        // The request asks the server to close the connection after answering.
+        public bool CloseConnection { get; private set; }
 
         public RpcAddress(IServerCommunicator serverCommunicator, string rpcMethod,
             RequestPlacement requestPlacement = default(RequestPlacement), HttpMethod httpMethod = HttpMethod.Post,
@@ -25,6 +30,20 @@ namespace ApiCommunication.Network
             RequestPlacement = requestPlacement;
             HttpMethod = httpMethod;
             Headers = headers;
+        }
+
+        // The full form: every flag of the address set at once (InstallationTrackingService copies an address so,
+        // adding its session header).
+        public RpcAddress(IServerCommunicator serverCommunicator, string rpcMethod, RequestPlacement requestPlacement,
+            HttpMethod httpMethod, bool noCache, bool expectNonSuccessStatusCode, bool expectNullData, TimeSpan timeout,
+            bool closeConnection, IDictionary<string, string> headers)
+            : this(serverCommunicator, rpcMethod, requestPlacement, httpMethod, headers)
+        {
+            NoCache = noCache;
+            ExpectNonSuccessStatusCode = expectNonSuccessStatusCode;
+            ExpectNullData = expectNullData;
+            Timeout = timeout;
+            CloseConnection = closeConnection;
         }
 
         public RpcAddress WithNoCache()

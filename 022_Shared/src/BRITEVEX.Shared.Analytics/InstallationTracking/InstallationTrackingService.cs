@@ -18,6 +18,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.Analytics.InstallationTracking
 {
+    using RenvatraAnalytics = BRITEVEX.Analytics.RenvatraAnalytics;
     public abstract class InstallationTrackingService
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("InstallationTrackingService");

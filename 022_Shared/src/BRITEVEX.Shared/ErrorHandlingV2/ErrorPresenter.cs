@@ -5,6 +5,7 @@ using Core.Utils;
 using Evtero;
 using SYDENOR.Common;
 using SYDENOR.Common.UI;
+using SYDENOR.Common.Network;
 
 namespace BRITEVEX.Viper.Extensions.ErrorHandlingV2.Presenter
 {

@@ -8,6 +8,7 @@ using DynamicConfig;
 using Evtero;
 using Evtero.Components;
 using Evtero.Content;
+using Evtero.Ext;
 using Evtero.Ext.Utils;
 using Evtero.Scene.V3;
 using SYDENOR.Common.Analytics;
@@ -48,7 +49,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.MysteryGift
 {
-    public class MysteryGiftController : UIControllerWithResultBase<MysteryGiftControllerResult>, ICommandFactoryAware
+    public class MysteryGiftController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<MysteryGiftControllerResult>, ICommandFactoryAware
     {
         private readonly GameSession _gameSession;
         private readonly ICommandFactory _commandFactory;

@@ -9,5 +9,7 @@ namespace BRITEVEX.Shared.TextResources
         public static string CoinSymbol => BRITEVEX.TextResources.AppResources.CoinSymbol;
 
         public static string Popups_btnName_Buy => BRITEVEX.TextResources.AppResources.Popups_btnName_Buy;
+
+        public static string Popups_btnName_Ok => BRITEVEX.TextResources.AppResources.Popups_btnName_Ok;
     }
 }

@@ -6,9 +6,14 @@ namespace ContentSystem.Resources
     // Loads an asset by its full content path ("Popups/sceneAbout.object") through its folder's content manager.
     public class ResourceFactory
     {
-        private readonly ContentProvider _contentProvider;
+        private readonly IContentProvider _contentProvider;
 
         public ResourceFactory(ContentProvider contentProvider)
+        {
+            _contentProvider = contentProvider;
+        }
+
+        public ResourceFactory(IContentProvider contentProvider)
         {
             _contentProvider = contentProvider;
         }

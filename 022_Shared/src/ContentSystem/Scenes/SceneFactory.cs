@@ -15,9 +15,15 @@ namespace ContentSystem.Scenes
             _resourceFactory = resourceFactory;
         }
 
+        protected ResourceFactory ResourceFactory
+        {
+            get { return _resourceFactory; }
+        }
+
         public T CreateAndInitialize<T>(string path) where T : AbstractNode
         {
-            var node = _resourceFactory.Load<AbstractNode>(path);
+            string resolvedPath;
+            var node = LoadScene(path, out resolvedPath);
             if (node == null)
                 throw new ContentException(string.Format("Scene \"{0}\" not found", path));
             return (T)node;
@@ -25,8 +31,19 @@ namespace ContentSystem.Scenes
 
         public ContainerNode CreateScene(string path, out IHierarchicContentManager contentManager)
         {
-            contentManager = _resourceFactory.GetContentManager(path);
-            return CreateAndInitialize<ContainerNode>(path);
+            string resolvedPath;
+            var node = LoadScene(path, out resolvedPath);
+            if (node == null)
+                throw new ContentException(string.Format("Scene \"{0}\" not found", path));
+            contentManager = _resourceFactory.GetContentManager(resolvedPath);
+            return (ContainerNode)node;
+        }
+
+        // Loads the scene's root node; resolvedPath is the file it came from (a multi-path factory tries several).
+        protected virtual AbstractNode LoadScene(string path, out string resolvedPath)
+        {
+            resolvedPath = path;
+            return _resourceFactory.Load<AbstractNode>(path);
         }
     }
 }

@@ -11,7 +11,7 @@ namespace BRITEVEX.Viper.Extensions
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(ViewUtilities));
 
-        public static T CreateView<T>(IComponentContext context, ContainerNode container, object tag = null) where T : IDisposableOwner
+        public static T CreateView<T>(IComponentContext context, ContainerNode container = null, object tag = null) where T : IDisposableOwner
         {
             return CreateView<T, SceneResourceAttribute>(context, container, tag);
         }

@@ -1,4 +1,5 @@
 using System;
+using Evtero;
 using Evtero.Utils;
 using SYDENOR.Common.Model;
 using BRITEVEX.Contracts.SocialNetwork;

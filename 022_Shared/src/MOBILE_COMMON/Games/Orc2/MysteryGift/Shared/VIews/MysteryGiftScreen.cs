@@ -22,6 +22,7 @@ using Evtero.Ext;
 
 namespace BRITEVEX.Shared.MysteryGift
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
     [SceneResource("MysteryGift/MiniGame/sceneMysteryGift@.object", ScreenConstructor.SharedCM, SceneVersion.V3)]
     public class MysteryGiftScreen : PopupV3<SharingPopupResult>, IBalanceIndication
     {

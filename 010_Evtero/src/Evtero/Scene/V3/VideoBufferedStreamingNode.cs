@@ -1,0 +1,178 @@
+using System;
+using Evtero.Ext;
+using Evtero.Graphics;
+using TextureRenderer = Evtero.Renderers.TextureRenderer;
+using Evtero.Video;
+
+namespace Evtero.Scene.V3
+{
+	/// <summary>
+	/// A V3 leaf node playing a video streamed from a stream its owner assigns (BufferedStream.ReAssign, then
+	/// Initialize or ReInitialize). Initializing makes the platform's decoder over the stream (IsDecoderInitialized,
+	/// VideoDescription) and starts Evtero's VideoPlayer on the game's frame pulse; the frame shown is handed to the
+	/// node's TextureRenderer when the node is drawn. LastFrameReached is raised when the video has played to its end,
+	/// StreamEnded when the stream held no video to play, ExceptionOccured when the decoder could not be made.
+	/// Deinitializing stops the playing and lets the decoder go; the stream stays assigned for the next initialize.
+	/// </summary>
+	public class VideoBufferedStreamingNode : AbstractNode
+	{
+		private readonly VideoPlayer _player;
+
+		private readonly VideoBufferedStream _bufferedStream = new VideoBufferedStream();
+
+		private readonly TextureRenderer _textureRenderer = new TextureRenderer();
+
+		private bool _paused;
+
+		private float _volume = 1f;
+
+		public event Action LastFrameReached = () => { };
+
+		public event Action StreamEnded = () => { };
+
+		public event Action<Exception> ExceptionOccured = e => { };
+
+		public VideoBufferedStreamingNode(Game game) : base(game)
+		{
+			_player = new VideoPlayer(game.Platform, game.FramePulse);
+			_player.Done += OnPlayerDone;
+		}
+
+		public VideoBufferedStream BufferedStream
+		{
+			get { return _bufferedStream; }
+		}
+
+		public TextureRenderer TextureRenderer
+		{
+			get { return _textureRenderer; }
+		}
+
+		public VideoPlayer VideoPlayer
+		{
+			get { return _player; }
+		}
+
+		public bool IsDecoderInitialized
+		{
+			get { return _player.VideoDecoder != null; }
+		}
+
+		/// <summary>The decoded video's description; null until the decoder is made.</summary>
+		public VideoDescription VideoDescription
+		{
+			get
+			{
+				var decoder = _player.VideoDecoder;
+				return decoder == null ? null : decoder.Description;
+			}
+		}
+
+		public bool Loop
+		{
+			get { return _player.Loop; }
+			set { _player.Loop = value; }
+		}
+
+		/// <summary>Holds the video on the frame shown; unpausing plays on from there.</summary>
+		public bool Paused
+		{
+			get { return _paused; }
+			set
+			{
+				if (_paused == value)
+					return;
+				_paused = value;
+				if (!IsDecoderInitialized)
+					return;
+				if (value)
+					_player.Stop();
+				else
+					_player.Resume();
+			}
+		}
+
+		/// <summary>The video's sound level, 0 (silent) to 1.</summary>
+		public float Volume
+		{
+			get { return _volume; }
+			set { _volume = value < 0f ? 0f : (value > 1f ? 1f : value); }
+		}
+
+		public bool IsMuted
+		{
+			get { return _volume <= 0f; }
+		}
+
+		protected override void OnInitialize()
+		{
+			base.OnInitialize();
+			if (!_bufferedStream.HasSource)
+			{
+				StreamEnded();
+				return;
+			}
+
+			IVideoDecoder decoder;
+			try
+			{
+				decoder = Game.Platform.ContentProviderFactory.GetVideoDecoder(_bufferedStream);
+			}
+			catch (Exception e)
+			{
+				ExceptionOccured(e);
+				return;
+			}
+
+			if (decoder == null || decoder.Description.TotalFrames == 0)
+			{
+				decoder.DisposeIfNotNull();
+				StreamEnded();
+				return;
+			}
+
+			_player.VideoDecoder = decoder;
+			var description = decoder.Description;
+			_textureRenderer.Size = new Size((int)description.FrameWidth, (int)description.FrameHeight);
+			if (BoundingRect.Width == 0 || BoundingRect.Height == 0)
+				BoundingRect = new Rectangle(0, 0, (int)description.FrameWidth, (int)description.FrameHeight);
+			if (_paused)
+				return;
+			_player.Start();
+		}
+
+		protected override void OnDeinitialize()
+		{
+			_player.Stop();
+			_player.VideoDecoder = null;
+			_textureRenderer.Texture = null;
+			base.OnDeinitialize();
+		}
+
+		public override void Draw(RenderContext renderContext)
+		{
+			if (!Visible)
+				return;
+			var frame = _player.CurrentFrame;
+			_textureRenderer.Texture = frame == null ? null : frame.FrameTexture;
+		}
+
+		private void OnPlayerDone()
+		{
+			LastFrameReached();
+			if (_bufferedStream.EndReached)
+				StreamEnded();
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing)
+			{
+				_player.Done -= OnPlayerDone;
+				_player.Dispose();
+				_bufferedStream.ReAssign(null);
+			}
+			base.Dispose(disposing);
+		}
+	}
+}

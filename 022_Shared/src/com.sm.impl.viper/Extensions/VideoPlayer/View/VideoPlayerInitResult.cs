@@ -1,0 +1,12 @@
+namespace BRITEVEX.VideoPlayer.View
+{
+    // How a video player's content initialization ended.
+    public enum VideoPlayerInitResult
+    {
+        // values chosen: no file of the first commit gives them
+        Successful = 0,
+        Failed = 1,
+        Overtime = 2,
+        Canceled = 3
+    }
+}
