@@ -88,7 +88,7 @@ namespace SYDENOR.Common.Screen
     }
 
 
-    public class ScreenManager : IGameOrientationProvider
+    public class ScreenManager : IGameOrientationProvider, IDisposable
     {
         public event Action<GameOrientation> OrientationChanged = (a) => { };
         public event Action<Rectangle> CoordinateSystemChanged = (a) => { };
