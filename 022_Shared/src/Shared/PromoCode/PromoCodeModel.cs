@@ -2,6 +2,7 @@ namespace BRITEVEX.Shared.PromoCode
 {
     using System;
     using API.Model.Promocode;
+    using BRITEVEX.PromoCodes.API.Dto;
 
     public class PromoCodeModel
     {

@@ -115,5 +115,6 @@ namespace SM.Segmentation.API
         SendLogIdToSupport,         // OpenContactSupportCommand: the log id goes with the support mail (value chosen: no file of the first commit gives it)
         ShowBadge,                  // OpenBadgeUserAction: the in-app message opening the player's badges (value chosen: no file of the first commit gives it)
         BakeryMain,                 // OpenBakeryAction: the in-app message opening the bakery's main screen (value chosen: no file of the first commit gives it)
+        PromoCode,                  // PromoCodeModule: the promo code service (else its stub) (value chosen: no file of the first commit gives it)
     }
 }

@@ -17,6 +17,7 @@ using XLog;
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts.Commands
 {
     using Game = Evtero.Game;
+    using PromoCodeModel = BRITEVEX.Shared.PromoCode.PromoCodeModel;
     public class CreatePromocodeGiftModelsCommand
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("CreatePromocodeGiftModelsCommand");

@@ -23,6 +23,9 @@ namespace BRITEVEX.Shared.Gifts.Model.ListItems
             return models.OrderByDescending(d => d.Data.Id).ToArray();
         }
 
+        public static PromoCodeListItemModel[] CreateListItemModel(List<BRITEVEX.Shared.PromoCode.PromoCodeModel> data)
+            => CreateListItemModel(data?.ConvertAll(BRITEVEX.Shared.PromoCode.PromoCodeModelExtensions.ToApiModel));
+
         private static PromoCodeListItemModel CreateListItemModel(PromoCodeModel data)
         {
             if (data == null)
