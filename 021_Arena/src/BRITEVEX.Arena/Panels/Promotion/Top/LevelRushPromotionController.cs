@@ -6,13 +6,13 @@ using SYDENOR.Common;
 using SYDENOR.Common.Screen;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Analytics;
-using BRITEVEX.LevelRush.API.Events;
+// using BRITEVEX.LevelRush.API.Events; -- imported from another version, nothing of it used; no first-commit file declares it
 using BRITEVEX.LevelRush.API.Model;
 using BRITEVEX.Promotions.Contracts.View;
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Machines.Shared.Events;
+// using BRITEVEX.Machines.Shared.Events; -- nothing of it used; declaring it would hide BRITEVEX.Shared from the `Shared.X` names of BRITEVEX.* code
 using BRITEVEX.Promotions.Model;
-using BRITEVEX.Promotions.Indications.LevelRush;
+// using BRITEVEX.Promotions.Indications.LevelRush; -- imported from another version, nothing of it used; no first-commit file declares it
 using SM.Segmentation.API;
 
 namespace BRITEVEX.Arena.Panels.Promotion.Top
@@ -22,7 +22,7 @@ namespace BRITEVEX.Arena.Panels.Promotion.Top
         private readonly IEventBusService _eventBusSubscriber;
         private readonly CountDownTimer _timer;
         private readonly Storage.LevelRushStateSettings _settings;
-        private readonly Contracts.UserInfo.IUserInfoProvider _userInfoProvider;
+        private readonly BRITEVEX.Contracts.UserInfo.IUserInfoProvider _userInfoProvider;
         private readonly ScreenManager _screenManager;
         private readonly IEventBusPublisher _eventBusPublisher;
         private readonly IFeatureProvider _featureProvider;
@@ -39,7 +39,7 @@ namespace BRITEVEX.Arena.Panels.Promotion.Top
             IEventBusService eventBusSubscriber,
             CountDownTimer timer, 
             Storage.LevelRushStateSettings settings, 
-            Contracts.UserInfo.IUserInfoProvider userInfoProvider,
+            BRITEVEX.Contracts.UserInfo.IUserInfoProvider userInfoProvider,
             ScreenManager screenManager,
             IEventBusPublisher eventBusPublisher,
             IFeatureProvider featureProvider) 
