@@ -14,5 +14,8 @@ namespace SYDENOR.Common.GameState
         SlotGame,
         GameService,
         StartupLobbyAfterPopups,
+
+        // The lobby as the arena's LevelPromotionController names it (the panel shown in the lobby).
+        InLobby = Lobby,
     }
 }

@@ -11,6 +11,10 @@ namespace BRITEVEX.Payments.API.Model
 
         // The coins tab as another version names it (CompositeBetRunOutOfCoinsFlowCommand opens the store there).
         // value chosen: no file of the first commit gives it
-        Buy = Coins
+        Buy = Coins,
+
+        // The store's first tab, as the arena's LevelPromotionController names it.
+        // value chosen: no file of the first commit gives it
+        Main = Coins
     }
 }

@@ -542,6 +542,9 @@ namespace BRITEVEX.Payments.API.Model
         OutOfCoins_piggybank_recommendation = PiggyBankOutOfCoinsOnlyPiggyFlow,
         // The piggy bank broken after running out of coins, as another version names it (CompositeBetRunOutOfCoinsFlowCommand).
         // value chosen: no file of the first commit gives it
-        OutOfCoinsBiddClub = PiggyBankAfterOutOfCoins
+        OutOfCoinsBiddClub = PiggyBankAfterOutOfCoins,
+        // The store opened from the top panel's level boom boost-me star (LevelPromotionController), the boost me source.
+        // value chosen: no file of the first commit gives it
+        LevelBoostAppeal = BoostMe
     }
 }

@@ -30,6 +30,12 @@ namespace BRITEVEX.Shared.Common.Model
             }
         }
 
+        // The arena's LevelPromotionController holds GameSession.Promotions as the newer repository itself.
+        public static implicit operator NewerPromotionsRepository(PromotionsRepository repository)
+        {
+            return repository?.Newer;
+        }
+
         public NewerPromotionModel Get(NewerGamePromotion promotion)
         {
             return Newer.Get(promotion);

@@ -9,9 +9,9 @@ using SYDENOR.Common;
 using SYDENOR.Common.Controllers.Infra;
 using BRITEVEX.Analytics;
 using BRITEVEX.AutofacExtensions.Factories;
-using BRITEVEX.Boosters.API.Events;
+// using BRITEVEX.Boosters.API.Events; -- imported from another version, nothing of it used; no first-commit file declares it
 using BRITEVEX.Boosters.API.Model.Boosters;
-using BRITEVEX.Boosters.API.Model.Boosters.AfterBattle;
+// using BRITEVEX.Boosters.API.Model.Boosters.AfterBattle; -- imported from another version, nothing of it used; no first-commit file declares it
 using BRITEVEX.Boosters.API.Service;
 using BRITEVEX.Contracts.Settings;
 using BRITEVEX.Contracts.UserInfo;
@@ -20,6 +20,8 @@ using BRITEVEX.Payments.API.Contracts.Command;
 using BRITEVEX.Payments.API.Model;
 using BRITEVEX.Promotions.Contracts.View;
 using BRITEVEX.Promotions.Model;
+using BRITEVEX.Arena.Panels.UI.TopPanelViews;
+using GameState = SYDENOR.Common.GameState;
 using BRITEVEX.Shared.Boosters;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Features;

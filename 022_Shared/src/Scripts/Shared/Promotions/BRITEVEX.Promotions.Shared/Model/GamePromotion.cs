@@ -93,6 +93,11 @@ namespace BRITEVEX.Promotions.Model
         double_white_wedges_boost = DoubleWhiteWedges,
         multiply_special_bonus = MultiplySpecialBonus,
         // value chosen: no file of the first commit gives it (the drinks-on-us promotion of the special bonus)
-        Drink = 103
+        Drink = 103,
+        // The XP promotions as the arena's LevelPromotionController names them: the multiplied XP (its data is MultiplyXpData),
+        // the double boom (DoubleBoomData) and the level-up promotion (as PromoLevelUpXp above).
+        DoubleXp = MultiplyXp,
+        TwiceBoom = DoubleBoom,
+        LevelUpByMachine = LevelBlast
     }
 }

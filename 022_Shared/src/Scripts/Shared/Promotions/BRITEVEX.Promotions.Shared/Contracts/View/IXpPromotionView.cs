@@ -4,7 +4,11 @@ namespace BRITEVEX.Promotions.Contracts.View
     {
         Blue = 0,
         Red = 1,
-        Yellow = 2
+        Yellow = 2,
+        // The level boom's and the XP promotions' colours (LevelPromotionController).
+        // value chosen: no file of the first commit gives it
+        Gold = 3,
+        Violet = 4
     }
 
     public interface IXpPromotionView
