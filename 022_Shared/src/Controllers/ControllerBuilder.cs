@@ -26,6 +26,14 @@ namespace SYDENOR.Common.Controllers
             return this;
         }
 
+        // The modifier typed by name again (SlotoClubArenaController: .Set<SlotoClubArenaTutorialController>(c => ...)):
+        // the controller is the type named or one it derives from.
+        public ControllerBuilder<T> Set<TController>(Action<TController> modifier) where TController : class
+        {
+            modifier.Invoke((TController)(object)_controller);
+            return this;
+        }
+
         public ControllerBuilder<T> WithCanvas(ContainerNode canvas)
         {
             _controller.SetCanvas(canvas);

@@ -88,6 +88,8 @@ namespace Evtero.Components
 		// The nodes a custom image replaces, disposed with everything under them (SagaIconView's dynamic icon, as ReleaseDataContext).
 		RemoveAll = Dispose,
 		// Disposed at once: FaceliftMachineBottomPanel lets its placed external content go so.
-		DisposeImmediately = Dispose
+		DisposeImmediately = Dispose,
+		// SlotoClubArenaController clears its page container before the next page goes in: the old pages are disposed.
+		ClearAll = Dispose
 	}
 }

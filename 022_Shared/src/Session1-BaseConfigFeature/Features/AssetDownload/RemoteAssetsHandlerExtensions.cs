@@ -117,6 +117,26 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets
                 assetsHandler.DefaultDownloadTimeout);
         }
 
+        // The older overlay factory (BRITEVEX.Shared.Common.Views.Overlays), as SlotoClubArenaController's base holds it:
+        // the overlay stands while the assets download.
+        public static async Task<bool> RequestAndWait(this IRemoteAssetsHandler assetsHandler,
+            string tag, CancellationToken token,
+            IViewContext viewContext, BRITEVEX.Shared.Common.Views.Overlays.IOverlayFactory overlayFactory)
+        {
+            if (assetsHandler.IsAssetsAvailable(tag))
+            {
+                return true;
+            }
+
+            assetsHandler.RequestResources(tag);
+
+            using (overlayFactory.Show(viewContext))
+            {
+                return await assetsHandler.WaitWithCancellationWithTimeout(tag, token,
+                    assetsHandler.DefaultDownloadTimeout);
+            }
+        }
+
         public static Task<bool> RequestAndWait(this IRemoteAssetsHandler assetsHandler,
             string tag, CancellationToken token,
             IViewContext viewContext, IOverlayFactory overlayFactory, int timeoutSec)

@@ -16,6 +16,7 @@ using BRITEVEX.Shared.SlotoClub.Command;
 
 namespace BRITEVEX.Shared.SlotoClub.ClubArena
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
     public class SlotoClubEarnPointsPageController : SlotoClubArenaBasePageController
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("SlotoClubEarnPointsPageController");
@@ -74,7 +75,7 @@ namespace BRITEVEX.Shared.SlotoClub.ClubArena
         {
             var binding = CreateBinding();
             var size = new Evtero.Size();
-            _clubEarningPointsPageView.EarnTabContent.BoundingRect.ToSize(out size);
+            _clubEarningPointsPageView.EarnTabContent.BoundingRect.ToSize(ref size);
             
             _scroll = ModelViewUtils.CreateTableNode(_clubEarningPointsPageView.EarnTabContent.Game, binding, size);
             _scroll.DataModel = new SimpleListModel<SlotoClubArenaRule>(GetRulesModel());

@@ -1,4 +1,6 @@
 using System.Threading.Tasks;
+using Core.Utils;
+using Evtero.Scene.V3;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.UI;
 using BRITEVEX.Shared.Common.Views.Overlays;
@@ -18,6 +20,30 @@ namespace BRITEVEX.Shared
             where TController : ControllerBase, IOverlayFactoryAware
         {
             return @this.CreateAndShowPopup( @this.OverlayFactory, func, viewContext, showingBehaviour );
+        }
+
+        // A V3 popup (PopupV3, an IContentViewWithResult) from a controller of this generation, as SlotoClubArenaController
+        // shows its error popup: the overlay stands while the popup is created, then the popup is shown modal.
+        public static async Task<OperationResult<TResult>> CreateAndShowPopup<TResult, TController, TScene>( this TController @this,
+            System.Func<IContentViewWithResult<TResult, TScene>> func, IViewContext viewContext = null )
+            where TController : ControllerBase, IOverlayFactoryAware
+            where TScene : AbstractNode
+        {
+            IViewContext context = viewContext ?? @this.ViewContext;
+            if ( @this.StopToken.IsCancellationRequested )
+                return new OperationResult<TResult>();
+
+            IContentViewWithResult<TResult, TScene> popup;
+            using ( @this.OverlayFactory.Show( context ) )
+                popup = await TaskUtils.Run( func );
+
+            if ( @this.StopToken.IsCancellationRequested )
+            {
+                popup.Dispose();
+                return new OperationResult<TResult>();
+            }
+
+            return await context.CreateAndShowPopup( () => popup, @this.StopToken );
         }
     }
 }

@@ -17,5 +17,14 @@ namespace BRITEVEX.PiggyBank.API.Command
         {
             return command.Execute(controller, refresh: true, silent: !showCongrats, transactionSourceType: sourceType);
         }
+
+        // As SlotoClubEarnPointsPageController calls it by name (btnActive:, fullView:, sourceType:): the bank refreshed, the
+        // full popup shown (not silent) when fullView. This version's break button is active whenever the bank can be
+        // broken, so btnActive asks for nothing more.
+        public static Task<bool> Execute(this IBuyBreakPiggyBankCommand command, IControllerBase controller,
+            TransactionSourceType sourceType, bool btnActive, bool fullView)
+        {
+            return command.Execute(controller, refresh: true, silent: !fullView, transactionSourceType: sourceType);
+        }
     }
 }

@@ -30,6 +30,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.SlotoClub.ClubArena
 {
+    using IOverlayFactory = BRITEVEX.Shared.Common.Views.Overlays.IOverlayFactory;
     public class SlotoClubArenaController : UIControllerWithResultBase<SlotoClubArenaResult>,
         ICommandFactoryAware
     {
