@@ -7,6 +7,7 @@ using BRITEVEX.Shared.SlotoClub.ClubArena;
 
 namespace BRITEVEX.Shared.SlotoClub.Command
 {
+    using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFactory;
     public class OpenSlotoClubArenaCommand
     {
         private readonly IControllerFactory _controllerFactory;

@@ -5,6 +5,9 @@ namespace BRITEVEX.Shared.SlotoClub.ClubArena
         Unknown,
         Benefits,
         LearnHow,
-        Rules
+        Rules,
+        // value chosen: no file of the first commit gives it. SlotoClubIconController opens the arena on its slots: this
+        // version's arena has no page of its own for them, so it opens on its first page (Benefits, the arena's default).
+        Slots = Benefits
     }
 }
