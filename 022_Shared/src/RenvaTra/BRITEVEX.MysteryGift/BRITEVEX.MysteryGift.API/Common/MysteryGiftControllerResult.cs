@@ -5,6 +5,8 @@ namespace BRITEVEX.MysteryGift.API
         Collected,
         AlreadyCollected,
         Failed,
-        Canceled
+        Canceled,
+        // PlayMysteryGiftBonusCommand names the failure Error; MysteryGiftController completes with Failed: the same result
+        Error = Failed
     }
 }
