@@ -48,6 +48,8 @@ namespace BRITEVEX.Shared.Gifts.Model.Sharings
 
         MysteryGiftSharing = 30,
 
+        FriendScoreboardTopWinSharing = 31, // value chosen: no file of the first commit gives it (the gap between 30 and 32)
+
         CollectiblesReceiveSharing = 32,
 
         CollectiblesFinishSetSharing = 33,

@@ -35,6 +35,7 @@ namespace BRITEVEX.Sharing.API.Model
         LottoBonusPremiumSuperBall = 28,
         DrinksOnUs = 29,
         MysteryGiftSharing = 30,
+        FriendScoreboardTopWinSharing = 31, // value chosen: no file of the first commit gives it (the gap between 30 and 32)
         CollectiblesReceiveCardsSharing = 32,
         CollectiblesFinishSetSharing = 33,
         CollectiblesFinishAlbumSharing = 34,
