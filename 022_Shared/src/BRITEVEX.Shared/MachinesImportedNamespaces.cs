@@ -19,7 +19,3 @@ namespace BRITEVEX.Shared.Common.Views.Popups
 namespace BRITEVEX.Common.Logging
 {
 }
-
-namespace BRITEVEX.Shared.Common.Logging
-{
-}
