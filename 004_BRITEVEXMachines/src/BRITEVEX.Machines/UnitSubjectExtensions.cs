@@ -2,16 +2,23 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Evtero;
+using Evtero.Ext;
 
 namespace BRITEVEX.Machines
 {
     /// <summary>
-    /// Handlers without an argument on the machines' value-less event streams (MachinesEventAggregator's
-    /// ShowBottomPanel, HideBottomPanel, ...), as other versions' callers subscribe them: Subscribe(handler) and,
-    /// later, Unsubscribe(handler) with the same handler ends that subscription.
+    /// The machines' value-less event streams (MachinesEventAggregator's ShowBottomPanel, OutOfCoins, BalanceTooLow, ...)
+    /// as machine code that does not import Evtero.Ext uses them: Raise (Evtero.Ext.ObserverExtensions' signal), and
+    /// handlers without an argument, as other versions' callers subscribe them: Subscribe(handler) and, later,
+    /// Unsubscribe(handler) with the same handler ends that subscription.
     /// </summary>
     public static class UnitSubjectExtensions
     {
+        public static void Raise(this IObserver<Unit> observer)
+        {
+            ObserverExtensions.Raise(observer);
+        }
+
         private static readonly ConditionalWeakTable<object, Dictionary<Action, List<IDisposable>>> Subscriptions =
             new ConditionalWeakTable<object, Dictionary<Action, List<IDisposable>>>();
 

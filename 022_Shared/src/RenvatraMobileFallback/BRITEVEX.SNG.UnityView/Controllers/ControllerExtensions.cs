@@ -295,6 +295,16 @@ namespace BRITEVEX.AutofacExtensions.Controllers
             return @this.CreateAndShowPopup<T, TScene>(overlayFactory, func, viewContext, showingBehaviour, stopToken);
         }
 
+        /// <summary>
+        /// ShowPopup as another version names its token (stopToken: PromoCodeErrorPopupController): the popup is shown
+        /// in the controller's own view context until the controller stops or the token is cancelled.
+        /// </summary>
+        public static Task<OperationResult<T>> ShowPopup<T>([NotNull] this IControllerBase thisController,
+            [NotNull] PopupV3<T> popup, CancellationToken stopToken)
+        {
+            return ShowPopup(thisController, popup, null, null, stopToken);
+        }
+
         public static async Task<OperationResult<T>> ShowPopup<T>([NotNull] this IControllerBase thisController,
             [NotNull] IContentViewWithResult<T, AbstractNode> popup, IViewContext viewContext = null,
             IShowingBehavior<AbstractNode> showingBehavior = null, CancellationToken cancellationToken = default(CancellationToken))
