@@ -60,3 +60,15 @@ namespace BRITEVEX.Machines.Slots.Events.MachineEvents
 namespace BRITEVEX.Machines.Slots.Games.Common.CompositeUtils
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Components.Ebn.Spin.IconEnumerator
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.MultiEngine.SpinBoosters
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.SpinGenerator
+{
+}

@@ -27,6 +27,12 @@ namespace ReelsEngine
         private readonly uint[][] _mappedTopCorrectionIndex;
         private readonly uint[][] _mappedBottomCorrectionIndex;
         private readonly Func<int, int> _correctFunction;
+
+        /// <summary>The correction function the enumerator was given (an icon id for a reel), for the enumerators built on this one.</summary>
+        protected Func<int, int> CorrectFunction
+        {
+            get { return _correctFunction; }
+        }
         private readonly bool _extendedBottomCorrection;
 
         public SymbolPlacementSystem SymbolPlacementSystem { get; set; }

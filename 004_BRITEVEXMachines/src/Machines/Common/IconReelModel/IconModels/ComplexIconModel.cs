@@ -19,7 +19,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.IconModels
         }
     }
 
-    public class ComplexIconModel : IIconModel
+    public partial class ComplexIconModel : IIconModel
     {
         protected readonly ComplexIconModelParam[] IconModelParams;
 
@@ -44,7 +44,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.IconModels
 
         public AbstractNode Icon(int reelIndex, int iconIndex, bool animated)
         {
-            return GetComplexIconModelInfo(iconIndex).IconModel.Icon(reelIndex, iconIndex, animated);
+            return SceneObjectNode.AsNode(GetComplexIconModelInfo(iconIndex).IconModel.Icon(reelIndex, iconIndex, animated));
         }
 
         public SoundPlayerNode GetIconSound(int iconIndex)

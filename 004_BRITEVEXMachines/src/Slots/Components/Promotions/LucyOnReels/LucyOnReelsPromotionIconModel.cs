@@ -4,7 +4,7 @@ using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components.Promotions.LucyOnReels
 {
-    public class LucyOnReelsPromotionIconModel : IconModelBase, IIconModel
+    public partial class LucyOnReelsPromotionIconModel : IconModelBase, IIconModel
     {
         private readonly IIconModel _currentModel;
         private readonly int[] _promoIcons;
@@ -45,7 +45,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.LucyOnReels
         {
             if (System.Array.IndexOf(_promoIcons, iconIndex) < 0)
             {
-                return _currentModel.Icon(reelIndex, iconIndex, animated);
+                return SceneObjectNode.AsNode(_currentModel.Icon(reelIndex, iconIndex, animated));
             }
             else
             {

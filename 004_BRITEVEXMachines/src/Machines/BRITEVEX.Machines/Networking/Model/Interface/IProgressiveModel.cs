@@ -17,6 +17,12 @@ namespace BRITEVEX.Machines.Networking.Model.Interface
 
         double GetProgressAccumulatedPrizePool(int progressiveId);
 
+        /// <summary>The prize pool of the machine's first progressive (id 0), as the single-progressive callers ask it.</summary>
+        double GetProgressAccumulatedPrizePool()
+        {
+            return GetProgressAccumulatedPrizePool(0);
+        }
+
         bool IsProgressiveChangedProgress(int progressiveId, string featureTriggerType);
 
         bool IsProgressiveJustFinished(int progressiveId);

@@ -8,7 +8,7 @@ using BRITEVEX.Machines.Slots.Games.Common.IconModels;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.IconHandling
 {
-    public class CashSlotSymbolIconModel : SymbolIconModel
+    public class CashSlotSymbolIconModel : IconModels.SymbolIconModel
     {
         private readonly KeyValuePair<int, int>[] _soundMapping;
 
