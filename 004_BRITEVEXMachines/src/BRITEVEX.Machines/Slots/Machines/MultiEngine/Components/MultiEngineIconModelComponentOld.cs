@@ -19,7 +19,7 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine
 			var iconModels = new List<IIconModel>();
 			for (var index = 0; index < ConfigComponent.EnginesCount; index++)
 			{
-				iconModels.Add(CreateIconModel(index, GameEnvironment.Icons, GameEnvironment.Sounds));
+				iconModels.Add(CreateIconModel(index, SceneObjectNode.AsNode(GameEnvironment.Icons), SceneObjectNode.AsNode(GameEnvironment.Sounds)));
 			}
 			IconModels = new ReadOnlyCollection<IIconModel>(iconModels);
 		}
