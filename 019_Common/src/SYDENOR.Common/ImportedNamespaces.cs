@@ -56,7 +56,6 @@ namespace SYDENOR.Common.Diagnostics { }
 namespace SYDENOR.Common.DynamicConfig { }
 namespace SYDENOR.Common.DynamicServices.Api.Infrastructure { }
 namespace SYDENOR.Common.Env.Infra { }
-namespace SYDENOR.Common.EventStreaming { }
 namespace SYDENOR.Common.Events.Types { }
 namespace SYDENOR.Common.EvteroAssets { }
 namespace SYDENOR.Common.Extension { }

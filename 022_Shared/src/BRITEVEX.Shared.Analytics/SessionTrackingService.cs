@@ -26,7 +26,7 @@ namespace BRITEVEX.Shared.Analytics {
     public class SessionTrackingService : IDisposable {
         private readonly SessionTrackingParameters _parameters;
         private readonly RootEventAggregator _rootEventAggregator;
-        private readonly RenvatraAnalytics _analytics;
+        private readonly BRITEVEX.Analytics.RenvatraAnalytics _analytics;
         private readonly string _urlSchema;
         private readonly IUserAgentProvider _userAgentProvider;
         private readonly IIdService _idService;
@@ -42,7 +42,7 @@ namespace BRITEVEX.Shared.Analytics {
         #endregion
 
         public SessionTrackingService(SessionTrackingParameters parameters, RootEventAggregator rootEventAggregator
-            , RenvatraAnalytics analytics, IDynamicConfig dynamicConfig, IUserAgentProvider userAgentProvider
+            , BRITEVEX.Analytics.RenvatraAnalytics analytics, IDynamicConfig dynamicConfig, IUserAgentProvider userAgentProvider
             , IIdService idService, IAppsFlyer appsFlyer, Lazy<InstallationTrackingService> installationTracking) {
             _parameters = parameters;
             _rootEventAggregator = rootEventAggregator;

@@ -1,5 +1,13 @@
 // Namespaces that first-commit files import from other versions although nothing they use comes from them
 // (no source of the first commit declares them): declared so those imports stay valid.
+namespace Analytics.Model
+{
+}
+
+namespace BRITEVEX.Bonuses.API.Models.SilverLion
+{
+}
+
 namespace BRITEVEX.Contracts.Slots.Dto
 {
 }

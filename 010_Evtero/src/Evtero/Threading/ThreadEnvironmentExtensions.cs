@@ -48,6 +48,14 @@ namespace Evtero.Threading
 		}
 
 		/// <summary>
+		/// The same with a state handed to the action (MessagingService hands its completion source).
+		/// </summary>
+		public static Task MarshalAsync<TState>(this IThreadEnvironment environment, Action<TState> action, TState state)
+		{
+			return environment.MarshalAsync(() => action(state));
+		}
+
+		/// <summary>
 		/// await environment.ToThis() continues on the environment's thread.
 		/// </summary>
 		public static SwitchAwaitable ToThis(this IThreadEnvironment environment)

@@ -14,5 +14,8 @@ namespace SYDENOR.Common.Env
 
         // a desktop build (OpenContactSupportCommand sends its support mail otherwise). value chosen: no file of the first commit gives it
         PC = 3,
+
+        // the Windows 10 universal app (OnePlatformUtilities: the One platform Windows10). value chosen: no file of the first commit gives it
+        W10 = 4,
 	}
 }

@@ -5,5 +5,7 @@ namespace Core.Network
         None,
         Wifi,
         Cellular,
+        // another version's name of no network interface (IdServiceDecorator)
+        No = None,
     }
 }

@@ -18,5 +18,14 @@ namespace Core.Http
         // SlotoClubApi, PromoCodeApi, UiConfigurationApi: the fields up front, in the address (the config's cache-busting rnd).
         // value chosen: no file of the first commit gives it
         Forefront = QueryString,
+        // Other versions' names, each the placement its callers' requests take (values chosen: no file of the first commit
+        // gives them): the data saver's .do routes post a form (GiftAfterPurchaseTutorialApi: Unknown); the time bonuses'
+        // reads are GETs in the address (Browser) and their collects post a form (Native); the event config is read by a GET
+        // (EventConfigLoader: UriLast); the jackpot's ids are in the address (JackpotApi: UrlPath, as Path).
+        Unknown = WebForms,
+        Browser = QueryString,
+        Native = WebForms,
+        UriLast = QueryString,
+        UrlPath = QueryString,
     }
 }

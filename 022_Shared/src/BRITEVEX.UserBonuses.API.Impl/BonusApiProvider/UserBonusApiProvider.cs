@@ -219,7 +219,7 @@ namespace BRITEVEX.UserBonuses.API
 		{
 			var message = $"Error checking user bonuses. {actionName} failed with exception: {exception.Message}";
 			Log.Error(LogCategory.Feature | LogCategory.Api, message);
-			_renvatraAnalytics.LogEvent(Events.ES.BonusServiceRequestErrorEvent(message));
+			_renvatraAnalytics.LogEvent(ES.BonusServiceRequestErrorEvent(message));
 		}
 	}
 }

@@ -21,6 +21,11 @@ namespace BRITEVEX.Shared {
 		public static bool IsCouponServerUnderMaintenance(long errorCode) {
 			return (errorCode == 1200L || errorCode == 1004L);
 		}
+		// The bonus service answers a request it cannot serve with the server's maintenance code (-16) in the body:
+		// our reading, no file of the first commit names the bonus service's own code.
+		public static bool IsBonusServiceUnderMaintenance(long errorCode) {
+			return errorCode == -16L;
+		}
 		public static bool IsGiftCouldNotBeCollectedError(long errorCode) {
 			return errorCode == 1001L;
 		}

@@ -13,6 +13,7 @@ using BRITEVEX.Shared.UserService.Api.Dto;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using LoginMode = BRITEVEX.Contracts.Session.LoginMode;
 
 namespace BRITEVEX.Shared.UserService.Service
 {

@@ -3,7 +3,7 @@ using ApiCommunication.Network;
 namespace ApiCommunication.API.Infra
 {
     // Full address of an RPC: its communicator's base url (or the default server's) plus the method.
-    public class UriResolver
+    public class UriResolver : IApiUriResolver
     {
         private readonly string _defaultServerUrl;
 

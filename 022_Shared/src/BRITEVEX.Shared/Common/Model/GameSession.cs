@@ -17,7 +17,7 @@ using BRITEVEX.Shared.SlotoClub.Model.Interfaces;
 
 namespace BRITEVEX.Shared.Common.Model
 {
-    public class GameSession : IDisposable, ISlotoClubModelRepositorySaver, BRITEVEX.Contracts.Property.IPropertyProvider
+    public partial class GameSession : IDisposable, ISlotoClubModelRepositorySaver, BRITEVEX.Contracts.Property.IPropertyProvider
     {
         private readonly Dictionary<string, object> _properties;
         private double _balance;

@@ -19,6 +19,8 @@ namespace BRITEVEX.Bonuses.API.Models
 		MysteryGift = 41,
 		DrinksOnUs = 42,
 		StoreBonus = 43,
+		// the daily store bonus (DAILY_STORE_BONUS) as LegacyBonusModelBuilder names it
+		DailyStoreBonus = StoreBonus,
 		FinishedSetBonus = 44,
 		FinishedAlbumBonus = 45,
 		WelcomeBonus = 51,

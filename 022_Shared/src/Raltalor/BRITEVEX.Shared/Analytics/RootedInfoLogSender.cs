@@ -5,7 +5,7 @@ namespace BRITEVEX.Shared.Analytics
 {
 	public class RootedInfoLogSender : IRootedInfoLogSender
 	{
-		public RootedInfoLogSender(RenvatraAnalytics analytics)
+		public RootedInfoLogSender(BRITEVEX.Analytics.RenvatraAnalytics analytics)
 		{
 			Analytics = analytics;
 		}
@@ -18,6 +18,6 @@ namespace BRITEVEX.Shared.Analytics
 				.Build());
 		}
 
-		protected readonly RenvatraAnalytics Analytics;
+		protected readonly BRITEVEX.Analytics.RenvatraAnalytics Analytics;
 	}
 }

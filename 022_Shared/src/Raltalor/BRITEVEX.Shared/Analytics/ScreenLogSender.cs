@@ -9,7 +9,7 @@ namespace BRITEVEX.Shared.Analytics
 {
 	public class ScreenLogSender : IScreenLogSender
 	{
-		public ScreenLogSender(IDeviceInfo deviceInfo, Game game, RenvatraAnalytics analytics)
+		public ScreenLogSender(IDeviceInfo deviceInfo, Game game, BRITEVEX.Analytics.RenvatraAnalytics analytics)
 		{
 			DeviceInfo = deviceInfo;
 			Game = game;
@@ -30,6 +30,6 @@ namespace BRITEVEX.Shared.Analytics
 
 		protected readonly Game Game;
 		protected readonly IDeviceInfo DeviceInfo;
-		protected readonly RenvatraAnalytics Analytics;
+		protected readonly BRITEVEX.Analytics.RenvatraAnalytics Analytics;
 	}
 }

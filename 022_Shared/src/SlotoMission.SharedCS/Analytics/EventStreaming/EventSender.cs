@@ -26,6 +26,15 @@ namespace BRITEVEX.Analytics.EventStreaming
             _httpClientSource = httpClientSource;
         }
 
+        // IEventSender's form: the events' fields, sent as one batch
+        public Task SendEvents(IEnumerable<EventModel> events)
+        {
+            var data = new List<Dictionary<string, string>>();
+            foreach (var e in events)
+                data.Add(e.Data);
+            return SendEvents(data.ToArray());
+        }
+
         public async Task SendEvents(Dictionary<string, string>[] events)
         {
             if (events.Length == 0)

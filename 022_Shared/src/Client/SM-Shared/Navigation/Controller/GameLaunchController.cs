@@ -55,6 +55,8 @@ namespace BRITEVEX.Shared.Navigation.Controller
         public bool IsFreeSpinsMode;
         public GameIconViewModel Game;
         public GameLaunchSource LaunchSource;
+        // the id of the place the launch came from (a banner's, a mission's), as LaunchGameCommand hands it on
+        public string LaunchSourceAdditionalId;
 
         public GameLaunchController(RenvatraAnalytics analytics, UIFactory uiFactory, GamerSettings gamerSettings, IRemoteResourceManager<int, RemoteResource> remoteResourceManager,
             ProgressReporter<int> progressReporter, INetworkConnectionManager netwrokConnectionManager, IOverlayFactory overlayFactory,

@@ -17,9 +17,9 @@ namespace BRITEVEX.Shared.UserScore.Registration
                 .InstancePerMatchingLifetimeScope("Authenticated");
 
             builder.RegisterType<UpdateBalanceInSessionCommand>();
-            builder.RegisterType<UpdateBalanceCommand>().AsSelf().As<EventBus.Extensions.Commands.IEventBusCommand>();
+            builder.RegisterType<UpdateBalanceCommand>().AsSelf().As<global::EventBus.Extensions.Commands.IEventBusCommand>();
             builder.RegisterType<UserScoreCommandBinder>()
-                .As<EventBus.Extensions.Commands.IEventBusCommandsBinder>()
+                .As<global::EventBus.Extensions.Commands.IEventBusCommandsBinder>()
                 .SingleInstance();
         }
     }

@@ -37,6 +37,11 @@ namespace BRITEVEX.Games.API.Model
         TournamaniaBanner,
         // A machine launched from a menu feature (OpenMachineCommand, after going back to the lobby). value chosen: no file of the first commit gives it
         MenuFeature,
+        // A machine launched from the machines' own game browser, inside a machine (LaunchSourceToTagConverter: the slot's
+        // controller launches it). value chosen: no file of the first commit gives it
+        SlotsBrowser,
+        // A machine launched from inside a machine, as another version names Slot (LaunchSourceToTagConverter)
+        Slots = Slot,
         // A machine launched from the classic lobby's machine panel (ArenaController), the default room. value chosen: no file of the first commit gives it
         ArenaPanel = LobbyDefaultRoom
     }

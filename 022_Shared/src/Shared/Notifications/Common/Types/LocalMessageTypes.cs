@@ -8,6 +8,9 @@ namespace BRITEVEX.Shared.Notifications
 
         CollectSpecialBonusNow,
 
-        BoosterTakeAdvantage
+        BoosterTakeAdvantage,
+
+        // the star dice hourly bonus's push (SessionTrackingService); value chosen: no file of the first commit gives it
+        CollectStarDiceBonusNow
     }
 }

@@ -54,6 +54,12 @@ namespace BRITEVEX.Shared.Gifts.Model.Sharings
 
         CollectiblesFinishSetSharing = 33,
 
-        CollectiblesFinishAlbumSharing = 34
+        CollectiblesFinishAlbumSharing = 34,
+
+        // the sharing of a mini game won after a purchase; value chosen: no file of the first commit gives it
+        MiniGameAfterPurchaseSharing = 35,
+
+        // a sharing no server event stands for (StarDiceBonusSharing); value chosen: no file of the first commit gives it
+        Undefined = 0
     }
 }

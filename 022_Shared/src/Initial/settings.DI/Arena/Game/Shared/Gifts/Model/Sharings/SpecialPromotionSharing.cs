@@ -12,6 +12,19 @@ namespace BRITEVEX.Shared.Gifts.Model.Sharings
 			_gamePromotion = gamePromotion;
 		}
 
+		// the newer promotion model (SpecialTurboPromotionSharing, SpecialLottoPremiumPromotionSharing): the same server id,
+		// type and expiry, as the older record
+		public SpecialPromotionSharing(BRITEVEX.Promotions.Model.PromotionModel promoModel)
+			: this(new PromotionInfo
+			{
+				id = (GamePromotion) (int) promoModel.Id,
+				type = promoModel.Type,
+				due = promoModel.Expiration,
+				active = promoModel.IsActive
+			})
+		{
+		}
+
 		public SpecialPromotionSharing(PromotionInfo promoInfo)
 		{
 			_promoInfo = promoInfo;
