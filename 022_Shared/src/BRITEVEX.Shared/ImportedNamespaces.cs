@@ -12,6 +12,10 @@ namespace BRITEVEX.Contracts.Slots.Dto
 {
 }
 
+namespace OperationCore
+{
+}
+
 namespace BRITEVEX.Shared.Common.Extensions
 {
 }

@@ -23,7 +23,7 @@ namespace Evtero.Zlib
 		private static Stream Open(Stream stream, int windowBits)
 		{
 			if (windowBits >= -15 && windowBits <= -8)
-				return new DeflateStream(stream, CompressionMode.Decompress, true);
+				return new System.IO.Compression.DeflateStream(stream, CompressionMode.Decompress, true);
 			if (windowBits >= 8 && windowBits <= 15)
 				return new ZLibStream(stream, CompressionMode.Decompress, true);
 			if (windowBits >= 24 && windowBits <= 31)

@@ -82,30 +82,6 @@ namespace SYDENOR.Common.Model
 		SmAppleSignIn					= 319,
 		RussianAppleSignIn				= 420,
 		TaiwanAppleSignIn				= 421,
-		JapaneseAppleSignIn				= 422,
-
-		// The names ClientTypeToNameMapping (the user service) gives the client types, each the id above of the same
-		// client (SA: standalone, the social auth clients) or the id its comment gives.
-		AndroidAmazonRenvatra					= AndroidAmazon,
-		AndroidGoogleRenvatra					= AndroidGoogle,
-		AndroidAmazonRenvatraSocialAuth			= AndroidAmazonStandalone,
-		AndroidGoogleRenvatraSocialAuth			= AndroidGoogleStandalone,
-		SmAndroidGoogleOneConnect				= AndroidGoogleOne,
-		SmAndroidAmazonOneConnect				= AndroidAmazonOne,
-		SmPartnersRewardAppleOneConnect			= PrasOne,
-		AppleHd									= 1,
-		AppleIphone								= IPhone,
-		AppleHdSocialAuth						= 27,
-		AppleIphoneSocialAuth					= IPhoneStandalone,
-		SmAppleIphoneOneConnect					= IPhoneOne,
-		SmAppleHdOneConnect						= 226,
-		PhoneWindowsUniversalRenvatraSocialAuth	= WindowsPhoneStandalone,
-		PhoneWindowsUniversalRenvatraFacebook	= WindowsPhone,
-		WindowsTenUniversalRenvatraSocialAuth	= Windows10Standalone,
-		WindowsTenUniversalRenvatraFacebook		= Windows10,
-		SmWindowsTenOneConnect					= Windows10One,
-		// the playtime reward (PRAS) clients by Facebook and standalone: values chosen, no file of the first commit gives them
-		PartnerRewardAndroidSocialAuth			= 150,
-		PartnerRewardAppleSocialAuth			= 151
+		JapaneseAppleSignIn				= 422
 	}
 }

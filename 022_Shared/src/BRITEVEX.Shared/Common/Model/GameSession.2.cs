@@ -11,5 +11,12 @@ namespace BRITEVEX.Shared.Common.Model
             get { return GetProperty<UserSession>(nameof(UserSession)); }
             set { SetProperty(nameof(UserSession), value); }
         }
+
+        /// <summary>
+        /// The session's game manias (machines under a game mania promotion, by machine id), kept up to date by
+        /// GameManiaService from the server's messages.
+        /// </summary>
+        public BRITEVEX.Shared.Promotion.GameMania.GameManiaRepository GameMania { get; } =
+            new BRITEVEX.Shared.Promotion.GameMania.GameManiaRepository();
     }
 }
