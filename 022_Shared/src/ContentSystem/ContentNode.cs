@@ -22,6 +22,23 @@ namespace ContentSystem
 
         private ContentNode _parent;
 
+        // The folder this node holds, relative to the storage its hierarchy was built from ("" for the root);
+        // set by ContentHierarchyBuilder, null for nodes made elsewhere.
+        public string Path { get; set; }
+
+        // Moving a node under another parent moves its content manager along with it.
+        public ContentNode Parent
+        {
+            get { return _parent; }
+            set
+            {
+                if (value == _parent)
+                    return;
+                _parent?.RemoveChild(this);
+                value?.AddChild(this);
+            }
+        }
+
         public IReadOnlyList<ContentNode> Children => _children;
 
         public void AddChild(ContentNode child)

@@ -15,6 +15,8 @@ namespace BRITEVEX.Payments.API.Model
 
         // The store's first tab, as the arena's LevelPromotionController names it.
         // value chosen: no file of the first commit gives it
-        Main = Coins
+        Main = Coins,
+        // the boosters tab as FeatureIconEventHandlerController names it
+        PAYMENT_PLAYER_BOOSTERS = Boosters
     }
 }

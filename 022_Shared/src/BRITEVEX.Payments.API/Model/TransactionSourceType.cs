@@ -545,6 +545,8 @@ namespace BRITEVEX.Payments.API.Model
         OutOfCoinsBiddClub = PiggyBankAfterOutOfCoins,
         // The store opened from the top panel's level boom boost-me star (LevelPromotionController), the boost me source.
         // value chosen: no file of the first commit gives it
-        LevelBoostAppeal = BoostMe
+        LevelBoostAppeal = BoostMe,
+        // the store opened by a promo code redeemed from an in-app message (RedeemPromoCodeUserAction)
+        RedeemPromoCode = PromoCodeFromInApp
     }
 }

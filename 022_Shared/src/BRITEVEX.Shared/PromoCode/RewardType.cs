@@ -4,6 +4,9 @@ namespace BRITEVEX.Shared.PromoCode
     {
         Coins,
         Piggy,
-        Gems
+        Gems,
+        // the names RedeemPromoCodeUserAction gives the piggy bank reward and a discount on the store's products
+        PiggyBank = Piggy,
+        ProductDiscount = 3 // value chosen: no file of the first commit gives it
     }
 }

@@ -13,6 +13,9 @@ namespace BRITEVEX.FeatureOffer.API {
         HiddenObjectBulbIndicator = 10,
         // PersonalOfferButtonController: the decoy offer shown by itself in place of a personal offer the user did not buy.
         // value chosen: no file of the first commit gives it
-        AutoTriggerByIgnoreBuy = 11
+        AutoTriggerByIgnoreBuy = 11,
+        // the names the in-app message's offer actions give their trigger: the message's call to action
+        MessageCenter = InappMessageCta,
+        InApp = InappMessageCta
     }
 }

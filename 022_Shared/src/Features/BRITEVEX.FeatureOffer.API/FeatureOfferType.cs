@@ -13,6 +13,12 @@ namespace BRITEVEX.FeatureOffer.API
         DoorsOffer = 7,
         DoubleOffer = 8,
         PuzzleGameOutOfGemsOffer = 9,
-        ShinyTreeOffer = 10
+        ShinyTreeOffer = 10,
+        // the names the in-app message's offer actions give the offers
+        Blast = BlastOffer,
+        HoHints = HintOffer,
+        DoorsTickets = DoorsOffer,
+        // OpenSecondCurrencyUserAction's name for the second currency's offer
+        CashGift = SecondCurrency
     }
 }

@@ -39,6 +39,15 @@ namespace BRITEVEX.Shared.Notifications
             _eventAggregator.Launched.WeakSubscribe(this, (o, v) => o.ClearOldNotifications());
         }
 
+        // The session contracts' login mode, as SheduleBonusNotificationExtender has it: no login, the guest, or a social network.
+        public void ScheduleBonusNotification(BonusModel bonusModel, global::BRITEVEX.Contracts.Session.LoginMode loginMode, string firstName)
+        {
+            var mode = loginMode == null || loginMode == global::BRITEVEX.Contracts.Session.LoginMode.None
+                ? LoginMode.None
+                : loginMode == global::BRITEVEX.Contracts.Session.LoginMode.Standalone ? LoginMode.Standalone : LoginMode.SocialNetwork;
+            ScheduleBonusNotification(bonusModel, mode, firstName);
+        }
+
         public void ScheduleBonusNotification(BonusModel bonusModel, LoginMode loginMode, string firstName)
         {
             var bonuses = _notifications.OfType<BonusScheduledNotification>();

@@ -116,5 +116,9 @@ namespace SM.Segmentation.API
         ShowBadge,                  // OpenBadgeUserAction: the in-app message opening the player's badges (value chosen: no file of the first commit gives it)
         BakeryMain,                 // OpenBakeryAction: the in-app message opening the bakery's main screen (value chosen: no file of the first commit gives it)
         PromoCode,                  // PromoCodeModule: the promo code service (else its stub) (value chosen: no file of the first commit gives it)
+        NewURLParameters,           // UrlParametersProvider: the about page's URL takes the newer parameters (value chosen: no file of the first commit gives it)
+        HoHintsButton,              // OpenHoHintsOfferUserAction: the in-app message opening the hidden objects' hints offer (value chosen: no file of the first commit gives it)
+        FavoritesAreaOpenButtonInApp, // OpenFavoritesAreaUserAction: the in-app message opening the favorites area (value chosen: no file of the first commit gives it)
+        AdventuresOpenButtonInApp,  // OpenAdventureArenaUserAction: the in-app message opening the adventures map (value chosen: no file of the first commit gives it)
     }
 }

@@ -57,6 +57,12 @@ namespace BRITEVEX.Shared.Deeplinking
             return ProcessLinks(process, LoginMode.None);
         }
 
+        // The form other versions call with no login mode (CheckForTriviaDeeplinkCommand passes null): as the form without one.
+        public Task ProcessLinks(Func<DeeplinkBase, Task<bool>> process, LoginMode? loginMode)
+        {
+            return ProcessLinks(process, loginMode ?? LoginMode.None);
+        }
+
         public async Task ProcessLinks(Func<DeeplinkBase, Task<bool>> process, LoginMode loginMode)
         {
             await _semaphore.WaitAsync();

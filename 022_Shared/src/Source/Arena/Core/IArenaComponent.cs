@@ -55,7 +55,9 @@ namespace BRITEVEX.Contracts.Arena
         OneRoom = SingleRoom,
         // the names the arena model builders give the paged lobby map and the one-screen lobby
         Map = MultiRoom,
-        OneScreen = SingleRoom
+        OneScreen = SingleRoom,
+        // the name TrillionaireFeatureIconCustomizer gives the paged lobby that scrolls sideways
+        Horizontally = MultiRoom
     }
 
     public enum ArenaRoom

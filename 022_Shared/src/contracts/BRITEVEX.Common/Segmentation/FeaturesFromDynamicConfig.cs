@@ -22,6 +22,8 @@ namespace BRITEVEX.Contracts.Segments
         [String(SharedConsts.App.AppKeys.Vkontakte)]
         Vkontakte,
         [String(SharedConsts.App.AppKeys.AppleSignIn)]
-        AppleSignIn
+        AppleSignIn,
+        // the name LoginScreenWithOneConnect gives the Apple sign-in key (whether the login screen offers it)
+        LoginScreenNetworksUseAppleId = AppleSignIn
     }
 }

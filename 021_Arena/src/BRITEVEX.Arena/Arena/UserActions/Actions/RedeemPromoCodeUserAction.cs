@@ -10,6 +10,8 @@ using BRITEVEX.PromoCodes.API.Model;
 using BRITEVEX.Shared.PromoCode;
 using BRITEVEX.Shared.UserMessages;
 using System.Threading.Tasks;
+using PromoCodeModel = BRITEVEX.Shared.PromoCode.PromoCodeModel;
+using RewardType = BRITEVEX.Shared.PromoCode.RewardType;
 
 namespace BRITEVEX.Arena.Arena.UserActions.Actions
 {

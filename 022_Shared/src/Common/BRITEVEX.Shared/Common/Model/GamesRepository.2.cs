@@ -183,5 +183,42 @@ namespace BRITEVEX.Shared.Common.Model
                 }
             }
         }
+
+        // The load extenders' marks on the lobby's machines: each game is marked when its id is in the list, unmarked otherwise.
+        public void UpdateSpecialIngredientsGames(long[] machineIds)
+        {
+            var ids = machineIds ?? new long[0];
+            foreach (var game in ApiGames)
+            {
+                game.UpdateSpecialIngredientsIndication(ids.Contains(game.GameId));
+            }
+        }
+
+        public void UpdatePRASGameMania(int[] machineIds)
+        {
+            var ids = machineIds ?? new int[0];
+            foreach (var game in ApiGames)
+            {
+                game.UpdatePRASGameManiaState(ids.Contains(game.GameId));
+            }
+        }
+
+        public void UpdateSocialLiftMachine(int[] machineIds)
+        {
+            var ids = machineIds ?? new int[0];
+            foreach (var game in ApiGames)
+            {
+                game.SetGameSocialLiftState(ids.Contains(game.GameId));
+            }
+        }
+
+        public void UpdateTrophiesGames(int[] machineIds)
+        {
+            var ids = machineIds ?? new int[0];
+            foreach (var game in ApiGames)
+            {
+                game.UpdateTrophiesIndication(ids.Contains(game.GameId));
+            }
+        }
     }
 }

@@ -13,14 +13,21 @@ namespace BRITEVEX.Contracts.Routing
     public enum PostLoginRoutingPriority
     {
         DeepLinkToMachine,
-        OnBoardingDirectToMachine
+        OnBoardingDirectToMachine,
+        // the priority DeepLinkToMachineRouter gives itself: after the others (the strategy asks routers in ascending order).
+        // value chosen: no file of the first commit gives it
+        Low = 2
     }
 
     public enum PostLoginRoutingTarget
     {
         Default = 0,
         Lobby = PostLoginRoutingTarget.Default,
-        Slot
-
+        Slot,
+        // the name DeepLinkToMachineRouter gives the slot target
+        Machine = Slot,
+        // a router's answer that it routes nowhere, so PostLoginRoutingStrategy asks the next one.
+        // value chosen: no file of the first commit gives it
+        ContentGatheringTab = 2
     }
 }

@@ -190,6 +190,20 @@ namespace BRITEVEX.InApp.API.Model
         // a thank-you message (ShowThankYouPopupAction). value chosen: no file of the first commit gives it
         ThankYou = 86,
         // a message opening the bakery's main screen (OpenBakeryAction). value chosen: no file of the first commit gives it
-        OpenBakery = 87
+        OpenBakery = 87,
+        // messages opening the Sloto arena on its home, points leaderboard and race leaderboard (OpenSlotoArenaUserAction).
+        // values chosen: no file of the first commit gives them
+        OpenSlotoArena = 88,
+        OpenSlotoArenaPointsLeaderboard = 89,
+        OpenSlotoArenaRaceLeaderboard = 90,
+        // the names other versions' user actions give the same server actions (each the member it pairs with)
+        BlastOffer = OpenBlastOffer,
+        HoHintsOffer = OpenHoHintsOffer,
+        OpenSecondCurrency = OpenSecondCurrencyOffer,
+        DoorsTicketsOffer = OpenDoorsTicketsOffer,
+        DoubleOffer = OpenDoubleOffer,
+        OpenRedeemPromoScreen = RedeemPromoCode,
+        OpenFavoriteAreaRequest = OpenFavoritesArena,
+        AdventureOpenButton = OpenAdventuresMap
     }
 }

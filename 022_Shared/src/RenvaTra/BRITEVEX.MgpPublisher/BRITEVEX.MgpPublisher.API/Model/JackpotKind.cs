@@ -6,6 +6,7 @@ namespace BRITEVEX.Jackpot.API.Model
 
         Super = 2,
 
-        CashLink = 3
+        CashLink = 3,
+        Linked = 4 // value chosen: no file of the first commit gives it
     }
 }

@@ -23,5 +23,7 @@ namespace BRITEVEX.PlayerProfile.API
 
         // the name OpenBadgeUserAction gives the profile page of the player's badges: the trophies page
         Badges = Trophies,
+        // the name FeatureIconEventHandlerController gives the profile's first page: its home
+        Main = Home
     }
 }

@@ -17,5 +17,8 @@ namespace BRITEVEX.PersonalOffers.API.Model
         // PersonalOfferButtonController: the offer shown as a feature offer (its decoy offer), as PersonalOfferRootController
         // maps Decoy to FeatureOfferType.DecoyOffer. value chosen: no file of the first commit gives it
         FeatureOffer = Decoy,
+        // the names the in-app message's offer actions give the decoy and double offers
+        DecoyOffer = Decoy,
+        DoubleOffer = Double
     }
 }

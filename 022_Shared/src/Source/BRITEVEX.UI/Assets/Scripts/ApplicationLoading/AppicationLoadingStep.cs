@@ -12,6 +12,8 @@ namespace BRITEVEX.Shared.ApplicationLoading
         ArenaPanelInitialized,
         ArenaControllerInitialized,
         // the splash's first step, before any is completed (progress 0), as ApplicationSplashScreenController logs it
-        StartLoading
+        StartLoading,
+        // the name UnlockFeaturesLoaderExtender gives the step of the unlock features it loads
+        LoadingUnlockFeatureInfo = UnlockFeaturesLoaderCompleted
     }
 }

@@ -6,6 +6,7 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets.Model
         BeforeLogin,
         BeforeArena,
         External,
-        OnDemand
+        OnDemand,
+        Surgical // value chosen: no file of the first commit gives it
     }
 }

@@ -21,6 +21,7 @@ namespace BRITEVEX.Shared
         {
             var connectable = subject.Replay();
             connectable.Connect();
+            Core.Events.ObservableReplayExtensions.RegisterReplay(subject, connectable);
             return connectable;
         }
 

@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using Evtero;
+
+namespace Core.Events
+{
+    /// <summary>
+    /// SubscribeWithReplayWithCancellation and Unsubscribe, as other versions' callers use them on an event aggregator's
+    /// subjects (RootEventAggregator.DataReceived, the machines' ViewPortOffset): the handler first gets the values the
+    /// subject has already sent (its aggregator's connected replay, registered by RegisterReplay), then each new one,
+    /// until the token is cancelled or Unsubscribe is called with the same handler.
+    /// </summary>
+    public static class ObservableReplayExtensions
+    {
+        private static readonly ConditionalWeakTable<object, object> Replays = new ConditionalWeakTable<object, object>();
+
+        private static readonly ConditionalWeakTable<object, Dictionary<Delegate, List<IDisposable>>> Subscriptions =
+            new ConditionalWeakTable<object, Dictionary<Delegate, List<IDisposable>>>();
+
+        /// <summary>Names the replay of a subject (what it has sent since the replay was connected).</summary>
+        public static void RegisterReplay<T>(IObservable<T> subject, IObservable<T> replay)
+        {
+            Replays.Remove(subject);
+            Replays.Add(subject, replay);
+        }
+
+        public static void SubscribeWithReplayWithCancellation<T>(this IObservable<T> source, Action<T> handler, CancellationToken cancellationToken)
+        {
+            if (handler == null) throw new ArgumentNullException(nameof(handler));
+            if (cancellationToken.IsCancellationRequested) return;
+
+            object replay;
+            var observable = Replays.TryGetValue(source, out replay) ? (IObservable<T>)replay : source;
+
+            var byHandler = Subscriptions.GetOrCreateValue(source);
+            var subscription = new Subscription();
+            lock (byHandler)
+            {
+                List<IDisposable> list;
+                if (!byHandler.TryGetValue(handler, out list))
+                {
+                    byHandler[handler] = list = new List<IDisposable>();
+                }
+                list.Add(subscription);
+            }
+
+            // the replay may call the handler at once, and the handler may unsubscribe itself: the subscription is
+            // listed before it starts
+            subscription.Set(ObservableExtensions.Subscribe(observable, handler));
+            cancellationToken.Register(() => Remove(source, handler, subscription));
+        }
+
+        /// <summary>Ends the last subscription of the handler on the source.</summary>
+        public static void Unsubscribe<T>(this IObservable<T> source, Action<T> handler)
+        {
+            if (handler == null) return;
+            Remove(source, handler, null);
+        }
+
+        private static void Remove(object source, Delegate handler, IDisposable which)
+        {
+            Dictionary<Delegate, List<IDisposable>> byHandler;
+            if (!Subscriptions.TryGetValue(source, out byHandler)) return;
+
+            IDisposable subscription = null;
+            lock (byHandler)
+            {
+                List<IDisposable> list;
+                if (byHandler.TryGetValue(handler, out list) && list.Count > 0)
+                {
+                    var index = which == null ? list.Count - 1 : list.IndexOf(which);
+                    if (index >= 0)
+                    {
+                        subscription = list[index];
+                        list.RemoveAt(index);
+                    }
+                    if (list.Count == 0) byHandler.Remove(handler);
+                }
+            }
+
+            subscription?.Dispose();
+        }
+
+        private sealed class Subscription : IDisposable
+        {
+            private IDisposable _inner;
+            private bool _disposed;
+
+            public void Set(IDisposable inner)
+            {
+                lock (this)
+                {
+                    if (!_disposed)
+                    {
+                        _inner = inner;
+                        return;
+                    }
+                }
+                inner.Dispose();
+            }
+
+            public void Dispose()
+            {
+                IDisposable inner;
+                lock (this)
+                {
+                    if (_disposed) return;
+                    _disposed = true;
+                    inner = _inner;
+                    _inner = null;
+                }
+                inner?.Dispose();
+            }
+        }
+    }
+}
