@@ -17,6 +17,8 @@ namespace BRITEVEX.Payments.API.Model
         // value chosen: no file of the first commit gives it
         Main = Coins,
         // the boosters tab as FeatureIconEventHandlerController names it
-        PAYMENT_PLAYER_BOOSTERS = Boosters
+        PAYMENT_PLAYER_BOOSTERS = Boosters,
+        // the gems tab as OpenBuyGemsUserAction names it
+        GemsTab = Gems
     }
 }

@@ -547,6 +547,9 @@ namespace BRITEVEX.Payments.API.Model
         // value chosen: no file of the first commit gives it
         LevelBoostAppeal = BoostMe,
         // the store opened by a promo code redeemed from an in-app message (RedeemPromoCodeUserAction)
-        RedeemPromoCode = PromoCodeFromInApp
+        RedeemPromoCode = PromoCodeFromInApp,
+        // the names OpenBuyGemsUserAction gives the gems store opened from a banner and from the message center's message
+        GemsBundle = InAppOpenPaymentPageGems,
+        MessageCenter = InAppMessageN1X2
     }
 }

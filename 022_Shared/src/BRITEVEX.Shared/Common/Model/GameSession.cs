@@ -178,6 +178,12 @@ namespace BRITEVEX.Shared.Common.Model
             get { return BonusType.MegaBonus == BonusModel.BonusType; }
         }
 
+        // the form SaveGameFeaturesExtender sets the features the lobby gave in
+        public void SetGameFeatures(GameFeatures features)
+        {
+            SetFeatures(features);
+        }
+
         void SetFeatures(GameFeatures features)
         {
             Features = features;

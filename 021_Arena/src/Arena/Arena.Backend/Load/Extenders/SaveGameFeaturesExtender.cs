@@ -8,6 +8,7 @@ using BRITEVEX.Shared.Common.Model;
 
 using SYDENOR.Common.Utils.TasksGraph;
 using EventBus;
+using BRITEVEX.Shared.API.Model.Lobby;
 
 namespace BRITEVEX.Arena.Load.Extenders
 {

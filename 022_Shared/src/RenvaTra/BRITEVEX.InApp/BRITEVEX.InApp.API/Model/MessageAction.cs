@@ -204,6 +204,7 @@ namespace BRITEVEX.InApp.API.Model
         DoubleOffer = OpenDoubleOffer,
         OpenRedeemPromoScreen = RedeemPromoCode,
         OpenFavoriteAreaRequest = OpenFavoritesArena,
-        AdventureOpenButton = OpenAdventuresMap
+        AdventureOpenButton = OpenAdventuresMap,
+        BuyGems = OpenBuyGems
     }
 }
