@@ -253,3 +253,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Interval
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Interval.ActionTypes
 {
 }
+
+// CustomCheatComponent imports this namespace (another version's mini game platform) but uses none of its types.
+namespace MinigamePlatform
+{
+}

@@ -37,3 +37,18 @@ namespace BRITEVEX.Machines.Slots.Components.Contracts
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions.SpecialIcons
 {
 }
+
+// ViewReelsIconTextSourceCommand (its trigger filters are BRITEVEX.Machines.Networking.Model's NreFeaturesTriggerExtensions):
+namespace BRITEVEX.Machines.Slots.Games.Common.CommonMethods
+{
+}
+
+// AutoClosableHandlerComponent (its IAutoClosable is SYDENOR.Common.Navigation's):
+namespace BRITEVEX.Machines.Slots.Components.Framework
+{
+}
+
+// SimpleFreeFallActionPlanBuilderComponent (its FreeFallActionPlanBuilder is BRITEVEX.Machines.Slots.FreeFallSlot's):
+namespace BRITEVEX.Machines.Slots.Games.Common.ActionPlanBuilder
+{
+}

@@ -690,7 +690,7 @@ namespace BRITEVEX.Arena.Game
         private void RegisterSlotComponents(ContainerBuilder builder, IEnumerable<ComponentType> types)
         {
             foreach (var type in types)
-                builder.RegisterType(type.Type).As(type.BaseType, type.Type).InstancePerLifetimeScope().ExternallyOwned();
+                builder.RegisterType(type.Type).As(new[] { type.BaseType, type.Type }.Concat(type.AliasTypes).Distinct().ToArray()).InstancePerLifetimeScope().ExternallyOwned();
         }
 
         private void RegisterMiniGames(ContainerBuilder builder)

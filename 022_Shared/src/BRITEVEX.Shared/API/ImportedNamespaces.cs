@@ -124,3 +124,8 @@ namespace ApiCommunication.API.Infra.Parsing
 namespace ApiCommunication.API.Infra.Validators
 {
 }
+
+// SpecificCheatConfigs imports this namespace (another version's bonus game models) but uses none of its types.
+namespace BRITEVEX.Shared.API.Model.Game.BonusGames
+{
+}

@@ -9,6 +9,10 @@ namespace BRITEVEX.DynamicAssets.API
 {
     public static class DynamicAssetsServiceExtensions
     {
+        // one asset's cache brought up to date (GenericPayTableComponent's form)
+        public static Task UpdateAssetsCache(this IDynamicAssetsService service, string assetsId)
+            => service.UpdateAssetsCache(new[] { assetsId });
+
         #region GetMediaUrlAsset
         public static Task<string> GetMediaUrlAsset(this IDynamicAssetsService service, string assetsId, string assetName, CancellationToken token = default)
             => service.GetAsset<string>(new[] { assetsId }, assetName, token);

@@ -6,7 +6,9 @@ namespace BRITEVEX.Games.API.Api
     public enum ApiType
     {
         Nre,
-        Nre3
+        Nre3,
+        // the data-driven (slot engine) machines' common api, as the newer SlotData names it; value chosen: no file of the first commit gives it
+        SM_COMMON = 2
     }
 
     public interface IMachinesApi

@@ -115,6 +115,7 @@ namespace BRITEVEX.Machines.Networking.Model
         public object RawResponse;
         public double[] PossibleWins;
         public ScatterFeature[] ScatterFeatures;
+        public UserStatus UserStatus;
 
         /// <summary>
         /// Freespins amount for winning group of scatters in the next game
@@ -162,6 +163,7 @@ namespace BRITEVEX.Machines.Networking.Model
         public int FreeSpinsMultiplier;
         public double ProgressiveMultiplier;
         public bool Bonus;
+        public ScatterFeaturePrize[] Prizes;
     }
 
     public class UserStatus
@@ -173,6 +175,7 @@ namespace BRITEVEX.Machines.Networking.Model
         public long PrevLevelExperience;
         public double PiggyBankBalance;
         public double DonBalance;
+        public double NextLevelReward;
     }
 
     public class Rewards

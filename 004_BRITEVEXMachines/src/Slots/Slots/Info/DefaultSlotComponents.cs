@@ -12,10 +12,10 @@ using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;
 
 namespace BRITEVEX.Machines.Slots.Info
 {
-    internal class DefaultSlotComponents : SlotComponentsBase
+    public class DefaultSlotComponents : SlotComponentsBase
     {
-        public DefaultSlotComponents(ComponentFactory controllerContext)
-            : base(controllerContext)
+        public DefaultSlotComponents(ComponentFactory controllerContext, Components.Infra.SlotContext slotContext = null)
+            : base(controllerContext, slotContext)
         {
         }
 

@@ -2,19 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using Autofac;
 using SYDENOR.Common.Controllers.Infra;
 using BRITEVEX.Machines.Slots.Components;
+using BRITEVEX.Machines.Slots.Components.Infra;
 
 namespace BRITEVEX.Machines.Slots.Info
 {
-    internal abstract class SlotComponentsBase
+    public abstract class SlotComponentsBase
     {
         private readonly ComponentFactory _controllerContext;
         private readonly List<ComponentType> _components;
 
-        protected SlotComponentsBase(ComponentFactory controllerContext)
+        protected SlotComponentsBase(ComponentFactory controllerContext, SlotContext slotContext = null)
         {
             _controllerContext = controllerContext;
+            SlotContext = slotContext;
             _components = new List<ComponentType>();
 
             Register();
@@ -23,6 +26,9 @@ namespace BRITEVEX.Machines.Slots.Info
 
         protected abstract void Register();
         protected abstract void Configure();
+
+        // the machine's context (facelift, stub game api, external bonus) of the newer generation; null when not given
+        protected SlotContext SlotContext { get; }
 
         public IEnumerable<ComponentType> GetTypes()
         {
@@ -42,6 +48,96 @@ namespace BRITEVEX.Machines.Slots.Info
                 });
         }
 
+        // the newer generation: the components are resolved from the machine's own scope, where RegisterSlotTypes put them
+        public IEnumerable<SlotComponentBase> GetComponents(ILifetimeScope scope)
+        {
+            return _components.Select(
+                t =>
+                {
+                    var result = scope.Resolve(t.Type) as SlotComponentBase;
+
+                    if (result == null)
+                        return null;
+
+                    if (t.ConfigData != null)
+                        result.InitData(t.ConfigData);
+
+                    t.InitializeAction?.Invoke(result);
+
+                    return result;
+                });
+        }
+
+        public void RegisterSlotTypes(ContainerBuilder builder)
+        {
+            RegisterSlotTypesInternal(builder);
+        }
+
+        // each component as itself, its base type and its aliases, one per machine scope (as MachineGameController does)
+        protected virtual void RegisterSlotTypesInternal(ContainerBuilder containerBuilder)
+        {
+            foreach (var t in _components)
+            {
+                var services = new List<Type> { t.Type };
+
+                if (t.BaseType != null && t.BaseType != t.Type)
+                    services.Add(t.BaseType);
+
+                services.AddRange(t.AliasTypes.Where(a => !services.Contains(a)));
+
+                containerBuilder.RegisterType(t.Type).As(services.ToArray()).InstancePerLifetimeScope().ExternallyOwned();
+            }
+        }
+
+        protected void Append(Type t, Dictionary<string, object> configData)
+        {
+            _components.Add(new ComponentType(t, t, null) { ConfigData = configData });
+        }
+
+        protected void AppendAs(Type t, Type tBase, Dictionary<string, object> configData, Type[] aliases = null)
+        {
+            _components.Add(new ComponentType(t, tBase ?? t, null) { ConfigData = configData, AliasTypes = aliases ?? Type.EmptyTypes });
+        }
+
+        protected void SetAliases(Type t, params Type[] aliases)
+        {
+            var i = IndexOf(t);
+
+            if (i < 0)
+                throw new IndexOutOfRangeException();
+
+            _components[i].AliasTypes = _components[i].AliasTypes.Concat(aliases).Distinct().ToArray();
+        }
+
+        // checkBaseType false: the new type need not derive from the old one's base type; it then takes the old one's
+        // place under its own type
+        protected void Replace(Type tOld, Type tNew, bool checkBaseType)
+        {
+            if (checkBaseType)
+            {
+                Replace(tOld, tNew);
+                return;
+            }
+
+            var i = IndexOf(tOld);
+
+            if (i < 0)
+                throw new IndexOutOfRangeException();
+
+            var tBase = _components[i].BaseType;
+
+            if (tBase == null || !(tNew == tBase || tNew.GetTypeInfo().IsSubclassOf(tBase) || tBase.GetTypeInfo().IsAssignableFrom(tNew.GetTypeInfo())))
+                tBase = tNew;
+
+            _components[i] = new ComponentType(tNew, tBase, null) { ConfigData = _components[i].ConfigData };
+        }
+
+        protected void Replace<TOld, TNew>(bool checkBaseType)
+            where TNew : SlotComponentBase
+        {
+            Replace(typeof(TOld), typeof(TNew), checkBaseType);
+        }
+
         protected void Append(Type t)
         {
             _components.Add(new ComponentType(t, t, null));
@@ -59,8 +155,7 @@ namespace BRITEVEX.Machines.Slots.Info
         }
 
         protected void AppendAs<T, TBase>(Action<T> initializeAction = null)
-            where T : TBase
-            where TBase : SlotComponentBase
+            where T : SlotComponentBase, TBase
         {
             _components.Add(GetValue<T, TBase>(initializeAction));
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Evtero.Actions.Interval
 {
@@ -15,6 +16,11 @@ namespace Evtero.Actions.Interval
 		}
 
 		public ParallelInterval(params OlderIntervalAction[] actions) : base(actions)
+		{
+		}
+
+		// a list of some kind of interval action (List<WaitStateAction>, ...)
+		public ParallelInterval(IEnumerable<OlderIntervalAction> actions) : base(actions.ToList())
 		{
 		}
 	}

@@ -44,7 +44,11 @@ namespace BRITEVEX.Contracts.Arena
         None = Default,
         SocialLift = SocialLiftFromMachine,
         BasicGame = 10,
-        ClassicGame = 11
+        ClassicGame = 11,
+        // names ManualExitComponent gives: back from an adventure room's machine to its level on the adventure map, and the
+        // social lift opened from the machine (each the member it pairs with)
+        AdventureLevelPopup = AdventureMap,
+        SocialLiftPopup = SocialLiftFromMachine
     }
 
     public enum ArenaNavigationType

@@ -11,6 +11,8 @@ namespace BRITEVEX.CommonViews.Popups
         // again (CloseWithResult); its one button answers FirstButton
         Result2 = SecondButton,
         // the name BlockedRequestController (another version) gives the answer of the popup's one (first) button
-        Yes = FirstButton
+        Yes = FirstButton,
+        // the name ManualExitComponent gives the answer of a two-button popup's first (ok) button
+        Ok = FirstButton
     }
 }

@@ -21,7 +21,12 @@ namespace BRITEVEX.Machines.Networking.Providers
                         FreeSpinsMultiplier = feature.freeSpinsMultiplier,
                         Id = feature.id,
                         Bonus = feature.bonus,
-                        ProgressiveMultiplier = feature.progressiveMultiplier
+                        ProgressiveMultiplier = feature.progressiveMultiplier,
+                        Prizes = feature.prizes == null ? null : feature.prizes.Select(prize => new ScatterFeaturePrize
+                        {
+                            Value = prize.value,
+                            WinType = prize.winType == null ? null : new ScatterPrizeWinType { Id = prize.winType.id }
+                        }).ToArray()
                     }).ToArray();
             }
             else
@@ -44,6 +49,12 @@ namespace BRITEVEX.Machines.Networking.Providers
 				WinType = ProviderHelper.GetWinType(obj.winType),
 				Choose = obj.choose,
 				InitialFsWinAmount = obj.initialFreeSpinsAmount,
+				UserStatus = obj.userStatus == null ? null : new UserStatus
+				{
+					Balance = obj.userStatus.balanceInCoins,
+					Experience = obj.userStatus.experience,
+					PiggyBankBalance = obj.userStatus.piggyBankBalance
+				},
 			};
         }
     }

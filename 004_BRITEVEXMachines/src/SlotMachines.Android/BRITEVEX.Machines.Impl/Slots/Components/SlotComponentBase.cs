@@ -31,7 +31,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
     using XLog;
 
-    public abstract class SlotComponentBase : ControllerBase, IResourceLoader
+    public abstract partial class SlotComponentBase : ControllerBase, IResourceLoader
     {
         #region Static Fields
 

@@ -12,5 +12,11 @@ namespace BRITEVEX.Shared.API.Model.Game
         SurpiseBonus = 7,
         Default = None,
         CustomCheat = ConfigFromDevice,
+        // the surprise bonus as the cheat panel's SpecificCheatConfigs.AddSurpiseBonus sends it (a bonus game line on the
+        // bottom line); value chosen: no file of the first commit gives it, so it is the member it pairs with
+        BottomLineBonusGameLine = SurpiseBonus,
+        // the cheat panel's view reels layouts (CustomCheatFileManager): sent as a reels config cheat, so it is the member
+        // it pairs with (value chosen: no file of the first commit gives it)
+        CustomSlotViewReelsLayouts = Config,
     }
 }
