@@ -11,6 +11,12 @@ namespace Evtero.Ext
     /// <summary>State machine shortcuts of the older scene objects: an event's id names the state it leads to.</summary>
     public static class SceneObjectExtensions
     {
+        /// <summary>The object's frame pulse (as the newer nodes' GetFramePulse gives theirs).</summary>
+        public static IFramePulse GetFramePulse(this SceneObject obj)
+        {
+            return obj.FramePulse;
+        }
+
         /// <summary>Posts the named event to the object's state machine (an object without one ignores it).</summary>
         public static void PostStateMachineEvent(this SceneObject obj, FastString eventId)
         {
