@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using Core.Http;
+using Core.Events;
 using Evtero.Ext;
 using SYDENOR.Common;
 using SYDENOR.Common.Env;

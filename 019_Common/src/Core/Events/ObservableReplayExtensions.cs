@@ -7,10 +7,10 @@ using Evtero;
 namespace Core.Events
 {
     /// <summary>
-    /// SubscribeWithReplayWithCancellation and Unsubscribe, as other versions' callers use them on an event aggregator's
-    /// subjects (RootEventAggregator.DataReceived, the machines' ViewPortOffset): the handler first gets the values the
-    /// subject has already sent (its aggregator's connected replay, registered by RegisterReplay), then each new one,
-    /// until the token is cancelled or Unsubscribe is called with the same handler.
+    /// SubscribeWithReplayWithCancellation, SubscribeWithReplay and Unsubscribe, as other versions' callers use them on an
+    /// event aggregator's subjects (RootEventAggregator.DataReceived, the machines' ViewPortOffset, SessionTrackingService):
+    /// the handler first gets the values the subject has already sent (its aggregator's connected replay, registered by
+    /// RegisterReplay), then each new one, until the token is cancelled or Unsubscribe is called with the same handler.
     /// </summary>
     public static class ObservableReplayExtensions
     {
@@ -31,8 +31,27 @@ namespace Core.Events
             if (handler == null) throw new ArgumentNullException(nameof(handler));
             if (cancellationToken.IsCancellationRequested) return;
 
+            var subscription = SubscribeWithReplay(source, handler);
+            cancellationToken.Register(() => Remove(source, handler, subscription));
+        }
+
+        /// <summary>What the subject sent before (when its aggregator keeps a replay of it), then what it sends;
+        /// Unsubscribe(handler) or disposing the result ends it.</summary>
+        public static IDisposable SubscribeWithReplay<T>(this IObservable<T> source, Action<T> handler)
+        {
             object replay;
-            var observable = Replays.TryGetValue(source, out replay) ? (IObservable<T>)replay : source;
+            return Track(source, Replays.TryGetValue(source, out replay) ? (IObservable<T>)replay : source, handler);
+        }
+
+        /// <summary>A handler subscription without the replay, that Unsubscribe(handler) can end.</summary>
+        public static IDisposable SubscribeHandler<T>(this IObservable<T> source, Action<T> handler)
+        {
+            return Track(source, source, handler);
+        }
+
+        private static IDisposable Track<T>(IObservable<T> source, IObservable<T> observable, Action<T> handler)
+        {
+            if (handler == null) throw new ArgumentNullException(nameof(handler));
 
             var byHandler = Subscriptions.GetOrCreateValue(source);
             var subscription = new Subscription();
@@ -49,7 +68,7 @@ namespace Core.Events
             // the replay may call the handler at once, and the handler may unsubscribe itself: the subscription is
             // listed before it starts
             subscription.Set(ObservableExtensions.Subscribe(observable, handler));
-            cancellationToken.Register(() => Remove(source, handler, subscription));
+            return subscription;
         }
 
         /// <summary>Ends the last subscription of the handler on the source.</summary>

@@ -1,4 +1,5 @@
 using System;
+using Core.Events;
 using BRITEVEX.Shared.Common.Model;
 
 namespace BRITEVEX.Shared.Login

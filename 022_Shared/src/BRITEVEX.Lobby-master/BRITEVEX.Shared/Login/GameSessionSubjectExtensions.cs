@@ -12,7 +12,7 @@ namespace BRITEVEX.Shared.Login
     {
         public static IDisposable Subscribe(this ISubject<GameSession> subject, Action<GameSession> handler)
         {
-            return subject.SubscribeHandler(handler);
+            return Core.Events.ObservableReplayExtensions.SubscribeHandler(subject, handler);
         }
     }
 }

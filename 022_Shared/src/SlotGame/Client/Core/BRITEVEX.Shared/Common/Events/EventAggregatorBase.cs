@@ -21,7 +21,6 @@ namespace BRITEVEX.Shared
         {
             var connectable = subject.Replay();
             connectable.Connect();
-            SubjectHandlerExtensions.RegisterReplay(subject, connectable);
             Core.Events.ObservableReplayExtensions.RegisterReplay(subject, connectable);
             return connectable;
         }
