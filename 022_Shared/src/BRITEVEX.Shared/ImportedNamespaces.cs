@@ -395,3 +395,13 @@ namespace BRITEVEX.Payments.Service
 namespace BRITEVEX.RewardedVideos.API.Model.BonusModels
 {
 }
+
+// The arena's TournamaniaIconController and GetTournamentsBundlesCommand import the tournaments API's exceptions and the
+// content dependency settings of another version and take no type from them.
+namespace BRITEVEX.Tournamania.API.Exceptions
+{
+}
+
+namespace BRITEVEX.Contracts.Settings.ContentDependencyMechanism
+{
+}

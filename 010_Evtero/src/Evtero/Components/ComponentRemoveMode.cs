@@ -44,6 +44,8 @@ namespace Evtero.Components
 		Delete = Dispose,
 		Destroy = Dispose,
 		KillOnRemove = Dispose,
+		// FriendScoreboardController takes its scoreboard panel out for good when it stops.
+		Kill = Dispose,
 		Full = Dispose,
 		Recursive = Dispose,
 		DisposeGraph = Dispose,

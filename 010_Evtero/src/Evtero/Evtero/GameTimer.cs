@@ -54,7 +54,9 @@ namespace Evtero
 			// ThankYouPopup's auto-close: fires once.
 			Singular = OneShot,
 			// HiddenObjectIconController's feature countdown: updates the time left every second until it stops the timer.
-			CountDown = Periodic
+			CountDown = Periodic,
+			// RafflesIconController's icon countdown: fires every second for as long as the icon lives.
+			EndlessLoop = Periodic
 		}
 
 		public GameTimer(float interval, TimerMode mode) : this(interval, null, mode)

@@ -36,6 +36,16 @@ namespace Evtero.Ext
                 control.PostStateMachineEvent(eventId);
         }
 
+        /// <summary>
+        /// Sends the named event to the state machine of the container's art (its nearest control node) and completes when
+        /// that control has entered the state; at once when the container holds no control.
+        /// </summary>
+        public static System.Threading.Tasks.Task PostStateMachineEventAsync(this ContainerNode node, FastString eventId)
+        {
+            var control = node.FindByControl();
+            return control != null ? control.PostStateMachineEventAsync(eventId) : System.Threading.Tasks.Task.CompletedTask;
+        }
+
         /// <summary>How long entering the node's state runs (its enter action's duration), 0 for no such state.</summary>
         public static float FindStateDuration(this ControlNode node, FastString stateId)
         {

@@ -95,6 +95,12 @@ namespace BRITEVEX.Arena.FriendScoreboard
             }
         }
 
+        // The icons put in the placeholders are pooled: they go back to their pool as they stand.
+        public void ClearPlaceholders()
+        {
+            ClearPlaceholders(Evtero.Components.ComponentRemoveMode.None);
+        }
+
         public void ClearPlaceholders(Evtero.Components.ComponentRemoveMode removeMode)
         {
             for (int i = 0; i < PlaceholdersCount; ++i)

@@ -64,6 +64,10 @@ namespace BRITEVEX.DynamicAssets.API
         public static Task<T> GetObjectAsset<T>(this IDynamicAssetsService service, string assetsId, string assetName, CancellationToken token = default) where T: class
             => service.GetAsset<T>(new[] { assetsId }, assetName, token);
 
+        // The asset's id as a number, as HotTodaySettings.GetAssetId keeps it (HotTodayAssetsProvider).
+        public static Task<T> GetObjectAsset<T>(this IDynamicAssetsService service, long assetsId, string assetName, CancellationToken token = default) where T : class
+            => service.GetObjectAsset<T>(assetsId.ToString(System.Globalization.CultureInfo.InvariantCulture), assetName, token);
+
         public static Task<T> GetObjectAssetWithCache<T>(this IDynamicAssetsService service, string assetsId, string assetName, CancellationToken token = default) where T : class
             => service.GetAssetWithCache<T>(new[] { assetsId }, assetName, token);
         #endregion

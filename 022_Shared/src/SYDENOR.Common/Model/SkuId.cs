@@ -246,5 +246,9 @@ namespace SYDENOR.Common.Model
 		TransformingWilds_WithBet			= 200103,
 
 		ShinyCard							= 200110,
+
+		// value chosen: no file of the first commit gives it. A tournament reward granting access to the champions'
+		// (ace) contests: SelectAceTournamentsCommand keeps the bundles that reward it.
+		CHAMPION_ACCESS_RESULT				= 300000,
 	}
 }

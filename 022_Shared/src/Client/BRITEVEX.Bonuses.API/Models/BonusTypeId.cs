@@ -88,5 +88,12 @@ namespace BRITEVEX.Bonuses.API.Models
 		// model extenders ask the user bonus service for them. value chosen: no file of the first commit gives it
 		RestoreBonus = 340,
 		NotNowRestoreBonus = 341,
+		// The bonuses as the arena's icons name them: the golden bonus (CashbackOnGiftIndicationComponent) and the store's
+		// bonus (StoreBonusTopPanelIndicatorController's store promotions).
+		Golden = GoldenBonus,
+		StorePromotions = StoreBonus,
+		// The club's cashback (its info says CLUB or CLUB_VIP), beside the online Cashback.
+		// value chosen: no file of the first commit gives it
+		CashbackClub = 342,
 	}
 }

@@ -24,6 +24,8 @@ namespace BRITEVEX.CommonViews.BalanceAnimation
         CollectiblesCrafting,
 		SnakePrizePopup,
 		SlotoClub,
-		RestoreYourBalance
+		RestoreYourBalance,
+		// The free lotto bonus's screen as LottoBonusFreeScreen names it.
+		LottoBonus = LottoBonusFree
 	}
 }

@@ -59,6 +59,9 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
+        /// <summary>The behaviour that runs the area's scrolls (its scroll behaviour; cancelling it stops a glide), as TableNode's.</summary>
+        public ScrollBehavior ScrollToBehaviour => ScrollBehaviour;
+
         public IScrollBar VerticalBar
         {
             get { return _verticalBar; }

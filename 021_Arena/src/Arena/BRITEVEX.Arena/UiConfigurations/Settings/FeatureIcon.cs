@@ -34,6 +34,8 @@ namespace BRITEVEX.Arena.UiConfigurations.Settings
         // BakeryArenaIconHolderController's and ChallengesLobbyIconController's icons.
         // value chosen: no file of the first commit gives it
         Bakery = 35,
-        Challenges = 36
+        Challenges = 36,
+        // RafflesIconController's icon. value chosen: no file of the first commit gives it
+        Raffles = 37
     }
 }

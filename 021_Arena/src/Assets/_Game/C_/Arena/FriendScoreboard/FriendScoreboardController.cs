@@ -8,6 +8,8 @@ using Core.Events;
 using Core.Network;
 using Core.Utils;
 using DynamicConfig;
+using EventBus;
+using Nito.AsyncEx;
 using Evtero;
 using Evtero.Components;
 using Evtero.Ext;

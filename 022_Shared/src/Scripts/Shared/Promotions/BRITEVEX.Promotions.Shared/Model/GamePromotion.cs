@@ -98,6 +98,11 @@ namespace BRITEVEX.Promotions.Model
         // the double boom (DoubleBoomData) and the level-up promotion (as PromoLevelUpXp above).
         DoubleXp = MultiplyXp,
         TwiceBoom = DoubleBoom,
-        LevelUpByMachine = LevelBlast
+        LevelUpByMachine = LevelBlast,
+        // The store bonus's promotion as the arena's StoreBonusTopPanelIndicatorController names it: the daily store bonus.
+        StoreBonusPromotion = DailySoreBonus,
+        // value chosen: no file of the first commit gives it (the bold bet promotion, while it runs the top panel shows no
+        // store bonus indication)
+        BoldBet = 104
     }
 }

@@ -35,6 +35,8 @@ namespace BRITEVEX.Shared.Raffles.Model
     
     public enum RaffleType {
         Invalid = -1,
+        // RafflesIconController's "no nearest raffle": the model's Invalid.
+        None = Invalid,
         Golden = 0,
         Silver
     }

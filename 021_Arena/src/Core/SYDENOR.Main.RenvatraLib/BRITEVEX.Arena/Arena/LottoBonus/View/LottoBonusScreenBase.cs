@@ -15,7 +15,7 @@ using SYDENOR.Common.Utils;
 using SYDENOR.Common.View;
 using BRITEVEX.Arena.Arena.LottoBonus.Settings;
 using BRITEVEX.CommonViews.BalanceAnimation;
-using BRITEVEX.CommonViews.Items.TouchHook;
+using BRITEVEX.CommonViews.Items;
 using BRITEVEX.Trs.API.Model.Loyalty;
 
 namespace BRITEVEX.Arena.Arena.LottoBonus.View

@@ -7,7 +7,7 @@ using Evtero.Ext.Utils;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 using SYDENOR.Common.UI;
-using BRITEVEX.CommonViews.Items.TouchHook;
+using BRITEVEX.CommonViews.Items;
 using SM.Localization.API.PluralText;
 
 namespace BRITEVEX.Arena.Arena.LottoBonus.View

@@ -33,6 +33,8 @@ namespace BRITEVEX.Sharing.API.Model
         LuckySpin = 26,
         LottoBonusPremiumRegularBall = 27,
         LottoBonusPremiumSuperBall = 28,
+        // The premium lotto's regular ball (its multiplier applied to the win) as LottoBonusPremiumRegularBallSharing names it.
+        LottoBonusPremiumMultiplyApplied = LottoBonusPremiumRegularBall,
         DrinksOnUs = 29,
         MysteryGiftSharing = 30,
         FriendScoreboardTopWinSharing = 31, // value chosen: no file of the first commit gives it (the gap between 30 and 32)

@@ -6,6 +6,7 @@ namespace BRITEVEX.Arena.Panels.Bottom.DynamicIcon.SlotoCards.Service
 
     public interface ISlotoCardsDynamicIconUrlResolver
     {
-        Task<SlotoCardsDynamicIconInfo> ResolveForId(int albumId, int iteration, bool isLimited);
+        // Without an iteration (-1) the album's own icons (SlotoCardsDynamicIconProvider asks by album only).
+        Task<SlotoCardsDynamicIconInfo> ResolveForId(int albumId, int iteration = -1, bool isLimited = false);
     }
 }

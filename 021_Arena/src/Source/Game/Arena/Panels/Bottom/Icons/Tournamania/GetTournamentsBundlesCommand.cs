@@ -22,7 +22,7 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons.Tournamania
 
         public Task<ContestsGroupBundlesModel> Execute(ContestResult[] tournaments)
         {
-            long[] newIds = tournaments.Select(tournament => tournament.contestListEntity.subContestId).ToArray();
+            long[] newIds = tournaments.Select(tournament => (long) tournament.contestListEntity.subContestId).ToArray();
             return GetBundles(newIds);
         }
 

@@ -3,6 +3,7 @@ using DynamicConfig;
 using BRITEVEX.Arena.Panels.Bottom.Icons.Views;
 using BRITEVEX.RewardedVideos;
 using SYDENOR.Common.Controllers.Infra;
+using SYDENOR.Common;
 using SYDENOR.Common.Settings;
 using EventBus;
 using BRITEVEX.EventBusExtensions.Commands;
