@@ -14,6 +14,19 @@ namespace Evtero.Renderers
         {
         }
 
+        private int _number;
+
+        /// <summary>A number shown as the line's text (a badge's count); the number last set.</summary>
+        public int Number
+        {
+            get { return _number; }
+            set
+            {
+                _number = value;
+                Text = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            }
+        }
+
         /// <summary>Pixels between letters (a text label's "Spacing").</summary>
         public int Spacing
         {

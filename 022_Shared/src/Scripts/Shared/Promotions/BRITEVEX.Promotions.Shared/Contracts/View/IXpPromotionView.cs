@@ -8,7 +8,12 @@ namespace BRITEVEX.Promotions.Contracts.View
         // The level boom's and the XP promotions' colours (LevelPromotionController).
         // value chosen: no file of the first commit gives it
         Gold = 3,
-        Violet = 4
+        Violet = 4,
+        // The colours as the facelift top panel names them, after LevelPromotionController's use: the regular bar is blue,
+        // an XP promotion's violet, the level boom's gold.
+        Regular = Blue,
+        Promo = Violet,
+        LevelBoom = Gold
     }
 
     public interface IXpPromotionView
