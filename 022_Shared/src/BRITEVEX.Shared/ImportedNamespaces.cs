@@ -395,3 +395,7 @@ namespace BRITEVEX.Payments.Service
 namespace BRITEVEX.RewardedVideos.API.Model.BonusModels
 {
 }
+
+namespace BRITEVEX.RemoteResourcesExtensions.Assets.Extensions
+{
+}

@@ -70,6 +70,12 @@ namespace Evtero.Ext.Utils
             Animate(duration, from, to, setter, interpolate);
         }
 
+        /// <summary>Other versions' name of the generic LinearInterpolation: the value given by the interpolation (from, to, share of time passed).</summary>
+        public void Interpolation<T>(float duration, T from, T to, Action<T> setter, Func<T, T, float, T> interpolate)
+        {
+            Animate(duration, from, to, setter, interpolate);
+        }
+
         /// <summary>Like LinearInterpolation with easing; onDone runs once the end value is set (not when stopped).</summary>
         public void LinearInterpolationWithDone(float duration, float from, float to, Action<float> setter, Func<float, float> easing, Action onDone)
         {

@@ -24,6 +24,17 @@ namespace ReelsEngine
 			set { _cache[reelIndex][lineIndex] = value; }
 		}
 
+		public bool TryGetEntity(int reelIndex, int lineIndex, out Entity entity)
+		{
+			if (reelIndex < 0 || reelIndex >= _cache.Length)
+			{
+				entity = null;
+				return false;
+			}
+
+			return _cache[reelIndex].TryGetValue(lineIndex, out entity) && entity != null;
+		}
+
 		public Entity[] this[int reelIndex]
 		{
 			get { return _cache[reelIndex].Values.ToArray(); }

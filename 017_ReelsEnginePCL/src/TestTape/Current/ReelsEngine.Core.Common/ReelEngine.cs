@@ -44,6 +44,8 @@ namespace ReelsEngine
         private int directionChangeMask;
         private readonly IEntityCache _entityCache;
 
+        // Raised when a reel is told to start spinning (Start), before it accelerates.
+        public event Action<int> ReelStarting;
         public event Action<int> ReelStoped;
         public event Action SlotsStoped;
 
@@ -165,6 +167,10 @@ namespace ReelsEngine
             reelAccelerateMask |= 1 << reelIndex;
 
             commandSystem.Start(reelIndex, CalculateVelocityInFrames(velocity), time / FrameLength);
+
+            var handler = ReelStarting;
+            if (handler != null)
+                handler(reelIndex);
         }
 
         public virtual void ChangeVelocity(int reelIndex, Vector2D velocity, float time)

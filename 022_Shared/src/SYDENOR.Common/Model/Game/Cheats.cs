@@ -18,7 +18,22 @@ namespace SYDENOR.Common.Model.Game
         CollectProgressive = 13,
         JackpotWin = 14,
         JackpotStopOnWheel = 15,
-		ComplexCheat = 16
+		ComplexCheat = 16,
+        // Names other versions' callers give: the debug bonus cheat (BonusCheatEvent), the config cheats
+        // (ConfigCheatEvent, ConfigInfinityCheatEvent), no cheat and the device's own config (AbstractCheatArea).
+        AlwaysBonus = Bonus,
+        BigWin = Config,
+        InfinityJackpot = ConfigInfinity,
+        NoCheat = None,
+        Device = ConfigFromDevice,
+        // The reel cheats of ReelCheatConfig (a swipe over a reel picks the stop): value chosen: no file of the first commit gives it.
+        Bottom = 17,
+        // value chosen: no file of the first commit gives it
+        NearUnplaytable = 18,
+        // value chosen: no file of the first commit gives it
+        Top = 19,
+        // value chosen: no file of the first commit gives it
+        Unplaytable = 20
     }
 
     public enum BonusCheat

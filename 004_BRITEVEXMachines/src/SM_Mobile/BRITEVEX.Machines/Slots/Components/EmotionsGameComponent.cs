@@ -9,9 +9,10 @@ using BRITEVEX.Machines.Resources;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-	internal class EmotionsGameComponent:SlotComponentBase
+	public class EmotionsGameComponent:SlotComponentBase
 	{
-		private const int Multiplier = 4;
+		// the least win, in total bets, that plays an emotion (other versions' subclasses set it)
+		protected int Multiplier = 4;
 		private readonly Game _game;
 		private readonly BetManager _betManager;
 		private SceneObject _emotionsRoot;
@@ -57,9 +58,14 @@ namespace BRITEVEX.Machines.Slots.Components
 			Play(current.WinAmount);
 		}
 
+		protected virtual bool ShouldPlaySound(double winAmount)
+		{
+			return winAmount >= _betManager.TotalBet * Multiplier;
+		}
+
 		protected void Play(double winAmount)
 		{
-			if (winAmount < _betManager.TotalBet * Multiplier)
+			if (!ShouldPlaySound(winAmount))
 				return;
 
 			if (_currentEmotion != null)
