@@ -253,3 +253,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Interval
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Interval.ActionTypes
 {
 }
+
+namespace BRITEVEX.Machines.Slots.RespinsSlot.Events
+{
+    // Imported by EndRespinsToScatter, which uses no type of it.
+}

@@ -33,6 +33,10 @@ namespace ReelsEngine.BaseGame.Components
 {
 }
 
+namespace ReelsEngine.BaseGame.Components.GameComponents
+{
+}
+
 namespace ReelsEngine.BaseGame.Config.Common
 {
 }
@@ -448,4 +452,9 @@ namespace ReelsEngine.MultiGame.Reels
 
 namespace ReelsEngine.GameControllers.Interfaces
 {
+}
+
+namespace ReelsEngine.BaseGame.Slot.Reels
+{
+    // Imported by StartFreeSpinWithWildReelsInfoPopupBuilder, which uses no type of it.
 }

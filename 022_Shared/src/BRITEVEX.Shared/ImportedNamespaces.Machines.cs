@@ -12,6 +12,11 @@ namespace BRITEVEX.Shared.Common.Mute
 {
 }
 
+namespace BRITEVEX.EventBusExtensions.Activation
+{
+    // Imported by BRITEVEX.Machines.Tournamania.TournamaniaPanelActivationController, which uses no type of it.
+}
+
 namespace BRITEVEX.EventBusExtensions.Attributes
 {
     // Imported by BRITEVEX.Machines.Slots.Components.HigherMaxBet.HmbPriorityController, which uses no type of it.

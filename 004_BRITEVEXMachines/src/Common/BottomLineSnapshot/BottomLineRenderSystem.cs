@@ -181,7 +181,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BottomLineSnapshot
 
 		private Evtero.Scene.V3.AbstractNode GetIcon(int reel, int drawId)
 		{
-			return _reelEngine.IconModel.Icon(reel, drawId, false);
+			return Evtero.Scene.V3.SceneObjectNode.AsNode(_reelEngine.IconModel.Icon(reel, drawId, false));
 		}
 
 		protected bool IsFakeIconWasApply(int reel)

@@ -46,7 +46,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FreeSpinsPopups
 
         private IEnumerable<int> GetGameFields(SpinResponseEx response)
         {
-            string json = response.GetFeatureState("GAME_FIELDS_FEATURE").Values.First(val => val.name == "GAME_FIELDS").value;
+            string json = Convert.ToString(response.GetFeatureState("GAME_FIELDS_FEATURE").Values.First(val => val.name == "GAME_FIELDS").value);
             var reels = JsonDeserializer.Deserialize<JArray>(json);
             return reels.Select(x => x.Value<int>());
         }

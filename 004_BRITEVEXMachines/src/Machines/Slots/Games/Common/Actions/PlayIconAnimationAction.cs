@@ -6,6 +6,7 @@ using BRITEVEX.Machines.Slots.Components.Actions;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Winlines;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
+using DelayAction = BRITEVEX.Machines.Slots.Components.Actions.DelayAction;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions
 {

@@ -34,7 +34,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands.Winlines
             {
                 var winIcons = line.IconsIndexes;
 
-                for (int i = 0; i < winIcons.Length; i++)
+                for (int i = 0; i < winIcons.Count; i++)
                 {
                     int lineIndex;
                     int reelIndex;
