@@ -258,3 +258,8 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Events
 {
     // Imported by EndRespinsToScatter, which uses no type of it.
 }
+
+namespace BRITEVEX.Machines.FeatureComponents
+{
+    // Imported by FreeSpinsPickerGameComponent, which uses no type of it.
+}

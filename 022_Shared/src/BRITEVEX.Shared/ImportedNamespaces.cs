@@ -399,3 +399,8 @@ namespace BRITEVEX.RewardedVideos.API.Model.BonusModels
 namespace BRITEVEX.RemoteResourcesExtensions.Assets.Extensions
 {
 }
+
+namespace BRITEVEX.CommonViews.Coins.MainIconsTable
+{
+    // Imported by BRITEVEX.Machines.Controllers.LoadingScreenPreloader, which uses no type of it.
+}

@@ -43,3 +43,8 @@ namespace Evtero.Scene.V3.Nodes3D
 namespace Evtero.Containers
 {
 }
+
+namespace Evtero.Scene.V3.Providers
+{
+    // Imported by BRITEVEX.Machines.Controllers.LoadingScreenPreloader, which uses no type of it.
+}

@@ -5,6 +5,7 @@ using BRITEVEX.Machines.Networking.Model;
 using SM.MinigameCore.Contracts;
 
 using SYDENOR.Common.Model.Game;
+using SpinCheat = BRITEVEX.Shared.API.Model.Game.SpinCheat;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.MiniGame.Scatter
 {
