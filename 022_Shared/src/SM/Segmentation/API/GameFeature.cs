@@ -116,5 +116,6 @@ namespace SM.Segmentation.API
         ShowBadge,                  // OpenBadgeUserAction: the in-app message opening the player's badges (value chosen: no file of the first commit gives it)
         BakeryMain,                 // OpenBakeryAction: the in-app message opening the bakery's main screen (value chosen: no file of the first commit gives it)
         PromoCode,                  // PromoCodeModule: the promo code service (else its stub) (value chosen: no file of the first commit gives it)
+        ONBOARDING_PANEL,           // OnBoardingSidePanelActivator: the machines' on-boarding side panel (value chosen: no file of the first commit gives it)
     }
 }
