@@ -150,5 +150,9 @@ namespace BRITEVEX.GameNRE.Model {
         // value chosen: no file of the first commit gives it.
         ProgressiveJackpot = 76,
         PROGRESSIVE_JACKPOT = ProgressiveJackpot,
+
+        // The roaming wild's moves (RoamingWildDataBuilder takes the MOVING_ICON triggers of this win type):
+        // value chosen: no file of the first commit gives it.
+        ROAMING_WILD = 77,
     }
 }

@@ -48,6 +48,12 @@ namespace BRITEVEX.Machines.Networking.Model
             return featuresTriggers.Where(trigger => triggerIds.Contains(trigger.TriggerId));
         }
 
+        public static IEnumerable<NreFeaturesTrigger> ByTriggerIds(this IEnumerable<NreFeaturesTrigger> featuresTriggers,
+            params int[] triggerIds)
+        {
+            return featuresTriggers.ByTriggerIds((IEnumerable<int>)triggerIds);
+        }
+
         public static IEnumerable<NreFeaturesTrigger> ByWinType(this IEnumerable<NreFeaturesTrigger> featuresTriggers,
             FeaturesType winType)
         {
