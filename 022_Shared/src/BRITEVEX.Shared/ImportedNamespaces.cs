@@ -416,4 +416,11 @@ namespace BRITEVEX.Tournamania.API.Exceptions
 
 namespace BRITEVEX.Contracts.Settings.ContentDependencyMechanism
 {
+namespace BRITEVEX.RemoteResourcesExtensions.Assets.Extensions
+{
+}
+
+namespace BRITEVEX.CommonViews.Coins.MainIconsTable
+{
+    // Imported by BRITEVEX.Machines.Controllers.LoadingScreenPreloader, which uses no type of it.
 }
