@@ -257,6 +257,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Interval.ActionTypes
 // CustomCheatComponent imports this namespace (another version's mini game platform) but uses none of its types.
 namespace MinigamePlatform
 {
+}
+
 namespace BRITEVEX.Machines.Slots.RespinsSlot.Events
 {
     // Imported by EndRespinsToScatter, which uses no type of it.

@@ -416,6 +416,8 @@ namespace BRITEVEX.Tournamania.API.Exceptions
 
 namespace BRITEVEX.Contracts.Settings.ContentDependencyMechanism
 {
+}
+
 namespace BRITEVEX.RemoteResourcesExtensions.Assets.Extensions
 {
 }
