@@ -86,6 +86,16 @@ namespace Linq.Extras
             return last;
         }
 
+        /// <summary>A stack of the sequence's elements, pushed in order (the last element on top), as Linq.Extras' ToStack.</summary>
+        public static Stack<T> ToStack<T>(this IEnumerable<T> source)
+        {
+            if (source == null)
+            {
+                throw new ArgumentNullException(nameof(source));
+            }
+            return new Stack<T>(source);
+        }
+
         /// <summary>The elements of the sequence whose key (by the selector) no element of <paramref name="other"/> has, in order, each key once.</summary>
         public static IEnumerable<TSource> ExceptBy<TSource, TKey>(this IEnumerable<TSource> source, IEnumerable<TSource> other, Func<TSource, TKey> keySelector)
         {

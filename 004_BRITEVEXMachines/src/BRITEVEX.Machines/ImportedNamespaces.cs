@@ -253,3 +253,39 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Interval
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Interval.ActionTypes
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation.Data.Update
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.FriendBonusImpulseChange
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.Blocks.Position
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.GameFieldView
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.VisibilityController
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.GameFieldView.Position
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.TimeScale
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation.Config
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.FeatureReel.Dto
+{
+}

@@ -44,3 +44,8 @@ namespace Evtero.Impl.Graphics
 namespace Evtero.Components.Common.ReelActionsModule.ReelActionInfo
 {
 }
+
+// The progressive states feature's data builder (ProgressiveStatesFeatureDataBuilderComponent) imports this one too.
+namespace Evtero.Actions.Interval.Modifiers
+{
+}

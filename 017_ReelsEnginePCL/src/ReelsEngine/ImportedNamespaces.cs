@@ -449,3 +449,19 @@ namespace ReelsEngine.MultiGame.Reels
 namespace ReelsEngine.GameControllers.Interfaces
 {
 }
+
+namespace ReelsEngine.Bonus.StateMachine
+{
+}
+
+namespace ReelsEngine.GameControllers.Interfaces.Dto
+{
+}
+
+namespace ReelsEngine.BaseGame.Components.LoaderActions
+{
+}
+
+namespace ReelsEngine.BaseGame.Components.GameComponents
+{
+}

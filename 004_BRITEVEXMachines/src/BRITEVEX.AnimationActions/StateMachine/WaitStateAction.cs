@@ -19,6 +19,12 @@ namespace BRITEVEX.AnimationActions.StateMachine
             Duration = -1;
         }
 
+        // The form that names the machine's getter itself (the machine is read when the action begins).
+        public WaitStateAction(string state, System.Func<Evtero.Fsm.StateMachine> getStateMachine)
+            : this(state, new StateMachineSource(getStateMachine))
+        {
+        }
+
         public override void Begin()
         {
             base.Begin();

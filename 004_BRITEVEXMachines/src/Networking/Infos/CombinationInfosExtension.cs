@@ -33,6 +33,13 @@ namespace BRITEVEX.Machines.Networking.Infos
             return combinations.Select(p => p.Icons.ByIconIds(iconIds)).SelectMany(p => p).Distinct();
         }
 
+        // The combinations' icons that stand at the given icons' places (each once).
+        public static IEnumerable<ReelLinePositionIconInfo> GetIconsByIcons(this IEnumerable<CombinationInfo> combinations,
+            params IIconLocation[] icons)
+        {
+            return combinations.Select(p => p.Icons.ByIcon(icons)).SelectMany(p => p).Distinct();
+        }
+
         public static IEnumerable<CombinationInfo> GetWinLines(this IEnumerable<CombinationInfo> combinations)
         {
             return combinations.Where(c => c.LineId != 0);

@@ -23,6 +23,8 @@ namespace Evtero.Components
 		DontDetachActions = None,
 		// Only the link to the parent is broken (every removal does that); SnapshotBackSceneObject moves the view elsewhere.
 		BreakLinks = None,
+		// Only taken from its parent: BaseSoundAnticipatorStopReelPresenter moves each sound under the anticipators and disposes it itself.
+		Parent = None,
 		// Moved under a new parent as it stands (ReferenceAnticipatorsActivator and Mojo's wrap each anticipator so).
 		ChildOnly = None,
 		// value chosen: no file of the first commit gives it. WildSeasons takes the sunshine out of its placeholder only.

@@ -150,5 +150,28 @@ namespace BRITEVEX.GameNRE.Model {
         // value chosen: no file of the first commit gives it.
         ProgressiveJackpot = 76,
         PROGRESSIVE_JACKPOT = ProgressiveJackpot,
+
+        // The progressive's win types the Clash feature reads (ClashFeatureHelper, ClashBattleChangeValuesMonstersDataBuilder:
+        // a progressive reset by a random transition, the checkpoint set of a multiplier and its value; the server sends
+        // them by name, read with '_' dropped): value chosen: no file of the first commit gives it.
+        ProgressiveRandomTransitionToK = 90,
+        ProgressiveSetsCheckpointMultiplierSet = 91,
+        ProgressiveSetsCheckpointMultiplierValue = 92,
+        PROGRESSIVE_RANDOM_TRANSITION_TO_K = ProgressiveRandomTransitionToK,
+        PROGRESSIVE_SETS_CHECKPOINT_MULTIPLIER_SET = ProgressiveSetsCheckpointMultiplierSet,
+        PROGRESSIVE_SETS_CHECKPOINT_MULTIPLIER_VALUE = ProgressiveSetsCheckpointMultiplierValue,
+
+        // The win types the spin activity notification predicates look for (IsBonusPredicate: a user's bonus;
+        // IsProgressiveFinishedPredicate: a progressive's grand jackpot, its bonus and the bonus' accrual):
+        // value chosen: no file of the first commit gives it.
+        Bonus = 93,
+        GrandJackpot = 94,
+        ProgressiveBonus = 95,
+        ProgressiveBonusAccrual = 96,
+
+        // A jackpot checkpoint's prize as JackpotDataBuilderBase reads it: a win in coins, or a multiplier of the total bet
+        // (the server's "WIN", "TOTAL_BET_MULTIPLIER"): value chosen: no file of the first commit gives it.
+        Win = 97,
+        TotalBetMultiplier = 98,
     }
 }

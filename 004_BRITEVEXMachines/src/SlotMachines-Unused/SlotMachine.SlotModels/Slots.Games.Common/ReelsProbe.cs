@@ -38,6 +38,36 @@ namespace BRITEVEX.Machines.Slots.Games.Common
             return res;
         }
 
+        // The same search over the read-only view reels the feature contexts hand out.
+        public static bool DoReelsContainSymbolWithIndex(IReadOnlyList<IReadOnlyList<int>> reels, params int[] symbolsArr)
+        {
+            for (int reelIndex = 0; reelIndex < reels.Count; reelIndex++)
+            {
+                if (HasIntersection(reels[reelIndex], symbolsArr))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        // Whether the reel holds at least one of the given icons.
+        public static bool HasIntersection(IReadOnlyList<int> reel, int[] symbolsArr)
+        {
+            if (reel == null || symbolsArr == null)
+            {
+                return false;
+            }
+            for (int symbolIndex = 0; symbolIndex < reel.Count; symbolIndex++)
+            {
+                if (DoArrayContainsSymbolWithIndex(symbolsArr, reel[symbolIndex]))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
 	    public static bool DoArrayContainsSymbolWithIndex(int[] symbolsArr, int iconIndex)
 	    {
 	        int count = symbolsArr.Length;

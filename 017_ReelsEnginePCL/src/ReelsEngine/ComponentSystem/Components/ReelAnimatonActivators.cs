@@ -26,6 +26,13 @@ namespace ReelsEngine
 			AnimationNumber = animation;
 		}
 
+		// The anticipators' form (StopAllAnticipatorsCommand): no animation named, the activator's first (0), as the reel
+		// highlight builders start and stop it.
+		public ReelActivatorParameters(int reel, int position, int level)
+			: this(reel, position, level, 0)
+		{
+		}
+
 		// The respins activators' form (AliceReturn's respins builder): no reel named means the feature as a
 		// whole (reel -1, as AliceReturnRespinsActivator reads it); stickyRespinsCounter is the respin count the
 		// feature shows, which that activator reads as the animation number (-1: none, the award state).

@@ -36,6 +36,13 @@ namespace BRITEVEX.Machines.Networking.Model
             return featuresTriggers.Where(trigger => trigger.TriggerType == triggerType);
         }
 
+        // The triggers of a type, whatever their id (ExpandingWildFeatureDataBuilder's form): as ByTriggerType.
+        public static IEnumerable<NreFeaturesTrigger> ByTrigger(this IEnumerable<NreFeaturesTrigger> featuresTriggers,
+            string triggerType)
+        {
+            return featuresTriggers.ByTriggerType(triggerType);
+        }
+
         public static IEnumerable<NreFeaturesTrigger> ByTrigger(this IEnumerable<NreFeaturesTrigger> featuresTriggers,
             string triggerType, int triggerId)
         {
@@ -251,6 +258,12 @@ namespace BRITEVEX.Machines.Networking.Model
         {
             return featuresTriggers.ByWinType(featuresType)
                                    .SelectMany(trigger => trigger.Values.Select(o => (T)o));
+        }
+
+        // The values of all the triggers, whatever their win type (ConstantsFeatureBetComponent reads the feature bet's so).
+        public static IEnumerable<T> GetValues<T>(this IEnumerable<NreFeaturesTrigger> featuresTriggers)
+        {
+            return featuresTriggers.SelectMany(trigger => trigger.Values.Select(o => (T)o));
         }
 
         #endregion GetValues

@@ -18,5 +18,11 @@ namespace BRITEVEX.Machines.Slots.Games.Common.GameFieldIconsComponents
             Id = id;
             Data = data;
         }
+
+        // The form for one icon (TwinkAnticipatorReelPresenter hides and shows each anticipated icon so).
+        public IconInfosEvent(string id, IIconLocation icon)
+            : this(id, new[] { icon })
+        {
+        }
     }
 }

@@ -64,6 +64,12 @@ namespace BRITEVEX.Machines.Slots.Games.Common.GameFieldPresenter
             return _gameFieldActionSource.MoveToPinCenter(key, iconLocation, destinationObject, duration);
         }
 
+        // The duration as a state's duration is read (FindStateDuration: ms as float).
+        public AbstractIntervalAction MoveToPinCenter(string key, IIconLocation iconLocation, ContainerNode destinationObject, float duration)
+        {
+            return MoveToPinCenter(key, iconLocation, destinationObject, (int)duration);
+        }
+
         public AbstractIntervalAction MoveToPosition(string key, IIconLocation iconLocation, Vector2D destinationPosition, int duration)
         {
             return _gameFieldActionSource.MoveToPosition(key, iconLocation, destinationPosition, duration);

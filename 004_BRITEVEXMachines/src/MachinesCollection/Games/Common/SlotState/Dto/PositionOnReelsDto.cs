@@ -39,6 +39,26 @@ namespace BRITEVEX.Machines.Slots.Games.Common.SlotState.Dto
             return position + _parent.TransformModel.WorldTransform.Position;
         }
 
+        // The reel's own place in world (the anticipators' form, one per reel): the middle of its lines' places.
+        public Vector2D GetWorldPositionOnReels(int reelNumber)
+        {
+            var sum = Vector2D.Zero;
+            var count = 0;
+            for (int i = 0; i < _positionOnReelsInfos.Count; i++)
+            {
+                if (_positionOnReelsInfos[i].ReelNumber == reelNumber)
+                {
+                    sum += GetWorldPositionOnReels(reelNumber, _positionOnReelsInfos[i].LineNumber);
+                    count++;
+                }
+            }
+
+            if (count == 0)
+                throw new System.InvalidOperationException($"There's no PositionOnReelsInfo for reel:{reelNumber}");
+
+            return sum / count;
+        }
+
         public Vector2D GetLocalPositionOnReels(int reelNumber, int lineNumber)
         {
             PositionOnReelsInfo p = null;

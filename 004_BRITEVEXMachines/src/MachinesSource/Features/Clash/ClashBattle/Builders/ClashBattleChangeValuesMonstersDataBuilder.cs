@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using BRITEVEX.GameNRE.Model;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Clash.ClashBattle.Dtos;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons;

@@ -7,6 +7,8 @@ using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.JackpotIndication
 {
+    using Bet = BRITEVEX.Machines.Networking.Model.Bet;
+
     public abstract class JackpotDataBuilderBase : FeatureDataBuilderBase
     {
         protected double GetTotalBet(Bet bet)

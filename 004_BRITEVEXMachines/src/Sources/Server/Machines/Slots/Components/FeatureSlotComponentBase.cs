@@ -1,5 +1,5 @@
 using Evtero.Ext;
-using ReelsEngine.ReelsEngine;
+using ReelsEngine;
 using BRITEVEX.Machines.Slots.Components.Common;
 using BRITEVEX.Machines.Slots.Components.DefaultReelsEngine;
 using BRITEVEX.Machines.Slots.Components.MultiEngine;

@@ -122,7 +122,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.ActionSources
                 return 0;
             }
 
-            return _iconsAnimators[gameFieldIndex]
+            return (int)_iconsAnimators[gameFieldIndex]
                 .GetAnimationDuration(entity.Get<int>(_reelEngines[gameFieldIndex].EntitiesEngine.GetComponentIndex(ComponentNames.DrawableIndex)));
         }
 

@@ -5,11 +5,17 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators {
     using Evtero.Graphics;
     using Evtero.Scene;
 
-    public class ReferenceAnticipatorsRenderObject: SceneObject {
+    public class ReferenceAnticipatorsRenderObject: SceneObject, IReferenceAnticipatorsRender {
         public List<ReferenceAnticipator> Anticipators { get; private set; }
 
         public ReferenceAnticipatorsRenderObject(Game game, IContentManager manager = null): base(game, manager) {
             Anticipators = new List<ReferenceAnticipator>();
+        }
+
+        // The V3 canvas hung in this object (its world transform is this object's): the newer presenters place
+        // their anticipators in its space.
+        public Evtero.Scene.V3.ContainerNode GetGameComponent() {
+            return this;
         }
 
         protected override bool DrawSelf(GameTime time, SpriteBatchManager manager) {

@@ -105,7 +105,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.FlyIcons
 
         protected virtual AbstractIntervalAction CreateFlyingIconAnimationAction(ReelLinePositionIconInfo flyIconInfo, ControlNode flyingIcon, PositionOnReelsEngineDto positionOnReelsEngineDto, AbstractNode pinCenter)
         {
-            int duration = flyingIcon.FindStateDuration("anim");
+            int duration = (int)flyingIcon.FindStateDuration("anim");
 
             return new SeriesAction(
                     new ChangePositionOnReelAction(

@@ -5,6 +5,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.IconsAnimation
     using System.Linq;
 
     using Evtero.Actions.Interval;
+    using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction;
     using Evtero.Scene.V3;
 
     using BRITEVEX.AnimationActions.Hierarchy;

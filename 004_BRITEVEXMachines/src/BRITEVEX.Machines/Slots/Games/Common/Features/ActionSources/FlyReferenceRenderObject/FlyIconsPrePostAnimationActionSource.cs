@@ -14,7 +14,7 @@ using BRITEVEX.Machines.Slots.Games.Common.ResourceManagement_new.Actions;
 using System;
 using System.Collections.Generic;
 using XLog;
-using FlyIcon = System.Func<BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent.IFeatureBuilderViewInfo, BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent.IActionFeatureContext, Evtero.Actions.Interval.AbstractIntervalAction>;
+using FlyIcon = System.Func<BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent.IFeatureBuilderViewInfo, BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent.IActionFeatureContext, Evtero.Actions.AbstractIntervalAction>;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.ActionSources.FlyReferenceRenderObject
 {

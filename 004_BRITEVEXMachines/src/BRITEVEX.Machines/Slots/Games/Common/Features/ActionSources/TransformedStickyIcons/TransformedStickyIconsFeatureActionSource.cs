@@ -19,7 +19,7 @@ using BRITEVEX.Machines.Slots.Games.Common.SlotState.Dto;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using FlyIcon = System.Func<BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent.IFeatureBuilderViewInfo, BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent.IActionFeatureContext, Evtero.Actions.Interval.AbstractIntervalAction>;
+using FlyIcon = System.Func<BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent.IFeatureBuilderViewInfo, BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent.IActionFeatureContext, Evtero.Actions.AbstractIntervalAction>;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.ActionSources.TransformedStickyIcons
 {

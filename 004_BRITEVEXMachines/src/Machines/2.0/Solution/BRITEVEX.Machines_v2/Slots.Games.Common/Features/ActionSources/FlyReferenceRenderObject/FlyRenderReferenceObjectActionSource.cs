@@ -123,7 +123,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.ActionSources.FlyReferen
 
             var par = ParallelActionBuilder.CreateActionBuilder();
 
-            int duration = reference.Instance.FindById<ControlNode>("fly_key").FindStateDuration("show");
+            int duration = (int)reference.Instance.FindById<ControlNode>("fly_key").FindStateDuration("show");
             
             par.Add(new PlaySoundOnceAction(() => _flySound));
 
