@@ -289,3 +289,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation.Config
 namespace BRITEVEX.Machines.Slots.Games.Common.FeatureReel.Dto
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Components.GameNarratives
+{
+}
