@@ -267,4 +267,42 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Events
 namespace BRITEVEX.Machines.FeatureComponents
 {
     // Imported by FreeSpinsPickerGameComponent, which uses no type of it.
+namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation.Data.Update
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.FriendBonusImpulseChange
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.Blocks.Position
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.GameFieldView
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.VisibilityController
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.GameFieldView.Position
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.TimeScale
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation.Config
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.FeatureReel.Dto
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.GameNarratives
+{
 }

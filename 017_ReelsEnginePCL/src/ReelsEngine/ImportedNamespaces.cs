@@ -457,4 +457,18 @@ namespace ReelsEngine.GameControllers.Interfaces
 namespace ReelsEngine.BaseGame.Slot.Reels
 {
     // Imported by StartFreeSpinWithWildReelsInfoPopupBuilder, which uses no type of it.
+namespace ReelsEngine.Bonus.StateMachine
+{
+}
+
+namespace ReelsEngine.GameControllers.Interfaces.Dto
+{
+}
+
+namespace ReelsEngine.BaseGame.Components.LoaderActions
+{
+}
+
+namespace ReelsEngine.BaseGame.Components.GameComponents
+{
 }
