@@ -267,6 +267,8 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot.Events
 namespace BRITEVEX.Machines.FeatureComponents
 {
     // Imported by FreeSpinsPickerGameComponent, which uses no type of it.
+}
+
 namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation.Data.Update
 {
 }
