@@ -24,6 +24,16 @@ namespace Linq.Extras
         }
 
         /// <summary>An array of the sequence made with its length known beforehand (sized anew if the count was wrong).</summary>
+        /// <summary>A queue of the items in their order (the first item is dequeued first).</summary>
+        public static Queue<T> ToQueue<T>(this IEnumerable<T> source)
+        {
+            if (source == null)
+            {
+                throw new ArgumentNullException(nameof(source));
+            }
+            return new Queue<T>(source);
+        }
+
         public static T[] ToArray<T>(this IEnumerable<T> source, int count)
         {
             if (source == null)

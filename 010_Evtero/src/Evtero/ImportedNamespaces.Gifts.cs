@@ -31,3 +31,11 @@ namespace Evtero.Attributes
 namespace Evtero.Starling.GUI.Engine
 {
 }
+
+namespace Evtero.API.Vector
+{
+}
+
+namespace Evtero.Content.Paths
+{
+}

@@ -17,6 +17,17 @@ namespace Messaging
             }, messageType);
         }
 
+        /// <summary>The form with a handler that answers nothing (every message it gets counts as handled).</summary>
+        public static Task<IDisposable> Subscribe<TPayload>(this IMessenger messenger, string messageType,
+            Func<Message<TPayload>, Task> asyncHandler, Func<TPayload, bool> predicate, MessageReplayMode replayMode)
+        {
+            return messenger.Subscribe<TPayload>(messageType, async (Message<TPayload> message) =>
+            {
+                await asyncHandler(message);
+                return true;
+            }, predicate, replayMode);
+        }
+
         /// <summary>Subscribes a handler to the messages of the type whose payload passes the predicate (all when it is null).</summary>
         public static Task<IDisposable> Subscribe<TPayload>(this IMessenger messenger, string messageType,
             Func<Message<TPayload>, Task<bool>> asyncHandler, Func<TPayload, bool> predicate, MessageReplayMode replayMode)

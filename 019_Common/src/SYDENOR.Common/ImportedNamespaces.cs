@@ -163,3 +163,4 @@ namespace SYDENOR.Common.View.Assets { }
 namespace SYDENOR.Common.Views { }
 namespace SYDENOR.Common.Views.Popup { }
 namespace SYDENOR.Common.Xamarin.Helpers { }
+namespace Messaging.Microservices.GameCenter.Model.CollectibleCardSets { }

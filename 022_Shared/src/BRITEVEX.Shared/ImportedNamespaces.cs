@@ -395,3 +395,35 @@ namespace BRITEVEX.Payments.Service
 namespace BRITEVEX.RewardedVideos.API.Model.BonusModels
 {
 }
+
+namespace BRITEVEX.ShinyWand.Api.Communication.Request
+{
+}
+
+namespace Oibs
+{
+}
+
+namespace BRITEVEX.Shared.Collectibles.UI.Screens.GameBeforeShowScreen
+{
+}
+
+namespace BRITEVEX.Trs.API.LikeDislike
+{
+}
+
+namespace ContentSystem.Helpers
+{
+}
+
+namespace BRITEVEX.ShinyWand.View.ToolTip
+{
+}
+
+namespace BRITEVEX.ShinyWand.View.ToolTip.Card
+{
+}
+
+namespace BRITEVEX.ShinyWand.View.Transformation
+{
+}

@@ -18,10 +18,21 @@ namespace SYDENOR.Common
             return new Routine().ThenAsync(first, next, cancelToken, scheduler);
         }
 
+        // The forms without a token (other versions' callers): the next step always runs once the first is done.
+        public static Task<Unit> Then(this Task first, Action next)
+        {
+            return new Routine().ThenAsync(first, next, System.Threading.CancellationToken.None, null);
+        }
+
         // Async
         public static Task<Unit> ThenAsync(this Task first, Func<Task> next, System.Threading.CancellationToken cancelToken, TaskScheduler scheduler = null)
         {
             return new Routine().ThenAsync(first, next, cancelToken, scheduler);
+        }
+
+        public static Task<Unit> ThenAsync(this Task first, Func<Task> next)
+        {
+            return new Routine().ThenAsync(first, next, System.Threading.CancellationToken.None, null);
         }
 
         public static Task<Unit> Then<T1>(this Task first, Func<Task<T1>> next, System.Threading.CancellationToken cancelToken, TaskScheduler scheduler = null)

@@ -28,6 +28,8 @@ namespace Evtero.Components
 		// value chosen: no file of the first commit gives it. WildSeasons takes the sunshine out of its placeholder only.
 		DetachParent = None,
 		DoNotHandleComponentEvents = None,
+		// The Shiny Wand apply screen swaps the set's logo and background, which its images provider keeps: taken out as they stand.
+		DontModifyParent = None,
 		// What RemoveChild does unless told otherwise.
 		Default = Deinitialize,
 		// Taken out at once (no removal animation), as RemoveChild does unless told otherwise.

@@ -54,7 +54,10 @@ namespace Evtero
 			// ThankYouPopup's auto-close: fires once.
 			Singular = OneShot,
 			// HiddenObjectIconController's feature countdown: updates the time left every second until it stops the timer.
-			CountDown = Periodic
+			CountDown = Periodic,
+			// GameIconFavoritesView's and InAppImagePopup's one-off delays: fire once.
+			SingleShot = OneShot,
+			TimerOnce = OneShot
 		}
 
 		public GameTimer(float interval, TimerMode mode) : this(interval, null, mode)

@@ -8,6 +8,8 @@ using BRITEVEX.SlotoCards.API.Util;
 
 namespace BRITEVEX.Shared.Collectibles.Command
 {
+    using ICollectiblesService = BRITEVEX.SlotoCards.API.Service.ICollectiblesService;
+
     public class GetSlotoCardsPackageInfoCommand : IEventBusRequestCommand<SlotoCardsPackagesDto, SlotoCardsPackagesInfoDto>
     {
         public GetSlotoCardsPackageInfoCommand(ICollectiblesService collectiblesService, CardTypeConverter cardTypeConverter)

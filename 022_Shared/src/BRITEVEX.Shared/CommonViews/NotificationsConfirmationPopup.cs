@@ -6,6 +6,7 @@ using SYDENOR.Common.UI;
 using BRITEVEX.CommonViews.Init;
 using ContentSystem.Scenes;
 using Evtero.Ext.Utils;
+using Unit = Evtero.Unit;
 
 namespace BRITEVEX.CommonViews.Popups
 #line 9 "CommonViews\Popups\NotificationsConfirmationPopup.cs"

@@ -9,6 +9,7 @@ using Evtero.Scene.V3.Layout;
 using Evtero.Components;
 using Evtero.Renderers;
 using Evtero.Content;
+using Unit = Evtero.Unit;
 
 namespace BRITEVEX.CommonViews.Popups
 #line 12 "CommonViews\Popups\RenvatraUpdateAvailablePopup.cs"

@@ -7,6 +7,8 @@ namespace BRITEVEX.Shared.Collectibles.Service
 
     using Core.Utils;
 
+    using SYDENOR.Common.UI;
+
     using BRITEVEX.InApp.API.Model;
     using BRITEVEX.SlotoCards.API.Events;
     using BRITEVEX.SlotoCards.API.Model;

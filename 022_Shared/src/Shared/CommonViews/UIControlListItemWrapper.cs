@@ -26,7 +26,7 @@ namespace BRITEVEX.Shared.Collectibles.UI.Card
 		}
 
 		public IReadOnlyList<Evtero.Components.GameComponent> Views => _children;
-		public Evtero.Size ItemSize => _control.BoundingRect.Size();
+		public Evtero.Size ItemSize => _control.BoundingRect.Size;
 
 		public void Dispose()
 		{

@@ -8,7 +8,7 @@ namespace Evtero.Ext.Utils
     /// Animates values over the frames of a pulse: each frame sets the value interpolated for the time passed,
     /// the last frame sets the end value. Disposing stops every running animation where it stands.
     /// </summary>
-    public class Animator : IDisposable
+    public class Animator : IAnimator
     {
         private readonly IFramePulse _pulse;
         private readonly List<Action> _stops = new List<Action>();

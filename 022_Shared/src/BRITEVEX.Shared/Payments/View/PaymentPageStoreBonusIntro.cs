@@ -8,6 +8,8 @@ using BRITEVEX.CommonViews.Items;
 
 namespace BRITEVEX.Shared.Payments.View
 {
+    using TouchHook = BRITEVEX.CommonViews.Items.TouchHook;
+
     [SceneResource("StoreBonus/sceneTutorial@.object")]
     public class PaymentPageStoreBonusIntro : PopupV3<Unit>
     {

@@ -49,7 +49,7 @@ namespace BRITEVEX.ShinyWand.Controller
         {
             var result = await Observable.FromAsync(RequestAssets)
                 .ThenIf(WereAssetsLoaded, CreatePopup, default(TPopup), StopToken)
-                .ThenIf(PopupCreated, ShowPopup, new Core.OperationResult<ShinyWandResult>(), StopToken)
+                .ThenIf(PopupCreated, ShowPopup, new OperationResult<ShinyWandResult>(), StopToken)
                 .Then(ProcessPopupResult, StopToken);
             Complete(result);
         }
@@ -76,12 +76,12 @@ namespace BRITEVEX.ShinyWand.Controller
             return IsPopupCreated;
         }
 
-        private Task<Core.OperationResult<ShinyWandResult>> ShowPopup()
+        private Task<OperationResult<ShinyWandResult>> ShowPopup()
         {
             return ViewContext.Show(Popup, StopToken, ShowingBehaviour);
         }
 
-        private Task<ShinyWandResult> ProcessPopupResult(Core.OperationResult<ShinyWandResult> result)
+        private Task<ShinyWandResult> ProcessPopupResult(OperationResult<ShinyWandResult> result)
         {
             var shinyWandResult = result.IsCompleted ? result.Result : default(ShinyWandResult);
             return Process(shinyWandResult);

@@ -17,6 +17,12 @@ namespace BRITEVEX.CommonViews.Contracts
 		No = Close,
 		// Game 309's ExternalScatterPopup names the two answers so: share box checked (a sharing popup is to open), or plainly closed.
 		OpenSharePopup = CloseAndShare,
-		None = Close
+		None = Close,
+		// SlotoCards' SetCompletePopup: closed with its share box checked, or plainly.
+		HasShared = CloseAndShare,
+		Cancel = Close,
+		// SlotoCards' AlbumCompletePopup: closed with its share box checked, or plainly.
+		Accepted = CloseAndShare,
+		Canceled = Close
 	}
 }

@@ -14,7 +14,7 @@ namespace SYDENOR.Common.UI
         public const string PlatformPattern = "#";
         public const char PlatformPatternChar = '#';
 
-        private readonly string _sceneObjectResourcePath;
+        private string _sceneObjectResourcePath;
         private SceneVersion _version;
 
         public SceneResourceAttribute(string sceneObjectResourcePath, ScreenConstructor ctor = ScreenConstructor.SharedCM, SceneVersion version = SceneVersion.Gmf)
@@ -23,6 +23,15 @@ namespace SYDENOR.Common.UI
             _version = version;
             Ctor = ctor;
         }
+
+        /// <summary>The form other versions' views write with the path as a named property (SceneFileName = ...).</summary>
+        public SceneResourceAttribute()
+            : this(null)
+        {
+        }
+
+        /// <summary>The scene's path, as other versions' views name it.</summary>
+        public string SceneFileName { get => _sceneObjectResourcePath; set => _sceneObjectResourcePath = value; }
 
         /// <summary>The form that names the screen constructor screenConstructor (scene version Gmf).</summary>
         public SceneResourceAttribute(string sceneObjectResourcePath, ScreenConstructor screenConstructor)

@@ -6,7 +6,7 @@ namespace Evtero.Scene.V3.Widgets
     /// <summary>
     /// A control that takes touches: a touch pressed inside its touchable area is captured until it is released or
     /// cancelled (a plain widget is Checked meanwhile), and every touch event it takes is raised in TouchEvent.
-    /// Disabled, hidden or inactive widgets take no touches. StateChanged gets the state flags (1 = checked) on each change.
+    /// Disabled, hidden or inactive widgets take no touches. StateChanged gets the state flags (1 = checked, 2 = hover) on each change.
     /// </summary>
     public class WidgetNode : ControlNode
     {
@@ -15,8 +15,10 @@ namespace Evtero.Scene.V3.Widgets
         private bool _acceptAllTouchEvents;
         private bool _capture;
         private bool _checked;
+        private bool _hover;
 
         private const int CheckedState = 1;
+        private const int HoverState = 2;
 
         public event Action<WidgetNode, AbstractTouchEvent> TouchEvent;
         public event Action<WidgetNode, Event> EventOccured;
@@ -54,8 +56,26 @@ namespace Evtero.Scene.V3.Widgets
                 if (_checked == value)
                     return;
                 _checked = value;
-                StateChanged?.Invoke(value ? CheckedState : 0);
+                StateChanged?.Invoke(States);
             }
+        }
+
+        /// <summary>Whether a pointer is over the widget (set by the HoverEvents that reach it; flag 2 of StateChanged).</summary>
+        public bool Hover
+        {
+            get { return _hover; }
+            set
+            {
+                if (_hover == value)
+                    return;
+                _hover = value;
+                StateChanged?.Invoke(States);
+            }
+        }
+
+        private int States
+        {
+            get { return (_checked ? CheckedState : 0) | (_hover ? HoverState : 0); }
         }
 
         public WidgetState WidgetState
@@ -78,6 +98,10 @@ namespace Evtero.Scene.V3.Widgets
         public override void DispatchEvent(Event e)
         {
             EventOccured?.Invoke(this, e);
+
+            var hoverEvent = e as HoverEvent;
+            if (hoverEvent != null)
+                Hover = hoverEvent.Hover && !Disabled;
 
             var touchEvent = e as AbstractTouchEvent;
             if (touchEvent == null)

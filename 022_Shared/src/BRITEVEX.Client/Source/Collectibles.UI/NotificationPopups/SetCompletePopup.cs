@@ -24,6 +24,8 @@ using System.Threading.Tasks;
 
 namespace BRITEVEX.Shared.Collectibles.UI.NotificationPopups
 {
+	using CollectiblesSettings = BRITEVEX.Shared.Collectibles.Settings.CollectiblesSettings;
+
 	[MultiSceneResource(SceneVersion.XHDPI, "Collectibles/Popups/FinishSet/sceneCollectiblesSetPopup@.object",
 		"Collectibles/Popups/FinishSet/sceneCollectiblesPuzzleSetPopup@.object")]
 	[SceneResource("Collectibles/Popups/FinishSet/sceneCollectiblesSetPopup@.object", ScreenConstructor.SharedCM, SceneVersion.XHDPI)]

@@ -46,7 +46,7 @@ namespace BRITEVEX.ShinyWand.View.ChooseForMe.Card
 
 		private Task SetCardParameters(int position, int amount, int middlePoint)
 		{
-			var data = _calculator.Calculate(position, amount, middlePoint, View.Holder.BoundingRect.Size());
+			var data = _calculator.Calculate(position, amount, middlePoint, View.Holder.BoundingRect.Size);
 			ViewContainer.TransformModel.Angle = data.Angle;
 			ViewContainer.TransformModel.Scale = data.Scale;
 			ViewContainer.DrawOrder = data.DrawOrder;

@@ -12,6 +12,7 @@ using BRITEVEX.Presenters.Presenter;
 using BRITEVEX.RemoteResourcesExtensions.Assets;
 using XLog;
 using BRITEVEX.ShinyWand.View;
+using StopwatchHelper = SYDENOR.Common.Utils.StopwatchHelper;
 
 namespace BRITEVEX.ShinyWand.Controller
 {

@@ -12,6 +12,10 @@ namespace BRITEVEX.InGameNotifications.API.Model
         Accept = ButtonClicked,
 
         // The notification was shown, as XInRowPopupComponentBase names it.
-        Displayed = Shown
+        Displayed = Shown,
+
+        // InGameNotificationView's answers: the player touched the notification, or it went away untouched.
+        UserInteraction = ButtonClicked,
+        NoInteraction = Shown
     }
 }

@@ -7,6 +7,7 @@ using Evtero.Renderers;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 using Evtero.Utils;
+using SYDENOR.Common;
 using SYDENOR.Common.Network;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.Controls.V3;

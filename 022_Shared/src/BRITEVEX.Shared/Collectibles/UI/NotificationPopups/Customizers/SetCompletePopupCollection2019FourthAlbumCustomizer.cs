@@ -6,6 +6,9 @@ using BRITEVEX.SlotoCards.API.Model;
 
 namespace BRITEVEX.Shared.Collectibles.UI.NotificationPopups.Customizers
 {
+	using CollectiblesSettings = BRITEVEX.Shared.Collectibles.Settings.CollectiblesSettings;
+	using TextResources = BRITEVEX.TextResources;
+
 	public class SetCompletePopupCollection2019FourthAlbumCustomizer : ISetCompletePopupCustomizer
 	{
 		public void Customize(SetCompletePopup view, SetModel model)

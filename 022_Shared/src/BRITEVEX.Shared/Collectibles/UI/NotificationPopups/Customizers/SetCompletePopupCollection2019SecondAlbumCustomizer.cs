@@ -6,6 +6,8 @@ using BRITEVEX.TextResources;
 
 namespace BRITEVEX.Shared.Collectibles.UI.NotificationPopups.Customizers
 {
+	using CollectiblesSettings = BRITEVEX.Shared.Collectibles.Settings.CollectiblesSettings;
+
 	public class SetCompletePopupCollection2019SecondAlbumCustomizer : ISetCompletePopupCustomizer
 	{
 		public void Customize(SetCompletePopup view, SetModel model)

@@ -5,6 +5,8 @@ using BRITEVEX.TextResources;
 
 namespace BRITEVEX.Shared.Collectibles.UI.NotificationPopups.Customizers
 {
+	using CollectiblesSettings = BRITEVEX.Shared.Collectibles.Settings.CollectiblesSettings;
+
 	public class SetCompletePopupCollection2019FirstAlbumCustomizer : ISetCompletePopupCustomizer
 	{
 		private readonly string[] _setCompletionMessages =

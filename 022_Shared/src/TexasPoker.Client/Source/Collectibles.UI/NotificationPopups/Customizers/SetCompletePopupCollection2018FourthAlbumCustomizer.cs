@@ -4,6 +4,8 @@ using BRITEVEX.TextResources;
 
 namespace BRITEVEX.Shared.Collectibles.UI.NotificationPopups.Customizers
 {
+	using CollectiblesSettings = BRITEVEX.Shared.Collectibles.Settings.CollectiblesSettings;
+
 	public class SetCompletePopupCollection2018FourthAlbumCustomizer : ISetCompletePopupCustomizer
 	{
 		public void Customize(SetCompletePopup view, SetModel model)

@@ -24,6 +24,10 @@ namespace BRITEVEX.ShinyWand.View.ApplyScreen
     public enum ShinyWandPageDirection
     {
         Left,
-        Right
+        Right,
+
+        // The apply screen presenter's names for the arrows: the previous set and the next.
+        Prev = Left,
+        Next = Right
     }
 }

@@ -5,6 +5,11 @@ namespace BRITEVEX.ShinyWand.Api.Model.Dto
         Unknown = -1,
         AvailableForApply = 0,
         NoAvailableCards = 1,
-        Completed = 2
+        Completed = 2,
+
+        // Other versions' names for a status whose wand can be applied (the receive flow's tutorial, the assets
+        // caching): value chosen: no file of the first commit gives it.
+        Active = AvailableForApply,
+        OK = AvailableForApply
     }
 }

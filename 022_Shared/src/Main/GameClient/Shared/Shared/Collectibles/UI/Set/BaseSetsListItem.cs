@@ -5,6 +5,7 @@ using SYDENOR.Common.UI.ModelView.V3;
 using SYDENOR.Common.Network;
 using SYDENOR.Common.UI.Controls.V3.WebImageCachedNode;
 using BRITEVEX.Shared.Collectibles.ViewModel;
+using SceneResource = SYDENOR.Common.UI.SceneResourceAttribute;
 
 namespace BRITEVEX.Shared.Collectibles.UI.Set
 {

@@ -8,6 +8,10 @@ namespace BRITEVEX.Shared.Collectibles.UI.NotificationPopups
         None = 0,
         OpenGallery = 1 << 0,
         OpenSetWithAceGame = 1 << 1,
-        Share = 1 << 2
+        Share = 1 << 2,
+
+        // ReceivedPackagePopup's names: the package held an ace (its set's ace game opens), or a series (the gallery opens).
+        Ace = OpenSetWithAceGame,
+        Series = OpenGallery
     }
 }

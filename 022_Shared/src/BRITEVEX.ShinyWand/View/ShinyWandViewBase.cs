@@ -1,0 +1,29 @@
+using System;
+using Evtero.Content;
+using Evtero.Scene.V3;
+using SYDENOR.Common.UI;
+using BRITEVEX.Presenters.Presenter;
+
+namespace BRITEVEX.ShinyWand.View
+{
+    // Base of the Shiny Wand views that are not popups (cards in the choose-for-me and apply screens): a V3 control
+    // that tells its presenter (IPresenterView.Disposing) when it goes away.
+    public abstract class ShinyWandViewBase : UIControlV3, IPresenterView
+    {
+        public event Action Disposing = () => { };
+
+        protected ShinyWandViewBase(ContainerNode rootNode, IHierarchicContentManager contentManager)
+            : base(rootNode, contentManager)
+        {
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                Disposing();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
