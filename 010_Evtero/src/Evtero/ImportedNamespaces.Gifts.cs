@@ -39,3 +39,7 @@ namespace Evtero.API.Vector
 namespace Evtero.Content.Paths
 {
 }
+
+namespace Evtero.Scene.Common
+{
+}

@@ -32,3 +32,4 @@ namespace Core.Threading { }
 namespace Core.TokenSources.Extensions { }
 namespace Core.UI { }
 namespace Core.Utils.Extensions { }
+namespace Core.Log { }

@@ -427,3 +427,7 @@ namespace BRITEVEX.ShinyWand.View.ToolTip.Card
 namespace BRITEVEX.ShinyWand.View.Transformation
 {
 }
+
+namespace BRITEVEX.Shared.Common.View.SceneNode
+{
+}

@@ -6,5 +6,8 @@ namespace ContentSystem.Scenes
     public interface IUIFactoryImplementor
     {
         T Create<T>(string path, SceneVersion version, bool initialize, ILifetimeScope scope) where T : IDisposableOwner;
+
+        // The scope views are resolved in when Create is given none (ScopedUiFactory: the current lifetime scope).
+        void WithScope(ILifetimeScope scope);
     }
 }

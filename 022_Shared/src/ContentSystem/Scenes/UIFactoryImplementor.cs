@@ -8,6 +8,7 @@ namespace ContentSystem.Scenes
     {
         private readonly SceneFactory _sceneFactory;
         private readonly IUiControlResolver _uiControlResolver;
+        private ILifetimeScope _defaultScope;
 
         public UIFactoryImplementor(SceneFactory sceneFactory, IUiControlResolver uiControlResolver)
         {
@@ -19,10 +20,15 @@ namespace ContentSystem.Scenes
         {
             IHierarchicContentManager contentManager;
             var root = _sceneFactory.CreateScene(path, out contentManager);
-            var view = _uiControlResolver.Resolve<T>(root, contentManager, scope);
+            var view = _uiControlResolver.Resolve<T>(root, contentManager, scope ?? _defaultScope);
             if (initialize)
                 new ViewFieldsInitializeCommand().Execute(view, root, root);
             return view;
+        }
+
+        public void WithScope(ILifetimeScope scope)
+        {
+            _defaultScope = scope;
         }
     }
 }

@@ -43,3 +43,8 @@ namespace Evtero.Scene.V3.Nodes3D
 namespace Evtero.Containers
 {
 }
+
+// 022's AllowNotificationsPopup imports this namespace (another engine version's) and uses none of its types.
+namespace Evtero.Scene.V3.ScriptObjects
+{
+}

@@ -25,7 +25,7 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
 
         public void SetData(RoomTitleData model, int tag)
         {
-            switch (model.RoomTitleType)
+            switch ((RoomTitleType)model.RoomTitleType)
             {
                 case RoomTitleType.Favorites:
                     SeparatorTypes_ShowFavoritesSeparator();

@@ -1,5 +1,6 @@
 using PaymentPageTemplate.Api.Response.SkuData;
 using SYDENOR.Common.Model;
+using PaymentPageTemplate.API.Model.Benefits;
 using XLog;
 
 namespace PaymentPageTemplate.Model.BenefitData.Builder

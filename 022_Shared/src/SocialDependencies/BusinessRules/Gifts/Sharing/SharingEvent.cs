@@ -54,6 +54,8 @@ namespace BRITEVEX.Shared.Gifts.Model.Sharings
 
         CollectiblesFinishSetSharing = 33,
 
-        CollectiblesFinishAlbumSharing = 34
+        CollectiblesFinishAlbumSharing = 34,
+
+        CollectiblesAskSharing = 35 // value chosen: no file of the first commit gives it (next after the collectibles' sharings; CollectiblesAskCardSharing)
     }
 }

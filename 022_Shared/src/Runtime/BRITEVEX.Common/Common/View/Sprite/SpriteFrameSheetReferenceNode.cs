@@ -22,7 +22,7 @@ namespace SYDENOR.Common.View.Sprite
         protected override void OnInitialize()
         {
             if (BoundingRect.Size.IsValueZero && Parent != null)
-                BoundingRect = new Rectangle(BoundingRect.Position, Parent.BoundingRect.Size);
+                BoundingRect = new Rectangle(BoundingRect.Position(), Parent.BoundingRect.Size);
 
             if (SpriteRenderer.Size.IsValueZero)
                 SpriteRenderer.Size = BoundingRect.Size;
