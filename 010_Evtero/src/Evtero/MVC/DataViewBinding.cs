@@ -63,6 +63,31 @@ namespace Evtero.MVC
             return true;
         }
 
+        public virtual void Initialize()
+        {
+            ReleaseKeptItems();
+        }
+
+        public virtual void Deinitialize()
+        {
+            ReleaseKeptItems();
+        }
+
+        // Disposes the items kept for reuse and forgets them.
+        private void ReleaseKeptItems()
+        {
+            foreach (var cached in _cache.Values)
+            {
+                foreach (var context in cached)
+                {
+                    var disposable = context.ScrollItem as IDisposable;
+                    if (disposable != null)
+                        disposable.Dispose();
+                }
+            }
+            _cache.Clear();
+        }
+
         /// <summary>Called by an item whose size changed, so views lay their cells out again.</summary>
         public void OnSizeChanged(IScrollItem item, Size size)
         {

@@ -14,5 +14,11 @@ namespace Evtero.MVC
         bool SetData(Index index, IScrollItem item, object data, int role = 0);
 
         Size SizeHint(Index index, Type dataType);
+
+        /// <summary>Makes the binding ready for a new use: no items kept from an earlier one.</summary>
+        void Initialize();
+
+        /// <summary>Ends a use of the binding: the items it kept for reuse are disposed and dropped.</summary>
+        void Deinitialize();
     }
 }

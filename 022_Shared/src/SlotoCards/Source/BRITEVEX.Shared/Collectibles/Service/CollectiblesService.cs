@@ -26,6 +26,15 @@ using Messaging;
 using XLog;
 
 namespace BRITEVEX.Shared.Collectibles.Service {
+  using ICollectiblesService = BRITEVEX.SlotoCards.API.Service.ICollectiblesService;
+  using LogCategory = BRITEVEX.Shared.Logging.LogCategory;
+  using static BRITEVEX.Shared.Logging.LogCategoryExtension;
+  using static Nito.AsyncEx.SemaphoreSlimExtensions;
+  using CardsReceivedEventArgs = BRITEVEX.SlotoCards.API.Events.CardsReceivedEventArgs;
+  using SetFinishedEventArgs = BRITEVEX.SlotoCards.API.Events.SetFinishedEventArgs;
+  using AlbumFinishedEventArgs = BRITEVEX.SlotoCards.API.Events.AlbumFinishedEventArgs;
+  using AceChallengeCompletedEventArgs = BRITEVEX.SlotoCards.API.Events.AceChallengeCompletedEventArgs;
+
   public class CollectiblesService : ICollectiblesService, IDisposable {
     public const string CollectiblesNotificationMessageType = "collectiblesCardsReceived";
 
