@@ -31,3 +31,15 @@ namespace Evtero.Attributes
 namespace Evtero.Starling.GUI.Engine
 {
 }
+
+namespace Evtero.API.Vector
+{
+}
+
+namespace Evtero.Content.Paths
+{
+}
+
+namespace Evtero.Scene.Common
+{
+}

@@ -425,4 +425,38 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets.Extensions
 namespace BRITEVEX.CommonViews.Coins.MainIconsTable
 {
     // Imported by BRITEVEX.Machines.Controllers.LoadingScreenPreloader, which uses no type of it.
+namespace BRITEVEX.ShinyWand.Api.Communication.Request
+{
+}
+
+namespace Oibs
+{
+}
+
+namespace BRITEVEX.Shared.Collectibles.UI.Screens.GameBeforeShowScreen
+{
+}
+
+namespace BRITEVEX.Trs.API.LikeDislike
+{
+}
+
+namespace ContentSystem.Helpers
+{
+}
+
+namespace BRITEVEX.ShinyWand.View.ToolTip
+{
+}
+
+namespace BRITEVEX.ShinyWand.View.ToolTip.Card
+{
+}
+
+namespace BRITEVEX.ShinyWand.View.Transformation
+{
+}
+
+namespace BRITEVEX.Shared.Common.View.SceneNode
+{
 }

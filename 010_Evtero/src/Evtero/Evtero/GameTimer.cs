@@ -57,6 +57,9 @@ namespace Evtero
 			CountDown = Periodic,
 			// RafflesIconController's icon countdown: fires every second for as long as the icon lives.
 			EndlessLoop = Periodic
+			// GameIconFavoritesView's and InAppImagePopup's one-off delays: fire once.
+			SingleShot = OneShot,
+			TimerOnce = OneShot
 		}
 
 		public GameTimer(float interval, TimerMode mode) : this(interval, null, mode)

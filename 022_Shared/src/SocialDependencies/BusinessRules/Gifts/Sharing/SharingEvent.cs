@@ -61,5 +61,6 @@ namespace BRITEVEX.Shared.Gifts.Model.Sharings
 
         // a sharing no server event stands for (StarDiceBonusSharing); value chosen: no file of the first commit gives it
         Undefined = 0
+        CollectiblesAskSharing = 35 // value chosen: no file of the first commit gives it (next after the collectibles' sharings; CollectiblesAskCardSharing)
     }
 }
