@@ -425,6 +425,8 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets.Extensions
 namespace BRITEVEX.CommonViews.Coins.MainIconsTable
 {
     // Imported by BRITEVEX.Machines.Controllers.LoadingScreenPreloader, which uses no type of it.
+}
+
 namespace BRITEVEX.ShinyWand.Api.Communication.Request
 {
 }

@@ -56,7 +56,7 @@ namespace Evtero
 			// HiddenObjectIconController's feature countdown: updates the time left every second until it stops the timer.
 			CountDown = Periodic,
 			// RafflesIconController's icon countdown: fires every second for as long as the icon lives.
-			EndlessLoop = Periodic
+			EndlessLoop = Periodic,
 			// GameIconFavoritesView's and InAppImagePopup's one-off delays: fire once.
 			SingleShot = OneShot,
 			TimerOnce = OneShot

@@ -47,6 +47,8 @@ namespace Evtero.Containers
 namespace Evtero.Scene.V3.Providers
 {
     // Imported by BRITEVEX.Machines.Controllers.LoadingScreenPreloader, which uses no type of it.
+}
+
 // 022's AllowNotificationsPopup imports this namespace (another engine version's) and uses none of its types.
 namespace Evtero.Scene.V3.ScriptObjects
 {

@@ -60,7 +60,8 @@ namespace BRITEVEX.Shared.Gifts.Model.Sharings
         MiniGameAfterPurchaseSharing = 35,
 
         // a sharing no server event stands for (StarDiceBonusSharing); value chosen: no file of the first commit gives it
-        Undefined = 0
-        CollectiblesAskSharing = 35 // value chosen: no file of the first commit gives it (next after the collectibles' sharings; CollectiblesAskCardSharing)
+        Undefined = 0,
+
+        CollectiblesAskSharing = 36 // value chosen: no file of the first commit gives it (next free after the collectibles' sharings; CollectiblesAskCardSharing)
     }
 }

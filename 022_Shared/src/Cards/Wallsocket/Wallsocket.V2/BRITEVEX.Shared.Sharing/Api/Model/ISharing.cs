@@ -30,7 +30,7 @@ namespace BRITEVEX.Sharing.API.Model
         TenInRow = 21,
         RespinMegaBonus = 22,
         LottoBonus = 23,
-        StarDice = 24, // value chosen: no file of the first commit gives it (the gap between 23 and 26)
+        StarDice = 25, // value chosen: no file of the first commit gives it (free in both sharing enums: the other one gives 24 to MachineUnlocked)
         LuckySpin = 26,
         LottoBonusPremiumRegularBall = 27,
         LottoBonusPremiumSuperBall = 28,
