@@ -2,19 +2,12 @@ using System;
 
 namespace SYDENOR.Common
 {
-    /// <summary>Runs the given action when disposed (ObservableCollection's reentrancy block: the block ends), once.</summary>
-    public class DisposeAction : IDisposable
+    /// <summary>Runs the given action when disposed (ObservableCollection's reentrancy block: the block ends), once:
+    /// Core.Utils.Disposable under the name ObservableCollection uses.</summary>
+    public class DisposeAction : Core.Utils.Disposable
     {
-        private Action _action;
-
-        public DisposeAction(Action action)
+        public DisposeAction(Action action) : base(action)
         {
-            _action = action;
-        }
-
-        public void Dispose()
-        {
-            System.Threading.Interlocked.Exchange(ref _action, null)?.Invoke();
         }
     }
 }
