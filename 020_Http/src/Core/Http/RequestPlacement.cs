@@ -27,5 +27,9 @@ namespace Core.Http
         Native = WebForms,
         UriLast = QueryString,
         UrlPath = QueryString,
+        // The legacy bonus API's names (BonusApi): its .do commands post their fields in a form (In), its reads of the
+        // bonus settings and the time bonuses' info carry them in the address (Out). values chosen: no file of the first commit gives them
+        In = WebForms,
+        Out = QueryString,
     }
 }

@@ -43,7 +43,7 @@ namespace BRITEVEX.Shared.Navigation.Command
 			}
 
 			var gameIconViewModel = _gameIconViewModelBuilder.Build(game);
-			var launchParams = new Games.API.Command.LaunchGame.LaunchGameParams
+			var launchParams = new BRITEVEX.Games.API.Command.LaunchGame.LaunchGameParams
 			{
 				GameIconViewModel = gameIconViewModel,
 				LaunchSource = (GameLaunchSource) launchMachineParams.MachineLaunchSource,
@@ -53,7 +53,7 @@ namespace BRITEVEX.Shared.Navigation.Command
 			return AddGameLaunchController(launchParams, cancellationTokenSource.Token);
 		}
 
-		private async Task<UnitSerializable> AddGameLaunchController(Games.API.Command.LaunchGame.LaunchGameParams launchGameParams, CancellationToken token)
+		private async Task<UnitSerializable> AddGameLaunchController(BRITEVEX.Games.API.Command.LaunchGame.LaunchGameParams launchGameParams, CancellationToken token)
 		{
 			await _orchestrator.GetByTag(_launchSourceConverter.GetRootTag(launchGameParams.LaunchSource))
 				.CreateAndAddController<GameLaunchController, Evtero.Unit>(_controllerFactory, _overlayFactory, c =>

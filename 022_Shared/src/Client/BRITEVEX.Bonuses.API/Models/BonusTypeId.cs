@@ -6,6 +6,8 @@ namespace BRITEVEX.Bonuses.API.Models
 	public enum BonusTypeId
 	{
 		Unknown = 0,
+		// the name other versions' BonusApi gives a bonus type the converter doesn't know
+		Undefined = Unknown,
 		SpecialBonus = 8,
 		MegaBonus = 9,
 		LucyBonus = 15,

@@ -18,7 +18,7 @@ namespace BRITEVEX.Shared {
             _dynamicConfig = dynamicConfig;
         }
 
-        public async void Execute() {
+        public async Task Execute() {
             try {
                 var userInfo = await _socialNetwork.GetMe().ConfigureAwait(false);
 

@@ -57,6 +57,8 @@ namespace BRITEVEX.Shared.Navigation.Controller
         public GameLaunchSource LaunchSource;
         // the id of the place the launch came from (a banner's, a mission's), as LaunchGameCommand hands it on
         public string LaunchSourceAdditionalId;
+        // the origin of the launch (LaunchMachineParams.OriginId), as LaunchGameEventBusCommand hands it on
+        public string OriginId;
 
         public GameLaunchController(RenvatraAnalytics analytics, UIFactory uiFactory, GamerSettings gamerSettings, IRemoteResourceManager<int, RemoteResource> remoteResourceManager,
             ProgressReporter<int> progressReporter, INetworkConnectionManager netwrokConnectionManager, IOverlayFactory overlayFactory,

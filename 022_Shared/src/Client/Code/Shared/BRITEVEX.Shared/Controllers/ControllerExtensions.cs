@@ -70,6 +70,22 @@ namespace BRITEVEX.Shared
                 overlayFactory == null ? null : new ViewOverlayFactory(overlayFactory), customize, addAction, viewContext);
         }
 
+        // The commands in BRITEVEX.Shared.* name this namespace's IControllerFactory beside the V3 overlay factory on any
+        // IControllerBase (an orchestrator's root): the controller is built by that factory and added as the Autofac form does.
+        public static Task<OperationResult<TResult>> CreateAndAddController<T, TResult>(
+            this IControllerBase thisController,
+            IControllerFactory controllerContext,
+            SYDENOR.Common.View.IOverlayFactory overlayFactory,
+            Action<T> prepareAction = null,
+            Action addAction = null, IViewContext viewContext = null,
+            CancellationToken token = default(CancellationToken))
+            where T : ControllerWithResultBase<TResult>
+        {
+            return BRITEVEX.AutofacExtensions.Controllers.ControllerExtensions.CreateAndAddController<T, TResult>(
+                thisController, null, overlayFactory, _ => controllerContext.CreateEx<T>(), prepareAction, addAction,
+                viewContext, token);
+        }
+
         internal sealed class ViewOverlayFactory : IOverlayFactory
         {
             private readonly SYDENOR.Common.View.IOverlayFactory _overlayFactory;

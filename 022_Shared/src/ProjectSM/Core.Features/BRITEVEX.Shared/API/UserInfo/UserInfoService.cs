@@ -25,7 +25,7 @@ namespace BRITEVEX.Shared.API.UserInfo
         public double prev_level_experience;
     }
 
-    public class UserInfoService
+    public partial class UserInfoService
     {
         private readonly LevelServiceApi _levelServiceApi;
         private readonly UserScoreServiceApi _userScoreServiceApi;
@@ -47,14 +47,14 @@ namespace BRITEVEX.Shared.API.UserInfo
             var getUserBalanceTask = GetUserBalance();
             await Task.WhenAll(getUserBalanceTask, getUserLevelTask);
             
-            return new UserInfoModel
+            return Remember(new UserInfoModel
             {
                 balance = getUserBalanceTask.Result.coins,
                 level = getUserLevelTask.Result.userLevel,
                 experience = getUserLevelTask.Result.userExperience,
                 next_level_experience = getUserLevelTask.Result.nextLevelExperience,
                 prev_level_experience = getUserLevelTask.Result.currentLevelExperience
-            };
+            });
         }
 
         public async Task<UserInfoModel> GetUserInfoWithPossibleEmptyData()
@@ -68,14 +68,14 @@ namespace BRITEVEX.Shared.API.UserInfo
                 return UserInfoModel.Empty;
             }
 
-            return new UserInfoModel
+            return Remember(new UserInfoModel
             {
                 balance = getUserBalanceTask.Result.coins,
                 level = getUserLevelTask.Result.userLevel,
                 experience = getUserLevelTask.Result.userExperience,
                 next_level_experience = getUserLevelTask.Result.nextLevelExperience,
                 prev_level_experience = getUserLevelTask.Result.currentLevelExperience
-            };
+            });
         }
 
         public Task<UserBalanceInfoDto> GetUserBalanceWithPossibleEmptyData()
@@ -87,7 +87,7 @@ namespace BRITEVEX.Shared.API.UserInfo
 
         public Task<UserLevelRewardsDto> GetUserLevelRewardsWithPossibleEmptyData()
         {
-            return Exec.AsyncBlock(() => _levelServiceApi.GetUserLevelRewards())
+            return Exec.AsyncBlock(() => RememberRewards(_levelServiceApi.GetUserLevelRewards()))
                 .With(func => _executionStrategies.ReturnOnRecoverableException(func, UserLevelRewardsDto.Empty))
                 .Build();
         }
