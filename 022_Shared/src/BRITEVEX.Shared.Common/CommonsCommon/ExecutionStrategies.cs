@@ -15,7 +15,7 @@ using BRITEVEX.Shared.Common.Views;
 
 namespace BRITEVEX.Shared.Common
 {
-    public class ExecutionStrategies : BasicExecutionStrategies
+    public partial class ExecutionStrategies : BasicExecutionStrategies
     {
         private readonly UIFactory _uiFactory;
         private readonly IEventStreaming _es;

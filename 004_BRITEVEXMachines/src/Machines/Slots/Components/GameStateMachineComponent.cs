@@ -44,18 +44,18 @@ using BRITEVEX.Shared.Utils;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    public class GameStateMachineComponent : SlotComponentBase, ISpinRequestor<SpinResponseEx>
+    public partial class GameStateMachineComponent : SlotComponentBase, ISpinRequestor<SpinResponseEx>
     {
         protected static readonly XLog.Logger Log = XLog.LogManager.Default.GetLogger("GameStateMachineComponent");
 
-        private readonly Game _game;
+        protected readonly Game _game;
         protected readonly IGameApi _gameApi;
         protected readonly BetManager _betManager;
-        protected readonly ExecutionStrategies _executionStrategies;
+        protected readonly IExecutionStrategies _executionStrategies;
         protected readonly MachinesExecutionStrategies _machinesExecutionStrategies;
         
-        private readonly StartBonusGameComponent _startBonusGameComponent;
-        private readonly MachinesEventAggregator _machinesEventAggregator;
+        private readonly BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Component.IIgnoreBonusGame _startBonusGameComponent;
+        protected readonly MachinesEventAggregator _machinesEventAggregator;
         protected CheatArea _cheatArea;
 
         private bool _canSwipe;
@@ -140,7 +140,7 @@ namespace BRITEVEX.Machines.Slots.Components
                 OperationResult<SpinResponseEx> response = await Exec.AsyncBlock(
                             () => _gameApi.Spin(GameId, _betManager.CurrentBet.Id, _betManager.CurrentBet.Value, _betManager.CurrentMultiplier.Id, 
                                 _betManager.CurrentMultiplier.Value, _betManager.CurrentLines, _betManager.TotalBet, cheat, cheatLinesConfig).WithCancellation(StopToken).AsOperationResult())
-							.With(func=> _executionStrategies.RetryIfNoInternetWithPopup(func, ViewContext, new OperationResult<SpinResponseEx>(), StopToken, null))                            
+							.With(func=> _executionStrategies.RetryIfNoInternetWithPopup(func, ViewContext, new OperationResult<SpinResponseEx>(), StopToken, null, _connectionLostErrorHandler))                            
                             .With(func => _machinesExecutionStrategies.ShowErrorOnBonusResponseException(func, ViewContext, new OperationResult<SpinResponseEx>(), StopToken))
                             .With(func => _machinesExecutionStrategies.ShowBonusRestore(func, ViewContext, ToBonus, _startBonusGameComponent.IgnoreBonus, new OperationResult<SpinResponseEx>(null), StopToken))
 							.With(func => _machinesExecutionStrategies.ShowErrorOnApiResponseException(func, ViewContext, new OperationResult<SpinResponseEx>(), StopToken))
@@ -152,7 +152,7 @@ namespace BRITEVEX.Machines.Slots.Components
                     return null;
                 }
 
-                return response.Result;
+                return await OnSpinResponse(response.Result);
             }
             catch (OperationCanceledException)
             {
@@ -171,7 +171,7 @@ namespace BRITEVEX.Machines.Slots.Components
                 _machinesEventAggregator.Spin.OnNext(Unit.Nothing);
         }
 
-        private void ToBonus()
+        protected virtual void ToBonus()
         {
             var breakingSystem = new ImmediatelyBrakingSystem(GameEnvironment.ReelEngine.EntitiesEngine)
             { UpdateOrder = 50 };
@@ -183,14 +183,7 @@ namespace BRITEVEX.Machines.Slots.Components
             {
                 StateMachine.Bonus.Entered -= unregisterBreakingSystem;
 
-                ContextMarshaller.Marshal(_game, () =>
-                {
-                    for (int i = 0; i < Params.SlotColumns; i++)
-                    {
-                        GameEnvironment.ReelEngine.Stop(i, StateMachine.MakeRequest.CurrentResponse.ViewReels[i]);
-                    }
-                    GameEnvironment.ReelEngine.Update(new GameTime(TimeSpan.Zero, TimeSpan.Zero));
-                });
+                ContextMarshaller.Marshal(_game, () => AssignBonusRestoreReels(StateMachine.MakeRequest.CurrentResponse));
 
                 breakingSystem.Unregister();
             };
