@@ -308,3 +308,11 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FeatureReel.Dto
 namespace BRITEVEX.Machines.Slots.Components.GameNarratives
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Games.Common.MultiEngine
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.Actions.Popup
+{
+}

@@ -35,11 +35,18 @@ namespace BRITEVEX.Machines.Slots.Components
 
             GameEnvironment.LineRenderObject.DrawableLines.Clear();
 
+            lines = PrepareLineCount(lines);
             for (var i = 0; i < lines; i++)
             {
                 GameEnvironment.LineRenderObject.DrawableLines.Add(GameEnvironment.LineModel.GetLine(i));
             }
 
+        }
+
+        // how many of the bet's lines are drawn (a machine may draw fewer than it plays, as the ante bet does)
+        protected virtual int PrepareLineCount(int lines)
+        {
+            return lines;
         }
         
     }

@@ -10,6 +10,9 @@ namespace BRITEVEX.Shared.API.Model.Game
         RandomFreeSpins = 5,
         ConfigFromDevice = 6,
         SurpiseBonus = 7,
+        // the config cheat that keeps its config (SYDENOR.Common.Model.Game.SpinCheat.ConfigInfinity, which the machines'
+        // ConfigInfinityCheatEvent sets): value chosen: no file of the first commit gives it
+        ConfigInfinity = 8,
         Default = None,
         CustomCheat = ConfigFromDevice,
         // the surprise bonus as the cheat panel's SpecificCheatConfigs.AddSurpiseBonus sends it (a bonus game line on the
