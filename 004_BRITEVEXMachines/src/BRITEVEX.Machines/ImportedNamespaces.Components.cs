@@ -72,3 +72,57 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine.SpinBoosters
 namespace BRITEVEX.Machines.Slots.Components.SpinGenerator
 {
 }
+
+// Imported by the cash slot, multi-engine and fake reels components of other versions, which use no type of them
+// (their types stand in the namespaces beside them in this version).
+namespace BRITEVEX.Machines.Slots.Components.Sounds.BaseCreators
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent.Abstract
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.Sets
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.GenericExtensions
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.FeatureActionSource
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.DataBuilders
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Components.FeatureComponents
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.FeatureBet
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.Reels
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Components.IconsEnumerator
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.MultiEngineWithWildReels
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.MultiEngine
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Catalog.Halloween.Components
+{
+}

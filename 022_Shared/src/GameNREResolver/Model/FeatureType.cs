@@ -176,5 +176,9 @@ namespace BRITEVEX.GameNRE.Model {
         // (the server's "WIN", "TOTAL_BET_MULTIPLIER"): value chosen: no file of the first commit gives it.
         Win = 97,
         TotalBetMultiplier = 98,
+
+        // The cash link's grand jackpot (CoinsGrabFeatureDataBuilderOld takes the progressive's user jackpot trigger of
+        // this win type): value chosen: no file of the first commit gives it.
+        CashLinkJackpot0 = 99,
     }
 }

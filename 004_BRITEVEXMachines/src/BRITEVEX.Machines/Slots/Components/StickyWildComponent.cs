@@ -46,7 +46,7 @@ namespace BRITEVEX.Machines.Slots.Components
             engine.RemoveAllStickyIconEntities();
         }
 
-        private void RegisterWildStickySystems()
+        protected virtual void RegisterWildStickySystems()
         {
             SwapDrawOrder();
 

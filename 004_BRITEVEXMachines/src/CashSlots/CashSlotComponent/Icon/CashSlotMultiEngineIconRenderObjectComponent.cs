@@ -74,7 +74,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.IconHandling
 
             var renderObject = new IconReelIconsSceneObject(Game)
             {
-                IconDrawOrderComparer = new Components.Infra.ReelsEngine.DrawIconsTogetherComparer()
+                IconDrawOrderComparer = new global::BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine.DrawIconsTogetherComparer()
             };
 
             renderObject.SetReplacementIconInfo(ReplacementIconsInfo);

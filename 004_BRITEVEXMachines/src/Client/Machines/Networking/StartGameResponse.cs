@@ -187,7 +187,7 @@ namespace BRITEVEX.Machines.Networking.Model
         public double TrsPoints;
     }
 
-    public class SpinResponseEx : SpinResponse
+    public class SpinResponseEx : SpinResponse, ISpinResponse
     {
         public object RawResponse;
         public int TotalFreeSpins;
@@ -261,6 +261,13 @@ namespace BRITEVEX.Machines.Networking.Model
         public ICombinationModel Combination;
         public IJackpotModel Jackpot;
         public IAllWinModel AllWins;
+        public Features Features = new Features();
+
+        ISpinModel ISpinResponse.Spin { get { return Spin; } }
+        IAllWinModel ISpinResponse.AllWins { get { return AllWins; } }
+        IRespinModel ISpinResponse.Respin { get { return Respin; } }
+        IStickyIconsModel ISpinResponse.StickyIcons { get { return StickyIcons; } }
+        IProgressiveModel ISpinResponse.Progressive { get { return Progressive; } }
 
         /// <summary>
         /// The evidence tokens the server gave this spin for sharing its events (N in a row, big wins...).

@@ -454,7 +454,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.FakeReels
       string value,
       bool isAnim)
     {
-      AbstractNode icon = iconModel.Icon(reel, iconIndex, isAnim);
+      var icon = iconModel.Icon(reel, iconIndex, isAnim);
       if (icon == null)
         return;
       TextHelpers.ChangeText(icon, value);

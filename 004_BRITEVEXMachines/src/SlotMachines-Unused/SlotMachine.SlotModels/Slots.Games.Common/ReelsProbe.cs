@@ -204,6 +204,59 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        return resultReels;
 	    }
 
+	    // The older static forms of ReelsLayoutExtensions' turns, as the cash slot icon enumerators call them.
+	    public static List<List<int>> ToLineReel(List<List<int>> reels)
+	    {
+	        return BRITEVEX.Machines.Slots.Components.ReelsLayoutExtensions.ToLineReel(reels);
+	    }
+
+	    public static List<List<int>> GetSpinedReels(int[][] spinedReels)
+	    {
+	        return BRITEVEX.Machines.Slots.Components.ReelsLayoutExtensions.GetSpinedReels(spinedReels);
+	    }
+
+	    // The fake reels from strips given by lines: by reels, each turned by a random shift (when applyShift) that does
+	    // not stop inside a run of a big symbol.
+	    public static List<List<int>> PrepareSpinedReels(BRITEVEX.Machines.Slots.Info.SlotParams slotParams, List<List<int>> lineReels,
+	        System.Random random, bool applyShift)
+	    {
+	        var strips = ToStrips(lineReels);
+	        return strips == null ? null : PrepareSpinedReels(slotParams, strips, random, applyShift);
+	    }
+
+	    // The fake reels of a machine whose reels are single cells (the cash slots' respins, every cell a reel of its own):
+	    // from strips given by lines, by reels, each turned by its own random shift (when applyShift); a cell shows one icon,
+	    // so no run of a symbol is kept whole.
+	    public static List<List<int>> PrepareReelsIconSpinedReels(BRITEVEX.Machines.Slots.Info.SlotParams slotParams, List<List<int>> lineReels,
+	        System.Random random, bool applyShift)
+	    {
+	        var strips = ToStrips(lineReels);
+	        return strips == null ? null : PrepareSpinedReels(null, strips, random, applyShift);
+	    }
+
+	    // Strips given by lines turned into one array a reel.
+	    private static int[][] ToStrips(List<List<int>> lineReels)
+	    {
+	        if (lineReels == null || lineReels.Count == 0)
+	        {
+	            return null;
+	        }
+
+	        var reelCount = 0;
+	        foreach (var line in lineReels)
+	        {
+	            reelCount = System.Math.Max(reelCount, line.Count);
+	        }
+
+	        var reels = BRITEVEX.Machines.Slots.Components.ReelsLayoutExtensions.ToReelLine(lineReels, reelCount);
+	        var strips = new int[reels.Count][];
+	        for (var i = 0; i < reels.Count; i++)
+	        {
+	            strips[i] = reels[i].ToArray();
+	        }
+	        return strips;
+	    }
+
 	    // The first place from shift on where the strip does not go on with the same symbol into the next cell.
 	    private static int GetSymbolShift(IList<int> symbols, IList<int> reel, int shift)
 	    {

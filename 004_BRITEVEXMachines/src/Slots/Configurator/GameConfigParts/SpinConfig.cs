@@ -55,6 +55,7 @@ namespace BRITEVEX.Machines.Slots.Config
         public bool UseAnticipation { get { return _config.UseAntisipation; } }
         public int[] Directions { get { return _config.directions; } }
         public int AccelerationDuration { get { return _config.spinDuration.accelerationDuration; } }
+        public int BounceDuration { get { return _config.spinDuration.bounceDuration; } }
         public int SpinStartDelay { get { return _config.spinDuration.spinStartDelay; } }
         public int SpinStopDelay { get { return _config.spinDuration.spinStopDelay; } }
         public int ContinueDuration { get { return _config.spinDuration.continueDuration; } }

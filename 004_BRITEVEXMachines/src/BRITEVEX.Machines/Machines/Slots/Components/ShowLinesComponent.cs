@@ -3,6 +3,8 @@ using BRITEVEX.Machines.UI.Panels.BottomPanelItems;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.BottomPanel;
 using Evtero;
+using System.Collections.Generic;
+using ReelsEngine.Lines;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
@@ -33,13 +35,26 @@ namespace BRITEVEX.Machines.Slots.Components
             StateMachine.RegularSpinToIdle.Animation?.End();
             StateMachine.BonusToIdle.Animation?.End();
 
-            GameEnvironment.LineRenderObject.DrawableLines.Clear();
+            var drawableLines = GetDrawableLines();
+            var lineModel = GetLineModel();
+            drawableLines.Clear();
 
             for (var i = 0; i < lines; i++)
             {
-                GameEnvironment.LineRenderObject.DrawableLines.Add(GameEnvironment.LineModel.GetLine(i));
+                drawableLines.Add(lineModel.GetLine(i));
             }
 
+        }
+
+        /// <summary>The lines the renderer draws (a machine with several reel engines picks its engine's).</summary>
+        protected virtual List<ColoringLine> GetDrawableLines()
+        {
+            return GameEnvironment.LineRenderObject.DrawableLines;
+        }
+
+        protected virtual ILineModel GetLineModel()
+        {
+            return GameEnvironment.LineModel;
         }
         
     }

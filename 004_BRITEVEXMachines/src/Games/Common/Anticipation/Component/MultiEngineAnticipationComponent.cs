@@ -8,8 +8,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation.Component
     using BRITEVEX.AnimationPlayer.Contracts;
     using BRITEVEX.AnimationPlayer.Types;
     using Components;
-    using Components.DefaultReelsEngine;
-    using Components.MultiEngine;
+    using global::BRITEVEX.Machines.Slots.Components;
+    using global::BRITEVEX.Machines.Slots.Components.DefaultReelsEngine;
+    using global::BRITEVEX.Machines.Slots.Components.MultiEngine;
     using Data;
     using Logic;
     using Evtero.Actions.Interval;

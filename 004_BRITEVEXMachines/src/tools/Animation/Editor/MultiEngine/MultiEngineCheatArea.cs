@@ -157,7 +157,7 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine
 			}
 			else
 			{
-				result = node.Id;
+				result = node.Id.String;
 			}
 
 			return result;

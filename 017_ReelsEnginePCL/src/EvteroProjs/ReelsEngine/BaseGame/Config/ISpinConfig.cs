@@ -12,6 +12,8 @@ namespace ReelsEngine.BaseGame.Config
         bool UseAnticipation { get; }
         int[] Directions { get; }
         int AccelerationDuration { get; }
+        /// <summary>How long a stopping icon bounces (decelerates) on the independent icon reels.</summary>
+        int BounceDuration { get; }
         
         int SpinStartDelay { get; }
         int SpinStopDelay { get; }

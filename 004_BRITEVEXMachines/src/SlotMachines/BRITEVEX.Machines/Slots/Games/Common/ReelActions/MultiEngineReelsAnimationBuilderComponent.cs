@@ -3,7 +3,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions
 	using System.Collections.Generic;
 	using System.Linq;
 	using AnimationActions;
-	using Components.MultiEngine;
+	using global::BRITEVEX.Machines.Slots.Components.MultiEngine;
 	using DefaultBehavior;
 	using Dto;
 	using Dto.StartReel;
