@@ -126,3 +126,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.MultiEngine
 namespace BRITEVEX.Machines.Slots.Games.Catalog.Halloween.Components
 {
 }
+
+// Imported by MultiEngineReelsActionDataBuilderComponent, which uses no type of it.
+namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions.Configs
+{
+}

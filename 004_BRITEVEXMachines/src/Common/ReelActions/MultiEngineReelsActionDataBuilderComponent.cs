@@ -17,7 +17,7 @@ using BRITEVEX.Machines.Slots.Games.Common.ReelActions.DefaultBehavior;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StartReel;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StopReel;
-using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StopReel.ReelStopAnimationInfo;
+using static BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StopReel.ReelStopAnimationInfo;
 using BRITEVEX.Machines.Slots.Games.Common.GameStateMachine.ResponseIconReplacement;
 using Evtero.Ext;
 using Evtero.Ext.Utils;
