@@ -3,6 +3,8 @@ using BRITEVEX.Machines.UI.Panels.BottomPanelItems;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.BottomPanel;
 using Evtero;
+using System.Collections.Generic;
+using ReelsEngine.Lines;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
@@ -33,12 +35,14 @@ namespace BRITEVEX.Machines.Slots.Components
             StateMachine.RegularSpinToIdle.Animation?.End();
             StateMachine.BonusToIdle.Animation?.End();
 
-            GameEnvironment.LineRenderObject.DrawableLines.Clear();
+            var drawableLines = GetDrawableLines();
+            var lineModel = GetLineModel();
+            drawableLines.Clear();
 
             lines = PrepareLineCount(lines);
             for (var i = 0; i < lines; i++)
             {
-                GameEnvironment.LineRenderObject.DrawableLines.Add(GameEnvironment.LineModel.GetLine(i));
+                drawableLines.Add(lineModel.GetLine(i));
             }
 
         }
@@ -47,6 +51,15 @@ namespace BRITEVEX.Machines.Slots.Components
         protected virtual int PrepareLineCount(int lines)
         {
             return lines;
+        /// <summary>The lines the renderer draws (a machine with several reel engines picks its engine's).</summary>
+        protected virtual List<ColoringLine> GetDrawableLines()
+        {
+            return GameEnvironment.LineRenderObject.DrawableLines;
+        }
+
+        protected virtual ILineModel GetLineModel()
+        {
+            return GameEnvironment.LineModel;
         }
         
     }

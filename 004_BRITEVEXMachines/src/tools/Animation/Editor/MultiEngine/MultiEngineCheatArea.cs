@@ -158,6 +158,7 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine
 			else
 			{
 				result = node.Id.ToString();
+				result = node.Id.String;
 			}
 
 			return result;
