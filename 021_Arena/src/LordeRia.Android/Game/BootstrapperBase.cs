@@ -165,6 +165,7 @@ namespace BRITEVEX.Arena
             builder.RegisterModule(new PersonalOffersModule());
 			builder.RegisterModule(new RemoteResourcesModule(_remoteResourcesThreadWithContext));
 			builder.RegisterModule(new RemoteAssetsModule(_remoteAssetsThreadWithContext));
+            BRITEVEX.AutofacExtensions.AutofacExtensions.RegisterModule(builder, new BRITEVEX.Shared.VipBox.VipBoxModule());
 
 			builder.RegisterType<BalanceUpdater>().InstancePerMatchingLifetimeScope("Authenticated");
 			

@@ -19,6 +19,9 @@ namespace BRITEVEX.Payments.API.Model
         // the boosters tab as FeatureIconEventHandlerController names it
         PAYMENT_PLAYER_BOOSTERS = Boosters,
         // the gems tab as OpenBuyGemsUserAction names it
-        GemsTab = Gems
+        GemsTab = Gems,
+        // the coins and boosters tabs as OpenBuyCoinsUserAction and OpenBoostersUserAction name them
+        CoinsTab = Coins,
+        BossterTab = Boosters
     }
 }

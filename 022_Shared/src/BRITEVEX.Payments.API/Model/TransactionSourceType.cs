@@ -530,6 +530,10 @@ namespace BRITEVEX.Payments.API.Model
         StoreBonus = GcpStoreBonusBanner,
         // The piggy bank opened from an in-app message (OpenPiggyBankUserAction). value chosen: no file of the first commit gives it
         PiggyBankInApp = 310,
+        // the names OpenBuyCoinsUserAction and OpenBoostersUserAction give the coins and boosters store opened from an
+        // in-app banner: the store opened by an in-app message (InApp)
+        SlotBundle = InApp,
+        SlotBooster = InApp,
 
         // The machines' balance checks (BalanceCheckClassic/BestValue/OnlyPiggyController): the store opened from the
         // not-enough-coins popup (balance below the bet), from the out-of-coins popup (below the minimum bet), and the piggy

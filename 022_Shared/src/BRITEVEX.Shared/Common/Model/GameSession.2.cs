@@ -18,5 +18,29 @@ namespace BRITEVEX.Shared.Common.Model
         /// </summary>
         public BRITEVEX.Shared.Promotion.GameMania.GameManiaRepository GameMania { get; } =
             new BRITEVEX.Shared.Promotion.GameMania.GameManiaRepository();
+
+        /// <summary>
+        /// Whether the session's client is a progressive web app: the server's client type ids of the PWA clients
+        /// (SYDENOR.Common.Model.ClientType's PwaIos*/PwaAndroid*). The main menu hides its fullscreen option for them.
+        /// </summary>
+        public bool IsPwaClient
+        {
+            get
+            {
+                if (Session == null)
+                    return false;
+
+                switch ((SYDENOR.Common.Model.ClientType)(int)Session.ClientType)
+                {
+                    case SYDENOR.Common.Model.ClientType.PwaIosFb:
+                    case SYDENOR.Common.Model.ClientType.PwaIosOneConnect:
+                    case SYDENOR.Common.Model.ClientType.PwaAndroidFb:
+                    case SYDENOR.Common.Model.ClientType.PwaAndroidOneConnect:
+                        return true;
+                    default:
+                        return false;
+                }
+            }
+        }
     }
 }

@@ -75,7 +75,9 @@ namespace BRITEVEX.Contracts.Arena
         // FaceliftArenaPanel's name for the classic room
         ClassicArena = Classic,
         // ArenaModelBuilderFactory's name for the main room
-        Main = Default
+        Main = Default,
+        // GetFavoriteGamesExtender's name for the main room (the slots lobby)
+        SlotsLobby = Default
     }
 
     public enum CanvasType

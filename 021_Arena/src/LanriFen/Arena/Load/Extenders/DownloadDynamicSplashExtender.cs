@@ -39,7 +39,7 @@ namespace BRITEVEX.Arena.Load.Extenders
 
         public override Task Execute()
         {
-            var features = GetResult(SegmentationProfile) as SegmentationProfile;
+            var features = GetResult(TaskNodeResultKeyNames.SegmentationProfile) as SegmentationProfile;
             return TryDownloadSplashScreenBackground(features);
         }
 

@@ -27,7 +27,7 @@ namespace BRITEVEX.Arena.Load.Extenders
 
         public override async Task Execute()
         {
-            var gamesRepository = GetResult(GamesRepository) as GamesRepository;
+            var gamesRepository = GetResult(TaskNodeResultKeyNames.GamesRepository) as GamesRepository;
             await GetFavoritesGames(gamesRepository);
         }
 

@@ -205,6 +205,9 @@ namespace BRITEVEX.InApp.API.Model
         OpenRedeemPromoScreen = RedeemPromoCode,
         OpenFavoriteAreaRequest = OpenFavoritesArena,
         AdventureOpenButton = OpenAdventuresMap,
-        BuyGems = OpenBuyGems
+        BuyGems = OpenBuyGems,
+        BuyCoins = OpenBuyCoins,
+        // a message opening the trivia show (OpenTriviaUserAction). value chosen: no file of the first commit gives it
+        ARENA_MESSAGE_2_3_OPEN_TRIVIA = 91
     }
 }

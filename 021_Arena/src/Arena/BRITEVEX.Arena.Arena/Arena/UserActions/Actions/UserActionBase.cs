@@ -16,7 +16,10 @@ namespace BRITEVEX.Arena.Arena.UserActions.Actions
 
         public abstract bool CanExecute(UserMessageModel message);
 
-        public abstract Task<ActionResult> Execute(IControllerBase controller, UserMessageModel message, ActionSource actionSource);
+        // Actions override one of the two forms (IControllerBase, or ControllerBase in older versions); each form hands on to the other.
+        public virtual Task<ActionResult> Execute(IControllerBase controller, UserMessageModel message, ActionSource actionSource) => Execute((ControllerBase)controller, message, actionSource);
+
+        public virtual Task<ActionResult> Execute(ControllerBase controller, UserMessageModel message, ActionSource actionSource) => Execute((IControllerBase)controller, message, actionSource);
 
         protected TransactionSourceType GetTransactionSourceType([NotNull] ActionSource source, TransactionSourceType onBanner,
             TransactionSourceType onInApp = TransactionSourceType.InAppMessageN1X2)
