@@ -28,6 +28,11 @@ namespace BRITEVEX.Machines.Load
             return _builder.Build(storage);
         }
 
+        public SYDENOR.Common.Resources.ResourceHierarchyHolder GameContentManagers(int gameId)
+        {
+            return CreateContentHierarchy(gameId).ToResourceHierarchyHolder();
+        }
+
         public void Dispose()
         {
         }

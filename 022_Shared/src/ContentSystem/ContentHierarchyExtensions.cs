@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using Evtero.Content;
+using SYDENOR.Common.Resources;
+
+namespace ContentSystem
+{
+    // Hands a built content tree to the callers of IGameContentProvider.GameContentManagers: the content managers
+    // of its nodes by path (the root's first), released with the tree.
+    public static class ContentHierarchyExtensions
+    {
+        public static ResourceHierarchyHolder ToResourceHierarchyHolder(this ContentHierarchy hierarchy)
+        {
+            var map = new Dictionary<string, IHierarchicContentManager>();
+            AddToMap(hierarchy.Root, map);
+            return new ResourceHierarchyHolder(map, hierarchy.Root.ContentManager, hierarchy.Dispose);
+        }
+
+        private static void AddToMap(ContentNode node, Dictionary<string, IHierarchicContentManager> map)
+        {
+            if (node.ContentManager != null && node.Path != null && !map.ContainsKey(node.Path))
+                map.Add(node.Path, node.ContentManager);
+            foreach (var child in node.Children)
+                AddToMap(child, map);
+        }
+    }
+}
