@@ -17,6 +17,10 @@ namespace ReelsEngine.Base
 {
 }
 
+namespace ReelsEngine.Base.Actions
+{
+}
+
 namespace ReelsEngine.BaseGame.ActionsPlayers
 {
 }

@@ -34,6 +34,11 @@ namespace BRITEVEX.Machines.Load
             return _builder.Build(storage);
         }
 
+        public SYDENOR.Common.Resources.ResourceHierarchyHolder GameContentManagers(int gameId)
+        {
+            return ContentSystem.ContentHierarchyExtensions.ToResourceHierarchyHolder(CreateContentHierarchy(gameId, false));
+        }
+
         private ZipArchive GetGameZipFile(int gameId)
         {
             ZipArchive zipFile = null;

@@ -15,6 +15,7 @@ namespace BRITEVEX.Payments.API.Model
         /// </summary>
         Coins = 1,
         EarnChips = Coins, // PaymentPageCacheService's name for the coins page (its six options). value chosen: no file of the first commit gives it
+        FlatDiscounted = Coins, // CoinsPerDollarService's name for the coins store it reads coins per dollar from. value chosen: no file of the first commit gives it
 
         /// <summary>
         /// Gems store (TransactionStatusModelV3 reads its bundle as gems; value chosen: no file of the first commit gives it)

@@ -1,5 +1,6 @@
 using System.IO;
 using ApiCommunication.Network;
+using SYDENOR.Common.Network;
 using ContentSystem.Resources;
 using BRITEVEX.GameNRE.Model;
 using BRITEVEX.Machines.Networking;

@@ -220,5 +220,39 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        }
 	        return shift;
 	    }
+
+	    /// <summary>Reels turned into lines (the static form of ReelsLayoutExtensions.ToLineReel).</summary>
+	    public static List<List<int>> ToLineReel(List<List<int>> reels)
+	    {
+	        return BRITEVEX.Machines.Slots.Components.ReelsLayoutExtensions.ToLineReel(reels);
+	    }
+
+	    /// <summary>
+	    /// Puts a random icon of the given ones in each place of the reels holding iconToReplace, one that the reel
+	    /// does not hold yet (any of them once the reel holds them all).
+	    /// </summary>
+	    public static void ReplaceIconWithUniqueRandomIcon(List<List<int>> reels, int iconToReplace, int[] iconIds, System.Random random)
+	    {
+	        foreach (var reel in reels)
+	        {
+	            for (var i = 0; i < reel.Count; i++)
+	            {
+	                if (reel[i] != iconToReplace)
+	                {
+	                    continue;
+	                }
+
+	                var free = new List<int>();
+	                foreach (var icon in iconIds)
+	                {
+	                    if (!reel.Contains(icon))
+	                    {
+	                        free.Add(icon);
+	                    }
+	                }
+	                reel[i] = free.Count > 0 ? free[random.Next(free.Count)] : iconIds[random.Next(iconIds.Length)];
+	            }
+	        }
+	    }
 	}
 }

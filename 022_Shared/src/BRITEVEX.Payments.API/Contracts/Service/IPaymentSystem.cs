@@ -47,7 +47,7 @@ namespace BRITEVEX.Payments.API.Contracts.Service
         /// <param name="withSilentReconnect">использовать тихое переподключания для рекуерста</param>
         /// <param name="withSessionCare">использовать подержки сессии</param>
         /// <typeparam name="TSkuData">ансамбль товаров</typeparam>
-        Task<PaymentPage<TSkuData>> GetPaymentPage<TSkuData>(PaymentPageType paymentPageType, KeyValuePair<string, string>[] additionalParameters, bool withSilentReconnect = true, bool withSessionCare = true);
+        Task<PaymentPage<TSkuData>> GetPaymentPage<TSkuData>(PaymentPageType paymentPageType, KeyValuePair<string, string>[] additionalParameters = null, bool withSilentReconnect = true, bool withSessionCare = true);
 
         /// <summary>
         /// Детализирование страница покупок
@@ -73,7 +73,7 @@ namespace BRITEVEX.Payments.API.Contracts.Service
         /// </summary>
         /// <param name="stopToken">остановить выполнения, при достижении результата метода</param>
         /// <param name="viewContext">viewContext для отслеживания жизненного цикла</param>
-        Task<PaymentPage<object>> GetPaymentPageForPiggy(System.Threading.CancellationToken stopToken, IViewContext viewContext = null);
+        Task<PaymentPage<object>> GetPaymentPageForPiggy(System.Threading.CancellationToken stopToken = default(System.Threading.CancellationToken), IViewContext viewContext = null);
         
         /// <summary>
         /// Детализирование страницы покупок V3

@@ -16,6 +16,10 @@ namespace SYDENOR.Common.UI.ViewContext
         // The names RafflesMainScreenView and RafflesResultsPopup (another version) give: a full screen that opens
         // as it is (no fade or scale in) and hides what is behind it (the snapshot of the back) while it is shown.
         OpeningInactivated = None,
-        AutoHiding = Snapshot
+        AutoHiding = Snapshot,
+        // The names RulesPopupCommandBuilder (another version) gives: the rules popup hides what is behind it once
+        // shown (the snapshot of the back), and asks nothing more of the context (it stays as it is).
+        HideOnStart = Snapshot,
+        ReleaseContext = None
     }
 }

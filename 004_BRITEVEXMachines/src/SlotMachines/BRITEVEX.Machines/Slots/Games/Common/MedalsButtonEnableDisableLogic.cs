@@ -10,7 +10,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Medals {
         private readonly Action _disableFunc;
 
         private SlotStateProvider _slotState;
-        private Components.ResponseHolder _responseHolder;
+        private IResponseHolder _responseHolder;
 
         public MedalsButtonEnableDisableLogic(MedalsButtonRegistrarConfig config, Action enableFunc, Action disableFunc) {
             _config = config;
