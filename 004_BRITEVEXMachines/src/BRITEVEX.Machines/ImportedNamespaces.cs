@@ -314,5 +314,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.MultiEngine
 }
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.Popup
+namespace BRITEVEX.Machines.Stuff.GameConfig
 {
 }
