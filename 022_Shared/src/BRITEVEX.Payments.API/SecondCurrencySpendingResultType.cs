@@ -8,6 +8,9 @@ namespace BRITEVEX.Payments.API
         Unknown = 0,
         NotEnoughCurrency = 1,
         PurchaseSuccessful = 2,
-        PurchaseFailed = 3
+        PurchaseFailed = 3,
+        // the names ExtendGiftCardsController gives the same results
+        PurchaseSucceeded = PurchaseSuccessful,
+        InsufficientFunds = NotEnoughCurrency
     }
 }

@@ -311,5 +311,10 @@ namespace BRITEVEX.Payments.API.Model
         /// 76642
         /// </summary>
         CasinoGuardSpinBooster = 168,
+        // The gift cards offer after a purchase (ExtendGiftCardsController): its popup page, its package and the first buy
+        // offer whose gems also count. value chosen: no file of the first commit gives it
+        GiftAfterPurchasePopup = 169,
+        GiftAfterPurchasePackage = 170,
+        FirstBuyOffer = 171,
     }
 }

@@ -550,6 +550,9 @@ namespace BRITEVEX.Payments.API.Model
         RedeemPromoCode = PromoCodeFromInApp,
         // the names OpenBuyGemsUserAction gives the gems store opened from a banner and from the message center's message
         GemsBundle = InAppOpenPaymentPageGems,
-        MessageCenter = InAppMessageN1X2
+        MessageCenter = InAppMessageN1X2,
+        // the gift cards bought with gems after a purchase (ExtendGiftCardsController). value chosen: no file of the first
+        // commit gives it
+        AfterBuyOfferPackage = 400
     }
 }

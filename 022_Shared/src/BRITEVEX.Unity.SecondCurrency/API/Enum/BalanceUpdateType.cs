@@ -4,5 +4,7 @@ namespace BRITEVEX.SecondCurrency.API.Enum
     {
         Silent = 0,
         WithAnimation = 1,
+        // the balance refreshed after gems were bought (ExtendGiftCardsController): shown with its animation
+        AfterPurchase = WithAnimation,
     }
 }

@@ -97,5 +97,10 @@ namespace BRITEVEX.Bonuses.API.Models
 		// The club's cashback (its info says CLUB or CLUB_VIP), beside the online Cashback.
 		// value chosen: no file of the first commit gives it
 		CashbackClub = 342,
+		// The lotto bonuses as the newer lotto bonus controllers name them: the free (mega) lotto, collected as the
+		// super lotto, and the premium one. value chosen: no file of the first commit gives it
+		MegaLotto = LottoBonus,
+		SuperLotto = LottoBonus,
+		PremiumMegaLotto = LottoBonusPremium,
 	}
 }

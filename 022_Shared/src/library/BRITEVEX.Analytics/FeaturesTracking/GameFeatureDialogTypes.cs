@@ -10,6 +10,9 @@ namespace BRITEVEX.Analytics.FeaturesTracking
         MysteryGiftIntroScreen = 0,
         MysteryGiftResultsScreen = 1,
 
-        CollectiblesReceivedCards = 0
+        CollectiblesReceivedCards = 0,
+
+        // value chosen: no file of the first commit gives it (the daily lotto offer, LottoBonusControllerBase)
+        DailyLotto = 4
     }
 }

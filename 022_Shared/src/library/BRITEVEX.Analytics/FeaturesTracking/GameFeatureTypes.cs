@@ -5,5 +5,7 @@ namespace BRITEVEX.Analytics.FeaturesTracking
         LottoBonusPremium = 1,
         MysteryGift = 2,
         Collectibles = 204,
+        // value chosen: no file of the first commit gives it (the lotto bonus offers, LottoBonusControllerBase)
+        SpecialOffer = 205,
     }
 }

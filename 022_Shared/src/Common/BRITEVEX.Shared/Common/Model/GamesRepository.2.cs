@@ -212,6 +212,21 @@ namespace BRITEVEX.Shared.Common.Model
             }
         }
 
+        // The machines whose lobby icon is animated (the dynamic asset AnimatedLobbyIconExtender reads), by game id.
+        private readonly List<int> _animatedLobbyIconGameIds = new List<int>();
+
+        public List<int> AnimatedLobbyIconGameIds
+        {
+            get { return new List<int>(_animatedLobbyIconGameIds); }
+        }
+
+        public void UpdateAnimatedLobbyIconMachine(int[] machineIds)
+        {
+            var ids = machineIds ?? new int[0];
+            _animatedLobbyIconGameIds.Clear();
+            _animatedLobbyIconGameIds.AddRange(ids.Distinct());
+        }
+
         public void UpdateTrophiesGames(int[] machineIds)
         {
             var ids = machineIds ?? new int[0];

@@ -103,6 +103,12 @@ namespace BRITEVEX.Promotions.Model
         StoreBonusPromotion = DailySoreBonus,
         // value chosen: no file of the first commit gives it (the bold bet promotion, while it runs the top panel shows no
         // store bonus indication)
-        BoldBet = 104
+        BoldBet = 104,
+        // value chosen: no file of the first commit gives it (the TRS boost of a concrete lotto offer, LottoBonusControllerBase)
+        TrsBonusConcreteOffer = 105,
+        // The loyalty promotions of the top panel's rewards tooltip (TopPanelRewardTooltipsController): the status boost of
+        // the daily bonus slots and the double status points of gold only. values chosen: no file of the first commit gives them
+        PromoDailyBonusSlots = 106,
+        PromoGoldOnly = 107
     }
 }

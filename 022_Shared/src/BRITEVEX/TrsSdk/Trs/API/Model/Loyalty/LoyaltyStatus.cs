@@ -9,6 +9,9 @@ namespace BRITEVEX.Trs.API.Model.Loyalty
         Diamond,
         RoyalDiamond,
         BlackDiamond,
-        MaxTier = BlackDiamond
+        MaxTier = BlackDiamond,
+        // The tiers by number, as the lotto bonus controllers name the sixth and seventh.
+        LevelSix = RoyalDiamond,
+        LevelSeven = BlackDiamond
     }
 }
