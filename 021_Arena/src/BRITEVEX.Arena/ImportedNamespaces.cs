@@ -97,3 +97,8 @@ namespace BRITEVEX.Arena.windows
 namespace ObjectiveProgress
 {
 }
+
+// Imported by SlotoCardsBingoIconController from another version, nothing of it used there.
+namespace BRITEVEX.Contracts.LevelMap.View.DependencyInjection
+{
+}

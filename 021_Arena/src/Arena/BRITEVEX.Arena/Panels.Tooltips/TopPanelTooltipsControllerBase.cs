@@ -34,5 +34,12 @@ namespace BRITEVEX.Arena.Panels.Tooltips
         public bool SharingEnabled { get; set; }
 
         public abstract void HideTooltips();
+
+        // Shows the panel's promotion tooltip if one is due; true when the tooltip stays shown. A controller with no
+        // promotion tooltip of its own shows none.
+        public virtual bool ShowTooltips()
+        {
+            return false;
+        }
     }
 }

@@ -278,6 +278,39 @@ namespace BRITEVEX.Arena.Panels.Tooltips
 			this.AddTouchHook();
 		}	
 
+		public void ShowStatusBoostTooltip(bool withSharing)
+		{
+			if (withSharing)
+			{
+				this.RewardsTooltipsContainer_StatusBoostShareShow();
+				AddTouchHook(this._rewardsTooltipsContainerShareItBtn);
+			}
+			else
+			{
+				this.RewardsTooltipsContainer_StatusBoostShow();
+				AddTouchHook();
+			}
+		}
+
+		public void ShowDoubleSpTooltip(bool withSharing)
+		{
+			if (withSharing)
+			{
+				this.RewardsTooltipsContainer_DoubleSpShareShow();
+				AddTouchHook(this._rewardsTooltipsContainerShareItBtn);
+			}
+			else
+			{
+				this.RewardsTooltipsContainer_DoubleSpShow();
+				AddTouchHook();
+			}
+		}
+
+		public void HideRewardsTooltips()
+		{
+			this.HideTooltip(this.RewardsTooltipsContainer_Hide, this._rewardsTooltipsContainerShareItBtn);
+		}
+
 		public void HideXpTooltip()
 		{
 			this.HideTooltip(this.LevelXpTooltipsContainer_Hide, this._levelXpTooltipsContainerShareItBtn);

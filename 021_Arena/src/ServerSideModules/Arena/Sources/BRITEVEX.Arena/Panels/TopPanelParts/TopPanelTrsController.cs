@@ -117,7 +117,7 @@ namespace BRITEVEX.Arena.Panels.TopPanelParts
 
 		private async void OnStatusClicked()
 		{
-            _analytics.LogEvent(Events.ES.Event("TRS_WIDGET_LOAD"));
+            _analytics.LogEvent(BRITEVEX.Analytics.EventStreaming.Events.ES.Event("TRS_WIDGET_LOAD"));
 
 			if (_loyaltyService.IsMaintenance || _trsService.IsMaintenance)
 			{
