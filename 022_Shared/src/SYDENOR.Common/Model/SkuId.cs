@@ -250,5 +250,8 @@ namespace SYDENOR.Common.Model
 		// value chosen: no file of the first commit gives it. A tournament reward granting access to the champions'
 		// (ace) contests: SelectAceTournamentsCommand keeps the bundles that reward it.
 		CHAMPION_ACCESS_RESULT				= 300000,
+		// The gems package of the gift cards offer's gems page (ExtendGiftCardsAnalytics counts the gems it bought).
+		// value chosen: no file of the first commit gives it
+		GemsPackage5						= 300001,
 	}
 }
