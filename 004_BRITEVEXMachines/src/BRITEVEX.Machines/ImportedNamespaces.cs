@@ -314,6 +314,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.MultiEngine
 }
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.Popup
+{
+}
+
 namespace BRITEVEX.Machines.Stuff.GameConfig
 {
 }

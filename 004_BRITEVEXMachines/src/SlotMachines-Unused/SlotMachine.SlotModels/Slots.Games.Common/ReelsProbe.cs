@@ -274,12 +274,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        return shift;
 	    }
 
-	    /// <summary>Reels turned into lines (the static form of ReelsLayoutExtensions.ToLineReel).</summary>
-	    public static List<List<int>> ToLineReel(List<List<int>> reels)
-	    {
-	        return BRITEVEX.Machines.Slots.Components.ReelsLayoutExtensions.ToLineReel(reels);
-	    }
-
 	    /// <summary>
 	    /// Puts a random icon of the given ones in each place of the reels holding iconToReplace, one that the reel
 	    /// does not hold yet (any of them once the reel holds them all).

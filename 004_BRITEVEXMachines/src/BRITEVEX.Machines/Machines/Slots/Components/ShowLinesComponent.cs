@@ -51,6 +51,8 @@ namespace BRITEVEX.Machines.Slots.Components
         protected virtual int PrepareLineCount(int lines)
         {
             return lines;
+        }
+
         /// <summary>The lines the renderer draws (a machine with several reel engines picks its engine's).</summary>
         protected virtual List<ColoringLine> GetDrawableLines()
         {

@@ -157,7 +157,6 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine
 			}
 			else
 			{
-				result = node.Id.ToString();
 				result = node.Id.String;
 			}
 
