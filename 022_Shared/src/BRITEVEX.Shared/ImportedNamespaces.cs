@@ -462,3 +462,12 @@ namespace BRITEVEX.ShinyWand.View.Transformation
 namespace BRITEVEX.Shared.Common.View.SceneNode
 {
 }
+
+// SlotoClubPassExpiredPopup (Evtero_Toaster_2020-12-21/SmallPassExpired) imports these two and uses nothing from them
+namespace BRITEVEX.Analytics.Facebook
+{
+}
+
+namespace BRITEVEX.Messaging.Messages
+{
+}
