@@ -96,6 +96,8 @@ namespace Evtero.Components
 		// Disposed at once: FaceliftMachineBottomPanel lets its placed external content go so.
 		DisposeImmediately = Dispose,
 		// SlotoClubArenaController clears its page container before the next page goes in: the old pages are disposed.
-		ClearAll = Dispose
+		ClearAll = Dispose,
+		// AceBigCardTooltip lets the previous card's content go (its video units with it) before showing the next.
+		DisposeGameUnits = Dispose
 	}
 }

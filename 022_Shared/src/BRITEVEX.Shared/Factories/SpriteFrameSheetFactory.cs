@@ -5,6 +5,9 @@ using Evtero.Media;
 using Evtero.Sprite;
 
 namespace BRITEVEX.FeatureMachineCommon.Bootstrap.Factories {
+    // Evtero's game (BRITEVEX.FeatureMachineCommon.Game is a namespace)
+    using Game = Evtero.Game;
+
     public class SpriteFrameSheetFactory : ISpriteFrameSheetFactory {
         private readonly Game _game;
 

@@ -16,6 +16,10 @@ namespace SYDENOR.Common.UI.ViewContext
         // The names RafflesMainScreenView and RafflesResultsPopup (another version) give: a full screen that opens
         // as it is (no fade or scale in) and hides what is behind it (the snapshot of the back) while it is shown.
         OpeningInactivated = None,
-        AutoHiding = Snapshot
+        AutoHiding = Snapshot,
+        // The names the BO-8694 RafflesResultsPopup gives: it opens over the raffles screen, which stays (the built
+        // context closes nothing below a popup and has no close-the-others step), so both ask for no other behaviour.
+        CloseAllPopups = None,
+        NotCloseBelow = None
     }
 }

@@ -103,6 +103,9 @@ namespace BRITEVEX.Promotions.Model
         StoreBonusPromotion = DailySoreBonus,
         // value chosen: no file of the first commit gives it (the bold bet promotion, while it runs the top panel shows no
         // store bonus indication)
-        BoldBet = 104
+        BoldBet = 104,
+        // value chosen: no file of the first commit gives it (the registration reminder promotion: while it runs a guest
+        // may share, SharingSettings.SharingEnabled)
+        RegistrationReminder = 105
     }
 }
