@@ -1,7 +1,7 @@
 namespace BRITEVEX.Shared.Gifts
 {
     using API.Model.Gifts;
-    using Contracts.Balance;
+    using BRITEVEX.Contracts.Balance; // IBalanceProvider (inside BRITEVEX.Shared, "Contracts." would be BRITEVEX.Shared.Contracts)
 
     public class CouponCollector : ICouponCollector
     {

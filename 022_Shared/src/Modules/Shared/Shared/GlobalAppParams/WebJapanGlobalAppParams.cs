@@ -1,6 +1,6 @@
 namespace BRITEVEX.Shared.GlobalAppParams
 {
-    using Contracts.Settings;
+    using BRITEVEX.Contracts.Settings; // IGlobalAppParams (inside BRITEVEX.Shared, "Contracts." would be BRITEVEX.Shared.Contracts)
 
     public class WebJapanGlobalAppParams : IGlobalAppParams
     {
