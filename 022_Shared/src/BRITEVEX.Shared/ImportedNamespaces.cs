@@ -464,11 +464,5 @@ namespace BRITEVEX.Shared.Common.View.SceneNode
 }
 
 namespace BRITEVEX.Analytics.MultiSession
-// SlotoClubPassExpiredPopup (Evtero_Toaster_2020-12-21/SmallPassExpired) imports these two and uses nothing from them
-namespace BRITEVEX.Analytics.Facebook
-{
-}
-
-namespace BRITEVEX.Messaging.Messages
 {
 }

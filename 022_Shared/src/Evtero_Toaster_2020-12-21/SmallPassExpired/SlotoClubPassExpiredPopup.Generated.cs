@@ -9,14 +9,11 @@ namespace BRITEVEX.Shared.SlotoClub.UI {
     using Evtero.FontProviders;
     using Evtero.Materials;
     // using Evtero.Math.Geometry; (nothing of it is used here; declaring Evtero.Math would hide System.Math inside Evtero.*)
-    // using Evtero.FontProviders; // nothing of it is used here and no file of the first commit declares it
-    // using Evtero.Materials; // nothing of it is used here and no file of the first commit declares it
-    // using Evtero.Math.Geometry; // nothing of it is used here and no file of the first commit declares it (an Evtero.Math would hide System.Math inside Evtero.*)
     using Evtero.Renderers;
-    // using Evtero.Renderers.Buffers; // nothing of it is used here and no file of the first commit declares it
-    // using Evtero.Renderers.Layouts; // nothing of it is used here and no file of the first commit declares it
+    using Evtero.Renderers.Buffers;
+    using Evtero.Renderers.Layouts;
     using Evtero.Scene.V3;
-    // using Evtero.Scene.V3.Data; // nothing of it is used here and no file of the first commit declares it
+    using Evtero.Scene.V3.Data;
     using Evtero.Scene.V3.Widgets;
     
     

@@ -20,7 +20,7 @@ namespace SYDENOR.Common.UI.ViewContext
         // The names RulesPopupCommandBuilder (another version) gives: the rules popup hides what is behind it once
         // shown (the snapshot of the back), and asks nothing more of the context (it stays as it is).
         HideOnStart = Snapshot,
-        ReleaseContext = None
+        ReleaseContext = None,
         // The names the BO-8694 RafflesResultsPopup gives: it opens over the raffles screen, which stays (the built
         // context closes nothing below a popup and has no close-the-others step), so both ask for no other behaviour.
         CloseAllPopups = None,

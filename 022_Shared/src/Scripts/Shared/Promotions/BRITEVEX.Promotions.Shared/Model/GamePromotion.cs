@@ -109,9 +109,9 @@ namespace BRITEVEX.Promotions.Model
         // The loyalty promotions of the top panel's rewards tooltip (TopPanelRewardTooltipsController): the status boost of
         // the daily bonus slots and the double status points of gold only. values chosen: no file of the first commit gives them
         PromoDailyBonusSlots = 106,
-        PromoGoldOnly = 107
+        PromoGoldOnly = 107,
         // value chosen: no file of the first commit gives it (the registration reminder promotion: while it runs a guest
         // may share, SharingSettings.SharingEnabled)
-        RegistrationReminder = 105
+        RegistrationReminder = 108
     }
 }
