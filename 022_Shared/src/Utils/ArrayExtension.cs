@@ -13,7 +13,7 @@ namespace SYDENOR.Common.Utils
             return result;
         }
 
-        public static T[] ArrayConcat<T>(T[] a, T[] b)
+        public static T[] ArrayConcat<T>(this T[] a, T[] b)
         {
             var result = new T[a.Length  + b.Length];
             a.CopyTo(result, 0);

@@ -11,6 +11,8 @@ namespace Evtero.AudioPlayers
         Stop = Stopped,
         Play = Playing,
         Pause = Paused,
-        Destroyed = Disposed
+        Destroyed = Disposed,
+        // a player not started yet (LastIconInRowAnticipationActionSource adds and plays its sound only then): it starts stopped
+        Initial = Stopped
     }
 }

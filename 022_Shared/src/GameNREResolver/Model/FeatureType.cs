@@ -176,5 +176,11 @@ namespace BRITEVEX.GameNRE.Model {
         // (the server's "WIN", "TOTAL_BET_MULTIPLIER"): value chosen: no file of the first commit gives it.
         Win = 97,
         TotalBetMultiplier = 98,
+
+        // The triggers the extended state machine's feature managers take (BonusFeatureManagers: a feature the user
+        // activated; ExternalBonusFeatureManagers: a bonus game of another machine), named in FeatureTypes:
+        // value chosen: no file of the first commit gives it.
+        FeatureActiveTrigger = 99,
+        ExternalBonusFeatureTrigger = 100,
     }
 }

@@ -5,7 +5,7 @@ using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.SceneExtentionActions
 {
-    public class WaitAllItemToStateAction : GeneratorActionBase
+    public partial class WaitAllItemToStateAction : GeneratorActionBase
     {
         private readonly string _state;
 

@@ -53,7 +53,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.DashboardProgress.Implem
 			var holder = context.Resources["FeatureTopMost"].FindByType<ContainerNode>().FirstOrDefault();
 			var control = resNode.FindByControl();
 
-			return new SeriesAction(new DispatchEventAction(context.Dispatcher, new SimpleEventWithId("DisableBottomPanelEvent", null), true),
+			return new SeriesAction(new DispatchEventAction(context.Dispatcher, new SimpleEventWithId("DisableBottomPanelEvent"), true),
 									new AddChildToHolderAction(holder, resNode),
 									PrepareView(resNode, dto),
 									new WaitStateAction("show", () => control.StateMachine));
@@ -68,7 +68,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.DashboardProgress.Implem
 			ControlNode control = resNode.FindByControl();
 			return new SeriesAction(new WaitStateAction("hide", () => control.StateMachine),
 									new RemoveChildFromHolderAction(resNode),
-									new DispatchEventAction(context.Dispatcher, new SimpleEventWithId("EnableBottomPanelEvent", null), true));
+									new DispatchEventAction(context.Dispatcher, new SimpleEventWithId("EnableBottomPanelEvent"), true));
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Evtero;
 using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Evtero.Fsm;

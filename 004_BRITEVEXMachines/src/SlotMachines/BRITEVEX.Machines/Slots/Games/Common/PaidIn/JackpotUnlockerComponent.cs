@@ -170,8 +170,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.JackpotUnlocker
 
             GameEnvironment.SlotEventDispatcher.Dispatch(
                 new SimpleEventWithId(
-                    "DeactivetedJackpotEvent",
-                    null));
+                    "DeactivetedJackpotEvent"));
 
             if (isChangedBetRange && !string.IsNullOrEmpty(Configuration.UnlockerSoundId))
             {

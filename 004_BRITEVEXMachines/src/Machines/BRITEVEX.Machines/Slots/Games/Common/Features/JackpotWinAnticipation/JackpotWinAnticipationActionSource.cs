@@ -24,9 +24,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.JackpotWinAnticipation
             _featureHolderId = featureHolderId;
         }
 
-        protected override Dictionary<string, Func<IFeatureBuilderViewInfo, IActionFeatureContext, Evtero.Actions.Interval.AbstractIntervalAction>> FillAnimationSets()
+        protected override Dictionary<string, Func<IFeatureBuilderViewInfo, IActionFeatureContext, Evtero.Actions.AbstractIntervalAction>> FillAnimationSets()
         {
-            return new Dictionary<string, Func<IFeatureBuilderViewInfo, IActionFeatureContext, Evtero.Actions.Interval.AbstractIntervalAction>>
+            return new Dictionary<string, Func<IFeatureBuilderViewInfo, IActionFeatureContext, Evtero.Actions.AbstractIntervalAction>>
                        {
                            { "Show Set", ShowSetFunc },
                            { "end", EndSetFunc }
@@ -38,7 +38,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.JackpotWinAnticipation
             _featureHolder = featureInitializeContext.RootScene.BfSearch<ContainerNode>(_featureHolderId);
         }
 
-        private Evtero.Actions.Interval.AbstractIntervalAction ShowSetFunc(IFeatureBuilderViewInfo featureBuilderViewInfo, IActionFeatureContext actionFeatureContext)
+        private Evtero.Actions.AbstractIntervalAction ShowSetFunc(IFeatureBuilderViewInfo featureBuilderViewInfo, IActionFeatureContext actionFeatureContext)
         {
             IActionBuilder actionBuilder = SeriesActionBuilder.CreateActionBuilder();
 
@@ -79,7 +79,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.JackpotWinAnticipation
             return actionBuilder.Build();
         }
 
-        private Evtero.Actions.Interval.AbstractIntervalAction EndSetFunc(IFeatureBuilderViewInfo featureBuilderViewInfo, IActionFeatureContext actionFeatureContext)
+        private Evtero.Actions.AbstractIntervalAction EndSetFunc(IFeatureBuilderViewInfo featureBuilderViewInfo, IActionFeatureContext actionFeatureContext)
         {
             IActionBuilder actionBuilder = SeriesActionBuilder.CreateActionBuilder();
 

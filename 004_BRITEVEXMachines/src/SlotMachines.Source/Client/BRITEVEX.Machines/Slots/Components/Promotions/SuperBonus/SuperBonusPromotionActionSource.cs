@@ -9,6 +9,7 @@ using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.Machines.Slots.Components.Actions;
 using BRITEVEX.Machines.Slots.Games.Common.Actions;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
+using DelayAction = BRITEVEX.Machines.Slots.Components.Actions.DelayAction;
 
 namespace BRITEVEX.Machines.Slots.Components.Promotions.SuperBonus
 {

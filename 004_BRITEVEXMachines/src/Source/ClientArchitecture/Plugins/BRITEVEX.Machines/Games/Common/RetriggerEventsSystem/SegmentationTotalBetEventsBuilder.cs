@@ -14,8 +14,8 @@ namespace BRITEVEX.Machines.Slots.Components.Segmentation
 		public IEvent Build(RetriggerEventContext context)
 		{
 			return new SimpleEventWithId(
-				simpleEventId: "UpdatedSegmentationTotalBet",
-				id: _featureName
+				"UpdatedSegmentationTotalBet",
+				_featureName
 			);
 		}
 	}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Evtero.Scene.V3;
+using BRITEVEX.AnimationActions;
 using BRITEVEX.AnimationActions.Hierarchy;
 using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.Machines.Slots.Games.Common.Actions;
