@@ -308,3 +308,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FeatureReel.Dto
 namespace BRITEVEX.Machines.Slots.Components.GameNarratives
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.Dto.IconChangers
+{
+}

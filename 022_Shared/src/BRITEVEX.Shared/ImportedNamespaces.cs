@@ -462,3 +462,7 @@ namespace BRITEVEX.ShinyWand.View.Transformation
 namespace BRITEVEX.Shared.Common.View.SceneNode
 {
 }
+
+namespace BRITEVEX.Contracts.Views
+{
+}

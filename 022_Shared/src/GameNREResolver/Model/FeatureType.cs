@@ -182,5 +182,11 @@ namespace BRITEVEX.GameNRE.Model {
         // value chosen: no file of the first commit gives it.
         FeatureActiveTrigger = 99,
         ExternalBonusFeatureTrigger = 100,
+        // The config trigger that holds a bet range's feature bet (FeatureBetComponent sums its values for the range):
+        // value chosen: no file of the first commit gives it.
+        FeatureTrigger = 101,
+        // The moves of sticky icons (RoamingStickyWildWithMultipliersDataBuilder takes the MOVING_ICON triggers of this
+        // win type, as RoamingWildDataBuilder takes ROAMING_WILD's): value chosen: no file of the first commit gives it.
+        StickyIcons = 102,
     }
 }

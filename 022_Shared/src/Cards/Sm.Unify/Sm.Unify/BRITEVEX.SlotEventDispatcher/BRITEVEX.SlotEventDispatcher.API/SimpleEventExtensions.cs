@@ -21,5 +21,12 @@ namespace BRITEVEX.SlotEventDispatcher
         {
             return SimpleEventWithId.GetData<T>(e);
         }
+
+        /// <summary>The event as <typeparamref name="T"/>, or null when it is another kind (FeatureBetComponent reads a
+        /// simple event's data so).</summary>
+        public static T TryCast<T>(this IEvent e) where T : class, IEvent
+        {
+            return e as T;
+        }
     }
 }
