@@ -5,9 +5,14 @@ using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.SceneExtentionActions
 {
-    public partial class WaitAllItemToStateAction : GeneratorActionBase
+    public class WaitAllItemToStateAction : GeneratorActionBase
     {
         private readonly string _state;
+
+        public WaitAllItemToStateAction(AbstractNode[] items, IActionBuilder actionBuilder, string state) : base(items, actionBuilder)
+        {
+            _state = state;
+        }
 
         protected override AbstractIntervalAction GetAction(int index, AbstractNode obj)
         {
