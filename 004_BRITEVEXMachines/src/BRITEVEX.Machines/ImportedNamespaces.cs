@@ -318,5 +318,6 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Popup
 }
 
 namespace BRITEVEX.Machines.Stuff.GameConfig
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.Dto.IconChangers
 {
 }

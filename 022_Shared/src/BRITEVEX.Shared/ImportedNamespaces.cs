@@ -464,5 +464,6 @@ namespace BRITEVEX.Shared.Common.View.SceneNode
 }
 
 namespace BRITEVEX.Analytics.MultiSession
+namespace BRITEVEX.Contracts.Views
 {
 }

@@ -180,5 +180,16 @@ namespace BRITEVEX.GameNRE.Model {
         // The cash link's grand jackpot (CoinsGrabFeatureDataBuilderOld takes the progressive's user jackpot trigger of
         // this win type): value chosen: no file of the first commit gives it.
         CashLinkJackpot0 = 99,
+        // The triggers the extended state machine's feature managers take (BonusFeatureManagers: a feature the user
+        // activated; ExternalBonusFeatureManagers: a bonus game of another machine), named in FeatureTypes:
+        // value chosen: no file of the first commit gives it.
+        FeatureActiveTrigger = 99,
+        ExternalBonusFeatureTrigger = 100,
+        // The config trigger that holds a bet range's feature bet (FeatureBetComponent sums its values for the range):
+        // value chosen: no file of the first commit gives it.
+        FeatureTrigger = 101,
+        // The moves of sticky icons (RoamingStickyWildWithMultipliersDataBuilder takes the MOVING_ICON triggers of this
+        // win type, as RoamingWildDataBuilder takes ROAMING_WILD's): value chosen: no file of the first commit gives it.
+        StickyIcons = 102,
     }
 }

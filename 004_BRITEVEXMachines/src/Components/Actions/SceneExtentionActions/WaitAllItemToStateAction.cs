@@ -9,6 +9,11 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.SceneExtentionActions
     {
         private readonly string _state;
 
+        public WaitAllItemToStateAction(AbstractNode[] items, IActionBuilder actionBuilder, string state) : base(items, actionBuilder)
+        {
+            _state = state;
+        }
+
         protected override AbstractIntervalAction GetAction(int index, AbstractNode obj)
         {
             return new WaitStateAction(_state, new StateMachineSource(() => ((ControlNode)obj).StateMachine));
