@@ -318,6 +318,9 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Popup
 }
 
 namespace BRITEVEX.Machines.Stuff.GameConfig
+{
+}
+
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.Dto.IconChangers
 {
 }

@@ -464,6 +464,9 @@ namespace BRITEVEX.Shared.Common.View.SceneNode
 }
 
 namespace BRITEVEX.Analytics.MultiSession
+{
+}
+
 namespace BRITEVEX.Contracts.Views
 {
 }

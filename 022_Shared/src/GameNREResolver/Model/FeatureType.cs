@@ -183,7 +183,7 @@ namespace BRITEVEX.GameNRE.Model {
         // The triggers the extended state machine's feature managers take (BonusFeatureManagers: a feature the user
         // activated; ExternalBonusFeatureManagers: a bonus game of another machine), named in FeatureTypes:
         // value chosen: no file of the first commit gives it.
-        FeatureActiveTrigger = 99,
+        FeatureActiveTrigger = 103, // (99 is CashLinkJackpot0's)
         ExternalBonusFeatureTrigger = 100,
         // The config trigger that holds a bet range's feature bet (FeatureBetComponent sums its values for the range):
         // value chosen: no file of the first commit gives it.
