@@ -267,22 +267,4 @@ namespace BRITEVEX.Arena.FriendScoreboard
 			return new SendMysteryGiftInfo(countAvailable, sendCount, sendLimit, state, multiplierModel);
 		}
 	}
-	
-	public struct SendMysteryGiftInfo
-	{
-		public readonly bool CountAvailable;
-		public readonly int Sent;
-		public readonly int Total;
-		public readonly SendMysteryGiftState State;
-		public readonly MysteryGiftMultiplier Multiplier;
-
-		public SendMysteryGiftInfo(bool countAvailable, int sent, int total, SendMysteryGiftState state, MysteryGiftMultiplier multiplier)
-		{
-			CountAvailable = countAvailable;
-			Sent = sent;
-			Total = total;
-			State = state;
-			Multiplier = multiplier;
-		}
-	}
 }
