@@ -6,6 +6,7 @@ using BRITEVEX.AnimationActions.Transform;
 using BRITEVEX.Machines.Slots.Games.Common.Actions;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Clash.ClashBattle.Enums;
+using BRITEVEX.Machines.Slots.Games.Common.Features.Clash.ClashBattle.Dtos;
 using SM.TextValueFormatter;
 using SM.TextValueFormatter.Implementation.Container;
 using Evtero;
@@ -74,7 +75,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Clash.ClashBattle.Battle
             var timer = _view.FindById<ControlNode>("timer");
             if (timer != null)
             {
-                _burningDelay = timer.FindStateDuration("show");
+                _burningDelay = (int)timer.FindStateDuration("show");
             }
 
             _itemsPositions = _view.GetAllChildByPattern<ContainerNode>("position{0}").ToList();
