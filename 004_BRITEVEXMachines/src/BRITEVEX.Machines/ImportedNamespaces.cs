@@ -205,10 +205,6 @@ namespace BRITEVEX.Machines.UI.Indicators
 
 // Imported by DefaultBetSelectionPopupComponent (and StartFreeSpinsPopupComponent: Games.Common.Extensions), which use no
 // type of them.
-namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Utils
-{
-}
-
 namespace BRITEVEX.Machines.Contracts.BetCalculating
 {
 }
@@ -306,10 +302,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FeatureReel.Dto
 }
 
 namespace BRITEVEX.Machines.Slots.Components.GameNarratives
-{
-}
-
-namespace BRITEVEX.Machines.Slots.Games.Common.MultiEngine
 {
 }
 

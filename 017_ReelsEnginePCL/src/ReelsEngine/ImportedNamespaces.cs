@@ -474,7 +474,3 @@ namespace ReelsEngine.GameControllers.Interfaces.Dto
 namespace ReelsEngine.BaseGame.Components.LoaderActions
 {
 }
-
-namespace ReelsEngine.BaseGame.Components.GameComponents
-{
-}
