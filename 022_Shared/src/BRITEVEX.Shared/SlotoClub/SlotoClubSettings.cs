@@ -117,6 +117,29 @@ namespace BRITEVEX.Shared.SlotoClub
 			SlotoClubMachineBenefitType.ExclusiveGameSinfulWins
 		};
 
+		// the tooltip's line naming what a club points reward was for, by reward type (SlotoClubRewardsType)
+		public static readonly Dictionary<string, string> SlotoClubMessagesText = new Dictionary<string, string>
+		{
+			{ SlotoClubRewardsType.Spin, "FOR SPINS" },
+			{ SlotoClubRewardsType.LevelUp, "FOR LEVEL UP" },
+			{ SlotoClubRewardsType.LevelUpRaffle, "FOR LEVEL UP RAFFLE" },
+			{ SlotoClubRewardsType.StoreBonus, "FOR STORE BONUS" },
+			{ SlotoClubRewardsType.SpecialBonus, "FOR SPECIAL BONUS" },
+			{ SlotoClubRewardsType.MegaBonus, "FOR MEGA BONUS" },
+			{ SlotoClubRewardsType.LottoBonus, "FOR LOTTO BONUS" },
+			{ SlotoClubRewardsType.LottoBonusPremium, "FOR PREMIUM LOTTO BONUS" },
+			{ SlotoClubRewardsType.GoldenSpin, "FOR GOLDEN SPIN" },
+			{ SlotoClubRewardsType.StarDice, "FOR STAR DICE" },
+			{ SlotoClubRewardsType.LevelBlast, "FOR LEVEL BLAST" },
+			{ SlotoClubRewardsType.MegaBonanza, "FOR MEGA BONANZA" },
+			{ SlotoClubRewardsType.Piggy, "FOR PIGGY BANK" },
+			{ SlotoClubRewardsType.Payment, "FOR PURCHASE" },
+			{ SlotoClubRewardsType.JackpotStage, "FOR JACKPOT STAGE" },
+			{ SlotoClubRewardsType.Jackpot, "FOR JACKPOT WIN" },
+			{ SlotoClubRewardsType.TopWin, "FOR TOP WIN" },
+			{ SlotoClubRewardsType.PointsAward, "AWARDED" },
+		};
+
 		public const int MinLinkedJackpotGamesForIndication = 2;
 
 		public bool IsTooltipHiddenMode;
@@ -196,6 +219,12 @@ namespace BRITEVEX.Shared.SlotoClub
 		public bool IsNeedShowTooltipMessage(ISlotoClubMessage message)
 		{
 			return !IsTooltipHiddenMode || ClubStatusMessages.Contains(message.Type) || AllowedMessagesInTooltipHiddenMode.Contains(message.Type);
+		}
+
+		// other version's name of IsNeedShowTooltipMessage
+		public bool IsNeedShowMessage(ISlotoClubMessage message)
+		{
+			return IsNeedShowTooltipMessage(message);
 		}
 
 		public void SetConfigData(SlotoClubTooltipConfigDto slotoClubTooltipConfigDto)

@@ -11,5 +11,17 @@ namespace BRITEVEX.Shared.TextResources
         public static string Popups_btnName_Buy => BRITEVEX.TextResources.AppResources.Popups_btnName_Buy;
 
         public static string Popups_btnName_Ok => BRITEVEX.TextResources.AppResources.Popups_btnName_Ok;
+
+        public static string SlotoClubTooltipPointsText => BRITEVEX.TextResources.AppResources.SlotoClubTooltipPointsText;
+
+        public static string SlotoClubTooltipCollectCoinsText => BRITEVEX.TextResources.AppResources.SlotoClubTooltipCollectCoinsText;
+
+        public static string SlotoClubTooltipCollectDaysText => BRITEVEX.TextResources.AppResources.SlotoClubTooltipCollectDaysText;
+
+        public static string SlotoClubGoalToolTipText => BRITEVEX.TextResources.AppResources.SlotoClubGoalToolTipText;
+
+        public static string SlotoClubTooltipReachedLevelText => BRITEVEX.TextResources.AppResources.SlotoClubTooltipReachedLevelText;
+
+        public static string SlotoClubSpinTooltipText => BRITEVEX.TextResources.AppResources.SlotoClubSpinTooltipText;
     }
 }
