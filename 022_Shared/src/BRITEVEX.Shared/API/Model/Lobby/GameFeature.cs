@@ -97,5 +97,6 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         // (MiniGameAfterPurchaseUIIndication) and the drinks-on-us cocktail. value chosen: no file of the first commit gives it
         PAYMENT_PAGE_MGAP_BONUS = MiniGameAfterPurchaseUIIndication,
         PAYMENT_PAGE_COCKTAIL_BONUS = 324,
+        ClubPointsNotifications = 325, // ShowSlotoClubNotificationCommandDecorator: club points shown as in-game notifications (value chosen: no file of the first commit gives it)
     }
 }
