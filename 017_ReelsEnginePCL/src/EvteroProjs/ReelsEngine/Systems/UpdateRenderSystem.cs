@@ -11,11 +11,12 @@ namespace ReelsEngine.Systems
 {
     public class UpdateRenderSystem : AbstractSystem
     {
-        private readonly Filter filter;
+        private Filter filter;
         private readonly Index drawIndex;
         private readonly Index posIndex;
         private readonly Index reelIndex, visibleIndex, animationIndex, velocityIndex;
-        private readonly IArrayHolder<Entity> drawable;
+        private IArrayHolder<Entity> drawable;
+        private readonly InternalReelsConfig config;
 
         private readonly IIconModel iconModel;
         private readonly IReelsIconsObject iconRenderObject;
@@ -24,6 +25,7 @@ namespace ReelsEngine.Systems
         public UpdateRenderSystem(Engine entitiesEngine, InternalReelsConfig config, IIconModel iconModel, IReelsIconsObject iconRenderObject, IReelsIconsObject animIconRenderObject)
             : base(entitiesEngine)
         {
+            this.config = config;
             this.iconModel = iconModel;
             this.iconRenderObject = iconRenderObject;
             this.animIconRenderObject = animIconRenderObject;
@@ -38,6 +40,18 @@ namespace ReelsEngine.Systems
             drawable = entitiesEngine.GetEntities(filter);
         }
         
+        protected Filter Filter { get { return filter; } set { filter = value; } }
+        protected IArrayHolder<Entity> Drawable { get { return drawable; } set { drawable = value; } }
+        protected Index DrawIndex { get { return drawIndex; } }
+        protected Index PosIndex { get { return posIndex; } }
+        protected Index ReelIndex { get { return reelIndex; } }
+        protected InternalReelsConfig Config { get { return config; } }
+
+        protected virtual int GetReel(Entity entity)
+        {
+            return entity.Get<int>(reelIndex);
+        }
+
         public void SetVisible(Entity entity, bool isVisible)
         {
             entity.Set(visibleIndex, isVisible);
@@ -66,7 +80,7 @@ namespace ReelsEngine.Systems
                 {
                     continue;
                 }
-                var reel = e[i].Get<int>(reelIndex);
+                var reel = GetReel(e[i]);
                 Vector2D velocity = e[i].Get<Vector2D>(velocityIndex);
                 Vector2D pos = e[i].Get<Vector2D>(posIndex);
                 Vector2D drawablePosition = velocity.Equals(Vector2D.Zero)
