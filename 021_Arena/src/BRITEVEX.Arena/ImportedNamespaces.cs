@@ -102,3 +102,8 @@ namespace ObjectiveProgress
 namespace BRITEVEX.Contracts.LevelMap.View.DependencyInjection
 {
 }
+
+// ExtendGiftCardsResultController imports it, nothing of it used.
+namespace BRITEVEX.PurchaseGifts.Arena.Controller.SplitPurchase.Data
+{
+}

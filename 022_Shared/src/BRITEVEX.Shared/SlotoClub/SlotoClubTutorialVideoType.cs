@@ -6,6 +6,8 @@ namespace BRITEVEX.Shared.SlotoClub
         WhatIsSlotoClub,
         HowToGetInClub,
         Passes,
-        Cashback
+        Cashback,
+        // the name another version's SlotoClubController gives the video shown the first time in the club
+        SlotoClubTutorial = FirstTimeInClub
     }
 }

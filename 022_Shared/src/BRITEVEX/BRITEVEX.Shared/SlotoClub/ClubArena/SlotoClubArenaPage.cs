@@ -16,6 +16,9 @@ namespace BRITEVEX.Shared.SlotoClub.ClubArena
         // values chosen: no file of the first commit gives them
         RaceLeaderboard = 4,
         PointsLeaderboard = 5,
-        WaitingTrackerPage = 6
+        WaitingTrackerPage = 6,
+        // the users' best results page (SlotoClubController opens the arena on it when in the club).
+        // value chosen: no file of the first commit gives it
+        UsersBestResults = 7
     }
 }

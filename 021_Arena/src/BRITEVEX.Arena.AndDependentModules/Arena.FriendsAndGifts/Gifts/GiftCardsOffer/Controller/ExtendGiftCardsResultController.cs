@@ -67,7 +67,7 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts.GiftCardsOffer.Controller
         private static int GetAdditionalCardsAmount(PaymentPageTemplate.API.Model.PaymentPageTemplateOptionModel optionModel)
         {
             var additionalCardsBenefit = optionModel.MainBenefits.ToList()
-                .FirstOrDefault(p => p.SkuId == 206);
+                .FirstOrDefault(p => (int) p.SkuId == 206);
 
             var data = additionalCardsBenefit?.GetBenefitData<PaymentPageTemplate.API.Model.Benefits.PaymentPageTemplateAdditionalGiftCardModel>();
 
