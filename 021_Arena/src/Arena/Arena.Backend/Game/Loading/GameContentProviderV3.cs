@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 
 
@@ -9,7 +8,6 @@ using Core.Storage;
 using Evtero.Storage;
 
 using BRITEVEX.Shared.Common;
-using Evtero.Content;
 using SYDENOR.Common.Resources;
 
 namespace BRITEVEX.Arena.Game
@@ -33,18 +31,7 @@ namespace BRITEVEX.Arena.Game
 
         public ResourceHierarchyHolder GameContentManagers(int gameId)
         {
-            var hierarchy = CreateContentHierarchy(gameId);
-            var map = new Dictionary<string, IHierarchicContentManager>();
-            AddToMap(hierarchy.Root, map);
-            return new ResourceHierarchyHolder(map, hierarchy.Root.ContentManager, hierarchy.Dispose);
-        }
-
-        private static void AddToMap(ContentNode node, Dictionary<string, IHierarchicContentManager> map)
-        {
-            if (node.ContentManager != null && node.Path != null && !map.ContainsKey(node.Path))
-                map.Add(node.Path, node.ContentManager);
-            foreach (var child in node.Children)
-                AddToMap(child, map);
+            return CreateContentHierarchy(gameId).ToResourceHierarchyHolder();
         }
 
         public void Dispose()
