@@ -44,13 +44,21 @@ namespace BRITEVEX.Shared
             AlreadyCollected,
             // The coupon's free spins collected (FreeSpinsAmount set), as the arena's DeeplinkingController reads it after
             // CollectCouponFlowCommand, which passes on only this result.
-            Success = FinishFreeSpins
+            Success = FinishFreeSpins,
+            // The newer user actions' names (CollectCouponUserAction): a coupon of free spins, a coupon of coins.
+            CouponForFreeSpins = FinishFreeSpins,
+            CouponForCoins = Collected,
+            // A coupon for the clans' challenges: value chosen, no file of the first commit gives it; the built
+            // command's gain answer names no such coupon, so it does not return it.
+            CouponForChallenges = 5
         }
 
         public class CollectCouponResult
         {
             public Result Result;
             public int FreeSpinsAmount;
+            // The second currency a coupon gave; the gain answer the built command reads carries none, so it stays 0.
+            public double SecondCurrencyAmount;
         }
 
         private static readonly XLog.Logger Log = XLog.LogManager.Default.GetLogger("CollectCouponCommand");
@@ -90,6 +98,12 @@ namespace BRITEVEX.Shared
             _analytics = analytics;
             _balanceUpdater = balanceUpdater;
             _gamerSettings = gamerSettings;
+        }
+
+        // The user actions hold their controller by its interface; every controller is a ControllerBase.
+        public Task<CollectCouponResult> Execute(IControllerBase controller, string couponToken)
+        {
+            return Execute((ControllerBase)controller, couponToken);
         }
 
         public async Task<CollectCouponResult> Execute(ControllerBase controller, string couponToken)

@@ -7,6 +7,7 @@ namespace BRITEVEX.Arena.Bootstrap
     using global::EventStreaming;
     using System.Net.Http;
     using System;
+    using RenvatraAnalytics = BRITEVEX.Analytics.RenvatraAnalytics;
 
     public class EarlyRenvatraAnalytics : IDisposable
     {

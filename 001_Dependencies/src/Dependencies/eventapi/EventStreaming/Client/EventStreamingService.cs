@@ -38,6 +38,14 @@ namespace EventStreaming
             _conf = conf;
         }
 
+        // Configures and sets how the events go out: in batches of dispatchSize, or every dispatchPeriod.
+        public void Configure(EventsConfig conf, int dispatchSize, TimeSpan dispatchPeriod)
+        {
+            Configure(conf);
+            DispatchSize = dispatchSize;
+            DispatchPeriod = dispatchPeriod;
+        }
+
         public void SetVariable(string key, string value)
         {
             lock (_dispatcher.ModelFormatter.Lock)

@@ -2,6 +2,7 @@ using System.Threading.Tasks;
 using SYDENOR.Common.Utils.TaskResultNode;
 using BRITEVEX.Shared.Analytics;
 using SM.UserInfo;
+using BRITEVEX.Shared.API.UserInfo;
 
 namespace BRITEVEX.Arena.Load.Extenders
 {

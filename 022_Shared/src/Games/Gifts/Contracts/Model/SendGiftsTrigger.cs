@@ -6,6 +6,8 @@ namespace BRITEVEX.Gifts.API.Model
         BackToLobby = 1,
         BigWin = 2,
         // The spin's mega win collected, as HandlePostMegaWinPopupsCommand names the trigger after the mega-win popups: the big-win trigger.
-        CollectSpin = BigWin
+        CollectSpin = BigWin,
+        // CollectCouponUserAction's name for a coupon collected (the collect-coupon trigger).
+        Coupon = CollectCoupon
     }
 }

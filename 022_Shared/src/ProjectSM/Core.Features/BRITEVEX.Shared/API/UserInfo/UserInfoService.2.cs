@@ -55,6 +55,13 @@ namespace BRITEVEX.Shared.API.UserInfo
             get { return _lastLevelRewards.nextLevelReward.ToString(CultureInfo.InvariantCulture); }
         }
 
+        // Loads what the provider answers with (level, experience, the next level's reward) before the analytics
+        // read it (LoadUserInfoExtender); failing services leave the last known values.
+        public async Task InitUserInfo()
+        {
+            await Task.WhenAll(GetUserInfoWithPossibleEmptyData(), GetUserLevelRewardsWithPossibleEmptyData());
+        }
+
         // An empty answer (the services failed) keeps the last known level.
         private UserInfoModel Remember(UserInfoModel userInfo)
         {
