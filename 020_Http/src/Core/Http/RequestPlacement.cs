@@ -31,5 +31,10 @@ namespace Core.Http
         // bonus settings and the time bonuses' info carry them in the address (Out). values chosen: no file of the first commit gives them
         In = WebForms,
         Out = QueryString,
+        // The ace machine's state and spin requests (MachineApi: a form-encoded body) and the choose-promo polls (ChoosePromoApi:
+        // GETs of a poll, a POST of the choice): each takes WebForms' rule, the query for GET and the body otherwise.
+        // values chosen: no file of the first commit gives them
+        EventServer = WebForms,
+        RestPolls = WebForms,
     }
 }
