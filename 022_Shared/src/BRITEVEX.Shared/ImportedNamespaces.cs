@@ -447,6 +447,12 @@ namespace ContentSystem.Helpers
 {
 }
 
+// The in-game notification controller and the image in-app controllers import this namespace (another version's UI
+// helpers) and use none of its types; declared for their using directives.
+namespace ContentSystem.UI
+{
+}
+
 namespace BRITEVEX.ShinyWand.View.ToolTip
 {
 }

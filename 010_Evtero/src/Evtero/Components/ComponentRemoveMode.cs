@@ -98,6 +98,9 @@ namespace Evtero.Components
 		// SlotoClubArenaController clears its page container before the next page goes in: the old pages are disposed.
 		ClearAll = Dispose,
 		// AceBigCardTooltip lets the previous card's content go (its video units with it) before showing the next.
-		DisposeGameUnits = Dispose
+		DisposeGameUnits = Dispose,
+		// value chosen: no file of the first commit gives it. InGameNotificationController takes a shown notification's
+		// view off its canvas as it stands (while the controller is alive; otherwise it disposes the view itself).
+		Detach = None
 	}
 }

@@ -253,5 +253,9 @@ namespace SYDENOR.Common.Model
 		// The gems package of the gift cards offer's gems page (ExtendGiftCardsAnalytics counts the gems it bought).
 		// value chosen: no file of the first commit gives it
 		GemsPackage5						= 300001,
+		// The experience boosters of the payment page template's cards (an hour's and a day's boost; the card shows
+		// their duration in days). value chosen: no file of the first commit gives it
+		XpHourBoost							= 300002,
+		XpDayBoost							= 300003,
 	}
 }

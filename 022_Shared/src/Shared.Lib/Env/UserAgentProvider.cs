@@ -2,6 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Evtero.Platform;
 using XLog;
+using IPlatform = Evtero.IPlatform;
 
 namespace SYDENOR.Common.Env
 {

@@ -39,6 +39,12 @@ namespace Evtero.Scene.V3.Nodes3D
 {
 }
 
+// 022's in-game notification controller and image in-app controllers import this namespace (another engine version's
+// nodes) but use none of its types; declared for the using directive.
+namespace Evtero.Scene.V3.Nodes
+{
+}
+
 // 022's VIP chat view (VipChatView) imports this namespace (another engine version's) and uses none of its types.
 namespace Evtero.Containers
 {

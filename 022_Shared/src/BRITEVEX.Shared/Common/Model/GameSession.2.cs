@@ -42,5 +42,32 @@ namespace BRITEVEX.Shared.Common.Model
                 }
             }
         }
+
+        /// <summary>
+        /// The user's next level reward and its multiplier, as the level service last answered
+        /// (UpdateUserLevelRewardsCommand; the top panel's boost-me tooltip reads them).
+        /// </summary>
+        public global::BRITEVEX.Shared.API.UserInfo.Level.UserLevelRewardsDto UserRewards { get; private set; } =
+            global::BRITEVEX.Shared.API.UserInfo.Level.UserLevelRewardsDto.Empty;
+
+        public void SetUserRewards(global::BRITEVEX.Shared.API.UserInfo.Level.UserLevelRewardsDto userRewards)
+        {
+            UserRewards = userRewards ?? global::BRITEVEX.Shared.API.UserInfo.Level.UserLevelRewardsDto.Empty;
+        }
+
+        /// <summary>
+        /// The user's balance and level from the newer user info service (balance and level come from two
+        /// services there): the session's user info takes them, keeping its other fields.
+        /// </summary>
+        public void SetUser(global::BRITEVEX.Shared.API.UserInfo.UserInfoModel userInfo)
+        {
+            var response = UserInfo != null ? UserInfo.Clone() : new global::BRITEVEX.Shared.API.Model.Lobby.GetUserInfoResponse();
+            response.balance = userInfo.balance;
+            response.level = userInfo.level;
+            response.experience = userInfo.experience;
+            response.next_level_experience = (long)userInfo.next_level_experience;
+            response.prev_level_experience = (long)userInfo.prev_level_experience;
+            SetUser(response);
+        }
     }
 }

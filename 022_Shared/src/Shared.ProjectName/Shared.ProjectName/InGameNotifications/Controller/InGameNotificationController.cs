@@ -17,7 +17,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.InGameNotifications.Controller
 {
-    public class InGameNotificationController : UIControllerWithResultBase, ICommandFactoryAware
+    public class InGameNotificationController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase, ICommandFactoryAware
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("InGameNotificationController");
         private readonly IInGameNotificationsRepositoryConsumer _notificationsRepository;

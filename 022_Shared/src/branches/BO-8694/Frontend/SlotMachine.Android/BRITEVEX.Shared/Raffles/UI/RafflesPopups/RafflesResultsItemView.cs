@@ -7,7 +7,7 @@ using Evtero.Scene.V3.Widgets;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.ModelView;
 using SYDENOR.Common.UI.ModelView.V3;
-using BRITEVEX.Shared.Raffles.Model.RafflesResults;
+using static BRITEVEX.Shared.Raffles.Model.RafflesResults;
 
 namespace BRITEVEX.Shared.Raffles.UI
 {

@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+
+namespace Evtero.Storage
+{
+    /// <summary>
+    /// A stream of one file of a storage, opened when the source is made (a zip archive reads it; RemoteResourceVerifier
+    /// tests a downloaded bundle through it). Disposing the source closes the file and the storage.
+    /// </summary>
+    public class StorageStreamSource : Stream
+    {
+        private readonly IFileStorage _storage;
+        private readonly Stream _stream;
+
+        public StorageStreamSource(IFileStorage storage, string name)
+        {
+            _storage = storage ?? throw new ArgumentNullException(nameof(storage));
+            Name = name;
+            _stream = storage.OpenStream(name);
+            if (_stream == null)
+            {
+                throw new FileNotFoundException($"'{name}' is not in the storage", name);
+            }
+        }
+
+        public string Name { get; }
+
+        public override bool CanRead => _stream.CanRead;
+
+        public override bool CanSeek => _stream.CanSeek;
+
+        public override bool CanWrite => false;
+
+        public override long Length => _stream.Length;
+
+        public override long Position
+        {
+            get { return _stream.Position; }
+            set { _stream.Position = value; }
+        }
+
+        public override int Read(byte[] buffer, int offset, int count)
+        {
+            return _stream.Read(buffer, offset, count);
+        }
+
+        public override long Seek(long offset, SeekOrigin origin)
+        {
+            return _stream.Seek(offset, origin);
+        }
+
+        public override void Flush()
+        {
+        }
+
+        public override void SetLength(long value)
+        {
+            throw new NotSupportedException("A storage stream source is read only");
+        }
+
+        public override void Write(byte[] buffer, int offset, int count)
+        {
+            throw new NotSupportedException("A storage stream source is read only");
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _stream.Dispose();
+                _storage.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
