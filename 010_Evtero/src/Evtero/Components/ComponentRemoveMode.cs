@@ -17,6 +17,8 @@ namespace Evtero.Components
 		RemoveOnly = None,
 		DontDispose = None,
 		NoDispose = None,
+		// AnticipatorActionSource takes its background anticipators object from the old holder to add it under the new one.
+		DoNotDisposeMode = None,
 		RemoveWithState = None,
 		// Taken out to be used again (an item view's cached items, a node moved under another parent).
 		Remove = None,

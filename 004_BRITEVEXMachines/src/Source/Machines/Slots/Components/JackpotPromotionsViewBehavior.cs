@@ -25,6 +25,8 @@ namespace BRITEVEX.Machines.Jackpot
 
         public ILevelRushPromotionView LevelRushPromotionView { get { return this; } }
 
+        public ILevelRushRallyPromotionView LevelRushRallyPromotionView { get { return _view.LevelRushRallyPromotionView; } }
+
         public void UpdatePiggyBadgeMoreCoinsPercentage(double coinsPercentage)
         {
         }

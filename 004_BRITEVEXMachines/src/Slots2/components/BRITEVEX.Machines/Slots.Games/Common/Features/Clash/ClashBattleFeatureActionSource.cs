@@ -22,8 +22,10 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Clash
     using Evtero;
     using Evtero.Actions;
     using Evtero.Actions.Interval;
-    using AbstractIntervalAction = Evtero.Actions.Interval.AbstractIntervalAction;
-    using Evtero.Core.Scenes;
+    // the built FeatureActionSourceBase's animation sets return the older Evtero.Actions.AbstractIntervalAction (the newer
+    // Evtero.Actions.Interval one derives from it); this file came from the generation whose base took the newer one.
+    using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction;
+    // using Evtero.Core.Scenes; (another version's namespace, nothing taken from it; no file of the first commit declares it)
     using Evtero.Ext;
     using Evtero.Fsm;
     using Evtero.Scene.V3;
@@ -33,6 +35,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Clash
     using System.Linq;
 
     using ActionHelpers = Evtero.Ext.ActionHelpers;
+    // the interval delay of BRITEVEX.AnimationActions, as the rest of this file's actions
+    using DelayAction = BRITEVEX.AnimationActions.DelayAction;
 
     public class ClashBattleFeatureActionSource : FeatureActionSourceBase
     {
@@ -343,7 +347,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Clash
 
             var flyIconNode = fly.Instance.FindById<ControlNode>($"fly_key_{0}");
 
-            return flyIconNode.FindStateDuration("show");
+            return (int)flyIconNode.FindStateDuration("show");
         }
 
         private AbstractIntervalAction HighlightMonsterIcons(ClashBattleFeatureDto dto)

@@ -121,7 +121,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.GameFieldsTranstition
 
 		private ContainerNode _featureHolder;
 
-		private SlotEventDispatcher.ISlotEventDispatcher _slotEventDispatcher;
+		private global::BRITEVEX.SlotEventDispatcher.ISlotEventDispatcher _slotEventDispatcher;
 
 		private ControlNode _reels;
 
