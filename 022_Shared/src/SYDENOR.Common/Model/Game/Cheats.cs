@@ -25,6 +25,10 @@ namespace SYDENOR.Common.Model.Game
         BigWin = Config,
         InfinityJackpot = ConfigInfinity,
         NoCheat = None,
+        // The jackpot cheat panel's names (JackpotCheatController): no cheat, win the jackpot, stop on the jackpot wheel.
+        NONE = None,
+        JACKPOT = JackpotWin,
+        SPIN_MC = JackpotStopOnWheel,
         Device = ConfigFromDevice,
         // The reel cheats of ReelCheatConfig (a swipe over a reel picks the stop): value chosen: no file of the first commit gives it.
         Bottom = 17,

@@ -71,7 +71,7 @@ namespace BRITEVEX.Machines.SlotEngine
             return str != null && str.ToObject<bool>();
         }
 
-        public static string[] GetStringArr(object data)
+        public static string[] GetStringArr(this object data)
         {
             return JsonConvert.ConvertObject(data).Select(x => x.ToObject<string>()).ToArray();
         }

@@ -4,20 +4,20 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.WinLineCombination
     using System.Linq;
     using Builders.WinLines;
     using Contract;
-    using CustomCombinations.Computing;
-    using Models;
+    // using CustomCombinations.Computing; (another version's namespace, nothing taken from it; no file of the first commit declares it)
+    // using Models; (another version's namespace, nothing taken from it; no file of the first commit declares it)
     using Dto;
     using FeatureEvent;
     using Info;
-    using Networking.Di;
+    // using Networking.Di; (another version's namespace, nothing taken from it; no file of the first commit declares it)
     using Networking.Infos;
     using Newtonsoft.Json;
     using Utils;
-    using LinesColoring;
+    // using LinesColoring; (another version's namespace, nothing taken from it; no file of the first commit declares it)
     using Evtero.Ext;
     using ReelsEngine.BaseGame;
     using ReelsEngine.Lines;
-    using Components.MultiEngine;
+    using global::BRITEVEX.Machines.Slots.Components.MultiEngine; // WinLinesMapping; written "Components.MultiEngine", which here names Games.Common.Components
 
     public class WinLineCombinationDataBuilder : WinLinesCombinationDataBuilderBase
     {
