@@ -24,9 +24,10 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Builders
         
         #region Methods
 
-        public void Add(AbstractIntervalAction action)
+        public IActionBuilder Add(AbstractIntervalAction action)
         {
             _actions.Add(action);
+            return this;
         }
 
         public void Add(IReadOnlyCollection<AbstractIntervalAction> actions)

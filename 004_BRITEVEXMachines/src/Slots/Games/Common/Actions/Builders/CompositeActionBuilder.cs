@@ -35,9 +35,10 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Builders
 
         #region IActionBuilder
 
-        public void Add(AbstractIntervalAction action)
+        public IActionBuilder Add(AbstractIntervalAction action)
         {
             _actionBuilder.Add(action);
+            return this;
         }
 
         public void Add(IReadOnlyCollection<AbstractIntervalAction> actions)

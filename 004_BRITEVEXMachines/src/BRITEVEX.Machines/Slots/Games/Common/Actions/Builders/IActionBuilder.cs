@@ -5,7 +5,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Builders
 {
     public interface IActionBuilder
     {
-        void Add(AbstractIntervalAction action);
+        // returns the builder, so that adds chain (MapsActionSource builds its series so)
+        IActionBuilder Add(AbstractIntervalAction action);
         void Add(IReadOnlyCollection<AbstractIntervalAction> actions);
         void AddIf(bool condition, AbstractIntervalAction action);
         void AddIf(bool condition, IReadOnlyCollection<AbstractIntervalAction> actions);
