@@ -7,7 +7,7 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Lines
 {
     internal class LineOneBlinkAction : LineBlinkAction
     {
-        public LineOneBlinkAction(ReelsEngine.IReelsLinesObject renderer, float duration, int iterations, bool fade = false)
+        public LineOneBlinkAction(IReelsLinesObject renderer, float duration, int iterations, bool fade = false)
             : base(renderer, duration, iterations, fade)
         {
         }

@@ -28,7 +28,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.IconModelComponents {
     }
 
     protected override bool HandleEvent(IEvent e) {
-      if (SlotEventDispatcher.SimpleEventWithId.IsSimpleEvent(e, "RemoveExternalIconsEvent")) {
+      if (global::BRITEVEX.SlotEventDispatcher.SimpleEventWithId.IsSimpleEvent(e, "RemoveExternalIconsEvent")) {
         RemoveExternalIcons();
       }
       return base.HandleEvent(e);

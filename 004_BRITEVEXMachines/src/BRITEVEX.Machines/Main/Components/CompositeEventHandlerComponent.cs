@@ -19,8 +19,8 @@ namespace BRITEVEX.Machines.Slots.Components.Composite
         private readonly ComponentFactory _componentFactory;
         private readonly List<IEventHandler> _handlers = new List<IEventHandler>();
 
-        private Action<GameStateMachine<SpinResponseEx>, StateParamedAction<SpinResponseEx>> _subscribe;
-        private Action<GameStateMachine<SpinResponseEx>, StateParamedAction<SpinResponseEx>> _unsubscribe;
+        protected Action<GameStateMachine<SpinResponseEx>, StateParamedAction<SpinResponseEx>> _subscribe;
+        protected Action<GameStateMachine<SpinResponseEx>, StateParamedAction<SpinResponseEx>> _unsubscribe;
         private bool _resumeStateMachine;
 
 
@@ -77,10 +77,22 @@ namespace BRITEVEX.Machines.Slots.Components.Composite
                 await handler.HandleEvent(current, previous);
             }
 
-            if (this._resumeStateMachine)
+            ResumeStateMachineIfNeeded();
+        }
+
+        /// <summary>Resumes the state machine after the handlers, if asked to (ResumeStateMachine) and if it may be now.</summary>
+        protected void ResumeStateMachineIfNeeded()
+        {
+            if (this._resumeStateMachine && CanResumeStateMachine())
             {
                 StateMachine.Resume();
             }
+        }
+
+        /// <summary>Whether the state machine may be resumed now (a postponing handler says no once it resumed it itself).</summary>
+        protected virtual bool CanResumeStateMachine()
+        {
+            return true;
         }
     }
 

@@ -284,6 +284,23 @@ namespace BRITEVEX.Machines.Networking.Model
         public bool IsReplayBonusDrop;
         public NreFeaturesTrigger[] ConfigTriggers;
         public ScatterBucksReelInfo[] ScatterBucksReelInfos = new ScatterBucksReelInfo[0];
-        
+
+        /// <summary>The game's feature configs the server sent at start (each a feature type, its values and sub-config ids).</summary>
+        public StartGameConfig[] StartGameConfigs = new StartGameConfig[0];
+
+        /// <summary>The client config groups the server sent at start (null when it sent none).</summary>
+        public BRITEVEX.GameNRE.Model.NreClientConfig.NreStartGameClientConfig ClientConfig;
+
+        /// <summary>The feature configs of the given feature type (e.g. "PROGRESSIVE_FEATURE").</summary>
+        public StartGameConfig[] GetStartGameConfigsByName(string configName)
+        {
+            return StartGameConfigs.Where(c => c.FeatureType == configName).ToArray();
+        }
+
+        /// <summary>The feature config of the given id, or null.</summary>
+        public StartGameConfig GetStartGameConfigById(int configId)
+        {
+            return StartGameConfigs.FirstOrDefault(c => c.Id == configId);
+        }
     }
 }

@@ -274,6 +274,29 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        return shift;
 	    }
 
+	    /// <summary>Puts otherIcon in each place of the reels holding iconToReplace (the reels are changed in place).</summary>
+	    public static void ReplaceIconWithOtherIcon(IEnumerable<IList<int>> reels, int iconToReplace, int otherIcon)
+	    {
+	        if (reels == null)
+	        {
+	            return;
+	        }
+	        foreach (var reel in reels)
+	        {
+	            if (reel == null)
+	            {
+	                continue;
+	            }
+	            for (var i = 0; i < reel.Count; i++)
+	            {
+	                if (reel[i] == iconToReplace)
+	                {
+	                    reel[i] = otherIcon;
+	                }
+	            }
+	        }
+	    }
+
 	    /// <summary>
 	    /// Puts a random icon of the given ones in each place of the reels holding iconToReplace, one that the reel
 	    /// does not hold yet (any of them once the reel holds them all).

@@ -43,7 +43,22 @@ namespace BRITEVEX.Machines.Networking.Providers
             resp.IsReplayBonusDrop = response.isReplayBonusDrop;
             resp.PayTable = response.payTable;
             resp.ScatterBucksReelInfos = response.scatterBucksFeatureData?.scatterBucksReelInfos?.Select(i => new ScatterBucksReelInfo { IconId = i.iconId, Multipliers = i.multipliers, MultipliersTypes = i.multipliersTypes, ReelId = i.reelId }).ToArray() ?? new ScatterBucksReelInfo[0];
+            resp.StartGameConfigs = response.configs?.Where(c => c != null).Select(ToStartGameConfig).ToArray() ?? new StartGameConfig[0];
+            resp.ClientConfig = response.clientConfig;
             return resp;
+        }
+
+        // values and subConfigs come untyped (JSON objects and arrays as the server wrote them)
+        private static StartGameConfig ToStartGameConfig(NreStartGameConfig config)
+        {
+            return new StartGameConfig
+            {
+                Id = config.id,
+                FeatureId = config.featureId,
+                FeatureType = config.featureType,
+                Values = config.values != null ? Evtero.Json.JsonDeserializer.Deserialize<System.Collections.Generic.Dictionary<string, object>>(config.values) : new System.Collections.Generic.Dictionary<string, object>(),
+                SubConfigs = config.subConfigs != null ? Evtero.Json.JsonDeserializer.Deserialize<int[]>(config.subConfigs) : new int[0]
+            };
         }
     }
 }

@@ -107,6 +107,7 @@ namespace BRITEVEX.Machines.Controllers
 			Contest,
 			BootomPanel,
 			ContestTopMost,
+			FeatureTopMost, // the features' top layer (newer versions' SlotScenes.FeatureTopMost): above the panels, below the popups
 			Popups
 		}
 
@@ -140,6 +141,7 @@ namespace BRITEVEX.Machines.Controllers
 			_slotScenes.ReelScene = new SceneObject(_game);
 			_slotScenes.BottomPanelScene = CreateCanvasAndAddToHierarchy(CanvasType.BootomPanel);
 			_slotScenes.PopupsScene = CreateCanvasAndAddToHierarchy(CanvasType.Popups);
+			_slotScenes.FeatureTopMost = CreateCanvasAndAddToHierarchy(CanvasType.FeatureTopMost);
 			_slotScenes.ReelSceneContainer.AddChild(_slotScenes.ReelScene);
 			Params.GameEnvironment.RootScene = _slotScenes.ReelScene;
 			Params.GameEnvironment.SlotEventDispatcher = new EventDispatch.SlotEventDispatcher(this);

@@ -26,7 +26,7 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Lines
             return _action;
         }
 
-        private AbstractIntervalAction Create()
+        protected virtual AbstractIntervalAction Create()
         {
             if (!Lines.Any())
             {

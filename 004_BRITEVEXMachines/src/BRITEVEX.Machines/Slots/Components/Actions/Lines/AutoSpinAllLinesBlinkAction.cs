@@ -10,7 +10,7 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Lines
 {
     class AutoSpinAllLinesBlinkAction : AllLinesBlinkAction
     {
-        private readonly bool _fade;
+        protected readonly bool _fade;
 
         public AutoSpinAllLinesBlinkAction(ReelEngine engine, IEnumerable<ColoringLine> lines, IReelsLinesObject lineRenderer, ISpinConfig config, bool fade)
             : base(engine, lines, lineRenderer, config)

@@ -9,8 +9,8 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Lines
     {
         private readonly IReelsLinesObject _renderer;
         private readonly float _duration;
-        private readonly int _iterations;
-        private readonly bool _fade;
+        protected readonly int _iterations;
+        protected readonly bool _fade;
 
         public LineBlinkAction(IReelsLinesObject renderer, float duration, int iterations, bool fade = false)
         {
@@ -40,9 +40,9 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Lines
             }
         }
 
-        private InterpolateAction<byte> CreateInterpolateAction(byte from, byte to)
+        protected Evtero.Actions.Interval.InterpolateIntervalAction<byte> CreateInterpolateAction(byte from, byte to)
         {
-            var result = new InterpolateAction<byte>()
+            var result = new Evtero.Actions.Interval.InterpolateIntervalAction<byte>()
                 .WithParameters(_duration, from, to, (v1, v2, amount) => (byte) (v1 + (v2 - v1)*amount));
 
             result.ValueChange += OnAlphaChanged;

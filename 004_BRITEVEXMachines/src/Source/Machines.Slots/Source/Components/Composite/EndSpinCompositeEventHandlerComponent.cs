@@ -10,7 +10,7 @@ using BRITEVEX.Shared.Slots.Components.Configs;
 namespace BRITEVEX.Machines.Slots.Components.Composite {
     class EndSpinCompositeEventHandlerComponent : CompositeEventHandlerComponent {
         readonly MachinesEventAggregator _eventAggregator;
-        readonly Game _game;
+        protected readonly Game _game;
 
         public EndSpinCompositeEventHandlerComponent(ComponentFactory componentContext, MachinesEventAggregator eventAggregator, Game game)
             : base(componentContext) {
@@ -22,14 +22,18 @@ namespace BRITEVEX.Machines.Slots.Components.Composite {
             Subscribe((s, a) => s.Stop.ParamedEntered += a,
                                                                                             (s, a) => s.Stop.ParamedEntered -= a);
 
-            this.WithHandler<FiveInRowPopupComponent>();
-            this.WithHandler<MegaWinPopupComponent>();
-            this.WithHandler<PiggyBankComponent>();
-            this.WithHandler<LevelUpPopupComponent>();
+            RegisterCompositeHandlers();
 
             ResumeStateMachine();
 
             StateMachine.Stop.Exited += EnablePanels;
+        }
+
+        protected virtual void RegisterCompositeHandlers() {
+            this.WithHandler<FiveInRowPopupComponent>();
+            this.WithHandler<MegaWinPopupComponent>();
+            this.WithHandler<PiggyBankComponent>();
+            this.WithHandler<LevelUpPopupComponent>();
         }
 
         protected override void Handle(SpinResponseEx current, SpinResponseEx previous) {
@@ -38,11 +42,11 @@ namespace BRITEVEX.Machines.Slots.Components.Composite {
         }
 
 
-        void EnablePanels() {
+        protected virtual void EnablePanels() {
             _eventAggregator.EnableBottomPanel.OnNext(Evtero.Unit.Nothing);
         }
 
-        void DisablePanels() {
+        protected virtual void DisablePanels() {
             _eventAggregator.DisableBottomPanel.OnNext(Evtero.Unit.Nothing);
         }
     }

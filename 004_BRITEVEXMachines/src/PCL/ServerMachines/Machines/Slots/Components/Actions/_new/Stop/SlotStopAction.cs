@@ -74,20 +74,7 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 			var actions = new List<AbstractIntervalAction>();
 			for (var i = 0; i < AnticipationConfig.AnticipationIcons.Length; i++)
 			{
-				var reelHasTaraget = AnticipationConfig.AnticipationReels[i].Contains(reel);
-				if (reelHasTaraget)
-					AllAttempts[i]++;
-				var hasCurrentIcon = ViewReels[reel].Contains(AnticipationConfig.AnticipationIcons[i]);
-				if (hasCurrentIcon)
-					successAttempts[i]++;
-
-				var canNotWin = IsLocked[i] || reelHasTaraget && AnticipationConfig.AnticipationReels[i].Length - AllAttempts[i] + successAttempts[i] < AnticipationConfig.MinIconsForWin[i];
-
-				showAnticipator |= !canNotWin
-					&& hasCurrentIcon
-					&& successAttempts[i] == AnticipationConfig.MinIconsForWin[i] - 1;
-				addAccelerationFromNextReel |= !canNotWin 
-					&& hasCurrentIcon;
+				var canNotWin = CollectAnticipationParams(reel, i, successAttempts, ref showAnticipator, ref addAccelerationFromNextReel);
 
 				if (!IsLocked[i])
 				{
@@ -105,6 +92,29 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 			}
 
 			return new ReelStopParams(delay, showAnticipator, addAccelerationFromNextReel, anticipationTask);
+		}
+
+		/// <summary>
+		/// The part of one anticipation icon (index) in the reel's stop: counts the reel and the icon on it, sets whether the
+		/// anticipator shows and the next reel speeds up, and answers whether the icon can no longer win (its anticipator stops).
+		/// </summary>
+		protected bool CollectAnticipationParams(int reel, int i, int[] successAttempts, ref bool showAnticipator, ref bool addAccelerationFromNextReel)
+		{
+			var reelHasTaraget = AnticipationConfig.AnticipationReels[i].Contains(reel);
+			if (reelHasTaraget)
+				AllAttempts[i]++;
+			var hasCurrentIcon = ViewReels[reel].Contains(AnticipationConfig.AnticipationIcons[i]);
+			if (hasCurrentIcon)
+				successAttempts[i]++;
+
+			var canNotWin = IsLocked[i] || reelHasTaraget && AnticipationConfig.AnticipationReels[i].Length - AllAttempts[i] + successAttempts[i] < AnticipationConfig.MinIconsForWin[i];
+
+			showAnticipator |= !canNotWin
+				&& hasCurrentIcon
+				&& successAttempts[i] == AnticipationConfig.MinIconsForWin[i] - 1;
+			addAccelerationFromNextReel |= !canNotWin 
+				&& hasCurrentIcon;
+			return canNotWin;
 		}
 
 		protected virtual IEnumerable<AbstractIntervalAction> StopAnticipatorForIndex(int index, int count)
