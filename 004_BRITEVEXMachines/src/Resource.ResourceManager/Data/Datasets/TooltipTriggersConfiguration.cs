@@ -16,5 +16,29 @@ namespace BRITEVEX.Machines.Slots.Components.Tooltips.Implementations {
             HideTriggers.Add(eventId, tooltipIds);
             return this;
         }
+
+        /// <summary>One more tooltip the event shows (added to those it shows already).</summary>
+        public TooltipTriggersConfiguration ShowOnTrigger(string eventId, string tooltipId) {
+            AddTrigger(ShowTriggers, eventId, tooltipId);
+            return this;
+        }
+
+        /// <summary>One more tooltip the event hides (added to those it hides already).</summary>
+        public TooltipTriggersConfiguration HideOnTrigger(string eventId, string tooltipId) {
+            AddTrigger(HideTriggers, eventId, tooltipId);
+            return this;
+        }
+
+        private static void AddTrigger(Dictionary<string, string[]> triggers, string eventId, string tooltipId) {
+            string[] tooltipIds;
+            if (!triggers.TryGetValue(eventId, out tooltipIds)) {
+                triggers.Add(eventId, new[] { tooltipId });
+                return;
+            }
+            var extended = new string[tooltipIds.Length + 1];
+            tooltipIds.CopyTo(extended, 0);
+            extended[tooltipIds.Length] = tooltipId;
+            triggers[eventId] = extended;
+        }
     }
 }

@@ -41,6 +41,26 @@ namespace BRITEVEX.Machines.Slots.Components
 			_emotions = _emotionsRoot.Components.All.OfType<SceneObject>().Select(s => s.Components.All[0] as SoundEffectSceneObject).ToArray();
 		}
 
+		/// <summary>The object holding the emotion sounds (each child holds one).</summary>
+		protected SceneObject EmotionsRoot
+		{
+			get { return _emotionsRoot; }
+		}
+
+		/// <summary>
+		/// Takes the emotions from the object of the given id inside the loaded Path (a scene holding more than the
+		/// emotions, as the slot's sounds scene), where that object stays.
+		/// </summary>
+		protected void InitEmotionsRoot(string rootId)
+		{
+			var resource = ResourceManager.Get<SceneObject>(Path);
+			_emotionsRoot = resource.Id == rootId ? resource : resource.BFSearch<SceneObject>(rootId);
+			if (_emotionsRoot == null)
+				throw new InvalidOperationException(string.Format("EmotionsGameComponent: no '{0}' in '{1}'", rootId, Path));
+
+			_emotions = _emotionsRoot.Components.All.OfType<SceneObject>().Select(s => s.Components.All[0] as SoundEffectSceneObject).ToArray();
+		}
+
 		protected override void OnStart()
 		{
 			GameEnvironment.TickableObject.AddChild(_emotionsRoot);

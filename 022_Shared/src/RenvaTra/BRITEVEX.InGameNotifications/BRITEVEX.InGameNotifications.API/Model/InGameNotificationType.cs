@@ -24,6 +24,12 @@ namespace BRITEVEX.InGameNotifications.API.Model
         GameUnlocked = MachineUnlocked,
 
         // N icons of a kind in a row on a machine, as XInRowPopupComponentBase names it.
-        SymbolPays = XOfAKind
+        SymbolPays = XOfAKind,
+
+        // The machine is the ace sloto cards' featured game, as CollectiblesComponent names it.
+        AceSlotoCards = AceFeaturedGame,
+
+        // The machine is the bakery's special ingredients featured game, as CollectiblesComponent names it.
+        BakerySpecialIngredients = SpecialIngredientsFeaturedGame
     }
 }

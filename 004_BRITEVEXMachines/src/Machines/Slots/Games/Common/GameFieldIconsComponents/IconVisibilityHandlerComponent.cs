@@ -45,9 +45,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.GameFieldIconsComponents
 
     class MultiEngineIconVisibilityHandlerComponent : IconVisibilityHandlerComponent
     {
-        readonly Components.DefaultReelsEngine.DefaultMultiEngineReelEngineComponent _multiEngineReelEngineComponent;
+        readonly global::BRITEVEX.Machines.Slots.Components.DefaultReelsEngine.DefaultMultiEngineReelEngineComponent _multiEngineReelEngineComponent;
 
-        public MultiEngineIconVisibilityHandlerComponent(Components.DefaultReelsEngine.DefaultMultiEngineReelEngineComponent multiEngineReelEngineComponent, AnimationPlayerComponent animationPlayerComponent) : base(animationPlayerComponent)
+        public MultiEngineIconVisibilityHandlerComponent(global::BRITEVEX.Machines.Slots.Components.DefaultReelsEngine.DefaultMultiEngineReelEngineComponent multiEngineReelEngineComponent, AnimationPlayerComponent animationPlayerComponent) : base(animationPlayerComponent)
         {
             _multiEngineReelEngineComponent = multiEngineReelEngineComponent;
         }
