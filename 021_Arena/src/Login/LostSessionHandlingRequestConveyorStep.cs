@@ -15,7 +15,8 @@ using BRITEVEX.Analytics;
 using BRITEVEX.Analytics.EventStreaming;
 using BRITEVEX.Analytics.EventStreaming.Events;
 using BRITEVEX.Contracts.Session;
-using BRITEVEX.Network.RequestConveyors;
+// using BRITEVEX.Network.RequestConveyors; (another version's home of MaintenanceErrorConveyorStep; here it is in Login.Maintenance)
+using BRITEVEX.Arena.Login.Maintenance;
 using BRITEVEX.Relogin.API;
 using BRITEVEX.Shared.Analytics.Events;
 using XLog;

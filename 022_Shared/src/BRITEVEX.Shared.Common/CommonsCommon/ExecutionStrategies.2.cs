@@ -101,6 +101,20 @@ namespace BRITEVEX.Shared.Common
             }
         }
 
+        /// <summary>
+        /// RetryOnException on any exception, as the load extenders of another version call it with an untyped handler
+        /// (GetGameFeaturesExtender, GetUpdatedFeaturesExtender): the same retries with TException = Exception.
+        /// </summary>
+        public Task<T> RetryOnException<T>(
+            Func<Task<T>> funcOfTask,
+            Action<Exception> funcOnException,
+            T defaultValue,
+            CancellationToken cancellationToken,
+            int maximumRetries = 1)
+        {
+            return RetryOnException<T, Exception>(funcOfTask, funcOnException, defaultValue, cancellationToken, maximumRetries);
+        }
+
         public async Task<T> RetryWithPopupOn<T, TException>(
             Func<Task<T>> funcOfTask,
             IViewContext viewContext,

@@ -21,5 +21,9 @@ namespace BRITEVEX.Shared.API
         Task<UniformResponse<List<TierInfo>>> GetTiersInfoSafe();
 
         Task SendUserActionRequest(long inAppId, long ctaId, MessageAction actionId);
+
+        // the lobby's features the user has of those asked (LobbyApi.GetFeatures: lobby/v2/features), as the load
+        // extenders ask for them (GetGameFeaturesExtender, GetUpdatedFeaturesExtender)
+        Task<BRITEVEX.Shared.API.Model.FeatureDto[]> GetFeatures(IEnumerable<BRITEVEX.Shared.API.Model.Lobby.GameFeature> features);
     }
 }

@@ -10,10 +10,10 @@ namespace BRITEVEX.Shared
 	public abstract class SequentialChildExecutionController : ControllerWithResultBase
 	{
 		private readonly IEnumerable<Type> _childControllerTypes;
-		private readonly ControllerFactory _controllerFactory;
+		private readonly BRITEVEX.AutofacExtensions.Factories.ControllerFactory _controllerFactory; // the imported one: inside BRITEVEX.Shared the short name is the older type
 
 
-		protected SequentialChildExecutionController(IEnumerable<Type> childControllerTypes, ControllerFactory controllerFactory)
+		protected SequentialChildExecutionController(IEnumerable<Type> childControllerTypes, BRITEVEX.AutofacExtensions.Factories.ControllerFactory controllerFactory)
 		{
 			_childControllerTypes = childControllerTypes;
 			_controllerFactory = controllerFactory;

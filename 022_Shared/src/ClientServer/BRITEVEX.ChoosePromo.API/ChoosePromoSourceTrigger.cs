@@ -8,6 +8,10 @@ namespace BRITEVEX.ChoosePromo.API
 
         Banner,
 
-        Closed
+        Closed,
+
+        // the in-app trigger the trivia teaser posts its poll answer with (TriviaTeaserRootController);
+        // value chosen: no file of the first commit gives it (the next free one)
+        INAPP = 4
     }
 }

@@ -8,6 +8,10 @@ namespace BRITEVEX.ChoosePromo.API
         SnakeAndLadders = 3,
         Quest = 4,
         InApp = 5,
-        Restoring = 6
+        Restoring = 6,
+
+        // the popup box the trivia teaser posts its poll answer from (TriviaTeaserRootController);
+        // value chosen: no file of the first commit gives it (the next free one)
+        POPUP = 7
     }
 }

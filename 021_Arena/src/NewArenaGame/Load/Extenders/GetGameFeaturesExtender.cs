@@ -10,6 +10,8 @@ using SYDENOR.Common.Logging;
 using BRITEVEX.Contracts.Segments;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.Common;
+using BRITEVEX.Shared.API.Model;
+using BRITEVEX.Shared.API.Model.Lobby;
 using XLog;
 
 namespace BRITEVEX.Arena.Load.Extenders

@@ -4,6 +4,7 @@ using EventBus;
 using Evtero.Ext;
 using BRITEVEX.Contracts.Segments;
 using BRITEVEX.Orchestrator.Registration;
+using BRITEVEX.Shared.API.Model.Lobby;
 
 namespace BRITEVEX.Arena.TriviaTeaser
 {

@@ -9,10 +9,10 @@ namespace BRITEVEX.Arena.Load.Extenders
     public class UiConfigLoaderExtender : TaskResultNodeBase
     {
         private readonly Lazy<IUiConfigurator> _uiConfigurator;
-        private readonly Arena.UiConfigurations.Settings.IUiSettingsProvider _settingsProvider;
+        private readonly BRITEVEX.Arena.UiConfigurations.Settings.IUiSettingsProvider _settingsProvider;
 
         public UiConfigLoaderExtender(Lazy<IUiConfigurator> uiConfigurator, 
-                                      Arena.UiConfigurations.Settings.IUiSettingsProvider settingsProvider)
+                                      BRITEVEX.Arena.UiConfigurations.Settings.IUiSettingsProvider settingsProvider)
         {
             _uiConfigurator = uiConfigurator;
             _settingsProvider = settingsProvider;

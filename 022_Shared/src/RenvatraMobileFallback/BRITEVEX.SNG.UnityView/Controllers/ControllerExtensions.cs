@@ -46,6 +46,15 @@ namespace BRITEVEX.AutofacExtensions.Controllers
         }
 
         /// <summary>
+        /// The same without an overlay, as another version calls it (SequentialChildExecutionController runs its children so).
+        /// </summary>
+        public static Task<OperationResult<TResult>> CreateAndAddController<TResult>([NotNull] this IControllerBase thisController,
+            [NotNull] Type controllerType, [NotNull] Factories.IControllerFactory controllerContext)
+        {
+            return thisController.CreateAndAddController<TResult>(controllerType, controllerContext, null);
+        }
+
+        /// <summary>
         /// Just to make oe sure we are explicitely understand what we are doing on the outside
         /// </summary>
         public static Task<OperationResult<TResult>> CreateAndAddControllerAsync<TResult>(

@@ -1,14 +1,19 @@
 using System;
 using DynamicConfig;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Relogin.Model;
 
 namespace BRITEVEX.Shared.Login
 {
-  public class AutoLoginSettings
+  public class AutoLoginSettings : IAutoLoginSettings
   {
     public readonly bool ForceRelogin;
     public readonly bool ShowForceReloginPopup;
     public readonly TimeSpan Timeout;
+
+    bool IAutoLoginSettings.ForceRelogin => ForceRelogin;
+    bool IAutoLoginSettings.ShowForceReloginPopup => ShowForceReloginPopup;
+    TimeSpan IAutoLoginSettings.Timeout => Timeout;
 
     public AutoLoginSettings(IDynamicConfig dynamicConfig, GameSession gameSession)
     {

@@ -9,7 +9,8 @@ using SYDENOR.Common.Env;
 using SYDENOR.Common.Logging;
 using BRITEVEX.InApp.API.Common;
 using BRITEVEX.InApp.API.Model;
-using BRITEVEX.NewsFeed.API.Contracts;
+// using BRITEVEX.NewsFeed.API.Contracts; (another version's home of INewsFeedBackgroundImagesLoader: it stands in SM.NewsFeed.API.Contracts)
+using SM.NewsFeed.API.Contracts;
 using XLog;
 
 namespace BRITEVEX.Arena.NewsFeed

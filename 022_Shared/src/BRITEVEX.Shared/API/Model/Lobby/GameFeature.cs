@@ -98,5 +98,6 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         PAYMENT_PAGE_MGAP_BONUS = MiniGameAfterPurchaseUIIndication,
         PAYMENT_PAGE_COCKTAIL_BONUS = 324,
         ClubPointsNotifications = 325, // ShowSlotoClubNotificationCommandDecorator: club points shown as in-game notifications (value chosen: no file of the first commit gives it)
+        TriviaTeaser = 326, // TriviaTeaserFeatureStarter starts the trivia teaser with it (value chosen: no file of the first commit gives it)
     }
 }

@@ -57,6 +57,14 @@ namespace BRITEVEX.Shared.Navigation.Controller
         public GameLaunchSource LaunchSource;
         // the id of the place the launch came from (a banner's, a mission's), as LaunchGameCommand hands it on
         public string LaunchSourceAdditionalId;
+
+        // the id of the launch's source as another version sets it (OpenGameUserAction: the in-app message's id): the
+        // same as LaunchSourceAdditionalId, kept there as text
+        public long LaunchSourceId
+        {
+            get { long id; return long.TryParse(LaunchSourceAdditionalId, out id) ? id : 0; }
+            set { LaunchSourceAdditionalId = value.ToString(); }
+        }
         // the origin of the launch (LaunchMachineParams.OriginId), as LaunchGameEventBusCommand hands it on
         public string OriginId;
 

@@ -130,6 +130,17 @@ namespace BRITEVEX.Shared.Common.Model
                 && !game.AppUpdateRequired;
         }
 
+        // the same two asked with the older model, as the repository hands it out (GetById; OpenGameUserAction)
+        public bool IsDownloaded(GameModel game)
+        {
+            return IsDownloaded(ApiGameModel.From(game));
+        }
+
+        public bool CanLaunch(GameModel game)
+        {
+            return game != null && CanLaunch(ApiGameModel.From(game));
+        }
+
         public IEnumerable<ApiGameModel> GetGameModelsByType(string type)
         {
             int[] ids;

@@ -43,6 +43,14 @@ namespace BRITEVEX.Games.API.Model
         // A machine launched from inside a machine, as another version names Slot (LaunchSourceToTagConverter)
         Slots = Slot,
         // A machine launched from the classic lobby's machine panel (ArenaController), the default room. value chosen: no file of the first commit gives it
-        ArenaPanel = LobbyDefaultRoom
+        ArenaPanel = LobbyDefaultRoom,
+        // the names another version's OpenGameUserAction gives: a game launched from an in-app message (also one of the
+        // message center) and from the hot-today in-app
+        InApp = InAppMessage,
+        MessageCenter = InAppMessage,
+        HotTodayInApp = HotToday,
+        // A game launched from a message opened by the arena's top panel button (OpenGameUserAction). value chosen: no file
+        // of the first commit gives it (the next free one)
+        ArenaButton = 31
     }
 }

@@ -207,6 +207,8 @@ namespace BRITEVEX.InApp.API.Model
         AdventureOpenButton = OpenAdventuresMap,
         BuyGems = OpenBuyGems,
         BuyCoins = OpenBuyCoins,
+        LaunchMachine = OpenMachine,
+        OpenInnerCircle = OpenInnerCircleBenefits,
         // a message opening the trivia show (OpenTriviaUserAction). value chosen: no file of the first commit gives it
         ARENA_MESSAGE_2_3_OPEN_TRIVIA = 91
     }

@@ -23,6 +23,11 @@ namespace BRITEVEX.InApp.API.UserMessages
         // the name another version's bottom panel in-app icon (BottomPanelInAppIconController) gives its source
         BottomPanelIcon = BottomPanelInApp,
 
+        // the names other versions' user actions give (OpenGameUserAction, OpenAlbumAction): the arena's button in the
+        // top panel and the hot-today in-app
+        ArenaButton = ArenaTopPanel,
+        HotTodayInApp = HotToday,
+
         // a message's action run from a purchase (PurchasePersonalOfferUserAction); value chosen: no file of the first
         // commit gives it
         Purchase = 15,

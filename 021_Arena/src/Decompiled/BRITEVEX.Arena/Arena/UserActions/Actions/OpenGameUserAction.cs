@@ -18,6 +18,7 @@ namespace BRITEVEX.Arena.Arena.UserActions.Actions {
     using BRITEVEX.Shared.Navigation.Controller;
     using BRITEVEX.Shared.Navigation.Events;
     using BRITEVEX.Shared.UserMessages;
+    using GameIconViewModel = BRITEVEX.Shared.Common.Model.GameIconViewModel;
 
     #endregion
 

@@ -12,7 +12,8 @@ namespace BRITEVEX.ChoosePromo.API.Api
             {ChoosePromoSourceTrigger.Default, "DEFAULT"},
             {ChoosePromoSourceTrigger.Straight, "STRAIGHT"},
             {ChoosePromoSourceTrigger.Banner, "BANNER"},
-            {ChoosePromoSourceTrigger.Closed, "CLOSED"}
+            {ChoosePromoSourceTrigger.Closed, "CLOSED"},
+            {ChoosePromoSourceTrigger.INAPP, "INAPP"}
         };
 
         private static readonly IDictionary<ChoosePromoSourceType, string> SourceTypeMap = new Dictionary<ChoosePromoSourceType, string>
@@ -23,7 +24,8 @@ namespace BRITEVEX.ChoosePromo.API.Api
             {ChoosePromoSourceType.SnakeAndLadders, "SNL"},
             {ChoosePromoSourceType.Quest, "MISSIONS"},
             {ChoosePromoSourceType.InApp, "INAPP"},
-            {ChoosePromoSourceType.Restoring, "RESTORING"}
+            {ChoosePromoSourceType.Restoring, "RESTORING"},
+            {ChoosePromoSourceType.POPUP, "POPUP"}
         };
 
         public static Func<object> GetGetPollRequestConfig(IGameSession gameSession)
