@@ -24,6 +24,12 @@ namespace BRITEVEX.Contracts.Segments
         [String(SharedConsts.App.AppKeys.AppleSignIn)]
         AppleSignIn,
         // the name LoginScreenWithOneConnect gives the Apple sign-in key (whether the login screen offers it)
-        LoginScreenNetworksUseAppleId = AppleSignIn
+        LoginScreenNetworksUseAppleId = AppleSignIn,
+        // the name the settings' OneConnect list item gives it (Apple sign-in of the social authorization)
+        SAAppleSignIn = AppleSignIn,
+        // the settings' OneConnect list item shows its own login buttons when the social authorization migration is on,
+        // else the social buttons view. value chosen: no file of the first commit gives it (nor a config key: the provider
+        // never switches it on)
+        SocialAuthorizationMigration = 9
     }
 }

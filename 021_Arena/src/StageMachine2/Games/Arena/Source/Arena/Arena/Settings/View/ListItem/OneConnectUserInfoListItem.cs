@@ -1,12 +1,12 @@
 using System;
-using ArenaControls.ListItem;
-using ArenaControls.Settings.OneConnect.View.ListItem;
+// using ArenaControls.ListItem; (another version's namespace: nothing of it is used here)
+// using ArenaControls.Settings.OneConnect.View.ListItem; (another version's namespace: nothing of it is used here)
 using Autofac;
 using ContentSystem;
-using DraGame.Views;
-using Evtero.Components.Model;
+// using DraGame.Views; (another version's namespace: nothing of it is used here)
+// using Evtero.Components.Model; (another version's namespace: nothing of it is used here)
 using Evtero.Content;
-using Evtero.Content.Extensions;
+// using Evtero.Content.Extensions; (another version's namespace: nothing of it is used here)
 using Evtero.Ext;
 using Evtero.MVC;
 using Evtero.Scene.V3;
@@ -21,7 +21,7 @@ using SYDENOR.Common.UI.ModelView.V3;
 using SYDENOR.Common.View;
 using SF.Localization;
 using BRITEVEX.Arena.Arena.Settings.Model;
-using BRITEVEX.Arena.Localization;
+// using BRITEVEX.Arena.Localization; (another version's namespace: nothing of it is used here)
 using BRITEVEX.CommonViews.Popups.Social;
 using BRITEVEX.CommonViews.Popups.Social.Contracts;
 using BRITEVEX.Contracts.Segments;
@@ -30,10 +30,10 @@ using BRITEVEX.Shared.Settings;
 using BRITEVEX.Social;
 using BRITEVEX.Social.Avatar;
 using BRITEVEX.Social.Facebook;
-using BRITEVEX.Social.OneConnect;
-using BRITEVEX.Social.SocialAuthorization;
-using BRITEVEX.Social.SocialAuthorization.EventContracts;
-using BRITEVEX.Social.SocialAuthorization.Model;
+// using BRITEVEX.Social.OneConnect; (another version's namespace: nothing of it is used here)
+// using BRITEVEX.Social.SocialAuthorization; (another version's namespace: nothing of it is used here)
+// using BRITEVEX.Social.SocialAuthorization.EventContracts; (another version's namespace: nothing of it is used here)
+// using BRITEVEX.Social.SocialAuthorization.Model; (another version's namespace: nothing of it is used here)
 using SM.Utils.Extensions;
 using SM.Utils.Stream;
 using SocialNetwork.Features;
