@@ -1,4 +1,4 @@
-using ContentSystem.DisposableResources;
+// using ContentSystem.DisposableResources; (another version's home of IDisposableOwner: here it is ContentSystem.Scenes')
 using ContentSystem.Scenes;
 using Core.AssetsWithRemoteBadge;
 using Evtero.Content;
@@ -8,6 +8,7 @@ using SYDENOR.Common.View;
 
 namespace BRITEVEX.Shared
 {
+	using IDisposableOwner = ContentSystem.Scenes.IDisposableOwner; // the one IUiControlProcessor takes (SYDENOR.Common.UI has another)
 	public class SceneBehaviorProcessor : SceneBehaviorProcessorBase, IUiControlProcessor
 	{
 		public SceneBehaviorProcessor(ISceneBehaviorResolver resolver) : base(resolver)

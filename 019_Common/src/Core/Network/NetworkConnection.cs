@@ -7,5 +7,7 @@ namespace Core.Network
         Cellular,
         // another version's name of no network interface (IdServiceDecorator)
         No = None,
+        // another version's name of the wifi connection (IdServiceWithNetworkDecorator)
+        WiFi = Wifi,
     }
 }

@@ -9,6 +9,7 @@ using BRITEVEX.Shared.Navigation.Converter;
 
 namespace BRITEVEX.Shared.CompositionModules
 {
+    using EventBus = global::EventBus; // not BRITEVEX.Shared.EventBus
     public class LaunchGameModule : IModuleBootstrapper
     {
         public void Register(ContainerBuilder builder)

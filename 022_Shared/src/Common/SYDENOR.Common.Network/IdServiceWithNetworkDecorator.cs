@@ -36,11 +36,11 @@ namespace SYDENOR.Common.Network
 		{
 			switch (_networkStatusMonitor.Status.Connection)
 			{
-				case NetworkConnection.WiFi:
+				case global::Core.Network.NetworkConnection.WiFi:
 					return "WiFi";
-				case NetworkConnection.None:
+				case global::Core.Network.NetworkConnection.None:
 					return "N/A";
-				case NetworkConnection.Cellular:
+				case global::Core.Network.NetworkConnection.Cellular:
 					if (!string.IsNullOrWhiteSpace(_deviceInfo.Carrier))
 					{
 						return _deviceInfo.Carrier;

@@ -41,5 +41,12 @@ namespace SYDENOR.Common.UI
             behavior = default(TSceneBehavior);
             return false;
         }
+
+        // A target typed by its behaviour (another version's form, SceneBehaviorProcessor): the behaviour type is the target's.
+        public bool TryAttachBehavior<TSceneBehavior>(ISceneBehaviorTarget<TSceneBehavior> target, out TSceneBehavior behavior)
+            where TSceneBehavior : ISceneBehavior
+        {
+            return TryAttachBehavior((ISceneBehaviorTarget)target, out behavior);
+        }
     }
 }

@@ -235,5 +235,29 @@ namespace BRITEVEX.Shared.Common.Model
                 game.UpdateTrophiesIndication(ids.Contains(game.GameId));
             }
         }
+
+        // Another version's name of UpdateUnlockedGames (GamesUpdatesCenter, at each level up).
+        public void UpdateOnLevelUp(int level)
+        {
+            UpdateUnlockedGames(level);
+        }
+
+        // The machines of the Game Mania promotion (its promotion record's list) are marked, the others unmarked.
+        public void UpdateGameManiaStateByPromotionData(global::BRITEVEX.Promotions.Model.GameManiaPromotionData data)
+        {
+            foreach (var game in ApiGames)
+            {
+                game.SetGameManiaState(data != null && data.machines != null && data.IsAvailableForMachine(game.GameId));
+            }
+        }
+
+        // The machines with an active Game Mania in the session's repository are marked, the others unmarked.
+        public void UpdateGameManiaStateByRepository(global::BRITEVEX.Shared.Promotion.GameMania.GameManiaRepository gameMania)
+        {
+            foreach (var game in ApiGames)
+            {
+                game.SetGameManiaState(gameMania != null && gameMania.IsActive(game.GameId));
+            }
+        }
     }
 }

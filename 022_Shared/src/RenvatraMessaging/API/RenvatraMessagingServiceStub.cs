@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using Messaging;
+
+namespace BRITEVEX.Messaging
+{
+    /// <summary>
+    /// The messaging service of a build without a messaging channel (RenvatraStubMessagingModule): it is not enabled and
+    /// never connects, so a connect attempt ends failed; subscriptions are kept (and can be disposed) but no message
+    /// ever comes to them. A disconnect or a dispose ends the session and is reported as a disconnection.
+    /// </summary>
+    public class RenvatraMessagingServiceStub : IRenvatraMessagingService
+    {
+        private const string NoChannelReason = "messaging is not enabled in this build: there is no messaging channel";
+
+        private readonly object _lock = new object();
+        private readonly SubscriptionsOnlyMessenger _messenger = new SubscriptionsOnlyMessenger();
+        private TaskCompletionSource<MessagingDisconnectedEventArgs> _nextDisconnection = NewDisconnectionSource();
+        private MessagingState _state = MessagingState.Uninitialized;
+        private bool _disposed;
+
+        public event Action Connected = delegate { };
+
+        public event Action<MessagingDisconnectedEventArgs> Disconnected = delegate { };
+
+        public bool IsEnabled => false;
+
+        public bool IsConnected => State == MessagingState.Connected;
+
+        public bool IsSecureConnection => false;
+
+        public IMessenger Messenger => _messenger;
+
+        public MessagingState State
+        {
+            get { lock (_lock) return _state; }
+        }
+
+        /// <summary>No transport: the protocol has no name.</summary>
+        public string ProtocolName => string.Empty;
+
+        /// <summary>Never connected, so never measured.</summary>
+        public TimeSpan? Latency => null;
+
+        public Task<MessagingConnectResult> Connect(CancellationToken cancellationToken = default(CancellationToken))
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            lock (_lock)
+            {
+                if (_disposed)
+                    throw new ObjectDisposedException(nameof(RenvatraMessagingServiceStub));
+                _state = MessagingState.ConnectionFailed;
+            }
+            return Task.FromResult(new MessagingConnectResult(new MessagingException(NoChannelReason)));
+        }
+
+        public Task<MessagingDisconnectResult> Disconnect(CancellationToken cancellationToken = default(CancellationToken))
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            EndSession("disconnected by the client");
+            return Task.FromResult(new MessagingDisconnectResult());
+        }
+
+        /// <summary>Completes when the service connects: with no channel, that is never.</summary>
+        public Task FromMessagingConnected()
+        {
+            return new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously).Task;
+        }
+
+        /// <summary>Completes at the next disconnection (Disconnect or Dispose).</summary>
+        public Task<MessagingDisconnectedEventArgs> FromMessagingDisconnected()
+        {
+            lock (_lock)
+                return _nextDisconnection.Task;
+        }
+
+        public void Dispose()
+        {
+            lock (_lock)
+            {
+                if (_disposed)
+                    return;
+                _disposed = true;
+            }
+            EndSession("messaging service disposed");
+            _messenger.Clear();
+        }
+
+        private void EndSession(string reason)
+        {
+            TaskCompletionSource<MessagingDisconnectedEventArgs> disconnection;
+            lock (_lock)
+            {
+                _state = MessagingState.Disconnected;
+                disconnection = _nextDisconnection;
+                _nextDisconnection = NewDisconnectionSource();
+            }
+            var args = new MessagingDisconnectedEventArgs(reason);
+            disconnection.TrySetResult(args);
+            Disconnected(args);
+        }
+
+        private static TaskCompletionSource<MessagingDisconnectedEventArgs> NewDisconnectionSource()
+        {
+            return new TaskCompletionSource<MessagingDisconnectedEventArgs>(TaskCreationOptions.RunContinuationsAsynchronously);
+        }
+
+        /// <summary>Keeps the handlers by subscription key; nothing delivers to them.</summary>
+        private sealed class SubscriptionsOnlyMessenger : IMessenger
+        {
+            private readonly List<KeyValuePair<string, Delegate>> _subscriptions = new List<KeyValuePair<string, Delegate>>();
+
+            public Task<IDisposable> Subscribe<TPayload>(Func<Message<TPayload>, Task<bool>> asyncHandler, string subscriptionKey,
+                MessageReplayMode replayMode = MessageReplayMode.None)
+            {
+                if (asyncHandler == null)
+                    throw new ArgumentNullException(nameof(asyncHandler));
+                var entry = new KeyValuePair<string, Delegate>(subscriptionKey, asyncHandler);
+                lock (_subscriptions)
+                    _subscriptions.Add(entry);
+                return Task.FromResult<IDisposable>(new Subscription(this, entry));
+            }
+
+            public void Unsubscribe<TPayload>(Func<Message<TPayload>, Task<bool>> asyncHandler)
+            {
+                lock (_subscriptions)
+                    _subscriptions.RemoveAll(s => Equals(s.Value, asyncHandler));
+            }
+
+            public void Clear()
+            {
+                lock (_subscriptions)
+                    _subscriptions.Clear();
+            }
+
+            private void Remove(KeyValuePair<string, Delegate> entry)
+            {
+                lock (_subscriptions)
+                    _subscriptions.Remove(entry);
+            }
+
+            private sealed class Subscription : IDisposable
+            {
+                private SubscriptionsOnlyMessenger _owner;
+                private readonly KeyValuePair<string, Delegate> _entry;
+
+                public Subscription(SubscriptionsOnlyMessenger owner, KeyValuePair<string, Delegate> entry)
+                {
+                    _owner = owner;
+                    _entry = entry;
+                }
+
+                public void Dispose()
+                {
+                    var owner = Interlocked.Exchange(ref _owner, null);
+                    owner?.Remove(_entry);
+                }
+            }
+        }
+    }
+}
