@@ -7,6 +7,10 @@ namespace BRITEVEX.Shared.RateUs.RateUsAfterBigWin
         SurveyConfirmed,
         SurveyDeclined,
         NotShown,
-        Closed
+        Closed,
+        // values chosen: no file of the first commit gives them (RateUsAfterBigWinController: the popup is shown, or not
+        // shown since the player closed the rate-us dialogs as often as the settings allow)
+        Shown,
+        CancelledCountLimits
     }
 }

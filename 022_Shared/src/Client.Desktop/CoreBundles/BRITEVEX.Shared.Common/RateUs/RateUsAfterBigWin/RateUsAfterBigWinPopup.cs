@@ -44,7 +44,7 @@ namespace BRITEVEX.Shared.RateUs.RateUsAfterBigWin
 
         public RateUsAfterBigWinPopup(ContainerNode rootSceneObject, IDeviceInfo deviceInfo, RenvatraAnalytics analytics, IHierarchicContentManager contentManager) : base(rootSceneObject, contentManager)
         {
-            _serverPlatformType = deviceInfo.ServerPlatformType;
+            _serverPlatformType = (ServerPlatformType)deviceInfo.ServerPlatformType;
             _analytics = analytics;
 
             _closeBtn.Clicked += () => DoClose(_closeStatus);
