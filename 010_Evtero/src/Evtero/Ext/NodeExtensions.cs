@@ -46,6 +46,13 @@ namespace Evtero.Ext
             return control != null ? control.PostStateMachineEventAsync(eventId) : System.Threading.Tasks.Task.CompletedTask;
         }
 
+        /// <summary>The same for any node (a button held as an AbstractNode, StoreBonusButtonArea): its nearest control node's state machine.</summary>
+        public static System.Threading.Tasks.Task PostStateMachineEventAsync(this AbstractNode node, FastString eventId)
+        {
+            var control = node.FindByControl();
+            return control != null ? control.PostStateMachineEventAsync(eventId) : System.Threading.Tasks.Task.CompletedTask;
+        }
+
         /// <summary>How long entering the node's state runs (its enter action's duration), 0 for no such state.</summary>
         public static float FindStateDuration(this ControlNode node, FastString stateId)
         {

@@ -2,8 +2,8 @@ namespace BRITEVEX.Shared.InApp.Commands
 {
     using System.Linq;
     using System.Threading.Tasks;
-    using EventBus;
-    using EventBus.Extensions.Commands;
+    using global::EventBus; // not BRITEVEX.Shared.EventBus
+    using global::EventBus.Extensions.Commands;
     using BRITEVEX.InApp.API.Model;
     using BRITEVEX.Orchestrator.Registration;
     using SYDENOR.Common.Controllers.Infra;

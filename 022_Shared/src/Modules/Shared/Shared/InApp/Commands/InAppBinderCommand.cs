@@ -1,6 +1,6 @@
 namespace BRITEVEX.Shared.InApp.Commands
 {
-    using EventBus;
+    using global::EventBus; // not BRITEVEX.Shared.EventBus
     using EventBusExtensions.Commands;
 
     public class InAppBinderCommand : GenericCommandBinder
