@@ -76,6 +76,10 @@ namespace BRITEVEX.Machines.Slots.Components.Infra.MachinesEventAggregator
 {
 }
 
+namespace BRITEVEX.Machines.Slots.Components.Infra.Sound
+{
+}
+
 namespace BRITEVEX.Machines.Slots.Components.Infra.SpinController
 {
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Threading.Tasks;
 using Evtero.Actions;
+using Evtero.Components;
 using Evtero.Scene;
+using Evtero.Scene.V3;
 
 namespace Evtero.Ext
 {
@@ -17,8 +19,29 @@ namespace Evtero.Ext
         public static Task Rotate(this SceneObject obj, float accelDuration, float rotationDuration, float brakingDuration,
             float speed, float finalAngle, bool counterClockwise = false)
         {
+            return Rotate(obj, () => obj.Model.Angle, angle => obj.Model.Angle = angle,
+                accelDuration, rotationDuration, brakingDuration, speed, finalAngle, counterClockwise);
+        }
+
+        /// <summary>The same spin of a V3 node (its transform's angle), as the V3 scatter wheels (WheelScatterBonusPopup) turn.</summary>
+        public static Task Rotate(this AbstractNode node, float accelDuration, float rotationDuration, float brakingDuration,
+            float speed, float finalAngle, bool counterClockwise = false)
+        {
+            return Rotate(node, () => node.TransformModel.Angle, angle => node.TransformModel.Angle = angle,
+                accelDuration, rotationDuration, brakingDuration, speed, finalAngle, counterClockwise);
+        }
+
+        public static Task RotateAsync(this AbstractNode node, float accelDuration, float rotationDuration, float brakingDuration,
+            float speed, float finalAngle, bool counterClockwise = false)
+        {
+            return node.Rotate(accelDuration, rotationDuration, brakingDuration, speed, finalAngle, counterClockwise);
+        }
+
+        private static Task Rotate(GameComponent host, Func<float> getAngle, Action<float> setAngle, float accelDuration,
+            float rotationDuration, float brakingDuration, float speed, float finalAngle, bool counterClockwise)
+        {
             var direction = counterClockwise ? -1f : 1f;
-            var startAngle = obj.Model.Angle;
+            var startAngle = getAngle();
             var total = accelDuration + rotationDuration + brakingDuration;
             // the distance covered at unit speed: half the ramps, all the even part
             var unitDistance = accelDuration / 2 + rotationDuration + brakingDuration / 2;
@@ -32,11 +55,11 @@ namespace Evtero.Ext
                 .WithParameters(total, 0f, total, (start, end, t) => start + (end - start) * t);
             action.ValueChange += elapsed =>
             {
-                obj.Model.Angle = elapsed >= total
+                setAngle(elapsed >= total
                     ? Mod(finalAngle, 360f)
-                    : startAngle + direction * Covered(elapsed, velocity, accelDuration, rotationDuration, brakingDuration);
+                    : startAngle + direction * Covered(elapsed, velocity, accelDuration, rotationDuration, brakingDuration));
             };
-            return obj.StartActionAsync(action);
+            return host.StartActionAsync(action);
         }
 
         /// <summary>The same spin under the name the scatter wheels' popups call it (AliceReturnScatterPopup).</summary>

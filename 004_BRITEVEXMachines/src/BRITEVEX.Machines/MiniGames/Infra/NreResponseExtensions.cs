@@ -24,5 +24,14 @@ namespace BRITEVEX.Machines.MiniGames.Infra
                 return BonusState.Restored;
             return response.bonusStateInt == 1 ? BonusState.Closed : BonusState.Open;
         }
+
+        /// <summary>ResponseExtensions.GetAdditionalValue for the GameNRE model: the value of that key as T, default(T) when absent.</summary>
+        public static T GetAdditionalValue<T>(this NreCommonResponse response, string key)
+        {
+            object value;
+            if (response.additionalValues != null && response.additionalValues.TryGetValue(key, out value) && value != null)
+                return (T)value;
+            return default(T);
+        }
     }
 }

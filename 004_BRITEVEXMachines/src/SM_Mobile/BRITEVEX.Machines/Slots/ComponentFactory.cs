@@ -25,6 +25,19 @@ namespace BRITEVEX.Machines.Slots
             return _lifetimeScope.Resolve<T>();
         }
 
+        // Other versions ask a given scope (a machine's own): the same questions of that scope.
+        public bool IsRegistered<T>(ILifetimeScope scope)
+            where T : SlotComponentBase
+        {
+            return (scope ?? _lifetimeScope).IsRegistered<T>();
+        }
+
+        public T Create<T>(ILifetimeScope scope)
+            where T : SlotComponentBase
+        {
+            return (scope ?? _lifetimeScope).Resolve<T>();
+        }
+
         public SlotComponentBase Create(Type componentType)
         {
 			return _lifetimeScope.Resolve(componentType) as SlotComponentBase;

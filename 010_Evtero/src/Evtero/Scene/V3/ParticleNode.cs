@@ -1,38 +1,10 @@
-using Evtero.Particles;
-
 namespace Evtero.Scene.V3
 {
-    /// <summary>A leaf node running a particle effect of the art.</summary>
-    public class ParticleNode : AbstractNode
+    /// <summary>A leaf node running a particle effect of the art: the particle renderer node under the top panel's name for it.</summary>
+    public class ParticleNode : ParticleRendererNode
     {
-        private AbstractParticleSystem _particleSystem;
-
         public ParticleNode(Game game) : base(game)
         {
-        }
-
-        /// <summary>The effect's particle system: it runs on the node's frame pulse from when it is given.</summary>
-        public AbstractParticleSystem ParticleSystem
-        {
-            get { return _particleSystem; }
-            set
-            {
-                _particleSystem = value;
-                if (_particleSystem != null)
-                {
-                    _particleSystem.FramePulse = FramePulse;
-                    _particleSystem.Begin();
-                }
-            }
-        }
-
-        /// <summary>Starts the effect over (as the older ParticleSceneObject's Reset).</summary>
-        public void Reset()
-        {
-            if (_particleSystem != null)
-            {
-                _particleSystem.Begin();
-            }
         }
     }
 }

@@ -11,7 +11,7 @@ using BRITEVEX.Machines.Slots.Components.Infra;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    public class ScatterMinigameRequestorComponent : SlotComponentBase, IScatterMinigameRequestor
+    public partial class ScatterMinigameRequestorComponent : SlotComponentBase, IScatterMinigameRequestor
     {
         private readonly IGameApi _gameApi;
         private readonly ExecutionStrategies _executionStrategies;
@@ -25,12 +25,17 @@ namespace BRITEVEX.Machines.Slots.Components
         }
 
         // selectedIndex 0 for a scatter minigame the player picks nothing in (as Mojo passes; ChiliLoco calls it bare)
-        public async Task<SpinMiniGameWinResponse> DoRequest(int selectedIndex = 0)
+        public Task<SpinMiniGameWinResponse> DoRequest(int selectedIndex = 0)
+        {
+            return Request(selectedIndex, SpinCheat.None);
+        }
+
+        private async Task<SpinMiniGameWinResponse> Request(int selectedIndex, SpinCheat cheat)
         {
             try
             {
                 var result = await Exec
-                    .AsyncBlock(() => _gameApi.SpinMiniGameWin(GameId, SpinCheat.None, selectedIndex).WithCancellation(StopToken).AsOperationResult())
+                    .AsyncBlock(() => _gameApi.SpinMiniGameWin(GameId, cheat, selectedIndex).WithCancellation(StopToken).AsOperationResult())
                     .With(func => _executionStrategies.RetryIfNoInternetWithPopup(func, GlobalViewContext, new OperationResult<SpinMiniGameWinResponse>(), StopToken))
                     .With(func => _machinesExecutionStrategies.ShowErrorOnBonusAlreadyPlayedResponseException(func, ViewContext, new OperationResult<SpinMiniGameWinResponse>(default(SpinMiniGameWinResponse)), StopToken))
                     .With(func => _machinesExecutionStrategies.ShowErrorOnApiResponseException(func, GlobalViewContext, new OperationResult<SpinMiniGameWinResponse>(), StopToken))

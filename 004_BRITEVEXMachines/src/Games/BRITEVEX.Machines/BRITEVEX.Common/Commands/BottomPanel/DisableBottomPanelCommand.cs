@@ -1,3 +1,4 @@
+using System.Reactive.Subjects;
 using Core.Events;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
 
@@ -15,8 +16,20 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel
             _disableCheatArea = disableCheatArea;
         }
 
+        // The machines' event aggregator holds these streams as subjects: the same command over them.
+        private readonly ISubject<Evtero.Unit> _disableBottomPanelSubject;
+        private readonly ISubject<Evtero.Unit> _disableCheatAreaSubject;
+
+        public DisableBottomPanelCommand(ISubject<Evtero.Unit> disableBottomPanel, ISubject<Evtero.Unit> disableCheatArea = null)
+        {
+            _disableBottomPanelSubject = disableBottomPanel;
+            _disableCheatAreaSubject = disableCheatArea;
+        }
+
         public void Execute()
         {
+            _disableBottomPanelSubject?.OnNext(Evtero.Unit.Nothing);
+            _disableCheatAreaSubject?.OnNext(Evtero.Unit.Nothing);
             _disableBottomPanel?.Raise();
             _disableCheatArea?.Raise();
         }

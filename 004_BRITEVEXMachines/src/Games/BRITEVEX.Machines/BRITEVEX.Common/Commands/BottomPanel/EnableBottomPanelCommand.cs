@@ -1,3 +1,4 @@
+using System.Reactive.Subjects;
 using Core.Events;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
 
@@ -15,8 +16,20 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel
             _enableCheatArea = enableCheatArea;
         }
 
+        // The machines' event aggregator holds these streams as subjects: the same command over them.
+        private readonly ISubject<Evtero.Unit> _enableBottomPanelSubject;
+        private readonly ISubject<Evtero.Unit> _enableCheatAreaSubject;
+
+        public EnableBottomPanelCommand(ISubject<Evtero.Unit> enableBottomPanel, ISubject<Evtero.Unit> enableCheatArea = null)
+        {
+            _enableBottomPanelSubject = enableBottomPanel;
+            _enableCheatAreaSubject = enableCheatArea;
+        }
+
         public void Execute()
         {
+            _enableBottomPanelSubject?.OnNext(Evtero.Unit.Nothing);
+            _enableCheatAreaSubject?.OnNext(Evtero.Unit.Nothing);
             _enableBottomPanel?.Raise();
             _enableCheatArea?.Raise();
         }

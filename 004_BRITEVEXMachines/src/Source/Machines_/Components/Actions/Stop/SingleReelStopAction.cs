@@ -14,7 +14,7 @@ using BRITEVEX.Machines.Utils;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 {
-		internal class SingleReelStopAction : BaseAction
+		internal partial class SingleReelStopAction : BaseAction
 		{
 				readonly ReelEngine _engine;
 				readonly int _reelId;
@@ -79,7 +79,7 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 						return new SeriesAction(actions);
 				}
 
-				private IEnumerable<AbstractIntervalAction> ShowAnticipator(int index)
+				protected IEnumerable<AbstractIntervalAction> ShowAnticipator(int index)
 				{
 						var actions = new List<AbstractIntervalAction>();
 
