@@ -36,6 +36,8 @@ namespace BRITEVEX.GameNRE.Model
         public bool randomWilds;
         public int increasingFreeSpinMultiplier;
         public NreBet betMultiplier;
+        // the game features of the spin (ResponseTracker): JSON key chosen as the model's other camelCase fields
+        public NreGameFeaturesInfo gameFeaturesInfo;
         public int minigameId;
         public double minigamePoolSize;
         public int reSpinCount;
