@@ -52,3 +52,16 @@ namespace BRITEVEX.Machines.Slots.Components.Framework
 namespace BRITEVEX.Machines.Slots.Games.Common.ActionPlanBuilder
 {
 }
+
+// MultiEngineGameStateMachineComponent (its bet change, game field animator and bonus restore types stand elsewhere):
+namespace BRITEVEX.Machines.Slots.Components.BetChange
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Walking.GameFieldAnimator
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Commands.BonusRestore
+{
+}

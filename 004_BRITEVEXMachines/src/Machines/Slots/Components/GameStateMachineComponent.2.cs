@@ -7,6 +7,7 @@ using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.MultiEngine;
 using BRITEVEX.Machines.Slots.Games.Common.FeatureManager.Components;
+using BRITEVEX.Machines.UI.Controls;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
@@ -34,6 +35,43 @@ namespace BRITEVEX.Machines.Slots.Components
             _connectionLostErrorHandler = serviceComponentsHolder.ConnectionLostErrorHandler;
             CommandFactory = commandFactory;
             FeatureManagerComponent = featureManagerComponent;
+            _eventBusService = serviceComponentsHolder.EventBusService;
+        }
+
+        private readonly global::EventBus.IEventBusService _eventBusService;
+        private readonly System.Collections.Generic.List<IDisposable> _cheatAreaLockSubscriptions = new System.Collections.Generic.List<IDisposable>();
+        private BRITEVEX.Machines.Slots.Components.BottomPanelComponents.LockControlManager _cheatAreaLockManager;
+
+        /// <summary>
+        /// Whether the features lock the cheat area through the bottom panel's channel ("CheatAreaLockByManager" and
+        /// "CheatAreaUnLockByManager", each with its feature's name): no swipe cheats while any feature holds it, as the
+        /// facelifted bottom panel's lock manager does for the panel (the machine's config: "useLockControlManager").
+        /// </summary>
+        public bool UseLockControlManager { get; set; }
+
+        private void SubscribeCheatAreaLocks()
+        {
+            if (!UseLockControlManager || _eventBusService == null)
+            {
+                return;
+            }
+
+            _cheatAreaLockManager = new BRITEVEX.Machines.Slots.Components.BottomPanelComponents.LockControlManager(
+                nameof(GameStateMachineComponent), () => _canSwipe = false, () => _canSwipe = true);
+            _cheatAreaLockSubscriptions.Add(_eventBusService.Subscribe<string>("BRITEVEX.Machines:BottomPanel",
+                "CheatAreaLockByManager", _cheatAreaLockManager.Lock));
+            _cheatAreaLockSubscriptions.Add(_eventBusService.Subscribe<string>("BRITEVEX.Machines:BottomPanel",
+                "CheatAreaUnLockByManager", _cheatAreaLockManager.UnLock));
+        }
+
+        protected override void OnStop()
+        {
+            foreach (var subscription in _cheatAreaLockSubscriptions)
+            {
+                subscription?.Dispose();
+            }
+            _cheatAreaLockSubscriptions.Clear();
+            base.OnStop();
         }
 
         /// <summary>
@@ -124,7 +162,66 @@ namespace BRITEVEX.Machines.Slots.Components
         /// </summary>
         public void SetCheat(SYDENOR.Common.Model.Game.SpinCheat cheat)
         {
-            _cheatArea.Cheat = ToSpinCheat(cheat);
+            SetSpinCheat(ToSpinCheat(cheat));
+        }
+
+        // The newer generation's cheat area (a V3 node the machine hangs over its own reels, as the multi-engine
+        // machines' MultiEngineCheatArea over each game field), where the machine makes one; else the older CheatArea.
+        private AbstractCheatArea _newerCheatArea;
+
+        // The cheat picked by hand (device config) waiting for the next spin where the newer cheat area stands.
+        private BRITEVEX.Shared.API.Model.Game.SpinCheat _pendingCheat = BRITEVEX.Shared.API.Model.Game.SpinCheat.Default;
+
+        /// <summary>
+        /// Makes the machine's own cheat area of the newer generation and hangs it where it belongs; null where the
+        /// machine keeps the older CheatArea over "icons_holder".
+        /// </summary>
+        protected virtual AbstractCheatArea CreateCheatArea()
+        {
+            return null;
+        }
+
+        // Makes the newer cheat area if the machine has one: its swipes and long touches act as the older area's.
+        private bool AttachNewerCheatArea()
+        {
+            _newerCheatArea = CreateCheatArea();
+            if (_newerCheatArea == null)
+            {
+                return false;
+            }
+
+            _newerCheatArea.Swipe += OnSwipe;
+            _newerCheatArea.LongTouch += CustomCheatPressed;
+            return true;
+        }
+
+        // The cheat the next spin request sends; each cheat goes with one spin only.
+        private BRITEVEX.Shared.API.Model.Game.SpinCheat TakeCheat()
+        {
+            if (_newerCheatArea == null)
+            {
+                var cheat = _cheatArea.Cheat;
+                _cheatArea.Cheat = BRITEVEX.Shared.API.Model.Game.SpinCheat.Default;
+                return cheat;
+            }
+
+            var picked = _pendingCheat;
+            _pendingCheat = BRITEVEX.Shared.API.Model.Game.SpinCheat.Default;
+            var swiped = _newerCheatArea.Cheat;
+            _newerCheatArea.Cheat = SYDENOR.Common.Model.Game.SpinCheat.NoCheat;
+            return swiped != SYDENOR.Common.Model.Game.SpinCheat.NoCheat ? ToSpinCheat(swiped) : picked;
+        }
+
+        private void SetSpinCheat(BRITEVEX.Shared.API.Model.Game.SpinCheat cheat)
+        {
+            if (_newerCheatArea == null)
+            {
+                _cheatArea.Cheat = cheat;
+                return;
+            }
+
+            _pendingCheat = cheat;
+            _newerCheatArea.Cheat = SYDENOR.Common.Model.Game.SpinCheat.NoCheat;
         }
 
         private static BRITEVEX.Shared.API.Model.Game.SpinCheat ToSpinCheat(SYDENOR.Common.Model.Game.SpinCheat cheat)

@@ -79,13 +79,17 @@ namespace BRITEVEX.Machines.Slots.Components
             GameEnvironment.GameStateMachine = CreateGameStateMachine();
             GameEnvironment.SlotState = new SlotStateProvider(GameEnvironment.GameStateMachine);
 
+            if (!AttachNewerCheatArea())
+            {
             _cheatArea = new CheatArea(_game, new Size((int)GameEnvironment.ReelConfig.SymbolSize.X,
                 (int)GameEnvironment.ReelConfig.SlotSize.Y), GameEnvironment.ReelConfig.ReelCount);
             _cheatArea.Swipe += OnSwipe;
             _cheatArea.LongTouch += CustomCheatPressed;
             _iconsHolder = GameEnvironment.RootScene.BFSearch<SceneObject>("icons_holder");
             _iconsHolder.AddChild(_cheatArea);
+            }
             _canSwipe = true;
+            SubscribeCheatAreaLocks();
 
             _machinesEventAggregator.EnableChaetArea.WeakSubscribe(this, (o, _) => o._canSwipe = true);
             _machinesEventAggregator.DisableCheatArea.WeakSubscribe(this, (o, _) => o._canSwipe = false);
@@ -119,8 +123,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
         public virtual async Task<SpinResponseEx> DoRequest()
         {
-            var cheat = _cheatArea.Cheat;
-            _cheatArea.Cheat = SpinCheat.Default;
+            var cheat = TakeCheat();
             try
             {
                 int[][] cheatLinesConfig = null;
@@ -162,7 +165,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
         public void SetCheatFromDevice()
         {
-            _cheatArea.Cheat = SpinCheat.CustomCheat;
+            SetSpinCheat(SpinCheat.CustomCheat);
         }
 
         private void OnSwipe()

@@ -110,6 +110,12 @@ namespace Evtero.Scene.V3
             return FramePulse;
         }
 
+        /// <summary>An older-generation scene object taken as a V3 node: the node it hosts, else its host node (SceneObjectNode.AsNode).</summary>
+        public static explicit operator AbstractNode(SceneObject sceneObject)
+        {
+            return SceneObjectNode.AsNode(sceneObject);
+        }
+
         public T AddOwnership<T>(T obj)
         {
             var disposable = obj as IDisposable;

@@ -24,8 +24,7 @@ namespace BRITEVEX.Machines.Slots.Components.Animations
             gsmFsm.EndOfFreeSpins.EnterAction = new FuncAction(GameEnvironment.LineRenderObject.DrawableLines.Clear, true);
 
             gsmFsm.StopToBeginFreeSpin.SetLazyAnimation(r => CreateScatterAnimation(apb, r));
-            gsmFsm.MakeRequestToStopBeginFreeSpin.SetLazyAnimation(r => apb.CheckAnticipationsBehavior(r.ViewReels,
-                GameEnvironment.GameConfig.AnticipationConfig, GetRegularSpinConfig(), GetRegularSoundModel()));
+            gsmFsm.MakeRequestToStopBeginFreeSpin.SetLazyAnimation((c, p) => CreateMakeRequestToStopBeginFreeSpinAnimation(apb, c, p));
 
             gsmFsm.MakeRequestToStopBeginGift.SetLazyAnimation(r => apb.BuildStopRegularSpinPlan(r.ViewReels,
                 GameEnvironment.GameConfig.FreeSpinConfig, GameEnvironment.FreeSpinSoundModel));
@@ -59,6 +58,13 @@ namespace BRITEVEX.Machines.Slots.Components.Animations
         protected virtual AbstractIntervalAction CreateGiftFreeSpinAnimation(BaseActionPlanBuilder apb, SpinResponseEx response)
         {
             return apb.BuildFreeSpinsLineAnimation(response.WinLines, response.ViewReels, GameEnvironment.GameConfig.GiftSpinConfig, GameEnvironment.FreeSpinSoundModel);
+        }
+
+        // The stop of the spin that begins the free spins (a regular spin: its config and sounds); multi-engine machines stop each game field.
+        protected virtual AbstractIntervalAction CreateMakeRequestToStopBeginFreeSpinAnimation(BaseActionPlanBuilder apb, SpinResponseEx current, SpinResponseEx previous)
+        {
+            return apb.CheckAnticipationsBehavior(current.ViewReels,
+                GameEnvironment.GameConfig.AnticipationConfig, GetRegularSpinConfig(), GetRegularSoundModel());
         }
 
         protected virtual AbstractIntervalAction MakeRequestToStopFreeSpinsAnimation(BaseActionPlanBuilder apb, SpinResponseEx current, SpinResponseEx previous)

@@ -1,4 +1,6 @@
+using System.Reactive.Subjects;
 using Core.Events;
+using Evtero;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel
@@ -13,6 +15,25 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel
         {
             _enableBottomPanel = enableBottomPanel;
             _enableCheatArea = enableCheatArea;
+        }
+
+        // The machines' event aggregator's subjects (MachinesEventAggregator.EnableBottomPanel, EnableCheatArea ...): raising the
+        // command's event pushes into the subject.
+        public EnableBottomPanelCommand(ISubject<Unit> enableBottomPanel, ISubject<Unit> enableCheatArea)
+            : this(ToEventSource(enableBottomPanel), ToEventSource(enableCheatArea))
+        {
+        }
+
+        private static EventSource ToEventSource(ISubject<Unit> subject)
+        {
+            if (subject == null)
+            {
+                return null;
+            }
+
+            var source = new EventSource();
+            source.Subscribe(() => subject.OnNext(Unit.Nothing));
+            return source;
         }
 
         public void Execute()

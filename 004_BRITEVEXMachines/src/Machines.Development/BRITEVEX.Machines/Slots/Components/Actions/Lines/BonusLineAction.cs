@@ -21,6 +21,21 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Lines
         {
         }
 
+        // The bonus icons of the machine (SlotParams.BonusIcons); without them the bonus icon is 0.
+        private readonly List<int> _bonusIcons;
+
+        public BonusLineAction(ReelEngine engine, List<List<int>> viewReels, IEnumerable<Line> winLines, ILineModel lineModel,
+            IReelsLinesObject lineRenderer, ISpinConfig config, FastString animation, BaseSoundSceneObject winSound, List<int> bonusIcons)
+            : this(engine, viewReels, winLines, lineModel, lineRenderer, config, animation, winSound)
+        {
+            _bonusIcons = bonusIcons;
+        }
+
+        private bool IsBonusIcon(int iconIndex)
+        {
+            return _bonusIcons != null ? _bonusIcons.Contains(iconIndex) : iconIndex == 0;
+        }
+
         protected override AbstractIntervalAction Build()
         {
             var actions = new List<AbstractIntervalAction>
@@ -59,7 +74,7 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Lines
 
                 var iconIndex = ViewReels[reelIndex][lineIndex];
 
-                if (iconIndex == 0)
+                if (IsBonusIcon(iconIndex))
                 {
                     animationItem.LinesBatch.Add(new ColoringLine(Color.Yellow,
                         LineModel.GetSymbolBoundLine(index).Line));

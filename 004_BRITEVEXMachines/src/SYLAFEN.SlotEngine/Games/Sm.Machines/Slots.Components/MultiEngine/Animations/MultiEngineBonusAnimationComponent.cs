@@ -1,5 +1,6 @@
 using Evtero.Actions;
 using Evtero.Actions.Interval;
+using ReelsEngine.BaseGame;
 using Evtero.Fsm;
 using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.Config;

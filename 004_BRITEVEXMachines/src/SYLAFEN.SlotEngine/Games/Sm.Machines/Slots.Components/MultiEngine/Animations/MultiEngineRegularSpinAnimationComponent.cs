@@ -1,5 +1,6 @@
 using Evtero.Actions;
 using Evtero.Actions.Interval;
+using ReelsEngine.BaseGame;
 using Evtero.Fsm;
 using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.StateMachine.Transitions;
@@ -28,7 +29,7 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine.Animations
                 MultiEngineLineModelComponent lineModelComponent,
                 MultiEngineLineRendererComponent lineRendererComponent,
                 MultiEngineResponseHolderComponent responseHolder)
-            : base(null)
+            : base() // the other version's base took an optional art engine, given none here (null); the built base has none
         {
             ConfigComponent = configComponent;
             this.ReelEngineComponent = reelEngineComponent;

@@ -10,6 +10,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions
 	using Dto.StopReel;
 	using JetBrains.Annotations;
 	using Evtero.Actions.Interval;
+	using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction;
 	using Evtero.Ext;
 	using Actions.Builders;
 

@@ -1,4 +1,5 @@
 using Evtero.Actions.Interval;
+using ReelsEngine.BaseGame;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Actions.Lines;
 using BRITEVEX.Machines.Slots.Components.Actions.Stop;

@@ -1,16 +1,16 @@
 namespace BRITEVEX.Machines.Slots.Games.Common.Features
 {
     using CompositeTotalBet.Contracts;
-    using EventBus;
+    using global::EventBus;
     using Dto.MultiEngine;
     using FeatureEvent;
     using Networking.Interfaces;
     using Evtero;
     using Evtero.Components;
     using AnimationPlayer;
-    using Components.MultiEngine;
-    using Components.Promotions;
-    using BetManager = Slots.BetManager;
+    using global::BRITEVEX.Machines.Slots.Components.MultiEngine;
+    using global::BRITEVEX.Machines.Slots.Components.Promotions;
+    using BetManager = global::BRITEVEX.Machines.BetManager;
 
     public class MultiEngineFeatureBuilderComponent : FeatureBuilderComponent
     {

@@ -23,6 +23,7 @@ using BRITEVEX.Machines.Slots.Games.Common.GameStateMachine.ResponseIconReplacem
 using BRITEVEX.Machines.Slots.Games.Common.MultiEngine;
 using BRITEVEX.Machines.Slots.Games.Common.SlotState.Events;
 using BRITEVEX.Machines.SlotEngine.Builders;
+using BRITEVEX.Machines.SlotEngine;
 using ReelsEngine.BaseGame.StateMachine;
 using Core.Controllers.Infra.Events;
 
