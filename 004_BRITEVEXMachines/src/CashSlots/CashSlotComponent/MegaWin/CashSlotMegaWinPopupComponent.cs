@@ -8,10 +8,12 @@ using BRITEVEX.SlotEventDispatcher.EventData;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.MegaWin
 {
+    using ControllerFactory = global::BRITEVEX.Shared.ControllerFactory; // the one the built MegaWinPopupComponent takes
+
     public class CashSlotMegaWinPopupComponent : MegaWinPopupComponent
     {
         private double _additionalWinAnount;
-        public CashSlotMegaWinPopupComponent(Evtero.Components.ComponentFactory componentFactory,
+        public CashSlotMegaWinPopupComponent(global::BRITEVEX.Machines.Slots.ComponentFactory componentFactory, // Evtero.Components' in another version
             ControllerFactory controllerFactory, InvisibleOverlayFactory loadingOverlayFactory) :
             base(componentFactory, controllerFactory, loadingOverlayFactory)
         {
@@ -26,7 +28,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.MegaWin
 
         protected override bool HandleEvent(IEvent e)
         {
-            if (SlotEventDispatcher.SimpleEventWithId.TryGetSimpleEventData(e, "CashLinkRewardObtainedEvent",
+            if (global::BRITEVEX.SlotEventDispatcher.SimpleEventWithId.TryGetSimpleEventData(e, "CashLinkRewardObtainedEvent",
                 out DoubleEventData data))
             {
                 _additionalWinAnount = data.Value;

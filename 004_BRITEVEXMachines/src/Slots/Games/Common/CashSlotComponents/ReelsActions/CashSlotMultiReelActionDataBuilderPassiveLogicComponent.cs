@@ -27,7 +27,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.ReelsActions
         
 
         public CashSlotMultiReelActionDataBuilderPassiveLogicComponent(MultiEngineResponseHolderComponent multiEngineResponseHolderComponent,
-            Components.DefaultReelsEngine.DefaultMultiEngineReelEngineComponent multiEngineReelEngineComponent, MultiEngineReelConfigComponent multiEngineReelConfigComponent,
+            global::BRITEVEX.Machines.Slots.Components.DefaultReelsEngine.DefaultMultiEngineReelEngineComponent multiEngineReelEngineComponent, MultiEngineReelConfigComponent multiEngineReelConfigComponent,
             MultiEngineAnticipatorActivatorComponentBase multiEngineAnticipatorActivatorComponentBase,
             MultiEngineIconModelComponent multiEngineIconModelComponent) : base(multiEngineResponseHolderComponent, multiEngineReelEngineComponent, multiEngineReelConfigComponent,
             multiEngineAnticipatorActivatorComponentBase)

@@ -37,7 +37,13 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
                 return TaskUtils.CompletedTask;
             }
 
-            return ShowPopup(current.WinType, current.WinAmount, CanShare(current));
+            return ShowPopup(current.WinType, GetWinAmount(current), CanShare(current));
+        }
+
+        // The amount the popup shows for the spin (a machine may add what its features won beside the lines).
+        protected virtual double GetWinAmount(SpinResponseEx current)
+        {
+            return current.WinAmount;
         }
 
         public virtual Task ShowPopup(WinType winType, double winAmount, bool canShare = false,
