@@ -1,5 +1,6 @@
 using System.Reactive.Subjects;
 using Core.Events;
+using Evtero;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel
@@ -24,6 +25,23 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel
         {
             _disableBottomPanelSubject = disableBottomPanel;
             _disableCheatAreaSubject = disableCheatArea;
+        // The machines' event aggregator's subjects (MachinesEventAggregator.DisableBottomPanel, DisableCheatArea ...): raising the
+        // command's event pushes into the subject.
+        public DisableBottomPanelCommand(ISubject<Unit> disableBottomPanel, ISubject<Unit> disableCheatArea)
+            : this(ToEventSource(disableBottomPanel), ToEventSource(disableCheatArea))
+        {
+        }
+
+        private static EventSource ToEventSource(ISubject<Unit> subject)
+        {
+            if (subject == null)
+            {
+                return null;
+            }
+
+            var source = new EventSource();
+            source.Subscribe(() => subject.OnNext(Unit.Nothing));
+            return source;
         }
 
         public void Execute()
