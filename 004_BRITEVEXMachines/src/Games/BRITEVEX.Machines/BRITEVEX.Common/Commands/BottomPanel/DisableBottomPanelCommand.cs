@@ -17,17 +17,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel
             _disableCheatArea = disableCheatArea;
         }
 
-        // The machines' event aggregator holds these streams as subjects: the same command over them.
-        private readonly ISubject<Evtero.Unit> _disableBottomPanelSubject;
-        private readonly ISubject<Evtero.Unit> _disableCheatAreaSubject;
-
-        public DisableBottomPanelCommand(ISubject<Evtero.Unit> disableBottomPanel, ISubject<Evtero.Unit> disableCheatArea = null)
-        {
-            _disableBottomPanelSubject = disableBottomPanel;
-            _disableCheatAreaSubject = disableCheatArea;
         // The machines' event aggregator's subjects (MachinesEventAggregator.DisableBottomPanel, DisableCheatArea ...): raising the
         // command's event pushes into the subject.
-        public DisableBottomPanelCommand(ISubject<Unit> disableBottomPanel, ISubject<Unit> disableCheatArea)
+        public DisableBottomPanelCommand(ISubject<Unit> disableBottomPanel, ISubject<Unit> disableCheatArea = null)
             : this(ToEventSource(disableBottomPanel), ToEventSource(disableCheatArea))
         {
         }
@@ -46,8 +38,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel
 
         public void Execute()
         {
-            _disableBottomPanelSubject?.OnNext(Evtero.Unit.Nothing);
-            _disableCheatAreaSubject?.OnNext(Evtero.Unit.Nothing);
             _disableBottomPanel?.Raise();
             _disableCheatArea?.Raise();
         }

@@ -17,17 +17,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel
             _enableCheatArea = enableCheatArea;
         }
 
-        // The machines' event aggregator holds these streams as subjects: the same command over them.
-        private readonly ISubject<Evtero.Unit> _enableBottomPanelSubject;
-        private readonly ISubject<Evtero.Unit> _enableCheatAreaSubject;
-
-        public EnableBottomPanelCommand(ISubject<Evtero.Unit> enableBottomPanel, ISubject<Evtero.Unit> enableCheatArea = null)
-        {
-            _enableBottomPanelSubject = enableBottomPanel;
-            _enableCheatAreaSubject = enableCheatArea;
         // The machines' event aggregator's subjects (MachinesEventAggregator.EnableBottomPanel, EnableCheatArea ...): raising the
         // command's event pushes into the subject.
-        public EnableBottomPanelCommand(ISubject<Unit> enableBottomPanel, ISubject<Unit> enableCheatArea)
+        public EnableBottomPanelCommand(ISubject<Unit> enableBottomPanel, ISubject<Unit> enableCheatArea = null)
             : this(ToEventSource(enableBottomPanel), ToEventSource(enableCheatArea))
         {
         }
@@ -46,8 +38,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel
 
         public void Execute()
         {
-            _enableBottomPanelSubject?.OnNext(Evtero.Unit.Nothing);
-            _enableCheatAreaSubject?.OnNext(Evtero.Unit.Nothing);
             _enableBottomPanel?.Raise();
             _enableCheatArea?.Raise();
         }
