@@ -44,7 +44,7 @@ namespace EventStreaming
     public class Group
     {
         public readonly IDictionary<string, string> Fields;
-        public int Percent;
+        public readonly int Percent;
 
         public Group(IDictionary<string, string> fields, int percent)
         {

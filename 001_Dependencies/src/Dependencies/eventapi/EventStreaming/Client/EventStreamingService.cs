@@ -4,7 +4,7 @@ namespace EventStreaming
 {
     public class EventStreamingService : IEventStreaming
     {
-        internal const int MaxPercent = 100000000;
+        private const int MaxPercent = 100000000;
 
         private readonly EventDispatcher _dispatcher;
         private EventsConfig _conf;
