@@ -580,7 +580,6 @@ namespace BRITEVEX.Arena.Bootstrap
             builder.RegisterType<PromotionsApi>().As<IPromotionsApi>()
                 .InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterType<NreGameApi>().InstancePerMatchingLifetimeScope("Authenticated");
-            builder.RegisterType<BRITEVEX.ChoosePromo.API.Api.ChoosePromoApi>().As<BRITEVEX.ChoosePromo.API.Api.IChoosePromoApi>().InstancePerMatchingLifetimeScope("Authenticated");
 
             builder.RegisterType<JsonFormatter>().As<IDtoFormatter>();
             builder.RegisterType<UiTimerUpdater>();
