@@ -6,7 +6,7 @@ namespace BRITEVEX.Machines.Networking.Model
 {
     public static class ResponseModifier
     {
-        public static void Modify(SpinResponseEx response, ModifyResponseDto modifyDto)
+        public static void Modify(this SpinResponseEx response, ModifyResponseDto modifyDto)
         {
             if (modifyDto.ModifyFreeSpinData != null)
                 ModifyFreeSpin(response, modifyDto.ModifyFreeSpinData);

@@ -48,7 +48,9 @@ namespace BRITEVEX.Contracts.Arena
         // names ManualExitComponent gives: back from an adventure room's machine to its level on the adventure map, and the
         // social lift opened from the machine (each the member it pairs with)
         AdventureLevelPopup = AdventureMap,
-        SocialLiftPopup = SocialLiftFromMachine
+        SocialLiftPopup = SocialLiftFromMachine,
+        // the name EndBonusCompositeResponseEventHandler gives the lobby (back there when a bonus game ends without an answer)
+        Lobby = Default
     }
 
     public enum ArenaNavigationType

@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Shared.API.Model.Game;
@@ -12,6 +13,27 @@ namespace BRITEVEX.Machines.Networking.API
         public static Task<CommonResponse> StartBonusGame(this IGameApi gameApi, int gameSubTypeId, int userChoice)
         {
             return gameApi.StartBonusGame(gameSubTypeId, false, userChoice);
+        }
+    
+        /// <summary>
+        /// The scatter mini game's click with the cheat in SYDENOR.Common's numbering (ScatterRequestCommand): the cheat is
+        /// handed on by its name to the numbering IGameApi sends; a cheat the server's list has no name for is sent as none.
+        /// </summary>
+        public static Task<SpinMiniGameWinResponse> SpinMiniGameWin(this IGameApi gameApi, int gameSubTypeId,
+            SYDENOR.Common.Model.Game.SpinCheat cheat, int choose)
+        {
+            // a value can stand under several names (aliases): any of them the server's list knows will do
+            var cheatType = typeof(SYDENOR.Common.Model.Game.SpinCheat);
+            foreach (var name in Enum.GetNames(cheatType))
+            {
+                SpinCheat serverCheat;
+                if (Equals(Enum.Parse(cheatType, name), cheat) && Enum.TryParse(name, out serverCheat))
+                {
+                    return gameApi.SpinMiniGameWin(gameSubTypeId, serverCheat, choose);
+                }
+            }
+
+            return gameApi.SpinMiniGameWin(gameSubTypeId, SpinCheat.None, choose);
         }
     }
 }

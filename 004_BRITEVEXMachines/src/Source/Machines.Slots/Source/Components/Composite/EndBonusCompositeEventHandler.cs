@@ -22,6 +22,18 @@ namespace BRITEVEX.Machines.Slots.Components.Composite {
         private readonly IOverlayFactory _overlayFactory;
         private readonly MegaWinPopupComponent _megaWinComponent;
         private readonly CommandFactory _commandFactory;
+        private readonly MachinesEventAggregator _eventAggregator;
+
+        /// <summary>
+        /// The newer handler's form (EndBonusCompositeResponseEventHandler): the rate-us check goes through the
+        /// command factory's IRateUsCheckCommand, and the machine's aggregator hears that the bonus ended.
+        /// </summary>
+        public EndBonusCompositeEventHandler(MegaWinPopupComponent megaWinComponent, CommandFactory commandFactory,
+                                             MachinesEventAggregator eventAggregator) {
+            _megaWinComponent = megaWinComponent;
+            _commandFactory = commandFactory;
+            _eventAggregator = eventAggregator;
+        }
 
         public EndBonusCompositeEventHandler(ControllerFactory controllerFactory, IOverlayFactory overlayFactory,
                                              MegaWinPopupComponent megaWinComponent, CommandFactory commandFactory) {
@@ -54,9 +66,11 @@ namespace BRITEVEX.Machines.Slots.Components.Composite {
                     }
                 }
 
-                {
+                if (_controllerFactory != null) {
                     var operationResult =
                         await this.CreateAndAddController<RateUsController, bool>(_controllerFactory, _overlayFactory);
+                } else {
+                    await _commandFactory.Get<BRITEVEX.Contracts.RateUs.IRateUsCheckCommand>().Execute(this);
                 }
             }
 
@@ -79,6 +93,7 @@ namespace BRITEVEX.Machines.Slots.Components.Composite {
 
 
             StateMachine.Bonus.CurrentResponse.IsBonus = false;
+            _eventAggregator?.BonusEnded.Raise();
             StateMachine.Resume();
         }
     }

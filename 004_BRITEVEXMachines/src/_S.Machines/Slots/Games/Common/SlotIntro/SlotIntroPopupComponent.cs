@@ -39,7 +39,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.SlotIntro
             introPopupResource.Create();
 
             var introView = introPopupResource.Instance;
-            introView.TransformModel.Position += Scenes.ReelSceneContainer.TransformModel.Position; // для первого барабана
+            introView.TransformModel.Position += Scenes.ReelSceneContainer.Model.Position; // для первого барабана
 
             var viewBehavior = ShowingBehaviors<AbstractNode>.FadeShowingBehavior()
                 .ConfigureFade(settings => settings.FadeCoefficient = .8f);

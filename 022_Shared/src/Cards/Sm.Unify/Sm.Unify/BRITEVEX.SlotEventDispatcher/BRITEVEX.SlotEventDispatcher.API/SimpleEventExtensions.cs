@@ -12,6 +12,12 @@ namespace BRITEVEX.SlotEventDispatcher
             return SimpleEventWithId.IsSimpleEvent(e, eventId);
         }
 
+        /// <summary>Whether the event is a simple event with the pattern's id (FreeSpinModeBetSelectionComponent).</summary>
+        public static bool IsMatch(this IEvent e, SimpleEventWithId pattern)
+        {
+            return pattern != null && SimpleEventWithId.IsSimpleEvent(e, pattern.Id);
+        }
+
         public static bool TryGetSimpleEventData<T>(this IEvent e, string eventId, out T eventData) where T : IEventData
         {
             return SimpleEventWithId.TryGetSimpleEventData(e, eventId, out eventData);

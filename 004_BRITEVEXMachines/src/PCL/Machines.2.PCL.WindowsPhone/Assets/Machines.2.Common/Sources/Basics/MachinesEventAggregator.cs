@@ -34,6 +34,14 @@ namespace BRITEVEX.Machines
         public readonly Core.Events.EventSource<SYDENOR.Common.Screen.GameOrientation> OrientationChanged =
             new Core.Events.EventSource<SYDENOR.Common.Screen.GameOrientation>();
 
+        /// <summary>A bonus game started (true when it is restored).</summary>
+        public readonly Core.Events.EventSource<bool> BonusStart = new Core.Events.EventSource<bool>();
+        /// <summary>A bonus game ended and the machine goes on.</summary>
+        public readonly Core.Events.EventSource BonusEnded = new Core.Events.EventSource();
+
+        /// <summary>The slot finished its init (PreloaderComponent): the machine's preloader may go.</summary>
+        public readonly Core.Events.EventSource SlotReady = new Core.Events.EventSource();
+
         public MachinesEventAggregator()
         {
             ViewPortOffsetReplay = CreateConnectedReplay(ViewPortOffset);
