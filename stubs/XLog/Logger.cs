@@ -54,6 +54,7 @@ namespace XLog
         public void ErrorFormat(string format, params object[] args) => Write(LogLevel.Error, 0, string.Format(format, args), null);
 
         public void Log(LogLevel level, string message) => Write(level, 0, message, null);
+        public void Log(LogLevel level, long category, string message) => Write(level, category, message, null);
         public void Log(LogLevel level, long category, string message, Exception ex) => Write(level, category, message, ex);
 
         private void Write(LogLevel level, long category, string message, Exception ex)

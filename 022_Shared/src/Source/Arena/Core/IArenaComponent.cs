@@ -50,7 +50,10 @@ namespace BRITEVEX.Contracts.Arena
         AdventureLevelPopup = AdventureMap,
         SocialLiftPopup = SocialLiftFromMachine,
         // the name EndBonusCompositeResponseEventHandler gives the lobby (back there when a bonus game ends without an answer)
-        Lobby = Default
+        Lobby = Default,
+        // the name PickerMinigameSetComponent gives the lobby's machines (back there when a pick has no answer, the game
+        // being played on another device): the lobby as it stands
+        Reels = Default
     }
 
     public enum ArenaNavigationType

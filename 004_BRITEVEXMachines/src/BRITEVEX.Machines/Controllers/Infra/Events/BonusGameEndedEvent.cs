@@ -68,5 +68,13 @@ namespace BRITEVEX.Machines.Controllers.Events
             WinAmount = winAmount;
             WinType = winType;
         }
+
+        /// <summary>The picker mini game that ended (PickerMinigameSetComponent); 0 where the caller names none.</summary>
+        public readonly int MinigameId;
+
+        public ScatterMinigameEndedEvent(int minigameId, double winAmount, WinType winType) : this(winAmount, winType)
+        {
+            MinigameId = minigameId;
+        }
     }
 }

@@ -276,7 +276,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.MinigameSet
 
         private AbstractNode GetMinigameHolder()
         {
-            return Scenes.PopupsScene;
+            return (AbstractNode)Scenes.PopupsScene;
         }
 
         private void LoadResources(IPickerMinigameSet pickerMinigameSet)
