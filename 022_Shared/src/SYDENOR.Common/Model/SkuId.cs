@@ -257,5 +257,11 @@ namespace SYDENOR.Common.Model
 		// their duration in days). value chosen: no file of the first commit gives it
 		XpHourBoost							= 300002,
 		XpDayBoost							= 300003,
+		// The choose-your-feature skus of the payment page template (its benefit builder takes the two ranges
+		// Coins56..DailyQuests and LockedBingoMarkers..FacebookCalendar1x). value chosen: no file of the first commit gives it
+		ChooseYourFeatureCoins56			= 300100,
+		ChooseYourFeatureDailyQuests		= 300101,
+		ChooseYourFeatureLockedBingoMarkers	= 300102,
+		ChooseYourFeatureFacebookCalendar1x	= 300103,
 	}
 }
