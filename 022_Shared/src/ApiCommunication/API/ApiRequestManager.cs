@@ -18,11 +18,17 @@ namespace ApiCommunication.API
 
         private readonly IDtoFormatter _dtoFormatter;
         private readonly HttpService _httpService;
-        private readonly UriResolver _uriResolver;
+        private readonly IApiUriResolver _uriResolver;
         private readonly IApiLogger _apiLogger;
         private readonly IHttpClientConfigurator _httpClientConfigurator;
 
         public ApiRequestManager(IDtoFormatter dtoFormatter, HttpService httpService, UriResolver uriResolver,
+            IApiLogger apiLogger, IHttpClientConfigurator httpClientConfigurator)
+            : this(dtoFormatter, httpService, (IApiUriResolver)uriResolver, apiLogger, httpClientConfigurator)
+        {
+        }
+
+        private ApiRequestManager(IDtoFormatter dtoFormatter, HttpService httpService, IApiUriResolver uriResolver,
             IApiLogger apiLogger, IHttpClientConfigurator httpClientConfigurator)
         {
             _dtoFormatter = dtoFormatter;
@@ -30,6 +36,20 @@ namespace ApiCommunication.API
             _uriResolver = uriResolver;
             _apiLogger = apiLogger;
             _httpClientConfigurator = httpClientConfigurator;
+        }
+
+        /// <summary>
+        /// The older generation's form (021 StageChecker): the request times are logged to the analytics per communicator,
+        /// the answers held and logged as <see cref="BRITEVEX.Shared.ApiCommunication.RenvatraApiLogger"/> does, and
+        /// no-cache requests configured as <see cref="CacheControlHttpClientConfigurator"/> does; the addresses are the
+        /// stage's (BRITEVEX.Shared.UriResolver: the stage config's server paths).
+        /// </summary>
+        public ApiRequestManager(IDtoFormatter dtoFormatter, HttpService httpService, BRITEVEX.Shared.UriResolver uriResolver,
+            BRITEVEX.Shared.Analytics.RenvatraAnalytics renvatraAnalytics)
+            : this(dtoFormatter, httpService, (IApiUriResolver)uriResolver,
+                new BRITEVEX.Shared.ApiCommunication.RenvatraAnalyticsApiLogger(renvatraAnalytics),
+                new CacheControlHttpClientConfigurator())
+        {
         }
 
         // The older generation's forms (ApiBase): error -705 is an answer, not an error.

@@ -94,6 +94,13 @@ namespace SYDENOR.Common.Utils
 			}
 		}
 
+		/// <summary>The older callers' one-argument form (021 StageChecker): the default of T when TException is thrown.</summary>
+		public Task<T> ReturnOnException<TException, T>(Func<Task<T>> funcOfTask)
+			where TException : Exception
+		{
+			return ReturnOnException<TException, T>(funcOfTask, default(T));
+		}
+
 		public async Task<T> ReturnOnException<TException, T>(Func<Task<T>> funcOfTask, T value, Func<TException, bool> predicate = null)
 			where TException : Exception
 		{

@@ -7,7 +7,7 @@ using System;
 
 namespace BRITEVEX.Shared
 {
-	public class UriResolver
+	public class UriResolver : global::ApiCommunication.Network.IApiUriResolver
 	{
         readonly IDynamicConfig _dynamicConfig;
 

@@ -27,6 +27,12 @@ namespace BRITEVEX.Arena.Init
 			return global::DynamicConfig.DynamicConfigFactory.CreateConfig(streams);
 		}
 
+		/// <summary>The callers' form with a tokenizer (StagesProvider: the stage list is JSON).</summary>
+		public static IDynamicConfig CreateConfig(IDynamicConfigTokenizer tokenizer, params Stream[] streams)
+		{
+			return global::DynamicConfig.DynamicConfigFactory.CreateConfig(tokenizer, streams);
+		}
+
 		public IDynamicConfig CreateAndConfigure(Stream stream, bool ignoreVersionCheck)
 		{
 			if (stream == null)
