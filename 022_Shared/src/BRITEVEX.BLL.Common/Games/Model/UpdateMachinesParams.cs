@@ -10,5 +10,10 @@ namespace BRITEVEX.Games.API.Model
             WithRetry = withRetry;
             TimeoutSeconds = timeoutSeconds;
         }
+
+        /// <summary>The callers' form without a timeout (CreateGameRepositoryExtender): no timeout of its own (0).</summary>
+        public UpdateMachinesParams(bool withRetry) : this(withRetry, 0)
+        {
+        }
     }
 }

@@ -11,6 +11,19 @@ namespace BRITEVEX.Shared.Common.Model
     {
         IGamesRepository Create(Dictionary<string, MachineModel[]> machineModels, IFeatureProvider featureProvider,
             IUserInfoProvider userInfoProvider, LoginMode loginMode);
+
+        /// <summary>
+        /// The session contracts' login mode (CreateGameRepositoryExtender hands IGameSession's), as
+        /// LocalNotificationsScheduler reads it: no login, the guest, or a social network.
+        /// </summary>
+        IGamesRepository Create(Dictionary<string, MachineModel[]> machineModels, IFeatureProvider featureProvider,
+            IUserInfoProvider userInfoProvider, global::BRITEVEX.Contracts.Session.LoginMode loginMode)
+        {
+            var mode = loginMode == null || loginMode == global::BRITEVEX.Contracts.Session.LoginMode.None
+                ? LoginMode.None
+                : loginMode == global::BRITEVEX.Contracts.Session.LoginMode.Standalone ? LoginMode.Standalone : LoginMode.SocialNetwork;
+            return Create(machineModels, featureProvider, userInfoProvider, mode);
+        }
         /// <summary>
         /// created once by Create
         /// </summary>
