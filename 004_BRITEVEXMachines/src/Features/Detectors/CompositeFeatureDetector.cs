@@ -26,6 +26,12 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Detectors
             DetectorMode = detectorMode;
         }
 
+        public CompositeFeatureDetector(FeatureDetectorBase firstDetector, FeatureDetectorBase secondDetector,
+            ConditionMode detectorMode = ConditionMode.AllReturnTrue)
+            : this(new[] { firstDetector, secondDetector }, detectorMode)
+        {
+        }
+
         protected override bool CustomDetect(IResponseFeatureContext featureContext)
         {
             bool result = false;

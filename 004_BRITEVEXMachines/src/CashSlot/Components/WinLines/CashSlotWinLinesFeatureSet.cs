@@ -45,7 +45,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.WinLines
                 featureDataBuilders.Add(i, new CashSlotFastCashWinLinesFeatureDataBuilder(IconIndexes, _specialIcons));
             }
 
-            return new MultiEngineFeatureDataBuilder<Features.Dto.WinLines.WinLineDto>(featureDataBuilders);
+            return new MultiEngineFeatureDataBuilder<global::BRITEVEX.Machines.Slots.Games.Common.Features.Dto.WinLines.WinLineDto>(featureDataBuilders);
         }
 
         protected override FeatureActionSourceBase CreateFeatureActionSource()
@@ -57,7 +57,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.WinLines
                 featureActionSource.Add(i, new CashSlotFastCashWinLinesFeatureActionSource(_specialIcons));
             }
 
-            return new MultiEngineFeatureActionSource<Features.Dto.WinLines.WinLineDto>(featureActionSource);
+            return new MultiEngineFeatureActionSource<global::BRITEVEX.Machines.Slots.Games.Common.Features.Dto.WinLines.WinLineDto>(featureActionSource);
         }
     }
 }

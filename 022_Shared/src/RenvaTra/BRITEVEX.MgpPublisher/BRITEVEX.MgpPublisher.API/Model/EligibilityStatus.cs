@@ -6,6 +6,9 @@ namespace BRITEVEX.Jackpot.API.Model
 
         Eligible,
 
-        NonEligible
+        NonEligible,
+
+        // The older name (CashLinkJackpotComponent's check); same member.
+        NotEligiable = NonEligible
     }
 }

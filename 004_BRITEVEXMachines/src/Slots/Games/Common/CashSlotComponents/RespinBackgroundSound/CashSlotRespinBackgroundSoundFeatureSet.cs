@@ -18,7 +18,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.RespinBackgrou
 
         protected override FeatureDetectorBase CreateFeatureDetector()
         {
-            return new RespinFeatureDetector(new Features.Detectors.Respin.Implementations.FeatureRespinDetectorCommandFactory());
+            return new RespinFeatureDetector(new global::BRITEVEX.Machines.Slots.Games.Common.Features.Detectors.Respin.Implementations.FeatureRespinDetectorCommandFactory());
         }
 
         protected override FeatureDataBuilderBase CreateFeatureDataBuilder()

@@ -15,7 +15,7 @@ using BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents;
 using BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.MultiReelTypes.ReelsModeSelector;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel;
 using BRITEVEX.Machines.Slots.Games.Common.CompositeTotalBet.Contracts;
-using BRITEVEX.Payments.API.Commands;
+// using BRITEVEX.Payments.API.Commands; -- namespace in no file of the first commit; this class uses none of its types
 using BRITEVEX.SlotEventDispatcher;
 using BRITEVEX.SlotEventDispatcher.EventData;
 using SM.Sound.Projects.Core;
@@ -101,7 +101,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
                 _isActive = true;
                 _busService.Publish("SM.Machines:CashLink", "Initialized", new CashLinkJackpotParams(featuresHolder, panelHolder, GameId));
 
-                var disableRunCommand = new DisableBottomPanelCommand(null, null);
+                var disableRunCommand = new DisableBottomPanelCommand((global::Core.Events.EventSource)null, null);
 
                 disableRunCommand.Execute();
 
@@ -176,7 +176,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
         {
             BetManagerOnTotalBetChanged();
             _eventBusService.PublishSimple("SM.Jackpots", "CashLinkFreeSpinsEnded");
-            var enableRunCommand = new EnableBottomPanelCommand(null, null);
+            var enableRunCommand = new EnableBottomPanelCommand((global::Core.Events.EventSource)null, null);
 
             enableRunCommand.Execute();
         }

@@ -7,7 +7,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation.Presenter.StoppedOrd
 {
     public class StoppedOrderReelSoundOnBounceAnticipatorPresenter : StoppedOrderReelSoundAnticipatorPresenterBase
     {
-        public StoppedOrderReelSoundOnBounceAnticipatorPresenter(int[] anticipatorsIds) : base(anticipatorsIds)
+        public StoppedOrderReelSoundOnBounceAnticipatorPresenter(params int[] anticipatorsIds) : base(anticipatorsIds)
         {
         }
 

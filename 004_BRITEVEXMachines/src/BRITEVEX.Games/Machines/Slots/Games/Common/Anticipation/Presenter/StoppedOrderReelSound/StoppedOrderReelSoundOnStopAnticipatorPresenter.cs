@@ -7,7 +7,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation.Presenter.StoppedOrd
 {
     public class StoppedOrderReelSoundOnStopAnticipatorPresenter : StoppedOrderReelSoundAnticipatorPresenterBase
     {
-        public StoppedOrderReelSoundOnStopAnticipatorPresenter(int[] anticipatorsIds) : base(anticipatorsIds)
+        public StoppedOrderReelSoundOnStopAnticipatorPresenter(params int[] anticipatorsIds) : base(anticipatorsIds)
         {
         }
 
