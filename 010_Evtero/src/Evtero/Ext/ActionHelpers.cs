@@ -80,6 +80,24 @@ namespace Evtero.Ext
             return new SequenceAction(place, move);
         }
 
+        /// <summary>
+        /// The V3 form: moves the node onto <paramref name="to"/>'s place over <paramref name="duration"/> ms, first setting
+        /// it on <paramref name="from"/>'s place when given.
+        /// </summary>
+        public static AbstractIntervalAction GetMoveAction(this Evtero.Scene.V3.AbstractNode node, Evtero.Scene.V3.AbstractNode to, int duration,
+            Evtero.Scene.V3.AbstractNode from = null)
+        {
+            var move = new MoveToNode(node, to).WithDuration(duration);
+            if (from == null)
+                return move;
+            var place = new FuncAction(() =>
+            {
+                var world = from.CalculateLocalToWorld(Vector2D.Zero);
+                node.TransformModel.Position = node.Parent != null ? node.Parent.CalculateWorldToLocal(world) : world;
+            });
+            return new SequenceAction(place, move);
+        }
+
         /// <summary>Moves the object onto <paramref name="to"/>'s place (from <paramref name="from"/>'s when given) and completes when it is there.</summary>
         public static Task MoveAsync(this SceneObject obj, SceneObject to, float duration = 0, SceneObject from = null)
         {

@@ -24,12 +24,13 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.BlastIconFeatu
 			_doThrow = doThrow;
 		}
 
-		protected override bool Update(float elapsedtime, float lastupdatetime)
+		protected override void Update(float elapsedtime, float lastupdatetime)
 		{
 			var ret = false;
-			for (int i = 0; i < ChildActions.Length; i++)
+			for (int i = 0; i < ChildActions.Count; i++)
 			{
-				ret |= ChildActions[i].Step(lastupdatetime);
+				ChildActions[i].Step(lastupdatetime);
+				ret |= ChildActions[i].IsDone;
 			}
 
 			if (ChildActions[1].IsDone)
@@ -41,10 +42,24 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.BlastIconFeatu
 					throw new AppException("Freeze during animation");
 				}
 
-				_dispatcher.Dispatch(new SimpleEventWithId("BlastIconFreeze", null));
+				_dispatcher.Dispatch(new SimpleEventWithId("BlastIconFreeze"));
 
 			}
-			return ret;
+			_anyDone = ret;
 		}
+
+		public override void Begin()
+		{
+			_anyDone = false;
+			base.Begin();
+		}
+
+		// Done as soon as the action or the max delay is done (the older Update's answer).
+		protected override bool Finished()
+		{
+			return _anyDone;
+		}
+
+		private bool _anyDone;
 	}
 }
