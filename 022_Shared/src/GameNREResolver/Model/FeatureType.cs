@@ -112,6 +112,19 @@ namespace BRITEVEX.GameNRE.Model {
         Prize = PrizePool,
         FeatureModeTrigger = FinishedRespin,
 
+        // The config triggers ConfigToFeatureMessageConverter builds from the start-game config: a value key or a sub config
+        // gives the win type whose TypeMap name is the sub config's feature type (FEATURE_BET, PROGRESSIVE_FEATURE, JACKPOT,
+        // CHECKPOINT) or the one the readers take (JackpotComponent: the jackpot's averageTotalBetId as AverageTotalBet;
+        // JackpotWinChanceTooltip: the JACKPOT_BET_RANGES config's featureRanges as JackpotBetRanges).
+        AVERAGE_TOTAL_BET_ID = AverageTotalBet,
+        PROGRESSIVE_ID = Progressive,
+        JACKPOT_ID = JackPot,
+        FEATURE_BET_ID = FeatureBet,
+        CHECKPOINT_TRACK = Checkpoint,
+        FEATURE_RANGES = JackpotBetRanges,
+        // JackpotWinAnticipationDataBuilder: the won jackpot, whose first value is an NrePersonalJackpotWon.
+        PROGRESSIVE_WON = PersonalJackpotWon,
+
         // Win types whose first value is the id of what they start, as a mini game's (NreFeaturesTriggerExtensions'
         // GetIdByWinType): value chosen: no file of the first commit gives it.
         Drop = 60,
