@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Evtero;
+using Evtero.Actions;
+using Evtero.Actions.Interval;
 using Evtero.Entities;
 using Evtero.Scene;
 using Evtero.TimeEngine;
@@ -96,6 +98,40 @@ namespace BRITEVEX.Machines.Slots.Games.Common.StickyIcons
 			}
 
 			return 0;
+		}
+
+		// A sticky icon's appearing over a reel cell: the replaced icon's sticky animation there stops, the transform icon
+		// sticks on and plays for its animation's length, then gives way to the sticky icon (which keeps playing).
+		// applyToReel also puts the sticky icon into the stopped reel icon beneath (callers that change the reel icon
+		// themselves, as StickyScatterPromoActionSource, leave it off).
+		public AbstractIntervalAction CreateStickyAnimation(int reel, int line, int transformDrawableIndex, int stickyDrawableIndex,
+			int replacedDrawableIndex, FastString animationName = null, bool applyToReel = false)
+		{
+			return new SeriesAction(
+				new FuncIntervalAction(() =>
+				{
+					StopAnimation(reel, line, replacedDrawableIndex, animationName);
+					StickOnAnimation(reel, line, transformDrawableIndex, animationName);
+				}),
+				new EmptyIntervalAction(GetAnimationDuration(transformDrawableIndex, animationName)),
+				new FuncIntervalAction(() =>
+				{
+					var transformEntity = _engine.GetStickyIconEntity(reel, line, transformDrawableIndex);
+					if (transformEntity != null)
+					{
+						_engine.StopAnimation(transformEntity, animationName ?? _defaultAanimationName);
+						transformEntity.Unregister();
+					}
+
+					StickOnAnimation(reel, line, stickyDrawableIndex, animationName);
+
+					if (applyToReel)
+					{
+						var stoppedEntity = _engine.GetStopedEntity(reel, line);
+						if (stoppedEntity != null)
+							stoppedEntity.Set(_engine.EntitiesEngine.GetComponentIndex(ComponentNames.DrawableIndex), stickyDrawableIndex);
+					}
+				}));
 		}
 
 		public bool CheckAnimations(int reel, int line, int drawableIndex)
