@@ -48,7 +48,12 @@ namespace BRITEVEX.Contracts.Arena
         // names ManualExitComponent gives: back from an adventure room's machine to its level on the adventure map, and the
         // social lift opened from the machine (each the member it pairs with)
         AdventureLevelPopup = AdventureMap,
-        SocialLiftPopup = SocialLiftFromMachine
+        SocialLiftPopup = SocialLiftFromMachine,
+        // the name EndBonusCompositeResponseEventHandler gives the lobby (back there when a bonus game ends without an answer)
+        Lobby = Default,
+        // the name PickerMinigameSetComponent gives the lobby's machines (back there when a pick has no answer, the game
+        // being played on another device): the lobby as it stands
+        Reels = Default
     }
 
     public enum ArenaNavigationType
