@@ -33,7 +33,7 @@ using BRITEVEX.PersonalJackpots.API;
 using BRITEVEX.PersonalJackpots.API.Data;
 using BRITEVEX.PersonalJackpots.API.Events;
 using XLog;
-using StateMachineExtensions = BRITEVEX.Machines.Slots.Games.Common.StateMachineExtensions;
+using StateMachineExtensions = BRITEVEX.Machines.Slots.StateMachineExtensions;
 
 namespace BRITEVEX.Machines.Slots.Components.PersonalJackpots
 {

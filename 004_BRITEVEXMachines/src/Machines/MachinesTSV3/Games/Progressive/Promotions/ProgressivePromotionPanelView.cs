@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Evtero;
 using Evtero.Actions.Interval;
 using Evtero.Entities;
 using Evtero.Ext;

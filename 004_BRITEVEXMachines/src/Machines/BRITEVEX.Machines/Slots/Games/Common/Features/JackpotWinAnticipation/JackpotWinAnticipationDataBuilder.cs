@@ -4,7 +4,7 @@ using BRITEVEX.GameNRE.Model;
 using BRITEVEX.Machines.Networking.Interfaces;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.PersonalJackpots;
-// using BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.Features; (another version's namespace, nothing taken from it; no file of the first commit declares it)
+using BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.Features;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
 // using BRITEVEX.Machines.Slots.Games.Common.Features.Detectors.Extensions; (another version's namespace, nothing taken from it; the trigger extensions used are NreFeaturesTriggerExtensions; no file of the first commit declares it)
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto;
