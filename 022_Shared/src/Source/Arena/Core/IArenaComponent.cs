@@ -48,7 +48,9 @@ namespace BRITEVEX.Contracts.Arena
         // names ManualExitComponent gives: back from an adventure room's machine to its level on the adventure map, and the
         // social lift opened from the machine (each the member it pairs with)
         AdventureLevelPopup = AdventureMap,
-        SocialLiftPopup = SocialLiftFromMachine
+        SocialLiftPopup = SocialLiftFromMachine,
+        // the name CalendarComponent gives the lobby (its machine card) it goes back to when the calendar fails
+        Card = Default
     }
 
     public enum ArenaNavigationType

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using EventBus;
 using EventBus.Events.Data;
 using EventBus.Request;
+using EventBus.Request.Subscribe;
 using Newtonsoft.Json;
 using BRITEVEX.Contracts.Common;
 using BRITEVEX.Machines.Slots.Components;

@@ -121,7 +121,7 @@ namespace BRITEVEX.Machines.Slots.Components.CustomCheat
         {
             _activeConfigIcons = new CustomCheatIcon[Params.SlotRows, Params.SlotColumns];
 
-            var ownedTextContentManager = _resourceManage.GetOwnedContentManager();
+            var ownedTextContentManager = _resourceManage.GetOwnedContentManager("DebugFont");
             _textContentManager = ownedTextContentManager.Resource;
 
             _iconHolder = GameEnvironment.RootScene.BFSearch<SceneObject>("icons_holder");
