@@ -49,6 +49,14 @@ namespace Core.Events
             return Track(source, source, handler);
         }
 
+        /// <summary>A handler that takes no value (subjects of Unit): called on each value the subject sends, until the
+        /// token is disposed.</summary>
+        public static SubscriptionToken SubscribeWithToken<T>(this IObservable<T> source, Action handler)
+        {
+            if (handler == null) throw new ArgumentNullException(nameof(handler));
+            return new SubscriptionToken(SubscribeHandler<T>(source, _ => handler()));
+        }
+
         private static IDisposable Track<T>(IObservable<T> source, IObservable<T> observable, Action<T> handler)
         {
             if (handler == null) throw new ArgumentNullException(nameof(handler));

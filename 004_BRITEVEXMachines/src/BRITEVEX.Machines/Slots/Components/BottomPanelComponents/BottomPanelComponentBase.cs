@@ -73,6 +73,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
             StateMachine.ImmediatelyStop.Entered += () => ImmediatelyStop();
             StateMachine.MakeRequest.ParamedExited += (c, _) => SpinResponse(c);
             StateMachine.Idle.Entering += () => StartIdle();
+            StateMachine.Idle.Entering += () => _machinesEventAggregator.EnteringIdle.OnNext(Unit.Nothing);
             StateMachine.Idle.Exited += () => StopIdle();
             GameEnvironment.SlotState.StartFreeSpins += _ => StartFreeSpins();
             GameEnvironment.SlotState.StopFreeSpins += _ => EndFreeSpins();

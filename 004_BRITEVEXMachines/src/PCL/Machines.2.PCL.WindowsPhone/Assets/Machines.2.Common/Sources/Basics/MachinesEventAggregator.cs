@@ -29,6 +29,8 @@ namespace BRITEVEX.Machines
         public readonly IObservable<float> ViewPortOffsetReplay;
 
         public readonly ISubject<Unit> ClickBottomPanelButton = new Subject<Unit>();
+        /// <summary>The machine's state machine is entering idle (the bottom panel sends it as it goes idle).</summary>
+        public readonly ISubject<Unit> EnteringIdle = new Subject<Unit>();
 
         /// <summary>The machine's screen turned (panels and reels lay themselves out for the new orientation).</summary>
         public readonly Core.Events.EventSource<SYDENOR.Common.Screen.GameOrientation> OrientationChanged =

@@ -33,7 +33,7 @@ namespace BRITEVEX.Machines.Slots.V3
             foreach (var externalResourcePair in _externalResourcesParams)
             {
                 var externalResource3 = ResourceUtils.CreateAndInitializeExt(SceneFactory, externalResourcePair.Key);
-                GameEnvironment.RootScene.BfSearch(externalResourcePair.Value).AddChild(externalResource3);
+                GameEnvironment.RootScene.BfSearch<Evtero.Scene.V3.ContainerNode>(externalResourcePair.Value).AddChild(externalResource3);
             }
         }
     }
