@@ -14,12 +14,18 @@ namespace BRITEVEX.Machines.Slots.Components
                 GameEnvironment.RootScene.FindById<SceneObject>("welcome_sound").FindByType<BaseSoundSceneObject>()[0];
             GameEnvironment.TickableObject.AddChild(_welcomeSound);
 
-            StateMachine.InitToIdle.Triggered += PlayWelcomeSound;
-            StateMachine.InitToBonusRecovery.Triggered += PlayWelcomeSound;
+            SubscribePlayWelcomeSoundTrigger();
             _welcomeSound.Player.PlayingFinished += () => GameEnvironment.TickableObject.RemoveChild(_welcomeSound);
         }
 
-        private void PlayWelcomeSound(Evtero.Events.Event e)
+        /// <summary>What plays the welcome sound: the game's first idle or its bonus recovery (SkippableWelcomeSoundComponent waits for the bonus game instead).</summary>
+        protected virtual void SubscribePlayWelcomeSoundTrigger()
+        {
+            StateMachine.InitToIdle.Triggered += PlayWelcomeSound;
+            StateMachine.InitToBonusRecovery.Triggered += PlayWelcomeSound;
+        }
+
+        protected void PlayWelcomeSound(Evtero.Events.Event e)
         {
             if (!_oncePlayed)
             {

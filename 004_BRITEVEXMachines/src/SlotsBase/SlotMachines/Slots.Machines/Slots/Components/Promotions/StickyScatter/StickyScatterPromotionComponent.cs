@@ -52,7 +52,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.StickyScatter
                 AbstractIntervalAction baseStopToBeginFreeSpinAnim = StateMachine.FreeSpinToMakeRequest.Action;
                 StateMachine.FreeSpinToMakeRequest.SetLazyAnimation(() => WrapCreateAnimation(baseStopToBeginFreeSpinAnim, _promoInfo.PromotionStickedWildIconId));
                 #endregion
-                _beforeIconChangeDelay = WildAnimator.GetAnimationDuration(_promoInfo.PromotionStickedWildIconId + StickyScatterConstants.TransformIconIdShift) / StickyScatterConstants.ChangeIconDelayDivider;
+                _beforeIconChangeDelay = (int)(WildAnimator.GetAnimationDuration(_promoInfo.PromotionStickedWildIconId + StickyScatterConstants.TransformIconIdShift) / StickyScatterConstants.ChangeIconDelayDivider);
             }
         }
 
