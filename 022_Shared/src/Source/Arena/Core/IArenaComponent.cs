@@ -53,7 +53,7 @@ namespace BRITEVEX.Contracts.Arena
         Lobby = Default,
         // the name PickerMinigameSetComponent gives the lobby's machines (back there when a pick has no answer, the game
         // being played on another device): the lobby as it stands
-        Reels = Default
+        Reels = Default,
         // the name CalendarComponent gives the lobby (its machine card) it goes back to when the calendar fails
         Card = Default
     }

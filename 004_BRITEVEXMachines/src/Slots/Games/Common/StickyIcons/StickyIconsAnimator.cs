@@ -30,45 +30,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.StickyIcons
 			if (entity != null) _engine.StartAnimation(entity, animationName ?? _defaultAanimationName);
 		}
 
-		/// <summary>
-		/// Sticks an icon on the cell through a transformation: a sticky icon of the cell showing replacedDrawableIndex
-		/// (the icon that is turned, e.g. a sticky scatter) is taken away, a sticky icon of animationDrawableIndex plays
-		/// its animation for the animation's length, then it stops and shows stickyDrawableIndex, the icon that stays.
-		/// With applyToStoppedIcon the cell's stopped icon becomes stickyDrawableIndex as well (as ApplyStickyIcons does).
-		/// </summary>
-		public AbstractIntervalAction CreateStickyAnimation(int reel, int line, int animationDrawableIndex, int stickyDrawableIndex,
-			int replacedDrawableIndex, FastString animationName = null, bool applyToStoppedIcon = false)
-		{
-			var name = animationName ?? _defaultAanimationName;
-			Entity entity = null;
-
-			return new SeriesAction(
-				new Evtero.Actions.Interval.FuncIntervalAction(() =>
-				{
-					var replaced = _engine.GetStickyIconEntity(reel, line, replacedDrawableIndex);
-					if (replaced != null) replaced.Unregister();
-
-					entity = _engine.GetStickyIconEntity(reel, line, animationDrawableIndex) ??
-					         _engine.CreateStickyIconEntity(reel, line, animationDrawableIndex);
-					if (entity != null) _engine.StartAnimation(entity, name);
-				}),
-				new Evtero.Actions.Interval.EmptyIntervalAction(GetAnimationDuration(animationDrawableIndex, name)),
-				new Evtero.Actions.Interval.FuncIntervalAction(() =>
-				{
-					if (entity == null) return;
-
-					_engine.StopAnimation(entity, name);
-					var drawableIndex = _engine.EntitiesEngine.GetComponentIndex(ComponentNames.DrawableIndex);
-					entity.Set(drawableIndex, stickyDrawableIndex);
-
-					if (applyToStoppedIcon)
-					{
-						var stoppedEntity = _engine.GetStopedEntity(reel, line);
-						if (stoppedEntity != null) stoppedEntity.Set(drawableIndex, stickyDrawableIndex);
-					}
-				}));
-		}
-
 		public void StopAnimation(int reel, int line, int drawableIndex, FastString animationName = null)
 		{
 			var entity = _engine.GetStickyIconEntity(reel, line, drawableIndex);
