@@ -22,6 +22,8 @@ namespace BRITEVEX.Android
 
         public override ClientType SocialNetworkClientType => ClientType.AndroidGoogle;
 
+        public override SYDENOR.Common.Model.ClientType OneConnectClientType => SYDENOR.Common.Model.ClientType.AndroidGoogleOne;
+
         public override ServerPlatformType ServerPlatformType => ServerPlatformType.AndroidGoogle;
 
         public override PoPlatformType PoPlatformType => PoPlatformType.Google;

@@ -26,6 +26,7 @@ namespace BRITEVEX.Android.Common
 
         public abstract ClientType StandaloneClientType { get; }
         public abstract ClientType SocialNetworkClientType { get; }
+        public abstract SYDENOR.Common.Model.ClientType OneConnectClientType { get; }
         public abstract ServerPlatformType ServerPlatformType { get; }
         public abstract string ServerPlatformName { get; }
         public abstract string VendorType { get; }

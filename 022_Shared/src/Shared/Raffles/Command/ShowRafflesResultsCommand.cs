@@ -4,14 +4,17 @@ namespace BRITEVEX.Shared.Raffles.Command
     using System.Threading;
     using System.Threading.Tasks;
     using Common.UI;
-    using Common.UI.ModelView;
+    using SYDENOR.Common.UI.ModelView; // ModelViewUtils and SimpleListModel stand in SYDENOR.Common's ModelView namespace
     using Common.View;
     using Core.Utils;
     using Evtero.MVC;
     using Evtero.Scene.V3.Widgets;
-    using Evtero.Utility.DataStructures;
+    // using Evtero.Utility.DataStructures; (another version's namespace: nothing used here comes from it)
+    using Model; // RafflesResults
     using Service;
     using UI;
+    using IViewContext = SYDENOR.Common.UI.IViewContext;
+    using UIFactory = SYDENOR.Common.View.UIFactory; // the V3 factory: RafflesResultsPopup is a PopupV3
 
     public partial class ShowRafflesResultsCommand
     {

@@ -21,14 +21,15 @@ namespace BRITEVEX.Shared.UserService.Service
         {
             switch (credentialType)
             {
+                // the device info's ClientType (BRITEVEX.Shared.Server.Model) gives the same server ids as this one
                 case CredentialType.Standalone:
-                    return deviceInfo.StandaloneClientType;
+                    return (ClientType)deviceInfo.StandaloneClientType;
                 case CredentialType.SocialNetwork:
-                    return deviceInfo.SocialNetworkClientType;
+                    return (ClientType)deviceInfo.SocialNetworkClientType;
                 case CredentialType.OneConnect:
                     return deviceInfo.OneConnectClientType;
                 default:
-                    return deviceInfo.StandaloneClientType;
+                    return (ClientType)deviceInfo.StandaloneClientType;
             }
         }
     }
