@@ -46,6 +46,14 @@ namespace EventBus.Extensions
             }
         }
 
+        /// <summary>Publishes a request that carries nothing and waits for its answer; a failed or cancelled
+        /// request is logged and swallowed (the task ends without throwing).</summary>
+        public static Task PublishSimpleRequestSafe(this IEventBusPublisher publisher, string topic, string eventName,
+            CancellationToken token = default(CancellationToken))
+        {
+            return publisher.PublishRequestSafe<object>(topic, eventName, new SimpleData(), token);
+        }
+
         public static Task PublishRequestWithoutResponseSafe(this IEventBusPublisher publisher, string topic, string eventName,
             object arg = null, CancellationToken token = default(CancellationToken))
         {

@@ -14,6 +14,7 @@ namespace BRITEVEX.Arena.CompositionModules
 			builder.RegisterType<NewsFeedImagesStorageMonitor>().As<INewsFeedImagesStorageMonitor>().SingleInstance();
 			builder.RegisterType<NewsFeedBackgroundImagesLoader>().As<INewsFeedBackgroundImagesLoader>().SingleInstance();
 			builder.RegisterType<NewsFeedRunBackgroundImagesLoadingCommand>().As<INewsFeedRunBackgroundImagesLoadingCommand>();
+			builder.RegisterType<NewsFeedEnsureFirstInAppCommand>().As<INewsFeedEnsureFirstInAppCommand>();
 
 			builder.RegisterType<NewsFeedIconController>().ExternallyOwned();
 			builder.RegisterType<NewsFeedIconView>().ExternallyOwned();
