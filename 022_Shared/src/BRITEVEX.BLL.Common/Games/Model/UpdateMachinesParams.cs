@@ -16,6 +16,8 @@ namespace BRITEVEX.Games.API.Model
         /// <summary>The callers' form without a timeout (CreateGameRepositoryExtender): no timeout of its own (0).</summary>
         public UpdateMachinesParams(bool withRetry) : this(withRetry, 0)
         {
+        }
+
         // The newer form: the enabled-machines filter and the time to wait for the machines' list.
         public UpdateMachinesParams(bool filterIsEnabled, int machinesReceiveTimeoutSec, bool withRetry = false)
             : this(withRetry, machinesReceiveTimeoutSec)
