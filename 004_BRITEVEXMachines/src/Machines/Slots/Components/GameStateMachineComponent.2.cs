@@ -226,30 +226,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
         private static BRITEVEX.Shared.API.Model.Game.SpinCheat ToSpinCheat(SYDENOR.Common.Model.Game.SpinCheat cheat)
         {
-            switch (cheat)
-            {
-                case SYDENOR.Common.Model.Game.SpinCheat.None:
-                    return BRITEVEX.Shared.API.Model.Game.SpinCheat.None;
-                case SYDENOR.Common.Model.Game.SpinCheat.Bonus:
-                    return BRITEVEX.Shared.API.Model.Game.SpinCheat.Bonus;
-                case SYDENOR.Common.Model.Game.SpinCheat.FreeSpins:
-                    return BRITEVEX.Shared.API.Model.Game.SpinCheat.FreeSpins;
-                case SYDENOR.Common.Model.Game.SpinCheat.Config:
-                    return BRITEVEX.Shared.API.Model.Game.SpinCheat.Config;
-                case SYDENOR.Common.Model.Game.SpinCheat.ConfigInfinity:
-                    return BRITEVEX.Shared.API.Model.Game.SpinCheat.ConfigInfinity;
-                case SYDENOR.Common.Model.Game.SpinCheat.Scatter:
-                    return BRITEVEX.Shared.API.Model.Game.SpinCheat.Scatter;
-                case SYDENOR.Common.Model.Game.SpinCheat.RandomFreeSpins:
-                    return BRITEVEX.Shared.API.Model.Game.SpinCheat.RandomFreeSpins;
-                case SYDENOR.Common.Model.Game.SpinCheat.ConfigFromDevice:
-                    return BRITEVEX.Shared.API.Model.Game.SpinCheat.ConfigFromDevice;
-                case SYDENOR.Common.Model.Game.SpinCheat.SurpiseBonus:
-                    return BRITEVEX.Shared.API.Model.Game.SpinCheat.SurpiseBonus;
-                default:
-                    Log.Warn($"The spin request has no cheat {cheat}; the spin goes without a cheat");
-                    return BRITEVEX.Shared.API.Model.Game.SpinCheat.Default;
-            }
+            return BRITEVEX.Machines.Networking.API.GameApiExtensions.ToServerCheat(cheat);
         }
 
         private async Task<SpinResponseEx> OnSpinResponse(SpinResponseEx response)

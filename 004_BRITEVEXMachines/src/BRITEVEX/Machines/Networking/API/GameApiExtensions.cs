@@ -22,6 +22,15 @@ namespace BRITEVEX.Machines.Networking.API
         public static Task<SpinMiniGameWinResponse> SpinMiniGameWin(this IGameApi gameApi, int gameSubTypeId,
             SYDENOR.Common.Model.Game.SpinCheat cheat, int choose)
         {
+            return gameApi.SpinMiniGameWin(gameSubTypeId, cheat.ToServerCheat(), choose);
+        }
+
+        /// <summary>
+        /// A cheat in SYDENOR.Common's numbering in the numbering IGameApi sends, by its name (the two enums number their
+        /// members differently); a cheat the server's list has no name for is none.
+        /// </summary>
+        public static SpinCheat ToServerCheat(this SYDENOR.Common.Model.Game.SpinCheat cheat)
+        {
             // a value can stand under several names (aliases): any of them the server's list knows will do
             var cheatType = typeof(SYDENOR.Common.Model.Game.SpinCheat);
             foreach (var name in Enum.GetNames(cheatType))
@@ -29,11 +38,11 @@ namespace BRITEVEX.Machines.Networking.API
                 SpinCheat serverCheat;
                 if (Equals(Enum.Parse(cheatType, name), cheat) && Enum.TryParse(name, out serverCheat))
                 {
-                    return gameApi.SpinMiniGameWin(gameSubTypeId, serverCheat, choose);
+                    return serverCheat;
                 }
             }
 
-            return gameApi.SpinMiniGameWin(gameSubTypeId, SpinCheat.None, choose);
+            return SpinCheat.None;
         }
     }
 }
