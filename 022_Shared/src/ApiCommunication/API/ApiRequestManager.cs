@@ -158,6 +158,10 @@ namespace ApiCommunication.API
 
         private HttpRequest CreateHttpRequest(RpcAddress rpcAddress, string uri, object request, Func<object, string> createQuery, string mediaType)
         {
+            // A UniformRequest (the request formers' envelope: ChoosePromoApi, MachineApi) is sent as the fields it holds.
+            if (request is SYDENOR.Common.Dal.Model.UniformRequest.UniformRequest uniformRequest)
+                request = uniformRequest.Build();
+
             // createQuery writes the request's text: the query of a GET or query-placed request, else the body
             // (of the given media type; the user service sends its DTOs as JSON this way).
             if (createQuery != null && request != null)
