@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Evtero.Actions.Interval;
 using ReelsEngine;
 using static ReelsEngine.BaseGame.ActionPlans;
-using ReelsEngine.BaseGame.ActionPlans.SlotActions;
+using ReelsEngine.BaseGame; // was ReelsEngine.BaseGame.ActionPlans.SlotActions (another version's; nothing taken from it, no file of the first commit declares it); ActionPlans stands in ReelsEngine.BaseGame
 using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Games.Common.BigVideo;
 using BRITEVEX.Machines.Slots.Games.Common.SuperStacks;
@@ -72,7 +72,7 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Lines
                     sound.Stop();
                 }
             }));
-            stopActions.Add(Sounds.Stop(_iconModel.GetIconSound(_superStack.IconId)));
+            stopActions.Add(ActionPlans.Sounds.Stop(_iconModel.GetIconSound(_superStack.IconId)));
 
             ParallelInterval startInterval = new ParallelInterval(startActions);
             startInterval.Beginning += () =>

@@ -16,5 +16,11 @@ namespace Evtero.Renderers
         public HAlignment HorizontalAlignment { get; set; }
 
         public VAlignment VerticalAlignment { get; set; }
+
+        /// <summary>Whether the stretch may scale the sprite up, down or both (Both unless set).</summary>
+        public StretchDirection StretchDirection { get; set; }
+
+        /// <summary>Whether what falls outside the Size box is cut off.</summary>
+        public bool ClipToBounds { get; set; }
     }
 }

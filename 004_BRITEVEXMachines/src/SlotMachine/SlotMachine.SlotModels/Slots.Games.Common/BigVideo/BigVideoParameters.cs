@@ -16,6 +16,28 @@ namespace BRITEVEX.Machines
 					SuperStack = superStack;
 					IsStop = isStop;
 				}
+
+				/// <summary>From the stack description of the other detector's copy (SuperStacks.ResponseSuperStackDetector, BigVideoAction's).</summary>
+				public BigVideoParameters(SuperStacks.SuperStackDescription superStack, bool isStop = false)
+					: this(Copy(superStack), isStop)
+				{
+				}
+
+				private static SuperStackDescription Copy(SuperStacks.SuperStackDescription source)
+				{
+					if (source == null)
+						return null;
+					var copy = new SuperStackDescription
+					{
+						Position = source.Position,
+						Size = source.Size,
+						IconId = source.IconId,
+						Multiplier = source.Multiplier
+					};
+					copy.AdditionalIcons.AddRange(source.AdditionalIcons);
+					copy.StackIcons.AddRange(source.StackIcons);
+					return copy;
+				}
 			}
 		}
 	}

@@ -103,6 +103,7 @@ namespace BRITEVEX.Machines.Controllers
 		private enum CanvasType
 		{
 			// draw order
+			GameWrapper, // behind everything: the side panels around the game (newer versions' SlotScenes.GameWrapperScene)
 			ReelContainer,
 			Contest,
 			BootomPanel,
@@ -142,6 +143,7 @@ namespace BRITEVEX.Machines.Controllers
 			_slotScenes.BottomPanelScene = CreateCanvasAndAddToHierarchy(CanvasType.BootomPanel);
 			_slotScenes.PopupsScene = CreateCanvasAndAddToHierarchy(CanvasType.Popups);
 			_slotScenes.FeatureTopMost = CreateCanvasAndAddToHierarchy(CanvasType.FeatureTopMost);
+			_slotScenes.GameWrapperScene = CreateCanvasAndAddToHierarchy(CanvasType.GameWrapper);
 			_slotScenes.ReelSceneContainer.AddChild(_slotScenes.ReelScene);
 			Params.GameEnvironment.RootScene = _slotScenes.ReelScene;
 			Params.GameEnvironment.SlotEventDispatcher = new EventDispatch.SlotEventDispatcher(this);

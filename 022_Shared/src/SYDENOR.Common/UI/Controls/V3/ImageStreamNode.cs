@@ -1,7 +1,9 @@
 using System.IO;
 using Evtero;
 using Evtero.Content;
+using Evtero.Graphics;
 using Evtero.Media;
+using Evtero.Renderers;
 using Evtero.Scene.V3;
 using Evtero.Sprite;
 
@@ -22,6 +24,21 @@ namespace SYDENOR.Common.UI.Controls.V3
         {
             var texture = TextureReader.ReadTexture(stream, Game.Platform.GetMediaProvider<IImageProvider>(), Game.Platform);
             SpriteFrameSheetReference = texture != null ? SpriteFrameSheet.Create(texture) : null;
+            return this;
+        }
+
+        /// <summary>Places the picture in a box of the given size: how it stretches, which way it may scale,
+        /// where it aligns in the box, and whether what falls outside the box is cut off.</summary>
+        public ImageStreamNode SetRenderSettings(Size size, StretchMode stretchMode, StretchDirection stretchDirection,
+            HAlignment hAlignment, VAlignment vAlignment, bool clipToBounds)
+        {
+            var renderer = NormalSpriteRenderer;
+            renderer.Size = size;
+            renderer.StretchMode = stretchMode;
+            renderer.StretchDirection = stretchDirection;
+            renderer.HorizontalAlignment = hAlignment;
+            renderer.VerticalAlignment = vAlignment;
+            renderer.ClipToBounds = clipToBounds;
             return this;
         }
     }

@@ -11,13 +11,13 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto
         public readonly ISpinConfig SpinConfig;
         public readonly IReelSoundModel SoundModel;
 
-        public ReelsActionsContext(IAnticipationConfig anticipationConfig, ReelEngine reelEngine, IReelAnimationActivator anticipatorActivator, ISpinConfig spinConfig, IReelSoundModel soundModel)
+        public ReelsActionsContext(IAnticipationConfig anticipationConfig, ReelEngine reelComp, IReelAnimationActivator anticipationReelsAnimActivator, ISpinConfig regularSpinconfig, IReelSoundModel regularSoundModel)
         {
             AnticipationConfig = anticipationConfig;
-            ReelEngine = reelEngine;
-            AnticipatorActivator = anticipatorActivator;
-            SpinConfig = spinConfig;
-            SoundModel = soundModel;
+            ReelEngine = reelComp;
+            AnticipatorActivator = anticipationReelsAnimActivator;
+            SpinConfig = regularSpinconfig;
+            SoundModel = regularSoundModel;
         }
     }
 }
