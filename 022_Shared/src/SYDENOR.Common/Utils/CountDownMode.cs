@@ -3,6 +3,7 @@ namespace SYDENOR.Common.Utils
     public enum CountDownMode
     {
         Immidiately,
-        Manualy
+        Manualy,
+        Seconds // value chosen: no file of the first commit gives it; counts (not Manualy) and ticks by the refresh interval, like Immidiately
     }
 }

@@ -327,7 +327,7 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons
 
         private async Task SetupAceMinigameIndication()
         {
-            var data = await Core.Utils.Exec.AsyncBlock(() => _aceMiniGameApi.GetAceMiniGamesInfo())
+            var data = await SYDENOR.Common.Utils.Exec.AsyncBlock(() => _aceMiniGameApi.GetAceMiniGamesInfo())
                 .With(func => _executionStrategies.ReturnOnRecoverableException(func, new AceMiniGameListDto()))
                 .Build();
 
