@@ -42,9 +42,7 @@ namespace BRITEVEX.Shared.Notifications
         // The session contracts' login mode, as SheduleBonusNotificationExtender has it: no login, the guest, or a social network.
         public void ScheduleBonusNotification(BonusModel bonusModel, global::BRITEVEX.Contracts.Session.LoginMode loginMode, string firstName)
         {
-            var mode = loginMode == null || loginMode == global::BRITEVEX.Contracts.Session.LoginMode.None
-                ? LoginMode.None
-                : loginMode == global::BRITEVEX.Contracts.Session.LoginMode.Standalone ? LoginMode.Standalone : LoginMode.SocialNetwork;
+            var mode = loginMode.ToModelLoginMode();
             ScheduleBonusNotification(bonusModel, mode, firstName);
         }
 

@@ -88,24 +88,7 @@ namespace BRITEVEX.Machines.Slots.Components
         /// </summary>
         public static List<List<int>> PrepareSpinedReels(this SlotParams slotParams, List<List<int>> lineReels, Random random)
         {
-            if (lineReels == null)
-            {
-                return null;
-            }
-
-            var reelCount = 0;
-            foreach (var line in lineReels)
-            {
-                reelCount = Math.Max(reelCount, line.Count);
-            }
-
-            var reels = lineReels.ToReelLine(reelCount);
-            var strips = new int[reels.Count][];
-            for (var i = 0; i < reels.Count; i++)
-            {
-                strips[i] = reels[i].ToArray();
-            }
-            return ReelsProbe.PrepareSpinedReels(slotParams, strips, random, true);
+            return ReelsProbe.PrepareSpinedReels(slotParams, lineReels, random, true);
         }
     }
 }

@@ -162,7 +162,7 @@ namespace BRITEVEX.Machines.Slots.Components
         /// </summary>
         public void SetCheat(SYDENOR.Common.Model.Game.SpinCheat cheat)
         {
-            SetSpinCheat(ToSpinCheat(cheat));
+            SetSpinCheat(BRITEVEX.Machines.Networking.API.GameApiExtensions.ToServerCheat(cheat));
         }
 
         // The newer generation's cheat area (a V3 node the machine hangs over its own reels, as the multi-engine
@@ -209,7 +209,7 @@ namespace BRITEVEX.Machines.Slots.Components
             _pendingCheat = BRITEVEX.Shared.API.Model.Game.SpinCheat.Default;
             var swiped = _newerCheatArea.Cheat;
             _newerCheatArea.Cheat = SYDENOR.Common.Model.Game.SpinCheat.NoCheat;
-            return swiped != SYDENOR.Common.Model.Game.SpinCheat.NoCheat ? ToSpinCheat(swiped) : picked;
+            return swiped != SYDENOR.Common.Model.Game.SpinCheat.NoCheat ? BRITEVEX.Machines.Networking.API.GameApiExtensions.ToServerCheat(swiped) : picked;
         }
 
         private void SetSpinCheat(BRITEVEX.Shared.API.Model.Game.SpinCheat cheat)
@@ -222,11 +222,6 @@ namespace BRITEVEX.Machines.Slots.Components
 
             _pendingCheat = cheat;
             _newerCheatArea.Cheat = SYDENOR.Common.Model.Game.SpinCheat.NoCheat;
-        }
-
-        private static BRITEVEX.Shared.API.Model.Game.SpinCheat ToSpinCheat(SYDENOR.Common.Model.Game.SpinCheat cheat)
-        {
-            return BRITEVEX.Machines.Networking.API.GameApiExtensions.ToServerCheat(cheat);
         }
 
         private async Task<SpinResponseEx> OnSpinResponse(SpinResponseEx response)

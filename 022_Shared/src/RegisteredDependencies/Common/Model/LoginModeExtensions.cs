@@ -42,5 +42,13 @@ namespace BRITEVEX.Shared.Common.Model
                     ? SYDENOR.Common.Env.SocialPlatform.Standalone
                     : SYDENOR.Common.Env.SocialPlatform.NotChosenYet;
         }
+
+        // The session contracts' login mode in this generation's: no login, the guest, or a social network.
+        public static LoginMode ToModelLoginMode(this global::BRITEVEX.Contracts.Session.LoginMode loginMode)
+        {
+            return loginMode == null || loginMode == global::BRITEVEX.Contracts.Session.LoginMode.None
+                ? LoginMode.None
+                : loginMode == global::BRITEVEX.Contracts.Session.LoginMode.Standalone ? LoginMode.Standalone : LoginMode.SocialNetwork;
+        }
     }
 }

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Autofac;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Balance;
-using SharedSpinCheat = BRITEVEX.Shared.API.Model.Game.SpinCheat;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
@@ -15,7 +14,7 @@ namespace BRITEVEX.Machines.Slots.Components
         public async Task<SpinMiniGameWinResponse> DoRequest(int selectedIndex, Func<SpinMiniGameWinResponse, double> winSource,
             SYDENOR.Common.Model.Game.SpinCheat cheat)
         {
-            var response = await Request(selectedIndex, ToSpinCheat(cheat));
+            var response = await Request(selectedIndex, BRITEVEX.Machines.Networking.API.GameApiExtensions.ToServerCheat(cheat));
 
             if (response != null && winSource != null && Scope != null)
             {
@@ -27,12 +26,6 @@ namespace BRITEVEX.Machines.Slots.Components
             }
 
             return response;
-        }
-
-        // The request's cheat by name (the two SpinCheat enums number their members differently).
-        private static SharedSpinCheat ToSpinCheat(SYDENOR.Common.Model.Game.SpinCheat cheat)
-        {
-            return BRITEVEX.Machines.Networking.API.GameApiExtensions.ToServerCheat(cheat);
         }
     }
 }

@@ -4,9 +4,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Constants
     public static class FeaturesIdConstants
     {
         // ReelsJackpotFeatureSet, as JackpotPostponedConditionComponent and the cash slot animation components name it.
-        public const string ReelsJackpot = "Reels Jackpot";
+        public const string ReelsJackpot = CommonConstants.ReelsJackpotFeatureId;
 
         // the win lines feature sets (WinLineCombinationFeatureSet, CashSlotWinLinesFeatureSet).
-        public const string WinLines = "Win Lines";
+        public const string WinLines = CommonConstants.WinLinesFeatureId;
     }
 }

@@ -19,9 +19,7 @@ namespace BRITEVEX.Shared.Common.Model
         IGamesRepository Create(Dictionary<string, MachineModel[]> machineModels, IFeatureProvider featureProvider,
             IUserInfoProvider userInfoProvider, global::BRITEVEX.Contracts.Session.LoginMode loginMode)
         {
-            var mode = loginMode == null || loginMode == global::BRITEVEX.Contracts.Session.LoginMode.None
-                ? LoginMode.None
-                : loginMode == global::BRITEVEX.Contracts.Session.LoginMode.Standalone ? LoginMode.Standalone : LoginMode.SocialNetwork;
+            var mode = loginMode.ToModelLoginMode();
             return Create(machineModels, featureProvider, userInfoProvider, mode);
         }
         /// <summary>
