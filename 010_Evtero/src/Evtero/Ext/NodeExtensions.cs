@@ -37,16 +37,9 @@ namespace Evtero.Ext
         }
 
         /// <summary>
-        /// Sends the named event to the state machine of the container's art (its nearest control node) and completes when
-        /// that control has entered the state; at once when the container holds no control.
+        /// Sends the named event to the state machine of the node's art (its nearest control node) and completes when
+        /// that control has entered the state; at once when the node holds no control.
         /// </summary>
-        public static System.Threading.Tasks.Task PostStateMachineEventAsync(this ContainerNode node, FastString eventId)
-        {
-            var control = node.FindByControl();
-            return control != null ? control.PostStateMachineEventAsync(eventId) : System.Threading.Tasks.Task.CompletedTask;
-        }
-
-        /// <summary>The same for any node (a button held as an AbstractNode, StoreBonusButtonArea): its nearest control node's state machine.</summary>
         public static System.Threading.Tasks.Task PostStateMachineEventAsync(this AbstractNode node, FastString eventId)
         {
             var control = node.FindByControl();

@@ -1,12 +1,8 @@
 namespace Evtero.Zip
 {
     /// <summary>For archives opened to read a few entries (e.g. a package's version.info): the test
-    /// only checks that entries decompress, skipping the CRC-32 comparison.</summary>
-    public class FastZipStrategy : IZipStrategy
+    /// only checks that entries decompress, skipping the CRC-32 comparison, as FullZipStrategy does.</summary>
+    public class FastZipStrategy : FullZipStrategy
     {
-        public bool CheckCrc
-        {
-            get { return false; }
-        }
     }
 }
