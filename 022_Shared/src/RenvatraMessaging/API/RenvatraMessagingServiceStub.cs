@@ -8,7 +8,7 @@ namespace BRITEVEX.Messaging
 {
     /// <summary>
     /// The messaging service of a build without a messaging channel (RenvatraStubMessagingModule): it is not enabled and
-    /// never connects, so a connect attempt ends failed; subscriptions are kept (and can be disposed) but no message
+    /// never connects, so a connect attempt ends failed; subscriptions are taken but no message
     /// ever comes to them. A disconnect or a dispose ends the session and is reported as a disconnection.
     /// </summary>
     public class RenvatraMessagingServiceStub : IRenvatraMessagingService
@@ -85,7 +85,6 @@ namespace BRITEVEX.Messaging
                 _disposed = true;
             }
             EndSession("messaging service disposed");
-            _messenger.Clear();
         }
 
         private void EndSession(string reason)
@@ -107,56 +106,19 @@ namespace BRITEVEX.Messaging
             return new TaskCompletionSource<MessagingDisconnectedEventArgs>(TaskCreationOptions.RunContinuationsAsynchronously);
         }
 
-        /// <summary>Keeps the handlers by subscription key; nothing delivers to them.</summary>
+        /// <summary>Takes subscriptions; nothing ever delivers to them, so none needs keeping.</summary>
         private sealed class SubscriptionsOnlyMessenger : IMessenger
         {
-            private readonly List<KeyValuePair<string, Delegate>> _subscriptions = new List<KeyValuePair<string, Delegate>>();
-
             public Task<IDisposable> Subscribe<TPayload>(Func<Message<TPayload>, Task<bool>> asyncHandler, string subscriptionKey,
                 MessageReplayMode replayMode = MessageReplayMode.None)
             {
                 if (asyncHandler == null)
                     throw new ArgumentNullException(nameof(asyncHandler));
-                var entry = new KeyValuePair<string, Delegate>(subscriptionKey, asyncHandler);
-                lock (_subscriptions)
-                    _subscriptions.Add(entry);
-                return Task.FromResult<IDisposable>(new Subscription(this, entry));
+                return Task.FromResult(System.Reactive.Disposables.Disposable.Empty);
             }
 
             public void Unsubscribe<TPayload>(Func<Message<TPayload>, Task<bool>> asyncHandler)
             {
-                lock (_subscriptions)
-                    _subscriptions.RemoveAll(s => Equals(s.Value, asyncHandler));
-            }
-
-            public void Clear()
-            {
-                lock (_subscriptions)
-                    _subscriptions.Clear();
-            }
-
-            private void Remove(KeyValuePair<string, Delegate> entry)
-            {
-                lock (_subscriptions)
-                    _subscriptions.Remove(entry);
-            }
-
-            private sealed class Subscription : IDisposable
-            {
-                private SubscriptionsOnlyMessenger _owner;
-                private readonly KeyValuePair<string, Delegate> _entry;
-
-                public Subscription(SubscriptionsOnlyMessenger owner, KeyValuePair<string, Delegate> entry)
-                {
-                    _owner = owner;
-                    _entry = entry;
-                }
-
-                public void Dispose()
-                {
-                    var owner = Interlocked.Exchange(ref _owner, null);
-                    owner?.Remove(_entry);
-                }
             }
         }
     }

@@ -35,18 +35,12 @@ namespace BRITEVEX.Arena.NewsFeed
                 return Task.FromResult(false);
             }
 
-            if (!HasRemoteAsset(first))
+            if (!NewsFeedBackgroundImagesLoader.HasRemoteAsset(first))
             {
                 return Task.FromResult(true);
             }
 
             return _storageMonitor.WaitImageInStorage(first.Url, stopToken);
-        }
-
-        private static bool HasRemoteAsset(UserMessageModel inApp)
-        {
-            return inApp.ContentType == MessageContentType.Image ||
-                   inApp.ContentType == MessageContentType.Unknown;
         }
     }
 }

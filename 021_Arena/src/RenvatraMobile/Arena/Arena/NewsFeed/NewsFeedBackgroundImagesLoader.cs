@@ -209,7 +209,7 @@ namespace BRITEVEX.Arena.NewsFeed
                 .ToArray();
         }
 
-        private static bool HasRemoteAsset(UserMessageModel inApp)
+        internal static bool HasRemoteAsset(UserMessageModel inApp)
         {
             return inApp.ContentType == MessageContentType.Image ||
                    inApp.ContentType == MessageContentType.Unknown;
