@@ -363,3 +363,7 @@ namespace BRITEVEX.Machines.Tutorials
 namespace BRITEVEX.Machines.Networking.NetworkClient
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Reels.Model
+{
+}

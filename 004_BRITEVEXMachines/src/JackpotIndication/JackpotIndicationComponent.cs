@@ -17,6 +17,7 @@ using Evtero.Ext.Utils;
 using SM.TextValueFormatter.Contracts;
 using SM.TextValueFormatter.Implementation;
 using ReelsEngine.BaseGame.StateMachine.States;
+using DefaultReelsEngine = BRITEVEX.Machines.Slots.Components.DefaultReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.JackpotIndication
 {

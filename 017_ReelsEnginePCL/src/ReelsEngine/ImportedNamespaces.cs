@@ -474,3 +474,19 @@ namespace ReelsEngine.GameControllers.Interfaces.Dto
 namespace ReelsEngine.BaseGame.Components.LoaderActions
 {
 }
+
+namespace ReelsEngine.Controllers.Commands
+{
+}
+
+namespace ReelsEngine.Controllers.Events
+{
+}
+
+namespace ReelsEngine.LegacyReelsEngine.SetEvents
+{
+}
+
+namespace ReelsEngine.BaseGame.StateMachines.Slot.Triggers
+{
+}

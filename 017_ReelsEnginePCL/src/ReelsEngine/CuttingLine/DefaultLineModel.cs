@@ -26,7 +26,7 @@ namespace ReelsEngine.Lines
 			_drawableReelsBound = MakeColoringLine(_reelsBoundData, lineWidth, true);
 		}
 
-		private ColoringLine[] MakeColoringLine(PolylineSheet linesData, float lineWidth, bool isClosedLine)
+		protected ColoringLine[] MakeColoringLine(PolylineSheet linesData, float lineWidth, bool isClosedLine)
 		{
 			var result = new ColoringLine[linesData.Count];
 			for (var i = 0; i < linesData.Count; i++) 

@@ -4,6 +4,7 @@ using Evtero.Actions.Interval;
 using Evtero.Entities;
 using Evtero.Ext;
 using SM.AnimationBuilder.Contracts;
+using BRITEVEX.AnimationBuilder.Contracts;
 using BRITEVEX.Machines.Slots.Components.DefaultReelsEngine;
 using BRITEVEX.Machines.Slots.Games.Common.Actions;
 using BRITEVEX.Machines.Slots.Games.Common.AnimationPlayer;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using ReelsEngine;
+using ReelsEngine.BaseGame;
 using ReelsEngine.Lines;
 using ReelsEngine.BaseGame.ActionsPlayers;
 using ReelsEngine.BaseGame.ReelNetAPI;
