@@ -490,3 +490,7 @@ namespace ReelsEngine.LegacyReelsEngine.SetEvents
 namespace ReelsEngine.BaseGame.StateMachines.Slot.Triggers
 {
 }
+
+namespace ReelsEngine.BaseGame.Events
+{
+}
