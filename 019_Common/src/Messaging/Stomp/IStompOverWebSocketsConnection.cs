@@ -1,0 +1,8 @@
+using Messaging.WebSockets;
+
+namespace Messaging.Stomp
+{
+    public interface IStompOverWebSocketsConnection : IStompConnection<WebSocketConnectData, WebSocketDisconnectData>
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Threading;
+using System.Threading.Tasks;
+using WebSockets;
+
+namespace Messaging.WebSockets
+{
+    public interface IWebSocketConnection : IConnection<WebSocketConnectData, WebSocketDisconnectData>
+    {
+        /// <summary>Raised for each whole message the server sends.</summary>
+        event Action<WebSocketMessage> MessageReceived;
+
+        Task Send(string text, CancellationToken cancellationToken);
+    }
+}
