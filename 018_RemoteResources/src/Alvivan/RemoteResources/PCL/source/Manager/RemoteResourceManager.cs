@@ -24,6 +24,24 @@ namespace RemoteResources
         private readonly List<TBundleId> _emptyBundleIds;
         private readonly List<TBundleId> _lockedBundleIds;
         private bool _ran;
+        private readonly RemoteResourceManagerSettings _managerSettings;
+
+        /// <summary>The later form: the manager's switches come in its settings (no logger: this manager logs nothing itself).</summary>
+        public RemoteResourceManager(RemoteResourceManagerSettings managerSettings,
+            IRemoteResourceBundleInitializer<TBundleId, TResource> remoteResourceBundleInitializer,
+            IRemoteResourceBundleUpdater<TBundleId, TResource> remoteResourceBundleUpdater,
+            RemoteResourceBundleRepository<TBundleId, TResource> remoteResourceBundleRepository,
+            RemoteResourceDownloadQueue<TBundleId, TResource> remoteResourceDownloadQueue,
+            IRemoteResourceSettings<TBundleId, TResource> settings,
+            IRemoteResourceStorage storage,
+            ProgressReporter<TBundleId> progressReporter)
+            : this(remoteResourceBundleInitializer, remoteResourceBundleUpdater, remoteResourceBundleRepository,
+                remoteResourceDownloadQueue, settings, storage, progressReporter, null)
+        {
+            _managerSettings = managerSettings;
+        }
+
+        private bool AutoDownloadNextLockedOnLevelUp => _managerSettings?.AutoDownloadNextLockedOnLevelUp ?? RemoteResourcesConfig.AutoDownloadNextLockedOnLevelUp;
 
         public RemoteResourceManager(IRemoteResourceBundleInitializer<TBundleId, TResource> remoteResourceBundleInitializer,
             IRemoteResourceBundleUpdater<TBundleId, TResource> remoteResourceBundleUpdater,
@@ -136,7 +154,7 @@ namespace RemoteResources
             _progressReporter.SetState(_pendingBundleIds.ToArray(), ProgressState.Pending);
             _progressReporter.SetState(_downloadedBundleIds.ToArray(), ProgressState.Done);
 
-            if (RemoteResourcesConfig.AutoDownloadNextLockedOnLevelUp)
+            if (AutoDownloadNextLockedOnLevelUp)
             {
                 if (preDownloadNextLocked && !_downloadedBundleIds.Contains(nextUnlockedBundleId) && !_emptyBundleIds.Contains(nextUnlockedBundleId))
                 {
@@ -146,7 +164,7 @@ namespace RemoteResources
             }
         }
 
-        public void ProcessNewBundles(RemoteResourceBundle<TBundleId, TResource>[] newBundles, IEnumerable<TBundleId> newPendingBundleIds, IEnumerable<TBundleId> newLockedBundleIds)
+        public virtual void ProcessNewBundles(RemoteResourceBundle<TBundleId, TResource>[] newBundles, IEnumerable<TBundleId> newPendingBundleIds, IEnumerable<TBundleId> newLockedBundleIds)
         {
             if (newBundles.Length == 0)
             {
@@ -270,7 +288,7 @@ namespace RemoteResources
             }
             var newUnlockedBundleIds = _lockedBundleIds.Except(newLockedBundleIds).ToList();
 
-            if (RemoteResourcesConfig.AutoDownloadNextLockedOnLevelUp)
+            if (AutoDownloadNextLockedOnLevelUp)
             {
                 if (preDownloadNextLocked && 
                     !_downloadedBundleIds.Contains(nextUnlockedBundleId) && 

@@ -1,0 +1,23 @@
+using System.Net.Http;
+using ApiCommunication.Http;
+
+namespace Core.Http
+{
+    /// <summary>Makes HttpClientHandlers set up by the handler configurator.</summary>
+    public class HttpClientHandlerFactory : IHttpMessageHandlerFactory
+    {
+        private readonly IHttpClientHandlerConfigurator _configurator;
+
+        public HttpClientHandlerFactory(IHttpClientHandlerConfigurator configurator)
+        {
+            _configurator = configurator;
+        }
+
+        public HttpMessageHandler Create()
+        {
+            var handler = new HttpClientHandler();
+            _configurator.Configure(handler);
+            return handler;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Net.Http;
+
+namespace Core.Http
+{
+    public interface IHttpClientHandlerConfigurator
+    {
+        void Configure(HttpClientHandler handler);
+    }
+}
