@@ -1,0 +1,17 @@
+using Messaging;
+using Newtonsoft.Json;
+using WebSockets;
+
+namespace BRITEVEX.Messaging
+{
+    /// <summary>Reads the Renvatra JSON message (id, type, payload) from a WebSocket text message.</summary>
+    public class RenvatraWebSocketMessagePayloadExtractor : IRawMessagePayloadExtractor<WebSocketMessage, RenvatraJsonMessageDto>
+    {
+        public RenvatraJsonMessageDto GetRawPayload(WebSocketMessage rawMessage)
+        {
+            if (!rawMessage.IsTextMessage)
+                throw new JsonSerializationException("Binary WebSocket message: no JSON to read");
+            return JsonConvert.DeserializeObject<RenvatraJsonMessageDto>(rawMessage.TextPayload);
+        }
+    }
+}
