@@ -131,3 +131,11 @@ namespace BRITEVEX.Machines.Slots.Games.Catalog.Halloween.Components
 namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions.Configs
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Extensions
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Reels.Model
+{
+}

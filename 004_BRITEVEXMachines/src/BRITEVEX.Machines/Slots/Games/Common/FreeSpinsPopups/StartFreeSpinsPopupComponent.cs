@@ -83,7 +83,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FreeSpinsPopups
         {
             var eventList = new List<IEvent>();
 
-            eventList.Add(new SimpleEventWithId("ShowFreeSpinsIndicator", null));
+            eventList.Add(new SimpleEventWithId("ShowFreeSpinsIndicator"));
 
             if (_showPopupPredicate == null || _showPopupPredicate(currentResponse))
             {
@@ -98,7 +98,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FreeSpinsPopups
                         _loadingOverlayFactory, () => popup, showingBehavior: ShowingBehaviorHelper.ConfigureScale(ShowingBehaviors<AbstractNode>.SnapshotBackShowingBehavior(), setting => setting.ScaleTo = GameViewContext.View.TransformModel.Scale.X));
                 }
 
-                eventList.Add(new SimpleEventWithId("StartFreeSpinAfterClosedWelcomePopup", null));
+                eventList.Add(new SimpleEventWithId("StartFreeSpinAfterClosedWelcomePopup"));
             }
 
             if (!DisposeToken.IsCancellationRequested && !StopToken.IsCancellationRequested)

@@ -30,10 +30,17 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
             _uiFactory = uiFactory;
         }
 
+        // The newer popup components take only the V3 overlay factory: their popups come from the
+        // MachinesUIFactory the slot controller sets on the component.
+        public AdditionalStartFreespinPopupComponent(SYDENOR.Common.View.IOverlayFactory loadingOverlayFactory)
+            : this(new global::BRITEVEX.Shared.ControllerExtensions.ViewOverlayFactory(loadingOverlayFactory), null)
+        {
+        }
+
         protected override Popup<Unit> CreatePopup(SpinResponseEx current, SpinResponseEx previous)
         {
             bool isAdditional = IsAdditionalFreespins(current, previous);
-            return _uiFactory.CreateAndInitialize<StartFreeSpinPopup>(ResourceManager)
+            return (_uiFactory ?? MachinesUIFactory).CreateAndInitialize<StartFreeSpinPopup>(ResourceManager)
                 .WithFreespinCount(CalculateFreeSpinsQuantity(current, previous))
                 .WithParams(isAdditional);
         }
