@@ -225,6 +225,12 @@ namespace BRITEVEX.Clans.Arena.Commands.Params
 {
 }
 
+// ClansIconController imports the clans' arena views namespace of another version; its ClansIconView stands in
+// BRITEVEX.Arena.Panels.Bottom.Icons.Views (RegisterViewsStart registers it there)
+namespace BRITEVEX.Clans.Arena.UI
+{
+}
+
 // PaymentPageTemplateBenefitsHolderView imports this namespace (benefit controller events of another version)
 // but uses none of its types; declared for its using directive.
 namespace PaymentPageTemplate.API.Controller.Benefits.Events

@@ -5,6 +5,7 @@ using EventBus;
 using EventBus.Events.Data;
 using Evtero.Ext;
 using EventBus.Extensions;
+using EventBus.Request.Publish;
 using EventBus.Serializable;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.View;
