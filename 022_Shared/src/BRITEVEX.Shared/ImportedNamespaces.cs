@@ -482,3 +482,13 @@ namespace BRITEVEX.Analytics.MultiSession
 namespace BRITEVEX.Contracts.Views
 {
 }
+
+// The arena's GiftPromotionController (bottom panel) imports these namespaces of another version and uses none of
+// their types (its promotion data, MysteryGiftMultiplier, stands in BRITEVEX.Promotions.Model): declared for its usings.
+namespace BRITEVEX.Shared.Mobile
+{
+}
+
+namespace BRITEVEX.Promotions.Model.Gift
+{
+}

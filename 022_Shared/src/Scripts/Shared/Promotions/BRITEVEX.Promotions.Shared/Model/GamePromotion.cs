@@ -112,6 +112,14 @@ namespace BRITEVEX.Promotions.Model
         PromoGoldOnly = 107,
         // value chosen: no file of the first commit gives it (the registration reminder promotion: while it runs a guest
         // may share, SharingSettings.SharingEnabled)
-        RegistrationReminder = 108
+        RegistrationReminder = 108,
+        // The gifts' promotions as the arena's GiftPromotionController names them (each with the share flag it pairs
+        // with in PromoSettings): the jumbo gifts (IsPromoJumboGiftsShared), coins (IsPromoJumboCoinsShared) and spins
+        // (IsPromoJumboSpinsShared) promotions.
+        Gifts1000 = JumboFreeGifts,
+        Coins20 = JumboFreeCoins,
+        Gifts10 = JumboFreeSpins,
+        // the mystery gift promotion once the user has activated it. value chosen: no file of the first commit gives it
+        MysteryGiftActivated = 109
     }
 }
