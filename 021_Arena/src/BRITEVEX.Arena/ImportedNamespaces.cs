@@ -107,3 +107,9 @@ namespace BRITEVEX.Contracts.LevelMap.View.DependencyInjection
 namespace BRITEVEX.PurchaseGifts.Arena.Controller.SplitPurchase.Data
 {
 }
+
+// The bottom panel's bonus boosters controllers (BonusBoostersController, BonusPurchaseRecoveryController) and
+// HrPowerController import a UI namespace of another version's toolkit and use none of its types: declared for their usings.
+namespace TJe.UI
+{
+}

@@ -492,3 +492,13 @@ namespace BRITEVEX.Shared.Mobile
 namespace BRITEVEX.Promotions.Model.Gift
 {
 }
+
+// The arena's BonusBoostersController imports the screen and sound management namespaces of another version and uses
+// none of their types (its sounds come from BRITEVEX.Shared.Sound): declared for its usings.
+namespace BRITEVEX.Shared.ScreenManagement
+{
+}
+
+namespace BRITEVEX.Shared.SoundManagement
+{
+}

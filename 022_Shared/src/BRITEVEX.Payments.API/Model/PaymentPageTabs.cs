@@ -22,6 +22,8 @@ namespace BRITEVEX.Payments.API.Model
         GemsTab = Gems,
         // the coins and boosters tabs as OpenBuyCoinsUserAction and OpenBoostersUserAction name them
         CoinsTab = Coins,
-        BossterTab = Boosters
+        BossterTab = Boosters,
+        // the boosters tab as the arena's BonusBoostersController names it (the bonanza's boost me: its happy rich cards)
+        HappyRichCards = Boosters
     }
 }

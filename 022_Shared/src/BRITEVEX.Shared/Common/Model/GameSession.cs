@@ -166,6 +166,12 @@ namespace BRITEVEX.Shared.Common.Model
             BonusModel.Update(bonusInfo, Features.Contains(GameFeature.LottoBonus));
         }
 
+        // the star dice booster's expiry (the arena's bonus boosters controller, when the boosters changed)
+        public void UpdateStarDiceBonus(DateTime starDiceExpireTime)
+        {
+            BonusModel.UpdateStarDiceExpireTime(starDiceExpireTime);
+        }
+
         void SetBonus(BonusModel bonusModel)
         {
             BonusModel = bonusModel;

@@ -106,6 +106,12 @@ namespace BRITEVEX.Shared.Common.Model
 
         public DateTime StarDiceExpireTime { get; private set; }
 
+        // The star dice booster's expiry as the boosters service gives it once the boosters changed (BonusBoostersController).
+        public void UpdateStarDiceExpireTime(DateTime starDiceExpireTime)
+        {
+            StarDiceExpireTime = starDiceExpireTime;
+        }
+
         public LottoBonusModel LottoBonusModel { get; private set; }
 
         private void SetLottoBonus(LottoBonusModel lottoBonusModel)

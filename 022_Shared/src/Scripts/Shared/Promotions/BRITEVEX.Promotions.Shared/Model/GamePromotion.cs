@@ -120,6 +120,9 @@ namespace BRITEVEX.Promotions.Model
         Coins20 = JumboFreeCoins,
         Gifts10 = JumboFreeSpins,
         // the mystery gift promotion once the user has activated it. value chosen: no file of the first commit gives it
-        MysteryGiftActivated = 109
+        MysteryGiftActivated = 109,
+        // The HR power promotion as the arena's BonusBoostersController names it: while it runs the bonanza badge shows the
+        // doubled white wedges' multiplier (what GetWhiteMultiplier adds to the bonanza's)
+        HrPower = DoubleWhiteWedges
     }
 }
