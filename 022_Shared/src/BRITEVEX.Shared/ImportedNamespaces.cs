@@ -225,6 +225,12 @@ namespace BRITEVEX.Clans.Arena.Commands.Params
 {
 }
 
+// ClansIconController imports the clans' arena views namespace of another version; its ClansIconView stands in
+// BRITEVEX.Arena.Panels.Bottom.Icons.Views (RegisterViewsStart registers it there)
+namespace BRITEVEX.Clans.Arena.UI
+{
+}
+
 // PaymentPageTemplateBenefitsHolderView imports this namespace (benefit controller events of another version)
 // but uses none of its types; declared for its using directive.
 namespace PaymentPageTemplate.API.Controller.Benefits.Events
@@ -474,5 +480,25 @@ namespace BRITEVEX.Analytics.MultiSession
 }
 
 namespace BRITEVEX.Contracts.Views
+{
+}
+
+// The arena's GiftPromotionController (bottom panel) imports these namespaces of another version and uses none of
+// their types (its promotion data, MysteryGiftMultiplier, stands in BRITEVEX.Promotions.Model): declared for its usings.
+namespace BRITEVEX.Shared.Mobile
+{
+}
+
+namespace BRITEVEX.Promotions.Model.Gift
+{
+}
+
+// The arena's BonusBoostersController imports the screen and sound management namespaces of another version and uses
+// none of their types (its sounds come from BRITEVEX.Shared.Sound): declared for its usings.
+namespace BRITEVEX.Shared.ScreenManagement
+{
+}
+
+namespace BRITEVEX.Shared.SoundManagement
 {
 }
