@@ -204,5 +204,8 @@ namespace BRITEVEX.GameNRE.Model {
         // The moves of sticky icons (RoamingStickyWildWithMultipliersDataBuilder takes the MOVING_ICON triggers of this
         // win type, as RoamingWildDataBuilder takes ROAMING_WILD's): value chosen: no file of the first commit gives it.
         StickyIcons = 102,
+        // A wild's win (JackpotIconsWinlinesDataBuilder animates the jackpot icons on the lines when the spin has a trigger of
+        // this win type): value chosen: no file of the first commit gives it.
+        WildWin = 104,
     }
 }

@@ -185,6 +185,7 @@ namespace BRITEVEX.Machines.Networking.Model
         public int MaxMegaBonus;
         public int SpecialBonus;
         public double TrsPoints;
+        public int ClubPoints;
     }
 
     public class SpinResponseEx : SpinResponse, ISpinResponse

@@ -95,6 +95,7 @@ namespace BRITEVEX.Machines.Slots.Components
             _machinesEventAggregator.DisableCheatArea.WeakSubscribe(this, (o, _) => o._canSwipe = false);
             _machinesEventAggregator.Spin.WeakSubscribe(this, (o, _) => o.DoSpin());
             _machinesEventAggregator.Stop.WeakSubscribe(this, (o, _) => o.DoStop());
+            StateMachine.MakeRequest.ParamedEntered += (current, _) => _machinesEventAggregator.SpinResponse.Raise(current);
 
             StateMachine.Scatter.Entering +=
                 () => Log.Info(LogCategory.Machine | LogCategory.Event, $"Start scatter game #{GameId}");

@@ -39,6 +39,9 @@ namespace BRITEVEX.Contracts.Arena
         CompletedTournaments = TournamaniaHistory,
         // the name BonusGameArtEngineComponent gives the lobby as it stands, where a machine goes back when its bonus game can't start
         UiStates = Default,
+        // the name PersonalJackpotsComponent gives the lobby as it stands, where a machine goes back when its personal jackpot
+        // context expired
+        CheckStatej = Default,
         // names SlimArenaRedirector gives: no destination (the lobby itself), the social lift, and the basic and
         // classic games rooms (values chosen: no file of the first commit gives them)
         None = Default,

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
+using BRITEVEX.Machines.SlotEngine;
+using SYDENOR.Common.UI.ViewContext;
 using Core.UI;
 using EventBus;
 using EventBus.Extensions;

@@ -7,6 +7,8 @@ namespace BRITEVEX.Jackpot.API.Model
         Super = 2,
 
         CashLink = 3,
+        // the name another version gives the cash link jackpot (JackpotMinigameComponent)
+        JackpotCashLink = CashLink,
         Linked = 4 // value chosen: no file of the first commit gives it
     }
 }

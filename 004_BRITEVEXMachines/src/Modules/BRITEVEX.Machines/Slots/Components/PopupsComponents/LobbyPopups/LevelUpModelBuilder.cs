@@ -18,6 +18,7 @@ using BRITEVEX.Promotions.Model;
 using SM.Segmentation.API;
 using BRITEVEX.TextResources;
 using BRITEVEX.Trs.API.Contracts.Service;
+using BonusType = BRITEVEX.Bonuses.API.Models.BonusTypeId;
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
 {

@@ -41,6 +41,10 @@ namespace BRITEVEX.Machines
         /// <summary>A bonus game ended and the machine goes on.</summary>
         public readonly Core.Events.EventSource BonusEnded = new Core.Events.EventSource();
 
+        /// <summary>The machine's state machine got a spin's response (raised by GameStateMachineComponent as it enters MakeRequest with it).</summary>
+        public readonly Core.Events.EventSource<BRITEVEX.Machines.Networking.Model.SpinResponseEx> SpinResponse =
+            new Core.Events.EventSource<BRITEVEX.Machines.Networking.Model.SpinResponseEx>();
+
         /// <summary>The slot finished its init (PreloaderComponent): the machine's preloader may go.</summary>
         public readonly Core.Events.EventSource SlotReady = new Core.Events.EventSource();
 
