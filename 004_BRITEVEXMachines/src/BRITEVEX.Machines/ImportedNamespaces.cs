@@ -316,3 +316,24 @@ namespace BRITEVEX.Machines.Stuff.GameConfig
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.Dto.IconChangers
 {
 }
+
+// imported by the newer bonus flow's models (StartBonusModel, EndBonusModel), which use nothing from them
+namespace BRITEVEX.Machines.Controllers.SlotEngineEvents
+{
+}
+
+namespace BRITEVEX.Machines.Networking.Exceptions
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.SlotState.States
+{
+}
+
+namespace BRITEVEX.SlotEventDispatcher.Interfaces
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.DefaultBalanceSetter
+{
+}

@@ -65,6 +65,19 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
             );
         }
 
+        /// <summary>
+        /// The popup after a bonus game (EndBonusModel): sharing is offered when the caller allows it, or when the spin's
+        /// answer carries the server's evidence token for sharing a big win (our reading: the token is what lets the share count).
+        /// </summary>
+        public Task ShowPopup(WinType winType, double winAmount, bool canShare,
+            BRITEVEX.GameSharing.API.Model.ShareTokenProvider shareTokens)
+        {
+            var hasShareToken = shareTokens != null &&
+                !string.IsNullOrEmpty(shareTokens.GetShareTokenForEvent(BRITEVEX.Sharing.API.Model.SharingEvent.BigWin));
+
+            return ShowPopup(winType, winAmount, canShare || hasShareToken);
+        }
+
         protected virtual bool CanShare(SpinResponseEx response)
         {
             var key = _componentFactory.IsRegistered<FiveInRowPopupComponent>();
