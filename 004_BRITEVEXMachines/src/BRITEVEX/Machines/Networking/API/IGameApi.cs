@@ -14,6 +14,26 @@ namespace BRITEVEX.Machines.Networking.API
         Task<CommonResponse> StartBonusGame(int gameSubTypeId, bool isRestored, int userChoice);
         Task<CommonResponse> StartBonusGame(int gameSubTypeId, int userChoice) => StartBonusGame(gameSubTypeId, false, userChoice);
         Task<CommonResponse> BonusChoose(int gameSubTypeId, int userChoice, long bonusId, BonusCheat cheat = BonusCheat.None, string addInfo = null);
+
+        /// <summary>
+        /// A pick in a bonus game as the mini games' bonus api asks it (MiniGameBonusApi): the client's cheat reaches the
+        /// server by name (none when the server's enum lacks it), and the answer comes as the GameNRE model. The server's
+        /// bonus request of this version carries no cheat value: a cheat value is sent only as the request's extra info
+        /// when no other extra info is given.
+        /// </summary>
+        async Task<BRITEVEX.GameNRE.Model.CommonResponse> BonusChoose(int gameSubTypeId, int userChoice, long bonusId,
+            SYDENOR.Common.Model.Game.BonusCheat cheat, string cheatValue, string addInfo)
+        {
+            BonusCheat serverCheat;
+            if (!System.Enum.TryParse(cheat.ToString(), out serverCheat))
+            {
+                serverCheat = BonusCheat.None;
+            }
+
+            var info = addInfo ?? (string.IsNullOrEmpty(cheatValue) ? null : cheatValue);
+            var response = await BonusChoose(gameSubTypeId, userChoice, bonusId, serverCheat, info).ConfigureAwait(false);
+            return BRITEVEX.Machines.Utils.CommonResponseTaskExtensions.ToNreModel(response);
+        }
         Task<SpinMiniGameWinResponse> SpinMiniGameWin(int gameSubTypeId, SpinCheat cheat = SpinCheat.None, int choose = 1);
         Task<MultiplyWinResponse> MultiplyWinStart(int gameSubTypeId);
         Task<MultiplyWinResponse> MultiplyWinSelect(int gameSubTypeId, int userSelection);

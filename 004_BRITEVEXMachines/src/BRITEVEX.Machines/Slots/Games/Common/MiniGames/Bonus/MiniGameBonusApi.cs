@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using SM.MinigameCore.Contracts;
 using BRITEVEX.Machines.Networking.API;
 using BRITEVEX.GameNRE.Model;
+using BRITEVEX.Machines.Utils;
 
 using SYDENOR.Common.Model.Game;
 
@@ -24,9 +25,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.MiniGame.Bonus
 
         public async Task<CommonResponse> StartMiniGameRequest()
         {
-            var response = await _gameApi.StartBonusGame(
+            var response = (await _gameApi.StartBonusGame(
                 _slotId, 
-                _miniGameId);
+                _miniGameId)).ToNreModel();
             _bonusUniqueId = response.bonusUniqueId;
             return response;
         }
