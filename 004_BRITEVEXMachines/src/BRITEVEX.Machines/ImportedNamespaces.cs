@@ -337,3 +337,8 @@ namespace BRITEVEX.SlotEventDispatcher.Interfaces
 namespace BRITEVEX.Machines.Slots.Components.DefaultBalanceSetter
 {
 }
+
+// imported by StartBonusFreeSpinComponent, which uses nothing from it (the animation player's event parameters of another version)
+namespace BRITEVEX.AnimationPlayer.Events.Params
+{
+}

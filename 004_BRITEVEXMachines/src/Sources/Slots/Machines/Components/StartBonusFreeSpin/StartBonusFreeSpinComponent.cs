@@ -9,11 +9,11 @@ namespace BRITEVEX.Machines.Slots.Components.StartBonusFreeSpin
     using AnimationPlayer;
     using AnimationPlayer.Contracts;
     using AnimationPlayer.Events.Params;
-    using BonusGame.Api.Model.Dto;
+    using global::BonusGame.Api.Model.Dto;
     using Dto;
-    using EventBus;
-    using EventBus.Events.Data;
-    using EventBus.Request.Subscribe;
+    using global::EventBus;
+    using global::EventBus.Events.Data;
+    using global::EventBus.Request.Subscribe;
     using Games.Common.AnimationPlayer;
     using Games.Common.FeatureManager.AbstractAction;
     using Evtero.Actions;

@@ -3,7 +3,7 @@ namespace BRITEVEX.Machines.Slots.Components.StartBonusFreeSpin.Dto
     #region
 
     using System.Collections.Generic;
-    using EventBus.Events.Data;
+    using global::EventBus.Events.Data;
 
     #endregion
 
