@@ -20,8 +20,8 @@ namespace Evtero.Ext.Utils
             return new EmptyAction(milliseconds);
         }
 
-        /// <summary>Sends the state's event to the node when reached.</summary>
-        public static AbstractIntervalAction ChangeState(ControlNode node, string state)
+        /// <summary>Sends the state's event to the node when reached (also as the node's extension, as the machines' stop actions call it).</summary>
+        public static AbstractIntervalAction ChangeState(this ControlNode node, string state)
         {
             return new FuncAction(() => node.PostStateMachineEvent(state));
         }
@@ -38,7 +38,7 @@ namespace Evtero.Ext.Utils
         }
 
         /// <summary>Sends the state's event, then lasts as long as entering that state runs.</summary>
-        public static AbstractIntervalAction ChangeStateAndWait(ControlNode node, string state)
+        public static AbstractIntervalAction ChangeStateAndWait(this ControlNode node, string state)
         {
             return new SequenceAction(ChangeState(node, state), Wait(node.FindStateDuration(state)));
         }

@@ -18,6 +18,11 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 		private readonly IEnumerable<int> _bonusIcons;
 		private List<SceneObject> _affectedIcons;
 
+		// the bonus icons that blink, and the icons blinking now (set back to "default" when the reels stop), as a mapped
+		// subclass (MappedBonusBlinkSlotStopAction) reads them
+		protected IEnumerable<int> BonusIcons => _bonusIcons;
+		protected List<SceneObject> AffectedIcons => _affectedIcons;
+
 		internal BonusBlinkSlotStopAction(ReelEngine engine, List<List<int>> viewReels, ISpinConfig spinConfig, IAnticipationConfig anticipationConfig, IReelSoundModel sounds, IReelAnimationActivator anticipatorActivators, IEnumerable<int> bonusIcons)
 			: base(engine, viewReels, spinConfig, anticipationConfig, sounds, anticipatorActivators)
 		{
@@ -38,7 +43,7 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 			return new SeriesAction(base.CreateReelStopAction(reel, parameters), GelReelBlinkAction(reel, parameters));
 		}
 
-		protected AbstractIntervalAction GelReelBlinkAction(int reel, ReelStopParams parameters)
+		protected virtual AbstractIntervalAction GelReelBlinkAction(int reel, ReelStopParams parameters)
 		{
 			var blinkAction = (AbstractIntervalAction)new EmptyAction();
 			if (!parameters.ShowAnticipator)
