@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using Autofac;
 using SYDENOR.Common.Controllers.Infra;
+using SYDENOR.Common.UI;
 using SYDENOR.Common.View;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.AutofacExtensions.Views;

@@ -50,7 +50,12 @@ namespace BRITEVEX.Shared
             CouponForCoins = Collected,
             // A coupon for the clans' challenges: value chosen, no file of the first commit gives it; the built
             // command's gain answer names no such coupon, so it does not return it.
-            CouponForChallenges = 5
+            CouponForChallenges = 5,
+            // The arena's DeeplinkingProcessorController's names: the coupon's free spins (FreeSpinsAmount set), and a
+            // coupon of gems (SecondCurrencyAmount set): value chosen, no file of the first commit gives it; the built
+            // command's gain answer names no gems, so it does not return it.
+            FreeSpins = FinishFreeSpins,
+            Gems = 6
         }
 
         public class CollectCouponResult

@@ -2,7 +2,7 @@ using BRITEVEX.Shared.Settings;
 
 namespace BRITEVEX.Shared.CouponService
 {
-    public class CouponSettings
+    public partial class CouponSettings
     {
         private readonly AppSettings _appSettings;
 

@@ -40,6 +40,7 @@ using BRITEVEX.PlayerProfile.API;
 using Evtero.Threading;
 using BRITEVEX.Clans.Arena.Commands.Params;
 using Core;
+using SM.Segmentation.API;
 using XLog;
 
 namespace BRITEVEX.Arena.Arena.Deeplink

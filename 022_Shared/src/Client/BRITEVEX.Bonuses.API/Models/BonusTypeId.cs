@@ -8,6 +8,9 @@ namespace BRITEVEX.Bonuses.API.Models
 		Unknown = 0,
 		// the name other versions' BonusApi gives a bonus type the converter doesn't know
 		Undefined = Unknown,
+		// a gift a friend sent (a user-to-user coupon), as the arena's deeplinks look for one; the ids follow the server's
+		// user bonus types (UserBonusType: FreeCoinsUserToUserCoupon = 3): value chosen, no file of the first commit gives it
+		SendGift = 3,
 		SpecialBonus = 8,
 		MegaBonus = 9,
 		LucyBonus = 15,

@@ -5,7 +5,7 @@ namespace BRITEVEX.Shared.RegistrationReminders.Views
     [SYDENOR.Common.UI.SceneResource(
         "Popups/Reminders/sceneRegistrationInfoPopup@.object",
         SYDENOR.Common.UI.ScreenConstructor.SceneV2)]
-    public class RegistrationInfoDetailsPopup : SYDENOR.Common.UI.Popup<Evtero.Unit>
+    public partial class RegistrationInfoDetailsPopup : SYDENOR.Common.UI.Popup<Evtero.Unit>
     {
         #region Auto-generated
 

@@ -34,6 +34,12 @@ namespace BRITEVEX.Shared.Common.Model
 
             public bool SocialProfileCanChange => mode == LoginMode.SocialNetwork;
 
+            // As Contracts.Session's login modes say: only a Facebook player collects coupons; the others (none,
+            // standalone) may connect Facebook.
+            public bool SupportsCouponCollect => mode == LoginMode.SocialNetwork;
+
+            public bool SupportsFbConnect => mode != LoginMode.SocialNetwork;
+
             // The network the player signed in with (as Contracts.Session's LoginMode carries it): the social login is
             // Facebook's, a standalone login is standalone, and a player not logged in yet has chosen none.
             public SYDENOR.Common.Env.SocialPlatform SocialPlatform => mode == LoginMode.SocialNetwork

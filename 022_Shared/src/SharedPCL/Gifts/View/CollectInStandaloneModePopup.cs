@@ -7,7 +7,7 @@ using BRITEVEX.Shared.Resources;
 
 namespace BRITEVEX.Shared.Gifts.View {
     [SceneResource("Popups/Reminders/sceneSAModePopup@.object")]
-    public class CollectInStandaloneModePopup : Popup<RegistrationInfoPopupResult> {
+    public partial class CollectInStandaloneModePopup : Popup<RegistrationInfoPopupResult> {
         protected MultilineTextSceneObject _line1Txt;
         protected TextSceneObject _titleTxt;
         protected Button _connectBtn;

@@ -21,6 +21,7 @@ namespace BRITEVEX.Shared.Settings
         public readonly SettingProperty<int> LastRecordedRetentionDay;
         public readonly SettingProperty<bool> NeedProcessCoupon;
         public readonly SettingProperty<string> FirstCouponToken;
+        public readonly SettingProperty<string> LastCollectedCouponToken;
         public bool HasUserAlreadyLoggedIn;
         public bool HasUserAlreadyOpenedArena;
         public bool HasSeenTournamaniaMaintenancePopup;
@@ -48,6 +49,7 @@ namespace BRITEVEX.Shared.Settings
             LastRecordedRetentionDay = provider.GetProperty("LastRecordedRetentionDay", 0);
             NeedProcessCoupon = provider.GetProperty("NeedProcessCoupon", false);
             FirstCouponToken = provider.GetProperty<string>("FirstCouponToken");
+            LastCollectedCouponToken = provider.GetProperty<string>("LastCollectedCouponToken");
             IsLocalDynamicConfig = new SettingProperty<bool?>();
         }
         

@@ -1,0 +1,48 @@
+using System;
+using BRITEVEX.CommonViews.Popups.Social;
+using BRITEVEX.CommonViews.Popups.Social.Contracts;
+
+namespace BRITEVEX.Shared.RegistrationReminders.Views
+{
+    /// <summary>
+    /// The details popup as a login view for a BoundLoginController: while a login-mode binder listens, its connect
+    /// button also raises ConnectToFacebook; the binder's login, once done, closes the popup with CloseAfterConnected.
+    /// </summary>
+    public partial class RegistrationInfoDetailsPopup : IConnectToFacebookAware
+    {
+        private Action _connectToFacebook;
+
+        public IConnectToLoginModeAware View
+        {
+            get { return this; }
+        }
+
+        public event Action ConnectToFacebook
+        {
+            add
+            {
+                if (_connectToFacebook == null)
+                    _connectBtn.Clicked += RaiseConnectToFacebook;
+                _connectToFacebook += value;
+            }
+            remove
+            {
+                _connectToFacebook -= value;
+                if (_connectToFacebook == null)
+                    _connectBtn.Clicked -= RaiseConnectToFacebook;
+            }
+        }
+
+        public void CloseAfterConnected()
+        {
+            DoClose(Evtero.Unit.Nothing);
+        }
+
+        private void RaiseConnectToFacebook()
+        {
+            var handler = _connectToFacebook;
+            if (handler != null)
+                handler();
+        }
+    }
+}
