@@ -49,3 +49,18 @@ namespace Evtero.Components.Common.ReelActionsModule.ReelActionInfo
 namespace Evtero.Actions.Interval.Modifiers
 {
 }
+
+// Imported by 004 machine components that take no type of them (other engine versions' names):
+// Actions.Interval.Ease (ReelsJackpotDuringWinlinesForMultiReelAnimationCommandOld), Actions.AbstractsActions
+// (ProgressivePromotionPanelComponent), Scene.Common.Audio (FreeFallRegularSpinAnimationComponent).
+namespace Evtero.Actions.Interval.Ease
+{
+}
+
+namespace Evtero.Actions.AbstractsActions
+{
+}
+
+namespace Evtero.Scene.Common.Audio
+{
+}

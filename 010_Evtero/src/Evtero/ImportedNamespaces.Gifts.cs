@@ -43,3 +43,30 @@ namespace Evtero.Content.Paths
 namespace Evtero.Scene.Common
 {
 }
+
+// 022 files import these namespaces (other engine versions' names) and take no type of them: Resource
+// (DynamicSplashSceneProvider), Video.Connections (AdaptiveVideoPlayer), and the prefab generator's imports in
+// AceGameView_GEN (Types, Units, Renderers.Shaders, Renderers.Rasterizers).
+namespace Evtero.Resource
+{
+}
+
+namespace Evtero.Video.Connections
+{
+}
+
+namespace Evtero.Types
+{
+}
+
+namespace Evtero.Units
+{
+}
+
+namespace Evtero.Renderers.Shaders
+{
+}
+
+namespace Evtero.Renderers.Rasterizers
+{
+}

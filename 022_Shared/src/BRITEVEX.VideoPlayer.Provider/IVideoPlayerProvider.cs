@@ -1,6 +1,7 @@
 using Evtero;
 using BRITEVEX.VideoPlayer.View;
 using BRITEVEX.VideoPlayer.View.Adaptive;
+using BRITEVEX.VideoPlayer.View.Regular;
 
 namespace BRITEVEX.VideoPlayer.Provider
 {

@@ -41,17 +41,23 @@ namespace Evtero.Content
         /// <summary>
         /// Reads the reader's image stream into the texture given (a texture whose graphics context was lost gets its
         /// pixels back, so the same size is expected), or into a new texture when none is given; null when the stream
-        /// cannot be decoded.
+        /// cannot be decoded. A TypeReaderContext reads with its support's game and image decoder.
         /// </summary>
         public object ReadObject(ContentReader reader, object instance)
         {
-            var game = reader.ContentManager != null ? reader.ContentManager.Game : null;
+            var context = reader as TypeReaderContext;
+            var game = context != null && context.Support != null ? context.Support.Game
+                : (reader.ContentManager != null ? reader.ContentManager.Game : null);
             if (game == null)
+                return null;
+            var provider = context != null && context.Support != null ? context.Support.ImageProvider
+                : game.Platform.GetMediaProvider<IImageProvider>();
+            if (provider == null)
                 return null;
             var stream = reader.BaseStream;
             if (stream.CanSeek)
                 stream.Position = 0;
-            var image = game.Platform.GetMediaProvider<IImageProvider>().Decode(stream);
+            var image = provider.Decode(stream);
             if (image == null)
                 return null;
             var texture = instance as Texture2D;

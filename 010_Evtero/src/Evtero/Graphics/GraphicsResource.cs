@@ -2,7 +2,7 @@ using System;
 
 namespace Evtero.Graphics
 {
-	public abstract class GraphicsResource : IDisposable
+	public abstract class GraphicsResource : DisposableResource
 	{
 		protected GraphicsResource(IGraphicsDevice device)
 		{
@@ -10,8 +10,6 @@ namespace Evtero.Graphics
 		}
 
 		public IGraphicsDevice GraphicsDevice { get; private set; }
-
-		public bool IsDisposed { get; private set; }
 
 		/// <summary>
 		/// Number of owners sharing this resource.
@@ -30,20 +28,6 @@ namespace Evtero.Graphics
 		{
 			if (ReferenceCount > 0 && --ReferenceCount == 0)
 				Dispose();
-		}
-
-		public void Dispose()
-		{
-			if (IsDisposed)
-				return;
-
-			Dispose(true);
-			IsDisposed = true;
-			GC.SuppressFinalize(this);
-		}
-
-		protected virtual void Dispose(bool disposing)
-		{
 		}
 	}
 }

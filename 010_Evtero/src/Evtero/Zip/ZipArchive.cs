@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using Compression = System.IO.Compression;
+using IOCompression = System.IO.Compression;
 
 namespace Evtero.Zip
 {
@@ -12,12 +12,12 @@ namespace Evtero.Zip
     /// </summary>
     public class ZipArchive : IEnumerable<ZipArchiveEntry>, IDisposable
     {
-        private Compression.ZipArchive _archive;
+        private IOCompression.ZipArchive _archive;
         private readonly Dictionary<string, ZipArchiveEntry> _entries;
 
         public ZipArchive(Stream stream, bool caseSensitive, bool leaveOpen)
         {
-            _archive = new Compression.ZipArchive(stream, Compression.ZipArchiveMode.Read, leaveOpen);
+            _archive = new IOCompression.ZipArchive(stream, IOCompression.ZipArchiveMode.Read, leaveOpen);
             _entries = new Dictionary<string, ZipArchiveEntry>(caseSensitive ? StringComparer.Ordinal : StringComparer.OrdinalIgnoreCase);
             foreach (var entry in _archive.Entries)
                 _entries[entry.FullName] = new ZipArchiveEntry(entry);

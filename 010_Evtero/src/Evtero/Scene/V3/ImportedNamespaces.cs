@@ -59,3 +59,21 @@ namespace Evtero.Scene.V3.Providers
 namespace Evtero.Scene.V3.ScriptObjects
 {
 }
+
+// Imported without a type taken from them: VideoObject (022's InAppVideoPopup), Behaviors (004's
+// DefaultPickerMiniGameComponent), Bindings and Controllers (the prefab generator's imports in 022's AceGameView_GEN).
+namespace Evtero.Scene.V3.VideoObject
+{
+}
+
+namespace Evtero.Scene.V3.Behaviors
+{
+}
+
+namespace Evtero.Scene.V3.Bindings
+{
+}
+
+namespace Evtero.Scene.V3.Controllers
+{
+}

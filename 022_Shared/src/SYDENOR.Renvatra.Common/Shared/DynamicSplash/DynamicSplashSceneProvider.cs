@@ -84,8 +84,7 @@ namespace BRITEVEX.CommonViews.Splash
             var spriteNode = new SpriteReferenceNode(_game);
             spriteNode.AddOwnership(storedImage);
             spriteNode.SpriteFrameSheetReference = spriteSheet;
-            spriteNode.BoundingRect.Width = texture.Width;
-            spriteNode.BoundingRect.Height = texture.Height;
+            spriteNode.BoundingRect = new Rectangle(spriteNode.BoundingRect.X, spriteNode.BoundingRect.Y, texture.Width, texture.Height);
 
             return spriteNode;
         }

@@ -5,6 +5,8 @@ using Evtero.Images;
 
 namespace SYDENOR.Common.Utils
 {
+	using Image = Evtero.Images.Image;
+
 	public static class ImageUtils
 	{
 		public static Size GetPngDimension(Stream stream)

@@ -121,7 +121,7 @@ namespace BRITEVEX.VideoPlayer.View.Adaptive
             if (frame != null)
             {
                 _videoPlayer.PlayerComponent.CalculateRenderSize(frame, out var size);
-                if (Size.IsValueZero(ref size) || frame.SourceRect.Width < 0)
+                if (size.IsValueZero || frame.SourceRect.Width < 0)
                 {
                     return VideoErrorGenericReport("Video frame size is invalid");
                 }

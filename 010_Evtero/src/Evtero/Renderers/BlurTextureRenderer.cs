@@ -1,0 +1,81 @@
+using System;
+using Evtero.Graphics;
+
+namespace Evtero.Renderers
+{
+	/// <summary>
+	/// A BlurNode's renderer: blurs Texture into a target of Size with Evtero's two-pass blur (BlurRenderer), reaching
+	/// HorizontalRadius x HorizontalMultiplier texels across and VerticalRadius x VerticalMultiplier down, and hands the
+	/// blurred texture to TextureReady. It renders when Dirty (then clears it), or on every render in Dynamic mode.
+	/// </summary>
+	public class BlurTextureRenderer : IDisposable
+	{
+		private readonly BlurRenderer _blur;
+
+		private Size _preparedSize;
+
+		public BlurTextureRenderer(RenderSupport renderSupport, IGraphicsDevice device)
+		{
+			_blur = new BlurRenderer(renderSupport, device);
+		}
+
+		public event Action<Texture2D> TextureReady;
+
+		public Texture2D Texture { get; set; }
+
+		public bool Dirty { get; set; }
+
+		public Size Size { get; set; }
+
+		public float HorizontalRadius { get; set; }
+
+		public float VerticalRadius { get; set; }
+
+		public float HorizontalMultiplier { get; set; } = 1f;
+
+		public float VerticalMultiplier { get; set; } = 1f;
+
+		public RenderTargetRendererMode Mode { get; set; }
+
+		/// <summary>The last blurred texture; null before the first pass.</summary>
+		public Texture2D OutputTexture
+		{
+			get { return _blur.IsInitialized ? _blur.OutputTexture : null; }
+		}
+
+		/// <summary>One pass when due; false when nothing was rendered (not due, no texture or no size).</summary>
+		public bool Render()
+		{
+			if (!Dirty && Mode != RenderTargetRendererMode.Dynamic)
+				return false;
+			var texture = Texture;
+			var size = Size.IsZero && texture != null ? new Size(texture.Width, texture.Height) : Size;
+			if (texture == null || texture.IsDisposed || size.Width <= 0 || size.Height <= 0)
+				return false;
+
+			if (!_blur.IsInitialized || _preparedSize.Width != size.Width || _preparedSize.Height != size.Height)
+			{
+				_blur.BlurTargetSize = size;
+				_blur.Initialize();
+				_preparedSize = size;
+			}
+			_blur.InputTexture = texture;
+			_blur.BlurWidth = HorizontalRadius * HorizontalMultiplier;
+			_blur.BlurHeight = VerticalRadius * VerticalMultiplier;
+			if (!_blur.Render())
+				return false;
+
+			Dirty = false;
+			if (TextureReady != null)
+				TextureReady(_blur.OutputTexture);
+			return true;
+		}
+
+		public void Dispose()
+		{
+			_blur.Deinitialize();
+			_preparedSize = Size.Empty;
+			Texture = null;
+		}
+	}
+}
