@@ -44,13 +44,9 @@ namespace Evtero.Scene.Common
 {
 }
 
-// 022 files import these namespaces (other engine versions' names) and take no type of them: Resource
-// (DynamicSplashSceneProvider), Video.Connections (AdaptiveVideoPlayer), and the prefab generator's imports in
-// AceGameView_GEN (Types, Units, Renderers.Shaders, Renderers.Rasterizers).
-namespace Evtero.Resource
-{
-}
-
+// 022 files import these namespaces (other engine versions' names) and take no type of them: Video.Connections
+// (AdaptiveVideoPlayer), and the prefab generator's imports in AceGameView_GEN (Types, Units, Renderers.Shaders,
+// Renderers.Rasterizers). (Evtero.Resource, which DynamicSplashSceneProvider imports, stands as Resource.Package's parent.)
 namespace Evtero.Video.Connections
 {
 }

@@ -9,6 +9,7 @@ using Evtero.Zip;
 using RemoteResources;
 using BRITEVEX.RemoteResourcesExtensions.Assets.Model;
 using XLog;
+using StopwatchHelper = SYDENOR.Common.Utils.StopwatchHelper;
 
 namespace BRITEVEX.RemoteResourcesExtensions.Assets.Logic
 {
