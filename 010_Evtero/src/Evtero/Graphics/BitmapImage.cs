@@ -29,6 +29,37 @@ namespace Evtero.Graphics
 			_handle = GCHandle.Alloc(_pixels, GCHandleType.Pinned);
 		}
 
+		/// <summary>A blank image of that size and format (all bytes zero), e.g. a buffer to blit parts of another image into.</summary>
+		public BitmapImage(SurfaceFormat format, int width, int height, bool premultipliedAlpha)
+			: this(new byte[Math.Max(0, width) * Math.Max(0, height) * BytesPerPixel(format)], width, height, format, premultipliedAlpha)
+		{
+		}
+
+		/// <summary>The bytes one pixel of an uncompressed format takes; the PVRTC formats have no whole pixels.</summary>
+		public static int BytesPerPixel(SurfaceFormat format)
+		{
+			switch (format)
+			{
+				case SurfaceFormat.Rgba8888:
+				case SurfaceFormat.Bgra8888:
+					return 4;
+				case SurfaceFormat.Rgb888:
+					return 3;
+				case SurfaceFormat.Rgb565:
+				case SurfaceFormat.Rgba4444:
+				case SurfaceFormat.Rgba5551:
+				case SurfaceFormat.Argb1555:
+				case SurfaceFormat.Argb4444:
+				case SurfaceFormat.LuminanceAlpha:
+					return 2;
+				case SurfaceFormat.Luminance:
+				case SurfaceFormat.Alpha:
+					return 1;
+				default:
+					throw new NotSupportedException("A " + format + " image has no whole pixels to hold or copy");
+			}
+		}
+
 		public byte[] Pixels
 		{
 			get { return _pixels; }

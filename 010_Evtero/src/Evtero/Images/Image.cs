@@ -52,6 +52,43 @@ namespace Evtero.Images
             }
         }
 
+        /// <summary>
+        /// Copies the source's pixels in sourceRect to the target with the rectangle's top left at targetPosition, the
+        /// part that falls outside either image left out. Both images must be of one uncompressed format.
+        /// </summary>
+        public static unsafe void Blit(Image source, Rectangle sourceRect, Image target, Point targetPosition)
+        {
+            if (source == null)
+                throw new ArgumentNullException(nameof(source));
+            if (target == null)
+                throw new ArgumentNullException(nameof(target));
+            var format = source.GetFormat();
+            if (target.GetFormat() != format)
+                throw new ArgumentException("Can't blit a " + format + " image into a " + target.GetFormat() + " one", nameof(target));
+            int bpp = BitmapImage.BytesPerPixel(format);
+
+            int srcX = sourceRect.X, srcY = sourceRect.Y, dstX = targetPosition.X, dstY = targetPosition.Y;
+            int width = sourceRect.Width, height = sourceRect.Height;
+            // clip to the source, then to the target
+            if (srcX < 0) { dstX -= srcX; width += srcX; srcX = 0; }
+            if (srcY < 0) { dstY -= srcY; height += srcY; srcY = 0; }
+            if (dstX < 0) { srcX -= dstX; width += dstX; dstX = 0; }
+            if (dstY < 0) { srcY -= dstY; height += dstY; dstY = 0; }
+            width = Math.Min(width, Math.Min(source.GetWidth() - srcX, target.GetWidth() - dstX));
+            height = Math.Min(height, Math.Min(source.GetHeight() - srcY, target.GetHeight() - dstY));
+            if (width <= 0 || height <= 0)
+                return;
+
+            byte* src = (byte*)source.GetData();
+            byte* dst = (byte*)target.GetData();
+            int srcStride = source.GetWidth() * bpp, dstStride = target.GetWidth() * bpp, rowBytes = width * bpp;
+            for (int row = 0; row < height; row++)
+            {
+                Buffer.MemoryCopy(src + (long)(srcY + row) * srcStride + srcX * bpp,
+                    dst + (long)(dstY + row) * dstStride + dstX * bpp, rowBytes, rowBytes);
+            }
+        }
+
         public void Dispose()
         {
             Dispose(true);

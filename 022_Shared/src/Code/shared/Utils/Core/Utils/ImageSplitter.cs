@@ -7,6 +7,9 @@ using Evtero.Sprite;
 
 namespace SYDENOR.Common.Utils
 {
+	using Image = Evtero.Images.Image;
+	using BitmapImage = Evtero.Graphics.BitmapImage;
+
 	public static class ImageSplitter
 	{
 		public static List<SpriteReferenceNode> SplitImageHorizontally(Game game, Image inputImage, int partWidth)
@@ -73,8 +76,7 @@ namespace SYDENOR.Common.Utils
 			SpriteFrameSheet sheet = CreateFrame(game, outputImageBuffer);
 			SpriteReferenceNode imagePart = new SpriteReferenceNode(game);
 			imagePart.SpriteFrameSheetReference = sheet;
-			imagePart.BoundingRect.Width = inputRect.Width;
-			imagePart.BoundingRect.Height = inputRect.Height;
+			imagePart.BoundingRect = new Rectangle(imagePart.BoundingRect.X, imagePart.BoundingRect.Y, inputRect.Width, inputRect.Height);
 			imagePart.TransformModel.Position = inputRect.Position();
 			return imagePart;
 		}
