@@ -65,3 +65,9 @@ namespace BRITEVEX.Machines.Slots.Games.Walking.GameFieldAnimator
 namespace BRITEVEX.Machines.Slots.Games.Common.Commands.BonusRestore
 {
 }
+
+// ReelsJackpotDuringWinlinesForMultiReelAnimationCommandOld (the cash slot's older reels jackpot command) imports this
+// namespace (another version's content engine) and takes no type of it; declared for its using directive.
+namespace BRITEVEX.Machines.Slots.Content.Engine
+{
+}
