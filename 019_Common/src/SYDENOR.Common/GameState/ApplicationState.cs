@@ -17,5 +17,8 @@ namespace SYDENOR.Common.GameState
 
         // The lobby as the arena's LevelPromotionController names it (the panel shown in the lobby).
         InLobby = Lobby,
+
+        // No place given, as OpenPaymentPageCommandBase and its payment commands name the default location.
+        Unknown = None,
     }
 }

@@ -22,6 +22,10 @@ namespace BRITEVEX.Payments.API.Model
         GemsTab = Gems,
         // the coins and boosters tabs as OpenBuyCoinsUserAction and OpenBoostersUserAction name them
         CoinsTab = Coins,
-        BossterTab = Boosters
+        BossterTab = Boosters,
+
+        // No start tab asked for (OpenPaymentPageCommandBase's default): the page opens where it chooses.
+        // value chosen: no file of the first commit gives it
+        Unknown = -1
     }
 }

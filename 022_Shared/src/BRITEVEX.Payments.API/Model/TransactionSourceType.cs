@@ -557,6 +557,8 @@ namespace BRITEVEX.Payments.API.Model
         MessageCenter = InAppMessageN1X2,
         // the gift cards bought with gems after a purchase (ExtendGiftCardsController). value chosen: no file of the first
         // commit gives it
-        AfterBuyOfferPackage = 400
+        AfterBuyOfferPackage = 400,
+        // the store opened from the raffles screen (OpenRafflesScreenCommand's name for the raffles source)
+        RaffelsPopUp = Raffle
     }
 }

@@ -11,6 +11,9 @@ namespace BRITEVEX.FeatureOffer.API {
         FeatureFlow = 8,
         HiddenObjectAutoPo = 9,
         HiddenObjectBulbIndicator = 10,
+        // OpenPaymentPageCommandBase: the store was left without a purchase (what the player lacks stays missing).
+        // value chosen: no file of the first commit gives it
+        MissingPrerequisite = 12,
         // PersonalOfferButtonController: the decoy offer shown by itself in place of a personal offer the user did not buy.
         // value chosen: no file of the first commit gives it
         AutoTriggerByIgnoreBuy = 11,

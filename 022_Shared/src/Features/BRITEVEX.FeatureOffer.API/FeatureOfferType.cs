@@ -14,6 +14,10 @@ namespace BRITEVEX.FeatureOffer.API
         DoubleOffer = 8,
         PuzzleGameOutOfGemsOffer = 9,
         ShinyTreeOffer = 10,
+        // the sale and jackpot offers OpenPaymentPageCommandBase triggers when the store is left without a purchase.
+        // value chosen: no file of the first commit gives it
+        Sale = 11,
+        Jackpot = 12,
         // the names the in-app message's offer actions give the offers
         Blast = BlastOffer,
         HoHints = HintOffer,

@@ -23,7 +23,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.InApp
 {
-    public class ChooseYourPromoInAppController : UIControllerWithResultBase<InAppPopupResult>
+    public class ChooseYourPromoInAppController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<InAppPopupResult>
     {
         private readonly RenvatraAnalytics _analytics;
         private readonly ModulesOrchestrator _modulesOrchestrator;
@@ -40,7 +40,7 @@ namespace BRITEVEX.Shared.InApp
             {ChoosePromoResult.WasNotShown,InAppPopupResult.Fail}
         };
 
-        public ChooseYourPromoInAppController(RenvatraAnalytics analytics, UIFactory uiFactory, IOverlayFactory overlayFactory, ModulesOrchestrator modulesOrchestrator, ChoosePromoShowCommandsProxy choosePromoCommandsProxy) : base(uiFactory, overlayFactory)
+        public ChooseYourPromoInAppController(RenvatraAnalytics analytics, SYDENOR.Common.View.UIFactory uiFactory, IOverlayFactory overlayFactory, ModulesOrchestrator modulesOrchestrator, ChoosePromoShowCommandsProxy choosePromoCommandsProxy) : base(uiFactory, overlayFactory)
         {
             _analytics = analytics;
             _modulesOrchestrator = modulesOrchestrator;

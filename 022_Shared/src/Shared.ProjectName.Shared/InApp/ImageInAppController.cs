@@ -29,7 +29,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.InApp
 {
-    public class ImageInAppController : UIControllerWithResultBase<InAppPopupResult>
+    public class ImageInAppController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<InAppPopupResult>
     {
         private readonly RenvatraAnalytics _analytics;
         private readonly InAppExpirationMonitor _inAppExpirationMonitor;

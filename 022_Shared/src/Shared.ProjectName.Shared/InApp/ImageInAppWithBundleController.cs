@@ -33,7 +33,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.InApp
 {
-    public class ImageInAppWithBundleController : UIControllerWithResultBase<InAppPopupResult>
+    public class ImageInAppWithBundleController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<InAppPopupResult>
     {
         private readonly Game _game;
         private readonly WebImageLoader _webImageLoader;

@@ -3,6 +3,12 @@ namespace BRITEVEX.Shared.Common.Model
     public partial class GameSession
     {
         /// <summary>
+        /// The session's features changed: a new feature set (SetFeatures) or features the server switched on or off
+        /// (UpdateFeatures). RafflesScreenController and the store's raffles tab close when their feature goes.
+        /// </summary>
+        public event System.Action ActiveFeatureSetChanged = delegate { };
+
+        /// <summary>
         /// The user service's tokens of this session (LoginService: the session token and the refresh token it
         /// renews the session with), kept with the session's other properties.
         /// </summary>

@@ -187,6 +187,7 @@ namespace BRITEVEX.Shared.Common.Model
         void SetFeatures(GameFeatures features)
         {
             Features = features;
+            ActiveFeatureSetChanged();
         }
 
         public void UpdateFeatures(FeatureDto[] features, IList<GameFeature> supportedUpdateFeatures)
@@ -201,6 +202,9 @@ namespace BRITEVEX.Shared.Common.Model
 
             foreach (var removedFeature in removedUpdateFeatures)
                 Features.Remove(removedFeature);
+
+            if (addedUpdateFeatures.Length > 0 || removedUpdateFeatures.Length > 0)
+                ActiveFeatureSetChanged();
         }
 
         public bool IsFeatureEnabled(GameFeature feature)

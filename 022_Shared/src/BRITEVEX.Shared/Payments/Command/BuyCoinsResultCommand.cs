@@ -13,7 +13,8 @@ using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.DrinksOnUs;
 using BRITEVEX.Shared.Payments.Service;
 using BRITEVEX.StampCards.Api;
-using GameFeature = BRITEVEX.Contracts.Segments.GameFeature;
+using GameFeature = BRITEVEX.Shared.API.Model.Lobby.GameFeature;
+using ApplicationState = SYDENOR.Common.GameState.ApplicationState;
 using BuyResultBase = BRITEVEX.Payments.API.Model.Result.BuyResultBase;
 
 

@@ -16,14 +16,14 @@ namespace BRITEVEX.Shared.Raffles.Controller
         private readonly ICommandFactory _commandFactory;
         private readonly IRemoteAssetsHandler _assetsHandler;
         private readonly IOverlayFactory _overlayFactory;
-        private readonly UIControllerBase _controller;
+        private readonly SYDENOR.Common.Controllers.Infra.UIControllerBase _controller;
         private readonly IRafflesService _rafflesService;
 
         private static readonly Logger Logger =
             LogManager.Default.GetLogger("GotRaffleTicketsMessageHandler", null);
 
         public GotRaffleTicketsMessageHandler(IRemoteAssetsHandler assetsHandler, IOverlayFactory overlayFactory,
-            UIControllerBase controller, IRafflesService rafflesService, ICommandFactory commandFactory)
+            SYDENOR.Common.Controllers.Infra.UIControllerBase controller, IRafflesService rafflesService, ICommandFactory commandFactory)
         {
             _assetsHandler = assetsHandler;
             _overlayFactory = overlayFactory;

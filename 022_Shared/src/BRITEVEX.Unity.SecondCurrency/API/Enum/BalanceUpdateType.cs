@@ -6,5 +6,7 @@ namespace BRITEVEX.SecondCurrency.API.Enum
         WithAnimation = 1,
         // the balance refreshed after gems were bought (ExtendGiftCardsController): shown with its animation
         AfterPurchase = WithAnimation,
+        // the same after gems bought in the store (BuySecondCurrencyResultCommand)
+        SecondCurrencyBoughtClient = AfterPurchase,
     }
 }

@@ -24,6 +24,10 @@ namespace SYDENOR.Common.UI.ViewContext
         // The names the BO-8694 RafflesResultsPopup gives: it opens over the raffles screen, which stays (the built
         // context closes nothing below a popup and has no close-the-others step), so both ask for no other behaviour.
         CloseAllPopups = None,
-        NotCloseBelow = None
+        NotCloseBelow = None,
+        // The names RafflesScreenController's error popup gives: it hides what is behind it (the snapshot of the back);
+        // the built context closes nothing below a popup, so closing the current one asks for no other behaviour.
+        ClearView = Snapshot,
+        CloseCurrent = None
     }
 }

@@ -16,6 +16,7 @@ using BRITEVEX.SkuHandler.API;
 using BRITEVEX.SkuHandler.API.Model.Api;
 using BRITEVEX.SkuHandler.API.Model.EventBus;
 using XLog;
+using InAppEventType = BRITEVEX.InApp.API.Model.InAppEventType;
 
 namespace BRITEVEX.Shared.InApp
 {

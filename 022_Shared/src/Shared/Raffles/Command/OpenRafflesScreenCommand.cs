@@ -3,12 +3,12 @@ namespace BRITEVEX.Shared.Raffles.Command
     using System;
     using System.Threading.Tasks;
     using AutofacExtensions.Factories;
-    using AutofacExtensions.Factories.Controllers;
-    using Common.Controllers.Infra;
-    using Common.UI;
+    using BRITEVEX.AutofacExtensions.Controllers;
+    using SYDENOR.Common.Controllers.Infra;
+    using SYDENOR.Common.UI;
     using Controller;
-    using Payments.API.Contracts.Command;
-    using Payments.API.Model;
+    using BRITEVEX.Payments.API.Contracts.Command;
+    using BRITEVEX.Payments.API.Model;
     using UI;
 
     public class OpenRafflesScreenCommand

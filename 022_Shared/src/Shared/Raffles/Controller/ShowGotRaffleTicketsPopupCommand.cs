@@ -3,11 +3,11 @@ namespace BRITEVEX.Shared.Raffles.Controller
     using System;
     using System.Threading.Tasks;
     using AutofacExtensions.Factories;
-    using AutofacExtensions.Factories.Controllers;
-    using Common.Controllers.Service;
+    using BRITEVEX.AutofacExtensions.Controllers;
+    using SYDENOR.Common.Controllers.Services;
     using Command;
-    using Common.Controllers.Infra;
-    using Common.View;
+    using SYDENOR.Common.Controllers.Infra;
+    using SYDENOR.Common.View;
     using RemoteResourcesExtensions.Assets;
     using Core.Utils;
     using XLog;

@@ -4,11 +4,11 @@ namespace BRITEVEX.Shared.Raffles.Controller
     using System.IO;
     using System.Threading.Tasks;
     using AutofacExtensions.Factories;
-    using AutofacExtensions.Factories.Controllers;
-    using Common.Controllers.Infra;
-    using Common.Controllers.Service;
-    using Common.Network;
-    using Common.View;
+    using BRITEVEX.AutofacExtensions.Controllers;
+    using SYDENOR.Common.Controllers.Infra;
+    using SYDENOR.Common.Controllers.Services;
+    using SYDENOR.Common.Network;
+    using SYDENOR.Common.View;
     using Core.Utils;
     using DynamicConfig;
     using InApp.Views;

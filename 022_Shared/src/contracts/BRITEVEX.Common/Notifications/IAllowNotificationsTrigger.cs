@@ -13,7 +13,10 @@ namespace BRITEVEX.Contracts.Notifications
         Level,
         OSDialog,
         MegaBonus,
-        OnBoardingTutorial
+        OnBoardingTutorial,
+
+        // A purchase in the store, as BuyCoinsResultCommand names it.
+        PaymentsPurchased = Purchase
     }
 
     public interface IAllowNotificationsTrigger

@@ -99,5 +99,10 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         PAYMENT_PAGE_COCKTAIL_BONUS = 324,
         ClubPointsNotifications = 325, // ShowSlotoClubNotificationCommandDecorator: club points shown as in-game notifications (value chosen: no file of the first commit gives it)
         TriviaTeaser = 326, // TriviaTeaserFeatureStarter starts the trivia teaser with it (value chosen: no file of the first commit gives it)
+        // BuyCoinsResultCommand's names for the two stamp card features whose expiry it refreshes after a purchase: the same
+        // check BuyPersonalOfferV2Controller makes by StampCardsV2 / StampCardIndicationFixes.
+        StampStamping = StampCardsV2,
+        StampRewardRound = StampCardIndicationFixes,
+        Raffles = 327, // the raffles feature RafflesScreenController checks (value chosen: no file of the first commit gives it)
     }
 }

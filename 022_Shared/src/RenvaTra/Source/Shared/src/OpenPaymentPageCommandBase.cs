@@ -16,10 +16,11 @@ using BRITEVEX.Payments.API.Contracts.Command;
 using BRITEVEX.Payments.API.Model;
 using BRITEVEX.Payments.API.Model.Result;
 using BRITEVEX.Shared.Payments.Command;
+using ApplicationState = SYDENOR.Common.GameState.ApplicationState;
 
 namespace BRITEVEX.Shared
 {
-    public abstract class OpenPaymentPageCommandBase : IOpenPaymentPageCommand
+    public abstract partial class OpenPaymentPageCommandBase : IOpenPaymentPageCommand
     {
         protected readonly ControllerFactory ControllerFactory;
         protected readonly IOverlayFactory OverlayFactory;

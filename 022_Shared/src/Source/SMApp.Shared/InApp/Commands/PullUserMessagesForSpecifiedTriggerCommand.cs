@@ -5,6 +5,7 @@ using BRITEVEX.InApp.API.Model;
 using BRITEVEX.Shared.API;
 using System.Linq;
 using System.Threading.Tasks;
+using InAppEventType = BRITEVEX.InApp.API.Model.InAppEventType;
 
 namespace BRITEVEX.Shared.InApp.Commands
 {

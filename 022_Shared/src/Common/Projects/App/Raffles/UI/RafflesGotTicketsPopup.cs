@@ -13,7 +13,10 @@ namespace BRITEVEX.Shared.Raffles.UI
         public enum Result
         {
             ProceedToTicketScreen,
-            Close
+            Close,
+
+            // The name ShowGotRaffleTicketsPopupCommand reads the "to the tickets" choice by.
+            OpenRafflesScreen = ProceedToTicketScreen
         }
 
         public static readonly IShowingBehavior<AbstractNode> ShowingBehavior = new GenericShowingBehavior<AbstractNode>

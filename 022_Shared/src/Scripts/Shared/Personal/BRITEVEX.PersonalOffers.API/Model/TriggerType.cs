@@ -39,5 +39,9 @@ namespace BRITEVEX.PersonalOffers.API.Model
         // bet (as the older BalanceCheckController's OutOfGameCoins/OutOfMinGameCoins). value chosen: no file of the first commit gives it
         ChipsNotEnoughForCurrentBet = RunOutOfCoins,
         ChipsNotEnoughForMinBet = RunOutOfMoney,
+
+        // OpenPaymentPageCommandBase's name for the offer after the store is left without a purchase: the transaction the
+        // user did not complete (42).
+        FailedPurchase = DidntCompleteTransaction,
     }
 }

@@ -21,10 +21,11 @@ using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.TextResources;
 using BRITEVEX.CommonViews.Contracts.Parameters;
 using BRITEVEX.Shared.ContactSupport;
+using GameFeature = BRITEVEX.Shared.API.Model.Lobby.GameFeature;
 
 namespace BRITEVEX.Shared.Raffles.Controller
 {
-    public class RafflesScreenController : UIControllerWithResultBase<RafflesScreenResult>
+    public class RafflesScreenController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<RafflesScreenResult>
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("RafflesScreenController", null);
 

@@ -22,7 +22,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.InApp
 {
-	public class UserInfoDetailsInAppController : UIControllerWithResultBase<InAppPopupResult>
+	public class UserInfoDetailsInAppController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<InAppPopupResult>
 	{
 		private static readonly Logger Log = LogManager.Default.GetLogger("UserInfoDetailsInAppController");
 

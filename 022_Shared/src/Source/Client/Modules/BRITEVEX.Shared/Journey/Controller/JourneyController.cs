@@ -16,7 +16,7 @@ using BRITEVEX.RemoteResourcesExtensions.Assets;
 
 namespace BRITEVEX.Shared.Journey.Controller
 {
-    public class JourneyController : UIControllerWithResultBase<bool>
+    public class JourneyController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<bool>
     {
         private readonly IUserBonusService _userBonusService;
         private readonly IBoostersService _boostersService;
@@ -24,13 +24,13 @@ namespace BRITEVEX.Shared.Journey.Controller
 
         private readonly IExecutionStrategies _executionStrategies;
 
-        private readonly UIFactory _uiFactory;
+        private readonly SYDENOR.Common.View.UIFactory _uiFactory;
         private readonly IOverlayFactory _overlayFactory;
 
         private UserBonus _journeyBonusInfo;
 
 
-        public JourneyController(UIFactory uiFactory, 
+        public JourneyController(SYDENOR.Common.View.UIFactory uiFactory, 
             IOverlayFactory overlayFactory, 
             IUserBonusService userBonusService, 
             IBoostersService boostersService,
