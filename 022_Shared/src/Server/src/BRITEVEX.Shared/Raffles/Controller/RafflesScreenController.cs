@@ -52,7 +52,7 @@ namespace BRITEVEX.Shared.Raffles.Controller
         private RafflesMainScreenView _screenView;
         private MainScreenState _currentState;
 
-        public RafflesScreenController(UIFactory uiFactory,
+        public RafflesScreenController(SYDENOR.Common.View.UIFactory uiFactory,
             IOverlayFactory overlayFactory,
             IRemoteAssetsHandler assetsHandler,
             IRafflesService rafflesService,

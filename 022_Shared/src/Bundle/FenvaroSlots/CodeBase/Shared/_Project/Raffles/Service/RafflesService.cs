@@ -9,15 +9,16 @@ namespace BRITEVEX.Shared.Raffles.Service
     using Bonuses.API.Models.Raffles;
     using Common;
     using Common.Model;
-    using Contracts.Balance;
-    using Contracts.Segments;
+    using BRITEVEX.Contracts.Balance;
+    using BRITEVEX.Contracts.Segments;
     using Core.Utils;
     using Model;
     using Model.Dto;
     using Evtero;
-    using UserBonuses.API;
-    using UserBonuses.API.Model.UserBonuses;
+    using BRITEVEX.UserBonuses.API;
+    using BRITEVEX.UserBonuses.API.Model.UserBonuses;
     using PurchaseRewardDto = Shared.Raffles.Model.Dto.PurchaseRewardDto;
+    using GameFeature = BRITEVEX.Shared.API.Model.Lobby.GameFeature;
 
     public class RafflesService : IRafflesService
     {
