@@ -20,7 +20,7 @@ using ApplicationState = SYDENOR.Common.GameState.ApplicationState;
 
 namespace BRITEVEX.Shared
 {
-    public abstract partial class OpenPaymentPageCommandBase : IOpenPaymentPageCommand
+    public abstract class OpenPaymentPageCommandBase : IOpenPaymentPageCommand
     {
         protected readonly ControllerFactory ControllerFactory;
         protected readonly IOverlayFactory OverlayFactory;
@@ -83,6 +83,13 @@ namespace BRITEVEX.Shared
                     return new PaymentPageResult(null, openPersonalOffer);
                 }
             }
+        }
+
+        // IOpenPaymentPageCommand's form: a controller seen by its interface, and no location (an unknown place).
+        Task<PaymentPageResult> IOpenPaymentPageCommand.Execute(IControllerBase controller, TransactionSourceType source,
+            PaymentPageTabs startTab, string inAppId)
+        {
+            return Execute((ControllerBase)controller, source, ApplicationState.Unknown, startTab, inAppId);
         }
 
         private Task<bool> HandlePaymentPageResult(ControllerBase controller, ApplicationState location, BuyResultBase result)
