@@ -25,5 +25,9 @@ namespace BRITEVEX.Payments.API.Model
         BossterTab = Boosters,
         // the boosters tab as the arena's BonusBoostersController names it (the bonanza's boost me: its happy rich cards)
         HappyRichCards = Boosters
+
+        // No start tab asked for (OpenPaymentPageCommandBase's default): the page opens where it chooses.
+        // value chosen: no file of the first commit gives it
+        Unknown = -1
     }
 }
