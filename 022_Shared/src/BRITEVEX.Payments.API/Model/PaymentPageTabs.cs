@@ -24,7 +24,7 @@ namespace BRITEVEX.Payments.API.Model
         CoinsTab = Coins,
         BossterTab = Boosters,
         // the boosters tab as the arena's BonusBoostersController names it (the bonanza's boost me: its happy rich cards)
-        HappyRichCards = Boosters
+        HappyRichCards = Boosters,
 
         // No start tab asked for (OpenPaymentPageCommandBase's default): the page opens where it chooses.
         // value chosen: no file of the first commit gives it

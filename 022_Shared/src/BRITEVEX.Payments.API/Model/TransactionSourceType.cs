@@ -560,7 +560,7 @@ namespace BRITEVEX.Payments.API.Model
         AfterBuyOfferPackage = 400,
         // the store opened from the bottom panel's bonanza boost me (BonusBoostersController). value chosen: no file of the
         // first commit gives it
-        HrBonanzaBoostMeBottomPanel = 401
+        HrBonanzaBoostMeBottomPanel = 401,
         // the store opened from the raffles screen (OpenRafflesScreenCommand's name for the raffles source)
         RaffelsPopUp = Raffle
     }
