@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Evtero;
 using Evtero.Actions;
@@ -9,7 +10,7 @@ using BRITEVEX.Shared.Common.Views.Overlays;
 
 namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
 {
-	internal class ProgressPaneldBalanceComponent : BalanceComponent
+	internal partial class ProgressPaneldBalanceComponent : BalanceComponent
 	{
 		private readonly GameSession _gameSession;
 
@@ -26,13 +27,19 @@ namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
 
 		public void UpdateBalance(double amount)
 		{
-			_gameSession.Balance = amount;
+			SetClientBalance(amount);
 		}
 
 		protected override void AddBalance(SpinResponseEx current, SpinResponseEx previous)
 		{
-			if (!current.ViewReels.Any(reel =>
+			if (!current.ViewReels.Any(IsTriggerSingleIconOnReel))
 			{
+				AddBalance(current.WinAmount);
+			}
+		}
+
+		protected virtual bool IsTriggerSingleIconOnReel(List<int> reel)
+		{
 				// to work with multiple symbols
 				if (ProgressPanelConstants.IconSize > 1)
 				{
@@ -40,10 +47,6 @@ namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
 				}
 
 				return reel.Contains(ProgressPanelConstants.IconIndex);
-			}))
-			{
-				AddBalance(current.WinAmount);
-			}
 		}
 
 		public AbstractIntervalAction BuildAddBalanceAction(SpinResponseEx response)

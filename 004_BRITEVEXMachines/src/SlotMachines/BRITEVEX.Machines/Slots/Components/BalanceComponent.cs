@@ -30,7 +30,7 @@ using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor; // the o
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    public class BalanceComponent : SlotComponentBase
+    public partial class BalanceComponent : SlotComponentBase
     {
         #region Fields
 
@@ -88,12 +88,12 @@ namespace BRITEVEX.Machines.Slots.Components
         protected virtual void AddExperience(SpinResponseEx current, SpinResponseEx previous)
         {
             var xp = _betManager.TotalBet * _xpMultiplier;
-            _gameSession.AddExperience(xp);
+            AddExperiencePoints(xp);
         }
 
         protected virtual void AddBalance(double amount)
         {
-            _gameSession.Balance += amount;
+            IncreaseBalance(amount);
         }
 
         protected override bool HandleEvent(IEvent e)
@@ -118,7 +118,7 @@ namespace BRITEVEX.Machines.Slots.Components
                     StateMachine.Bonus.CurrentResponse.FreeSpinsAmount += bg.WinAmount;
                 }
             }
-            _gameSession.Balance += e.WinAmount;
+            IncreaseBalance(e.WinAmount);
         }
 
         protected virtual void SubstractBet(SpinResponseEx current, SpinResponseEx previous)
@@ -127,7 +127,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
             if (!GameEnvironment.SlotState.IsFreespins)
             {
-                _gameSession.Balance -= _betManager.TotalBet;
+                DecreaseBalance();
             }
         }
 
@@ -145,7 +145,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
         private void CheckBalance(SpinResponseEx current)
         {
-            var delta = current.UserStatus.Balance - _gameSession.Balance;
+            var delta = current.UserStatus.Balance - ClientBalance;
 
             if (delta.IsInsignificant())
             {
@@ -164,6 +164,7 @@ namespace BRITEVEX.Machines.Slots.Components
         [Conditional("DEV_BUILD")]
         private async void ShowMessage(SpinResponseEx current, double delta)
         {
+            if (_uiFactory == null) { ReportBalanceDesync(current, delta); return; } // the newer form
             await this.CreateAndShowPopup(
                 _loadingOverlayFactory,
                 () => _uiFactory.CreateAndInitialize<GenericErrorPopup>()
@@ -171,7 +172,7 @@ namespace BRITEVEX.Machines.Slots.Components
                                               AppResources.Popups_title_BalanceDesync,
                                               string.Format(
                                                   AppResources.Popups_line_BalanceDesync,
-                                                  _gameSession.Balance.ToCommaSeparatedStringWithFractional(),
+                                                  ClientBalance.ToCommaSeparatedStringWithFractional(),
                                                   current.UserStatus.Balance.ToCommaSeparatedStringWithFractional(),
                                                   delta.ToCommaSeparatedStringWithFractional()),
                                               AppResources.Popups_btnName_Ok)));

@@ -11,7 +11,7 @@ using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFa
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
 {
-    public class MegaWinPopupComponent : SlotComponentBase, IEventHandler
+    public partial class MegaWinPopupComponent : SlotComponentBase, IEventHandler
     {
         private readonly ComponentFactory _componentFactory;
         private readonly ControllerFactory _controllerFactory;
@@ -67,6 +67,11 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
 
         protected virtual bool CanShare(SpinResponseEx response)
         {
+            if (_xInRowPopupFactory != null)
+            {
+                return CanShareByXInRowPopup(response);
+            }
+
             var key = _componentFactory.IsRegistered<FiveInRowPopupComponent>();
             if (key)
             {

@@ -1,7 +1,7 @@
 namespace BRITEVEX.Machines.Slots.Games.Common.Commands.Base
 {
-    public interface ICommand
+    public interface ICommand : IBaseCommand
     {
-        void Execute();
+        new void Execute();
     }
 }
