@@ -23,7 +23,7 @@ namespace BRITEVEX.SlotoCards.Command
             _eventBusPublisher = eventBusPublisher;
         }
 
-        public Task Execute(ControllerBase controller, CollectiblesOpenAlbumSetting openAlbumSetting)
+        public Task Execute(IControllerBase controller, CollectiblesOpenAlbumSetting openAlbumSetting)
         {
             var request = new OpenSlotoCardsRootRequest
             {

@@ -16,6 +16,7 @@ using BRITEVEX.Payments.API.Contracts.Command;
 using BRITEVEX.Payments.API.Model;
 using BRITEVEX.Payments.API.Model.Result;
 using BRITEVEX.Shared.Payments.Command;
+using ApplicationState = SYDENOR.Common.GameState.ApplicationState;
 
 namespace BRITEVEX.Shared
 {
@@ -82,6 +83,13 @@ namespace BRITEVEX.Shared
                     return new PaymentPageResult(null, openPersonalOffer);
                 }
             }
+        }
+
+        // IOpenPaymentPageCommand's form: a controller seen by its interface, and no location (an unknown place).
+        Task<PaymentPageResult> IOpenPaymentPageCommand.Execute(IControllerBase controller, TransactionSourceType source,
+            PaymentPageTabs startTab, string inAppId)
+        {
+            return Execute((ControllerBase)controller, source, ApplicationState.Unknown, startTab, inAppId);
         }
 
         private Task<bool> HandlePaymentPageResult(ControllerBase controller, ApplicationState location, BuyResultBase result)
