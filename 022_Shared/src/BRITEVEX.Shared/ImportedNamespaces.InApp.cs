@@ -25,3 +25,8 @@ namespace BRITEVEX.Shared.Services.GameDataProvider
 namespace BRITEVEX.UserBonuses.API.Service
 {
 }
+
+// The XHunt user action (OpenXHuntAction) imports this from another version; nothing it names comes from it.
+namespace BRITEVEX.XHunt.API.Communication.Events
+{
+}

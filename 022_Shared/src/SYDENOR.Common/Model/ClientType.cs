@@ -82,6 +82,10 @@ namespace SYDENOR.Common.Model
 		SmAppleSignIn					= 319,
 		RussianAppleSignIn				= 420,
 		TaiwanAppleSignIn				= 421,
-		JapaneseAppleSignIn				= 422
+		JapaneseAppleSignIn				= 422,
+
+		// the names the settings' user info list item gives the web (PC) and the iOS PWA Facebook clients
+		WebPC							= FbWeb,
+		PWAIos							= PwaIosFb
 	}
 }

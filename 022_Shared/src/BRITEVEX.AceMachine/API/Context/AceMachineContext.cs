@@ -12,7 +12,15 @@ namespace BRITEVEX.AceMachine.API.Context
 			IsActiveAlbum = isActiveAlbum;
 		}
 
+		// the form the ace machine's user action gives: the tries the machine grants, no album
+		public AceMachineContext(IViewContext viewContext, int triesCount)
+		{
+			ViewContext = viewContext;
+			TriesCount = triesCount;
+		}
+
 		public IViewContext ViewContext { get; }
+		public int TriesCount { get; }
 		public int AlbumId { get; }
 		public string AlbumName { get; }
 		public bool IsActiveAlbum { get; }

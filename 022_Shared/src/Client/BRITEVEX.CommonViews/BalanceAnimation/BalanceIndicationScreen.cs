@@ -26,6 +26,8 @@ namespace BRITEVEX.CommonViews.BalanceAnimation
 		SlotoClub,
 		RestoreYourBalance,
 		// The free lotto bonus's screen as LottoBonusFreeScreen names it.
-		LottoBonus = LottoBonusFree
+		LottoBonus = LottoBonusFree,
+		// The star dice bonus's screen as StarDiceBonusScene names it (the dice bonus).
+		StarDice = DiceBonus
 	}
 }

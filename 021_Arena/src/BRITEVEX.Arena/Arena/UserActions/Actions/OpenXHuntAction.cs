@@ -1,6 +1,7 @@
 using System.Threading.Tasks;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.View.Communication;
+using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.EventBusExtensions.Commands;
 using BRITEVEX.InApp.API.Model;
 using BRITEVEX.InApp.API.UserMessages;

@@ -210,6 +210,21 @@ namespace BRITEVEX.InApp.API.Model
         LaunchMachine = OpenMachine,
         OpenInnerCircle = OpenInnerCircleBenefits,
         // a message opening the trivia show (OpenTriviaUserAction). value chosen: no file of the first commit gives it
-        ARENA_MESSAGE_2_3_OPEN_TRIVIA = 91
+        ARENA_MESSAGE_2_3_OPEN_TRIVIA = 91,
+        // the names other versions' user actions give the same server actions (each the member it pairs with):
+        // RefreshSegmentsUserAction, ShowChoosePromoUserAction, OpenWOSUserAction, OpenAceMachineUserAction,
+        // OpenAlbumAction (the album and its ace game), OpenClanChallengesArenaAction
+        RefreshFeatureByInApp = RefreshSegments,
+        ShowChoosePromo = ChooseYourPromo,
+        OPEN_WOS = OpenWheelOfStarsV2,
+        AceMachineMiniGame = OpenAceMachine,
+        CollectiblesOpenAlbum = OpenCollectiblesAlbum,
+        AlbumAceLaunch = OpenCollectiblesAce,
+        OpenClanChallengePopup = OpenClanChallengesArena,
+        // messages opening XHunt on its story onboarding, quest editor and challenge (OpenXHuntAction).
+        // values chosen: no file of the first commit gives them
+        OpenXHuntQuestStory = 92,
+        OpenXHuntQuestEditor = 93,
+        OpenXHuntQuestChallenge = 94
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using SYDENOR.Common.Network;
+using SYDENOR.Common.Model;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.Controls.V3;
 using SYDENOR.Common.UI.ModelView;

@@ -26,11 +26,18 @@ namespace BRITEVEX.CommonViews.BalanceAnimation {
 
         public event Action<int> RunUpdateBalance = delegate { };
 
+        public event Action<int> RunUpdateSecondCurrency = delegate { };
+
+        public bool AnimateSecondCurrency { get; }
+
         // animateWithExchangingSupport (named by newer callers, DrinkOnUsPresenter): the node's content is exchanged into the
         // fade node, faded with it and given back at the end (as the older callers always had it); false lays the fade node
         // over the content without taking it.
-        public BalanceIndicationAnimator(BalanceIndicationSettings settings, BalanceIndicationScreen screen, ControlNode node, IBalanceIndication balanceIndication, bool fadeEnabled = true, float startFade = 0.8f, bool animateWithExchangingSupport = true)
+        // animateSecondCurrency (named by newer callers, StarDiceBonusScene): the balance update also runs the second
+        // currency's (RunUpdateSecondCurrency); false updates the coins only.
+        public BalanceIndicationAnimator(BalanceIndicationSettings settings, BalanceIndicationScreen screen, ControlNode node, IBalanceIndication balanceIndication, bool fadeEnabled = true, float startFade = 0.8f, bool animateWithExchangingSupport = true, bool animateSecondCurrency = false)
         {
+            AnimateSecondCurrency = animateSecondCurrency;
             _settings = settings;
             _screen = screen;
             _node = node;
@@ -96,6 +103,10 @@ namespace BRITEVEX.CommonViews.BalanceAnimation {
         public void UpdateBalance()
         {
             RunUpdateBalance(Configuration.BalanceAnimDuration);
+            if (AnimateSecondCurrency)
+            {
+                RunUpdateSecondCurrency(Configuration.BalanceAnimDuration);
+            }
         }
 
         public void Dispose()

@@ -1,0 +1,44 @@
+using System.Linq;
+using System.Threading.Tasks;
+using Evtero;
+using Evtero.Threading;
+using SYDENOR.Common.Controllers.Infra;
+using BRITEVEX.InApp.API.Common;
+using BRITEVEX.InApp.API.Interfaces;
+using BRITEVEX.InApp.API.Model;
+
+namespace BRITEVEX.Shared.InApp.Commands
+{
+  /// <summary>
+  /// Asks the server for the in-app messages of the given filter (their ids, as an in-app message's action data names
+  /// them: OpenInAppUserAction) and hands them to the messages repository, which shows them; with
+  /// <c>inControllerContext</c> they show in the asking controller's view context.
+  /// </summary>
+  public class GetFilteredInAppsCommand
+  {
+    private readonly IInAppApiService _inAppApiService;
+    private readonly IThreadEnvironment _threadEnvironment;
+    private readonly IUserMessagesRepository _userMessagesRepository;
+
+    public GetFilteredInAppsCommand(IInAppApiService inAppApiService, IThreadEnvironment threadEnvironment, IUserMessagesRepository userMessagesRepository)
+    {
+      this._inAppApiService = inAppApiService;
+      this._threadEnvironment = threadEnvironment;
+      this._userMessagesRepository = userMessagesRepository;
+    }
+
+    public async Task<UserMessageModel[]> Execute(IControllerBase controller, string filterName, bool inControllerContext)
+    {
+      UserMessageModel[] inApps = await this._inAppApiService.GetFilteredInAppsTask(filterName) ?? new UserMessageModel[0];
+      if (!inApps.Any())
+        return inApps;
+      if (inControllerContext && controller != null)
+      {
+        foreach (UserMessageModel model in inApps)
+          model.ViewContext = controller.ViewContext;
+      }
+      await ContextMarshaller.MarshalAsync(this._threadEnvironment, () => this._userMessagesRepository.UpdateMessages(inApps, this._userMessagesRepository.EmptyRemoveList, false));
+      return inApps;
+    }
+  }
+}
