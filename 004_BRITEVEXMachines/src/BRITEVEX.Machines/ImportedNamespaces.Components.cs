@@ -139,3 +139,15 @@ namespace BRITEVEX.Machines.Slots.Extensions
 namespace BRITEVEX.Machines.Slots.Reels.Model
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.States
+{
+}
+
+namespace BRITEVEX.Machines.Slots.GameService.Dto
+{
+}
+
+namespace BRITEVEX.Machines.View.CommonViews
+{
+}

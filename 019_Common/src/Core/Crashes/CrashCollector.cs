@@ -46,6 +46,7 @@ namespace Core.Crashes
             _platformInfoWriter?.Write(description);
             description.Write("Thread: {0}", _handledThreadTypeReader());
             var stackTrace = new StringWriter();
+            stackTrace.WriteLine("Handled: {0}", GetHandledType(exception));
             _exceptionWriter.Write(stackTrace, exception);
 
             var name = DateTime.UtcNow.ToString("yyyyMMddHHmmssfff") + "-" + Guid.NewGuid().ToString("N");
@@ -58,6 +59,19 @@ namespace Core.Crashes
                 }
             }
             return name;
+        }
+
+        /// <summary>OutOfMemoryException when the exception or one of its inner exceptions is one.</summary>
+        public static HandledType GetHandledType(Exception exception)
+        {
+            for (var e = exception; e != null; e = e.InnerException)
+            {
+                if (e is OutOfMemoryException)
+                {
+                    return HandledType.OutOfMemoryException;
+                }
+            }
+            return HandledType.Exception;
         }
 
         /// <summary>Ids of the stored crashes, oldest first.</summary>

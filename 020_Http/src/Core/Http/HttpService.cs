@@ -17,6 +17,13 @@ namespace Core.Http
         private readonly HttpThrottler _throttler;
         private readonly CancellationTokenSource _cts;
         private readonly CancellationToken _disposeToken;
+        private readonly IHttpResponseHeadersProvider _responseHeadersProvider;
+
+        public HttpService(Func<HttpClient> createClient, HttpThrottler throttler, IHttpResponseHeadersProvider responseHeadersProvider)
+            : this(createClient, throttler)
+        {
+            _responseHeadersProvider = responseHeadersProvider;
+        }
 
         public HttpService(Func<HttpClient> createClient, HttpThrottler throttler)
         {

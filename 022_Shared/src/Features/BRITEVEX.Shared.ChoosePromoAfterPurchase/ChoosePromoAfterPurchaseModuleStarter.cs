@@ -8,6 +8,8 @@ using SM.Segmentation.API;
 
 namespace BRITEVEX.Shared.ChoosePromoAfterPurchase
 {
+    using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFactory;
+
     public class ChoosePromoAfterPurchaseModuleStarter : FeatureModuleStarterBase
     {
         public ChoosePromoAfterPurchaseModuleStarter(IModulesOrchestrator modulesOrchestrator, IThreadEnvironment threadEnvironment) : base(modulesOrchestrator, threadEnvironment)

@@ -18,7 +18,7 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
 {
     [RemoteSceneResource("MachineIcons/sceneIcon@.object", ScreenConstructor.Rect) ]
     [SceneResource("MachineBadges/sceneIcon@.object", ScreenConstructor.Rect) ]
-	public class GameIconView : IDataView<GameIconDataLoading>, IDataView<GameIconDataComingSoon>, IDataView<GameIconDataLoaded>, IDataView<GameIconDataComingSoonWithoutLabel>, IScrollItem, IDisposable, IDisposableOwner
+	public class GameIconView : IDataView<GameIconDataLoading>, IDataView<GameIconDataComingSoon>, IDataView<GameIconDataLoaded>, IDataView<GameIconDataComingSoonWithoutLabel>, IScrollItem, IDisposable, IDisposableOwner, BRITEVEX.Games.API.View.IGameIconView
 	{
         private readonly RemoteUIFactory _remoteUiFactory;
 
@@ -291,6 +291,18 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
 			    _progressText.Text = _progressTextFinish.Text = (_viewModel.GameModel.Progress * 100).ToString("F0") +
 			                                                    "%";
 			}
+		}
+
+		public void HideImmediatelyLockOverlay()
+		{
+			if (_lockOverlay != null)
+				_lockOverlay.MovingPart_Default();
+		}
+
+		// the machine's icon sprite (inside the game button) as a V3 node
+		public Evtero.Scene.V3.AbstractNode GetIconNode()
+		{
+			return (Evtero.Scene.V3.AbstractNode)_iconSceneObject;
 		}
 
 		private void OnTooltipRequested(string text)
