@@ -38,5 +38,22 @@ namespace Renvatra.Tests.Common
             Assert.Empty(collector.GetCrashIds());
             Assert.Null(collector.GetCrash(id));
         }
+
+        [Fact]
+        public void OutOfMemoryReportIsMarkedForTheSendersSecondApp()
+        {
+            var storage = new PlatformStorageWithPrefix(new FileSystemDirectory(_root), PlatformStorageWithPrefix.PreparePrefix("1.2.3"));
+            var collector = new CrashCollector(storage, new MonoExceptionWriter());
+
+            collector.Collect(new InvalidOperationException("load", new OutOfMemoryException()));
+            var oomId = Assert.Single(collector.GetCrashIds());
+            var oom = collector.GetCrash(oomId);
+            collector.DeleteCrash(oomId);
+            collector.Collect(new InvalidOperationException("load"));
+            var other = collector.GetCrash(Assert.Single(collector.GetCrashIds()));
+
+            Assert.Contains("Handled: " + HandledType.OutOfMemoryException, oom.StackTrace);
+            Assert.DoesNotContain("Handled: " + HandledType.OutOfMemoryException, other.StackTrace);
+        }
     }
 }
