@@ -316,3 +316,7 @@ namespace BRITEVEX.Machines.Stuff.GameConfig
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.Dto.IconChangers
 {
 }
+
+namespace BRITEVEX.Machines.SlotEngine.ReactionExecutors
+{
+}

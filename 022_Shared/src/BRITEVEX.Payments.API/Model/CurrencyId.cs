@@ -20,6 +20,9 @@ namespace BRITEVEX.Payments.API.Model
         StarCoins = 10004,
         SlotoBucks = 10005,
         HeroCoins = 10006,
-        LucyCruiseCoins = 10007
+        LucyCruiseCoins = 10007,
+        // the pets' tier boost coins (HappyPawsProgressiveDataBuilder keeps their balance):
+        // value chosen: no file of the first commit gives it
+        TierBoost = 10008
     }
 }

@@ -204,5 +204,16 @@ namespace BRITEVEX.GameNRE.Model {
         // The moves of sticky icons (RoamingStickyWildWithMultipliersDataBuilder takes the MOVING_ICON triggers of this
         // win type, as RoamingWildDataBuilder takes ROAMING_WILD's): value chosen: no file of the first commit gives it.
         StickyIcons = 102,
+        // The progressive's reset as the progressive data builders name it (CalaveraProgressiveDataBuilder reads its
+        // NreProgressReset values, as GetProgressResetValues reads ProgressReset's).
+        PROGRESSIVE_RESET = ProgressReset,
+        // A checkpoint's trail prize (CinderellaProgressiveDataBuilder takes the coins of the checkpoints of this win type
+        // with GetCoinsValues, which reads Coins' values): the coins' win type.
+        Trail = Coins,
+        // A checkpoint's multiplier threshold (IndianEagleProgressiveDataBuilder reads a double from the checkpoint's
+        // config trigger; the server's name "MULTIPLIER_THRESHOLD" is read with '_' dropped):
+        // value chosen: no file of the first commit gives it.
+        MultiplierThreshold = 104,
+        MULTIPLIER_THRESHOLD = MultiplierThreshold,
     }
 }

@@ -24,6 +24,7 @@ namespace BRITEVEX.GameNRE.Model.Converters
             { FeaturesType.WinMultiplier, typeof(double) },
             { FeaturesType.PrizePool, typeof(double) },
             { FeaturesType.Multiplier, typeof(double) },
+            { FeaturesType.MultiplierThreshold, typeof(double) },
             { FeaturesType.ChangeIcon, typeof(NreUpgradeWinInfo) },
             { FeaturesType.ReelStrips, typeof(NreReelStripMessage) },
             { FeaturesType.MoveIcon, typeof(NreMoveIconInfo) },

@@ -6,5 +6,8 @@ namespace BRITEVEX.SecondCurrency.API.Enum
         WithAnimation = 1,
         // the balance refreshed after gems were bought (ExtendGiftCardsController): shown with its animation
         AfterPurchase = WithAnimation,
+        // the balance refreshed after the player's own action, such as a bonus game that awarded the currency
+        // (HappyPawsProgressiveDataBuilder): value chosen: no file of the first commit gives it
+        UserAction = 2,
     }
 }

@@ -17,6 +17,7 @@ using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons;
 using BRITEVEX.Machines.Slots.Games.Common.SlotState.Dto;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
+using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using BRITEVEX.Machines.SlotEngine.FeatureEngine.Contract;
 using BRITEVEX.SlotEventDispatcher.EventData;

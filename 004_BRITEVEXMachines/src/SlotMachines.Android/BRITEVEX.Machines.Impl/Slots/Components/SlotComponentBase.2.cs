@@ -20,6 +20,10 @@ namespace BRITEVEX.Machines.Slots.Components
     {
         private readonly List<ResourceRecord> _resources = new List<ResourceRecord>();
 
+        // The nodes a component builds by path for itself (the newer generation's per-component resources:
+        // DashboardProgressComponent, BackgroundSoundComponent); disposed with the component's resources.
+        protected ComponentResourceManager Resources { get; } = new ComponentResourceManager();
+
         // the start game response the slot hands its components
         void ISlotComponent.SetData(object param)
         {
@@ -81,6 +85,7 @@ namespace BRITEVEX.Machines.Slots.Components
         {
             UnloadResources(true);
             _resources.Clear();
+            Resources.Dispose();
         }
 
         private void UnloadResources(bool dispose)

@@ -29,6 +29,12 @@ namespace BRITEVEX.Machines.Networking.Model
             return featuresTriggers.Where(trigger => targetIds.Contains(trigger.TargetId));
         }
 
+        public static IEnumerable<NreFeaturesTrigger> ByTargetIds(this IEnumerable<NreFeaturesTrigger> featuresTriggers,
+            params int[] targetIds)
+        {
+            return featuresTriggers.ByTargetIds((IEnumerable<int>)targetIds);
+        }
+
         public static IEnumerable<NreFeaturesTrigger> ByTriggerType(
             this IEnumerable<NreFeaturesTrigger> featuresTriggers,
             string triggerType)

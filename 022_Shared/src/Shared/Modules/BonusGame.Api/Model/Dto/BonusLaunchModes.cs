@@ -7,7 +7,8 @@ namespace BonusGame.Api.Model.Dto
         MfeBonus,
         None, // a bonus game the machine's detectors find without a launch mode (value chosen: no file of the first commit gives it)
         FreespinsGame, // a bonus game a machine's free spins launch (BonusGameArtEngineComponent) (value chosen: no file of the first commit gives it)
-        Fs = FreespinsGame // the short name AutoSpinsBackgroundSoundWithStatesComponent gives it
+        Fs = FreespinsGame, // the short name AutoSpinsBackgroundSoundWithStatesComponent gives it
+        Play = 5 // a bonus game the player started and played (HappyPawsProgressiveDataBuilder's wheel) (value chosen: no file of the first commit gives it)
     }
 
 }

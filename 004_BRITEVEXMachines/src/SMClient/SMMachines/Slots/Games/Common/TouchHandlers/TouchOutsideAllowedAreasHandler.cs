@@ -12,10 +12,10 @@ namespace BRITEVEX.Machines.Slots.Games.Common.TouchHandlers
 		public event Action Touched = () => { };
 
 		private readonly RectangularTouchFilter _rectangularTouchFilter;
-		private readonly List<AbstractEventFilter> _eventFilters;
+		private readonly List<Evtero.Events.IEventFilter> _eventFilters;
 
 		public TouchOutsideAllowedAreasHandler(RectangularTouchFilter rectangularTouchFilter,
-			List<AbstractEventFilter> eventFilters)
+			List<Evtero.Events.IEventFilter> eventFilters)
 		{
 			_rectangularTouchFilter = rectangularTouchFilter;
 			_eventFilters = eventFilters;
