@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using BRITEVEX.Machines.Slots.Components.Sounds.BackgroundSound.Configure;
 using BRITEVEX.Machines.SlotEngine.Builders;
+using BRITEVEX.Machines.SlotEngine;
 
 namespace BRITEVEX.Machines.Slots.Components.Sounds.BackgroundSound
 {

@@ -4,7 +4,7 @@ using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Slots.Components.Infra
 {
-    public class SlotStateProvider
+    public class SlotStateProvider : Interfaces.IAutoSpinGetStatus
     {
         private readonly GameStateMachine<SpinResponseEx> _stateMachine;
         private SlotState _state;
