@@ -340,5 +340,6 @@ namespace BRITEVEX.Machines.Slots.Components.DefaultBalanceSetter
 
 // imported by StartBonusFreeSpinComponent, which uses nothing from it (the animation player's event parameters of another version)
 namespace BRITEVEX.AnimationPlayer.Events.Params
+namespace BRITEVEX.Machines.SlotEngine.ReactionExecutors
 {
 }

@@ -207,5 +207,16 @@ namespace BRITEVEX.GameNRE.Model {
         // A wild's win (JackpotIconsWinlinesDataBuilder animates the jackpot icons on the lines when the spin has a trigger of
         // this win type): value chosen: no file of the first commit gives it.
         WildWin = 104,
+        // The progressive's reset as the progressive data builders name it (CalaveraProgressiveDataBuilder reads its
+        // NreProgressReset values, as GetProgressResetValues reads ProgressReset's).
+        PROGRESSIVE_RESET = ProgressReset,
+        // A checkpoint's trail prize (CinderellaProgressiveDataBuilder takes the coins of the checkpoints of this win type
+        // with GetCoinsValues, which reads Coins' values): the coins' win type.
+        Trail = Coins,
+        // A checkpoint's multiplier threshold (IndianEagleProgressiveDataBuilder reads a double from the checkpoint's
+        // config trigger; the server's name "MULTIPLIER_THRESHOLD" is read with '_' dropped):
+        // value chosen: no file of the first commit gives it.
+        MultiplierThreshold = 104,
+        MULTIPLIER_THRESHOLD = MultiplierThreshold,
     }
 }

@@ -8,5 +8,8 @@ namespace BRITEVEX.SecondCurrency.API.Enum
         AfterPurchase = WithAnimation,
         // the same after gems bought in the store (BuySecondCurrencyResultCommand)
         SecondCurrencyBoughtClient = AfterPurchase,
+        // the balance refreshed after the player's own action, such as a bonus game that awarded the currency
+        // (HappyPawsProgressiveDataBuilder): value chosen: no file of the first commit gives it
+        UserAction = 2,
     }
 }
