@@ -216,7 +216,7 @@ namespace BRITEVEX.GameNRE.Model {
         // A checkpoint's multiplier threshold (IndianEagleProgressiveDataBuilder reads a double from the checkpoint's
         // config trigger; the server's name "MULTIPLIER_THRESHOLD" is read with '_' dropped):
         // value chosen: no file of the first commit gives it.
-        MultiplierThreshold = 104,
+        MultiplierThreshold = 105,
         MULTIPLIER_THRESHOLD = MultiplierThreshold,
     }
 }
