@@ -340,6 +340,10 @@ namespace BRITEVEX.Machines.Slots.Components.DefaultBalanceSetter
 
 // imported by StartBonusFreeSpinComponent, which uses nothing from it (the animation player's event parameters of another version)
 namespace BRITEVEX.AnimationPlayer.Events.Params
+{
+}
+
+// imported by CalaveraProgressiveDataBuilder, which uses nothing from it
 namespace BRITEVEX.Machines.SlotEngine.ReactionExecutors
 {
 }
