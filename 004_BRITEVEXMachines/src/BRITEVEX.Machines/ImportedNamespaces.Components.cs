@@ -139,3 +139,12 @@ namespace BRITEVEX.Machines.Slots.Extensions
 namespace BRITEVEX.Machines.Slots.Reels.Model
 {
 }
+
+// Imported by JackpotIndicationComponentOld, which uses no type of them.
+namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents.TriggerDetector
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Utils
+{
+}

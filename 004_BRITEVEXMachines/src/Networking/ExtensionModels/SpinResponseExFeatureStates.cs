@@ -14,6 +14,15 @@ namespace BRITEVEX.Machines.Networking.Model
                 : response.FeatureStates.FirstOrDefault(state => state != null && state.FeatureType == featureType);
         }
 
+        // The older form by the feature's id alone (JackpotIndicationDataBuilderOld: a progressive jackpot's state): the first
+        // state of that id, of whatever type.
+        public static NreFeatureState GetFeatureState(this SpinResponseEx response, int featureId)
+        {
+            return response.FeatureStates == null
+                ? null
+                : response.FeatureStates.FirstOrDefault(state => state != null && state.FeatureId == featureId);
+        }
+
         public static NreFeatureState GetFeatureState(this SpinResponseEx response, string featureType, int featureId)
         {
             return response.FeatureStates == null

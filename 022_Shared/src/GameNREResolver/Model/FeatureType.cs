@@ -204,5 +204,8 @@ namespace BRITEVEX.GameNRE.Model {
         // The moves of sticky icons (RoamingStickyWildWithMultipliersDataBuilder takes the MOVING_ICON triggers of this
         // win type, as RoamingWildDataBuilder takes ROAMING_WILD's): value chosen: no file of the first commit gives it.
         StickyIcons = 102,
+        // The config trigger of a progressive jackpot's bet coefficient (JackpotIndicationDataBuilderOld takes the
+        // multiplier of the PROGRESSIVE_FEATURE trigger's UPDATE_COEF triggers): value chosen: no file of the first commit gives it.
+        UPDATE_COEF = 104,
     }
 }

@@ -25,6 +25,12 @@ namespace Evtero.Graphics
                 Point = point;
                 Color = color;
             }
+
+            /// <summary>A white point (the segment from it drawn white).</summary>
+            public PolylinePoint(Vector2D point)
+                : this(point, Color.White)
+            {
+            }
         }
     }
 }

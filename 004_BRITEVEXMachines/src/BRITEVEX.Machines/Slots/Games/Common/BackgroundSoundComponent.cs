@@ -69,7 +69,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 
         protected virtual void SetBackgroundSound()
         {
-            this.BackgroundSound = this.GetBackgroundSound(GameEnvironment.Sounds);
+            this.BackgroundSound = this.GetBackgroundSound(SceneObjectNode.AsNode(GameEnvironment.Sounds));
         }
 
         protected void PauseBackgroundSound()

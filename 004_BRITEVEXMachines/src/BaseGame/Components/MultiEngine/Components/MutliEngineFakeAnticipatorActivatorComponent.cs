@@ -46,7 +46,7 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine
             {            
             }
 
-            public int AnimationDuration(IReelActivatorParameters parameters)
+            public float AnimationDuration(IReelActivatorParameters parameters)
             {
                 return 0;
             }

@@ -100,6 +100,15 @@ namespace BRITEVEX.Machines.Networking.Model
                         trigger.TriggerId == GetIdByWinType(featuresTrigger)));
         }
 
+        // The older form naming the win type of the triggers to follow: those of this win type, followed to the triggers
+        // they point at.
+        public static IEnumerable<NreFeaturesTrigger> GetFeatureTriggerWhereWinTypeIsTriggerType(
+            this IEnumerable<NreFeaturesTrigger> featuresTriggers, FeaturesType winType,
+            IEnumerable<NreFeaturesTrigger> allFeaturesTriggers, IFeatureTypeConverter typeConverter = null)
+        {
+            return featuresTriggers.ByWinType(winType).GetFeatureTriggerWhereWinTypeIsTriggerType(allFeaturesTriggers, typeConverter);
+        }
+
         public static IEnumerable<NreFeaturesTrigger> GetFeatureTriggerWhereTriggerTypeIsWinType(
             this IEnumerable<NreFeaturesTrigger> featuresTriggers,
             IEnumerable<NreFeaturesTrigger> allFeaturesTriggers,

@@ -56,5 +56,17 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DoubleIcons
         {
             return _doubleIcons.Contains(drawIdx);
         }
+
+        // The feature's data as the slot engine hands it (DoubleIconsActionPlanBuilderComponent.InitData): its "DoubleIds",
+        // where given, are the icons drawn doubled.
+        public void InitData(Dictionary<string, object> data)
+        {
+            if (data == null || _doubleIcons == null || !data.ContainsKey("DoubleIds"))
+                return;
+
+            var doubleIds = global::BRITEVEX.Machines.SlotEngine.SlotEngineExt.GetIntArr(data["DoubleIds"]);
+            _doubleIcons.Clear();
+            _doubleIcons.AddRange(doubleIds);
+        }
     }
 }

@@ -12,6 +12,15 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators
     /// </summary>
     internal partial class ReferenceAnticipatorsActivatorComponent
     {
+        /// <summary>
+        /// The load step (the newer components' name): builds the anticipators scene the activators are made from. A
+        /// machine that makes no anticipators from it (MutliEngineFakeAnticipatorActivatorComponent) replaces it.
+        /// </summary>
+        protected virtual void OnLoad()
+        {
+            ResourceManager.Build<SceneObject>(AnticipatorsPath);
+        }
+
         protected IReelAnimationActivator CreateAnticipatorActivatorInternal(SceneObject rootScene,
             string anticipatorsHolderId, string anticipatorsBgHolderId, string windowId,
             string anticipatorTemplate, string anticipatorBgTemplate,

@@ -24,7 +24,7 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators
 
         protected override void OnInitialize()
         {
-            ResourceManager.Build<SceneObject>(AnticipatorsPath);
+            OnLoad();
 
             base.OnInitialize();
         }
