@@ -15,7 +15,7 @@ namespace BRITEVEX.Machines.GameMode.Games.Game10289.Slot
         {
             return new IconsSceneObject(Game)
                 {
-                    IconDrawOrderComparer = new CompositeComparer<SM.ReelsEngine.IconsInfo>(new SimpleIconComparer(SimpleIconComparer.CompareIconsX), new SimpleIconComparer(SimpleIconComparer.CompareIconsY))
+                    IconDrawOrderComparer = new CompositeComparer<global::ReelsEngine.IconsInfo>(new SimpleIconComparer(SimpleIconComparer.CompareIconsX), new SimpleIconComparer(SimpleIconComparer.CompareIconsY))
                 };
         }
     }
