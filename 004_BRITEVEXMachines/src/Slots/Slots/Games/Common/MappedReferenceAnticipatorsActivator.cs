@@ -51,7 +51,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
             base.Start(newParameters);
         }
 
-        public override int AnimationDuration(IReelActivatorParameters parameters) 
+        public override float AnimationDuration(IReelActivatorParameters parameters) 
         {
             var newParameters = GetReelActivatorParameters(parameters);
             return base.AnimationDuration(newParameters);

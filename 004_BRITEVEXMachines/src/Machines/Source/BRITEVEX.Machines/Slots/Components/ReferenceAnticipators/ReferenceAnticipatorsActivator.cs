@@ -7,7 +7,7 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators {
     using ReelsEngine;
     using BRITEVEX.Shared;
 
-    internal class ReferenceAnticipatorsActivator: IReelAnimationActivator {
+    internal partial class ReferenceAnticipatorsActivator: IReelAnimationActivator {
         private readonly Dictionary<int, SceneObject> _referencedObjects;
         private readonly List<ReelAnticipatorInfo?> _anticipatorsByReels;
         private readonly AnimationNameConvention _animationConvention;
@@ -33,7 +33,7 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators {
             }
         }
 
-        public void Start(IReelActivatorParameters parameters) {
+        public virtual void Start(IReelActivatorParameters parameters) {
             var iconId = parameters.IconIndex;
             if ( !_referencedObjects.ContainsKey(iconId) ) {
                 return;
@@ -54,7 +54,7 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators {
             _anticipatorsByReels.Add(new ReelAnticipatorInfo(iconId, reel, referencedObject));
         }
 
-        public void Stop(IReelActivatorParameters parameters) {
+        public virtual void Stop(IReelActivatorParameters parameters) {
             var reel = parameters.ReelNumber;
             var anticipators = _anticipatorsByReels
                 .Where(a => a.HasValue && a.Value.ReelIndex == reel && (parameters.IconIndex == -1 || a.Value.IconId == parameters.IconIndex))
@@ -72,12 +72,12 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators {
                 }
 
                 if ( _anticipatorsByReels.All(a => a.HasValue && a.Value.IconId != anticipator.Value.IconId) ) {
-                    ((SceneObject)anticipator.Value.Anticipator.Components.All[0]).PostStateMachineEvent(_animationConvention.GetStopStateName());
+                    DoStopAnticipator(parameters, anticipator);
                 }
             }
         }
 
-        public float AnimationDuration(IReelActivatorParameters parameters) {
+        public virtual float AnimationDuration(IReelActivatorParameters parameters) {
             var reel = parameters.ReelNumber;
             var anticipator = _anticipatorsByReels.FirstOrDefault(a => a.HasValue && a.Value.ReelIndex == reel && (parameters.IconIndex == -1 || a.Value.IconId == parameters.IconIndex));
             if ( anticipator.HasValue ) {
@@ -93,7 +93,7 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators {
 
         public ReelEngine Engine { get; set; }
 
-        private struct ReelAnticipatorInfo {
+        protected struct ReelAnticipatorInfo {
             public readonly int IconId;
             public readonly int ReelIndex;
             public readonly SceneObject Anticipator;
