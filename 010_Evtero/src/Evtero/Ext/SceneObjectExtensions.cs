@@ -25,11 +25,14 @@ namespace Evtero.Ext
         }
 
         /// <summary>Posts the named event to a child component that is a scene object (a render target's
-        /// content, Components.All[0]); any other component has no state machine and ignores it.</summary>
+        /// content, Components.All[0]) or a V3 control node (a referent's child taken as a node,
+        /// PreAnticipatedReferenceAnticipatorsActivator); any other component has no state machine and ignores it.</summary>
         public static void PostStateMachineEvent(this GameComponent component, FastString eventId)
         {
             if (component is SceneObject obj)
                 obj.PostStateMachineEvent(eventId);
+            else if (component is Evtero.Scene.V3.ControlNode node)
+                node.PostStateMachineEvent(eventId);
         }
 
         /// <summary>Posts the event and completes when the state it names has run its enter action.</summary>
