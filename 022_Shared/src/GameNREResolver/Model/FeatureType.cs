@@ -218,5 +218,8 @@ namespace BRITEVEX.GameNRE.Model {
         // value chosen: no file of the first commit gives it.
         MultiplierThreshold = 105,
         MULTIPLIER_THRESHOLD = MultiplierThreshold,
+        // The config trigger of a progressive jackpot's bet coefficient (JackpotIndicationDataBuilderOld takes the
+        // multiplier of the PROGRESSIVE_FEATURE trigger's UPDATE_COEF triggers): value chosen: no file of the first commit gives it.
+        UPDATE_COEF = 104,
     }
 }
