@@ -220,6 +220,6 @@ namespace BRITEVEX.GameNRE.Model {
         MULTIPLIER_THRESHOLD = MultiplierThreshold,
         // The config trigger of a progressive jackpot's bet coefficient (JackpotIndicationDataBuilderOld takes the
         // multiplier of the PROGRESSIVE_FEATURE trigger's UPDATE_COEF triggers): value chosen: no file of the first commit gives it.
-        UPDATE_COEF = 104,
+        UPDATE_COEF = 106,
     }
 }
