@@ -149,6 +149,9 @@ namespace BRITEVEX.Machines.Slots.GameService.Dto
 }
 
 namespace BRITEVEX.Machines.View.CommonViews
+{
+}
+
 // Imported by JackpotIndicationComponentOld, which uses no type of them.
 namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents.TriggerDetector
 {
