@@ -38,6 +38,14 @@ namespace XLog
         public void Info(string message, Exception ex) => Write(LogLevel.Info, 0, message, ex);
         public void Info(long category, string message) => Write(LogLevel.Info, category, message, null);
         public void Info(long category, string message, Exception ex) => Write(LogLevel.Info, category, message, ex);
+        // The lazy form: the message is made only when Info is written.
+        public void Info(Func<string> message)
+        {
+            if (IsEnabled(LogLevel.Info))
+            {
+                Write(LogLevel.Info, 0, message(), null);
+            }
+        }
         public void Warn(string message) => Write(LogLevel.Warn, 0, message, null);
         public void Warn(string message, Exception ex) => Write(LogLevel.Warn, 0, message, ex);
         public void Warn(long category, string message) => Write(LogLevel.Warn, category, message, null);

@@ -5,3 +5,12 @@
 namespace BRITEVEX.AutofacExtensions.Utils
 {
 }
+
+// HandleFacebookDeeplinkOnFirstLoginController (022 ClicksTrackingController.cs)
+namespace BRITEVEX.Shared.Models
+{
+}
+
+namespace BRITEVEX.Contracts.Analytics
+{
+}

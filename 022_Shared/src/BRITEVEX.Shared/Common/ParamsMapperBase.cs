@@ -1,6 +1,7 @@
 using System;
 using Core.Http;
 using System.Collections.Generic;
+using BRITEVEX.Shared.Deeplinking;
 
 namespace BRITEVEX.Shared.Common
 {
@@ -28,6 +29,12 @@ namespace BRITEVEX.Shared.Common
             }
 
             return false;
+        }
+
+        // A link's query parameters, mapped for tracking with how the link came.
+        public DeeplinkTrackingParams Map(DeeplinkTargetType target, Dictionary<string, string> parameters, string link)
+        {
+            return new DeeplinkTrackingParams(target, parameters, link);
         }
 
         public abstract void Dispose();

@@ -46,6 +46,12 @@ namespace BRITEVEX.Shared.Deeplinking
             _rootEventAggregator.LaunchedFromDeeplink.OnNext(parameters);
         }
 
+        // A link's query parameters, as AppendLink reads them (not queued).
+        public Dictionary<string, string> ParseDeeplink(string url)
+        {
+            return Core.Http.UriUtil.ParseQueryString(url, false);
+        }
+
         private bool EnsureParam(IDictionary<string, string> dict, string key, string expected)
         {
             return dict.TryGetValue(key, out string value) && value == expected;
