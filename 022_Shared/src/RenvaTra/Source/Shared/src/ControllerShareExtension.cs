@@ -3,6 +3,7 @@ using SYDENOR.Common.Controllers.Infra;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Gifts.API.Sharing;
 using BRITEVEX.Shared.Gifts.Command;
+using BRITEVEX.Shared.Gifts.Model.Sharings;
 
 namespace BRITEVEX.Shared
 {
@@ -11,7 +12,7 @@ namespace BRITEVEX.Shared
         [Obsolete("Use EventBusTopics.Gifts, EventBusEvents.ShareGift")]
         public static async void Share(this ControllerBase @this, SharingBase sharing, ICommandFactory commandFactory)
         {
-            await commandFactory.Get<ShareGiftCommand>().Execute(sharing, @this.ViewContext);
+            await commandFactory.Get<ShareGiftCommand>().Execute(@this, sharing); // the built command takes the controller (its ViewContext shows the guest's registration popup)
         }
     }
 }

@@ -6,6 +6,7 @@ using SYDENOR.Common.Controllers.Infra;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Gifts.API.Sharing;
 using BRITEVEX.Shared.Gifts.Command;
+using BRITEVEX.Shared.Gifts.Model.Sharings;
 
 namespace BRITEVEX.Shared.Gifts.Controller
 {
@@ -60,7 +61,7 @@ namespace BRITEVEX.Shared.Gifts.Controller
         private async void OnShareRequested(SharingBase sharingInfo)
         {
             var cmd = _cmdFactory.Get<ShareGiftCommand>();
-            await cmd.Execute(sharingInfo, ViewContext);
+            await cmd.Execute(this, sharingInfo); // the built command takes the controller (its ViewContext shows the guest's registration popup)
         }
 
         #endregion
