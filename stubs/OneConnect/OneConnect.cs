@@ -11,6 +11,20 @@ namespace OneConnect
     {
         /// <summary>Opens one of the SDK's pages (a deeplink's reset-password page and the like) with its payload.</summary>
         Task OpenCustomPage(string page, string payload);
+
+        /// <summary>Opens the SDK's sign-in page; answers the signed-in player's OneConnect id.</summary>
+        Task<OneConnectId> Authenticate();
+    }
+
+    /// <summary>A player signed in to OneConnect: the token the game's servers register.</summary>
+    public class OneConnectId
+    {
+        public OneConnectId(string token)
+        {
+            Token = token;
+        }
+
+        public string Token { get; }
     }
 
     public class OneConnectStandIn : IOneConnect
@@ -31,6 +45,15 @@ namespace OneConnect
             Console.WriteLine("[OneConnect] page " + page + " opened and closed (stand-in)");
             return Task.CompletedTask;
         }
+
+        /// <summary>No OneConnect service is reachable: the sign-in page closes at once, as if the player closed it.</summary>
+        public Task<OneConnectId> Authenticate()
+        {
+            lock (_openedPages)
+                _openedPages.Add(new KeyValuePair<string, string>("login", null));
+            Console.WriteLine("[OneConnect] login page opened and closed (stand-in)");
+            return Task.FromException<OneConnectId>(new OneConnect.Exceptions.OneConnectUserCanceledException());
+        }
     }
 }
 
@@ -44,6 +67,16 @@ namespace OneConnect.Exceptions
     public class OneConnectUserCanceledException : OneConnectException
     {
         public OneConnectUserCanceledException() : base("the player closed the OneConnect page") { }
+    }
+
+    public class OneConnectExitCodeException : OneConnectException
+    {
+        public OneConnectExitCodeException(int exitCode) : base("the OneConnect page ended with code " + exitCode)
+        {
+            ExitCode = exitCode;
+        }
+
+        public int ExitCode { get; }
     }
 
     public class OneConnectNoInternetException : OneConnectException

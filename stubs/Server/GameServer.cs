@@ -205,7 +205,7 @@ namespace Renvatra.Stubs.Server
             if (route == "registration/mobile/merge")
             {
                 var guest = Find(p => p.LoginToken != null && p.LoginToken == Get(request, "loginToken"));
-                var socialKey = Get(request, "facebookAccessToken");
+                var socialKey = Get(request, "facebookAccessToken") ?? Get(request, "oneConnectAccessToken");
                 if (guest == null || socialKey == null)
                 {
                     status = 401;
@@ -218,7 +218,8 @@ namespace Renvatra.Stubs.Server
                 guest.SocialKey = socialKey;
                 return Json(new { loginToken = guest.LoginToken });
             }
-            if (route.StartsWith("register/") || route == "registration/mobile/accesstoken")
+            // A OneConnect player registers its OneConnect token (the user service's OneConnect "registration").
+            if (route.StartsWith("register/") || route == "registration/mobile/accesstoken" || route == "registration")
             {
                 return Json(new { loginToken = Register(request).LoginToken });
             }
@@ -289,7 +290,7 @@ namespace Renvatra.Stubs.Server
         private Player Register(Dictionary<string, string> request)
         {
             var deviceKey = Get(request, "guid") ?? Get(request, "androidId") ?? Get(request, "udid")
-                ?? Get(request, "facebookAccessToken") ?? NewToken();
+                ?? Get(request, "facebookAccessToken") ?? Get(request, "accessToken") ?? NewToken();
             var player = Find(p => p.DeviceKey == deviceKey || p.SocialKey == deviceKey);
             if (player == null)
             {

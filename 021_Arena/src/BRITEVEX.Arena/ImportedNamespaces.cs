@@ -113,3 +113,8 @@ namespace BRITEVEX.PurchaseGifts.Arena.Controller.SplitPurchase.Data
 namespace TJe.UI
 {
 }
+
+// TopPanelLoginController and TopPanelIdentityController import this from another version; nothing they use comes from it.
+namespace BRITEVEX.Localization.API
+{
+}

@@ -28,6 +28,9 @@ namespace BRITEVEX.Shared.API
         private static readonly RpcAddress FbRegisterRpc = new RpcAddress(Communicators.ServerCommunicator.FbRegistrationService,
             "registration/mobile/accesstoken", RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
 
+        private static readonly RpcAddress OneRegisterRpc = new RpcAddress(Communicators.ServerCommunicator.OneRegistrationService,
+            "registration", RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
+
         private static readonly RpcAddress MergeRpc = new RpcAddress(Communicators.ServerCommunicator.FbRegistrationService,
             "registration/mobile/merge", RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
 
@@ -102,6 +105,31 @@ namespace BRITEVEX.Shared.API
             return await Login(registration.Data.loginToken, _deviceInfo.SocialNetworkClientType).ConfigureAwait(false);
         }
 
+        // A OneConnect user registers by its OneConnect token (the user service's OneConnect registration, as LoginService's)
+        // and logs in as a signed-in user of the device (our reading: the device's social client type).
+        public async Task<Response.UniformResponse<LoginResponse>> OneConnectLogin(string token)
+        {
+            var registration = await MakeRequestSafe<UserServiceDto.RegisterResponse>(OneRegisterRpc,
+                () => new UserServiceDto.RegisterOneRequest { accessToken = token }, false).ConfigureAwait(false);
+            return await Login(registration.Data.loginToken, _deviceInfo.SocialNetworkClientType).ConfigureAwait(false);
+        }
+
+        // Joins this device's guest account to the OneConnect user, as Merge does for a Facebook user (the same route of ours).
+        public async Task MergeStandaloneWithOneConnect(SYDENOR.Common.Model.ServerSession oneConnectSession, string standaloneUserId,
+            string standaloneSessionId, BRITEVEX.Social.OneConnect.Model.OneConnectUserInfo oneConnectUserInfo)
+        {
+            if (_standaloneLoginToken == null)
+            {
+                throw new UserIsNotRegisteredException(MergeRpc.ToString());
+            }
+            await MakeRequestSafe<UserServiceDto.RegisterResponse>(MergeRpc, () => new MergeRequest
+            {
+                loginToken = _standaloneLoginToken,
+                oneConnectAccessToken = oneConnectUserInfo.Token,
+                socialUserId = oneConnectSession.UserId
+            }, false).ConfigureAwait(false);
+        }
+
         // Joins this device's guest account (its registration's login token) to the social user: the social user's
         // registrations answer the guest's account from then on.
         public async Task Merge(ServerSession socialSession, string accessToken, string snId)
@@ -158,6 +186,7 @@ namespace BRITEVEX.Shared.API
         {
             public string loginToken;
             public string facebookAccessToken;
+            public string oneConnectAccessToken;
             public string snId;
             public string socialUserId;
         }

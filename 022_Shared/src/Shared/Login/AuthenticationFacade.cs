@@ -168,6 +168,20 @@ namespace BRITEVEX.Shared.Login
 			return user;
 		}
 
+		// The OneConnect user's login (its registration by the OneConnect token); the caller makes the session.
+		public Task<global::ApiCommunication.Network.UniformResponse<LoginResponse>> OneConnectLogin(string token)
+		{
+			Log.Info(LogCategory.Application | LogCategory.Social | LogCategory.Api, "Starting OneConnect login");
+			return _authenticationApi.OneConnectLogin(token);
+		}
+
+		public Task MergeStandaloneWithOneConnect(SYDENOR.Common.Model.ServerSession oneConnectSession, string standaloneUserId,
+			string standaloneSessionId, BRITEVEX.Social.OneConnect.Model.OneConnectUserInfo oneConnectUserInfo)
+		{
+			Log.Info(LogCategory.Application | LogCategory.Social | LogCategory.Api, "Merging the guest account with OneConnect");
+			return _authenticationApi.MergeStandaloneWithOneConnect(oneConnectSession, standaloneUserId, standaloneSessionId, oneConnectUserInfo);
+		}
+
 		public async Task<ServerSession> TryGetStandaloneAccountForDevice()
 		{
 			try

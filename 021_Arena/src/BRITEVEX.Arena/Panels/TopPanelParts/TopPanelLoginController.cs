@@ -39,7 +39,7 @@ namespace BRITEVEX.Arena.Panels.TopPanelParts
         {
             using (LoginScreenWithOneConnect loginScreen = UIFactory.CreateAndInitialize<LoginScreenWithOneConnect>().WithCloseButton())
             {
-                OperationResult<LoginPopupResult> loginResult = await ViewContext.Show(loginScreen, StopToken);
+                SYDENOR.Common.UI.OperationResult<LoginPopupResult> loginResult = await ViewContext.Show(loginScreen, StopToken);
                 if (loginResult.IsCancelled)
                 {
                     Complete(false);
