@@ -168,6 +168,14 @@ namespace BRITEVEX.Arena
             BRITEVEX.AutofacExtensions.AutofacExtensions.RegisterModule(builder, new BRITEVEX.Shared.VipBox.VipBoxModule());
 
 			builder.RegisterType<BalanceUpdater>().InstancePerMatchingLifetimeScope("Authenticated");
+			// the user's level (level and score services over the request conveyor): the top panel's experience bar and the slots' balance components take it as IUserInfoService
+			builder.RegisterType<ApiCommunication.API.ApiRequestManager>().As<ApiCommunication.API.IApiRequestManager>().InstancePerLifetimeScope();
+			builder.Register(c => new ApiCommunication.API.Infra.Conveyor.RequestConveyor(c.Resolve<ApiCommunication.API.IApiRequestManager>()) { Steps = new ApiCommunication.API.Infra.Conveyor.IRequestConveyorStep[] { new ApiCommunication.API.Infra.Conveyor.RepeatRequestConveyorStep() } }).As<ApiCommunication.API.Infra.Conveyor.IRequestConveyor>().InstancePerMatchingLifetimeScope("Authenticated");
+			builder.RegisterType<BRITEVEX.Shared.API.UserInfo.Level.LevelServiceApi>().InstancePerMatchingLifetimeScope("Authenticated");
+			builder.RegisterType<BRITEVEX.Shared.API.UserInfo.UserScore.UserScoreServiceApi>().InstancePerMatchingLifetimeScope("Authenticated");
+			builder.RegisterType<BRITEVEX.Shared.API.UserInfo.UserInfoService>().AsSelf().As<BRITEVEX.Contracts.UserInfo.IUserInfoService>().As<BRITEVEX.Contracts.UserInfo.IUserInfoProvider>().As<BRITEVEX.Contracts.UserInfo.IUserInfoUpdater>().InstancePerMatchingLifetimeScope("Authenticated");
+			builder.RegisterType<BRITEVEX.Machines.LevelUp.LevelUpPopupAllower>().AsSelf().As<BRITEVEX.Machines.LevelUp.ILevelUpPopupAllower>().SingleInstance();
+			builder.RegisterType<BRITEVEX.Arena.Panels.TopPanelParts.Experience.TopPanelExperienceController>().ExternallyOwned();
 			
 			builder.RegisterType<WebImageLoader>().SingleInstance();
 			

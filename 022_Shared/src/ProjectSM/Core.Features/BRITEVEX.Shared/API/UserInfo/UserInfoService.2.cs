@@ -7,52 +7,48 @@ using BRITEVEX.Shared.API.UserInfo.Level;
 namespace BRITEVEX.Shared.API.UserInfo
 {
     /// <summary>
-    /// The user's level as the level and score services last answered it: the provider the analytics' variables read
-    /// (<c>EventStreamingInitializer.InitUserInfo</c>) and the module registers with the service's other interfaces.
+    /// The user's level as the level and score services last answered it, or as a spin's answer and the experience
+    /// a spin added moved it since: the provider the analytics' variables read (<c>EventStreamingInitializer.InitUserInfo</c>),
+    /// the top panel's experience bar (<c>TopPanelExperienceController</c>) and the slot's balance components
+    /// (<c>UserInfoExtensions.AddExperience</c>, <c>UpdateStateFromSpinResponse</c>).
     /// </summary>
-    public partial class UserInfoService : IUserInfoProvider
+    public partial class UserInfoService : IUserInfoService
     {
-        private UserInfoModel _lastUserInfo = UserInfoModel.Empty;
         private UserLevelRewardsDto _lastLevelRewards = UserLevelRewardsDto.Empty;
+
+        private int _level;
+        private float _progress;
+        private string _experience = "0";
+        private string _xpToNextLevel = "0";
+        private string _nextLevelReward = "0";
+        // the experience at which the next level starts (0: not known), so that what is still needed gives the experience
+        private double _nextLevelExperience;
 
         public event Action ProgressChanged;
 
         public int UserLevel
         {
-            get { return _lastUserInfo.level; }
+            get { return _level; }
         }
 
         public string Experience
         {
-            get { return _lastUserInfo.experience.ToString(CultureInfo.InvariantCulture); }
+            get { return _experience; }
         }
 
         public string XpToNextLevel
         {
-            get
-            {
-                var left = Math.Max(0, _lastUserInfo.next_level_experience - _lastUserInfo.experience);
-                return left.ToString(CultureInfo.InvariantCulture);
-            }
+            get { return _xpToNextLevel; }
         }
 
         public float Progress
         {
-            get
-            {
-                var levelSpan = _lastUserInfo.next_level_experience - _lastUserInfo.prev_level_experience;
-                if (levelSpan <= 0)
-                {
-                    return 0f;
-                }
-                var done = (_lastUserInfo.experience - _lastUserInfo.prev_level_experience) / levelSpan;
-                return (float)Math.Min(1.0, Math.Max(0.0, done));
-            }
+            get { return _progress; }
         }
 
         public string NextLevelReward
         {
-            get { return _lastLevelRewards.nextLevelReward.ToString(CultureInfo.InvariantCulture); }
+            get { return _nextLevelReward; }
         }
 
         // Loads what the provider answers with (level, experience, the next level's reward) before the analytics
@@ -60,6 +56,80 @@ namespace BRITEVEX.Shared.API.UserInfo
         public async Task InitUserInfo()
         {
             await Task.WhenAll(GetUserInfoWithPossibleEmptyData(), GetUserLevelRewardsWithPossibleEmptyData());
+        }
+
+        // Asks the level and score services again (the top panel's experience bar when it is clicked): their answer
+        // replaces what spins moved since.
+        public async Task Refresh()
+        {
+            await Task.WhenAll(GetUserInfoWithPossibleEmptyData(), GetUserLevelRewardsWithPossibleEmptyData());
+        }
+
+        // The experience reached the next level: the level service is asked for the new level; when it is higher, the
+        // rewards are the coins the level service named for the next level before it was reached. No level up (or the
+        // services failed): no rewards.
+        public async Task<LevelUpRewards> DoLevelUp()
+        {
+            var levelBefore = _level;
+            var rewards = _lastLevelRewards;
+            if (ReferenceEquals(rewards, UserLevelRewardsDto.Empty))
+            {
+                rewards = await GetUserLevelRewardsWithPossibleEmptyData();
+            }
+
+            var userInfo = await GetUserInfoWithPossibleEmptyData();
+            if (userInfo == null || ReferenceEquals(userInfo, UserInfoModel.Empty) || userInfo.level <= levelBefore)
+            {
+                return LevelUpRewards.Empty;
+            }
+
+            // the new next level's reward
+            await GetUserLevelRewardsWithPossibleEmptyData();
+
+            var coins = rewards == null ? 0 : rewards.nextLevelReward;
+            return new LevelUpRewards(coins, 0, string.Empty);
+        }
+
+        // Experience was added (a spin): the progress towards the next level and what is still needed for it.
+        public void SetProgress(float progress, Experience xpToNextLevel)
+        {
+            _progress = Clamp(progress);
+            if (xpToNextLevel != null)
+            {
+                _xpToNextLevel = xpToNextLevel.Value;
+                double left;
+                if (_nextLevelExperience > 0 && TryParse(xpToNextLevel.Value, out left))
+                {
+                    _experience = Math.Max(0, _nextLevelExperience - left).ToString(CultureInfo.InvariantCulture);
+                }
+            }
+            ProgressChanged?.Invoke();
+        }
+
+        // A spin's answer gives the whole level state at once.
+        public void Update(int level, float progress, Experience experience, Experience xpToNextLevel, string nextLevelReward)
+        {
+            _level = level;
+            _progress = Clamp(progress);
+            if (experience != null)
+            {
+                _experience = experience.Value;
+            }
+            if (xpToNextLevel != null)
+            {
+                _xpToNextLevel = xpToNextLevel.Value;
+            }
+            if (nextLevelReward != null)
+            {
+                _nextLevelReward = nextLevelReward;
+            }
+
+            double xp, left;
+            if (TryParse(_experience, out xp) && TryParse(_xpToNextLevel, out left))
+            {
+                _nextLevelExperience = xp + left;
+            }
+            ProgressChanged?.Invoke();
         }
 
         // An empty answer (the services failed) keeps the last known level.
@@ -70,11 +140,18 @@ namespace BRITEVEX.Shared.API.UserInfo
                 return userInfo;
             }
 
-            var previous = _lastUserInfo;
-            _lastUserInfo = userInfo;
-            if (previous.level != userInfo.level || previous.experience != userInfo.experience
-                || previous.next_level_experience != userInfo.next_level_experience
-                || previous.prev_level_experience != userInfo.prev_level_experience)
+            var level = userInfo.level;
+            var progress = ProgressOf(userInfo);
+            var experience = userInfo.experience.ToString(CultureInfo.InvariantCulture);
+            var xpToNextLevel = Math.Max(0, userInfo.next_level_experience - userInfo.experience).ToString(CultureInfo.InvariantCulture);
+
+            var changed = level != _level || progress != _progress || experience != _experience || xpToNextLevel != _xpToNextLevel;
+            _level = level;
+            _progress = progress;
+            _experience = experience;
+            _xpToNextLevel = xpToNextLevel;
+            _nextLevelExperience = userInfo.next_level_experience;
+            if (changed)
             {
                 ProgressChanged?.Invoke();
             }
@@ -87,8 +164,33 @@ namespace BRITEVEX.Shared.API.UserInfo
             if (rewards != null)
             {
                 _lastLevelRewards = rewards;
+                _nextLevelReward = rewards.nextLevelReward.ToString(CultureInfo.InvariantCulture);
             }
             return rewards;
+        }
+
+        private static float ProgressOf(UserInfoModel userInfo)
+        {
+            var levelSpan = userInfo.next_level_experience - userInfo.prev_level_experience;
+            if (levelSpan <= 0)
+            {
+                return 0f;
+            }
+            return Clamp((float)((userInfo.experience - userInfo.prev_level_experience) / levelSpan));
+        }
+
+        private static float Clamp(float progress)
+        {
+            if (float.IsNaN(progress))
+            {
+                return 0f;
+            }
+            return Math.Min(1f, Math.Max(0f, progress));
+        }
+
+        private static bool TryParse(string value, out double result)
+        {
+            return double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out result);
         }
     }
 }
