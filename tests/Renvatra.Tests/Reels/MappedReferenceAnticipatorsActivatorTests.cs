@@ -68,10 +68,8 @@ namespace Renvatra.Tests.Reels
             Assert.Same(_idle, _machine.GetActiveStates()[0]);
         }
 
-        // Fault found (not fixed): the V3 constructor (ReferenceAnticipatorsActivator.V3.cs) hands the base each node's host
-        // scene object; the base's Start and AnimationDuration read Components.All[0] as a SceneObject (the host, which has
-        // no state machine): the show event never reaches the node and AnimationDuration throws NullReferenceException.
-        [Fact(Skip = "fault: a V3 anticipator is not shown on Start and AnimationDuration throws (see comment)")]
+        // A V3 anticipator stands in the base's list as its host scene object: the show event and the duration are the node's.
+        [Fact]
         public void A_started_anticipator_plays_its_show_state_and_gives_its_duration()
         {
             _activator.Start(new ReelActivatorParameters(1, 0, 5));

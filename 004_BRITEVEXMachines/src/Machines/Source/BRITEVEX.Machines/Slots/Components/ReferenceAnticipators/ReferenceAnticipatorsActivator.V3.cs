@@ -32,7 +32,23 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators {
         /// <summary>Stops the animation of an anticipator no reel shows any more: its stop state.</summary>
         protected virtual void DoStopAnticipator(IReelActivatorParameters parameters, ReelAnticipatorInfo? anticipator) {
             if ( anticipator.HasValue ) {
-                ((SceneObject)anticipator.Value.Anticipator.Components.All[0]).PostStateMachineEvent(_animationConvention.GetStopStateName());
+                PostAnticipatorEvent((SceneObject)anticipator.Value.Anticipator.Components.All[0], _animationConvention.GetStopStateName());
+            }
+        }
+
+        /// <summary>The control node of an anticipator given as a V3 node (its host scene object holds it), null for an older one.</summary>
+        private static ControlNode AnticipatorControl(SceneObject animation) {
+            var host = animation as NodeSceneObject;
+            return host != null ? host.Node.FindByControl() : null;
+        }
+
+        /// <summary>Sends the state event to the anticipator's art: a V3 node's own state machine, else the scene object's.</summary>
+        private static void PostAnticipatorEvent(SceneObject animation, string stateName) {
+            var control = AnticipatorControl(animation);
+            if ( control != null ) {
+                control.PostStateMachineEvent(stateName);
+            } else {
+                animation.PostStateMachineEvent(stateName);
             }
         }
     }

@@ -48,7 +48,7 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators {
                                                        };
             _render.Anticipators.Add(anticipator);
             if ( _anticipatorsByReels.All(a => a.HasValue && a.Value.IconId != iconId) ) {
-                ((SceneObject)referencedObject.Components.All[0]).PostStateMachineEvent(_animationConvention.GetStartStateName());
+                PostAnticipatorEvent((SceneObject)referencedObject.Components.All[0], _animationConvention.GetStartStateName());
             }
 
             _anticipatorsByReels.Add(new ReelAnticipatorInfo(iconId, reel, referencedObject));
@@ -83,6 +83,10 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators {
             if ( anticipator.HasValue ) {
                 var animation = (SceneObject)anticipator.Value.Anticipator.Components.All[0];
                 var stateName = _animationConvention.GetStartStateName();
+                var control = AnticipatorControl(animation);
+                if ( control != null ) {
+                    return control.FindStateDuration(stateName);
+                }
                 if ( animation.StateMachine.FindStateById(stateName) != null ) {
                     return animation.FindStateDuration(stateName);
                 }
