@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -6,7 +7,7 @@ namespace Evtero.Threading
 	/// <summary>
 	/// A thread with its synchronization context and task scheduler (the game thread, the main thread...).
 	/// </summary>
-	public interface IThreadEnvironment
+	public interface IThreadEnvironment : IMarshaller
 	{
 		int ManagedThreadID { get; }
 
@@ -16,5 +17,11 @@ namespace Evtero.Threading
 		SynchronizationContext SynchronizationContext { get; }
 
 		TaskScheduler TaskScheduler { get; }
+
+		/// <summary>Posts the action to this thread (see ThreadEnvironmentExtensions.MarshalAsync).</summary>
+		Task IMarshaller.MarshalAsync(Action action)
+		{
+			return ThreadEnvironmentExtensions.MarshalAsync(this, action);
+		}
 	}
 }

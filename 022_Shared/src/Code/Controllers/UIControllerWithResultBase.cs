@@ -4,7 +4,7 @@ using BRITEVEX.Shared.Common.Views.Overlays;
 
 namespace BRITEVEX.Shared
 {
-	public abstract class UIControllerWithResultBase<T> : ControllerWithResultBase<T>, IUIFactoryAware, IOverlayFactoryAware
+	public abstract partial class UIControllerWithResultBase<T> : ControllerWithResultBase<T>, IUIFactoryAware, IOverlayFactoryAware
 	{
 		protected readonly UIFactory _uiFactory;
 		protected readonly IOverlayFactory _overlayFactory;

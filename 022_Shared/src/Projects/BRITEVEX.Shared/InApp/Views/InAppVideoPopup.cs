@@ -16,7 +16,7 @@ namespace BRITEVEX.Shared.InApp.Views
   public class InAppVideoPopup : InAppPopupBase
   {
     protected IVideoPlayer VideoPlayer;
-    protected readonly SquareCloseButton CloseBtn;
+    protected readonly BRITEVEX.CommonViews.Items.SquareCloseButton CloseBtn;
     protected readonly InAppVideoControl VideoControl;
     
     private int _videoWidth;
@@ -31,7 +31,7 @@ namespace BRITEVEX.Shared.InApp.Views
     public InAppVideoPopup(Evtero.Game game, IUIFactory uiFactory)
       :base(new ContainerNode(game), null, false)
     {
-      CloseBtn = uiFactory.CreateAndInitialize<SquareCloseButton>();
+      CloseBtn = uiFactory.CreateAndInitialize<BRITEVEX.CommonViews.Items.SquareCloseButton>();
       CloseBtn.Button.Clicked += () => DoClose(InAppPopupResult.Close);
 
       VideoControl = uiFactory.CreateAndInitialize<InAppVideoControl>();
@@ -203,6 +203,88 @@ namespace BRITEVEX.Shared.InApp.Views
       }
     }
     
+    #endregion
+      #region Stream form (the raffles tutorial): the popup makes its own regular player and places the video once decoded
+
+    private readonly System.Threading.CancellationToken _stopToken;
+    private System.Threading.Tasks.Task<VideoPlayerInitResult> _streamVideoInit;
+
+    public InAppVideoPopup(Evtero.Game game, IUIFactory uiFactory, bool isCloseOnTap, System.Threading.CancellationToken stopToken)
+      : this(game, uiFactory)
+    {
+      IsCloseOnTap = isCloseOnTap;
+      _stopToken = stopToken;
+    }
+
+    // A player was handed, or the stream's video is decoding or decoded without failure.
+    public bool IsVideoReady
+    {
+      get
+      {
+        if (VideoPlayer == null)
+          return false;
+        if (_streamVideoInit == null)
+          return true;
+        if (_streamVideoInit.IsFaulted || _streamVideoInit.IsCanceled)
+          return false;
+        return !_streamVideoInit.IsCompleted || _streamVideoInit.Result == VideoPlayerInitResult.Successful;
+      }
+    }
+
+    public InAppVideoPopup WithData(System.IO.Stream stream)
+    {
+      var projection = Game.GetCurrentProjection();
+      var player = new BRITEVEX.VideoPlayer.View.Regular.RegularVideoPlayer(Game, new Size((int)projection.Width, (int)projection.Height));
+      VideoPlayer = player;
+      _streamVideoInit = player.InitializeContentAsync(new BufferedVideoStreamProvider(stream), _stopToken);
+      PlaceWhenDecoded(player);
+      return this;
+    }
+
+    private async void PlaceWhenDecoded(IVideoPlayer player)
+    {
+      VideoPlayerInitResult result;
+      try
+      {
+        result = await _streamVideoInit;
+      }
+      catch (Exception)
+      {
+        result = VideoPlayerInitResult.Failed;
+      }
+
+      if (result != VideoPlayerInitResult.Successful || _stopToken.IsCancellationRequested)
+      {
+        player.Dispose();
+        return;
+      }
+
+      SetData(player, IsCloseOnTap);
+    }
+
+    // The video's bytes, kept so that a replay (Reset) reads them again from the start.
+    private class BufferedVideoStreamProvider : BRITEVEX.VideoPlayer.Provider.IVideoStreamProvider
+    {
+      private readonly byte[] _video;
+
+      public BufferedVideoStreamProvider(System.IO.Stream stream)
+      {
+        using (var buffer = new System.IO.MemoryStream())
+        {
+          stream.CopyTo(buffer);
+          _video = buffer.ToArray();
+        }
+        stream.Dispose();
+      }
+
+      public string VideoUrl => "stream";
+
+      public System.Threading.Tasks.Task<System.IO.Stream> GetVideoStream(System.Threading.CancellationToken stopToken)
+      {
+        return System.Threading.Tasks.Task.FromResult<System.IO.Stream>(new System.IO.MemoryStream(_video, false));
+      }
+    }
+
     #endregion
   }
 }

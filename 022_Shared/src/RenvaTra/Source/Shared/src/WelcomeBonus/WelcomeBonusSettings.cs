@@ -3,6 +3,7 @@ using BRITEVEX.Contracts.Segments;
 using BRITEVEX.Contracts.Settings;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Trs.API.Contracts.Service;
+using GameFeature = BRITEVEX.Shared.API.Model.Lobby.GameFeature;
 
 namespace BRITEVEX.Shared.WelcomeBonus
 {
