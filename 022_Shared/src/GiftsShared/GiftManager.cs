@@ -68,16 +68,6 @@ namespace BRITEVEX.Shared.Gifts.Facade
 			}
 		}
 
-		// whether the friend may still be sent a gift of this kind (none of it sent to him in this session)
-		public bool CanSendGiftTo(CouponKind couponKind, string friendSnId)
-		{
-			lock (_recievers)
-			{
-				HashSet<string> recievers;
-				return !_recieversByType.TryGetValue(couponKind.Id, out recievers) || !recievers.Contains(friendSnId);
-			}
-		}
-
 		public Task GiftBack(CouponType giftType, string reciever)
 		{
 			return SendGiftInternal(giftType, GetGiftBackText(giftType), new[] { reciever });
@@ -111,12 +101,6 @@ namespace BRITEVEX.Shared.Gifts.Facade
 				foreach (string reciever in recievers)
 				{
 					_recievers.Add(reciever);
-					HashSet<string> recieversOfType;
-					if (!_recieversByType.TryGetValue((int)giftType, out recieversOfType))
-					{
-						_recieversByType[(int)giftType] = recieversOfType = new HashSet<string>();
-					}
-					recieversOfType.Add(reciever);
 				}
 			}
 			Log.Info(LogCategory.Feature | LogCategory.Api, string.Format("Invite friends {0}", String.Join(",", recievers)));
@@ -166,8 +150,6 @@ namespace BRITEVEX.Shared.Gifts.Facade
 		private readonly IGiftApi _giftApi;
 
 		private readonly HashSet<string> _recievers = new HashSet<string>();
-
-		private readonly Dictionary<int, HashSet<string>> _recieversByType = new Dictionary<int, HashSet<string>>();
 
 		private static readonly Logger Log = LogManager.Default.GetLogger("GiftManager");
 	}

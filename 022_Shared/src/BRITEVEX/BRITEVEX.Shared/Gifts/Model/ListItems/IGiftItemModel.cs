@@ -23,9 +23,6 @@ namespace BRITEVEX.Shared.Gifts.Model.ListItems
         SentNow,
         SendingFailed,
         Disabled,
-        // GiftFactory's names: a friend who may be sent a gift back, and one who may not (already sent, or the coupon stats forbid it)
-        CanSend = NotSent,
-        CantSend = Disabled,
     }
 
     public enum FriendGiftCollectState
