@@ -9,12 +9,6 @@ namespace Evtero.Storage
 	{
 		IFileStorage AssetStorage { get; }
 
-		/// <summary>The app's own writable files (Android's Personal folder: downloaded packages, remote resources, caches).</summary>
-		IFileStorage AppStorage
-		{
-			get { return new FileStorage(Environment.GetFolderPath(Environment.SpecialFolder.Personal)); }
-		}
-
 		IFileStorage CreateAssetStorage(string path);
 
 		string GetFolderPath(SpecialFolder folder);

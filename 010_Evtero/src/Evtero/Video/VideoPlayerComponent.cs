@@ -14,6 +14,8 @@ namespace Evtero.Video
 
 		private bool _opened;
 
+		private bool _openRequested;
+
 		public VideoPlayerComponent(IPlatform platform)
 		{
 			var provider = platform.GetMediaProvider<INativeVideoPlayerProvider>();
@@ -30,7 +32,7 @@ namespace Evtero.Video
 				if (_sourceDescription == value)
 					return;
 				_sourceDescription = value;
-				if (_opened)
+				if (_openRequested)
 				{
 					_opened = false;
 					Open();
@@ -41,6 +43,7 @@ namespace Evtero.Video
 		/// <summary>Hands the source to the player, once; nothing without a player or a source.</summary>
 		public void Open()
 		{
+			_openRequested = true;
 			if (_opened || Player == null || _sourceDescription == null)
 				return;
 			_opened = true;
@@ -60,6 +63,7 @@ namespace Evtero.Video
 			var player = Player;
 			Player = null;
 			_opened = false;
+			_openRequested = false;
 			if (player != null)
 				player.Dispose();
 		}

@@ -44,7 +44,7 @@ namespace SYDENOR.Common.Network
 
         protected virtual HttpMessageHandler GetHandler()
         {
-            return _proxyConfigurator.Configure(new HttpClientHandler());
+            return CreateHandler();
         }
 
         /// <summary>The handler factory's handler behind the proxy, wrapped in the delegating handlers (the first

@@ -4,7 +4,7 @@ namespace BRITEVEX.Machines.Networking.Model
     // builders compare them: a progressive's triggers and a checkpoint's.
     public static class ServerFeatureType
     {
-        public const string PROGRESSIVE_FEATURE = "PROGRESSIVE_FEATURE";
-        public const string CHECKPOINT = "CHECKPOINT";
+        public const string PROGRESSIVE_FEATURE = BRITEVEX.Machines.Slots.Games.Common.CommonConstants.FeatureType.Progressive;
+        public const string CHECKPOINT = BRITEVEX.Machines.Slots.Games.Common.CommonConstants.FeatureType.Checkpoint;
     }
 }

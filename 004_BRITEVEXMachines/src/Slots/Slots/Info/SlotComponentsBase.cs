@@ -30,10 +30,6 @@ namespace BRITEVEX.Machines.Slots.Info
         // the machine's context (facelift, stub game api, external bonus) of the newer generation; null when not given
         protected SlotContext SlotContext { get; }
 
-        // the lifetime scope the components were last resolved from (GetComponents(scope)); null before that,
-        // where the component factory's own scope answers
-        protected ILifetimeScope Scope { get; private set; }
-
         public IEnumerable<ComponentType> GetTypes()
         {
             return _components;
@@ -55,8 +51,6 @@ namespace BRITEVEX.Machines.Slots.Info
         // the newer generation: the components are resolved from the machine's own scope, where RegisterSlotTypes put them
         public IEnumerable<SlotComponentBase> GetComponents(ILifetimeScope scope)
         {
-            Scope = scope;
-
             return _components.Select(
                 t =>
                 {

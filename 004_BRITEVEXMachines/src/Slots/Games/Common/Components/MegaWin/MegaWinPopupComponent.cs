@@ -11,7 +11,7 @@ using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFa
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
 {
-    public partial class MegaWinPopupComponent : SlotComponentBase, IEventHandler
+    public class MegaWinPopupComponent : SlotComponentBase, IEventHandler
     {
         private readonly ComponentFactory _componentFactory;
         private readonly ControllerFactory _controllerFactory;
@@ -80,11 +80,6 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
 
         protected virtual bool CanShare(SpinResponseEx response)
         {
-            if (_xInRowPopupFactory != null)
-            {
-                return CanShareByXInRowPopup(response);
-            }
-
             var key = _componentFactory.IsRegistered<FiveInRowPopupComponent>();
             if (key)
             {
