@@ -118,6 +118,11 @@ namespace BRITEVEX.Shared.API
         public async Task MergeStandaloneWithOneConnect(SYDENOR.Common.Model.ServerSession oneConnectSession, string standaloneUserId,
             string standaloneSessionId, BRITEVEX.Social.OneConnect.Model.OneConnectUserInfo oneConnectUserInfo)
         {
+            // no guest of this device to join (the last login was not a standalone one)
+            if (standaloneUserId == null)
+            {
+                return;
+            }
             if (_standaloneLoginToken == null)
             {
                 throw new UserIsNotRegisteredException(MergeRpc.ToString());

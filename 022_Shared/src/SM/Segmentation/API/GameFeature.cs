@@ -121,8 +121,8 @@ namespace SM.Segmentation.API
         HoHintsButton,              // OpenHoHintsOfferUserAction: the in-app message opening the hidden objects' hints offer (value chosen: no file of the first commit gives it)
         FavoritesAreaOpenButtonInApp, // OpenFavoritesAreaUserAction: the in-app message opening the favorites area (value chosen: no file of the first commit gives it)
         AdventuresOpenButtonInApp,  // OpenAdventureArenaUserAction: the in-app message opening the adventures map (value chosen: no file of the first commit gives it)
-        LevelUpAsPopup,             // LevelUpModelBuilder: the level up shown as a popup past the config's levels (value chosen: no file of the first commit gives it)
         ONBOARDING_PANEL,           // OnBoardingSidePanelActivator: the machines' on-boarding side panel (value chosen: no file of the first commit gives it)
+        LevelUpAsPopup,             // LevelUpModelBuilder: the level up shown as a popup past the config's levels (value chosen: no file of the first commit gives it)
         SlotoQuest = Adventures,    // AdventuresIconController: the adventures (SlotoQuest, "SQ") feature's new badge segment
         SlotoCard = SlotoCards,     // BottomLockIconControllersFactory: the sloto cards' locked icon (FeatureIconSegmentMap maps that icon to SlotoCards)
     }
