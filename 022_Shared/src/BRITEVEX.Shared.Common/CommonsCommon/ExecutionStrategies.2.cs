@@ -217,6 +217,16 @@ namespace BRITEVEX.Shared.Common
                 valueOnCancel, token, func);
         }
 
+        /// <summary>
+        /// ExecuteOnException for the server's error responses (ApiCommunication's ApiResponseException), as the
+        /// raffles service calls it with a predicate on the error code.
+        /// </summary>
+        public Task<T> ExecuteOnException<T>(Func<Task<T>> action, Func<Task> toDoOnException,
+            Func<global::ApiCommunication.Exceptions.ApiResponseException, bool> predicate, T defaultVal)
+        {
+            return ExecuteOnException<global::ApiCommunication.Exceptions.ApiResponseException, T>(action, toDoOnException, predicate, defaultVal);
+        }
+
         private static PopupTextDescriptor ToSharedText(SYDENOR.Common.Utils.PopupTextDescriptor text)
         {
             return text == null ? null : new PopupTextDescriptor(text.Title, text.Body, text.ButtonName);

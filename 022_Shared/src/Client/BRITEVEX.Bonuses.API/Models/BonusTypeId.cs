@@ -107,5 +107,8 @@ namespace BRITEVEX.Bonuses.API.Models
 		MegaLotto = LottoBonus,
 		SuperLotto = LottoBonus,
 		PremiumMegaLotto = LottoBonusPremium,
+		// The raffles' draw results, kept by the user bonus service under the RAFFLES type (RafflesService).
+		// value chosen: no file of the first commit gives it
+		Raffles = 343,
 	}
 }

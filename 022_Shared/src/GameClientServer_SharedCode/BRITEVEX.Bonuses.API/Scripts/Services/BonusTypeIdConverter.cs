@@ -98,6 +98,7 @@ namespace BRITEVEX.Bonuses.API.Models
             { BonusTypeId.ShinyShowMiniGame, "SHINY_SHOW_MINI_GAME" },
             { BonusTypeId.LevelRushRally, "LEVEL_RUSH_RALLY" },
             { BonusTypeId.Saga, "SAGA" },
+            { BonusTypeId.Raffles, "RAFFLES" },
         };
 
         public static string ToString(BonusTypeId value)

@@ -6,7 +6,7 @@ using BRITEVEX.Bonuses.API.Models;
 
 namespace BRITEVEX.UserBonuses.API.Model.UserBonuses
 {
-    public class UserBonus
+    public partial class UserBonus
     {
         public readonly long CreatedTs;
         public readonly DateTime ExpirationTimeUTC;
