@@ -9,6 +9,18 @@ namespace BRITEVEX.Shared.Common.Model
         public event System.Action ActiveFeatureSetChanged = delegate { };
 
         /// <summary>
+        /// The server turned a feature off for this session (RafflesService on the raffles' "feature disabled" answer):
+        /// it leaves the session's features, and those who watch them hear of it.
+        /// </summary>
+        public void DisableFeature(BRITEVEX.Shared.API.Model.Lobby.GameFeature feature)
+        {
+            if (Features != null && Features.Remove(feature))
+            {
+                ActiveFeatureSetChanged();
+            }
+        }
+
+        /// <summary>
         /// The user service's tokens of this session (LoginService: the session token and the refresh token it
         /// renews the session with), kept with the session's other properties.
         /// </summary>
