@@ -34,7 +34,7 @@ namespace BRITEVEX.Shared.Login.Command
       var controller = this._orchestrator.GetByTag(param.RootName);
       if (controller != null)
       {
-        OperationResult<SocialNetworkUser> result = await ControllerExtensions.CreateAndAddController<SocialNetworkLoginController, SocialNetworkUser>(controller, this._controllerFactory, this._overlayFactory, (Action<SocialNetworkLoginController>) (c => c.Source = param.Source), (Action) null, (SYDENOR.Common.UI.IViewContext) null, new System.Threading.CancellationToken());
+        SYDENOR.Common.UI.OperationResult<SocialNetworkUserInfo> result = await ControllerExtensions.CreateAndAddController<SocialNetworkLoginController, SocialNetworkUserInfo>(controller, this._controllerFactory, this._overlayFactory, (Action<SocialNetworkLoginController>) (c => c.Source = param.Source), (Action) null, (SYDENOR.Common.UI.IViewContext) null, new System.Threading.CancellationToken());
         if (result.IsCompleted)
           this.Result = (object) result.Result;
       }
