@@ -33,6 +33,10 @@ namespace BRITEVEX.Shared.RegistrationReminders
 
         public BRITEVEX.Shared.Gifts.Model.Sharings.SharingBase Sharing;
 
+        // The trigger that brought the reminder up (ShowRegistrationReminderCommand sets it); it names the
+        // analytics category when no category is given.
+        public BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers? Trigger;
+
         public RegistrationInfoPopupController(
             UIFactory uiFactory,
             IOverlayFactory loadingOverlayFactory,
@@ -112,6 +116,9 @@ namespace BRITEVEX.Shared.RegistrationReminders
 
         void TrackCatogorizedMessage(string format)
         {
+            if (string.IsNullOrEmpty(_reminderCategory) && Trigger.HasValue)
+                _reminderCategory = Trigger.Value.ToString();
+
             if (!string.IsNullOrEmpty(_reminderCategory))
             {
                 _analytics.TrackUI(string.Format(format, _reminderCategory));

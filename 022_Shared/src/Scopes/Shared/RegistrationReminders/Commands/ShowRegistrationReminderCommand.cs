@@ -12,6 +12,7 @@ using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Orchestrator.Registration;
 using BRITEVEX.RegistrationReminders.API.Command.Params;
+using BRITEVEX.Shared.RegistrationReminders.Views;
 
 namespace BRITEVEX.Shared.RegistrationReminders
 {
@@ -50,7 +51,7 @@ namespace BRITEVEX.Shared.RegistrationReminders
 
 					if (!controllerCancellationSource.IsCancellationRequested)
 					{
-						await parentController.CreateAndAddController<RegistrationInfoPopupController, Evtero.Unit>(_controllerFactory, _overlayFactory,
+						await parentController.CreateAndAddController<RegistrationInfoPopupController<RegistrationInfoForReminderPopup>, Evtero.Unit>(_controllerFactory, _overlayFactory,
 								popupController => { popupController.Trigger = param.Trigger; },
 								null,
 								param.ViewContext,
