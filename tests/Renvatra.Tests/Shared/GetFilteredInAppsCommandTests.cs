@@ -13,8 +13,12 @@ namespace Renvatra.Tests.Shared
 {
     // The in-apps a filter names are asked of the server and put into the messages repository, set to show in the
     // asking controller's view context.
+    // In the Android device collection: a platform's disposal there turns the marshaller off, which would drop the update.
+    [Collection("Android device")]
     public class GetFilteredInAppsCommandTests
     {
+        public GetFilteredInAppsCommandTests() { global::Evtero.ContextMarshaller.Disabled = false; }
+
         private sealed class InAppServer : IInAppApiService
         {
             public readonly Dictionary<string, UserMessageModel[]> ByFilter = new Dictionary<string, UserMessageModel[]>();
