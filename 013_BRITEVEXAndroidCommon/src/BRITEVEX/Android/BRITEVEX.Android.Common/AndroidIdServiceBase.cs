@@ -71,7 +71,7 @@ namespace BRITEVEX.Android.Common
 
 	    private string GetUdid()
 	    {
-	        if (_appSettings.Udid.Value == null)
+	        if (_appSettings.Udid.GetValueOrDefault() == null)
 	        {
                 string udid;
                 var androidId = Settings.Secure.GetString(Context.ContentResolver, Settings.Secure.AndroidId);
