@@ -15,7 +15,7 @@ namespace BRITEVEX.Shared.CouponService
             _appSettings = appSettings;
             FirstLaunch = _appSettings.LaunchCount == 1;
             NeedProcessCoupon = _appSettings.NeedProcessCoupon.Value;
-            CouponToken = _appSettings.FirstCouponToken.Value;
+            CouponToken = _appSettings.FirstCouponToken.GetValueOrDefault();
         }
 
         public bool NeedProcessCoupon
