@@ -282,7 +282,9 @@ namespace Renvatra.Stubs.Server
                     machine_unlock_background_path = "unlock/{0}/{1}.png",
                     remote_resources_path = "resources/",
                     remote_resource_definitions_path = BaseUrl + "data/resources.json"
-                }
+                },
+                // the lobby's load reads the machines cleaner's settings (MachinesCleanerSettings): off, two weeks
+                machines_cleaner = new { min_available_machines = 6, sticky_machines = new int[0], is_settings_enabled = false, expiration_period = "14:00:00" }
             });
         }
 
