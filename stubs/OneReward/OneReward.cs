@@ -31,6 +31,7 @@ namespace Com.Cie.One.Reward
     {
         public int StatusId { get; internal set; } = 1;
         public double StatusPoints { get; internal set; }
+        public double LevelUpStatusPoints { get; internal set; }
     }
 
     public class OneRewardStatusChangeEvent

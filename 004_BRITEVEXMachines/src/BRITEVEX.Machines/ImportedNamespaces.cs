@@ -347,3 +347,16 @@ namespace BRITEVEX.AnimationPlayer.Events.Params
 namespace BRITEVEX.Machines.SlotEngine.ReactionExecutors
 {
 }
+
+// imported by RouletteBonusComponent, which uses nothing from them
+namespace BRITEVEX.Machines.Slots.Games.Common.States
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Milestone
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Updater
+{
+}

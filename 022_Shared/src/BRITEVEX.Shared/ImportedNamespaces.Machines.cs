@@ -21,3 +21,18 @@ namespace BRITEVEX.EventBusExtensions.Attributes
 {
     // Imported by BRITEVEX.Machines.Slots.Components.HigherMaxBet.HmbPriorityController, which uses no type of it.
 }
+
+namespace BRITEVEX.Contracts.Client.Payments.Model
+{
+    // Imported by BRITEVEX.Machines.LevelUpModelBuilder, which uses no type of it.
+}
+
+namespace BRITEVEX.Contracts.Client.Payments.Model.Model.Products
+{
+    // Imported by BRITEVEX.Machines.LevelUpModelBuilder, which uses no type of it.
+}
+
+namespace BRITEVEX.Payments.API.Service
+{
+    // Imported by BRITEVEX.Machines.LevelUpModelBuilder, which uses no type of it.
+}

@@ -31,6 +31,8 @@ namespace BRITEVEX.Android.Common.TRS
 
 		public double StatusPoints => _oneReward.OneRewardResponseData.Status.StatusPoints;
 
+		public double LevelUpStatusPoints => _oneReward.OneRewardResponseData.Status.LevelUpStatusPoints;
+
 		public AndroidOneReward(Activity activity, Game game, IThreadEnvironment threadEnvironment, AndroidDeviceInfo deviceInfo)
 		{
 			_activity = activity;

@@ -18,6 +18,12 @@ namespace BRITEVEX.Shared.TotalRewardsSocial.Communicator
 			}
 		}
 
+		public double LevelUpStatusPoints {
+			get {
+				return 0.0;
+			}
+		}
+
 		public event Action<int, int> StatusChanged = delegate
 		{
 		};

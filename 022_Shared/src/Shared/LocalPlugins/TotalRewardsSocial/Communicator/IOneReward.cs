@@ -25,5 +25,8 @@ namespace BRITEVEX.Shared.TotalRewardsSocial.Communicator
         Int32 StatusId { get; }
 
         Double StatusPoints { get; }
+
+        /// <summary>The status points the program gave for the player's last level-up (LevelUpModelBuilder shows them).</summary>
+        Double LevelUpStatusPoints { get; }
     }
 }
