@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Evtero;
 using Evtero.Scene;
+using Evtero.Scene.V3;
 
 namespace ReelsEngine
 {
@@ -21,6 +23,14 @@ namespace ReelsEngine
 			_win = win;
 			_anticipators = anticipators;
 			_speedUp = speedUp;
+		}
+
+		/// <summary>The sounds of a V3 sound scene: each node plays as the older sound object standing for it.</summary>
+		public DefaultReelSoundModel(SoundPlayerNode[] stopReels, SoundPlayerNode startSpin, SoundPlayerNode win,
+		                             IList<SoundPlayerNode> anticipators, SoundPlayerNode speedUp)
+			: this(stopReels == null ? null : stopReels.Select(s => (BaseSoundSceneObject)s).ToArray(), startSpin, win,
+			       anticipators == null ? null : anticipators.Select(s => (BaseSoundSceneObject)s).ToList(), speedUp)
+		{
 		}
 		
 		public BaseSoundSceneObject[] GetStopReelSounds()

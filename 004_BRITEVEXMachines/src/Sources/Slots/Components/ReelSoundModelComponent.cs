@@ -3,7 +3,7 @@ using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    public class ReelSoundModelComponent : SlotComponentBase
+    public partial class ReelSoundModelComponent : SlotComponentBase
     {
         private const string ReelSpinsSound = "reels_spin";
 
@@ -26,12 +26,14 @@ namespace BRITEVEX.Machines.Slots.Components
 
         protected virtual IReelSoundModel CreateRegularSpinSoundModel(SceneObject soundScene)
         {
-            return CreateSoundModel(soundScene, ReelSpinsSound);
+            var soundNode = SoundSceneNode(soundScene);
+            return soundNode != null ? CreateRegularSpinSoundModel(soundNode) : CreateSoundModel(soundScene, ReelSpinsSound);
         }
 
         protected virtual IReelSoundModel CreateFreeSpinSoundModel(SceneObject soundScene)
         {
-            return CreateSoundModel(soundScene, "");
+            var soundNode = SoundSceneNode(soundScene);
+            return soundNode != null ? CreateFreeSpinSoundModel(soundNode) : CreateSoundModel(soundScene, "");
         }
 
         protected virtual BaseSoundSceneObject[] GetReelStopSounds(SceneObject soundScene, int reelsCount, string soundName = "spin_stop")
