@@ -118,3 +118,25 @@ namespace TJe.UI
 namespace BRITEVEX.Localization.API
 {
 }
+
+// SplashScreenBuilder imports these of other versions (the arena's scenes, states and static assets, the first-run
+// experience's views, the hero game's scenes) and takes nothing from them.
+namespace BRITEVEX.Arena.Scenes
+{
+}
+
+namespace BRITEVEX.Arena.States
+{
+}
+
+namespace BRITEVEX.Arena.StaticAssets
+{
+}
+
+namespace BRITEVEX.FRE.Views
+{
+}
+
+namespace BRITEVEX.HeroGame.Core.Scenes
+{
+}
