@@ -502,3 +502,8 @@ namespace BRITEVEX.Shared.ScreenManagement
 namespace BRITEVEX.Shared.SoundManagement
 {
 }
+
+// HrPowerController (021) imports the analytics' model namespace of another version and takes nothing from it.
+namespace BRITEVEX.Analytics.Model
+{
+}

@@ -25,6 +25,9 @@ namespace BRITEVEX.Payments.API.Model
         BossterTab = Boosters,
         // the boosters tab as the arena's BonusBoostersController names it (the bonanza's boost me: its happy rich cards)
         HappyRichCards = Boosters,
+        // the boosters tab as the bottom panel's HR power names it (HrPowerController: the special bonus's power-up).
+        // value chosen: no file of the first commit gives it
+        PowerUp = Boosters,
 
         // No start tab asked for (OpenPaymentPageCommandBase's default): the page opens where it chooses.
         // value chosen: no file of the first commit gives it

@@ -561,6 +561,9 @@ namespace BRITEVEX.Payments.API.Model
         // the store opened from the bottom panel's bonanza boost me (BonusBoostersController). value chosen: no file of the
         // first commit gives it
         HrBonanzaBoostMeBottomPanel = 401,
+        // the store opened from the bottom panel's HR power "get it now" (HrPowerController). value chosen: no file of the
+        // first commit gives it
+        HrPowerBottomPanel = 402,
         // the store opened from the raffles screen (OpenRafflesScreenCommand's name for the raffles source)
         RaffelsPopUp = Raffle
     }

@@ -98,7 +98,7 @@ namespace BRITEVEX.Arena.Panels.Bonus
             }
 
             return _hrPowerSettings.IsImproveEnabled && !_gameSession.BonusModel.RecentPayer &&
-                _gameSession.BonusModel.BonusType != BonusTypeId.Bus && _gameSession.BonusModel.BonusType != BonusTypeId.Treasure && 
+                _gameSession.BonusModel.BonusTypeId != BonusTypeId.Bus && _gameSession.BonusModel.BonusTypeId != BonusTypeId.Treasure && 
                 _specialBonusPromotionBehaviour.IsIndicationHrPowerShown;
         }
 

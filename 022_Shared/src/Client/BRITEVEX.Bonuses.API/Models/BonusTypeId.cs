@@ -110,5 +110,9 @@ namespace BRITEVEX.Bonuses.API.Models
 		// The raffles' draw results, kept by the user bonus service under the RAFFLES type (RafflesService).
 		// value chosen: no file of the first commit gives it
 		Raffles = 343,
+		// The bus and treasure bonuses, beside which the bottom panel's HR power reminder stays hidden (HrPowerController).
+		// value chosen: no file of the first commit gives it
+		Bus = 344,
+		Treasure = 345,
 	}
 }

@@ -73,6 +73,13 @@ namespace BRITEVEX.Shared.Common.Model
             }
         }
 
+        // The special bonuses collected in the current row (the server's specialBonusCounter), as the bottom panel's
+        // HR power controller names it.
+        public int SpecialBonusCounter
+        {
+            get { return Counter; }
+        }
+
         // The server's id of the bonus that comes next: the one it named, else the one the bonus type stands for.
         public BonusTypeId BonusTypeId
         {
