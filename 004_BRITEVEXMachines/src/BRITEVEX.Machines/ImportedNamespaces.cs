@@ -347,3 +347,8 @@ namespace BRITEVEX.AnimationPlayer.Events.Params
 namespace BRITEVEX.Machines.SlotEngine.ReactionExecutors
 {
 }
+
+// imported by CustomPathStartFreespinsPopupComponent, which uses nothing from it
+namespace BRITEVEX.Machines.Slots.Components.Complex
+{
+}

@@ -9,7 +9,7 @@ namespace BRITEVEX.AnimationActions.StateMachine
     {
         private readonly string _state;
         private readonly StateMachineSource _source;
-        private AbstractState _target;
+        private Evtero.States.AbstractState _target;
         private bool _entered;
 
         public WaitStateAction(string state, StateMachineSource source)
@@ -29,7 +29,7 @@ namespace BRITEVEX.AnimationActions.StateMachine
         {
             base.Begin();
             _entered = false;
-            var machine = _source.Get();
+            var machine = _source.GetRoot();
             _target = machine != null ? machine.FindStateById(_state) : null;
             if (_target == null)
             {
@@ -37,7 +37,7 @@ namespace BRITEVEX.AnimationActions.StateMachine
                 return;
             }
             _target.Entered += OnEntered;
-            machine.SendEvent(new ParamEvent<string>(_state));
+            _source.SendState(_state);
         }
 
         public override void End()

@@ -7,6 +7,8 @@ using BRITEVEX.Machines.UI.Popups;
 
 namespace BRITEVEX.Machines.Slots.Games.Common
 {
+    using PartitionedStartFreespinsPopup = BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup.PartitionedStartFreespinsPopup;
+
     public class CustomPathStartFreespinsPopupComponent : FixedStartFreeSpinsPopupComponent
     {
         protected string StartPopupPath;

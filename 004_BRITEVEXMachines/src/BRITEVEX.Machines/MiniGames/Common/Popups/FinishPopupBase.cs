@@ -1,4 +1,6 @@
+using System;
 using System.Threading.Tasks;
+using Evtero.SceneV2.Widgets;
 using NewMinigameEngine.Core;
 using NewMinigameEngine.Helpers;
 
@@ -13,6 +15,11 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
 		private readonly WinType _pageState;
 		private readonly string _formula;
 		private readonly string _totalWin;
+		private readonly string _scenePath = "bonus/win/scene.object";
+		// Set by the data-driven form only: the older form leaves the share box as its scene has it.
+		private readonly bool? _machinePopupSharingEnabled;
+		private readonly Action<SceneBase> _customInitAction;
+		private readonly bool _hasShare = true;
 
 		public FinishPopupBase(string formula, string totalWin, string[] totalWinIdIds, string[] formulaTextIdIds,  WinType winType = WinType.None, string backButtonId = "btn_backToGame", string shareCheckBoxId = "ckx_share")
 		{
@@ -25,11 +32,54 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
 			_shareCheckBoxId = shareCheckBoxId;
 		}
 
+		/// <summary>
+		/// The data-driven mini games' form: the share box starts as the player's machine-popup sharing setting
+		/// (and stays hidden, sharing nothing, without share), the scene path is given, and the caller's action
+		/// finishes the popup's setup once its texts are set.
+		/// </summary>
+		public FinishPopupBase(string formula, string totalWin, string[] totalWinIdIds, string[] formulaTextIdIds, bool machinePopupSharingEnabled,
+			WinType winType = WinType.None, string backButtonId = "btn_backToGame", string shareCheckBoxId = "ckx_share",
+			string scenePath = "bonus/win/scene.object", Action<SceneBase> customInitAction = null, bool hasShare = true)
+			: this(formula, totalWin, totalWinIdIds, formulaTextIdIds, winType, backButtonId, shareCheckBoxId)
+		{
+			_scenePath = scenePath;
+			_machinePopupSharingEnabled = machinePopupSharingEnabled;
+			_customInitAction = customInitAction;
+			_hasShare = hasShare;
+		}
+
+		/// <summary>
+		/// The same with the bonus's win type as the server marks it (the data-driven mini games' BonusDtoBase.WinType):
+		/// a big win of any size shows the big page, a normal win the small one, none keeps the scene's own page.
+		/// </summary>
+		public FinishPopupBase(string formula, string totalWin, string[] totalWinIdIds, string[] formulaTextIdIds, bool machinePopupSharingEnabled,
+			BRITEVEX.Machines.WinType winType, string backButtonId = "btn_backToGame", string shareCheckBoxId = "ckx_share",
+			string scenePath = "bonus/win/scene.object", Action<SceneBase> customInitAction = null, bool hasShare = true)
+			: this(formula, totalWin, totalWinIdIds, formulaTextIdIds, machinePopupSharingEnabled, ToPage(winType), backButtonId,
+				shareCheckBoxId, scenePath, customInitAction, hasShare)
+		{
+		}
+
+		private static WinType ToPage(BRITEVEX.Machines.WinType winType)
+		{
+			switch (winType)
+			{
+				case BRITEVEX.Machines.WinType.BigWin:
+				case BRITEVEX.Machines.WinType.BigWinAndDust:
+				case BRITEVEX.Machines.WinType.MegaWin:
+					return WinType.BigWin;
+				case BRITEVEX.Machines.WinType.Normal:
+					return WinType.SmallWin;
+				default:
+					return WinType.None;
+			}
+		}
+
 		protected override string ScenePath
 		{
 			get
 			{
-				return "bonus/win/scene.object";
+				return _scenePath;
 			}
 		}
 
@@ -54,6 +104,17 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
 			{
 				Scene.ById(totalWinId).ChangeText(_totalWin);
 			}
+
+			var shareBox = _machinePopupSharingEnabled.HasValue ? Scene.FindById<CheckBox>(_shareCheckBoxId) : null;
+			if (shareBox != null)
+			{
+				shareBox.Down = _hasShare && _machinePopupSharingEnabled.Value;
+				if (!_hasShare)
+					shareBox.Visible = false;
+			}
+
+			if (_customInitAction != null)
+				_customInitAction(this);
 		}
 
 		public Task<bool> WaitForResult()

@@ -7,18 +7,26 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
 	public class StartPopupBase : SceneBase
 	{
 		private readonly string _startButtonId;
+		private readonly string _scenePath;
 		
 		protected override string ScenePath
 		{
 			get
 			{
-				return "bonus/intro/scene.object";
+				return _scenePath;
 			}
 		}
 
 		public StartPopupBase(string startButtonId = "btn_start")
+			: this(startButtonId, "bonus/intro/scene.object")
+		{
+		}
+
+		/// <summary>The intro popup of the given scene (the data-driven mini games name it in their popup context).</summary>
+		public StartPopupBase(string startButtonId, string scenePath)
 		{
 			_startButtonId = startButtonId;
+			_scenePath = scenePath;
 		}
 
 		public Task WaitForResult()

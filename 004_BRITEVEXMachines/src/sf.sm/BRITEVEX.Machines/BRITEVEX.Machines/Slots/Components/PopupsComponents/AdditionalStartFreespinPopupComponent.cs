@@ -53,6 +53,13 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
                    !previous.FreeSpins.IsGift;
         }
 
+        // Whether the start popup takes its additional look (SeparatedStartFreespinsPopupComponent: the popup then closes
+        // once shown): when free spins are added to running ones.
+        protected virtual bool IsAdditionalVisualState(SpinResponseEx current, SpinResponseEx previous)
+        {
+            return IsAdditionalFreespins(current, previous);
+        }
+
         protected override bool  BeginFreeSpins(SpinResponseEx current, SpinResponseEx previous)
         {
             //UI behaviour not breaking game

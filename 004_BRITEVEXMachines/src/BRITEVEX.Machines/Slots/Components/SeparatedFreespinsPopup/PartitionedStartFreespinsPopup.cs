@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using Evtero.Content;
+using Evtero.Events;
+using Evtero.Ext.Utils;
+using Evtero.Scene.V3;
+using Evtero.Scene.V3.Widgets;
+using SYDENOR.Common.UI;
+using BRITEVEX.CommonViews.Contracts;
+using BRITEVEX.Machines.UI;
+
+namespace BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup
+{
+    /// <summary>
+    /// The start (or retrigger) free spins popup of the V3 machines, as SeparatedStartFreespinsPopupComponent builds it
+    /// (the older BRITEVEX.Machines.UI.Popups.PartitionedStartFreespinsPopup is its scene-object form): the scene's
+    /// "show" state shows it, its "btn_start" buttons hide it through the "default" state, and an additional
+    /// (retrigger) popup closes by itself once shown. Its "sound_bg" node plays the popup's background music.
+    /// The scene path is the start popup's beside the retrigger one the component names (our reading).
+    /// </summary>
+    [MachinesSceneResource("slot/popups/freespins/start/scene.object")]
+    public class PartitionedStartFreespinsPopup : PopupV3<SharingPopupResult>
+    {
+        private const string HideStateName = "default";
+        private const string ShowStateName = "show";
+
+        private readonly ControlNode _root;
+        private readonly ControlNode _soundBg;
+        private readonly List<AbstractNode> _freespinTexts;
+        private readonly List<ButtonNode> _startButtons;
+
+        public PartitionedStartFreespinsPopup(ContainerNode node, IHierarchicContentManager contentManager)
+            : base(node, contentManager)
+        {
+            _root = _sceneObject as ControlNode;
+            _soundBg = _sceneObject.BfSearch<ControlNode>("sound_bg");
+            _startButtons = _sceneObject.FindAllById<ButtonNode>("btn_start");
+            _freespinTexts = _sceneObject.FindAllById<AbstractNode>("txt_freeSpins");
+
+            foreach (var button in _startButtons)
+            {
+                button.Clicked += HidePopup;
+            }
+        }
+
+        public virtual PartitionedStartFreespinsPopup IsAdditional(bool isAdditional)
+        {
+            SendState(ShowStateName);
+
+            if (isAdditional || _startButtons.Count == 0)
+            {
+                // Nothing to press: the popup closes once its show state is entered.
+                var showState = FindState(ShowStateName);
+                if (showState != null)
+                {
+                    Action stateDone = null;
+                    stateDone = () =>
+                    {
+                        showState.Entered -= stateDone;
+                        OnDone();
+                    };
+                    showState.Entered += stateDone;
+                }
+            }
+
+            return this;
+        }
+
+        public virtual PartitionedStartFreespinsPopup WithFreespinCount(int count)
+        {
+            _freespinTexts.ChangeText(count);
+            return this;
+        }
+
+        public virtual PartitionedStartFreespinsPopup WithBgSound(bool turnBgMusic = true)
+        {
+            if (turnBgMusic && _soundBg != null)
+            {
+                _soundBg.PostStateMachineEvent("play");
+            }
+            return this;
+        }
+
+        public virtual void BgSoundOff()
+        {
+            if (_soundBg != null)
+            {
+                _soundBg.PostStateMachineEvent("off");
+            }
+        }
+
+        protected void OnDone()
+        {
+            BgSoundOff();
+            DoClose(SharingPopupResult.Close);
+        }
+
+        private void HidePopup()
+        {
+            var hideState = FindState(HideStateName);
+            if (hideState == null)
+            {
+                OnDone();
+                return;
+            }
+
+            Action stateDone = null;
+            stateDone = () =>
+            {
+                hideState.Entered -= stateDone;
+                OnDone();
+            };
+            hideState.Entered += stateDone;
+
+            SendState(HideStateName);
+        }
+
+        private Evtero.Fsm.AbstractState FindState(string id)
+        {
+            return _root != null && _root.StateMachine != null ? _root.StateMachine.FindStateById(id) : null;
+        }
+
+        private void SendState(string id)
+        {
+            if (_root != null && _root.StateMachine != null)
+            {
+                _root.StateMachine.SendEvent(new ParamEvent<string>(id));
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            foreach (var button in _startButtons)
+            {
+                button.Clicked -= HidePopup;
+            }
+
+            base.Dispose(disposing);
+
+            if (disposing)
+            {
+                ContentManager.UnloadHierarchy();
+            }
+        }
+    }
+}
