@@ -28,6 +28,8 @@ namespace BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup
         private readonly ControlNode _soundBg;
         private readonly List<AbstractNode> _freespinTexts;
         private readonly List<ButtonNode> _startButtons;
+        private bool _opened;
+        private bool _shownBeforeOpened;
 
         public PartitionedStartFreespinsPopup(ContainerNode node, IHierarchicContentManager contentManager)
             : base(node, contentManager)
@@ -45,11 +47,10 @@ namespace BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup
 
         public virtual PartitionedStartFreespinsPopup IsAdditional(bool isAdditional)
         {
-            SendState(ShowStateName);
-
             if (isAdditional || _startButtons.Count == 0)
             {
-                // Nothing to press: the popup closes once its show state is entered.
+                // Nothing to press: the popup closes once its show state is entered (listened to before the state is
+                // asked for, as a state without an animation is entered at once).
                 var showState = FindState(ShowStateName);
                 if (showState != null)
                 {
@@ -57,11 +58,17 @@ namespace BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup
                     stateDone = () =>
                     {
                         showState.Entered -= stateDone;
-                        OnDone();
+                        // The state may be entered while the popup is built, before it is shown: it closes once shown.
+                        if (_opened)
+                            OnDone();
+                        else
+                            _shownBeforeOpened = true;
                     };
                     showState.Entered += stateDone;
                 }
             }
+
+            SendState(ShowStateName);
 
             return this;
         }
@@ -86,6 +93,17 @@ namespace BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup
             if (_soundBg != null)
             {
                 _soundBg.PostStateMachineEvent("off");
+            }
+        }
+
+        public override void OnShow()
+        {
+            base.OnShow();
+            _opened = true;
+            if (_shownBeforeOpened)
+            {
+                _shownBeforeOpened = false;
+                OnDone();
             }
         }
 
