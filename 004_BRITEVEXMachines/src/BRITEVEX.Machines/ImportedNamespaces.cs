@@ -358,5 +358,7 @@ namespace BRITEVEX.Machines.Slots.Milestone
 }
 
 namespace BRITEVEX.Machines.Slots.Updater
+// imported by CustomPathStartFreespinsPopupComponent, which uses nothing from it
+namespace BRITEVEX.Machines.Slots.Components.Complex
 {
 }
