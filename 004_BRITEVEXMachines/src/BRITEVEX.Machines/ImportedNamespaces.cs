@@ -358,6 +358,9 @@ namespace BRITEVEX.Machines.Slots.Milestone
 }
 
 namespace BRITEVEX.Machines.Slots.Updater
+{
+}
+
 // imported by CustomPathStartFreespinsPopupComponent, which uses nothing from it
 namespace BRITEVEX.Machines.Slots.Components.Complex
 {
