@@ -68,6 +68,55 @@ namespace BRITEVEX.Shared.Gifts.Facade
 			}
 		}
 
+		// A friend may be sent one gift of each kind: the coin and spin gifts (ids 1-3, as CouponType) share the
+		// receivers above, every other kind keeps its own.
+		public bool CanSendGiftTo(CouponKind giftKind, string friendSnId)
+		{
+			if (giftKind == null || Enum.IsDefined(typeof(CouponType), giftKind.Id) && giftKind.Id <= (int)CouponType.Spins10)
+			{
+				return CanSendGiftTo(friendSnId);
+			}
+			lock (_recievers)
+			{
+				HashSet<string> recievers;
+				return !_recieversByKind.TryGetValue(giftKind.Id, out recievers) || !recievers.Contains(friendSnId);
+			}
+		}
+
+		// Sends a gift of this kind that carries data (the collectibles cards' ids) to the friends, and invites them.
+		public async Task SendGiftWithData(CouponKind giftKind, IEnumerable<string> recievers, int[] data)
+		{
+			Log.Info(LogCategory.Feature | LogCategory.Api, string.Format("Sending gift {0} with data {1}", giftKind, data == null ? string.Empty : String.Join(",", data)));
+			var profile = _gameSession.SocialNetworkProfile == null ? null : new global::SocialNetwork.Features.SocialNetworkUser { Id = _gameSession.SocialNetworkProfile.Id, FirstName = _gameSession.SocialNetworkProfile.FirstName, LastName = _gameSession.SocialNetworkProfile.LastName };
+			CouponLight couponModel = await _giftApi.SendGiftWithData(giftKind.Id, profile, recievers, data).ConfigureAwait(false);
+			if (couponModel == null)
+			{
+				throw new AppException("Response data is malformed");
+			}
+			lock (_recievers)
+			{
+				HashSet<string> sent;
+				if (!_recieversByKind.TryGetValue(giftKind.Id, out sent))
+				{
+					sent = new HashSet<string>();
+					_recieversByKind[giftKind.Id] = sent;
+				}
+				foreach (string reciever in recievers)
+				{
+					sent.Add(reciever);
+				}
+			}
+			Log.Info(LogCategory.Feature | LogCategory.Api, string.Format("Invite friends {0}", String.Join(",", recievers)));
+			try
+			{
+				await _socialNetwork.InviteFriendsAsync(GetAppRequestText(giftKind), recievers).ConfigureAwait(false);
+			}
+			catch (AppException e)
+			{
+				Log.Warn(LogCategory.Feature | LogCategory.Api, string.Format("Unable to invite friends {0}", String.Join(",", recievers)), e);
+			}
+		}
+
 		public Task GiftBack(CouponType giftType, string reciever)
 		{
 			return SendGiftInternal(giftType, GetGiftBackText(giftType), new[] { reciever });
@@ -128,6 +177,15 @@ namespace BRITEVEX.Shared.Gifts.Facade
 			}
 		}
 
+		private string GetAppRequestText(CouponKind giftKind)
+		{
+			if (Equals(giftKind, CouponKind.CollectiblesCard))
+			{
+				return global::BRITEVEX.TextResources.AppResources.GiftManager_text_Body_CollectiblesCard;
+			}
+			return giftKind.Name;
+		}
+
 		private string GetAppRequestText(CouponType giftType)
 		{
 			switch (giftType)
@@ -150,6 +208,8 @@ namespace BRITEVEX.Shared.Gifts.Facade
 		private readonly IGiftApi _giftApi;
 
 		private readonly HashSet<string> _recievers = new HashSet<string>();
+
+		private readonly Dictionary<int, HashSet<string>> _recieversByKind = new Dictionary<int, HashSet<string>>();
 
 		private static readonly Logger Log = LogManager.Default.GetLogger("GiftManager");
 	}

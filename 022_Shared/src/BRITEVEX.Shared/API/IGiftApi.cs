@@ -26,6 +26,13 @@ namespace BRITEVEX.Shared.API
 
         Task<CouponLight> SendGift(int giftType, SocialNetworkUser userProfile, IEnumerable<string> recieversId);
 
+        // A gift that carries the sender's choice with it (the collectibles cards sent to friends: their card ids);
+        // LobbyApi sends the data with the coupon, a gift api that carries none sends the plain gift.
+        Task<CouponLight> SendGiftWithData(int giftType, SocialNetworkUser userProfile, IEnumerable<string> recieversId, int[] data)
+        {
+            return SendGift(giftType, userProfile, recieversId);
+        }
+
         Task<CollectedCouponInfo> CollectGift(string token);
 
         Task<CollectAllGiftsResponse> CollectAllGifts();

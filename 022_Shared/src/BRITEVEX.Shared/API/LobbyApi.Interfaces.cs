@@ -122,6 +122,22 @@ namespace BRITEVEX.Shared.API
             return httpResponse.ToUniformResponse<CouponLight>().Data;
         }
 
+        // The coupon with the sender's data (the collectibles cards' ids) beside its receivers.
+        public async Task<CouponLight> SendGiftWithData(int giftType, SocialNetworkUser userProfile, IEnumerable<string> recieversId, int[] data)
+        {
+            var request = CreateJsonRequest(RemoteServiceUri + $"coupon/v2/send_coupon_v2/{(CouponType)giftType}");
+            request.WithCustomParam("receiverIds", recieversId);
+            request.WithCustomParam("groupId", giftType);
+            request.WithCustomParam("data", data ?? new int[0]);
+            if (userProfile != null)
+            {
+                request.WithCustomParam("firstName", userProfile.FirstName);
+                request.WithCustomParam("lastName", userProfile.LastName);
+            }
+            var httpResponse = await ApiRequestManager.SendRequest(request);
+            return httpResponse.ToUniformResponse<CouponLight>().Data;
+        }
+
         public async Task<CollectedCouponInfo> CollectGift(string token)
         {
             var request = CreateJsonRequest(RemoteServiceUri + "coupon/v2/collect_coupon", true);
