@@ -502,3 +502,17 @@ namespace BRITEVEX.Shared.ScreenManagement
 namespace BRITEVEX.Shared.SoundManagement
 {
 }
+
+// CollectGiftCoinsBonusController (the polls' gift coins bonus) imports these from another version and uses none of
+// their types (its canvas is the controller's own, its bonus events come from IUserBonusService): declared for its usings.
+namespace App.Shared.Components.Canvases
+{
+}
+
+namespace BRITEVEX.UserBonuses.API.Events
+{
+}
+
+namespace BRITEVEX.UserBonuses.UI.Strategy
+{
+}

@@ -101,6 +101,9 @@ namespace Evtero.Components
 		ClearAll = Dispose,
 		// AceBigCardTooltip lets the previous card's content go (its video units with it) before showing the next.
 		DisposeGameUnits = Dispose,
+		// CollectGiftCoinsBonusController takes its coins animation off the canvas for good once it has played (the
+		// controller's own wait before is the timeout): disposed.
+		DestroyWithTimeout = Dispose,
 		// value chosen: no file of the first commit gives it. InGameNotificationController takes a shown notification's
 		// view off its canvas as it stands (while the controller is alive; otherwise it disposes the view itself).
 		Detach = None
