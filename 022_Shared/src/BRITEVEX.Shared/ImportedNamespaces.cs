@@ -505,6 +505,9 @@ namespace BRITEVEX.Shared.SoundManagement
 
 // HrPowerController (021) imports the analytics' model namespace of another version and takes nothing from it.
 namespace BRITEVEX.Analytics.Model
+{
+}
+
 // CollectGiftCoinsBonusController (the polls' gift coins bonus) imports these from another version and uses none of
 // their types (its canvas is the controller's own, its bonus events come from IUserBonusService): declared for its usings.
 namespace App.Shared.Components.Canvases
