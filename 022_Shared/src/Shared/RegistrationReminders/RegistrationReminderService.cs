@@ -62,7 +62,7 @@ namespace BRITEVEX.Shared.RegistrationReminders
             OpenDetails = new RegistrationInfoPopupResult("OpenDetails");
     }
 
-    public class RegistrationReminderService
+    public class RegistrationReminderService : IRegistrationReminderService
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("RegistrationReminderService");
 
@@ -122,6 +122,13 @@ namespace BRITEVEX.Shared.RegistrationReminders
             return false;
         }
 
+        // The newer controllers name the reminder by its trigger: a trigger's reminder is no sharing's, so it
+        // duplicates the reminder just shown on a try to share (as a reminder without a sharing does).
+        public bool WillDuplicateSharingReminder(RegistrationReminderTriggers trigger)
+        {
+            return WillDuplicateSharingReminder((SharingBase) null);
+        }
+
         public async void UpdateTimeStamp()
         {
             try
@@ -158,6 +165,31 @@ namespace BRITEVEX.Shared.RegistrationReminders
                                                                            LastReminderTimeStamp,
                                                                            DateTime.Now);
                 case RegistrationReminderTriggers.UserPurchaseCoins:
+                    return IsEnabled;
+                default:
+                    return false;
+            }
+        }
+
+        // The newer triggers (ShowRegistrationReminderCommand): the return to the lobby and the N-in-row wait for the
+        // reminder's cool-down as their older names do; a sharing needs an account, so a guest sharing is reminded
+        // each time (as ShareGiftCommand shows the sharing reminder to every guest).
+        public bool Approve(global::BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers trigger)
+        {
+            switch (trigger)
+            {
+                case global::BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers.BackToLobbyFromMachine:
+                    return Approve(RegistrationReminderTriggers.BackToLobbyFromMachine);
+                case global::BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers.FiveInRow:
+                    return Approve(RegistrationReminderTriggers.FiveInRow);
+                case global::BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers.ShareGift:
+                case global::BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers.PromotionSharing:
+                case global::BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers.SlotoCards:
+                case global::BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers.MysteryGift:
+                case global::BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers.MegaBonus:
+                case global::BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers.LottoBonus:
+                case global::BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers.Feature:
+                case global::BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers.ShareButtonClicked:
                     return IsEnabled;
                 default:
                     return false;

@@ -15,7 +15,7 @@ namespace BRITEVEX.Shared.CompositionModules
             builder.RegisterType<RegistrationInfoPopupController<RegistrationInfoForReminderPopup>>().ExternallyOwned(); builder.RegisterType<RegistrationInfoPopupController<StandalonePopup>>().ExternallyOwned();
             builder.RegisterType<RegistrationReminderSettings>().InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterType<RegistrationReminderRule>().InstancePerMatchingLifetimeScope("Authenticated");
-            builder.RegisterType<RegistrationReminderService>().InstancePerMatchingLifetimeScope("Authenticated");
+            builder.RegisterType<RegistrationReminderService>().AsSelf().As<IRegistrationReminderService>().InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterType<RegistrationReminderCommand>();
         }
     }

@@ -23,14 +23,14 @@ namespace BRITEVEX.Social.Facebook
             _facebook.DialogClosed -= OnDialogClosed;
         }
 
-        private Task OnDialogClosed()
+        private void OnDialogClosed() // the built IFacebook's dialog events are Actions: the fire is not awaited
         {
-            return DialogClosed.Fire();
+            DialogClosed.Fire();
         }
 
-        private Task OnDialogOpening()
+        private void OnDialogOpening() // the built IFacebook's dialog events are Actions: the fire is not awaited
         {
-            return DialogOpening.Fire();
+            DialogOpening.Fire();
         }
 
         public AsyncEvent DialogOpening { get; } = new AsyncEvent();
