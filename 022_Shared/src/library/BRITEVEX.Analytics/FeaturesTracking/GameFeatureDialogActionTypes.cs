@@ -7,6 +7,8 @@ namespace BRITEVEX.Analytics.FeaturesTracking
         Share,
         CollectAndShare,
         ActionTwo,
-        AutoClose
+        AutoClose,
+        // value chosen: no file of the first commit gives it (the toast's button tapped, TopWinNotificationController)
+        Click,
     }
 }

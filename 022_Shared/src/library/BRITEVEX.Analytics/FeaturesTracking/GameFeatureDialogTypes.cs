@@ -13,6 +13,8 @@ namespace BRITEVEX.Analytics.FeaturesTracking
         CollectiblesReceivedCards = 0,
 
         // value chosen: no file of the first commit gives it (the daily lotto offer, LottoBonusControllerBase)
-        DailyLotto = 4
+        DailyLotto = 4,
+        // value chosen: no file of the first commit gives it (the friend scoreboard's top-win toast, TopWinNotificationController)
+        TopWinDialog = 5,
     }
 }

@@ -7,5 +7,7 @@ namespace BRITEVEX.Analytics.FeaturesTracking
         Collectibles = 204,
         // value chosen: no file of the first commit gives it (the lotto bonus offers, LottoBonusControllerBase)
         SpecialOffer = 205,
+        // value chosen: no file of the first commit gives it (the friend scoreboard's toasts, TopWin/FriendPassingNotificationController)
+        FriendsScoreboardNotification = 206,
     }
 }

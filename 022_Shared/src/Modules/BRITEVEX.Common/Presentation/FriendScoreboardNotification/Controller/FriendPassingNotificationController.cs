@@ -77,6 +77,8 @@ namespace BRITEVEX.Shared.FriendScoreboard.Notification.Controller
             }
         }
 
+        public INotification GetNotification => _friendNotification; // the notification shown last (INotificationPresenter)
+
         public void Hide()
         {
             _notificationScene.HideForceFriendPassing();

@@ -57,6 +57,8 @@ namespace BRITEVEX.Shared.FriendScoreboard.Notification.Controller
             }
         }
 
+        public INotification GetNotification => _topWinNotification; // the notification shown last (INotificationPresenter)
+
         public void Hide()
         {
             _notificationScene.HideForceTopWin();

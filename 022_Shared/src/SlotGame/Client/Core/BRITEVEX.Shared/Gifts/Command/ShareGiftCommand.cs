@@ -48,6 +48,33 @@ namespace BRITEVEX.Shared.Gifts.Command
                 c => c.Sharing = sharing);
         }
 
+        // The newer callers hand only the view context (TopWinNotificationController): a guest's sharing reminder is
+        // built in that context and run to its end, as the parent's form above adds it.
+        public async Task Execute(SharingBase sharing, IViewContext viewContext)
+        {
+            if (_gameSession.LoginMode == LoginMode.SocialNetwork)
+            {
+                ShareSafe(sharing);
+                return;
+            }
+
+            var controller = await new SYDENOR.Common.Controllers.ControllerBuilder<RegistrationInfoPopupController<RegistrationInfoForSharingPopup>>(
+                    _controllerFactory.CreateSmallController<RegistrationInfoPopupController<RegistrationInfoForSharingPopup>>())
+                .Set(c => c.Sharing = sharing)
+                .WithContext(viewContext)
+                .BuildAsync();
+            controller.Start();
+            try
+            {
+                await controller.Result;
+            }
+            finally
+            {
+                controller.Stop();
+                controller.Dispose();
+            }
+        }
+
         private async void ShareSafe(SharingBase sharing)
         {
             Log.Info(LogCategory.Feature, $"Share gift {sharing.Event}");
