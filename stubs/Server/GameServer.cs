@@ -346,6 +346,8 @@ namespace Renvatra.Stubs.Server
                     return GainAllCoins(player);
                 case "create_event_coupon":
                     return CreateEventCoupon(player, request);
+                case "SEND_FRIEND_PASSING_PUSH":
+                    return SendFriendPassingPush(player, request);
                 default:
                     return MainError(UnknownCommand, "unknown command");
             }

@@ -24,6 +24,16 @@ namespace BRITEVEX.Shared
             return new ControllerBuilder<T>(controller);
         }
 
+        // The controller made with one constructor argument handed in (FriendScoreboardNotificationController hands its scene
+        // to the notification controllers), the rest resolved from the scope.
+        public ControllerBuilder<T> CreateEx<T, TParam>(TParam parameter, ILifetimeScope scope = null) where T : ControllerBase
+        {
+            scope = scope ?? _scope;
+            Log.Debug(LogCategory.Core | LogCategory.Create, string.Format("Creating '{0}' in '{1}' scope", typeof (T).Name, scope.Tag));
+            var controller = scope.Resolve<T>(new TypedParameter(typeof (TParam), parameter));
+            return new ControllerBuilder<T>(controller);
+        }
+
         public T CreateSmallController<T>() where T : ControllerBase
         {
             Log.Debug(LogCategory.Core | LogCategory.Create, string.Format("Creating '{0}' in '{1}' scope", typeof (T).Name, _scope.Tag));

@@ -16,5 +16,7 @@ namespace BRITEVEX.Analytics.FeaturesTracking
         DailyLotto = 4,
         // value chosen: no file of the first commit gives it (the friend scoreboard's top-win toast, TopWinNotificationController)
         TopWinDialog = 5,
+        // value chosen: no file of the first commit gives it (the friend scoreboard's passing toast, FriendPassingNotificationController)
+        FriendPassingDialog = 6,
     }
 }
