@@ -225,6 +225,8 @@ namespace BRITEVEX.InApp.API.Model
         // values chosen: no file of the first commit gives them
         OpenXHuntQuestStory = 92,
         OpenXHuntQuestEditor = 93,
-        OpenXHuntQuestChallenge = 94
+        OpenXHuntQuestChallenge = 94,
+        // the name another version's OpenRafflesUserAction gives the same server action
+        Raffles = OpenRaffles
     }
 }

@@ -37,6 +37,13 @@ namespace BRITEVEX.Arena.Panels.Bottom.DynamicIcon.SlotoCards.Service
             return ResolveForAlbum(albumId);
         }
         
+        public Task<SlotoCardsPendingIconsInfo> Resolve()
+        {
+            var pending = new SlotoCardsPendingIconsInfo();
+            pending.Icons.AddRange(_albumsCache.Values);
+            return Task.FromResult(pending);
+        }
+
         private async Task<SlotoCardsDynamicIconInfo> ResolveForAlbum(int albumId)
         {
             var iconKey = albumId.ToString();
