@@ -1,7 +1,12 @@
+using BRITEVEX.TimeBonuses.API.Model.LottoBonus.Settings;
+
 namespace BRITEVEX.TimeBonuses.RemoteApi.Dto.LottoBonus.Settings
 {
-    // no builder of the first commit reads lotto settings; the service only requests them
+    // the lotto bonus' settings as LottoBonusSettingsModelBuilder reads them (field names chosen: no file of the first
+    // commit gives the server's)
     public class LottoBonusSettingsDto
     {
+        public LottoBonusBallModel[] balls;
+        public double trsMultiplier;
     }
 }
