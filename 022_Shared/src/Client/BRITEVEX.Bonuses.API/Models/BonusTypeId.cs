@@ -107,6 +107,10 @@ namespace BRITEVEX.Bonuses.API.Models
 		MegaLotto = LottoBonus,
 		SuperLotto = LottoBonus,
 		PremiumMegaLotto = LottoBonusPremium,
+		// the free lotto bonus as LottoBonusFreeController names it
+		QUICK_BONUS = LottoBonus,
+		// the special bonus by its server name, as LottoBonusFreeController names it
+		SPECIAL_BONUS = SpecialBonus,
 		// The raffles' draw results, kept by the user bonus service under the RAFFLES type (RafflesService).
 		// value chosen: no file of the first commit gives it
 		Raffles = 343,

@@ -123,6 +123,7 @@ namespace SM.Segmentation.API
         AdventuresOpenButtonInApp,  // OpenAdventureArenaUserAction: the in-app message opening the adventures map (value chosen: no file of the first commit gives it)
         ONBOARDING_PANEL,           // OnBoardingSidePanelActivator: the machines' on-boarding side panel (value chosen: no file of the first commit gives it)
         LevelUpAsPopup,             // LevelUpModelBuilder: the level up shown as a popup past the config's levels (value chosen: no file of the first commit gives it)
+        HIDE_LOTTOFREE_WON_SMALL_POPUP, // LottoBonusFreeController: no small "you won" window after the free lotto's coins (value chosen: no file of the first commit gives it)
         SlotoQuest = Adventures,    // AdventuresIconController: the adventures (SlotoQuest, "SQ") feature's new badge segment
         SlotoCard = SlotoCards,     // BottomLockIconControllersFactory: the sloto cards' locked icon (FeatureIconSegmentMap maps that icon to SlotoCards)
     }

@@ -16,7 +16,10 @@ namespace BRITEVEX.Contracts.Notifications
         OnBoardingTutorial,
 
         // A purchase in the store, as BuyCoinsResultCommand names it.
-        PaymentsPurchased = Purchase
+        PaymentsPurchased = Purchase,
+
+        // The free lotto bonus collected, as LottoBonusFreeController names it.
+        AfterLottoFree = LottoBonus
     }
 
     public interface IAllowNotificationsTrigger

@@ -7,6 +7,10 @@ namespace BRITEVEX.Analytics.FeaturesTracking
         Share,
         CollectAndShare,
         ActionTwo,
-        AutoClose
+        AutoClose,
+
+        // the names LottoBonusFreeController gives its result's buttons: collect (the first action) and collect and share
+        Collect = ActionOne,
+        CollectAndSharing = CollectAndShare
     }
 }

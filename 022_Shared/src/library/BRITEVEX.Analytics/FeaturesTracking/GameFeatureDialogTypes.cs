@@ -13,6 +13,9 @@ namespace BRITEVEX.Analytics.FeaturesTracking
         CollectiblesReceivedCards = 0,
 
         // value chosen: no file of the first commit gives it (the daily lotto offer, LottoBonusControllerBase)
-        DailyLotto = 4
+        DailyLotto = 4,
+
+        // the free lotto's result screen as LottoBonusFreeController names it
+        LottoBonus = LottoFreeResultsScreen
     }
 }

@@ -18,6 +18,10 @@ namespace BRITEVEX.Arena.Panels.MainMenu
 
         Language,
 
-        Minimize
+        Minimize,
+
+        // a plain menu item (the menu view shows its default icon): TopPanelMenuController gives the fullscreen item this
+        // type outside the fullscreen mode. value chosen: no file of the first commit gives it
+        MenuItem
     }
 }

@@ -24,6 +24,8 @@ namespace BRITEVEX.InApp.API.UserMessages
                     return "Clan Lobby Banner";
                 case ActionSource.ArenaTopPanel:
                     return "Arena Top Panel";
+                case ActionSource.TopPanelMenu:
+                    return "Top Panel Menu";
                 default:
                     throw new ArgumentOutOfRangeException("source");
             }

@@ -34,6 +34,9 @@ namespace BRITEVEX.InApp.API.UserMessages
         // the sources ShowThankYouPopupAction shows its popup for: a message shown at login and one from an advert.
         // value chosen: no file of the first commit gives it
         Login = 100,
-        Advert = 101
+        Advert = 101,
+        // the top panel's menu (TopPanelMenuController opens the language selector from it). value chosen: no file of
+        // the first commit gives it
+        TopPanelMenu = 16
     }
 }

@@ -59,5 +59,10 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// </summary>
         Sharing = PromotionSharing,
         SharingWindow = PromotionSharing,
+
+        /// <summary>
+        /// The free lotto's win shared, as LottoBonusFreeController names its trigger
+        /// </summary>
+        SlotFeature = LottoBonus,
     }
 }
