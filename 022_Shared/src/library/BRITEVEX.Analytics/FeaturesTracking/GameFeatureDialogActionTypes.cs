@@ -10,5 +10,9 @@ namespace BRITEVEX.Analytics.FeaturesTracking
         AutoClose,
         // value chosen: no file of the first commit gives it (the toast's button tapped, TopWinNotificationController)
         Click,
+
+        // the names LottoBonusFreeController gives its result's buttons: collect (the first action) and collect and share
+        Collect = ActionOne,
+        CollectAndSharing = CollectAndShare
     }
 }

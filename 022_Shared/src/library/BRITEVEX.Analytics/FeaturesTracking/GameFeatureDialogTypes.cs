@@ -18,5 +18,8 @@ namespace BRITEVEX.Analytics.FeaturesTracking
         TopWinDialog = 5,
         // value chosen: no file of the first commit gives it (the friend scoreboard's passing toast, FriendPassingNotificationController)
         FriendPassingDialog = 6,
+
+        // the free lotto's result screen as LottoBonusFreeController names it
+        LottoBonus = LottoFreeResultsScreen
     }
 }
