@@ -347,3 +347,34 @@ namespace BRITEVEX.AnimationPlayer.Events.Params
 namespace BRITEVEX.Machines.SlotEngine.ReactionExecutors
 {
 }
+
+// Imported by RouletteBonusComponent (States, Milestone, Updater) and the QueenOfHearts maps (Widgets, Configs), which
+// use no type of them.
+namespace BRITEVEX.Machines.Slots.Games.Common.States
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Milestone
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Updater
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Widgets
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Configs
+{
+}
+
+// Imported by FreeFallRespinRecoveryComponent, which uses no type of them.
+namespace BRITEVEX.Machines.Slots.Components.Popups.Entity.Model
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.DelayedActionComponents
+{
+}

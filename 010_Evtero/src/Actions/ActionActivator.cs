@@ -21,6 +21,9 @@ namespace Evtero.Actions
 			_action = action;
 		}
 
+        /// <summary>Raised once the action has run to its end (or was ended by End).</summary>
+        public event System.Action Ended;
+
 		public AbstractAction Action
 		{
             get { return _action; }
@@ -69,6 +72,14 @@ namespace Evtero.Actions
         {
             _action.End();
             Stop();
+            OnEnded();
+        }
+
+        private void OnEnded()
+        {
+            var ended = Ended;
+            if (ended != null)
+                ended();
         }
 
         protected void OnUpdate(float elapsedMilliseconds)
@@ -88,6 +99,7 @@ namespace Evtero.Actions
 				if (_action.IsDone)
 				{
 					Stop();
+					OnEnded();
 				}
 			}
         }

@@ -32,6 +32,8 @@ namespace SYDENOR.Common
 		// SideMenuPresenter's open side menu: its own nodes (the exceptions) keep their touches, touches outside are taken.
 		WithException = ExclusiveOutsideOnly,
 		// TouchOutsideAllowedAreasHandler's all-screen hook (no allowed area): every touch is taken.
-		FullExclusive = ExclusiveEverywhere
+		FullExclusive = ExclusiveEverywhere,
+		// The QueenOfHearts map popup's hook: its excluded nodes (if any) keep their touches, touches outside are taken.
+		FeaturePopup = ExclusiveOutsideOnly
 	}
 }

@@ -21,3 +21,8 @@ namespace BRITEVEX.EventBusExtensions.Attributes
 {
     // Imported by BRITEVEX.Machines.Slots.Components.HigherMaxBet.HmbPriorityController, which uses no type of it.
 }
+
+// Imported by FreeFallRespinRecoveryComponent (004), which uses no type of it.
+namespace BRITEVEX.EventBusExtensions.Model
+{
+}

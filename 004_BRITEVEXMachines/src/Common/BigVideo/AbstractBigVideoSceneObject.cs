@@ -14,6 +14,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BigVideo
         
         protected readonly ContainerNode VideoPlaceholder;
 
+        int IBigVideoObject.Duration => (int)Duration;
+
         private WaitAction _waitAction;
 
         protected AbstractBigVideoSceneObject(AbstractNode root, IHierarchicContentManager resourceManager)

@@ -59,6 +59,18 @@ namespace Evtero.SceneV2
             base.RegisterProperties(map);
         }
 
+        /// <summary>Plays the video from its start (the scene's "Play" method).</summary>
+        public void Start()
+        {
+            _videoPlayer.Start(0);
+        }
+
+        /// <summary>Stops the video (the scene's "Stop" method).</summary>
+        public void Stop()
+        {
+            _videoPlayer.Stop();
+        }
+
         public VideoPlayer VideoPlayer
         {
             get

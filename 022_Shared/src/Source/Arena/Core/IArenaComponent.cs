@@ -58,7 +58,9 @@ namespace BRITEVEX.Contracts.Arena
         // being played on another device): the lobby as it stands
         Reels = Default,
         // the name CalendarComponent gives the lobby (its machine card) it goes back to when the calendar fails
-        Card = Default
+        Card = Default,
+        // the name RouletteBonusComponent gives the lobby it goes back to from the machine (its back-to-lobby event)
+        LobbyFromGame = Default
     }
 
     public enum ArenaNavigationType

@@ -27,6 +27,12 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Maps
         private ControlNode _mapBackground;
         private bool _isMapLoaded;
 
+        // The machine's root scene as the slot environment hands it (an older scene object): the node standing for it.
+        public MapsResource(int[] allMapIndexes, int coinsCollectionProgressiveIndex, Evtero.Scene.SceneObject rootScene, SceneFactory sceneFactory, bool mapWithTips)
+            : this(allMapIndexes, coinsCollectionProgressiveIndex, SceneObjectNode.AsNode(rootScene), sceneFactory, mapWithTips)
+        {
+        }
+
         public MapsResource(int[] allMapIndexes, int coinsCollectionProgressiveIndex, AbstractNode rootScene, SceneFactory sceneFactory, bool mapWithTips)
         {
             _foregroundHolder = rootScene.BfSearch<ContainerNode>(MapsConstants.MapsHolderContentId);

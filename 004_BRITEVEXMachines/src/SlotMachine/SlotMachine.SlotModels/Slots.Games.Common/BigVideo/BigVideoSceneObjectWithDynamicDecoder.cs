@@ -9,6 +9,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	public class VideoSceneObjectWithDynamicDecoder : VideoSceneObject
 	{
 		private readonly IResourceManager _resourceManager;
+		private readonly Evtero.Content.IContentManager _contentManager;
 
 		public float Duration { get; private set; }
 
@@ -20,11 +21,23 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 			_resourceManager = resourceManager;
 		}
 
+		// The videos read from a content manager (the older big video objects' AbstractBigVideoSceneObject).
+		protected VideoSceneObjectWithDynamicDecoder(Game game, Evtero.Content.IContentManager contentManager)
+			: base(game)
+		{
+			_contentManager = contentManager;
+		}
+
+		private Stream OpenVideoStream(string videoName)
+		{
+			return _resourceManager != null ? _resourceManager.OpenStream(videoName) : _contentManager.OpenStream(videoName);
+		}
+
 		protected void SetDecoder(string videoName)
 		{
 			if (!string.IsNullOrEmpty(videoName))
 			{
-				using (Stream stream = _resourceManager.OpenStream(videoName))
+				using (Stream stream = OpenVideoStream(videoName))
 				{
 					if (stream != null)
 					{

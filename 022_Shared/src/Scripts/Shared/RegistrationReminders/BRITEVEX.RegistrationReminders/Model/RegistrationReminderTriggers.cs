@@ -59,5 +59,9 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// </summary>
         Sharing = PromotionSharing,
         SharingWindow = PromotionSharing,
+        /// <summary>
+        /// A machine feature's win shared from its own popup (the QueenOfHearts mini bonus), as MapsComponent names it
+        /// </summary>
+        GameFeature = Feature,
     }
 }

@@ -43,7 +43,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.Anticipation.On
 				}
 			}
 
-			var regularBuilder = new AnticipationDataBuilder(new[] { _config }, _gameFieldsGeometryList, sourceFeatureTypeCode: null, excludedFeatureTypeCode: null, grandIconIndexes: null);
+			var regularBuilder = new AnticipationDataBuilder(new[] { _config }, _gameFieldsGeometryList);
 
 			return new SoundAnticipationModelDto(scatterNumbers, regularBuilder.CalculateModelDto(featureContext) as AnticipationModelDto);
 		}

@@ -66,7 +66,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.IconAnimator
         {
             var iconAnimationInfo = new IconAnimationInfo(reelIndex, iconIndex);
             
-            var iconObject = (_iconModel.Icon(reelIndex, iconIndex) as ContainerNode);
+            var iconObject = (SceneObjectNode.AsNode(_iconModel.Icon(reelIndex, iconIndex)) as ContainerNode);
             var anticipatorSound = _reelSoundModel.GetAnticipatorSound(reelIndex, iconIndex);
 
             SubscribeOnActionDone(iconAnimationInfo, iconObject);

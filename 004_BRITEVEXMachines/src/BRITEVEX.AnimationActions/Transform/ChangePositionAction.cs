@@ -1,0 +1,40 @@
+using System;
+using Evtero.Actions;
+using Evtero.Scene.V3;
+
+namespace BRITEVEX.AnimationActions.Transform
+{
+    /// <summary>
+    /// Puts a V3 node where another node stands (the other's world position brought into the node's parent space) and is
+    /// done at once; the nodes are taken when the action begins. A missing node leaves everything as it is.
+    /// </summary>
+    public class ChangePositionAction : AbstractIntervalAction
+    {
+        private readonly Func<AbstractNode> _target;
+        private readonly Func<AbstractNode> _source;
+
+        public ChangePositionAction(Func<AbstractNode> target, Func<AbstractNode> source)
+        {
+            _target = target;
+            _source = source;
+            Duration = 0;
+        }
+
+        public override void Begin()
+        {
+            base.Begin();
+            var target = _target();
+            var source = _source();
+            if (target == null || source == null)
+                return;
+
+            var position = source.TransformModel.Position;
+            var world = source.Parent != null ? source.Parent.CalculateLocalToWorld(position) : position;
+            target.TransformModel.Position = target.Parent != null ? target.Parent.CalculateWorldToLocal(world) : world;
+        }
+
+        protected override void Update(float elapsedtime, float lastupdatetime)
+        {
+        }
+    }
+}
