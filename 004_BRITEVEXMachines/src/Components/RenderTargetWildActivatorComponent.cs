@@ -7,10 +7,11 @@ using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    class RenderTargetWildActivatorComponent : WildActivatorComponent
+    partial class RenderTargetWildActivatorComponent : WildActivatorComponent
     {
         protected override void OnInitialize()
         {
+            if (TryInitializeNodes()) return;
             var arrow = GameEnvironment.RootScene.FindById<SceneObject>("render_iconWild");
             var arrows = new SceneObject[Params.SlotColumns];
             for (int i = 0; i < Params.SlotColumns; i++)

@@ -5,7 +5,7 @@ using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common
 {
-    internal class RenderTargetWildActivator : IReelAnimationActivator
+    internal partial class RenderTargetWildActivator : IReelAnimationActivator
     {
         public const int CycleId = int.MaxValue;
         private const string Default = "default";
@@ -28,6 +28,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 
         public virtual void Start(IReelActivatorParameters parameters)
         {
+            if (IsNodeActivator) { StartNodes(parameters); return; }
             if (parameters.ReelNumber >= _reels.Length) return;
             if (_renderer == null || _reels[parameters.ReelNumber] == null) return;
 
@@ -37,6 +38,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 
         public virtual void Stop(IReelActivatorParameters parameters)
         {
+            if (IsNodeActivator) { StopNodes(parameters); return; }
             if (parameters.ReelNumber >= _reels.Length) return;
             if (_renderer == null || _reels[parameters.ReelNumber] == null) return;
 
@@ -46,6 +48,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 
         public virtual float AnimationDuration(IReelActivatorParameters parameters)
         {
+            if (IsNodeActivator) return NodesAnimationDuration(parameters);
             if (parameters.ReelNumber >= _reels.Length) return 0;
             if (_renderer == null || _reels[parameters.ReelNumber] == null) return 0;
 

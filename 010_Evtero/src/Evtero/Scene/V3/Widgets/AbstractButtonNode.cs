@@ -1,0 +1,36 @@
+using System;
+using Evtero.Events;
+
+namespace Evtero.Scene.V3.Widgets
+{
+    /// <summary>
+    /// The clickable widget other versions name as the buttons' base (ButtonNode derives from it): Clicked fires when a
+    /// touch pressed inside it is released inside it.
+    /// </summary>
+    public abstract class AbstractButtonNode : WidgetNode
+    {
+        public event Action Clicked;
+
+        protected AbstractButtonNode(Game game) : base(game)
+        {
+        }
+
+        protected AbstractButtonNode(Game game, int capacity) : base(game, capacity)
+        {
+        }
+
+        protected override void OnTouch(AbstractTouchEvent e)
+        {
+            var up = e as UpEvent;
+            bool click = up != null && IsCaptured && IsInPoint(up.UpTouch.Location, TouchableArea);
+            base.OnTouch(e);
+            if (click)
+                OnClicked();
+        }
+
+        protected virtual void OnClicked()
+        {
+            Clicked?.Invoke();
+        }
+    }
+}
