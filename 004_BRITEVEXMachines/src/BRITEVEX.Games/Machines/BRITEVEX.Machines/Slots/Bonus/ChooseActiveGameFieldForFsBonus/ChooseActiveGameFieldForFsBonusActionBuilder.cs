@@ -29,8 +29,8 @@ namespace BRITEVEX.Machines.Slots.Bonus.ChooseActiveGameFieldForFsBonus
 					new ChangeStateAction("play", () => view.BackgroundSound.StateMachine)
 				),
 				new SeriesAction(
-					new WaitStateAction("show", new StateMachineSource(()=> bonusView.Scene.FindByControl().StateMachine)),
-					new ChangeStateAction("static", () => bonusView.Scene.FindByControl().StateMachine)
+					new WaitStateAction("show", new StateMachineSource(()=> SceneObjectNode.AsNode(bonusView.Scene).FindByControl().StateMachine)),
+					new ChangeStateAction("static", () => SceneObjectNode.AsNode(bonusView.Scene).FindByControl().StateMachine)
 				)
 			);
 		}
@@ -42,7 +42,7 @@ namespace BRITEVEX.Machines.Slots.Bonus.ChooseActiveGameFieldForFsBonus
 			view.TextFreeSpins.ChangeText(chooseGameFieldBonus.FreeSpins);
 
 			return new SeriesAction(
-				new ChangeStateAction("static", () => bonusView.Scene.FindByControl().StateMachine),
+				new ChangeStateAction("static", () => SceneObjectNode.AsNode(bonusView.Scene).FindByControl().StateMachine),
 				new ChangeStateAction("play", () => view.BackgroundSound.StateMachine),
 				new DelayAction(ChooseActiveGameFieldForFsBonusConstants.RestoringTimeout),
 				GetWinItemsAnimation(bonusView, chooseGameFieldBonus.RestoredItems)
@@ -70,7 +70,7 @@ namespace BRITEVEX.Machines.Slots.Bonus.ChooseActiveGameFieldForFsBonus
 
 		public override AbstractIntervalAction BuildFinishAnimation(BonusViewBase bonusView, BonusDtoBase bonusGameDto)
 		{
-			return new WaitStateAction("hide", new StateMachineSource(()=> bonusView.Scene.FindByControl().StateMachine));
+			return new WaitStateAction("hide", new StateMachineSource(()=> SceneObjectNode.AsNode(bonusView.Scene).FindByControl().StateMachine));
 		}
 
 		private static AbstractIntervalAction GetLostItems(BonusViewBase bonusView, PrizeItem[] dimmedItems)
