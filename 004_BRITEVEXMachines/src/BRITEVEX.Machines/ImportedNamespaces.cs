@@ -349,6 +349,8 @@ namespace BRITEVEX.Machines.SlotEngine.ReactionExecutors
 }
 
 // imported by RouletteBonusComponent, which uses nothing from them
+// Imported by RouletteBonusComponent (States, Milestone, Updater) and the QueenOfHearts maps (Widgets, Configs), which
+// use no type of them.
 namespace BRITEVEX.Machines.Slots.Games.Common.States
 {
 }
@@ -363,5 +365,19 @@ namespace BRITEVEX.Machines.Slots.Updater
 
 // imported by CustomPathStartFreespinsPopupComponent, which uses nothing from it
 namespace BRITEVEX.Machines.Slots.Components.Complex
+namespace BRITEVEX.Machines.Slots.Games.Common.Widgets
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Configs
+{
+}
+
+// Imported by FreeFallRespinRecoveryComponent, which uses no type of them.
+namespace BRITEVEX.Machines.Slots.Components.Popups.Entity.Model
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.DelayedActionComponents
 {
 }

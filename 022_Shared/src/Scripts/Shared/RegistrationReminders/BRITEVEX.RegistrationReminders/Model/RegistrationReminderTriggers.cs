@@ -64,5 +64,9 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// The free lotto's win shared, as LottoBonusFreeController names its trigger
         /// </summary>
         SlotFeature = LottoBonus,
+        /// <summary>
+        /// A machine feature's win shared from its own popup (the QueenOfHearts mini bonus), as MapsComponent names it
+        /// </summary>
+        GameFeature = Feature,
     }
 }
