@@ -349,8 +349,6 @@ namespace BRITEVEX.Machines.SlotEngine.ReactionExecutors
 }
 
 // imported by RouletteBonusComponent, which uses nothing from them
-// Imported by RouletteBonusComponent (States, Milestone, Updater) and the QueenOfHearts maps (Widgets, Configs), which
-// use no type of them.
 namespace BRITEVEX.Machines.Slots.Games.Common.States
 {
 }
@@ -365,6 +363,10 @@ namespace BRITEVEX.Machines.Slots.Updater
 
 // imported by CustomPathStartFreespinsPopupComponent, which uses nothing from it
 namespace BRITEVEX.Machines.Slots.Components.Complex
+{
+}
+
+// imported by the QueenOfHearts maps, which use nothing from them
 namespace BRITEVEX.Machines.Slots.Games.Common.Widgets
 {
 }

@@ -35,6 +35,8 @@ namespace BRITEVEX.Contracts.Client.Payments.Model.Model.Products
 namespace BRITEVEX.Payments.API.Service
 {
     // Imported by BRITEVEX.Machines.LevelUpModelBuilder, which uses no type of it.
+}
+
 // Imported by FreeFallRespinRecoveryComponent (004), which uses no type of it.
 namespace BRITEVEX.EventBusExtensions.Model
 {

@@ -60,7 +60,6 @@ namespace BRITEVEX.Contracts.Arena
         // the name CalendarComponent gives the lobby (its machine card) it goes back to when the calendar fails
         Card = Default,
         // the name RouletteBonusComponent gives the lobby it goes back to when the roulette bonus asks for it
-        // the name RouletteBonusComponent gives the lobby it goes back to from the machine (its back-to-lobby event)
         LobbyFromGame = Default
     }
 
