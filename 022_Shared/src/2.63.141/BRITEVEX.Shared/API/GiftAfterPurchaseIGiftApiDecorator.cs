@@ -47,6 +47,11 @@ namespace BRITEVEX.Shared.API
             return _giftApi.SendGift(giftType, userProfile, recieversId);
         }
 
+        public Task<CouponLight> SendGiftWithData(int giftType, SocialNetworkUser userProfile, IEnumerable<string> recieversId, int[] data)
+        {
+            return _giftApi.SendGiftWithData(giftType, userProfile, recieversId, data);
+        }
+
         public Task<CollectedCouponInfo> CollectGift(string token)
         {
             return _giftApi.CollectGift(token);

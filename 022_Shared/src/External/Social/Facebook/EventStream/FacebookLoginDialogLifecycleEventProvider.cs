@@ -23,14 +23,14 @@ namespace BRITEVEX.Social.Facebook
             _facebook.DialogClosed -= OnDialogClosed;
         }
 
-        private void OnDialogClosed() // the built IFacebook's dialog events are Actions: the fire is not awaited
+        private async void OnDialogClosed() // the built IFacebook's dialog events are Actions
         {
-            DialogClosed.Fire();
+            await DialogClosed.Fire();
         }
 
-        private void OnDialogOpening() // the built IFacebook's dialog events are Actions: the fire is not awaited
+        private async void OnDialogOpening() // the built IFacebook's dialog events are Actions
         {
-            DialogOpening.Fire();
+            await DialogOpening.Fire();
         }
 
         public AsyncEvent DialogOpening { get; } = new AsyncEvent();

@@ -3,6 +3,7 @@ using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Evtero.Fsm;
 using SYDENOR.Common.Model.WindowMessage;
+using SYDENOR.Common.View;
 using UIFactory = BRITEVEX.Shared.UIFactory; // the factories of the older views, as its base RespinRecoveryComponent takes them
 using IOverlayFactory = BRITEVEX.Shared.Common.Views.Overlays.IOverlayFactory;
 using BRITEVEX.EventBusExtensions.Events;
