@@ -160,3 +160,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents.Tri
 namespace BRITEVEX.Machines.Slots.Games.Common.Utils
 {
 }
+
+// Imported by MultiEngineNInRowPopupComponent, which uses no type of it.
+namespace BRITEVEX.Machines.Houses.MachineActions
+{
+}

@@ -184,7 +184,7 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine
                 {
                     regularId = mappedId;
                 }
-                iconObject = GameEnvironment.IconModel.Icon(0, regularId, false);
+                iconObject = SceneObjectNode.AsNode(GameEnvironment.IconModel.Icon(0, regularId, false));
             }
 
             if (iconObject != null)
