@@ -32,6 +32,14 @@ namespace Evtero
 
 		public TextureManager TextureManager { get; private set; }
 
+		private Evtero.Graphics.Effects.EffectFactory _effectFactory;
+
+		/// <summary>Makes effects by interface mask, drawing through this render support.</summary>
+		public Evtero.Graphics.Effects.EffectFactory EffectFactory
+		{
+			get { return _effectFactory ?? (_effectFactory = new Evtero.Graphics.Effects.EffectFactory(this)); }
+		}
+
 		private Evtero.Graphics.States.RasterizerContext _defaultRasterizerContext;
 		private Evtero.Graphics.States.ProjectionState _defaultProjectionState;
 

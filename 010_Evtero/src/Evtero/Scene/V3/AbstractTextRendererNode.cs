@@ -11,6 +11,13 @@ namespace Evtero.Scene.V3
 
         public abstract TextRenderer TextRenderer { get; }
 
+        /// <summary>The text shown (its renderer's).</summary>
+        public string Text
+        {
+            get { return TextRenderer.Text; }
+            set { TextRenderer.Text = value; }
+        }
+
         public override Rectangle BoundingRect
         {
             get { return base.BoundingRect; }

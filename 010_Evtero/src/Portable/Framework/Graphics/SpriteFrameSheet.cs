@@ -44,6 +44,14 @@ namespace Evtero.Sprite
 			}
 		}
 
+		public SpriteFrame[] FrameArray
+		{
+			get
+			{
+				return frameArray;
+			}
+		}
+
 		public SpriteFrame[] GetFrames()
 		{
 			return frameArray;

@@ -16,17 +16,19 @@ using Evtero.Disposables;
 using Evtero.Content;
 using Evtero.Graphics;
 using Evtero.Graphics.Effects;
+using Direction = Evtero.SceneV2.Widgets.Direction;
+using ScrollBarStyle = Evtero.SceneV2.Widgets.ScrollBarStyle;
 
 namespace BRITEVEX.CommonViews.Scroll
 {
     public static class MvcUtils
     {
-        public static SliderContainer CreateSliderForScroll(UIFactory uiFactory, ScrollAreaNode scroll, Size size, IContentManager contentManager)
+        public static SliderContainer CreateSliderForScroll(this UIFactory uiFactory, ScrollAreaNode scroll, Size size, IContentManager contentManager)
         {
             return CreateSliderForScroll<SliderContainer, Slider>(uiFactory, scroll, size, contentManager);
         }
 
-        public static TSliderContainer CreateSliderForScroll<TSliderContainer, TSlider>(IUIFactory uiFactory, ScrollAreaNode scroll, Size size, IContentManager contentManager)
+        public static TSliderContainer CreateSliderForScroll<TSliderContainer, TSlider>(this IUIFactory uiFactory, ScrollAreaNode scroll, Size size, IContentManager contentManager)
             where TSliderContainer : BaseSliderContainer 
             where TSlider : BaseSlider
         {

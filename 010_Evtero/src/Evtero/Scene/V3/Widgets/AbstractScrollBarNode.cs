@@ -32,7 +32,29 @@ namespace Evtero.Scene.V3.Widgets
             _direction = direction;
         }
 
+        /// <summary>Raised when the bar is shown or hidden (by its style, or from outside).</summary>
+        public event Action<AbstractScrollBarNode> VisibleChanged;
+
         public ScrollBarStyle Style { get; set; }
+
+        public override bool Visible
+        {
+            get { return base.Visible; }
+            set
+            {
+                if (base.Visible == value)
+                    return;
+                base.Visible = value;
+                if (VisibleChanged != null)
+                    VisibleChanged(this);
+            }
+        }
+
+        public override bool Hidden
+        {
+            get { return base.Hidden; }
+            set { Visible = !value; }
+        }
 
         public Direction Direction
         {
@@ -144,6 +166,8 @@ namespace Evtero.Scene.V3.Widgets
                 ? Math.Max(MinimalBarSize, Math.Min(1f, (float)viewPortLength / contentLength) * trackLength)
                 : trackLength;
 
+            partSize = BarLength(partSize, isHorizontal ? BoundingRect.Width : BoundingRect.Height);
+
             _distance = Math.Max(0, trackLength - Margin - partSize);
             _factor = contentLength > viewPortLength ? _distance / (contentLength - viewPortLength) : 0;
 
@@ -154,6 +178,15 @@ namespace Evtero.Scene.V3.Widgets
                 rect.Height = (int)partSize;
             BoundingRect = rect;
             OnBarLengthChanged(partSize);
+        }
+
+        /// <summary>
+        /// The slider's length along its direction, from its share of the track (proportionalLength) and its length now
+        /// (currentLength); the share unless a subclass keeps another.
+        /// </summary>
+        protected virtual float BarLength(float proportionalLength, float currentLength)
+        {
+            return proportionalLength;
         }
 
         /// <summary>The slider took a new length along its direction (its BoundingRect already has it).</summary>

@@ -12,7 +12,8 @@ namespace Evtero.Scene.V3.Widgets
     /// <summary>
     /// Shows a content of ContentSize through a viewport (ViewportSize; until set, the BoundingRect) and clips it there.
     /// A drag moves the content through ScrollBehaviour; ContentOffset is the content's point at the viewport's top left,
-    /// and every change of it is raised in Scroll.
+    /// and every change of it is raised in Scroll. A subclass that lays out its own content (TableNode) is made with the
+    /// protected constructor, which builds no clip and content view, and overrides the viewport, content and bar members.
     /// </summary>
     public class ScrollAreaNode : WidgetNode
     {
@@ -38,12 +39,16 @@ namespace Evtero.Scene.V3.Widgets
             ContentSize = size;
         }
 
+        protected ScrollAreaNode(Game game, int capacity) : base(game, capacity)
+        {
+        }
+
         public ContainerNode ContentView
         {
             get { return _contentView; }
         }
 
-        public ScrollBehavior ScrollBehaviour
+        public virtual ScrollBehavior ScrollBehaviour
         {
             get { return _scrollBehaviour; }
             set
@@ -62,7 +67,7 @@ namespace Evtero.Scene.V3.Widgets
         /// <summary>The behaviour that runs the area's scrolls (its scroll behaviour; cancelling it stops a glide), as TableNode's.</summary>
         public ScrollBehavior ScrollToBehaviour => ScrollBehaviour;
 
-        public IScrollBar VerticalBar
+        public virtual IScrollBar VerticalBar
         {
             get { return _verticalBar; }
             set
@@ -76,7 +81,7 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
-        public Size ViewportSize
+        public virtual Size ViewportSize
         {
             get { return _viewportSizeSet ? _viewportSize : new Size(BoundingRect.Width, BoundingRect.Height); }
             set
@@ -87,29 +92,37 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
-        public Size ContentSize
+        public virtual Size ContentSize
         {
             get { return _contentSize; }
             set
             {
                 _contentSize = value;
-                _contentView.BoundingRect = new Rectangle(value);
+                if (_contentView != null)
+                    _contentView.BoundingRect = new Rectangle(value);
                 UpdateGeometry();
             }
         }
 
-        public Vector2D ContentOffset
+        public virtual Vector2D ContentOffset
         {
             get { return _contentOffset; }
             set
             {
                 _contentOffset = value;
-                _contentView.TransformModel.Position = ContentPosition;
+                if (_contentView != null)
+                    _contentView.TransformModel.Position = ContentPosition;
                 if (_verticalBar != null)
                     _verticalBar.UpdatePosition(ContentPosition);
-                if (Scroll != null)
-                    Scroll(_contentOffset);
+                RaiseScroll(_contentOffset);
             }
+        }
+
+        /// <summary>Raises Scroll with the content's new offset (subclasses that keep their own offset call it).</summary>
+        protected void RaiseScroll(Vector2D contentOffset)
+        {
+            if (Scroll != null)
+                Scroll(contentOffset);
         }
 
         private Vector2D ContentPosition
@@ -128,7 +141,7 @@ namespace Evtero.Scene.V3.Widgets
         }
 
         /// <summary>Scrolls to the offset, kept within the content.</summary>
-        public void ScrollTo(Vector2D offset)
+        public virtual void ScrollTo(Vector2D offset)
         {
             var viewport = ViewportSize;
             float maxX = Math.Max(0, _contentSize.Width - viewport.Width);
@@ -139,7 +152,8 @@ namespace Evtero.Scene.V3.Widgets
         public override void Update(GameTime time, TransformModel transformModel, AbstractModel[] customModels)
         {
             var viewport = ViewportSize;
-            _clip.RasterizerModel.Scissor = new Rectangle(0, 0, viewport.Width, viewport.Height);
+            if (_clip != null)
+                _clip.RasterizerModel.Scissor = new Rectangle(0, 0, viewport.Width, viewport.Height);
             base.Update(time, transformModel, customModels);
         }
 
@@ -196,7 +210,8 @@ namespace Evtero.Scene.V3.Widgets
             float x = _contentSize.Width <= viewport.Width ? 0 : Math.Min(_contentOffset.X, _contentSize.Width - viewport.Width);
             float y = _contentSize.Height <= viewport.Height ? 0 : Math.Min(_contentOffset.Y, _contentSize.Height - viewport.Height);
             _contentOffset = new Vector2D(x, y);
-            _contentView.TransformModel.Position = ContentPosition;
+            if (_contentView != null)
+                _contentView.TransformModel.Position = ContentPosition;
         }
     }
 }

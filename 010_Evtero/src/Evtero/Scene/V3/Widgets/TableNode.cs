@@ -14,8 +14,9 @@ namespace Evtero.Scene.V3.Widgets
     /// follows its items (ResizeMode). Only the cells that fall in the viewport get items from the binding; items scrolled
     /// out go back to the binding for reuse. SizeMode Fit sizes the items to their cells; Scroll and Grow let rows and
     /// columns that follow their items grow to the items' sizes. A drag scrolls the content through ScrollBehaviour.
+    /// It is a ScrollAreaNode (a scroll bar made for a scroll area serves a table) that lays out its own content.
     /// </summary>
-    public class TableNode : WidgetNode
+    public class TableNode : ScrollAreaNode
     {
         private readonly ContainerNode _content;
         private readonly Series _rows = new Series();
@@ -75,7 +76,7 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
-        public ScrollBehavior ScrollBehaviour
+        public override ScrollBehavior ScrollBehaviour
         {
             get { return _scrollBehaviour; }
             set
@@ -91,10 +92,8 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
-        // The name the lobby's games table (FaceliftArenaPanel) gives the same behaviour, to wait for a scroll's end.
-        public ScrollBehavior ScrollToBehaviour => ScrollBehaviour;
 
-        public IScrollBar VerticalBar
+        public override IScrollBar VerticalBar
         {
             get { return _verticalBar; }
             set
@@ -109,7 +108,7 @@ namespace Evtero.Scene.V3.Widgets
         }
 
         /// <summary>The part of the content shown at once; until set, the size of the BoundingRect.</summary>
-        public Size ViewportSize
+        public override Size ViewportSize
         {
             get { return _viewportSizeSet ? _viewportSize : new Size(BoundingRect.Width, BoundingRect.Height); }
             set
@@ -120,13 +119,14 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
-        public Size ContentSize
+        /// <summary>The size of the laid-out rows and columns (the table sizes its content itself).</summary>
+        public override Size ContentSize
         {
             get { return _contentSize; }
         }
 
         /// <summary>The point of the content shown at the viewport's top left corner.</summary>
-        public Vector2D ContentOffset
+        public override Vector2D ContentOffset
         {
             get { return _contentOffset; }
             set
@@ -136,6 +136,7 @@ namespace Evtero.Scene.V3.Widgets
                 if (_verticalBar != null)
                     _verticalBar.UpdatePosition(ContentPosition);
                 UpdateContent();
+                RaiseScroll(_contentOffset);
             }
         }
 
@@ -175,7 +176,7 @@ namespace Evtero.Scene.V3.Widgets
         }
 
         /// <summary>Scrolls to the offset, kept within the content.</summary>
-        public void ScrollTo(Vector2D offset)
+        public override void ScrollTo(Vector2D offset)
         {
             var viewport = ViewportSize;
             float maxX = Math.Max(0, _contentSize.Width - viewport.Width);

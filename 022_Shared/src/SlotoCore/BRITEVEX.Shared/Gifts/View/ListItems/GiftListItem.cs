@@ -6,6 +6,7 @@ using Evtero.Components;
 using Evtero.Content;
 using Evtero.Ext;
 using Evtero.Graphics.Effects;
+using Effect = Evtero.Graphics.Effect;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 using SYDENOR.Common.Network;
