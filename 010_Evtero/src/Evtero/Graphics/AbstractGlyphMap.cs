@@ -29,6 +29,17 @@ namespace Evtero.Graphics
 
         public abstract bool ContainsGlyphs(string text);
 
+        /// <summary>The glyph of each character of the text (null where the map has none); for no text, the empty line's glyphs.</summary>
+        public Glyph[] GetGlyphs(string text)
+        {
+            if (string.IsNullOrEmpty(text))
+                return Evtero.Glyph.GlyphLine.EmptyGlyphLine.Glyphs;
+            var glyphs = new Glyph[text.Length];
+            for (int i = 0; i < text.Length; i++)
+                glyphs[i] = this[text[i]];
+            return glyphs;
+        }
+
         /// <summary>Makes the glyphs of the text ready for drawing and returns them.</summary>
         public abstract Glyph[] WarmUp(string text);
 

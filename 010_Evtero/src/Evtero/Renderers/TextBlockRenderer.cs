@@ -52,6 +52,11 @@ namespace Evtero.Renderers
             get { return MarkUp.Text; }
         }
 
+        public override string VisualText
+        {
+            get { return DisplayText; }
+        }
+
         /// <summary>The size the formatted block takes (the wrapped lines' bounds).</summary>
         public Size FormatBounds
         {

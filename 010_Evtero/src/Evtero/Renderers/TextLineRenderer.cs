@@ -15,6 +15,13 @@ namespace Evtero.Renderers
         }
 
         private int _number;
+        private GlyphLineProvider _glyphLineProvider;
+
+        /// <summary>What the line lays out (its text shown).</summary>
+        public GlyphLineProvider GlyphLineProvider
+        {
+            get { return _glyphLineProvider ?? (_glyphLineProvider = new GlyphLineProvider(this)); }
+        }
 
         /// <summary>A number shown as the line's text (a badge's count); the number last set.</summary>
         public int Number

@@ -49,6 +49,12 @@ namespace Evtero.Renderers
             }
         }
 
+        /// <summary>The text as it is drawn (a renderer that reads markup takes its tags out).</summary>
+        public virtual string VisualText
+        {
+            get { return Text; }
+        }
+
         public AbstractGlyphMap GlyphMap
         {
             get { return _context.GlyphMap; }

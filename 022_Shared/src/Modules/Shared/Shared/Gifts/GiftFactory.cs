@@ -17,6 +17,7 @@ using SYDENOR.Common.View;
 using BRITEVEX.Shared.API.Model.Gifts;
 using BRITEVEX.Shared.Gifts.Model;
 using XLog;
+using StopwatchHelper = SYDENOR.Common.Utils.StopwatchHelper;
 
 namespace BRITEVEX.Shared.Gifts
 {

@@ -19,7 +19,11 @@ namespace SYDENOR.Common.UI.ModelView.V3
             ItemSize = node.BoundingRect.Size;
             Views = new GameComponent[] { node };
             InitializeComponents();
+            IsSceneInitialized = true;
         }
+
+        /// <summary>Whether the item's scene nodes were found (InitializeComponents ran).</summary>
+        protected bool IsSceneInitialized { get; private set; }
 
         protected virtual void InitializeComponents()
         {

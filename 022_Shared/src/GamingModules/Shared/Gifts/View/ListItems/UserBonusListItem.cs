@@ -27,6 +27,8 @@ using Evtero.Renderers;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 using AppResources = BRITEVEX.TextResources.AppResources;
+using Effect = Evtero.Graphics.Effect;
+using Glyph = Evtero.Graphics.Glyph;
 
 namespace BRITEVEX.Shared.Gifts.View.ListItems
 {
