@@ -58,12 +58,15 @@ namespace BRITEVEX.Machines.Networking.API
             return Convert<SpinResponse, SpinResponseEx>(response);
         }
 
-        public async Task IgnoreBonus(int gameSubTypeId)
+        public async Task<BRITEVEX.GameNRE.Model.NreBonusGameResponse> IgnoreBonus(int gameSubTypeId)
         {
-            await _gameApi.IgnoreBonus(
+            var response = await _gameApi.IgnoreBonus(
                 gameSubTypeId,
                 _gameSession.Session)
                 .ConfigureAwait(false);
+            // The ORE answer as the NRE model: the machines' bonus answer (same server fields) read again from its JSON.
+            var common = response == null ? null : BRITEVEX.Machines.Utils.CommonResponseTaskExtensions.ToNreModel(Convert<BonusGameResponse, CommonResponse>(response));
+            return common == null ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<BRITEVEX.GameNRE.Model.NreBonusGameResponse>(Newtonsoft.Json.JsonConvert.SerializeObject(common));
         }
 
         public Task DropReplayBonus(int gameSubTypeId)

@@ -33,9 +33,9 @@ namespace BRITEVEX.Machines.Networking.API
             return Convert<NreSpinResponse, SpinResponseEx>(await _gameApi.Spin(gameSubTypeId, betId, betValue, betMultiplierId, betMultiplierValue, linesCount, totalBet, cheat, cheatLinesConfig).ConfigureAwait(false));
         }
 
-        public async Task IgnoreBonus(int gameSubTypeId)
+        public async Task<NreBonusGameResponse> IgnoreBonus(int gameSubTypeId)
         {
-            await _gameApi.IgnoreBonus(gameSubTypeId).ConfigureAwait(false);
+            return await _gameApi.IgnoreBonus(gameSubTypeId).ConfigureAwait(false);
         }
 
         public async Task DropReplayBonus(int gameSubTypeId)

@@ -30,6 +30,10 @@ namespace BRITEVEX.Machines.Slots.Info
         // the machine's context (facelift, stub game api, external bonus) of the newer generation; null when not given
         protected SlotContext SlotContext { get; }
 
+        // the machine's own scope the components are resolved from (GetComponents(scope)); null before, or in the older
+        // generation (a component factory then takes its own scope). Read by the components' initialize actions.
+        protected ILifetimeScope Scope { get; private set; }
+
         public IEnumerable<ComponentType> GetTypes()
         {
             return _components;
@@ -51,6 +55,7 @@ namespace BRITEVEX.Machines.Slots.Info
         // the newer generation: the components are resolved from the machine's own scope, where RegisterSlotTypes put them
         public IEnumerable<SlotComponentBase> GetComponents(ILifetimeScope scope)
         {
+            Scope = scope;
             return _components.Select(
                 t =>
                 {

@@ -60,7 +60,9 @@ namespace BRITEVEX.Contracts.Arena
         // the name CalendarComponent gives the lobby (its machine card) it goes back to when the calendar fails
         Card = Default,
         // the name RouletteBonusComponent gives the lobby it goes back to when the roulette bonus asks for it
-        LobbyFromGame = Default
+        LobbyFromGame = Default,
+        // the name BonusComponent gives the lobby as it stands (back there from a bonus game the machine can't go on with)
+        NoChange = Default
     }
 
     public enum ArenaNavigationType

@@ -7,7 +7,7 @@ namespace BRITEVEX.Machines.UI.Popups.BonusRestore
     /// the close button or back cancels it (the bonus is ignored). The older view of GenericBonusRestorePopup.
     /// </summary>
     [SceneResource("Popups/sceneBonusRestore@.object", ScreenConstructor.GameScreen)]
-    public class BonusRestorePopup : Popup<Evtero.Unit>
+    public partial class BonusRestorePopup : Popup<Evtero.Unit>
     {
         protected Evtero.SceneV2.Widgets.Button _playBtn;
         protected Evtero.SceneV2.Widgets.Button _closeBtn;

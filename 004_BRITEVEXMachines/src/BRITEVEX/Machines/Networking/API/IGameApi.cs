@@ -9,7 +9,8 @@ namespace BRITEVEX.Machines.Networking.API
     {
         Task<StartGameResponseEx> StartGame(int gameTypeId, long contestId);
         Task<SpinResponseEx> Spin(int gameSubTypeId, int betId, double betValue, int betMultiplierId, int betMultiplierValue, int linesCount, double totalBet, SpinCheat cheat = SpinCheat.None, int[][] cheatLinesConfig = null);
-        Task IgnoreBonus(int gameSubTypeId);
+        // The server's answer to the ignored bonus (StartBonusModel reads it as a request result; awaiting callers drop it).
+        Task<BRITEVEX.GameNRE.Model.NreBonusGameResponse> IgnoreBonus(int gameSubTypeId);
         Task DropReplayBonus(int gameSubTypeId);
         Task<CommonResponse> StartBonusGame(int gameSubTypeId, bool isRestored, int userChoice);
         Task<CommonResponse> StartBonusGame(int gameSubTypeId, int userChoice) => StartBonusGame(gameSubTypeId, false, userChoice);

@@ -24,6 +24,30 @@ namespace BRITEVEX.Machines.Slots.Components
         // DashboardProgressComponent, BackgroundSoundComponent); disposed with the component's resources.
         protected ComponentResourceManager Resources { get; } = new ComponentResourceManager();
 
+        // The machine as the newer components read it (BonusComponent's restore offer shows the spin's win): its
+        // current spin, read from the state machine's current response.
+        protected MachineState MachineModel => new MachineState(StateMachine?.MakeRequest?.CurrentResponse);
+
+        protected sealed class MachineState
+        {
+            public readonly SpinState Spin;
+
+            public MachineState(SpinResponseEx currentResponse)
+            {
+                Spin = new SpinState(currentResponse);
+            }
+        }
+
+        protected sealed class SpinState
+        {
+            public readonly double Win;
+
+            public SpinState(SpinResponseEx response)
+            {
+                Win = response == null ? 0 : response.WinAmount;
+            }
+        }
+
         // the start game response the slot hands its components
         void ISlotComponent.SetData(object param)
         {

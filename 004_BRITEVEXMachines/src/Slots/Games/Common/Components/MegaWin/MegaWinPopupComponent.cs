@@ -78,8 +78,24 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
             return ShowPopup(winType, winAmount, canShare || hasShareToken);
         }
 
+        // The machine's X-in-row popup (DefaultSlotWithCombinationsComponents): when set, a big win is shared here only
+        // if that popup doesn't show (and share) the same spin.
+        private BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups.IXInRowPopupComponentFactory _xInRowPopupFactory;
+
+        public void SetXInRowPopupFactory(BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups.IXInRowPopupComponentFactory factory)
+        {
+            _xInRowPopupFactory = factory;
+        }
+
         protected virtual bool CanShare(SpinResponseEx response)
         {
+            if (_xInRowPopupFactory != null)
+            {
+                var xInRowPopupComponent = _xInRowPopupFactory.Create(_componentFactory);
+                return xInRowPopupComponent == null ||
+                    xInRowPopupComponent.GetIconId(response) == BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups.XInRowPopupComponentBase.PopupIconInfo.Empty;
+            }
+
             var key = _componentFactory.IsRegistered<FiveInRowPopupComponent>();
             if (key)
             {

@@ -113,7 +113,7 @@ namespace BRITEVEX.Machines.Slots.Components
 		public Task IgnoreBonus()
 		{
 			return
-				Exec.AsyncBlock(() => _gameApi.IgnoreBonus(GameId))
+				Exec.AsyncBlock(() => (Task)_gameApi.IgnoreBonus(GameId))
 					.With(func => _executionStrategies.IgnoreException<Exception>(func))
 					.Build();
 		}
