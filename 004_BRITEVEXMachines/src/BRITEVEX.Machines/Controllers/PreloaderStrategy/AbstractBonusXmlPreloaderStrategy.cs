@@ -7,6 +7,7 @@ using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
 using SM.Boom.UI;
 using BRITEVEX.Machines.Bind;
+using IResourceLoader = BRITEVEX.Machines.Resources.IResourceLoader;
 using BRITEVEX.Machines.Controllers.Common;
 using BRITEVEX.Machines.Controllers.PreloaderResults;
 using BRITEVEX.Machines.MiniGames.Infra;
@@ -107,7 +108,7 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
                 case 1:
                     return new[] { rounds[0].Scene };
                 case 2:
-                    if (rounds[0].Type == RoundType.Free)
+                    if (string.Equals(rounds[0].Type, RoundType.Free.ToString(), StringComparison.OrdinalIgnoreCase))
                         return new[] { rounds[0].Scene, rounds[1].Scene };
 
                     return new[] { rounds[0].Scene };

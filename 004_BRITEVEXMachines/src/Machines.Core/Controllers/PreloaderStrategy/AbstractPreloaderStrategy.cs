@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Machines.Networking.API;
+using BRITEVEX.Machines.Networking.Common;
 using BRITEVEX.Machines.Resources;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Logging;
@@ -20,8 +21,8 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
         protected IResourceLoader[] _components;
         protected IResourceManager _resourceManager;
 
-        protected readonly int _gameId;
-        protected readonly ExecutionStrategies _executionStrategies;
+        protected int _gameId;
+        protected readonly IExecutionStrategies _executionStrategies;
         protected readonly MachinesExecutionStrategies _machinesExecutionStrategies;
         protected readonly MachineResourceFactory _machineResourceFactory;
 
@@ -36,6 +37,15 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
             _executionStrategies = executionStrategies;
             _machinesExecutionStrategies = machinesExecutionStrategies;
             _machineResourceFactory = machineResourceFactory;
+
+            Log = LogManager.Default.GetLogger(strategyName);
+        }
+
+        // The newer strategies' form: the game id comes later (WithGameId), the resources through MachinesResourceFactory.
+        protected AbstractPreloaderStrategy(IExecutionStrategies executionStrategies, MachinesExecutionStrategies machinesExecutionStrategies, string strategyName)
+        {
+            _executionStrategies = executionStrategies;
+            _machinesExecutionStrategies = machinesExecutionStrategies;
 
             Log = LogManager.Default.GetLogger(strategyName);
         }
@@ -76,6 +86,24 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
             }
         }
 
-        public abstract Task<OperationResult<TResult>> BuildResult(CancellationToken stopToken);
+        // Task<OperationResult<TResult>> in the built strategies, Task<MachinesRequestResult<TResult>> in the newer ones
+        // (each override returns its own form); the preloader controller reads both as an OperationResult.
+        public abstract Task BuildResult(CancellationToken stopToken);
+
+        async Task<OperationResult<TResult>> IPreloaderStrategy<TResult>.BuildResult(CancellationToken stopToken)
+        {
+            var task = BuildResult(stopToken);
+
+            var requestTask = task as Task<MachinesRequestResult<TResult>>;
+            if (requestTask == null)
+                return await (Task<OperationResult<TResult>>)task;
+
+            var requestResult = await requestTask;
+            if (requestResult.IsCompleted)
+                return new OperationResult<TResult>(requestResult.Result);
+
+            // An invalid result stops the preloader (completed without a result); a cancelled one cancels it.
+            return requestResult.IsInvalid ? new OperationResult<TResult>(default(TResult)) : new OperationResult<TResult>();
+        }
     }
 }

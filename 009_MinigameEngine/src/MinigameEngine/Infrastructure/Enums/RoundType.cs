@@ -13,6 +13,10 @@ namespace MinigameEngine.Infrastructure.Enums
         // Values chosen: no file of the first commit gives them.
         Normal,
         Video,
-        View
+        View,
+
+        // A free round before the game's own round (the newer bonus preloader loads both scenes when the first is Free).
+        // Value chosen: no file of the first commit gives it.
+        Free
     }
 }

@@ -107,7 +107,7 @@ namespace BRITEVEX.Machines.MiniGames.Infra
         }
     }
 
-    public class MinigameResourceManager : MinigameEngine.Infrastructure.Interface.IResourceManager
+    public class MinigameResourceManager : MinigameEngine.Infrastructure.Interface.IResourceManager, IResourceLoader
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("MinigameResourceManager");
 
@@ -118,6 +118,29 @@ namespace BRITEVEX.Machines.MiniGames.Infra
         public MinigameResourceManager(IResourceManager machinesReourceManager)
         {
             _machinesReourceManager = machinesReourceManager;
+        }
+
+        private readonly string[] _pathsToLoad;
+
+        // The newer strategies' form: the bonus's scenes come from its content folder (customRoot, else the game's
+        // config folder) through the machines' resource factory; the preloader loads pathsToLoad (Load) beforehand.
+        public MinigameResourceManager(MachinesSceneFactory sceneFactory, string[] pathsToLoad, string customRoot = null)
+            : this(new ContentResourceManager(sceneFactory.ResourceFactory, customRoot ?? sceneFactory.ResourceFactory.GetConfigFolder()))
+        {
+            _pathsToLoad = pathsToLoad;
+        }
+
+        void IResourceLoader.Load(IResourceBuilder resourceBuilder)
+        {
+            if (_pathsToLoad == null)
+            {
+                return;
+            }
+
+            foreach (var path in _pathsToLoad)
+            {
+                _machinesReourceManager.Build<SceneObject>(path);
+            }
         }
 
         public SceneObject BuildScene(SceneResource source)
