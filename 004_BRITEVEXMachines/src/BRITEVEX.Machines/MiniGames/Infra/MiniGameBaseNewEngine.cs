@@ -66,6 +66,12 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 			Engine.InitWithSceneProvider(sceneProvider);
 		}
 
+		// The newer preloader's form: the scenes come from a V3 scene factory.
+		public void InitWithSceneFactory(ISceneFactory sceneFactory)
+		{
+			InitWithSceneProvider(new SceneFactorySceneProvider(sceneFactory));
+		}
+
 		public void InitWithProcessor(Processor processor)
 		{
 			Processor = processor;
