@@ -42,5 +42,17 @@ namespace Evtero.Ext.Utils
         {
             return new SequenceAction(ChangeState(node, state), Wait(node.FindStateDuration(state)));
         }
+
+        /// <summary>Shows the number (comma separated) on the node's texts when reached.</summary>
+        public static AbstractIntervalAction Text(AbstractNode node, long value)
+        {
+            return new FuncAction(() => node.ChangeText(value));
+        }
+
+        /// <summary>Moves the node onto <paramref name="to"/>'s place over <paramref name="duration"/> ms, first setting it on <paramref name="from"/>'s place when given.</summary>
+        public static AbstractIntervalAction Move(AbstractNode node, AbstractNode to, float duration = 0, AbstractNode from = null)
+        {
+            return node.GetMoveAction(to, (int)duration, from);
+        }
     }
 }

@@ -20,6 +20,27 @@ namespace Evtero.Ext.Utils
             return string.Format(node.TextRenderer.Text ?? string.Empty, args);
         }
 
+        /// <summary>
+        /// An empty node standing at the middle of the text node's rect, hung in the text node's parent (beside it): a target
+        /// that flying objects can move onto while the text itself keeps changing.
+        /// </summary>
+        public static ContainerNode CreateTextAnchor(this AbstractTextRendererNode node)
+        {
+            var anchor = new ContainerNode(node.Game);
+            var rect = node.BoundingRect;
+            var middle = node.CalculateLocalToWorld(new Vector2D(rect.X + rect.Width / 2f, rect.Y + rect.Height / 2f));
+            if (node.Parent != null)
+            {
+                anchor.TransformModel.Position = node.Parent.CalculateWorldToLocal(middle);
+                node.Parent.AddChild(anchor);
+            }
+            else
+            {
+                anchor.TransformModel.Position = middle;
+            }
+            return anchor;
+        }
+
         /// <summary>Sets the text of the node when it is a text node, else of every text node under it.</summary>
         public static void ChangeText(this AbstractNode node, string text)
         {

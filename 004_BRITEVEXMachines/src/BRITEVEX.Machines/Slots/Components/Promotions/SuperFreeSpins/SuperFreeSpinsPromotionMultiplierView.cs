@@ -17,8 +17,9 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.SuperFreeSpins
 
         public SuperFreeSpinsPromotionMultiplierView(SlotScenes scenes)
         {
-            _multiplier = scenes.ReelScene.FindById<ControlNode>("multiplier_promo");
-            _slotCenter = scenes.ReelScene.FindById("multiplier_holder");
+            ContainerNode reelScene = scenes.ReelScene;
+            _multiplier = reelScene.FindById<ControlNode>("multiplier_promo");
+            _slotCenter = reelScene.FindById("multiplier_holder");
             _panelScene = scenes.BottomPanelScene;
         }
 

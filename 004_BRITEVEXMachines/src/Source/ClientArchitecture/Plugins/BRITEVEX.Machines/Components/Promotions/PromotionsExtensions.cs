@@ -56,5 +56,15 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions
 				})));
 			}
 		}
+
+		// The older machines' transitions (Evtero.States): the animation runs once appended, then the transition's own again.
+		internal static void AppendPlayOnceAnimation(this Evtero.States.AbstractTransition transition, AbstractIntervalAction animation)
+		{
+			var baseAnimation = transition.Animation;
+			var nextAnimation = animation ?? new EmptyIntervalAction(0);
+			transition.Animation = baseAnimation != null
+				? new SeriesAction(baseAnimation, nextAnimation, Act.Code(() => { transition.Animation = baseAnimation; }))
+				: new SeriesAction(nextAnimation, Act.Code(() => { transition.Animation = baseAnimation; }));
+		}
 	}
 }
