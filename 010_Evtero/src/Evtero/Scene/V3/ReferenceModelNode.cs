@@ -6,5 +6,10 @@ namespace Evtero.Scene.V3
         public ReferenceModelNode(Game game) : base(game)
         {
         }
+
+        /// <summary>With room for <paramref name="capacity"/> children.</summary>
+        public ReferenceModelNode(Game game, int capacity) : base(game, capacity)
+        {
+        }
     }
 }

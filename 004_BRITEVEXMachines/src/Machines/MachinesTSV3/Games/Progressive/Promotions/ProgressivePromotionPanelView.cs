@@ -58,7 +58,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.Progressive
 			_diamond = scene.FindById<ControlNode>(DiamondName);
 			_sound = scene.FindById<ControlNode>(DiamondSoundName);
 
-			AbstractNode parent = _diamond.Parent;
+			ContainerNode parent = _diamond.Parent;
 			int drawOrder = _diamond.DrawOrder;
 			parent.RemoveChild(_diamond, ComponentRemoveMode.Remove);
 
@@ -181,7 +181,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.Progressive
 
 			var flyAction = new InterpolateIntervalAction<float>
 			{
-				DurationInMilliseconds = duration,
+				DurationInMilliseconds = (int)duration,
 				InterpolateFunction = (a, b, t) => t * t
 			};
 			flyAction.ValueChange += interval => _flyClonesObject.SetPositions(flyInterpolator.Interpolate(interval));

@@ -23,6 +23,9 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.Progressive
     using Networking.Model;
 
     using Resources;
+    using MachinesUIFactory = BRITEVEX.Machines.UI.MachinesUIFactory;
+    using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction;
+    using ProgressiveWinResult = global::BRITEVEX.Machines.Slots.Components.Promotions.Progressive.ProgressivePromotionType;
 
     internal class ProgressivePromotionPanelComponent : SlotComponentBase, IPromotionSlotStopHandler
     {
@@ -68,7 +71,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.Progressive
         }
         protected virtual ProgressivePromotionPanelView CreateView()
         {
-            return new ProgressivePromotionPanelView(Scenes.ReelScene, GameEnvironment.ReelEngine);
+            return new ProgressivePromotionPanelView((ContainerNode)Scenes.ReelScene, GameEnvironment.ReelEngine);
         }
 
         // ################################################################################################
