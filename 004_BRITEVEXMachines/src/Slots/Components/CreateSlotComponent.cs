@@ -3,7 +3,7 @@ using BRITEVEX.Machines.Resources;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    public sealed class CreateSlotComponent : SlotComponentBase
+    public sealed partial class CreateSlotComponent : SlotComponentBase
     {
         private readonly MachineScreenController _screenController;
 

@@ -1,0 +1,50 @@
+using Evtero;
+using Evtero.Scene;
+using Evtero.Scene.V3;
+using SYDENOR.Common.Screen;
+using SYDENOR.Common.UI;
+
+namespace BRITEVEX.Machines.Slots.Components
+{
+    /// <summary>
+    /// The slot scene as a target of scene behaviors (the orientation change attaches its state behavior to it: the
+    /// V3 canvas hung in the slot scene), and the reel scene fitted again when the game's orientation changes.
+    /// </summary>
+    public sealed partial class CreateSlotComponent : ISceneBehaviorTarget
+    {
+        private SceneObject SlotScene
+        {
+            get { return ResourceManager.Get<SceneObject>("scene.object"); }
+        }
+
+        public void AttachBehavior(ISceneBehavior behavior)
+        {
+            ContainerNode canvas = SlotScene;
+            behavior.AttachTo(canvas);
+        }
+
+        public bool IsBehaviorSupported<TSceneBehavior>() where TSceneBehavior : ISceneBehavior
+        {
+            return SlotScene != null;
+        }
+
+        /// <summary>
+        /// Puts the reel scene back to its own place and scale, then fits it to the screen as it is now (the screen
+        /// ratio follows the orientation): the slot's parameters only in landscape, the machine's layout.
+        /// </summary>
+        public void FixReelSceneForAspects(GameOrientation orientation)
+        {
+            var reelScene = Scenes.ReelScene;
+            var slotScene = SlotScene;
+            if (reelScene == null || slotScene == null)
+            {
+                return;
+            }
+
+            reelScene.Model.Origin = Vector2D.Zero;
+            reelScene.Model.Position = Vector2D.Zero;
+            reelScene.Model.Scale = new Vector2D(1f, 1f);
+            _screenController.FixSlotSceneForAspects(reelScene, slotScene.Model.Size, orientation == GameOrientation.Landscape ? Params : null);
+        }
+    }
+}
