@@ -360,3 +360,13 @@ namespace BRITEVEX.Machines.Slots.Milestone
 namespace BRITEVEX.Machines.Slots.Updater
 {
 }
+
+namespace BRITEVEX.Machines.Slots.Components.Common.BaseGame.Cheats
+{
+    // Imported by SpinActivityNotificationComponent (as Common.BaseGame.Cheats), which uses no type of it.
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.BaseGame.Dispatcher.Events
+{
+    // Imported by SpinActivityNotificationComponent (as Games.Common.BaseGame.Dispatcher.Events), which uses no type of it.
+}

@@ -17,6 +17,7 @@ namespace BRITEVEX.Machines.Slots.Components.SpinActivityNotification
     using NotificationPredicates.Contract;
     using SlotEngine.ArtEngine.Core;
     using Utils;
+    using IEventBusPublisher = global::EventBus.IEventBusPublisher;
 
     #endregion
 
