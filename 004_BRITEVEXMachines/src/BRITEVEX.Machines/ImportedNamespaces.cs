@@ -370,3 +370,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BaseGame.Dispatcher.Events
 {
     // Imported by SpinActivityNotificationComponent (as Games.Common.BaseGame.Dispatcher.Events), which uses no type of it.
 }
+
+namespace BRITEVEX.Machines.Slots.Runtime
+{
+    // Imported by ProgressiveLockerComponent, which uses no type of it.
+}

@@ -101,6 +101,9 @@ namespace Evtero.Components
 		ClearAll = Dispose,
 		// AceBigCardTooltip lets the previous card's content go (its video units with it) before showing the next.
 		DisposeGameUnits = Dispose,
+		// value chosen: no file of the first commit gives it. ProgressiveLockerComponent takes its locker out of the feature holder
+		// as it stands over free spins (it adds it back after, and disposes it itself).
+		Keep = None,
 		// value chosen: no file of the first commit gives it. InGameNotificationController takes a shown notification's
 		// view off its canvas as it stands (while the controller is alive; otherwise it disposes the view itself).
 		Detach = None
