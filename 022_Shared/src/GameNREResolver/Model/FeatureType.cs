@@ -49,6 +49,8 @@ namespace BRITEVEX.GameNRE.Model {
         PositionTrackerMovesAwarded = 43,
         SuperWin = 44,
         ExternalCollections = 46,
+        // The EXTERNAL_COLLECTION trigger's win type under the name CollectionsComponent gives it.
+        Collection = ExternalCollections,
         DelayedPersonalJackpot = 47,
         BlastIconFeature = 48,
         LastBetInfo = 49,

@@ -54,6 +54,8 @@ namespace BRITEVEX.Contracts.Arena
         SocialLiftPopup = SocialLiftFromMachine,
         // the name EndBonusCompositeResponseEventHandler gives the lobby (back there when a bonus game ends without an answer)
         Lobby = Default,
+        // the name CollectionsComponent gives the lobby (all its games) it goes back to on the collections' critical error
+        LobbyAllGames = Default,
         // the name PickerMinigameSetComponent gives the lobby's machines (back there when a pick has no answer, the game
         // being played on another device): the lobby as it stands
         Reels = Default,

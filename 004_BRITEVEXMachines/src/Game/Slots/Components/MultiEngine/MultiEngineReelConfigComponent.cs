@@ -105,6 +105,12 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine
             return DefineSlotParams(index);
         }
 
+        // The first game field's (CollectionsComponent lays its watermarks over the machine's first field).
+        internal SlotParams GetSlotParams()
+        {
+            return DefineSlotParams(_reelconfigInfo.First().GameFieldId);
+        }
+
         protected virtual IReelsConfig CreateReelConfig(int index, SlotParams parameters)
         {
             var holder = GameEnvironment.RootScene.BfSearch(string.Format("icons_holder_{0}", index));
