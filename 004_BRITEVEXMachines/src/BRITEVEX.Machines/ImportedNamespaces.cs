@@ -382,4 +382,17 @@ namespace BRITEVEX.Machines.Slots.Components.Popups.Entity.Model
 
 namespace BRITEVEX.Machines.Slots.Games.Common.DelayedActionComponents
 {
+namespace BRITEVEX.Machines.Slots.Components.Common.BaseGame.Cheats
+{
+    // Imported by SpinActivityNotificationComponent (as Common.BaseGame.Cheats), which uses no type of it.
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.BaseGame.Dispatcher.Events
+{
+    // Imported by SpinActivityNotificationComponent (as Games.Common.BaseGame.Dispatcher.Events), which uses no type of it.
+}
+
+namespace BRITEVEX.Machines.Slots.Runtime
+{
+    // Imported by ProgressiveLockerComponent, which uses no type of it.
 }

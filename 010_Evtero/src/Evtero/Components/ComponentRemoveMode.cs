@@ -104,6 +104,9 @@ namespace Evtero.Components
 		// CollectGiftCoinsBonusController takes its coins animation off the canvas for good once it has played (the
 		// controller's own wait before is the timeout): disposed.
 		DestroyWithTimeout = Dispose,
+		// value chosen: no file of the first commit gives it. ProgressiveLockerComponent takes its locker out of the feature holder
+		// as it stands over free spins (it adds it back after, and disposes it itself).
+		Keep = None,
 		// value chosen: no file of the first commit gives it. InGameNotificationController takes a shown notification's
 		// view off its canvas as it stands (while the controller is alive; otherwise it disposes the view itself).
 		Detach = None
