@@ -676,7 +676,7 @@ namespace BRITEVEX.Arena.Game
             builder.RegisterType<MachinesExecutionStrategies>();
             builder.RegisterType<BalanceCheckController>().ExternallyOwned();
             builder.RegisterType<MiniGameInitializer>().InstancePerLifetimeScope();
-            builder.RegisterType<ShowLevelUpPopupCommand>();
+            builder.RegisterType<ShowLevelUpPopupCommand>().AsSelf().As<BRITEVEX.LevelUp.API.Command.IShowLevelUpPopupCommand>();
             builder.RegisterType<RegistrationInfoPopupController<AfterFiveInRowRegistrationInfoForReminderPopup>>().ExternallyOwned();
             builder.RegisterType<RegistrationInfoPopupController<AfterLevelUpRegistrationInfoWithDevicesPopup>>().ExternallyOwned();
         }

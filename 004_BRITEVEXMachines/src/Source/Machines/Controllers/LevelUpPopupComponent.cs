@@ -278,7 +278,7 @@ namespace BRITEVEX.Machines.LevelUp
             }
 
             await this.CreateAndAddControllerWithScope<MachineUnlockedPopupController, Unit>(
-                _controllerContext, _loadingOverlayFactory, Scope, c => c.Games = games);
+                _controllerContext, _loadingOverlayFactory, Scope, c => c.Games = games.Select(BRITEVEX.Shared.Common.Model.GameModel.From).ToArray());
         }
 
         private void AddMachineUnlockedNotificationController(GameModel[] games)

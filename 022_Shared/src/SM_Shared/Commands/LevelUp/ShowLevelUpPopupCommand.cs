@@ -27,7 +27,7 @@ using BRITEVEX.Shared.TotalRewardsSocial.UI;
 
 namespace BRITEVEX.Shared.LevelUp
 {
-	public class ShowLevelUpPopupCommand : CommandBase
+	public partial class ShowLevelUpPopupCommand : CommandBase
 	{
 		private readonly ISocialNetwork _socialNetwork;
 

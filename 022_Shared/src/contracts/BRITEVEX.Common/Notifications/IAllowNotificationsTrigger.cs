@@ -19,7 +19,10 @@ namespace BRITEVEX.Contracts.Notifications
         PaymentsPurchased = Purchase,
 
         // The free lotto bonus collected, as LottoBonusFreeController names it.
-        AfterLottoFree = LottoBonus
+        AfterLottoFree = LottoBonus,
+
+        // A level up shown in a machine, as LevelUpPopupComponent names it.
+        OnLevelUp = Level
     }
 
     public interface IAllowNotificationsTrigger

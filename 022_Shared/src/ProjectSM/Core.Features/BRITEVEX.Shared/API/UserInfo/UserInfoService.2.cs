@@ -24,7 +24,19 @@ namespace BRITEVEX.Shared.API.UserInfo
         // the experience at which the next level starts (0: not known), so that what is still needed gives the experience
         private double _nextLevelExperience;
 
+        // true once the level service gave a level up (DoLevelUp): from then on level ups are taken from it
+        // (LevelChanged) and no longer from the spins' answers
+        private bool _asyncLevelUpdates;
+
         public event Action ProgressChanged;
+
+        // A new level the level service gave (DoLevelUp), with its rewards.
+        public event Action<int, LevelUpRewards> LevelChanged;
+
+        public bool IsAsyncLevelUpdatesEnabled
+        {
+            get { return _asyncLevelUpdates; }
+        }
 
         public int UserLevel
         {
@@ -67,7 +79,7 @@ namespace BRITEVEX.Shared.API.UserInfo
 
         // The experience reached the next level: the level service is asked for the new level; when it is higher, the
         // rewards are the coins the level service named for the next level before it was reached. No level up (or the
-        // services failed): no rewards.
+        // services failed): no rewards. A level up is told to LevelChanged.
         public async Task<LevelUpRewards> DoLevelUp()
         {
             var levelBefore = _level;
@@ -87,7 +99,10 @@ namespace BRITEVEX.Shared.API.UserInfo
             await GetUserLevelRewardsWithPossibleEmptyData();
 
             var coins = rewards == null ? 0 : rewards.nextLevelReward;
-            return new LevelUpRewards(coins, 0, string.Empty);
+            var levelUpRewards = new LevelUpRewards(coins, 0, string.Empty);
+            _asyncLevelUpdates = true;
+            LevelChanged?.Invoke(userInfo.level, levelUpRewards);
+            return levelUpRewards;
         }
 
         // Experience was added (a spin): the progress towards the next level and what is still needed for it.

@@ -48,6 +48,9 @@ namespace BRITEVEX.Machines
         /// <summary>The slot finished its init (PreloaderComponent): the machine's preloader may go.</summary>
         public readonly Core.Events.EventSource SlotReady = new Core.Events.EventSource();
 
+        /// <summary>A level up was shown in the machine (LevelUpPopupComponent raises it after its popup or notification).</summary>
+        public readonly Core.Events.EventSource LevelUpShown = new Core.Events.EventSource();
+
         public MachinesEventAggregator()
         {
             ViewPortOffsetReplay = CreateConnectedReplay(ViewPortOffset);

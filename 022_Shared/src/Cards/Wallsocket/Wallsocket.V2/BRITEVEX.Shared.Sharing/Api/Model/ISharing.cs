@@ -18,6 +18,8 @@ namespace BRITEVEX.Sharing.API.Model
     {
         Giftless = -1,
         LevelUp = 1,
+        // The level up's sharing as LevelUpPopupComponent names it.
+        OnLevelUp = LevelUp,
         FiveInRow = 2,
         CompleteFreeSpins = 3,
         BonusGame = 4,
