@@ -124,6 +124,8 @@ namespace SM.Segmentation.API
         ONBOARDING_PANEL,           // OnBoardingSidePanelActivator: the machines' on-boarding side panel (value chosen: no file of the first commit gives it)
         LevelUpAsPopup,             // LevelUpModelBuilder: the level up shown as a popup past the config's levels (value chosen: no file of the first commit gives it)
         HIDE_LOTTOFREE_WON_SMALL_POPUP, // LottoBonusFreeController: no small "you won" window after the free lotto's coins (value chosen: no file of the first commit gives it)
+        Settings_SessionBasedRemoval, // SettingsSetProvider: the settings' "delete games automatically" row (value chosen: no file of the first commit gives it)
+        Settings_AdPersonalization, // SettingsSetProvider: the settings' personalized ads row (value chosen: no file of the first commit gives it)
         SlotoQuest = Adventures,    // AdventuresIconController: the adventures (SlotoQuest, "SQ") feature's new badge segment
         SlotoCard = SlotoCards,     // BottomLockIconControllersFactory: the sloto cards' locked icon (FeatureIconSegmentMap maps that icon to SlotoCards)
     }

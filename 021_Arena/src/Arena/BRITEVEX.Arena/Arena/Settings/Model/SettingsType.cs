@@ -15,6 +15,11 @@ namespace BRITEVEX.Arena.Arena.Settings.Model
         JackpotAnnouncements,
         OneConnectUserInfo,
         FacebookConnect,
-        PersonalizedAds
+        PersonalizedAds,
+
+        // The OneConnect account's row, as SettingsSetProvider names it.
+        OneConnect = OneConnectUserInfo,
+        // No row (SettingsSetProvider's place of the OneConnect row when OneConnect is off); value chosen: no file of the first commit gives it
+        None = -1
     }
 }

@@ -1,0 +1,38 @@
+using System;
+using BRITEVEX.Jackpot.Extensions;
+using SM.Segmentation.API;
+using BRITEVEX.Shared.Common.Model;
+
+namespace BRITEVEX.Arena.Load.Extenders
+{
+    public partial class CreateJackpotExtender
+    {
+        // The lobby's jackpot repository: off when none of the jackpot kinds is among the player's segments; else the
+        // server's jackpot mini games are loaded into it (a failing server leaves it empty) while the load goes on.
+        private JackpotRepository CreateJackpotRepository(GamesRepository gamesRepository, SegmentationProfile features)
+        {
+            var repository = _jackpotRepositoryFactory(gamesRepository);
+            if (!repository.Feature.IsAnyJackpotEnabled(features))
+            {
+                repository.Feature.Disable();
+                return repository;
+            }
+
+            LoadJackpots(repository, _jackpotModelBuilderFactory(gamesRepository));
+            return repository;
+        }
+
+        private async void LoadJackpots(JackpotRepository repository, JackpotModelBuilder modelBuilder)
+        {
+            try
+            {
+                var minigames = await ReturnEmptyOnException(() => _jackpotApi.GetMinigames());
+                repository.Update(modelBuilder.Build(minigames));
+            }
+            catch (Exception e)
+            {
+                Log.Error("Jackpots were not loaded", e);
+            }
+        }
+    }
+}

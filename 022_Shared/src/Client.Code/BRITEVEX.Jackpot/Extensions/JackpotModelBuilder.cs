@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using System.Linq;
+using BRITEVEX.Jackpot.API.Dto;
+using BRITEVEX.Shared.Common.Model;
+
+namespace BRITEVEX.Jackpot.Extensions
+{
+    // Makes the jackpot models of the server's mini games (IJackpotMinigameApi.GetMinigames): expired ones and those of
+    // machines the lobby doesn't hold are dropped; a machine with several keeps its latest (the highest id).
+    public class JackpotModelBuilder
+    {
+        public delegate JackpotModelBuilder Factory(GamesRepository gamesRepository);
+
+        private readonly GamesRepository _gamesRepository;
+
+        public JackpotModelBuilder(GamesRepository gamesRepository)
+        {
+            _gamesRepository = gamesRepository;
+        }
+
+        public IReadOnlyCollection<JackpotMinigameModel> Build(IEnumerable<JackpotGetMinigameResponse> minigames)
+        {
+            if (minigames == null)
+            {
+                return new JackpotMinigameModel[0];
+            }
+
+            return minigames
+                .Where(m => m != null && !m.expired && IsInLobby(m.machine_id))
+                .GroupBy(m => m.machine_id)
+                .Select(g => g.OrderByDescending(m => m.mini_game_id).First())
+                .Select(m => new JackpotMinigameModel
+                {
+                    GameId = m.machine_id,
+                    MinigameId = m.mini_game_id,
+                    Name = m.mini_game == null ? null : m.mini_game.mini_game_name,
+                    Version = m.mini_game == null ? null : m.mini_game.version,
+                    TotalBet = m.total_bet
+                })
+                .ToArray();
+        }
+
+        private bool IsInLobby(int gameId)
+        {
+            return _gamesRepository == null || _gamesRepository.GetById(gameId) != null;
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BRITEVEX.Shared.Common.Model;
+
+namespace BRITEVEX.Jackpot.Extensions
+{
+    // The lobby's jackpots: the jackpot mini game of each machine (by game id) and whether jackpots are on at all.
+    // Made at load by CreateJackpotExtender; the settings (SettingsSetProvider) and UpdateJackpotsExtender read its feature.
+    public class JackpotRepository
+    {
+        public delegate JackpotRepository Factory(GamesRepository gamesRepository);
+
+        private readonly GamesRepository _gamesRepository;
+        private Dictionary<int, JackpotMinigameModel> _byGameId = new Dictionary<int, JackpotMinigameModel>();
+
+        // The jackpots changed (new ones loaded, or the feature went off and they were dropped).
+        public event Action Updated;
+
+        public JackpotRepository(GamesRepository gamesRepository)
+        {
+            _gamesRepository = gamesRepository;
+            Feature = new JackpotsFeature();
+            Feature.Disabled += OnFeatureDisabled;
+        }
+
+        public JackpotsFeature Feature { get; private set; }
+
+        public GamesRepository Games
+        {
+            get { return _gamesRepository; }
+        }
+
+        public IReadOnlyCollection<JackpotMinigameModel> All
+        {
+            get { return _byGameId.Values.ToArray(); }
+        }
+
+        public JackpotMinigameModel GetByGameId(int gameId)
+        {
+            JackpotMinigameModel model;
+            return _byGameId.TryGetValue(gameId, out model) ? model : null;
+        }
+
+        // The server's jackpots replace the held ones; none are held while the feature is off.
+        public void Update(IEnumerable<JackpotMinigameModel> jackpots)
+        {
+            if (!Feature.IsEnabled)
+            {
+                return;
+            }
+
+            var byGameId = new Dictionary<int, JackpotMinigameModel>();
+            foreach (var jackpot in jackpots ?? Enumerable.Empty<JackpotMinigameModel>())
+            {
+                byGameId[jackpot.GameId] = jackpot;
+            }
+
+            _byGameId = byGameId;
+            Updated?.Invoke();
+        }
+
+        private void OnFeatureDisabled()
+        {
+            _byGameId = new Dictionary<int, JackpotMinigameModel>();
+            Updated?.Invoke();
+        }
+    }
+}
