@@ -382,6 +382,8 @@ namespace BRITEVEX.Machines.Slots.Components.Popups.Entity.Model
 
 namespace BRITEVEX.Machines.Slots.Games.Common.DelayedActionComponents
 {
+}
+
 namespace BRITEVEX.Machines.Slots.Components.Common.BaseGame.Cheats
 {
     // Imported by SpinActivityNotificationComponent (as Common.BaseGame.Cheats), which uses no type of it.
