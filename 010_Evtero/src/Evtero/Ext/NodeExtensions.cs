@@ -55,6 +55,15 @@ namespace Evtero.Ext
             return state != null && state.EnterAction != null ? state.EnterAction.Duration : 0f;
         }
 
+        /// <summary>The enter action of the node's state with that id, null for no such state (SceneObjectExtensions' node form).</summary>
+        public static Evtero.Actions.AbstractIntervalAction GetStateMachineAction(this ControlNode node, FastString stateId)
+        {
+            if (node.StateMachine == null)
+                return null;
+            var state = node.StateMachine.FindStateById<AbstractState>(stateId);
+            return state != null ? state.EnterAction : null;
+        }
+
         /// <summary>The node itself when it is a control node, else the nearest control node under it (breadth first).</summary>
         public static ControlNode FindByControl(this AbstractNode node)
         {

@@ -34,6 +34,11 @@ namespace BRITEVEX.Machines.UI.Popups.MegaWin
 			};
 		}
 
+		// A popup standing for another generation's popup (V3.MegaWinPopupHost): an empty scene, without a content container.
+		protected MegaWinPopupBase(SceneObject shell) : base(shell)
+		{
+		}
+
 		protected override void InitializeComponents()
 		{
 			_contentContainer = _sceneObject.FindById<SceneObject>(FastString.Make("ContentContainer"));

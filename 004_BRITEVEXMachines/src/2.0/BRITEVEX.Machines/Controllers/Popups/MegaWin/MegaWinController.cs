@@ -31,6 +31,9 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
         public double Amount;
         public WinType WinType;
         public IMegaWinPopupFactory PopupFactory;
+        // The machine the win is on (the shared mega win names it) and the spin's sharing tokens: a big-win token offers sharing.
+        public int GameId;
+        public BRITEVEX.GameSharing.API.Model.ShareTokenProvider ShareTokens;
 
         public MegaWinController(Game game, UIFactory uiFactory, ControllerFactory controllerFactory, IOverlayFactory overlayFactory, ICommandFactory commandFactory, InvisibleOverlayFactory loadingOverlayFactory, RenvatraAnalytics analytics)
             : base(uiFactory, overlayFactory)
@@ -111,7 +114,7 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
                     createPopupFunc = () => PopupFactory.CreateBigWinWithDustPopup();
                     break;
                 case WinType.MegaWin:
-                    if (Share == false)
+                    if (Share == false && HasShareToken() == false)
                     {
                         createPopupFunc = () => PopupFactory.CreateMegaWinPopup();
                     }
@@ -125,9 +128,19 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
 
             if (createPopupFunc != null)
             {
+                // A V3 machine's factory hands its popup through a host of the older type: the V3 popup is shown.
+                var created = createPopupFunc();
+                var host = created as BRITEVEX.Machines.UI.Popups.MegaWin.V3.MegaWinPopupHost;
+                if (host != null)
+                {
+                    await ShowPopupV3(host.Popup, amount);
+                    return;
+                }
+
                 var createFunc = new Func<Popup<MegaWinResult>>(delegate
                     {
-                        var popup = createPopupFunc();
+                        var popup = created ?? createPopupFunc();
+                        created = null;
                         _animator.Animate(2500, 0d, amount, (v) =>
                             {
                                 popup.SetWinAmount(v);
@@ -143,6 +156,35 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
                     DispatchBubblingEvent(new GiftSharingEvent(new MegaWinSharing(amount)));
                     _analytics.TrackUI("/sharing/mega-win/share/");
                 }
+            }
+        }
+
+        private bool HasShareToken()
+        {
+            return ShareTokens != null &&
+                !string.IsNullOrEmpty(ShareTokens.GetShareTokenForEvent(BRITEVEX.Sharing.API.Model.SharingEvent.BigWin));
+        }
+
+        // The V3 popup counts the win up as the older one does and is shown over the same loading overlay.
+        private async Task ShowPopupV3(BRITEVEX.Machines.UI.Popups.MegaWin.V3.MegaWinPopupBase popup, double amount)
+        {
+            var result = await BRITEVEX.AutofacExtensions.Controllers.SharedOverlayPopupExtensions.CreateAndShowPopup(this,
+                _loadingOverlayFactory,
+                () =>
+                {
+                    _animator.Animate(2500, 0d, amount, (v) =>
+                        {
+                            popup.SetWinAmount(v);
+                        }, MathHelper.LinearInterpolation);
+
+                    return (SYDENOR.Common.UI.IContentViewWithResult<MegaWinResult, Evtero.Scene.V3.AbstractNode>) popup;
+                },
+                ViewContext);
+
+            if (result.IsCompleted && result.Result == MegaWinResult.CloseAndShare)
+            {
+                DispatchBubblingEvent(new GiftSharingEvent(new MegaWinSharing(amount, GameId)));
+                _analytics.TrackUI("/sharing/mega-win/share/");
             }
         }
     }

@@ -54,12 +54,24 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
                 return TaskUtils.CompletedTask;
             }
 
+            return ShowPopupInternal(winType, winAmount, canShare, null, viewContext);
+        }
+
+        /// <summary>
+        /// Shows the mega-win controller for a win that is not normal (a machine may give its own popup factory):
+        /// the machine's id and the spin's sharing tokens go with it.
+        /// </summary>
+        protected virtual Task ShowPopupInternal(WinType winType, double winAmount, bool canShare,
+            BRITEVEX.GameSharing.API.Model.ShareTokenProvider shareTokens, IViewContext viewContext = null)
+        {
             return this.CreateAndAddController<MegaWinController, Evtero.Unit>(_controllerFactory,
                 _loadingOverlayFactory, c =>
                 {
                     c.WinType = winType;
                     c.Amount = winAmount;
                     c.Share = canShare;
+                    c.GameId = GameId;
+                    c.ShareTokens = shareTokens;
                 },
                 viewContext: viewContext ?? ViewContext
             );

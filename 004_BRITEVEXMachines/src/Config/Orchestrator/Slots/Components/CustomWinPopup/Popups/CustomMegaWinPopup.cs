@@ -1,6 +1,7 @@
 using BRITEVEX.CommonViews.Items;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.UI.Popups.MegaWin;
+using MegaWinPopupBase = BRITEVEX.Machines.UI.Popups.MegaWin.V3.MegaWinPopupBase; // the V3 popup base (the namespace's own is the older scene-object one)
 using SM.TextValueFormatter.Contracts;
 using static Evtero.Ext.NodeExtensions;
 using ContentSystem.Scenes;
@@ -77,7 +78,7 @@ namespace BRITEVEX.Machines.Slots.Components.CustomWinPopup.Popups
             {
                 Vector2D relativePosition = Vector2D.Add(
                     Vector2D.Subtract(_shareBtn.TransformModel.Position, _shareBtn.TransformModel.Origin),
-                    _shareBtn.TouchableArea.Position);
+                    _shareBtn.TouchableArea.Position());
                 var parentModel = _shareBtn.Parent.CalculateTransformModel();
                 var localPosition = Vector2D.Subtract(relativePosition, parentModel.Origin);
                 localPosition = Vector2D.Multiply(localPosition, _shareBtn.Parent.Parent.TransformModel.Scale);
