@@ -18,6 +18,7 @@ namespace BRITEVEX.Shared
 		public void Process<T>(T resource, object tag) where T : IDisposableOwner
 		{
 			TryAttachBehavior<TrackLandscapeBehavior>(resource);
+			TryAttachBehavior<ScaleBehavior>(resource); // the popups that ask to be fitted into the screen (MegaWinPopupWithScale)
 		}
 
 		private void TryAttachBehavior<TSceneBehavior>(IDisposableOwner scene) where TSceneBehavior : ISceneBehavior
