@@ -35,6 +35,7 @@ namespace BRITEVEX.Machines.UI.Popups.BonusRestore
                     popup._closeBtn.Clicked += () => popup._closedByPlayer = true;
 
                 var result = await popup.ShowOverGame();
+                await Task.Yield(); // the close button's own handler closes the popup before the player's flag is set
                 if (result.IsCompleted)
                     return new OperationResult<BonusRestorePopupResult>(BonusRestorePopupResult.StartBonus);
                 if (popup._closedByPlayer)
