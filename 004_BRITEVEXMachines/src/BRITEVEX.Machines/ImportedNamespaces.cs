@@ -398,3 +398,8 @@ namespace BRITEVEX.Machines.Slots.Runtime
 {
     // Imported by ProgressiveLockerComponent, which uses no type of it.
 }
+
+namespace BRITEVEX.Machines.MiniGames.Engine
+{
+    // Imported by BonusPreloaderStrategy, which uses no type of it.
+}

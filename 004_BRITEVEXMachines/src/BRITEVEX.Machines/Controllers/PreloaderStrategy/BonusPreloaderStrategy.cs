@@ -5,7 +5,7 @@ using BRITEVEX.Machines.MiniGames.Infra;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Common;
 using BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Component;
-using MiniGameBase = BRITEVEX.Machines.Controllers.Bonus.Common.MiniGameBase;
+using MiniGameBase = BRITEVEX.Machines.MiniGames.Infra.MiniGameBase;
 
 namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
 {
