@@ -133,14 +133,22 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
                 var host = created as BRITEVEX.Machines.UI.Popups.MegaWin.V3.MegaWinPopupHost;
                 if (host != null)
                 {
-                    await ShowPopupV3(host.Popup, amount);
+                    using (host)
+                    {
+                        await ShowPopupV3(host.Popup, amount);
+                    }
                     return;
+                }
+
+                // The older popup is created under the loading overlay (createFunc): the one made to look is let go.
+                if (created != null)
+                {
+                    created.Dispose();
                 }
 
                 var createFunc = new Func<Popup<MegaWinResult>>(delegate
                     {
-                        var popup = created ?? createPopupFunc();
-                        created = null;
+                        var popup = createPopupFunc();
                         _animator.Animate(2500, 0d, amount, (v) =>
                             {
                                 popup.SetWinAmount(v);
@@ -168,10 +176,12 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
         // The V3 popup counts the win up as the older one does and is shown over the same loading overlay.
         private async Task ShowPopupV3(BRITEVEX.Machines.UI.Popups.MegaWin.V3.MegaWinPopupBase popup, double amount)
         {
+            var taken = false;
             var result = await BRITEVEX.AutofacExtensions.Controllers.SharedOverlayPopupExtensions.CreateAndShowPopup(this,
                 _loadingOverlayFactory,
                 () =>
                 {
+                    taken = true;
                     _animator.Animate(2500, 0d, amount, (v) =>
                         {
                             popup.SetWinAmount(v);
@@ -180,6 +190,12 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
                     return (SYDENOR.Common.UI.IContentViewWithResult<MegaWinResult, Evtero.Scene.V3.AbstractNode>) popup;
                 },
                 ViewContext);
+
+            // A show cancelled before the popup was taken never disposes it.
+            if (!taken)
+            {
+                popup.Dispose();
+            }
 
             if (result.IsCompleted && result.Result == MegaWinResult.CloseAndShare)
             {
