@@ -32,15 +32,24 @@ namespace BRITEVEX.CommonViews.Scroll
             where TSliderContainer : BaseSliderContainer 
             where TSlider : BaseSlider
         {
+            return CreateSliderForScroll<TSliderContainer, TSlider>(scroll, size, contentManager, uiFactory.CreateAndInitialize<TSliderContainer>, uiFactory.CreateAndInitialize<TSlider>);
+        }
+
+        // The slider made by either factory type (IUIFactory above, the older BRITEVEX.Shared.UIFactory in SharedUIFactoryScrollExtensions).
+        public static TSliderContainer CreateSliderForScroll<TSliderContainer, TSlider>(ScrollAreaNode scroll, Size size, IContentManager contentManager,
+            Func<TSliderContainer> createSliderContainer, Func<TSlider> createSlider)
+            where TSliderContainer : BaseSliderContainer 
+            where TSlider : BaseSlider
+        {
             var game = scroll.Game;
 
             // create decorative sprite + material
-            var sliderContainer = uiFactory.CreateAndInitialize<TSliderContainer>();
+            var sliderContainer = createSliderContainer();
             sliderContainer.BoundingRect = new Rectangle(size);
             sliderContainer.SpriteNode.SpriteRenderer.Size = size;
             sliderContainer.SpriteNode.NormalSpriteRenderer.StretchMode = StretchMode.RepeatXY;
 
-            var slider = uiFactory.CreateAndInitialize<TSlider>();
+            var slider = createSlider();
 
             sliderContainer.AddOwnership(slider);
 
