@@ -133,10 +133,7 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
                 var host = created as BRITEVEX.Machines.UI.Popups.MegaWin.V3.MegaWinPopupHost;
                 if (host != null)
                 {
-                    using (host)
-                    {
-                        await ShowPopupV3(host.Popup, amount);
-                    }
+                    await ShowPopupV3(host.Popup, amount);
                     return;
                 }
 
