@@ -137,15 +137,11 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
                     return;
                 }
 
-                // The older popup is created under the loading overlay (createFunc): the one made to look is let go.
-                if (created != null)
-                {
-                    created.Dispose();
-                }
-
+                // The popup made to look is the one shown under the loading overlay (createFunc).
                 var createFunc = new Func<Popup<MegaWinResult>>(delegate
                     {
-                        var popup = createPopupFunc();
+                        var popup = created ?? createPopupFunc();
+                        created = null;
                         _animator.Animate(2500, 0d, amount, (v) =>
                             {
                                 popup.SetWinAmount(v);
@@ -155,6 +151,11 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
                     });
 
                 var result = await this.CreateAndShowPopup(_loadingOverlayFactory, createFunc);
+                // A show cancelled before the popup was taken never disposes it.
+                if (created != null)
+                {
+                    created.Dispose();
+                }
 
                 if (result.IsCompleted && result.Result == MegaWinResult.CloseAndShare)
                 {
