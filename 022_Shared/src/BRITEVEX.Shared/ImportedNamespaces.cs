@@ -521,3 +521,17 @@ namespace BRITEVEX.UserBonuses.API.Events
 namespace BRITEVEX.UserBonuses.UI.Strategy
 {
 }
+
+// StarDiceBonusController (021) imports these from another version and uses nothing of them (its AlreadyCollectedPopup
+// is BRITEVEX.Shared.Gifts.View's, its star dice models come from BRITEVEX.Bonuses.API.Models.DiceBonus): declared for its usings.
+namespace BRITEVEX.Analytics.AnalyticsServices
+{
+}
+
+namespace BRITEVEX.Bonuses.Models
+{
+}
+
+namespace BRITEVEX.Shared.Messages.AlreadyCollectedPopup
+{
+}

@@ -51,6 +51,13 @@ namespace BRITEVEX.Shared.ContactSupport
             popup.DisposeIfNotNull();
         }
 
+        // The error popup of a controller shown in the view context it names, as StarDiceBonusController calls it
+        // (Execute(this, viewContext: ...)): the same as the controller's Execute with that context locked.
+        public Task Execute(IControllerBase controller, IViewContext viewContext)
+        {
+            return Execute(controller, lockedContext: viewContext);
+        }
+
         public async Task Execute(IViewContext lockedContext, CancellationToken token = default(CancellationToken),
             PopupTextDescriptor popupText = null, ErrorPopupSettings popupSettings = null,
             IShowingBehavior<AbstractNode> showingBehavior = null)

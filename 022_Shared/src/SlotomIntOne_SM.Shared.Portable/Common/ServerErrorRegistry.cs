@@ -3,6 +3,11 @@ namespace BRITEVEX.Shared {
 		public static bool IsBonusAlreadyCollectedError(long errorCode) {
 			return (errorCode == -2L || errorCode == -3L || errorCode == -8L || errorCode == -9L);
 		}
+		// The star dice bonus is the bonus service's (as StarDiceBonusController asks it of the error code): its
+		// already-collected codes are the bonus's.
+		public static bool IsStarDiceBonusAlreadyCollected(this long errorCode) {
+			return IsBonusAlreadyCollectedError(errorCode);
+		}
 		public static bool IsLuckySpinAlreadyCollectedError(long errorCode) {
 			return (errorCode == -2L || errorCode == -3L || errorCode == -9L);
 		}

@@ -123,6 +123,9 @@ namespace BRITEVEX.Promotions.Model
         MysteryGiftActivated = 109,
         // The HR power promotion as the arena's BonusBoostersController names it: while it runs the bonanza badge shows the
         // doubled white wedges' multiplier (what GetWhiteMultiplier adds to the bonanza's)
-        HrPower = DoubleWhiteWedges
+        HrPower = DoubleWhiteWedges,
+        // The special bonus's boost as StarDiceBonusController names it: while it runs the star dice shows the multiplied
+        // special bonus's multiplier (what GetSpecialBonusPromotionMultiplier reads)
+        Bonus_Special_EveningBonusBoost = MultiplySpecialBonus
     }
 }

@@ -68,5 +68,10 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// A machine feature's win shared from its own popup (the QueenOfHearts mini bonus), as MapsComponent names it
         /// </summary>
         GameFeature = Feature,
+
+        /// <summary>
+        /// When user shares the star dice bonus's win (StarDiceBonusController)
+        /// </summary>
+        ShareStarDiceBonus = 10, // value chosen: no file of the first commit gives it
     }
 }
