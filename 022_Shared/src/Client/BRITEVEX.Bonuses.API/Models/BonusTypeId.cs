@@ -109,6 +109,8 @@ namespace BRITEVEX.Bonuses.API.Models
 		PremiumMegaLotto = LottoBonusPremium,
 		// the free lotto bonus as LottoBonusFreeController names it
 		QUICK_BONUS = LottoBonus,
+		// the lotto bonus by its server name, as ShowLottoBonusReadyCommand names it
+		LOTTO_BONUS = LottoBonus,
 		// the special bonus by its server name, as LottoBonusFreeController names it
 		SPECIAL_BONUS = SpecialBonus,
 		// The raffles' draw results, kept by the user bonus service under the RAFFLES type (RafflesService).

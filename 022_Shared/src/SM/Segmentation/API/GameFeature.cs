@@ -126,6 +126,8 @@ namespace SM.Segmentation.API
         HIDE_LOTTOFREE_WON_SMALL_POPUP, // LottoBonusFreeController: no small "you won" window after the free lotto's coins (value chosen: no file of the first commit gives it)
         Settings_SessionBasedRemoval, // SettingsSetProvider: the settings' "delete games automatically" row (value chosen: no file of the first commit gives it)
         Settings_AdPersonalization, // SettingsSetProvider: the settings' personalized ads row (value chosen: no file of the first commit gives it)
+        lotto_progress_segmented,   // ShowLottoBonusReadyCommand: the lotto ready popup without the days count (LottoPromoPopup.AsReady's isExtraLotto) (value chosen: no file of the first commit gives it)
+        lotto_bonus,                // ShowLottoBonusReadyCommand: the lotto bonus feature by the newer profile's key; not an alias of ENABLE_LOTTO_BONUS, since the provider keys a feature by its ToString() (value chosen: no file of the first commit gives it)
         SlotoQuest = Adventures,    // AdventuresIconController: the adventures (SlotoQuest, "SQ") feature's new badge segment
         SlotoCard = SlotoCards,     // BottomLockIconControllersFactory: the sloto cards' locked icon (FeatureIconSegmentMap maps that icon to SlotoCards)
     }

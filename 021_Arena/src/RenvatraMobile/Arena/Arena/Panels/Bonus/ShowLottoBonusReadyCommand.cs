@@ -16,12 +16,13 @@ using SM.Segmentation.API;
 using BRITEVEX.Sharing.API.Command;
 using BRITEVEX.Sharing.API.Model;
 using Core;
-using BRITEVEX.Segmentation;
+using SM.Segmentation;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Settings;
 using EventBus.Extensions.RemoteApi;
 using BRITEVEX.Analytics.EventStreaming.Events;
 using BRITEVEX.RegistrationReminders.API.Model;
+using ViewContext = SYDENOR.Common.UI.ViewContext; // the namespace of NullShowingBehavior
 
 
 namespace BRITEVEX.Arena.Panels.Bonus
@@ -54,7 +55,7 @@ namespace BRITEVEX.Arena.Panels.Bonus
 
         public async Task Execute(UIControllerBase controller, System.Func<System.IDisposable> showFadeForLotto)
         {
-            if (_gameSession.BonusModel.BonusType == BonusTypeId.LOTTO_BONUS &&
+            if (_gameSession.BonusModel.BonusTypeId == BonusTypeId.LOTTO_BONUS &&
                 _gameSession.BonusModel.IsReady)
             {
                 var isAssetsReady = await _assetsHandler.RequestAndWait("lotto_bonus_notification_popups",

@@ -123,6 +123,10 @@ namespace BRITEVEX.Promotions.Model
         MysteryGiftActivated = 109,
         // The HR power promotion as the arena's BonusBoostersController names it: while it runs the bonanza badge shows the
         // doubled white wedges' multiplier (what GetWhiteMultiplier adds to the bonanza's)
-        HrPower = DoubleWhiteWedges
+        HrPower = DoubleWhiteWedges,
+        // The lotto premium's promotions as the arena's ShowLottoBonusReadyCommand names them (by the server's ids): the
+        // premium lotto's multiplier for all users and for premium users (their data is LottoBonusPremiumData)
+        lotto_bonus_premium_multiplier_all = LottoPremiumMultiplyAll,
+        lotto_bonus_premium_multiplier_premium = LottoPremiumMultiplyPremium
     }
 }

@@ -68,5 +68,10 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// A machine feature's win shared from its own popup (the QueenOfHearts mini bonus), as MapsComponent names it
         /// </summary>
         GameFeature = Feature,
+
+        /// <summary>
+        /// The lotto premium's promotion shared from the lotto promo popup, as ShowLottoBonusReadyCommand names its trigger
+        /// </summary>
+        Lower = PromotionSharing,
     }
 }
