@@ -126,7 +126,7 @@ namespace BRITEVEX.Promotions.Model
         HrPower = DoubleWhiteWedges,
         // The special bonus's boost as StarDiceBonusController names it: while it runs the star dice shows the multiplied
         // special bonus's multiplier (what GetSpecialBonusPromotionMultiplier reads)
-        Bonus_Special_EveningBonusBoost = MultiplySpecialBonus
+        Bonus_Special_EveningBonusBoost = MultiplySpecialBonus,
         // The lotto premium's promotions as the arena's ShowLottoBonusReadyCommand names them (by the server's ids): the
         // premium lotto's multiplier for all users and for premium users (their data is LottoBonusPremiumData)
         lotto_bonus_premium_multiplier_all = LottoPremiumMultiplyAll,

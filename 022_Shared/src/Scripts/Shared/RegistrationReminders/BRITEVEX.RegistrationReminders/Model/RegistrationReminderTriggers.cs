@@ -73,6 +73,7 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// When user shares the star dice bonus's win (StarDiceBonusController)
         /// </summary>
         ShareStarDiceBonus = 10, // value chosen: no file of the first commit gives it
+        /// <summary>
         /// The lotto premium's promotion shared from the lotto promo popup, as ShowLottoBonusReadyCommand names its trigger
         /// </summary>
         Lower = PromotionSharing,
