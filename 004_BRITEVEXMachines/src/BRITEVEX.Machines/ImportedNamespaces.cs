@@ -403,3 +403,7 @@ namespace BRITEVEX.Machines.MiniGames.Engine
 {
     // Imported by BonusPreloaderStrategy, which uses no type of it.
 }
+
+namespace BRITEVEX.Machines.Slots.Components.Freespins
+{
+}

@@ -535,3 +535,7 @@ namespace BRITEVEX.Bonuses.Models
 namespace BRITEVEX.Shared.Messages.AlreadyCollectedPopup
 {
 }
+
+namespace BRITEVEX.CommonViews.Contracts.Dto
+{
+}

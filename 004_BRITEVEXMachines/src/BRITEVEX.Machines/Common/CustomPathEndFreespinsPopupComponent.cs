@@ -4,6 +4,7 @@ using BRITEVEX.Machines.SlotEngine;
 using BRITEVEX.Machines.Slots;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents;
 using BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup;
+using PartitionedEndFreespinsPopup = BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup.PartitionedEndFreespinsPopup;
 using BRITEVEX.Machines.UI.Popups;
 using BRITEVEX.Machines.Utils;
 

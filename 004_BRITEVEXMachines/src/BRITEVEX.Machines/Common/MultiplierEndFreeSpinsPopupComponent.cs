@@ -4,6 +4,8 @@ using BRITEVEX.GameNRE.Model;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents;
 using BRITEVEX.Machines.UI.Popups;
+using EndFreespinPopupComponent = BRITEVEX.Machines.Slots.Components.PopupsComponents.V3.EndFreespinPopupComponent;
+using EndFreeSpinPopup = BRITEVEX.Machines.UI.Popups.V3.EndFreeSpinPopup;
 
 namespace BRITEVEX.Machines.Slots.Games.Common
 {

@@ -9,7 +9,7 @@ using BRITEVEX.TextResources;
 
 namespace BRITEVEX.Machines.UI.Popups
 {
-    internal class DynamicPaytablePopup : PaytablePopup
+    internal class DynamicPaytablePopup : V3.PaytablePopup
     {
         public DynamicPaytablePopup(ContainerNode rootSceneObject, IHierarchicContentManager contentManager) :
             base(rootSceneObject, contentManager)

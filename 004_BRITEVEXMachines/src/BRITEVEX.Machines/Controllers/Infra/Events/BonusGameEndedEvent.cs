@@ -19,6 +19,14 @@ namespace BRITEVEX.Machines.Controllers.Events
         {
             IsAdditional = isAdditional;
         }
+
+        /// <summary>Whether the total win counts up to the amount (false: it shows at once, as the Fast Cash promotion's cash).</summary>
+        public bool Animate = true;
+
+        public WinAmountEvent(double winAmount, bool isAdditional = false, bool animate = true) : this(winAmount, isAdditional)
+        {
+            Animate = animate;
+        }
     }
 
     public class BonusGameEndedEvent : WinAmountEvent

@@ -13,6 +13,7 @@ using BRITEVEX.CommonViews.Contracts;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Freespins;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents;
+using EndFreespinsWithCoinsSharePopupComponent = BRITEVEX.Machines.Slots.Components.PopupsComponents.V3.EndFreespinsWithCoinsSharePopupComponent;
 using BRITEVEX.Machines.UI.Popups;
 using BRITEVEX.Machines.Utils;
 using SM.Segmentation.API;
@@ -115,7 +116,7 @@ namespace BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup
 
 			Action opened = null;
 			opened = () => {
-				GameEnvironment.SlotEventDispatcher.Dispatch(new SimpleEventWithId("EndFsPopupOpenedEventId", null));
+				GameEnvironment.SlotEventDispatcher.Dispatch(new SimpleEventWithId("EndFsPopupOpenedEventId", (IEventData)null));
 				endFreeSpinsPopup.Opened -= opened;
 			};
 			endFreeSpinsPopup.Opened += opened;

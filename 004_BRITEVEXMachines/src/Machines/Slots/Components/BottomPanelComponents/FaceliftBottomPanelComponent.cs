@@ -326,6 +326,12 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
 
         protected virtual void SetTotalWin(WinAmountEvent winEvent)
         {
+            if (!winEvent.Animate && !winEvent.IsAdditional)
+            {
+                ShowTotalWinInfo.SetRecoveryTotalWin(winEvent.WinAmount);
+                return;
+            }
+
             if (winEvent.IsAdditional)
             {
                 ShowTotalWinInfo.AddTotalWin(winEvent.WinAmount);

@@ -16,6 +16,8 @@ using Evtero.Ext;
 using ReelsEngine;
 using BRITEVEX.Machines.Controllers.Commands;
 using BRITEVEX.Machines.UI.Popups;
+using EndFreeSpinPopup = BRITEVEX.Machines.UI.Popups.V3.EndFreeSpinPopup;
+using StartFreeSpinPopup = BRITEVEX.Machines.UI.Popups.V3.StartFreeSpinPopup;
 using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Machines.Slots.Components.Promotions.FastCash
@@ -97,7 +99,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.FastCash
         }
     }
 
-    internal class FastCashPromotionEndFreeSpinPopupComponent : Slots.Components.PopupsComponents.EndFreespinPopupComponent
+    internal class FastCashPromotionEndFreeSpinPopupComponent : Slots.Components.PopupsComponents.V3.EndFreespinPopupComponent
     {
         private readonly FastCashPromotionRepository _repository;
 
@@ -124,7 +126,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.FastCash
         }
     }
 
-    internal class FastCashPromotionStartFreeSpinPopupComponent : Slots.Components.PopupsComponents.AdditionalStartFreespinPopupComponent
+    internal class FastCashPromotionStartFreeSpinPopupComponent : Slots.Components.PopupsComponents.V3.AdditionalStartFreespinPopupComponent
     {
         private readonly FastCashPromotionRepository _repository;
 
@@ -150,7 +152,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.FastCash
         }
     }
 
-    internal class FastCashPromotionIconModel : IconModelBase, IIconModel
+    internal partial class FastCashPromotionIconModel : IconModelBase, IIconModel
     {
         private const string CashIconPattern = "icon_cash_{0}";
         private const string CashAnimPattern = "anim_cash_{0}";
@@ -160,7 +162,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.FastCash
         private readonly ReferenceNode[] _icons;
         private readonly ReferenceNode[] _anims;
 
-        public FastCashPromotionIconModel(IIconModel baseModel, AbstractNode iconScene, Info.SlotParams slotParams,
+        public FastCashPromotionIconModel(IIconModel baseModel, AbstractNode iconScene, Slots.Info.SlotParams slotParams,
             FastCashPromotionRepository repository)
         {
             _baseModel = baseModel;
@@ -189,7 +191,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.FastCash
             }
             else
             {
-                return _baseModel.Icon(reelIndex, iconIndex, animated);
+                return SceneObjectNode.AsNode(_baseModel.Icon(reelIndex, iconIndex, animated));
             }
         }
 

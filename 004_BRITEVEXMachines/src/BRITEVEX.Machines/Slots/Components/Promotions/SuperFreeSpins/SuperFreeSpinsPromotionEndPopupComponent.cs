@@ -8,6 +8,8 @@ using BRITEVEX.Machines.Controllers;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents;
 using BRITEVEX.Machines.UI.Popups;
+using EndFreespinPopupComponent = BRITEVEX.Machines.Slots.Components.PopupsComponents.V3.EndFreespinPopupComponent;
+using EndFreeSpinPopup = BRITEVEX.Machines.UI.Popups.V3.EndFreeSpinPopup;
 using XLog;
 
 namespace BRITEVEX.Machines.Slots.Components.Promotions.SuperFreeSpins

@@ -9,6 +9,7 @@ using BRITEVEX.Machines.Resources;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.Slots.Components.PayTable.PayTableAssistant;
 using BRITEVEX.Machines.UI.Popups;
+using PaytablePopup = BRITEVEX.Machines.UI.Popups.V3.PaytablePopup;
 using Evtero;
 using Evtero.Ext;
 using Evtero.Scene.V3;

@@ -82,12 +82,12 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
         /// answer carries the server's evidence token for sharing a big win (our reading: the token is what lets the share count).
         /// </summary>
         public Task ShowPopup(WinType winType, double winAmount, bool canShare,
-            BRITEVEX.GameSharing.API.Model.ShareTokenProvider shareTokens)
+            BRITEVEX.GameSharing.API.Model.ShareTokenProvider shareTokens, IViewContext viewContext = null)
         {
             var hasShareToken = shareTokens != null &&
                 !string.IsNullOrEmpty(shareTokens.GetShareTokenForEvent(BRITEVEX.Sharing.API.Model.SharingEvent.BigWin));
 
-            return ShowPopup(winType, winAmount, canShare || hasShareToken);
+            return ShowPopup(winType, winAmount, canShare || hasShareToken, viewContext);
         }
 
         // The machine's X-in-row popup (DefaultSlotWithCombinationsComponents): when set, a big win is shared here only

@@ -18,7 +18,7 @@ using Evtero.Space;
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
 {
-    public class EndFreespinsPopupForSlotEngineComponent : EndFreespinsWithCoinsSharePopupComponent
+    public class EndFreespinsPopupForSlotEngineComponent : V3.EndFreespinsWithCoinsSharePopupComponent
     {
         private readonly MachinesEventAggregator _machinesEventAggregator;
         private readonly ArtEngineComponent ArtMainEngine;

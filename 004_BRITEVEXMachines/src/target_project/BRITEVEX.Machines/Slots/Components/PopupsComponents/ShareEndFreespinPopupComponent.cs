@@ -9,7 +9,7 @@ using Core.Utils;
 using EventBus;
 using Evtero.Fsm;
 using Evtero.Scene;
-using ReelsEngine.BaseGame.State.States.Slot;
+using ReelsEngine.BaseGame.StateMachine.States;
 using SYDENOR.Common.UI;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.CommonViews.Contracts;
@@ -30,7 +30,7 @@ using Evtero.Space;
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
 {
-    internal class ShareEndFreespinPopupComponent : EndFreespinsWithCoinsSharePopupComponent
+    internal class ShareEndFreespinPopupComponent : V3.EndFreespinsWithCoinsSharePopupComponent
     {
         public ShareEndFreespinPopupComponent(EndFreespinsWithCoinsSharePopupComponentHolder componentHolder) : base(
             componentHolder)

@@ -10,6 +10,8 @@ using BRITEVEX.Machines.Controllers;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents;
 using BRITEVEX.Machines.UI.Popups;
+using AdditionalStartFreespinPopupComponent = BRITEVEX.Machines.Slots.Components.PopupsComponents.V3.AdditionalStartFreespinPopupComponent;
+using StartFreeSpinPopup = BRITEVEX.Machines.UI.Popups.V3.StartFreeSpinPopup;
 using XLog;
 
 namespace BRITEVEX.Machines.Slots.Components.Promotions.SuperFreeSpins

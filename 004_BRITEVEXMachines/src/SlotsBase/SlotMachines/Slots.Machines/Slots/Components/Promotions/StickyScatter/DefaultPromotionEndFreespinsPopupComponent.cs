@@ -4,6 +4,7 @@ using SYDENOR.Common.UI;
 using Evtero;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents;
 using BRITEVEX.Machines.Networking.Model;
+using EndFreespinPopupComponent = BRITEVEX.Machines.Slots.Components.PopupsComponents.V3.EndFreespinPopupComponent;
 
 namespace BRITEVEX.Machines.Slots.Components.Promotions.StickyScatter
 {
@@ -27,7 +28,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.StickyScatter
                 string path = current.FreeSpinsAmount > 0.01 ? DefaultPromoEndFsWinPopupPath : DefaultPromoEndFsLosePopupPath;
                 try
                 {
-                    return MachinesUIFactory.CreateAndInitialize<UI.Popups.EndFreeSpinPopup>(path, SceneVersion.Version3)
+                    return MachinesUIFactory.CreateAndInitialize<Machines.UI.Popups.V3.EndFreeSpinPopup>(path, SceneVersion.Version3)
                         .WithTotalWin(current.FreeSpinsAmount)
                         .WithSpinsWin(current.TotalFreeSpins);
                 }

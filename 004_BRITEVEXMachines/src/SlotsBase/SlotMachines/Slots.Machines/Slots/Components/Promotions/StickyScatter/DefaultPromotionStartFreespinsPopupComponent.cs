@@ -5,6 +5,7 @@ using SYDENOR.Common.View;
 using Evtero;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents;
 using BRITEVEX.Machines.Networking.Model;
+using AdditionalStartFreespinPopupComponent = BRITEVEX.Machines.Slots.Components.PopupsComponents.V3.AdditionalStartFreespinPopupComponent;
 
 namespace BRITEVEX.Machines.Slots.Components.Promotions.StickyScatter
 {
@@ -24,7 +25,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.StickyScatter
             {
                 try
                 {
-                    return MachinesUIFactory.CreateAndInitialize<UI.Popups.StartFreeSpinPopup>(DefaultPromoStartFsPopupPath, SceneVersion.Version3)
+                    return MachinesUIFactory.CreateAndInitialize<Machines.UI.Popups.V3.StartFreeSpinPopup>(DefaultPromoStartFsPopupPath, SceneVersion.Version3)
                         .WithFreespinCount(current.FreeSpins.Count);
                 }
                 catch (ContentException ex)

@@ -1,0 +1,90 @@
+using System.Threading.Tasks;
+using Evtero;
+using SYDENOR.Common.UI;
+using SYDENOR.Common.View;
+using BRITEVEX.AutofacExtensions.Controllers;
+using BRITEVEX.Machines.Controllers.Events;
+using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;
+
+namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.V3
+{
+    /// <summary>
+    /// The end-of-free-spins popup component of the newer machines (the older
+    /// BRITEVEX.Machines.Slots.Components.PopupsComponents.EndFreespinPopupComponent is its scene-object form):
+    /// its services come in one holder and its popup is a V3 one made by the machine's UI factory. When free spins
+    /// end it shows the popup in the game's view context, resumes the state machine, shows the mega win of the free
+    /// spins' total and says the popup is done (EndFreeSpinPopupCompleteEvent).
+    /// </summary>
+    public class EndFreespinPopupComponent : SlotComponentBase
+    {
+        protected readonly IOverlayFactory LoadingOverlayFactory;
+        protected readonly MachinesEventAggregator MachinesEventAggregator;
+        protected readonly MegaWinPopupComponent MegaWinComponent;
+
+        public EndFreespinPopupComponent(EndFreespinPopupComponentHolder componentHolder)
+        {
+            LoadingOverlayFactory = componentHolder.LoadingOverlayFactory;
+            MachinesEventAggregator = componentHolder.MachinesEventAggregator;
+            MegaWinComponent = componentHolder.MegaWinComponent;
+        }
+
+        protected override void OnStart()
+        {
+            StateMachine.EndOfFreeSpins.ParamedEntered += OnEndOfFreeSpinsEntered;
+        }
+
+        protected override void OnStop()
+        {
+            StateMachine.EndOfFreeSpins.ParamedEntered -= OnEndOfFreeSpinsEntered;
+        }
+
+        protected virtual async void OnEndOfFreeSpinsEntered(SpinResponseEx current, SpinResponseEx previous)
+        {
+            if (current.TotalFreeSpins == 0)
+            {
+                ResumeStateMachine();
+                return;
+            }
+
+            SetViewContext(GameViewContext);
+
+            await this.CreateAndShowPopup(LoadingOverlayFactory, () => CreatePopup(current));
+
+            MachinesEventAggregator.DisableBottomPanel.Raise();
+            ResumeStateMachine();
+
+            if (StopToken.IsCancellationRequested)
+            {
+                return;
+            }
+
+            await ShowMegaWinPopup(current, GlobalViewContext);
+            MachinesEventAggregator.EnableBottomPanel.Raise();
+            NotifyEndFreeSpinsPopupShown();
+        }
+
+        protected virtual void ResumeStateMachine()
+        {
+            StateMachine.Resume();
+        }
+
+        protected virtual PopupV3<Unit> CreatePopup(SpinResponseEx current)
+        {
+            return MachinesUIFactory.CreateAndInitialize<BRITEVEX.Machines.UI.Popups.V3.EndFreeSpinPopup>()
+                .WithTotalWin(current.FreeSpinsAmount)
+                .WithSpinsWin(current.TotalFreeSpins);
+        }
+
+        protected virtual Task ShowMegaWinPopup(SpinResponseEx response, SYDENOR.Common.UI.IViewContext viewContext)
+        {
+            return MegaWinComponent.ShowPopup(response.WinType, response.FreeSpinsAmount, false, viewContext);
+        }
+
+        // The machine's components hear that the end of free spins is over (the higher-max-bet chain, activities).
+        protected void NotifyEndFreeSpinsPopupShown()
+        {
+            Parent.DispatchDivingEvent(EndFreeSpinPopupCompleteEvent.Default);
+        }
+    }
+}
