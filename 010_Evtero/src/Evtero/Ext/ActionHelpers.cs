@@ -21,8 +21,8 @@ namespace Evtero.Ext
             return component.StartActionAsync(new EmptyAction(milliseconds), token);
         }
 
-        /// <summary>Starts the action on the component's frames and completes when it is done (cancelled: ends it).</summary>
-        public static Task StartActionAsync(this GameComponent component, AbstractIntervalAction action, CancellationToken token = default(CancellationToken))
+        /// <summary>Starts the action on the component's frames and completes (true) when it is done (cancelled: ends it).</summary>
+        public static Task<bool> StartActionAsync(this GameComponent component, AbstractIntervalAction action, CancellationToken token = default(CancellationToken))
         {
             var pulse = component.Game.FramePulse;
             var completion = new TaskCompletionSource<bool>();

@@ -74,6 +74,15 @@ namespace NewMinigameEngine.Selections
             }
         }
 
+        /// <summary>
+        /// A selection among a data-driven mini game view's items (BonusViewBase.Items): widgets that are buttons,
+        /// as the view itself treats them.
+        /// </summary>
+        public Selection(IEnumerable<WidgetNode> items)
+            : this(items.Cast<ButtonNode>())
+        {
+        }
+
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoOptimization)]
         private void OnTouchUp(SceneObject sceneObject, int index)
         {

@@ -48,6 +48,39 @@ namespace BRITEVEX.Machines.MiniGames.Common
 			_getResultSourceFunc = getResultSourceFunc;
 			AdditionalParams = additionalParams;
 			IsReplayAvailable = isReplayAvailable;
+			CancellationTokenSource = new System.Threading.CancellationTokenSource();
+		}
+
+		/// <summary>
+		/// The data-driven scenarios' form: no result source (the switcher hands the game's result on from the share
+		/// the scenario sets), and the game's own cancellation, which the scenario's actions run under.
+		/// </summary>
+		protected MiniGameScenarioBase(Func<IEvteroEngine> getEngineFunc, Func<Processor> getProcessorFunc,
+			Func<Task<bool>> isReplayAvailable, AdditionalBonusGameParams additionalParams, System.Threading.CancellationTokenSource cancellationTokenSource)
+			: this(getEngineFunc, getProcessorFunc, null, isReplayAvailable, additionalParams)
+		{
+			CancellationTokenSource = cancellationTokenSource;
+		}
+
+		protected System.Threading.CancellationTokenSource CancellationTokenSource { get; }
+
+		/// <summary>The last pick's answer (null before the first pick).</summary>
+		protected global::BRITEVEX.GameNRE.Model.CommonResponse LastBonusResponse
+		{
+			get { return Processor.LastBonusResponse; }
+		}
+
+		/// <summary>What the player chose on the scenario's finish popup (share).</summary>
+		protected bool IsShare { get; set; }
+
+		public void Dispose()
+		{
+			OnDispose();
+		}
+
+		// What the scenario holds beyond the game's own engine (an animation player...) is let go here.
+		protected virtual void OnDispose()
+		{
 		}
 		
 		public abstract Task OnStart();

@@ -63,14 +63,50 @@ namespace BRITEVEX.Machines.MiniGames.Common
 			_scenarios.Add(key, item);
 		}
 
+		/// <summary>
+		/// The data-driven scenarios' form: the scenario gets the game's cancellation instead of the result source,
+		/// and sets the player's share through SetSharing; the game's result is handed on when the scenario ends.
+		/// </summary>
+		protected void AddScenario(int key, Func<Func<IEvteroEngine>, Func<Processor>, Func<Task<bool>>, AdditionalBonusGameParams, System.Threading.CancellationTokenSource, MiniGameScenarioBase> scenario)
+		{
+			AddScenario(key, (getEngineFunc, getProcessorFunc, getResultSourceFunc, isReplayAvailable, additionalParams) =>
+				scenario(getEngineFunc, getProcessorFunc, isReplayAvailable, additionalParams, CancellationTokenSource));
+			_scenarios[key].HandsOnResult = true;
+		}
+
+		// The share the player chose on a data-driven scenario's finish popup: the game's result.
+		protected void SetSharing(bool isShare)
+		{
+			IsAuto = isShare;
+		}
+
 		public override Task OnStart()
 		{
-			return CurrentMiniGame.OnStart();
+			return HandOnResult(CurrentMiniGame.OnStart());
 		}
 
 		public override Task OnRestore()
 		{
-			return CurrentMiniGame.OnRestore();
+			return HandOnResult(CurrentMiniGame.OnRestore());
+		}
+
+		private async Task HandOnResult(Task scenarioTask)
+		{
+			await scenarioTask;
+			if (_scenarios[ScenarioKey].HandsOnResult)
+			{
+				// a replay popup has set the result already
+				ResultSource.TrySetResult(new Result(IsAuto));
+			}
+		}
+
+		protected override void OnDispose()
+		{
+			foreach (var scenario in _scenarios.Values)
+			{
+				if (scenario.Minigame != null)
+					scenario.Minigame.Dispose();
+			}
 		}
 
 		public override Task OnStartPreload()
@@ -87,6 +123,7 @@ namespace BRITEVEX.Machines.MiniGames.Common
 		{
 			public Func<Func<IEvteroEngine>, Func<Processor>, Func<TaskCompletionSource<Result>>, Func<Task<bool>>, AdditionalBonusGameParams, MiniGameScenarioBase> FactoryFunc;
 			public MiniGameScenarioBase Minigame;
+			public bool HandsOnResult;
 		}
 	}
 }

@@ -113,7 +113,19 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 		public void Dispose()
 		{
 			_cancellationTokenSource.Cancel();
+			OnDispose();
 			((IDisposable)Engine).Dispose();
+		}
+
+		// The game's own cancellation, which a data-driven scenario's actions run under.
+		protected CancellationTokenSource CancellationTokenSource
+		{
+			get { return _cancellationTokenSource; }
+		}
+
+		// What a game holds beyond its engine (its scenarios) is let go here.
+		protected virtual void OnDispose()
+		{
 		}
 	}
 }

@@ -42,7 +42,9 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 			_cancellationToken = cancellationToken;
 		}
 
-		public async Task<TDto> Process<TDto>(SelectionResult selectionResult, ServerConverter<TDto> converter) where TDto : DtoBase
+		// applyServerSelection: the data-driven scenarios (which show the server's picked items) pass false, keeping
+		// the player's pick when the server answered for another one.
+		public async Task<TDto> Process<TDto>(SelectionResult selectionResult, ServerConverter<TDto> converter, bool applyServerSelection = true) where TDto : DtoBase
 		{
 			var continueAdInfo = GetAddInfo(selectionResult.AddInfo);
 			var response = await _miniGameApi.BonusActionRequest(selectionResult.SelectedIndex, continueAdInfo);
@@ -51,12 +53,41 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 
 			LastResponse = response;
 
-			if (response.userSelection != selectionResult.SelectedIndex)
+			if (applyServerSelection && response.userSelection != selectionResult.SelectedIndex)
 			{
 				ProcessCheat(selectionResult, response);
 			}
 
 			return converter.Convert(response);		
+		}
+
+		private global::BRITEVEX.GameNRE.Model.CommonResponse _startResponseModel;
+		private CommonResponse _lastBonusResponseSource;
+		private global::BRITEVEX.GameNRE.Model.CommonResponse _lastBonusResponseModel;
+
+		/// <summary>The start response in the newer model the data-driven mini games read (BRITEVEX.GameNRE.Model).</summary>
+		public global::BRITEVEX.GameNRE.Model.CommonResponse StartResponse
+		{
+			get
+			{
+				if (_startResponseModel == null)
+					_startResponseModel = _startResponse;
+				return _startResponseModel;
+			}
+		}
+
+		/// <summary>The last pick's answer in the newer model (null before the first pick).</summary>
+		public global::BRITEVEX.GameNRE.Model.CommonResponse LastBonusResponse
+		{
+			get
+			{
+				if (!ReferenceEquals(_lastBonusResponseSource, LastResponse))
+				{
+					_lastBonusResponseSource = LastResponse;
+					_lastBonusResponseModel = LastResponse;
+				}
+				return _lastBonusResponseModel;
+			}
 		}
 
 		private string GetAddInfo(object o)

@@ -5,6 +5,9 @@ namespace SM.MinigameCore.Dto
     {
         None,
         Continue,
-        FinishGame
+        FinishGame,
+
+        // the BRITEVEX.MinigameCore generation's name (BonusDataBuilderBase)
+        Finished = FinishGame
     }
 }

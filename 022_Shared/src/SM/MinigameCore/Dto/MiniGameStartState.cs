@@ -5,6 +5,9 @@ namespace SM.MinigameCore.Dto
     {
         None,
         NewGame,
-        Restore
+        Restore,
+
+        // the BRITEVEX.MinigameCore generation's name (BonusDataBuilderBase)
+        Start = NewGame
     }
 }

@@ -12,7 +12,7 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
 		private readonly string _shareCheckBoxId;
 		private readonly string[] _formulaTextIds;
 		private readonly string[] _totalWinIds;
-		private readonly WinType _pageState;
+		protected readonly WinType _pageState;
 		private readonly string _formula;
 		private readonly string _totalWin;
 		private readonly string _scenePath = "bonus/win/scene.object";
@@ -85,15 +85,7 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
 
 		protected override void Init()
 		{
-			switch (_pageState)
-			{
-				case WinType.SmallWin:
-					Scene.ById("pages").ToState("small_win");
-					break;
-				case WinType.BigWin:
-					Scene.ById("pages").ToState("big_win");
-					break;
-			}
+			InitPageState();
 
 			foreach (var formulaTextId in _formulaTextIds)
 			{
@@ -115,6 +107,20 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
 
 			if (_customInitAction != null)
 				_customInitAction(this);
+		}
+
+		// The page the popup opens on; a popup whose pages stand on another node (FinishPopupPagesNodeFree) finds its own.
+		protected virtual void InitPageState()
+		{
+			switch (_pageState)
+			{
+				case WinType.SmallWin:
+					Scene.ById("pages").ToState("small_win");
+					break;
+				case WinType.BigWin:
+					Scene.ById("pages").ToState("big_win");
+					break;
+			}
 		}
 
 		public Task<bool> WaitForResult()

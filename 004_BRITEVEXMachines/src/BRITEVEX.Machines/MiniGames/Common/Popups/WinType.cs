@@ -10,6 +10,10 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
 		// MiniGame341's BonusGameScenario names the pages of its win scene, which has small_win and big_win
 		// only (Mg341Constants): a jackpot shows the big page, any other bonus win the small one
 		Jackpot = BigWin,
-		Bonus = SmallWin
+		Bonus = SmallWin,
+
+		// The data-driven popups whose pages stand on a control node (FinishPopupPagesNodeFree) have "lose" and "win" pages too
+		Lose = 3,
+		Win = 4
 	}
 }

@@ -2,7 +2,7 @@ using System;
 using BRITEVEX.GameNRE.Model;
 using BRITEVEX.Machines.MiniGames.Infra;
 using BRITEVEX.Machines.Slots.Games.Common.MiniGame.Bonus;
-using BRITEVEX.MinigameCore.Dto;
+using SM.MinigameCore.Dto;
 
 namespace BRITEVEX.Machines.MiniGames.Common.DataDrivenMiniGame
 {
@@ -27,7 +27,9 @@ namespace BRITEVEX.Machines.MiniGames.Common.DataDrivenMiniGame
             StartBonusItemInfo = bonusItemInfo;
         }
 
-        public override BonusDtoBase Convert(CommonResponse response)
+        public override BonusDtoBase Convert(BRITEVEX.Shared.API.Model.GameNRE.CommonResponse response) { return Convert((CommonResponse)response); }
+
+        public BonusDtoBase Convert(CommonResponse response)
         {
             MiniGameStartState startState = GetAnalyzer().GetStartState(response);
             MiniGameClickState clickState = GetAnalyzer().GetClickState(response);

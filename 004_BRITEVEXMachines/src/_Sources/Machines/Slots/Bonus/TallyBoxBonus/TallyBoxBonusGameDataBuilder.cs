@@ -139,7 +139,7 @@ namespace BRITEVEX.Machines.Slots.Bonus.TallyBoxBonus
 
             var rawData = (Dictionary<string, object>) response.additionalValues["FuFuCoins"];
 
-            var coinsState = rawData.Select(kv => new TallyBoxBonusCoinState(GetRestoringCoinState(Convert.ToInt32(kv.Value)), string.Empty, Convert.ToInt32(kv.Key)))
+            var coinsState = rawData.Select(kv => new TallyBoxBonusCoinState(GetRestoringCoinState(global::System.Convert.ToInt32(kv.Value)), string.Empty, global::System.Convert.ToInt32(kv.Key)))
                 .ToList();
             return coinsState;
         }
@@ -151,9 +151,9 @@ namespace BRITEVEX.Machines.Slots.Bonus.TallyBoxBonus
 
         private static TallyBoxBonusTallyBoxValue CreateFuFuBonusTaillyBoxValue(KeyValuePair<string, object> kvp)
         {
-            var tmp = Convert.ToInt32(kvp.Value);
+            var tmp = global::System.Convert.ToInt32(kvp.Value);
             var value = tmp == 0 ? string.Empty : tmp.ToString();
-            return new TallyBoxBonusTallyBoxValue(Convert.ToInt32(kvp.Key), value, GetTallyBoxState(tmp));
+            return new TallyBoxBonusTallyBoxValue(global::System.Convert.ToInt32(kvp.Key), value, GetTallyBoxState(tmp));
         }
 
         private static List<TallyBoxBonusRestoringTallyBoxValue> GetRestoredTallyBoxData(CommonResponse response)
@@ -175,10 +175,10 @@ namespace BRITEVEX.Machines.Slots.Bonus.TallyBoxBonus
 
         private static TallyBoxBonusRestoringTallyBoxValue CreateFuFuBonusRestoringTailBoxValue(KeyValuePair<string, object> kvp)
         {
-            var tmp = Convert.ToInt32(kvp.Value);
+            var tmp = global::System.Convert.ToInt32(kvp.Value);
             var animationValue = "dark";
             if (tmp > 0) animationValue = "bright_static";
-            return new TallyBoxBonusRestoringTallyBoxValue(animationValue, "static", Convert.ToInt32(kvp.Key), tmp);
+            return new TallyBoxBonusRestoringTallyBoxValue(animationValue, "static", global::System.Convert.ToInt32(kvp.Key), tmp);
         }
 
         
@@ -193,7 +193,7 @@ namespace BRITEVEX.Machines.Slots.Bonus.TallyBoxBonus
 
             var rawData = (Dictionary<string, object>)response.additionalValues["FuFuCoins"];
 
-            return rawData.ToDictionary(kvp => Convert.ToInt32(kvp.Key), kvp1 => Convert.ToInt32(kvp1.Value));
+            return rawData.ToDictionary(kvp => global::System.Convert.ToInt32(kvp.Key), kvp1 => global::System.Convert.ToInt32(kvp1.Value));
         }
 
         private static int GetCurrentTallyBoxCurrentStep(CommonResponse response)
@@ -431,7 +431,7 @@ namespace BRITEVEX.Machines.Slots.Bonus.TallyBoxBonus
             result = 0;
             try
             {
-                result = Convert.ToInt32(value);
+                result = global::System.Convert.ToInt32(value);
             }
             catch (Exception)
             {

@@ -67,7 +67,7 @@ namespace BRITEVEX.Machines.Slots.Bonus.ChooseActiveGameFieldForFsBonus
 			{
 				return 0;
 			}
-			return Convert.ToInt32(additionalValues["FREE_SPINS"]);
+			return global::System.Convert.ToInt32(additionalValues["FREE_SPINS"]);
 		}
 	}
 }

@@ -1,5 +1,6 @@
 using Evtero.Actions.Interval;
 using SM.AnimationBuilder.Contracts.ActionFactories;
+using BRITEVEX.AnimationBuilder.Contracts.ActionFactories;
 using BRITEVEX.Machines.Slots.Games.Common.Features.ProgressiveMeter;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.MapProgressive
