@@ -48,7 +48,7 @@ using BRITEVEX.CommonViews.Popups.Social;
 
 namespace BRITEVEX.Arena.Arena.Settings.View.Builder
 {
-    public class SettingViewBindingBuilder : ISettingViewBindingBuilder
+    public partial class SettingViewBindingBuilder : ISettingViewBindingBuilder
     {
         private readonly UIFactory _uiFactory;
 
