@@ -19,7 +19,7 @@ namespace BRITEVEX.Arena.Bootstrap
             var builder = new ContainerBuilder ();
 
             builder.RegisterType<SlotPreloaderStrategy>();
-            builder.Register(ctx => new GameContentProvider(ctx.Resolve<Game>(), ctx.Resolve<GameContentHierarchyBuilder>(), ctx.ResolveNamed<IDirectory>("RemoteResourcesDirectory"),
+            builder.Register(ctx => new GameContentProvider(ctx.Resolve<Evtero.Game>(), ctx.Resolve<GameContentHierarchyBuilder>(), ctx.ResolveNamed<IDirectory>("RemoteResourcesDirectory"),
                 RemoteResourcesMode.IsOverride ? ctx.ResolveNamed<IDirectory>("RemoteResourcesOverrideDirectory") : ctx.ResolveNamed<IDirectory>("RemoteResourcesDirectory"))).As<IGameContentProvider>();
 
             builder.RegisterType<MachineUnlockedPopupController> ().ExternallyOwned ();
