@@ -8,11 +8,11 @@ using BRITEVEX.Boosters.API.Service;
 using BRITEVEX.Shared.Boosters;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Settings;
-using ICommandFactory = BRITEVEX.AutofacExtensions.Factories.ICommandFactory;
 using IOverlayFactory = SYDENOR.Common.View.IOverlayFactory;
 
 namespace BRITEVEX.Arena.Panels.Tooltips
 {
+    using ICommandFactory = BRITEVEX.AutofacExtensions.Factories.ICommandFactory;
     public class TopPanelBoostMeTooltipsController : TopPanelTooltipsControllerBase
     {
         private readonly IBoostersService _boostersService;

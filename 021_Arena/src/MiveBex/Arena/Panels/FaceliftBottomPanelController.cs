@@ -13,7 +13,7 @@ using BRITEVEX.Arena.Panels.UI;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.CommonViews.Items;
 using SM.Segmentation.API;
-using BRITEVEX.StaticAssetsLoadingSettings;
+using SM.StaticAssetsLoadingSettings; // another version wrote BRITEVEX.StaticAssetsLoadingSettings: IInnerCircleAvailableSettings stands in SM.StaticAssetsLoadingSettings
 using System;
 
 namespace BRITEVEX.Arena.Panels {

@@ -15,7 +15,7 @@ using BRITEVEX.Contracts.Slots;
 using BRITEVEX.Machines.Bind;
 using BRITEVEX.Machines.UI.Panels;
 using BRITEVEX.Promotions.Contracts.View;
-using BRITEVEX.StaticAssetsLoadingSettings;
+using SM.StaticAssetsLoadingSettings; // another version wrote BRITEVEX.StaticAssetsLoadingSettings: IInnerCircleAvailableSettings stands in SM.StaticAssetsLoadingSettings
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

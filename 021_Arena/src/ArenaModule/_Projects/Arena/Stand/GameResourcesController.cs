@@ -1,6 +1,5 @@
 using System.Linq;
 using SYDENOR.Common.Controllers.Infra;
-using BRITEVEX.Arena.Games.Ru;
 using BRITEVEX.Contracts.Session;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.CommonViews.Items;
@@ -13,6 +12,8 @@ using BRITEVEX.Shared;
 
 namespace BRITEVEX.Arena.Stand
 {
+    using Navigator = BRITEVEX.CommonViews.Items.Navigator;
+
     public class StandGameResourcesController : ControllerWithResultBase<StandMachineControllerResultBase>
     {
         private readonly RemoteResourceManagerStrategy _remoteResourceManagerStrategy;

@@ -53,7 +53,7 @@ using BRITEVEX.Shared.PersonalOffers.Controller;
 using BRITEVEX.Shared.SlotoClub.UI.Interfaces;
 using BRITEVEX.Shared.StoreBonus.Controller.Indicator;
 using BRITEVEX.Shared.StoreBonus.Events;
-using BRITEVEX.StaticAssetsLoadingSettings;
+using SM.StaticAssetsLoadingSettings; // another version wrote BRITEVEX.StaticAssetsLoadingSettings: IInnerCircleAvailableSettings stands in SM.StaticAssetsLoadingSettings
 using BRITEVEX.TextResources;
 using SYDENOR.Common.Algorithm;
 using BRITEVEX.TextResources.Layout;
