@@ -83,6 +83,18 @@ namespace Evtero.Models
 
         public Color WorldColor { get; private set; }
 
+        /// <summary>The V3 node whose model this is (none for a model standing alone).</summary>
+        internal global::Evtero.Scene.V3.AbstractNode Owner { get; set; }
+
+        /// <summary>Works out the world transform and color of the owning node from its parents' (the facelift top
+        /// panel asks so for its coins' place before the scene has been updated).</summary>
+        public void CalculateWorldParams()
+        {
+            var parent = Owner?.Parent?.TransformModel;
+            parent?.CalculateWorldParams();
+            CalculateWorldParams(parent);
+        }
+
         /// <summary>Works out the world transform and color from the parent's (null for a root).</summary>
         public void CalculateWorldParams(TransformModel parent)
         {

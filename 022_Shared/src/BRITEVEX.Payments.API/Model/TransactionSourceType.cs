@@ -565,6 +565,9 @@ namespace BRITEVEX.Payments.API.Model
         // first commit gives it
         HrPowerBottomPanel = 402,
         // the store opened from the raffles screen (OpenRafflesScreenCommand's name for the raffles source)
-        RaffelsPopUp = Raffle
+        RaffelsPopUp = Raffle,
+        // the facelift top panel's coins balance and buy button (FaceliftTopPanelController), which the older top panel
+        // sent as its top panel button (there an alias of BuyCoinsButton)
+        TopPanel_CoinBalance = BuyCoinsButton
     }
 }

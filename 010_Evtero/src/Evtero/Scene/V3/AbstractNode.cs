@@ -25,7 +25,7 @@ namespace Evtero.Scene.V3
 
         public AbstractNode(Game game) : base(game)
         {
-            TransformModel = new TransformModel();
+            TransformModel = new TransformModel { Owner = this };
         }
 
         public ContainerNode Parent { get; internal set; }

@@ -34,7 +34,7 @@ namespace EventBus.Extensions.RemoteApi
             if (binding == null)
             {
                 bool known = _bindings.SelectMany(b => b.Bindings).Any(b => b.Topic == topic && b.EventName == eventName);
-                throw new InvalidOperationException(known
+                throw new BindingException(topic, eventName, known
                     ? $"Commands of {topic}/{eventName} are not bound yet"
                     : $"No command is bound to {topic}/{eventName}");
             }

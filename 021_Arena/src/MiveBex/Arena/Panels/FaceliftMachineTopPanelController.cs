@@ -75,6 +75,11 @@ namespace BRITEVEX.Arena.Panels {
             Panel.ShowBackButton();
         }
 
+        // IFaceliftMachinesTopPanel's form: the back button shows in every room; where it leads is the caller's BackAction.
+        public void ShowBackButton(BRITEVEX.Contracts.Arena.ArenaRoom room, bool isAdventureRoom) {
+            ShowBackButton();
+        }
+
         public void Load() {
             Panel.Initialize();
         }

@@ -212,6 +212,13 @@ namespace SYDENOR.Common.Controllers.Infra
             return Task.CompletedTask;
         }
 
+        // StartAsync's pair: the facelift top panel stops its store bonus indicator so when the machine turns landscape.
+        public Task StopAsync()
+        {
+            Stop();
+            return Task.CompletedTask;
+        }
+
         public void Stop()
         {
             switch (State)

@@ -128,6 +128,9 @@ namespace SM.Segmentation.API
         Settings_AdPersonalization, // SettingsSetProvider: the settings' personalized ads row (value chosen: no file of the first commit gives it)
         lotto_progress_segmented,   // ShowLottoBonusReadyCommand: the lotto ready popup without the days count (LottoPromoPopup.AsReady's isExtraLotto) (value chosen: no file of the first commit gives it)
         lotto_bonus,                // ShowLottoBonusReadyCommand: the lotto bonus feature by the newer profile's key; not an alias of ENABLE_LOTTO_BONUS, since the provider keys a feature by its ToString() (value chosen: no file of the first commit gives it)
+        ChristmasTheme,             // FaceliftTopPanelController: the top panel's Christmas background (value chosen: no file of the first commit gives it)
+        UpdatedProfileIcon,         // FaceliftTopPanelController: the top panel's profile avatar (TopPanelProfileController) instead of the identity buttons (value chosen: no file of the first commit gives it)
+        NewSlotoClubTopPanelItem,   // FaceliftTopPanelController: the newer sloto club item, without the top panel's club balance controller (value chosen: no file of the first commit gives it)
         SlotoQuest = Adventures,    // AdventuresIconController: the adventures (SlotoQuest, "SQ") feature's new badge segment
         SlotoCard = SlotoCards,     // BottomLockIconControllersFactory: the sloto cards' locked icon (FeatureIconSegmentMap maps that icon to SlotoCards)
     }

@@ -105,7 +105,11 @@ namespace BRITEVEX.Contracts.Arena
         Jackpot,
         TopPanel,
         TopMostView,
-        ViewContext
+        ViewContext,
+        // SlimArenaController's names: the lowest canvas (drawn first, where the full arena has its panel), which its
+        // touch hook covers, and the top panel's canvas
+        Background = ArenaPanel,
+        TopUi = TopPanel
     }
 
     public interface ICanvasProvider

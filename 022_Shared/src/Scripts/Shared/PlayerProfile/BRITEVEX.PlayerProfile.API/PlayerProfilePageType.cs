@@ -24,6 +24,8 @@ namespace BRITEVEX.PlayerProfile.API
         // the name OpenBadgeUserAction gives the profile page of the player's badges: the trophies page
         Badges = Trophies,
         // the name FeatureIconEventHandlerController gives the profile's first page: its home
-        Main = Home
+        Main = Home,
+        // the name the top panel's avatar (TopPanelProfileController) gives the page it opens the profile on: its home
+        Default = Home
     }
 }

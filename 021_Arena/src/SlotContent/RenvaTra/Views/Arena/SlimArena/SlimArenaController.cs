@@ -21,6 +21,10 @@ using BRITEVEX.Orchestrator.Registration;
 
 namespace BRITEVEX.Arena.Arena.SlimArena
 {
+    using ArenaDestination = BRITEVEX.Contracts.Arena.ArenaDestination;
+    using SnapshotBackNode = Evtero.Scene.V3.SnapshotBackNode;
+    using ArenaRoom = BRITEVEX.Arena.Arena.Arena.ArenaRoom;
+
     public sealed class SlimArenaController : UIControllerBase
     {
         #region Log
