@@ -13,6 +13,11 @@ namespace BRITEVEX.Machines.Controllers.Events
 			_event = e;
 		}
 
+		// TopPanelStarter's plain back: out of the machine to the lobby as it stands
+		public ManualExitEvent() : this(global::BRITEVEX.EventBusExtensions.Events.OpenArenaEvent.Default)
+		{
+		}
+
 		public static ManualExitEvent FromEvent(IEvent e)
 		{
 			return new ManualExitEvent(e);

@@ -51,6 +51,8 @@ namespace BRITEVEX.Contracts.Arena
         // names ManualExitComponent gives: back from an adventure room's machine to its level on the adventure map, and the
         // social lift opened from the machine (each the member it pairs with)
         AdventureLevelPopup = AdventureMap,
+        // the name TopPanelAdapter gives the same way back from an adventure room's machine: the adventure map
+        Adventure = AdventureMap,
         SocialLiftPopup = SocialLiftFromMachine,
         // the name EndBonusCompositeResponseEventHandler gives the lobby (back there when a bonus game ends without an answer)
         Lobby = Default,
