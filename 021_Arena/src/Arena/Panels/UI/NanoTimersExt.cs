@@ -2,6 +2,7 @@ using BRITEVEX.Bonuses.API.Models;
 
 namespace BRITEVEX.Arena.Panels.UI
 {
+    using BonusType = BRITEVEX.Shared.API.Bonus.BonusType;
     internal static class BonusTypeExt
     {
         public static BonusVisualState GetTimerVisualState(this BonusType bonusType)
