@@ -11,6 +11,8 @@ namespace SYDENOR.Common
 		ExclusiveEverywhere,
 		// A further allowed area added to an open hook (TopPanel's piggy-bank page 2 adds its break button): as the hook's other adds.
 		Second = ExclusiveOutsideOnly,
+		// The lotto premium screen's hook that waits for a click anywhere (as LottoBonusFreeScreen's, Exclusive).
+		Click = Exclusive,
 		// Name of the buy popups' benefit tooltips: the tooltip's button keeps its input, touches outside are taken.
 		ExclusiveInput = ExclusiveOutsideOnly,
 		// The same benefits-tooltip hook as named by BuyBreakPiggyBankPopup (Modal) and BuyMachineUnlockPopup (SubOnly).

@@ -27,6 +27,9 @@ using SocialNetwork.Features;
 
 namespace BRITEVEX.Arena.GameMode
 {
+    using InAppEventType = BRITEVEX.Shared.API.InAppEventType;
+    using IPromotionsApi = BRITEVEX.Promotions.Api.IPromotionsApi;
+    using UnlockFeatureDto = BRITEVEX.Shared.API.Model.FeatureDto; // the lobby's answer of features (ILobbyApi.GetFeatures)
     public class GameModeLobbyApi : ILobbyApi, IPaymentServiceApi, IGiftApi, IPromotionsApi
     {
         public Task UpdateViewedInApp(long inAppId)
@@ -298,6 +301,45 @@ namespace BRITEVEX.Arena.GameMode
         public Task<ApiResponse<TransactionStatusResponseDtoV3>> UpdateInternalTransaction(string transactionId, TimeSpan timeout)
         {
             return null;
+        }
+
+        // The game mode has no lobby server: the lobby's features (as the session's GameFeature names them) are none
+        // unlocked, as GetFeatures answers for the segmentation's names.
+        Task<UnlockFeatureDto[]> ILobbyApi.GetFeatures(IEnumerable<BRITEVEX.Shared.API.Model.Lobby.GameFeature> features)
+        {
+            return Task.FromResult(Array<UnlockFeatureDto>.Empty);
+        }
+
+        // No gift server either: no gift to collect or gain and no sharing coupon is made (no answer, as the contests'
+        // members give); gaining all coins collects none.
+        public Task<LucyGiftCollectResponse> CollectLucyGift()
+        {
+            return Task.FromResult((LucyGiftCollectResponse)null);
+        }
+
+        public Task<GainResponse> GainGift(string couponToken)
+        {
+            return Task.FromResult((GainResponse)null);
+        }
+
+        public Task<GainAllCoinsResponse> GainAllCoins()
+        {
+            return Task.FromResult(new GainAllCoinsResponse
+            {
+                total_collected_rewards = 0,
+                collected_gifts_amount = 0,
+                collected_coupons = Array<CollectedCoupon>.Empty
+            });
+        }
+
+        public Task<CreateShareGiftResponse> CreateSharingVsGift(BRITEVEX.Shared.Gifts.Model.Sharings.SharingEvent sharingEvent)
+        {
+            return Task.FromResult((CreateShareGiftResponse)null);
+        }
+
+        public Task<CouponLight> CreateSharingCoupon(CouponType couponType, SYDENOR.Common.SocialNetwork.SocialNetworkUserInfo userProfile)
+        {
+            return Task.FromResult((CouponLight)null);
         }
     }
 }
