@@ -15,6 +15,8 @@ using BRITEVEX.Social.Facebook.Events;
 using XLog;
 
 using static SYDENOR.Common.SocialNetwork.SocialErrorType;
+using NoResponseException = SYDENOR.Common.Network.NoResponseException;
+using Unit = Evtero.Unit;
 
 namespace BRITEVEX.Social.Facebook
 {
