@@ -3,6 +3,7 @@ namespace BRITEVEX.Shared.InApp.Views
     public enum InAppUserAction
     {
         Close,
-        ExecuteAction
+        ExecuteAction,
+        None // no tap of the user's: the popup ended by itself
     }
 }

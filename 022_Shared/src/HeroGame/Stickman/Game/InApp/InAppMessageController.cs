@@ -35,6 +35,13 @@ using LogManager = XLog.LogManager;
 
 namespace BRITEVEX.Shared.InApp
 {
+    // this file's names are the SYDENOR V3 factories and the in-app API's events (BRITEVEX.Shared holds older ones of the same names)
+    using global::EventBus.Request.Subscribe;
+    using UIFactory = SYDENOR.Common.View.UIFactory;
+    using IUIFactoryAware = SYDENOR.Common.View.IUIFactoryAware;
+    using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFactory;
+    using InAppEvents = BRITEVEX.InApp.API.Analytics.InAppEvents;
+
     public class InAppMessageController : UserMessagesControllerBase<ActionResult>, IOverlayFactoryAware, IUIFactoryAware
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("InAppMessageController");
