@@ -12,6 +12,8 @@ namespace InAppPurchases
 
         PurchaseFailedWithException = 2,    // произошёл exception во время выполнения PurchaseService<T>.Purchase
         VerifyFailedWithException   = 3,    // произошёл exception во время выполнения Purchase.Verify 
+
+        InternalError = VerifyFailedWithException, // name of the internal (Sloto Bucks) payment service: its verifier threw
     }
 
     public enum PaymentWarning
@@ -47,6 +49,7 @@ namespace InAppPurchases
         Failed = Unrecoverable,             // name of the buy controllers
         Provided = Verified,                // name of the payment api (server status OK / ALREADY_PROVIDED)
         InvalidReceipt = Unrecoverable,     // name of the lucky spin buy controller: the receipt failed verification
+        UnVerified = NotVerified,           // name of the internal (Sloto Bucks) payment service: its verifier threw, the payment stays unverified
         PurchaseWasAlreadyConsumed = Unrecoverable, // BuyMachineUnlockController: nothing more to verify (value chosen: no file of the first commit gives it)
     }
 

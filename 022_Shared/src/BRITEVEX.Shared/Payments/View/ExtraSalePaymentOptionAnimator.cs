@@ -17,7 +17,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.Payments.View
 {
-    public class ExtraSalePaymentOptionAnimator : IPaymentOptionAnimator
+    internal class ExtraSalePaymentOptionAnimator : IPaymentOptionAnimator
     {
         private const int AnimationDuration = 750;
         private const int LineThroughAnimationDuration = 300;
@@ -108,14 +108,14 @@ namespace BRITEVEX.Shared.Payments.View
                 r => { saleIndicator.SetSalePercent(r); });
         }
 
-        private void UpdateTotalAmount(Animator animator, BitmapTextNode totalNode, long initialAmount,
+        private void UpdateTotalAmount(Animator animator, Evtero.Scene.TextSceneObject totalNode, long initialAmount,
             long targetAmount)
         {
             animator.LinearInterpolationAsync(AnimationDuration, initialAmount, targetAmount,
                 r => { totalNode.TextLineRenderer.Text = r.ToCommaSeparatedString(); });
         }
 
-        private void UpdateOldAmount(Animator animator, BitmapTextNode amountNode, string originalText,
+        private void UpdateOldAmount(Animator animator, Evtero.Scene.TextSceneObject amountNode, string originalText,
             int firstEntry)
         {
             animator.Interpolation(LineThroughAnimationDuration, firstEntry, originalText.Length - 1,

@@ -11,10 +11,13 @@ using BRITEVEX.TextResources;
 using EventBus;
 using EventBus.Extensions;
 using BRITEVEX.SecondCurrency.API;
-using DeviceInfo = Psf.Common.Model.DeviceInfo;
+using DeviceInfo = BRITEVEX.Shared.Common.IDeviceInfo;
+using PaymentMethods = BRITEVEX.Shared.Payments.Model.PaymentMethods;
 
 namespace BRITEVEX.Shared.Payments.Service
 {
+    using Dev = Evtero.Dev;
+
     public class InternalPaymentService
     {
         private readonly IPaymentVerifier<InternalPurchase, PaymentExtra> _paymentVerifier;
