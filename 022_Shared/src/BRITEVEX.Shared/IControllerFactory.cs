@@ -9,6 +9,9 @@ namespace BRITEVEX.Shared
     {
         ControllerBuilder<T> CreateEx<T>(ILifetimeScope scope = null) where T : ControllerBase;
 
+        /// <summary>The controller made with one constructor argument handed in, the rest resolved from the scope.</summary>
+        ControllerBuilder<T> CreateEx<T, TParam>(TParam parameter, ILifetimeScope scope = null) where T : ControllerBase;
+
         T CreateSmallController<T>() where T : ControllerBase;
     }
 }

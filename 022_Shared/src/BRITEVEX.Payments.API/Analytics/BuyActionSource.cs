@@ -110,6 +110,10 @@ namespace BRITEVEX.Payments.API.Analytics
         // value chosen: no file of the first commit gives it
         ButtonOnFlagAnimation = ClickOnPoInLobby,
         GameLaunch = PoDialog,
+        // the same two as PersonalOfferButtonController (HeistDark) names them: the offer opened from the button (the popup
+        // window) and shown by itself (the bubble). value chosen: no file of the first commit gives it
+        PopupWindow = ClickOnPoInLobby,
+        PopUpBubble = PoDialog,
 
         [Description("storeBonusBanner")]
         GcpStoreBonusBanner = 40,

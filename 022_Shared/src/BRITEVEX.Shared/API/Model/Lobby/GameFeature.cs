@@ -87,6 +87,8 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         // and the coins before the bonus crossed out (POCrossOutDiscount, POCrossOutQuantity), the button's own text
         // (POCustomButtonText), and three features no other name stands for. value chosen: no file of the first commit gives it
         LuckySpin = LuckySpinOffer,
+        // PersonalOfferButtonController's (HeistDark) name of the same lucky spin offer flag it hands the button
+        PersonalOffer_HighRoller = LuckySpinOffer,
         PersonalOfferShowBasePrice = POCrossOutDiscount,
         PersonalOfferBonusInfo = POCrossOutQuantity,
         PersonalOfferAcceptNowButton = POCustomButtonText,

@@ -86,6 +86,21 @@ namespace BRITEVEX.Shared
                 viewContext, token);
         }
 
+        // The same, the caller building the controller with this factory (PersonalOfferButtonController makes its buy
+        // controller with a parameter so): then added as the Autofac form does.
+        public static Task<OperationResult<TResult>> CreateAndAddController<T, TResult>(
+            this IControllerBase thisController,
+            IControllerFactory controllerContext,
+            SYDENOR.Common.View.IOverlayFactory overlayFactory,
+            Func<IControllerFactory, ControllerBuilder<T>> createBuilderAction,
+            Action<T> prepareAction)
+            where T : ControllerWithResultBase<TResult>
+        {
+            // no optional parameters: the calls handing null after the overlay factory keep the form above
+            return BRITEVEX.AutofacExtensions.Controllers.ControllerExtensions.CreateAndAddController<T, TResult>(
+                thisController, null, overlayFactory, _ => createBuilderAction(controllerContext), prepareAction);
+        }
+
         internal sealed class ViewOverlayFactory : IOverlayFactory
         {
             private readonly SYDENOR.Common.View.IOverlayFactory _overlayFactory;

@@ -26,7 +26,7 @@ using BRITEVEX.Shared.TotalRewardsSocial.Service;
 namespace BRITEVEX.Shared.PersonalOffers.Controller
 {
     using CrossoutPo = BRITEVEX.Shared.Analytics.EventStreaming.Events.CrossoutPo;
-    public class BuyPersonalOfferController : ControllerWithResultBase<double> {
+    public partial class BuyPersonalOfferController : ControllerWithResultBase<double> {
         private static readonly XLog.Logger Log = XLog.LogManager.Default.GetLogger("BuyPersonalOfferController");
         private readonly PaymentFlow _paymentFlow;
         private readonly PaymentSystem _paymentSystem;
