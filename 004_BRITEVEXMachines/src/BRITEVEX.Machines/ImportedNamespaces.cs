@@ -403,3 +403,35 @@ namespace BRITEVEX.Machines.MiniGames.Engine
 {
     // Imported by BonusPreloaderStrategy, which uses no type of it.
 }
+
+// Imported by SeparateEmotionsGameActionBuilderComponent (Slots/Components/SeparateEmotionsGameComponent.cs), which uses no
+// type of them (the response model, wild and strips namespaces of another version).
+namespace BRITEVEX.Machines.Networking.Model.Response.slot.base_game
+{
+}
+
+namespace BRITEVEX.Machines.Networking.Model.Response.slot.base_game.spin.win_line_multiplier
+{
+}
+
+namespace BRITEVEX.Machines.Networking.Model.Response.slot.common
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.SeparateEmotions.Implementation.Main
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Wild
+{
+}
+
+namespace BRITEVEX.Machines.UI.Strips
+{
+}
+
+namespace BRITEVEX.Machines.Slots.V3.Components
+{
+    // Imported by SlotFactoryBase, which uses no type of it (AddExternalV3ResourceToV2RootSceneComponent, in the folder
+    // of that name, stands in BRITEVEX.Machines.Slots.V3).
+}

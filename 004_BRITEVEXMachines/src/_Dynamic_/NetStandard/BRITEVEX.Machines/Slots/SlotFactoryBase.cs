@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Evtero;
-using Evtero.Game.Spins;
+// using Evtero.Game.Spins; (Evtero.Game is the game class; the file uses nothing of it)
 using Evtero.Scene;
 using BRITEVEX.Contracts.Slots;
 using BRITEVEX.Games.API.Api;
