@@ -435,3 +435,8 @@ namespace BRITEVEX.Machines.Slots.V3.Components
     // Imported by SlotFactoryBase, which uses no type of it (AddExternalV3ResourceToV2RootSceneComponent, in the folder
     // of that name, stands in BRITEVEX.Machines.Slots.V3).
 }
+
+namespace BRITEVEX.Analytics.Extensions
+{
+    // Imported by FriendScoreboardNotificationComponent, which uses no type of it (its ApplyFunnel is the event builder's own).
+}

@@ -20,6 +20,10 @@ namespace BRITEVEX.Analytics.FeaturesTracking
         FriendPassingDialog = 6,
 
         // the free lotto's result screen as LottoBonusFreeController names it
-        LottoBonus = LottoFreeResultsScreen
+        LottoBonus = LottoFreeResultsScreen,
+
+        // the friend scoreboard's toasts as the machines' FriendScoreboardNotificationComponent names them
+        Topwin = TopWinDialog,
+        FriendPass = FriendPassingDialog
     }
 }

@@ -9,5 +9,8 @@ namespace BRITEVEX.Analytics.FeaturesTracking
         SpecialOffer = 205,
         // value chosen: no file of the first commit gives it (the friend scoreboard's toasts, TopWin/FriendPassingNotificationController)
         FriendsScoreboardNotification = 206,
+        // value chosen: no file of the first commit gives it (the machine's friend scoreboard toasts, logged in the
+        // transaction funnel by FriendScoreboardNotificationComponent)
+        Bank = 207,
     }
 }

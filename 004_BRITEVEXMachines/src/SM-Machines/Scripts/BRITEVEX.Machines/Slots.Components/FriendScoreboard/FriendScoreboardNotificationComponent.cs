@@ -111,28 +111,28 @@ namespace BRITEVEX.Machines.Slots.Components.FriendScoreboard
 
         private void LogTopWinImpressionSuccess()
         {
-            var sparkCacheAnalytics = _analytics.CreateEventBuilder(Analytics.FeaturesTracking.GameFeatureEvents.GameFeatureDialogImpressionSuccessEvent(GameFeatureTypes.Bank, GameFeatureDialogTypes.Topwin, "n"))
+            var sparkCacheAnalytics = _analytics.CreateEventBuilder(GameFeatureEvents.GameFeatureDialogImpressionSuccessEvent(GameFeatureTypes.Bank, GameFeatureDialogTypes.Topwin, "n"))
                 .ApplyFunnel("transaction").Build();
             _analytics.LogEvent(sparkCacheAnalytics);
         }
 
         private void LogTopWinImpressionFail()
         {
-            var sparkCacheAnalytics = _analytics.CreateEventBuilder(Analytics.FeaturesTracking.GameFeatureEvents.GameFeatureDialogImpressionFailEvent(GameFeatureTypes.Bank, GameFeatureDialogTypes.Topwin, GameFeatureErrorCodeTypes.Client))
+            var sparkCacheAnalytics = _analytics.CreateEventBuilder(GameFeatureEvents.GameFeatureDialogImpressionFailEvent(GameFeatureTypes.Bank, GameFeatureDialogTypes.Topwin, GameFeatureErrorCodeTypes.Client))
                 .ApplyFunnel("transaction").Build();
             _analytics.LogEvent(sparkCacheAnalytics);
         }
 
         private void LogFriendPassingImpressionSuccess()
         {
-            var sparkCacheAnalytics = _analytics.CreateEventBuilder(Analytics.FeaturesTracking.GameFeatureEvents.GameFeatureDialogImpressionSuccessEvent(GameFeatureTypes.Bank, GameFeatureDialogTypes.FriendPass, "n"))
+            var sparkCacheAnalytics = _analytics.CreateEventBuilder(GameFeatureEvents.GameFeatureDialogImpressionSuccessEvent(GameFeatureTypes.Bank, GameFeatureDialogTypes.FriendPass, "n"))
                 .ApplyFunnel("transaction").Build();
             _analytics.LogEvent(sparkCacheAnalytics);
         }
 
         private void LogFriendPassingImpressionFail()
         {
-            var sparkCacheAnalytics = _analytics.CreateEventBuilder(Analytics.FeaturesTracking.GameFeatureEvents.GameFeatureDialogImpressionFailEvent(GameFeatureTypes.Bank, GameFeatureDialogTypes.FriendPass, GameFeatureErrorCodeTypes.Client))
+            var sparkCacheAnalytics = _analytics.CreateEventBuilder(GameFeatureEvents.GameFeatureDialogImpressionFailEvent(GameFeatureTypes.Bank, GameFeatureDialogTypes.FriendPass, GameFeatureErrorCodeTypes.Client))
                 .ApplyFunnel("transaction").Build();
             _analytics.LogEvent(sparkCacheAnalytics);
         }
