@@ -5,6 +5,9 @@ namespace SM.ContributiveBonus.Api
     {
         IncorrectConfiguration,
         FeatureBroken,
-        CanStartWork
+        CanStartWork,
+
+        // the module set up and at work, as the machines' JackpotWinChanceTooltipComponent names it
+        Activated = CanStartWork
     }
 }
