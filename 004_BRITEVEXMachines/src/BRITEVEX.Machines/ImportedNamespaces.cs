@@ -440,3 +440,12 @@ namespace BRITEVEX.Analytics.Extensions
 {
     // Imported by FriendScoreboardNotificationComponent, which uses no type of it (its ApplyFunnel is the event builder's own).
 }
+
+// Imported by PetBookComponent, which uses no type of them.
+namespace BRITEVEX.Contracts.Components
+{
+}
+
+namespace BRITEVEX.Games.API.Messages
+{
+}

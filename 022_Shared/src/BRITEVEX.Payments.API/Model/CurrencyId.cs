@@ -23,6 +23,8 @@ namespace BRITEVEX.Payments.API.Model
         LucyCruiseCoins = 10007,
         // the pets' tier boost coins (HappyPawsProgressiveDataBuilder keeps their balance):
         // value chosen: no file of the first commit gives it
-        TierBoost = 10008
+        TierBoost = 10008,
+        // the pet coins as PetBookComponent names them (the pet book's balance)
+        Pet = PetPoints
     }
 }

@@ -42,6 +42,8 @@ namespace BRITEVEX.Contracts.Arena
         // the name PersonalJackpotsComponent gives the lobby as it stands, where a machine goes back when its personal jackpot
         // context expired
         CheckStatej = Default,
+        // the name PetBookComponent gives the lobby, where its back button returns
+        ArenaLobby = Default,
         // names SlimArenaRedirector gives: no destination (the lobby itself), the social lift, and the basic and
         // classic games rooms (values chosen: no file of the first commit gives them)
         None = Default,
