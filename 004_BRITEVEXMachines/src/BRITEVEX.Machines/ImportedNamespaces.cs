@@ -405,5 +405,48 @@ namespace BRITEVEX.Machines.MiniGames.Engine
 }
 
 namespace BRITEVEX.Machines.Slots.Components.Freespins
+// Imported by SeparateEmotionsGameActionBuilderComponent (Slots/Components/SeparateEmotionsGameComponent.cs), which uses no
+// type of them (the response model, wild and strips namespaces of another version).
+namespace BRITEVEX.Machines.Networking.Model.Response.slot.base_game
+{
+}
+
+namespace BRITEVEX.Machines.Networking.Model.Response.slot.base_game.spin.win_line_multiplier
+{
+}
+
+namespace BRITEVEX.Machines.Networking.Model.Response.slot.common
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Components.SeparateEmotions.Implementation.Main
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Wild
+{
+}
+
+namespace BRITEVEX.Machines.UI.Strips
+{
+}
+
+namespace BRITEVEX.Machines.Slots.V3.Components
+{
+    // Imported by SlotFactoryBase, which uses no type of it (AddExternalV3ResourceToV2RootSceneComponent, in the folder
+    // of that name, stands in BRITEVEX.Machines.Slots.V3).
+}
+
+namespace BRITEVEX.Analytics.Extensions
+{
+    // Imported by FriendScoreboardNotificationComponent, which uses no type of it (its ApplyFunnel is the event builder's own).
+}
+
+// Imported by PetBookComponent, which uses no type of them.
+namespace BRITEVEX.Contracts.Components
+{
+}
+
+namespace BRITEVEX.Games.API.Messages
 {
 }
