@@ -405,6 +405,9 @@ namespace BRITEVEX.Machines.MiniGames.Engine
 }
 
 namespace BRITEVEX.Machines.Slots.Components.Freespins
+{
+}
+
 // Imported by SeparateEmotionsGameActionBuilderComponent (Slots/Components/SeparateEmotionsGameComponent.cs), which uses no
 // type of them (the response model, wild and strips namespaces of another version).
 namespace BRITEVEX.Machines.Networking.Model.Response.slot.base_game
