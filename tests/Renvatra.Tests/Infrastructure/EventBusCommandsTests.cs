@@ -67,7 +67,7 @@ namespace Renvatra.Tests.Infrastructure
             {
                 var proxy = container.Resolve<GenericCommandProxy>();
                 var binder = container.Resolve<IEventBusCommandsBinder>();
-                await Assert.ThrowsAsync<InvalidOperationException>(() => proxy.Execute("Math", "Twice", (object)21));
+                await Assert.ThrowsAsync<EventBus.Extensions.RemoteApi.BindingException>(() => proxy.Execute("Math", "Twice", (object)21));
 
                 binder.BindAll();
                 Assert.Equal(42, await proxy.Execute<int, int>("Math", "Twice", 21));
