@@ -539,3 +539,13 @@ namespace BRITEVEX.Shared.Messages.AlreadyCollectedPopup
 namespace BRITEVEX.CommonViews.Contracts.Dto
 {
 }
+
+// Imported by 021's ReloginExecutor (the later generation's homes of its analytics event args and of
+// FacebookUserConverter, which is built in SocialNetwork.Facebook.Utils); nothing of them is used.
+namespace BRITEVEX.Analytics.StandardizedEvents.Args
+{
+}
+
+namespace SocialNetwork.Facebook.Converters
+{
+}

@@ -52,6 +52,10 @@ namespace SYDENOR.Common.SocialNetwork
         OperationCancelled = Cancelled,
         // The friends list's name for a refused friends permission (FriendsPopupController then shows its no-permission mode).
         AuthDisabled = NoPermission,
+        // The relogin's names (ReloginExecutor stops relogging into the network after them): the player cancelled the
+        // login, and the player could not be authorized.
+        AuthenticationCanceled = Cancelled,
+        AuthorizationFailed = NoAuth,
     }
 
     public interface ISocialNetwork

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Core.Utils;
+using BRITEVEX.Relogin.API;
 
 namespace BRITEVEX.Arena.Login
 {

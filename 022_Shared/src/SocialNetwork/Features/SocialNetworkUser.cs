@@ -37,5 +37,27 @@ namespace SocialNetwork.Features
             LikedPages = new List<string>(other.LikedPages);
             Gender = other.Gender;
         }
+
+        // The older generation's social network user (SYDENOR.Common.SocialNetwork, as its SocialNetworkLoginController
+        // and GameSession.NetworkProfile give it) in these terms; its avatar is asked for by size, so none is kept here.
+        public static implicit operator SocialNetworkUser(global::SYDENOR.Common.SocialNetwork.SocialNetworkUserInfo userInfo)
+        {
+            if (userInfo == null)
+                return null;
+
+            return new SocialNetworkUser
+            {
+                Id = userInfo.Id,
+                AccessToken = userInfo.AccessToken,
+                FirstName = userInfo.FirstName,
+                LastName = userInfo.LastName,
+                Email = userInfo.Email,
+                City = userInfo.City,
+                Country = userInfo.Country,
+                FriendsInAppCount = userInfo.GameFriendsCount,
+                LikedPages = userInfo.LikedPages != null ? new List<string>(userInfo.LikedPages) : new List<string>(),
+                Gender = (Gender)(int)userInfo.Gender
+            };
+        }
     }
 }

@@ -101,6 +101,21 @@ namespace BRITEVEX.Contracts.Session
             return !Equals(left, right);
         }
 
+        // The older generation's login mode (GameSession's, BRITEVEX.Shared.Common.Model) in these terms: its social
+        // network is Facebook (as LoginModeExtensions names it), a standalone login is standalone, else none.
+        public static implicit operator LoginMode(global::BRITEVEX.Shared.Common.Model.LoginMode mode)
+        {
+            switch (mode)
+            {
+                case global::BRITEVEX.Shared.Common.Model.LoginMode.Standalone:
+                    return Standalone;
+                case global::BRITEVEX.Shared.Common.Model.LoginMode.SocialNetwork:
+                    return Facebook;
+                default:
+                    return None;
+            }
+        }
+
         public static LoginMode GetById(int id)
         {
             var type = (LoginModeType) id;

@@ -91,7 +91,7 @@ namespace BRITEVEX.Arena.Arena.Arena
 
             using (var viewContext = ViewContext.CreateChild())
             {
-                var result = await this.CreateAndAddController<SocialNetworkLoginController, SocialNetworkUser>(
+                var result = await this.CreateAndAddController<SocialNetworkLoginController, SocialNetworkUserInfo>(
                                  _controllerFactory, OverlayFactory,
                                  c => c.Source = Source,
                                  viewContext: viewContext);
