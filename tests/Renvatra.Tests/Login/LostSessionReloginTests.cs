@@ -5,6 +5,7 @@ using ApiCommunication.Network;
 using BRITEVEX.Analytics;
 using BRITEVEX.Analytics.EventStreaming;
 using BRITEVEX.Arena.Login;
+using BRITEVEX.Relogin.API;
 using BRITEVEX.Contracts.Session;
 using EventStreaming;
 using XLog;
