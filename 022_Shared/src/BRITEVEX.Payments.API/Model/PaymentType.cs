@@ -14,6 +14,11 @@ namespace BRITEVEX.Payments.API.Model
         /// монеты
         /// </summary>
         Coins = 1,
+
+        /// <summary>
+        /// the classic (coins) payment page, as PaymentPageExtraPicksController names it: an alias of Coins
+        /// </summary>
+        Classic = Coins,
         
         /// <summary>
         /// Золотое вращения

@@ -1,5 +1,5 @@
 using BRITEVEX.Payments.API.Model;
-using BRITEVEX.Shared.Payments.View;
+using BRITEVEX.Shared.Payments.View.V3;
 
 namespace BRITEVEX.Shared.Payments.Controller
 {

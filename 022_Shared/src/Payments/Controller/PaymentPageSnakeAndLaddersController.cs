@@ -8,12 +8,14 @@ using BRITEVEX.Contracts.Segments;
 using BRITEVEX.EventBusExtensions;
 using BRITEVEX.EventBusExtensions.Commands;
 using BRITEVEX.Payments.API.Model;
-using BRITEVEX.Shared.Payments.View;
+using BRITEVEX.Shared.Payments.View.V3;
 using Core.Utils;
+using SM.Segmentation.API;
 
 namespace BRITEVEX.Shared.Payments.Controller
 {
-    public class PaymentPageSnakeAndLaddersController : UIControllerBase
+    using UIFactory = SYDENOR.Common.View.UIFactory;
+    public class PaymentPageSnakeAndLaddersController : SYDENOR.Common.Controllers.Infra.UIControllerBase
     {
         private readonly PaymentPage<BonusData> _paymentPage;
         private readonly PaymentPagePopup _paymentPagePopup;

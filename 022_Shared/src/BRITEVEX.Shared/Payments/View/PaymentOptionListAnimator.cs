@@ -11,10 +11,10 @@ namespace BRITEVEX.Shared.Payments.View
     {
         private const int AnimationDuration = 750;
 
-        private readonly Dictionary<int, PaymentPagePopup.OptionLine> _optionLines;
+        private readonly Dictionary<int, V3.PaymentPagePopup.OptionLine> _optionLines;
         private readonly IFramePulse _framePulser;
 
-        public PaymentOptionAnimator(Dictionary<int, PaymentPagePopup.OptionLine> optionLines, IFramePulse framePulser)
+        public PaymentOptionAnimator(Dictionary<int, V3.PaymentPagePopup.OptionLine> optionLines, IFramePulse framePulser)
         {
             _optionLines = optionLines;
             _framePulser = framePulser;

@@ -133,5 +133,6 @@ namespace SM.Segmentation.API
         NewSlotoClubTopPanelItem,   // FaceliftTopPanelController: the newer sloto club item, without the top panel's club balance controller (value chosen: no file of the first commit gives it)
         SlotoQuest = Adventures,    // AdventuresIconController: the adventures (SlotoQuest, "SQ") feature's new badge segment
         SlotoCard = SlotoCards,     // BottomLockIconControllersFactory: the sloto cards' locked icon (FeatureIconSegmentMap maps that icon to SlotoCards)
+        BoardGame = SnakesAndLadders, // PaymentPageSnakeAndLaddersController: the board game (the "Snakes" topic) whose dice rolls the payment page shows
     }
 }

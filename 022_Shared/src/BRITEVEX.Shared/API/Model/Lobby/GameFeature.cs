@@ -106,6 +106,7 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         StampStamping = StampCardsV2,
         StampRewardRound = StampCardIndicationFixes,
         Raffles = 327, // the raffles feature RafflesScreenController checks (value chosen: no file of the first commit gives it)
+        RAFFLES = Raffles, // PaymentPageRafflesController's name for it
         FtFullOnboarding = 335, // the full onboarding of a new user WelcomeBonusSettings checks (value chosen: no file of the first commit gives it)
         FtTutorial = 336, // the first-time tutorial WelcomeBonusSettings checks with it (value chosen: no file of the first commit gives it)
     }

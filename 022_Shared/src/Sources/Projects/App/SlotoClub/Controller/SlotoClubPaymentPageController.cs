@@ -3,11 +3,12 @@ using System.Globalization;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.View;
 using BRITEVEX.Payments.API.Model;
-using BRITEVEX.Shared.Payments.View;
+using BRITEVEX.Shared.Payments.View.V3;
 
 namespace BRITEVEX.Shared.SlotoClub.Controller
 {
-    public class SlotoClubPaymentPageController : UIControllerBase
+    using UIFactory = SYDENOR.Common.View.UIFactory;
+    public class SlotoClubPaymentPageController : SYDENOR.Common.Controllers.Infra.UIControllerBase
     {
         public PaymentPagePopup PaymentPagePopup;
 

@@ -7,14 +7,15 @@ using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Payments.API.Model;
 using BRITEVEX.Shared.ExtraPicksIndication.Model;
 using BRITEVEX.Shared.ExtraPicksIndication.Service;
-using BRITEVEX.Shared.Payments.View;
+using BRITEVEX.Shared.Payments.View.V3;
 
 #pragma warning disable 4014
 
 namespace BRITEVEX.Shared.Payments.Controller
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
     [UsedImplicitly]
-    public class PaymentPageExtraPicksController : UIControllerBase
+    public class PaymentPageExtraPicksController : SYDENOR.Common.Controllers.Infra.UIControllerBase
     {
         private readonly PaymentPage<BonusData> _paymentPage;
         private readonly PaymentPagePopup _paymentPagePopup;

@@ -1,6 +1,6 @@
 using JetBrains.Annotations;
 using BRITEVEX.Payments.API.Model;
-using BRITEVEX.Shared.Payments.View;
+using BRITEVEX.Shared.Payments.View.V3;
 
 #pragma warning disable 4014
 

@@ -24,7 +24,7 @@ namespace BRITEVEX.Shared.Payments.Controller
 {
     using UIFactory = SYDENOR.Common.View.UIFactory;
     [UsedImplicitly]
-    public class PaymentPageGiftAfterPurchaseControllerSm : UIControllerBase, ICommandFactoryAware
+    public class PaymentPageGiftAfterPurchaseControllerSm : SYDENOR.Common.Controllers.Infra.UIControllerBase, ICommandFactoryAware
     {
         public PaymentPageGiftAfterPurchaseControllerSm(UIFactory uiFactory,
             IOverlayFactory overlayFactory,

@@ -6,7 +6,7 @@ using BRITEVEX.Payments.API.Model;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Raffles.Model;
 using BRITEVEX.Shared.Raffles.Service;
-using BRITEVEX.Shared.Payments.View;
+using BRITEVEX.Shared.Payments.View.V3;
 using Evtero.Ext;
 using BRITEVEX.Shared.API.Model.Gifts;
 using BRITEVEX.Contracts.Segments;
@@ -15,8 +15,10 @@ using BRITEVEX.Contracts.Segments;
 
 namespace BRITEVEX.Shared.Payments.Controller
 {
+    using UIFactory = SYDENOR.Common.View.UIFactory;
+    using GameFeature = BRITEVEX.Shared.API.Model.Lobby.GameFeature;
     [UsedImplicitly]
-    public class PaymentPageRafflesController : UIControllerBase
+    public class PaymentPageRafflesController : SYDENOR.Common.Controllers.Infra.UIControllerBase
     {
         private readonly IRafflesService _rafflesService;
         private readonly PaymentPage<BonusData> _paymentPage;

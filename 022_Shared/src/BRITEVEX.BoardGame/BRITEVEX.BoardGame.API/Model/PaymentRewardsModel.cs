@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace BRITEVEX.BoardGame.API.Model {
+    /// <summary>
+    /// The dice rolls the board game gives for buying each payment page option (the "Snakes" topic's GetPaymentRewards
+    /// answer): an option is known by its sku and price; an option it doesn't list gives none.
+    /// </summary>
+    public class PaymentRewardsModel {
+        private const double PriceTolerance = 0.005;
+
+        public static readonly PaymentRewardsModel Empty = new PaymentRewardsModel(new KeyValuePair<PaymentOptionData, int>[0]);
+
+        private readonly KeyValuePair<PaymentOptionData, int>[] _bonusRolls;
+
+        public PaymentRewardsModel(IEnumerable<KeyValuePair<PaymentOptionData, int>> bonusRolls) {
+            _bonusRolls = bonusRolls.Where(r => r.Key != null).ToArray();
+        }
+
+        public int GetBoardBonus(PaymentOptionData option) {
+            foreach (var rolls in _bonusRolls) {
+                if (rolls.Key.sku_id == option.sku_id && Math.Abs(rolls.Key.price - option.price) < PriceTolerance) {
+                    return rolls.Value;
+                }
+            }
+
+            return 0;
+        }
+    }
+}

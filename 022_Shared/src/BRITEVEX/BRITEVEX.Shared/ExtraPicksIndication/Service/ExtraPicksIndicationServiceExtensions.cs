@@ -1,0 +1,15 @@
+using System.Threading.Tasks;
+using BRITEVEX.Payments.API.Model;
+using BRITEVEX.Shared.ExtraPicksIndication.Model;
+
+namespace BRITEVEX.Shared.ExtraPicksIndication.Service
+{
+    /// <summary>The payment page's type as the payments' enum (PaymentPageExtraPicksController): the service takes its number.</summary>
+    public static class ExtraPicksIndicationServiceExtensions
+    {
+        public static Task<PaymentExtraPickModel> GetPaymentRewards(this IExtraPicksIndicationService service, PaymentType paymentPageType, int[] optionIds)
+        {
+            return service.GetPaymentRewards((int)paymentPageType, optionIds);
+        }
+    }
+}
