@@ -51,6 +51,7 @@ namespace InAppPurchases
         InvalidReceipt = Unrecoverable,     // name of the lucky spin buy controller: the receipt failed verification
         UnVerified = NotVerified,           // name of the internal (Sloto Bucks) payment service: its verifier threw, the payment stays unverified
         PurchaseWasAlreadyConsumed = Unrecoverable, // BuyMachineUnlockController: nothing more to verify (value chosen: no file of the first commit gives it)
+        NotSent = NotVerified,              // BuyGoldenSpinController: the payment not sent to the server for verification yet
     }
 
     public enum PurchaseStatus
@@ -68,6 +69,7 @@ namespace InAppPurchases
         Completed = Purchased,              // name of the buy controllers
         Saved = Purchased,                  // BuyMachineUnlockController: bought and kept for verification (value chosen: no file of the first commit gives it)
         Success = Purchased,                // BuyReplayBonusController: bought, its payment then verified
+        COMPLETED = Purchased,              // BuyGoldenSpinController's name for it
     }
 
     public enum PurchaseError

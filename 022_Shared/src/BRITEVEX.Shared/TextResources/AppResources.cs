@@ -23,5 +23,9 @@ namespace BRITEVEX.Shared.TextResources
         public static string SlotoClubTooltipReachedLevelText => BRITEVEX.TextResources.AppResources.SlotoClubTooltipReachedLevelText;
 
         public static string SlotoClubSpinTooltipText => BRITEVEX.TextResources.AppResources.SlotoClubSpinTooltipText;
+
+        public static string Popups_title_SpaceOopsDots => BRITEVEX.TextResources.AppResources.Popups_title_SpaceOopsDots;
+
+        public static string Popups_line_YouHaveAlreadyPlayedBounusOnAnotherDevice => BRITEVEX.TextResources.AppResources.Popups_line_YouHaveAlreadyPlayedBounusOnAnotherDevice;
     }
 }

@@ -13,17 +13,23 @@ namespace BRITEVEX.Shared.Settings
         private readonly ILoginModeProvider _loginModeProvider;
         private readonly BRITEVEX.Contracts.SocialNetwork.ISocialNetworkProfileProvider _profileProvider;
         private readonly int _minFriendForCoupons;
+        private readonly BRITEVEX.Contracts.UserInfo.IUserInfoProvider _userInfoProvider;
+        private readonly int _tutorialMinLevel;
 
         public bool IsAvailableInSettings;
         public int SettingsCooldownInSeconds;
         public bool IsFeatureOn;
 
-        public GiftAfterPurchaseSettings(IPermissionsManager permissionsManager, IDynamicConfig dynamicConfig, ILoginModeProvider loginModeProvider, BRITEVEX.Contracts.SocialNetwork.ISocialNetworkProfileProvider profileProvider)
+        public GiftAfterPurchaseSettings(IPermissionsManager permissionsManager, IDynamicConfig dynamicConfig, ILoginModeProvider loginModeProvider, BRITEVEX.Contracts.SocialNetwork.ISocialNetworkProfileProvider profileProvider,
+            BRITEVEX.Contracts.UserInfo.IUserInfoProvider userInfoProvider)
         {
             _permissionsManager = permissionsManager;
             _loginModeProvider = loginModeProvider;
             _profileProvider = profileProvider;
             _minFriendForCoupons = dynamicConfig.Get<int>("gift_after_purchase:minimum_friends_to_show_cards");
+            _userInfoProvider = userInfoProvider;
+            // the payment page's tutorial level (our key): none given, the tutorial waits for the server (DisabledUntilServerConfirmation)
+            _tutorialMinLevel = dynamicConfig.TryGet("gift_after_purchase:tutorial_min_level", out int tutorialMinLevel) ? tutorialMinLevel : DisabledUntilServerConfirmation;
         }
 
         public bool IsFeatureAvailable
@@ -50,6 +56,11 @@ namespace BRITEVEX.Shared.Settings
         public bool IsEnoughFriendsForCoupon
         {
             get { return !_loginModeProvider.Current.SupportsFriendInvites || _profileProvider.NetworkProfile.FriendsInAppCount >= _minFriendForCoupons; }
+        }
+
+        public bool IsLevelHightEnoughtForTutorial
+        {
+            get { return _userInfoProvider.UserLevel >= _tutorialMinLevel; }
         }
 
         public bool CanBeEnabledInSettings

@@ -90,13 +90,13 @@ namespace BRITEVEX.Shared.Payments.Controller
                                 string.Empty, 0))
                         .ApplyFunnel("transaction")
                         .Build());
-                Complete(new BuyResult {Type = BuyGoldenSpinType.None});
+                Complete(new BuyResult {Type = BuyRespinType.None});
             }
             else
             {
                 if (!IsControllerAlive)
                 {
-                    Complete(new BuyResult {Type = BuyGoldenSpinType.None});
+                    Complete(new BuyResult {Type = BuyRespinType.None});
                     return;
                 }
                 
@@ -115,7 +115,7 @@ namespace BRITEVEX.Shared.Payments.Controller
 
                 Complete(res ?? new BuyResult
                 {
-                    Type = BuyGoldenSpinType.None
+                    Type = BuyRespinType.None
                 });
             }
         }
@@ -192,7 +192,7 @@ namespace BRITEVEX.Shared.Payments.Controller
             }
             else
             {
-                _resultTcs.TrySetResult(new BuyResult {Type = BuyGoldenSpinType.None});
+                _resultTcs.TrySetResult(new BuyResult {Type = BuyRespinType.None});
                 _extraBenefitsFlow.TrackUserActionCanceled(_dialogName);
             }
         }
@@ -213,7 +213,7 @@ namespace BRITEVEX.Shared.Payments.Controller
                     if (Equals(paymentResult.CreateTransactionResult.Error, "MONETIZATION_FEATURE_ALREADY_PURCHASED"))
                     {
                         await ShowYouAlreadyBoughtPopup();
-                        _resultTcs.TrySetResult(new BuyResult {Type = BuyGoldenSpinType.None});
+                        _resultTcs.TrySetResult(new BuyResult {Type = BuyRespinType.None});
                     }
                     else
                     {
@@ -253,7 +253,7 @@ namespace BRITEVEX.Shared.Payments.Controller
             _bonusPurchaseRecoverService.RemoveBonusHandler(BonusTypeId.GoldenSpin);
             _isBought = true;
             _trsService.UpdateLoyaltyStatus();
-            _resultTcs.TrySetResult(new BuyResult {Type = BuyGoldenSpinType.GoldenSpin});
+            _resultTcs.TrySetResult(new BuyResult {Type = BuyRespinType.GoldenSpin});
         }
 
         private async void OnPurchaseFailed(IPayment<PaymentExtra> payment)
@@ -263,7 +263,7 @@ namespace BRITEVEX.Shared.Payments.Controller
             if (payment.Purchase != null && payment.Purchase.Status == PurchaseStatus.COMPLETED &&
                 payment.VerifyStatus != VerifyStatus.NotSent)
             {
-                _resultTcs.TrySetResult(new BuyResult {Type = BuyGoldenSpinType.None});
+                _resultTcs.TrySetResult(new BuyResult {Type = BuyRespinType.None});
             }
         }
         
