@@ -158,7 +158,7 @@ namespace BRITEVEX.Shared.Payments.View.V3
 
                 if (raffle == null || (raffle.GoldenCount <= 0 && raffle.SilverCount <= 0))
                 {
-                    line.Raffles.StateMachine.SendEvent(new ParamEvent<string>("HideRaffles"));
+                    line.Raffles.StateMachine?.SendEvent(new ParamEvent<string>("HideRaffles"));
                     continue;
                 }
 
@@ -172,7 +172,7 @@ namespace BRITEVEX.Shared.Payments.View.V3
                     line.SilverTickets.TextLineRenderer.Text = Math.Max(raffle.SilverCount, 0).ToString(CultureInfo.InvariantCulture);
                 }
 
-                line.Raffles.StateMachine.SendEvent(new ParamEvent<string>("ShowRaffles"));
+                line.Raffles.StateMachine?.SendEvent(new ParamEvent<string>("ShowRaffles"));
             }
         }
 
@@ -180,7 +180,7 @@ namespace BRITEVEX.Shared.Payments.View.V3
         {
             if (_getDiceRolls != null)
             {
-                _getDiceRolls.StateMachine.SendEvent(new ParamEvent<string>("ShowDiceRollsIndication"));
+                _getDiceRolls.StateMachine?.SendEvent(new ParamEvent<string>("ShowDiceRollsIndication"));
             }
         }
 
@@ -188,7 +188,7 @@ namespace BRITEVEX.Shared.Payments.View.V3
         {
             if (_getDiceRolls != null)
             {
-                _getDiceRolls.StateMachine.SendEvent(new ParamEvent<string>("HideDiceRollsIndication"));
+                _getDiceRolls.StateMachine?.SendEvent(new ParamEvent<string>("HideDiceRollsIndication"));
             }
         }
 
@@ -220,7 +220,7 @@ namespace BRITEVEX.Shared.Payments.View.V3
             if (_optionLines.TryGetValue(SelectedIndex, out var line))
             {
                 line.Radio.Checked = false;
-                line.Content.StateMachine.SendEvent(new ParamEvent<string>("ShowDefault"));
+                line.Content.StateMachine?.SendEvent(new ParamEvent<string>("ShowDefault"));
             }
 
             SelectedIndex = index;
@@ -228,7 +228,7 @@ namespace BRITEVEX.Shared.Payments.View.V3
             if (_optionLines.TryGetValue(SelectedIndex, out line))
             {
                 line.Radio.Checked = true;
-                line.Content.StateMachine.SendEvent(new ParamEvent<string>("ShowSelected"));
+                line.Content.StateMachine?.SendEvent(new ParamEvent<string>("ShowSelected"));
             }
 
             if (notify)
