@@ -453,3 +453,8 @@ namespace BRITEVEX.Contracts.Components
 namespace BRITEVEX.Games.API.Messages
 {
 }
+
+// Imported by MachineGamePreloaderController, which uses no type of it.
+namespace BRITEVEX.Machines.Controllers.Common.Interstitial
+{
+}

@@ -22,7 +22,7 @@ using XLog;
 
 namespace BRITEVEX.Machines.Controllers
 {
-    public class PreloaderController<TResult> : ControllerBase, ICancallable where TResult : class
+    public partial class PreloaderController<TResult> : ControllerBase, ICancallable where TResult : class
     {
         #region API
 
@@ -61,9 +61,9 @@ namespace BRITEVEX.Machines.Controllers
         private readonly Game _game;
         private readonly IGameApi _gameApi;
         private readonly MachineResourceFactory _machineResourceFactory;
-        private readonly NavigationStack _navigationStack;
+        private readonly SYDENOR.Common.Navigation.INavigationStack _navigationStack;
         private readonly MachineScreenController _screenController;
-        private Preloader _preloader;
+        private PreloaderBase _preloader;
         private SceneObject _preloaderSceneObject;
         private IResourceManager _resultResourceManager;
         private bool _isCancelled;
@@ -87,6 +87,7 @@ namespace BRITEVEX.Machines.Controllers
 
         protected override void OnInitialize()
         {
+            if (InitializeFromFactory()) return;
             ResourceManager.Build<SceneObject>("scene.object");
             _preloaderSceneObject = ResourceManager.Get<SceneObject>("scene.object");
             _preloaderSceneObject.RestartStateMachine();
@@ -162,7 +163,7 @@ namespace BRITEVEX.Machines.Controllers
         protected override void OnStop()
         {
             Canvas.RemoveChild(_preloader);
-            ResourceManager.Unload();
+            ResourceManager?.Unload();
             _navigationStack.Unregister(this);
         }
 

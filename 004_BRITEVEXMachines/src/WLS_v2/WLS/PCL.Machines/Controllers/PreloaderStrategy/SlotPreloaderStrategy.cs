@@ -30,7 +30,7 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
 	{
 		#region Nested Types
 
-		public delegate SlotPreloaderStrategy Factory(int gameId, long contestId);
+		public delegate SlotPreloaderStrategy Factory(int gameId, long contestId, int resourceId = 0);
 
 		#endregion
 

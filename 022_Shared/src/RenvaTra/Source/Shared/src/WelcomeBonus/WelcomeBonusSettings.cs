@@ -3,11 +3,12 @@ using BRITEVEX.Contracts.Segments;
 using BRITEVEX.Contracts.Settings;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Trs.API.Contracts.Service;
+using BRITEVEX.WelcomeBonus.API.Model;
 using GameFeature = BRITEVEX.Shared.API.Model.Lobby.GameFeature;
 
 namespace BRITEVEX.Shared.WelcomeBonus
 {
-    public class WelcomeBonusSettings
+    public class WelcomeBonusSettings : IWelcomeBonusSettings
     {
         private readonly IGamerSettings _gamerSettings;
         private readonly GameSession _gameSession;
