@@ -64,7 +64,7 @@ namespace BRITEVEX.Machines
                     .Where(f => f.type.Equals(MultiplierFeatureName))
                     .OrderBy(f => f.levelId)
                     .ThenBy(f => f.value)
-                    .Select(f => new Multiplier { Id = f.id, LevelId = f.levelId, Value = f.value })
+                    .Select(f => new Multiplier { Id = f.id, LevelId = f.levelId, Value = (int)f.value })
                     .ToArray();
         }
 
@@ -99,7 +99,7 @@ namespace BRITEVEX.Machines
             MultipliersFeaturesAvailable = features
                         .Where(f => f.type.Equals(MultiplierFeatureName))
                         .OrderBy(f => f.value)
-                        .Select(f => new Multiplier { Id = f.id, LevelId = f.levelId, Value = f.value })
+                        .Select(f => new Multiplier { Id = f.id, LevelId = f.levelId, Value = (int)f.value })
                         .ToArray();
 
             var lastState = Lines;
@@ -134,7 +134,7 @@ namespace BRITEVEX.Machines
             if (IsNewFeature(_currentMultiplier, data.Multiplier.id))
             {
                 var lastMultiplierIdx = CurrentMultiplierIndex;
-                _currentMultiplier = new Multiplier { Id = data.Multiplier.id, LevelId = data.Multiplier.levelId, Value = data.Multiplier.value };
+                _currentMultiplier = new Multiplier { Id = data.Multiplier.id, LevelId = data.Multiplier.levelId, Value = (int)data.Multiplier.value };
                 CurrentMultiplierIndex = FeaturesContainsId(MultipliersFeatures, _currentMultiplier);
                 if (lastMultiplierIdx != CurrentMultiplierIndex)
                 {

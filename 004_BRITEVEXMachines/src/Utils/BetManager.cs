@@ -19,7 +19,7 @@ namespace BRITEVEX.Machines
 		public int Value;
 	}
 
-	public abstract class BetManager
+	public abstract partial class BetManager
 	{
 		private readonly GameSession _gameSession;
 		private int _lastLevelForBet;
@@ -42,8 +42,6 @@ namespace BRITEVEX.Machines
 		#endregion
 
 		#region General properties
-		public Bet[] BetsFeatures { get; protected set; }
-		public Multiplier[] MultipliersFeatures { get; protected set; }
 		public int[] Lines { get; protected set; }
 		public int CurrentBetIndex { get; protected set; }
 		public int CurrentMultiplierIndex { get; protected set; }
@@ -52,9 +50,9 @@ namespace BRITEVEX.Machines
 		public int MaxLines => Lines[Lines.Length - 1];
 		public Bet MaxBet => BetsFeatures[GetMaxBetIdx()];
 		public int CurrentLines => Lines[CurrentLinesIndex];
-		public Bet CurrentBet => BetsFeatures[CurrentBetIndex];
+		public virtual Bet CurrentBet => BetsFeatures[CurrentBetIndex];
 		public Multiplier MaxMultiplier => MultipliersFeatures[GetMaxMultiplierIdx()];
-		public Multiplier CurrentMultiplier => MultipliersFeatures[CurrentMultiplierIndex];
+		public virtual Multiplier CurrentMultiplier => MultipliersFeatures[CurrentMultiplierIndex];
 		public double TotalBet => CurrentBet.Value * CurrentLines * CurrentMultiplier.Value;
 		public double MaxTotalBet => GetMaxTotalBet();
 		public double MinTotalBet => GetMinTotalBet();
@@ -88,7 +86,7 @@ namespace BRITEVEX.Machines
 			}
 		}
 
-		public void Initialize(StartGameResponseEx response, int gameId)
+		public virtual void Initialize(StartGameResponseEx response, int gameId)
 		{
 			_maxBetGrade = _gameSession.Games.GetById(gameId).IncreaseMaxBetGrade;
 
@@ -162,7 +160,7 @@ namespace BRITEVEX.Machines
 			LinesChanged(CurrentLines, silent);
 		}
 
-		public void IncreaseBet()
+		public virtual void IncreaseBet()
 		{
 			++CurrentBetIndex;
 			if (CurrentBetIndex > GetMaxBetIdx())
@@ -172,7 +170,7 @@ namespace BRITEVEX.Machines
 			BetChanged(CurrentBet);
 		}
 
-		public void DecreaseBet()
+		public virtual void DecreaseBet()
 		{
 			--CurrentBetIndex;
 			if (CurrentBetIndex < 0)
@@ -202,19 +200,19 @@ namespace BRITEVEX.Machines
 			MultiplierChanged(CurrentMultiplier);
 		}
 
-		public void SetMaxBet()
+		public virtual void SetMaxBet()
 		{
 			CurrentBetIndex = GetMaxBetIdx();
 			BetChanged(CurrentBet);
 		}
 
-		public void SetMinBet()
+		public virtual void SetMinBet()
 		{
 			CurrentBetIndex = 0;
 			BetChanged(CurrentBet);
 		}
 
-		public void SetBet(int betId)
+		public virtual void SetBet(int betId)
 		{
 			CurrentBetIndex = GetFeatureIndexById(BetsFeatures, betId, CurrentBetIndex);
 			BetChanged(CurrentBet);
@@ -244,7 +242,7 @@ namespace BRITEVEX.Machines
 			MultiplierChanged(CurrentMultiplier);
 		}
 
-		public void SetMultiplier(int betId)
+		public virtual void SetMultiplier(int betId)
 		{
 			CurrentMultiplierIndex = GetFeatureIndexById(MultipliersFeatures, betId, CurrentMultiplierIndex);
 			MultiplierChanged(CurrentMultiplier);
@@ -318,7 +316,7 @@ namespace BRITEVEX.Machines
 			return @default;
 		}
 
-		private int GetMaxBetIdx()
+		protected virtual int GetMaxBetIdx()
 		{
 			if (_gameSession.UserInfo.level != _lastLevelForBet)
 			{
@@ -329,7 +327,7 @@ namespace BRITEVEX.Machines
 			return _maxBetIdx;
 		}
 
-		private int GetMaxMultiplierIdx()
+		protected virtual int GetMaxMultiplierIdx()
 		{
 			if (_gameSession.UserInfo.level != _lastLevelForMultiplier)
 			{

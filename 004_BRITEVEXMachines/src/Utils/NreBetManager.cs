@@ -4,7 +4,7 @@ using BRITEVEX.Shared.Common.Model;
 
 namespace BRITEVEX.Machines
 {
-	public class NreBetManager : BetManager
+	public partial class NreBetManager : BetManager
 	{
 		public NreBetManager(GameSession gameSession) : base(gameSession)
 		{

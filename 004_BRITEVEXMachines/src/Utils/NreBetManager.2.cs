@@ -1,0 +1,15 @@
+using EventBus;
+using BRITEVEX.Contracts.Session;
+using BRITEVEX.Contracts.UserInfo;
+
+namespace BRITEVEX.Machines
+{
+	/// <summary>The NRE bet manager of the newer generation (see BetManager.2.cs): NreUpdatebleBetManager's base.</summary>
+	public partial class NreBetManager
+	{
+		public NreBetManager(IGameSession gameSession, IUserInfoProvider userInfoProvider, IEventBusService eventBusService)
+			: base(gameSession, userInfoProvider, eventBusService)
+		{
+		}
+	}
+}
