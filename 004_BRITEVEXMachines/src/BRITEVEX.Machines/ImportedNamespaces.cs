@@ -453,3 +453,8 @@ namespace BRITEVEX.Contracts.Components
 namespace BRITEVEX.Games.API.Messages
 {
 }
+
+// Imported by CashSlotBigIconRespinAnimationComponent (another version's slot events), which uses no type of it.
+namespace BRITEVEX.Machines.Slots.Common.SlotEvents
+{
+}

@@ -74,6 +74,12 @@ namespace BRITEVEX.Machines.Networking.API
             return TaskUtils.CompletedTask;
         }
 
+        // The Ore server keeps no game features for a machine: there is nothing to update (the tracker reads no answer as no change).
+        public Task<BRITEVEX.GameNRE.Model.NreGameFeaturesInfo> UpdateMachineFeatures(int gameSubTypeId)
+        {
+            return Task.FromResult<BRITEVEX.GameNRE.Model.NreGameFeaturesInfo>(null);
+        }
+
         public async Task<CommonResponse> StartBonusGame(int gameSubTypeId, bool isRestored, int userChoice)
         {
             var response = await _gameApi.StartBonusGame(

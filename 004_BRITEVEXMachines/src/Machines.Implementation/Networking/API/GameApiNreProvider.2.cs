@@ -23,6 +23,11 @@ namespace BRITEVEX.Machines.Networking.API
             return Unsupported(gameSubTypeId);
         }
 
+        public Task<BRITEVEX.GameNRE.Model.NreGameFeaturesInfo> UpdateMachineFeatures(int gameSubTypeId)
+        {
+            return _gameApi.UpdateMachineFeatures(gameSubTypeId);
+        }
+
         private static Task<MultiplyWinResponse> Unsupported(int gameSubTypeId)
         {
             var result = new TaskCompletionSource<MultiplyWinResponse>();

@@ -39,5 +39,8 @@ namespace BRITEVEX.Machines.Networking.API
         Task<MultiplyWinResponse> MultiplyWinStart(int gameSubTypeId);
         Task<MultiplyWinResponse> MultiplyWinSelect(int gameSubTypeId, int userSelection);
         Task<MultiplyWinResponse> MultiplyWinCollect(int gameSubTypeId);
+        // The machine's game features as the server has them now (the higher-max-bet requestor asks when a response's
+        // features key changes without the features).
+        Task<BRITEVEX.GameNRE.Model.NreGameFeaturesInfo> UpdateMachineFeatures(int gameSubTypeId);
     }
 }

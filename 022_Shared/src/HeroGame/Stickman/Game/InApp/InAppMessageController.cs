@@ -104,6 +104,18 @@ namespace BRITEVEX.Shared.InApp
             _game.Resumed += GameOnResumed;
         }
 
+        // The older form (the slot's in-app controller): the event bus as its publisher (the registered bus service), and no
+        // user info, so no first-level welcome flow.
+        protected InAppMessageController(Evtero.Game game, UIFactory uiFactory, IOverlayFactory overlayFactory,
+            IInAppApiService inAppApiService, WebImageLoader webImageLoader, BRITEVEX.Analytics.RenvatraAnalytics analytics,
+            InAppsProvider inAppsProvider, InAppsSettings inAppsSettings, ICommandFactory commandFactory, InAppExpirationMonitor inAppExpirationMonitor,
+            IControllerFactory controllerFactory, IEventBusPublisher eventBusPublisher, IAppSettings appSettings, IInAppContentProcessingCommand[] processingCommands,
+            GenericCommandProxy genericCommandProxy)
+            : this(game, uiFactory, overlayFactory, inAppApiService, webImageLoader, analytics, inAppsProvider, inAppsSettings, commandFactory,
+                inAppExpirationMonitor, controllerFactory, (IEventBusService)eventBusPublisher, appSettings, processingCommands, genericCommandProxy, null)
+        {
+        }
+
         public override bool HasFastInitialization
         {
             get { return true; }
@@ -165,7 +177,7 @@ namespace BRITEVEX.Shared.InApp
 
         protected override async Task RunUpdate()
         {
-            if (_userInfoProvider.UserLevel == 1)
+            if (_userInfoProvider != null && _userInfoProvider.UserLevel == 1)
             {
                 HandleInAppForNewUser();
                 return;

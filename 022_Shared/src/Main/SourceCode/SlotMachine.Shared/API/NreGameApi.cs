@@ -22,6 +22,8 @@ namespace BRITEVEX.Shared.API
 
         private static readonly RpcAddress StartGameRpc = new RpcAddress(ServerCommunicator.Main, "json/plugin/startGame");
         private static readonly RpcAddress ProcessBetRpc = new RpcAddress(ServerCommunicator.Main, "json/plugin/processBetAction");
+        // The machine's features route, named as the later api's json/plugin/availableTotalBets is (no file names it).
+        private static readonly RpcAddress AvailableGameFeaturesRpc = new RpcAddress(ServerCommunicator.Main, "json/plugin/availableGameFeatures");
 
         public NreGameApi(ApiRequestManager apiRequestManager, GameSession gameSession) : base(apiRequestManager)
         {
@@ -168,7 +170,46 @@ namespace BRITEVEX.Shared.API
             }
         }
 
+        public async Task<BRITEVEX.GameNRE.Model.NreGameFeaturesInfo> UpdateMachineFeatures(int gameSubTypeId)
+        {
+            var dto = new NreRequestObject()
+            {
+                gameTypeId = 0,
+                gameSubTypeId = gameSubTypeId,
+                sessionInfo = new SessionInfo(_gameSession.Session)
+            };
+
+            object GetRequest() => new ProcessBetActionRequest()
+            {
+                client_request = JsonConvert.SerializeObject(dto),
+                session_id = _gameSession.Session.SessionId,
+                user_id = _gameSession.Session.UserId
+            };
+
+            return await MakeRequest<BRITEVEX.GameNRE.Model.NreGameFeaturesInfo>(AvailableGameFeaturesRpc, GetRequest).ConfigureAwait(false);
+        }
+
         #endregion
+
+        private static readonly System.Net.Http.HttpClient StubHttpClient = new System.Net.Http.HttpClient();
+
+        /// <summary>
+        /// A recorded game response read from a full url (the stage's response stubs the game mode plays back): fetched
+        /// uncached, as the later api does, and read as the NRE model.
+        /// </summary>
+        public async Task<T> GetResponseAsync<T>(string url) where T : BRITEVEX.GameNRE.Model.IGameResponse
+        {
+            using (var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, url))
+            {
+                request.Headers.CacheControl = new System.Net.Http.Headers.CacheControlHeaderValue { NoCache = true, NoStore = true };
+                using (var response = await StubHttpClient.SendAsync(request).ConfigureAwait(false))
+                {
+                    response.EnsureSuccessStatusCode();
+                    var body = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
+                    return JsonConvert.DeserializeObject<T>(body);
+                }
+            }
+        }
 
         #region BONUS
 

@@ -14,6 +14,12 @@ namespace BRITEVEX.InApp.API.Model
 
         StartGame,
 
+        // In a machine (pulled with the game id as the event's value); the server's numbers are not in the first commit.
+        Slot = 6,
+
+        // Forced in a machine even while the user spins.
+        EnterAmount = 7,
+
         DailyDashLucy = 18,
 
         SweepstakesGallery = 19,

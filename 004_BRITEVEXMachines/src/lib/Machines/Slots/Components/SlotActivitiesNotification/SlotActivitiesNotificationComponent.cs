@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using EventBus;
+using EventBus.Extensions;
 using Evtero;
 using Evtero.Ext;
 using ReelsEngine.BaseGame.StateMachine.States;
@@ -119,6 +120,7 @@ namespace BRITEVEX.Machines.Slots.Components.SlotActivitiesNotification
         private void MakeRequestOnEntered()
         {
             _currentSlotActivities.ResetData();
+            _eventBusPublisher.PublishSimple(EventBusConstants.SlotActivitiesChannelId, ChanelMethods.SlotActivitiesStarted);
         }
 
         public System.Threading.Tasks.Task HandleEvent(SpinResponseEx current, SpinResponseEx previous)
@@ -198,8 +200,8 @@ namespace BRITEVEX.Machines.Slots.Components.SlotActivitiesNotification
         private void PublishSlotActivitiesEvent()
         {
             var info = CalculateSlotActivitiesInfo();
-            _eventBusPublisher.Publish("BRITEVEX.Machines:SlotActivities",
-                "SlotActivitiesUpdated", info);
+            _eventBusPublisher.Publish(EventBusConstants.SlotActivitiesChannelId,
+                ChanelMethods.UpdateSlotActivitiesEvent, info);
         }
     }
 }
