@@ -456,6 +456,9 @@ namespace BRITEVEX.Games.API.Messages
 
 // Imported by MachineGamePreloaderController, which uses no type of it.
 namespace BRITEVEX.Machines.Controllers.Common.Interstitial
+{
+}
+
 // Imported by CashSlotBigIconRespinAnimationComponent (another version's slot events), which uses no type of it.
 namespace BRITEVEX.Machines.Slots.Common.SlotEvents
 {
