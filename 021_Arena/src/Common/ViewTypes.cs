@@ -48,6 +48,7 @@ using BRITEVEX.Shared.PersonalOffers.View;
 using BRITEVEX.Shared.RateUs;
 using BRITEVEX.Shared.RegistrationReminders.Views;
 using BRITEVEX.Shared.TotalRewardsSocial.UI;
+using AfterFiveInRowRegistrationInfoForReminderPopup = BRITEVEX.Machines.UI.Popups.RegistrationInfo.AfterFiveInRowRegistrationInfoForReminderPopup;
 
 namespace BRITEVEX.Arena
 {

@@ -539,3 +539,13 @@ namespace BRITEVEX.Shared.Messages.AlreadyCollectedPopup
 namespace BRITEVEX.CommonViews.Contracts.Dto
 {
 }
+
+// AceGameView imports these namespaces of another version (its cards' API and event filters) and uses none of their
+// types: its models come from BRITEVEX.SlotoCards.API.Model, EventFilterByEventName from SYDENOR.Common.
+namespace Cards.API
+{
+}
+
+namespace EventFilters
+{
+}

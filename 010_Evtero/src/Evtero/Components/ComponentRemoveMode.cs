@@ -92,6 +92,8 @@ namespace Evtero.Components
 		KeepController = None,
 		// value chosen: no file of the first commit gives it. LeftPanelController takes a panel's content out of its placeholder as it stands.
 		DontAttach = None,
+		// AceGameView moves its prize sprites between the reel holders: taken out as they stand, to go in again.
+		KeepComponentState = None,
 		WithAllChildren = Dispose,
 		// The nodes a custom image replaces, disposed with everything under them (SagaIconView's dynamic icon, as ReleaseDataContext).
 		RemoveAll = Dispose,

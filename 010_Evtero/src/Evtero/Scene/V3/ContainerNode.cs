@@ -95,13 +95,13 @@ namespace Evtero.Scene.V3
         }
 
         /// <summary>None leaves the child as it is, Deinitialize deinitializes it, Dispose disposes it.</summary>
-        public void RemoveChild(AbstractNode child, ComponentRemoveMode mode)
+        public void RemoveChild(AbstractNode child, ComponentRemoveMode removalMode)
         {
             if (!_children.Remove(child))
                 return;
             child.Parent = null;
-            ApplyRemoveMode(child, mode);
-            OnChildRemoved(child, mode);
+            ApplyRemoveMode(child, removalMode);
+            OnChildRemoved(child, removalMode);
         }
 
         /// <summary>Called after a child has been taken out of this node (and deinitialized or disposed by the mode).</summary>

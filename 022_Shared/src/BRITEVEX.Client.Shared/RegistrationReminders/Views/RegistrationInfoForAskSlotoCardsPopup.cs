@@ -10,7 +10,7 @@ namespace BRITEVEX.Shared.RegistrationReminders.Views
         "Popups/Reminders/sceneRegistrationInfo2Popup@.object",
         ScreenConstructor.SharedCM,
         SceneVersion.V3)]
-    public class RegistrationInfoForAskSlotoCardsPopup : RegistrationInfoPopup
+    public class RegistrationInfoForAskSlotoCardsPopup : V3.RegistrationInfoPopup
     {
         public RegistrationInfoForAskSlotoCardsPopup(ContainerNode rootNode, IHierarchicContentManager contentManager, UIFactory uiFactory)
             : base(rootNode, contentManager, uiFactory)

@@ -10,7 +10,7 @@ namespace BRITEVEX.Shared.RegistrationReminders.Views
         "Popups/Reminders/sceneRegistrationInfo2Popup@.object",
         ScreenConstructor.SharedCM,
         SceneVersion.V3)]
-    public class RegistrationInfoForCollectAndSharingPopup : RegistrationInfoPopup
+    public class RegistrationInfoForCollectAndSharingPopup : V3.RegistrationInfoPopup
     {
         public RegistrationInfoForCollectAndSharingPopup(ContainerNode rootNode, IHierarchicContentManager contentManager, UIFactory uiFactory)
             : base(rootNode, contentManager, uiFactory)

@@ -8,7 +8,7 @@ using SYDENOR.Common.View;
 namespace BRITEVEX.Shared.RegistrationReminders.Views
 {
 	[SceneResource("Popups/Reminders/sceneRegistrationInfo2Popup@.object", ScreenConstructor.SharedCM, SceneVersion.Q1_2021)]
-	public class AfterFiveInRowRegistrationInfoForReminderPopup : RegistrationInfoForReminderPopup, IAutoClosable
+	public class AfterFiveInRowRegistrationInfoForReminderPopup : V3.RegistrationInfoForReminderPopup, IAutoClosable
 	{
 		public AfterFiveInRowRegistrationInfoForReminderPopup(ContainerNode rootNode, IHierarchicContentManager contentManager, UIFactory uiFactory) :
 			base(rootNode, contentManager, uiFactory)

@@ -14,6 +14,15 @@ namespace BRITEVEX.Shared.RegistrationReminders
 
         UserPurchaseCoins,
 
+        // The newer reminder API's sharing, lotto, SlotoCards, mystery gift and mega bonus triggers, as RegistrationReminderPopupFactory
+        // names them (each picks its popup there); values chosen: no file of the first commit gives them for this enum.
+        ShareGift = 6,
+        PromotionSharing = 7,
+        LottoBonus = 8,
+        SlotoCards = 9,
+        MysteryGift = 10,
+        MegaBonus = 11,
+
         // The level-up popup's name for LevelUp.
         AfterLevelUp = LevelUp,
 

@@ -35,6 +35,7 @@ namespace BRITEVEX.Shared.Collectibles.UI.Card
     using BRITEVEX.TextResources;
     using static SYDENOR.Common.Analytics.API.Actions.AceMiniGameViewAction;
     using SYDENOR.Common.UI.Controls.V3.Factories;
+    using TaskUtils = global::Core.Utils.TaskUtils;
 
     [SceneResource("Collectibles/BigCard/sceneAceMiniGame.object", ScreenConstructor.SharedCM, SceneVersion.V3)]
     public partial class AceGameView : UIControlV3

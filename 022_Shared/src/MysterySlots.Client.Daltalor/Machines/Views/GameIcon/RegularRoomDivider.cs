@@ -6,7 +6,7 @@ using SM.Slots.Utility.Language;
 
 namespace BRITEVEX.Shared.Machines.Views.GameIcon
 {
-    public class RegularRoomDivider : RoomDivider, IDataView<PageSeparatorData>, IScrollItem
+    public class RegularRoomDivider : V3.RoomDivider, IDataView<PageSeparatorData>, IScrollItem
     {
         public bool InClassicRoom;
         

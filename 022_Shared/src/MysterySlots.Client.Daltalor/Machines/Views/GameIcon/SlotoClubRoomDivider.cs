@@ -6,7 +6,7 @@ using SM.Slots.Utility.Language;
 
 namespace BRITEVEX.Shared.Machines.Views.GameIcon
 {
-    public class SlotoClubRoomDivider : RoomDivider, IDataView<SlotoClubSeparatorData>, IScrollItem
+    public class SlotoClubRoomDivider : V3.RoomDivider, IDataView<SlotoClubSeparatorData>, IScrollItem
     {
         public SlotoClubRoomDivider(ContainerNode node, IHierarchicContentManager contentManager) : base(node, contentManager)
         {

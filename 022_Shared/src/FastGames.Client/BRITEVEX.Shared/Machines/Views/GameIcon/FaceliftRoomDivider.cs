@@ -6,7 +6,7 @@ using SM.Slots.Utility.Language;
 
 namespace BRITEVEX.Shared.Machines.Views.GameIcon
 {
-    public class FaceliftRoomDivider : RoomDivider, IDataView<FaceliftPageSeparatorData>, IScrollItem
+    public class FaceliftRoomDivider : V3.RoomDivider, IDataView<FaceliftPageSeparatorData>, IScrollItem
     {
         public FaceliftRoomDivider(ContainerNode node, IHierarchicContentManager contentManager) : base(node, contentManager)
         {

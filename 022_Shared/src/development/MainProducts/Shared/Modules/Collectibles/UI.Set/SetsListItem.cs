@@ -3,6 +3,7 @@ using System.Linq;
 using SYDENOR.Common.Network;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.Controls.V3;
+using SYDENOR.Common.UI.ModelView;
 using SYDENOR.Common.UI.ModelView.V3;
 using BRITEVEX.Shared.Collectibles.ViewModel;
 using BRITEVEX.SlotoCards.API.Model;
@@ -16,6 +17,9 @@ using Evtero.Scene.V3.Widgets;
 
 namespace BRITEVEX.Shared.Collectibles.UI.Set  
 {
+    // the engine's event (BRITEVEX.Shared.Collectibles.Event, a namespace, would be found first)
+    using Event = Evtero.Events.Event;
+
     [SceneResource("SlotoCards/Album/sceneSlotoCardsAlbumItem.object")]
     public class SetsListItem : ScrollItemNode, IDataView<SetViewModel>
     {

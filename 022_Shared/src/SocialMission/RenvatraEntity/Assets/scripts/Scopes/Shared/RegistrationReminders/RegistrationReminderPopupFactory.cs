@@ -4,6 +4,9 @@ using SYDENOR.Common.UI;
 using SYDENOR.Common.View;
 using BRITEVEX.RegistrationReminders.API.Model;
 using BRITEVEX.Shared.RegistrationReminders.Views;
+using RegistrationInfoForReminderPopup = BRITEVEX.Shared.RegistrationReminders.Views.V3.RegistrationInfoForReminderPopup;
+using RegistrationInfoForSharingPopup = BRITEVEX.Shared.RegistrationReminders.Views.V3.RegistrationInfoForSharingPopup;
+using StandalonePopup = BRITEVEX.Shared.RegistrationReminders.Views.V3.StandalonePopup;
 
 namespace BRITEVEX.Shared.RegistrationReminders
 {

@@ -1,0 +1,69 @@
+using System;
+using Evtero.Content;
+using Evtero.Scene.V3;
+using Evtero.Scene.V3.Widgets;
+using Evtero.Utils;
+using SYDENOR.Common.UI;
+using BRITEVEX.TextResources;
+
+namespace BRITEVEX.Shared.RegistrationReminders.Views.V3
+{
+    /// <summary>
+    /// The registration reminder popup on its V3 scene (the same "Popups/Reminders/sceneRegistrationInfo2Popup@.object" as the
+    /// older SceneV2 <see cref="BRITEVEX.Shared.RegistrationReminders.Views.RegistrationInfoPopup"/>, with the same nodes):
+    /// the close button closes it with no result, "why connect" with <see cref="RegistrationInfoPopupResult.OpenDetails"/>,
+    /// connect with <see cref="RegistrationInfoPopupResult.Connect"/>. The reminders that derive from it put their own title
+    /// into <see cref="_title1Txt"/>; the titles they take are the texts of the title's resource keys.
+    /// </summary>
+    public abstract class RegistrationInfoPopup : PopupV3<RegistrationInfoPopupResult>
+    {
+        protected ControlNode _titleContainer;
+        protected ButtonNode _whyConnectBtn;
+        protected ButtonNode _connectBtn;
+        protected ButtonNode _closeBtn;
+        protected TextBlockRendererNode _title1Txt;
+
+        protected RegistrationInfoPopup(ContainerNode rootNode, IHierarchicContentManager contentManager, UIFactory uiFactory)
+            : base(rootNode, contentManager)
+        {
+            HandleCloseButton(_closeBtn);
+
+            Action onWhyConnectClicked = () => DoClose(RegistrationInfoPopupResult.OpenDetails);
+            Action onConnectClicked = () => DoClose(RegistrationInfoPopupResult.Connect);
+            _whyConnectBtn.Clicked += onWhyConnectClicked;
+            _connectBtn.Clicked += onConnectClicked;
+            AddOwnership(new DisposableSource(() =>
+            {
+                _whyConnectBtn.Clicked -= onWhyConnectClicked;
+                _connectBtn.Clicked -= onConnectClicked;
+            }));
+        }
+
+        protected string Title1TxtRegistrationInfoForAskSlotoCardText => AppResources.RegistrationInfoForAskSlotoCard;
+
+        protected string Title1TxtShareAndCollectCoinsEveryDayText => AppResources.ShareAndCollectCoinsEveryDay;
+
+        protected string Title1TxtBragAboutYourWinText => AppResources.BragAboutYourWin;
+
+        public void TitleContainer_ShowTitle1()
+        {
+            _titleContainer.PostStateMachineEvent("ShowTitle1");
+        }
+
+        public void TitleContainer_ShowTitle2()
+        {
+            _titleContainer.PostStateMachineEvent("ShowTitle2");
+        }
+
+        protected override void InitializeComponents()
+        {
+            _titleContainer = _sceneObject.FindById<ControlNode>("TitleContainer");
+            _whyConnectBtn = _sceneObject.FindById<ButtonNode>("WhyConnectBtn");
+            _connectBtn = _sceneObject.FindById<ButtonNode>("ConnectBtn");
+            _closeBtn = _sceneObject.FindById<ButtonNode>("CloseBtn");
+            _title1Txt = _titleContainer.FindById<TextBlockRendererNode>("Title1Txt");
+
+            base.InitializeComponents();
+        }
+    }
+}

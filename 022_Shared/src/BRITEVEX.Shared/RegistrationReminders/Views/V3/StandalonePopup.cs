@@ -1,0 +1,49 @@
+using System;
+using ContentSystem.Scenes;
+using Evtero.Content;
+using Evtero.Scene.V3;
+using Evtero.Scene.V3.Widgets;
+using Evtero.Utils;
+using SYDENOR.Common.UI;
+
+namespace BRITEVEX.Shared.RegistrationReminders.Views.V3
+{
+    /// <summary>
+    /// The mega bonus's registration reminder on its V3 scene (the older SceneV2
+    /// <see cref="BRITEVEX.Shared.RegistrationReminders.Views.StandalonePopup"/>'s scene and buttons): the close button closes
+    /// it with no result, "why connect" with <see cref="RegistrationInfoPopupResult.OpenDetails"/>, connect with
+    /// <see cref="RegistrationInfoPopupResult.Connect"/>.
+    /// </summary>
+    [SceneResource("Popups/Reminders/sceneBiggerMegaBonus@.object", ScreenConstructor.SharedCM, SceneVersion.V3)]
+    public class StandalonePopup : PopupV3<RegistrationInfoPopupResult>
+    {
+        protected ButtonNode _closeBtn;
+        protected ButtonNode _whyConnectBtn;
+        protected ButtonNode _connectBtn;
+
+        public StandalonePopup(ContainerNode rootNode, IHierarchicContentManager contentManager)
+            : base(rootNode, contentManager)
+        {
+            HandleCloseButton(_closeBtn);
+
+            Action onWhyConnectClicked = () => DoClose(RegistrationInfoPopupResult.OpenDetails);
+            Action onConnectClicked = () => DoClose(RegistrationInfoPopupResult.Connect);
+            _whyConnectBtn.Clicked += onWhyConnectClicked;
+            _connectBtn.Clicked += onConnectClicked;
+            AddOwnership(new DisposableSource(() =>
+            {
+                _whyConnectBtn.Clicked -= onWhyConnectClicked;
+                _connectBtn.Clicked -= onConnectClicked;
+            }));
+        }
+
+        protected override void InitializeComponents()
+        {
+            _closeBtn = _sceneObject.FindById<ButtonNode>("CloseBtn");
+            _whyConnectBtn = _sceneObject.FindById<ButtonNode>("WhyConnectBtn");
+            _connectBtn = _sceneObject.FindById<ButtonNode>("ConnectBtn");
+
+            base.InitializeComponents();
+        }
+    }
+}
