@@ -27,7 +27,7 @@ namespace BRITEVEX.Shared.Collectibles {
             builder.RegisterType<CollectiblesModelBuilder>().InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterType<SlotoCardsUrlResolver>().SingleInstance();
             builder
-                .RegisterBasedOnCondition<ICollectiblesService, CollectiblesService, CollectiblesServiceStub>(IsFeatureOn)
+                .RegisterBasedOnCondition<BRITEVEX.SlotoCards.API.Service.ICollectiblesService, CollectiblesService, CollectiblesServiceStub>(IsFeatureOn)
                 .InstancePerMatchingLifetimeScope("Authenticated");
 
             builder
