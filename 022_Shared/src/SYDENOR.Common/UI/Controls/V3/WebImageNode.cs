@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Evtero;
 using Evtero.Content;
 using Evtero.Graphics;
+using Evtero.Images;
 using Evtero.Media;
 using Evtero.Scene.V3;
 using Evtero.Sprite;
@@ -26,6 +27,7 @@ namespace SYDENOR.Common.UI.Controls.V3
 
         private readonly IWebImageLoader _webImageLoader;
         private readonly bool _loadInQueue;
+        private readonly bool _isRounded;
         private readonly SpriteReferenceNode _spriteReferenceNode;
         private CancellationTokenSource _cancellation;
         private TimeSpan _httpTimeout;
@@ -34,10 +36,13 @@ namespace SYDENOR.Common.UI.Controls.V3
 
         public event Action<bool> Loaded = delegate { };
 
-        public WebImageNode(Game game, IWebImageLoader webImageLoader, bool loadInQueue = true) : base(game)
+        /// <param name="isRounded">Shows the picture cut to the ellipse inscribed in it (a round badge or avatar): the
+        /// pixels outside are made transparent.</param>
+        public WebImageNode(Game game, IWebImageLoader webImageLoader, bool loadInQueue = true, bool isRounded = false) : base(game)
         {
             _webImageLoader = webImageLoader;
             _loadInQueue = loadInQueue;
+            _isRounded = isRounded;
             _spriteReferenceNode = new SpriteReferenceNode(game);
             AddChild(_spriteReferenceNode);
         }
@@ -150,7 +155,10 @@ namespace SYDENOR.Common.UI.Controls.V3
                 {
                     try
                     {
-                        var texture = TextureReader.ReadTexture(stream, Game.Platform.GetMediaProvider<IImageProvider>(), Game.Platform);
+                        var provider = Game.Platform.GetMediaProvider<IImageProvider>();
+                        var texture = _isRounded
+                            ? ReadRoundedTexture(stream, provider)
+                            : TextureReader.ReadTexture(stream, provider, Game.Platform);
                         if (texture != null)
                             sheet = SpriteFrameSheet.Create(texture);
                     }
@@ -165,6 +173,61 @@ namespace SYDENOR.Common.UI.Controls.V3
                 _spriteReferenceNode.SpriteFrameSheetReference = sheet;
                 Loaded(sheet != null);
             });
+        }
+
+        /// <summary>Decodes the stream and puts the picture, cut to its inscribed ellipse, in a new texture.</summary>
+        private Texture2D ReadRoundedTexture(Stream stream, IImageProvider provider)
+        {
+            if (provider == null)
+                return null;
+            if (stream.CanSeek)
+                stream.Position = 0;
+            var image = provider.Decode(stream, default(ImageOption));
+            if (image == null)
+                return null;
+            var rounded = CutToEllipse(image);
+            if (rounded != image)
+                image.Dispose();
+            return TextureReader.ReadTexture(rounded, Game.Platform);
+        }
+
+        /// <summary>
+        /// A copy of the picture with 4 bytes a pixel (an RGB one gets an opaque alpha) whose pixels outside the ellipse
+        /// inscribed in it are all zero, i.e. transparent whether the alpha is premultiplied or not. Pictures of other
+        /// formats are shown as they are.
+        /// </summary>
+        private static global::Evtero.Images.Image CutToEllipse(global::Evtero.Images.Image image)
+        {
+            var format = image.GetFormat();
+            if (format != SurfaceFormat.Rgba8888 && format != SurfaceFormat.Bgra8888 && format != SurfaceFormat.Rgb888)
+            {
+                Log.Warn($"A {format} picture can't be rounded: shown as it is");
+                return image;
+            }
+            int width = image.GetWidth(), height = image.GetHeight();
+            int sourceBpp = BitmapImage.BytesPerPixel(format);
+            var source = new byte[width * height * sourceBpp];
+            System.Runtime.InteropServices.Marshal.Copy(image.GetData(), source, 0, source.Length);
+
+            var pixels = new byte[width * height * 4];
+            float radiusX = width / 2f, radiusY = height / 2f;
+            for (int y = 0; y < height; y++)
+            {
+                float dy = (y + 0.5f - radiusY) / radiusY;
+                for (int x = 0; x < width; x++)
+                {
+                    float dx = (x + 0.5f - radiusX) / radiusX;
+                    if (dx * dx + dy * dy > 1f)
+                        continue;
+                    int from = (y * width + x) * sourceBpp, to = (y * width + x) * 4;
+                    pixels[to] = source[from];
+                    pixels[to + 1] = source[from + 1];
+                    pixels[to + 2] = source[from + 2];
+                    pixels[to + 3] = sourceBpp == 4 ? source[from + 3] : (byte)255;
+                }
+            }
+            var roundedFormat = format == SurfaceFormat.Bgra8888 ? SurfaceFormat.Bgra8888 : SurfaceFormat.Rgba8888;
+            return new BitmapImage(pixels, width, height, roundedFormat, image.PremultipliedAlpha);
         }
 
         private void Clean()
