@@ -547,5 +547,12 @@ namespace BRITEVEX.Analytics.StandardizedEvents.Args
 }
 
 namespace SocialNetwork.Facebook.Converters
+// AceGameView imports these namespaces of another version (its cards' API and event filters) and uses none of their
+// types: its models come from BRITEVEX.SlotoCards.API.Model, EventFilterByEventName from SYDENOR.Common.
+namespace Cards.API
+{
+}
+
+namespace EventFilters
 {
 }
