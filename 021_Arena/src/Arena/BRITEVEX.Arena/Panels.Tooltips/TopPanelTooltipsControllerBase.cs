@@ -27,6 +27,17 @@ namespace BRITEVEX.Arena.Panels.Tooltips
             TooltipsView = tooltipsView;
         }
 
+        // A tooltip controller that shares nothing (TopPanelBoostMeTooltipsController): no share proxy nor social profile.
+        protected TopPanelTooltipsControllerBase(FaceliftTopPanelTooltips tooltipsView,
+                                                 PromoSettings promoSettings,
+                                                 ICommandFactory commandFactory,
+                                                 IOverlayFactory overlayFactory,
+                                                 RenvatraAnalytics analytics,
+                                                 GameSession gameSession)
+            : this(tooltipsView, promoSettings, commandFactory, overlayFactory, analytics, gameSession, null, null)
+        {
+        }
+
         protected Promotion.Top.TopPanelPromotionsState PromotionsState => PropertyHolder.Get<Promotion.Top.TopPanelPromotionsState>();
 
         public override bool HasFastInitialization => true;

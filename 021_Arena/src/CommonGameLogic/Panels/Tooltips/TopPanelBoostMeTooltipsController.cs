@@ -13,6 +13,7 @@ using IOverlayFactory = SYDENOR.Common.View.IOverlayFactory;
 namespace BRITEVEX.Arena.Panels.Tooltips
 {
     using ICommandFactory = BRITEVEX.AutofacExtensions.Factories.ICommandFactory;
+    using Boosters = BRITEVEX.Boosters;
     public class TopPanelBoostMeTooltipsController : TopPanelTooltipsControllerBase
     {
         private readonly IBoostersService _boostersService;

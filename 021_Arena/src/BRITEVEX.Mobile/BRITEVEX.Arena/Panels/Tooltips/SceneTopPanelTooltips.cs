@@ -278,6 +278,18 @@ namespace BRITEVEX.Arena.Panels.Tooltips
 			this.AddTouchHook();
 		}	
 
+		// The BoostMe tooltip of the level boom booster (TopPanelBoostMeTooltipsController): the next level's reward with the booster
+		// bought, the plain reward it beats, and the booster's second multiplier under the "booster gives you more" title. Its state
+		// is named as the scene's other level-boom states (our reading: no scene of the first commit names it).
+		public void ShowBoostMeLevelBoomTooltip(double boostedReward, double reward, double secondMultiplier)
+		{
+			this.LevelXpTooltipsContainer_BoostMeLevelBoomShow();
+			this._nextLevelRewardTxt.TextLineRenderer.Text = boostedReward.ToCommaSeparatedString();
+			this._titlePromoTxt.TextLineRenderer.Text = reward.ToCommaSeparatedString();
+			this._boosterGiveYouMoreTitleTxt.TextLineRenderer.Text = "x" + secondMultiplier.ToCommaSeparatedStringWithFractional();
+			this.AddTouchHook();
+		}
+
 		public void ShowStatusBoostTooltip(bool withSharing)
 		{
 			if (withSharing)
@@ -450,6 +462,11 @@ namespace BRITEVEX.Arena.Panels.Tooltips
 		public void LevelXpTooltipsContainer_LevelBoomAndLevelBlastShow()
 		{
 			this._levelXpTooltipsContainer.PostStateMachineEvent("LevelBoomAndLevelBlastShow");
+		}
+
+		public void LevelXpTooltipsContainer_BoostMeLevelBoomShow()
+		{
+			this._levelXpTooltipsContainer.PostStateMachineEvent("BoostMeLevelBoomShow");
 		}
 
 		public void LevelXpTooltipsContainer_LevelUpAndPRASInnerCircleShow()
