@@ -539,3 +539,27 @@ namespace BRITEVEX.Shared.Messages.AlreadyCollectedPopup
 namespace BRITEVEX.CommonViews.Contracts.Dto
 {
 }
+
+// GiftsIconController (021) imports these from another version and uses nothing of them (its GcpSettings stands in
+// BRITEVEX.Shared.Settings, its experiments' names in SM.Mobile.Shared.Experiments): declared for its usings.
+namespace BRITEVEX.Shared.Experiments
+{
+}
+
+namespace BRITEVEX.Shared.Experiments.CustomerExperience.Features.WinMoreBonus
+{
+}
+
+namespace BRITEVEX.Shared.Settings.Gifts
+{
+}
+
+// TournamaniaWinMonitorController (021) imports these from another version and uses nothing of them (its feature
+// provider is SM.Segmentation.API's): declared for its usings.
+namespace BRITEVEX.Contracts.ABTesting
+{
+}
+
+namespace BRITEVEX.Contracts.Feature
+{
+}

@@ -22,5 +22,19 @@ namespace BRITEVEX.AutofacExtensions.Controllers
         {
             return BRITEVEX.Shared.ControllerExtensions.CreateAndShowPopup(@this, new BRITEVEX.Shared.ControllerExtensions.ViewOverlayFactory(overlayFactory), func, viewContext, showingBehaviour);
         }
+
+        // The caller names a showing behaviour of the V3 nodes (TournamaniaWinMonitorController: the invisible one, no
+        // fade behind the popup). An older popup is not a node: it stands among the game's top components by itself,
+        // with nothing faded behind it, which is that behaviour's showing; so it is shown as the call above shows it.
+        public static Task<OperationResult<T>> CreateAndShowPopup<T, TScene>(
+            this ControllerBase @this,
+            IOverlayFactory overlayFactory,
+            Func<Popup<T>> func,
+            IViewContext viewContext,
+            IShowingBehavior<TScene> showingBehavior)
+            where TScene : Evtero.Scene.V3.AbstractNode
+        {
+            return CreateAndShowPopup(@this, overlayFactory, func, viewContext);
+        }
     }
 }

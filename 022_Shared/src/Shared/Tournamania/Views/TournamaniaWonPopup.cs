@@ -46,6 +46,8 @@ namespace BRITEVEX.Shared.Tournamania.Views
 
             CloseWithResult = () =>
             {
+                if (_shareValueHolder != null)
+                    _shareValueHolder.Value = _shareCheckBox.Down;
                 if (_shareCheckBox.Down)
                 {
                     DoClose(SharingPopupResult.CloseAndShare);
@@ -64,6 +66,21 @@ namespace BRITEVEX.Shared.Tournamania.Views
             _btnName.Text = "THANKS";
             _thanksBtn.Clicked += async () => await RunGetCoinsFlow();
             _closeBtn.Clicked += async () => await RunGetCoinsFlow();
+        }
+
+        private SYDENOR.Common.SettingProperty<bool> _shareValueHolder;
+        private PopupBalanceIndication<SharingPopupResult> _balanceIndicationAnimator;
+
+        // The balance update told with its duration, as the newer popups' animator tells it (TournamaniaWinMonitorController).
+        public PopupBalanceIndication<SharingPopupResult> BalanceIndicationAnimator =>
+            _balanceIndicationAnimator ?? (_balanceIndicationAnimator = new PopupBalanceIndication<SharingPopupResult>(this));
+
+        // The share box starts as the player left it last and keeps the player's choice when the popup closes.
+        public TournamentWonPopup WithShareValueHolder(SYDENOR.Common.SettingProperty<bool> shareValueHolder)
+        {
+            _shareValueHolder = shareValueHolder;
+            _shareCheckBox.Down = shareValueHolder.Value;
+            return this;
         }
 
         public TournamentWonPopup WithData(HistoryItemLight winInfo)

@@ -23,11 +23,12 @@ using BRITEVEX.Sharing.API.Command;
 using BRITEVEX.Tournamania.API.Contest.Dto;
 using BRITEVEX.Tournamania.API.Contracts;
 using BRITEVEX.Tournamania.API.Model;
-using BRITEVEX.Tournamania.View;
+using BRITEVEX.Shared.Tournamania.Views;
 using XLog;
 
 namespace BRITEVEX.Arena.Arena.Arena
 {
+    using SharingPopupResult = BRITEVEX.Shared.Tournamania.Views.SharingPopupResult;
     public class TournamaniaWinMonitorController : UIControllerBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("TournamaniaWinMonitorController");

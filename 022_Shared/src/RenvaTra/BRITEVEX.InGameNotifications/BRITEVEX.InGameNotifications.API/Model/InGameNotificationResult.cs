@@ -16,6 +16,8 @@ namespace BRITEVEX.InGameNotifications.API.Model
 
         // InGameNotificationView's answers: the player touched the notification, or it went away untouched.
         UserInteraction = ButtonClicked,
-        NoInteraction = Shown
+        NoInteraction = Shown,
+        // The notification went away after its showing, as TournamaniaWinMonitorController names it.
+        Closed = Shown
     }
 }

@@ -30,6 +30,8 @@ namespace BRITEVEX.InGameNotifications.API.Model
         AceSlotoCards = AceFeaturedGame,
 
         // The machine is the bakery's special ingredients featured game, as CollectiblesComponent names it.
-        BakerySpecialIngredients = SpecialIngredientsFeaturedGame
+        BakerySpecialIngredients = SpecialIngredientsFeaturedGame,
+        // A tournament ended with the player among its winners (rank and prize), as TournamaniaWinMonitorController names it.
+        Tournamania = TournamentEnds
     }
 }

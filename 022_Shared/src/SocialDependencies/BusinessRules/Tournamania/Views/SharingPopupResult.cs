@@ -20,6 +20,8 @@ namespace BRITEVEX.Shared.Tournamania.Views
         ShareClick = CloseAndShare,
         // WitchyWins' scatter game popup: closed with sharing asked, or closed plainly.
         Yes = CloseAndShare,
-        No = Close
+        No = Close,
+        // TournamaniaWinMonitorController: the won prize claimed with its share box checked (the win is then shared).
+        Claim = CloseAndShare
     }
 }

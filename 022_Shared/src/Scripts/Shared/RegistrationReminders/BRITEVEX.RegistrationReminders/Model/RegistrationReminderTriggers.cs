@@ -77,5 +77,9 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// The lotto premium's promotion shared from the lotto promo popup, as ShowLottoBonusReadyCommand names its trigger
         /// </summary>
         Lower = PromotionSharing,
+        /// <summary>
+        /// When user shares a tournament's win (TournamaniaWinMonitorController)
+        /// </summary>
+        SpecialEvent = 11, // value chosen: no file of the first commit gives it
     }
 }

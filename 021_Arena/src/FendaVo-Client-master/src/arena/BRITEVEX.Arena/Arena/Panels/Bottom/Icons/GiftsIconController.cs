@@ -52,6 +52,8 @@ using XLog;
 
 namespace BRITEVEX.Arena.Panels.Bottom.Icons
 {
+    using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFactory;
+    using PromoCodeModel = BRITEVEX.Shared.PromoCode.PromoCodeModel;
     public class GiftsIconController : BottomIconControllerBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("GiftsIconController");
