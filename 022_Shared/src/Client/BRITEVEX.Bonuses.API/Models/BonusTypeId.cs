@@ -120,5 +120,13 @@ namespace BRITEVEX.Bonuses.API.Models
 		// value chosen: no file of the first commit gives it
 		Bus = 344,
 		Treasure = 345,
+		// The bonuses the gifts icon counts as plain ones (not special): the machines' reel respin, free spins and wheel
+		// spin gifts, the like bonus, and the standard (online) cashback (GiftsIconController).
+		// values chosen: no file of the first commit gives them
+		ReelRespin = 346,
+		FreeSpin = 347,
+		WheelSpin = 348,
+		LikeGeneric = 349,
+		StandardCashback = Cashback,
 	}
 }

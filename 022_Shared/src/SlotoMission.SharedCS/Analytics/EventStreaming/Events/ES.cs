@@ -100,6 +100,18 @@ namespace BRITEVEX.Analytics.EventStreaming.Events
             return Create("BOTTOM_PANEL_GIFT_ICON_CLICK", "coupon_tag_state", couponTagState, "special_tag_state", specialTagState, "gift_count", giftCount);
         }
 
+        // The gifts icon (GCP: the gift collect panel) ready with its count, and clicked; first_run is "1" on the icon's first run.
+        // Event and field names ours, in the style of the bottom panel's: no file of the first commit names them.
+        public static EventStreamEvent GcpIconReadyEvent(string giftCount, string firstRun)
+        {
+            return Create("GCP_ICON_READY", "gift_count", giftCount, "first_run", firstRun);
+        }
+
+        public static EventStreamEvent GcpIconClickedEvent(string giftCount, string firstRun)
+        {
+            return Create("GCP_ICON_CLICKED", "gift_count", giftCount, "first_run", firstRun);
+        }
+
         public static EventStreamEvent BottomPanelIconClickedEvent(string featureIcon)
         {
             return Create("BOTTOM_PANEL_ICON_CLICKED", "feature_icon", featureIcon);
