@@ -547,6 +547,9 @@ namespace BRITEVEX.Analytics.StandardizedEvents.Args
 }
 
 namespace SocialNetwork.Facebook.Converters
+{
+}
+
 // AceGameView imports these namespaces of another version (its cards' API and event filters) and uses none of their
 // types: its models come from BRITEVEX.SlotoCards.API.Model, EventFilterByEventName from SYDENOR.Common.
 namespace Cards.API
@@ -554,6 +557,9 @@ namespace Cards.API
 }
 
 namespace EventFilters
+{
+}
+
 // GiftsIconController (021) imports these from another version and uses nothing of them (its GcpSettings stands in
 // BRITEVEX.Shared.Settings, its experiments' names in SM.Mobile.Shared.Experiments): declared for its usings.
 namespace BRITEVEX.Shared.Experiments
