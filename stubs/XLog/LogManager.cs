@@ -18,6 +18,8 @@ namespace XLog
 
         public Logger GetLogger<T>() => GetLogger(typeof(T).Name);
 
+        public Logger GetLogger(System.Type type) => GetLogger(type.Name);
+
         public void Flush()
         {
             Config?.Flush();

@@ -140,3 +140,22 @@ namespace BRITEVEX.FRE.Views
 namespace BRITEVEX.HeroGame.Core.Scenes
 {
 }
+
+// LottoBonusController imports this from another version (its canvases); nothing it uses comes from it.
+namespace BRITEVEX.Gui.Elements.Canvases
+{
+}
+
+// LottoBonusPremiumController imports these from another version (the lotto bonus's handlers, the user bonus service's
+// contracts, the user bonuses' arena lotto models); nothing it uses comes from them.
+namespace BRITEVEX.Arena.Arena.LottoBonus.BonusHandler
+{
+}
+
+namespace BRITEVEX.Contracts.UserBonusService
+{
+}
+
+namespace BRITEVEX.UserBonuses.API.Arena.Lotto
+{
+}

@@ -3,6 +3,8 @@ using SYDENOR.Common.Model;
 using BRITEVEX.UserBonuses.API.Model.Dto;
 using SM.UserInfo.Api;
 using SM.UserInfo.Api.Dto;
+using UserProgressDto = BRITEVEX.Shared.API.UserInfo.Level.UserProgressDto;
+using UserLevelRewardDto = BRITEVEX.Shared.API.UserInfo.Level.UserLevelRewardDto;
 
 namespace BRITEVEX.Arena.GameMode.Stub
 {

@@ -108,5 +108,23 @@ namespace BRITEVEX.Shared.API.Model.Lobby
         Raffles = 327, // the raffles feature RafflesScreenController checks (value chosen: no file of the first commit gives it)
         FtFullOnboarding = 335, // the full onboarding of a new user WelcomeBonusSettings checks (value chosen: no file of the first commit gives it)
         FtTutorial = 336, // the first-time tutorial WelcomeBonusSettings checks with it (value chosen: no file of the first commit gives it)
+        // GetUpdatedFeaturesExtender: the features it asks the lobby for again on the way back to the lobby, which the
+        // server may have switched on or off since the login. value chosen: no file of the first commit gives it
+        DailyBonus = 337,
+        WheelOfFreegas = 338,
+        FirstSaleADS = 339,
+        ShowOffer = 340,
+        MegaBonus = 341,
+        MissionsChallenges = 342,
+        HighRoller = 343,
+        SagaBonus = 344,
+        Adventure = 345,
+        Mystery_Places = 346,
+        PopPromo = 347,
+        Blast = 348,
+        NewServerCBBS = 349,
+        FriendsTribesheMissions = 350,
+        TrsEvent = 351,
+        FloatingFeatureBuilding = 352,
     }
 }

@@ -17,6 +17,9 @@ using BRITEVEX.Contracts.Segments;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.API;
+using BRITEVEX.Shared.API.Model;
+using BRITEVEX.Shared.API.Model.Lobby;
+using ArenaRoom = BRITEVEX.Contracts.Arena.ArenaRoom;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Common.Model;
 
@@ -95,7 +98,7 @@ namespace BRITEVEX.Arena.Load.Extenders
 
             Log.Debug(LogCategory.Application | LogCategory.Feature | LogCategory.Api, "Get list of features");
 
-            return await Core.Utils.Exec
+            return await SYDENOR.Common.Utils.Exec
                 .AsyncBlock(() => _lobbyApi.GetFeatures(SupportedUpdateFeatures))
                 .With((func) => _executionStrategies.RetryOnException(
                     func,
