@@ -159,3 +159,95 @@ namespace BRITEVEX.Contracts.UserBonusService
 namespace BRITEVEX.UserBonuses.API.Arena.Lotto
 {
 }
+
+// UserBonusController (Gifts.Controller) imports these from another version (the money balance settings, the memory
+// repository, the error popups, the events' metadata, the MFE slot's api, the scene loader, the localization, the game
+// settings, the segmentation menu's stickers and navigation, the tokenized texts, the gifts' events and popups, the unlock
+// feature, the analytics, the simple money settings, the Renvatra gift popup); nothing it uses comes from them.
+namespace Managers.MoneyBalance.API.Settings.Model
+{
+}
+
+namespace MemoryRepository.Context
+{
+}
+
+namespace MemoryRepository.Repository.Abstract
+{
+}
+
+namespace BRITEVEX.Alert.Popup.Errors.API
+{
+}
+
+namespace BRITEVEX.EventBusExtensions.EventsMetadata
+{
+}
+
+namespace BRITEVEX.EventBusExtensions.Extensions
+{
+}
+
+namespace BRITEVEX.Shared.Gifts.Model.PopUps
+{
+}
+
+namespace BRITEVEX.MfeSlot.Api.Commands
+{
+}
+
+namespace BRITEVEX.Shared.SceneLoader
+{
+}
+
+namespace BRITEVEX.Localization.Api
+{
+}
+
+namespace BRITEVEX.GameSettings.API
+{
+}
+
+namespace SM.Segmentation.Menu.Stickers
+{
+}
+
+namespace BRITEVEX.Shared.Events.SegmentationMenu
+{
+}
+
+namespace BRITEVEX.Shared.Factory.Tokenized.ReplaceTokenRules
+{
+}
+
+namespace BRITEVEX.Shared.Gifts.Events
+{
+}
+
+namespace BRITEVEX.Model.UnlockFeature
+{
+}
+
+namespace BRITEVEX.UnlockFeature
+{
+}
+
+namespace BRITEVEX.Shared.Utils.Contracts
+{
+}
+
+namespace BRITEVEX.Analytic
+{
+}
+
+namespace BRITEVEX.Shared.Segmentation.Navigation
+{
+}
+
+namespace BRITEVEX.Shared.SimpleMoneyGivenSettings
+{
+}
+
+namespace BRITEVEX.RenvatraGift.Popup
+{
+}

@@ -263,5 +263,15 @@ namespace SYDENOR.Common.Model
 		ChooseYourFeatureDailyQuests		= 300101,
 		ChooseYourFeatureLockedBingoMarkers	= 300102,
 		ChooseYourFeatureFacebookCalendar1x	= 300103,
+		// The gift collection's names (UserBonusController: the balances a collected bonus changed): the coins, the gems and
+		// the reward that comes through a mini game (the wild card's).
+		CoinsSkuId							= Coins,
+		GemsSkuId							= Gems,
+		RewardViaMiniGame					= MiniGame,
+		// The three boosters a collected bonus may give (UserBonusController refreshes the active boosters then).
+		// value chosen: no file of the first commit gives it
+		BoosterLose							= 300004,
+		BoosterMulti						= 300005,
+		BoosterWin							= 300006,
 	}
 }

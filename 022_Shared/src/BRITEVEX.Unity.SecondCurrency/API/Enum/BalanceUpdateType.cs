@@ -11,5 +11,7 @@ namespace BRITEVEX.SecondCurrency.API.Enum
         // the balance refreshed after the player's own action, such as a bonus game that awarded the currency
         // (HappyPawsProgressiveDataBuilder): value chosen: no file of the first commit gives it
         UserAction = 2,
+        // the gems a collected gift gave (UserBonusController): the same refresh after what the player collected
+        Increment = UserAction,
     }
 }

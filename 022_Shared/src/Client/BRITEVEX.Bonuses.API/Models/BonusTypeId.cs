@@ -120,5 +120,10 @@ namespace BRITEVEX.Bonuses.API.Models
 		// value chosen: no file of the first commit gives it
 		Bus = 344,
 		Treasure = 345,
+		// The bonus types by their server names, as the gifts' UserBonusController (Gifts.Controller) names them.
+		CASHBACK = Cashback,
+		LUCY_GIFT = LucyBonus,
+		COMPENSATION = Compensational,
+		PROMOTION = Promotional,
 	}
 }

@@ -6,9 +6,9 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
   public class BonusCollectedEvent : IEvent
   {
     public readonly int BonusCount;
-    public readonly UserBonusItemModel BonusModel;
+    public readonly BRITEVEX.Shared.Gifts.Model.ListItems.UserBonusItemModel BonusModel;
 
-    public BonusCollectedEvent(int bonusCount, UserBonusItemModel bonusModel)
+    public BonusCollectedEvent(int bonusCount, BRITEVEX.Shared.Gifts.Model.ListItems.UserBonusItemModel bonusModel)
     {
       BonusCount = bonusCount;
       BonusModel = bonusModel;

@@ -7,6 +7,9 @@ namespace BRITEVEX.MysteryGift.API
         Failed,
         Canceled,
         // PlayMysteryGiftBonusCommand names the failure Error; MysteryGiftController completes with Failed: the same result
-        Error = Failed
+        Error = Failed,
+        // the gifts' UserBonusController (Gifts.Controller) names the collected and already-collected results so
+        Success = Collected,
+        ErrorAlreadyCollected = AlreadyCollected
     }
 }

@@ -37,7 +37,7 @@ using BRITEVEX.Shared.Gifts.Model.ListItems;
 using BRITEVEX.Shared.Gifts.Model.PopUps;
 using BRITEVEX.MfeSlot.Api;
 using BRITEVEX.MfeSlot.Api.Commands;
-using BRITEVEX.Shared.RemoteResources;
+using RemoteResources;
 using BRITEVEX.Shared.SceneLoader;
 using BRITEVEX.Localization.Api;
 using BRITEVEX.Shared.Analytics;
@@ -47,7 +47,7 @@ using BRITEVEX.Contracts.Settings;
 using BRITEVEX.Contracts.SocialNetwork;
 using BRITEVEX.Games.API.Games;
 using BRITEVEX.GameSettings.API;
-using BRITEVEX.Segmentation.Menu.Stickers;
+using SM.Segmentation.Menu.Stickers;
 using BRITEVEX.Arena;
 using BRITEVEX.Shared.Events.SegmentationMenu;
 using BRITEVEX.MysteryGift.API;
@@ -75,7 +75,7 @@ using BRITEVEX.UserBonuses.API;
 using BRITEVEX.UserBonuses.API.Extension;
 using BRITEVEX.UserBonuses.API.Model.Dto;
 using BRITEVEX.UserBonuses.API.Model.UserBonuses;
-using BRITEVEX.Segmentation.Api;
+using SM.Segmentation.Api;
 using BRITEVEX.Shared.Constants;
 using XLog;
 
@@ -83,6 +83,7 @@ using XLog;
 
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts.Controller
 {
+  using UserBonusItemModel = BRITEVEX.Shared.Gifts.Model.ListItems.UserBonusItemModel;
   public class UserBonusController : UIControllerBase
   {
     private static readonly Logger Log = LogManager.Default.GetLogger("UserBonusController");
