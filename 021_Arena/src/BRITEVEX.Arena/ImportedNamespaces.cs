@@ -141,25 +141,6 @@ namespace BRITEVEX.HeroGame.Core.Scenes
 {
 }
 
-// LottoBonusController imports this from another version (its canvases); nothing it uses comes from it.
-namespace BRITEVEX.Gui.Elements.Canvases
-{
-}
-
-// LottoBonusPremiumController imports these from another version (the lotto bonus's handlers, the user bonus service's
-// contracts, the user bonuses' arena lotto models); nothing it uses comes from them.
-namespace BRITEVEX.Arena.Arena.LottoBonus.BonusHandler
-{
-}
-
-namespace BRITEVEX.Contracts.UserBonusService
-{
-}
-
-namespace BRITEVEX.UserBonuses.API.Arena.Lotto
-{
-}
-
 // UserBonusController (Gifts.Controller) imports these from another version (the money balance settings, the memory
 // repository, the error popups, the events' metadata, the MFE slot's api, the scene loader, the localization, the game
 // settings, the segmentation menu's stickers and navigation, the tokenized texts, the gifts' events and popups, the unlock

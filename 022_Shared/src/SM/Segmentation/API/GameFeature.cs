@@ -131,7 +131,6 @@ namespace SM.Segmentation.API
         ChristmasTheme,             // FaceliftTopPanelController: the top panel's Christmas background (value chosen: no file of the first commit gives it)
         UpdatedProfileIcon,         // FaceliftTopPanelController: the top panel's profile avatar (TopPanelProfileController) instead of the identity buttons (value chosen: no file of the first commit gives it)
         NewSlotoClubTopPanelItem,   // FaceliftTopPanelController: the newer sloto club item, without the top panel's club balance controller (value chosen: no file of the first commit gives it)
-        LottoBonusPremiumSuperBall, // LottoBonusController: the premium lotto (the super ball) offered after the free lotto (value chosen: no file of the first commit gives it)
         SlotoQuest = Adventures,    // AdventuresIconController: the adventures (SlotoQuest, "SQ") feature's new badge segment
         SlotoCard = SlotoCards,     // BottomLockIconControllersFactory: the sloto cards' locked icon (FeatureIconSegmentMap maps that icon to SlotoCards)
     }
