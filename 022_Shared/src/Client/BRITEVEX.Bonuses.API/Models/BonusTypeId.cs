@@ -128,5 +128,10 @@ namespace BRITEVEX.Bonuses.API.Models
 		WheelSpin = 348,
 		LikeGeneric = 349,
 		StandardCashback = Cashback,
+		// The bonus types by their server names, as the gifts' UserBonusController (Gifts.Controller) names them.
+		CASHBACK = Cashback,
+		LUCY_GIFT = LucyBonus,
+		COMPENSATION = Compensational,
+		PROMOTION = Promotional,
 	}
 }
