@@ -165,3 +165,13 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Utils
 namespace BRITEVEX.Machines.Houses.MachineActions
 {
 }
+
+// Imported by LucyScratchCardPromotionComponent, which uses no type of it.
+namespace BRITEVEX.GameSharing.API.Params
+{
+}
+
+// Imported by LucyScratchCardPromotionComponent, which uses no type of it.
+namespace BRITEVEX.Machines.Views.Common
+{
+}

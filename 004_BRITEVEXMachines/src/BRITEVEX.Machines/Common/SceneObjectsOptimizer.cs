@@ -5,7 +5,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 {
     public static class SceneObjectsOptimizer 
     {
-        public static void RemoveDuplicatedDecoders(IEnumerable<AbstractNode> objects, AbstractNode root = null)
+        public static void RemoveDuplicatedDecoders(this IEnumerable<AbstractNode> objects, AbstractNode root = null)
         {
         }
     }

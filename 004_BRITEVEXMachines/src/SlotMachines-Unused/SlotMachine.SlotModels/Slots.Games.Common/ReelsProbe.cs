@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace BRITEVEX.Machines.Slots.Games.Common
 {
-	public class ReelsProbe
+	public static class ReelsProbe
 	{
         /// <summary>A copy of the reels (each reel a new list), to change without touching the response's own.</summary>
         public static List<List<int>> CopyReels(List<List<int>> reels)
@@ -108,8 +108,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        return indexes;
 	    }
 
-	    // The icon at index stands alone on the strip (wrapping round): neither neighbour is the same icon.
-	    public static bool IsSingleIcon(int[] reel, int index)
+	    // The icon at index stands alone on the strip (wrapping round): neither neighbour is the same icon (also as an
+	    // extension: LucyOnReelsPromotionIconInjectComponent asks the strip).
+	    public static bool IsSingleIcon(this int[] reel, int index)
 	    {
 	        var count = reel.Length;
 	        if (count < 2)

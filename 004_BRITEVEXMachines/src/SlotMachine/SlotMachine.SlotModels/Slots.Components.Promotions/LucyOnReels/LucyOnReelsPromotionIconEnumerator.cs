@@ -9,7 +9,7 @@ using BRITEVEX.Machines.Slots.Info;
 
 namespace BRITEVEX.Machines.Slots.Components.Promotions.LucyOnReels
 {
-    internal class LucyOnReelsPromotionIconEnumerator : IIconEnumerator, ISymbolPlacementSystemAware, IEntityCacheSystemAware
+    internal partial class LucyOnReelsPromotionIconEnumerator : IIconEnumerator, ISymbolPlacementSystemAware, IEntityCacheSystemAware
     {
         private const int IconOffset = 7;
         private readonly IIconEnumerator _currentEnumerator;
@@ -43,7 +43,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.LucyOnReels
         public int GetNext(int reelIndex, uint entityEnumerationIndex)
         {
             int icon = _currentEnumerator.GetNext(reelIndex, entityEnumerationIndex);
-            if (icon == _promoIcon && _slotState.IsFreespins)
+            if (IsPromoIcon(icon) && _slotState.IsFreespins)
             {
                 return GetCorrectionIcon(reelIndex, entityEnumerationIndex);
             }
@@ -78,7 +78,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.LucyOnReels
             {
                 entityEnumerationIndex += IconOffset;
                 icon = reels[(int)(entityEnumerationIndex%reels.Count)][reelIndex];
-            } while (icon == _promoIcon || _bigIconsIndexes.Contains(icon));
+            } while (IsPromoIcon(icon) || _bigIconsIndexes.Contains(icon));
             return icon;
         }
 

@@ -77,5 +77,9 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// The lotto premium's promotion shared from the lotto promo popup, as ShowLottoBonusReadyCommand names its trigger
         /// </summary>
         Lower = PromotionSharing,
+        /// <summary>
+        /// A bonus game's coins win shared from its own popup (the Lucy scratch card promotion's), as LucyScratchCardPromotionComponent names it
+        /// </summary>
+        MoneyWinSharing = Feature,
     }
 }

@@ -17,7 +17,7 @@ using BRITEVEX.Shared.Common.Views.Overlays;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-	public class StartBonusGameComponent : SlotComponentBase, BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Component.IIgnoreBonusGame
+	public partial class StartBonusGameComponent : SlotComponentBase, BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Component.IIgnoreBonusGame
 	{
 		private readonly UIFactory _uiFactory;
 		private readonly IOverlayFactory _loadingOverlayFactory;

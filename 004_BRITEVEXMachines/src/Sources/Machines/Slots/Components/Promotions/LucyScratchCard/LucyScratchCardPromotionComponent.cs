@@ -2,7 +2,7 @@ using System;
 using System.Threading.Tasks;
 using Core;
 using BRITEVEX.Machines.Controllers.Events;
-using BRITEVEX.Machines.Slots.Controllers.Events;
+using BRITEVEX.Machines.Slots.Events;
 using SM.Slots.UI.Popups.MegaBonus;
 using BRITEVEX.CommonViews.Contracts;
 using BRITEVEX.Contracts.Balance;
@@ -31,6 +31,8 @@ using SYDENOR.Common.Utils;
 using BRITEVEX.RemoteResourcesExtensions.Assets;
 using BRITEVEX.TextResources;
 using static Evtero.Ext.NodeExtensions;
+using Evtero.Ext;
+using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Machines.Slots.Components.Promotions.LucyScratchCard
 {

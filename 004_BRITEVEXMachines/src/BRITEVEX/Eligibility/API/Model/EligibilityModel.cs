@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+
+namespace BRITEVEX.Eligibility.API.Model
+{
+    // The eligible total bets of a machine's features, in the order of the machine's feature ids
+    // (published on the event bus's "BRITEVEX.Eligibility" topic as "EligibilityTotalBetsUpdated").
+    public class EligibilityModel
+    {
+        public static readonly EligibilityModel Empty = new EligibilityModel(-1, new List<double>());
+
+        public int MachineId { get; }
+        public IList<double> FeatureTotalBets { get; }
+
+        public EligibilityModel(int machineId, IList<double> featureTotalBets)
+        {
+            MachineId = machineId;
+            FeatureTotalBets = featureTotalBets ?? new List<double>();
+        }
+    }
+}
