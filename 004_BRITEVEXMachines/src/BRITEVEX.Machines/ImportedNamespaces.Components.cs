@@ -175,3 +175,30 @@ namespace BRITEVEX.GameSharing.API.Params
 namespace BRITEVEX.Machines.Views.Common
 {
 }
+
+// Imported by FreeFallRegularSpinAnimationComponent and FreeFallFreeSpinAnimationComponent, which use no type of them.
+namespace BRITEVEX.Machines.Feature
+{
+}
+
+namespace BRITEVEX.Machines.FeatureComponents.Base.Machanic
+{
+}
+
+namespace BRITEVEX.Machines.FeatureComponents.Base.MachanicComponents
+{
+}
+
+namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Library.Components
+{
+}
+
+// Imported by FreeFallRegularSpinAnimationComponent, which uses no type of it.
+namespace BRITEVEX.Machines.Slots.FreeFallSlot.Spine
+{
+}
+
+// Imported by FreeFallFreeSpinAnimationComponent, which uses no type of it.
+namespace BRITEVEX.Machines.Slots.Components.Actions.FreeFall.Rewards
+{
+}

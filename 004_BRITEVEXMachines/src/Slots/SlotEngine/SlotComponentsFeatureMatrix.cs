@@ -84,6 +84,13 @@ using System;
 using System.Collections.Generic;
 namespace BRITEVEX.Machines.SlotEngine
 {
+	// Names standing in two imported namespaces: the matrix's (the fuller, derived ones; FreeFallSlot's state machine derives from this one).
+	using NInRowPopupComponent = BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups.NInRowPopupComponent;
+	using BackgroundSoundComponent = BRITEVEX.Machines.Slots.Components.Sounds.BackgroundSound.BackgroundSoundComponent;
+	using GameStateMachineComponent = BRITEVEX.Machines.Slots.Components.GameStateMachineComponent;
+	using BonusAnimationComponent = BRITEVEX.Machines.Slots.Components.Actions.Animations.BonusAnimationComponent;
+	using ScatterAnimationComponent = BRITEVEX.Machines.Slots.Components.Actions.Animations.ScatterAnimationComponent;
+	using FreeSpinModeBetSelectionComponent = BRITEVEX.Machines.Slots.Components.FreeSpinMode.FreeSpinModeBetSelectionComponent;
 	public class SlotComponentsFeatureMatrix
 	{
 		public static Dictionary<string, Tuple<int, Type, Type, Type[]>> CreateFeatureMatrix()

@@ -8,7 +8,7 @@ using BRITEVEX.Machines.Slots.Components.Promotions.StickyWilds;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.NoWinLines.Animations
 {
-    class FreeSpinAnimationComponent : FreespinAnimationComponent
+    partial class FreeSpinAnimationComponent : FreespinAnimationComponent
     {
         protected Evtero.Scene.BaseSoundSceneObject FsSound;
 

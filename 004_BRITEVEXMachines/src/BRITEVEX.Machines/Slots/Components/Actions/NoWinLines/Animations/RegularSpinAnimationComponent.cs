@@ -14,7 +14,7 @@ using BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.NoWinLines.Animations
 {
-    internal class RegularSpinAnimationComponent : Components.Actions.Animations.RegularSpinAnimationComponent
+    internal partial class RegularSpinAnimationComponent : Components.Actions.Animations.RegularSpinAnimationComponent
     {
         protected BaseSoundSceneObject FsSound;
 

@@ -7,7 +7,7 @@ using BRITEVEX.Machines.Slots.Components.Actions.FreeFall;
 using BRITEVEX.Machines.Slots.Components.Actions.FreeFall.Rewards;
 using BRITEVEX.Machines.Slots.Components.Actions.Lines;
 using BRITEVEX.Machines.Slots.Components.Actions.NoWinLines.Animations;
-using BRITEVEX.Machines.Slots.Engine;
+using ReelsEngine.BaseGame;
 using BRITEVEX.Machines.Slots.FreeFallSlot;
 using BRITEVEX.Machines.Slots.FreeFallSlot.Engine;
 using BRITEVEX.Machines.Slots.FreeFallSlot.Transitions;

@@ -4,7 +4,7 @@ using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Components.Actions.FreeFall;
 using BRITEVEX.Machines.Slots.Components.Actions.Lines;
 using BRITEVEX.Machines.Slots.Components.Actions.NoWinLines.Animations;
-using BRITEVEX.Machines.Slots.Engine;
+using ReelsEngine.BaseGame;
 using BRITEVEX.Machines.Slots.FreeFallSlot;
 using BRITEVEX.Machines.Slots.FreeFallSlot.Engine;
 using BRITEVEX.Machines.Slots.FreeFallSlot.Transitions;
@@ -32,7 +32,7 @@ using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.FreeFallComponents.Animations
 {
-    public class FreeFallRegularSpinAnimationComponent : RegularSpinAnimationComponent
+    internal class FreeFallRegularSpinAnimationComponent : RegularSpinAnimationComponent
     {
         public FreeFallRegularSpinAnimationComponent(ArtEngineComponent artEngineComponent = null)
             : base(artEngineComponent)
