@@ -15,7 +15,7 @@ using InvalidOperationException = System.InvalidOperationException;
 
 namespace BRITEVEX.Machines.Networking.API
 {
-    public class GameApiOreProvider : IGameApi
+    public partial class GameApiOreProvider : IGameApi
     {
         private readonly GameApi _gameApi;
         private readonly MachinesProviderFactory _providerFactory;

@@ -15,7 +15,7 @@ using Evtero;
 
 namespace BRITEVEX.Machines.Slots.Components.Autospins
 {
-    public class AutospinFeature
+    public partial class AutospinFeature
     {
         readonly AutoSpinValue[] _defultValues = new AutoSpinValue[]
         {
@@ -96,7 +96,7 @@ namespace BRITEVEX.Machines.Slots.Components.Autospins
                 }
             }
 
-            var has = this._miniGameFactory.IsMinigameExists(gameId);
+            var has = _hasExternalBonus || this._miniGameFactory.IsMinigameExists(gameId);
             if (!has)
             {
                 values = values.Where(v => !v.SpinUntilBonus).ToArray();

@@ -39,5 +39,7 @@ namespace BRITEVEX.Machines.Networking.API
         Task<MultiplyWinResponse> MultiplyWinStart(int gameSubTypeId);
         Task<MultiplyWinResponse> MultiplyWinSelect(int gameSubTypeId, int userSelection);
         Task<MultiplyWinResponse> MultiplyWinCollect(int gameSubTypeId);
+        // The machine's feature list as the server keeps it now (GameFeatureRequestor).
+        Task<BRITEVEX.GameNRE.Model.NreGameFeaturesInfo> UpdateMachineFeatures(int gameSubTypeId);
     }
 }

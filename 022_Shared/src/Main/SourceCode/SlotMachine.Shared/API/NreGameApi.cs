@@ -16,7 +16,7 @@ using NreBonusGameResponse = BRITEVEX.GameNRE.Model.NreBonusGameResponse;
 
 namespace BRITEVEX.Shared.API
 {
-    public class NreGameApi : ApiBase
+    public partial class NreGameApi : ApiBase
     {
         private readonly GameSession _gameSession;
 
