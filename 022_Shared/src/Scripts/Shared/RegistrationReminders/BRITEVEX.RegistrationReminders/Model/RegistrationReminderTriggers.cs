@@ -81,5 +81,9 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// When user shares a tournament's win (TournamaniaWinMonitorController)
         /// </summary>
         SpecialEvent = 11, // value chosen: no file of the first commit gives it
+        /// <summary>
+        /// A bonus game's coins win shared from its own popup (the Lucy scratch card promotion's), as LucyScratchCardPromotionComponent names it
+        /// </summary>
+        MoneyWinSharing = Feature,
     }
 }
