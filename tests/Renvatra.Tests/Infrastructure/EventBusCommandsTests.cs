@@ -74,7 +74,7 @@ namespace Renvatra.Tests.Infrastructure
                 Assert.Equal(43, await proxy.Execute<int, int>("Math", "TwicePlusOne", 21));
 
                 binder.Dispose();
-                await Assert.ThrowsAsync<InvalidOperationException>(() => proxy.Execute("Math", "Twice", (object)21));
+                await Assert.ThrowsAsync<EventBus.Extensions.RemoteApi.BindingException>(() => proxy.Execute("Math", "Twice", (object)21));
             }
         }
     }
