@@ -62,6 +62,11 @@ namespace BRITEVEX.Machines.UI.Popups.V3
                     };
                     stateObj.Entered += entered;
                 }
+                else
+                {
+                    // no such state in the scene: nothing to wait for, the popup closes once shown
+                    _doneBeforeOpened = true;
+                }
             }
 
             SendState(state);

@@ -56,6 +56,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.V3
 
             if (StopToken.IsCancellationRequested)
             {
+                MachinesEventAggregator.EnableBottomPanel.Raise();
                 return;
             }
 
