@@ -132,14 +132,17 @@ namespace BRITEVEX.Arena.Panels.TopPanelParts
 
             Log.Info(LogCategory.Feature | LogCategory.Payments,
                 $"Recovered purchase of page {status.paymentPageTypeId} confirmed, cost {status.cost}");
-            _paymentRecoverMonitor.Handle(paymentRecoverInfo);
 
+            // only what this panel applies is taken off the monitor: a recovered game unlock, second chance or booster
+            // stays for the controller that delivers it (the older TopPanelController)
             switch ((PaymentPageType)status.paymentPageTypeId)
             {
                 case PaymentPageType.Coins:
+                    _paymentRecoverMonitor.Handle(paymentRecoverInfo);
                     _balanceUpdater.UpdateBalance(status.purchaseSpecificInfo.currentBalance);
                     break;
                 case PaymentPageType.Piggy:
+                    _paymentRecoverMonitor.Handle(paymentRecoverInfo);
                     _gameSession.Balance += status.purchaseSpecificInfo.coinsAdded;
                     await _piggyBankService.Value.RefreshPiggyBank();
                     break;

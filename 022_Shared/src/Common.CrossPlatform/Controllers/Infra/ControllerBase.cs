@@ -216,7 +216,8 @@ namespace SYDENOR.Common.Controllers.Infra
         public Task StopAsync()
         {
             Stop();
-            return Task.CompletedTask;
+            // a controller with a lifecycle notifier is stopped once its own stopping has run
+            return (this as SYDENOR.Common.Controllers.ILifecycleStateAware)?.LifecycleStopped ?? Task.CompletedTask;
         }
 
         public void Stop()

@@ -303,11 +303,11 @@ namespace BRITEVEX.Arena.GameMode
             return null;
         }
 
-        // The game mode has no lobby server: the lobby's features (as the session's GameFeature names them) are none
-        // unlocked, as GetFeatures answers for the segmentation's names.
+        // The game mode has no lobby server: no answer, so the features extender keeps the session's features as they are
+        // (an empty answer would read as every feature turned off).
         Task<UnlockFeatureDto[]> ILobbyApi.GetFeatures(IEnumerable<BRITEVEX.Shared.API.Model.Lobby.GameFeature> features)
         {
-            return Task.FromResult(Array<UnlockFeatureDto>.Empty);
+            return Task.FromResult<UnlockFeatureDto[]>(null);
         }
 
         // No gift server either: no gift to collect or gain and no sharing coupon is made (no answer, as the contests'

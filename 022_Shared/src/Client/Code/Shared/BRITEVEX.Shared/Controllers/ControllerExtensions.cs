@@ -98,7 +98,8 @@ namespace BRITEVEX.Shared
         {
             // no optional parameters: the calls handing null after the overlay factory keep the form above
             return BRITEVEX.AutofacExtensions.Controllers.ControllerExtensions.CreateAndAddController<T, TResult>(
-                thisController, null, overlayFactory, _ => createBuilderAction(controllerContext), prepareAction);
+                thisController, null, overlayFactory,
+                _ => createBuilderAction != null ? createBuilderAction(controllerContext) : controllerContext.CreateEx<T>(), prepareAction);
         }
 
         internal sealed class ViewOverlayFactory : IOverlayFactory
