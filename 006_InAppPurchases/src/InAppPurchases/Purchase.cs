@@ -70,6 +70,10 @@ namespace InAppPurchases
         Saved = Purchased,                  // BuyMachineUnlockController: bought and kept for verification (value chosen: no file of the first commit gives it)
         Success = Purchased,                // BuyReplayBonusController: bought, its payment then verified
         COMPLETED = Purchased,              // BuyGoldenSpinController's name for it
+
+        // A purchase the store still processes (pending): LottoBonusPremiumController ends its bonus on it and waits for
+        // the recovery. value chosen: no file of the first commit gives it
+        Processing = 3,
     }
 
     public enum PurchaseError

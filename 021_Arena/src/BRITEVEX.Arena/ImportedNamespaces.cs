@@ -232,3 +232,23 @@ namespace BRITEVEX.Shared.SimpleMoneyGivenSettings
 namespace BRITEVEX.RenvatraGift.Popup
 {
 }
+
+// imported by LottoBonusPremiumController (another version's bonus handlers; none stands here)
+namespace BRITEVEX.Arena.Arena.LottoBonus.BonusHandler
+{
+}
+
+// imported by LottoBonusPremiumController (another version's user bonus service contracts)
+namespace BRITEVEX.Contracts.UserBonusService
+{
+}
+
+// imported by LottoBonusPremiumController (another version's arena lotto user bonus models)
+namespace BRITEVEX.UserBonuses.API.Arena.Lotto
+{
+}
+
+// imported by LottoBonusController (another version's GUI canvases)
+namespace BRITEVEX.Gui.Elements.Canvases
+{
+}

@@ -111,6 +111,8 @@ namespace Evtero.Components
 		Keep = None,
 		// value chosen: no file of the first commit gives it. InGameNotificationController takes a shown notification's
 		// view off its canvas as it stands (while the controller is alive; otherwise it disposes the view itself).
-		Detach = None
+		Detach = None,
+		// LottoBonusPremiumController takes its fade off the canvas for good: disposed.
+		KillComponent = Dispose
 	}
 }

@@ -36,5 +36,12 @@ namespace BRITEVEX.AutofacExtensions.Controllers
         {
             return CreateAndShowPopup(@this, overlayFactory, func, viewContext);
         }
+
+        // An older popup already created, shown in the given view context (LottoBonusPremiumController's are-you-sure popup,
+        // created with its view's tag): the same showing as BRITEVEX.Shared.ControllerExtensions.ShowPopup.
+        public static Task<OperationResult<T>> ShowPopup<T>(this ControllerBase @this, Popup<T> popup, IViewContext viewContext)
+        {
+            return BRITEVEX.Shared.ControllerExtensions.ShowPopup(@this, popup, viewContext);
+        }
     }
 }

@@ -51,5 +51,13 @@ namespace BRITEVEX.Payments.API.Model
         Unavailable = Declined,
         Suspicious = 8,
         Refund = 9,
+
+        // LottoBonusPremiumController's names, switched on as BuyGoldenSpinController switches on these: the client's purchase
+        // limits (the payments restricted popup), the server's restriction (the purchase failed popup), the transaction not
+        // created (its error may say the bonus was already bought) and the purchase completed.
+        FixedLimitsExceeded = RestrictedByClient,
+        TransactionFailed = RestrictedByServer,
+        ServerError = CreateTransactionFailed,
+        PurchaseSuccessfully = Completed,
     }
 }

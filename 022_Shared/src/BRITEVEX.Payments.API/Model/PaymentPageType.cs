@@ -56,6 +56,9 @@ namespace BRITEVEX.Payments.API.Model
         /// LOTTO бонус
         /// </summary>
         LottoBonusPremium = 13,
+
+        // LottoBonusPremiumController's name for the premium lotto's payment
+        LottoPremium = LottoBonusPremium,
         
         /// <summary>
         /// Удвоения

@@ -54,6 +54,9 @@ namespace BRITEVEX.Payments.API.Model
         /// Лого бонус премиум
         /// </summary>
         LottoBonusPremium = 13,
+
+        // LottoBonusPremiumController's name for the premium lotto's payment
+        LottoPremium = LottoBonusPremium,
         
         /// <summary>
         /// ударить мегу

@@ -180,6 +180,10 @@ namespace BRITEVEX.Payments.API.Model
         /// </summary>
         LottoBonusPremiumAreYouSure = 55,
 
+        // LottoBonusPremiumController's names for the premium lotto's purchase and its are-you-sure purchase
+        LottoSpinPremiumBonus = LottoBonusPremium,
+        LottoSpinPremiumBonusAreYouSure = LottoBonusPremiumAreYouSure,
+
         /// <summary>
         /// GCP Магазин Бонус Баннер
         /// </summary>

@@ -35,6 +35,45 @@ namespace BRITEVEX.Shared.Payments.View
             DoClose(Unit.Nothing);
         }
 
+        // The premium lotto's form (LottoBonusPremiumController): the cost comes formatted with its currency sign, and the view
+        // is the one the popup was created for.
+        public AreYouSurePopup With(double amount, string cost, LobbyPopupViewType viewType)
+        {
+            ViewType = viewType;
+            _coinsTxt.Text = amount.ToCommaSeparatedString() + AppResources.Popups_line_Coins;
+            _line2Txt.Text = string.Format(CultureInfo.InvariantCulture, AppResources.Popups_line_ForOnly, cost);
+
+            return this;
+        }
+
+        public LobbyPopupViewType ViewType { get; private set; }
+
+        private bool _closeCancels;
+
+        // The premium lotto's are-you-sure: buying completes the popup, closing it (or the back button) cancels it, so the
+        // caller buys only on a completed result.
+        public AreYouSurePopup ForLottoPremium(string cost, bool isWithTrs, int requiredNumberOfDays)
+        {
+            _closeCancels = true;
+            _btn.Clicked += () => base.DoClose(Unit.Nothing);
+            _line2Txt.Text = string.Format(CultureInfo.InvariantCulture, AppResources.Popups_line_ForOnly, cost);
+
+            return this;
+        }
+
+        // This popup's own closings (its close button, the back button): completed as ever, cancelled for the premium lotto.
+        private new void DoClose(Unit result)
+        {
+            if (_closeCancels)
+            {
+                base.OnBackButton();
+            }
+            else
+            {
+                base.DoClose(result);
+            }
+        }
+
         public AreYouSurePopup With(double amount, double cost)
         {
             _coinsTxt.Text = amount.ToCommaSeparatedString() + AppResources.Popups_line_Coins;

@@ -133,5 +133,8 @@ namespace BRITEVEX.Bonuses.API.Models
 		LUCY_GIFT = LucyBonus,
 		COMPENSATION = Compensational,
 		PROMOTION = Promotional,
+		// The bought bonuses as BonusPurchaseRecoveryController names them: the golden spin and the premium lotto.
+		Gold = GoldenSpin,
+		LottoPremium = LottoBonusPremium,
 	}
 }

@@ -132,6 +132,7 @@ namespace SM.Segmentation.API
         UpdatedProfileIcon,         // FaceliftTopPanelController: the top panel's profile avatar (TopPanelProfileController) instead of the identity buttons (value chosen: no file of the first commit gives it)
         NewSlotoClubTopPanelItem,   // FaceliftTopPanelController: the newer sloto club item, without the top panel's club balance controller (value chosen: no file of the first commit gives it)
         CheaterByBet_V2_EligibilityFeatureId, // SegmentationTotalBetComponent: the machines' feature total bets from the eligibility service instead of the valued segmentation (value chosen: no file of the first commit gives it)
+        LottoBonusPremiumSuperBall, // LottoBonusController: the premium lotto (with its super ball) offered after the free lotto (value chosen: no file of the first commit gives it)
         SlotoQuest = Adventures,    // AdventuresIconController: the adventures (SlotoQuest, "SQ") feature's new badge segment
         SlotoCard = SlotoCards,     // BottomLockIconControllersFactory: the sloto cards' locked icon (FeatureIconSegmentMap maps that icon to SlotoCards)
         BoardGame = SnakesAndLadders, // PaymentPageSnakeAndLaddersController: the board game (the "Snakes" topic) whose dice rolls the payment page shows

@@ -22,7 +22,11 @@ namespace BRITEVEX.Contracts.Notifications
         AfterLottoFree = LottoBonus,
 
         // A level up shown in a machine, as LevelUpPopupComponent names it.
-        OnLevelUp = Level
+        OnLevelUp = Level,
+
+        // The premium lotto bonus over and the lobby shown again, as LottoBonusPremiumController names it (the popup's
+        // lotto bonus page)
+        LobbyShown = LottoBonus
     }
 
     public interface IAllowNotificationsTrigger

@@ -13,6 +13,11 @@ namespace BRITEVEX.Analytics.FeaturesTracking
 
         // the names LottoBonusFreeController gives its result's buttons: collect (the first action) and collect and share
         Collect = ActionOne,
-        CollectAndSharing = CollectAndShare
+        CollectAndSharing = CollectAndShare,
+
+        // the names LottoBonusPremiumController gives its buttons: collect, close, and collect and share (as the free one's)
+        CollectClick = ActionOne,
+        CloseClick = Close,
+        ShareClick = CollectAndShare
     }
 }

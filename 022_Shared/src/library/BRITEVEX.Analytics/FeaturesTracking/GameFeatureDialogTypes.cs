@@ -24,6 +24,12 @@ namespace BRITEVEX.Analytics.FeaturesTracking
 
         // the friend scoreboard's toasts as the machines' FriendScoreboardNotificationComponent names them
         Topwin = TopWinDialog,
-        FriendPass = FriendPassingDialog
+        FriendPass = FriendPassingDialog,
+
+        // the premium lotto's screens as LottoBonusPremiumController names them: the shuffle, the super ball's result and the
+        // regular result
+        GrandGold = LottoPremiumShuffle,
+        CollectGrandGold = LottoPremiumSuperResult,
+        CollectButtonGrandGold = LottoPremiumRegularResult
     }
 }

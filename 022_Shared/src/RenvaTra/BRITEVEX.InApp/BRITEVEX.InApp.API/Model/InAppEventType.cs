@@ -33,6 +33,9 @@ namespace BRITEVEX.InApp.API.Model
 
         BeforePremiumLottoBonus = 25,
 
+        // LottoBonusPremiumController's name for the same trigger (its RequestBeforePremiumLottoBonusInApps pulls it)
+        LottoBonusWon = BeforePremiumLottoBonus,
+
         AfterNewsFeed = 26,
         
         MachineIconClicked = 27

@@ -23,6 +23,7 @@ using TJe.UI;
 namespace BRITEVEX.Arena.Panels.Bonus
 {
     using Game = Evtero.Game;
+    using PaymentResultPopup = BRITEVEX.Shared.Payments.View.V3.PaymentResultPopup;
     public class BonusPurchaseRecoveryController : UIControllerBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("BonusPurchaseRecoveryController");

@@ -18,6 +18,10 @@ namespace BRITEVEX.Shared.Payments.View
 
         // The service popup's popup tester (AllPopupsTest) shows its purchase successes so: both buttons complete.
         // value chosen: no file of the first commit gives it
-        DoNotNeedToShowGPACase = Completed
+        DoNotNeedToShowGPACase = Completed,
+
+        // The bonus purchase recovery's confirmation (V3 PaymentResultPopup): no close button, only the popup's own
+        // button completes it. value chosen: no file of the first commit gives it
+        CustomOnly = 3
     }
 }

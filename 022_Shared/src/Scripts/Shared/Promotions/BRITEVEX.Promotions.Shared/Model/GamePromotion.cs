@@ -130,6 +130,10 @@ namespace BRITEVEX.Promotions.Model
         // The lotto premium's promotions as the arena's ShowLottoBonusReadyCommand names them (by the server's ids): the
         // premium lotto's multiplier for all users and for premium users (their data is LottoBonusPremiumData)
         lotto_bonus_premium_multiplier_all = LottoPremiumMultiplyAll,
-        lotto_bonus_premium_multiplier_premium = LottoPremiumMultiplyPremium
+        lotto_bonus_premium_multiplier_premium = LottoPremiumMultiplyPremium,
+        // The same promotions as LottoBonusPremiumController names them (in the same order: the one for all users first,
+        // else the extra one for premium users; data LottoBonusPremiumData)
+        LottoSpinPremium = LottoPremiumMultiplyAll,
+        ExtraLottoSpinPremium = LottoPremiumMultiplyPremium
     }
 }

@@ -85,5 +85,9 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// A bonus game's coins win shared from its own popup (the Lucy scratch card promotion's), as LucyScratchCardPromotionComponent names it
         /// </summary>
         MoneyWinSharing = Feature,
+        /// <summary>
+        /// The premium lotto's win shared (the lotto stage's trigger), as LottoBonusPremiumController names it
+        /// </summary>
+        BonusWon = LottoBonus,
     }
 }

@@ -27,6 +27,7 @@ using BRITEVEX.Analytics.FeaturesTracking;
 using BRITEVEX.Arena.Arena.LottoBonus.Animation;
 using BRITEVEX.Arena.Arena.LottoBonus.BonusHandler;
 using BRITEVEX.Arena.Arena.LottoBonus.Model;
+using BRITEVEX.Arena.Arena.LottoBonus.Models;
 using BRITEVEX.Arena.Arena.LottoBonus.Settings;
 using BRITEVEX.Arena.Arena.LottoBonus.View;
 using BRITEVEX.AutofacExtensions.Controllers;
@@ -74,6 +75,8 @@ using XLog;
 namespace BRITEVEX.Arena.Arena.LottoBonus.Controller
 {
 	using Game = Evtero.Game;
+	using PaymentResultPopup = BRITEVEX.Shared.Payments.View.V3.PaymentResultPopup;
+	using AlreadyCollectedPopup = BRITEVEX.Shared.Gifts.View.V3.AlreadyCollectedPopup;
 	public class LottoBonusPremiumController : LottoBonusControllerBase<LottoBonusPremiumScreen>
 	{
 		private const int AutoCloseTime = 20000;

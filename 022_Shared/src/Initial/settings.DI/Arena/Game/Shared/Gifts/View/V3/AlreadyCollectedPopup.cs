@@ -1,0 +1,50 @@
+using ContentSystem.Scenes;
+using Evtero;
+using Evtero.Content;
+using Evtero.Scene.V3;
+using Evtero.Scene.V3.Widgets;
+using SYDENOR.Common.UI;
+using BRITEVEX.TextResources;
+
+namespace BRITEVEX.Shared.Gifts.View.V3
+{
+    /// <summary>
+    /// The "already collected" popup of the newer (node-based) generation, beside the older scene-object
+    /// <see cref="BRITEVEX.Shared.Gifts.View.AlreadyCollectedPopup"/>, on the same scene
+    /// ("Popups/LobbyPopups/sceneAlreadyCollectedPopup@.object") and nodes ("OkBtn" with "BtnName", "Line1Txt", "CloseBtn"):
+    /// the ok button closes it, the close button cancels it; the line says which bonus was already collected.
+    /// </summary>
+    [SceneResource("Popups/LobbyPopups/sceneAlreadyCollectedPopup@.object", ScreenConstructor.SharedCM, SceneVersion.V3)]
+    public class AlreadyCollectedPopup : PopupV3<Unit>
+    {
+        protected ButtonNode _okBtn;
+        protected AbstractTextRendererNode _line1Txt;
+        protected ButtonNode _closeBtn;
+        protected AbstractTextRendererNode _btnName;
+
+        public AlreadyCollectedPopup(ContainerNode rootNode, IHierarchicContentManager contentManager)
+            : base(rootNode, contentManager)
+        {
+            HandleCloseButton(_closeBtn);
+            HandleCloseButton(_okBtn, Unit.Nothing);
+            _btnName.Text = AppResources.Popups_btnName_Ok;
+        }
+
+        // the premium lotto bonus someone already collected (LottoBonusPremiumController)
+        public AlreadyCollectedPopup AsLottoPremiumBonus()
+        {
+            _line1Txt.Text = AppResources.Popups_sceneAlreadyCollected_LottoBonusPremium;
+            return this;
+        }
+
+        protected override void InitializeComponents()
+        {
+            _okBtn = _sceneObject.FindById<ButtonNode>("OkBtn");
+            _line1Txt = _sceneObject.FindById<AbstractTextRendererNode>("Line1Txt");
+            _closeBtn = _sceneObject.FindById<ButtonNode>("CloseBtn");
+            _btnName = _okBtn.FindById<AbstractTextRendererNode>("BtnName");
+
+            base.InitializeComponents();
+        }
+    }
+}
