@@ -25,12 +25,14 @@ namespace BRITEVEX.Machines.SlotEngine
 		private static readonly Logger Log = LogManager.Default.GetLogger("SlotComponentsConfig");
 		private readonly ConfigData _jsonConfig;
         private readonly Dictionary<string, Type> _customBuilders;
+        private readonly Dictionary<string, Type> _customComponents;
 
-		public SlotComponentsConfig(ConfigData jsonConfig, Dictionary<string, Type> customBuilders, ComponentFactory controllerContext, SlotContext slotContext)
+		public SlotComponentsConfig(ConfigData jsonConfig, Dictionary<string, Type> customBuilders, ComponentFactory controllerContext, SlotContext slotContext, Dictionary<string, Type> customComponents = null)
 			: base(controllerContext, slotContext)
 		{
 			_jsonConfig = jsonConfig;
 			_customBuilders = customBuilders;
+			_customComponents = customComponents;
 
 			Register();
 			Configure();
@@ -45,6 +47,9 @@ namespace BRITEVEX.Machines.SlotEngine
 
 			SlotComponentsFeatureMatrix.CreateFeatureMatrixAdded();
             var featureMatrix = SlotComponentsFeatureMatrix.CreateFeatureMatrix();
+            // the machine's own components, by their config name: engine-only, before the matrix's of the same name
+            foreach (var custom in _customComponents ?? new Dictionary<string, Type>())
+                featureMatrix[custom.Key] = new Tuple<int, Type, Type, Type[]>(0, custom.Value, null, null);
 
             foreach (Dictionary<string, object> c in _jsonConfig.Components)
             {

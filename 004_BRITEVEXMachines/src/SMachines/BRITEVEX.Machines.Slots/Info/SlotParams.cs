@@ -19,6 +19,10 @@ namespace BRITEVEX.Machines.Slots.Info
     public readonly int WildSize;
     public readonly bool IsWide;
 
+    // A machine of several reel fields (MultiEngineReelConfigComponent): each field's rows, columns, wilds and scatters
+    // come from its config's ReelsConfigs; the machine's own carry no size (-1), with the engine's default wild 2 and scatter 1.
+    public static readonly SlotParams MultiEngine = new SlotParams(-1, -1, new[] { 2 }, new[] { 1 });
+
     public SlotParams(int rows, int columns, IEnumerable<int> wildIcons = null, IEnumerable<int> scatterIcons = null, IEnumerable<LongIcon> longIcons = null, IEnumerable<Symbol> symbols = null, bool isWide = false, IEnumerable<int> bonusIcons = null, IEnumerable<int> doubleIcons = null, int dubleIdOffset = 0, int wildSize = 1)
     {
       SlotRows = rows;

@@ -21,9 +21,9 @@ namespace BRITEVEX.Machines.SlotEngine
             _slotParams      = slotParams ?? new SlotParams(-1, -1, new int[]{2}, new int[]{1});
         }
 
-        public SlotData Execute(ComponentFactory controllerContext, SlotContext contextInitializer, Dictionary<string, System.Type> customBuilders = null)
+        public SlotData Execute(ComponentFactory controllerContext, SlotContext contextInitializer, Dictionary<string, System.Type> customBuilders = null, Dictionary<string, System.Type> customComponents = null)
         {
-            var slotComponentsConfig = new SlotComponentsConfig(_streamJson.Load(), customBuilders, controllerContext, contextInitializer);
+            var slotComponentsConfig = new SlotComponentsConfig(_streamJson.Load(), customBuilders, controllerContext, contextInitializer, customComponents);
             return new SlotData(slotComponentsConfig, _slotParams, _protocolVersions);
         }
     }

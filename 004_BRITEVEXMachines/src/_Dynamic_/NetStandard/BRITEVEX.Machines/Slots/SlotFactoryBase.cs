@@ -128,7 +128,7 @@ namespace BRITEVEX.Machines.Slots
 			_slots = GetSlots();
 		}
 
-		public bool IsSupported(int gameId)
+		public virtual bool IsSupported(int gameId)
 		{
 			return _slots.ContainsKey(gameId);
 		}
@@ -142,6 +142,12 @@ namespace BRITEVEX.Machines.Slots
 		}
 
 		protected abstract Dictionary<int, Lazy<SlotData>> GetSlots();
+
+		// a slot made after the factory was built (as GetSlots gives them: made on first use); replaces one of the same id
+		protected void AddSlot(int gameId, Lazy<SlotData> slot)
+		{
+			_slots[gameId] = slot;
+		}
 
 		public void Dispose()
 		{
