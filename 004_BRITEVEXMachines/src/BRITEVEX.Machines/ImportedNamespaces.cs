@@ -463,3 +463,12 @@ namespace BRITEVEX.Machines.Controllers.Common.Interstitial
 namespace BRITEVEX.Machines.Slots.Common.SlotEvents
 {
 }
+
+// Imported by NreFactoryController (021), which uses no type of them.
+namespace BRITEVEX.Machines.Controllers.Promotions.Panels
+{
+}
+
+namespace BRITEVEX.Machines.Controllers.Promotions.Common
+{
+}

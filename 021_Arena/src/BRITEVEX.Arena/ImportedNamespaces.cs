@@ -232,3 +232,20 @@ namespace BRITEVEX.Shared.SimpleMoneyGivenSettings
 namespace BRITEVEX.RenvatraGift.Popup
 {
 }
+
+// Imported by NreFactoryController, which uses no type of them.
+namespace BRITEVEX.Arena.Bootstrapping
+{
+}
+
+namespace BRITEVEX.Arena.Promotion.Notibar
+{
+}
+
+namespace BRITEVEX.Arena.Tournaments.Controllers
+{
+}
+
+namespace BRITEVEX.Arena.Tournaments.Screens
+{
+}

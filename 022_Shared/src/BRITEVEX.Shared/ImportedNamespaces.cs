@@ -583,3 +583,24 @@ namespace BRITEVEX.Contracts.ABTesting
 namespace BRITEVEX.Contracts.Feature
 {
 }
+
+// Imported by NreFactoryController (021), which uses no type of them.
+namespace BRITEVEX.AutofacExtensions.UI
+{
+}
+
+namespace BRITEVEX.Promotions.InGame.DirectPromotion
+{
+}
+
+namespace BRITEVEX.Promotions.Controllers.InGame.Notibar
+{
+}
+
+namespace BRITEVEX.Promotions.Controllers.InGame.Offers
+{
+}
+
+namespace BRITEVEX.Promotions.Offers
+{
+}
