@@ -604,3 +604,8 @@ namespace BRITEVEX.Promotions.Controllers.InGame.Offers
 namespace BRITEVEX.Promotions.Offers
 {
 }
+
+// Imported by GameModeSplashSceneFactoryProvider (021), which uses no type of it.
+namespace BRITEVEX.Shared.FirstStart
+{
+}

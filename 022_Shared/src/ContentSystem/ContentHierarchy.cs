@@ -6,11 +6,15 @@ namespace ContentSystem
     public class ContentHierarchy : IDisposable
     {
         private Action _onDispose;
+        private readonly bool _releaseContentOnDispose;
 
-        public ContentHierarchy(ContentNode root, Action onDispose = null)
+        // releaseContentOnDispose: disposing also unloads the assets that the tree's folders loaded (false: they stay
+        // loaded for whoever still shows them; only onDispose runs).
+        public ContentHierarchy(ContentNode root, Action onDispose = null, bool releaseContentOnDispose = true)
         {
             Root = root;
             _onDispose = onDispose;
+            _releaseContentOnDispose = releaseContentOnDispose;
         }
 
         public ContentNode Root { get; private set; }
@@ -19,7 +23,16 @@ namespace ContentSystem
         {
             var onDispose = _onDispose;
             _onDispose = null;
+            if (_releaseContentOnDispose && Root != null)
+                Release(Root);
             onDispose?.Invoke();
+        }
+
+        private static void Release(ContentNode node)
+        {
+            foreach (var child in node.Children)
+                Release(child);
+            node.ContentManager?.UnLoad();
         }
     }
 }

@@ -29,6 +29,12 @@ namespace ContentSystem
             Find(key)?.ContentManager?.UnLoad();
         }
 
+        // Disposes its hierarchy (which releases its storage, and its content unless built to keep it).
+        public void Dispose()
+        {
+            _hierarchy.Dispose();
+        }
+
         private ContentNode Find(string key)
         {
             var node = _hierarchy.Root;

@@ -92,6 +92,15 @@ namespace ContentSystem
             }
         }
 
+        // Drops every registered bundle.
+        public void Dispose()
+        {
+            lock (_lock)
+            {
+                DisposeTree(_root);
+            }
+        }
+
         private static void DisposeTree(ContentNode node)
         {
             foreach (var child in node.Children.ToArray())

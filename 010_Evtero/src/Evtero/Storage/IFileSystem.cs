@@ -12,5 +12,14 @@ namespace Evtero.Storage
 		IFileStorage CreateAssetStorage(string path);
 
 		string GetFolderPath(SpecialFolder folder);
+
+		/// <summary>
+		/// The app's own writable files (downloaded packages under "RemoteResources", settings...): the user's personal
+		/// folder, as the Android directories module roots them.
+		/// </summary>
+		IFileStorage AppStorage
+		{
+			get { return new FileStorage(Environment.GetFolderPath(Environment.SpecialFolder.Personal)); }
+		}
 	}
 }
