@@ -252,3 +252,20 @@ namespace BRITEVEX.UserBonuses.API.Arena.Lotto
 namespace BRITEVEX.Gui.Elements.Canvases
 {
 }
+
+// Imported by NreFactoryController, which uses no type of them.
+namespace BRITEVEX.Arena.Bootstrapping
+{
+}
+
+namespace BRITEVEX.Arena.Promotion.Notibar
+{
+}
+
+namespace BRITEVEX.Arena.Tournaments.Controllers
+{
+}
+
+namespace BRITEVEX.Arena.Tournaments.Screens
+{
+}
