@@ -609,3 +609,8 @@ namespace BRITEVEX.Promotions.Offers
 namespace BRITEVEX.Shared.FirstStart
 {
 }
+
+// Imported by InAppsModule (021), which uses no type of it.
+namespace BRITEVEX.Shared.ReactiveMessages
+{
+}
