@@ -11,6 +11,8 @@ using SocialNetwork.Permissions;
 
 namespace BRITEVEX.Shared.SocialNetwork
 {
+	using InviteYourFriendsPopup = BRITEVEX.Shared.Friends.UI.V3.InviteYourFriendsPopup;
+
 	public class CheckAndAquirePermissionCommand
 	{
 		private readonly IPermissionsManager _permissionsManager;

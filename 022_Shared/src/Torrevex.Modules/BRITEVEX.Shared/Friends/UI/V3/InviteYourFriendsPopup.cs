@@ -1,0 +1,49 @@
+using System;
+using ContentSystem.Scenes;
+using Evtero;
+using Evtero.Content;
+using Evtero.Scene.V3;
+using Evtero.Scene.V3.Widgets;
+using Evtero.Utils;
+using SYDENOR.Common.UI;
+using BRITEVEX.TextResources;
+
+namespace BRITEVEX.Shared.Friends.UI.V3
+{
+    /// <summary>
+    /// The "invite your friends" popup of the newer (node-based) generation, beside the older scene-object
+    /// <see cref="BRITEVEX.Shared.Friends.UI.InviteYourFriendsPopup"/>, on the same scene
+    /// ("Popups/sceneInviteYourFriends@.object") and nodes ("NextBtn" with "BtnName", "CloseBtn"): the close button
+    /// (and the back button) closes it with no result; the next button raises <see cref="OnNextClick"/>, whose handler
+    /// (<c>AcquireFriendPermissionController</c>) asks for the permission and ends the popup's showing.
+    /// </summary>
+    [SceneResource("Popups/sceneInviteYourFriends@.object", ScreenConstructor.SharedCM, SceneVersion.V3)]
+    public class InviteYourFriendsPopup : PopupV3<Unit>
+    {
+        public event Action OnNextClick = () => { };
+
+        protected ButtonNode _nextBtn;
+        protected ButtonNode _closeBtn;
+        protected AbstractTextRendererNode _btnName;
+
+        public InviteYourFriendsPopup(ContainerNode rootNode, IHierarchicContentManager contentManager)
+            : base(rootNode, contentManager)
+        {
+            HandleCloseButton(_closeBtn);
+            _btnName.Text = AppResources.Popups_btnName_Next;
+
+            Action onNextClicked = () => OnNextClick();
+            _nextBtn.Clicked += onNextClicked;
+            AddOwnership(new DisposableSource(() => _nextBtn.Clicked -= onNextClicked));
+        }
+
+        protected override void InitializeComponents()
+        {
+            _nextBtn = _sceneObject.FindById<ButtonNode>("NextBtn");
+            _closeBtn = _sceneObject.FindById<ButtonNode>("CloseBtn");
+            _btnName = _nextBtn.FindById<AbstractTextRendererNode>("BtnName");
+
+            base.InitializeComponents();
+        }
+    }
+}
