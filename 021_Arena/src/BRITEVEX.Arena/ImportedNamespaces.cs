@@ -269,3 +269,8 @@ namespace BRITEVEX.Arena.Tournaments.Controllers
 namespace BRITEVEX.Arena.Tournaments.Screens
 {
 }
+
+// Imported by LoadScreenPopupsController, nothing of it used (no BRITEVEX.Arena file names an `Audio` it would hide).
+namespace BRITEVEX.Arena.Audio
+{
+}

@@ -609,3 +609,8 @@ namespace BRITEVEX.Promotions.Offers
 namespace BRITEVEX.Shared.FirstStart
 {
 }
+
+// Imported by LoadScreenPopupsController (021), nothing of it used (no BRITEVEX.Tutorial file names a `UI` it would hide).
+namespace BRITEVEX.Tutorial.UI.Popups
+{
+}

@@ -300,10 +300,6 @@ namespace SM.Gems.Controllers
 {
 }
 
-namespace SM.GeneralDataProtectionRegulation.Controller
-{
-}
-
 namespace SM.Gui.Assets
 {
 }
