@@ -614,3 +614,8 @@ namespace BRITEVEX.Shared.FirstStart
 namespace BRITEVEX.Tutorial.UI.Popups
 {
 }
+
+// Imported by InAppsModule (021), which uses no type of it.
+namespace BRITEVEX.Shared.ReactiveMessages
+{
+}
