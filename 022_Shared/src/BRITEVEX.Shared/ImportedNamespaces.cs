@@ -610,6 +610,11 @@ namespace BRITEVEX.Shared.FirstStart
 {
 }
 
+// Imported by LoadScreenPopupsController (021), nothing of it used (no BRITEVEX.Tutorial file names a `UI` it would hide).
+namespace BRITEVEX.Tutorial.UI.Popups
+{
+}
+
 // Imported by InAppsModule (021), which uses no type of it.
 namespace BRITEVEX.Shared.ReactiveMessages
 {
