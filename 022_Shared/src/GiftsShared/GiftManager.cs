@@ -117,6 +117,17 @@ namespace BRITEVEX.Shared.Gifts.Facade
 			}
 		}
 
+		// A gift of a kind to one friend: the coin and spin kinds (ids 1-3) go as their CouponType (their texts and
+		// shared receivers), every other kind (the mystery gift) as a gift of that kind without data.
+		public Task SendGift(CouponKind giftKind, string reciever)
+		{
+			if (Enum.IsDefined(typeof(CouponType), giftKind.Id) && giftKind.Id <= (int)CouponType.Spins10)
+			{
+				return SendGift((CouponType)giftKind.Id, reciever);
+			}
+			return SendGiftWithData(giftKind, new[] { reciever }, null);
+		}
+
 		public Task GiftBack(CouponType giftType, string reciever)
 		{
 			return SendGiftInternal(giftType, GetGiftBackText(giftType), new[] { reciever });

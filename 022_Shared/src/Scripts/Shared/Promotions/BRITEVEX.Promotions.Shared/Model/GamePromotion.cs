@@ -121,6 +121,10 @@ namespace BRITEVEX.Promotions.Model
         Gifts10 = JumboFreeSpins,
         // the mystery gift promotion once the user has activated it. value chosen: no file of the first commit gives it
         MysteryGiftActivated = 109,
+        // The mystery gift's multipliers as the friend scoreboard's gifting names them (the same pair MysteryGiftController
+        // reads, in the same order; their data is MysteryGiftMultiplier): the win multiplier, else the in-game one-time one
+        MysteryGiftMultiplier = MysteryGiftWinMultiplier,
+        MysteryGiftOneTimeMultiplier = MysteryGiftInGameMultiplier,
         // The HR power promotion as the arena's BonusBoostersController names it: while it runs the bonanza badge shows the
         // doubled white wedges' multiplier (what GetWhiteMultiplier adds to the bonanza's)
         HrPower = DoubleWhiteWedges,
