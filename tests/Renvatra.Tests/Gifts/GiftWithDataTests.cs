@@ -122,5 +122,25 @@ namespace Renvatra.Tests.Gifts
             Assert.True(gifts.CanSendGiftTo(CouponKind.FreeCoins, receiver.UserId));
             Assert.True(gifts.CanSendGiftTo(CouponKind.MysteryGift, receiver.UserId));
         }
+
+        // The friend scoreboard's gifting sends a gift by its kind (FriendScoreboardGiftingController.SendGift): the
+        // mystery gift goes as its own coupon and blocks only another mystery gift; free coins go as the coins gift.
+        [Fact]
+        public async Task Sending_by_kind_sends_the_mystery_gift_as_its_coupon_and_coins_as_the_coins_gift()
+        {
+            var receiver = await LogInGuest("device-r2");
+            var sender = await LogInGuest("device-s2");
+            var gifts = new GiftManager(sender.Session, DispatchProxy.Create<ISocialNetwork, SocialNetwork>(), sender.Api);
+
+            await gifts.SendGift(CouponKind.MysteryGift, receiver.UserId);
+
+            Assert.False(gifts.CanSendGiftTo(CouponKind.MysteryGift, receiver.UserId));
+            Assert.True(gifts.CanSendGiftTo(CouponKind.FreeCoins, receiver.UserId));
+
+            await gifts.SendGift(CouponKind.FreeCoins, receiver.UserId);
+
+            Assert.False(gifts.CanSendGiftTo(CouponKind.FreeCoins, receiver.UserId));
+            Assert.Equal(2, _sent.Gifts.Count);
+        }
     }
 }
