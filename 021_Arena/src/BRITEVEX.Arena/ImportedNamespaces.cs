@@ -269,3 +269,8 @@ namespace BRITEVEX.Arena.Tournaments.Controllers
 namespace BRITEVEX.Arena.Tournaments.Screens
 {
 }
+
+// SetGameSessionDataExtender imports it from another version; its GameSession is BRITEVEX.Shared.Common.Model's.
+namespace BRITEVEX.Jackpot.Model.GameSession
+{
+}

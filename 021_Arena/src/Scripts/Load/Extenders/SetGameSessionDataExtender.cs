@@ -20,6 +20,7 @@ using BRITEVEX.Shared.SlotoClub.Model.Interfaces;
 
 namespace BRITEVEX.Arena.Load.Extenders
 {
+    using PromotionsRepository = BRITEVEX.Promotions.Repository.PromotionsRepository;
     public class SetGameSessionDataExtender : TaskResultNodeBase
     {
         private readonly GameSession _gameSession;

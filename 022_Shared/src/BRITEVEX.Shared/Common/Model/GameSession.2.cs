@@ -3,6 +3,24 @@ namespace BRITEVEX.Shared.Common.Model
     public partial class GameSession
     {
         /// <summary>
+        /// The session's state as the arena's SetGameSessionDataExtender sets it once its loaders are done: the games,
+        /// the bonus, the promotions (the newer repository LoadPromotionsExtender loads, kept as the session's own)
+        /// and the SlotoClub model. Promotions not loaded leave the session's as they were.
+        /// </summary>
+        public void SetState(GamesRepository gamesRepository, BonusModel bonusModel,
+            global::BRITEVEX.Promotions.Repository.PromotionsRepository promotions,
+            global::BRITEVEX.Shared.SlotoClub.Model.Interfaces.ISlotoClubModelRepository slotoClubModel)
+        {
+            SetGames(gamesRepository);
+            SetBonus(bonusModel);
+            if (promotions != null)
+            {
+                SetPromotions(new PromotionsRepository(promotions));
+            }
+            SetSlotoClubModel(slotoClubModel);
+        }
+
+        /// <summary>
         /// The session's features changed: a new feature set (SetFeatures) or features the server switched on or off
         /// (UpdateFeatures). RafflesScreenController and the store's raffles tab close when their feature goes.
         /// </summary>

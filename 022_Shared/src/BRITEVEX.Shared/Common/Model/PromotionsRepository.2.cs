@@ -30,6 +30,41 @@ namespace BRITEVEX.Shared.Common.Model
             }
         }
 
+        // The newer repository the arena's loading builds (LoadPromotionsExtender), as the session keeps it
+        // (GameSession.SetState of SetGameSessionDataExtender): its promotions are read back into the older model
+        // (the id by its value, the expiry as "due", the data as the older data class of that id), and the newer
+        // lookups answer from the newer repository itself.
+        public PromotionsRepository(NewerPromotionsRepository newer)
+            : this(FromNewer(newer))
+        {
+            _newer = newer;
+        }
+
+        private static List<PromotionInfo> FromNewer(NewerPromotionsRepository newer)
+        {
+            return System.Enum.GetValues(typeof(NewerGamePromotion))
+                .Cast<NewerGamePromotion>()
+                .Distinct()
+                .Select(p => newer.GetFirstEnabledIgnoringUiIndication(p))
+                .Where(m => m != null)
+                .Select(ToPromotionInfo)
+                .ToList();
+        }
+
+        private static PromotionInfo ToPromotionInfo(NewerPromotionModel model)
+        {
+            var json = new JObject
+            {
+                ["id"] = (int) model.Id,
+                ["type"] = model.Type,
+                ["active"] = model.IsActive,
+                ["due"] = model.Expiration,
+                ["data"] = model.PromotionData != null ? JObject.FromObject(model.PromotionData) : new JObject()
+            };
+
+            return json.ToObject<PromotionInfo>();
+        }
+
         // The arena's LevelPromotionController holds GameSession.Promotions as the newer repository itself.
         public static implicit operator NewerPromotionsRepository(PromotionsRepository repository)
         {

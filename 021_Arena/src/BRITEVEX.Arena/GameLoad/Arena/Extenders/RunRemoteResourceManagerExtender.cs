@@ -9,7 +9,7 @@ using RemoteResources;
 using BRITEVEX.RemoteResourcesExtensions.Contracts;
 using XLog;
 using BRITEVEX.Shared.Common.Model;
-using LoadController;
+using LoadController = BRITEVEX.Arena.Load.LoadController;
 
 namespace BRITEVEX.Arena.Load.Extenders
 {

@@ -247,6 +247,19 @@ namespace BRITEVEX.Shared.Common.Model
             }
         }
 
+        // After a reload (UpdateRemoteRepositoryManagerExtender): the remote resource manager reports its bundles'
+        // downloads to the progress reporter the repository listens to; each game takes again its download state and
+        // progress from it, as at the repository's making, for what the manager did while no event reached it.
+        public void UpdateRemoteResourceManager()
+        {
+            foreach (var g in _gameModels)
+            {
+                var state = _progressReporter.GetState(g.GameId);
+                g.ProgressState = state.ProgressState;
+                g.Progress = state.Value;
+            }
+        }
+
         // Another version's name of UpdateUnlockedGames (GamesUpdatesCenter, at each level up).
         public void UpdateOnLevelUp(int level)
         {
