@@ -13,6 +13,7 @@ using LoadController = BRITEVEX.Arena.Load.LoadController;
 
 namespace BRITEVEX.Arena.Load.Extenders
 {
+    using GamesRepository = BRITEVEX.Games.API.Games.IGamesRepository;
     public class RunRemoteResourceManagerExtender : TaskResultNodeBase
     {
         private static XLog.Logger Log = LogManager.Default.GetLogger(nameof(RunRemoteResourceManagerExtender));
