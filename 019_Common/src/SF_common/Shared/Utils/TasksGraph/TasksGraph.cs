@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 namespace SYDENOR.Common.Utils.TasksGraph
 {
-    public class TasksGraph
+    public partial class TasksGraph
     {
         public TasksGraph(IReadOnlyList<TaskNode> nodes)
         {

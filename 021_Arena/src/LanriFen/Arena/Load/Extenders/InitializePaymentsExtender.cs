@@ -8,7 +8,7 @@ using BRITEVEX.Payments.API.Model;
 namespace BRITEVEX.Arena.Load.Extenders
 {
     using Game = Evtero.Game;
-    public class InitializePaymentsExtender : TaskResultNodeBase
+    public partial class InitializePaymentsExtender : TaskResultNodeBase
     {
         private readonly IPaymentService<PaymentExtra> _paymentService;
         private readonly Game _game;
