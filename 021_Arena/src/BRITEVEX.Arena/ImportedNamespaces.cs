@@ -274,3 +274,8 @@ namespace BRITEVEX.Arena.Tournaments.Screens
 namespace BRITEVEX.Arena.Audio
 {
 }
+
+// SetGameSessionDataExtender imports it from another version; its GameSession is BRITEVEX.Shared.Common.Model's.
+namespace BRITEVEX.Jackpot.Model.GameSession
+{
+}

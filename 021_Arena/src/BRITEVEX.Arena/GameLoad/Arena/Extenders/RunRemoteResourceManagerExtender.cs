@@ -9,10 +9,11 @@ using RemoteResources;
 using BRITEVEX.RemoteResourcesExtensions.Contracts;
 using XLog;
 using BRITEVEX.Shared.Common.Model;
-using LoadController;
+using LoadController = BRITEVEX.Arena.Load.LoadController;
 
 namespace BRITEVEX.Arena.Load.Extenders
 {
+    using GamesRepository = BRITEVEX.Games.API.Games.IGamesRepository;
     public class RunRemoteResourceManagerExtender : TaskResultNodeBase
     {
         private static XLog.Logger Log = LogManager.Default.GetLogger(nameof(RunRemoteResourceManagerExtender));
