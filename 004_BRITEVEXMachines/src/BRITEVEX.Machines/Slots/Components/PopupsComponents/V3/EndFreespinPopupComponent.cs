@@ -54,6 +54,13 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.V3
             MachinesEventAggregator.DisableBottomPanel.Raise();
             ResumeStateMachine();
 
+            await FinishAfterPopup(current);
+        }
+
+        // After the popup (the bottom panel off): the mega win of the free spins' total, the panel back on, and the
+        // machine told; when stopped meanwhile, only the panel back on.
+        protected async Task FinishAfterPopup(SpinResponseEx current)
+        {
             if (StopToken.IsCancellationRequested)
             {
                 MachinesEventAggregator.EnableBottomPanel.Raise();

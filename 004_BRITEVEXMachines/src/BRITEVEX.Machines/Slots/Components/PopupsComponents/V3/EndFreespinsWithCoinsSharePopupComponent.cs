@@ -50,15 +50,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.V3
                 }
             }
 
-            if (StopToken.IsCancellationRequested)
-            {
-                MachinesEventAggregator.EnableBottomPanel.Raise();
-                return;
-            }
-
-            await ShowMegaWinPopup(current, GlobalViewContext);
-            MachinesEventAggregator.EnableBottomPanel.Raise();
-            NotifyEndFreeSpinsPopupShown();
+            await FinishAfterPopup(current);
         }
 
         protected virtual PopupV3<SharingPopupResult> CreateSharingPopup(SpinResponseEx current, SpinResponseEx previous)
