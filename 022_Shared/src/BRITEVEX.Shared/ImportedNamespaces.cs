@@ -619,3 +619,12 @@ namespace BRITEVEX.Tutorial.UI.Popups
 namespace BRITEVEX.Shared.ReactiveMessages
 {
 }
+
+// Imported by 021's SlotoTalesIconController, which uses no type of them.
+namespace BRITEVEX.Bonuses.Utils
+{
+}
+
+namespace BRITEVEX.CommonViews.Views
+{
+}

@@ -608,10 +608,6 @@ namespace SM.SlotStateMachine.Models
 {
 }
 
-namespace SM.SlotoTales.API.Service
-{
-}
-
 namespace SM.Slots
 {
 }

@@ -17,3 +17,8 @@ namespace BRITEVEX.Arena.Panels.Bottom.DynamicIcon.SlotoCards.Controllers
 namespace BRITEVEX.Arena.Panels.Bottom.Icons.Views.Saga
 {
 }
+
+// SlotoTalesIconController imports the V3 arena's card controllers' namespace, which it uses no type of
+namespace BRITEVEX.Arena.Arena.V3.Controllers.Common.Card
+{
+}

@@ -36,6 +36,8 @@ namespace BRITEVEX.Arena.UiConfigurations.Settings
         Bakery = 35,
         Challenges = 36,
         // RafflesIconController's icon. value chosen: no file of the first commit gives it
-        Raffles = 37
+        Raffles = 37,
+        // SlotoTalesIconController's icon. value chosen: no file of the first commit gives it
+        SlotoTales = 38
     }
 }

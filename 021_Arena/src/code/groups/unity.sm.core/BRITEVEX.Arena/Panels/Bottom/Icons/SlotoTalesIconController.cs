@@ -3,6 +3,7 @@ using SYDENOR.Common.GameState;
 using SYDENOR.Common.Logging;
 using SYDENOR.Common.View;
 using BRITEVEX.Analytics;
+using BRITEVEX.Arena.Arena.Features.Events;
 using BRITEVEX.Arena.Arena.V3.Controllers.Common.Card;
 using BRITEVEX.Arena.Panels.Bottom.Icons.Views;
 using BRITEVEX.Arena.UiConfigurations.Settings;
