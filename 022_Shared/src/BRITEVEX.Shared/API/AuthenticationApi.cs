@@ -43,6 +43,9 @@ namespace BRITEVEX.Shared.API
         // The guest's login token from its device's registration.
         private string _standaloneLoginToken;
 
+        // The OneConnect user's login token from its OneConnect registration.
+        private string _oneConnectLoginToken;
+
         public AuthenticationApi(ApiRequestManager apiRequestManager, AppSettings appSettings, IIdService idService, IDeviceInfo deviceInfo,
             IAesHelper aesHelper, SessionTrackingService sessionTrackingService, SessionTrackingSettings sessionTrackingSettings)
             : base(apiRequestManager)
@@ -111,6 +114,7 @@ namespace BRITEVEX.Shared.API
         {
             var registration = await MakeRequestSafe<UserServiceDto.RegisterResponse>(OneRegisterRpc,
                 () => new UserServiceDto.RegisterOneRequest { accessToken = token }, false).ConfigureAwait(false);
+            _oneConnectLoginToken = registration.Data.loginToken;
             return await Login(registration.Data.loginToken, _deviceInfo.SocialNetworkClientType).ConfigureAwait(false);
         }
 
@@ -147,6 +151,52 @@ namespace BRITEVEX.Shared.API
             {
                 loginToken = _standaloneLoginToken,
                 facebookAccessToken = accessToken,
+                snId = snId,
+                socialUserId = socialSession.UserId
+            }, false).ConfigureAwait(false);
+        }
+
+        // Joins this device's guest account to the Facebook user (FacebookLoginController's association), as Merge does.
+        public async Task MergeStandaloneWithFacebook(SYDENOR.Common.Model.ServerSession socialSession, string standaloneUserId,
+            string standaloneSessionId, string accessToken, string snId)
+        {
+            // no guest of this device to join (the last login was not a standalone one)
+            if (standaloneUserId == null)
+            {
+                return;
+            }
+            if (_standaloneLoginToken == null)
+            {
+                throw new UserIsNotRegisteredException(MergeRpc.ToString());
+            }
+            await MakeRequestSafe<UserServiceDto.RegisterResponse>(MergeRpc, () => new MergeRequest
+            {
+                loginToken = _standaloneLoginToken,
+                facebookAccessToken = accessToken,
+                snId = snId,
+                socialUserId = socialSession.UserId
+            }, false).ConfigureAwait(false);
+        }
+
+        // Joins the OneConnect user's account (its registration's login token) to the Facebook user, on the same merge route:
+        // the Facebook user's registrations answer the OneConnect account from then on.
+        public async Task MergeOneConnectWithFacebook(SYDENOR.Common.Model.ServerSession socialSession, string oneConnectUserId,
+            string oneConnectSessionId, string accessToken, string snId, BRITEVEX.Shared.OneConnect.Model.OneConnectUserInfo oneConnectUserInfo)
+        {
+            // no OneConnect user logged in on this device
+            if (oneConnectUserId == null)
+            {
+                return;
+            }
+            if (_oneConnectLoginToken == null)
+            {
+                throw new UserIsNotRegisteredException(MergeRpc.ToString());
+            }
+            await MakeRequestSafe<UserServiceDto.RegisterResponse>(MergeRpc, () => new MergeRequest
+            {
+                loginToken = _oneConnectLoginToken,
+                facebookAccessToken = accessToken,
+                oneConnectAccessToken = oneConnectUserInfo?.Token,
                 snId = snId,
                 socialUserId = socialSession.UserId
             }, false).ConfigureAwait(false);

@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Core;
+using Core.Events;
 using Core.Utils;
 using DynamicConfig;
 using EventBus;
@@ -40,7 +41,11 @@ using XLog;
 
 namespace BRITEVEX.Shared.Login
 {
-    public class FacebookLoginController : UIControllerWithResultBase<SocialNetworkUser>
+    using Contracts = BRITEVEX.Contracts; // not BRITEVEX.Shared.Contracts
+    using LoginMode = BRITEVEX.Contracts.Session.LoginMode; // IAppSettings.LastLoginType's
+    using UIFactory = SYDENOR.Common.View.UIFactory; // the V3 factory: its popups are PopupV3s
+    using Unit = Evtero.Unit; // MaintenanceModeController's result
+    public class FacebookLoginController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<SocialNetworkUser> // the V3 factory's base
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(typeof(FacebookLoginController).Name);
         private readonly SessionEventAggregator _eventAggregator;

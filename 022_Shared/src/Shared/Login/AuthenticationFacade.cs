@@ -196,6 +196,21 @@ namespace BRITEVEX.Shared.Login
 			return _authenticationApi.MergeStandaloneWithOneConnect(oneConnectSession, standaloneUserId, standaloneSessionId, oneConnectUserInfo);
 		}
 
+		public Task MergeStandaloneWithFacebook(SYDENOR.Common.Model.ServerSession socialSession, string standaloneUserId,
+			string standaloneSessionId, string accessToken, string snId)
+		{
+			Log.Info(LogCategory.Application | LogCategory.Social | LogCategory.Api, "Merging the guest account with Facebook");
+			return _authenticationApi.MergeStandaloneWithFacebook(socialSession, standaloneUserId, standaloneSessionId, accessToken, snId);
+		}
+
+		public Task MergeOneConnectWithFacebook(SYDENOR.Common.Model.ServerSession socialSession, string oneConnectUserId,
+			string oneConnectSessionId, string accessToken, string snId, BRITEVEX.Shared.OneConnect.Model.OneConnectUserInfo oneConnectUserInfo)
+		{
+			Log.Info(LogCategory.Application | LogCategory.Social | LogCategory.Api, "Merging the OneConnect account with Facebook");
+			return _authenticationApi.MergeOneConnectWithFacebook(socialSession, oneConnectUserId, oneConnectSessionId, accessToken, snId,
+				oneConnectUserInfo);
+		}
+
 		public async Task<ServerSession> TryGetStandaloneAccountForDevice()
 		{
 			try

@@ -56,5 +56,12 @@ namespace BRITEVEX.Shared.Common.Model
                 ? LoginMode.None
                 : loginMode == global::BRITEVEX.Contracts.Session.LoginMode.Standalone ? LoginMode.Standalone : LoginMode.SocialNetwork;
         }
+
+        // A later version's login mode raised on this generation's login mode events (SessionEventAggregator.UserRegistered,
+        // as FacebookLoginController raises it): the subject gets it in these terms.
+        public static void Raise(this System.IObserver<LoginMode> observer, global::BRITEVEX.Contracts.Session.LoginMode loginMode)
+        {
+            observer.OnNext(loginMode.ToModelLoginMode());
+        }
     }
 }

@@ -13,6 +13,8 @@ namespace BRITEVEX.CommonViews.Popups
         // the name BlockedRequestController (another version) gives the answer of the popup's one (first) button
         Yes = FirstButton,
         // the name ManualExitComponent gives the answer of a two-button popup's first (ok) button
-        Ok = FirstButton
+        Ok = FirstButton,
+        // the name FacebookLoginController gives the answer of the login error popup's (left, first) button
+        Left = FirstButton
     }
 }
