@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Reflection;
+using System.Threading.Tasks;
+using ApiCommunication.API;
+using ApiCommunication.API.Infra;
+using ApiCommunication.Logger;
+using BRITEVEX.Shared;
+using BRITEVEX.Shared.Analytics.SessionTracking;
+using BRITEVEX.Shared.API;
+using BRITEVEX.Shared.API.Infra;
+using BRITEVEX.Shared.API.Model.Auth;
+using BRITEVEX.Shared.Common;
+using BRITEVEX.Shared.Server.Model;
+using BRITEVEX.Shared.Settings;
+using Core.Http;
+using DynamicConfig;
+using DynamicConfigTokenizer.JSON;
+using Renvatra.Stubs.Server;
+using SYDENOR.Common.Network;
+using Xunit;
+
+namespace Renvatra.Tests.Login
+{
+    // A OneConnect player who connects Facebook (FacebookLoginController with a OneConnect last login): the OneConnect account
+    // is joined to the Facebook user, so the Facebook login answers the OneConnect account.
+    public class FacebookOneConnectMergeTests : IDisposable
+    {
+        private class IdService : IIdService
+        {
+            public Task FillIdentificationAsync(IDeviceIdentification identification)
+            {
+                identification.AndroidId = "android-oc-merge";
+                return Task.CompletedTask;
+            }
+
+            public string CalculateFootprint() => "android-oc-merge";
+        }
+
+        private readonly GameServer _server = new GameServer().Start();
+        private readonly string _home = Path.Combine(Path.GetTempPath(), "renvatra-oc-merge-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            _server.Dispose();
+            if (Directory.Exists(_home)) Directory.Delete(_home, true);
+        }
+
+        [Fact]
+        public async Task Merging_joins_the_oneconnect_account_to_the_facebook_user()
+        {
+            var manager = new ApiRequestManager(new JsonFormatter(), new HttpService(() => new HttpClient(), HttpThrottler.NullThrottler),
+                new ApiCommunication.API.Infra.UriResolver(_server.BaseUrl), new DefaultApiLogger(), new CacheControlHttpClientConfigurator());
+            var device = DispatchProxy.Create<IDeviceInfo, AuthenticationApiTests.Device>();
+            var settings = new ApplicationSettingsProvider(new SYDENOR.Common.Env.FilePerKeyValueStorage(new SyncPclStorage.NET.SyncStorage().OpenDirectory(_home)));
+            var config = DynamicConfigFactory.CreateConfig(new JsonDynamicConfigTokenizer(), new MemoryStream(System.Text.Encoding.UTF8.GetBytes("{}")));
+            config.Build(new DynamicConfigOptions());
+            var api = new AuthenticationApi(manager, new AppSettings(settings), new IdService(), device, null,
+                new SessionTrackingService(new SessionTrackingParameters(settings), new SessionEventAggregator(), new RootEventAggregator()),
+                new SessionTrackingSettings(config));
+            var lobby = new LobbyRawApi(manager, device);
+            Func<string, Task<string>> accountOf = async session =>
+                (await lobby.GetUserInfo(ServerSession.CreateStandalone("0", session, device.StandaloneClientType))).last_name;
+
+            var oneConnect = await api.OneConnectLogin("oc-token-1");
+            var oneConnectAccount = await accountOf(oneConnect.Data.session_id);
+            var social = await api.SocialLogin("fb-2", "token-2");
+            Assert.NotEqual(oneConnectAccount, await accountOf(social.Data.session_id));
+
+            await api.MergeOneConnectWithFacebook(
+                SYDENOR.Common.Model.ServerSession.CreateSocial("0", social.Data.session_id, "fb-2", SYDENOR.Common.Model.ClientType.AndroidGoogle, null),
+                "oc-user", oneConnect.Data.session_id, "token-2", "fb-2", new BRITEVEX.Shared.OneConnect.Model.OneConnectUserInfo("oc-token-1"));
+
+            Assert.Equal(oneConnectAccount, await accountOf((await api.SocialLogin("fb-2", "token-2")).Data.session_id));
+        }
+    }
+}
