@@ -20,7 +20,8 @@ namespace Evtero.Content
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(ContentManager));
 
         private readonly Game _game;
-        private readonly IStorage _storage;
+        /// <summary>The storage this manager reads from (a field: the dev stage list reads it by reflection).</summary>
+        public readonly IStorage Storage;
         private readonly Dictionary<KeyValuePair<Type, string>, object> _loaded = new Dictionary<KeyValuePair<Type, string>, object>();
 
         public ContentManager(Game game) : this(game, null)
@@ -30,7 +31,7 @@ namespace Evtero.Content
         public ContentManager(Game game, IStorage storage)
         {
             _game = game;
-            _storage = storage;
+            Storage = storage;
         }
 
         /// <summary>The game whose platform decodes and holds what this manager loads.</summary>
@@ -137,7 +138,7 @@ namespace Evtero.Content
 
         public Stream OpenStream(string name)
         {
-            return _storage != null && _storage.StreamExists(name) ? _storage.OpenStream(name) : null;
+            return Storage != null && Storage.StreamExists(name) ? Storage.OpenStream(name) : null;
         }
 
         public string MakeAssetPath(string basePath, string assetName)

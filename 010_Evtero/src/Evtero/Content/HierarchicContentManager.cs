@@ -30,6 +30,12 @@ namespace Evtero.Content
             _ownedStorage = disposeStorage ? storage : null;
         }
 
+        /// <summary>The content manager holding this node's own content (without its parent's).</summary>
+        public IContentManager Manager
+        {
+            get { return _content; }
+        }
+
         /// <summary>Where the content comes from (a folder or package name), for logs.</summary>
         public string Tag { get; set; }
 

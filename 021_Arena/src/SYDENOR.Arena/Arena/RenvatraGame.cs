@@ -16,7 +16,7 @@ using XLog;
 
 namespace BRITEVEX.Arena
 {
-    public class RenvatraGame : SlotsGame
+    public partial class RenvatraGame : SlotsGame
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(RenvatraGame));
         private RootController _rootController;
