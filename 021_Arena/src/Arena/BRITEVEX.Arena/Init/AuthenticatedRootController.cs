@@ -89,7 +89,7 @@ namespace BRITEVEX.Arena.Init
 
         private void OnOneConnectLoginCompleted(OneConnectLoginEvent loginEvent)
         {
-            var result = new AuthenticatedRootResult(this, AuthenticatedRootResult.CompleteResult.OneConnectLogin, loginEvent.LoginMode, LoginScreenMode.OneConnect, oneConnectUserInfo: loginEvent.User);
+            var result = new AuthenticatedRootResult(this, AuthenticatedRootResult.CompleteResult.OneConnectLogin, loginEvent.LoginMode, LoginScreenMode.OneConnect, oneConnectUserInfo: (OneConnectUserInfo)loginEvent.User);
             Complete(result);
         }
 
@@ -173,7 +173,7 @@ namespace BRITEVEX.Arena.Init
                 var result = await this.CreateAndAddController<AuthenticatedFirstpassFlowController, FirstpassFlowResult>(
                     _controllerFactory,
                     _overlayFactory,
-                    context: ViewContext.CreateChild());
+                    viewContext: ViewContext.CreateChild());
 
                 if (IsControllerAlive == false)
                 {

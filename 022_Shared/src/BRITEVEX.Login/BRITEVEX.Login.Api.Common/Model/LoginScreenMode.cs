@@ -29,6 +29,26 @@ namespace BRITEVEX.Login.API.Model
 
         ChosenYahooJapanLogin,
 
-        ChosenAppleIdLogin
+        ChosenAppleIdLogin,
+
+        // AuthenticatedRootController's names: the login's first page (the user chooses how to sign in) after a
+        // logout, and the network the user signed in with, to log in again on it
+        FirstPage = LetUserChoose,
+
+        Standalone = ChosenStandaloneLogin,
+
+        Facebook = ChosenFacebookLogin,
+
+        OneConnect = ChosenOneConnectLogin,
+
+        MailRu = ChosenMailruLogin,
+
+        Odnoklassniki = ChosenOdnoklassnikiLogin,
+
+        Vkontakte = ChosenVkontakteLogin,
+
+        SpilGames = ChosenSpilGamesLogin,
+
+        YahooJapan = ChosenYahooJapanLogin
     }
 }
