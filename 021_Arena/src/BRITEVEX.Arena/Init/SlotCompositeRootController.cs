@@ -69,6 +69,7 @@ using SM.UnlockFeature.MenuButtons;
 using SM.UnlockFeature.Utils.Model.Extensions;
 using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 using GameModel = BRITEVEX.Games.API.Model.GameModel;
+using ArenaRoom = BRITEVEX.Arena.Arena.Arena.ArenaRoom;
 
 namespace BRITEVEX.Arena.Init
 {
