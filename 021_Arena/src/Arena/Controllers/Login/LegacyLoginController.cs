@@ -87,6 +87,11 @@ using Evtero.Ext;
 using System.Runtime.CompilerServices;
 using BRITEVEX.TextResources;
 using XLog;
+using BRITEVEX.Arena.Login.Maintenance;
+using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFactory;
+using Navigator = BRITEVEX.CommonViews.Items.Navigator;
+using ISocialNetwork = SocialNetwork.ISocialNetwork;
+using OneConnectUserInfo = BRITEVEX.Social.OneConnect.Model.OneConnectUserInfo;
 
 #pragma warning disable 162
 

@@ -15,6 +15,7 @@ using BRITEVEX.Shared.InApp;
 using BRITEVEX.Shared.Notifications;
 using BRITEVEX.Shared.Promotion.GameMania;
 using BRITEVEX.Shared.Machines.Logic;
+using SYDENOR.Common.DebugInfo;
 
 namespace BRITEVEX.Arena.CompositionModules
 {
