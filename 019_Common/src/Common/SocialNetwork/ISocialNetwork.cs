@@ -48,6 +48,11 @@ namespace SYDENOR.Common.SocialNetwork
         LoginFail,
         // The share dialog could not be shown (GiftSharingManager then posts through the feed dialog).
         DialogUnavailable,
+        // The network's login needs an internet connection the device does not have (the newer login then tells the
+        // player to connect rather than that the login failed).
+        ConnectionRequired,
+        // The newer login's name for the player's cancel.
+        UserCanceled = Cancelled,
         // The cancel as FriendsPickerProcessingControllerBase names it.
         OperationCancelled = Cancelled,
         // The friends list's name for a refused friends permission (FriendsPopupController then shows its no-permission mode).

@@ -16,6 +16,7 @@ using BRITEVEX.Arena.Dev;
 using BRITEVEX.Arena.Game;
 using BRITEVEX.Arena.Load;
 using BRITEVEX.Arena.Login;
+using BRITEVEX.Login.API.Model;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.Logging;

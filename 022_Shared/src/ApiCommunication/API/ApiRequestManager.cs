@@ -125,7 +125,7 @@ namespace ApiCommunication.API
                 return new ApiResponse<T>(rpcAddress, response, apiResponse);
             }
 
-            return new ApiResponse<T>(rpcAddress, response, apiResponse, new ApiResponseException(apiResponse.ErrorCode, uri));
+            return new ApiResponse<T>(rpcAddress, response, apiResponse, new ApiResponseException(apiResponse.ErrorCode, uri) { Result = responseString });
         }
 
         // The newer lobby server's calls (LobbyApi): its address, and one call sent as it was made; when no answer

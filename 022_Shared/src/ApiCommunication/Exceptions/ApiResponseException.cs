@@ -3,7 +3,7 @@ using Core;
 
 namespace ApiCommunication.Exceptions
 {
-    public class ApiResponseException : AppException
+    public partial class ApiResponseException : AppException
     {
         public long ErrorCode { get; private set; }
 

@@ -15,7 +15,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.Login
 {
-	public class AuthenticationFacade
+	public partial class AuthenticationFacade
 	{
 		private static readonly Logger Log = LogManager.Default.GetLogger("AuthenticationFacade");
 

@@ -34,5 +34,22 @@ namespace BRITEVEX.Shared {
 		public static bool IsGiftCouldNotBeCollectedError(long errorCode) {
 			return errorCode == 1001L;
 		}
+		// The login's errors. The server asks for a newer app with -702 (ForceUpdateException's code), is under
+		// maintenance with -16 (ServerUnderMaintenanceException's) or -21 (MaintenanceErrorConveyorStep's), and
+		// refuses a blocked request with -23 (BlockedRequestConveyorStep's).
+		public static bool IsForceUpdateError(long errorCode) {
+			return errorCode == -702L;
+		}
+		public static bool IsMaintenanceError(long errorCode) {
+			return errorCode == -16L || errorCode == -21L;
+		}
+		public static bool IsBlockedRequest(long errorCode) {
+			return errorCode == -23L;
+		}
+		// A login the server does not allow this user (the player is sent to support): value chosen, no file of the
+		// first commit gives its code.
+		public static bool IsLoginRestrictedError(long errorCode) {
+			return errorCode == -22L;
+		}
 	}
 }

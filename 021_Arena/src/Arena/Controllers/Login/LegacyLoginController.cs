@@ -92,6 +92,9 @@ using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFacto
 using Navigator = BRITEVEX.CommonViews.Items.Navigator;
 using ISocialNetwork = SocialNetwork.ISocialNetwork;
 using OneConnectUserInfo = BRITEVEX.Social.OneConnect.Model.OneConnectUserInfo;
+using LoginMode = BRITEVEX.Contracts.Session.LoginMode;
+using PopupTextDescriptor = SYDENOR.Common.Utils.PopupTextDescriptor;
+using LoginScreen = BRITEVEX.Arena.Login.UI.V3.LoginScreen;
 
 #pragma warning disable 162
 

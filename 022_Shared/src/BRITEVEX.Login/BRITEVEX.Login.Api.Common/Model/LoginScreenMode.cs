@@ -29,6 +29,17 @@ namespace BRITEVEX.Login.API.Model
 
         ChosenYahooJapanLogin,
 
-        ChosenAppleIdLogin
+        ChosenAppleIdLogin,
+
+        // The older arena login's name (BRITEVEX.Arena.Login's copy of this enum, with the same values).
+        ForceSocialLogin = ChosenFacebookLogin,
+
+        // LegacyLoginController's names.
+        shouldShowLoginScreen = LetUserChoose,
+        shouldShowErrorScreen = LetUserChooseAfterError,
+        shouldShowConnectionErrorScreen = LetUserChooseAfterConnectionError,
+        shouldForceSocialLogin = ChosenFacebookLogin,
+        shouldForceOneConnectLogin = ChosenOneConnectLogin,
+        shouldForceStandaloneLogin = ChosenStandaloneLogin
     }
 }

@@ -1,6 +1,6 @@
 namespace BRITEVEX.Social.OneConnect.Model
 {
-    public class OneConnectUserInfo
+    public partial class OneConnectUserInfo
     {
         public string Token;
         

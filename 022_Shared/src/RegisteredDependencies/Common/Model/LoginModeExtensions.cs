@@ -34,6 +34,10 @@ namespace BRITEVEX.Shared.Common.Model
 
             public bool SocialProfileCanChange => mode == LoginMode.SocialNetwork;
 
+            // Only the social login asks the network for permissions (friends, email, publishing), as Contracts.Session's
+            // FacebookLoginMode says.
+            public bool RequiresPermissions => mode == LoginMode.SocialNetwork;
+
             // As Contracts.Session's login modes say: only a Facebook player collects coupons; the others (none,
             // standalone) may connect Facebook.
             public bool SupportsCouponCollect => mode == LoginMode.SocialNetwork;

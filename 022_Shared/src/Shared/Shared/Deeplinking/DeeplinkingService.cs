@@ -8,7 +8,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.Deeplinking
 {
-    public class DeeplinkingService
+    public partial class DeeplinkingService
     {
         private static readonly Logger Log = LogManager.Default.GetLogger<DeeplinkingService>();
         

@@ -32,6 +32,7 @@ using Evtero.Content;
 using EventStreaming;
 using SYDENOR.Common;
 using SYDENOR.Common.UI.ViewContext;
+using BRITEVEX.Login.API.Model;
 
 namespace BRITEVEX.Arena.Login
 {

@@ -1,0 +1,119 @@
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using SYDENOR.Common.SocialNetwork;
+using BRITEVEX.Shared.API;
+using BRITEVEX.Shared.Common;
+using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Shared.Logging;
+using BRITEVEX.Shared.RegistrationReminders;
+using BRITEVEX.Shared.Server.Model;
+using BRITEVEX.Shared.Settings;
+using OneConnectUserInfo = BRITEVEX.Social.OneConnect.Model.OneConnectUserInfo;
+
+namespace BRITEVEX.Shared.Login
+{
+    /// <summary>
+    /// The newer login's forms (LegacyLoginController): a social user of the newer social layer, and the OneConnect
+    /// account. A OneConnect account has no social profile and asks no permissions (as Contracts.Session's
+    /// OneConnectLoginMode says), so its session is a standalone one of this generation; the server registers its
+    /// token as the device's social client type.
+    /// </summary>
+    public partial class AuthenticationFacade
+    {
+        private readonly global::OneConnect.IOneConnect _oneConnect;
+
+        // The container's form where the OneConnect SDK is registered: the player's OneConnect sign-in for LoginWithOneConnect.
+        public AuthenticationFacade(SessionEventAggregator eventAggregator,
+            AuthenticationApi authenticationApi,
+            ISocialNetwork socialNetwork,
+            IDeviceInfo deviceInfo,
+            AppSettings appSettings,
+            RegistrationReminderSettings registrationReminderSettings,
+            GameSession.Factory gameSessionFactory,
+            global::OneConnect.IOneConnect oneConnect)
+            : this(eventAggregator, authenticationApi, socialNetwork, deviceInfo, appSettings, registrationReminderSettings, gameSessionFactory)
+        {
+            _oneConnect = oneConnect;
+        }
+
+        public Task<GameSession> LoginWithSocialNetwork(global::SocialNetwork.Features.SocialNetworkUser socialNetworkUser, CancellationToken cancellation)
+        {
+            return LoginWithSocialNetwork(ToSocialNetworkUserInfo(socialNetworkUser), cancellation);
+        }
+
+        // The player signs in to OneConnect (the SDK's own page, or its kept sign-in), then logs in with its token.
+        public async Task<GameSession> LoginWithOneConnect(CancellationToken cancellation)
+        {
+            Log.Info(LogCategory.Application | LogCategory.Social | LogCategory.Api, "Getting OneConnect state");
+
+            if (_oneConnect == null)
+            {
+                throw new global::OneConnect.Exceptions.OneConnectNoInternetException();
+            }
+
+            var oneConnectId = await _oneConnect.Authenticate();
+
+            return await LoginWithOneConnect(new OneConnectUserInfo(oneConnectId.Token), cancellation);
+        }
+
+        public async Task<GameSession> LoginWithOneConnect(OneConnectUserInfo oneConnectUser, CancellationToken cancellation)
+        {
+            var response = await OneConnectLogin(oneConnectUser.Token);
+
+            cancellation.ThrowIfCancellationRequested();
+
+            var data1 = response.Data;
+
+            _appSettings.PreviousLoginDateTime = _appSettings.LastLoginDateTime;
+            _appSettings.LastLoginDateTime = System.DateTime.UtcNow;
+            InitRegistrationReminderSettings(data1);
+
+            var data = _gameSessionFactory(
+                ServerSession.CreateStandalone(data1.user_id, data1.session_id, _deviceInfo.SocialNetworkClientType),
+                LoginMode.Standalone,
+                (response.ErrorCode == -705L));
+            data.IsFirstLogin = (response.ErrorCode == 1L);
+            data.WelcomeBonus = data1.welcome_bonus;
+
+            data.IsTrsEnabled = data1.trs_state;
+            if (data.IsTrsEnabled)
+            {
+                data.SessionType = data1.session_type;
+                data.RegistrationState = data1.user_registration_state;
+                data.StatusBonus = data1.status_bonus;
+            }
+
+            if (data.IsFirstLogin)
+            {
+                _eventAggregator.UserRegistered.OnNext(LoginMode.Standalone);
+            }
+
+            _eventAggregator.UserLoggedIn.OnNext(data);
+
+            return data;
+        }
+
+        // The newer social layer's user as the older social network gives it (its avatar is a fixed address).
+        private static SocialNetworkUserInfo ToSocialNetworkUserInfo(global::SocialNetwork.Features.SocialNetworkUser user)
+        {
+            if (user == null)
+                return null;
+
+            var avatarUrl = user.AvatarUrl;
+            return new SocialNetworkUserInfo((id, width, height) => avatarUrl)
+            {
+                Id = user.Id,
+                AccessToken = user.AccessToken,
+                FirstName = user.FirstName,
+                LastName = user.LastName,
+                Email = user.Email,
+                City = user.City,
+                Country = user.Country,
+                GameFriendsCount = user.FriendsInAppCount,
+                LikedPages = user.LikedPages != null ? user.LikedPages.ToArray() : new string[0],
+                Gender = (Gender)(int)user.Gender
+            };
+        }
+    }
+}
