@@ -19,6 +19,7 @@ using BRITEVEX.Arena.Game;
 using BRITEVEX.Arena.Init;
 using BRITEVEX.Arena.Load;
 using BRITEVEX.Arena.Login;
+using BRITEVEX.Login.API.Model;
 using BRITEVEX.Arena.Login.Anonymous;
 using BRITEVEX.Arena.Login.Facebook;
 using BRITEVEX.Arena.Login.IOS;
