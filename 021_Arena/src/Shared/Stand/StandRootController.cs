@@ -19,6 +19,7 @@ using BRITEVEX.Arena.Game;
 using BRITEVEX.Arena.Init;
 using BRITEVEX.Arena.Load;
 using BRITEVEX.Arena.Login;
+using BRITEVEX.Login.API.Model;
 using BRITEVEX.Arena.Login.Anonymous;
 // using BRITEVEX.Arena.Login.Facebook; (another version's namespace, declared nowhere; declared, it would hide the Facebook namespace from `Facebook.*` names in BRITEVEX.Arena.Login code; nothing of it used)
 using BRITEVEX.Arena.Login.IOS;

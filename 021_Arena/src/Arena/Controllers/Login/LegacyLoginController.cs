@@ -87,6 +87,14 @@ using Evtero.Ext;
 using System.Runtime.CompilerServices;
 using BRITEVEX.TextResources;
 using XLog;
+using BRITEVEX.Arena.Login.Maintenance;
+using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFactory;
+using Navigator = BRITEVEX.CommonViews.Items.Navigator;
+using ISocialNetwork = SocialNetwork.ISocialNetwork;
+using OneConnectUserInfo = BRITEVEX.Social.OneConnect.Model.OneConnectUserInfo;
+using LoginMode = BRITEVEX.Contracts.Session.LoginMode;
+using PopupTextDescriptor = SYDENOR.Common.Utils.PopupTextDescriptor;
+using LoginScreen = BRITEVEX.Arena.Login.UI.V3.LoginScreen;
 
 #pragma warning disable 162
 
