@@ -49,7 +49,7 @@ namespace BRITEVEX.Login.API.Model
 
         SpilGames = ChosenSpilGamesLogin,
 
-        YahooJapan = ChosenYahooJapanLogin
+        YahooJapan = ChosenYahooJapanLogin,
         // The older arena login's name (BRITEVEX.Arena.Login's copy of this enum, with the same values).
         ForceSocialLogin = ChosenFacebookLogin,
 
