@@ -15,10 +15,12 @@ namespace BRITEVEX.Arena.Panels.Bottom
     /// feature icons stand on its two sides, each side a row its BottomSideController fills with the icon holders
     /// that have an icon, a divider between two holders.
     /// Scene paths and the two side nodes' names are chosen: no file of the first commit gives them.
+    /// The bonus button, the promotions' badges and tooltips, the friend scoreboard's placeholder and the sloto club
+    /// background stand in FaceliftBottomPanel.Promotions.cs.
     /// </summary>
     [SceneResource("BottomBar/scene@.object", ScreenConstructor.SynchronousLoading, SceneVersion.V3),
      MultiSceneResource(SceneVersion.V3, "BottomBar/scene@.object", "BottomBar/sceneInnerCircle@.object")]
-    public class FaceliftBottomPanel : UIControlV3
+    public partial class FaceliftBottomPanel : UIControlV3
     {
         public enum Position
         {
@@ -83,6 +85,7 @@ namespace BRITEVEX.Arena.Panels.Bottom
             {
                 ClearPanel(Position.Left);
                 ClearPanel(Position.Right);
+                DisposePromotions();
             }
             base.Dispose(disposing);
         }
@@ -91,6 +94,7 @@ namespace BRITEVEX.Arena.Panels.Bottom
         {
             _leftSide = _sceneObject.FindById<LinearLayoutGroupNode>("LeftSide");
             _rightSide = _sceneObject.FindById<LinearLayoutGroupNode>("RightSide");
+            InitializePromotionComponents();
             base.InitializeComponents();
         }
     }

@@ -135,6 +135,7 @@ namespace SM.Segmentation.API
         LottoBonusPremiumSuperBall, // LottoBonusController: the premium lotto (with its super ball) offered after the free lotto (value chosen: no file of the first commit gives it)
         SlotoQuest = Adventures,    // AdventuresIconController: the adventures (SlotoQuest, "SQ") feature's new badge segment
         SlotoCard = SlotoCards,     // BottomLockIconControllersFactory: the sloto cards' locked icon (FeatureIconSegmentMap maps that icon to SlotoCards)
+        XmasThemed = ChristmasTheme, // FaceliftBottomPanelController: the bottom panel's Christmas decorations, the same Christmas theme the top panel reads
         BoardGame = SnakesAndLadders, // PaymentPageSnakeAndLaddersController: the board game (the "Snakes" topic) whose dice rolls the payment page shows
     }
 }
