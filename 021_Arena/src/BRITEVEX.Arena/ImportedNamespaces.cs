@@ -279,3 +279,9 @@ namespace BRITEVEX.Arena.Audio
 namespace BRITEVEX.Jackpot.Model.GameSession
 {
 }
+
+// FaceliftModule imports its own project's namespace of another version (BRITEVEX.BindingsModule.Autofac); nothing it
+// uses comes from there (RegisterBasedOnFeature is BRITEVEX.AutofacExtensions')
+namespace BRITEVEX.BindingsModule.Autofac
+{
+}

@@ -133,9 +133,10 @@ namespace SM.Segmentation.API
         NewSlotoClubTopPanelItem,   // FaceliftTopPanelController: the newer sloto club item, without the top panel's club balance controller (value chosen: no file of the first commit gives it)
         CheaterByBet_V2_EligibilityFeatureId, // SegmentationTotalBetComponent: the machines' feature total bets from the eligibility service instead of the valued segmentation (value chosen: no file of the first commit gives it)
         LottoBonusPremiumSuperBall, // LottoBonusController: the premium lotto (with its super ball) offered after the free lotto (value chosen: no file of the first commit gives it)
+        XmasThemed,                 // FaceliftBottomPanelController: the bottom panel's Christmas decorations; not an alias of ChristmasTheme, since the provider keys a feature by its ToString() (value chosen: no file of the first commit gives it)
+        DeletionWithConfirmation,   // FaceliftModule: a game icon's long tap opens the game options popup (where deleting asks for confirmation) rather than the delete-with-confirmation popup at once (value chosen: no file of the first commit gives it)
         SlotoQuest = Adventures,    // AdventuresIconController: the adventures (SlotoQuest, "SQ") feature's new badge segment
         SlotoCard = SlotoCards,     // BottomLockIconControllersFactory: the sloto cards' locked icon (FeatureIconSegmentMap maps that icon to SlotoCards)
-        XmasThemed = ChristmasTheme, // FaceliftBottomPanelController: the bottom panel's Christmas decorations, the same Christmas theme the top panel reads
         BoardGame = SnakesAndLadders, // PaymentPageSnakeAndLaddersController: the board game (the "Snakes" topic) whose dice rolls the payment page shows
     }
 }

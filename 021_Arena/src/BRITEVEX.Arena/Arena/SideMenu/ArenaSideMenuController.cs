@@ -1,0 +1,108 @@
+using Evtero.Scene.V3;
+using SYDENOR.Common.Controllers.Infra;
+using SYDENOR.Common.View;
+using BRITEVEX.Arena.Arena.Features.Events;
+using BRITEVEX.Arena.UiConfigurations.Settings;
+using BRITEVEX.CommonViews.Items;
+
+namespace BRITEVEX.Arena.Arena.SideMenu
+{
+    /// <summary>
+    /// The lobby's side menu (FaceliftArenaController puts it on the arena's side menu canvas): the side menu view with
+    /// the UI settings' feature buttons, run by its presenter; the open menu fades what lies under the canvas (a fade
+    /// layer beneath the menu) and closes on a touch elsewhere (the arena's touch hook). A button clicked raises its
+    /// feature icon as the bottom panel's icons do; the arena's active feature stays highlighted.
+    /// No menu shows when the UI settings give no side menu.
+    /// </summary>
+    public class ArenaSideMenuController : ControllerBase
+    {
+        private readonly UIFactory _uiFactory;
+        private readonly SideMenuPresenter.Factory _presenterFactory;
+        private readonly FeatureIconEventAggregator _featureIconEventAggregator;
+
+        private SideMenuView _view;
+        private ContainerNode _fadeContainer;
+        private SideMenuPresenter _presenter;
+        private TouchHook _touchHook;
+        private FeatureIcon? _activeFeature;
+
+        public ArenaSideMenuController(UIFactory uiFactory, SideMenuPresenter.Factory presenterFactory,
+            FeatureIconEventAggregator featureIconEventAggregator)
+        {
+            _uiFactory = uiFactory;
+            _presenterFactory = presenterFactory;
+            _featureIconEventAggregator = featureIconEventAggregator;
+        }
+
+        public void SetTouchHook(TouchHook touchHook)
+        {
+            _touchHook = touchHook;
+            _presenter?.SetTouchHook(touchHook);
+        }
+
+        public void SetActiveFeature(FeatureIcon feature)
+        {
+            _activeFeature = feature;
+            _presenter?.HighlightArenaItem(feature);
+        }
+
+        protected override void OnInitialize()
+        {
+        }
+
+        protected override void OnStart()
+        {
+            _view = _uiFactory.CreateAndInitialize<SideMenuView>();
+            _fadeContainer = new ContainerNode(_view.Game);
+            var presenter = _presenterFactory(_view, _fadeContainer, _touchHook);
+            if (!presenter.IsValid())
+            {
+                _view.Dispose();
+                _view = null;
+                _fadeContainer.Dispose();
+                _fadeContainer = null;
+                return;
+            }
+
+            _presenter = presenter;
+            _presenter.MenuItemClicked += OnMenuItemClicked;
+            _presenter.Initialize();
+            if (_activeFeature.HasValue)
+            {
+                _presenter.HighlightArenaItem(_activeFeature.Value);
+            }
+
+            Canvas.AddChild(_fadeContainer);
+            Canvas.AddChild(_view);
+        }
+
+        protected override void OnStop()
+        {
+            if (_presenter != null)
+            {
+                _presenter.MenuItemClicked -= OnMenuItemClicked;
+                _presenter.Deinitialize();
+                _presenter = null;
+            }
+
+            if (_view != null)
+            {
+                Canvas.RemoveChild(_view);
+                Canvas.RemoveChild(_fadeContainer);
+                _view.Dispose();
+                _fadeContainer.Dispose();
+                _view = null;
+                _fadeContainer = null;
+            }
+        }
+
+        protected override void OnDispose()
+        {
+        }
+
+        private void OnMenuItemClicked(FeatureIcon feature)
+        {
+            _featureIconEventAggregator.FeatureIconClicked.Raise(feature);
+        }
+    }
+}
