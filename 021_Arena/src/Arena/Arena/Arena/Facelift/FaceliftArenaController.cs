@@ -49,7 +49,7 @@ using BRITEVEX.Arena.Panels.Bonus.Coins;
 using BRITEVEX.Arena.Panels.Promotion.Bottom;
 using BRITEVEX.Arena.Panels.Promotion.Top;
 using BRITEVEX.Arena.Panels.TopPanelParts.Events;
-using BRITEVEX.Arena.Segmentation;
+// using BRITEVEX.Arena.Segmentation; (another version's namespace, nothing used from it; not declared: it would capture the relative Segmentation.API of the gift user actions)
 using BRITEVEX.Arena.UiConfigurations.Settings;
 using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.AutofacExtensions.Factories;
@@ -120,6 +120,8 @@ using XLog;
 namespace BRITEVEX.Arena.Arena.Arena.Facelift
 {
     using Game = Evtero.Game;
+    using ICollectiblesService = BRITEVEX.SlotoCards.API.Service.ICollectiblesService; // the one the built CollectiblesService implements
+    using SwitchGameEvent = BRITEVEX.Games.API.Events.SwitchGameEvent; // the one ArenaControllerResults.OpenGameResult takes
     public abstract class FaceliftArenaController : UIControllerBase, ICommandFactoryAware
     {
         private const string ParentName = "ArenaController";
