@@ -11,6 +11,7 @@ using Core.Core.Utils;
 using Core.Core.Utils.Events;
 using Core.Utils;
 using EventBus;
+using EventBus.Extensions; // PublishSimple/SubscribeSimple stand there
 using JsonParser;
 using Evtero;
 using Evtero.Components;
@@ -122,6 +123,10 @@ namespace BRITEVEX.Arena.Arena.Arena.Facelift
     using Game = Evtero.Game;
     using ICollectiblesService = BRITEVEX.SlotoCards.API.Service.ICollectiblesService; // the one the built CollectiblesService implements
     using SwitchGameEvent = BRITEVEX.Games.API.Events.SwitchGameEvent; // the one ArenaControllerResults.OpenGameResult takes
+    using GameModel = BRITEVEX.Shared.Common.Model.GameModel; // the games repository's
+    using ArenaRoom = BRITEVEX.Contracts.Arena.ArenaRoom; // the rooms and destinations the arena's results and factory take
+    using ArenaDestination = BRITEVEX.Contracts.Arena.ArenaDestination;
+    using TournamaniaGenericPopup = BRITEVEX.Machines.Tournamania.View.TournamaniaGenericPopup; // another version's BRITEVEX.Tournamania.View
     public abstract class FaceliftArenaController : UIControllerBase, ICommandFactoryAware
     {
         private const string ParentName = "ArenaController";
