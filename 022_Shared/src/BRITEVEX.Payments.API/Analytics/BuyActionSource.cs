@@ -114,6 +114,10 @@ namespace BRITEVEX.Payments.API.Analytics
         // window) and shown by itself (the bubble). value chosen: no file of the first commit gives it
         PopupWindow = ClickOnPoInLobby,
         PopUpBubble = PoDialog,
+        // PersonalOfferV2ButtonController's names of the same two: the offer opened by a click on the button's counter,
+        // and shown by the button itself (at start when not yet shown, on a new offer, on request)
+        PersonalOffersButtonCounter = ClickOnPoInLobby,
+        PersonalOffersButton = PoDialog,
 
         [Description("storeBonusBanner")]
         GcpStoreBonusBanner = 40,

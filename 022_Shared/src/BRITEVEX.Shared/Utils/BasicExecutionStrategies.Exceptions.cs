@@ -7,6 +7,12 @@ namespace SYDENOR.Common.Utils
 	// 019's older copy, plus the toDoOnException forms that receive the exception).
 	public partial class BasicExecutionStrategies
 	{
+		// the value-less form (PersonalOffersV2Service): the type's default (null for an offer) on a recoverable exception
+		public Task<T> ReturnOnRecoverableException<T>(Func<Task<T>> funcOfTask)
+		{
+			return ReturnOnRecoverableException(funcOfTask, default(T));
+		}
+
 		public async Task IgnoreException<TException>(Func<Task> action, Func<TException, bool> func = null)
 			where TException : Exception
 		{

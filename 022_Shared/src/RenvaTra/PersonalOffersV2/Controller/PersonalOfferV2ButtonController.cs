@@ -63,7 +63,7 @@ namespace BRITEVEX.Shared.PersonalOffersV2.Controller
 
 			var personalOffer = await _poService.GetActiveOffer();
 			_offerButton.UpdatePersonalOfferState(personalOffer?.EndTime ?? DateTime.MinValue);
-			_offerButton.LuckySpinOffer = _gameSession.IsFeatureEnabled(Contracts.Segments.GameFeature.LUCKY_SPIN_OFFER);
+			_offerButton.LuckySpinOffer = _gameSession.IsFeatureEnabled(API.Model.Lobby.GameFeature.LuckySpinOffer);
 			if (personalOffer != null && !personalOffer.Shown)
 			{
 				await ShowOfferInternal(BuyActionSource.PersonalOffersButton);
@@ -138,7 +138,7 @@ namespace BRITEVEX.Shared.PersonalOffersV2.Controller
 			try
 			{
 				var buyOfferParams = new BuyPersonalOfferV2Controller.Parameters(personalOffer, actionSource);
-				var buyResult = await this.CreateAndAddController(_controllerFactory, _overlayFactory, cf => cf.CreateEx<BuyPersonalOfferV2Controller, BuyPersonalOfferV2Controller.Parameters>(buyOfferParams, null),
+				var buyResult = await this.CreateAndAddController<BuyPersonalOfferV2Controller, double>(_controllerFactory, _overlayFactory, cf => cf.CreateEx<BuyPersonalOfferV2Controller, BuyPersonalOfferV2Controller.Parameters>(buyOfferParams, null),
 					c =>
 					{
 						_activeBuyOfferController = c;
