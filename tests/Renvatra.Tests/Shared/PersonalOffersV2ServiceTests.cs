@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using BRITEVEX.DynamicAssets;
 using BRITEVEX.DynamicAssets.API;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.PersonalOffersV2.Api;
@@ -51,7 +52,7 @@ namespace Renvatra.Tests.Shared
             {
                 offerId = offerId,
                 timeToFinishInSec = 3600,
-                paymentPage = new PaymentPage
+                paymentPage = new global::BRITEVEX.Shared.PersonalOffersV2.Model.PaymentPage
                 {
                     localizedImagesUrls = new LocalizedImagesUrls { assetId = 501 },
                     options = new List<PaymentPageOption>

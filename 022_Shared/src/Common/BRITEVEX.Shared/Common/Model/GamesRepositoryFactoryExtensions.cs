@@ -77,7 +77,7 @@ namespace BRITEVEX.Shared.Common.Model
             };
         }
 
-        // the lobby's features that the segmentation has on, by name
+        // the lobby's features that the segmentation has on, by name (the classic room by the segmentation's own name)
         private static GameFeatures ToGameFeatures(IFeatureProvider featureProvider)
         {
             var features = new List<LobbyGameFeature>();
@@ -91,6 +91,11 @@ namespace BRITEVEX.Shared.Common.Model
                     {
                         features.Add((LobbyGameFeature) Enum.Parse(typeof(LobbyGameFeature), name));
                     }
+                }
+                // the classic room: the segmentation's name for it
+                if (featureProvider.IsFeatureEnabled(SegmentGameFeature.Classics))
+                {
+                    features.Add(LobbyGameFeature.ClassicRoom);
                 }
             }
             return new GameFeatures(features.Distinct());
