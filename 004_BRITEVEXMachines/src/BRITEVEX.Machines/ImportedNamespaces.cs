@@ -472,3 +472,15 @@ namespace BRITEVEX.Machines.Controllers.Promotions.Panels
 namespace BRITEVEX.Machines.Controllers.Promotions.Common
 {
 }
+
+namespace BRITEVEX.Machines.Associators
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.SlotState.Reel
+{
+}
+
+namespace BRITEVEX.Machines.Slots.Games.Common.Features.Utils
+{
+}
