@@ -197,7 +197,7 @@ namespace BRITEVEX.Arena
             builder.RegisterType<MachinesCleanerSettings>();
             builder.Register(ctx => new MachinesStatisticsProvider(ctx.Resolve<IKeyValueStorage>(ResolvedParameter.ForNamed<IDirectory>("MachinesStatistics")))).SingleInstance();
             builder.RegisterType<MachinesStatistics>();
-            builder.RegisterType<AppSettings>().SingleInstance();
+            builder.RegisterType<AppSettings>().AsSelf().As<BRITEVEX.Contracts.Settings.IAppSettings>().SingleInstance();
             builder.RegisterType<SocialNetworkSettings>().SingleInstance();
             builder.RegisterType<GamerSettings>().InstancePerMatchingLifetimeScope("Authenticated");
 

@@ -4,7 +4,7 @@ using BRITEVEX.Shared.Common;
 
 namespace BRITEVEX.Shared.Settings
 {
-    public class AppSettings
+    public partial class AppSettings
     {
         private readonly SettingProperty<long> _firstRunDateProperty;
         private readonly SettingProperty<long> _lastLoginDateTime;
@@ -31,6 +31,7 @@ namespace BRITEVEX.Shared.Settings
 
         public AppSettings(ApplicationSettingsProvider provider)
         {
+            _provider = provider;
             _firstRunDateProperty = provider.GetProperty("FirstRunDate", DateTime.Now.Ticks);
             _lastLoginDateTime = provider.GetProperty("LastLoginDateTime", DateTime.UtcNow.Ticks);
             _previousLoginDateTime = provider.GetProperty("PreviousLoginDateTime", DateTime.UtcNow.Ticks);
