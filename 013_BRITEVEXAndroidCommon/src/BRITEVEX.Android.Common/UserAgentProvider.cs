@@ -6,7 +6,7 @@ using XLog;
 
 namespace BRITEVEX.Android.Common
 {
-	public class UserAgentProvider
+	public partial class UserAgentProvider
 	{
 		private readonly Context _context;
 		private readonly TaskFactory _taskFactory;

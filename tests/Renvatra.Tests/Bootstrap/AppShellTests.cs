@@ -154,6 +154,20 @@ namespace Renvatra.Tests.Bootstrap
         }
 
         [Fact]
+        public void The_bootstrappers_image_cache_keeps_files_in_the_devices_image_cache_directory()
+        {
+            var container = BuildContainer();
+            var cache = container.Resolve<Core.Cache.CacheManager>();
+            var hash = cache.CreateHash("http://127.0.0.1/icons/game_7.png");
+
+            cache.Save(hash, new byte[] { 1, 2, 3 });
+
+            var directory = container.ResolveNamed<SyncPclStorage.IDirectory>("ImageCacheDirectory").Path;
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(directory, hash)));
+            Assert.True(cache.IsValidFileExists(hash));
+        }
+
+        [Fact]
         public void A_link_that_comes_before_the_game_is_initialized_is_held_from_the_deeplinking_service()
         {
             var container = BuildContainer();

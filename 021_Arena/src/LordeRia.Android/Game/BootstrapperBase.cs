@@ -121,7 +121,7 @@ namespace BRITEVEX.Arena
             builder.RegisterType<GameSession>().InstancePerMatchingLifetimeScope("Authenticated");
 
             builder.RegisterType<CacheManager>()
-                .WithParameter(ResolvedParameter.ForNamed<IDirectory>("ImageCacheDirectory"))
+                .WithParameter((pi, c) => pi.ParameterType == typeof(Core.Storage.IDirectory), (pi, c) => new Core.Storage.FileSystemDirectory(c.ResolveNamed<IDirectory>("ImageCacheDirectory").Path))
                 .SingleInstance();
             builder.RegisterType<FilePerKeyValueStorage>().As<IKeyValueStorage>();
             builder.RegisterType<SceneFactory>().SingleInstance();
@@ -178,6 +178,7 @@ namespace BRITEVEX.Arena
 			builder.RegisterType<BRITEVEX.Arena.Panels.TopPanelParts.Experience.TopPanelExperienceController>().ExternallyOwned();
 			
 			builder.RegisterType<WebImageLoader>().SingleInstance();
+			builder.RegisterType<BRITEVEX.Shared.Loader.WebLoaderSettings>().As<IWebLoaderSettings>();
 			
 			builder.RegisterType<StageConfigurator>().SingleInstance();
 			builder.RegisterType<ProxyConfigurator>().SingleInstance();

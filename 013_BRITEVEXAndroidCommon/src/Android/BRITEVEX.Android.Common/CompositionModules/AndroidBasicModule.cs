@@ -41,7 +41,7 @@ namespace BRITEVEX.Android.Common.CompositionModules
 				.As<Context>()
 				.ExternallyOwned();
 
-			builder.Register(c => new UserAgentProvider(_activity, _game.Platform.GameThreadEnvironment.TaskScheduler))
+			builder.Register(c => new UserAgentProvider(_activity, _game.Platform.GameThreadEnvironment.TaskScheduler)).AsSelf().As<SYDENOR.Common.Env.IUserAgentProvider>()
 				.SingleInstance();
 
 			builder.RegisterType<AndroidNotificationProcessor>().As<INotificationProcessor>().SingleInstance();
