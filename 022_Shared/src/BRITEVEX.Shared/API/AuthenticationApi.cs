@@ -160,14 +160,10 @@ namespace BRITEVEX.Shared.API
         public async Task MergeStandaloneWithFacebook(SYDENOR.Common.Model.ServerSession socialSession, string standaloneUserId,
             string standaloneSessionId, string accessToken, string snId)
         {
-            // no guest of this device to join (the last login was not a standalone one)
-            if (standaloneUserId == null)
-            {
-                return;
-            }
+            // no guest registered on this device to join (the merge route names the guest by its login token, not its user id)
             if (_standaloneLoginToken == null)
             {
-                throw new UserIsNotRegisteredException(MergeRpc.ToString());
+                return;
             }
             await MakeRequestSafe<UserServiceDto.RegisterResponse>(MergeRpc, () => new MergeRequest
             {
@@ -183,14 +179,10 @@ namespace BRITEVEX.Shared.API
         public async Task MergeOneConnectWithFacebook(SYDENOR.Common.Model.ServerSession socialSession, string oneConnectUserId,
             string oneConnectSessionId, string accessToken, string snId, BRITEVEX.Shared.OneConnect.Model.OneConnectUserInfo oneConnectUserInfo)
         {
-            // no OneConnect user logged in on this device
-            if (oneConnectUserId == null)
-            {
-                return;
-            }
+            // no OneConnect user logged in on this device (the merge route names the account by its login token, not its user id)
             if (_oneConnectLoginToken == null)
             {
-                throw new UserIsNotRegisteredException(MergeRpc.ToString());
+                return;
             }
             await MakeRequestSafe<UserServiceDto.RegisterResponse>(MergeRpc, () => new MergeRequest
             {
