@@ -16,8 +16,9 @@ namespace BRITEVEX.Shared.Login
     /// <summary>
     /// The newer login's forms (LegacyLoginController): a social user of the newer social layer, and the OneConnect
     /// account. A OneConnect account has no social profile and asks no permissions (as Contracts.Session's
-    /// OneConnectLoginMode says), so its session is a standalone one of this generation; the server registers its
-    /// token as the device's social client type.
+    /// OneConnectLoginMode says), yet the first commit's callers tell it apart (the start's LastLoginWasOneConnect,
+    /// FacebookLoginController's merge, ReloginExecutor): its session and the last login are LoginMode.OneConnect; the
+    /// server registers its token as the device's social client type.
     /// </summary>
     public partial class AuthenticationFacade
     {
@@ -65,13 +66,12 @@ namespace BRITEVEX.Shared.Login
 
             var data1 = response.Data;
 
-            _appSettings.PreviousLoginDateTime = _appSettings.LastLoginDateTime;
-            _appSettings.LastLoginDateTime = System.DateTime.UtcNow;
+            UpdateLoginInfo(LoginMode.OneConnect);
             InitRegistrationReminderSettings(data1);
 
             var data = _gameSessionFactory(
                 ServerSession.CreateStandalone(data1.user_id, data1.session_id, _deviceInfo.SocialNetworkClientType),
-                LoginMode.Standalone,
+                LoginMode.OneConnect,
                 (response.ErrorCode == -705L));
             data.IsFirstLogin = (response.ErrorCode == 1L);
             data.WelcomeBonus = data1.welcome_bonus;
@@ -86,7 +86,7 @@ namespace BRITEVEX.Shared.Login
 
             if (data.IsFirstLogin)
             {
-                _eventAggregator.UserRegistered.OnNext(LoginMode.Standalone);
+                _eventAggregator.UserRegistered.OnNext(LoginMode.OneConnect);
             }
 
             _eventAggregator.UserLoggedIn.OnNext(data);

@@ -102,7 +102,7 @@ namespace BRITEVEX.Contracts.Session
         }
 
         // The older generation's login mode (GameSession's, BRITEVEX.Shared.Common.Model) in these terms: its social
-        // network is Facebook (as LoginModeExtensions names it), a standalone login is standalone, else none.
+        // network is Facebook (as LoginModeExtensions names it), a standalone login is standalone, OneConnect is OneConnect, else none.
         public static implicit operator LoginMode(global::BRITEVEX.Shared.Common.Model.LoginMode mode)
         {
             switch (mode)
@@ -111,6 +111,8 @@ namespace BRITEVEX.Contracts.Session
                     return Standalone;
                 case global::BRITEVEX.Shared.Common.Model.LoginMode.SocialNetwork:
                     return Facebook;
+                case global::BRITEVEX.Shared.Common.Model.LoginMode.OneConnect:
+                    return OneConnect;
                 default:
                     return None;
             }

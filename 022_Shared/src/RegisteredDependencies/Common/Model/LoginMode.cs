@@ -15,6 +15,10 @@ namespace BRITEVEX.Shared.Common.Model
         SocialNetwork,
 
         // the name AboutPopupController gives a player logged in by a social network (its "social network mode")
-        FullMode = SocialNetwork
+        FullMode = SocialNetwork,
+
+        // A OneConnect account (LoginWithOneConnect): the first commit's login controllers and relogin tell it from the
+        // guest and from Facebook (Contracts.Session's OneConnect); like the guest it has no social profile.
+        OneConnect = 3
     }
 }

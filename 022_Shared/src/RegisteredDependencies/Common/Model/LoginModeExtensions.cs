@@ -50,15 +50,18 @@ namespace BRITEVEX.Shared.Common.Model
                 ? SYDENOR.Common.Env.SocialPlatform.Facebook
                 : mode == LoginMode.Standalone
                     ? SYDENOR.Common.Env.SocialPlatform.Standalone
-                    : SYDENOR.Common.Env.SocialPlatform.NotChosenYet;
+                    : mode == LoginMode.OneConnect
+                        ? SYDENOR.Common.Env.SocialPlatform.OneConnect
+                        : SYDENOR.Common.Env.SocialPlatform.NotChosenYet;
         }
 
-        // The session contracts' login mode in this generation's: no login, the guest, or a social network.
+        // The session contracts' login mode in this generation's: no login, the guest, OneConnect, or a social network.
         public static LoginMode ToModelLoginMode(this global::BRITEVEX.Contracts.Session.LoginMode loginMode)
         {
             return loginMode == null || loginMode == global::BRITEVEX.Contracts.Session.LoginMode.None
                 ? LoginMode.None
-                : loginMode == global::BRITEVEX.Contracts.Session.LoginMode.Standalone ? LoginMode.Standalone : LoginMode.SocialNetwork;
+                : loginMode == global::BRITEVEX.Contracts.Session.LoginMode.Standalone ? LoginMode.Standalone
+                : loginMode == global::BRITEVEX.Contracts.Session.LoginMode.OneConnect ? LoginMode.OneConnect : LoginMode.SocialNetwork;
         }
 
         // A later version's login mode raised on this generation's login mode events (SessionEventAggregator.UserRegistered,
