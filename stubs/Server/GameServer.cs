@@ -233,7 +233,7 @@ namespace Renvatra.Stubs.Server
                     status = 401;
                     return Json(new { error = "unknown token" });
                 }
-                player.SessionToken = NewToken();
+                player.SessionToken = NewSessionToken(player);
                 player.RefreshToken = NewToken();
                 return Json(new { sessionToken = player.SessionToken, refreshToken = player.RefreshToken });
             }
@@ -500,6 +500,14 @@ namespace Renvatra.Stubs.Server
         private static string NewToken()
         {
             return Guid.NewGuid().ToString("N");
+        }
+
+        // The login service's session token is a JWT whose payload names the user and the session (as the client's
+        // LoginServiceAdapter reads it); unsigned here.
+        private static string NewSessionToken(Player player)
+        {
+            Func<string, string> part = text => Convert.ToBase64String(Encoding.UTF8.GetBytes(text)).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+            return part("{\"alg\":\"none\"}") + "." + part(JsonSerializer.Serialize(new { userId = player.UserId, sessionId = NewToken() })) + ".";
         }
 
         private static string MainResult(object result)

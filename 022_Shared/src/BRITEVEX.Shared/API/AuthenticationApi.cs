@@ -206,9 +206,11 @@ namespace BRITEVEX.Shared.API
                 additionalData = new Dictionary<string, string>()
             }, false).ConfigureAwait(false);
 
+            // the session token is a JWT naming the user (as LoginServiceAdapter reads it)
             return new Response.UniformResponse<LoginResponse>(new LoginResponse
             {
                 session_id = response.Data.sessionToken,
+                user_id = Newtonsoft.Json.Linq.JObject.Parse(new SYDENOR.Common.Network.JwtToken(response.Data.sessionToken).Payload).Value<string>("userId"),
                 session_token = response.Data.sessionToken
             }, response.ErrorCode);
         }
