@@ -2,18 +2,22 @@ using System;
 using System.IO;
 using System.Net.Http;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Threading.Tasks;
 using ApiCommunication.API;
 using ApiCommunication.API.Infra;
 using ApiCommunication.Logger;
+using BRITEVEX.Contracts.Settings;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Analytics.SessionTracking;
 using BRITEVEX.Shared.API;
-using BRITEVEX.Shared.API.Infra;
 using BRITEVEX.Shared.API.Model.Auth;
 using BRITEVEX.Shared.Common;
-using BRITEVEX.Shared.Server.Model;
+using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Shared.Login;
 using BRITEVEX.Shared.Settings;
+using BRITEVEX.Shared.UserService.Service;
 using Core.Http;
 using DynamicConfig;
 using DynamicConfigTokenizer.JSON;
@@ -23,8 +27,9 @@ using Xunit;
 
 namespace Renvatra.Tests.Login
 {
-    // A OneConnect player who connects Facebook (FacebookLoginController with a OneConnect last login): the OneConnect account
-    // is joined to the Facebook user, so the Facebook login answers the OneConnect account.
+    // A OneConnect player who connects Facebook: FacebookLoginController's login-and-associate step (the deepest first-commit
+    // method of its merge branch; OnStart first needs the maintenance controller and the Facebook SDK's page) sees the last
+    // login the OneConnect login recorded and joins the OneConnect account to the Facebook user on stubs/Server.
     public class FacebookOneConnectMergeTests : IDisposable
     {
         private class IdService : IIdService
@@ -38,6 +43,33 @@ namespace Renvatra.Tests.Login
             public string CalculateFootprint() => "android-oc-merge";
         }
 
+        // IAppSettings as AppSettings keeps it: the last login type is the stored one; nothing writes the last login's user id,
+        // read with EarlyBootstrapper's default (empty)
+        public class Settings : DispatchProxy
+        {
+            public AppSettings App;
+            public readonly SYDENOR.Common.SettingProperty<string> Empty = new SYDENOR.Common.SettingProperty<string>(string.Empty);
+
+            protected override object Invoke(MethodInfo method, object[] args)
+            {
+                switch (method.Name)
+                {
+                    case "get_LastLoginType": return (BRITEVEX.Contracts.Session.LoginMode)App.LastLoginType.Value;
+                    case "get_LastLoginUserId":
+                    case "get_LastLoginSessionId": return Empty;
+                    case "get_NetworkProfile": return new BRITEVEX.Shared.OneConnect.Model.OneConnectUserInfo("oc-token-1");
+                    case "Resolve": return SYDENOR.Common.Model.ClientType.AndroidGoogle;
+                    default: throw new InvalidOperationException(method.Name);
+                }
+            }
+        }
+
+        public FacebookOneConnectMergeTests()
+        {
+            if (XLog.LogManager.Default.Config == null)
+                XLog.LogManager.Init(new XLog.LogConfig(null));
+        }
+
         private readonly GameServer _server = new GameServer().Start();
         private readonly string _home = Path.Combine(Path.GetTempPath(), "renvatra-oc-merge-" + Guid.NewGuid().ToString("N"));
 
@@ -48,31 +80,39 @@ namespace Renvatra.Tests.Login
         }
 
         [Fact]
-        public async Task Merging_joins_the_oneconnect_account_to_the_facebook_user()
+        public async Task Connecting_facebook_after_a_oneconnect_login_joins_the_oneconnect_account()
         {
             var manager = new ApiRequestManager(new JsonFormatter(), new HttpService(() => new HttpClient(), HttpThrottler.NullThrottler),
                 new ApiCommunication.API.Infra.UriResolver(_server.BaseUrl), new DefaultApiLogger(), new CacheControlHttpClientConfigurator());
             var device = DispatchProxy.Create<IDeviceInfo, AuthenticationApiTests.Device>();
-            var settings = new ApplicationSettingsProvider(new SYDENOR.Common.Env.FilePerKeyValueStorage(new SyncPclStorage.NET.SyncStorage().OpenDirectory(_home)));
+            var provider = new ApplicationSettingsProvider(new SYDENOR.Common.Env.FilePerKeyValueStorage(new SyncPclStorage.NET.SyncStorage().OpenDirectory(_home)));
             var config = DynamicConfigFactory.CreateConfig(new JsonDynamicConfigTokenizer(), new MemoryStream(System.Text.Encoding.UTF8.GetBytes("{}")));
             config.Build(new DynamicConfigOptions());
-            var api = new AuthenticationApi(manager, new AppSettings(settings), new IdService(), device, null,
-                new SessionTrackingService(new SessionTrackingParameters(settings), new SessionEventAggregator(), new RootEventAggregator()),
+            var appSettings = new AppSettings(provider);
+            var events = new SessionEventAggregator();
+            var api = new AuthenticationApi(manager, appSettings, new IdService(), device, null,
+                new SessionTrackingService(new SessionTrackingParameters(provider), events, new RootEventAggregator()),
                 new SessionTrackingSettings(config));
-            var lobby = new LobbyRawApi(manager, device);
-            Func<string, Task<string>> accountOf = async session =>
-                (await lobby.GetUserInfo(ServerSession.CreateStandalone("0", session, device.StandaloneClientType))).last_name;
+            var facade = new AuthenticationFacade(events, api, null, device, appSettings, new BRITEVEX.Shared.RegistrationReminders.RegistrationReminderSettings(),
+                (session, mode, newVersion) => new GameSession(session, mode, newVersion));
+            var settings = DispatchProxy.Create<IAppSettings, Settings>();
+            ((Settings)(object)settings).App = appSettings;
+            var controller = new FacebookLoginController(events, null, null, facade, new ExecutionStrategies(null, null), null, (view, id) => null, null,
+                new BRITEVEX.Social.Settings.SocialNetworkSettings(new SYDENOR.Common.Settings.ApplicationSettingsProvider(new Core.Settings.FilePerKeyValueStorage(
+                    new Core.Storage.FileSystemStorage().OpenDirectory(Path.Combine(_home, "social")), new SYDENOR.Common.Env.JsonObjectSerializer()))), null, null, settings, null,
+                DispatchProxy.Create<SYDENOR.Common.Env.IClientTypeResolver, Settings>(), null, null,
+                DispatchProxy.Create<BRITEVEX.Shared.OneConnect.Model.IOneConnectProfileProvider, Settings>(), null, null, null,
+                (UserServiceFeatureFilter)RuntimeHelpers.GetUninitializedObject(typeof(UserServiceFeatureFilter)));
+            typeof(SYDENOR.Common.Controllers.Infra.ControllerBase).GetField("_stopToken", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(controller, new CancellationTokenSource());
 
-            var oneConnect = await api.OneConnectLogin("oc-token-1");
-            var oneConnectAccount = await accountOf(oneConnect.Data.session_id);
-            var social = await api.SocialLogin("fb-2", "token-2");
-            Assert.NotEqual(oneConnectAccount, await accountOf(social.Data.session_id));
+            var oneConnect = await facade.LoginWithOneConnect(new BRITEVEX.Social.OneConnect.Model.OneConnectUserInfo("oc-token-1"), CancellationToken.None);
+            Assert.NotEqual(oneConnect.Session.UserId, (await api.SocialLogin("fb-2", "token-2")).Data.user_id);
 
-            await api.MergeOneConnectWithFacebook(
-                SYDENOR.Common.Model.ServerSession.CreateSocial("0", social.Data.session_id, "fb-2", SYDENOR.Common.Model.ClientType.AndroidGoogle, null),
-                "oc-user", oneConnect.Data.session_id, "token-2", "fb-2", new BRITEVEX.Shared.OneConnect.Model.OneConnectUserInfo("oc-token-1"));
+            await (Task)typeof(FacebookLoginController).GetMethod("LoginAndAssociateSocialNetworkUser", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(controller, new object[] { new SocialNetwork.Features.SocialNetworkUser { Id = "fb-2", AccessToken = "token-2" } });
 
-            Assert.Equal(oneConnectAccount, await accountOf((await api.SocialLogin("fb-2", "token-2")).Data.session_id));
+            Assert.Equal(oneConnect.Session.UserId, (await api.SocialLogin("fb-2", "token-2")).Data.user_id);
         }
     }
 }
