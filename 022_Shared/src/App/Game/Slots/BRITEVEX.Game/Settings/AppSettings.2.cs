@@ -81,9 +81,9 @@ namespace BRITEVEX.Shared.Settings
 
         global::SYDENOR.Common.SettingProperty<bool> IAppSettings.NotificationsEnabled => Shown(nameof(NotificationsEnabled), NotificationsEnabled);
 
-        global::SYDENOR.Common.SettingProperty<string> IAppSettings.LastLoginUserId => Shown("LastLoginUserId", Stored<string>("LastLoginUserId"));
+        global::SYDENOR.Common.SettingProperty<string> IAppSettings.LastLoginUserId => Shown("LastLoginUserId", Stored("LastLoginUserId", string.Empty));
 
-        global::SYDENOR.Common.SettingProperty<string> IAppSettings.LastLoginSessionId => Shown("LastLoginSessionId", Stored<string>("LastLoginSessionId"));
+        global::SYDENOR.Common.SettingProperty<string> IAppSettings.LastLoginSessionId => Shown("LastLoginSessionId", Stored("LastLoginSessionId", string.Empty));
 
         global::SYDENOR.Common.SettingProperty<int> IAppSettings.LaunchCount => Shown(nameof(LaunchCount), LaunchCount);
 
@@ -106,17 +106,12 @@ namespace BRITEVEX.Shared.Settings
 
         global::SYDENOR.Common.SettingProperty<bool> IAppSettings.UseRegularAppSecret => Shown("UseRegularAppSecret", Stored("UseRegularAppSecret", false));
 
-        // the login mode of the older generation (None, Standalone, SocialNetwork) in the newer one's terms: a social network
-        // login is Facebook (LoginMode's conversion); back, every login but none and standalone is a social network one
+        // the login mode of the older generation (None, Standalone, OneConnect, SocialNetwork) in the newer one's terms: a social
+        // network login is Facebook (LoginMode's conversion); back, every login but none, standalone and OneConnect is a social one
         ContractsLoginMode IAppSettings.LastLoginType
         {
             get { return LastLoginType.Value; }
-            set
-            {
-                LastLoginType.Value = value == ContractsLoginMode.None ? LoginMode.None
-                    : value == ContractsLoginMode.Standalone ? LoginMode.Standalone
-                    : LoginMode.SocialNetwork;
-            }
+            set { LastLoginType.Value = value.ToModelLoginMode(); }
         }
 
         // InitializeController counts each start into LaunchCount: the first start is the one counted first
