@@ -104,11 +104,11 @@ namespace BRITEVEX.Arena.Panels.Bottom
         #region IBottomPanelPromotionsView
         public PanelDispatcher Dispatcher => _dispatcher;
 
-        public IBoostersPromotionView BoostersPromotionView => this;
+        public IBoostersPromotionView BoostersPromotionView => ScoreboardBehavior ?? this;
 
-        public IWhiteWedgesPromotionView WhiteWedgesPromotionView => this;
+        public IWhiteWedgesPromotionView WhiteWedgesPromotionView => ScoreboardBehavior ?? this;
 
-        public IBonusPromotionView BonusPromotionView => this;
+        public IBonusPromotionView BonusPromotionView => ScoreboardBehavior ?? this;
 
         public WidgetNode MegaBonanzaContainer => _megaBonanzaContainer;
 
