@@ -587,6 +587,7 @@ namespace BRITEVEX.Arena.Panels.Bottom
 
         private void ReleaseTooltip()
         {
+            _tooltipCts.Cancel();
             if (_tooltipShown)
             {
                 _tooltipShown = false;
