@@ -405,6 +405,7 @@ namespace BRITEVEX.Arena.Panels.Bottom
             }
             catch (OperationCanceledException)
             {
+                return;
             }
             RemoveCoinsAnimation();
         }
