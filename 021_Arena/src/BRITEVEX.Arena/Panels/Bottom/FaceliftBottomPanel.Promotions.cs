@@ -30,7 +30,7 @@ namespace BRITEVEX.Arena.Panels.Bottom
     /// </summary>
     public partial class FaceliftBottomPanel : IFriendScoreboardView, IBottomPanelPromotionsView, ISlotoClubBottomPanelBackgroundView
     {
-        public const int AutoHideInterval = 20 * 1000; // as the older bottom panel: tooltips hide after 20 seconds
+        private const int AutoHideInterval = 20 * 1000; // as the older bottom panel: tooltips hide after 20 seconds
         private const float CoinsAnimationDuration = 6800f; // the older bonus controller's coins animation length
         private const float BonusCollectionDuration = 3000f;
         private const float TimerShowDuration = 5000f;
