@@ -9,7 +9,5 @@ namespace BRITEVEX.Arena.Arena.Arena
 		ClassicArena = Classic,
 		// SlimArenaController's name for the main room it sends the player back to
 		Basic = Default,
-		// SlotCompositeRootController's name for the main room (the lobby of all games)
-		MegaRoom = Default,
 	}
 }

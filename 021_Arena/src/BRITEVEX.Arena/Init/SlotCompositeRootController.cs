@@ -69,7 +69,7 @@ using SM.UnlockFeature.MenuButtons;
 using SM.UnlockFeature.Utils.Model.Extensions;
 using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 using GameModel = BRITEVEX.Games.API.Model.GameModel;
-using ArenaRoom = BRITEVEX.Arena.Arena.Arena.ArenaRoom;
+using ArenaRoom = BRITEVEX.Contracts.Arena.ArenaRoom; // SlotRootController's and FaceliftArenaController's; the arena's results and loading take their own namespace's (cast: same order)
 
 namespace BRITEVEX.Arena.Init
 {
@@ -411,7 +411,7 @@ namespace BRITEVEX.Arena.Init
                 oldScope.DisposeIfNotNull();
             };
             
-            var team = result.GameFromRoom;
+            var team = (ArenaRoom)result.GameFromRoom;
             var slotController = await CreateAndAddSlotRootController(result.Event.GameModel, result.Event.ContestId, team, releaseAction);
             
             FreeToken(ref _lobbyPopupsRetainToken);
@@ -535,7 +535,7 @@ namespace BRITEVEX.Arena.Init
         private async Task FromArenaToRoom(ArenaControllerResults.OpenRoomResult result)
         {
             var job = _authScope.Resolve<ArenaLoadJob>();
-            var loadingController = await PrepareLoadingController(job, result.Room, roomToRoom: true);
+            var loadingController = await PrepareLoadingController(job, (ArenaRoom)result.Room, roomToRoom: true);
 
             RemoveAndAdd(result.Controller, loadingController); 
 
@@ -546,7 +546,7 @@ namespace BRITEVEX.Arena.Init
         {
             return _controllerFactory.CreateEx<ArenaLoadingController>(_authScope)
                 .Set(c => c.Job = job)
-                .Set(c => c.Room = room)
+                .Set(c => c.Room = (BRITEVEX.Arena.Arena.Arena.ArenaRoom)room)
                 .Set(c => c.ShowText = room == ArenaRoom.MegaRoom && roomToRoom)
                 .WithCanvas(Canvas)
                 .BuildAsync();
@@ -694,7 +694,7 @@ namespace BRITEVEX.Arena.Init
             var arenaController = await _controllerFactory.CreateEx<FaceliftArenaController>(_authScope)
                 .WithCanvas(Canvas)
                 .Set(c =>c.UserCameFromSource = ArenaNavigationSource.Arena)
-                .Set(c => c.Room = reloadResult.Result == LoadingResult.Success ? result.Room : ArenaRoom.MegaRoom)
+                .Set(c => c.Room = reloadResult.Result == LoadingResult.Success ? (ArenaRoom)result.Room : ArenaRoom.MegaRoom)
                 .Set(c => c.LoadJob = job)
                 .BuildAsync();
 

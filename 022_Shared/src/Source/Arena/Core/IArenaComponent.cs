@@ -97,7 +97,13 @@ namespace BRITEVEX.Contracts.Arena
         // ArenaModelBuilderFactory's name for the main room
         Main = Default,
         // GetFavoriteGamesExtender's name for the main room (the slots lobby)
-        SlotsLobby = Default
+        SlotsLobby = Default,
+        // SlotCompositeRootController's name for the main room (the lobby of all games)
+        MegaRoom = Default,
+        // FaceliftArenaController's names for its rooms
+        DefaultArena = Default,
+        ClassicSlotRoom = Classic,
+        FavoritesRoom = Favorites
     }
 
     public enum CanvasType

@@ -124,7 +124,7 @@ namespace BRITEVEX.Arena.Arena.Arena.Facelift
     using ICollectiblesService = BRITEVEX.SlotoCards.API.Service.ICollectiblesService; // the one the built CollectiblesService implements
     using SwitchGameEvent = BRITEVEX.Games.API.Events.SwitchGameEvent; // the one ArenaControllerResults.OpenGameResult takes
     using GameModel = BRITEVEX.Shared.Common.Model.GameModel; // the games repository's
-    using ArenaRoom = BRITEVEX.Contracts.Arena.ArenaRoom; // the rooms and destinations the arena's results and factory take
+    using ArenaRoom = BRITEVEX.Contracts.Arena.ArenaRoom; // the rooms and destinations the arena's games controller, storage and factory take; its results take their own namespace's (cast: same order)
     using ArenaDestination = BRITEVEX.Contracts.Arena.ArenaDestination;
     using TournamaniaGenericPopup = BRITEVEX.Machines.Tournamania.View.TournamaniaGenericPopup; // another version's BRITEVEX.Tournamania.View
     public abstract class FaceliftArenaController : UIControllerBase, ICommandFactoryAware
@@ -461,7 +461,7 @@ namespace BRITEVEX.Arena.Arena.Arena.Facelift
 
         private void OnSwitchGame(SwitchGameEvent e)
         {
-            Complete(new ArenaControllerResults.OpenGameResult(this, e, Room));
+            Complete(new ArenaControllerResults.OpenGameResult(this, e, (BRITEVEX.Arena.Arena.Arena.ArenaRoom)Room));
         }
         
         private async void OnSlotoCardsChoosePackage()
@@ -618,19 +618,19 @@ namespace BRITEVEX.Arena.Arena.Arena.Facelift
         private void NavigateToDefaultRoom()
         {
             _gamesRepositoryStorage.Room = ArenaRoom.DefaultArena;
-            Complete(new ArenaControllerResults.OpenRoomResult(this, ArenaRoom.DefaultArena));
+            Complete(new ArenaControllerResults.OpenRoomResult(this, (BRITEVEX.Arena.Arena.Arena.ArenaRoom)ArenaRoom.DefaultArena));
         }
 
         private void NavigateToClassicRoom()
         {
             _gamesRepositoryStorage.Room = ArenaRoom.ClassicSlotRoom;
-            Complete(new ArenaControllerResults.OpenRoomResult(this, ArenaRoom.ClassicSlotRoom));
+            Complete(new ArenaControllerResults.OpenRoomResult(this, (BRITEVEX.Arena.Arena.Arena.ArenaRoom)ArenaRoom.ClassicSlotRoom));
         }
 
         private void NavigateToFavoritesRoom()
         {
             _gamesRepositoryStorage.Room = ArenaRoom.FavoritesRoom;
-            Complete(new ArenaControllerResults.OpenRoomResult(this, ArenaRoom.FavoritesRoom));
+            Complete(new ArenaControllerResults.OpenRoomResult(this, (BRITEVEX.Arena.Arena.Arena.ArenaRoom)ArenaRoom.FavoritesRoom));
         }
 
         #region Tournamania
