@@ -30,7 +30,7 @@ namespace BRITEVEX.Arena.Panels.Bottom
     /// </summary>
     public partial class FaceliftBottomPanel : IFriendScoreboardView, IBottomPanelPromotionsView, ISlotoClubBottomPanelBackgroundView
     {
-        public const int AutoHideInterval = 20 * 1000; // as the older bottom panel: tooltips hide after 20 seconds
+        private const int AutoHideInterval = 20 * 1000; // as the older bottom panel: tooltips hide after 20 seconds
         private const float CoinsAnimationDuration = 6800f; // the older bonus controller's coins animation length
         private const float BonusCollectionDuration = 3000f;
         private const float TimerShowDuration = 5000f;
@@ -104,11 +104,11 @@ namespace BRITEVEX.Arena.Panels.Bottom
         #region IBottomPanelPromotionsView
         public PanelDispatcher Dispatcher => _dispatcher;
 
-        public IBoostersPromotionView BoostersPromotionView => this;
+        public IBoostersPromotionView BoostersPromotionView => ScoreboardBehavior ?? this;
 
-        public IWhiteWedgesPromotionView WhiteWedgesPromotionView => this;
+        public IWhiteWedgesPromotionView WhiteWedgesPromotionView => ScoreboardBehavior ?? this;
 
-        public IBonusPromotionView BonusPromotionView => this;
+        public IBonusPromotionView BonusPromotionView => ScoreboardBehavior ?? this;
 
         public WidgetNode MegaBonanzaContainer => _megaBonanzaContainer;
 
@@ -405,6 +405,7 @@ namespace BRITEVEX.Arena.Panels.Bottom
             }
             catch (OperationCanceledException)
             {
+                return;
             }
             RemoveCoinsAnimation();
         }
@@ -587,6 +588,7 @@ namespace BRITEVEX.Arena.Panels.Bottom
 
         private void ReleaseTooltip()
         {
+            _tooltipCts.Cancel();
             if (_tooltipShown)
             {
                 _tooltipShown = false;
