@@ -19,6 +19,7 @@ using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.Deeplinking;
 using BRITEVEX.Shared.Settings;
 using RemoteResources;
+using SYDENOR.Common.Network;
 using Evtero.Src.Utils;
 using Renvatra.Start;
 using Xunit;
@@ -165,6 +166,26 @@ namespace Renvatra.Tests.Bootstrap
             var directory = container.ResolveNamed<SyncPclStorage.IDirectory>("ImageCacheDirectory").Path;
             Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(directory, hash)));
             Assert.True(cache.IsValidFileExists(hash));
+        }
+
+        [Fact]
+        public void The_lobbys_image_loader_hands_an_image_taller_than_the_resources_back_whole_from_its_start_after_its_size_check()
+        {
+            var loader = RunUntilTheLobbyLoads(BuildContainer(), out _).Resolve<WebImageLoader>();
+            var url = "http://127.0.0.1/icons/game_7.png";
+            var height = _game.ResourceManager.CoordinateSystemHeight + 1;
+            // a PNG's signature and IHDR header: 64 wide, one pixel taller than the resources (as a downloaded copy in the cache)
+            var png = new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 64, 0, 0, (byte)(height >> 8), (byte)height, 8, 6, 0, 0, 0 };
+            loader.Cache.Save(loader.Cache.CreateHash(url), png);
+
+            var load = loader.Load(url);
+            Assert.True(RunUntil(() => load.IsCompleted), "the image was not loaded in time");
+
+            var stream = load.Result;
+            Assert.Equal(0, stream.Position);
+            var bytes = new MemoryStream();
+            stream.CopyTo(bytes);
+            Assert.Equal(png, bytes.ToArray());
         }
 
         [Fact]

@@ -39,6 +39,7 @@ namespace Evtero.Images
             long position = stream.Position;
             try
             {
+                stream.Position = 0;
                 for (int i = 0; i < signature.Length; i++)
                 {
                     if (stream.ReadByte() != signature[i])

@@ -178,6 +178,9 @@ namespace BRITEVEX.Arena
 			builder.RegisterType<BRITEVEX.Arena.Panels.TopPanelParts.Experience.TopPanelExperienceController>().ExternallyOwned();
 			
 			builder.RegisterType<WebImageLoader>().SingleInstance();
+			builder.RegisterInstance(Game.ScreenSettings).AsSelf().As<SYDENOR.Common.Screen.IScreenSettings>();
+			builder.RegisterType<AbnormalSizeImageStreamAnalyzer>().As<IImageStreamAnalyzer>().SingleInstance();
+			builder.RegisterType<EventStreamAbnormalImageSizeEventProvider>().As<SYDENOR.Common.EventStreaming.IEventStreamAbnormalImageSizeEventProvider>().SingleInstance();
 			builder.RegisterType<BRITEVEX.Shared.Loader.WebLoaderSettings>().As<IWebLoaderSettings>();
 			
 			builder.RegisterType<StageConfigurator>().SingleInstance();

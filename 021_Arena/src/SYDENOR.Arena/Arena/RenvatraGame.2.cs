@@ -1,5 +1,6 @@
 using ContentSystem;
 using SYDENOR.Common;
+using SYDENOR.Common.Screen;
 
 namespace BRITEVEX.Arena
 {
@@ -7,6 +8,11 @@ namespace BRITEVEX.Arena
     {
         private readonly object _contentProviderLock = new object();
         private IContentProvider _contentProvider;
+        private ScreenSettings _screenSettings;
+
+        // The screen as the newer generation's services take it (Game.ScreenSettings): made on first use from what the game's
+        // ScreenController was made from, the adapter's display mode and the resources' height (the package's scene.resolution).
+        public ScreenSettings ScreenSettings => _screenSettings ?? (_screenSettings = new ScreenSettings(Platform.DefaultGraphicsAdapter.CurrentDisplayMode, ResourceManager.CoordinateSystemHeight));
 
         // The content folders of the app's asset package (the package the ResourceManager opens) by key ("DynamicConfig"),
         // as the newer generation's callers take them (StagesProvider lists the local stage configs); built on first use.
