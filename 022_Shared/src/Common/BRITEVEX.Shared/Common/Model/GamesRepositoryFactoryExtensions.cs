@@ -29,6 +29,7 @@ namespace BRITEVEX.Shared.Common.Model
         }
 
         // each machine once, in the server's order within its type; a machine of the classic list is of the classic room
+        // (the older records give a machine one room, and the lobby shows only room 1, the classic room only room 3)
         private static GameInfoDto[] ToGameInfos(Dictionary<string, MachineModel[]> machineModels)
         {
             var games = new List<GameInfoDto>();
@@ -38,7 +39,7 @@ namespace BRITEVEX.Shared.Common.Model
                 return games.ToArray();
             }
 
-            foreach (var pair in machineModels.OrderBy(p => p.Key == MachineType.Lobby ? 0 : 1))
+            foreach (var pair in machineModels.OrderBy(p => p.Key == MachineType.Classic ? 0 : 1))
             {
                 var roomType = pair.Key == MachineType.Classic ? SlotoClassicsRoomTypeId : DefaultRoomTypeId;
                 var position = 0;
