@@ -23,7 +23,7 @@ namespace Renvatra.Tests.Infrastructure
             public void Dispose() { }
         }
 
-        private sealed class AssetsPlatform : IPlatform
+        internal sealed class AssetsPlatform : IPlatform
         {
             public AssetsPlatform(string root) { FileSystem = new AssetsFileSystem(root); }
             public IFileSystem FileSystem { get; }
@@ -38,7 +38,7 @@ namespace Renvatra.Tests.Infrastructure
             public void Dispose() { }
         }
 
-        private static void Add(ZipArchive zip, string name, string text)
+        internal static void Add(ZipArchive zip, string name, string text)
         {
             using (var writer = new StreamWriter(zip.CreateEntry(name).Open()))
                 writer.Write(text);
