@@ -9,11 +9,9 @@ namespace BRITEVEX.Shared.ApplicationLoading
     /// </summary>
     public class AppUpdateAvailabilityProvider
     {
-        private readonly IDisposable _loginSubscription;
-
         public AppUpdateAvailabilityProvider(SessionEventAggregator sessionEventAggregator)
         {
-            _loginSubscription = sessionEventAggregator.UserLoggedInReplay.Subscribe(OnUserLoggedIn);
+            sessionEventAggregator.UserLoggedInReplay.Subscribe(OnUserLoggedIn);
         }
 
         public bool NewVersionIsAvailable { get; private set; }
