@@ -1,18 +1,24 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Net;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using BRITEVEX.Arena;
 using BRITEVEX.Arena.Init;
 using BRITEVEX.Contracts.Settings;
 using Core.Http;
+using Renvatra.Tests.Infrastructure;
+using SYDENOR.Common;
+using SYDENOR.Common.Resources;
 using XLog;
 using Xunit;
 
 namespace Renvatra.Tests.Arena
 {
+    [Collection("Android device")] // a game made here is GameTimer's default pulse, as the device tests' games are
     public class StagesProviderTests
     {
         private sealed class StagesParams : IGlobalAppParams
@@ -71,6 +77,28 @@ namespace Renvatra.Tests.Arena
             Assert.Equal("https://config.example/prod.yml", stages[0].ConfigUrl);
             Assert.Contains(stages, s => s.Name == "dev3 (unknown)" && s.ConfigUrl == "https://config.example/dev3.yml");
             Assert.Contains(stages, s => s.Name == "qa7 (up)");
+        }
+
+        // the local stages are the files of the app package's DynamicConfig folder, read off its content manager's Storage
+        [Fact]
+        public void Local_stages_are_the_files_of_the_packages_DynamicConfig_folder()
+        {
+            string root = Path.Combine(Path.GetTempPath(), "renvatra-stages-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(root);
+            using (var zip = System.IO.Compression.ZipFile.Open(Path.Combine(root, "package.zip"), ZipArchiveMode.Create))
+            {
+                ResourcesTests.Add(zip, "scene.resolution", "1536\n");
+                ResourcesTests.Add(zip, "DynamicConfig/qa7.yml", "stage: qa7");
+            }
+            // made off the test's synchronization context, which would wait for the game's two ThreadWithContext loops to end
+            var game = Task.Run(() => new RenvatraGame(new ResourcesTests.AssetsPlatform(root), null)).Result;
+            // the resources as SlotsGame.Initialize makes them first (without the device's screen)
+            typeof(SlotsGame).GetProperty("ResourceManager").SetValue(game, new ResourceManager(game));
+
+            var stages = new StagesProvider(game, new StagesParams(), new StagesHttp()).GetLocalStages();
+
+            Assert.EndsWith("qa7.yml [Local]", Assert.Single(stages).Name);
+            Directory.Delete(root, true);
         }
     }
 }
