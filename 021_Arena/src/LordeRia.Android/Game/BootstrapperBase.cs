@@ -320,7 +320,7 @@ namespace BRITEVEX.Arena
             builder.RegisterType<GameIconFactory>().ExternallyOwned();
             builder.RegisterType<GamesRepository>().ExternallyOwned();
             builder.RegisterType<MachinesCleaner>();
-            builder.RegisterType<ExecutionStrategies>();
+            builder.RegisterType<ExecutionStrategies>().AsSelf().As<IExecutionStrategies>();
             builder.RegisterType<NetworkConnectionMonitor>().InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterType<DebugDisplayStub>().As<IDebugDisplay>().SingleInstance();
             builder.RegisterType<HttpClientFactory>().SingleInstance();
