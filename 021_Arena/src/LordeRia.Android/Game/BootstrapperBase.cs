@@ -166,6 +166,7 @@ namespace BRITEVEX.Arena
 			builder.RegisterModule(new RemoteResourcesModule(_remoteResourcesThreadWithContext));
 			builder.RegisterModule(new RemoteAssetsModule(_remoteAssetsThreadWithContext));
             BRITEVEX.AutofacExtensions.AutofacExtensions.RegisterModule(builder, new BRITEVEX.Shared.VipBox.VipBoxModule());
+            BRITEVEX.AutofacExtensions.AutofacExtensions.RegisterModule(builder, new EventBusModule());
 
 			builder.RegisterType<BalanceUpdater>().InstancePerMatchingLifetimeScope("Authenticated");
 			// the user's level (level and score services over the request conveyor): the top panel's experience bar and the slots' balance components take it as IUserInfoService
