@@ -118,7 +118,7 @@ namespace BRITEVEX.Arena
             }).Named<HttpClient>("WithDebugTraceHandler").InstancePerDependency();
 			
             builder.RegisterType<SessionEventAggregator>().InstancePerMatchingLifetimeScope("Authenticated");
-            builder.RegisterType<GameSession>().InstancePerMatchingLifetimeScope("Authenticated");
+            builder.RegisterType<GameSession>().AsSelf().As<BRITEVEX.Contracts.Session.IGameSession>().InstancePerMatchingLifetimeScope("Authenticated");
 
             builder.RegisterType<CacheManager>()
                 .WithParameter((pi, c) => pi.ParameterType == typeof(Core.Storage.IDirectory), (pi, c) => new Core.Storage.FileSystemDirectory(c.ResolveNamed<IDirectory>("ImageCacheDirectory").Path))
