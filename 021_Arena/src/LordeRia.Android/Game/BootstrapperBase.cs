@@ -167,6 +167,14 @@ namespace BRITEVEX.Arena
 			builder.RegisterModule(new RemoteAssetsModule(_remoteAssetsThreadWithContext));
             BRITEVEX.AutofacExtensions.AutofacExtensions.RegisterModule(builder, new BRITEVEX.Shared.VipBox.VipBoxModule());
             BRITEVEX.AutofacExtensions.AutofacExtensions.RegisterModule(builder, new EventBusModule());
+            // messaging as the newer bootstrapper chooses it from the stage's config; its web socket modules are not built, so only the disabled form registers
+            BRITEVEX.AutofacExtensions.AutofacExtensions.OnLateRegisteredComponentActivating<DynamicConfig.IDynamicConfig>(builder, e =>
+            {
+                var messagingBuilder = new ContainerBuilder();
+                if (!e.Instance.Get<bool>("messaging:enabled"))
+                    BRITEVEX.AutofacExtensions.AutofacExtensions.RegisterModule(messagingBuilder, new RenvatraStubMessagingModule());
+                messagingBuilder.Update(e.Context.ComponentRegistry);
+            });
 
 			builder.RegisterType<BalanceUpdater>().InstancePerMatchingLifetimeScope("Authenticated");
 			// the user's level (level and score services over the request conveyor): the top panel's experience bar and the slots' balance components take it as IUserInfoService
