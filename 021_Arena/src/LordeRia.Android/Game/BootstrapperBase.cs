@@ -118,7 +118,7 @@ namespace BRITEVEX.Arena
             }).Named<HttpClient>("WithDebugTraceHandler").InstancePerDependency();
 			
             builder.RegisterType<SessionEventAggregator>().InstancePerMatchingLifetimeScope("Authenticated");
-            builder.RegisterType<GameSession>().InstancePerMatchingLifetimeScope("Authenticated");
+            builder.RegisterType<GameSession>().AsSelf().As<BRITEVEX.Contracts.Session.IGameSession>().InstancePerMatchingLifetimeScope("Authenticated");
 
             builder.RegisterType<CacheManager>()
                 .WithParameter((pi, c) => pi.ParameterType == typeof(Core.Storage.IDirectory), (pi, c) => new Core.Storage.FileSystemDirectory(c.ResolveNamed<IDirectory>("ImageCacheDirectory").Path))
@@ -166,6 +166,15 @@ namespace BRITEVEX.Arena
 			builder.RegisterModule(new RemoteResourcesModule(_remoteResourcesThreadWithContext));
 			builder.RegisterModule(new RemoteAssetsModule(_remoteAssetsThreadWithContext));
             BRITEVEX.AutofacExtensions.AutofacExtensions.RegisterModule(builder, new BRITEVEX.Shared.VipBox.VipBoxModule());
+            BRITEVEX.AutofacExtensions.AutofacExtensions.RegisterModule(builder, new EventBusModule());
+            // messaging as the newer bootstrapper chooses it from the stage's config; its web socket modules are not built, so only the disabled form registers
+            BRITEVEX.AutofacExtensions.AutofacExtensions.OnLateRegisteredComponentActivating<DynamicConfig.IDynamicConfig>(builder, e =>
+            {
+                var messagingBuilder = new ContainerBuilder();
+                if (!e.Instance.Get<bool>("messaging:enabled"))
+                    BRITEVEX.AutofacExtensions.AutofacExtensions.RegisterModule(messagingBuilder, new RenvatraStubMessagingModule());
+                messagingBuilder.Update(e.Context.ComponentRegistry);
+            });
 
 			builder.RegisterType<BalanceUpdater>().InstancePerMatchingLifetimeScope("Authenticated");
 			// the user's level (level and score services over the request conveyor): the top panel's experience bar and the slots' balance components take it as IUserInfoService
@@ -320,7 +329,7 @@ namespace BRITEVEX.Arena
             builder.RegisterType<GameIconFactory>().ExternallyOwned();
             builder.RegisterType<GamesRepository>().ExternallyOwned();
             builder.RegisterType<MachinesCleaner>();
-            builder.RegisterType<ExecutionStrategies>();
+            builder.RegisterType<ExecutionStrategies>().AsSelf().As<IExecutionStrategies>();
             builder.RegisterType<NetworkConnectionMonitor>().InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterType<DebugDisplayStub>().As<IDebugDisplay>().SingleInstance();
             builder.RegisterType<HttpClientFactory>().SingleInstance();
