@@ -43,20 +43,14 @@ namespace Renvatra.Tests.Login
             public string CalculateFootprint() => "android-oc-merge";
         }
 
-        // IAppSettings as AppSettings keeps it: the last login type is the stored one; nothing writes the last login's user id,
-        // read with EarlyBootstrapper's default (empty)
+        // the OneConnect profile and the client type the controller asks for
         public class Settings : DispatchProxy
         {
-            public AppSettings App;
-            public readonly SYDENOR.Common.SettingProperty<string> Empty = new SYDENOR.Common.SettingProperty<string>(string.Empty);
 
             protected override object Invoke(MethodInfo method, object[] args)
             {
                 switch (method.Name)
                 {
-                    case "get_LastLoginType": return (BRITEVEX.Contracts.Session.LoginMode)App.LastLoginType.Value;
-                    case "get_LastLoginUserId":
-                    case "get_LastLoginSessionId": return Empty;
                     case "get_NetworkProfile": return new BRITEVEX.Shared.OneConnect.Model.OneConnectUserInfo("oc-token-1");
                     case "Resolve": return SYDENOR.Common.Model.ClientType.AndroidGoogle;
                     default: throw new InvalidOperationException(method.Name);
@@ -95,11 +89,9 @@ namespace Renvatra.Tests.Login
                 new SessionTrackingSettings(config));
             var facade = new AuthenticationFacade(events, api, null, device, appSettings, new BRITEVEX.Shared.RegistrationReminders.RegistrationReminderSettings(),
                 (session, mode, newVersion) => new GameSession(session, mode, newVersion));
-            var settings = DispatchProxy.Create<IAppSettings, Settings>();
-            ((Settings)(object)settings).App = appSettings;
             var controller = new FacebookLoginController(events, null, null, facade, new ExecutionStrategies(null, null), null, (view, id) => null, null,
                 new BRITEVEX.Social.Settings.SocialNetworkSettings(new SYDENOR.Common.Settings.ApplicationSettingsProvider(new Core.Settings.FilePerKeyValueStorage(
-                    new Core.Storage.FileSystemStorage().OpenDirectory(Path.Combine(_home, "social")), new SYDENOR.Common.Env.JsonObjectSerializer()))), null, null, settings, null,
+                    new Core.Storage.FileSystemStorage().OpenDirectory(Path.Combine(_home, "social")), new SYDENOR.Common.Env.JsonObjectSerializer()))), null, null, appSettings, null,
                 DispatchProxy.Create<SYDENOR.Common.Env.IClientTypeResolver, Settings>(), null, null,
                 DispatchProxy.Create<BRITEVEX.Shared.OneConnect.Model.IOneConnectProfileProvider, Settings>(), null, null, null,
                 (UserServiceFeatureFilter)RuntimeHelpers.GetUninitializedObject(typeof(UserServiceFeatureFilter)));

@@ -71,7 +71,9 @@ namespace BRITEVEX.Shared.Login
 
             var data = _gameSessionFactory(
                 ServerSession.CreateStandalone(data1.user_id, data1.session_id, _deviceInfo.SocialNetworkClientType),
-                LoginMode.OneConnect,
+                // the session is a standalone one (no social profile), as this generation's checks of the session's mode take it;
+                // the last login (above) tells OneConnect apart for the login and the Facebook association
+                LoginMode.Standalone,
                 (response.ErrorCode == -705L));
             data.IsFirstLogin = (response.ErrorCode == 1L);
             data.WelcomeBonus = data1.welcome_bonus;
@@ -86,7 +88,7 @@ namespace BRITEVEX.Shared.Login
 
             if (data.IsFirstLogin)
             {
-                _eventAggregator.UserRegistered.OnNext(LoginMode.OneConnect);
+                _eventAggregator.UserRegistered.OnNext(LoginMode.Standalone);
             }
 
             _eventAggregator.UserLoggedIn.OnNext(data);

@@ -66,10 +66,11 @@ namespace BRITEVEX.Shared.Settings
             set { Show(nameof(Guid), value, Guid); }
         }
 
+        // the guid's secure copy (LegacyLoginController compares the two): the guid until written
         global::SYDENOR.Common.SettingProperty<string> IAppSettings.SecureGuid
         {
-            get { return Shown("SecureGuid", Stored<string>("SecureGuid")); }
-            set { Show("SecureGuid", value, Stored<string>("SecureGuid")); }
+            get { return Shown("SecureGuid", Stored("SecureGuid", Guid.GetValueOrDefault())); }
+            set { Show("SecureGuid", value, Stored("SecureGuid", Guid.GetValueOrDefault())); }
         }
 
         global::SYDENOR.Common.SettingProperty<string> IAppSettings.Udid => Shown(nameof(Udid), Udid);
