@@ -27,17 +27,6 @@ namespace Renvatra.Tests.Login
     // device's guest account to the Facebook user, so the Facebook login answers the guest's account.
     public class AccountMergeTests : IDisposable
     {
-        private class IdService : IIdService
-        {
-            public Task FillIdentificationAsync(IDeviceIdentification identification)
-            {
-                identification.AndroidId = "android-merge";
-                return Task.CompletedTask;
-            }
-
-            public string CalculateFootprint() => "android-merge";
-        }
-
         private readonly GameServer _server = new GameServer().Start();
         private readonly string _home = Path.Combine(Path.GetTempPath(), "renvatra-merge-" + Guid.NewGuid().ToString("N"));
 
@@ -56,7 +45,7 @@ namespace Renvatra.Tests.Login
             var settings = new ApplicationSettingsProvider(new SYDENOR.Common.Env.FilePerKeyValueStorage(new SyncPclStorage.NET.SyncStorage().OpenDirectory(_home)));
             var config = DynamicConfigFactory.CreateConfig(new JsonDynamicConfigTokenizer(), new MemoryStream(System.Text.Encoding.UTF8.GetBytes("{}")));
             config.Build(new DynamicConfigOptions());
-            var api = new AuthenticationApi(manager, new AppSettings(settings), new IdService(), device, null,
+            var api = new AuthenticationApi(manager, new AppSettings(settings), new AuthenticationApiTests.IdService(), device, null,
                 new SessionTrackingService(new SessionTrackingParameters(settings), new SessionEventAggregator(), new RootEventAggregator()),
                 new SessionTrackingSettings(config));
             var lobby = new LobbyRawApi(manager, device);

@@ -42,7 +42,7 @@ namespace Renvatra.Tests.Login
             }
         }
 
-        private class IdService : IIdService
+        internal class IdService : IIdService
         {
             public Task FillIdentificationAsync(IDeviceIdentification identification)
             {

@@ -32,17 +32,6 @@ namespace Renvatra.Tests.Login
     // login the OneConnect login recorded and joins the OneConnect account to the Facebook user on stubs/Server.
     public class FacebookOneConnectMergeTests : IDisposable
     {
-        private class IdService : IIdService
-        {
-            public Task FillIdentificationAsync(IDeviceIdentification identification)
-            {
-                identification.AndroidId = "android-oc-merge";
-                return Task.CompletedTask;
-            }
-
-            public string CalculateFootprint() => "android-oc-merge";
-        }
-
         // the OneConnect profile and the client type the controller asks for
         public class Settings : DispatchProxy
         {
@@ -84,7 +73,7 @@ namespace Renvatra.Tests.Login
             config.Build(new DynamicConfigOptions());
             var appSettings = new AppSettings(provider);
             var events = new SessionEventAggregator();
-            var api = new AuthenticationApi(manager, appSettings, new IdService(), device, null,
+            var api = new AuthenticationApi(manager, appSettings, new AuthenticationApiTests.IdService(), device, null,
                 new SessionTrackingService(new SessionTrackingParameters(provider), events, new RootEventAggregator()),
                 new SessionTrackingSettings(config));
             var facade = new AuthenticationFacade(events, api, null, device, appSettings, new BRITEVEX.Shared.RegistrationReminders.RegistrationReminderSettings(),

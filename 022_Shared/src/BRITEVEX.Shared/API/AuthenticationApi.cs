@@ -147,12 +147,18 @@ namespace BRITEVEX.Shared.API
             {
                 throw new UserIsNotRegisteredException(MergeRpc.ToString());
             }
+            await MergeStandalone(socialSession.UserId, accessToken, snId).ConfigureAwait(false);
+        }
+
+        // The merge request of this device's guest account (its registration's login token) with the social user.
+        private async Task MergeStandalone(string socialUserId, string accessToken, string snId)
+        {
             await MakeRequestSafe<UserServiceDto.RegisterResponse>(MergeRpc, () => new MergeRequest
             {
                 loginToken = _standaloneLoginToken,
                 facebookAccessToken = accessToken,
                 snId = snId,
-                socialUserId = socialSession.UserId
+                socialUserId = socialUserId
             }, false).ConfigureAwait(false);
         }
 
@@ -165,13 +171,7 @@ namespace BRITEVEX.Shared.API
             {
                 return;
             }
-            await MakeRequestSafe<UserServiceDto.RegisterResponse>(MergeRpc, () => new MergeRequest
-            {
-                loginToken = _standaloneLoginToken,
-                facebookAccessToken = accessToken,
-                snId = snId,
-                socialUserId = socialSession.UserId
-            }, false).ConfigureAwait(false);
+            await MergeStandalone(socialSession.UserId, accessToken, snId).ConfigureAwait(false);
         }
 
         // Joins the OneConnect user's account (its registration's login token) to the Facebook user, on the same merge route:

@@ -17,8 +17,8 @@ namespace BRITEVEX.Shared.Login
     /// The newer login's forms (LegacyLoginController): a social user of the newer social layer, and the OneConnect
     /// account. A OneConnect account has no social profile and asks no permissions (as Contracts.Session's
     /// OneConnectLoginMode says), yet the first commit's callers tell it apart (the start's LastLoginWasOneConnect,
-    /// FacebookLoginController's merge, ReloginExecutor): its session and the last login are LoginMode.OneConnect; the
-    /// server registers its token as the device's social client type.
+    /// FacebookLoginController's merge): the last login is LoginMode.OneConnect, while its session is a standalone one, as
+    /// this generation's checks of the session's mode take it; the server registers its token as the device's social client type.
     /// </summary>
     public partial class AuthenticationFacade
     {
