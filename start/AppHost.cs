@@ -1,4 +1,4 @@
-// The start (issue 10): plays Android's part for the app and no more. It creates the app's Application and launcher
+// The start: plays Android's part for the app and no more. It creates the app's Application and launcher
 // Activity through the Android stand-in (stubs/Android: Instrumentation runs the lifecycle, Looper.MainLooper.RunPending
 // runs the main thread's queued work, which includes Evtero's frames), hands typed touches and the back key to the
 // activity, and starts stubs/Server's GameServer on 127.0.0.1, to which the app's own settings are pointed.

@@ -1,4 +1,4 @@
-// The start (issue 10): runs the app on the stand-ins with stubs/Server, and reads typed commands.
+// The start: runs the app on the stand-ins with stubs/Server, and reads typed commands.
 //   dotnet run --project start
 using System;
 using System.Collections.Concurrent;
