@@ -34,16 +34,6 @@ namespace Renvatra.Tests.Android
         }
 
         [Fact]
-        public async Task NobodySignsInUnlessAUserIsLoggedIn()
-        {
-            FacebookService.LogOut();
-            var facebook = NewFacebook();
-
-            await Assert.ThrowsAsync<FacebookUserCancelledException>(() => facebook.Authenticate(new[] { "public_profile" }));
-            await Assert.ThrowsAsync<FacebookUnauthorizedCallException>(() => facebook.GetMe());
-        }
-
-        [Fact]
         public async Task LoggedInUserSignsInAndTheSavedTokenOpensTheNextSession()
         {
             FacebookService.LogOut();

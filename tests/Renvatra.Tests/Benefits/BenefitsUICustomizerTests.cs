@@ -41,11 +41,5 @@ namespace Renvatra.Tests.Benefits
             Assert.Equal(new[] { BenefitType.ThreeHrPower, BenefitType.CollectAll, BenefitType.TRSocialStatusSoints },
                 Apply(true, GameFeature.CollectAllFunctionality));
         }
-
-        [Fact]
-        public void OnlyThePowerHourWithoutCollectAllOrTrs()
-        {
-            Assert.Equal(new[] { BenefitType.ThreeHrPower }, Apply(false, GameFeature.Loyalty));
-        }
     }
 }

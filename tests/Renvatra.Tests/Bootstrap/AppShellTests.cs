@@ -35,11 +35,12 @@ namespace Renvatra.Tests.Bootstrap
         {
             var authenticated = RunUntilTheLobbyLoads(BuildContainer(), out _);
 
-            Assert.NotNull(authenticated.Resolve<TopPanelController>());
-            Assert.NotNull(authenticated.Resolve<BottomPanelController>());
+            authenticated.Resolve<TopPanelController>();
+            authenticated.Resolve<BottomPanelController>();
             // the load (stopped here by its splash) gives the session the lobby's features before the root makes the lobby
             authenticated.Resolve<GameSession>().SetGameFeatures(new GameFeatures(new BRITEVEX.Shared.API.Model.FeatureDto[0]));
-            Assert.NotNull(authenticated.Resolve<ArenaController>());
+            // the lobby runs its commands in the scope of the logged-in player
+            Assert.Same(authenticated.Resolve<BRITEVEX.AutofacExtensions.Factories.CommandFactory>(), authenticated.Resolve<ArenaController>().CommandFactory);
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using Xunit;
 
 namespace Renvatra.Tests.Common
 {
+    [Collection("Android device")] // the app's runs use the same counts
     public class TaskUtilsTests
     {
         private event Action<float> FramePulsate;
@@ -55,9 +56,11 @@ namespace Renvatra.Tests.Common
             var task = TaskUtils.Run(() => { started.Set(); release.Wait(); });
             started.Wait();
 
-            Assert.True(TaskUtils.RunningTasks >= 1);
+            var running = TaskUtils.RunningTasks;
+            Assert.True(running >= 1);
             release.Set();
             await task;
+            Assert.Equal(running - 1, TaskUtils.RunningTasks);
         }
     }
 }

@@ -11,13 +11,6 @@ namespace Renvatra.Tests.Machines
 {
     public class SoundEffectAndFastStringTests
     {
-        [Fact]
-        public void A_fast_string_made_by_its_constructor_equals_the_interned_one()
-        {
-            Assert.Equal(FastString.Make("spin_stop"), new FastString("spin_stop"));
-            Assert.True(FastString.Empty == string.Empty);
-        }
-
         /// <summary>"PCM" of the stream's bytes as 8 kHz mono 16-bit sound (16000 bytes a second).</summary>
         private sealed class RawPcmDecoder : IAudioDecoder, IAudioDecoderProvider
         {

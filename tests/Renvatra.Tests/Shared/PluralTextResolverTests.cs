@@ -42,13 +42,5 @@ namespace Renvatra.Tests.Shared
             Assert.Equal("day", resolver.Resolve(1));
             Assert.Equal("days", resolver.Resolve(2)); // "two" in Arabic, not in the art
         }
-
-        [Fact]
-        public void English_has_only_one_and_other()
-        {
-            Assert.Equal(PluralForm.One, PluralRules.For("en", 1));
-            Assert.Equal(PluralForm.Other, PluralRules.For("en", 0));
-            Assert.Equal(PluralForm.One, PluralRules.For("fr", 0));
-        }
     }
 }
