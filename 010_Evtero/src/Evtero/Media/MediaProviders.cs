@@ -49,10 +49,10 @@ namespace Evtero.Media
             return GetProvider<Evtero.Content.IImageProvider>();
         }
 
-        /// <summary>The video decoder: the stand-in for the native Bink decoder (reads the file's header).</summary>
+        /// <summary>The video decoder: Bink videos (Evtero.Video.BinkVideoDecoder).</summary>
         public Evtero.Video.IVideoDecoder GetVideoDecoder(System.IO.Stream stream)
         {
-            return Evtero.Video.StandInVideoDecoder.FromStream(stream);
+            return Evtero.Video.BinkVideoDecoder.FromStream(stream);
         }
 
         /// <summary>The scene description in the stream, read as JSON; null when it is not a JSON object.</summary>

@@ -5,7 +5,7 @@ namespace Evtero.Android.Content
 {
 	/// <summary>
 	/// The content decoders of the Android platform: the image decoder registered with the platform's media providers
-	/// and, for video, the stand-in of the native Bink decoder (Evtero.Video.StandInVideoDecoder).
+	/// and, for video, the Bink decoder (Evtero.Video.BinkVideoDecoder).
 	/// </summary>
 	public sealed class AndroidContentProviderFactory : IContentProvidersFactory
 	{
@@ -23,7 +23,7 @@ namespace Evtero.Android.Content
 
 		public Evtero.Video.IVideoDecoder GetVideoDecoder(System.IO.Stream stream)
 		{
-			return Evtero.Video.StandInVideoDecoder.FromStream(stream);
+			return Evtero.Video.BinkVideoDecoder.FromStream(stream);
 		}
 
 		public Evtero.ContentV2.ISceneProvider GetSceneProvider(System.IO.Stream stream)
