@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Evtero;
 using Evtero.Graphics;
 using Evtero.Scene.V3;
+using Evtero.Sprite;
 using Xunit;
 
 namespace Renvatra.Tests.EvteroNodes
@@ -41,6 +42,26 @@ namespace Renvatra.Tests.EvteroNodes
             host.Frame();
 
             Assert.Equal(new[] { "back", "top" }, drawn);
+        }
+
+        [Fact]
+        public void A_sprite_node_draws_its_frame_through_the_sprite_batch_into_the_gl_stand_in()
+        {
+            var host = new NodeTestGame();
+            var device = host.Game.GraphicsDevice;
+            var texture = device.CreateTexture<Texture2D>(SurfaceFormat.Rgba8888, 4, 4, true);
+            var sprite = new SpriteNode(host.Game) { Hidden = true };
+            sprite.SpriteFrameSheetReference = new SpriteFrameSheet(texture, new[] { SpriteFrame.Create(texture) });
+            var root = new ContainerNode(host.Game);
+            root.AddChild(sprite);
+            host.Game.AddComponent(root);
+
+            host.Frame();
+            var withoutTheSprite = device.Info.DrawCallsCount;
+            sprite.Hidden = false;
+            host.Frame();
+
+            Assert.True(device.Info.DrawCallsCount - withoutTheSprite > withoutTheSprite, "the sprite node drew nothing");
         }
     }
 }

@@ -39,6 +39,7 @@ namespace Renvatra.Tests.EvteroNodes
 
         public NodeTestGame()
         {
+            StaticIndexBuffer.Initialize(_device); // as the platform does once its adapter is ready
             Game = new Game(this);
             Game.Run();
         }

@@ -5,10 +5,11 @@ namespace Evtero.Renderers
 {
     /// <summary>
     /// Shows one frame of a sprite frame sheet in a box of Size, placed by StretchMode and the alignments.
-    /// Keeps that state; draws no pixels (a stand-in for the GL renderer).
     /// </summary>
     public class SpriteRenderer : AbstractSpriteRenderer
     {
+        private readonly Graphics.Sprite _sprite = new Graphics.Sprite();
+
         public Size Size { get; set; }
 
         public StretchMode StretchMode { get; set; }
@@ -22,5 +23,19 @@ namespace Evtero.Renderers
 
         /// <summary>Whether what falls outside the Size box is cut off.</summary>
         public bool ClipToBounds { get; set; }
+
+        /// <summary>Draws the frame into the sprite batch as the older generation's Sprite does (None and Center: its own size).</summary>
+        public bool Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, ISpriteBatchDrawer spriteBatch)
+        {
+            _sprite.SpriteFrameSheet = SpriteFrameSheet;
+            _sprite.Frame = Frame;
+            _sprite.HorizontalAlignment = HorizontalAlignment;
+            _sprite.VerticalAlignment = VerticalAlignment;
+            _sprite.DimensionSource = StretchMode == StretchMode.None || StretchMode == StretchMode.Center ? DimensionSource.Frame
+                : StretchMode == StretchMode.Stretch ? DimensionSource.Size : DimensionSource.ProportionalSize;
+            _sprite.DimensionSourceScale = StretchDirection == StretchDirection.Both ? DimensionSourceScale.Both
+                : StretchDirection == StretchDirection.UpOnly ? DimensionSourceScale.UpOnly : DimensionSourceScale.DownOnly;
+            return _sprite.Draw(position, origin, transform, color, Size, spriteBatch);
+        }
     }
 }

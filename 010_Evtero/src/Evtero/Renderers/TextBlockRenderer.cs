@@ -72,6 +72,25 @@ namespace Evtero.Renderers
             return _formater.FormatLines(Tokenizer.Tokenize(text), Context, Size, false).Bounds;
         }
 
+        /// <summary>Draws the wrapped lines into the quad batch, each line below the one before by its advance.</summary>
+        public override void Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, Graphics.Batching.QuadBatch quadBatch)
+        {
+            if (string.IsNullOrEmpty(DisplayText))
+                return;
+            float top = 0;
+            foreach (var line in _formater.FormatLines(Tokenizer.Tokenize(DisplayText), Context, Size, false).Lines)
+            {
+                if (line.Glyphs != null && line.Glyphs.Length > 0)
+                {
+                    var vertices = new VertexPosition2DColorTexture[line.Glyphs.Length * 4];
+                    Graphics.TextRenderer.GlyphQuads(line, 0, top, color, vertices);
+                    quadBatch.BeginBatch(line.Texture, line.Glyphs.Length);
+                    quadBatch.AddQuads(vertices, line.Glyphs.Length, ref position, ref origin, ref transform, ref color);
+                }
+                top += line.LineAdvance;
+            }
+        }
+
         protected override void OnLayoutChanged()
         {
             _markUp = null;

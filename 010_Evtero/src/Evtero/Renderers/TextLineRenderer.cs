@@ -67,7 +67,7 @@ namespace Evtero.Renderers
         /// Draws the line into the quad batch: one quad on the glyph map's texture per glyph, its glyph's width and
         /// the line's height, the pen moving by the glyph's advance (the glyphs carry no texture rectangles here).
         /// </summary>
-        public void Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, Graphics.Batching.QuadBatch quadBatch)
+        public override void Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, Graphics.Batching.QuadBatch quadBatch)
         {
             var parameters = Context.GetRenderParameters(Text);
             var glyphs = parameters.Glyphs;

@@ -6,7 +6,7 @@ namespace Evtero.Renderers
     /// <summary>
     /// Keeps a text and the glyph map it is shown with; TextBounds is worked out from the glyph metrics
     /// (again after the text, the glyph map, its glyphs or the Size change). Size is the box the text is laid in.
-    /// TextChanged gets the new text. Draws no pixels: the renderer is a stand-in for the GL one.
+    /// TextChanged gets the new text. Draw puts its glyphs' quads into the frame's quad batch.
     /// </summary>
     public abstract class TextRenderer : ITextRenderer
     {
@@ -114,6 +114,9 @@ namespace Evtero.Renderers
         }
 
         protected abstract Size MeasureText(string text);
+
+        /// <summary>Draws the laid-out text into the quad batch, one quad per glyph.</summary>
+        public abstract void Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, Graphics.Batching.QuadBatch quadBatch);
 
         /// <summary>Called each time the laid-out text may have changed (text, glyph map, box, spacing).</summary>
         protected virtual void OnLayoutChanged()

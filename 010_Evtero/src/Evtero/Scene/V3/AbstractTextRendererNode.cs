@@ -18,6 +18,12 @@ namespace Evtero.Scene.V3
             set { TextRenderer.Text = value; }
         }
 
+        public override void Draw(Graphics.RenderContext renderContext)
+        {
+            var world = TransformModel.WorldTransform;
+            TextRenderer.Draw(world.Position, TransformModel.Origin, world.Transform, TransformModel.WorldColor, renderContext.QuadBatch);
+        }
+
         public override Rectangle BoundingRect
         {
             get { return base.BoundingRect; }

@@ -3,8 +3,22 @@ namespace Evtero.Scene.V3
     /// <summary>A leaf node drawing a nine-patch image stretched over its BoundingRect.</summary>
     public class NinePatchNode : AbstractNode
     {
+        private readonly Graphics.NinePatchSprite _sprite = new Graphics.NinePatchSprite();
+
         public NinePatchNode(Game game) : base(game)
         {
+        }
+
+        /// <summary>The nine-patch frames the node shows (frame Frame).</summary>
+        public Graphics.NinePatchSprite NinePatchSprite
+        {
+            get { return _sprite; }
+        }
+
+        public override void Draw(Graphics.RenderContext renderContext)
+        {
+            var world = TransformModel.WorldTransform;
+            _sprite.Draw(world.Position, TransformModel.Origin, world.Transform, TransformModel.WorldColor, BoundingRect.Size, renderContext.BatchStateManager);
         }
     }
 }

@@ -11,5 +11,11 @@ namespace Evtero.Scene.V3
         }
 
         public SpriteRenderer SpriteRenderer { get; private set; }
+
+        public override void Draw(Graphics.RenderContext renderContext)
+        {
+            var world = TransformModel.WorldTransform;
+            SpriteRenderer.Draw(world.Position, TransformModel.Origin, world.Transform, TransformModel.WorldColor, renderContext.BatchStateManager);
+        }
     }
 }

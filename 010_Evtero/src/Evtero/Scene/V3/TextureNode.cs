@@ -15,5 +15,11 @@ namespace Evtero.Scene.V3
         {
             get { return _textureRenderer; }
         }
+
+        public override void Draw(Graphics.RenderContext renderContext)
+        {
+            var world = TransformModel.WorldTransform;
+            _textureRenderer.Draw(world.Position, TransformModel.Origin, world.Transform, TransformModel.WorldColor, renderContext.BatchStateManager);
+        }
     }
 }
