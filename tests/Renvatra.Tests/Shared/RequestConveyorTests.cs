@@ -46,7 +46,7 @@ namespace Renvatra.Tests.Shared
 
             _communicator = new CommonServerCommunicator(_baseUrl);
             var httpService = new HttpService(() => new HttpClient(), HttpThrottler.NullThrottler);
-            var manager = new ApiRequestManager(new JsonFormatter(), httpService, new UriResolver(),
+            var manager = new ApiRequestManager(new JsonFormatter(), httpService, new UriResolver(_baseUrl),
                 new DefaultApiLogger(), new CacheControlHttpClientConfigurator());
             _conveyor = new RequestConveyor(manager) { Steps = new IRequestConveyorStep[] { new RepeatRequestConveyorStep() } };
         }
