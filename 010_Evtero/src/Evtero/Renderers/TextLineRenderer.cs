@@ -52,15 +52,19 @@ namespace Evtero.Renderers
 
         public VAlignment VerticalAlignment { get; set; }
 
+        private readonly Graphics.TextRenderer _glyphRenderer = new Graphics.TextRenderer();
+
         /// <summary>
-        /// Lays the line into the box of the given size (Size follows it). Like the rest of this
-        /// renderer it draws no pixels (the glyph maps hold no glyph rectangles here), so it never breaks the batch.
+        /// Lays the line into the box of the given size (Size follows it) and draws its glyphs' quads into the sprite
+        /// batch, placed in the box by the alignments (the older text labels' form).
         /// </summary>
         public bool Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, Size size, SpriteBatchManager manager)
         {
             if (!Size.Equals(size))
                 Size = size;
-            return false;
+            _glyphRenderer.HorizontalAlignment = HorizontalAlignment;
+            _glyphRenderer.VerticalAlignment = VerticalAlignment;
+            return _glyphRenderer.Draw(Context.GetRenderParameters(Text), position, origin, transform, color, size, manager);
         }
 
         /// <summary>
