@@ -216,16 +216,23 @@ namespace BRITEVEX.Arena
 
             builder.RegisterType<AutoLoginPreprocessor>().As<IRequestPreprocessor>().InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterType<SessionLostExceptionHandler>().As<IExceptionProcessor>().InstancePerMatchingLifetimeScope("Authenticated");
-            builder.RegisterType<AuthenticationApi>();
+            builder.RegisterType<AuthenticationApi>().WithParameter(ResolvedParameter.ForNamed<ApiRequestManager>(NetworkModule.Unwired));
             
-            builder.RegisterType<LobbyRawApi>();
+            builder.RegisterType<LobbyRawApi>().WithParameter(ResolvedParameter.ForNamed<ApiRequestManager>(NetworkModule.Unwired));
             builder.RegisterType<LobbyApi>().AsSelf().AsImplementedInterfaces().InstancePerMatchingLifetimeScope("Authenticated").PropertiesAutowired();
             builder.RegisterType<GameApi>().InstancePerMatchingLifetimeScope("Authenticated").PropertiesAutowired();
             builder.RegisterType<BonusApi>().AsSelf().AsImplementedInterfaces().InstancePerMatchingLifetimeScope("Authenticated").PropertiesAutowired();
             builder.RegisterType<NreGameApi>().InstancePerMatchingLifetimeScope("Authenticated").PropertiesAutowired();
-            builder.RegisterType<ApiRequestManager>().InstancePerLifetimeScope();
+            // the lobby's calls carry the session in their headers (as NetworkModule joins them); the login's, made before there is one, go unwired
+            builder.RegisterType<BRITEVEX.Shared.ApiCommunication.HeaderParametersConfigurator>();
+            builder.RegisterType<BRITEVEX.Shared.ApiCommunication.CdnHeaderParametersGuard>().As<BRITEVEX.Shared.ApiCommunication.IHeaderParametersGuard>();
+            builder.RegisterType<ApiRequestManager>().InstancePerLifetimeScope().Named<ApiRequestManager>(NetworkModule.Unwired);
+            builder.RegisterType<ApiRequestManager>()
+                .WithParameter((pi, c) => pi.ParameterType == typeof(ApiCommunication.API.Infra.IHttpClientConfigurator),
+                    (pi, c) => new BRITEVEX.Shared.ApiCommunication.HeaderParametersHttpClientConfigurator(c.Resolve<ApiCommunication.API.Infra.IHttpClientConfigurator>(), c.Resolve<BRITEVEX.Shared.ApiCommunication.HeaderParametersConfigurator>(), c.Resolve<BRITEVEX.Shared.ApiCommunication.IHeaderParametersGuard>()))
+                .InstancePerLifetimeScope();
             builder.RegisterType<UriResolver>().As<UriResolver>().SingleInstance();
-            builder.Register(c => new ApiCommunication.API.Infra.UriResolver(c.Resolve<DynamicConfig.IDynamicConfig>().Get<string>("stage_data:vs_server_path"))).SingleInstance();
+            builder.Register(c => new ApiCommunication.API.Infra.UriResolver(c.Resolve<DynamicConfig.IDynamicConfig>().Get<string>("stage_data:vs_server_path"))).AsSelf().As<ApiCommunication.Network.IApiUriResolver>().SingleInstance();
             builder.RegisterType<ApiCommunication.Logger.DefaultApiLogger>().As<ApiCommunication.Logger.IApiLogger>().SingleInstance();
             builder.RegisterType<ApiCommunication.API.Infra.CacheControlHttpClientConfigurator>().As<ApiCommunication.API.Infra.IHttpClientConfigurator>().SingleInstance();
 

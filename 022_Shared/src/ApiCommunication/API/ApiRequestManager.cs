@@ -147,7 +147,7 @@ namespace ApiCommunication.API
                         client => _httpClientConfigurator?.Configure(client, JsonCallAddress)).ConfigureAwait(false);
                 }
                 if (response.IsSuccessful)
-                    return new BRITEVEX.Shared.API.Infra.JsonApiResponse(response, _dtoFormatter);
+                    return new BRITEVEX.Shared.API.Infra.JsonApiResponse(response);
             }
 
             Exception cause = null;

@@ -1,24 +1,32 @@
 using System;
+using System.IO;
 using ApiCommunication.Exceptions;
 using Core.Http;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using SYDENOR.Common.Dal.Communicators;
-using SYDENOR.Common.Network;
 
 namespace BRITEVEX.Shared.API.Infra
 {
     // The newer lobby server's answer to a JsonApiRequest, in the common server form ({data, service: {errorCode}}).
     // ToUniformResponse reads it as its data or its error code; the codes every call shares (-702: the app must be
     // updated, -16: the server is under maintenance) throw as they do through ApiBase.
+    // The text is parsed where the answer is made (SendRequest, off the game thread): the callers read it on any thread.
     public class JsonApiResponse
     {
         private static readonly CommonServerCommunicator Communicator = new CommonServerCommunicator();
 
-        private readonly IDtoFormatter _dtoFormatter;
+        private readonly JToken _json;
 
-        public JsonApiResponse(HttpResponse<string> httpResponse, IDtoFormatter dtoFormatter)
+        public JsonApiResponse(HttpResponse<string> httpResponse)
         {
             HttpResponse = httpResponse;
-            _dtoFormatter = dtoFormatter;
+            var text = httpResponse.GetResult();
+            if (!string.IsNullOrEmpty(text))
+            {
+                // dates stay the text they were, as a DTO's string fields read them
+                _json = JToken.ReadFrom(new JsonTextReader(new StringReader(text)) { DateParseHandling = DateParseHandling.None });
+            }
         }
 
         public HttpResponse<string> HttpResponse { get; }
@@ -34,8 +42,7 @@ namespace BRITEVEX.Shared.API.Infra
 
         public global::ApiCommunication.Network.UniformResponse<T> ToUniformResponse<T>()
         {
-            var text = HttpResponse.GetResult();
-            if (string.IsNullOrEmpty(text))
+            if (_json == null)
             {
                 return new global::ApiCommunication.Network.UniformResponse<T>(default(T));
             }
@@ -43,11 +50,11 @@ namespace BRITEVEX.Shared.API.Infra
             global::ApiCommunication.Network.UniformResponse<T> response;
             try
             {
-                response = Communicator.ProcessResponse<T>(t => _dtoFormatter.Deserialize(t, text));
+                response = Communicator.ProcessResponse<T>(t => _json.ToObject(t));
             }
             catch (Exception e) when (!(e is InvalidResponseException))
             {
-                response = Communicator.ProcessErrorResponse<T>(t => _dtoFormatter.Deserialize(t, text));
+                response = Communicator.ProcessErrorResponse<T>(t => _json.ToObject(t));
             }
 
             switch (response.ErrorCode)
