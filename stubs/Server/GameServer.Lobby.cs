@@ -181,6 +181,10 @@ namespace Renvatra.Stubs.Server
             {
                 return CommonResult(new { balance = player.PiggyBank, isPiggyBankPopupShown = false, goal = PiggyBankGoal, piggyCap = PiggyBankGoal * 2 });
             }
+            if (route == "lobby/gamesInfo")
+            {
+                return GamesInfo();
+            }
             return CommonError(UnknownCommand);
         }
 
