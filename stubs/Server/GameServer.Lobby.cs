@@ -185,6 +185,10 @@ namespace Renvatra.Stubs.Server
             {
                 return GamesInfo();
             }
+            if (route == "lobby/v2/features")
+            {
+                return FeaturesAsked(request);
+            }
             return CommonError(UnknownCommand);
         }
 

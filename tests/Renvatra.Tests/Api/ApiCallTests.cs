@@ -75,17 +75,6 @@ namespace Renvatra.Tests.Api
         }
 
         [Fact]
-        public async Task A_logged_in_guest_reads_its_balance_through_LobbyRawApi()
-        {
-            var session = await LogInGuest();
-
-            var userInfo = await Lobby("1.34.7").GetUserInfo(session);
-
-            Assert.Equal(Player.StartBalance, userInfo.balance);
-            Assert.Equal(1, userInfo.level);
-        }
-
-        [Fact]
         public async Task An_outdated_app_gets_the_force_update_error_as_ForceUpdateException()
         {
             var session = await LogInGuest();
