@@ -5,6 +5,7 @@ using Autofac;
 using BRITEVEX.Arena;
 using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.Common.Model;
+using RemoteResources;
 using Renvatra.Stubs.Server;
 using Renvatra.Tests.Bootstrap;
 using Xunit;
@@ -23,15 +24,14 @@ namespace Renvatra.Tests.Lobby
             // the splash the load shows first: a blank scene object, as its scenes would make it
             typeof(SpinnerSplash).GetField("_splash", BindingFlags.NonPublic | BindingFlags.Instance)
                 .SetValue(_game.Navigator.Splash, new global::Evtero.Scene.SceneObject(_game));
-            var session = RunUntilTheLobbyLoads(BuildContainer(), out _).Resolve<GameSession>();
+            var container = BuildContainer();
+            var session = RunUntilTheLobbyLoads(container, out _).Resolve<GameSession>();
 
-            try
-            {
-                RunUntil(() => session.Games != null);
-            }
-            catch (Autofac.Core.DependencyResolutionException e) when (e.InnerException?.InnerException is NullReferenceException)
-            {
-            }
+            // the load runs until its job builds the top panel, which has no art here; the session has taken the server's state by then
+            var end = Record.Exception(() => RunUntil(() => false));
+            Assert.True(end is Autofac.Core.DependencyResolutionException && end.InnerException?.InnerException is NullReferenceException, end?.ToString());
+            // the remote resources the load ran have taken the machines on their own thread
+            container.ResolveNamed<ThreadWithContext>("RemoteResourceManagerSync").Send(() => { });
 
             Assert.Equal(GameServer.Machines, session.Games.All.Select(g => g.GameId));
             var machine = session.Games.All.Last();
