@@ -19,10 +19,11 @@ namespace Renvatra.Stubs.Server
 {
     public partial class GameServer : IDisposable
     {
-        // The server's error codes (the client maps -702 to ForceUpdateException, -16 to ServerUnderMaintenanceException;
+        // The server's error codes (the client maps -702 to ForceUpdateException, -16 to ServerUnderMaintenanceException,
+        // relogs in on -11, a lost session;
         // -705 is an answer the older client does not treat as an error).
         public const long UnknownCommand = -1;
-        public const long InvalidSession = -3;
+        public const long InvalidSession = -11;
         public const long NotEnoughCoins = -7;
         public const long BonusNotReady = -705;
         public const long ForceUpdate = -702;
@@ -218,6 +219,10 @@ namespace Renvatra.Stubs.Server
                 guest.SocialKey = socialKey;
                 return Json(new { loginToken = guest.LoginToken });
             }
+            if (IsLoginRoute(route) && LoginRefusal(request) is string refusal)
+            {
+                return refusal;
+            }
             // A OneConnect player registers its OneConnect token (the user service's OneConnect "registration").
             if (route.StartsWith("register/") || route == "registration/mobile/accesstoken" || route == "registration")
             {
@@ -234,6 +239,7 @@ namespace Renvatra.Stubs.Server
                     return Json(new { error = "unknown token" });
                 }
                 player.SessionToken = NewSessionToken(player);
+                SessionIssued(player);
                 player.RefreshToken = NewToken();
                 return Json(new { sessionToken = player.SessionToken, refreshToken = player.RefreshToken });
             }
@@ -311,8 +317,7 @@ namespace Renvatra.Stubs.Server
             {
                 return MainError(UnderMaintenanceCode, "under maintenance");
             }
-            var appVersion = Get(request, "app_version");
-            if (appVersion != null && Version.TryParse(appVersion, out var version) && version < Version.Parse(MinimalAppVersion))
+            if (IsOutdated(Get(request, "app_version")))
             {
                 return MainError(ForceUpdate, "update required");
             }
@@ -465,7 +470,7 @@ namespace Renvatra.Stubs.Server
         private Player SessionPlayer(Dictionary<string, string> request)
         {
             var session = Get(request, "session_id");
-            return session == null ? null : Find(p => p.SessionToken == session);
+            return session == null ? null : Find(p => p.SessionToken == session && KeepsSession(p));
         }
 
         private Player Find(Func<Player, bool> match)

@@ -216,7 +216,7 @@ namespace BRITEVEX.Arena
 
             builder.RegisterType<AutoLoginPreprocessor>().As<IRequestPreprocessor>().InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterType<SessionLostExceptionHandler>().As<IExceptionProcessor>().InstancePerMatchingLifetimeScope("Authenticated");
-            builder.RegisterType<AuthenticationApi>();
+            builder.RegisterType<AuthenticationApi>().InstancePerMatchingLifetimeScope("Authenticated");
             
             builder.RegisterType<LobbyRawApi>();
             builder.RegisterType<LobbyApi>().AsSelf().AsImplementedInterfaces().InstancePerMatchingLifetimeScope("Authenticated").PropertiesAutowired();

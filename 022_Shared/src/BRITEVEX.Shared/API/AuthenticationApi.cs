@@ -22,13 +22,18 @@ namespace BRITEVEX.Shared.API
     // The session the login service answers is the session the other APIs send.
     public class AuthenticationApi : ApiBase
     {
-        private static readonly RpcAddress LoginRpc = new RpcAddress(Communicators.ServerCommunicator.LoginService, "login",
+        // The user service answers its DTO, or refuses a register or login in the main server's error form ({service: {code}}:
+        // -702 an outdated app, -16 maintenance), which ApiBase throws as ForceUpdateException and ServerUnderMaintenanceException.
+        private static readonly SYDENOR.Common.Dal.Communicators.ServerCommunicator UserServiceCommunicator =
+            new SYDENOR.Common.Dal.Communicators.CompositeServerCommunicator(Communicators.ServerCommunicator.LoginService, Communicators.ServerCommunicator.Main);
+
+        private static readonly RpcAddress LoginRpc = new RpcAddress(UserServiceCommunicator, "login",
             RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
 
-        private static readonly RpcAddress FbRegisterRpc = new RpcAddress(Communicators.ServerCommunicator.FbRegistrationService,
+        private static readonly RpcAddress FbRegisterRpc = new RpcAddress(UserServiceCommunicator,
             "registration/mobile/accesstoken", RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
 
-        private static readonly RpcAddress OneRegisterRpc = new RpcAddress(Communicators.ServerCommunicator.OneRegistrationService,
+        private static readonly RpcAddress OneRegisterRpc = new RpcAddress(UserServiceCommunicator,
             "registration", RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
 
         private static readonly RpcAddress MergeRpc = new RpcAddress(Communicators.ServerCommunicator.FbRegistrationService,
@@ -227,7 +232,7 @@ namespace BRITEVEX.Shared.API
         private static RpcAddress RegisterRpc(PlatformType platform)
         {
             var fragment = platform == PlatformType.Android ? "android" : platform == PlatformType.IOS ? "apple" : "windows";
-            return new RpcAddress(Communicators.ServerCommunicator.MobileRegistrationService, "register/" + fragment,
+            return new RpcAddress(UserServiceCommunicator, "register/" + fragment,
                 RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
         }
 
