@@ -31,6 +31,10 @@ namespace Renvatra.Tests.Login
             Assert.True(RunUntil(() => userInfo.IsCompleted), "no answer in time");
             Assert.Equal(Player.StartBalance, userInfo.Result.balance);
             Assert.NotEqual(dropped, session.SessionId);
+            // the lobby's JSON calls send the new session in their headers
+            var inbox = authenticated.Resolve<LobbyApi>().GetUserMessages();
+            Assert.True(RunUntil(() => inbox.IsCompleted), "no answer in time");
+            Assert.NotEmpty(inbox.Result);
         }
 
         [Fact]

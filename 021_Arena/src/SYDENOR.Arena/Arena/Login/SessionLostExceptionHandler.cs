@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using Core;
 using EventStreaming;
 using SYDENOR.Common;
+using BRITEVEX.Shared;
 using BRITEVEX.Shared.Analytics.EventStreaming.Events;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Infra;
@@ -19,14 +20,16 @@ namespace BRITEVEX.Arena.Login
         private readonly GameSession _gameSession;
         private readonly AuthenticationApi _authenticationApi;
         private readonly IEventStreaming _es;
+        private readonly SessionEventAggregator _sessionEventAggregator;
         private DateTime _lastReconnect;
 
         private readonly long[] _errorCodes = { -11, -1 };
 
-        public SessionLostExceptionHandler(GameSession gameSession, AuthenticationApi authenticationApi, IEventStreaming es) {
+        public SessionLostExceptionHandler(GameSession gameSession, AuthenticationApi authenticationApi, IEventStreaming es, SessionEventAggregator sessionEventAggregator) {
             _gameSession = gameSession;
             _authenticationApi = authenticationApi;
             _es = es;
+            _sessionEventAggregator = sessionEventAggregator;
         }
 
         public async Task Process(AppException ex) {
@@ -45,6 +48,8 @@ namespace BRITEVEX.Arena.Login
                         UniformResponse<LoginResponse> res = await _authenticationApi.StandaloneLogin();
                         _gameSession.Session.SessionId = res.Data.session_id;
                     }
+                    // the session's login again: who keeps the session (the request headers) takes the new one
+                    _sessionEventAggregator.UserLoggedIn.OnNext(_gameSession);
                 } else {
                     Log.Info(LogCategory.Application, "Ignoring session lost as process earlier");
                 }

@@ -1,5 +1,6 @@
 using System;
 using System.Threading.Tasks;
+using BRITEVEX.Shared;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Infra;
 using BRITEVEX.Shared.API.Model.Auth;
@@ -13,15 +14,17 @@ namespace BRITEVEX.Arena.Login
 	{
 		private readonly GameSession _gameSession;
 		private readonly AuthenticationApi _authenticationApi;
+		private readonly SessionEventAggregator _sessionEventAggregator;
 		private readonly long _timeout = TimeSpan.FromMinutes(30).Ticks;
 
 		private long _processTimestamp;
 		private bool _shouldRun;
 
-		public AutoLoginPreprocessor(GameSession gameSession, AuthenticationApi authenticationApi)
+		public AutoLoginPreprocessor(GameSession gameSession, AuthenticationApi authenticationApi, SessionEventAggregator sessionEventAggregator)
 		{
 			_gameSession = gameSession;
 			_authenticationApi = authenticationApi;
+			_sessionEventAggregator = sessionEventAggregator;
 		}
 
 		private static readonly Logger Log = LogManager.Default.GetLogger("SessionLostExceptionHandler");
@@ -54,6 +57,8 @@ namespace BRITEVEX.Arena.Login
 					loginData = response.Data;
 				}
 				_gameSession.Session.SessionId = loginData.session_id;
+				// the session's login again: who keeps the session (the request headers) takes the new one
+				_sessionEventAggregator.UserLoggedIn.OnNext(_gameSession);
 			}
 		}
 
