@@ -181,6 +181,14 @@ namespace Renvatra.Stubs.Server
             {
                 return CommonResult(new { balance = player.PiggyBank, isPiggyBankPopupShown = false, goal = PiggyBankGoal, piggyCap = PiggyBankGoal * 2 });
             }
+            if (route == "lobby/gamesInfo")
+            {
+                return GamesInfo();
+            }
+            if (route == "lobby/v2/features")
+            {
+                return FeaturesAsked(request);
+            }
             return CommonError(UnknownCommand);
         }
 
