@@ -216,7 +216,7 @@ namespace BRITEVEX.Arena
 
             builder.RegisterType<AutoLoginPreprocessor>().As<IRequestPreprocessor>().InstancePerMatchingLifetimeScope("Authenticated");
             builder.RegisterType<SessionLostExceptionHandler>().As<IExceptionProcessor>().InstancePerMatchingLifetimeScope("Authenticated");
-            builder.RegisterType<AuthenticationApi>().WithParameter(ResolvedParameter.ForNamed<ApiRequestManager>(NetworkModule.Unwired));
+            builder.RegisterType<AuthenticationApi>().WithParameter(ResolvedParameter.ForNamed<ApiRequestManager>(NetworkModule.Unwired)).InstancePerMatchingLifetimeScope("Authenticated");
             
             builder.RegisterType<LobbyRawApi>().WithParameter(ResolvedParameter.ForNamed<ApiRequestManager>(NetworkModule.Unwired));
             builder.RegisterType<LobbyApi>().AsSelf().AsImplementedInterfaces().InstancePerMatchingLifetimeScope("Authenticated").PropertiesAutowired();
