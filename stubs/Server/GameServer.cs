@@ -338,10 +338,12 @@ namespace Renvatra.Stubs.Server
                         game_engine = 1
                     }).ToArray());
                 case "START_GAME":
-                    return MainResult(new { user_bet = new { lines_count = 20, bet = new { bet_id = 0, bet_value = BetValues[0], id = 0, value = BetValues[0] } }, lines_count = 20,
-                        bets_info = BetValues.Select((value, i) => new { id = i, value, level_id = 0 }).ToDictionary(b => b.id.ToString(), b => (object)b), balance = player.Balance });
                 case "SPIN":
-                    return Spin(player, request);
+                case "START_BONUS_GAME":
+                case "BONUS_ACTION_PROCESS":
+                case "BONUS_GAME_RESTORE_IGNORED":
+                case "GET_SPIN_MINI_GAME_WIN":
+                    return MachineCommand(player, request);
                 case "collect_coupon":
                     return GainGift(player, request);
                 case "collect_all_coupons":
@@ -368,62 +370,6 @@ namespace Renvatra.Stubs.Server
                 prev_level_experience = player.PreviousLevelExperience,
                 is_payer = false
             };
-        }
-
-        // A spin: the bet (bet_id's value times lines_count) is taken, the stops drawn from a generator seeded by
-        // the request, and each line's win paid: a row of three or more equal symbols from the left pays
-        // bet value x symbol x run length.
-        private string Spin(Player player, Dictionary<string, string> request)
-        {
-            var betId = Math.Max(0, Math.Min(BetValues.Length - 1, GetInt(request, "bet_id")));
-            var lines = Math.Max(1, GetInt(request, "lines_count"));
-            var betValue = BetValues[betId];
-            var totalBet = betValue * lines;
-            if (player.Balance < totalBet)
-            {
-                return MainError(NotEnoughCoins, "not enough coins");
-            }
-            player.Spins++;
-            var random = new Random(Seed(player.UserId + ":" + player.Spins + ":" + Get(request, "game_id")));
-            var reels = new Dictionary<string, int[]>();
-            for (var reel = 0; reel < ReelsCount; reel++)
-            {
-                reels[reel.ToString()] = Enumerable.Range(0, RowsCount).Select(_ => random.Next(1, SymbolsCount + 1)).ToArray();
-            }
-            var winLines = new Dictionary<string, object>();
-            double win = 0;
-            for (var row = 0; row < RowsCount; row++)
-            {
-                var symbol = reels["0"][row];
-                var run = 1;
-                while (run < ReelsCount && reels[run.ToString()][row] == symbol)
-                {
-                    run++;
-                }
-                if (run >= 3)
-                {
-                    var amount = betValue * symbol * run;
-                    win += amount;
-                    winLines[row.ToString()] = new { line_id = row, amount, icons = Enumerable.Repeat(symbol, run).ToArray() };
-                }
-            }
-            player.Balance += win - totalBet;
-            player.PiggyBank += totalBet * Player.PiggyBankShare;
-            player.AddExperience(totalBet);
-            return MainResult(new
-            {
-                balance = player.Balance,
-                experience = player.Experience,
-                level = player.Level,
-                user_bet = new
-                {
-                    bet = new { bet_id = betId, bet_value = betValue },
-                    lines_count = lines,
-                    win_amount = win,
-                    view_reels = reels,
-                    win_lines = winLines
-                }
-            });
         }
 
         // The bonus service: answers as {result, code}. The hourly bonus is ready once its period has passed.

@@ -1,0 +1,121 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using Autofac;
+using BRITEVEX.Arena.Init;
+using BRITEVEX.Machines.MiniGames.Infra;
+using BRITEVEX.Machines.Networking.API;
+using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Shared.API.Model.Lobby;
+using BRITEVEX.Shared.Common.Model;
+using Renvatra.Stubs.Server;
+using Renvatra.Tests.Bootstrap;
+using Xunit;
+
+namespace Renvatra.Tests.Machines
+{
+    // A machine's start and spins through the Ore game API as the built container makes it in the game scope the root
+    // opens for a machine, against stubs/Server: what the client reads of each answer is what the server recorded.
+    [Collection("Android device")]
+    public class MachineSpinTests : AppShell
+    {
+        private const int GameId = 1;
+        private readonly IGameApi _api;
+        private readonly string _userId;
+
+        public MachineSpinTests()
+        {
+            var authenticated = RunUntilTheLobbyLoads(BuildContainer(), out _);
+            _userId = authenticated.Resolve<GameSession>().Session.UserId;
+            var game = (ILifetimeScope)typeof(RootController).GetMethod("StartNewScope", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_root, new object[] { "Game" });
+            _api = game.ResolveKeyed<IGameApi>(ApiType.Ore);
+        }
+
+        private T Run<T>(Func<Task<T>> call)
+        {
+            var task = call();
+            Assert.True(RunUntil(() => task.IsCompleted), "the server did not answer in time");
+            return task.GetAwaiter().GetResult();
+        }
+
+        private SpinResponseEx Spin()
+        {
+            return Run(() => _api.Spin(GameId, 0, GameServer.BetValues[0], 1, 1, 20, GameServer.BetValues[0] * 20));
+        }
+
+        // Spins until the answer shows what is looked for (the stops are the server's own draw).
+        private SpinResponseEx SpinUntil(Func<SpinResponseEx, bool> seen)
+        {
+            for (var i = 0; i < 500; i++)
+            {
+                var spin = Spin();
+                if (seen(spin))
+                {
+                    return spin;
+                }
+            }
+            throw new Xunit.Sdk.XunitException("no such spin in 500");
+        }
+
+        [Fact]
+        public void A_started_machine_spins_and_the_client_reads_the_servers_stops_win_and_balance()
+        {
+            var start = Run(() => _api.StartGame(GameId, 0));
+            var paid = SpinUntil(s => s.WinLines.Any(l => l.LineIndex > 0) && s.FreeSpins.Count == 0);
+
+            var machine = _host.Server.MachineOf(_userId, GameId);
+            var player = _host.Server.PlayerOf(_userId);
+            Assert.Equal(GameServer.ReelsCount, start.SpinedReels.Count);
+            Assert.Equal(Enumerable.Range(0, GameServer.ReelsCount).Select(reel => machine.View.Select(row => row[reel])), paid.ViewReels);
+            Assert.Equal(machine.LastWin, paid.WinAmount);
+            Assert.Equal(player.Balance, paid.UserStatus.Balance);
+            Assert.Equal(player.Level, paid.UserStatus.Level);
+            Assert.Equal(GameServer.BetValues[0], paid.Bet.BetValue);
+            // a payline's cells hold its symbol, read back through the client's reels
+            var line = paid.WinLines.First(l => l.LineIndex > 0);
+            var rows = GameServer.Paylines[line.LineIndex - 1];
+            Assert.Equal(Enumerable.Range(0, line.IconsIndexes.Count).Select(reel => rows[reel] * GameServer.ReelsCount + reel), line.IconsIndexes);
+            Assert.Single(line.IconsIndexes.Select(i => paid.ViewReels[i % GameServer.ReelsCount][i / GameServer.ReelsCount]).Distinct());
+        }
+
+        [Fact]
+        public void Three_scatters_start_free_spins_that_cost_nothing()
+        {
+            var begin = SpinUntil(s => s.FreeSpins.IsBegin && !s.IsMiniBonus);
+
+            var scatter = begin.WinLines.Single(l => l.IsScatter);
+            Assert.Equal(0, scatter.LineIndex);
+            Assert.All(scatter.IconsIndexes, i => Assert.Equal(GameServer.ScatterSymbol, begin.ViewReels[i % GameServer.ReelsCount][i / GameServer.ReelsCount]));
+            Assert.False(begin.IsScatter);
+            Assert.Equal(GameServer.FreeSpinsWon, begin.FreeSpins.Count);
+            Assert.Equal(GameServer.FreeSpinsWon, begin.TotalFreeSpins);
+
+            var free = Spin();
+            Assert.Equal(begin.UserStatus.Balance + free.WinAmount, free.UserStatus.Balance);
+            Assert.Equal(_host.Server.MachineOf(_userId, GameId).FreeSpinsLeft, free.FreeSpins.Count);
+        }
+
+        [Fact]
+        public void Three_bonus_symbols_start_the_machines_bonus_game_which_pays_its_picks()
+        {
+            var spin = SpinUntil(s => s.IsBonus);
+            Assert.True(Run(() => _api.StartGame(GameId, 0)).IsBonus);
+
+            var bonus = Run(() => _api.StartBonusGame(GameId, false, 0));
+            Assert.Equal(BonusState.Open, bonus.GetState());
+            double won = 0;
+            var step = bonus;
+            while (step.GetState() == BonusState.Open)
+            {
+                step = Run(() => _api.BonusChoose(GameId, 1, bonus.bonusUniqueId));
+                won += step.amount;
+            }
+
+            Assert.Equal(GameServer.BonusRounds, step.bonusRound);
+            Assert.Equal(won, step.totalWin);
+            Assert.Equal(spin.UserStatus.Balance + won, _host.Server.PlayerOf(_userId).Balance);
+            Assert.Null(_host.Server.MachineOf(_userId, GameId).Bonus);
+        }
+    }
+}
