@@ -7,6 +7,7 @@ using BRITEVEX.Arena.Init;
 using BRITEVEX.Machines.MiniGames.Infra;
 using BRITEVEX.Machines.Networking.API;
 using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Shared.API.Model.Game;
 using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.Common.Model;
 using Renvatra.Stubs.Server;
@@ -94,6 +95,19 @@ namespace Renvatra.Tests.Machines
             var free = Spin();
             Assert.Equal(begin.UserStatus.Balance + free.WinAmount, free.UserStatus.Balance);
             Assert.Equal(_host.Server.MachineOf(_userId, GameId).FreeSpinsLeft, free.FreeSpins.Count);
+        }
+
+        [Fact]
+        public void Four_scatters_open_the_scatter_mini_game_whose_pick_gives_its_free_spins()
+        {
+            var spin = SpinUntil(s => s.IsMiniBonus && s.FreeSpins.Count == 0);
+            Assert.True(spin.IsScatter);
+
+            var won = Run(() => _api.SpinMiniGameWin(GameId, SpinCheat.None, 2));
+
+            Assert.Equal(GameServer.MiniGameFreeSpins.Select(n => (double)n).OrderBy(n => n), won.PossibleWins.OrderBy(n => n));
+            Assert.Equal(won.PossibleWins[2], won.WinFreeSpinsCount);
+            Assert.Equal(won.WinFreeSpinsCount - 1, Spin().FreeSpins.Count);
         }
 
         [Fact]
