@@ -1,7 +1,9 @@
 // The app's package as the start installs it on the stand-in device: assets/package.zip, which Evtero's resource
 // manager opens at the game's start. The first commit holds no art (no scenes, images or fonts), so the package holds
 // only what the code reads to start: the scene coordinate system ("scene.resolution", the height in game units),
-// and the content folders the bootstrapper opens by name (each a content manager of the resource hierarchy).
+// and the content folders the bootstrapper opens by name (each a content manager of the resource hierarchy); and for
+// each machine SlotFactory names, its package game{id}.zip (the folders a machine opens), under Game/Common, which holds
+// the machines' default config.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,7 +20,25 @@ namespace Renvatra.Start
         public const int SceneResolution = 1536;
 
         /// <summary>The content folders the app opens by name while it starts.</summary>
-        public static readonly string[] Folders = { "DebugFont", "Popups" };
+        public static readonly string[] Folders = { "DebugFont", "Popups", "Game/Common" };
+
+        /// <summary>The folders of a machine's package: MachineGameController moves loading, slot and bonus under common.</summary>
+        public static readonly string[] MachineFolders = { "common", "loading", "slot", "bonus" };
+
+        /// <summary>
+        /// The machines' base config (Game/Common/default_config.json, which SlotPreloaderStrategy reads through the slot
+        /// folder's parents and merges a machine's game_config.json over): the spin's timings, no reel strips (the reels
+        /// spin the strips START_GAME gives).
+        /// </summary>
+        public const string DefaultConfig =
+            "{ \"staticConfig\": { \"spinFramerate\": 60 },\n" +
+            "  \"regularSpin\": { \"spinSpeed\": 1, \"nextSpinDelay\": 100, \"wins:linesBlink\": 2, \"wins:blinkTime\": 500,\n" +
+            "    \"spinDuration\": { \"spinStartDelay\": 100, \"spinStopDelay\": 200, \"startSwingDuration\": 100, \"accelerationDuration\": 200, \"continueDuration\": 500, \"bounceDuration\": 100 } },\n" +
+            "  \"freeSpin\": { \"spinSpeed\": 1, \"nextSpinDelay\": 100, \"wins:linesBlink\": 2, \"wins:blinkTime\": 500,\n" +
+            "    \"spinDuration\": { \"spinStartDelay\": 100, \"spinStopDelay\": 200, \"startSwingDuration\": 100, \"accelerationDuration\": 200, \"continueDuration\": 500, \"bounceDuration\": 100 } },\n" +
+            "  \"giftSpin\": { \"spinSpeed\": 1, \"nextSpinDelay\": 100, \"wins:linesBlink\": 2, \"wins:blinkTime\": 500,\n" +
+            "    \"spinDuration\": { \"spinStartDelay\": 100, \"spinStopDelay\": 200, \"startSwingDuration\": 100, \"accelerationDuration\": 200, \"continueDuration\": 500, \"bounceDuration\": 100 } },\n" +
+            "  \"anticipationParameters\": { \"anticipationIcons\": [], \"anticipationReels\": [], \"spinSpeed\": 1 } }\n";
 
         /// <summary>Writes package.zip into the assets folder that Application.InstallPackage puts into the APK.</summary>
         public static void Write(string assetsFolder)
@@ -35,6 +55,11 @@ namespace Renvatra.Start
                 foreach (var folder in Folders)
                 {
                     Add(zip, folder + "/folder.txt", folder);
+                }
+                Add(zip, "Game/Common/default_config.json", DefaultConfig);
+                foreach (var id in Machines())
+                {
+                    Add(zip, "game" + id + ".zip", MachinePackage(id));
                 }
                 foreach (var scene in PlaceholderScenes())
                 {
@@ -72,6 +97,36 @@ namespace Renvatra.Start
             return names;
         }
 
+        /// <summary>The ids of the machines SlotFactory names.</summary>
+        public static IEnumerable<int> Machines()
+        {
+            var slots = new BRITEVEX.Machines.Slots.SlotFactory(null);
+            return Enumerable.Range(1, 999).Where(slots.IsSupported);
+        }
+
+        /// <summary>The scenes a machine opens by path in its folders (PreloaderController: the loading screen).</summary>
+        public static readonly string[] MachineScenes = { "loading/scene.object" };
+
+        /// <summary>A machine's package: its folders, each holding its name, and blank placeholders of its scenes (no art).</summary>
+        private static byte[] MachinePackage(int id)
+        {
+            using (var stream = new MemoryStream())
+            {
+                using (var zip = new ZipArchive(stream, ZipArchiveMode.Create, true))
+                {
+                    foreach (var folder in MachineFolders)
+                    {
+                        Add(zip, folder + "/folder.txt", folder);
+                    }
+                    foreach (var scene in MachineScenes)
+                    {
+                        Add(zip, scene, BlankScene);
+                    }
+                }
+                return stream.ToArray();
+            }
+        }
+
         private static IEnumerable<Type> AppTypes(Assembly assembly)
         {
             try
@@ -86,9 +141,13 @@ namespace Renvatra.Start
 
         private static void Add(ZipArchive zip, string name, string text)
         {
+            Add(zip, name, Encoding.UTF8.GetBytes(text));
+        }
+
+        private static void Add(ZipArchive zip, string name, byte[] bytes)
+        {
             using (var stream = zip.CreateEntry(name, CompressionLevel.NoCompression).Open())
             {
-                var bytes = Encoding.UTF8.GetBytes(text);
                 stream.Write(bytes, 0, bytes.Length);
             }
         }

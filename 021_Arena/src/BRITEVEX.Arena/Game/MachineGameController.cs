@@ -672,6 +672,9 @@ namespace BRITEVEX.Arena.Game
             builder.RegisterType<Machines.Controllers.Popups.MegaWin.MegaWinController>().ExternallyOwned();
             builder.RegisterType<AutospinFeature>().InstancePerLifetimeScope();
             builder.RegisterType<MachinesUIFactory>().InstancePerLifetimeScope();
+            builder.Register(ctx => new MachinesContentProvider(ctx.Resolve<Machines.Load.GameContentProvider>().CreateContentHierarchy(GameInfo.GameId, GameInfo.IsEmbedded))).InstancePerLifetimeScope();
+            builder.RegisterType<MachinesResourceFactory>().InstancePerLifetimeScope();
+            builder.RegisterType<MachinesSceneFactory>().InstancePerLifetimeScope();
             builder.RegisterType<MachineScreenController>().InstancePerLifetimeScope();
             builder.RegisterType<MachinesExecutionStrategies>();
             builder.RegisterType<BalanceCheckController>().ExternallyOwned();

@@ -128,6 +128,8 @@ namespace BRITEVEX.Arena
 
             builder.RegisterType<UIFactory>().InstancePerLifetimeScope();
             builder.RegisterType<RemoteUIFactory>().InstancePerLifetimeScope();
+            builder.RegisterType<BRITEVEX.AutofacExtensions.AutofacUiControlResolver>().As<ContentSystem.Scenes.IUiControlResolver>().InstancePerLifetimeScope();
+            builder.RegisterType<UiControlSceneMetadataResolver>().As<ContentSystem.Scenes.IUiControlSceneMetadataResolver>().SingleInstance();
 
             builder.RegisterType<SpinnerOverlayFactory>().As<IOverlayFactory>().SingleInstance();
             builder.RegisterType<InvisibleOverlayFactory>().AsSelf().SingleInstance();
@@ -139,6 +141,14 @@ namespace BRITEVEX.Arena
                 var remoteResourcesOverrideDirectory = RemoteResourcesMode.IsOverride ? ctx.ResolveNamed<IDirectory>("RemoteResourcesOverrideDirectory") : ctx.ResolveNamed<IDirectory>("RemoteResourcesDirectory");
                 return new GameContentProvider(ctx.Resolve<Evtero.Game>(), remoteResourcesDirectory, remoteResourcesOverrideDirectory);
             }).As<IGameContentProvider>();
+            // the machines' content trees (MachinesContentProvider): each machine's package under the app's Game/Common
+            builder.RegisterInstance(Game.ContentProvider).As<ContentSystem.IContentProvider>().ExternallyOwned();
+            builder.RegisterType<ContentBuilder>().As<ContentSystem.IContentBuilder>().InstancePerDependency();
+            builder.RegisterType<BRITEVEX.Machines.Load.GameContentHierarchyBuilder>().AsSelf();
+            builder.Register(ctx => new BRITEVEX.Machines.Load.GameContentProvider(ctx.Resolve<Evtero.Game>(),
+                ctx.Resolve<BRITEVEX.Machines.Load.GameContentHierarchyBuilder>(),
+                new Core.Storage.FileSystemDirectory(ctx.ResolveNamed<IDirectory>("RemoteResourcesDirectory").Path),
+                new Core.Storage.FileSystemDirectory(ctx.ResolveNamed<IDirectory>(RemoteResourcesMode.IsOverride ? "RemoteResourcesOverrideDirectory" : "RemoteResourcesDirectory").Path)));
             builder.RegisterType<GameIconProviderFactory>()
                 .WithParameter((pi, c) => pi.ParameterType == typeof(IKeyValueStorage),
                     (pi, c) => c.Resolve<IKeyValueStorage>(ResolvedParameter.ForNamed<IDirectory>("GameIconsSettingsDirectory")))

@@ -1,0 +1,104 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Threading.Tasks;
+using Autofac;
+using BRITEVEX.Arena.Arena.Arena;
+using BRITEVEX.Arena.Game;
+using BRITEVEX.Arena.Init;
+using BRITEVEX.Shared;
+using BRITEVEX.Shared.API.Model.Lobby;
+using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Shared.Loyalty;
+using Evtero.Scene.V3;
+using Renvatra.Tests.Bootstrap;
+using Xunit;
+using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
+
+namespace Renvatra.Tests.Machines
+{
+    // The app shell after the login, where the root opens a machine: RootController.Process(ArenaController.OpenGameResult)
+    // starts the "Game" lifetime scope under the authenticated one and builds MachineGameController in it, whose Initialize
+    // opens the machine's package and registers the machine's components in that scope.
+    public abstract class MachineShell : AppShell
+    {
+        protected ILifetimeScope Authenticated;
+
+        protected void LogIn()
+        {
+            Authenticated = RunUntilTheLobbyLoads(BuildContainer(), out _);
+            // the load (stopped by its splash) gives the session the lobby's features
+            Authenticated.Resolve<GameSession>().SetGameFeatures(new GameFeatures(new BRITEVEX.Shared.API.Model.FeatureDto[0]));
+        }
+
+        // The machine of that id as the lobby's games list (GET_GAMES_INFO) gives it: open from level 0 in the lobby's room
+        // (the user info comes with the load, which its splash stops: a new user's).
+        protected GameModel Machine(int id)
+        {
+            var session = Authenticated.Resolve<GameSession>();
+            var dto = new GameInfoDto { generic_game_type_id = id, game_type_id = id, game_desc = "Machine " + id, room_type = 1, is_open_by_level = 1, game_engine = 1, is_gift_allowed = true };
+            return GameModel.Create(dto, "1.0", true, session.Features, session.UserInfo ?? new GetUserInfoResponse(), LoyaltyStatus.Regular, Authenticated.Resolve<UriResolver>(), false, null);
+        }
+
+        // The root takes the lobby's OpenGameResult (its Redirect, as after the arena completes); gives what stopped it (the root's
+        // async steps end on the app's context, here one that keeps their failure).
+        protected Exception OpenFromTheLobby(GameModel game)
+        {
+            var result = new ArenaController.OpenGameResult(Authenticated.Resolve<ArenaController>(), game, ArenaRoom.Home);
+            var context = SynchronizationContext.Current;
+            var failures = new Failures();
+            SynchronizationContext.SetSynchronizationContext(failures);
+            try
+            {
+                typeof(RootController).GetMethod("Redirect", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(ArenaController.ResultBase) }, null)
+                    .Invoke(_root, new object[] { result });
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
+            return failures.Failure;
+        }
+
+        private sealed class Failures : SynchronizationContext
+        {
+            public Exception Failure;
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                try
+                {
+                    d(state);
+                }
+                catch (Exception e)
+                {
+                    Failure = e;
+                }
+            }
+        }
+
+        protected ILifetimeScope GameScope => (ILifetimeScope)Field("_gameScope").GetValue(_root);
+
+        // The root's next step after its loading overlay (which a blank scene stops): MachineGameController built in the
+        // game scope, onto the root's scene.
+        protected MachineGameController BuildMachine(ILifetimeScope gameScope, GameModel game)
+        {
+            var build = Authenticated.Resolve<ControllerFactory>().CreateEx<MachineGameController>(gameScope)
+                .Set(c => c.GameInfo = game)
+                .Set(c => c.ContestId = -1)
+                .WithCanvas((ContainerNode)Field("_rootScene").GetValue(_root))
+                .BuildAsync();
+            Assert.True(RunUntil(() => build.IsCompleted), "the machine was not built in time");
+            return build.GetAwaiter().GetResult();
+        }
+
+        // The root's own StartNewScope("Game").
+        protected ILifetimeScope StartGameScope()
+        {
+            return (ILifetimeScope)typeof(RootController).GetMethod("StartNewScope", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_root, new object[] { "Game" });
+        }
+
+        private static FieldInfo Field(string name) => typeof(RootController).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+    }
+}
