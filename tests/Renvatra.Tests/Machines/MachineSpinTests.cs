@@ -1,25 +1,22 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using Autofac;
-using BRITEVEX.Arena.Init;
 using BRITEVEX.Machines.MiniGames.Infra;
 using BRITEVEX.Machines.Networking.API;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Shared.API.Model.Game;
-using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.Common.Model;
 using Renvatra.Stubs.Server;
-using Renvatra.Tests.Bootstrap;
 using Xunit;
 
 namespace Renvatra.Tests.Machines
 {
-    // A machine's start and spins through the Ore game API as the built container makes it in the game scope the root
-    // opens for a machine, against stubs/Server: what the client reads of each answer is what the server recorded.
+    // A machine's start and spins through the game API the machine's game scope gives (the scope the root opens for a machine
+    // from the lobby, with MachineGameController built in it), against stubs/Server: what the client reads of each answer is
+    // what the server recorded.
     [Collection("Android device")]
-    public class MachineSpinTests : AppShell
+    public class MachineSpinTests : MachineShell
     {
         private const int GameId = 1;
         private readonly IGameApi _api;
@@ -27,10 +24,13 @@ namespace Renvatra.Tests.Machines
 
         public MachineSpinTests()
         {
-            var authenticated = RunUntilTheLobbyLoads(BuildContainer(), out _);
-            _userId = authenticated.Resolve<GameSession>().Session.UserId;
-            var game = (ILifetimeScope)typeof(RootController).GetMethod("StartNewScope", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(_root, new object[] { "Game" });
-            _api = game.ResolveKeyed<IGameApi>(ApiType.Ore);
+            LogIn();
+            _userId = Authenticated.Resolve<GameSession>().Session.UserId;
+            var game = Machine(GameId);
+            OpenFromTheLobby(game);
+            BuildMachine(GameScope, game);
+            _api = GameScope.Resolve<IGameApi>();
+            Assert.IsType<GameApiOreProvider>(_api);
         }
 
         private T Run<T>(Func<Task<T>> call)
@@ -46,11 +46,11 @@ namespace Renvatra.Tests.Machines
         }
 
         // Spins until the answer shows what is looked for (the stops are the server's own draw).
-        private SpinResponseEx SpinUntil(Func<SpinResponseEx, bool> seen)
+        private SpinResponseEx SpinUntil(Func<SpinResponseEx, bool> seen, Func<Task<SpinResponseEx>> spinAt = null)
         {
             for (var i = 0; i < 500; i++)
             {
-                var spin = Spin();
+                var spin = spinAt == null ? Spin() : Run(spinAt);
                 if (seen(spin))
                 {
                     return spin;
@@ -60,19 +60,23 @@ namespace Renvatra.Tests.Machines
         }
 
         [Fact]
-        public void A_started_machine_spins_and_the_client_reads_the_servers_stops_win_and_balance()
+        public void A_started_machine_spins_at_its_bet_and_the_client_reads_the_servers_stops_win_and_balance()
         {
             var start = Run(() => _api.StartGame(GameId, 0));
-            var paid = SpinUntil(s => s.WinLines.Any(l => l.LineIndex > 0) && s.FreeSpins.Count == 0);
+            Assert.Equal(GameServer.ReelsCount, start.SpinedReels.Count);
+            Assert.Equal(GameServer.Paylines.Length, start.Bet.Lines);
+            var bet = start.Bet;
+
+            var paid = SpinUntil(s => s.WinLines.Any(l => l.LineIndex > 0) && s.FreeSpins.Count == 0,
+                () => _api.Spin(GameId, bet.BetId, bet.BetValue, 1, 1, bet.Lines, bet.BetValue * bet.Lines));
 
             var machine = _host.Server.MachineOf(_userId, GameId);
             var player = _host.Server.PlayerOf(_userId);
-            Assert.Equal(GameServer.ReelsCount, start.SpinedReels.Count);
             Assert.Equal(Enumerable.Range(0, GameServer.ReelsCount).Select(reel => machine.View.Select(row => row[reel])), paid.ViewReels);
             Assert.Equal(machine.LastWin, paid.WinAmount);
             Assert.Equal(player.Balance, paid.UserStatus.Balance);
             Assert.Equal(player.Level, paid.UserStatus.Level);
-            Assert.Equal(GameServer.BetValues[0], paid.Bet.BetValue);
+            Assert.Equal(bet.BetValue, paid.Bet.BetValue);
             // a payline's cells hold its symbol, read back through the client's reels
             var line = paid.WinLines.First(l => l.LineIndex > 0);
             var rows = GameServer.Paylines[line.LineIndex - 1];
