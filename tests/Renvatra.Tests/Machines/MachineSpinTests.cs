@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Autofac;
+using BRITEVEX.Machines;
 using BRITEVEX.Machines.MiniGames.Infra;
 using BRITEVEX.Machines.Networking.API;
 using BRITEVEX.Machines.Networking.Model;
@@ -134,6 +135,8 @@ namespace Renvatra.Tests.Machines
             Assert.Equal(won, step.totalWin);
             Assert.Equal(spin.UserStatus.Balance + won, _host.Server.PlayerOf(_userId).Balance);
             Assert.Null(_host.Server.MachineOf(_userId, GameId).Bonus);
+            // the bonus game's win against the bet it was won at: a big win from ten times the bet
+            Assert.Equal(won >= step.totalbet * GameServer.BigWinTimes, step.GetWinType() != WinType.Normal);
         }
     }
 }
