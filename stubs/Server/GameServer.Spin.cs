@@ -257,7 +257,6 @@ namespace Renvatra.Stubs.Server
                 ["multiplier"] = 1,
                 ["view_reels"] = Enumerable.Range(0, RowsCount).ToDictionary(row => row.ToString(), row => machine.View[row]),
                 ["win_lines"] = (winLines ?? new List<object>()).Select((line, i) => (i, line)).ToDictionary(p => p.i.ToString(), p => p.line),
-                ["win_amount"] = winLines == null ? 0 : machine.LastWin,
                 ["current_free_spin"] = machine.FreeSpinsLeft,
                 ["total_free_spins"] = inFreeSpins ? machine.FreeSpinsTotal : 0,
                 ["free_spins_amount"] = inFreeSpins ? machine.FreeSpinsWin : 0,
