@@ -60,7 +60,21 @@ namespace Com.Android.Vending.Billing
             return token;
         }
 
-        public static void Reset() { lock (Owned) Owned.Clear(); lock (Catalogue) Catalogue.Clear(); }
+        /// <summary>A test's own call: the user pays the purchase screen's next purchase (then it answers unpaid again); the purchase's token goes to <paramref name="issued"/>.</summary>
+        public static void PayNextPurchase(Action<string> issued)
+        {
+            PendingIntent.SetAnswerer(PurchaseAction, intent =>
+            {
+                PendingIntent.SetAnswerer(PurchaseAction, _ => (Result.Canceled, null));
+                var token = SetOwnedPurchase(intent.GetStringExtra("sku"), intent.GetStringExtra("type"));
+                issued(token);
+                string data;
+                lock (Owned) data = Owned[token].data;
+                return (Result.Ok, new Intent().PutExtra("RESPONSE_CODE", 0).PutExtra("INAPP_PURCHASE_DATA", data).PutExtra("INAPP_DATA_SIGNATURE", "signed"));
+            });
+        }
+
+        public static void Reset() { lock (Owned) Owned.Clear(); lock (Catalogue) Catalogue.Clear(); PendingIntent.SetAnswerer(PurchaseAction, _ => (Result.Canceled, null)); }
 
         private sealed class Service : IInAppBillingServiceStub
         {

@@ -20,11 +20,11 @@ namespace Renvatra.Stubs.Server
     public partial class GameServer : IDisposable
     {
         // The server's error codes (the client maps -702 to ForceUpdateException, -16 to ServerUnderMaintenanceException;
-        // -705 is an answer the older client does not treat as an error).
+        // -2 is a bonus already collected or not ready yet, as ServerErrorRegistry reads it).
         public const long UnknownCommand = -1;
         public const long InvalidSession = -3;
         public const long NotEnoughCoins = -7;
-        public const long BonusNotReady = -705;
+        public const long BonusNotReady = -2;
         public const long ForceUpdate = -702;
         public const long UnderMaintenanceCode = -16;
 
@@ -216,6 +216,7 @@ namespace Renvatra.Stubs.Server
                     _players.TryRemove(other.UserId, out _);
                 }
                 guest.SocialKey = socialKey;
+                guest.SocialId = Get(request, "snId") ?? guest.SocialId;
                 return Json(new { loginToken = guest.LoginToken });
             }
             // A OneConnect player registers its OneConnect token (the user service's OneConnect "registration").
@@ -235,7 +236,7 @@ namespace Renvatra.Stubs.Server
                 }
                 player.SessionToken = NewSessionToken(player);
                 player.RefreshToken = NewToken();
-                return Json(new { sessionToken = player.SessionToken, refreshToken = player.RefreshToken });
+                return LoginAnswer(player);
             }
             if (route.StartsWith("bonusservice/"))
             {
@@ -293,10 +294,11 @@ namespace Renvatra.Stubs.Server
         {
             var deviceKey = Get(request, "guid") ?? Get(request, "androidId") ?? Get(request, "udid")
                 ?? Get(request, "facebookAccessToken") ?? Get(request, "accessToken") ?? NewToken();
-            var player = Find(p => p.DeviceKey == deviceKey || p.SocialKey == deviceKey);
+            var snId = Get(request, "snId");
+            var player = Find(p => p.DeviceKey == deviceKey || p.SocialKey == deviceKey || snId != null && p.SocialId == snId);
             if (player == null)
             {
-                player = new Player { UserId = (_nextUserId++).ToString(), DeviceKey = deviceKey, NextBonusAt = Clock() };
+                player = new Player { UserId = (_nextUserId++).ToString(), DeviceKey = deviceKey, SocialId = snId, NextBonusAt = Clock(), WelcomeBonus = Player.WelcomeCoins };
                 player.AddMessage(1, 1, Clock());
                 _players[player.UserId] = player;
             }
@@ -348,6 +350,8 @@ namespace Renvatra.Stubs.Server
                     return GainAllCoins(player);
                 case "create_event_coupon":
                     return CreateEventCoupon(player, request);
+                case "UPDATE_REMINDER_TS":
+                    return UpdateReminder(player);
                 case "SEND_FRIEND_PASSING_PUSH":
                     return SendFriendPassingPush(player, request);
                 default:
@@ -366,7 +370,7 @@ namespace Renvatra.Stubs.Server
                 last_name = player.UserId,
                 next_level_experience = player.NextLevelExperience,
                 prev_level_experience = player.PreviousLevelExperience,
-                is_payer = false
+                is_payer = player.IsPayer
             };
         }
 
@@ -419,6 +423,7 @@ namespace Renvatra.Stubs.Server
                 {
                     bet = new { bet_id = betId, bet_value = betValue },
                     lines_count = lines,
+                    piggyBankBalance = player.PiggyBank,
                     win_amount = win,
                     view_reels = reels,
                     win_lines = winLines

@@ -31,6 +31,17 @@ namespace Renvatra.Stubs.Server
         public long LastSeenMessageId;
         public readonly List<Gift> Gifts = new List<Gift>();
 
+        // A new player's coins are its welcome bonus (the first login names them); the social id its Facebook
+        // registration or merge names (what friends send gifts to); the store's, the reminders' and the offers' state.
+        public const double WelcomeCoins = StartBalance;
+        public double WelcomeBonus;
+        public string SocialId;
+        public bool IsPayer;
+        public long? LastReminderTs;
+        public string PiggyBankToken;
+        public bool PiggyBankPopupShown;
+        public bool OfferShown;
+
         public class Message
         {
             public long Id;

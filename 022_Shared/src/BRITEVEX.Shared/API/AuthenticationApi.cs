@@ -104,7 +104,7 @@ namespace BRITEVEX.Shared.API
         public async Task<Response.UniformResponse<LoginResponse>> SocialLogin(string snId, string accessToken)
         {
             var registration = await MakeRequestSafe<UserServiceDto.RegisterResponse>(FbRegisterRpc,
-                () => new UserServiceDto.RegisterFbRequest { facebookAccessToken = accessToken }, false).ConfigureAwait(false);
+                () => new FbRegisterRequest { facebookAccessToken = accessToken, snId = snId }, false).ConfigureAwait(false);
             return await Login(registration.Data.loginToken, _deviceInfo.SocialNetworkClientType).ConfigureAwait(false);
         }
 
@@ -197,7 +197,7 @@ namespace BRITEVEX.Shared.API
         private async Task<Response.UniformResponse<LoginResponse>> Login(string loginToken, ClientType clientType)
         {
             var timeZoneHours = (int)_deviceInfo.TimeZoneOffset;
-            var response = await MakeRequestSafe<UserServiceDto.LoginResponse>(LoginRpc, () => new UserServiceDto.LoginRequest
+            var response = await MakeRequestSafe<UserLoginResponse>(LoginRpc, () => new UserServiceDto.LoginRequest
             {
                 loginToken = loginToken,
                 clientType = ClientTypeName(clientType),
@@ -211,7 +211,13 @@ namespace BRITEVEX.Shared.API
             {
                 session_id = response.Data.sessionToken,
                 user_id = Newtonsoft.Json.Linq.JObject.Parse(new SYDENOR.Common.Network.JwtToken(response.Data.sessionToken).Payload).Value<string>("userId"),
-                session_token = response.Data.sessionToken
+                session_token = response.Data.sessionToken,
+                welcome_bonus = response.Data.welcome_bonus,
+                is_associated = response.Data.is_associated,
+                cool_down = response.Data.cool_down,
+                last_reminder_ts = response.Data.last_reminder_ts,
+                the_new_user_cool_down = response.Data.the_new_user_cool_down,
+                the_new_user_up_to_days = response.Data.the_new_user_up_to_days
             }, response.ErrorCode);
         }
 
@@ -229,6 +235,23 @@ namespace BRITEVEX.Shared.API
             var fragment = platform == PlatformType.Android ? "android" : platform == PlatformType.IOS ? "apple" : "windows";
             return new RpcAddress(Communicators.ServerCommunicator.MobileRegistrationService, "register/" + fragment,
                 RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
+        }
+
+        // The login's answer: the session, a new player's welcome bonus and the registration reminder's settings.
+        private class UserLoginResponse : UserServiceDto.LoginResponse
+        {
+            public double welcome_bonus;
+            public bool is_associated;
+            public int cool_down;
+            public object last_reminder_ts;
+            public int the_new_user_cool_down;
+            public int the_new_user_up_to_days;
+        }
+
+        // The Facebook registration with the user's Facebook id (the id friends send gifts to).
+        private class FbRegisterRequest : UserServiceDto.RegisterFbRequest
+        {
+            public string snId;
         }
 
         private class MergeRequest

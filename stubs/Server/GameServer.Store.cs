@@ -1,0 +1,212 @@
+// Stand-in for the game's servers, the store (LobbyApi's payment calls): the payment pages, the transactions and the piggy
+// bank. A transaction completes (its coins added, the player a payer) only when the purchase the client sends for it
+// (Google Play's signed data) holds a token the store issued (RegisterPurchase: billing answers unpaid unless a test's
+// own call bought something) for the option's product; else it fails with the status the client reads as a failed receipt.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json.Nodes;
+
+namespace Renvatra.Stubs.Server
+{
+    public partial class GameServer
+    {
+        public const int CoinsPage = 1;
+        public const int BreakPiggyBankPage = 7;
+        public const int PiggyBankOption = 7;
+        public const long UnknownTransaction = -30;
+        public const long UnknownPaymentOption = -31;
+        public const double PiggyBankGoal = 50000;
+
+        // The store's options: the coins page's six packages (coins, price, product), and the piggy bank's break.
+        public static readonly Dictionary<int, (double Coins, double Cost, string Product)> PaymentOptions = new Dictionary<int, (double, double, string)>
+        {
+            { 1, (10000, 0.99, "coins_pack_1") }, { 2, (50000, 4.99, "coins_pack_2") }, { 3, (120000, 9.99, "coins_pack_3") },
+            { 4, (260000, 19.99, "coins_pack_4") }, { 5, (700000, 49.99, "coins_pack_5") }, { 6, (1500000, 99.99, "coins_pack_6") },
+            { PiggyBankOption, (0, 4.99, "piggy_bank_break") }
+        };
+
+        private readonly Dictionary<string, Transaction> _transactions = new Dictionary<string, Transaction>();
+        private readonly HashSet<string> _purchases = new HashSet<string>();
+        private long _nextId = 100;
+
+        private class Transaction
+        {
+            public string Ticket;
+            public string UserId;
+            public int PaymentPageId;
+            public int PaymentOptionId;
+            public int SourceTypeId;
+            public string Product;
+            public double Cost;
+            // the coins it adds (the piggy bank's break adds the piggy as it is then)
+            public Func<Player, double> Coins;
+            public string Status;
+        }
+
+        // A purchase the store issued (only a test's own call makes one).
+        public void RegisterPurchase(string purchaseToken)
+        {
+            lock (_lock)
+            {
+                _purchases.Add(purchaseToken);
+            }
+        }
+
+        public double PiggyBankOf(string userId)
+        {
+            lock (_lock)
+            {
+                return _players[userId].PiggyBank;
+            }
+        }
+
+        // The store's, the piggy bank's and the offers' routes (null: not one of them).
+        private string Store(Player player, string route, Dictionary<string, string> request)
+        {
+            if (route.StartsWith("common/paymentPage/"))
+            {
+                return PaymentPage(player, route.Substring("common/paymentPage/".Length).Split('/'), request);
+            }
+            if (route == "common/v2/createTransaction")
+            {
+                var optionId = (int)GetLong(request, "paymentOptionId");
+                if (!PaymentOptions.ContainsKey(optionId) || optionId == PiggyBankOption && (player.PiggyBankToken == null || Get(request, "token") != player.PiggyBankToken))
+                {
+                    return CommonError(UnknownPaymentOption);
+                }
+                var option = PaymentOptions[optionId];
+                var transaction = NewTransaction(player, optionId, option.Product, option.Cost,
+                    optionId == PiggyBankOption ? p => p.PiggyBank : (Func<Player, double>)(p => option.Coins));
+                transaction.PaymentPageId = (int)GetLong(request, "paymentPageId");
+                transaction.SourceTypeId = (int)GetLong(request, "transactionSource");
+                return CommonResult(TransactionStatus(transaction, "OK"));
+            }
+            if (route == "common/getTransactionStatus" || route == "common/updateTransaction")
+            {
+                if (!_transactions.TryGetValue(Get(request, "transaction_id") ?? string.Empty, out var transaction) || transaction.UserId != player.UserId)
+                {
+                    return CommonError(UnknownTransaction);
+                }
+                if (route == "common/updateTransaction" && transaction.Status == "IN_PROCESS")
+                {
+                    Complete(player, transaction, Get(request, "signedData"));
+                }
+                else if (route == "common/updateTransaction" && transaction.Status == "OK")
+                {
+                    return CommonResult(TransactionStatus(transaction, "ALREADY_PROVIDED"));
+                }
+                return CommonResult(TransactionStatus(transaction, transaction.Status));
+            }
+            if (route == "common/v3/cancelTransaction")
+            {
+                var pending = _transactions.Values.LastOrDefault(t => t.UserId == player.UserId && t.Status == "IN_PROCESS");
+                if (pending == null)
+                {
+                    return CommonError(UnknownTransaction);
+                }
+                pending.Status = "CANCELED";
+                return CommonResult(TransactionStatus(pending, pending.Status));
+            }
+            if (route == "piggybank/info")
+            {
+                return CommonResult(new { balance = player.PiggyBank, isPiggyBankPopupShown = player.PiggyBankPopupShown, goal = PiggyBankGoal, piggyCap = PiggyBankGoal * 2 });
+            }
+            if (route == "piggybank/paymentToken")
+            {
+                player.PiggyBankToken = NewToken();
+                return CommonResult(new { token = player.PiggyBankToken });
+            }
+            if (route == "piggybank/popupShown")
+            {
+                player.PiggyBankPopupShown = true;
+                return CommonResult(new { });
+            }
+            return Offers(player, route);
+        }
+
+        // common/paymentPage/{page type}/{screen resolution}/{payment methods}: the coins page's packages, or the piggy bank's
+        // break (for the piggy's payment token only).
+        private string PaymentPage(Player player, string[] parts, Dictionary<string, string> request)
+        {
+            var pageType = parts.Length > 0 && int.TryParse(parts[0], out var type) ? type : 0;
+            if (pageType == BreakPiggyBankPage && (player.PiggyBankToken == null || Get(request, "token") != player.PiggyBankToken))
+            {
+                return CommonError(UnknownPaymentOption);
+            }
+            var options = pageType == CoinsPage ? PaymentOptions.Keys.Where(id => id != PiggyBankOption)
+                : pageType == BreakPiggyBankPage ? new[] { PiggyBankOption }
+                : Enumerable.Empty<int>();
+            return CommonResult(new
+            {
+                paymentPageType = pageType,
+                paymentPageHash = pageType + ":" + player.UserId,
+                paymentPage = new
+                {
+                    pageId = pageType,
+                    status = "ACTIVE",
+                    options = options.Select(id => new
+                    {
+                        optionId = id,
+                        quantity = id == PiggyBankOption ? player.PiggyBank : PaymentOptions[id].Coins,
+                        basicCoins = id == PiggyBankOption ? player.PiggyBank : PaymentOptions[id].Coins,
+                        cost = PaymentOptions[id].Cost,
+                        mobileProductName = PaymentOptions[id].Product,
+                        skuData = new { id, name = PaymentOptions[id].Product, pageType = pageType.ToString() },
+                        defaultOption = id == 2
+                    }).ToArray()
+                }
+            });
+        }
+
+        private Transaction NewTransaction(Player player, int optionId, string product, double cost, Func<Player, double> coins)
+        {
+            var transaction = new Transaction
+            {
+                Ticket = (_nextId++).ToString(),
+                UserId = player.UserId,
+                PaymentOptionId = optionId,
+                Product = product,
+                Cost = cost,
+                Coins = coins,
+                Status = "IN_PROCESS"
+            };
+            _transactions[transaction.Ticket] = transaction;
+            return transaction;
+        }
+
+        // Google Play's signed purchase data names the product and its purchase token.
+        private void Complete(Player player, Transaction transaction, string signedData)
+        {
+            var purchase = signedData != null && signedData.TrimStart().StartsWith("{") ? JsonNode.Parse(signedData).AsObject() : null;
+            var token = purchase?["purchaseToken"]?.GetValue<string>();
+            if (token == null || purchase["productId"]?.GetValue<string>() != transaction.Product || !_purchases.Remove(token))
+            {
+                transaction.Status = "RECEIPT_VALIDATION_FAILED";
+                return;
+            }
+            transaction.Status = "OK";
+            player.Balance += transaction.Coins(player);
+            player.IsPayer = true;
+            if (transaction.PaymentOptionId == PiggyBankOption)
+            {
+                player.PiggyBank = 0;
+                player.PiggyBankToken = null;
+            }
+        }
+
+        private static object TransactionStatus(Transaction transaction, string status)
+        {
+            return new
+            {
+                status,
+                transactionTicket = transaction.Ticket,
+                transactionSourceTypeId = transaction.SourceTypeId,
+                paymentPageId = transaction.PaymentPageId,
+                paymentOptionId = transaction.PaymentOptionId,
+                userId = transaction.UserId,
+                cost = transaction.Cost
+            };
+        }
+    }
+}
