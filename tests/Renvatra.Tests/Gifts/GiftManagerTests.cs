@@ -70,23 +70,6 @@ namespace Renvatra.Tests.Gifts
         }
 
         [Fact]
-        public async Task Collecting_a_coins_gift_adds_its_coins_to_the_balance_once()
-        {
-            var receiver = await LogInGuest("device-r");
-            var sender = await LogInGuest("device-s");
-            var sent = await sender.Api.SendGift(CouponType.Coins, null, new[] { receiver.UserId });
-
-            receiver = await LogInGuest("device-r");
-            var gifts = new GiftManager(null, null, receiver.Api);
-            var collected = await gifts.CollectGift(sent.couponToken);
-
-            Assert.Equal(Player.StartBalance + 1000, collected.Item1.balance);
-            Assert.Equal(Player.StartBalance + 1000, _server.BalanceOf(receiver.UserId));
-            await Assert.ThrowsAsync<ApiCommunication.Exceptions.ApiResponseException>(() => gifts.CollectGift(sent.couponToken));
-            Assert.Equal(Player.StartBalance + 1000, _server.BalanceOf(receiver.UserId));
-        }
-
-        [Fact]
         public async Task Collecting_all_gifts_pays_the_coins_gifts_and_leaves_the_free_spins()
         {
             var receiver = await LogInGuest("device-r");

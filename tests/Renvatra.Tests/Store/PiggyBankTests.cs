@@ -1,0 +1,45 @@
+using System.Threading;
+using Autofac;
+using BRITEVEX.Shared.API;
+using BRITEVEX.Shared.Payments.Model;
+using BRITEVEX.Shared.Payments.Service;
+using BRITEVEX.Shared.PiggyBank.Service;
+using Com.Android.Vending.Billing;
+using Xunit;
+
+namespace Renvatra.Tests.Store
+{
+    // The piggy bank: a share of each bet fills it, and breaking it (as BuyBreakPiggyBankController buys it, with the
+    // piggy's payment token) pays the piggy into the balance.
+    [Collection("Android device")]
+    public class PiggyBankTests : LobbyShell
+    {
+        [Fact(Skip = "the lobby's load does not complete against stubs/Server yet (the session gets no user info)")]
+        public void Spins_fill_the_piggy_bank_and_breaking_it_paid_moves_the_piggy_into_the_balance()
+        {
+            PlayStore.Reset();
+            LoadTheLobby(untilLoaded: true);
+            var game = _lobby.Resolve<GameApi>();
+            Run(() => game.StartGame(1, _session.Session));
+            Run(() => game.Spin(1, 20, 0, _session.Session));
+            var piggy = _lobby.Resolve<IPiggyBankService>();
+            Run(() => piggy.RefreshPiggyBank());
+            var filled = _session.PiggyBank.Balance;
+            Assert.True(filled > 0);
+
+            var system = _lobby.Resolve<PaymentSystem>();
+            var page = Run(() => system.GetPaymentPageForPiggy(null, CancellationToken.None));
+            var option = page.options[0];
+            PlayStore.AddProduct(option.mobileProductName, "inapp", "$" + option.cost, "Piggy bank");
+            PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
+            var before = _host.Server.BalanceOf(UserId);
+            var result = Run(() => _lobby.Resolve<PaymentFlow>().Buy(PaymentType.BreakPiggyBank, option.mobileProductName, option.cost,
+                () => system.CreateTransactionForPiggy(option.mobileProductName, option.cost, page.pageId, option.optionId, CancellationToken.None)));
+            Run(() => piggy.RefreshPiggyBank());
+
+            Assert.Equal(PaymentFlowStatus.Completed, result.Status);
+            Assert.Equal(before + filled, _host.Server.BalanceOf(UserId));
+            Assert.Equal(0, _session.PiggyBank.Balance);
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using Autofac;
+using BRITEVEX.Shared.Payments.Model;
+using BRITEVEX.Shared.Payments.Service;
+using Com.Android.Vending.Billing;
+using Xunit;
+
+namespace Renvatra.Tests.Store
+{
+    // The store's coins packages bought as BuyCoinsController buys them (PaymentSystem's page and transaction, PaymentFlow
+    // with Google Play's purchase and the server's verification): only a purchase the store was paid for adds coins.
+    [Collection("Android device")]
+    public class StorePurchaseTests : LobbyShell
+    {
+        private PaymentFlowResult BuyTheSecondPackage(out double coins)
+        {
+            var system = _lobby.Resolve<PaymentSystem>();
+            var page = Run(() => system.GetPaymentPage<string>(PaymentPageType.Coins, new KeyValuePair<string, string>[0]));
+            Assert.Equal(6, page.options.Count);
+            var option = page.options[1];
+            PlayStore.AddProduct(option.mobileProductName, "inapp", "$" + option.cost, "Coins");
+            coins = option.quantity;
+            return Run(() => _lobby.Resolve<PaymentFlow>().Buy(PaymentType.Coins, option.mobileProductName, option.cost,
+                () => system.CreateTransaction(PaymentType.Coins, option.mobileProductName, option.cost, page.pageId, option.optionId, TransactionSourceType.InApp)));
+        }
+
+        [Fact(Skip = "the lobby's load does not complete against stubs/Server yet (the session gets no user info)")]
+        public void A_package_the_player_paid_for_adds_its_coins_and_makes_the_player_a_payer()
+        {
+            PlayStore.Reset();
+            LoadTheLobby(untilLoaded: true);
+            var before = _host.Server.BalanceOf(UserId);
+            PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
+
+            var result = BuyTheSecondPackage(out var coins);
+
+            Assert.Equal(PaymentFlowStatus.Completed, result.Status);
+            Assert.Equal(before + coins, _host.Server.BalanceOf(UserId));
+            Assert.True(_session.UserInfo.is_payer);
+        }
+
+        [Fact]
+        public void A_package_the_store_leaves_unpaid_adds_nothing()
+        {
+            PlayStore.Reset();
+            LoadTheLobby();
+            var before = _host.Server.BalanceOf(UserId);
+
+            var result = BuyTheSecondPackage(out _);
+
+            Assert.Equal(PaymentFlowStatus.Canceled, result.Status);
+            Assert.Equal(before, _host.Server.BalanceOf(UserId));
+        }
+    }
+}
