@@ -95,6 +95,14 @@ namespace Renvatra.Stubs.Server
             {
                 return CollectGifts(player, route, request);
             }
+            if (route == "lobby/gamesInfo")
+            {
+                return GamesInfo();
+            }
+            if (route == "lobby/v2/features")
+            {
+                return FeaturesAsked(request);
+            }
             return Store(player, route, request) ?? CommonError(UnknownCommand);
         }
 
