@@ -5,6 +5,7 @@ using Autofac;
 using Autofac.Core;
 using BRITEVEX.Arena;
 using BRITEVEX.Shared.Common.Model;
+using RemoteResources;
 using Renvatra.Tests.Bootstrap;
 using Xunit;
 
@@ -19,16 +20,22 @@ namespace Renvatra.Tests.Store
 
         protected string UserId => _session.Session.UserId;
 
-        // The guest logged in and the lobby's load started; with untilLoaded, run until the load gives the session the player.
-        protected void LoadTheLobby(bool untilLoaded = false)
+        // A guest logged in and the lobby loaded: the load runs until its job builds the top panel, which has no art here
+        // (the session has taken the server's state by then), and the remote resources it ran have taken the machines.
+        protected void LoadTheLobby()
         {
-            // the package has no art: the splash the load shows is a blank scene object
+            // the splash the load shows first: a blank scene object, as its scenes would make it
             typeof(SpinnerSplash).GetField("_splash", BindingFlags.NonPublic | BindingFlags.Instance)
                 .SetValue(_game.Navigator.Splash, new global::Evtero.Scene.SceneObject(_game));
-            _lobby = RunUntilTheLobbyLoads(BuildContainer(), out _);
+            var container = BuildContainer();
+            _lobby = RunUntilTheLobbyLoads(container, out _);
             _session = _lobby.Resolve<GameSession>();
-            Assert.True(!untilLoaded || RunThrough(() => _session.UserInfo != null), "the lobby did not load");
+            var end = Record.Exception(() => RunUntil(() => false));
+            Assert.True(IsTheLobbyWithoutArt(end), end?.ToString());
+            container.ResolveNamed<ThreadWithContext>("RemoteResourceManagerSync").Send(() => { });
         }
+
+        private static bool IsTheLobbyWithoutArt(Exception e) => e is DependencyResolutionException && e.GetBaseException() is NullReferenceException;
 
         protected T Run<T>(Func<Task<T>> call)
         {
@@ -37,9 +44,8 @@ namespace Renvatra.Tests.Store
             return task.GetAwaiter().GetResult();
         }
 
-        // Runs the app's main thread until the condition holds; the lobby the root makes after the load has no art (its
-        // panels' views find no scene nodes): that step ends, the lobby's services go on.
-        private bool RunThrough(Func<bool> condition)
+        // Runs the app's main thread until the condition holds.
+        protected bool RunThrough(Func<bool> condition)
         {
             var until = DateTime.UtcNow.AddSeconds(60);
             while (!condition() && DateTime.UtcNow < until)
@@ -48,7 +54,7 @@ namespace Renvatra.Tests.Store
                 {
                     RunUntil(condition);
                 }
-                catch (DependencyResolutionException e) when (e.GetBaseException() is NullReferenceException)
+                catch (Exception e) when (IsTheLobbyWithoutArt(e))
                 {
                 }
             }

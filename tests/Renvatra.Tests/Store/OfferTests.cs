@@ -10,13 +10,13 @@ namespace Renvatra.Tests.Store
     [Collection("Android device")]
     public class OfferTests : LobbyShell
     {
-        [Fact(Skip = "the lobby's load does not complete against stubs/Server yet (the session gets no user info)")]
+        [Fact]
         public void The_lobby_load_shows_the_players_personal_offer_and_holds_the_days_promotion()
         {
-            LoadTheLobby(untilLoaded: true);
+            LoadTheLobby();
             var offers = _lobby.Resolve<PersonalOffersService>();
 
-            Assert.True(RunUntil(() => offers.ActiveOffer != null), "no offer shown");
+            Assert.True(RunThrough(() => offers.ActiveOffer != null), "no offer shown");
             Assert.Equal(GameServer.PersonalOfferId, offers.ActiveOffer.Offer.offerId);
             Assert.True(_session.Promotions.IsEnabled(GamePromotion.MultiplyXp));
         }

@@ -14,11 +14,11 @@ namespace Renvatra.Tests.Store
     [Collection("Android device")]
     public class PiggyBankTests : LobbyShell
     {
-        [Fact(Skip = "the lobby's load does not complete against stubs/Server yet (the session gets no user info)")]
+        [Fact]
         public void Spins_fill_the_piggy_bank_and_breaking_it_paid_moves_the_piggy_into_the_balance()
         {
             PlayStore.Reset();
-            LoadTheLobby(untilLoaded: true);
+            LoadTheLobby();
             var game = _lobby.Resolve<GameApi>();
             Run(() => game.StartGame(1, _session.Session));
             Run(() => game.Spin(1, 20, 0, _session.Session));

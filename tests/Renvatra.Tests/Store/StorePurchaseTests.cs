@@ -24,11 +24,11 @@ namespace Renvatra.Tests.Store
                 () => system.CreateTransaction(PaymentType.Coins, option.mobileProductName, option.cost, page.pageId, option.optionId, TransactionSourceType.InApp)));
         }
 
-        [Fact(Skip = "the lobby's load does not complete against stubs/Server yet (the session gets no user info)")]
+        [Fact]
         public void A_package_the_player_paid_for_adds_its_coins_and_makes_the_player_a_payer()
         {
             PlayStore.Reset();
-            LoadTheLobby(untilLoaded: true);
+            LoadTheLobby();
             var before = _host.Server.BalanceOf(UserId);
             PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
 
