@@ -12,7 +12,7 @@ namespace Renvatra.Stubs.Server
         public Dictionary<string, int> Features { get; } = new Dictionary<string, int>(StringComparer.Ordinal)
         {
             { "SpecialBonus", 3 }, { "HourlyBonusAvailable", 3 },
-            { "PiggyBank", 78 },
+            { "PiggyBank", 78 }, { "PersonalOffers", 20 },
             { "CollectAllFunctionality", 133 }, { "GiftsCollectAll", 133 },
         };
 
