@@ -14,6 +14,7 @@ namespace Renvatra.Stubs.Server
             { "SpecialBonus", 3 }, { "HourlyBonusAvailable", 3 },
             { "PiggyBank", 78 },
             { "CollectAllFunctionality", 133 }, { "GiftsCollectAll", 133 },
+            { "Tournamania", 5 }, { "Tournaments", 5 },
         };
 
         private string FeaturesAsked(Dictionary<string, string> request)

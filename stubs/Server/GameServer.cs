@@ -245,6 +245,10 @@ namespace Renvatra.Stubs.Server
             {
                 return CreateSharingCoupon(request);
             }
+            if (route.StartsWith("contests/"))
+            {
+                return Contest(route.Substring("contests/".Length), request);
+            }
             if (request.ContainsKey("cmd"))
             {
                 return Main(request);
@@ -284,7 +288,9 @@ namespace Renvatra.Stubs.Server
                     remote_resource_definitions_path = BaseUrl + "data/resources.json"
                 },
                 // the lobby's load reads the machines cleaner's settings (MachinesCleanerSettings): off, two weeks
-                machines_cleaner = new { min_available_machines = 6, sticky_machines = new int[0], is_settings_enabled = false, expiration_period = "14:00:00" }
+                machines_cleaner = new { min_available_machines = 6, sticky_machines = new int[0], is_settings_enabled = false, expiration_period = "14:00:00" },
+                // the contests (TournamaniaService, the lobby's tournament popup): open to guests from level 1, the lists polled each minute
+                tournamania = new { available_in_sa = true, min_level = 1, arena_recheck_ms = 60000, arena_history_recheck_ms = 60000, after_contest_end_win_polling_ms = 5000 }
             });
         }
 
@@ -410,6 +416,7 @@ namespace Renvatra.Stubs.Server
             player.Balance += win - totalBet;
             player.PiggyBank += totalBet * Player.PiggyBankShare;
             player.AddExperience(totalBet);
+            AddContestScore(player, GetInt(request, "game_id"), win);
             return MainResult(new
             {
                 balance = player.Balance,
