@@ -18,6 +18,7 @@ namespace Renvatra.Stubs.Server
             (2, "Weekly Tournament", new[] { 4, 5, 6 }, 3, TimeSpan.FromDays(7))
         };
         public const double JackpotPerPlayer = 10000;
+        public const long NoSuchContest = -50;
         public static readonly double[] PrizeShares = { 0.5, 0.3, 0.2 };
 
         private static readonly DateTime ContestsEpoch = new DateTime(2000, 1, 3, 0, 0, 0, DateTimeKind.Utc); // a Monday
@@ -160,9 +161,55 @@ namespace Renvatra.Stubs.Server
                             }).ToArray()
                         }
                     });
+                case "get_contest_info.do":
+                    return ContestInfo(player, GetLong(request, "contestInstanceId"), GetInt(request, "highScoresLimit"), GetInt(request, "nextUsersLimit"), now);
                 default:
                     return Json(new { code = UnknownCommand });
             }
+        }
+
+        // A running contest as a machine shows it: the player's place, the leaders, the players just above and below, the prizes.
+        private string ContestInfo(Player player, long id, int highScoresLimit, int nextUsersLimit, DateTime now)
+        {
+            var index = Array.FindIndex(Contests, c => c.Type == id % 10);
+            if (index < 0 || ContestInstance(index, now).Id != id)
+            {
+                return Json(new { code = NoSuchContest });
+            }
+            var contest = Contests[index];
+            _contestScores.TryGetValue(id, out var scores);
+            var standings = Standings(scores ?? new Dictionary<string, double>());
+            var rank = standings.FindIndex(s => s.Key == player.UserId) + 1;
+            Func<int, object> entry = place =>
+            {
+                _players.TryGetValue(standings[place - 1].Key, out var other);
+                return new
+                {
+                    firstName = "Player " + standings[place - 1].Key, userSnId = standings[place - 1].Key, value = standings[place - 1].Value,
+                    rank = place, level = other?.Level ?? 1, userPrize = Prize(place, standings.Count), saImageIndex = 1
+                };
+            };
+            return Json(new
+            {
+                code = 0,
+                result = new
+                {
+                    userInContest = rank > 0,
+                    Id = id,
+                    clientContestInfoDto = new
+                    {
+                        rangeFrom = 1, rangeTo = standings.Count, ttf = (long)(ContestInstance(index, now).End - now).TotalMilliseconds,
+                        totalPlayersCount = standings.Count, passedEligibilityThreshold = standings.Count, jackpot = JackpotPerPlayer * standings.Count,
+                        duration = (long)contest.Length.TotalMilliseconds, name = contest.Name, gameSubtypeId = contest.Machines,
+                        usersInSortedTh = standings.Count, prizeDistributionSize = PrizeShares.Length, tournament = true
+                    },
+                    userInfoDto = rank > 0 ? entry(rank) : null,
+                    highScores = Enumerable.Range(1, Math.Min(highScoresLimit, standings.Count)).Select(entry).ToArray(),
+                    nextUsers = rank > 1 ? Enumerable.Range(Math.Max(1, rank - nextUsersLimit), rank - Math.Max(1, rank - nextUsersLimit)).Select(entry).ToArray() : new object[0],
+                    prevUsers = rank > 0 ? Enumerable.Range(rank + 1, Math.Max(0, Math.Min(nextUsersLimit, standings.Count - rank))).Select(entry).ToArray() : new object[0],
+                    prizesDistribution = PrizeShares.Select((share, i) => new { From = i + 1, To = i + 1, Prize = JackpotPerPlayer * standings.Count * share }).ToArray()
+                }
+            });
         }
 
         // A running contest as the player sees it: its time to finish, its players and jackpot, the player's place.
