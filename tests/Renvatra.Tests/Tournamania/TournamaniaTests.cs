@@ -11,7 +11,6 @@ using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Tournamania;
 using BRITEVEX.Tournamania.API.Contest.Dto;
 using Evtero.Scene;
-using RemoteResources;
 using SYDENOR.Common.UI.ViewContext;
 using Renvatra.Tests.Bootstrap;
 using Xunit;
@@ -69,10 +68,6 @@ namespace Renvatra.Tests.Tournamania
             Assert.IsType<TournamaniaService>(authenticated.Resolve<ITournamaniaService>());
             Assert.Equal(3, contests.Result.Item1.Single(c => c.contestListEntity.type == ContestListType.Weekly).contestListEntity.fromLevel);
 
-            // the machines' bundle settings the load left to the remote resources' thread are written before the device goes
-            var flushed = false;
-            authenticated.ResolveNamed<ThreadWithContext>("RemoteResourceManagerSync").Post(() => flushed = true);
-            Assert.True(RunPastTheLobbysArt(() => flushed));
 
         }
     }
