@@ -57,10 +57,6 @@ namespace Renvatra.Tests.Bootstrap
 
         public virtual void Dispose()
         {
-            // what the app left to the remote resources' thread (the settings it writes on the device) is done first
-            var flushed = new ManualResetEventSlim();
-            _remoteResources.Post(flushed.Set);
-            flushed.Wait(TimeSpan.FromSeconds(10));
             _root?.Dispose();
             _game.Bootstrapper.Container?.Dispose();
             _host.Dispose();

@@ -11,6 +11,7 @@ using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Tournamania;
 using BRITEVEX.Tournamania.API.Contest.Dto;
 using Evtero.Scene;
+using RemoteResources;
 using SYDENOR.Common.UI.ViewContext;
 using Renvatra.Tests.Bootstrap;
 using Xunit;
@@ -67,6 +68,8 @@ namespace Renvatra.Tests.Tournamania
             Assert.Equal(TimeSpan.FromHours(6).TotalMilliseconds, daily.contestListEntity.ttf);
             Assert.IsType<TournamaniaService>(authenticated.Resolve<ITournamaniaService>());
             Assert.Equal(3, contests.Result.Item1.Single(c => c.contestListEntity.type == ContestListType.Weekly).contestListEntity.fromLevel);
+            // the remote resources the load ran have taken the machines on their own thread before the device goes
+            authenticated.ResolveNamed<ThreadWithContext>("RemoteResourceManagerSync").Send(() => { });
 
 
         }
