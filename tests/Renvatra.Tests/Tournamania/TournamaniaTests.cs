@@ -70,8 +70,6 @@ namespace Renvatra.Tests.Tournamania
             Assert.Equal(3, contests.Result.Item1.Single(c => c.contestListEntity.type == ContestListType.Weekly).contestListEntity.fromLevel);
             // the remote resources the load ran have taken the machines on their own thread before the device goes
             authenticated.ResolveNamed<ThreadWithContext>("RemoteResourceManagerSync").Send(() => { });
-
-
         }
     }
 }
