@@ -221,6 +221,7 @@ namespace Renvatra.Stubs.Server
                 machine.FreeSpinsTotal += FreeSpinsWon;
             }
             player.Balance += win;
+            AddContestScore(player, machine.GameId, win);
             machine.View = view;
             machine.LastWin = win;
 
