@@ -38,7 +38,8 @@ namespace Renvatra.Start
             "    \"spinDuration\": { \"spinStartDelay\": 100, \"spinStopDelay\": 200, \"startSwingDuration\": 100, \"accelerationDuration\": 200, \"continueDuration\": 500, \"bounceDuration\": 100 } },\n" +
             "  \"giftSpin\": { \"spinSpeed\": 1, \"nextSpinDelay\": 100, \"wins:linesBlink\": 2, \"wins:blinkTime\": 500,\n" +
             "    \"spinDuration\": { \"spinStartDelay\": 100, \"spinStopDelay\": 200, \"startSwingDuration\": 100, \"accelerationDuration\": 200, \"continueDuration\": 500, \"bounceDuration\": 100 } },\n" +
-            "  \"anticipationParameters\": { \"anticipationIcons\": [], \"anticipationReels\": [], \"spinSpeed\": 1 } }\n";
+            "  \"anticipationParameters\": { \"anticipationIcons\": [], \"anticipationMinIconsForWin\": [], \"anticipationReels\": [], \"spinSpeed\": 1,\n" +
+            "    \"continueDurationAnticipating\": 1000, \"continueDurationNotAnticipating\": 500 } }\n";
 
         /// <summary>Writes package.zip into the assets folder that Application.InstallPackage puts into the APK.</summary>
         public static void Write(string assetsFolder)
@@ -105,7 +106,7 @@ namespace Renvatra.Start
         }
 
         /// <summary>The scenes a machine opens by path in its folders (PreloaderController: the loading screen).</summary>
-        public static readonly string[] MachineScenes = { "loading/scene.object" };
+        public static readonly string[] MachineScenes = { "loading/scene.object", "slot/scene.object" };
 
         /// <summary>A machine's package: its folders, each holding its name, and blank placeholders of its scenes (no art).</summary>
         private static byte[] MachinePackage(int id)
