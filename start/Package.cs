@@ -105,8 +105,12 @@ namespace Renvatra.Start
             return Enumerable.Range(1, 999).Where(slots.IsSupported);
         }
 
-        /// <summary>The scenes a machine opens by path in its folders (PreloaderController: the loading screen).</summary>
-        public static readonly string[] MachineScenes = { "loading/scene.object", "slot/scene.object" };
+        /// <summary>
+        /// The scenes every machine opens by path in its folders: the loading screen (PreloaderController), and the slot's
+        /// scene, emotions, icons and sounds, flat or deep (CreateSlotComponent, EmotionsGameComponent, IconModelComponent),
+        /// which the preloader's components load before the first image (LineRendererComponent's line.png, art).
+        /// </summary>
+        public static readonly string[] MachineScenes = { "loading/scene.object", "slot/scene.object", "slot/emotions.object", "slot/icons.object", "slot/sounds.object", "slot/icons/icons.object", "slot/sounds/sounds.object" };
 
         /// <summary>A machine's package: its folders, each holding its name, and blank placeholders of its scenes (no art).</summary>
         private static byte[] MachinePackage(int id)
