@@ -346,7 +346,8 @@ namespace Renvatra.Stubs.Server
             machine.MiniGameOpen = false;
             machine.FreeSpinsLeft += won;
             machine.FreeSpinsTotal += won;
-            return MainResult(new
+            // answered plain: the answer is the result, with its service inside
+            return Json(new
             {
                 bet = BetValues[machine.BetId] * machine.Lines,
                 lines_count = machine.Lines,
@@ -355,7 +356,8 @@ namespace Renvatra.Stubs.Server
                 piggyBankBalance = player.PiggyBank,
                 possible_wins = possibleWins,
                 winType = 0,
-                winTypes = new int[0]
+                winTypes = new int[0],
+                service = new { code = 0 }
             });
         }
     }

@@ -2,8 +2,9 @@ using Newtonsoft.Json;
 
 namespace BRITEVEX.Shared.API.Model.Game
 {
-    // As in the first commit's Generated/Requests.cs, which stays out.
-    public class OreSpinMiniGameWinResponse : API.Infra.IPlainResponse
+    // As in the first commit's Generated/Requests.cs, which stays out; a plain answer as the main server's communicator
+    // reads one (SYDENOR.Common.Dal.Model.IPlainResponse, the same interface with the fuller ServiceMessage).
+    public class OreSpinMiniGameWinResponse : SYDENOR.Common.Dal.Model.IPlainResponse
     {
         public double bet;
         public int lines_count;
@@ -18,9 +19,9 @@ namespace BRITEVEX.Shared.API.Model.Game
 
         public int[] winTypes;
 
-        public ServiceMessage service;
+        public SYDENOR.Common.Dal.Model.ServiceMessage service;
 
-        public ServiceMessage ServiceMessage
+        public SYDENOR.Common.Dal.Model.ServiceMessage ServiceMessage
         {
             get { return service; }
         }
