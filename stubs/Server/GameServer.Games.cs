@@ -22,7 +22,7 @@ namespace Renvatra.Stubs.Server
         // The first three machines are open from level 1, each next one a level later.
         public static int MachineLevel(int position)
         {
-            return Math.Max(1, position - 1);
+            return Math.Max(1, position - 2);
         }
 
         public static string MachineResourceFile(int gameId)
