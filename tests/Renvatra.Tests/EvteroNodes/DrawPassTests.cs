@@ -61,7 +61,7 @@ namespace Renvatra.Tests.EvteroNodes
             sprite.Hidden = false;
             host.Frame();
 
-            Assert.True(device.Info.DrawCallsCount - withoutTheSprite > withoutTheSprite, "the sprite node drew nothing");
+            Assert.True(device.Info.DrawCallsCount > withoutTheSprite, "the sprite node drew nothing"); // the counts are the frame's
         }
     }
 }
