@@ -4,13 +4,12 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
+using BRITEVEX.Arena;
 using BRITEVEX.Arena.Arena.Arena;
 using BRITEVEX.Arena.Game;
 using BRITEVEX.Arena.Init;
 using BRITEVEX.Shared;
-using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Shared.Loyalty;
 using Evtero.Scene.V3;
 using Renvatra.Tests.Bootstrap;
 using Xunit;
@@ -25,20 +24,21 @@ namespace Renvatra.Tests.Machines
     {
         protected ILifetimeScope Authenticated;
 
+        // A guest's login and the lobby's load, run until its job builds the top panel (no art here): the session then holds
+        // the server's machines and features.
         protected void LogIn()
         {
+            typeof(SpinnerSplash).GetField("_splash", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(_game.Navigator.Splash, new global::Evtero.Scene.SceneObject(_game));
             Authenticated = RunUntilTheLobbyLoads(BuildContainer(), out _);
-            // the load (stopped by its splash) gives the session the lobby's features
-            Authenticated.Resolve<GameSession>().SetGameFeatures(new GameFeatures(new BRITEVEX.Shared.API.Model.FeatureDto[0]));
+            var end = Record.Exception(() => RunUntil(() => false));
+            Assert.True(end is Autofac.Core.DependencyResolutionException, end?.ToString());
         }
 
-        // The machine of that id as the lobby's games list (GET_GAMES_INFO) gives it: open from level 0 in the lobby's room
-        // (the user info comes with the load, which its splash stops: a new user's).
+        // The machine of that id as the lobby's games list (lobby/gamesInfo) gives it.
         protected GameModel Machine(int id)
         {
-            var session = Authenticated.Resolve<GameSession>();
-            var dto = new GameInfoDto { generic_game_type_id = id, game_type_id = id, game_desc = "Machine " + id, room_type = 1, is_open_by_level = 1, game_engine = 1, is_gift_allowed = true };
-            return GameModel.Create(dto, "1.0", true, session.Features, session.UserInfo ?? new GetUserInfoResponse(), LoyaltyStatus.Regular, Authenticated.Resolve<UriResolver>(), false, null);
+            return Authenticated.Resolve<GameSession>().Games.All.Single(g => g.GameId == id);
         }
 
         // The root takes the lobby's OpenGameResult (its Redirect, as after the arena completes); gives what stopped it (the root's
