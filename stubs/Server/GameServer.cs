@@ -397,6 +397,8 @@ namespace Renvatra.Stubs.Server
             var now = Clock();
             switch (method)
             {
+                case "getBonusSettings.do":
+                    return BonusSettings(player, request);
                 case "checkForHourlyBonus.do":
                     return Json(new { code = 0, result = BonusInfo(player, now) });
                 case "collectBonus.do":

@@ -4,12 +4,12 @@ using BRITEVEX.Shared.API.Model;
 
 namespace BRITEVEX.Shared.API.Bonus
 {
-    public class GetBonusSettingsDto : Dictionary<string, MegaBonusValuesInfo>, IPlainResponse
+    public class GetBonusSettingsDto : Dictionary<string, MegaBonusValuesInfo>, SYDENOR.Common.Dal.Model.IPlainResponse
     {
         /// <summary>
         /// There is no server message in answer.
         /// </summary>
-        public ServiceMessage ServiceMessage
+        public SYDENOR.Common.Dal.Model.ServiceMessage ServiceMessage
         {
             get { return null; }
         }
