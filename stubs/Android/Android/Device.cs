@@ -289,6 +289,41 @@ namespace Android.Media
     public enum AudioFocusRequest { Failed = 0, Granted = 1 }
     public enum Stream { VoiceCall = 0, System = 1, Ring = 2, Music = 3, Alarm = 4, Notification = 5 }
 
+    public enum ChannelOut { Mono = 4, Stereo = 12 }
+    public enum Encoding { Pcm16bit = 2, Pcm8bit = 3 }
+    public enum AudioTrackMode { Static = 0, Stream = 1 }
+
+    /// <summary>The device's PCM output: makes no sound; counts the bytes written (one total for the device, WrittenBytes).</summary>
+    public class AudioTrack : Java.Lang.Object
+    {
+        private static long _deviceWrittenBytes;
+
+        public AudioTrack(Stream streamType, int sampleRateInHz, ChannelOut channelConfig, Encoding audioFormat, int bufferSizeInBytes, AudioTrackMode mode)
+        {
+            StreamType = streamType;
+            SampleRate = sampleRateInHz;
+        }
+
+        /// <summary>All PCM bytes the device's tracks were given.</summary>
+        public static long WrittenBytes => global::System.Threading.Interlocked.Read(ref _deviceWrittenBytes);
+
+        public Stream StreamType { get; }
+        public int SampleRate { get; }
+        public bool Playing { get; private set; }
+
+        public static int GetMinBufferSize(int sampleRateInHz, ChannelOut channelConfig, Encoding audioFormat)
+            => sampleRateInHz / 10 * (channelConfig == ChannelOut.Stereo ? 2 : 1) * (audioFormat == Encoding.Pcm8bit ? 1 : 2);
+
+        public void Play() => Playing = true;
+        public void Release() => Playing = false;
+
+        public int Write(byte[] audioData, int offsetInBytes, int sizeInBytes)
+        {
+            global::System.Threading.Interlocked.Add(ref _deviceWrittenBytes, sizeInBytes);
+            return sizeInBytes;
+        }
+    }
+
     public class AudioManager : Java.Lang.Object
     {
         public interface IOnAudioFocusChangeListener { void OnAudioFocusChange(AudioFocus focusChange); }

@@ -227,7 +227,9 @@ namespace Android.OS
                     next = ready[0];
                     _queue.Remove(next);
                 }
-                next.work.Run();
+                // as Android's main thread: an exception its work throws goes to the app's handler (AndroidEnvironment), and ends the app unless handled
+                try { next.work.Run(); }
+                catch (Exception e) { Android.Runtime.AndroidEnvironment.RaiseThrowable(e); }
                 ran++;
             }
         }

@@ -21,6 +21,9 @@ namespace Evtero.Audio
 			get { return _masteringVoice; }
 		}
 
+		/// <summary>Plays PCM of that format that a voice hands on (at the voice's volume).</summary>
+		public abstract void Write(AudioFormat format, byte[] buffer, int count);
+
 		public abstract void Dispose();
 	}
 }

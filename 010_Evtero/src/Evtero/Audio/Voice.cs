@@ -1,23 +1,55 @@
+using System;
+
 namespace Evtero.Audio
 {
     /// <summary>
-    /// One sound source of the audio device that a player feeds with PCM buffers. The stand-in device makes no
-    /// sound: a voice counts what it was given (PlayedBytes) in its Format.
+    /// One sound source of the audio device that a player feeds with PCM buffers: the voice plays them at the device's
+    /// mastering volume (16-bit samples scaled; 8-bit around their middle) and hands them to the device's output. While the
+    /// mastering voice is silent (the sound switched off) nothing reaches the device. Without a device it plays nothing.
     /// </summary>
     public class Voice
     {
-        public Voice(AudioFormat format)
+        private readonly AudioDevice _device;
+
+        public Voice(AudioFormat format, AudioDevice device)
         {
             Format = format;
+            _device = device;
         }
 
         public AudioFormat Format { get; private set; }
 
-        public long PlayedBytes { get; private set; }
-
         public void Submit(byte[] buffer, int count)
         {
-            PlayedBytes += count;
+            if (_device == null)
+                return;
+            float volume = _device.MasteringVoice.Volume;
+            if (volume <= 0f)
+                return;
+            if (volume < 1f)
+                buffer = Scale(buffer, count, volume);
+            _device.Write(Format, buffer, count);
+        }
+
+        private byte[] Scale(byte[] buffer, int count, float volume)
+        {
+            var scaled = new byte[count];
+            if (Format.Bits == 16)
+            {
+                for (int i = 0; i + 1 < count; i += 2)
+                {
+                    var sample = (short)(buffer[i] | (buffer[i + 1] << 8));
+                    var result = (short)(sample * volume);
+                    scaled[i] = (byte)result;
+                    scaled[i + 1] = (byte)(result >> 8);
+                }
+            }
+            else
+            {
+                for (int i = 0; i < count; i++)
+                    scaled[i] = (byte)(128 + (buffer[i] - 128) * volume);
+            }
+            return scaled;
         }
     }
 }

@@ -8,11 +8,16 @@ namespace Evtero
     {
         private static readonly ConditionalWeakTable<IPlatform, AudioSupport> OfPlatform = new ConditionalWeakTable<IPlatform, AudioSupport>();
 
-        private readonly VoiceManager _voiceManager = new VoiceManager();
+        private readonly VoiceManager _voiceManager;
+
+        public AudioSupport(IPlatform platform)
+        {
+            _voiceManager = new VoiceManager(platform);
+        }
 
         public static AudioSupport Of(IPlatform platform)
         {
-            return OfPlatform.GetValue(platform, p => new AudioSupport());
+            return OfPlatform.GetValue(platform, p => new AudioSupport(p));
         }
 
         public VoiceManager VoiceManager

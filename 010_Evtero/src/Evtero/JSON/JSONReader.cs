@@ -5,7 +5,7 @@ using System.Text.Json;
 namespace Evtero.JSON
 {
     /// <summary>
-    /// Reads JSON text into plain values: Dictionary&lt;string, object&gt;, List&lt;object&gt;, string, long, double, bool and null.
+    /// Reads JSON text into plain values: Dictionary&lt;string, object&gt;, List&lt;object&gt;, string, int (long when larger), decimal (double beyond its range), bool and null.
     /// </summary>
     public class JSONReader
     {
@@ -39,9 +39,16 @@ namespace Evtero.JSON
                 case JsonValueKind.String:
                     return element.GetString();
                 case JsonValueKind.Number:
+                    // numbers as the first commit's converters take them (ResourceConverter: int, else decimal)
+                    int small;
+                    if (element.TryGetInt32(out small))
+                        return small;
                     long integer;
                     if (element.TryGetInt64(out integer))
                         return integer;
+                    decimal fraction;
+                    if (element.TryGetDecimal(out fraction))
+                        return fraction;
                     return element.GetDouble();
                 case JsonValueKind.True:
                     return true;

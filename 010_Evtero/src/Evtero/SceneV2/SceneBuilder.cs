@@ -9,7 +9,7 @@ namespace Evtero.SceneV2
     /// <summary>
     /// Builds scene objects from a scene description (SceneResource: the scene's objects by name). An object's "type"
     /// names its class (full or short name, a SceneObject; none: SceneObject); its children are nested descriptions or
-    /// names of other objects of the same scene. The objects it makes load their content through the content manager given.
+    /// names of other objects of the same scene; its "properties" are set by name (the type's PropertyMap). The objects it makes load their content through the content manager given.
     /// </summary>
     public class SceneBuilder
     {
@@ -36,6 +36,11 @@ namespace Evtero.SceneV2
             if (resource == null)
                 return null;
             var sceneObject = Create(resource.Type);
+            if (resource.Properties != null)
+            {
+                foreach (var property in resource.Properties)
+                    BuildersHelper.SetProperty(sceneObject, property.Key, property.Value);
+            }
             if (resource.Children != null)
             {
                 foreach (var child in resource.Children)
@@ -59,6 +64,8 @@ namespace Evtero.SceneV2
                 throw new InvalidOperationException("Unknown scene object type " + typeName);
             if (type.GetConstructor(new[] { typeof(Game), typeof(IContentManager) }) != null)
                 return (SceneObject)Activator.CreateInstance(type, _game, _contentManager);
+            if (type.GetConstructor(new[] { typeof(Game), typeof(IContentManager), typeof(ComponentLifeMode) }) != null)
+                return (SceneObject)Activator.CreateInstance(type, _game, _contentManager, ComponentLifeMode.Scene);
             return (SceneObject)Activator.CreateInstance(type, _game);
         }
 

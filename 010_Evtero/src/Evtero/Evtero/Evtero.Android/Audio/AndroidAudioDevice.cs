@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Android.Media;
 using Evtero.Audio;
 
@@ -11,6 +12,7 @@ namespace Evtero.Android.Audio
 	{
 		private readonly AndroidActivity _activity;
 		private float _volumeBeforeLoss = -1f;
+		private readonly Dictionary<AudioFormat, AudioTrack> _tracks = new Dictionary<AudioFormat, AudioTrack>();
 
 		public AndroidAudioDevice(AndroidActivity activity, int soundSources)
 			: base(soundSources)
@@ -37,9 +39,34 @@ namespace Evtero.Android.Audio
 			}
 		}
 
+		// the music stream's track of each PCM format, made and started on first use
+		public override void Write(AudioFormat format, byte[] buffer, int count)
+		{
+			AudioTrack track;
+			lock (_tracks)
+			{
+				if (!_tracks.TryGetValue(format, out track))
+				{
+					var channels = format.Channels == 1 ? ChannelOut.Mono : ChannelOut.Stereo;
+					var encoding = format.Bits == 8 ? Encoding.Pcm8bit : Encoding.Pcm16bit;
+					track = new AudioTrack(Stream.Music, format.SampleRate, channels, encoding,
+						AudioTrack.GetMinBufferSize(format.SampleRate, channels, encoding), AudioTrackMode.Stream);
+					track.Play();
+					_tracks[format] = track;
+				}
+			}
+			track.Write(buffer, 0, count);
+		}
+
 		public override void Dispose()
 		{
 			_activity.AudioFocusChanged -= OnAudioFocusChanged;
+			lock (_tracks)
+			{
+				foreach (var track in _tracks.Values)
+					track.Release();
+				_tracks.Clear();
+			}
 		}
 	}
 }

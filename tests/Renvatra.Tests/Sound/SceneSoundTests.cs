@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+using System.Threading.Tasks;
+using AudioTrack = Android.Media.AudioTrack;
+using Autofac;
+using Evtero.Audio;
+using Evtero.Media;
+using Evtero.Scene;
+using Evtero.Storage;
+using Renvatra.Tests.Bootstrap;
+using SYDENOR.Common.Resources;
+using Xunit;
+
+namespace Renvatra.Tests.Sound
+{
+    // A scene's sound object as the app's content managers build it, playing through Evtero's voices into the device's audio output.
+    [Collection("Android device")]
+    public class SceneSoundTests : AppShell
+    {
+        // "PCM" of the file's bytes as 8 kHz mono 16-bit sound (the package's sounds are Ogg Vorbis, which the first commit holds none of).
+        private sealed class RawPcmDecoder : IAudioDecoder, IAudioDecoderProvider
+        {
+            private Stream _stream;
+            public AudioFormat Format { get { return new AudioFormat(1, 16, 8000); } }
+            public long PcmLength { get { return _stream.Length; } }
+            public double Duration { get { return _stream.Length / 16000.0; } }
+            public int Read(byte[] buffer, int offset, int count) { return _stream.Read(buffer, offset, count); }
+            public void Dispose() { }
+            public IAudioDecoder GetAudioDecoder(Stream stream) { _stream = stream; stream.Position = 0; return this; }
+        }
+
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "renvatra-sound-" + Guid.NewGuid().ToString("N"));
+
+        public override void Dispose()
+        {
+            base.Dispose();
+            Directory.Delete(_folder, true);
+        }
+
+        // The piggy bank's shake as a scene holds it: a sound effect object and its sound, in a content folder of the app's resources.
+        private SoundEffectSceneObject LoadShake()
+        {
+            var resources = BuildContainer().Resolve<ResourceManager>();
+            MediaProviders.Of(_game.Platform).Register(typeof(IAudioDecoderProvider), new RawPcmDecoder());
+            Directory.CreateDirectory(_folder);
+            using (var zip = System.IO.Compression.ZipFile.Open(Path.Combine(_folder, "package.zip"), ZipArchiveMode.Create))
+            {
+                using (var scene = new StreamWriter(zip.CreateEntry("shake.object").Open(), Encoding.UTF8))
+                    scene.Write("{ \"root\": { \"type\": \"SoundEffectSceneObject\", \"properties\": { \"SoundName\": \"shake.ogg\", \"Loop\": true, \"Volume\": 0.5 } } }");
+                using (var sound = zip.CreateEntry("shake.ogg").Open())
+                    sound.Write(new byte[1600], 0, 1600);
+            }
+            resources.AddExternalResourcesAs(new FileStorage(_folder), "PiggyShake");
+            return (SoundEffectSceneObject)resources.GetContentManagerUnsafe("PiggyShake").Load<SceneObject>("shake.object");
+        }
+
+        [Fact]
+        public void A_scene_sound_object_is_built_with_its_properties()
+        {
+            var shake = LoadShake();
+
+            Assert.Equal("shake.ogg", shake.SoundName);
+            Assert.True(shake.Loop);
+            Assert.Equal(0.5f, shake.SoundModel.Volume);
+        }
+
+        [Fact]
+        public void Sound_played_while_muted_gives_the_device_nothing()
+        {
+            var shake = LoadShake();
+            shake.Loop = false;
+            shake.Initialize();
+            var before = AudioTrack.WrittenBytes;
+
+            _game.Platform.AudioDevice.MasteringVoice.Volume = 0f;
+            Assert.True(Plays(shake), "the muted sound did not play out");
+            Assert.Equal(before, AudioTrack.WrittenBytes);
+
+            _game.Platform.AudioDevice.MasteringVoice.Volume = 1f;
+            Assert.True(Plays(shake), "the sound did not play out");
+            Assert.Equal(before + 1600, AudioTrack.WrittenBytes);
+        }
+
+        // Plays the sound through and tells whether its end was reached (told on the game thread).
+        private bool Plays(SoundEffectSceneObject sound)
+        {
+            var finished = new TaskCompletionSource<bool>();
+            Action onFinished = () => finished.TrySetResult(true);
+            sound.Player.PlayingFinished += onFinished;
+            sound.Play();
+            var ended = RunUntil(() => finished.Task.IsCompleted);
+            sound.Player.PlayingFinished -= onFinished;
+            return ended;
+        }
+    }
+}
