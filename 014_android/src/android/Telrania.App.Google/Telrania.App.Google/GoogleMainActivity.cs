@@ -21,6 +21,8 @@ namespace BRITEVEX.Android
 
 		protected override void OnCreate(Bundle bundle)
 		{
+			// crashes go to the log file and HockeyApp under the app id the manifest's meta-data names
+			AndroidCrashHandler.Initialize(this, PackageManager.GetApplicationInfo(PackageName, PackageInfoFlags.MetaData).MetaData.GetString("net.hockeyapp.android.appIdentifier"));
 			base.OnCreate(bundle);
 			_orientationLockObserver = new OrientationLockObserver(new Handler(), this);
 		}
