@@ -1,7 +1,8 @@
 // The app's package as the start installs it on the stand-in device: assets/package.zip, which Evtero's resource
 // manager opens at the game's start. The first commit holds no art (no scenes, images or fonts), so the package holds
 // only what the code reads to start: the scene coordinate system ("scene.resolution", the height in game units),
-// and the content folders the bootstrapper opens by name (each a content manager of the resource hierarchy).
+// the content folders the bootstrapper opens by name (each a content manager of the resource hierarchy), the version of
+// the remote assets it asks the server for ("assets.version") and the event streaming config (EventStream/config.json).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,7 +19,10 @@ namespace Renvatra.Start
         public const int SceneResolution = 1536;
 
         /// <summary>The content folders the app opens by name while it starts.</summary>
-        public static readonly string[] Folders = { "DebugFont", "Popups" };
+        public static readonly string[] Folders = { "DebugFont", "Popups", "EventStream" };
+
+        /// <summary>The version of the remote assets the app asks for (ResourceManager.RemoteAssetsVersion).</summary>
+        public const string AssetsVersion = "1.0.0";
 
         /// <summary>Writes package.zip into the assets folder that Application.InstallPackage puts into the APK.</summary>
         public static void Write(string assetsFolder)
@@ -32,6 +36,8 @@ namespace Renvatra.Start
             using (var zip = ZipFile.Open(path, ZipArchiveMode.Create))
             {
                 Add(zip, "scene.resolution", SceneResolution + "\n");
+                Add(zip, "assets.version", AssetsVersion + "\n");
+                Add(zip, "EventStream/config.json", EventStreamingConfig());
                 foreach (var folder in Folders)
                 {
                     Add(zip, folder + "/folder.txt", folder);
@@ -70,6 +76,46 @@ namespace Renvatra.Start
                 }
             }
             return names;
+        }
+
+        /// <summary>
+        /// The event streaming config in its plainest form (EventStreamingConfigParser): every event type the app's event
+        /// classes name, in no group, each sent always (base_percent x the default 100 is the whole of the sampling range).
+        /// </summary>
+        public static string EventStreamingConfig()
+        {
+            var types = new SortedSet<string>(StringComparer.Ordinal);
+            foreach (var type in AppTypes(typeof(SceneResourceAttribute).Assembly).Where(t => typeof(EventStreaming.ESEventBase).IsAssignableFrom(t) && !t.IsAbstract))
+            {
+                var eventType = EventType(type);
+                if (!string.IsNullOrEmpty(eventType))
+                    types.Add(eventType);
+            }
+            return Newtonsoft.Json.JsonConvert.SerializeObject(new
+            {
+                version = "1",
+                base_url = string.Empty,
+                base_percent = 1000000,
+                base_info = new Dictionary<string, string>(),
+                events = types.Select(t => new Dictionary<string, string> { { "event_type", t }, { "event_group", string.Empty }, { "event_sub_group", string.Empty } })
+            });
+        }
+
+        // The type an event class sends (its constructor hands it to ESEventBase), made with default arguments; null when it can't be made so.
+        private static string EventType(Type type)
+        {
+            foreach (var constructor in type.GetConstructors())
+            {
+                try
+                {
+                    var arguments = constructor.GetParameters().Select(p => p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray();
+                    return ((EventStreaming.ESEventBase)constructor.Invoke(arguments)).event_type;
+                }
+                catch (Exception)
+                {
+                }
+            }
+            return null;
         }
 
         private static IEnumerable<Type> AppTypes(Assembly assembly)

@@ -8,6 +8,7 @@ using Evtero;
 using Evtero.Content;
 using Evtero.Ext;
 using Evtero.Src.Utils;
+using Evtero.Threading;
 using SYDENOR.Common.Network;
 using SYDENOR.Common.Resources;
 using SYDENOR.Common.Utils;
@@ -27,10 +28,12 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming
         private readonly INetworkConnectionManager _networkConnectionManager;
         private readonly ResourceManager _resourceManager;
         private readonly IIdService _idService;
+        private readonly IThreadEnvironment _gameThreadEnvironment;
 
         public ConfigEventStreaming(IEventStreaming eventStreaming, IDeviceInfo deviceInfo, IDynamicConfig dynamicConfig,
-            INetworkConnectionManager connectionManager, ResourceManager resourceManager, IIdService idService)
+            INetworkConnectionManager connectionManager, ResourceManager resourceManager, IIdService idService, IThreadEnvironment gameThreadEnvironment)
         {
+            _gameThreadEnvironment = gameThreadEnvironment;
             _eventStreaming = eventStreaming;
             _deviceInfo = deviceInfo;
             _dynamicConfig = dynamicConfig;
@@ -41,7 +44,7 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming
 
         public void Init()
         {
-            TaskUtils.Run(InitAsync);
+            TaskUtils.Run(() => _gameThreadEnvironment.Marshal(InitAsync));
         }
 
         private void InitAsync()
