@@ -106,7 +106,8 @@ namespace Renvatra.Stubs.Server
                         var text = new StringBuilder();
                         text.Append("HTTP/1.1 ").Append((int)response.StatusCode).Append(' ').Append(response.ReasonPhrase).Append("\r\n");
                         text.Append("Content-Type: ").Append(response.Content.Headers.ContentType).Append("\r\n");
-                        text.Append("Content-Length: ").Append(answer.Length).Append("\r\n");
+                        // a HEAD answer tells the length of what a GET would give
+                        text.Append("Content-Length: ").Append(request.Method == HttpMethod.Head ? response.Content.Headers.ContentLength ?? 0 : answer.Length).Append("\r\n");
                         text.Append("Connection: close\r\n\r\n");
                         var bytes = Encoding.ASCII.GetBytes(text.ToString());
                         stream.Write(bytes, 0, bytes.Length);

@@ -112,6 +112,11 @@ namespace Renvatra.Stubs.Server
 
         private void Serve(HttpListenerContext context)
         {
+            if (IsDataRoute(context.Request.Url.AbsolutePath))
+            {
+                ServeData(context);
+                return;
+            }
             int status = 200;
             string body;
             string command = null;
@@ -241,6 +246,10 @@ namespace Renvatra.Stubs.Server
             {
                 return Bonus(route.Substring("bonusservice/".Length), request);
             }
+            if (route == "events")
+            {
+                return KeepEvents(request);
+            }
             if (route == "web/createCoupon.do")
             {
                 return CreateSharingCoupon(request);
@@ -283,6 +292,8 @@ namespace Renvatra.Stubs.Server
                     remote_resources_path = "resources/",
                     remote_resource_definitions_path = BaseUrl + "data/resources.json"
                 },
+                other = new { assets_cache_id = AssetsCacheId },
+                event_streaming = new { service_url = BaseUrl + "events", facility = "renvatra", sub_group_percent = new string[0] },
                 // the lobby's load reads the machines cleaner's settings (MachinesCleanerSettings): off, two weeks
                 machines_cleaner = new { min_available_machines = 6, sticky_machines = new int[0], is_settings_enabled = false, expiration_period = "14:00:00" }
             });

@@ -32,7 +32,7 @@ namespace Renvatra.Tests.Bootstrap
     // resources and Navigator; the tests run the bootstrapper as RenvatraGame.Initialize runs it next.
     public abstract class AppShell : IDisposable
     {
-        protected readonly AppHost _host = new AppHost();
+        protected readonly AppHost _host;
         private readonly ThreadWithContext _remoteResources = new ThreadWithContext();
         private readonly ThreadWithContext _remoteAssets = new ThreadWithContext();
         protected readonly RenvatraGame _game;
@@ -41,8 +41,18 @@ namespace Renvatra.Tests.Bootstrap
         private readonly string _installedApk = Application.DeviceApplicationInfo.SourceDir;
         private readonly string _xdgConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
 
+        private readonly bool _deviceKept;
+
         protected AppShell()
+            : this(null)
         {
+        }
+
+        // A start on a device the test keeps (a later start finds what this one left: settings, downloads).
+        protected AppShell(string deviceRoot)
+        {
+            _host = new AppHost(deviceRoot);
+            _deviceKept = deviceRoot != null;
             global::Evtero.ContextMarshaller.Disabled = false;
             ForgetTheThreads();
             try
@@ -66,7 +76,8 @@ namespace Renvatra.Tests.Bootstrap
             Application.DeviceRoot = _deviceRoot;
             Application.DeviceApplicationInfo.SourceDir = _installedApk;
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _xdgConfig);
-            Directory.Delete(_host.DeviceRoot, true);
+            if (!_deviceKept)
+                Directory.Delete(_host.DeviceRoot, true);
             ForgetTheThreads();
         }
 
