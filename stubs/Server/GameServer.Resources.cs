@@ -38,8 +38,8 @@ namespace Renvatra.Stubs.Server
             }
         }
 
-        /// <summary>The files of the placeholder bundle at that path (its entry names and contents).</summary>
-        protected virtual IDictionary<string, byte[]> BundleFiles(string path)
+        // The files of the placeholder bundle at that path (entry names and contents): the one list every bundle is made from.
+        private IDictionary<string, byte[]> BundleFiles(string path)
         {
             return new Dictionary<string, byte[]> { { "bundle.txt", Encoding.UTF8.GetBytes(path) } };
         }
