@@ -42,6 +42,7 @@ namespace Renvatra.Tests.Bootstrap
         private readonly string _xdgConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
 
         private readonly bool _deviceKept;
+        private readonly System.Collections.Generic.Queue<Exception> _raised = new System.Collections.Generic.Queue<Exception>();
 
         protected AppShell()
             : this(null)
@@ -55,9 +56,11 @@ namespace Renvatra.Tests.Bootstrap
             _deviceKept = deviceRoot != null;
             global::Evtero.ContextMarshaller.Disabled = false;
             ForgetTheThreads();
+            global::Android.Runtime.AndroidEnvironment.UnhandledExceptionRaiser += Raised;
             try
             {
                 _host.Start();
+                ThrowRaised();
             }
             catch (NullReferenceException e) when (IsTheSplashWithoutArt(e))
             {
@@ -67,6 +70,7 @@ namespace Renvatra.Tests.Bootstrap
 
         public virtual void Dispose()
         {
+            global::Android.Runtime.AndroidEnvironment.UnhandledExceptionRaiser -= Raised;
             _root?.Dispose();
             _game.Bootstrapper.Container?.Dispose();
             _host.Dispose();
@@ -92,6 +96,24 @@ namespace Renvatra.Tests.Bootstrap
         // The splash (Navigator.Splash, shown at the start and again while the lobby loads) has no art here.
         protected static bool IsTheSplashWithoutArt(Exception e) => e.TargetSite?.DeclaringType == typeof(SpinnerOverlay);
 
+        // An exception of the app's main thread reaches the app's handler (the crash handler marks it handled, and the app
+        // goes on); the tests see it where they run the main thread.
+        private void Raised(object sender, global::Android.Runtime.RaiseThrowableEventArgs e) => _raised.Enqueue(e.Exception);
+
+        private void ThrowRaised()
+        {
+            if (_raised.Count > 0)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(_raised.Dequeue()).Throw();
+        }
+
+        // Runs the app's main thread once (unless an exception it raised is still to be seen); an exception its work raised is thrown here.
+        protected void Pump()
+        {
+            if (_raised.Count == 0)
+                _host.Pump();
+            ThrowRaised();
+        }
+
         // Runs the app's main thread until the condition holds (the splash without art ends only the step that shows it).
         protected bool RunUntil(Func<bool> condition)
         {
@@ -100,7 +122,7 @@ namespace Renvatra.Tests.Bootstrap
             {
                 try
                 {
-                    _host.Pump();
+                    Pump();
                 }
                 catch (NullReferenceException e) when (IsTheSplashWithoutArt(e))
                 {

@@ -71,7 +71,7 @@ namespace Renvatra.Tests.Login
             {
                 try
                 {
-                    _host.Pump();
+                    Pump();
                 }
                 catch (Exception e) when (e.ToString().Contains("LoginController." + step + "()"))
                 {
