@@ -460,7 +460,7 @@ namespace ReelsEngine.GameControllers.Interfaces
 
 namespace ReelsEngine.BaseGame.Slot.Reels
 {
-    // Imported by StartFreeSpinWithWildReelsInfoPopupBuilder, which uses no type of it.
+	// Imported by StartFreeSpinWithWildReelsInfoPopupBuilder, which uses no type of it.
 }
 
 namespace ReelsEngine.Bonus.StateMachine

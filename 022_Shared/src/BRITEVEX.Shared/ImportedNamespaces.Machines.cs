@@ -14,27 +14,27 @@ namespace BRITEVEX.Shared.Common.Mute
 
 namespace BRITEVEX.EventBusExtensions.Activation
 {
-    // Imported by BRITEVEX.Machines.Tournamania.TournamaniaPanelActivationController, which uses no type of it.
+	// Imported by BRITEVEX.Machines.Tournamania.TournamaniaPanelActivationController, which uses no type of it.
 }
 
 namespace BRITEVEX.EventBusExtensions.Attributes
 {
-    // Imported by BRITEVEX.Machines.Slots.Components.HigherMaxBet.HmbPriorityController, which uses no type of it.
+	// Imported by BRITEVEX.Machines.Slots.Components.HigherMaxBet.HmbPriorityController, which uses no type of it.
 }
 
 namespace BRITEVEX.Contracts.Client.Payments.Model
 {
-    // Imported by BRITEVEX.Machines.LevelUpModelBuilder, which uses no type of it.
+	// Imported by BRITEVEX.Machines.LevelUpModelBuilder, which uses no type of it.
 }
 
 namespace BRITEVEX.Contracts.Client.Payments.Model.Model.Products
 {
-    // Imported by BRITEVEX.Machines.LevelUpModelBuilder, which uses no type of it.
+	// Imported by BRITEVEX.Machines.LevelUpModelBuilder, which uses no type of it.
 }
 
 namespace BRITEVEX.Payments.API.Service
 {
-    // Imported by BRITEVEX.Machines.LevelUpModelBuilder, which uses no type of it.
+	// Imported by BRITEVEX.Machines.LevelUpModelBuilder, which uses no type of it.
 }
 
 // Imported by FreeFallRespinRecoveryComponent (004), which uses no type of it.

@@ -430,7 +430,7 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets.Extensions
 
 namespace BRITEVEX.CommonViews.Coins.MainIconsTable
 {
-    // Imported by BRITEVEX.Machines.Controllers.LoadingScreenPreloader, which uses no type of it.
+	// Imported by BRITEVEX.Machines.Controllers.LoadingScreenPreloader, which uses no type of it.
 }
 
 namespace BRITEVEX.ShinyWand.Api.Communication.Request

@@ -1,84 +1,84 @@
 namespace BRITEVEX.Shared {
-    using Evtero;
-    using Evtero.Events;
-    using Evtero.Events.Filters;
-    using Evtero.Scene;
-    using SYDENOR.Common;
-    using System;
-    using System.Linq;
-    using Logging;
-    using XLog;
+	using Evtero;
+	using Evtero.Events;
+	using Evtero.Events.Filters;
+	using Evtero.Scene;
+	using SYDENOR.Common;
+	using System;
+	using System.Linq;
+	using Logging;
+	using XLog;
 
-    // Filter of the scene-object touch hooks: a touch-down inside the touchable area of one of the objects is
-    // allowed and reported; one outside is reported and, unless the filter is non- or semi-exclusive, taken.
-    public class RectangularTouchFilter : AbstractEventFilter {
-        static readonly Logger Log = LogManager.Default.GetLogger("RectangularTouchFilter");
+	// Filter of the scene-object touch hooks: a touch-down inside the touchable area of one of the objects is
+	// allowed and reported; one outside is reported and, unless the filter is non- or semi-exclusive, taken.
+	public class RectangularTouchFilter : AbstractEventFilter {
+		static readonly Logger Log = LogManager.Default.GetLogger("RectangularTouchFilter");
 
-        public enum Mode {
-            AllowInside,
-            // The machine bottom panel's name for AllowInside: its objects are the areas the filter lets through.
-            Exclusive = AllowInside,
-            // The top panel's tutorial name for AllowInside: touches outside its objects are swallowed.
-            IgnoreTouchesOutside = AllowInside,
-            // The mega-win share popup's name for AllowInside: its share button keeps its touches.
-            WithoutException = AllowInside,
-            // ArenaController's free-spins selector: touches inside its area are let through.
-            HandleInside = AllowInside,
-            // AliceMachineBottomPanel's autospin panel: its spin button and panel keep their touches, a touch elsewhere hides it.
-            IgnoreOtherTouches = AllowInside,
-            // MoonHuntress' mega-win share popup (340): its share button keeps its touches.
-            AllowSelected = AllowInside
-        }
+		public enum Mode {
+			AllowInside,
+			// The machine bottom panel's name for AllowInside: its objects are the areas the filter lets through.
+			Exclusive = AllowInside,
+			// The top panel's tutorial name for AllowInside: touches outside its objects are swallowed.
+			IgnoreTouchesOutside = AllowInside,
+			// The mega-win share popup's name for AllowInside: its share button keeps its touches.
+			WithoutException = AllowInside,
+			// ArenaController's free-spins selector: touches inside its area are let through.
+			HandleInside = AllowInside,
+			// AliceMachineBottomPanel's autospin panel: its spin button and panel keep their touches, a touch elsewhere hides it.
+			IgnoreOtherTouches = AllowInside,
+			// MoonHuntress' mega-win share popup (340): its share button keeps its touches.
+			AllowSelected = AllowInside
+		}
 
-        readonly Mode _mode;
-        readonly string _name;
-        readonly ExclusivityState _exclusive;
-        readonly SceneObject[] _objects;
-        readonly Rectangle[] _areas = new Rectangle[0];
+		readonly Mode _mode;
+		readonly string _name;
+		readonly ExclusivityState _exclusive;
+		readonly SceneObject[] _objects;
+		readonly Rectangle[] _areas = new Rectangle[0];
 
-        public RectangularTouchFilter(Mode mode, string name, ExclusivityState exclusive, params SceneObject[] objects) {
-            _mode = mode;
-            _name = name;
-            _exclusive = exclusive;
-            _objects = objects;
-        }
+		public RectangularTouchFilter(Mode mode, string name, ExclusivityState exclusive, params SceneObject[] objects) {
+			_mode = mode;
+			_name = name;
+			_exclusive = exclusive;
+			_objects = objects;
+		}
 
-        public RectangularTouchFilter(Mode mode, params SceneObject[] objects)
-            : this(mode, null, ExclusivityState.Exclusive, objects) {
-        }
+		public RectangularTouchFilter(Mode mode, params SceneObject[] objects)
+			: this(mode, null, ExclusivityState.Exclusive, objects) {
+		}
 
-        // Allowed areas given as screen rectangles (the mega-win popup passes none: every touch is outside).
-        public RectangularTouchFilter(params Rectangle[] areas)
-            : this(Mode.AllowInside, null, ExclusivityState.Exclusive) {
-            _areas = areas;
-        }
+		// Allowed areas given as screen rectangles (the mega-win popup passes none: every touch is outside).
+		public RectangularTouchFilter(params Rectangle[] areas)
+			: this(Mode.AllowInside, null, ExclusivityState.Exclusive) {
+			_areas = areas;
+		}
 
-        public event Action TouchOutsideAllowedAreas = () => { };
-        public event Action<Event> TouchInsideAllowedAreas = _ => { };
+		public event Action TouchOutsideAllowedAreas = () => { };
+		public event Action<Event> TouchInsideAllowedAreas = _ => { };
 
-        public override bool FilterEvent(IEventListener listener, Event e) {
-            var touchEvent = e as TouchEvent;
-            if (touchEvent == null)
-                return false;
+		public override bool FilterEvent(IEventListener listener, Event e) {
+			var touchEvent = e as TouchEvent;
+			if (touchEvent == null)
+				return false;
 
-            var location = touchEvent.Touch.Location;
-            if (_mode == Mode.AllowInside && (_objects.Any(o => o != null && o.IsInPoint(location)) || _areas.Any(a => a.Contains(location)))) {
-                TouchInsideAllowedAreas(e);
-                return e.IsAccepted;
-            }
+			var location = touchEvent.Touch.Location;
+			if (_mode == Mode.AllowInside && (_objects.Any(o => o != null && o.IsInPoint(location)) || _areas.Any(a => a.Contains(location)))) {
+				TouchInsideAllowedAreas(e);
+				return e.IsAccepted;
+			}
 
-            Log.Debug(LogCategory.UiEngine, string.Format("TouchOutsideAllowedAreas invoked in {0}", _name));
-            TouchOutsideAllowedAreas();
-            switch (_exclusive) {
-                case ExclusivityState.Exclusive:
-                case ExclusivityState.ExclusiveOutsideOnly:
-                case ExclusivityState.ExclusiveEverywhere:
-                    e.Accept();
-                    return true;
-                default:
-                    return false;
-            }
-        }
+			Log.Debug(LogCategory.UiEngine, string.Format("TouchOutsideAllowedAreas invoked in {0}", _name));
+			TouchOutsideAllowedAreas();
+			switch (_exclusive) {
+				case ExclusivityState.Exclusive:
+				case ExclusivityState.ExclusiveOutsideOnly:
+				case ExclusivityState.ExclusiveEverywhere:
+					e.Accept();
+					return true;
+				default:
+					return false;
+			}
+		}
 
-    }
+	}
 }

@@ -1,14 +1,14 @@
 namespace Evtero.Events
 {
-    /// <summary>An ActionEvent whose action fired with one argument.</summary>
-    public class ActionEvent<T> : ActionEvent
-    {
-        public ActionEvent(object sender, string name, T param)
-            : base(sender, name)
-        {
-            Param = param;
-        }
+	/// <summary>An ActionEvent whose action fired with one argument.</summary>
+	public class ActionEvent<T> : ActionEvent
+	{
+		public ActionEvent(object sender, string name, T param)
+			: base(sender, name)
+		{
+			Param = param;
+		}
 
-        public T Param { get; private set; }
-    }
+		public T Param { get; private set; }
+	}
 }

@@ -3,26 +3,26 @@ using Evtero.Audio;
 
 namespace Evtero
 {
-    /// <summary>The audio device of a platform as the players use it: its voices.</summary>
-    public class AudioSupport
-    {
-        private static readonly ConditionalWeakTable<IPlatform, AudioSupport> OfPlatform = new ConditionalWeakTable<IPlatform, AudioSupport>();
+	/// <summary>The audio device of a platform as the players use it: its voices.</summary>
+	public class AudioSupport
+	{
+		private static readonly ConditionalWeakTable<IPlatform, AudioSupport> OfPlatform = new ConditionalWeakTable<IPlatform, AudioSupport>();
 
-        private readonly VoiceManager _voiceManager;
+		private readonly VoiceManager _voiceManager;
 
-        public AudioSupport(IPlatform platform)
-        {
-            _voiceManager = new VoiceManager(platform);
-        }
+		public AudioSupport(IPlatform platform)
+		{
+			_voiceManager = new VoiceManager(platform);
+		}
 
-        public static AudioSupport Of(IPlatform platform)
-        {
-            return OfPlatform.GetValue(platform, p => new AudioSupport(p));
-        }
+		public static AudioSupport Of(IPlatform platform)
+		{
+			return OfPlatform.GetValue(platform, p => new AudioSupport(p));
+		}
 
-        public VoiceManager VoiceManager
-        {
-            get { return _voiceManager; }
-        }
-    }
+		public VoiceManager VoiceManager
+		{
+			get { return _voiceManager; }
+		}
+	}
 }

@@ -2,36 +2,36 @@ using Evtero.Graphics.States;
 
 namespace Evtero.Graphics
 {
-	/// <summary>
-	/// The states of the graphics device a frame is drawn with: the render support's default rasterizer context (else one
-	/// over the device's current viewport, without scissor test) and its default projection.
-	/// </summary>
-	public class DeviceContext : IDeviceContext
-	{
-		private readonly RenderSupport _renderSupport;
+    /// <summary>
+    /// The states of the graphics device a frame is drawn with: the render support's default rasterizer context (else one
+    /// over the device's current viewport, without scissor test) and its default projection.
+    /// </summary>
+    public class DeviceContext : IDeviceContext
+    {
+        private readonly RenderSupport _renderSupport;
 
-		public DeviceContext(RenderSupport renderSupport)
-		{
-			_renderSupport = renderSupport;
-		}
+        public DeviceContext(RenderSupport renderSupport)
+        {
+            _renderSupport = renderSupport;
+        }
 
-		public RasterizerContext RasterizerContext
-		{
-			get
-			{
-				if (_renderSupport.DefaultRasterizerContext != null)
-					return _renderSupport.DefaultRasterizerContext;
-				Rectangle view = _renderSupport.GraphicsDevice.ViewPort;
-				return new RasterizerContext(_renderSupport.RasterizerStatesManager.ScissorDisable)
-				{
-					ViewPort = new ViewPort(view.X, view.Y, view.Width, view.Height)
-				};
-			}
-		}
+        public RasterizerContext RasterizerContext
+        {
+            get
+            {
+                if (_renderSupport.DefaultRasterizerContext != null)
+                    return _renderSupport.DefaultRasterizerContext;
+                Rectangle view = _renderSupport.GraphicsDevice.ViewPort;
+                return new RasterizerContext(_renderSupport.RasterizerStatesManager.ScissorDisable)
+                {
+                    ViewPort = new ViewPort(view.X, view.Y, view.Width, view.Height)
+                };
+            }
+        }
 
-		public ProjectionState ProjectionState
-		{
-			get { return _renderSupport.DefaultProjectionState; }
-		}
-	}
+        public ProjectionState ProjectionState
+        {
+            get { return _renderSupport.DefaultProjectionState; }
+        }
+    }
 }

@@ -1,37 +1,37 @@
 namespace Evtero.Graphics
 {
-	public struct DisplayMode
-	{
-		public DisplayMode(int width, int height, ScreenOrientation orientation, int stencilBits)
-		{
-			Width = width;
-			Height = height;
-			Orientation = orientation;
-			StencilBits = stencilBits;
-			Cutout = global::Evtero.Platform.DisplayCutout.None;
-		}
+    public struct DisplayMode
+    {
+        public DisplayMode(int width, int height, ScreenOrientation orientation, int stencilBits)
+        {
+            Width = width;
+            Height = height;
+            Orientation = orientation;
+            StencilBits = stencilBits;
+            Cutout = global::Evtero.Platform.DisplayCutout.None;
+        }
 
-		/// <summary>A display mode of a screen with a notch: the cutout's safe insets as the device gives them.</summary>
-		public DisplayMode(int width, int height, ScreenOrientation orientation, int stencilBits, global::Evtero.Platform.DisplayCutout cutout)
-			: this(width, height, orientation, stencilBits)
-		{
-			Cutout = cutout;
-		}
+        /// <summary>A display mode of a screen with a notch: the cutout's safe insets as the device gives them.</summary>
+        public DisplayMode(int width, int height, ScreenOrientation orientation, int stencilBits, global::Evtero.Platform.DisplayCutout cutout)
+            : this(width, height, orientation, stencilBits)
+        {
+            Cutout = cutout;
+        }
 
-		public int Width { get; private set; }
+        public int Width { get; private set; }
 
-		public int Height { get; private set; }
+        public int Height { get; private set; }
 
-		public ScreenOrientation Orientation { get; private set; }
+        public ScreenOrientation Orientation { get; private set; }
 
-		public int StencilBits { get; private set; }
+        public int StencilBits { get; private set; }
 
-		/// <summary>The screen's display cutout (notch); none unless the device reported one.</summary>
-		public global::Evtero.Platform.DisplayCutout Cutout { get; private set; }
+        /// <summary>The screen's display cutout (notch); none unless the device reported one.</summary>
+        public global::Evtero.Platform.DisplayCutout Cutout { get; private set; }
 
-		public Size Size
-		{
-			get { return new Size(Width, Height); }
-		}
-	}
+        public Size Size
+        {
+            get { return new Size(Width, Height); }
+        }
+    }
 }

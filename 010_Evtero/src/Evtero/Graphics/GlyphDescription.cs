@@ -1,24 +1,24 @@
 namespace Evtero.Graphics
 {
-	/// <summary>Where one glyph of a rendered glyph batch lies in the batch's bitmap, and its metrics.</summary>
-	public class GlyphDescription : IGlyphDescription
-	{
-		public int CharIndex { get; set; }
+    /// <summary>Where one glyph of a rendered glyph batch lies in the batch's bitmap, and its metrics.</summary>
+    public class GlyphDescription : IGlyphDescription
+    {
+        public int CharIndex { get; set; }
 
-		public int OffsetInBitmapX { get; set; }
+        public int OffsetInBitmapX { get; set; }
 
-		public int OffsetInBitmapY { get; set; }
+        public int OffsetInBitmapY { get; set; }
 
-		public int GlyphOffsetX { get; set; }
+        public int GlyphOffsetX { get; set; }
 
-		public int GlyphOffsetY { get; set; }
+        public int GlyphOffsetY { get; set; }
 
-		public int GlyphSizeWidth { get; set; }
+        public int GlyphSizeWidth { get; set; }
 
-		public int GlyphSizeHeight { get; set; }
+        public int GlyphSizeHeight { get; set; }
 
-		public int GlyphDimensionWidth { get; set; }
+        public int GlyphDimensionWidth { get; set; }
 
-		public int GlyphDimensionHeight { get; set; }
-	}
+        public int GlyphDimensionHeight { get; set; }
+    }
 }

@@ -3,76 +3,76 @@ using Evtero.Content;
 
 namespace Evtero.Graphics
 {
-	/// <summary>
-	/// A bitmap font: the glyphs, kernings and line metrics a glyph map provider read, on the font's texture.
-	/// </summary>
-	public class GlyphMap : AbstractGlyphMap
-	{
-		private readonly Texture2D _texture;
-		private readonly Dictionary<int, Glyph> _glyphs;
-		private readonly Dictionary<uint, int> _kernings;
-		private readonly int _lineHeight;
-		private readonly int _baseOffset;
+    /// <summary>
+    /// A bitmap font: the glyphs, kernings and line metrics a glyph map provider read, on the font's texture.
+    /// </summary>
+    public class GlyphMap : AbstractGlyphMap
+    {
+        private readonly Texture2D _texture;
+        private readonly Dictionary<int, Glyph> _glyphs;
+        private readonly Dictionary<uint, int> _kernings;
+        private readonly int _lineHeight;
+        private readonly int _baseOffset;
 
-		public GlyphMap(IGraphicsDevice graphicsDevice, IGlyphMapProvider provider, Texture2D texture)
-			: base(graphicsDevice)
-		{
-			_texture = texture;
-			_glyphs = provider.Glyphs ?? new Dictionary<int, Glyph>();
-			_kernings = provider.Kernings ?? new Dictionary<uint, int>();
-			_lineHeight = provider.LineHeight;
-			_baseOffset = provider.Base;
-		}
+        public GlyphMap(IGraphicsDevice graphicsDevice, IGlyphMapProvider provider, Texture2D texture)
+            : base(graphicsDevice)
+        {
+            _texture = texture;
+            _glyphs = provider.Glyphs ?? new Dictionary<int, Glyph>();
+            _kernings = provider.Kernings ?? new Dictionary<uint, int>();
+            _lineHeight = provider.LineHeight;
+            _baseOffset = provider.Base;
+        }
 
-		public override Texture2D Texture
-		{
-			get { return _texture; }
-		}
+        public override Texture2D Texture
+        {
+            get { return _texture; }
+        }
 
-		public override int LineHeight
-		{
-			get { return _lineHeight; }
-		}
+        public override int LineHeight
+        {
+            get { return _lineHeight; }
+        }
 
-		public override int BaseOffset
-		{
-			get { return _baseOffset; }
-		}
+        public override int BaseOffset
+        {
+            get { return _baseOffset; }
+        }
 
-		public override Glyph this[char index]
-		{
-			get
-			{
-				Glyph glyph;
-				return _glyphs.TryGetValue(index, out glyph) ? glyph : null;
-			}
-		}
+        public override Glyph this[char index]
+        {
+            get
+            {
+                Glyph glyph;
+                return _glyphs.TryGetValue(index, out glyph) ? glyph : null;
+            }
+        }
 
-		/// <summary>The kerning of a pair, keyed by the first character in the high 16 bits and the second in the low.</summary>
-		public override int GetKerningValue(int first, int second)
-		{
-			int value;
-			return _kernings.TryGetValue(((uint)first << 16) | (uint)(second & 0xFFFF), out value) ? value : 0;
-		}
+        /// <summary>The kerning of a pair, keyed by the first character in the high 16 bits and the second in the low.</summary>
+        public override int GetKerningValue(int first, int second)
+        {
+            int value;
+            return _kernings.TryGetValue(((uint)first << 16) | (uint)(second & 0xFFFF), out value) ? value : 0;
+        }
 
-		public override bool ContainsGlyphs(string text)
-		{
-			foreach (var c in text)
-				if (!_glyphs.ContainsKey(c))
-					return false;
-			return true;
-		}
+        public override bool ContainsGlyphs(string text)
+        {
+            foreach (var c in text)
+                if (!_glyphs.ContainsKey(c))
+                    return false;
+            return true;
+        }
 
-		public override Glyph[] WarmUp(string text)
-		{
-			var result = new List<Glyph>(text.Length);
-			foreach (var c in text)
-			{
-				var glyph = this[c];
-				if (glyph != null)
-					result.Add(glyph);
-			}
-			return result.ToArray();
-		}
-	}
+        public override Glyph[] WarmUp(string text)
+        {
+            var result = new List<Glyph>(text.Length);
+            foreach (var c in text)
+            {
+                var glyph = this[c];
+                if (glyph != null)
+                    result.Add(glyph);
+            }
+            return result.ToArray();
+        }
+    }
 }

@@ -1,9 +1,9 @@
 namespace Evtero.Graphics
 {
-	/// <summary>
-	/// Describes a graphics resource (a render state, a program...) the device can create.
-	/// </summary>
-	public interface IGraphicsResourceDescription
-	{
-	}
+    /// <summary>
+    /// Describes a graphics resource (a render state, a program...) the device can create.
+    /// </summary>
+    public interface IGraphicsResourceDescription
+    {
+    }
 }

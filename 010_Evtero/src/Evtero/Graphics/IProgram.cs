@@ -2,11 +2,11 @@ using System;
 
 namespace Evtero.Graphics
 {
-	/// <summary>
-	/// A shader program the device draws with.
-	/// </summary>
-	public interface IProgram : IDisposable
-	{
-		ProgramDescription Description { get; }
-	}
+    /// <summary>
+    /// A shader program the device draws with.
+    /// </summary>
+    public interface IProgram : IDisposable
+    {
+        ProgramDescription Description { get; }
+    }
 }

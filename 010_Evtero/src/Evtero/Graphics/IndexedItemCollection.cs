@@ -2,37 +2,37 @@ using System;
 
 namespace Evtero.Graphics
 {
-	/// <summary>
-	/// Items bound to numbered slots of the device (texture units, samplers); Changed tells which slot changed.
-	/// </summary>
-	public class IndexedItemCollection<T> where T : class
-	{
-		private readonly T[] _items;
+    /// <summary>
+    /// Items bound to numbered slots of the device (texture units, samplers); Changed tells which slot changed.
+    /// </summary>
+    public class IndexedItemCollection<T> where T : class
+    {
+        private readonly T[] _items;
 
-		public IndexedItemCollection(int count)
-		{
-			_items = new T[count];
-		}
+        public IndexedItemCollection(int count)
+        {
+            _items = new T[count];
+        }
 
-		public event Action<int> Changed;
+        public event Action<int> Changed;
 
-		public int Count
-		{
-			get { return _items.Length; }
-		}
+        public int Count
+        {
+            get { return _items.Length; }
+        }
 
-		public T this[int index]
-		{
-			get { return _items[index]; }
-			set
-			{
-				if (!ReferenceEquals(_items[index], value))
-				{
-					_items[index] = value;
-					if (Changed != null)
-						Changed(index);
-				}
-			}
-		}
-	}
+        public T this[int index]
+        {
+            get { return _items[index]; }
+            set
+            {
+                if (!ReferenceEquals(_items[index], value))
+                {
+                    _items[index] = value;
+                    if (Changed != null)
+                        Changed(index);
+                }
+            }
+        }
+    }
 }

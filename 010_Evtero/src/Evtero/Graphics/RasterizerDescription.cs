@@ -1,8 +1,8 @@
 namespace Evtero.Graphics
 {
-	public struct RasterizerDescription : IGraphicsResourceDescription
-	{
-		public bool ScissocTestEnable;
-		public float LineWidth;
-	}
+    public struct RasterizerDescription : IGraphicsResourceDescription
+    {
+        public bool ScissocTestEnable;
+        public float LineWidth;
+    }
 }

@@ -2,35 +2,35 @@ using System.Collections.Generic;
 
 namespace Evtero.Graphics
 {
-	/// <summary>
-	/// Creates each render state once per description on the device and hands out the same one after.
-	/// </summary>
-	public class StatesManager<TState, TDescription>
-		where TState : GraphicsResource
-		where TDescription : struct, IGraphicsResourceDescription
-	{
-		private readonly IGraphicsDevice _device;
-		private readonly Dictionary<TDescription, TState> _states = new Dictionary<TDescription, TState>();
+    /// <summary>
+    /// Creates each render state once per description on the device and hands out the same one after.
+    /// </summary>
+    public class StatesManager<TState, TDescription>
+        where TState : GraphicsResource
+        where TDescription : struct, IGraphicsResourceDescription
+    {
+        private readonly IGraphicsDevice _device;
+        private readonly Dictionary<TDescription, TState> _states = new Dictionary<TDescription, TState>();
 
-		public StatesManager(IGraphicsDevice device)
-		{
-			_device = device;
-		}
+        public StatesManager(IGraphicsDevice device)
+        {
+            _device = device;
+        }
 
-		public TState GetResource(TDescription description)
-		{
-			TState state;
-			if (!_states.TryGetValue(description, out state))
-			{
-				state = _device.CreateState<TState>(description);
-				_states.Add(description, state);
-			}
-			return state;
-		}
+        public TState GetResource(TDescription description)
+        {
+            TState state;
+            if (!_states.TryGetValue(description, out state))
+            {
+                state = _device.CreateState<TState>(description);
+                _states.Add(description, state);
+            }
+            return state;
+        }
 
-		public TState GetState(TDescription description)
-		{
-			return GetResource(description);
-		}
-	}
+        public TState GetState(TDescription description)
+        {
+            return GetResource(description);
+        }
+    }
 }

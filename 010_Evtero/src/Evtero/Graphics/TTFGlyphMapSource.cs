@@ -1,48 +1,48 @@
 namespace Evtero.Graphics
 {
-	/// <summary>
-	/// A loaded TrueType font asset: hands out glyph maps of the font, each with a font instance of its own, drawn
-	/// onto a glyph sheet shared by all maps of the same alpha mode.
-	/// </summary>
-	public class TTFGlyphMapSource : GraphicsResource
-	{
-		private readonly TTFResource _resource;
-		private TTFGlyphSheet _premultipliedSheet;
-		private TTFGlyphSheet _straightSheet;
+    /// <summary>
+    /// A loaded TrueType font asset: hands out glyph maps of the font, each with a font instance of its own, drawn
+    /// onto a glyph sheet shared by all maps of the same alpha mode.
+    /// </summary>
+    public class TTFGlyphMapSource : GraphicsResource
+    {
+        private readonly TTFResource _resource;
+        private TTFGlyphSheet _premultipliedSheet;
+        private TTFGlyphSheet _straightSheet;
 
-		public TTFGlyphMapSource(TTFResource resource, IGraphicsDevice graphicsDevice)
-			: base(graphicsDevice)
-		{
-			_resource = resource;
-			_resource.AddReference();
-		}
+        public TTFGlyphMapSource(TTFResource resource, IGraphicsDevice graphicsDevice)
+            : base(graphicsDevice)
+        {
+            _resource = resource;
+            _resource.AddReference();
+        }
 
-		public TTFGlyphMap GetGlyphMap(bool premultipliedAlpha)
-		{
-			var sheet = premultipliedAlpha
-				? _premultipliedSheet ?? (_premultipliedSheet = NewSheet(true))
-				: _straightSheet ?? (_straightSheet = NewSheet(false));
-			return new TTFGlyphMap(sheet, _resource, GraphicsDevice);
-		}
+        public TTFGlyphMap GetGlyphMap(bool premultipliedAlpha)
+        {
+            var sheet = premultipliedAlpha
+                ? _premultipliedSheet ?? (_premultipliedSheet = NewSheet(true))
+                : _straightSheet ?? (_straightSheet = NewSheet(false));
+            return new TTFGlyphMap(sheet, _resource, GraphicsDevice);
+        }
 
-		private TTFGlyphSheet NewSheet(bool premultipliedAlpha)
-		{
-			var sheet = new TTFGlyphSheet(GraphicsDevice, premultipliedAlpha);
-			sheet.AddReference();
-			return sheet;
-		}
+        private TTFGlyphSheet NewSheet(bool premultipliedAlpha)
+        {
+            var sheet = new TTFGlyphSheet(GraphicsDevice, premultipliedAlpha);
+            sheet.AddReference();
+            return sheet;
+        }
 
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing)
-			{
-				if (_premultipliedSheet != null)
-					_premultipliedSheet.Release();
-				if (_straightSheet != null)
-					_straightSheet.Release();
-				_resource.Release();
-			}
-			base.Dispose(disposing);
-		}
-	}
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                if (_premultipliedSheet != null)
+                    _premultipliedSheet.Release();
+                if (_straightSheet != null)
+                    _straightSheet.Release();
+                _resource.Release();
+            }
+            base.Dispose(disposing);
+        }
+    }
 }

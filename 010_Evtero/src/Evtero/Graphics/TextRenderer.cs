@@ -1,70 +1,70 @@
 namespace Evtero.Graphics
 {
-	/// <summary>
-	/// Draws one laid-out line of text (TextLineRenderParameters from a GlyphMapRenderContext) into the sprite batch:
-	/// one quad per glyph on the glyph map's texture, the glyph's width by the line's height, the pen moving by each
-	/// glyph's advance, placed in the box of the given size by HorizontalAlignment/VerticalAlignment. The glyphs carry
-	/// no texture rectangles here (as with TextLineRenderer), so the quads sample the texture's corner.
-	/// </summary>
-	public class TextRenderer
-	{
-		private VertexPosition2DColorTexture[] _vertices = new VertexPosition2DColorTexture[0];
+    /// <summary>
+    /// Draws one laid-out line of text (TextLineRenderParameters from a GlyphMapRenderContext) into the sprite batch:
+    /// one quad per glyph on the glyph map's texture, the glyph's width by the line's height, the pen moving by each
+    /// glyph's advance, placed in the box of the given size by HorizontalAlignment/VerticalAlignment. The glyphs carry
+    /// no texture rectangles here (as with TextLineRenderer), so the quads sample the texture's corner.
+    /// </summary>
+    public class TextRenderer
+    {
+        private VertexPosition2DColorTexture[] _vertices = new VertexPosition2DColorTexture[0];
 
-		public HAlignment HorizontalAlignment { get; set; }
+        public HAlignment HorizontalAlignment { get; set; }
 
-		public VAlignment VerticalAlignment { get; set; }
+        public VAlignment VerticalAlignment { get; set; }
 
-		public bool Draw(TextLineRenderParameters parameters, Vector2D position, Vector2D origin, Matrix2D transform, Color color, Size size, SpriteBatchManager manager)
-		{
-			var glyphs = parameters.Glyphs;
-			if (glyphs == null || glyphs.Length == 0 || parameters.Texture == null)
-				return false;
+        public bool Draw(TextLineRenderParameters parameters, Vector2D position, Vector2D origin, Matrix2D transform, Color color, Size size, SpriteBatchManager manager)
+        {
+            var glyphs = parameters.Glyphs;
+            if (glyphs == null || glyphs.Length == 0 || parameters.Texture == null)
+                return false;
 
-			int count = glyphs.Length * 4;
-			if (_vertices.Length < count)
-				_vertices = new VertexPosition2DColorTexture[count];
+            int count = glyphs.Length * 4;
+            if (_vertices.Length < count)
+                _vertices = new VertexPosition2DColorTexture[count];
 
-			float left = 0, top = 0;
-			switch (HorizontalAlignment)
-			{
-				case HAlignment.Center:
-					left = (size.Width - parameters.Bounds.Width) / 2f;
-					break;
-				case HAlignment.Right:
-					left = size.Width - parameters.Bounds.Width;
-					break;
-			}
-			switch (VerticalAlignment)
-			{
-				case VAlignment.Center:
-					top = (size.Height - parameters.Bounds.Height) / 2f;
-					break;
-				case VAlignment.Bottom:
-					top = size.Height - parameters.Bounds.Height;
-					break;
-			}
+            float left = 0, top = 0;
+            switch (HorizontalAlignment)
+            {
+                case HAlignment.Center:
+                    left = (size.Width - parameters.Bounds.Width) / 2f;
+                    break;
+                case HAlignment.Right:
+                    left = size.Width - parameters.Bounds.Width;
+                    break;
+            }
+            switch (VerticalAlignment)
+            {
+                case VAlignment.Center:
+                    top = (size.Height - parameters.Bounds.Height) / 2f;
+                    break;
+                case VAlignment.Bottom:
+                    top = size.Height - parameters.Bounds.Height;
+                    break;
+            }
 
-			GlyphQuads(parameters, left, top, color, _vertices);
-			return manager.Draw(parameters.Texture, position, _vertices, count, origin, transform, color);
-		}
+            GlyphQuads(parameters, left, top, color, _vertices);
+            return manager.Draw(parameters.Texture, position, _vertices, count, origin, transform, color);
+        }
 
-		/// <summary>
-		/// Fills vertices (four a glyph) with the line's glyph quads from (left, top): each the glyph's width by the line's
-		/// height, the pen moving by each glyph's advance.
-		/// </summary>
-		public static void GlyphQuads(TextLineRenderParameters parameters, float left, float top, Color color, VertexPosition2DColorTexture[] vertices)
-		{
-			var glyphs = parameters.Glyphs;
-			float pen = left, bottom = top + parameters.Bounds.Height;
-			for (int i = 0; i < glyphs.Length; i++)
-			{
-				float right = pen + glyphs[i].Glyph.Width;
-				vertices[i * 4] = new VertexPosition2DColorTexture(new Vector2D(pen, top), color, Vector2D.Zero);
-				vertices[i * 4 + 1] = new VertexPosition2DColorTexture(new Vector2D(right, top), color, Vector2D.Zero);
-				vertices[i * 4 + 2] = new VertexPosition2DColorTexture(new Vector2D(right, bottom), color, Vector2D.Zero);
-				vertices[i * 4 + 3] = new VertexPosition2DColorTexture(new Vector2D(pen, bottom), color, Vector2D.Zero);
-				pen += glyphs[i].Advance;
-			}
-		}
-	}
+        /// <summary>
+        /// Fills vertices (four a glyph) with the line's glyph quads from (left, top): each the glyph's width by the line's
+        /// height, the pen moving by each glyph's advance.
+        /// </summary>
+        public static void GlyphQuads(TextLineRenderParameters parameters, float left, float top, Color color, VertexPosition2DColorTexture[] vertices)
+        {
+            var glyphs = parameters.Glyphs;
+            float pen = left, bottom = top + parameters.Bounds.Height;
+            for (int i = 0; i < glyphs.Length; i++)
+            {
+                float right = pen + glyphs[i].Glyph.Width;
+                vertices[i * 4] = new VertexPosition2DColorTexture(new Vector2D(pen, top), color, Vector2D.Zero);
+                vertices[i * 4 + 1] = new VertexPosition2DColorTexture(new Vector2D(right, top), color, Vector2D.Zero);
+                vertices[i * 4 + 2] = new VertexPosition2DColorTexture(new Vector2D(right, bottom), color, Vector2D.Zero);
+                vertices[i * 4 + 3] = new VertexPosition2DColorTexture(new Vector2D(pen, bottom), color, Vector2D.Zero);
+                pen += glyphs[i].Advance;
+            }
+        }
+    }
 }

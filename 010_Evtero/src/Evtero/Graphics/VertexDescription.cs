@@ -1,18 +1,18 @@
 namespace Evtero.Graphics
 {
-	/// <summary>
-	/// The layout of one vertex: its size in bytes and its elements.
-	/// </summary>
-	public class VertexDescription
-	{
-		public VertexDescription(int stride, params VertexElement[] elements)
-		{
-			Stride = stride;
-			Elements = elements;
-		}
+    /// <summary>
+    /// The layout of one vertex: its size in bytes and its elements.
+    /// </summary>
+    public class VertexDescription
+    {
+        public VertexDescription(int stride, params VertexElement[] elements)
+        {
+            Stride = stride;
+            Elements = elements;
+        }
 
-		public int Stride { get; private set; }
+        public int Stride { get; private set; }
 
-		public VertexElement[] Elements { get; private set; }
-	}
+        public VertexElement[] Elements { get; private set; }
+    }
 }

@@ -1,8 +1,8 @@
 namespace Evtero.Scene
 {
-	/// <summary>A scene object that shows the content of producers, each in a numbered slot.</summary>
-	public interface IContentConsumer
-	{
-		IContentProducer this[int index] { set; }
-	}
+    /// <summary>A scene object that shows the content of producers, each in a numbered slot.</summary>
+    public interface IContentConsumer
+    {
+        IContentProducer this[int index] { set; }
+    }
 }

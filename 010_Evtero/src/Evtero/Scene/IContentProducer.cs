@@ -1,7 +1,7 @@
 namespace Evtero.Scene
 {
-	/// <summary>A scene object whose content (e.g. the texture it renders) another scene object takes.</summary>
-	public interface IContentProducer
-	{
-	}
+    /// <summary>A scene object whose content (e.g. the texture it renders) another scene object takes.</summary>
+    public interface IContentProducer
+    {
+    }
 }

@@ -4,63 +4,63 @@ using SYDENOR.Common.Utils;
 
 namespace BRITEVEX.Shared.Utils
 {
-    // Shows a model's remaining time on a view, refreshed every interval by a frame pulse; tells once when it reaches zero.
-    public class UiTimerUpdater
-    {
-        public delegate UiTimerUpdater Factory(int interval, IFramePulse framePulse);
+	// Shows a model's remaining time on a view, refreshed every interval by a frame pulse; tells once when it reaches zero.
+	public class UiTimerUpdater
+	{
+		public delegate UiTimerUpdater Factory(int interval, IFramePulse framePulse);
 
-        private readonly GameTimer _timer;
-        private IUiTimerUpdaterView _view;
-        private IUiTimerUpdaterDataProvider _model;
+		private readonly GameTimer _timer;
+		private IUiTimerUpdaterView _view;
+		private IUiTimerUpdaterDataProvider _model;
 
-        public event Action OnZeroReached = delegate { };
+		public event Action OnZeroReached = delegate { };
 
-        public UiTimerUpdater(int interval, IFramePulse framePulse)
-        {
-            _timer = new GameTimer(interval, framePulse);
-            _timer.Elapsed += Update;
-        }
+		public UiTimerUpdater(int interval, IFramePulse framePulse)
+		{
+			_timer = new GameTimer(interval, framePulse);
+			_timer.Elapsed += Update;
+		}
 
-        public UiTimerUpdater WithView(IUiTimerUpdaterView view)
-        {
-            _view = view;
-            return this;
-        }
+		public UiTimerUpdater WithView(IUiTimerUpdaterView view)
+		{
+			_view = view;
+			return this;
+		}
 
-        public UiTimerUpdater WithModel(IUiTimerUpdaterDataProvider model)
-        {
-            _model = model;
-            return this;
-        }
+		public UiTimerUpdater WithModel(IUiTimerUpdaterDataProvider model)
+		{
+			_model = model;
+			return this;
+		}
 
-        public void Start()
-        {
-            _timer.Stop();
-            Update();
-            if (_model != null && _model.GetRemainingTime > TimeSpan.Zero)
-                _timer.Start();
-        }
+		public void Start()
+		{
+			_timer.Stop();
+			Update();
+			if (_model != null && _model.GetRemainingTime > TimeSpan.Zero)
+				_timer.Start();
+		}
 
-        public void Stop()
-        {
-            _timer.Stop();
-        }
+		public void Stop()
+		{
+			_timer.Stop();
+		}
 
-        private void Update()
-        {
-            if (_model == null)
-                return;
+		private void Update()
+		{
+			if (_model == null)
+				return;
 
-            var remaining = _model.GetRemainingTime;
-            if (remaining < TimeSpan.Zero)
-                remaining = TimeSpan.Zero;
-            _view?.UpdateTime(remaining);
+			var remaining = _model.GetRemainingTime;
+			if (remaining < TimeSpan.Zero)
+				remaining = TimeSpan.Zero;
+			_view?.UpdateTime(remaining);
 
-            if (remaining == TimeSpan.Zero)
-            {
-                _timer.Stop();
-                OnZeroReached();
-            }
-        }
-    }
+			if (remaining == TimeSpan.Zero)
+			{
+				_timer.Stop();
+				OnZeroReached();
+			}
+		}
+	}
 }

@@ -13,109 +13,109 @@ using OneConnectUserInfo = BRITEVEX.Social.OneConnect.Model.OneConnectUserInfo;
 
 namespace BRITEVEX.Shared.Login
 {
-    /// <summary>
-    /// The newer login's forms (LegacyLoginController): a social user of the newer social layer, and the OneConnect
-    /// account. A OneConnect account has no social profile and asks no permissions (as Contracts.Session's
-    /// OneConnectLoginMode says), yet the first commit's callers tell it apart (the start's LastLoginWasOneConnect,
-    /// FacebookLoginController's merge): the last login is LoginMode.OneConnect, while its session is a standalone one, as
-    /// this generation's checks of the session's mode take it; the server registers its token as the device's social client type.
-    /// </summary>
-    public partial class AuthenticationFacade
-    {
-        private readonly global::OneConnect.IOneConnect _oneConnect;
+	/// <summary>
+	/// The newer login's forms (LegacyLoginController): a social user of the newer social layer, and the OneConnect
+	/// account. A OneConnect account has no social profile and asks no permissions (as Contracts.Session's
+	/// OneConnectLoginMode says), yet the first commit's callers tell it apart (the start's LastLoginWasOneConnect,
+	/// FacebookLoginController's merge): the last login is LoginMode.OneConnect, while its session is a standalone one, as
+	/// this generation's checks of the session's mode take it; the server registers its token as the device's social client type.
+	/// </summary>
+	public partial class AuthenticationFacade
+	{
+		private readonly global::OneConnect.IOneConnect _oneConnect;
 
-        // The container's form where the OneConnect SDK is registered: the player's OneConnect sign-in for LoginWithOneConnect.
-        public AuthenticationFacade(SessionEventAggregator eventAggregator,
-            AuthenticationApi authenticationApi,
-            ISocialNetwork socialNetwork,
-            IDeviceInfo deviceInfo,
-            AppSettings appSettings,
-            RegistrationReminderSettings registrationReminderSettings,
-            GameSession.Factory gameSessionFactory,
-            global::OneConnect.IOneConnect oneConnect)
-            : this(eventAggregator, authenticationApi, socialNetwork, deviceInfo, appSettings, registrationReminderSettings, gameSessionFactory)
-        {
-            _oneConnect = oneConnect;
-        }
+		// The container's form where the OneConnect SDK is registered: the player's OneConnect sign-in for LoginWithOneConnect.
+		public AuthenticationFacade(SessionEventAggregator eventAggregator,
+			AuthenticationApi authenticationApi,
+			ISocialNetwork socialNetwork,
+			IDeviceInfo deviceInfo,
+			AppSettings appSettings,
+			RegistrationReminderSettings registrationReminderSettings,
+			GameSession.Factory gameSessionFactory,
+			global::OneConnect.IOneConnect oneConnect)
+			: this(eventAggregator, authenticationApi, socialNetwork, deviceInfo, appSettings, registrationReminderSettings, gameSessionFactory)
+		{
+			_oneConnect = oneConnect;
+		}
 
-        public Task<GameSession> LoginWithSocialNetwork(global::SocialNetwork.Features.SocialNetworkUser socialNetworkUser, CancellationToken cancellation)
-        {
-            return LoginWithSocialNetwork(ToSocialNetworkUserInfo(socialNetworkUser), cancellation);
-        }
+		public Task<GameSession> LoginWithSocialNetwork(global::SocialNetwork.Features.SocialNetworkUser socialNetworkUser, CancellationToken cancellation)
+		{
+			return LoginWithSocialNetwork(ToSocialNetworkUserInfo(socialNetworkUser), cancellation);
+		}
 
-        // The player signs in to OneConnect (the SDK's own page, or its kept sign-in), then logs in with its token.
-        public async Task<GameSession> LoginWithOneConnect(CancellationToken cancellation)
-        {
-            Log.Info(LogCategory.Application | LogCategory.Social | LogCategory.Api, "Getting OneConnect state");
+		// The player signs in to OneConnect (the SDK's own page, or its kept sign-in), then logs in with its token.
+		public async Task<GameSession> LoginWithOneConnect(CancellationToken cancellation)
+		{
+			Log.Info(LogCategory.Application | LogCategory.Social | LogCategory.Api, "Getting OneConnect state");
 
-            if (_oneConnect == null)
-            {
-                throw new global::OneConnect.Exceptions.OneConnectNoInternetException();
-            }
+			if (_oneConnect == null)
+			{
+				throw new global::OneConnect.Exceptions.OneConnectNoInternetException();
+			}
 
-            var oneConnectId = await _oneConnect.Authenticate();
+			var oneConnectId = await _oneConnect.Authenticate();
 
-            return await LoginWithOneConnect(new OneConnectUserInfo(oneConnectId.Token), cancellation);
-        }
+			return await LoginWithOneConnect(new OneConnectUserInfo(oneConnectId.Token), cancellation);
+		}
 
-        public async Task<GameSession> LoginWithOneConnect(OneConnectUserInfo oneConnectUser, CancellationToken cancellation)
-        {
-            var response = await OneConnectLogin(oneConnectUser.Token);
+		public async Task<GameSession> LoginWithOneConnect(OneConnectUserInfo oneConnectUser, CancellationToken cancellation)
+		{
+			var response = await OneConnectLogin(oneConnectUser.Token);
 
-            cancellation.ThrowIfCancellationRequested();
+			cancellation.ThrowIfCancellationRequested();
 
-            var data1 = response.Data;
+			var data1 = response.Data;
 
-            UpdateLoginInfo(LoginMode.OneConnect);
-            InitRegistrationReminderSettings(data1);
+			UpdateLoginInfo(LoginMode.OneConnect);
+			InitRegistrationReminderSettings(data1);
 
-            var data = _gameSessionFactory(
-                ServerSession.CreateStandalone(data1.user_id, data1.session_id, _deviceInfo.SocialNetworkClientType),
-                // the session is a standalone one (no social profile), as this generation's checks of the session's mode take it;
-                // the last login (above) tells OneConnect apart for the login and the Facebook association
-                LoginMode.Standalone,
-                (response.ErrorCode == -705L));
-            data.IsFirstLogin = (response.ErrorCode == 1L);
-            data.WelcomeBonus = data1.welcome_bonus;
+			var data = _gameSessionFactory(
+				ServerSession.CreateStandalone(data1.user_id, data1.session_id, _deviceInfo.SocialNetworkClientType),
+				// the session is a standalone one (no social profile), as this generation's checks of the session's mode take it;
+				// the last login (above) tells OneConnect apart for the login and the Facebook association
+				LoginMode.Standalone,
+				(response.ErrorCode == -705L));
+			data.IsFirstLogin = (response.ErrorCode == 1L);
+			data.WelcomeBonus = data1.welcome_bonus;
 
-            data.IsTrsEnabled = data1.trs_state;
-            if (data.IsTrsEnabled)
-            {
-                data.SessionType = data1.session_type;
-                data.RegistrationState = data1.user_registration_state;
-                data.StatusBonus = data1.status_bonus;
-            }
+			data.IsTrsEnabled = data1.trs_state;
+			if (data.IsTrsEnabled)
+			{
+				data.SessionType = data1.session_type;
+				data.RegistrationState = data1.user_registration_state;
+				data.StatusBonus = data1.status_bonus;
+			}
 
-            if (data.IsFirstLogin)
-            {
-                _eventAggregator.UserRegistered.OnNext(LoginMode.Standalone);
-            }
+			if (data.IsFirstLogin)
+			{
+				_eventAggregator.UserRegistered.OnNext(LoginMode.Standalone);
+			}
 
-            _eventAggregator.UserLoggedIn.OnNext(data);
+			_eventAggregator.UserLoggedIn.OnNext(data);
 
-            return data;
-        }
+			return data;
+		}
 
-        // The newer social layer's user as the older social network gives it (its avatar is a fixed address).
-        private static SocialNetworkUserInfo ToSocialNetworkUserInfo(global::SocialNetwork.Features.SocialNetworkUser user)
-        {
-            if (user == null)
-                return null;
+		// The newer social layer's user as the older social network gives it (its avatar is a fixed address).
+		private static SocialNetworkUserInfo ToSocialNetworkUserInfo(global::SocialNetwork.Features.SocialNetworkUser user)
+		{
+			if (user == null)
+				return null;
 
-            var avatarUrl = user.AvatarUrl;
-            return new SocialNetworkUserInfo((id, width, height) => avatarUrl)
-            {
-                Id = user.Id,
-                AccessToken = user.AccessToken,
-                FirstName = user.FirstName,
-                LastName = user.LastName,
-                Email = user.Email,
-                City = user.City,
-                Country = user.Country,
-                GameFriendsCount = user.FriendsInAppCount,
-                LikedPages = user.LikedPages != null ? user.LikedPages.ToArray() : new string[0],
-                Gender = (Gender)(int)user.Gender
-            };
-        }
-    }
+			var avatarUrl = user.AvatarUrl;
+			return new SocialNetworkUserInfo((id, width, height) => avatarUrl)
+			{
+				Id = user.Id,
+				AccessToken = user.AccessToken,
+				FirstName = user.FirstName,
+				LastName = user.LastName,
+				Email = user.Email,
+				City = user.City,
+				Country = user.Country,
+				GameFriendsCount = user.FriendsInAppCount,
+				LikedPages = user.LikedPages != null ? user.LikedPages.ToArray() : new string[0],
+				Gender = (Gender)(int)user.Gender
+			};
+		}
+	}
 }

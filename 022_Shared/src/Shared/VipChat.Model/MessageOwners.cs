@@ -1,9 +1,9 @@
 namespace VipChat.Model
 {
-    public enum MessageOwners
-    {
-        User,
-        Manager,
-        Support
-    }
+	public enum MessageOwners
+	{
+		User,
+		Manager,
+		Support
+	}
 }

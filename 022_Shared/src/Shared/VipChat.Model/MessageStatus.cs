@@ -1,9 +1,9 @@
 namespace VipChat.Model
 {
-    public enum MessageStatus
-    {
-        Sent,
-        Delivered,
-        Failed
-    }
+	public enum MessageStatus
+	{
+		Sent,
+		Delivered,
+		Failed
+	}
 }

@@ -3,13 +3,13 @@ using BRITEVEX.Shared.Gifts.Model.Sharings;
 
 namespace BRITEVEX.Machines.Controllers.Events
 {
-    public class GiftSharingEvent : IEvent
-    {
-        public readonly SharingBase Sharing;
+	public class GiftSharingEvent : IEvent
+	{
+		public readonly SharingBase Sharing;
 
-        public GiftSharingEvent(SharingBase sharing)
-        {
-            Sharing = sharing;
-        }
-    }
+		public GiftSharingEvent(SharingBase sharing)
+		{
+			Sharing = sharing;
+		}
+	}
 }

@@ -5,32 +5,32 @@ using NewMinigameEngine.Core;
 
 namespace BRITEVEX.Machines.MiniGames.Infra
 {
-    /// <summary>
-    /// The minigame engine's scene provider over a V3 scene factory (the newer preloader's MiniGameSceneFactory):
-    /// each scene is the V3 node the factory builds, taken as a SceneObject (its NodeSceneObject).
-    /// </summary>
-    public class SceneFactorySceneProvider : ISceneProvider
-    {
-        private readonly ISceneFactory _sceneFactory;
+	/// <summary>
+	/// The minigame engine's scene provider over a V3 scene factory (the newer preloader's MiniGameSceneFactory):
+	/// each scene is the V3 node the factory builds, taken as a SceneObject (its NodeSceneObject).
+	/// </summary>
+	public class SceneFactorySceneProvider : ISceneProvider
+	{
+		private readonly ISceneFactory _sceneFactory;
 
-        public SceneFactorySceneProvider(ISceneFactory sceneFactory)
-        {
-            _sceneFactory = sceneFactory;
-        }
+		public SceneFactorySceneProvider(ISceneFactory sceneFactory)
+		{
+			_sceneFactory = sceneFactory;
+		}
 
-        public SceneObject LoadAndBuildScene(string path)
-        {
-            var node = _sceneFactory.Create(path);
-            return node != null ? NodeSceneObject.For(node) : null;
-        }
+		public SceneObject LoadAndBuildScene(string path)
+		{
+			var node = _sceneFactory.Create(path);
+			return node != null ? NodeSceneObject.For(node) : null;
+		}
 
-        public void Dispose()
-        {
-            var disposable = _sceneFactory as IDisposable;
-            if (disposable != null)
-            {
-                disposable.Dispose();
-            }
-        }
-    }
+		public void Dispose()
+		{
+			var disposable = _sceneFactory as IDisposable;
+			if (disposable != null)
+			{
+				disposable.Dispose();
+			}
+		}
+	}
 }

@@ -11,154 +11,154 @@ using BRITEVEX.Machines.UI;
 
 namespace BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup
 {
-    /// <summary>
-    /// The start (or retrigger) free spins popup of the V3 machines, as SeparatedStartFreespinsPopupComponent builds it
-    /// (the older BRITEVEX.Machines.UI.Popups.PartitionedStartFreespinsPopup is its scene-object form): the scene's
-    /// "show" state shows it, its "btn_start" buttons hide it through the "default" state, and an additional
-    /// (retrigger) popup closes by itself once shown. Its "sound_bg" node plays the popup's background music.
-    /// The scene path is the start popup's beside the retrigger one the component names (our reading).
-    /// </summary>
-    [MachinesSceneResource("slot/popups/freespins/start/scene.object")]
-    public class PartitionedStartFreespinsPopup : PopupV3<SharingPopupResult>
-    {
-        private const string HideStateName = "default";
-        private const string ShowStateName = "show";
+	/// <summary>
+	/// The start (or retrigger) free spins popup of the V3 machines, as SeparatedStartFreespinsPopupComponent builds it
+	/// (the older BRITEVEX.Machines.UI.Popups.PartitionedStartFreespinsPopup is its scene-object form): the scene's
+	/// "show" state shows it, its "btn_start" buttons hide it through the "default" state, and an additional
+	/// (retrigger) popup closes by itself once shown. Its "sound_bg" node plays the popup's background music.
+	/// The scene path is the start popup's beside the retrigger one the component names (our reading).
+	/// </summary>
+	[MachinesSceneResource("slot/popups/freespins/start/scene.object")]
+	public class PartitionedStartFreespinsPopup : PopupV3<SharingPopupResult>
+	{
+		private const string HideStateName = "default";
+		private const string ShowStateName = "show";
 
-        private readonly ControlNode _root;
-        private readonly ControlNode _soundBg;
-        private readonly List<AbstractNode> _freespinTexts;
-        private readonly List<ButtonNode> _startButtons;
-        private bool _opened;
-        private bool _shownBeforeOpened;
+		private readonly ControlNode _root;
+		private readonly ControlNode _soundBg;
+		private readonly List<AbstractNode> _freespinTexts;
+		private readonly List<ButtonNode> _startButtons;
+		private bool _opened;
+		private bool _shownBeforeOpened;
 
-        public PartitionedStartFreespinsPopup(ContainerNode node, IHierarchicContentManager contentManager)
-            : base(node, contentManager)
-        {
-            _root = _sceneObject as ControlNode;
-            _soundBg = _sceneObject.BfSearch<ControlNode>("sound_bg");
-            _startButtons = _sceneObject.FindAllById<ButtonNode>("btn_start");
-            _freespinTexts = _sceneObject.FindAllById<AbstractNode>("txt_freeSpins");
+		public PartitionedStartFreespinsPopup(ContainerNode node, IHierarchicContentManager contentManager)
+			: base(node, contentManager)
+		{
+			_root = _sceneObject as ControlNode;
+			_soundBg = _sceneObject.BfSearch<ControlNode>("sound_bg");
+			_startButtons = _sceneObject.FindAllById<ButtonNode>("btn_start");
+			_freespinTexts = _sceneObject.FindAllById<AbstractNode>("txt_freeSpins");
 
-            foreach (var button in _startButtons)
-            {
-                button.Clicked += HidePopup;
-            }
-        }
+			foreach (var button in _startButtons)
+			{
+				button.Clicked += HidePopup;
+			}
+		}
 
-        public virtual PartitionedStartFreespinsPopup IsAdditional(bool isAdditional)
-        {
-            if (isAdditional || _startButtons.Count == 0)
-            {
-                // Nothing to press: the popup closes once its show state is entered (listened to before the state is
-                // asked for, as a state without an animation is entered at once).
-                var showState = FindState(ShowStateName);
-                if (showState != null)
-                {
-                    Action stateDone = null;
-                    stateDone = () =>
-                    {
-                        showState.Entered -= stateDone;
-                        // The state may be entered while the popup is built, before it is shown: it closes once shown.
-                        if (_opened)
-                            OnDone();
-                        else
-                            _shownBeforeOpened = true;
-                    };
-                    showState.Entered += stateDone;
-                }
-            }
+		public virtual PartitionedStartFreespinsPopup IsAdditional(bool isAdditional)
+		{
+			if (isAdditional || _startButtons.Count == 0)
+			{
+				// Nothing to press: the popup closes once its show state is entered (listened to before the state is
+				// asked for, as a state without an animation is entered at once).
+				var showState = FindState(ShowStateName);
+				if (showState != null)
+				{
+					Action stateDone = null;
+					stateDone = () =>
+					{
+						showState.Entered -= stateDone;
+						// The state may be entered while the popup is built, before it is shown: it closes once shown.
+						if (_opened)
+							OnDone();
+						else
+							_shownBeforeOpened = true;
+					};
+					showState.Entered += stateDone;
+				}
+			}
 
-            SendState(ShowStateName);
+			SendState(ShowStateName);
 
-            return this;
-        }
+			return this;
+		}
 
-        public virtual PartitionedStartFreespinsPopup WithFreespinCount(int count)
-        {
-            _freespinTexts.ChangeText(count);
-            return this;
-        }
+		public virtual PartitionedStartFreespinsPopup WithFreespinCount(int count)
+		{
+			_freespinTexts.ChangeText(count);
+			return this;
+		}
 
-        public virtual PartitionedStartFreespinsPopup WithBgSound(bool turnBgMusic = true)
-        {
-            if (turnBgMusic && _soundBg != null)
-            {
-                _soundBg.PostStateMachineEvent("play");
-            }
-            return this;
-        }
+		public virtual PartitionedStartFreespinsPopup WithBgSound(bool turnBgMusic = true)
+		{
+			if (turnBgMusic && _soundBg != null)
+			{
+				_soundBg.PostStateMachineEvent("play");
+			}
+			return this;
+		}
 
-        public virtual void BgSoundOff()
-        {
-            if (_soundBg != null)
-            {
-                _soundBg.PostStateMachineEvent("off");
-            }
-        }
+		public virtual void BgSoundOff()
+		{
+			if (_soundBg != null)
+			{
+				_soundBg.PostStateMachineEvent("off");
+			}
+		}
 
-        public override void OnShow()
-        {
-            base.OnShow();
-            _opened = true;
-            if (_shownBeforeOpened)
-            {
-                _shownBeforeOpened = false;
-                OnDone();
-            }
-        }
+		public override void OnShow()
+		{
+			base.OnShow();
+			_opened = true;
+			if (_shownBeforeOpened)
+			{
+				_shownBeforeOpened = false;
+				OnDone();
+			}
+		}
 
-        protected void OnDone()
-        {
-            BgSoundOff();
-            DoClose(SharingPopupResult.Close);
-        }
+		protected void OnDone()
+		{
+			BgSoundOff();
+			DoClose(SharingPopupResult.Close);
+		}
 
-        private void HidePopup()
-        {
-            var hideState = FindState(HideStateName);
-            if (hideState == null)
-            {
-                OnDone();
-                return;
-            }
+		private void HidePopup()
+		{
+			var hideState = FindState(HideStateName);
+			if (hideState == null)
+			{
+				OnDone();
+				return;
+			}
 
-            Action stateDone = null;
-            stateDone = () =>
-            {
-                hideState.Entered -= stateDone;
-                OnDone();
-            };
-            hideState.Entered += stateDone;
+			Action stateDone = null;
+			stateDone = () =>
+			{
+				hideState.Entered -= stateDone;
+				OnDone();
+			};
+			hideState.Entered += stateDone;
 
-            SendState(HideStateName);
-        }
+			SendState(HideStateName);
+		}
 
-        private Evtero.Fsm.AbstractState FindState(string id)
-        {
-            return _root != null && _root.StateMachine != null ? _root.StateMachine.FindStateById(id) : null;
-        }
+		private Evtero.Fsm.AbstractState FindState(string id)
+		{
+			return _root != null && _root.StateMachine != null ? _root.StateMachine.FindStateById(id) : null;
+		}
 
-        private void SendState(string id)
-        {
-            if (_root != null && _root.StateMachine != null)
-            {
-                _root.StateMachine.SendEvent(new ParamEvent<string>(id));
-            }
-        }
+		private void SendState(string id)
+		{
+			if (_root != null && _root.StateMachine != null)
+			{
+				_root.StateMachine.SendEvent(new ParamEvent<string>(id));
+			}
+		}
 
-        protected override void Dispose(bool disposing)
-        {
-            foreach (var button in _startButtons)
-            {
-                button.Clicked -= HidePopup;
-            }
+		protected override void Dispose(bool disposing)
+		{
+			foreach (var button in _startButtons)
+			{
+				button.Clicked -= HidePopup;
+			}
 
-            base.Dispose(disposing);
+			base.Dispose(disposing);
 
-            if (disposing)
-            {
-                ContentManager.UnloadHierarchy();
-            }
-        }
-    }
+			if (disposing)
+			{
+				ContentManager.UnloadHierarchy();
+			}
+		}
+	}
 }

@@ -5,33 +5,33 @@ using BRITEVEX.Shared.Settings;
 
 namespace BRITEVEX.Machines.Slots.Components.FriendScoreboard
 {
-	/// <summary>
-	/// When the machine shows the friend scoreboard's toasts (FriendScoreboardNotificationComponent): the top-win toast from a
-	/// user level on, the friend-passing toast at most once a cool-down. Read as FriendsAndGiftsTriggerSettings reads its
-	/// triggers: the level and the cool-down (in hours) from the dynamic config, the last showing from the user's settings.
-	/// </summary>
-	public class FriendScoreboardNotificationSettings
-	{
-		private readonly SettingProperty<long> _friendPassingNotificationShownLastDateProperty;
+    /// <summary>
+    /// When the machine shows the friend scoreboard's toasts (FriendScoreboardNotificationComponent): the top-win toast from a
+    /// user level on, the friend-passing toast at most once a cool-down. Read as FriendsAndGiftsTriggerSettings reads its
+    /// triggers: the level and the cool-down (in hours) from the dynamic config, the last showing from the user's settings.
+    /// </summary>
+    public class FriendScoreboardNotificationSettings
+    {
+        private readonly SettingProperty<long> _friendPassingNotificationShownLastDateProperty;
 
-		public readonly int TopWinNotificationMinLevel;
-		public readonly TimeSpan FriendPassingNotificationCoolDown;
+        public readonly int TopWinNotificationMinLevel;
+        public readonly TimeSpan FriendPassingNotificationCoolDown;
 
-		public FriendScoreboardNotificationSettings([NotNull] UserSettingsProvider provider,
-			[NotNull] IDynamicConfig dynamicConfig)
-		{
-			_friendPassingNotificationShownLastDateProperty =
-				provider.GetProperty("FriendPassingNotificationShownLastDate", DateTime.MinValue.Ticks);
+        public FriendScoreboardNotificationSettings([NotNull] UserSettingsProvider provider,
+            [NotNull] IDynamicConfig dynamicConfig)
+        {
+            _friendPassingNotificationShownLastDateProperty =
+                provider.GetProperty("FriendPassingNotificationShownLastDate", DateTime.MinValue.Ticks);
 
-			TopWinNotificationMinLevel = dynamicConfig.Get<int>("friend_scoreboard:top_win_notification_min_level");
-			FriendPassingNotificationCoolDown =
-				TimeSpan.FromHours(dynamicConfig.Get<int>("friend_scoreboard:friend_passing_notification_cooldown"));
-		}
+            TopWinNotificationMinLevel = dynamicConfig.Get<int>("friend_scoreboard:top_win_notification_min_level");
+            FriendPassingNotificationCoolDown =
+                TimeSpan.FromHours(dynamicConfig.Get<int>("friend_scoreboard:friend_passing_notification_cooldown"));
+        }
 
-		public DateTime FriendPassingNotificationShownLastDate
-		{
-			get { return new DateTime(_friendPassingNotificationShownLastDateProperty.Value); }
-			set { _friendPassingNotificationShownLastDateProperty.Value = value.Ticks; }
-		}
-	}
+        public DateTime FriendPassingNotificationShownLastDate
+        {
+            get { return new DateTime(_friendPassingNotificationShownLastDateProperty.Value); }
+            set { _friendPassingNotificationShownLastDateProperty.Value = value.Ticks; }
+        }
+    }
 }

@@ -12,241 +12,241 @@ using BRITEVEX.Machines.Slots.Components.ProgressPanel;
 
 namespace BRITEVEX.Machines.Slots.Games.Game336
 {
-	/// <summary>
-	/// Owl progress panel: every owl icon on the reels and every feather the wizard gifts (OwlAdvance on the wizard
-	/// reel) moves the owl one step; at the last step the progress bonus starts (the popups component shows it).
-	/// The panel animation can be skipped from the bottom panel.
-	/// </summary>
-	internal class WizardOfLuckProgressPanelComponent : ProgressPanelComponent
-	{
-		private const string SliderDefaultState = "default";
-		private const float FeatherInterval = 150f;
+    /// <summary>
+    /// Owl progress panel: every owl icon on the reels and every feather the wizard gifts (OwlAdvance on the wizard
+    /// reel) moves the owl one step; at the last step the progress bonus starts (the popups component shows it).
+    /// The panel animation can be skipped from the bottom panel.
+    /// </summary>
+    internal class WizardOfLuckProgressPanelComponent : ProgressPanelComponent
+    {
+        private const string SliderDefaultState = "default";
+        private const float FeatherInterval = 150f;
 
-		private readonly WizardOfLuckBottomPanelComponent _skipBottomPanel;
+        private readonly WizardOfLuckBottomPanelComponent _skipBottomPanel;
 
-		public WizardOfLuckGiftIconComponent GiftIconComponent { get; set; }
+        public WizardOfLuckGiftIconComponent GiftIconComponent { get; set; }
 
-		public bool IsAnimationSkipped { get; set; }
+        public bool IsAnimationSkipped { get; set; }
 
-		public WizardOfLuckProgressPanelComponent(MachinesEventAggregator eventAggregator,
-			ProgressPaneldBalanceComponent balanceComponent,
-			WizardOfLuckBottomPanelComponent skipBottomPanel,
-			ScreenController screenController)
-			: base(eventAggregator, balanceComponent,
-				new ProgressPanelConstants(WizardOfLuckConstants.ProgressIconIndex, 1), screenController)
-		{
-			_skipBottomPanel = skipBottomPanel;
-		}
+        public WizardOfLuckProgressPanelComponent(MachinesEventAggregator eventAggregator,
+            ProgressPaneldBalanceComponent balanceComponent,
+            WizardOfLuckBottomPanelComponent skipBottomPanel,
+            ScreenController screenController)
+            : base(eventAggregator, balanceComponent,
+                new ProgressPanelConstants(WizardOfLuckConstants.ProgressIconIndex, 1), screenController)
+        {
+            _skipBottomPanel = skipBottomPanel;
+        }
 
-		protected override void OnStart()
-		{
-			base.OnStart();
-			_skipBottomPanel.SkipButtonPresenter.SkipTriggered += OnSkipTriggered;
-		}
+        protected override void OnStart()
+        {
+            base.OnStart();
+            _skipBottomPanel.SkipButtonPresenter.SkipTriggered += OnSkipTriggered;
+        }
 
-		protected override void OnStop()
-		{
-			_skipBottomPanel.SkipButtonPresenter.SkipTriggered -= OnSkipTriggered;
-			base.OnStop();
-		}
+        protected override void OnStop()
+        {
+            _skipBottomPanel.SkipButtonPresenter.SkipTriggered -= OnSkipTriggered;
+            base.OnStop();
+        }
 
-		public override AbstractIntervalAction CreateProgressBarAnimation(SpinResponseEx response, IReelSoundModel sounds)
-		{
-			IsAnimationSkipped = false;
+        public override AbstractIntervalAction CreateProgressBarAnimation(SpinResponseEx response, IReelSoundModel sounds)
+        {
+            IsAnimationSkipped = false;
 
-			var wizardGiftsFeathers = GiftIconComponent != null
-				&& response.ViewReels[WizardOfLuckConstants.WizardReel].Contains((int)WizardOfLuckConstants.WizardGiftType.OwlAdvance);
-			if (!wizardGiftsFeathers || (response.FreeSpins.IsBegin && response.FreeSpins.Count != response.TotalFreeSpins))
-			{
-				return base.CreateProgressBarAnimation(response, sounds);
-			}
+            var wizardGiftsFeathers = GiftIconComponent != null
+                && response.ViewReels[WizardOfLuckConstants.WizardReel].Contains((int)WizardOfLuckConstants.WizardGiftType.OwlAdvance);
+            if (!wizardGiftsFeathers || (response.FreeSpins.IsBegin && response.FreeSpins.Count != response.TotalFreeSpins))
+            {
+                return base.CreateProgressBarAnimation(response, sounds);
+            }
 
-			var progressiveState = GetProgressState(response);
-			if (_points == progressiveState.currentProgress)
-			{
-				return base.CreateProgressBarAnimation(response, sounds);
-			}
-			_points = progressiveState.currentProgress;
+            var progressiveState = GetProgressState(response);
+            if (_points == progressiveState.currentProgress)
+            {
+                return base.CreateProgressBarAnimation(response, sounds);
+            }
+            _points = progressiveState.currentProgress;
 
-			// the gift icon builds the wizard's part and calls back BuildGiftFeathersAnimation / BuildGiftOwlAnimation
-			var actions = new List<AbstractIntervalAction>();
-			DisableBottomPanel(actions);
-			actions.Add(GiftIconComponent.BuildFeathersWizardAction(response.ViewReels));
-			EnableBottomPanel(actions);
-			actions.Add(_balanceComponent.BuildAddBalanceAction(response));
-			actions.Add(ActionPlans.Sounds.FadeStop(sounds.GetStartSpinSound()));
+            // the gift icon builds the wizard's part and calls back BuildGiftFeathersAnimation / BuildGiftOwlAnimation
+            var actions = new List<AbstractIntervalAction>();
+            DisableBottomPanel(actions);
+            actions.Add(GiftIconComponent.BuildFeathersWizardAction(response.ViewReels));
+            EnableBottomPanel(actions);
+            actions.Add(_balanceComponent.BuildAddBalanceAction(response));
+            actions.Add(ActionPlans.Sounds.FadeStop(sounds.GetStartSpinSound()));
 
-			_progressBarAnimation = new SeriesAction(actions);
-			return _progressBarAnimation;
-		}
+            _progressBarAnimation = new SeriesAction(actions);
+            return _progressBarAnimation;
+        }
 
-		/// <summary>
-		/// Feathers fly from the wizard to the owl, together with the points of the owl icons on the reels
-		/// (those take the first fly objects, the feathers the next ones).
-		/// </summary>
-		public AbstractIntervalAction BuildGiftFeathersAnimation(int giftedFeathers, int owlCountOnReels, Vector2D fromPosition)
-		{
-			var flights = new List<AbstractIntervalAction>();
-			if (owlCountOnReels > 0)
-			{
-				flights.Add(BuildAlongTreasureAnimation(StateMachine.MakeRequest.CurrentResponse.ViewReels));
-			}
+        /// <summary>
+        /// Feathers fly from the wizard to the owl, together with the points of the owl icons on the reels
+        /// (those take the first fly objects, the feathers the next ones).
+        /// </summary>
+        public AbstractIntervalAction BuildGiftFeathersAnimation(int giftedFeathers, int owlCountOnReels, Vector2D fromPosition)
+        {
+            var flights = new List<AbstractIntervalAction>();
+            if (owlCountOnReels > 0)
+            {
+                flights.Add(BuildAlongTreasureAnimation(StateMachine.MakeRequest.CurrentResponse.ViewReels));
+            }
 
-			var slider = Slider;
-			for (var i = 0; i < giftedFeathers; i++)
-			{
-				var flyIndex = owlCountOnReels + i;
-				if (flyIndex >= _pointsFly.Count)
-				{
-					break;
-				}
+            var slider = Slider;
+            for (var i = 0; i < giftedFeathers; i++)
+            {
+                var flyIndex = owlCountOnReels + i;
+                if (flyIndex >= _pointsFly.Count)
+                {
+                    break;
+                }
 
-				var feather = _pointsFly[flyIndex];
-				flights.Add(new SequenceAction(
-					new EmptyAction { Duration = i * FeatherInterval },
-					new FuncAction(() => feather.PostStateMachineEvent(_panelConstants.PointInvisibleAnimation)),
-					new FuncAction(() => feather.Model.Position = fromPosition),
-					new FuncAction(() => feather.PostStateMachineEvent(_panelConstants.PointFlyAnimation)),
-					new MoveToObject(feather, slider)
-						.WithInterpolateFunction(Vector2D.LinearInterpolation)
-						.WithDuration(_pointFlyDuration[flyIndex]),
-					new FuncAction(() => feather.PostStateMachineEvent(_panelConstants.PointInvisibleAnimation))));
-			}
+                var feather = _pointsFly[flyIndex];
+                flights.Add(new SequenceAction(
+                    new EmptyAction { Duration = i * FeatherInterval },
+                    new FuncAction(() => feather.PostStateMachineEvent(_panelConstants.PointInvisibleAnimation)),
+                    new FuncAction(() => feather.Model.Position = fromPosition),
+                    new FuncAction(() => feather.PostStateMachineEvent(_panelConstants.PointFlyAnimation)),
+                    new MoveToObject(feather, slider)
+                        .WithInterpolateFunction(Vector2D.LinearInterpolation)
+                        .WithDuration(_pointFlyDuration[flyIndex]),
+                    new FuncAction(() => feather.PostStateMachineEvent(_panelConstants.PointInvisibleAnimation))));
+            }
 
-			if (flights.Count == 0)
-			{
-				return new EmptyAction();
-			}
+            if (flights.Count == 0)
+            {
+                return new EmptyAction();
+            }
 
-			return new ParallelAction(flights);
-		}
+            return new ParallelAction(flights);
+        }
 
-		/// <summary>
-		/// The owl steps from the progress it had before the spin by the gifted feathers and the owl icons of the spin;
-		/// at the last step it celebrates and waits for the progress bonus.
-		/// </summary>
-		public AbstractIntervalAction BuildGiftOwlAnimation(int currentProgress, int giftedFeathers, SpinResponseEx response)
-		{
-			var steps = giftedFeathers + FindWinItems(response.ViewReels).Count;
-			if (steps <= 0)
-			{
-				return new EmptyAction();
-			}
+        /// <summary>
+        /// The owl steps from the progress it had before the spin by the gifted feathers and the owl icons of the spin;
+        /// at the last step it celebrates and waits for the progress bonus.
+        /// </summary>
+        public AbstractIntervalAction BuildGiftOwlAnimation(int currentProgress, int giftedFeathers, SpinResponseEx response)
+        {
+            var steps = giftedFeathers + FindWinItems(response.ViewReels).Count;
+            if (steps <= 0)
+            {
+                return new EmptyAction();
+            }
 
-			var actions = new List<AbstractIntervalAction> { BuildShipWinAnimation() };
-			var progress = currentProgress;
-			for (var i = 0; i < steps; i++)
-			{
-				if (++progress > _pointsMax)
-				{
-					progress = 1;
-				}
+            var actions = new List<AbstractIntervalAction> { BuildShipWinAnimation() };
+            var progress = currentProgress;
+            for (var i = 0; i < steps; i++)
+            {
+                if (++progress > _pointsMax)
+                {
+                    progress = 1;
+                }
 
-				actions.Add(BuildProgressIncreaseAnimation(progress));
+                actions.Add(BuildProgressIncreaseAnimation(progress));
 
-				if (progress == _pointsMax)
-				{
-					actions.Add(BuildCastleWinAnimation());
-					actions.Add(CreateWaitAction(response));
-					actions.Add(new FuncAction(ResetProgressPanel));
-				}
-			}
+                if (progress == _pointsMax)
+                {
+                    actions.Add(BuildCastleWinAnimation());
+                    actions.Add(CreateWaitAction(response));
+                    actions.Add(new FuncAction(ResetProgressPanel));
+                }
+            }
 
-			return new SequenceAction(actions);
-		}
+            return new SequenceAction(actions);
+        }
 
-		/// <summary>Stops whatever the panel is still playing and puts its fly objects and slider at rest.</summary>
-		public void AbortAllPanelAnimations()
-		{
-			if (_progressBarAnimation != null && !_progressBarAnimation.IsDone)
-			{
-				_progressBarAnimation.End();
-			}
+        /// <summary>Stops whatever the panel is still playing and puts its fly objects and slider at rest.</summary>
+        public void AbortAllPanelAnimations()
+        {
+            if (_progressBarAnimation != null && !_progressBarAnimation.IsDone)
+            {
+                _progressBarAnimation.End();
+            }
 
-			StopProgressIconAnimation();
+            StopProgressIconAnimation();
 
-			foreach (var fly in _pointsFly)
-			{
-				fly.PostStateMachineEvent(_panelConstants.PointInvisibleAnimation);
-			}
+            foreach (var fly in _pointsFly)
+            {
+                fly.PostStateMachineEvent(_panelConstants.PointInvisibleAnimation);
+            }
 
-			SetState(_finish, _panelConstants.FinishStaticAnimation);
-			Slider.PostStateMachineEvent(GetSliderDefaultStateName(_points < _pointsMax ? _points : 0));
-		}
+            SetState(_finish, _panelConstants.FinishStaticAnimation);
+            Slider.PostStateMachineEvent(GetSliderDefaultStateName(_points < _pointsMax ? _points : 0));
+        }
 
-		/// <summary>After the progress bonus: the panel shows the progress and prize pool of the last response.</summary>
-		public void SetAfterBonusValues()
-		{
-			var response = StateMachine.MakeRequest.CurrentResponse;
-			if (response != null)
-			{
-				var progressiveState = GetProgressState(response);
-				_points = progressiveState.currentProgress;
-				_pointsMax = progressiveState.progressiveSize;
-				_prizePool = progressiveState.coinsPrizePool;
-			}
+        /// <summary>After the progress bonus: the panel shows the progress and prize pool of the last response.</summary>
+        public void SetAfterBonusValues()
+        {
+            var response = StateMachine.MakeRequest.CurrentResponse;
+            if (response != null)
+            {
+                var progressiveState = GetProgressState(response);
+                _points = progressiveState.currentProgress;
+                _pointsMax = progressiveState.progressiveSize;
+                _prizePool = progressiveState.coinsPrizePool;
+            }
 
-			var shownPoints = _points < _pointsMax ? _points : 0;
-			SetProgressValue(shownPoints);
-			SetProgressText(shownPoints);
-			SetPrizeText(_prizePool);
-			Slider.PostStateMachineEvent(GetSliderDefaultStateName(shownPoints));
-		}
+            var shownPoints = _points < _pointsMax ? _points : 0;
+            SetProgressValue(shownPoints);
+            SetProgressText(shownPoints);
+            SetPrizeText(_prizePool);
+            Slider.PostStateMachineEvent(GetSliderDefaultStateName(shownPoints));
+        }
 
-		protected override string GetSliderDefaultStateName(int progress, bool isWin = false)
-		{
-			return GetIndexedStateName(SliderDefaultState, progress);
-		}
+        protected override string GetSliderDefaultStateName(int progress, bool isWin = false)
+        {
+            return GetIndexedStateName(SliderDefaultState, progress);
+        }
 
-		protected override string GetSliderMoveStateName(int progress)
-		{
-			var indexedState = GetIndexedStateName(_panelConstants.SliderMoveAnimation, progress);
-			return Slider.StateMachine.FindStateById(indexedState) != null
-				? indexedState
-				: base.GetSliderMoveStateName(progress);
-		}
+        protected override string GetSliderMoveStateName(int progress)
+        {
+            var indexedState = GetIndexedStateName(_panelConstants.SliderMoveAnimation, progress);
+            return Slider.StateMachine.FindStateById(indexedState) != null
+                ? indexedState
+                : base.GetSliderMoveStateName(progress);
+        }
 
-		protected override void DisableBottomPanel(List<AbstractIntervalAction> actions)
-		{
-			base.DisableBottomPanel(actions);
-			actions.Add(new FuncAction(() => _skipBottomPanel.SkipButtonPresenter.Enable(), true));
-		}
+        protected override void DisableBottomPanel(List<AbstractIntervalAction> actions)
+        {
+            base.DisableBottomPanel(actions);
+            actions.Add(new FuncAction(() => _skipBottomPanel.SkipButtonPresenter.Enable(), true));
+        }
 
-		protected override void EnableBottomPanel(List<AbstractIntervalAction> actions)
-		{
-			actions.Add(new FuncAction(() => _skipBottomPanel.SkipButtonPresenter.Disable(), true));
-			base.EnableBottomPanel(actions);
-		}
+        protected override void EnableBottomPanel(List<AbstractIntervalAction> actions)
+        {
+            actions.Add(new FuncAction(() => _skipBottomPanel.SkipButtonPresenter.Disable(), true));
+            base.EnableBottomPanel(actions);
+        }
 
-		private void OnSkipTriggered()
-		{
-			if (_progressBarAnimation == null || _progressBarAnimation.IsDone)
-			{
-				return;
-			}
+        private void OnSkipTriggered()
+        {
+            if (_progressBarAnimation == null || _progressBarAnimation.IsDone)
+            {
+                return;
+            }
 
-			IsAnimationSkipped = true;
-			_progressBarAnimation.End();
-			StopProgressIconAnimation();
+            IsAnimationSkipped = true;
+            _progressBarAnimation.End();
+            StopProgressIconAnimation();
 
-			var shownPoints = _points < _pointsMax ? _points : _pointsMax;
-			SetProgressValue(shownPoints);
-			SetProgressText(shownPoints);
-			Slider.PostStateMachineEvent(_panelConstants.SliderShineAnimation);
-		}
+            var shownPoints = _points < _pointsMax ? _points : _pointsMax;
+            SetProgressValue(shownPoints);
+            SetProgressText(shownPoints);
+            Slider.PostStateMachineEvent(_panelConstants.SliderShineAnimation);
+        }
 
-		private void StopProgressIconAnimation()
-		{
-			if (_lastAnimationEntity != null)
-			{
-				GameEnvironment.ReelEngine.StopAnimation(_lastAnimationEntity, string.Empty);
-			}
+        private void StopProgressIconAnimation()
+        {
+            if (_lastAnimationEntity != null)
+            {
+                GameEnvironment.ReelEngine.StopAnimation(_lastAnimationEntity, string.Empty);
+            }
 
-			var iconSound = GameEnvironment.IconModel.GetIconSound(ProgressPanelConstants.IconIndex);
-			if (iconSound != null)
-			{
-				iconSound.Stop();
-			}
-		}
-	}
+            var iconSound = GameEnvironment.IconModel.GetIconSound(ProgressPanelConstants.IconIndex);
+            if (iconSound != null)
+            {
+                iconSound.Stop();
+            }
+        }
+    }
 }

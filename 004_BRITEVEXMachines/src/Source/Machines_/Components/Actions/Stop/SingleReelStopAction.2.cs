@@ -5,52 +5,52 @@ using BRITEVEX.Machines.Slots.Components.Actions.Sounds;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 {
-    // What a reel's stop is made of, for the stop actions that build it their own way (MappedBonusBlinkSingleReelStopAction).
-    internal partial class SingleReelStopAction
-    {
-        protected ReelEngine Engine
-        {
-            get { return _engine; }
-        }
+	// What a reel's stop is made of, for the stop actions that build it their own way (MappedBonusBlinkSingleReelStopAction).
+	internal partial class SingleReelStopAction
+	{
+		protected ReelEngine Engine
+		{
+			get { return _engine; }
+		}
 
-        protected int ReelId
-        {
-            get { return _reelId; }
-        }
+		protected int ReelId
+		{
+			get { return _reelId; }
+		}
 
-        protected IEnumerable<int> IconsOnReel
-        {
-            get { return _iconsOnReel; }
-        }
+		protected IEnumerable<int> IconsOnReel
+		{
+			get { return _iconsOnReel; }
+		}
 
-        protected int StopDelay
-        {
-            get { return _stopDelay; }
-        }
+		protected int StopDelay
+		{
+			get { return _stopDelay; }
+		}
 
-        protected bool ShowAnticipation
-        {
-            get { return _showAnticipation; }
-        }
+		protected bool ShowAnticipation
+		{
+			get { return _showAnticipation; }
+		}
 
-        protected IAnticipationConfig Config
-        {
-            get { return _config; }
-        }
+		protected IAnticipationConfig Config
+		{
+			get { return _config; }
+		}
 
-        protected bool AccelerateReel
-        {
-            get { return _accelerateReel; }
-        }
+		protected bool AccelerateReel
+		{
+			get { return _accelerateReel; }
+		}
 
-        protected IReelSoundModel Sounds
-        {
-            get { return _sounds; }
-        }
+		protected IReelSoundModel Sounds
+		{
+			get { return _sounds; }
+		}
 
-        protected IReelAnimationActivator AnticipatorActivators
-        {
-            get { return _anticipatorActivators; }
-        }
-    }
+		protected IReelAnimationActivator AnticipatorActivators
+		{
+			get { return _anticipatorActivators; }
+		}
+	}
 }
