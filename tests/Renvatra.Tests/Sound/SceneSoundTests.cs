@@ -11,6 +11,7 @@ using Evtero.Scene;
 using Evtero.Storage;
 using Renvatra.Tests.Bootstrap;
 using SYDENOR.Common.Resources;
+using Renvatra.Tests.EvteroNodes;
 using Xunit;
 
 namespace Renvatra.Tests.Sound
@@ -19,17 +20,6 @@ namespace Renvatra.Tests.Sound
     [Collection("Android device")]
     public class SceneSoundTests : AppShell
     {
-        // "PCM" of the file's bytes as 8 kHz mono 16-bit sound (the package's sounds are Ogg Vorbis, which the first commit holds none of).
-        private sealed class RawPcmDecoder : IAudioDecoder, IAudioDecoderProvider
-        {
-            private Stream _stream;
-            public AudioFormat Format { get { return new AudioFormat(1, 16, 8000); } }
-            public long PcmLength { get { return _stream.Length; } }
-            public double Duration { get { return _stream.Length / 16000.0; } }
-            public int Read(byte[] buffer, int offset, int count) { return _stream.Read(buffer, offset, count); }
-            public void Dispose() { }
-            public IAudioDecoder GetAudioDecoder(Stream stream) { _stream = stream; stream.Position = 0; return this; }
-        }
 
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "renvatra-sound-" + Guid.NewGuid().ToString("N"));
 
