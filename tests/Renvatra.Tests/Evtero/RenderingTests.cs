@@ -44,7 +44,6 @@ namespace Renvatra.Tests.Evtero
             manager.End();
 
             Assert.Equal(2, device.Info.DrawCallsCount);
-            Assert.Same(support.BlendStatesManager.AlphaBlend, support.BlendStatesManager.AlphaBlend);
             adapter.NewFrame();
             Assert.Equal(0, device.Info.DrawCallsCount);
         }

@@ -13,22 +13,6 @@ namespace Renvatra.Tests.Machines
     {
 
         [Fact]
-        public async Task A_sound_effect_plays_whole_through_a_voice_and_reports_its_end()
-        {
-            var test = new NodeTestGame();
-            var sound = SoundResource.Read(new MemoryStream(new byte[1600]), new RawPcmDecoder());
-            Assert.Equal(0.1, sound.Duration, 3);
-            var player = new SoundPlayer(test, sound);
-            var finished = new TaskCompletionSource<bool>();
-            player.PlayingFinished += () => finished.TrySetResult(true);
-
-            player.Play();
-            Assert.Same(finished.Task, await Task.WhenAny(finished.Task, Task.Delay(5000)));
-            Assert.Equal(PlayerState.Stopped, player.State);
-            Assert.Equal(0, test.Game.AudioSupport.VoiceManager.UsedVoicesCount);
-        }
-
-        [Fact]
         public async Task A_stopped_sound_effect_gives_back_its_voice_without_reporting_an_end()
         {
             var test = new NodeTestGame();

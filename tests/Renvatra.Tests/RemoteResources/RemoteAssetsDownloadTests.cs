@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using Android.App;
 using Autofac;
 using Evtero.Content;
@@ -62,6 +63,25 @@ namespace Renvatra.Tests.RemoteResources
             using (var next = new Start(_device))
             {
                 Assert.Empty(next.BundleRequests);
+                using (var reader = new StreamReader(next.Resources.GetContentManagerUnsafe("lobby_extras").OpenStream("bundle.txt")))
+                    Assert.EndsWith("external/lobby_extras/2.1/package.zip", reader.ReadToEnd());
+            }
+        }
+
+        [Fact]
+        public void A_kept_package_damaged_on_the_device_fails_the_verifier_and_is_downloaded_again()
+        {
+            FirstStart();
+            var kept = Directory.GetFiles(_device, "package.zip", SearchOption.AllDirectories)
+                .Single(f => Path.GetFileName(Path.GetDirectoryName(f)) == "lobby_extras");
+            var bytes = File.ReadAllBytes(kept);
+            bytes[Encoding.ASCII.GetString(bytes).IndexOf("lobby_extras/2.1", StringComparison.Ordinal)] ^= 0x20;
+            File.WriteAllBytes(kept, bytes);
+            Application.RestartProcess();
+
+            using (var next = new Start(_device))
+            {
+                Assert.Contains(next.BundleRequests, r => r.StartsWith("GET ") && r.EndsWith("/external/lobby_extras/2.1/package.zip"));
                 using (var reader = new StreamReader(next.Resources.GetContentManagerUnsafe("lobby_extras").OpenStream("bundle.txt")))
                     Assert.EndsWith("external/lobby_extras/2.1/package.zip", reader.ReadToEnd());
             }

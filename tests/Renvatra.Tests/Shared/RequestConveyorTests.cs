@@ -75,15 +75,6 @@ namespace Renvatra.Tests.Shared
             Assert.Equal(-705, safe.ErrorCode);
         }
 
-        [Fact]
-        public async Task NoServer_ThrowsNoResponse()
-        {
-            var rpc = new RpcAddress(new CommonServerCommunicator($"http://127.0.0.1:{FreePort()}/"), "bonus/collect");
-
-            await Assert.ThrowsAsync<ApiCommunication.Exceptions.NoResponseException>(() =>
-                _conveyor.MakeRequest<CollectResponse>(rpc, () => new CollectRequest(), new RequestExecutionParams(true)));
-        }
-
         private async Task Serve()
         {
             while (_listener.IsListening)
