@@ -1,8 +1,3 @@
-// The start: plays Android's part for the app and no more. It creates the app's Application and launcher
-// Activity through the Android stand-in (stubs/Android: Instrumentation runs the lifecycle, Looper.MainLooper.RunPending
-// runs the main thread's queued work, which includes Evtero's frames), hands typed touches and the back key to the
-// activity, and starts stubs/Server's GameServer on 127.0.0.1, to which the app's own settings are pointed.
-// The app's classes are found by name: they come into the build with the start chain (RenvatraGame and below).
 using System;
 using System.IO;
 using System.Linq;
@@ -45,7 +40,6 @@ namespace Renvatra.Start
 
         public bool IsClosed { get; private set; }
 
-        /// <summary>Starts the server, the device, the application and its launcher activity (OnCreate, OnStart, OnResume).</summary>
         public void Start()
         {
             Server = new GameServer().Start();
@@ -54,8 +48,6 @@ namespace Renvatra.Start
 
             Application.DeviceRoot = DeviceRoot;
             Directory.CreateDirectory(DeviceRoot);
-            // On Android, Environment.SpecialFolder.Personal is the app's files folder; .NET on Linux takes it from the
-            // XDG documents folder named in $XDG_CONFIG_HOME/user-dirs.dirs.
             var files = Path.Combine(Application.DeviceStorage("data"), Application.DevicePackageName, "files");
             var xdg = Path.Combine(DeviceRoot, "xdg");
             Directory.CreateDirectory(files);
@@ -92,13 +84,11 @@ namespace Renvatra.Start
             return type;
         }
 
-        /// <summary>Runs the main thread's work that is due now (frames, posted continuations, handlers).</summary>
         public int Pump()
         {
             return Looper.MainLooper.RunPending();
         }
 
-        /// <summary>Runs the main thread until the game has drawn the given number of frames more (or the time is up).</summary>
         public long RunFrames(int frames, int timeoutMs = 60000)
         {
             long start = Game?.FrameUid ?? 0;
@@ -106,7 +96,6 @@ namespace Renvatra.Start
             return (Game?.FrameUid ?? 0) - start;
         }
 
-        /// <summary>Runs the main thread until the condition holds; false when the time is up first.</summary>
         public bool RunUntil(Func<bool> condition, int timeoutMs)
         {
             var until = DateTime.UtcNow.AddMilliseconds(timeoutMs);
@@ -124,7 +113,6 @@ namespace Renvatra.Start
             return true;
         }
 
-        /// <summary>A tap at a point of the screen (device pixels): finger down, then up, as Android hands them to the activity.</summary>
         public void Touch(float x, float y)
         {
             int id = _touchId++ % 10;
@@ -135,7 +123,6 @@ namespace Renvatra.Start
             RunFrames(2, 2000);
         }
 
-        /// <summary>A tap in the middle of the first visible node of that name (see ScreenPrinter); false when none is shown.</summary>
         public bool TouchNode(string name)
         {
             var node = new ScreenPrinter(Game).Visible().FirstOrDefault(n => n.Bounds.Width > 0 && n.Bounds.Height > 0 && string.Equals(n.Name, name, StringComparison.OrdinalIgnoreCase))
@@ -149,7 +136,6 @@ namespace Renvatra.Start
             return true;
         }
 
-        /// <summary>A point of the game's coordinate system (as the printed bounds are) on the device's screen.</summary>
         public (float X, float Y) GameToScreen(float x, float y)
         {
             var cs = Game.Platform.GraphicsDevice.CoordinateSystem;
@@ -161,7 +147,6 @@ namespace Renvatra.Start
             return ((x - cs.X) * screen.Width / cs.Width, (y - cs.Y) * screen.Height / cs.Height);
         }
 
-        /// <summary>The back key.</summary>
         public void Back()
         {
             _instrumentation.CallActivityOnBackPressed(Activity);
@@ -172,13 +157,11 @@ namespace Renvatra.Start
             }
         }
 
-        /// <summary>The dialog shown last, if any (the exit dialog, an error).</summary>
         public AlertDialog ShownDialog
         {
             get { lock (Dialog.Showing) return Dialog.Showing.OfType<AlertDialog>().LastOrDefault(); }
         }
 
-        /// <summary>Presses a button of the dialog shown last.</summary>
         public bool Answer(bool positive)
         {
             var dialog = ShownDialog;
@@ -195,7 +178,6 @@ namespace Renvatra.Start
             return true;
         }
 
-        /// <summary>The app leaves the screen and ends: OnPause, OnStop, OnDestroy.</summary>
         public void Close()
         {
             if (IsClosed || Activity == null)

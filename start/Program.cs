@@ -1,5 +1,3 @@
-// The start: runs the app on the stand-ins with stubs/Server, and reads typed commands.
-//   dotnet run --project start
 using System;
 using System.Collections.Concurrent;
 using System.Globalization;
@@ -22,7 +20,6 @@ namespace Renvatra.Start
 
         public static int Main(string[] args)
         {
-            // The app's log (XLog) to the console, until the app's own configuration replaces it.
             var config = new LogConfig(null);
             config.AddTarget(LogLevel.Trace, LogLevel.Fatal, new ConsoleTarget());
             LogManager.Init(config);
@@ -64,7 +61,6 @@ namespace Renvatra.Start
             return 0;
         }
 
-        /// <summary>Runs one typed command; false on quit.</summary>
         public static bool Run(AppHost host, string line)
         {
             var words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);

@@ -1,6 +1,3 @@
-// The start's print of the screen as text (the renderer stand-in draws no pixels): the visible nodes of the game's
-// component tree, both generations (older SceneObjects and V3 nodes, across their bridges), each with its name,
-// its text when it shows one, and its bounds in the game's coordinate system.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,7 +43,6 @@ namespace Renvatra.Start
             _game = game;
         }
 
-        /// <summary>The visible nodes, parents before children.</summary>
         public List<Shown> Visible()
         {
             var shown = new List<Shown>();
@@ -74,7 +70,6 @@ namespace Renvatra.Start
             {
                 return;
             }
-            // A bridge between the generations stands for what it hosts: it is walked through, not printed.
             var sceneObjectNode = component as SceneObjectNode;
             if (sceneObjectNode != null)
             {
@@ -162,12 +157,10 @@ namespace Renvatra.Start
             }
             catch (Exception)
             {
-                // A node not laid out yet has no bounds.
             }
             return new RectangleF();
         }
 
-        // The inverse of SceneObject.IsInPoint: a local point (origin applied) in world space.
         private static Vector2D World(SceneObjectModel model, float x, float y)
         {
             var local = new Vector2D(x - model.Origin.X, y - model.Origin.Y);

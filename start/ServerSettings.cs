@@ -1,8 +1,3 @@
-// Points the app's own settings at the local game server (stubs/Server), as a tester points a device at a stage:
-// the app's settings are files under its files folder (ApplicationSettingsProvider over FilePerKeyValueStorage:
-// one JSON file per key in "Settings"). CurrentServerUrl is the stage's config; CurrentProxyUrl the web proxy (the server's own, GameServer.ProxyUrl) that
-// every request of the app goes through (StageConfigurationController.SetProxy), so no fixed address of the code
-// is reached: the stage the code names (StageConfigurationController.SetStage) is asked of the local server.
 using System.IO;
 using Newtonsoft.Json;
 using Renvatra.Stubs.Server;

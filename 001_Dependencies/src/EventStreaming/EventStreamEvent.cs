@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace EventStreaming
 {
-    /// <summary>An event whose fields are named at run time (Fields, then CustomFields added by the builder).</summary>
     public class EventStreamEvent : ESEventBase
     {
         public KeyValuePair<string, string>[] Fields;

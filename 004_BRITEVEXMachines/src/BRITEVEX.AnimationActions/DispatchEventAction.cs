@@ -4,7 +4,6 @@ using BRITEVEX.SlotEventDispatcher;
 
 namespace BRITEVEX.AnimationActions
 {
-    /// <summary>Sends the event through the slot's dispatcher when it begins (bubbled up instead when asked); done at once.</summary>
     public class DispatchEventAction : AbstractIntervalAction
     {
         private readonly ISlotEventDispatcher _dispatcher;

@@ -5,11 +5,6 @@ using BRITEVEX.SlotEventDispatcher.EventData;
 
 namespace BRITEVEX.AnimationActions
 {
-    /// <summary>
-    /// Sends a SimpleEventWithId (its data and a WaitAction in a WaitActionAndData) through the slot's dispatcher on
-    /// its first step, then is done once the handler skips the WaitAction (at once when it should not wait).
-    /// With doOnEnd the event is still sent if the action is ended before it was.
-    /// </summary>
     public class DispatchEventAndWaitAction : AbstractIntervalAction
     {
         private readonly string _eventId;

@@ -3,7 +3,6 @@ using Evtero.Actions;
 
 namespace BRITEVEX.AnimationActions
 {
-    /// <summary>Builds its action only when it begins and lets go of it once done, so a long series holds no finished animations.</summary>
     public class GCFriendlyLazyAction : AbstractIntervalAction
     {
         private readonly Func<AbstractIntervalAction> _factory;

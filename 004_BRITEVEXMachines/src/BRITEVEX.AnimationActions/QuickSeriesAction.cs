@@ -4,11 +4,6 @@ using Evtero.Actions;
 
 namespace BRITEVEX.AnimationActions
 {
-    /// <summary>
-    /// Runs its actions one after another, handing an action's leftover frame time to the next, so actions that end
-    /// at once (state changes, events) all run in the same frame. With skipNulls, null entries (left by conditional
-    /// builders) are passed over.
-    /// </summary>
     public class QuickSeriesAction : AbstractIntervalAction, IEnumerable<AbstractIntervalAction>
     {
         private readonly List<AbstractIntervalAction> _actions;

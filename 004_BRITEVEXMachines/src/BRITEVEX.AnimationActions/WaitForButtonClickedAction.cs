@@ -3,7 +3,6 @@ using Evtero.Scene.V3.Widgets;
 
 namespace BRITEVEX.AnimationActions
 {
-    /// <summary>Runs until the button is clicked (a missing button ends it at once).</summary>
     public class WaitForButtonClickedAction : AbstractIntervalAction
     {
         private readonly ButtonNode _button;

@@ -4,7 +4,6 @@ using Evtero.Actions;
 
 namespace BRITEVEX.AnimationActions
 {
-    /// <summary>Waits for the task: done once it has completed; a task that failed throws its error on the frame that sees it.</summary>
     public class WaitTaskAction : AbstractIntervalAction
     {
         private readonly Task _task;

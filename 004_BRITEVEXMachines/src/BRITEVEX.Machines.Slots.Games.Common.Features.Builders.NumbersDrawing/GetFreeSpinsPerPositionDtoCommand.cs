@@ -6,11 +6,6 @@ using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.NumbersDrawing;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.NumbersDrawing
 {
-	/// <summary>
-	/// The free spins the numbers drawing won on the reels: each free-spins trigger of an icon (trigger type "ICON",
-	/// whose trigger id is the icon's position on the reels, as the reels' jackpot texts read theirs) with the free
-	/// spins it won there. None: the feature did not come.
-	/// </summary>
 	public class GetFreeSpinsPerPositionDtoCommand : ICommandWithResult<FreeSpinsPerPositionDto>
 	{
 		private const string IconTriggerType = "ICON";

@@ -1,5 +1,3 @@
-// Namespaces of other versions that first-commit files import although nothing they use comes from them (no file
-// of the first commit declares them): declared so those imports stay valid.
 namespace BRITEVEX.Machines.Customization.Customizers
 {
 }
@@ -40,23 +38,18 @@ namespace BRITEVEX.Machines.Utilities.Events
 {
 }
 
-// Imported by BonusGameArtEngineComponent, which uses no type of it.
 namespace BRITEVEX.Machines.Slots.Games.Common.SlotState.Events.SlotStateHandlers
 {
 }
 
-// Imported by CustomFreeSpinsIndicatorComponent, which uses no type of it (its base, FreeSpinsIndicatorComponent, stands in
-// BRITEVEX.Machines.Slots.Components).
 namespace BRITEVEX.Machines.Slots.Games.Common.FreeSpinsIndicator
 {
 }
 
-// Imported by DataDrivenFreeSpinsAnimationComponent, which uses no type of it.
 namespace BRITEVEX.Machines.Slots.Events.MachineEvents
 {
 }
 
-// Imported by DataDrivenScatterAnimationComponent, which uses no type of it.
 namespace BRITEVEX.Machines.Slots.Games.Common.CompositeUtils
 {
 }
@@ -73,8 +66,6 @@ namespace BRITEVEX.Machines.Slots.Components.SpinGenerator
 {
 }
 
-// Imported by the cash slot, multi-engine and fake reels components of other versions, which use no type of them
-// (their types stand in the namespaces beside them in this version).
 namespace BRITEVEX.Machines.Slots.Components.Sounds.BaseCreators
 {
 }
@@ -127,7 +118,6 @@ namespace BRITEVEX.Machines.Slots.Games.Catalog.Halloween.Components
 {
 }
 
-// Imported by MultiEngineReelsActionDataBuilderComponent, which uses no type of it.
 namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions.Configs
 {
 }
@@ -152,7 +142,6 @@ namespace BRITEVEX.Machines.View.CommonViews
 {
 }
 
-// Imported by JackpotIndicationComponentOld, which uses no type of them.
 namespace BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents.TriggerDetector
 {
 }
@@ -161,22 +150,18 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Utils
 {
 }
 
-// Imported by MultiEngineNInRowPopupComponent, which uses no type of it.
 namespace BRITEVEX.Machines.Houses.MachineActions
 {
 }
 
-// Imported by LucyScratchCardPromotionComponent, which uses no type of it.
 namespace BRITEVEX.GameSharing.API.Params
 {
 }
 
-// Imported by LucyScratchCardPromotionComponent, which uses no type of it.
 namespace BRITEVEX.Machines.Views.Common
 {
 }
 
-// Imported by FreeFallRegularSpinAnimationComponent and FreeFallFreeSpinAnimationComponent, which use no type of them.
 namespace BRITEVEX.Machines.Feature
 {
 }
@@ -193,12 +178,10 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Library.Components
 {
 }
 
-// Imported by FreeFallRegularSpinAnimationComponent, which uses no type of it.
 namespace BRITEVEX.Machines.Slots.FreeFallSlot.Spine
 {
 }
 
-// Imported by FreeFallFreeSpinAnimationComponent, which uses no type of it.
 namespace BRITEVEX.Machines.Slots.Components.Actions.FreeFall.Rewards
 {
 }

@@ -1,6 +1,3 @@
-// Namespaces of other versions that the component files of machines 296..341 import although nothing they use
-// comes from them (no file of the first commit declares them; the types those files name stand elsewhere):
-// declared so those imports stay valid.
 namespace BRITEVEX.Machines.Config
 {
 }
@@ -337,13 +334,10 @@ namespace BRITEVEX.Machines.WinAnimations
 {
 }
 
-// FastCash (335) render-object components import a namespace Game335 and take nothing from it.
 namespace Game335
 {
 }
 
-// CelticShores (323) and Brewfest (314) import other machines' namespaces that this version does not hold and take
-// nothing from them.
 namespace BRITEVEX.Machines.Slots.Games.Game266
 {
 }

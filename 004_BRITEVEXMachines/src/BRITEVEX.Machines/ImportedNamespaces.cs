@@ -1,6 +1,3 @@
-// Namespaces of other versions of the machines library that first-commit files import although nothing they use
-// comes from them (no file of the first commit declares them; the types those files name stand elsewhere):
-// declared so those imports stay valid.
 namespace BRITEVEX.Machines.Models
 {
 }
@@ -135,40 +132,28 @@ namespace BRITEVEX.Machines.Networking.Provider
 
 namespace BRITEVEX.AnimationActions.Common.ReferenceSource
 {
-    // Imported by BRITEVEX.Machines.Slots.Games.Common.GameFieldPresenter.GameFieldModel, which uses no type of it
-    // (its ReferenceSource is BRITEVEX.Machines.Slots.Games.Common.ReferenceObject's).
 }
 
 namespace ClassExtension
 {
-    // Imported by BRITEVEX.Machines.Slots.ConfigLoader, which uses no type of it (its extension methods come
-    // from Evtero.Ext, Core and JsonParser.Implementation).
 }
 
 namespace BRITEVEX.Machines.Slots.Components.Balance
 {
-    // Imported by BRITEVEX.Machines.Slots.Games.Common.WinLinesExtensions, which uses no type of it; its classes
-    // (BalanceDeltaCalculatorComponent ...) stand in files still out of the build.
 }
 
 namespace BRITEVEX.Machines.UI.WelcomeBonus
 {
-    // Imported by ServiceComponentsHolder, which uses no type of it.
 }
 
 namespace BRITEVEX.Machines.UI.Dto
 {
-    // Imported by IFaceliftBottomPanelPresenterFactory, which uses no type of it.
 }
 
 namespace BRITEVEX.Machines.Contracts.BetRanges
 {
-    // Imported by DefaultBetSelectionPopup (as Contracts.BetRanges), which uses no type of it.
 }
 
-// Seahawk.SDK: another product's name for the SDK this repository holds as BRITEVEX.Shared.Dev.Infrastructure
-// (022: CodeContracts.CodeContract, Common.ISingleArgStatement). Machine files of that product import these;
-// the types they use come from BRITEVEX.Shared.Dev.Infrastructure.
 namespace Seahawk.SDK
 {
 }
@@ -185,7 +170,6 @@ namespace Seahawk.SDK.Statements.Contracts
 {
 }
 
-// Imported by the respins slot's feature transitions (004 Slots/RespinsSlot/Transitions), which use no type of them.
 namespace BRITEVEX.Machines.Slots.RespinsSlot.InGame
 {
 }
@@ -194,7 +178,6 @@ namespace BRITEVEX.Machines.Slots.Utility
 {
 }
 
-// Imported by the bet mode switcher and the cash slot's free-spins indicator, which use no type of them.
 namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMachine.Base
 {
 }
@@ -203,8 +186,6 @@ namespace BRITEVEX.Machines.UI.Indicators
 {
 }
 
-// Imported by DefaultBetSelectionPopupComponent (and StartFreeSpinsPopupComponent: Games.Common.Extensions), which use no
-// type of them.
 namespace BRITEVEX.Machines.Contracts.BetCalculating
 {
 }
@@ -217,17 +198,14 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Extensions
 {
 }
 
-// Imported by JackpotMinigameComponent, which uses no type of it.
 namespace BRITEVEX.Machines.Networking.Extensions
 {
 }
 
-// Imported by SegmentedMultipliersReelsJackpotModelInfoFactory, which uses no type of it (the newer home of ReelsJackpotModelInfo).
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.Dto.ReelsJackpot.Info
 {
 }
 
-// Imported by ReelsActionDataBuilderComponent, which uses no type of them.
 namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions.Data.Stop
 {
 }
@@ -236,12 +214,10 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions.Data.Summer
 {
 }
 
-// Imported by ConsecutiveAnticipatingReelsActionSourceComponent and MultiEngineAnticipatingReelsActionDataBuilderComponent, which use no type of it.
 namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions.Interfaces
 {
 }
 
-// Imported by NoBlinkReelsActionSourceComponent, which uses no type of them.
 namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Interval
 {
 }
@@ -250,19 +226,16 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Interval.ActionTypes
 {
 }
 
-// CustomCheatComponent imports this namespace (another version's mini game platform) but uses none of its types.
 namespace MinigamePlatform
 {
 }
 
 namespace BRITEVEX.Machines.Slots.RespinsSlot.Events
 {
-    // Imported by EndRespinsToScatter, which uses no type of it.
 }
 
 namespace BRITEVEX.Machines.FeatureComponents
 {
-    // Imported by FreeSpinsPickerGameComponent, which uses no type of it.
 }
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation.Data.Update
@@ -317,7 +290,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Dto.IconChangers
 {
 }
 
-// imported by the newer bonus flow's models (StartBonusModel, EndBonusModel), which use nothing from them
 namespace BRITEVEX.Machines.Controllers.SlotEngineEvents
 {
 }
@@ -338,17 +310,14 @@ namespace BRITEVEX.Machines.Slots.Components.DefaultBalanceSetter
 {
 }
 
-// imported by StartBonusFreeSpinComponent, which uses nothing from it (the animation player's event parameters of another version)
 namespace BRITEVEX.AnimationPlayer.Events.Params
 {
 }
 
-// imported by CalaveraProgressiveDataBuilder, which uses nothing from it
 namespace BRITEVEX.Machines.SlotEngine.ReactionExecutors
 {
 }
 
-// imported by RouletteBonusComponent, which uses nothing from them
 namespace BRITEVEX.Machines.Slots.Games.Common.States
 {
 }
@@ -361,12 +330,10 @@ namespace BRITEVEX.Machines.Slots.Updater
 {
 }
 
-// imported by CustomPathStartFreespinsPopupComponent, which uses nothing from it
 namespace BRITEVEX.Machines.Slots.Components.Complex
 {
 }
 
-// imported by the QueenOfHearts maps, which use nothing from them
 namespace BRITEVEX.Machines.Slots.Games.Common.Widgets
 {
 }
@@ -375,7 +342,6 @@ namespace BRITEVEX.Machines.Slots.Configs
 {
 }
 
-// Imported by FreeFallRespinRecoveryComponent, which uses no type of them.
 namespace BRITEVEX.Machines.Slots.Components.Popups.Entity.Model
 {
 }
@@ -386,30 +352,24 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DelayedActionComponents
 
 namespace BRITEVEX.Machines.Slots.Components.Common.BaseGame.Cheats
 {
-    // Imported by SpinActivityNotificationComponent (as Common.BaseGame.Cheats), which uses no type of it.
 }
 
 namespace BRITEVEX.Machines.Slots.Games.Common.BaseGame.Dispatcher.Events
 {
-    // Imported by SpinActivityNotificationComponent (as Games.Common.BaseGame.Dispatcher.Events), which uses no type of it.
 }
 
 namespace BRITEVEX.Machines.Slots.Runtime
 {
-    // Imported by ProgressiveLockerComponent, which uses no type of it.
 }
 
 namespace BRITEVEX.Machines.MiniGames.Engine
 {
-    // Imported by BonusPreloaderStrategy, which uses no type of it.
 }
 
 namespace BRITEVEX.Machines.Slots.Components.Freespins
 {
 }
 
-// Imported by SeparateEmotionsGameActionBuilderComponent (Slots/Components/SeparateEmotionsGameComponent.cs), which uses no
-// type of them (the response model, wild and strips namespaces of another version).
 namespace BRITEVEX.Machines.Networking.Model.Response.slot.base_game
 {
 }
@@ -436,16 +396,12 @@ namespace BRITEVEX.Machines.UI.Strips
 
 namespace BRITEVEX.Machines.Slots.V3.Components
 {
-    // Imported by SlotFactoryBase, which uses no type of it (AddExternalV3ResourceToV2RootSceneComponent, in the folder
-    // of that name, stands in BRITEVEX.Machines.Slots.V3).
 }
 
 namespace BRITEVEX.Analytics.Extensions
 {
-    // Imported by FriendScoreboardNotificationComponent, which uses no type of it (its ApplyFunnel is the event builder's own).
 }
 
-// Imported by PetBookComponent, which uses no type of them.
 namespace BRITEVEX.Contracts.Components
 {
 }
@@ -454,17 +410,14 @@ namespace BRITEVEX.Games.API.Messages
 {
 }
 
-// Imported by MachineGamePreloaderController, which uses no type of it.
 namespace BRITEVEX.Machines.Controllers.Common.Interstitial
 {
 }
 
-// Imported by CashSlotBigIconRespinAnimationComponent (another version's slot events), which uses no type of it.
 namespace BRITEVEX.Machines.Slots.Common.SlotEvents
 {
 }
 
-// Imported by NreFactoryController (021), which uses no type of them.
 namespace BRITEVEX.Machines.Controllers.Promotions.Panels
 {
 }

@@ -6,12 +6,6 @@ using Evtero.Ext;
 
 namespace BRITEVEX.Machines
 {
-    /// <summary>
-    /// The machines' value-less event streams (MachinesEventAggregator's ShowBottomPanel, OutOfCoins, BalanceTooLow, ...)
-    /// as machine code that does not import Evtero.Ext uses them: Raise (Evtero.Ext.ObserverExtensions' signal), and
-    /// handlers without an argument, as other versions' callers subscribe them: Subscribe(handler) and, later,
-    /// Unsubscribe(handler) with the same handler ends that subscription.
-    /// </summary>
     public static class UnitSubjectExtensions
     {
         public static void Raise(this IObserver<Unit> observer)
@@ -41,7 +35,6 @@ namespace BRITEVEX.Machines
             return subscription;
         }
 
-        /// <summary>Ends the last subscription of the handler (as removing a delegate from an event does).</summary>
         public static void Unsubscribe(this IObservable<Unit> observable, Action handler)
         {
             if (handler == null) return;
@@ -78,13 +71,11 @@ namespace BRITEVEX.Machines
                 _handler();
             }
 
-            // As Rx's handler subscriptions: a failed stream's error is thrown on.
             public void OnError(Exception error)
             {
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
             }
 
-            // A completed stream sends no more; the handler has nothing to do.
             public void OnCompleted()
             {
                 return;

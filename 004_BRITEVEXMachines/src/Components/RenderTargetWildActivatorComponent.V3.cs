@@ -5,13 +5,8 @@ using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    /// <summary>
-    /// The newer scenes' half: a machine whose render target is a V3 control node gets its activator from the node
-    /// overload (HidingWildActivatorComponent replaces it).
-    /// </summary>
     partial class RenderTargetWildActivatorComponent
     {
-        /// <summary>Makes the activator from the V3 nodes when the machine's scene has them; false for an older scene.</summary>
         private bool TryInitializeNodes()
         {
             var renderer = GameEnvironment.RootScene.BfSearch<ControlNode>("render_iconWild");

@@ -6,16 +6,11 @@ using BRITEVEX.Machines.Slots.Components;
 
 namespace BRITEVEX.Machines.Slots.Games.Game314
 {
-    // The beer progress panel of Brewfest's free spins (the steps, items and total win that
-    // BrewfestFreeSpinProgressPanelAnimator fills): shown while free spins run with the free-spin progressive
-    // state active, hidden when they end. The regular progress panel (BrewfestProgressPanelComponent) stays
-    // as it is in those free spins.
     internal class BrewfestFreeSpinsProgressPanelComponent : SlotComponentBase
     {
-        // The progressive state the free-spin progress animation follows (BrewfestFreespinProgressAnimationComponent).
         private const int RequiredProgressStateId = 2;
 
-        // Named as the other machines' free-spin panels are (BarBoom, JadeEmpress, PeterPan): no scene of the first commit gives it.
+        // node names chosen: no scene of the first commit gives them
         private const string PanelName = "fs_panel";
         private const string ShowStateName = "show";
         private const string HideStateName = "hide";

@@ -9,17 +9,6 @@ using BRITEVEX.Shared.Common.Model;
 
 namespace BRITEVEX.Machines
 {
-	/// <summary>
-	/// The newer generation of the bet manager, on the same class as the older one (NreUpdatebleBetManager's base):
-	/// it is made from the session's interface, the user's info and the event bus; it keeps the game's bets and
-	/// multipliers twice, all of them (<see cref="BetsFeaturesAll"/>, from the start of the game) and those the
-	/// server makes available to the player (<see cref="BetsFeaturesAvailable"/>, updated with the game's features);
-	/// <see cref="BetsFeatures"/> are the available ones in the usual mode (all of them until the server has named the
-	/// available ones) and all of them in <see cref="BetsFeaturesMode.All"/>. The older generation sets one list, which
-	/// stands for both, so it behaves as before. Other modules' bet requests on the event bus (the bonus game wrapper's
-	/// TotalBetRequest and MaxTotalBetRequest) are answered on the machines' activity topic with the current total bet
-	/// (TotalBetChanged) and the highest one (MaxTotalBetChanged), once the subclass subscribes to them.
-	/// </summary>
 	public abstract partial class BetManager : IDisposable
 	{
 		protected const string BetFeatureName = "BET";
@@ -32,8 +21,6 @@ namespace BRITEVEX.Machines
 
 		protected IUserInfoProvider UserInfoProvider { get; private set; }
 
-		// The newer generation reads the user's level from the user's info and overrides what of the older one reads
-		// the concrete session (the level's highest bet and multiplier, the initializing).
 		protected BetManager(IGameSession gameSession, IUserInfoProvider userInfoProvider, IEventBusService eventBusService)
 			: this(gameSession as GameSession)
 		{
@@ -66,13 +53,11 @@ namespace BRITEVEX.Machines
 		public Multiplier[] MultipliersFeaturesAll { get; protected set; }
 		public Multiplier[] MultipliersFeaturesAvailable { get; protected set; }
 
-		/// <summary>Sets the bet of that id (if it can be set) without telling anyone.</summary>
 		public virtual void UpdateBet(int betId)
 		{
 			CurrentBetIndex = GetFeatureIndexById(BetsFeatures, betId, CurrentBetIndex);
 		}
 
-		/// <summary>Sets the multiplier of that id (if it can be set) without telling anyone.</summary>
 		public virtual void UpdateMultiplier(int multiplierId)
 		{
 			CurrentMultiplierIndex = GetFeatureIndexById(MultipliersFeatures, multiplierId, CurrentMultiplierIndex);

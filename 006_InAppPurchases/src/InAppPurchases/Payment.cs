@@ -1,6 +1,5 @@
 namespace InAppPurchases
 {
-    // A payment with the store's purchase and the game's own payload (transaction ticket, status...).
     public class Payment<TPurchase, TExtra> : PaymentBase<TPurchase>, IPayment<TExtra>
         where TPurchase : Purchase
         where TExtra : class, new()

@@ -1,6 +1,5 @@
 namespace InAppPurchases
 {
-    // The store a purchase was made in.
     public enum PurchaseType
     {
         Unknown,

@@ -2,11 +2,6 @@ using System;
 
 namespace Evtero.Actions
 {
-	/// <summary>
-	/// Wraps an IComparable value (an enum, for one) so that DiscreteAction, which wants IEquatable values,
-	/// can carry it: two wrappers are equal when their values compare as 0.
-	/// A struct, so DiscreteAction's default value can be compared without a null check.
-	/// </summary>
 	public struct ComparableEquality<T> : IEquatable<ComparableEquality<T>>
 		where T : IComparable
 	{

@@ -2,10 +2,6 @@ using Evtero.Scene.V3;
 
 namespace Evtero.Actions
 {
-	/// <summary>
-	/// MoveToObject for V3 nodes: moves the node in a straight line, over the action's duration, from where it stands
-	/// when the action begins onto the destination node's place (followed each frame, in the moving node's parent space).
-	/// </summary>
 	public class MoveToNode : InterpolateAction<Vector2D>
 	{
 		readonly AbstractNode _source;

@@ -1,6 +1,5 @@
 namespace Evtero.Content
 {
-	/// <summary>A colour of a particle description (.pex: red, green, blue, alpha in 0..1).</summary>
 	public class ColorElement
 	{
 		public float Red { get; set; }

@@ -1,6 +1,5 @@
 namespace Evtero.Content
 {
-	/// <summary>One "char" of a bitmap font file (AngelCode BMFont): the glyph's place on its page and how it is set.</summary>
 	public class FontChar
 	{
 		public int ID { get; set; }

@@ -1,6 +1,5 @@
 namespace Evtero.Content
 {
-	/// <summary>The "common" block of a bitmap font file (AngelCode BMFont): line metrics and the pages' size.</summary>
 	public class FontCommon
 	{
 		public int LineHeight { get; set; }

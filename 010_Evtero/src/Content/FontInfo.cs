@@ -1,6 +1,5 @@
 namespace Evtero.Content
 {
-	/// <summary>The "info" block of a bitmap font file (AngelCode BMFont): how the font was made.</summary>
 	public class FontInfo
 	{
 		public string Face { get; set; }

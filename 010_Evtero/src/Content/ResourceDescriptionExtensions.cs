@@ -4,11 +4,6 @@ using Evtero.Scene.Resource;
 
 namespace Evtero.Content
 {
-	/// <summary>
-	/// Turns the descriptions the JSON resource providers read (Evtero.Content's *Description classes) into the
-	/// engine's resources (Evtero.Scene.Resource, SpriteFrame): each GetFromDescription fills the resource it is
-	/// called on from the description, field by field, and returns it.
-	/// </summary>
 	public static class ResourceDescriptionExtensions
 	{
 		public static Vector2D ToVector2D(this Vector2DDescription d)
@@ -36,7 +31,6 @@ namespace Evtero.Content
 			return d != null ? new Point(d.X, d.Y) : new Point(0, 0);
 		}
 
-		// a key frame's value: descriptions become the engine's values, plain values (float, int, bool) stay
 		private static object ToValue(object description)
 		{
 			if (description is Vector2DDescription)
@@ -78,7 +72,6 @@ namespace Evtero.Content
 				{
 					Time = frame.Time,
 					value = value,
-					// a frame without control points has them at its own value (a straight segment)
 					PreviousControlPoint = frame.PreviousControlPoint != null ? ToValue<T>(frame.PreviousControlPoint) : value,
 					NextControlPoint = frame.NextControlPoint != null ? ToValue<T>(frame.NextControlPoint) : value
 				};

@@ -2,8 +2,7 @@ using Evtero.JSON;
 
 namespace Evtero.Content
 {
-	/// <summary>One frame of a JSON sprite frame sheet: the same fields SpriteFramesBinaryProvider reads from the binary sheet
-	/// (source rectangle, offset, dimension, name, nine-patch). JSON names value chosen: no file of the first commit gives them.</summary>
+	// JSON names chosen: no file of the first commit gives them
 	public class SpriteFrameDescription
 	{
 		[JSONValue(Name = "name")]

@@ -2,7 +2,7 @@ using Evtero.JSON;
 
 namespace Evtero.Content
 {
-	/// <summary>A JSON sprite frame sheet ("SpriteFrameSheet" resource): the texture and its frames. JSON names value chosen: no file of the first commit gives them.</summary>
+	// JSON names chosen: no file of the first commit gives them
 	public class SpriteFramesDescription
 	{
 		[JSONValue(Name = "texture")]

@@ -3,8 +3,6 @@ using Evtero.JSON;
 
 namespace Evtero.Content
 {
-	/// <summary>A "stencilEffect" of a scene description: the stencil test a placeholder's gpuStates name.
-	/// Its JSON names and defaults are those SceneV2's StencilEffectResource reads.</summary>
 	public class StencilEffectDescription : SceneObjectDescription
 	{
 		[JSONValue(Name = "enabled")]

@@ -3,8 +3,7 @@ using Evtero.JSON;
 
 namespace Evtero.Content
 {
-	/// <summary>A "text" of a scene description: a placeholder showing a text in a font.
-	/// "font" and "text" as the buttons name them; the other JSON names value chosen: no file of the first commit gives them.</summary>
+	// JSON names but "font" and "text" chosen: no file of the first commit gives them
 	public class TextSceneObjectDescription : PlaceHolderDescription
 	{
 		[JSONValue(Name = "font")]

@@ -3,8 +3,7 @@ using Evtero.JSON;
 
 namespace Evtero.Content
 {
-	/// <summary>A "tile" of a scene description: a sprite repeated over the placeholder's size, aligned as given.
-	/// JSON names value chosen: no file of the first commit gives them (as PlaceHolderDescription's "position:..Alignment").</summary>
+	// JSON names chosen: no file of the first commit gives them
 	public class TileDescription : SpriteSceneObjectDescription
 	{
 		[JSONValue(Name = "horizontalAlignment")]

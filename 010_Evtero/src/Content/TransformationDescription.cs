@@ -2,10 +2,6 @@ using Evtero.JSON;
 
 namespace Evtero.Content
 {
-	/// <summary>
-	/// One key frame of an InterpolationDescription: the value at a time, with the control points of a cubic curve.
-	/// JSON names as SceneV2's ActionFrameResource writes a frame ("time", "value", "prevCP", "nextCP").
-	/// </summary>
 	public class TransformationDescription<T>
 	{
 		[JSONValue(Name = "time")]

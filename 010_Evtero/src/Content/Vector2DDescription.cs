@@ -2,7 +2,6 @@ using Evtero.JSON;
 
 namespace Evtero.Content
 {
-	/// <summary>A point or vector as a scene description writes it ({"x":..,"y":..}); read into a Vector2D (ResourceDescriptionExtensions.ToVector2D).</summary>
 	public class Vector2DDescription
 	{
 		[JSONValue(Name = "x")]

@@ -2,7 +2,6 @@ using Evtero.JSON;
 
 namespace Evtero.Content
 {
-	/// <summary>The "video" track of an animation description: where in the video the animation starts (as ParticleAnimationDescription for particles).</summary>
 	public class VideoAnimationDescription
 	{
 		[JSONValue(Name = "time")]

@@ -2,7 +2,7 @@ using Evtero.JSON;
 
 namespace Evtero.Content
 {
-	/// <summary>A "video" of a scene description: a placeholder playing a video. JSON names value chosen: no file of the first commit gives them.</summary>
+	// JSON names chosen: no file of the first commit gives them
 	public class VideoSceneObjectDescription : PlaceHolderDescription
 	{
 		[JSONValue(Name = "video")]

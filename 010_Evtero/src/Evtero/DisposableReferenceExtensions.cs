@@ -3,12 +3,6 @@ using System.Runtime.CompilerServices;
 
 namespace Evtero
 {
-    /// <summary>
-    /// Reference counting for a disposable shared by several owners that keeps no count of its own (the game icon
-    /// provider its factory hands out, the provider's stored images): each owner adds a reference, and Release
-    /// disposes it when the last owner lets go. One that no owner added a reference to has a single owner, so its
-    /// Release disposes it. Types with their own AddReference/Release (graphics resources) keep theirs.
-    /// </summary>
     public static class DisposableReferenceExtensions
     {
         private sealed class Counter

@@ -1,5 +1,3 @@
-// Namespaces of other versions that the machines' game components (machines 12..290) import although nothing
-// they use comes from them (no file of the first commit declares them): declared so those imports stay valid.
 namespace Evtero.Execution
 {
 }
@@ -40,19 +38,14 @@ namespace Evtero.Impl.Graphics
 {
 }
 
-// Imported by ReelsActionDataBuilderComponent (004), which uses no type of it.
 namespace Evtero.Components.Common.ReelActionsModule.ReelActionInfo
 {
 }
 
-// The progressive states feature's data builder (ProgressiveStatesFeatureDataBuilderComponent) imports this one too.
 namespace Evtero.Actions.Interval.Modifiers
 {
 }
 
-// Imported by 004 machine components that take no type of them (other engine versions' names):
-// Actions.Interval.Ease (ReelsJackpotDuringWinlinesForMultiReelAnimationCommandOld), Actions.AbstractsActions
-// (ProgressivePromotionPanelComponent), Scene.Common.Audio (FreeFallRegularSpinAnimationComponent).
 namespace Evtero.Actions.Interval.Ease
 {
 }

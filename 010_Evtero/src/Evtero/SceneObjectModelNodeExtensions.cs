@@ -4,11 +4,6 @@ using Evtero.Scene.V3;
 
 namespace Evtero
 {
-    /// <summary>
-    /// An older scene object's model worked out under a V3 node (an older scene object put on a V3 view, as
-    /// SpinnerOverlayWithTextFactory's touch hook): the node's world values are taken as SceneObjectNode hands them
-    /// each frame. An extension, so that CalculateWorldParams(null) keeps meaning the SceneObjectModel overload.
-    /// </summary>
     public static class SceneObjectModelNodeExtensions
     {
         public static void CalculateWorldParams(this SceneObjectModel model, AbstractNode parentNode)

@@ -2,10 +2,6 @@ using System.Collections.Generic;
 
 namespace Evtero
 {
-	/// <summary>
-	/// The rows or the columns of a table: each one's size and resize mode. A row without a size of its own
-	/// (Size below 0) has DefaultSize; new rows take DefaultResizeMode.
-	/// </summary>
 	public class SeriesInfo
 	{
 		private readonly List<SizeInfo> _items = new List<SizeInfo>();
@@ -13,7 +9,6 @@ namespace Evtero
 
 		public int DefaultSize { get; set; }
 
-		/// <summary>Setting it also moves the rows still on the old default mode to the new one.</summary>
 		public ResizeMode DefaultResizeMode
 		{
 			get { return _defaultResizeMode; }
@@ -62,7 +57,6 @@ namespace Evtero
 				_items[i] = new SizeInfo(_items[i].Size, mode);
 		}
 
-		/// <summary>Where row i starts: the sizes of the rows before it.</summary>
 		public int Offset(int i)
 		{
 			int offset = 0;
@@ -71,7 +65,6 @@ namespace Evtero
 			return offset;
 		}
 
-		/// <summary>The row holding the position: -1 before the first, Count past the last.</summary>
 		public int Element(int position)
 		{
 			if (position < 0)

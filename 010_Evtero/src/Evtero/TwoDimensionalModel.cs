@@ -1,9 +1,5 @@
 namespace Evtero
 {
-	/// <summary>
-	/// Where and how a component that draws itself directly (an FPS meter, a chart) is drawn: its position, origin,
-	/// transform and tint, and the box it draws in.
-	/// </summary>
 	public class TwoDimensionalModel
 	{
 		public TwoDimensionalModel()

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace Evtero.SceneV2
 {
-	/// <summary>Compares EventKeys by event name (ordinal) and type, so a map keyed by them needs no boxing.</summary>
 	public class EventComparer : IEqualityComparer<EventKey>
 	{
 		public bool Equals(EventKey x, EventKey y)

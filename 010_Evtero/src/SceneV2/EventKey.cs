@@ -2,8 +2,6 @@ using System;
 
 namespace Evtero.SceneV2
 {
-	/// <summary>An event of a type by its name: the key under which StateMachineBuilder keeps the parameters of an
-	/// action's event handler, looked up once per type and name.</summary>
 	public struct EventKey
 	{
 		public readonly string Name;

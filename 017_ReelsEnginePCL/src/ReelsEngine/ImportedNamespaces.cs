@@ -1,6 +1,3 @@
-// Namespaces of other versions of the reels engine that first-commit files import although no file of the first commit
-// declares them: declared empty so those imports stay valid (a type a file would take from one still shows as missing).
-// Names that would capture a simple name inside the engine's own namespaces (Math, Event, StateMachine, ...) are not declared.
 namespace ReelsEngine.ActionPlan
 {
 }
@@ -441,7 +438,6 @@ namespace ReelsEngine.BaseGame.StateMachine.Machina.States
 {
 }
 
-// MiniGame26 imports these two (nothing of them used).
 namespace ReelsEngine.MachineModel.Results
 {
 }
@@ -460,7 +456,6 @@ namespace ReelsEngine.GameControllers.Interfaces
 
 namespace ReelsEngine.BaseGame.Slot.Reels
 {
-	// Imported by StartFreeSpinWithWildReelsInfoPopupBuilder, which uses no type of it.
 }
 
 namespace ReelsEngine.Bonus.StateMachine

@@ -2,10 +2,6 @@ using System;
 
 namespace ReelsEngine
 {
-	/// <summary>
-	/// A reels engine as the newer components take it (they cast their engines to it): its config, its reel and slot
-	/// events, and its disposal. <see cref="ReelEngine"/> is one.
-	/// </summary>
 	public interface ReelEngineBase : IDisposable
 	{
 		IReelsConfig ReelConfig { get; }

@@ -1,5 +1,3 @@
-// Namespaces of other Core versions that files import (with `using`) although nothing the built code takes
-// from them lives there in this one: declared so those imports resolve. (Core.Http's are 020's.)
 namespace Core.API.ServerCommands { }
 namespace Core.Analytics { }
 namespace Core.Annotations { }

@@ -6,10 +6,6 @@ using System.Linq;
 
 namespace DynamicConfig
 {
-    /// <summary>
-    /// Values by key path. A key "path@prefix" overrides "path" when the prefix is set; of several set prefixes the
-    /// last one wins. Build applies the prefixes; Get of a missing key gives default(T).
-    /// </summary>
     internal sealed class DynamicConfigDocument : IDynamicConfig
     {
         private const char PrefixMark = '@';

@@ -5,7 +5,6 @@ namespace DynamicConfig
 {
     public static class DynamicConfigExtensions
     {
-        /// <summary>Builds with the options' prefixes, then the app version's overrides ("@v1.2" or "@v1.2.3" keys) on top.</summary>
         public static void Build(this IDynamicConfig config, DynamicConfigOptions options)
         {
             var prefixes = (options.Prefixes ?? Enumerable.Empty<string>()).ToList();

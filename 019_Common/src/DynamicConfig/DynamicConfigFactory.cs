@@ -5,7 +5,6 @@ namespace DynamicConfig
 {
     public static class DynamicConfigFactory
     {
-        /// <summary>A config of the documents read by the tokenizer; a later document overrides the keys of an earlier one.</summary>
         public static IDynamicConfig CreateConfig(IDynamicConfigTokenizer tokenizer, params Stream[] streams)
         {
             var config = new DynamicConfigDocument();
@@ -19,7 +18,6 @@ namespace DynamicConfig
             return config;
         }
 
-        /// <summary>A config of YAML documents (the older callers' form: stage and proxy lists are .yml).</summary>
         public static IDynamicConfig CreateConfig(params Stream[] streams)
         {
             return CreateConfig(new YamlDynamicConfigTokenizer(), streams);

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace DynamicConfig
 {
-    /// <summary>The app's settings document: values by key path ("section:key"), with per-prefix overrides applied by Build.</summary>
     public interface IDynamicConfig
     {
         void SetPrefixes(params string[] prefixes);

@@ -6,10 +6,6 @@ using LogLevel = EventBus.Logs.LogLevel;
 
 namespace EventBus
 {
-    /// <summary>
-    /// In-process bus: Publish hands the data at once, on the caller's thread, to every live subscription of the same
-    /// topic and event whose type matches. Disposing a subscription stops delivery.
-    /// </summary>
     public class EventBusService : IEventBusService, IDisposable, Serializable.IEventBusDeserializableSubscriber
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("EventBus");
@@ -59,7 +55,6 @@ namespace EventBus
             }
         }
 
-        /// <summary>Events of topic/eventName as a T deserialized from the data another module published (SerializableEventBusExtensions).</summary>
         public IDisposable SubscribeDeserializableData<T>(string topic, string eventName, Action<T> handler)
             where T : EventBus.Events.Data.IFastDeserializable, new()
         {

@@ -4,7 +4,6 @@ using XLog;
 
 namespace EventBus
 {
-    /// <summary>Events whose data goes between modules as an IFastSerializable's dictionary.</summary>
     public static class SerializableEventBusExtensions
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("EventBus");
@@ -14,7 +13,6 @@ namespace EventBus
             publisher.Publish(topic, eventName, data.Serialize());
         }
 
-        /// <summary>Delivers events of topic/eventName as a T, deserialized from the data another module published.</summary>
         public static IDisposable SubscribeDeserializableData<T>(this IEventBusSubscriber subscriber, string topic, string eventName, Action<T> handler)
             where T : IFastDeserializable, new()
         {

@@ -4,8 +4,6 @@ using System.Threading.Tasks;
 
 namespace Messaging
 {
-    /// <summary>A messaging transport: connected with its connect data, closed with its disconnect data.
-    /// Disconnected is raised when the connection goes down, whoever closed it.</summary>
     public interface IConnection<TConnectData, TDisconnectData>
     {
         event Action<MessagingDisconnectedEventArgs> Disconnected;

@@ -2,7 +2,6 @@ using System;
 
 namespace Messaging
 {
-    /// <summary>Told what happens to each message on its way from the connection to the subscribers.</summary>
     public interface IMessageLifecycleListener
     {
         void OnMessageParsedSuccessfully(string message, bool isRetry);

@@ -2,7 +2,6 @@ using System;
 
 namespace Messaging
 {
-    /// <summary>The end of a connect attempt: successful unless it carries the error that stopped it.</summary>
     public sealed class MessagingConnectResult
     {
         public MessagingConnectResult(Exception exception = null)

@@ -2,7 +2,6 @@ using System;
 
 namespace Messaging
 {
-    /// <summary>Why the messaging connection went down (callers log it as the reason).</summary>
     public sealed class MessagingDisconnectedEventArgs : EventArgs
     {
         public MessagingDisconnectedEventArgs(string reason, Exception exception = null)

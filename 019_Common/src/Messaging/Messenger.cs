@@ -5,12 +5,6 @@ using System.Threading.Tasks;
 
 namespace Messaging
 {
-    /// <summary>
-    /// Takes the raw messages of a connection (those the filter lets through), reads their type with the
-    /// converter and hands each one to the handlers subscribed to that type, with the payload in the type each
-    /// subscriber asked for. A raw message counts as taken (acknowledged) when a handler answers true. The last
-    /// messages of each type are kept, so that a late subscriber can have them replayed.
-    /// </summary>
     public class Messenger<TRawMessage, TRawPayload> : IMessenger, IDisposable
     {
         private const int KeptMessagesPerType = 16;

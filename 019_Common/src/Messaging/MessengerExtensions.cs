@@ -6,7 +6,6 @@ namespace Messaging
 {
     public static class MessengerExtensions
     {
-        /// <summary>Subscribes a handler that takes every message of the type it is given.</summary>
         public static Task<IDisposable> Subscribe<TPayload>(this IMessenger messenger, string messageType,
             Func<Message<TPayload>, Task> asyncHandler)
         {
@@ -17,7 +16,6 @@ namespace Messaging
             }, messageType);
         }
 
-        /// <summary>The form with a handler that answers nothing (every message it gets counts as handled).</summary>
         public static Task<IDisposable> Subscribe<TPayload>(this IMessenger messenger, string messageType,
             Func<Message<TPayload>, Task> asyncHandler, Func<TPayload, bool> predicate, MessageReplayMode replayMode)
         {
@@ -28,7 +26,6 @@ namespace Messaging
             }, predicate, replayMode);
         }
 
-        /// <summary>Subscribes a handler to the messages of the type whose payload passes the predicate (all when it is null).</summary>
         public static Task<IDisposable> Subscribe<TPayload>(this IMessenger messenger, string messageType,
             Func<Message<TPayload>, Task<bool>> asyncHandler, Func<TPayload, bool> predicate, MessageReplayMode replayMode)
         {
@@ -40,7 +37,6 @@ namespace Messaging
                 : Task.FromResult(false), messageType, replayMode);
         }
 
-        /// <summary>The first message of the type whose payload passes the predicate; canceled with the token.</summary>
         public static async Task<Message<TPayload>> WaitForMessageAsync<TPayload>(this IMessenger messenger, string messageType,
             Func<TPayload, bool> predicate, MessageReplayMode replayMode, CancellationToken cancellationToken)
         {

@@ -1,6 +1,5 @@
 namespace Messaging
 {
-    /// <summary>A raw message with its id, type and payload read out; the payload is still in the raw form.</summary>
     public sealed class ParsedRawMessage<TRawMessage, TRawPayload>
     {
         public ParsedRawMessage(string messageId, string messageType, TRawPayload rawPayload, TRawMessage rawMessage)

@@ -4,10 +4,6 @@ using System.Threading.Tasks;
 
 namespace Messaging
 {
-    /// <summary>
-    /// Hands a connection's raw messages to its listeners, in the order they subscribed; a message counts as
-    /// taken when a listener answers true. The last message is kept, for a listener that asks to have it replayed.
-    /// </summary>
     public abstract class RawMessenger<TRawMessage> : IRawMessenger<TRawMessage>
     {
         private readonly object _locker = new object();
@@ -42,7 +38,6 @@ namespace Messaging
                 _handlers.Remove(asyncHandler);
         }
 
-        /// <summary>Hands the message to every listener; true when one of them took it.</summary>
         protected async Task<bool> Deliver(TRawMessage message)
         {
             Func<TRawMessage, Task<bool>>[] handlers;

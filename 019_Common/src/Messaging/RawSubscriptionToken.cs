@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 
 namespace Messaging
 {
-    /// <summary>Unsubscribes its handler from the raw messenger when disposed.</summary>
     public sealed class RawSubscriptionToken<TRawMessage> : IDisposable
     {
         private IRawMessenger<TRawMessage> _messenger;

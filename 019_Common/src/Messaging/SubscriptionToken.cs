@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 
 namespace Messaging
 {
-    /// <summary>Unsubscribes its handler from the messenger when disposed.</summary>
     public sealed class SubscriptionToken<TPayload> : IDisposable
     {
         private IMessenger _messenger;

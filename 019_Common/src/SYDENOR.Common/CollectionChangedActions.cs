@@ -1,6 +1,5 @@
 namespace SYDENOR.Common
 {
-    /// <summary>What changed in an observable collection.</summary>
     public enum CollectionChangedActions
     {
         Insert,

@@ -2,7 +2,6 @@ using SYDENOR.Common.Env;
 
 namespace SYDENOR.Common
 {
-    /// <summary>What the device reports about itself and the installed build (each platform supplies it).</summary>
     public interface IDeviceRawInfo
     {
         string ApplicationVersion { get; }

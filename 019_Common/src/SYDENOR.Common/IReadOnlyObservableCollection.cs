@@ -3,7 +3,6 @@ using System.Collections;
 
 namespace SYDENOR.Common
 {
-    /// <summary>A list that can be read and watched for inserts and removals, but not changed, by its users.</summary>
     public interface IReadOnlyObservableCollection : IEnumerable
     {
         event Action<object, CollectionChangedEventArgs> CollectionChanged;

@@ -1,6 +1,3 @@
-// Namespaces of other SYDENOR.Common versions that files import (with `using`) although nothing the built
-// code takes from them lives there in this one: declared so those imports resolve. Types are added beside
-// the files of a namespace as callers need them.
 namespace SYDENOR.Common.API.Messages.ViewCustomization { }
 namespace SYDENOR.Common.Alerts { }
 namespace SYDENOR.Common.Algorithm { }

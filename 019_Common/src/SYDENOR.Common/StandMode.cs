@@ -2,10 +2,6 @@ using Evtero;
 
 namespace SYDENOR.Common
 {
-    /// <summary>
-    /// Stand (single-machine) mode settings as the machines read them. The switch itself is set by
-    /// BRITEVEX.Shared.StandMode.SetStandModeConfiguration, so both generations see one state.
-    /// </summary>
     public static class StandMode
     {
         public static string IconsSubfolder;

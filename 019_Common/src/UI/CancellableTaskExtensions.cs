@@ -5,10 +5,6 @@ namespace SYDENOR.Common.UI
 {
 	public static class CancellableTaskExtensions
 	{
-		/// <summary>
-		/// When <paramref name="condition"/> holds, the returned task ends with OperationCanceledException as soon as
-		/// <paramref name="token"/> is cancelled, without waiting for <paramref name="task"/>; else it is the task itself.
-		/// </summary>
 		public static async Task<T> WithCancellationIf<T>(this Task<T> task, CancellationToken token, bool condition)
 		{
 			if (condition)

@@ -2,8 +2,6 @@ using System;
 
 namespace WebSockets
 {
-    /// <summary>The WebSocket opening handshake failed: while sending the request, or on the server's answer
-    /// (then ResponseInfo holds the HTTP status it gave instead of 101).</summary>
     public sealed class WebSocketHandshakeException : Exception
     {
         public enum When
@@ -25,7 +23,6 @@ namespace WebSockets
 
         public WebSocketRequestInfo Request { get; }
 
-        /// <summary>Null when no answer came.</summary>
         public WebSocketResponseInfo ResponseInfo { get; }
     }
 }

@@ -1,6 +1,5 @@
 namespace WebSockets
 {
-    /// <summary>One message received on a WebSocket: text or binary.</summary>
     public sealed class WebSocketMessage
     {
         public WebSocketMessage(string textPayload)

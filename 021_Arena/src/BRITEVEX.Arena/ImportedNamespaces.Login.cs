@@ -1,5 +1,3 @@
-// Namespaces that LegacyLoginController imports from other versions although nothing it uses comes from them
-// (no source of the first commit declares them): declared so those imports stay valid.
 namespace BRITEVEX.Arena.Arena.Services
 {
 }

@@ -20,13 +20,6 @@ namespace BRITEVEX.Arena
     using ArenaRoom = BRITEVEX.Contracts.Arena.ArenaRoom;
     using MachineRoom = BRITEVEX.Arena.Arena.Arena.ArenaRoom;
 
-    /// <summary>
-    /// The root of one slot session in the composite (modules) start chain: it stands under the tag
-    /// "SlotCompositeController" of the modules orchestrator while it lives (the top panel starter finds it there, and
-    /// hears of it by StartStopSlot/SlotRootControllerBindedToTag), runs the machine of GameInfo (the game controller
-    /// of the built chain, on its canvas and view context) and hands back that machine's result. The jackpot the
-    /// server gives the machine on StartStopSlot/JackpotResponse is kept for the top panel.
-    /// </summary>
     public class SlotRootController : ControllerBase
     {
         private const string OrchestratorTag = "SlotCompositeController";

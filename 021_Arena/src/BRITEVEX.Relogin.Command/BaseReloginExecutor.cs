@@ -7,12 +7,6 @@ using XLog;
 
 namespace BRITEVEX.Relogin.Command
 {
-    /// <summary>
-    /// A silent relogin: the login of the session's kind (PerformRelogin, by the subclass) brings a new session,
-    /// which the notifier hands to the game. While it runs, the settings say a silent relogin is in progress (the
-    /// sessions-killed controller then keeps the old session id as expired); once that controller has shown its
-    /// popup for the current session (IsSilentReloginSkipped), no silent relogin is made until the player answers it.
-    /// </summary>
     public abstract class BaseReloginExecutor : IReloginExecutor
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("BaseReloginExecutor");

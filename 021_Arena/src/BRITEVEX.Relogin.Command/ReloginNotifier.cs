@@ -4,11 +4,6 @@ using XLog;
 
 namespace BRITEVEX.Relogin.Command
 {
-    /// <summary>
-    /// Tells the game of the session a silent relogin brought: the game session takes the new session id and token,
-    /// and the session's login is raised again (SessionEventAggregator.UserLoggedIn), so that those who keep the
-    /// session (the request headers through SessionChanged, the event streaming's variables) take the new one.
-    /// </summary>
     public class ReloginNotifier
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("ReloginNotifier");

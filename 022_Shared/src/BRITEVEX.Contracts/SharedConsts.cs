@@ -4,8 +4,7 @@ namespace BRITEVEX.Contracts
     {
         public static class App
         {
-            // The keys of the features the dynamic config switches on (FeaturesFromDynamicConfig).
-            // values chosen: no file of the first commit gives them (named after the config's sections)
+            // values chosen: no file of the first commit gives them
             public static class AppKeys
             {
                 public const string UserServiceForAuth = "user_service";

@@ -1,5 +1,3 @@
-// Namespaces of other versions that the machines' game components (machines 12..290) import although nothing
-// they use comes from them (no file of the first commit declares them): declared so those imports stay valid.
 namespace BRITEVEX.Shared.Cheats
 {
 }

@@ -1,5 +1,3 @@
-// InAppManager (the in-app messages' subscription to the messaging channel) imports these from another version (its UI,
-// resolution and serializer libraries) and uses none of their types: declared for its using directives.
 namespace BRITEVEX.Shared.Common.Log
 {
 }

@@ -1,6 +1,3 @@
-// Namespaces that the newer login (LegacyLoginController, DependentActivationsModule) imports from other versions
-// although nothing it uses comes from them (no source of the first commit declares them): declared so those imports
-// stay valid.
 namespace BRITEVEX.Analytics.EventStreaming.Services
 {
 }

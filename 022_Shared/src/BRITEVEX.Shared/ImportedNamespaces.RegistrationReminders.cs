@@ -1,4 +1,3 @@
-// Namespaces the registration-reminder and level-up popup files import and use no type of.
 namespace BRITEVEX.Shared.Common.Dispatching { }
 namespace BRITEVEX.Shared.Api.ClassicRoom { }
 namespace BRITEVEX.Shared.Api.Reward { }

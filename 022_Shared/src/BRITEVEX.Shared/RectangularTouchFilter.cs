@@ -9,24 +9,16 @@ namespace BRITEVEX.Shared {
 	using Logging;
 	using XLog;
 
-	// Filter of the scene-object touch hooks: a touch-down inside the touchable area of one of the objects is
-	// allowed and reported; one outside is reported and, unless the filter is non- or semi-exclusive, taken.
 	public class RectangularTouchFilter : AbstractEventFilter {
 		static readonly Logger Log = LogManager.Default.GetLogger("RectangularTouchFilter");
 
 		public enum Mode {
 			AllowInside,
-			// The machine bottom panel's name for AllowInside: its objects are the areas the filter lets through.
 			Exclusive = AllowInside,
-			// The top panel's tutorial name for AllowInside: touches outside its objects are swallowed.
 			IgnoreTouchesOutside = AllowInside,
-			// The mega-win share popup's name for AllowInside: its share button keeps its touches.
 			WithoutException = AllowInside,
-			// ArenaController's free-spins selector: touches inside its area are let through.
 			HandleInside = AllowInside,
-			// AliceMachineBottomPanel's autospin panel: its spin button and panel keep their touches, a touch elsewhere hides it.
 			IgnoreOtherTouches = AllowInside,
-			// MoonHuntress' mega-win share popup (340): its share button keeps its touches.
 			AllowSelected = AllowInside
 		}
 
@@ -47,7 +39,6 @@ namespace BRITEVEX.Shared {
 			: this(mode, null, ExclusivityState.Exclusive, objects) {
 		}
 
-		// Allowed areas given as screen rectangles (the mega-win popup passes none: every touch is outside).
 		public RectangularTouchFilter(params Rectangle[] areas)
 			: this(Mode.AllowInside, null, ExclusivityState.Exclusive) {
 			_areas = areas;

@@ -1,7 +1,5 @@
 namespace BRITEVEX.TextResources
 {
-  // The facelift bottom panel's welcome texts for ways machines and for lines machines with a feature
-  // (WelcomeTextInTotalWinPresenter), keys as the lines count's (Facelift_Slot_Bottom_Panel_Lines_Count).
   public static partial class AppResources
   {
     public static string Facelift_Slot_Bottom_Panel_Ways_CountField { get { return "Facelift_Slot_Bottom_Panel_Ways_Count"; } }

@@ -1,6 +1,5 @@
 namespace BRITEVEX.TextResources
 {
-  // The personal offer popup's benefit texts (BuyPersonalOfferPopup): extra picks, club points and raffle tickets.
   public static partial class AppResources
   {
     public static string X_blastExtraPicksSingularFirstCapitalField { get { return "X_blastExtraPicksSingularFirstCapital"; } }
@@ -31,7 +30,6 @@ namespace BRITEVEX.TextResources
 
     public static string RaffleTicketsGoldenPersonalOfferSingular { get { return TranslateString(RaffleTicketsGoldenPersonalOfferSingularField); } }
 
-    // the buy button's text when the offer's custom button text is on and the config gives none (BuyPersonalOfferController)
     public static string PersonalOffer_AcceptNowField { get { return "PersonalOffer_AcceptNow"; } }
 
     public static string PersonalOffer_AcceptNow { get { return TranslateString(PersonalOffer_AcceptNowField); } }

@@ -1,6 +1,5 @@
 namespace BRITEVEX.TextResources
 {
-  // The raffles screen's timer texts (RafflesMainScreenView.FormatTime), keys as the other timers' (Adventures_*_Timer_Day(s)).
   public static partial class AppResources
   {
     public static string Raffles_Timer_DayField { get { return "Raffles_Timer_Day"; } }

@@ -1,6 +1,5 @@
 namespace BRITEVEX.TextResources
 {
-  // The settings screen's sign-out button (WebUserInfoListItem, SettingsContentPanel), key as the designer's resources name it.
   public static partial class AppResources
   {
     public static string Popups_sceneSettingsContent_signOutBtnBtnName_SingOutField { get { return "Popups_sceneSettingsContent_signOutBtnBtnName_SingOut"; } }

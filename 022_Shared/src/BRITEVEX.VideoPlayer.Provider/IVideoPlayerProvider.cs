@@ -5,7 +5,6 @@ using BRITEVEX.VideoPlayer.View.Regular;
 
 namespace BRITEVEX.VideoPlayer.Provider
 {
-    // Hands out new video players of each kind, their textures within the given bounds.
     public interface IVideoPlayerProvider
     {
         IAdaptiveVideoPlayer GetAdaptiveVideoPlayer(Size textureLimits);

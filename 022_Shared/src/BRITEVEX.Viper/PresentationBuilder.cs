@@ -4,7 +4,6 @@ using Autofac;
 
 namespace BRITEVEX.Viper
 {
-    /// <summary>Builds a feature's root presenter in a scope under the parent scope, with the feature's configuration.</summary>
     public class PresentationBuilder
     {
         private readonly ILifetimeScope _parentScope;

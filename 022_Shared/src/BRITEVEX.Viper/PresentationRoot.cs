@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 
 namespace BRITEVEX.Viper
 {
-    /// <summary>The root presenter of a built feature: observed until it completes, disposed to end the feature early.</summary>
     public class PresentationRoot : IDisposable
     {
         private readonly PresenterBase _presenter;

@@ -7,11 +7,6 @@ using Autofac.Core;
 
 namespace BRITEVEX.Viper
 {
-    /// <summary>
-    /// A presenter of a feature, resolved in a lifetime scope of its own (its parent's, plus the configuration given)
-    /// and initialized at once. Completing or disposing it disposes its children, then itself (OnDispose), then its
-    /// scope; its DisposeToken is cancelled. Observe() ends when it completes (cancelled when disposed before).
-    /// </summary>
     public abstract class PresenterBase : IDisposable
     {
         private readonly CancellationTokenSource _disposeTokenSource = new CancellationTokenSource();

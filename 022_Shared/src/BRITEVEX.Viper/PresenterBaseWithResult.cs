@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 
 namespace BRITEVEX.Viper
 {
-    /// <summary>A presenter that completes with a result (default when completed without one).</summary>
     public abstract class PresenterBase<TResult> : PresenterBase
     {
         protected void Complete(TResult result) => Finish(result);

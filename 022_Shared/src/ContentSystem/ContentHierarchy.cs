@@ -2,14 +2,11 @@ using System;
 
 namespace ContentSystem
 {
-    // A built content tree and what to release with it.
     public class ContentHierarchy : IDisposable
     {
         private Action _onDispose;
         private readonly bool _releaseContentOnDispose;
 
-        // releaseContentOnDispose: disposing also unloads the assets that the tree's folders loaded (false: they stay
-        // loaded for whoever still shows them; only onDispose runs).
         public ContentHierarchy(ContentNode root, Action onDispose = null, bool releaseContentOnDispose = true)
         {
             Root = root;

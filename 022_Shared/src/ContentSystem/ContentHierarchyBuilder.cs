@@ -4,8 +4,6 @@ using SYDENOR.Common;
 
 namespace ContentSystem
 {
-    // Builds the content tree of a storage: the root node holds the storage's own package (or its plain files),
-    // and each sub-folder becomes a child node, keyed by its name, holding that folder's package or files.
     public class ContentHierarchyBuilder
     {
         private readonly IContentBuilder _contentBuilder;

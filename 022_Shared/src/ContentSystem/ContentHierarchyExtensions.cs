@@ -4,8 +4,6 @@ using SYDENOR.Common.Resources;
 
 namespace ContentSystem
 {
-    // Hands a built content tree to the callers of IGameContentProvider.GameContentManagers: the content managers
-    // of its nodes by path (the root's first), released with the tree.
     public static class ContentHierarchyExtensions
     {
         public static ResourceHierarchyHolder ToResourceHierarchyHolder(this ContentHierarchy hierarchy)

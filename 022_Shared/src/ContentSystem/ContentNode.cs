@@ -4,7 +4,6 @@ using Evtero.Content;
 
 namespace ContentSystem
 {
-    // A folder of the content tree: its key, the content manager that loads its assets, and its sub-folders.
     public class ContentNode : IDisposable
     {
         private readonly List<ContentNode> _children = new List<ContentNode>();
@@ -22,11 +21,8 @@ namespace ContentSystem
 
         private ContentNode _parent;
 
-        // The folder this node holds, relative to the storage its hierarchy was built from ("" for the root);
-        // set by ContentHierarchyBuilder, null for nodes made elsewhere.
         public string Path { get; set; }
 
-        // Moving a node under another parent moves its content manager along with it.
         public ContentNode Parent
         {
             get { return _parent; }
@@ -59,7 +55,6 @@ namespace ContentSystem
                 ContentManager.RemoveChild(child.ContentManager);
         }
 
-        // Each Get of the node through a provider takes a reference; the last release unloads the folder's assets.
         internal ContentNode Acquire()
         {
             _references++;

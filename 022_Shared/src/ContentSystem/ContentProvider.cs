@@ -1,6 +1,5 @@
 namespace ContentSystem
 {
-    // Finds content folders of a hierarchy by their slash-separated key ("Game/Common").
     public class ContentProvider : IContentProvider
     {
         private readonly ContentHierarchy _hierarchy;
@@ -23,13 +22,11 @@ namespace ContentSystem
             return node.Acquire();
         }
 
-        // Drops a folder's loaded assets now, whoever still holds it.
         public void Unload(string key)
         {
             Find(key)?.ContentManager?.UnLoad();
         }
 
-        // Disposes its hierarchy (which releases its storage, and its content unless built to keep it).
         public void Dispose()
         {
             _hierarchy.Dispose();

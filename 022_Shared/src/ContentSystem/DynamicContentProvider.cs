@@ -4,10 +4,6 @@ using Evtero.Content;
 
 namespace ContentSystem
 {
-    // Content folders registered while the game runs (downloaded asset bundles), by slash-separated path.
-    // A registered bundle is a node of its own tree; folders on the way to it that nobody registered stand
-    // empty (no content manager). Unregistering drops the bundle's content manager; without its children the
-    // node stays, empty, so the bundles registered below it keep their paths.
     public class DynamicContentProvider : IContentProvider, IDymanicContentRegistrar
     {
         private readonly ContentNode _root = new ContentNode(string.Empty, null);
@@ -92,7 +88,6 @@ namespace ContentSystem
             }
         }
 
-        // Drops every registered bundle.
         public void Dispose()
         {
             lock (_lock)

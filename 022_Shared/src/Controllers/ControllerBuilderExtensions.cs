@@ -6,10 +6,6 @@ namespace SYDENOR.Common.Controllers
 {
     public static class ControllerBuilderExtensions
     {
-        /// <summary>
-        /// Builds the child in the parent's view context, adds it (started with its parent) and waits for its result;
-        /// the child is then removed (stopped and disposed). Stopping the parent cancels the wait.
-        /// </summary>
         public static async Task<TResult> AddAndWaitResult<T, TResult>(this ControllerBase parent, ControllerBuilder<T> builder)
             where T : ControllerWithResultBase<TResult>
         {

@@ -1,5 +1,3 @@
-// Namespaces of another product ("SF") that first-commit files import from other versions although nothing
-// they use comes from them (no source of the first commit holds any SF type): declared so those imports stay valid.
 namespace SF.Client.Core.MainWallet
 {
 }

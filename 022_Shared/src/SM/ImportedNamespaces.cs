@@ -1,5 +1,3 @@
-// Namespaces that first-commit files import from other versions of the SM (later BRITEVEX) client although
-// nothing they use comes from them (no source of the first commit declares them): declared so those imports stay valid.
 namespace SM.API.Contract.Common.Dto.Offers
 {
 }

@@ -1,13 +1,11 @@
 namespace SocialNetwork
 {
-    // Where a deep link came from, as the tracking params of a deferred app link name it.
     public static class ISocialNetworkExtensions
     {
-        // Value chosen: no file of the first commit gives the origin names.
+        // origin names chosen: no file of the first commit gives them
         public const string FacebookOrigin = "facebook";
 
-        // The tracking params' key that marks a link as come through this origin ("facebook_click").
-        // Key form chosen: no file of the first commit gives it.
+        // key form chosen: no file of the first commit gives it
         public static string CreateTrackingKey(this string origin)
         {
             return origin + "_click";

@@ -3,7 +3,6 @@ using Evtero.Scene.V3;
 
 namespace BRITEVEX.AnimationActions.Hierarchy
 {
-    /// <summary>Puts the node into the holder when it begins; done at once. With onlyIfAbsent a node already in the holder stays where it is.</summary>
     public class AddChildToHolderAction : AbstractIntervalAction
     {
         private readonly ContainerNode _holder;

@@ -3,7 +3,6 @@ using Evtero.Scene.V3;
 
 namespace BRITEVEX.AnimationActions.Hierarchy
 {
-    /// <summary>Takes the node out of its holder when it begins; done at once. With onlyIfPresent a node without a holder is left alone.</summary>
     public class RemoveChildFromHolderAction : AbstractIntervalAction
     {
         private readonly AbstractNode _child;

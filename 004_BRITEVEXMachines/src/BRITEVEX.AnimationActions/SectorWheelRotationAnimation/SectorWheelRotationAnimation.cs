@@ -6,10 +6,6 @@ using BRITEVEX.CommonViews.Rotation;
 
 namespace BRITEVEX.AnimationActions.SectorWheelRotationAnimation
 {
-    /// <summary>
-    /// A wheel of equal sectors: StartWheel spins the node up in the given direction, StopWheelOnSector brakes it so
-    /// that the sector of that index (counted from the angle 0) stops under the pointer; the task ends when it stands.
-    /// </summary>
     public class SectorWheelRotationAnimation : IDisposable
     {
         private const float FullCircleDegrees = 360f;

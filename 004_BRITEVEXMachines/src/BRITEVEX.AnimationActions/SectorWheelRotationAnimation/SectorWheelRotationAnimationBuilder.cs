@@ -2,7 +2,6 @@ using Evtero.Scene.V3;
 
 namespace BRITEVEX.AnimationActions.SectorWheelRotationAnimation
 {
-    /// <summary>Builds the SectorWheelRotationAnimation of a wheel node of the given number of sectors.</summary>
     public class SectorWheelRotationAnimationBuilder
     {
         private readonly AbstractNode _wheel;

@@ -4,7 +4,6 @@ using Evtero.Events;
 
 namespace BRITEVEX.AnimationActions.StateMachine
 {
-    /// <summary>Sends the state's name to the machine (a stopped machine is resumed first when asked) and is done at once.</summary>
     public class ChangeStateAction : AbstractIntervalAction
     {
         private readonly string _state;
@@ -19,7 +18,6 @@ namespace BRITEVEX.AnimationActions.StateMachine
             Duration = 0;
         }
 
-        /// <summary>The same on an older scene object's machine (Evtero.States), as the data-driven mini games' popups name it.</summary>
         public ChangeStateAction(string state, Func<Evtero.States.StateMachine> stateMachine, bool resume = false)
         {
             _state = state;
@@ -34,7 +32,6 @@ namespace BRITEVEX.AnimationActions.StateMachine
             var machine = _source.Get();
             if (machine == null)
             {
-                // An older machine has no pause to resume from: the event is posted to it as it runs.
                 _source.SendState(_state);
                 return;
             }

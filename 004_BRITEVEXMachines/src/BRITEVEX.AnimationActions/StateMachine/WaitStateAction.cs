@@ -4,7 +4,6 @@ using Evtero.Fsm;
 
 namespace BRITEVEX.AnimationActions.StateMachine
 {
-    /// <summary>Sends the state's name to the machine and runs until that state is entered (its enter animation done).</summary>
     public class WaitStateAction : AbstractIntervalAction
     {
         private readonly string _state;
@@ -19,7 +18,6 @@ namespace BRITEVEX.AnimationActions.StateMachine
             Duration = -1;
         }
 
-        // The form that names the machine's getter itself (the machine is read when the action begins).
         public WaitStateAction(string state, System.Func<Evtero.Fsm.StateMachine> getStateMachine)
             : this(state, new StateMachineSource(getStateMachine))
         {

@@ -5,11 +5,6 @@ using SM.TextValueFormatter.Contracts;
 
 namespace BRITEVEX.AnimationActions.Text
 {
-    /// <summary>
-    /// Counts the node's text from one value to another over the duration (ms), formatted by the value formatter
-    /// (comma separated when none). Without waitForProgressFinished the count runs on the node's frames and the action
-    /// is done at once. When the action is ended early the final value is written, unless setFinalValueOnEnd is off.
-    /// </summary>
     public class AnimateTextProgressAction : AbstractIntervalAction
     {
         private readonly AbstractNode _node;
@@ -70,7 +65,6 @@ namespace BRITEVEX.AnimationActions.Text
             return _fromValue + (_toValue - _fromValue) * elapsed / _countDuration;
         }
 
-        // The count of an action that does not wait for it: runs on the node's frames on its own.
         private class Counter : AbstractIntervalAction
         {
             private readonly AnimateTextProgressAction _owner;

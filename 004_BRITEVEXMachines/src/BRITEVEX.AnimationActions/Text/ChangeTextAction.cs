@@ -4,10 +4,6 @@ using Evtero.Scene.V3;
 
 namespace BRITEVEX.AnimationActions.Text
 {
-    /// <summary>
-    /// Writes the text into every text node of the target (the target itself or its children), resolved when the
-    /// action runs; done at once. With changeTextOnEnd the text is written when the action ends instead of when it begins.
-    /// </summary>
     public class ChangeTextAction : AbstractIntervalAction
     {
         private readonly string _text;

@@ -4,10 +4,6 @@ using Evtero.Scene.V3;
 
 namespace BRITEVEX.AnimationActions.Transform
 {
-    /// <summary>
-    /// Puts a V3 node where another node stands (the other's world position brought into the node's parent space) and is
-    /// done at once; the nodes are taken when the action begins. A missing node leaves everything as it is.
-    /// </summary>
     public class ChangePositionAction : AbstractIntervalAction
     {
         private readonly Func<AbstractNode> _target;

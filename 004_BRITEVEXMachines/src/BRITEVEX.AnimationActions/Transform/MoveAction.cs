@@ -4,10 +4,6 @@ using Evtero.Scene.V3;
 
 namespace BRITEVEX.AnimationActions.Transform
 {
-    /// <summary>
-    /// Moves a V3 node in a straight line, over its duration (ms), from where it stands when the action begins to a
-    /// point given in world space (brought into the node's parent space).
-    /// </summary>
     public class MoveAction : InterpolateAction<Vector2D>
     {
         private readonly AbstractNode _node;

@@ -5,7 +5,6 @@ using Evtero.Actions;
 
 namespace BRITEVEX.AnimationPlayer.Contracts
 {
-    /// <summary>Named channels of animations: each channel plays its queued actions one after another.</summary>
     public interface IChannelControllable
     {
         void AddInChannel(string channelId, AbstractIntervalAction action);

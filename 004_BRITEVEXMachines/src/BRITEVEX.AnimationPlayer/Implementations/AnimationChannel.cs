@@ -6,7 +6,6 @@ using BRITEVEX.AnimationPlayer.Types;
 
 namespace BRITEVEX.AnimationPlayer.Implementations
 {
-    /// <summary>One channel: its queued actions run in order on the player's frames; when they run out it is Finished.</summary>
     internal class AnimationChannel : IChannelState
     {
         private readonly Queue<AbstractIntervalAction> _queue = new Queue<AbstractIntervalAction>();

@@ -8,10 +8,6 @@ using BRITEVEX.AnimationPlayer.Contracts;
 
 namespace BRITEVEX.AnimationPlayer.Implementations
 {
-    /// <summary>
-    /// Plays named channels of actions on the frame pulse once Play is called; Pause holds every channel still,
-    /// Resume goes on. A temporary channel plays one action and is dropped when it ends.
-    /// </summary>
     public class AnimationPlayer : IAnimationPlayer
     {
         private const string TemporaryChannelPrefix = "__temporary_";
@@ -87,7 +83,6 @@ namespace BRITEVEX.AnimationPlayer.Implementations
             return _channels.TryGetValue(channelId, out channel) ? channel : new AnimationChannel(channelId);
         }
 
-        /// <summary>Calls back once, when the channel next runs out of actions.</summary>
         public void RegisterOnChannelFinished(string channelId, Action<string> onFinished)
         {
             var channel = GetOrCreate(channelId);

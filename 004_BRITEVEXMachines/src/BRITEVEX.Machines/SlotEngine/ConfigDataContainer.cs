@@ -2,10 +2,6 @@ using System.Collections.Generic;
 
 namespace BRITEVEX.Machines.SlotEngine
 {
-    /// <summary>
-    /// A loaded config with its art map taken apart: constants, feature triggers, resources and animations,
-    /// which the loader merges from the configs a machine's config loads.
-    /// </summary>
     public class ConfigDataContainer
     {
         public ConfigData Data;

@@ -1,6 +1,3 @@
-// Namespaces of other versions of the machines library that the machines' SlotComponentsNN and game files import
-// although nothing they use comes from them (no file of the first commit declares them; the types those files name
-// stand elsewhere): declared so those imports stay valid.
 namespace BRITEVEX.Machines.Slots.Games.Game32
 {
 }
@@ -49,10 +46,6 @@ namespace BRITEVEX.Machines.Slots.Common.Model
 {
 }
 
-// SlotComponents318 names it in a using alias (FreeFallIconModelComponent) and uses nothing of it; the machines it
-// replaces take BRITEVEX.Machines.Slots.Components.IconModelComponent, and SlotComponents292/298/325 and
-// SlotComponentsFeatureMatrix import both that namespace and FreeFallSlot.Components, so a type of this name would
-// make their IconModelComponent ambiguous. Declared so that alias resolves.
 namespace BRITEVEX.Machines.Slots.FreeFallSlot.Components.IconModelComponent
 {
 }

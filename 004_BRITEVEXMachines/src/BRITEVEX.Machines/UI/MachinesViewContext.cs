@@ -8,7 +8,6 @@ using SYDENOR.Common.UI.ViewContext;
 
 namespace BRITEVEX.Machines.UI
 {
-    /// <summary>The machine's view context: a ViewContext that tells when it gets locked (a modal shown or waiting, or a lock held) and unlocked again.</summary>
     public class MachinesViewContext : IViewContext
     {
         private readonly ViewContext _context;

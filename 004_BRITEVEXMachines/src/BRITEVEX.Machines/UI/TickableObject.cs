@@ -4,10 +4,6 @@ using Evtero.Scene;
 
 namespace BRITEVEX.Machines.UI
 {
-    /// <summary>
-    /// Scene object that the game itself updates (not hung in a scene): its children (sounds, panels)
-    /// keep ticking while the slot's own scene is stopped. Active follows whether it ticks.
-    /// </summary>
     public class TickableObject : SceneObject
     {
         public TickableObject(Game game) : base(game, null)

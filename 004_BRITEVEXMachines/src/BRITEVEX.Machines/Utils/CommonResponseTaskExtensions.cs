@@ -6,11 +6,6 @@ using NreCommonResponse = BRITEVEX.GameNRE.Model.CommonResponse;
 
 namespace BRITEVEX.Machines.Utils
 {
-    /// <summary>
-    /// IGameApi answers bonus requests with the shared NRE DTO, while the art engine's request executers and
-    /// the data builder read the GameNRE model (same fields, wider icon values, and the bonus extras):
-    /// a bonus answer taken as a machines request result is copied into the GameNRE model.
-    /// </summary>
     public static class CommonResponseTaskExtensions
     {
         public static async Task<MachinesRequestResult<NreCommonResponse>> AsMachinesRequestResult(this Task<SharedCommonResponse> task)

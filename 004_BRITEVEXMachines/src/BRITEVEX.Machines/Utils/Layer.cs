@@ -1,10 +1,6 @@
 namespace BRITEVEX.Machines.Utils
 {
-    /// <summary>
-    /// The slot controller's canvases, by draw order (SlotCanvasInitializationInfoProvider makes a canvas of each, its
-    /// draw order the member's value). Values chosen: no file of the first commit gives them; they follow the order in
-    /// which the provider lists the canvases, from the reels at the bottom up (as the built SlotController's CanvasType).
-    /// </summary>
+    // values chosen: no file of the first commit gives them
     public enum Layer
     {
         ReelContainer = 0,

@@ -2,7 +2,6 @@ using System;
 
 namespace BRITEVEX.Machines
 {
-    /// <summary>Bet parts the player may change in a machine (BetManager.SupportedFeatures).</summary>
     [Flags]
     public enum Features
     {

@@ -1,7 +1,5 @@
 namespace BRITEVEX.Machines.Slots.Games.Game289
 {
-    /// <summary>Ids of EnchantedOz's scene objects and states, as its popups and panels look them up;
-    /// each id is the name of its constant (the scene editor's ids).</summary>
     internal static class _S
     {
         public const string multiplier_text = "multiplier_text";

@@ -4,10 +4,6 @@ using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common
 {
-	/// <summary>
-	/// The newer scenes' half: the render target and the reels' wild holders as V3 control nodes
-	/// (HidingRenderTargetWildActivator), driven by their state machines as the older half drives the scene objects'.
-	/// </summary>
 	internal partial class RenderTargetWildActivator
 	{
 		private readonly ControlNode _rendererNode;

@@ -3,7 +3,6 @@ using Newtonsoft.Json.Linq;
 
 namespace JsonParser.Implementation
 {
-    /// <summary>Reads JSON text into objects, and turns any value (parsed JSON, dictionaries, lists, objects) into a JSON token.</summary>
     public static class JsonConvert
     {
         public static T DeserializeObject<T>(string json)
@@ -23,7 +22,6 @@ namespace JsonParser.Implementation
             return JsonToken.Wrap(value as JToken ?? JToken.FromObject(value));
         }
 
-        /// <summary>As ConvertObject; null when the value is not that kind of token (e.g. an array asked for as an object).</summary>
         public static T ConvertObject<T>(object value) where T : class, IJsonToken
         {
             return ConvertObject(value) as T;

@@ -11,7 +11,6 @@ namespace JsonParser.Implementation
         {
         }
 
-        /// <summary>The object's public members as a JSON object.</summary>
         public static IJsonObject FromObject(object value)
         {
             return new JsonObject(JObject.FromObject(value));

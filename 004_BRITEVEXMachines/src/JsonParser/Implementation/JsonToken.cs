@@ -8,8 +8,6 @@ using Newtonsoft.Json.Linq;
 
 namespace JsonParser.Implementation
 {
-    /// <summary>A JSON value over Newtonsoft's token; plain values print as themselves (invariant culture), the rest as compact JSON.
-    /// Serializes as the JSON it holds, so dictionaries mixing parsed tokens and plain values convert whole.</summary>
     [JsonConverter(typeof(Converter))]
     public class JsonToken : IJsonToken
     {

@@ -4,9 +4,6 @@ using Newtonsoft.Json.Linq;
 
 namespace BRITEVEX.Machines.Networking.Model
 {
-    // The value a feature trigger of the response carries (LucyOnReelsPromotionIconInjectComponent: the RANDOM_REEL_STRIPS
-    // trigger's reel strips): of the triggers the predicate accepts, the first value that is a T or reads as one (a value
-    // left as JSON is read into a T).
     public static class SpinResponseExFeatureTriggers
     {
         public static bool TryGetFirstFeatureTriggerValue<T>(this SpinResponseEx response, Func<NreFeaturesTrigger, bool> predicate, out T value)
@@ -42,7 +39,6 @@ namespace BRITEVEX.Machines.Networking.Model
                         }
                         catch (Exception)
                         {
-                            // not a T: the next value may be
                         }
                     }
                 }

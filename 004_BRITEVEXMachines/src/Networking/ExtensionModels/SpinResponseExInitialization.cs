@@ -3,10 +3,6 @@ using BRITEVEX.Machines.Networking.ExtensionModels;
 
 namespace BRITEVEX.Machines.Networking.Model
 {
-    // Builds a spin response's models (Spin, AllWins, Respin, StickyIcons, Progressive, Combination, Jackpot) over
-    // its fields, each told what the previous response showed (free spins left, respin mode, sticky icons).
-    // The jackpot model reads the machine's config triggers from the start game response: a response keeps the
-    // start game response of the chain it was initialized in.
     public static class SpinResponseExInitialization
     {
         private static readonly ConditionalWeakTable<SpinResponseEx, StartGameResponseEx> StartGameResponses =
@@ -21,7 +17,6 @@ namespace BRITEVEX.Machines.Networking.Model
 
             if (previousResponse != null)
             {
-                // the previous response's own models, read before this one's are replaced (it may be the same response)
                 if (previousResponse.Spin != null)
                 {
                     spin.Update(previousResponse);

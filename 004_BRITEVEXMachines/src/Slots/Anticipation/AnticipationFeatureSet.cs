@@ -9,11 +9,8 @@ using BRITEVEX.Machines.Slots.Games.Common.Features.ResourceMonitors;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation
 {
-    // The anticipation feature: AnticipationDataBuilder computes the anticipation events of each config from the
-    // response, AnticipatorActionSource plays them through the presenters on the anticipators scene.
     public class AnticipationFeatureSet : FeatureSetBase
     {
-        // the scene AnticipatorActionSource takes from the loaded resources (its AnticipatorsAnimationComponentPath)
         private const string AnticipatorsResourcePath = "slot/anticipators/scene.object";
 
         protected readonly IReadOnlyList<AnticipationBaseTypeConfig> Configs;
@@ -25,7 +22,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation
         private ICollisionAnticipationDataBuilder _collisionAnticipationDataBuilder;
         private AnticipationDtoConvertorBase _anticipationDtoConvertor;
 
-        // the id AnticipatingReelsActionDataBuilderComponent and the old SoundAnticipationFeatureSet use
         public override string Id => "AnticipationFeature";
 
         public AnticipationFeatureSet(IReadOnlyList<AnticipationBaseTypeConfig> configs, List<GameFieldGeometryModel> gameFieldsGeometryList)
@@ -42,7 +38,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation
             _anticipatorSourceBuilder.SetAnticipatorPresenters(new List<IAnticipatorPresenter>(anticipatorPresenters));
         }
 
-        // Parts left null keep the data builder's own (or the one set before).
         public void ExtendDataBuilder(AnticipatorPredicatesAggregator anticipatorPredicatesAggregator = null,
             ICollisionAnticipationDataBuilder collisionAnticipationDataBuilder = null,
             AnticipationDtoConvertorBase anticipationDtoConvertor = null)

@@ -6,10 +6,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    /// <summary>
-    /// The slot scene as a target of scene behaviors (the orientation change attaches its state behavior to it: the
-    /// V3 canvas hung in the slot scene), and the reel scene fitted again when the game's orientation changes.
-    /// </summary>
     public sealed partial class CreateSlotComponent : ISceneBehaviorTarget
     {
         private SceneObject SlotScene
@@ -28,10 +24,6 @@ namespace BRITEVEX.Machines.Slots.Components
             return SlotScene != null;
         }
 
-        /// <summary>
-        /// Puts the reel scene back to its own place and scale, then fits it to the screen as it is now (the screen
-        /// ratio follows the orientation): the slot's parameters only in landscape, the machine's layout.
-        /// </summary>
         public void FixReelSceneForAspects(GameOrientation orientation)
         {
             var reelScene = Scenes.ReelScene;

@@ -5,10 +5,6 @@ using BRITEVEX.Machines.Slots.Components.MultiEngine.Configs;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    /// <summary>
-    /// The newer components' half of the line model: a load step (OnLoad) the subclasses replace, the machine's
-    /// resources under their newer name (ResourceFactory), and the sheets and line width of one engine by its index.
-    /// </summary>
     public partial class LineModelComponent
     {
         private const string PolylineSheetName = "polylineSheet.json";
@@ -21,13 +17,11 @@ namespace BRITEVEX.Machines.Slots.Components
 
         private IResourceBuilder _resourceBuilder;
 
-        /// <summary>The machine's resources: the slot's resource manager once set, else the one loading the machine.</summary>
         protected IResourceManager ResourceFactory
         {
             get { return ResourceManager ?? _resourceBuilder as IResourceManager; }
         }
 
-        /// <summary>Loads the line sheets of the machine.</summary>
         protected virtual void OnLoad()
         {
             _resourceBuilder.Build<PolylineSheet>(PolylineSheetName);
@@ -35,10 +29,6 @@ namespace BRITEVEX.Machines.Slots.Components
             _resourceBuilder.Build<PolylineSheet>(SymbolsBoundsName);
         }
 
-        /// <summary>
-        /// The sheets of the engine of that index over the scene: its own (polylineSheet_N.json, ...) where the machine has
-        /// them, else, for the first engine, the machine's single sheets (polylineSheet.json, ...).
-        /// </summary>
         protected LineConfig CreateLineConfig(int engineIndex, SceneObject scene)
         {
             return new LineConfig
@@ -49,7 +39,6 @@ namespace BRITEVEX.Machines.Slots.Components
             };
         }
 
-        /// <summary>The width of the engine's lines: the width of the scene's line_width_N object, else 8.</summary>
         protected int GetLineWidth(SceneObject scene, int engineIndex)
         {
             SceneObject lineWidth = scene.FindById<SceneObject>(string.Format(IndexedLineWidthTemplate, engineIndex));

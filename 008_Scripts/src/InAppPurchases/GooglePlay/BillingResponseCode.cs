@@ -1,6 +1,5 @@
 namespace InAppPurchases.GooglePlay
 {
-    /// <summary>Response codes of Google Play's In-app Billing API v3 (RESPONSE_CODE).</summary>
     public enum BillingResponseCode
     {
         OK = 0,

@@ -1,6 +1,5 @@
 namespace InAppPurchases.GooglePlay
 {
-    /// <summary>Bundle keys of Google Play's In-app Billing API v3.</summary>
     public static class BundleKey
     {
         public const string Code = "RESPONSE_CODE";

@@ -1,6 +1,5 @@
 namespace InAppPurchases.GooglePlay
 {
-    /// <summary>Hears each step of a Google Play billing flow (for event streaming and logs).</summary>
     public interface IGooglePlayPurchaseObserver
     {
         void OnInitStarted();

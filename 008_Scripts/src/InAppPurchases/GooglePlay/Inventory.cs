@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace InAppPurchases.GooglePlay
 {
-    /// <summary>The products and purchases the billing service has seen, by product id.</summary>
     public class Inventory
     {
         private readonly Dictionary<string, SkuDetail> _skuDetails = new Dictionary<string, SkuDetail>();

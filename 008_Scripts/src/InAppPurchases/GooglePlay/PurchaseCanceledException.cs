@@ -1,6 +1,5 @@
 namespace InAppPurchases.GooglePlay
 {
-    /// <summary>The user left Google Play's purchase screen without paying.</summary>
     public class PurchaseCanceledException : BillingException
     {
         public PurchaseCanceledException()

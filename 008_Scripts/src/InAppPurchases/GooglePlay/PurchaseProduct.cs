@@ -2,7 +2,6 @@ using Newtonsoft.Json.Linq;
 
 namespace InAppPurchases.GooglePlay
 {
-    /// <summary>A purchase as Google Play returns it: the signed INAPP_PURCHASE_DATA json and its signature.</summary>
     public class PurchaseProduct
     {
         public PurchaseProduct(ItemType itemType, string purchaseData, string signature)

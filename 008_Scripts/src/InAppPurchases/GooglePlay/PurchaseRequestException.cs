@@ -3,7 +3,6 @@ using Android.OS;
 
 namespace InAppPurchases.GooglePlay
 {
-    /// <summary>The purchase could not be asked of Google Play (unknown product, no buy intent).</summary>
     public class PurchaseRequestException : BillingException
     {
         public PurchaseRequestException(string message)

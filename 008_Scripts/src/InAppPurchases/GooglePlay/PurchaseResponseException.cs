@@ -4,7 +4,6 @@ using Android.Content;
 
 namespace InAppPurchases.GooglePlay
 {
-    /// <summary>Google Play's purchase screen answered with an error or without the purchase data.</summary>
     public class PurchaseResponseException : BillingException
     {
         public PurchaseResponseException(string message, Intent intent, Result result)

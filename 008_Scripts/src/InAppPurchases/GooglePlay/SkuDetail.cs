@@ -2,7 +2,6 @@ using Newtonsoft.Json.Linq;
 
 namespace InAppPurchases.GooglePlay
 {
-    /// <summary>One entry of the DETAILS_LIST that getSkuDetails returns (a json object).</summary>
     public class SkuDetail
     {
         public SkuDetail(string json)

@@ -13,11 +13,6 @@ using MinigameEngine.Infrastructure.Messaging;
 
 namespace MinigameEngine.Core
 {
-    /// <summary>
-    /// A round of a mini game (MiniGameEngine runs them in order). It shows its scene, lets the player pick through its
-    /// components (a pick goes out by OnSendMessage), and plays, for each message of the game, the Execute state named
-    /// after the message's Result ("InitRound", "StartAnimation", "Win"...); OnFihished follows when that is played.
-    /// </summary>
     public class Round : EventBaseEntity, IRound
     {
         private const double DefaultDim = 0.5;

@@ -6,7 +6,6 @@ using MinigameEngine.Infrastructure.Executor.Container;
 
 namespace MinigameEngine.Core
 {
-    /// <summary>The Execute states of the mini game's Templates section, parsed once for all rounds (MiniGameExecute merges them).</summary>
     public class TemplateHolder
     {
         public TemplateHolder(TemplateConfiguration configuration)

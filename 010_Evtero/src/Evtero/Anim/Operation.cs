@@ -1,6 +1,5 @@
 namespace Evtero.Anim
 {
-	/// <summary>How an animated value meets the property's value: replaces it, is added to it, or multiplies it.</summary>
 	public enum Operation
 	{
 		Set,

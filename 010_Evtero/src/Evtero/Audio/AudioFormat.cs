@@ -1,8 +1,5 @@
 namespace Evtero.Audio
 {
-	/// <summary>
-	/// The layout of decoded PCM: channels, bits per sample and samples per second.
-	/// </summary>
 	public struct AudioFormat
 	{
 		public AudioFormat(int channels, int bits, int sampleRate)

@@ -2,9 +2,6 @@ using System;
 
 namespace Evtero.Audio
 {
-	/// <summary>
-	/// A voice of the audio device: what it plays is heard at its volume (0 silent to 1 full).
-	/// </summary>
 	public class AudioVoice
 	{
 		private float _volume = 1f;

@@ -3,7 +3,6 @@ using Evtero.Media;
 
 namespace Evtero.Audio
 {
-    /// <summary>A short sound (an effect) decoded whole into PCM bytes of its Format, as the content manager loads it.</summary>
     public class SoundResource
     {
         public SoundResource(AudioFormat format, byte[] data)
@@ -16,13 +15,11 @@ namespace Evtero.Audio
 
         public byte[] Data { get; private set; }
 
-        /// <summary>Length in seconds.</summary>
         public double Duration
         {
             get { return Format.BytesPerSecond > 0 ? (double)Data.Length / Format.BytesPerSecond : 0; }
         }
 
-        /// <summary>Decodes the whole stream with the decoder provider; null when it cannot decode it.</summary>
         public static SoundResource Read(Stream stream, IAudioDecoderProvider decoderProvider)
         {
             if (decoderProvider == null)

@@ -2,11 +2,6 @@ using System;
 
 namespace Evtero.Audio
 {
-    /// <summary>
-    /// One sound source of the audio device that a player feeds with PCM buffers: the voice plays them at the device's
-    /// mastering volume (16-bit samples scaled; 8-bit around their middle) and hands them to the device's output. While the
-    /// mastering voice is silent (the sound switched off) nothing reaches the device. Without a device it plays nothing.
-    /// </summary>
     public class Voice
     {
         private readonly AudioDevice _device;

@@ -2,7 +2,6 @@ using System;
 
 namespace Evtero.Audio
 {
-    /// <summary>Hands out the platform's audio device's voices to playing players and counts the ones in use.</summary>
     public class VoiceManager
     {
         private readonly IPlatform _platform;
@@ -30,7 +29,6 @@ namespace Evtero.Audio
                 System.Threading.Interlocked.Decrement(ref _usedVoicesCount);
         }
 
-        // a platform without sound output (IPlatform's default) gives voices no device
         private AudioDevice Device()
         {
             try

@@ -2,11 +2,6 @@ using System;
 
 namespace Evtero.AudioPlayers
 {
-    /// <summary>
-    /// A sound's playback state: Play starts it from the start (or goes on after a pause), Pause and Resume hold and
-    /// go on, Stop ends it. When the sound runs out, a looping player starts over; otherwise it stops and raises
-    /// PlayingFinished. A disposed player does nothing more.
-    /// </summary>
     public abstract class AbstractPlayer : IDisposable
     {
         private PlayerState _state = PlayerState.Stopped;
@@ -49,10 +44,8 @@ namespace Evtero.AudioPlayers
                 _state = PlayerState.Stopped;
         }
 
-        /// <summary>Goes back to the start of the sound.</summary>
         protected abstract void Rewind();
 
-        /// <summary>Called by the player when the sound has run out.</summary>
         protected void OnEndReached()
         {
             if (_state != PlayerState.Playing)

@@ -6,11 +6,6 @@ using Evtero.Threading;
 
 namespace Evtero.AudioPlayers
 {
-    /// <summary>
-    /// Plays a short sound held whole in memory (a SoundResource): once playing, it takes a voice of the audio device,
-    /// submits all of the sound and waits out its playing time (a pause holds the time). The end of the sound is told
-    /// on the game thread (PlayingFinished, or a new loop). Without a sound it plays nothing.
-    /// </summary>
     public class SoundPlayer : AbstractPlayer
     {
         private readonly AudioSupport _audioSupport;
@@ -48,7 +43,6 @@ namespace Evtero.AudioPlayers
                     var state = State;
                     if (state == PlayerState.Disposed || (state == PlayerState.Stopped && started))
                         return;
-                    // Play rewinds (starting this run) just before it marks the player as playing
                     if (state == PlayerState.Playing)
                     {
                         if (!started)

@@ -7,12 +7,6 @@ using Evtero.Threading;
 
 namespace Evtero.AudioPlayers
 {
-    /// <summary>
-    /// Plays long sounds (music) while decoding them: once playing, it takes a voice of the audio device and keeps
-    /// up to bufferCount buffers of bufferSize PCM bytes (a quarter second when 0) queued on it, one more as each
-    /// buffer's time passes. What it decoded is kept, so Rewind (a new Play, a loop) starts over without the decoder
-    /// seeking. The end of the sound is told on the game thread (PlayingFinished, or a new loop).
-    /// </summary>
     public class StreamingPlayer : AbstractPlayer
     {
         private readonly AudioSupport _audioSupport;
@@ -70,7 +64,6 @@ namespace Evtero.AudioPlayers
                     var state = State;
                     if (state == PlayerState.Disposed || (state == PlayerState.Stopped && started))
                         break;
-                    // Play rewinds (starting this pump) just before it marks the player as playing
                     if (state != PlayerState.Playing)
                     {
                         await Task.Delay(10).ConfigureAwait(false);
@@ -90,12 +83,10 @@ namespace Evtero.AudioPlayers
                     }
                     if (queued.Count == 0)
                     {
-                        // all of the sound has been heard: it stops, or starts over when looping
                         ended = false;
                         await OnGameThread(OnEndReached).ConfigureAwait(false);
                         continue;
                     }
-                    // the oldest buffer has been heard
                     await Task.Delay(queued.Dequeue()).ConfigureAwait(false);
                 }
             }
@@ -106,7 +97,6 @@ namespace Evtero.AudioPlayers
             }
         }
 
-        /// <summary>The next buffer from what was decoded, decoding more when needed; null at the end of the sound.</summary>
         private byte[] NextBuffer(IAudioDecoder decoder, int size)
         {
             lock (_lock)

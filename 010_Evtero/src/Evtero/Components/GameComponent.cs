@@ -5,9 +5,6 @@ using Evtero;
 
 namespace Evtero.Components
 {
-	/// <summary>
-	/// A part of the game that is updated every frame while it is enabled.
-	/// </summary>
 	public class GameComponent : ReflectComponent, IUpdateable, IDisposable, IGameComponent
 	{
 		private bool _enabled = true;
@@ -31,30 +28,19 @@ namespace Evtero.Components
 
 		public FastString Id { get; set; }
 
-		/// <summary>Whether the component is shown (scene nodes draw and take events only while visible).</summary>
 		public virtual bool Visible { get; set; } = true;
 
-		/// <summary>
-		/// Whether the component is hidden: here the other side of Visible; scene objects and nodes keep their own
-		/// (ViewCustomizationExtensions hides a component of either generation so).
-		/// </summary>
 		public virtual bool Hidden
 		{
 			get { return !Visible; }
 			set { Visible = !value; }
 		}
 
-		/// <summary>
-		/// Actions of this component by their id.
-		/// </summary>
 		public Dictionary<FastString, AbstractIntervalAction> Actions
 		{
 			get { return _actions ?? (_actions = new Dictionary<FastString, AbstractIntervalAction>()); }
 		}
 
-		/// <summary>
-		/// Whether any action was given to this component (Actions is made on first use).
-		/// </summary>
 		public bool HaveActions
 		{
 			get { return _actions != null && _actions.Count > 0; }
@@ -74,7 +60,6 @@ namespace Evtero.Components
 			}
 		}
 
-		// The older name of Enabled (SceneObject handles EnabledChanged in OnActiveChanged).
 		public bool Active
 		{
 			get { return Enabled; }

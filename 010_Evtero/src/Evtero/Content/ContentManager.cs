@@ -10,17 +10,11 @@ using XLog;
 
 namespace Evtero.Content
 {
-    /// <summary>
-    /// Loads assets by name from its storage and keeps them, so a second Load of a name gives the same object;
-    /// UnLoad lets all of them go. Textures are decoded by the platform's image provider; a frame sheet is a whole
-    /// texture as one frame; a TrueType font is a TTFGlyphMapSource. A scene object is built from its scene description (SceneObjectReader). A name that is not in the storage, or of a type it has no reader for, gives null.
-    /// </summary>
     public class ContentManager : IContentManager
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(ContentManager));
 
         private readonly Game _game;
-        /// <summary>The storage this manager reads from (a field: the dev stage list reads it by reflection).</summary>
         public readonly IStorage Storage;
         private readonly Dictionary<KeyValuePair<Type, string>, object> _loaded = new Dictionary<KeyValuePair<Type, string>, object>();
 
@@ -34,19 +28,16 @@ namespace Evtero.Content
             Storage = storage;
         }
 
-        /// <summary>The game whose platform decodes and holds what this manager loads.</summary>
         public Game Game
         {
             get { return _game; }
         }
 
-        /// <summary>The platform's content decoders (images, video, scene descriptions).</summary>
         public IContentProvidersFactory ContentProviderFactory
         {
             get { return _game != null ? _game.Platform.ContentProviderFactory : null; }
         }
 
-        /// <summary>Where the content comes from (a folder or package name), for logs.</summary>
         public string Tag { get; set; }
 
         public T Load<T>(string name, Stream stream = null) where T : class
@@ -64,7 +55,6 @@ namespace Evtero.Content
             return (T)Load(typeof(T), info, stream);
         }
 
-        /// <summary>The loaded asset, read from the stream given or else from the storage; kept unless info forbids caching.</summary>
         public object Load(Type type, ResourceInfo info, Stream stream = null)
         {
             var key = new KeyValuePair<Type, string>(type, info.Name);
@@ -148,7 +138,6 @@ namespace Evtero.Content
             return basePath.TrimEnd('/') + "/" + assetName.TrimStart('/');
         }
 
-        /// <summary>Lets go of every kept asset: graphics resources are released (the last owner's release disposes them), others disposed.</summary>
         public void UnLoad()
         {
             object[] assets;

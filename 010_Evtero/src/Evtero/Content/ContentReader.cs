@@ -3,10 +3,6 @@ using System.IO;
 
 namespace Evtero.Content
 {
-    /// <summary>
-    /// What a content type reader reads from: the asset's stream, its name (ResourceInfo) and the content manager
-    /// it is read for (whose Game gives the platform's decoders and graphics device).
-    /// </summary>
     public class ContentReader
     {
         public ContentReader(Stream baseStream, ResourceInfo resourceInfo, ContentManager contentManager)

@@ -2,11 +2,6 @@ using Evtero.Media;
 
 namespace Evtero.Content
 {
-	/// <summary>
-	/// What a type reader reads with besides the stream (the newer readers' form): the game (its platform's decoders
-	/// and graphics device), the content manager it reads for (null when it reads for none) and the image decoder
-	/// (null: the platform's).
-	/// </summary>
 	public class ContentReaderSupport
 	{
 		private readonly IImageProvider _imageProvider;
@@ -22,7 +17,6 @@ namespace Evtero.Content
 
 		public ContentManager ContentManager { get; private set; }
 
-		/// <summary>The image decoder given, else the platform's; null when there is neither.</summary>
 		public IImageProvider ImageProvider
 		{
 			get

@@ -6,10 +6,6 @@ using Evtero.Storage;
 
 namespace Evtero.Content
 {
-    /// <summary>
-    /// A content manager in a tree: it loads from its own content first and asks its parent for what it lacks,
-    /// so a screen's content sees the shared content above it. Setting Parent (or AddChild) hangs it under a parent.
-    /// </summary>
     public class HierarchicContentManager : IHierarchicContentManager
     {
         private readonly IContentManager _content;
@@ -23,20 +19,17 @@ namespace Evtero.Content
             Parent = parent;
         }
 
-        /// <summary>Content read from the storage; disposeStorage: the storage is disposed with this manager.</summary>
         public HierarchicContentManager(IHierarchicContentManager parent, Game game, IStorage storage, bool disposeStorage)
             : this(parent, new ContentManager(game, storage))
         {
             _ownedStorage = disposeStorage ? storage : null;
         }
 
-        /// <summary>The content manager holding this node's own content (without its parent's).</summary>
         public IContentManager Manager
         {
             get { return _content; }
         }
 
-        /// <summary>Where the content comes from (a folder or package name), for logs.</summary>
         public string Tag { get; set; }
 
         public IHierarchicContentManager Parent
@@ -108,7 +101,6 @@ namespace Evtero.Content
             return _content.MakeAssetPath(basePath, assetName);
         }
 
-        /// <summary>Lets go of this manager's own assets (not its parent's nor its children's).</summary>
         public void UnLoad()
         {
             _content.UnLoad();

@@ -3,9 +3,6 @@ using System.IO;
 
 namespace Evtero.Content
 {
-	/// <summary>
-	/// Loads the game's assets (textures, fonts, sprite sheets, sounds...) by name and keeps them until UnLoad.
-	/// </summary>
 	public interface IContentManager : IDisposable
 	{
 		T Load<T>(string name, Stream stream = null) where T : class;

@@ -5,13 +5,8 @@ using Evtero.Images;
 
 namespace Evtero.Content
 {
-    /// <summary>Makes textures on the platform's graphics device from decoded images or from encoded image streams.</summary>
     public class TextureReader
     {
-        /// <summary>
-        /// Decodes the stream with the image provider and puts the picture in a new texture; null when there is no
-        /// stream or provider, or the provider cannot decode it. The stream stays open unless leaveOpen is false.
-        /// </summary>
         public static Texture2D ReadTexture(Stream stream, IImageProvider provider, IPlatform platform,
             string name = "", ImageOption option = default(ImageOption), bool leaveOpen = true)
         {
@@ -31,18 +26,12 @@ namespace Evtero.Content
             }
         }
 
-        /// <summary>As above, with the image decoder of the platform's content providers.</summary>
         public static Texture2D ReadTexture(Stream stream, IContentProvidersFactory providers, IPlatform platform,
             string name = "", ImageOption option = default(ImageOption), bool leaveOpen = true)
         {
             return ReadTexture(stream, providers == null ? null : providers.GetImageProvider(), platform, name, option, leaveOpen);
         }
 
-        /// <summary>
-        /// Reads the reader's image stream into the texture given (a texture whose graphics context was lost gets its
-        /// pixels back, so the same size is expected), or into a new texture when none is given; null when the stream
-        /// cannot be decoded. A TypeReaderContext reads with its support's game and image decoder.
-        /// </summary>
         public object ReadObject(ContentReader reader, object instance)
         {
             var context = reader as TypeReaderContext;
@@ -77,7 +66,6 @@ namespace Evtero.Content
             }
         }
 
-        /// <summary>Puts the image's pixels in a new texture of its size and format; the image is disposed unless disposeImage is false.</summary>
         public static Texture2D ReadTexture(Image image, IPlatform platform, string name = "", bool disposeImage = true)
         {
             if (image == null)

@@ -1,4 +1,3 @@
 namespace Evtero.Debug
 {
-    // Imported by SYDENOR.Common.DebugArea.DebugAreaDrawer, which uses no type of it.
 }

@@ -1,9 +1,5 @@
 namespace Evtero.Device
 {
-	/// <summary>
-	/// The device's vibration motor, as the platform gives it (<see cref="IPlatform.VibrationDevice"/>).
-	/// A muted device ignores vibrate requests (the player turned vibration off in the settings).
-	/// </summary>
 	public interface IVibrationDevice
 	{
 		bool Mute { get; set; }

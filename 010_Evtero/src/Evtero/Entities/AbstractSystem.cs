@@ -1,9 +1,5 @@
 namespace Evtero.Entities
 {
-    /// <summary>
-    /// Logic over the entities of an <see cref="Engine"/>; the engine updates its registered systems
-    /// each frame in <see cref="UpdateOrder"/>.
-    /// </summary>
     public abstract class AbstractSystem
     {
         private int _updateOrder;

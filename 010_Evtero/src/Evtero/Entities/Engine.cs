@@ -4,10 +4,6 @@ using System.Linq;
 
 namespace Evtero.Entities
 {
-    /// <summary>
-    /// Entity engine: names component slots, keeps the registered entities sorted into filters and
-    /// updates its systems each frame.
-    /// </summary>
     public class Engine
     {
         private readonly Dictionary<FastString, Index> _indexes = new Dictionary<FastString, Index>();
@@ -69,7 +65,6 @@ namespace Evtero.Entities
             return filter.Entities;
         }
 
-        /// <summary>Every registered entity.</summary>
         public IArrayHolder<Entity> GetAllEntities()
         {
             return _entities;
@@ -86,7 +81,6 @@ namespace Evtero.Entities
                 system.Update(time);
         }
 
-        /// <summary>Takes an entity out of the engine and its filters (as Entity.Unregister does).</summary>
         public void UnregisterEntity(Entity entity)
         {
             Unregister(entity);
@@ -130,7 +124,6 @@ namespace Evtero.Entities
 
         internal void SortSystems()
         {
-            // stable: systems of equal order keep their registration order
             var sorted = new List<AbstractSystem>(_systems);
             _systems.Clear();
             _systems.AddRange(sorted.OrderBy(s => s.UpdateOrder));

@@ -1,9 +1,5 @@
 namespace Evtero.Entities
 {
-    /// <summary>
-    /// A set of components kept by an <see cref="Engine"/>. Once registered, the entity stands in the
-    /// entity lists of every filter whose components it holds.
-    /// </summary>
     public class Entity
     {
         private readonly Engine _engine;

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Evtero.Entities
 {
-    /// <summary>
-    /// Matches the entities that hold every component of its indexes.
-    /// </summary>
     public sealed class Filter
     {
         private readonly Index[] _indexes;

@@ -1,8 +1,5 @@
 namespace Evtero.Entities
 {
-    /// <summary>
-    /// Slot of a named component in the entities of one <see cref="Engine"/>.
-    /// </summary>
     public sealed class Index
     {
         internal Index(int value, string name)

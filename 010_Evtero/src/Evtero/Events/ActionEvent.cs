@@ -1,6 +1,5 @@
 namespace Evtero.Events
 {
-	/// <summary>An event a state machine posts when a named action (event) of a sender fires; ActionTransition waits for it.</summary>
 	public class ActionEvent : Event
 	{
 		public ActionEvent(object sender, string name)

@@ -1,6 +1,5 @@
 namespace Evtero.Events
 {
-	/// <summary>An ActionEvent whose action fired with one argument.</summary>
 	public class ActionEvent<T> : ActionEvent
 	{
 		public ActionEvent(object sender, string name, T param)

@@ -2,9 +2,6 @@ using Evtero.Input;
 
 namespace Evtero.Events
 {
-	/// <summary>
-	/// A key of the (soft) keyboard going down or up, with the symbol it types (0 for none).
-	/// </summary>
 	public class KeyEvent : Event
 	{
 		public KeyEvent(KeyState state, Keys keyCode, char keySymbol)

@@ -2,9 +2,6 @@ using Evtero.Input;
 
 namespace Evtero.Events
 {
-	/// <summary>
-	/// A swipe gesture that began at Touch.
-	/// </summary>
 	public class SwipeEvent : AbstractTouchEvent
 	{
 		public SwipeEvent(Touch touch, SwipeDirection direction) : base(touch)

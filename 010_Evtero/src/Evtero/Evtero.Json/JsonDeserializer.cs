@@ -4,7 +4,6 @@ using Newtonsoft.Json.Serialization;
 
 namespace Evtero.Json
 {
-    /// <summary>Reads JSON text into T (Newtonsoft.Json), honouring <see cref="JsonMemberAttribute"/> names.</summary>
     public static class JsonDeserializer
     {
         private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings { ContractResolver = new MemberNameResolver() };
@@ -14,10 +13,6 @@ namespace Evtero.Json
             return JsonConvert.DeserializeObject<T>(json, Settings);
         }
 
-        /// <summary>
-        /// Reads a value a server message holds untyped (a feature state's value): JSON text is parsed, an already read
-        /// JSON token is converted, anything else is taken through its JSON form.
-        /// </summary>
         public static T Deserialize<T>(object value)
         {
             var json = value as string;

@@ -3,7 +3,6 @@ using Evtero.Audio;
 
 namespace Evtero
 {
-	/// <summary>The audio device of a platform as the players use it: its voices.</summary>
 	public class AudioSupport
 	{
 		private static readonly ConditionalWeakTable<IPlatform, AudioSupport> OfPlatform = new ConditionalWeakTable<IPlatform, AudioSupport>();

@@ -4,12 +4,6 @@ using Evtero.Threading;
 
 namespace Evtero
 {
-	/// <summary>
-	/// Runs code on a thread environment's thread (a game's: its game thread): Marshal runs it there and waits
-	/// (at once when already there), MarshalAsync posts it and returns a task that ends when it has run.
-	/// Without an environment (no platform threads) the code runs at once. While Disabled (the platform is
-	/// gone) the code is dropped.
-	/// </summary>
 	public static class ContextMarshaller
 	{
 		public static bool Disabled { get; set; }

@@ -4,10 +4,6 @@ using System.Runtime.CompilerServices;
 
 namespace Evtero
 {
-	/// <summary>
-	/// Disposables kept on behalf of an owner (a view, a scroll item) that is not itself a node: they are disposed
-	/// together when the owner goes. The owner is held weakly.
-	/// </summary>
 	public class DisposeCollector
 	{
 		private readonly ConditionalWeakTable<object, List<IDisposable>> _owned = new ConditionalWeakTable<object, List<IDisposable>>();
@@ -36,7 +32,6 @@ namespace Evtero
 			return obj;
 		}
 
-		/// <summary>Disposes everything the owner holds, last added first, and forgets the owner.</summary>
 		public void DisposeAndRemove(object owner)
 		{
 			List<IDisposable> list;

@@ -3,10 +3,6 @@ using Evtero.Graphics;
 
 namespace Evtero
 {
-	/// <summary>
-	/// A game component that also draws itself every frame while it is visible, with its graphics
-	/// content loaded.
-	/// </summary>
 	public class DrawableGameComponent : GameComponent, IDrawable
 	{
 		private bool _visible = true;
@@ -42,9 +38,6 @@ namespace Evtero
 			set { _drawOrder = value; }
 		}
 
-		/// <summary>
-		/// Hidden components are neither drawn nor updated.
-		/// </summary>
 		public override bool Hidden
 		{
 			get { return GetHidden(); }

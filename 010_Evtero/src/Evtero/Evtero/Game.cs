@@ -6,10 +6,6 @@ using Evtero.Graphics;
 
 namespace Evtero
 {
-	/// <summary>
-	/// The game: on every frame of the platform's window it updates its enabled components (in UpdateOrder)
-	/// and draws its visible ones (in DrawOrder), with the frame's GameTime.
-	/// </summary>
 	public class Game : IFramePulse, IDisposable
 	{
 		private readonly IPlatform _platform;
@@ -26,12 +22,8 @@ namespace Evtero
 		private readonly DisposeCollector _disposeCollector = new DisposeCollector();
 		private readonly RenderTargetPass _renderTargetPass = new RenderTargetPass(4);
 
-		/// <summary>The game's one random source (particles, shuffles, feature contexts).</summary>
 		public Random Random { get; } = new Random();
 
-		/// <summary>
-		/// Number of frames updated so far.
-		/// </summary>
 		protected long _frameUid;
 
 		public Game(IPlatform platform)
@@ -42,12 +34,10 @@ namespace Evtero
 			_components.ComponentRemoved += OnComponentRemoved;
 		}
 
-		/// <summary>Raised each frame with the frame's time (the form the game's own subscribers take: ArenaPanel, DebugDisplay, mini games).</summary>
 		public event Action<GameTime> FramePulsate;
 
 		private Action<float> _framePulsateMilliseconds;
 
-		/// <summary>The frame pulse as <see cref="IFramePulse"/> gives it (<see cref="FramePulse"/>): the frame's elapsed milliseconds.</summary>
 		event Action<float> IFramePulse.FramePulsate
 		{
 			add { _framePulsateMilliseconds += value; }
@@ -73,7 +63,6 @@ namespace Evtero
 			get { return _platform == null ? null : _platform.DefaultGraphicsAdapter; }
 		}
 
-		/// <summary>The device's view the game is shown in (the platform's graphics adapter).</summary>
 		public Evtero.Platform.IGameView GameView
 		{
 			get { return GraphicsAdapter; }
@@ -86,7 +75,6 @@ namespace Evtero
 
 		public RenderSupport RenderSupport { get; private set; }
 
-		/// <summary>The frames' drawing context over the game's sprite batch (null before there is a graphics device).</summary>
 		public RenderContext RenderContext
 		{
 			get { return _renderContext; }
@@ -94,9 +82,6 @@ namespace Evtero
 
 		private Evtero.Graphics.RenderFilters.EffectRegistrator _effectRegistrator;
 
-		/// <summary>
-		/// Makes the render-filter effects (Joint covers every filter interface) once there is a RenderSupport.
-		/// </summary>
 		public Evtero.Graphics.RenderFilters.EffectRegistrator EffectRegistrator
 		{
 			get
@@ -113,17 +98,11 @@ namespace Evtero
 			}
 		}
 
-		/// <summary>
-		/// The game's coordinate system on the screen (empty before there is a graphics device).
-		/// </summary>
 		public RectangleF GetCurrentProjection()
 		{
 			return GraphicsDevice == null ? RectangleF.Empty : Rectangle.ToRectangleF(GraphicsDevice.CoordinateSystem);
 		}
 
-		/// <summary>
-		/// The part of the screen the game draws into: the default rasterizer context's viewport, else the graphics device's.
-		/// </summary>
 		public ViewPort GetCurrentViewPort()
 		{
 			if (RenderSupport != null && RenderSupport.DefaultRasterizerContext != null)
@@ -139,31 +118,21 @@ namespace Evtero
 			get { return this; }
 		}
 
-		/// <summary>
-		/// Manual pulses beaten once at the end of the frame's update (see <see cref="Evtero.PulserPass"/>).
-		/// </summary>
 		public PulserPass PulserPass
 		{
 			get { return _pulserPass; }
 		}
 
-		/// <summary>
-		/// Disposables kept for owners that are not components (see <see cref="Evtero.DisposeCollector"/>).
-		/// </summary>
 		public DisposeCollector DisposeCollector
 		{
 			get { return _disposeCollector; }
 		}
 
-		/// <summary>The DisposeCollector's owners and what each owns, for the views that keep the list themselves.</summary>
 		public System.Runtime.CompilerServices.ConditionalWeakTable<object, List<IDisposable>> DisposableOwnershipTable
 		{
 			get { return _disposeCollector.Owned; }
 		}
 
-		/// <summary>
-		/// The media decoders the platform registered (see <see cref="Evtero.Media.MediaProviders"/>).
-		/// </summary>
 		public Evtero.Media.MediaProviders MediaProviders
 		{
 			get { return Evtero.Media.MediaProviders.Of(_platform); }
@@ -174,17 +143,11 @@ namespace Evtero
 			get { return AudioSupport.Of(_platform); }
 		}
 
-		/// <summary>
-		/// Render targets updated in this frame render their content before the frame's drawing.
-		/// </summary>
 		public RenderTargetPass RenderTargetPass
 		{
 			get { return _renderTargetPass; }
 		}
 
-		/// <summary>
-		/// Actions run at the start of the next frame's update (see <see cref="Evtero.NextFrameActionPass"/>).
-		/// </summary>
 		public NextFrameActionPass NextFrameActionPass
 		{
 			get { return _nextFrameActionPass; }
@@ -195,15 +158,11 @@ namespace Evtero
 			get { return _components; }
 		}
 
-		// The components added to the game itself (its top scenes).
 		public IReadOnlyList<GameComponent> Children
 		{
 			get { return _components.All; }
 		}
 
-		/// <summary>
-		/// Game time since the start, without the paused spans.
-		/// </summary>
 		public TimeSpan TotalTime
 		{
 			get { return _totalTime; }
@@ -216,9 +175,6 @@ namespace Evtero
 
 		private int _timeMultiplicator = 1;
 
-		/// <summary>
-		/// How many times faster than the clock the game's time runs (the service popup's 1x, 2x, 4x and 8x); at least 1.
-		/// </summary>
 		public int TimeMultiplicator
 		{
 			get { return _timeMultiplicator; }
@@ -246,17 +202,11 @@ namespace Evtero
 			_components.Remove(component, mode);
 		}
 
-		/// <summary>
-		/// Runs the action at the start of the next frame update, on the game thread.
-		/// </summary>
 		public void ExecuteOnNextFrame(Action action)
 		{
 			_nextFrameActionPass.Add(action);
 		}
 
-		/// <summary>
-		/// Runs the action at the start of the next frame; the task ends when it has run.
-		/// </summary>
 		public Task MarshalAsync(Action action)
 		{
 			var completion = new TaskCompletionSource<bool>();
@@ -275,9 +225,6 @@ namespace Evtero
 			return completion.Task;
 		}
 
-		/// <summary>
-		/// Initializes the game and starts the window's frames.
-		/// </summary>
 		public void Run()
 		{
 			if (_running)
@@ -324,9 +271,6 @@ namespace Evtero
 			}
 		}
 
-		/// <summary>
-		/// One frame's update: the time since the previous frame, the next-frame actions, the frame pulse and the components.
-		/// </summary>
 		public void UpdateFrame()
 		{
 			if (IsDisposed || IsPaused)
@@ -344,9 +288,6 @@ namespace Evtero
 			OnUpdateFrame(_currentTime);
 		}
 
-		/// <summary>
-		/// One frame's drawing of the visible components.
-		/// </summary>
 		public void RenderFrame()
 		{
 			if (IsDisposed || IsPaused || _batchManager == null)

@@ -4,10 +4,6 @@ using System.Linq;
 
 namespace Evtero
 {
-	/// <summary>
-	/// Components of a game or of a complex component; gives the enabled ones sorted by UpdateOrder and
-	/// the visible ones sorted by DrawOrder.
-	/// </summary>
 	public class GameComponentCollection<T> : IReadOnlyGameComponentCollection<T> where T : GameComponent
 	{
 		private readonly List<T> _all = new List<T>();

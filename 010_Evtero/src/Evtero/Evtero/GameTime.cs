@@ -2,9 +2,6 @@ using System;
 
 namespace Evtero
 {
-	/// <summary>
-	/// Time of one frame: the time since the previous frame and since the game started.
-	/// </summary>
 	public class GameTime
 	{
 		public static readonly GameTime Zero = new GameTime(TimeSpan.Zero, TimeSpan.Zero);

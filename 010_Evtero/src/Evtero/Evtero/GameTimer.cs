@@ -4,10 +4,6 @@ using System.Threading.Tasks;
 
 namespace Evtero
 {
-	/// <summary>
-	/// A timer counted in game frames: it fires Elapsed after the first interval and then every interval
-	/// (once only when the interval is 0). Times are in milliseconds.
-	/// </summary>
 	public class GameTimer : IDisposable
 	{
 		private static IFramePulse _defaultPulser;
@@ -30,34 +26,23 @@ namespace Evtero
 		{
 		}
 
-		/// <summary>Periodic fires every interval; the other modes (names of other versions) fire once.</summary>
 		public enum TimerMode
 		{
 			Periodic,
-			// The plain repeating timer (TopPanel's auto-hide timer stops itself in its Elapsed handler).
 			Normal = Periodic,
 			OneShot,
 			Single = OneShot,
 			Once = OneShot,
 			TimeLeft = OneShot,
 			RunOnceStoppable = OneShot,
-			// LobbyBanner's poster rotation: fires every interval.
 			Repeatable = Periodic,
-			// TournamaniaPopupController's history and list refresh timers: fire every interval.
 			Loop = Periodic,
-			// CurrentRaffleState's draw countdown: updates the time left every interval until the draw.
 			LastTime = Periodic,
-			// the expirable feature icons' one-second countdown (ExpirableFeatureIconControllerBase): fires every interval.
 			Repeat = Periodic,
-			// SlotoClubTimerPresenter's club countdown: updated by the frame pulse every interval.
 			PulseUpdate = Periodic,
-			// ThankYouPopup's auto-close: fires once.
 			Singular = OneShot,
-			// HiddenObjectIconController's feature countdown: updates the time left every second until it stops the timer.
 			CountDown = Periodic,
-			// RafflesIconController's icon countdown: fires every second for as long as the icon lives.
 			EndlessLoop = Periodic,
-			// GameIconFavoritesView's and InAppImagePopup's one-off delays: fire once.
 			SingleShot = OneShot,
 			TimerOnce = OneShot
 		}
@@ -66,7 +51,6 @@ namespace Evtero
 		{
 		}
 
-		/// <summary>The form with the interval as a double (PushNotificationInstructionPopup's).</summary>
 		public GameTimer(double interval, TimerMode mode) : this((float)interval, null, mode)
 		{
 		}
@@ -122,27 +106,18 @@ namespace Evtero
 			_pulser.FramePulsate -= OnPulse;
 		}
 
-		/// <summary>
-		/// Stops the timer and sets it back to its first interval; Start counts from there.
-		/// </summary>
 		public void Reset()
 		{
 			Stop();
 			_left = _firstInterval;
 		}
 
-		/// <summary>
-		/// Sets the time to the next Elapsed.
-		/// </summary>
 		public void ResetTo(float firstInterval)
 		{
 			_firstInterval = firstInterval;
 			_left = firstInterval;
 		}
 
-		/// <summary>
-		/// Raises Elapsed now, the interval running on as it was (SlotoClubTimerPresenter shows its countdown at once).
-		/// </summary>
 		public void Fire()
 		{
 			if (Elapsed != null)
@@ -200,9 +175,6 @@ namespace Evtero
 			return Wait(milliseconds, pulser, token);
 		}
 
-		/// <summary>
-		/// A task that ends after the given game time has passed in frames of the pulser (or is cancelled).
-		/// </summary>
 		public static Task Wait(float milliseconds, IFramePulse pulser, CancellationToken token)
 		{
 			pulser = pulser ?? _defaultPulser;

@@ -3,9 +3,6 @@ using Evtero.Events;
 
 namespace Evtero
 {
-	/// <summary>
-	/// A stack of drawable components (scenes) that receive events from the top down.
-	/// </summary>
 	public interface IComponentManager : IEventListener, IUpdateable, IDrawable, IDisposable
 	{
 		event Action<DrawableGameComponent> Added;

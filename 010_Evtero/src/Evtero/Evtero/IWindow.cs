@@ -2,9 +2,6 @@ using System;
 
 namespace Evtero
 {
-	/// <summary>
-	/// The platform's window: raises UpdateFrame and RenderFrame once a frame while it runs.
-	/// </summary>
 	public interface IWindow : IDisposable
 	{
 		event Action UpdateFrame;

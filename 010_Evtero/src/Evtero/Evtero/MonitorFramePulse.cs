@@ -2,11 +2,6 @@ using System;
 
 namespace Evtero
 {
-	/// <summary>
-	/// A manual frame pulse that, while monitoring, tells when the game's frames stop and start again: PausePulsate when
-	/// the game pauses (the app goes to the background) and ResumePulsate when it resumes, each with the game's time,
-	/// so what plays on this pulse (a sound) can pause and resume with it.
-	/// </summary>
 	public class MonitorFramePulse : ManualFramePulse
 	{
 		private readonly Game _game;

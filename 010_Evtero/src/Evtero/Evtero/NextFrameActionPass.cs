@@ -3,10 +3,6 @@ using System.Collections.Generic;
 
 namespace Evtero
 {
-	/// <summary>
-	/// The actions to run at the start of the next frame's update, on the game thread (in the order added). An action
-	/// added while the pass runs waits for the frame after.
-	/// </summary>
 	public class NextFrameActionPass
 	{
 		private readonly List<Action> _actions = new List<Action>();
@@ -29,9 +25,6 @@ namespace Evtero
 				actions[i]();
 		}
 
-		/// <summary>
-		/// await pass.To() continues the awaiting method in the next frame.
-		/// </summary>
 		public SwitchContext.Awaitable To()
 		{
 			return SwitchContext.To(this);

@@ -31,7 +31,6 @@ namespace Evtero
 			return !(value1 == value2);
 		}
 
-		// The offset from value2 to value1 (a touch's move, PaymentPageTemplateBenefitsPanelView).
 		public static Point operator -(Point value1, Point value2)
 		{
 			return new Point(value1.X - value2.X, value1.Y - value2.Y);

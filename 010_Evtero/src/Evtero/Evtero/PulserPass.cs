@@ -2,10 +2,6 @@ using System.Collections.Generic;
 
 namespace Evtero
 {
-	/// <summary>
-	/// The manual pulses to beat at the end of this frame's update: a scene object adds its pulse while it is
-	/// updated, so its state machine runs only in frames where the object itself runs.
-	/// </summary>
 	public class PulserPass
 	{
 		private readonly List<IManualFramePulse> _pulsers = new List<IManualFramePulse>();
@@ -21,9 +17,6 @@ namespace Evtero
 			_pulsers.Remove(pulser);
 		}
 
-		/// <summary>
-		/// Beats each pulse added in this frame once, then empties the pass for the next frame.
-		/// </summary>
 		public void Pulsate(float elapsedMilliseconds)
 		{
 			var pulsers = _pulsers.ToArray();

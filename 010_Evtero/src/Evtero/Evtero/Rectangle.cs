@@ -19,7 +19,6 @@ namespace Evtero
 			Height = height;
 		}
 
-		/// <summary>A rectangle of game units given in floats (the browser dialog's bounds), each cut to whole units.</summary>
 		public Rectangle(float x, float y, float width, float height) : this((int)x, (int)y, (int)width, (int)height)
 		{
 		}
@@ -49,16 +48,13 @@ namespace Evtero
 
 		public bool IsEmpty { get { return Width == 0 && Height == 0 && X == 0 && Y == 0; } }
 
-		/// <summary>True for the all-zero rectangle (no frame given).</summary>
 		public bool IsZero { get { return X == 0 && Y == 0 && Width == 0 && Height == 0; } }
 
-		/// <summary>The left-top corner.</summary>
 		public Vector2D Position()
 		{
 			return new Vector2D(X, Y);
 		}
 
-		/// <summary>Writes the rectangle's width and height into <paramref name="size"/>.</summary>
 		public void ToSize(ref Size size)
 		{
 			size.Width = Width;
@@ -116,7 +112,6 @@ namespace Evtero
 			return String.Format("Rectangle (X: {0}, Y: {1}, Width: {2}, Height: {3})", X, Y, Width, Height);
 		}
 
-		/// <summary>"x": width x height and the origin ("960x640+0+0"), as Size's "x"; other formats: the long form.</summary>
 		public string ToString(string format)
 		{
 			if (format == "x")

@@ -2,9 +2,6 @@ using Evtero.Graphics;
 
 namespace Evtero
 {
-	/// <summary>
-	/// The graphics device with the shared render states and programs the renderers draw with.
-	/// </summary>
 	public class RenderSupport
 	{
 		public RenderSupport(IGraphicsDevice device)
@@ -34,7 +31,6 @@ namespace Evtero
 
 		private Evtero.Graphics.Effects.EffectFactory _effectFactory;
 
-		/// <summary>Makes effects by interface mask, drawing through this render support.</summary>
 		public Evtero.Graphics.Effects.EffectFactory EffectFactory
 		{
 			get { return _effectFactory ?? (_effectFactory = new Evtero.Graphics.Effects.EffectFactory(this)); }
@@ -43,9 +39,6 @@ namespace Evtero
 		private Evtero.Graphics.States.RasterizerContext _defaultRasterizerContext;
 		private Evtero.Graphics.States.ProjectionState _defaultProjectionState;
 
-		/// <summary>
-		/// The rasterizer context frames are drawn with; setting it puts its viewport on the graphics device.
-		/// </summary>
 		public Evtero.Graphics.States.RasterizerContext DefaultRasterizerContext
 		{
 			get { return _defaultRasterizerContext; }
@@ -57,9 +50,6 @@ namespace Evtero
 			}
 		}
 
-		/// <summary>
-		/// The projection frames are drawn with; setting it makes its rectangle the graphics device's coordinate system.
-		/// </summary>
 		public Evtero.Graphics.States.ProjectionState DefaultProjectionState
 		{
 			get { return _defaultProjectionState; }

@@ -2,7 +2,6 @@ using System;
 
 namespace Evtero
 {
-	/// <summary>A size in fractional units (ScreenSettings measures the screen in resource units with it).</summary>
 	public struct SizeF : IEquatable<SizeF>
 	{
 		public static readonly SizeF Empty = new SizeF();

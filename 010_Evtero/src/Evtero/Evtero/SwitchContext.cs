@@ -6,12 +6,6 @@ using Evtero.Threading;
 
 namespace Evtero
 {
-	/// <summary>
-	/// await SwitchContext.To(...) continues the awaiting method on the given context: a game's game thread, a thread
-	/// environment, a task scheduler or the next frame's action pass. On a thread environment (or a scheduler) it goes
-	/// on at once when already there, unless forceAsync asks to post it anyway; without an environment (a game with no
-	/// platform threads) it goes on at once, as ContextMarshaller runs code.
-	/// </summary>
 	public static class SwitchContext
 	{
 		public static Awaitable To(Game game)
@@ -51,9 +45,6 @@ namespace Evtero
 			Task.Factory.StartNew(continuation, CancellationToken.None, options, scheduler);
 		}
 
-		/// <summary>
-		/// Awaitable and its own awaiter; the default one goes on at once.
-		/// </summary>
 		public struct Awaitable : INotifyCompletion
 		{
 			private readonly Func<bool> _isCurrent;

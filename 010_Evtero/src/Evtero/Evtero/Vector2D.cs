@@ -105,9 +105,6 @@ namespace Evtero
 			result = Distance(value1, value2);
 		}
 
-		/// <summary>
-		/// Angle (radians) of the direction from value1 to value2.
-		/// </summary>
 		public static float Angle(ref Vector2D value1, ref Vector2D value2)
 		{
 			return (float)Math.Atan2(value2.Y - value1.Y, value2.X - value1.X);
@@ -118,9 +115,6 @@ namespace Evtero
 			return Angle(ref value1, ref value2);
 		}
 
-		/// <summary>
-		/// Rotates value by angle (radians) around the origin.
-		/// </summary>
 		public static void Rotate(ref Vector2D value, float angle, ref Vector2D result)
 		{
 			float cos = (float)Math.Cos(angle), sin = (float)Math.Sin(angle);

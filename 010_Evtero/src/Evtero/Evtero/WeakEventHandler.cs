@@ -2,10 +2,6 @@ using System;
 
 namespace Evtero
 {
-	/// <summary>
-	/// An event handler that holds its target weakly: it calls the action on the target while the target
-	/// lives, and unsubscribes itself from the source once the target is collected.
-	/// </summary>
 	public class WeakEventHandler<S, T> : WeakEventHandlerBase<S> where T : class
 	{
 		private readonly Action<T> _action;
@@ -40,9 +36,6 @@ namespace Evtero
 		}
 	}
 
-	/// <summary>
-	/// WeakEventHandler for events with one argument.
-	/// </summary>
 	public class WeakEventHandler<S, T, P> : WeakEventHandlerBase<S> where T : class
 	{
 		private readonly Action<T, P> _action;

@@ -4,9 +4,6 @@ using System.Xml.Linq;
 
 namespace Evtero
 {
-	/// <summary>
-	/// An XML document read from a stream; its elements are walked through <see cref="Root"/>.
-	/// </summary>
 	public sealed class Xml : IDisposable
 	{
 		private XmlNode _root;

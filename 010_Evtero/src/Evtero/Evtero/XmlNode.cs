@@ -5,9 +5,6 @@ using System.Xml.Linq;
 
 namespace Evtero
 {
-	/// <summary>
-	/// An element of an <see cref="Xml"/> document: its child elements and its attributes as text.
-	/// </summary>
 	public sealed class XmlNode
 	{
 		private readonly XElement _element;
@@ -17,7 +14,6 @@ namespace Evtero
 			_element = element;
 		}
 
-		/// <summary>The element's name (without namespace).</summary>
 		public string Name
 		{
 			get { return _element.Name.LocalName; }
@@ -38,14 +34,12 @@ namespace Evtero
 			return _element.Descendants(name).Select(e => new XmlNode(e));
 		}
 
-		/// <summary>The first child element of that name, or null.</summary>
 		public XmlNode Element(string name)
 		{
 			var element = _element.Element(name);
 			return element == null ? null : new XmlNode(element);
 		}
 
-		/// <summary>The attribute's text, or null when the element has no such attribute.</summary>
 		public string Attribute(string name)
 		{
 			var attribute = _element.Attribute(name);

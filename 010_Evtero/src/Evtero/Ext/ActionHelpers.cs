@@ -9,19 +9,13 @@ using Evtero.Scene;
 
 namespace Evtero.Ext
 {
-    /// <summary>
-    /// Runs interval actions and waits on the frames of a component's game: each frame steps the action by the
-    /// frame's milliseconds until it is done.
-    /// </summary>
     public static class ActionHelpers
     {
-        /// <summary>Completes after <paramref name="milliseconds"/> of game frames have passed.</summary>
         public static Task WaitAsync(this GameComponent component, float milliseconds, CancellationToken token = default(CancellationToken))
         {
             return component.StartActionAsync(new EmptyAction(milliseconds), token);
         }
 
-        /// <summary>Starts the action on the component's frames and completes (true) when it is done (cancelled: ends it).</summary>
         public static Task<bool> StartActionAsync(this GameComponent component, AbstractIntervalAction action, CancellationToken token = default(CancellationToken))
         {
             var pulse = component.Game.FramePulse;
@@ -51,22 +45,16 @@ namespace Evtero.Ext
             return completion.Task;
         }
 
-        /// <summary>Runs the actions one after another on the component's frames and completes when the last is done.</summary>
         public static Task StartSequenceAsync(this GameComponent component, params AbstractIntervalAction[] actions)
         {
             return component.StartActionAsync(new SequenceAction(actions));
         }
 
-        /// <summary>Starts the action on the component's frames without waiting for it.</summary>
         public static void StartAction(this GameComponent component, AbstractIntervalAction action)
         {
             component.StartActionAsync(action);
         }
 
-        /// <summary>
-        /// Moves the object onto <paramref name="to"/>'s place over <paramref name="duration"/> ms, first setting it on
-        /// <paramref name="from"/>'s place when given.
-        /// </summary>
         public static AbstractIntervalAction GetMoveAction(this SceneObject obj, SceneObject to, int duration, SceneObject from = null)
         {
             var move = new MoveToObject(obj, to).WithDuration(duration);
@@ -80,10 +68,6 @@ namespace Evtero.Ext
             return new SequenceAction(place, move);
         }
 
-        /// <summary>
-        /// The V3 form: moves the node onto <paramref name="to"/>'s place over <paramref name="duration"/> ms, first setting
-        /// it on <paramref name="from"/>'s place when given.
-        /// </summary>
         public static AbstractIntervalAction GetMoveAction(this Evtero.Scene.V3.AbstractNode node, Evtero.Scene.V3.AbstractNode to, int duration,
             Evtero.Scene.V3.AbstractNode from = null)
         {
@@ -98,19 +82,16 @@ namespace Evtero.Ext
             return new SequenceAction(place, move);
         }
 
-        /// <summary>Moves the object onto <paramref name="to"/>'s place (from <paramref name="from"/>'s when given) and completes when it is there.</summary>
         public static Task MoveAsync(this SceneObject obj, SceneObject to, float duration = 0, SceneObject from = null)
         {
             return obj.StartActionAsync(obj.GetMoveAction(to, (int)duration, from));
         }
 
-        /// <summary>Starts moving the object onto <paramref name="to"/>'s place (from <paramref name="from"/>'s when given) without waiting for it.</summary>
         public static void Move(this SceneObject obj, SceneObject to, float duration = 0, SceneObject from = null)
         {
             obj.StartAction(obj.GetMoveAction(to, (int)duration, from));
         }
 
-        /// <summary>Scales the object from its scale to <paramref name="scale"/> over <paramref name="duration"/> ms.</summary>
         public static Task ScaleToAsync(this SceneObject obj, Vector2D scale, float duration)
         {
             var action = new InterpolateAction<Vector2D>()
@@ -119,16 +100,11 @@ namespace Evtero.Ext
             return obj.StartActionAsync(action);
         }
 
-        /// <summary>Starts scaling the object to <paramref name="scale"/> over <paramref name="duration"/> ms without waiting for it.</summary>
         public static void ScaleTo(this SceneObject obj, Vector2D scale, float duration)
         {
             obj.ScaleToAsync(scale, duration);
         }
 
-        /// <summary>
-        /// Counts the number the object's texts show (its own text or its text children) from the current one to
-        /// <paramref name="value"/> over <paramref name="duration"/> ms, comma separated, and completes at the value.
-        /// </summary>
         public static Task AnimateDigitValueAsync(this SceneObject obj, double value, float duration)
         {
             var action = new InterpolateAction<double>()
@@ -137,17 +113,11 @@ namespace Evtero.Ext
             return obj.StartActionAsync(action);
         }
 
-        /// <summary>Starts counting the object's number to <paramref name="value"/> without waiting for it.</summary>
         public static void AnimateDigitValue(this SceneObject obj, double value, float duration)
         {
             obj.AnimateDigitValueAsync(value, duration);
         }
 
-        /// <summary>
-        /// A circle transition over the screen, centred on it, hung on <paramref name="scene"/>: opening (the circle grows
-        /// from nothing until the whole screen shows, and the transition is taken off) or closing (the circle shrinks until
-        /// the screen is black; the transition stays until the caller takes it off its SceneParent).
-        /// </summary>
         public static async Task<TransitionSceneObject> CenterScreenTransition(SceneObject scene, float duration, bool open)
         {
             var screen = scene.Game.GetCurrentProjection();
@@ -162,7 +132,6 @@ namespace Evtero.Ext
             return transition;
         }
 
-        // The number the first text under the object shows (digits only, "1,250" is 1250); 0 when it shows none.
         private static double CurrentDigitValue(SceneObject obj)
         {
             var label = obj.FindByType<BaseTextLabel>().FirstOrDefault();

@@ -2,9 +2,6 @@ using System;
 
 namespace Evtero.Ext
 {
-    /// <summary>
-    /// Unix time in milliseconds (as the servers send it) to and from UTC <see cref="DateTime"/>.
-    /// </summary>
     public static class DateTimeExtensions
     {
         private static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
@@ -19,7 +16,6 @@ namespace Evtero.Ext
             return UnixEpoch.AddMilliseconds(unixTimeMilliseconds);
         }
 
-        // whole seconds, as the event stream's timestamps and the user info's *_ts fields read them
         public static long ToUnixTime(this DateTime dateTime)
         {
             return dateTime.ToUnixTimeTotalMilliseconds() / 1000;

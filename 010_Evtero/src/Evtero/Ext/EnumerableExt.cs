@@ -26,7 +26,6 @@ namespace Evtero.Ext
                 return !enumerator.MoveNext();
         }
 
-        /// <summary>An array's own form, so that files importing both this and Linq.Extras (the same test on IEnumerable) call one.</summary>
         public static bool IsNullOrEmpty<T>(this T[] source)
         {
             return source == null || source.Length == 0;
@@ -42,26 +41,22 @@ namespace Evtero.Ext
             return !source.GetEnumerator().MoveNext();
         }
 
-        /// <summary>The distinct items of source followed by item unless source already holds it (Enumerable.Union with one item).</summary>
         public static IEnumerable<T> Union<T>(this IEnumerable<T> source, T item)
         {
             return source.Union(new[] { item });
         }
 
-        /// <summary>Runs action on each item, in order.</summary>
         public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
         {
             foreach (var item in source)
                 action(item);
         }
 
-        /// <summary>The array itself when the sequence already is one, else a new array.</summary>
         public static T[] ToArrayOrSelf<T>(this IEnumerable<T> source)
         {
             return source as T[] ?? source.ToArray();
         }
 
-        /// <summary>The list itself when the sequence already is one, else a new list.</summary>
         public static List<T> ToListOrSelf<T>(this IEnumerable<T> source)
         {
             return source as List<T> ?? source.ToList();
@@ -80,13 +75,11 @@ namespace Evtero.Ext
             return ((IDictionary<TKey, TValue>)dictionary).GetWithDefault(key, defaultValue);
         }
 
-        /// <summary>FirstOrDefault that also answers default for a null sequence.</summary>
         public static T SafeGetFirstOrDefault<T>(this IEnumerable<T> source, Func<T, bool> predicate)
         {
             return source == null ? default(T) : source.FirstOrDefault(predicate);
         }
 
-        /// <summary>Visits every cell of reels × lines as (reel, line, value).</summary>
         public static void Foreach<T>(this IEnumerable<IEnumerable<T>> reels, Action<int, int, T> action)
         {
             var reel = 0;

@@ -1,6 +1,3 @@
-// Namespaces of the engine's extension and utility families that callers import (with `using`) but from
-// which none of the built code takes a type yet. They are declared so those imports resolve; their types
-// are added beside this file as callers need them.
 namespace Evtero.Common { }
 namespace Evtero.Common.Animation { }
 namespace Evtero.Common.Extensions { }
@@ -45,9 +42,7 @@ namespace Evtero.Tools.AutofacExtensions { }
 namespace Evtero.Disposables { }
 namespace Evtero.Scene.V3.Common { }
 
-// MiniGame30's MagicCarpetRound and MiniGame25's LobbyRound import these (nothing of them used).
 namespace Evtero.Actions.Basic { }
 namespace Evtero.SceneV2.Builders { }
 
-// VideoSpriteSceneObject imports this (another version's home of PropertyMap/ReflectComponent; nothing of it used).
 namespace Evtero.Scene.Reflection { }

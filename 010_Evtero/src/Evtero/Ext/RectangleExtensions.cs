@@ -42,7 +42,6 @@ namespace Evtero.Ext
             return rect.Y + rect.Height;
         }
 
-        /// <summary>The smallest whole-pixel rectangle holding this one.</summary>
         public static Rectangle ToRectangle(this RectangleF rect)
         {
             var left = (int)System.Math.Floor(rect.X);

@@ -11,19 +11,16 @@ namespace Evtero.Ext
             return string.Format(CultureInfo.InvariantCulture, format, args);
         }
 
-        /// <summary>Doubles { and } so the text passes through string.Format unchanged.</summary>
         public static string EscapeFormattingBraces(this string text)
         {
             return text == null ? null : text.Replace("{", "{{").Replace("}", "}}");
         }
 
-        /// <summary>Turns the written "\n" of config texts and Windows line ends into plain line breaks.</summary>
         public static string NormalizeMultiline(this string text)
         {
             return text == null ? null : text.Replace("\\n", "\n").Replace("\r\n", "\n");
         }
 
-        /// <summary>Cuts the text into pieces of at most <paramref name="length"/> characters.</summary>
         public static IEnumerable<string> SplitBy(this string text, int length)
         {
             if (length <= 0)

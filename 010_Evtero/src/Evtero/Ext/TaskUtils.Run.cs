@@ -4,8 +4,6 @@ using System.Threading.Tasks;
 
 namespace Evtero.Ext
 {
-    // Evtero.Ext.TaskUtils, as files call it fully qualified (ExecutionStrategies' popups built off the UI thread):
-    // forwards to Core.Utils.TaskUtils, the one counted runner. The class's other members are in TaskUtils.cs.
     public static partial class TaskUtils
     {
         public static Task Run(Action action, CancellationToken cancellationToken = default(CancellationToken))

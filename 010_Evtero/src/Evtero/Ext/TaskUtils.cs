@@ -4,8 +4,6 @@ using System.Threading.Tasks;
 
 namespace Evtero.Ext
 {
-    /// <summary>The name Evtero.Ext.TaskUtils, as files call it fully qualified (WebImageSceneObjectExtensions, SubRound0).
-    /// Unqualified TaskUtils already means Core.Utils.TaskUtils (019's global alias); this forwards to it.</summary>
     public static partial class TaskUtils
     {
         public static Task CompletedTask

@@ -4,9 +4,6 @@ namespace Evtero.Ext
 {
     public static class TextLabelExtensions
     {
-        /// <summary>
-        /// Shows the text, cut at the end with "..." when it is wider than the label (a label without width shows it all).
-        /// </summary>
         public static void SetTrimmedText(this BaseTextLabel label, string text)
         {
             text = text == null ? null : text.Trim();
@@ -21,9 +18,6 @@ namespace Evtero.Ext
             }
         }
 
-        /// <summary>
-        /// The same for a V3 text node: cut at the end with "..." when wider than the node (a node without width shows it all).
-        /// </summary>
         public static void SetTrimmedText(this global::Evtero.Scene.V3.AbstractTextRendererNode node, string text)
         {
             text = text == null ? null : text.Trim();

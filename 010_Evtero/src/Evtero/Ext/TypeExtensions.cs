@@ -6,9 +6,6 @@ using System.Reflection;
 
 namespace Evtero.Ext
 {
-    /// <summary>
-    /// Number formatting used by texts ("1,234,567", "1,234.5", "1.23M", "12K", "07") and disposal helpers.
-    /// </summary>
     public static class TypeExtensions
     {
         private const string CommaSeparated = "#,0";
@@ -29,9 +26,6 @@ namespace Evtero.Ext
         public static string ToCommaSeparatedStringWithFractional(this double value) { return value.ToString(CommaSeparatedWithFractional, CultureInfo.InvariantCulture); }
         public static string ToCommaSeparatedStringWithFractional(this decimal value) { return value.ToString(CommaSeparatedWithFractional, CultureInfo.InvariantCulture); }
 
-        /// <summary>
-        /// Shortens a big number to at most <paramref name="digits"/> significant digits with a K/M/B/T suffix (1234567 → 1.23M).
-        /// </summary>
         public static string ToShortenedString(this long value, int digits = 3, string format = "G")
         {
             return ((decimal)value).ToShortenedString(digits, format);
@@ -49,7 +43,6 @@ namespace Evtero.Ext
                 scaled /= 1000m;
                 suffix++;
             }
-            // keep only 'digits' significant digits, cut not rounded (1,999,999 is not yet 2M)
             var decimals = Math.Max(0, digits - IntegerDigits(scaled));
             var factor = (decimal)Math.Pow(10, decimals);
             scaled = Math.Truncate(scaled * factor) / factor;
@@ -58,9 +51,6 @@ namespace Evtero.Ext
             return scaled.ToString(format, CultureInfo.InvariantCulture) + Suffixes[suffix];
         }
 
-        /// <summary>
-        /// Shows the value whole while it has at most <paramref name="digits"/> digits, else in thousands with "K".
-        /// </summary>
         public static string ToShortcutK(this long value, int digits, string format = CommaSeparated, string kFormat = "#,0K")
         {
             return ((decimal)value).ToShortcutK(digits, format, kFormat);
@@ -86,7 +76,6 @@ namespace Evtero.Ext
                 disposable.Dispose();
         }
 
-        /// <summary>Disposes every item (null ones skipped) and empties the collection when it can be emptied.</summary>
         public static void DisposeAll<T>(this IEnumerable<T> disposables) where T : IDisposable
         {
             if (disposables == null)

@@ -4,7 +4,6 @@ namespace Evtero.Ext
 {
     public static class WeakReferenceExtensions
     {
-        /// <summary>The target while it is alive, else null (the caller must check).</summary>
         public static T GetUnsafe<T>(this WeakReference<T> reference) where T : class
         {
             T target;

@@ -9,13 +9,6 @@ namespace Evtero.Ext
 {
     public static class WheelRotationExtensions
     {
-        /// <summary>
-        /// Spins the object like a wheel on the game's frames: it speeds up evenly over <paramref name="accelDuration"/> ms
-        /// to <paramref name="speed"/> degrees a millisecond, turns at that speed for <paramref name="rotationDuration"/> ms
-        /// and brakes evenly over <paramref name="brakingDuration"/> ms, stopping at <paramref name="finalAngle"/> degrees
-        /// (the speed is adjusted a little so the stop falls there while the durations hold). Clockwise unless
-        /// <paramref name="counterClockwise"/>. The task ends when the wheel stands.
-        /// </summary>
         public static Task Rotate(this SceneObject obj, float accelDuration, float rotationDuration, float brakingDuration,
             float speed, float finalAngle, bool counterClockwise = false)
         {
@@ -23,7 +16,6 @@ namespace Evtero.Ext
                 accelDuration, rotationDuration, brakingDuration, speed, finalAngle, counterClockwise);
         }
 
-        /// <summary>The same spin of a V3 node (its transform's angle), as the V3 scatter wheels (WheelScatterBonusPopup) turn.</summary>
         public static Task Rotate(this AbstractNode node, float accelDuration, float rotationDuration, float brakingDuration,
             float speed, float finalAngle, bool counterClockwise = false)
         {
@@ -43,7 +35,6 @@ namespace Evtero.Ext
             var direction = counterClockwise ? -1f : 1f;
             var startAngle = getAngle();
             var total = accelDuration + rotationDuration + brakingDuration;
-            // the distance covered at unit speed: half the ramps, all the even part
             var unitDistance = accelDuration / 2 + rotationDuration + brakingDuration / 2;
 
             var nominal = speed * unitDistance;
@@ -62,14 +53,12 @@ namespace Evtero.Ext
             return host.StartActionAsync(action);
         }
 
-        /// <summary>The same spin under the name the scatter wheels' popups call it (AliceReturnScatterPopup).</summary>
         public static Task RotateAsync(this SceneObject obj, float accelDuration, float rotationDuration, float brakingDuration,
             float speed, float finalAngle, bool counterClockwise = false)
         {
             return obj.Rotate(accelDuration, rotationDuration, brakingDuration, speed, finalAngle, counterClockwise);
         }
 
-        // Degrees covered after elapsed ms: even speed-up, even speed, even braking.
         private static float Covered(float elapsed, float velocity, float accel, float rotation, float braking)
         {
             if (elapsed < accel)

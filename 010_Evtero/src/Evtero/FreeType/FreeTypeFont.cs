@@ -7,10 +7,6 @@ using Evtero.Internal.NativeBindings.FreeType;
 
 namespace Evtero.FreeType
 {
-	/// <summary>
-	/// One face of a TrueType font opened with FreeType at a pixel size: renders characters to 8-bit coverage
-	/// bitmaps (emboldened when Bold) and gives the line metrics and kerning at that size. Size 0 renders nothing.
-	/// </summary>
 	public sealed class FreeTypeFont : ITTFFont
 	{
 		private const int Padding = 1;
@@ -84,7 +80,6 @@ namespace Evtero.FreeType
 			return FT.FT_Get_Kerning(_face, left, right, Kerning_Mode.KERNING_DEFAULT, out kerning) == 0 ? Round(kerning.x) : 0;
 		}
 
-		/// <summary>The character rendered at the current size, null when the font lacks it or has no size.</summary>
 		public RenderedGlyph RenderGlyph(char character)
 		{
 			if (_size <= 0)
@@ -114,10 +109,6 @@ namespace Evtero.FreeType
 				slot.bitmap_left, slot.bitmap_top, Round(slot.advance.x));
 		}
 
-		/// <summary>
-		/// Renders the characters into one bitmap no larger than maxFreeSize, row by row; characters that the font
-		/// lacks or that no longer fit are left out (GlyphCount says how many went in).
-		/// </summary>
 		public IRenderedGlyphBatch RenderGlyphBatch(HashSet<uint> charSet, Size maxFreeSize)
 		{
 			var placed = new List<KeyValuePair<GlyphDescription, RenderedGlyph>>();

@@ -2,7 +2,6 @@ using Evtero.Graphics;
 
 namespace Evtero.FreeType
 {
-	/// <summary>A TrueType/OpenType font file's bytes; each instance is a FreeType face of its own.</summary>
 	public class FreeTypeResource : TTFResource
 	{
 		private readonly byte[] _data;

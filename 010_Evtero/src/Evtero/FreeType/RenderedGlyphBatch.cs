@@ -5,7 +5,6 @@ using Evtero.Graphics;
 
 namespace Evtero.FreeType
 {
-	/// <summary>Glyphs rendered together into one 8-bit bitmap held in native memory until the font frees the batch.</summary>
 	public sealed class RenderedGlyphBatch : IRenderedGlyphBatch
 	{
 		private readonly List<IGlyphDescription> _descriptions;

@@ -4,10 +4,6 @@ using Evtero.Events;
 
 namespace Evtero.Fsm
 {
-    /// <summary>
-    /// A way out of its <see cref="SourceState"/> into <see cref="TargetState"/>, taken on the events it accepts;
-    /// its <see cref="Action"/> runs between leaving and entering (Triggered, then Finished when it is done).
-    /// </summary>
     public abstract class AbstractTransition
     {
         private Func<AbstractIntervalAction, AbstractIntervalAction> _lazyAnimation;
@@ -28,13 +24,11 @@ namespace Evtero.Fsm
 
         public AbstractIntervalAction Action { get; set; }
 
-        /// <summary>Builds the action when the transition is taken.</summary>
         public void SetLazyAnimation(Func<AbstractIntervalAction> animation)
         {
             _lazyAnimation = animation == null ? (Func<AbstractIntervalAction, AbstractIntervalAction>)null : _ => animation();
         }
 
-        /// <summary>Builds the action when the transition is taken, from the action it holds.</summary>
         public void SetLazyAnimation(Func<AbstractIntervalAction, AbstractIntervalAction> animation)
         {
             _lazyAnimation = animation;

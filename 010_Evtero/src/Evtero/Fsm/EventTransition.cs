@@ -3,7 +3,6 @@ using Evtero.Events;
 
 namespace Evtero.Fsm
 {
-    /// <summary>A transition taken on the events its test accepts (e.g. a named event of the art's state machine).</summary>
     public class EventTransition : AbstractTransition
     {
         private readonly Func<Event, bool> _test;

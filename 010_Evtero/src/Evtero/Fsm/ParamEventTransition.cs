@@ -2,9 +2,6 @@ using Evtero.Events;
 
 namespace Evtero.Fsm
 {
-    /// <summary>
-    /// A transition taken on a named event: a <see cref="ParamEvent{T}"/> whose value (FastString or string) is the name.
-    /// </summary>
     public class ParamEventTransition : AbstractTransition
     {
         public ParamEventTransition(AbstractState targetState, FastString eventId) : base(targetState)

@@ -5,13 +5,6 @@ using Evtero.Events;
 
 namespace Evtero.Fsm
 {
-    /// <summary>
-    /// The root of a state tree. Started, it enters its initial states; an event sent to it takes the first
-    /// transition, innermost active state first, whose test accepts it: the states up to the transition's common
-    /// ancestor with the target are left, the transition's action runs, then the target (and its initial children)
-    /// are entered, each running its enter action. Actions step on the machine's frame pulse; an event that
-    /// arrives while one runs ends it first.
-    /// </summary>
     public class StateMachine : BaseState
     {
         private AbstractIntervalAction _running;
@@ -49,7 +42,6 @@ namespace Evtero.Fsm
             Start();
         }
 
-        /// <summary>Goes on if stopped; a running machine is left as it is.</summary>
         public void Resume()
         {
             Start();
@@ -77,14 +69,11 @@ namespace Evtero.Fsm
             }
         }
 
-        /// <summary>Older engines' form with event arguments; this machine's transitions test the event alone,
-        /// so the event is sent as SendEvent(e) does.</summary>
         public void SendEvent(Event e, params object[] args)
         {
             SendEvent(e);
         }
 
-        /// <summary>The innermost active states.</summary>
         public List<AbstractState> GetActiveStates()
         {
             var path = ActivePath();
@@ -117,7 +106,6 @@ namespace Evtero.Fsm
             });
         }
 
-        // the nearest state above (or being) both; a transition to its own source leaves and enters it again
         private static BaseState CommonAncestor(BaseState source, AbstractState target)
         {
             var above = new HashSet<AbstractState>();
@@ -131,7 +119,6 @@ namespace Evtero.Fsm
             return source.StateMachine;
         }
 
-        // leaves the active states under 'top', innermost first; 'top' stays
         private static void Exit(BaseState top)
         {
             var child = top.ActiveState;
@@ -164,7 +151,6 @@ namespace Evtero.Fsm
                 Enter(state, () => { });
         }
 
-        // enters 'state' (runs its enter action), then its initial child when 'withChildren'
         private void Enter(AbstractState state, Action then, bool withChildren = true)
         {
             if (state != this)
@@ -214,7 +200,6 @@ namespace Evtero.Fsm
                 Complete();
         }
 
-        // ends the running actions at once (at their last frame) and goes on from them
         private void Finish()
         {
             while (_running != null)

@@ -4,11 +4,7 @@ using System.Text;
 
 namespace Evtero.Glyph
 {
-    /// <summary>
-    /// Reads colour tags: "[color=#RRGGBB]" (or #RRGGBBAA) up to "[/color]" shows what it encloses in that colour, the
-    /// tags themselves not shown; tags nest, and text that is no well-formed tag is shown as written. The tag syntax is
-    /// ours: no file of the first commit shows the engine's.
-    /// </summary>
+    // tag syntax chosen: no file of the first commit gives it
     public sealed class ColorTagMarkupCreator : IMarkupCreator
     {
         private const string OpenPrefix = "[color=";
@@ -45,7 +41,6 @@ namespace Evtero.Glyph
                     i++;
                 }
             }
-            // tags left open colour the text to its end
             while (open.Count > 0)
             {
                 var start = open.Pop();

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace Evtero.Glyph
 {
-    /// <summary>A text as a markup creator read it: the characters shown (tags taken out) and the coloured spans.</summary>
     public sealed class MarkUp
     {
         private static readonly MarkUpSpan[] NoSpans = new MarkUpSpan[0];

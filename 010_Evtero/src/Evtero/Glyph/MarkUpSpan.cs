@@ -1,6 +1,5 @@
 namespace Evtero.Glyph
 {
-    /// <summary>A run of the shown text (from Start, Length characters) drawn in its own colour.</summary>
     public struct MarkUpSpan
     {
         public MarkUpSpan(int start, int length, Color color)

@@ -2,10 +2,6 @@ using System;
 
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// A font's glyphs on a texture with its line metrics (a bitmap font or one rendered from a TrueType font);
-    /// Changed is raised when its glyphs or metrics change (e.g. a new font size).
-    /// </summary>
     public abstract class AbstractGlyphMap : IDisposable
     {
         protected AbstractGlyphMap(IGraphicsDevice graphicsDevice)
@@ -22,14 +18,12 @@ namespace Evtero.Graphics
 
         public bool IsDisposed { get; private set; }
 
-        /// <summary>The glyph of the character, null when the map lacks it.</summary>
         public abstract Glyph this[char index] { get; }
 
         public abstract int GetKerningValue(int first, int second);
 
         public abstract bool ContainsGlyphs(string text);
 
-        /// <summary>The glyph of each character of the text (null where the map has none); for no text, the empty line's glyphs.</summary>
         public Glyph[] GetGlyphs(string text)
         {
             if (string.IsNullOrEmpty(text))
@@ -40,7 +34,6 @@ namespace Evtero.Graphics
             return glyphs;
         }
 
-        /// <summary>Makes the glyphs of the text ready for drawing and returns them.</summary>
         public abstract Glyph[] WarmUp(string text);
 
         protected void DoChange()

@@ -21,9 +21,6 @@ namespace Evtero.Graphics
 
         protected abstract void OnDeviceLost();
 
-        /// <summary>
-        /// The program defines a texture needs to be sampled: none without a texture.
-        /// </summary>
         public static ProgramDefines GetTextureDefines(Texture texture)
         {
             if (texture == null)

@@ -4,8 +4,6 @@ using Evtero.Images;
 
 namespace Evtero.Graphics
 {
-    /// <summary>An image over pixels already in memory (a frame sheet cut or filtered on the CPU): the pixel array is
-    /// pinned while the image lives, as PVRImage pins the data it reads.</summary>
     public class BitmapImage : Image
     {
         private readonly byte[] _pixels;
@@ -29,13 +27,11 @@ namespace Evtero.Graphics
             _handle = GCHandle.Alloc(_pixels, GCHandleType.Pinned);
         }
 
-        /// <summary>A blank image of that size and format (all bytes zero), e.g. a buffer to blit parts of another image into.</summary>
         public BitmapImage(SurfaceFormat format, int width, int height, bool premultipliedAlpha)
             : this(new byte[Math.Max(0, width) * Math.Max(0, height) * BytesPerPixel(format)], width, height, format, premultipliedAlpha)
         {
         }
 
-        /// <summary>The bytes one pixel of an uncompressed format takes; the PVRTC formats have no whole pixels.</summary>
         public static int BytesPerPixel(SurfaceFormat format)
         {
             switch (format)

@@ -11,9 +11,6 @@ namespace Evtero.Graphics
             get { return GetResource(new BlendDescription { Enable = false, WriteColorMask = ColorWriteMask.All }); }
         }
 
-        /// <summary>
-        /// Blending of premultiplied-alpha colors: source + destination * (1 - source alpha).
-        /// </summary>
         public BlendState AlphaBlend
         {
             get

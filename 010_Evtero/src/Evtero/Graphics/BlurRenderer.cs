@@ -3,13 +3,6 @@ using Evtero.Graphics.RenderFilters;
 
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// Blurs a texture (InputTexture) into OutputTexture in two passes of the Blur render filter: horizontally into an
-    /// intermediate target, then vertically into the output, both of BlurTargetSize. BlurWidth and BlurHeight are the
-    /// blur's reach in texels each way: the filter's taps (at most its MaxBlurRadius) spread by RadiusMultiplier to cover
-    /// it; a reach of 0 copies that way unblurred. The targets are made by Initialize (on the window context) and
-    /// released by Deinitialize. On the GL stand-in the passes bind, clear and draw as on the device, with no pixels.
-    /// </summary>
     public class BlurRenderer
     {
         private readonly RenderSupport _renderSupport;
@@ -71,7 +64,6 @@ namespace Evtero.Graphics
             _output = null;
         }
 
-        /// <summary>Blurs InputTexture into OutputTexture; false when not initialized or there is no input.</summary>
         public bool Render()
         {
             var input = InputTexture;
@@ -94,7 +86,6 @@ namespace Evtero.Graphics
             return true;
         }
 
-        // the filter's taps and their spread for a reach in texels; no filter (a plain copy) for no reach
         private static Blur Configure(Blur blur, float reach)
         {
             if (reach <= 0f)
@@ -110,7 +101,6 @@ namespace Evtero.Graphics
             int width = target.Width, height = target.Height;
             _device.SetRenderTarget(target);
             _device.ViewPort = new Rectangle(0, 0, width, height);
-            // flipped as RenderTargetSceneObject draws into its target
             _device.CoordinateSystem = new Rectangle(0, height, width, -height);
             _device.Clear(Color.Transparent);
             _manager.Begin();

@@ -2,10 +2,6 @@ using Evtero.Graphics.States;
 
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// The states of the graphics device a frame is drawn with: the render support's default rasterizer context (else one
-    /// over the device's current viewport, without scissor test) and its default projection.
-    /// </summary>
     public class DeviceContext : IDeviceContext
     {
         private readonly RenderSupport _renderSupport;

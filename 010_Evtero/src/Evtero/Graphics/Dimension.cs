@@ -1,7 +1,5 @@
 namespace Evtero.Graphics
 {
-    // The scale a renderer applies to content of the given bounds drawn into a box of the given size (as
-    // Sprite/TextureRenderer do per DimensionSource), inverted: content size / drawn size on each axis.
     public static class Dimension
     {
         public static Vector2D CalculateInverseScale(this DimensionSource source, DimensionSourceScale sourceScale, Size size, Size bounds)

@@ -11,7 +11,6 @@ namespace Evtero.Graphics
             Cutout = global::Evtero.Platform.DisplayCutout.None;
         }
 
-        /// <summary>A display mode of a screen with a notch: the cutout's safe insets as the device gives them.</summary>
         public DisplayMode(int width, int height, ScreenOrientation orientation, int stencilBits, global::Evtero.Platform.DisplayCutout cutout)
             : this(width, height, orientation, stencilBits)
         {
@@ -26,7 +25,6 @@ namespace Evtero.Graphics
 
         public int StencilBits { get; private set; }
 
-        /// <summary>The screen's display cutout (notch); none unless the device reported one.</summary>
         public global::Evtero.Platform.DisplayCutout Cutout { get; private set; }
 
         public Size Size

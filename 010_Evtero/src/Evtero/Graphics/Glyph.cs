@@ -1,6 +1,5 @@
 namespace Evtero.Graphics
 {
-    /// <summary>One character of a glyph map: its drawn width and how far the pen moves after it.</summary>
     public class Glyph
     {
         public Glyph(char character, int width, int xAdvance)

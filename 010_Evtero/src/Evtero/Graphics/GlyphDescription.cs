@@ -1,6 +1,5 @@
 namespace Evtero.Graphics
 {
-    /// <summary>Where one glyph of a rendered glyph batch lies in the batch's bitmap, and its metrics.</summary>
     public class GlyphDescription : IGlyphDescription
     {
         public int CharIndex { get; set; }

@@ -3,9 +3,6 @@ using Evtero.Content;
 
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// A bitmap font: the glyphs, kernings and line metrics a glyph map provider read, on the font's texture.
-    /// </summary>
     public class GlyphMap : AbstractGlyphMap
     {
         private readonly Texture2D _texture;
@@ -48,7 +45,6 @@ namespace Evtero.Graphics
             }
         }
 
-        /// <summary>The kerning of a pair, keyed by the first character in the high 16 bits and the second in the low.</summary>
         public override int GetKerningValue(int first, int second)
         {
             int value;

@@ -2,10 +2,6 @@ using System;
 
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// Lays out one run of text with a glyph map: each glyph advances the pen by its advance (or its width
-    /// without UseAdvance), plus kerning with the glyph before (UseKerning) and LetterSpacing between glyphs.
-    /// </summary>
     public class GlyphMapRenderContext : IDisposable
     {
         internal AbstractGlyphMap _glyphMap;
@@ -23,7 +19,6 @@ namespace Evtero.Graphics
 
         public bool UseAdvance { get; set; } = true;
 
-        /// <summary>The glyphs of the text with their advances; Bounds is the run's width and the map's line height.</summary>
         public TextLineRenderParameters GetRenderParameters(string text)
         {
             var result = new TextLineRenderParameters { Glyphs = new GlyphRenderParameters[0] };

@@ -11,9 +11,6 @@ namespace Evtero.Graphics
 
         public IGraphicsDevice GraphicsDevice { get; private set; }
 
-        /// <summary>
-        /// Number of owners sharing this resource.
-        /// </summary>
         public int ReferenceCount { get; private set; }
 
         public void AddReference()
@@ -21,9 +18,6 @@ namespace Evtero.Graphics
             ReferenceCount++;
         }
 
-        /// <summary>
-        /// An owner lets go of the resource; the last one disposes it.
-        /// </summary>
         public void Release()
         {
             if (ReferenceCount > 0 && --ReferenceCount == 0)

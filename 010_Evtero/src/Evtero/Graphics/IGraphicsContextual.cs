@@ -1,8 +1,5 @@
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// A resource that lives in the graphics context and is rebuilt when the context comes back.
-    /// </summary>
     public interface IGraphicsContextual
     {
         void ContextReady();

@@ -2,9 +2,6 @@ using System;
 
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// Items bound to numbered slots of the device (texture units, samplers); Changed tells which slot changed.
-    /// </summary>
     public class IndexedItemCollection<T> where T : class
     {
         private readonly T[] _items;

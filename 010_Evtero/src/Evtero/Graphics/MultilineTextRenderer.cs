@@ -2,11 +2,6 @@ using Evtero.TextUtils;
 
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// A text wrapped word by word into its box (Bounds) with a glyph map: TextBounds is the widest line by the lines'
-    /// heights (line height plus LineSpacing), worked out again after the text, glyph map, spacing or box change.
-    /// Like the engine's other text renderers here it draws no pixels (the glyph maps hold no glyph rectangles).
-    /// </summary>
     public class MultilineTextRenderer
     {
         private static readonly StringTokenizer Tokenizer = new StringTokenizer();
@@ -53,7 +48,6 @@ namespace Evtero.Graphics
             }
         }
 
-        /// <summary>The box the text is wrapped in.</summary>
         public Size Bounds
         {
             get { return _bounds; }
@@ -93,7 +87,6 @@ namespace Evtero.Graphics
 
         public bool HorizontalClip { get; set; }
 
-        /// <summary>Whether lines below the box are left out.</summary>
         public bool VerticalClip
         {
             get { return _verticalClip; }
@@ -110,7 +103,6 @@ namespace Evtero.Graphics
 
         public DimensionSourceScale DimensionSourceScale { get; set; }
 
-        /// <summary>Width of the widest line and height of all lines of the wrapped text.</summary>
         public Size TextBounds
         {
             get
@@ -126,7 +118,6 @@ namespace Evtero.Graphics
             }
         }
 
-        /// <summary>Wraps the text into the given box (Bounds follows it); draws no pixels, so it never breaks the batch.</summary>
         public bool Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, Size size, SpriteBatchManager manager)
         {
             Bounds = size;

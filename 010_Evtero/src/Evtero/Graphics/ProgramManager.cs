@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// Creates each program (type and defines) once on the device.
-    /// </summary>
     public class ProgramManager
     {
         private readonly IGraphicsDevice _device;

@@ -1,9 +1,5 @@
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// One character a TrueType font rendered: its 8-bit coverage bitmap (Rows lines of Pitch bytes, Width used),
-    /// where the bitmap sits from the pen (Left, Top above the baseline) and how far the pen moves (XAdvance).
-    /// </summary>
     public class RenderedGlyph
     {
         public RenderedGlyph(char character, int width, int rows, int pitch, byte[] pixels, int left, int top, int xAdvance)

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// Creates each render state once per description on the device and hands out the same one after.
-    /// </summary>
     public class StatesManager<TState, TDescription>
         where TState : GraphicsResource
         where TDescription : struct, IGraphicsResourceDescription

@@ -1,9 +1,5 @@
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// A loaded TrueType font asset: hands out glyph maps of the font, each with a font instance of its own, drawn
-    /// onto a glyph sheet shared by all maps of the same alpha mode.
-    /// </summary>
     public class TTFGlyphMapSource : GraphicsResource
     {
         private readonly TTFResource _resource;

@@ -4,11 +4,6 @@ using System.Runtime.InteropServices;
 
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// The texture TrueType glyphs are rendered onto, shared by the glyph maps of one font source. Glyphs are kept per
-    /// font instance, size and boldness, placed row by row; when the sheet is full it starts over empty and raises
-    /// Changed so the maps using it lay their text out again.
-    /// </summary>
     public class TTFGlyphSheet : GraphicsResource
     {
         public const int SheetSize = 1024;
@@ -29,7 +24,6 @@ namespace Evtero.Graphics
 
         public event Action Changed;
 
-        /// <summary>The sheet's texture, made on first use; null without a graphics device (glyphs are still measured).</summary>
         public Texture2D Texture
         {
             get
@@ -40,7 +34,6 @@ namespace Evtero.Graphics
             }
         }
 
-        /// <summary>The character's glyph in the font at its current size, rendered onto the sheet on first use; null when the font lacks it.</summary>
         public Glyph GetGlyph(char character, ITTFFont font)
         {
             var key = (font, font.Size, font.Bold, character);
@@ -64,7 +57,6 @@ namespace Evtero.Graphics
             return glyph;
         }
 
-        /// <summary>Renders the text's new characters onto the sheet in one batch and returns the text's glyphs.</summary>
         public Glyph[] WarmUp(string text, ITTFFont font)
         {
             var missing = new HashSet<uint>();
@@ -121,7 +113,6 @@ namespace Evtero.Graphics
                 Changed();
         }
 
-        /// <summary>Writes 8-bit coverage onto the texture as white with that alpha (premultiplied when the sheet is).</summary>
         private void Upload(byte[] coverage, int pitch, int x, int y, int width, int rows)
         {
             var texture = Texture;

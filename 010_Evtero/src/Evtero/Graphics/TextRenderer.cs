@@ -1,11 +1,5 @@
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// Draws one laid-out line of text (TextLineRenderParameters from a GlyphMapRenderContext) into the sprite batch:
-    /// one quad per glyph on the glyph map's texture, the glyph's width by the line's height, the pen moving by each
-    /// glyph's advance, placed in the box of the given size by HorizontalAlignment/VerticalAlignment. The glyphs carry
-    /// no texture rectangles here (as with TextLineRenderer), so the quads sample the texture's corner.
-    /// </summary>
     public class TextRenderer
     {
         private VertexPosition2DColorTexture[] _vertices = new VertexPosition2DColorTexture[0];
@@ -48,10 +42,6 @@ namespace Evtero.Graphics
             return manager.Draw(parameters.Texture, position, _vertices, count, origin, transform, color);
         }
 
-        /// <summary>
-        /// Fills vertices (four a glyph) with the line's glyph quads from (left, top): each the glyph's width by the line's
-        /// height, the pen moving by each glyph's advance.
-        /// </summary>
         public static void GlyphQuads(TextLineRenderParameters parameters, float left, float top, Color color, VertexPosition2DColorTexture[] vertices)
         {
             var glyphs = parameters.Glyphs;

@@ -2,9 +2,6 @@ using System.Collections.Generic;
 
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// Creates each solid-color texture once per description on the device and hands out the same one after.
-    /// </summary>
     public class TextureManager
     {
         private readonly IGraphicsDevice _device;

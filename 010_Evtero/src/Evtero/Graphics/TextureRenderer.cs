@@ -1,8 +1,5 @@
 namespace Evtero.Graphics
 {
-    /// <summary>Draws a region of a texture for the SceneObject family (TextureSceneObject, BlurSceneObject, the video objects).
-    /// The region is SourceFrame when set, else SourceDimension (whole texture when zero) from SourceOffset; it is sized
-    /// like Sprite: natural size (Frame), stretched to the box (Size) or fitted keeping proportions (ProportionalSize).</summary>
     public class TextureRenderer
     {
         public Texture2D Texture;

@@ -1,8 +1,5 @@
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// The layout of one vertex: its size in bytes and its elements.
-    /// </summary>
     public class VertexDescription
     {
         public VertexDescription(int stride, params VertexElement[] elements)

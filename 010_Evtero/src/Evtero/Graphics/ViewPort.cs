@@ -2,10 +2,6 @@ using System;
 
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// The part of the screen (in pixels) the game draws into: the largest rectangle of the projection's aspect that fits
-    /// the screen area, centred in it (ScreenManager makes one from the display mode and the game's projection).
-    /// </summary>
     public struct ViewPort : IEquatable<ViewPort>
     {
         public int X;

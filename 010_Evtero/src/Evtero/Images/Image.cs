@@ -4,7 +4,6 @@ using Evtero.Graphics;
 
 namespace Evtero.Images
 {
-    /// <summary>A decoded picture in memory: its pixel format, size and pixel data, ready to be put in a texture.</summary>
     public abstract class Image : IDisposable
     {
         private static readonly byte[] PngSignature = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A };
@@ -22,13 +21,11 @@ namespace Evtero.Images
 
         public abstract IntPtr GetData();
 
-        /// <summary>True when the stream starts with the PNG signature; the stream is put back where it was.</summary>
         public static bool PngCompatible(Stream stream)
         {
             return StartsWith(stream, PngSignature);
         }
 
-        /// <summary>True when the stream starts with a JPEG start-of-image marker; the stream is put back where it was.</summary>
         public static bool JpegCompatible(Stream stream)
         {
             return StartsWith(stream, new byte[] { 0xFF, 0xD8, 0xFF });
@@ -53,10 +50,6 @@ namespace Evtero.Images
             }
         }
 
-        /// <summary>
-        /// Copies the source's pixels in sourceRect to the target with the rectangle's top left at targetPosition, the
-        /// part that falls outside either image left out. Both images must be of one uncompressed format.
-        /// </summary>
         public static unsafe void Blit(Image source, Rectangle sourceRect, Image target, Point targetPosition)
         {
             if (source == null)
@@ -70,7 +63,6 @@ namespace Evtero.Images
 
             int srcX = sourceRect.X, srcY = sourceRect.Y, dstX = targetPosition.X, dstY = targetPosition.Y;
             int width = sourceRect.Width, height = sourceRect.Height;
-            // clip to the source, then to the target
             if (srcX < 0) { dstX -= srcX; width += srcX; srcX = 0; }
             if (srcY < 0) { dstY -= srcY; height += srcY; srcY = 0; }
             if (dstX < 0) { srcX -= dstX; width += dstX; dstX = 0; }

@@ -2,9 +2,6 @@ using System.Threading;
 
 namespace Evtero.Input
 {
-	/// <summary>
-	/// The gestures read from a touch panel; each one listens while it is retained.
-	/// </summary>
 	public class GesturesGroup : TouchListenerGroup
 	{
 		public GesturesGroup(SynchronizationContext context)

@@ -5,10 +5,6 @@ using Evtero.Graphics;
 
 namespace Evtero.Input
 {
-	/// <summary>
-	/// Turns the touch panel's touches and the retained gestures into events in the game's coordinate system
-	/// (TouchEvent, MoveEvent, UpEvent, TapEvent, LongTouchEvent, SwipeEvent).
-	/// </summary>
 	public class GesturesTranslator
 	{
 		private readonly IGraphicsAdapter _adapter;
@@ -27,9 +23,6 @@ namespace Evtero.Input
 
 		public GesturesGroup GesturesGroup { get; private set; }
 
-		/// <summary>
-		/// The game's coordinates of the whole screen; empty: screen pixels.
-		/// </summary>
 		public Rectangle CoordinateSystem { get; set; }
 
 		public TouchPanel TouchPanel
@@ -50,7 +43,6 @@ namespace Evtero.Input
 					_touchPanel.Move += OnMove;
 					_touchPanel.Up += OnUp;
 				}
-				// after the raw touches, so that a gesture follows the touch events it is made of
 				GesturesGroup.TouchPanel = value;
 			}
 		}

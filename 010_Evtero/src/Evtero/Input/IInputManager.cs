@@ -3,9 +3,6 @@ using Evtero.Events;
 
 namespace Evtero.Input
 {
-	/// <summary>
-	/// The device's soft keyboard: shown for a listener (a text edit) that then receives the typed keys.
-	/// </summary>
 	public interface IInputManager : IDisposable
 	{
 		event Action<IEventListener> ShowingSoftInput;

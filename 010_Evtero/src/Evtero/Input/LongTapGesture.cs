@@ -3,10 +3,6 @@ using System.Threading;
 
 namespace Evtero.Input
 {
-	/// <summary>
-	/// A long tap: a touch held in place for Duration milliseconds; LongTap is raised on the given context while
-	/// the touch is still down.
-	/// </summary>
 	public class LongTapGesture : ITouchListener
 	{
 		public static int Duration = 800;

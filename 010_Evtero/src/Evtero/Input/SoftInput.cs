@@ -4,12 +4,6 @@ using Evtero.Events;
 
 namespace Evtero.Input
 {
-    /// <summary>
-    /// The on-screen keyboard over a platform's input manager: Show and Hide go to its ShowSoftInput/HideSoftInput,
-    /// and IsOpened follows its ShowingSoftInput/HiddingSoftInput events (the activity hides it on its own too).
-    /// ShowingKeyboard is raised as it is shown; the keyboard's height is what the platform measures (SetKeyboardHeight),
-    /// 0 once it is hidden, each change raising KeyboardHeightChanged. One per input manager (For).
-    /// </summary>
     public sealed class SoftInput : ISoftInput
     {
         private static readonly ConditionalWeakTable<IInputManager, SoftInput> Instances = new ConditionalWeakTable<IInputManager, SoftInput>();

@@ -1,6 +1,6 @@
 namespace Evtero.Input
 {
-    /// <summary>The kind of on-screen keyboard a text field asks for. Values chosen: no file of the first commit gives them.</summary>
+    // values chosen: no file of the first commit gives them
     public enum SoftInputType
     {
         Text = 0,

@@ -2,9 +2,6 @@ using System;
 
 namespace Evtero.Input
 {
-	/// <summary>
-	/// A swipe: a touch moved at least MinDistance within MaxDuration; its direction is the main axis of the move.
-	/// </summary>
 	public class SwipeGesture : ITouchListener
 	{
 		public static int MinDistance = 60;

@@ -2,9 +2,6 @@ using System;
 
 namespace Evtero.Input
 {
-	/// <summary>
-	/// A tap: a touch released quickly near where it began.
-	/// </summary>
 	public class TapGesture : ITouchListener
 	{
 		public static int MaxDuration = 300;

@@ -2,9 +2,6 @@ using System;
 
 namespace Evtero.Input
 {
-	/// <summary>
-	/// One touch of the screen: where and when it happened, by which device and pointer id.
-	/// </summary>
 	public class Touch
 	{
 		public Touch(TouchDeviceType deviceType, bool isPrimary, int id, Point location, long time)

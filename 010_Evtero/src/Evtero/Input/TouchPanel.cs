@@ -3,10 +3,6 @@ using System.Collections.Generic;
 
 namespace Evtero.Input
 {
-	/// <summary>
-	/// The screen's touches: the platform reports each pointer going down, moving and going up, and the panel
-	/// raises Down(touch), Move(begin, move) and Up(begin, up) with the touch that began the gesture.
-	/// </summary>
 	public abstract class TouchPanel : IDisposable
 	{
 		private readonly Dictionary<int, Touch> _begins = new Dictionary<int, Touch>();
@@ -25,9 +21,6 @@ namespace Evtero.Input
 
 		public bool IsEnabled { get; set; }
 
-		/// <summary>
-		/// Whether touches other than the primary one are reported.
-		/// </summary>
 		public bool IsPointerEnabled { get; set; }
 
 		protected void OnDown(Touch touch)

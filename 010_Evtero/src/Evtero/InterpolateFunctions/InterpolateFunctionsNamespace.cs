@@ -1,2 +1,1 @@
-// Evtero.InterpolateFunctions: ProgressPanelComponent imports it but takes no type from it. Declared so the import resolves.
 namespace Evtero.InterpolateFunctions { }

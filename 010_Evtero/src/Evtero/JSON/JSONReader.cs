@@ -4,9 +4,6 @@ using System.Text.Json;
 
 namespace Evtero.JSON
 {
-    /// <summary>
-    /// Reads JSON text into plain values: Dictionary&lt;string, object&gt;, List&lt;object&gt;, string, int (long when larger), decimal (double beyond its range), bool and null.
-    /// </summary>
     public class JSONReader
     {
         public object Read(Stream stream)
@@ -34,12 +31,10 @@ namespace Evtero.JSON
                     var list = new List<object>();
                     foreach (var item in element.EnumerateArray())
                         list.Add(ToValue(item));
-                    // arrays as object[]: the first commit's readers take them "as object[]" (JsonSceneProvider's children, ...)
                     return list.ToArray();
                 case JsonValueKind.String:
                     return element.GetString();
                 case JsonValueKind.Number:
-                    // numbers as the first commit's converters take them (ResourceConverter: int, else decimal)
                     int small;
                     if (element.TryGetInt32(out small))
                         return small;

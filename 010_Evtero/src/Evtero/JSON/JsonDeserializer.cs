@@ -7,10 +7,6 @@ using System.Reflection;
 
 namespace Evtero.JSON
 {
-    /// <summary>
-    /// Fills an object of <see cref="Type"/> from JSON read by <see cref="JSONReader"/>, member by member
-    /// through their <see cref="JSONValueAttribute"/>s; nested objects, arrays, lists, maps and enums follow the same rules.
-    /// </summary>
     public class JsonDeserializer
     {
         public JsonDeserializer()
@@ -31,7 +27,6 @@ namespace Evtero.JSON
             return ReadObject(Type, json, null);
         }
 
-        /// <summary>Reads as Deserialize(json), giving key to the Type's JSONKey member (the object's name in its map).</summary>
         public object Deserialize(Dictionary<string, object> json, string key)
         {
             if (Type == null)
@@ -39,7 +34,6 @@ namespace Evtero.JSON
             return ReadObject(Type, json, key);
         }
 
-        /// <summary>The object read from a JSON value: a JSON object fills a new Type; any other value gives null.</summary>
         public object Deserialize(object json)
         {
             var dict = json as Dictionary<string, object>;
@@ -152,7 +146,6 @@ namespace Evtero.JSON
             throw new FormatException("Cannot read JSON value " + raw + " as " + type.Name);
         }
 
-        // a JSON array, or a map whose keys go to the items' JSONKey members
         private static List<object> ReadItems(object raw, Type elementType)
         {
             var result = new List<object>();

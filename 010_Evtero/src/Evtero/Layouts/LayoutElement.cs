@@ -2,10 +2,6 @@ using System;
 
 namespace Evtero.Layouts
 {
-    /// <summary>
-    /// Base of a layout's elements written apart from any node: a subclass gives the size it asks for
-    /// (GetPrefferedSize, in fractional units; PrefferedSize rounds it up) and is told when the layout gives it a rect.
-    /// </summary>
     public abstract class LayoutElement : ILayoutElement
     {
         private Rectangle _elementRect;

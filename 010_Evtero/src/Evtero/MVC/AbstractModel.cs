@@ -2,15 +2,10 @@ using System;
 
 namespace Evtero.MVC
 {
-    /// <summary>
-    /// Data shown by an item view, cell by cell. Views listen to <see cref="DataChanged"/> (the changed block of
-    /// cells and the role that changed) to refresh the items they show.
-    /// </summary>
     public abstract class AbstractModel : IDataModel
     {
         public event Action<Index, Index, int> DataChanged;
 
-        /// <summary>Rows or columns came into (or went out of) the model: the first one and how many.</summary>
         public event Action<int, int> RowsInserted;
         public event Action<int, int> RowsRemoved;
         public event Action<int, int> ColumnsInserted;
@@ -22,13 +17,11 @@ namespace Evtero.MVC
 
         public abstract object Data(Index index);
 
-        /// <summary>Draw order of the item at the index (0 unless a model says otherwise).</summary>
         public virtual int OrderRole(Index index)
         {
             return 0;
         }
 
-        /// <summary>The type of the data at the index, used to choose its view.</summary>
         public virtual Type TypeRole(Index index)
         {
             var data = Data(index);
@@ -40,13 +33,11 @@ namespace Evtero.MVC
             return new Index(row, column, this);
         }
 
-        /// <summary>Tells views that the cells from the row down changed (all of them by default), so they refresh.</summary>
         public void Invalidate(int row = 0)
         {
             OnDataChanged(Index(row, 0), Index(System.Math.Max(row, RowsCount - 1), System.Math.Max(0, ColumnsCount - 1)), 0);
         }
 
-        /// <summary>Takes the rows out of the model and tells views; false (and nothing told) when the model cannot.</summary>
         public bool RemoveRows(int row, int count)
         {
             if (count <= 0 || !DoRemoveRows(row, count))
@@ -55,7 +46,6 @@ namespace Evtero.MVC
             return true;
         }
 
-        /// <summary>Takes the rows out of the data; false when the model cannot (a plain model cannot).</summary>
         protected virtual bool DoRemoveRows(int row, int count)
         {
             return false;

@@ -1,6 +1,5 @@
 namespace Evtero.MVC
 {
-    /// <summary>A model laid out as rows and columns of cells (RowsCount and ColumnsCount, as every model has).</summary>
     public abstract class AbstractTableModel : AbstractModel
     {
     }

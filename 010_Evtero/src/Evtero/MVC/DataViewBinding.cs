@@ -4,10 +4,6 @@ using System.Linq;
 
 namespace Evtero.MVC
 {
-    /// <summary>
-    /// Binding that keeps items for reuse by item type: a cell gets a cached item of the type its data maps to,
-    /// or a new one, filled with the data. Subclasses map data types to item types and make and fill items.
-    /// </summary>
     public abstract class DataViewBinding : IDataViewBinding
     {
         private readonly Dictionary<Type, Stack<ScrollItemContext>> _cache = new Dictionary<Type, Stack<ScrollItemContext>>();
@@ -30,7 +26,6 @@ namespace Evtero.MVC
             return context;
         }
 
-        /// <summary>A cached item of the type for the index, else a new one (no item for a null type).</summary>
         protected ScrollItemContext CreateContextByType(Type itemType, Index index)
         {
             Stack<ScrollItemContext> cached;
@@ -53,7 +48,6 @@ namespace Evtero.MVC
             cached.Push(context);
         }
 
-        /// <summary>Fills the item when it fits the data's type; false when the cell needs another item.</summary>
         public bool SetData(Index index, IScrollItem item, object data, int role)
         {
             var itemType = DataTypeToItemType(data != null ? data.GetType() : null, index);
@@ -73,7 +67,6 @@ namespace Evtero.MVC
             ReleaseKeptItems();
         }
 
-        // Disposes the items kept for reuse and forgets them.
         private void ReleaseKeptItems()
         {
             foreach (var cached in _cache.Values)
@@ -88,14 +81,12 @@ namespace Evtero.MVC
             _cache.Clear();
         }
 
-        /// <summary>Called by an item whose size changed, so views lay their cells out again.</summary>
         public void OnSizeChanged(IScrollItem item, Size size)
         {
             if (ItemSizeChanged != null)
                 ItemSizeChanged(item, size);
         }
 
-        /// <summary>The kept items by item type (what a subclass unhooks and disposes in Dispose(bool)).</summary>
         protected IReadOnlyDictionary<Type, IEnumerable<IDisposable>> Cache
         {
             get
@@ -107,7 +98,6 @@ namespace Evtero.MVC
             }
         }
 
-        /// <summary>What a resizable item reports of its new size, handed on as OnSizeChanged.</summary>
         protected void OnChangeContentSize(IScrollItem item, Size size)
         {
             OnSizeChanged(item, size);
@@ -119,7 +109,6 @@ namespace Evtero.MVC
             _cache.Clear();
         }
 
-        /// <summary>Disposes the kept items; subclasses that hooked them unhook them here.</summary>
         protected virtual void Dispose(bool disposing)
         {
             if (!disposing)

@@ -1,9 +1,5 @@
 namespace Evtero.MVC
 {
-    /// <summary>
-    /// The plain scroll behaviour of a table: the content follows the finger and stops at its edges (the offset stays
-    /// between 0 and the part of the content that does not fit the scroll area).
-    /// </summary>
     public class DragScrollBehavior : ScrollBehavior
     {
         private Size _scrollSize;
@@ -34,7 +30,6 @@ namespace Evtero.MVC
         {
         }
 
-        /// <summary>The offset kept within the content.</summary>
         private Vector2D Clamp(Vector2D offset)
         {
             float maxX = System.Math.Max(0, _contentSize.Width - _scrollSize.Width);

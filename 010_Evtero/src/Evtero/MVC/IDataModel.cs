@@ -2,7 +2,6 @@ using System;
 
 namespace Evtero.MVC
 {
-    /// <summary>The cells a view shows: their count, data, draw order and type, and the changes of them.</summary>
     public interface IDataModel
     {
         event Action<Index, Index, int> DataChanged;

@@ -2,7 +2,6 @@ using System;
 
 namespace Evtero.MVC
 {
-    /// <summary>A cell (row, column) of a table model; equal indexes name the same cell of the same model.</summary>
     public sealed class Index : IEquatable<Index>
     {
         public Index(int row, int column) : this(row, column, null)
@@ -26,7 +25,6 @@ namespace Evtero.MVC
 
         public AbstractModel Model { get; private set; }
 
-        /// <summary>Whether the index names a cell its model has.</summary>
         public bool IsValid
         {
             get { return Model != null && Row >= 0 && Column >= 0 && Row < Model.RowsCount && Column < Model.ColumnsCount; }

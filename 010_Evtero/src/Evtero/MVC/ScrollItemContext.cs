@@ -2,7 +2,6 @@ using System;
 
 namespace Evtero.MVC
 {
-    /// <summary>An item made for a cell: the cell, the item, the item's type (for reuse) and its draw order.</summary>
     public class ScrollItemContext
     {
         public ScrollItemContext(Index index, IScrollItem scrollItem, Type type)
@@ -20,7 +19,6 @@ namespace Evtero.MVC
 
         public int Order { get; private set; }
 
-        /// <summary>Puts the item's views at the draw order.</summary>
         public void SetOrder(int order)
         {
             Order = order;

@@ -4,7 +4,6 @@ namespace Evtero.Media
 {
     public static class MediaProviderExtensions
     {
-        /// <summary>The platform's provider of that type, or null when it has none.</summary>
         public static object GetMediaProvider(this IPlatform platform, Type providerType)
         {
             return platform == null ? null : MediaProviders.Of(platform).GetProvider(providerType);

@@ -1,6 +1,5 @@
 namespace Evtero.Models
 {
-    /// <summary>Image adjustment of a node: brightness and hue shift (0 = none), contrast and saturation (1 = none).</summary>
     public class ColorCorrectionModel : AbstractModel
     {
         public ColorCorrectionModel()
@@ -17,7 +16,6 @@ namespace Evtero.Models
 
         public float Hue { get; set; }
 
-        /// <summary>The adjustment with the parents' applied (worked out by <see cref="CalculateWorldParams"/>).</summary>
         public float WorldBrightness { get; private set; }
 
         public float WorldContrast { get; private set; } = 1f;
@@ -26,7 +24,6 @@ namespace Evtero.Models
 
         public float WorldHue { get; private set; }
 
-        /// <summary>Works out the world adjustment: shifts add up, factors multiply (no parent: the node's own).</summary>
         public void CalculateWorldParams(ColorCorrectionModel parent = null)
         {
             WorldBrightness = parent == null ? Brightness : parent.WorldBrightness + Brightness;

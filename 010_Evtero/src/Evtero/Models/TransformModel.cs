@@ -2,11 +2,6 @@ using System;
 
 namespace Evtero.Models
 {
-    /// <summary>
-    /// Position, scale, rotation (degrees), origin and color of a scene node relative to its parent, and the
-    /// world values worked out from the parent's by <see cref="CalculateWorldParams"/>.
-    /// A child's <see cref="Position"/> is measured from its parent's <see cref="Origin"/>.
-    /// </summary>
     public class TransformModel : AbstractModel
     {
         private Vector2D _scale = Vector2D.One;
@@ -52,7 +47,6 @@ namespace Evtero.Models
 
         public Vector2D Origin { get; set; }
 
-        /// <summary>Rotation in degrees.</summary>
         public float Angle { get; set; }
 
         public float AngleInRadians
@@ -75,7 +69,6 @@ namespace Evtero.Models
 
         private Transformation _worldTransform;
 
-        /// <summary>The world transform (its Origin is this node's), ref-able so draws can hand its fields on by ref.</summary>
         public ref Transformation WorldTransform
         {
             get { return ref _worldTransform; }
@@ -83,11 +76,8 @@ namespace Evtero.Models
 
         public Color WorldColor { get; private set; }
 
-        /// <summary>The V3 node whose model this is (none for a model standing alone).</summary>
         internal global::Evtero.Scene.V3.AbstractNode Owner { get; set; }
 
-        /// <summary>Works out the world transform and color of the owning node from its parents' (the facelift top
-        /// panel asks so for its coins' place before the scene has been updated).</summary>
         public void CalculateWorldParams()
         {
             var parent = Owner?.Parent?.TransformModel;
@@ -95,7 +85,6 @@ namespace Evtero.Models
             CalculateWorldParams(parent);
         }
 
-        /// <summary>Works out the world transform and color from the parent's (null for a root).</summary>
         public void CalculateWorldParams(TransformModel parent)
         {
             var local = Matrix2D.CreateRotation(AngleInRadians);
@@ -110,14 +99,12 @@ namespace Evtero.Models
             WorldColor = Color.Multiply(_color, parent.WorldColor);
         }
 
-        /// <summary>Takes world values worked out elsewhere (an older-generation scene object hosting a V3 node).</summary>
         internal void SetWorldParams(Vector2D position, Matrix2D transform, Color color)
         {
             WorldTransform = new Transformation(position, transform);
             WorldColor = color;
         }
 
-        /// <summary>A point of this node's local space (the space of its children) in world space.</summary>
         public Vector2D TransformVector(Vector2D local)
         {
             var world = WorldTransform;
@@ -129,7 +116,6 @@ namespace Evtero.Models
             return TransformVector(local);
         }
 
-        /// <summary>A world point in this node's local space (the space of its children).</summary>
         public Vector2D InvertTransformVector(Vector2D world)
         {
             var transform = WorldTransform;

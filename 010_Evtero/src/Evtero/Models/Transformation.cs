@@ -1,6 +1,5 @@
 namespace Evtero.Models
 {
-    /// <summary>A node's place on screen: where its origin lands and the rotation/scale matrix applied around it.</summary>
     public struct Transformation
     {
         public Vector2D Position;

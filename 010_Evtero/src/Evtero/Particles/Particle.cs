@@ -1,9 +1,5 @@
 namespace Evtero.Particles
 {
-    /// <summary>
-    /// One live particle of a particle system: where it is (relative to the emitter's world place when it was
-    /// emitted), how it moves, and its colour, size, rotation and sprite frame, each with its change per second.
-    /// </summary>
     public class Particle
     {
         public Vector2D Origin;
@@ -26,7 +22,6 @@ namespace Evtero.Particles
 
         public float TimeToLive;
 
-        /// <summary>The particle's place in the emitter's reference space.</summary>
         public Vector2D WorldPosition
         {
             get { return Origin + Position; }

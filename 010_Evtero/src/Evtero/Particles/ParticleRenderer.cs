@@ -4,16 +4,10 @@ using Evtero.Sprite;
 
 namespace Evtero.Particles
 {
-    /// <summary>
-    /// Draws a particle system's live particles with a sprite frame sheet: each particle is its current frame,
-    /// centred on its place (taken from the reference position), turned by its rotation, scaled to its size and
-    /// tinted by its colour times the object's colour.
-    /// </summary>
     public class ParticleRenderer
     {
         private const float DegreesToRadians = (float)(Math.PI / 180.0);
 
-        /// <summary>Draws the particles; true when at least one was drawn.</summary>
         public bool Render(Vector2D referencePosition, ColorF color, AbstractParticleSystem particleSystem,
             SpriteFrameSheet frameSheet, SpriteBatchManager manager)
         {

@@ -2,11 +2,6 @@ using Evtero.Graphics;
 
 namespace Evtero.Particles
 {
-	/// <summary>
-	/// A particle emitter as a particles resource describes it (PexParticleProvider reads it from a .pex file):
-	/// emission, motion, size, rotation and colour ranges (each a value and its variance), the texture and the blending.
-	/// Angles are in degrees, clockwise (y down, as the engine draws).
-	/// </summary>
 	public class ParticleResource
 	{
 		public string Texture { get; set; }

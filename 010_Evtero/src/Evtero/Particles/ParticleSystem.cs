@@ -3,12 +3,6 @@ using System.Collections.Generic;
 
 namespace Evtero.Particles
 {
-    /// <summary>
-    /// The point emitter of Evtero's particle scene objects (gravity mode): particles start at the emitter with
-    /// a random life, direction, speed, colour, size, rotation and frame around the set values, fall with gravity,
-    /// accelerate away from (radial) and around (tangential) their start point, and change colour, size, rotation
-    /// and frame evenly over their life.
-    /// </summary>
     public class ParticleSystem : AbstractParticleSystem
     {
         private const float DegreesToRadians = (float)(Math.PI / 180.0);
@@ -173,7 +167,6 @@ namespace Evtero.Particles
             return value < 0 ? 0 : (value > 1 ? 1 : value);
         }
 
-        // A random number in [-1, 1).
         private float NextSigned()
         {
             return (float)(_random.NextDouble() * 2.0 - 1.0);

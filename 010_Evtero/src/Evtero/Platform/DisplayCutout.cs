@@ -1,9 +1,5 @@
 namespace Evtero.Platform
 {
-	/// <summary>
-	/// The part of the screen a notch (a display cutout) covers, as the device reports it: the insets, in pixels,
-	/// from each edge inside which nothing is hidden. A display without a cutout has all four insets zero.
-	/// </summary>
 	public struct DisplayCutout
 	{
 		public static readonly DisplayCutout None = new DisplayCutout(0, 0, 0, 0);

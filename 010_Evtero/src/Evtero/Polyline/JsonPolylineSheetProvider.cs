@@ -5,12 +5,6 @@ using Newtonsoft.Json.Linq;
 
 namespace Evtero.Polyline
 {
-    /// <summary>
-    /// Reads a polyline sheet from its JSON file:
-    /// {"lines":[{"points":[{"point":{"x":0,"y":0},"color":{"r":255,"g":0,"b":0,"a":255}}, ...]}, ...]},
-    /// bare or as the "resource" of a content file ({"header":{"type":"PolylineSheet"},"resource":{...}}).
-    /// A point without a color is white; a file that is not such JSON gives null.
-    /// </summary>
     public class JsonPolylineSheetProvider : IResourceProvider
     {
         public PolylineSheet GetPolylineSheet(Stream stream)

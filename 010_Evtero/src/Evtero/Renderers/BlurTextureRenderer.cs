@@ -3,11 +3,6 @@ using Evtero.Graphics;
 
 namespace Evtero.Renderers
 {
-	/// <summary>
-	/// A BlurNode's renderer: blurs Texture into a target of Size with Evtero's two-pass blur (BlurRenderer), reaching
-	/// HorizontalRadius x HorizontalMultiplier texels across and VerticalRadius x VerticalMultiplier down, and hands the
-	/// blurred texture to TextureReady. It renders when Dirty (then clears it), or on every render in Dynamic mode.
-	/// </summary>
 	public class BlurTextureRenderer : IDisposable
 	{
 		private readonly BlurRenderer _blur;
@@ -37,13 +32,11 @@ namespace Evtero.Renderers
 
 		public RenderTargetRendererMode Mode { get; set; }
 
-		/// <summary>The last blurred texture; null before the first pass.</summary>
 		public Texture2D OutputTexture
 		{
 			get { return _blur.IsInitialized ? _blur.OutputTexture : null; }
 		}
 
-		/// <summary>One pass when due; false when nothing was rendered (not due, no texture or no size).</summary>
 		public bool Render()
 		{
 			if (!Dirty && Mode != RenderTargetRendererMode.Dynamic)

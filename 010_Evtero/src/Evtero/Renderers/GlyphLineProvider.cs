@@ -1,6 +1,5 @@
 namespace Evtero.Renderers
 {
-    /// <summary>What a text line renderer lays out (as GlyphBlockProvider for a block): the text shown.</summary>
     public sealed class GlyphLineProvider
     {
         private readonly TextLineRenderer _renderer;
@@ -10,7 +9,6 @@ namespace Evtero.Renderers
             _renderer = renderer;
         }
 
-        /// <summary>The text laid out on the line.</summary>
         public string Text
         {
             get { return _renderer.VisualText; }

@@ -3,11 +3,6 @@ using Evtero.Graphics;
 
 namespace Evtero.Renderers
 {
-    /// <summary>
-    /// Draws a node's children into its own texture (TargetTexture) instead of the screen. The texture has Size (or
-    /// the CoordinateSystem's size when Size is empty) and is made anew only when that changes. Each finished pass
-    /// raises TextureReady with the texture. On the GL stand-in a pass binds the target, clears it and binds the screen back.
-    /// </summary>
     public class RenderTargetRenderer : IDisposable
     {
         private RenderTarget2D _target;
@@ -16,7 +11,6 @@ namespace Evtero.Renderers
 
         public RenderTargetRendererMode Mode { get; set; }
 
-        /// <summary>The part of the children's space that is drawn into the texture.</summary>
         public Rectangle CoordinateSystem { get; set; }
 
         public Size Size { get; set; }
@@ -26,7 +20,6 @@ namespace Evtero.Renderers
             get { return _target; }
         }
 
-        /// <summary>One pass into the target; false when there is no device or nothing to draw into (an empty size).</summary>
         public bool Render(IGraphicsDevice device)
         {
             var size = Size.IsZero ? CoordinateSystem.Size : Size;

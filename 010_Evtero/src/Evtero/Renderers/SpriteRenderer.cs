@@ -3,9 +3,6 @@ using Evtero.Sprite;
 
 namespace Evtero.Renderers
 {
-    /// <summary>
-    /// Shows one frame of a sprite frame sheet in a box of Size, placed by StretchMode and the alignments.
-    /// </summary>
     public class SpriteRenderer : AbstractSpriteRenderer
     {
         private readonly Graphics.Sprite _sprite = new Graphics.Sprite();
@@ -18,13 +15,10 @@ namespace Evtero.Renderers
 
         public VAlignment VerticalAlignment { get; set; }
 
-        /// <summary>Whether the stretch may scale the sprite up, down or both (Both unless set).</summary>
         public StretchDirection StretchDirection { get; set; }
 
-        /// <summary>Whether what falls outside the Size box is cut off.</summary>
         public bool ClipToBounds { get; set; }
 
-        /// <summary>Draws the frame into the sprite batch as the older generation's Sprite does (None and Center: its own size).</summary>
         public bool Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, ISpriteBatchDrawer spriteBatch)
         {
             _sprite.SpriteFrameSheet = SpriteFrameSheet;

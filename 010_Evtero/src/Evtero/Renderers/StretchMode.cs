@@ -1,6 +1,5 @@
 namespace Evtero.Renderers
 {
-    /// <summary>How a sprite fills its renderer's Size.</summary>
     public enum StretchMode
     {
         None,

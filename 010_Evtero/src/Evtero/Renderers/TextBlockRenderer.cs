@@ -4,12 +4,6 @@ using Evtero.TextUtils;
 
 namespace Evtero.Renderers
 {
-    /// <summary>
-    /// A block of text wrapped word by word at the width of its Size (line breaks kept); its bounds are
-    /// the widest line (at least the Size's width) by the lines' heights. A MarkupCreator, when given, reads the text
-    /// first: what is laid out is its shown text (DisplayText, tags taken out), and MarkUp holds its coloured spans.
-    /// GlyphBlockProvider.Changed tells when the laid-out block may have changed.
-    /// </summary>
     public class TextBlockRenderer : TextRenderer
     {
         private static readonly StringTokenizer Tokenizer = new StringTokenizer();
@@ -35,7 +29,6 @@ namespace Evtero.Renderers
             }
         }
 
-        /// <summary>The text as the markup creator read it (the text as written when there is none).</summary>
         public MarkUp MarkUp
         {
             get
@@ -46,7 +39,6 @@ namespace Evtero.Renderers
             }
         }
 
-        /// <summary>The text laid out: the text with its markup taken out.</summary>
         public string DisplayText
         {
             get { return MarkUp.Text; }
@@ -57,7 +49,6 @@ namespace Evtero.Renderers
             get { return DisplayText; }
         }
 
-        /// <summary>The size the formatted block takes (the wrapped lines' bounds).</summary>
         public Size FormatBounds
         {
             get { return TextBounds; }
@@ -72,7 +63,6 @@ namespace Evtero.Renderers
             return _formater.FormatLines(Tokenizer.Tokenize(text), Context, Size, false).Bounds;
         }
 
-        /// <summary>Draws the wrapped lines into the quad batch, each line below the one before by its advance.</summary>
         public override void Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, Graphics.Batching.QuadBatch quadBatch)
         {
             if (string.IsNullOrEmpty(DisplayText))

@@ -2,23 +2,17 @@ using System.Text;
 
 namespace Evtero.Renderers
 {
-    /// <summary>
-    /// The line of an editable text field: typed characters are added while the text is shorter than MaxLength
-    /// (0: no limit) and BackSpace takes the last one off; Watermark is the hint shown (DisplayText) while the text is empty.
-    /// </summary>
     public class TextEditLineRenderer : TextLineRenderer
     {
         public int MaxLength { get; set; }
 
         public string Watermark { get; set; }
 
-        /// <summary>What the field shows: the text, or the watermark while there is no text.</summary>
         public string DisplayText
         {
             get { return string.IsNullOrEmpty(Text) ? Watermark ?? string.Empty : Text; }
         }
 
-        /// <summary>Adds a typed character; false when MaxLength is reached.</summary>
         public bool Append(char symbol)
         {
             var text = Text;
@@ -28,7 +22,6 @@ namespace Evtero.Renderers
             return true;
         }
 
-        /// <summary>Takes the last character off; false when the text is empty.</summary>
         public bool Backspace()
         {
             var text = Text;

@@ -3,11 +3,6 @@ using Evtero.Graphics;
 
 namespace Evtero.Renderers
 {
-    /// <summary>
-    /// Keeps a text and the glyph map it is shown with; TextBounds is worked out from the glyph metrics
-    /// (again after the text, the glyph map, its glyphs or the Size change). Size is the box the text is laid in.
-    /// TextChanged gets the new text. Draw puts its glyphs' quads into the frame's quad batch.
-    /// </summary>
     public abstract class TextRenderer : ITextRenderer
     {
         private readonly GlyphMapRenderContext _context;
@@ -21,7 +16,6 @@ namespace Evtero.Renderers
         {
         }
 
-        /// <summary>A renderer laying its text out with the given context (a scene object's own).</summary>
         protected TextRenderer(GlyphMapRenderContext context)
         {
             _context = context;
@@ -49,7 +43,6 @@ namespace Evtero.Renderers
             }
         }
 
-        /// <summary>The text as it is drawn (a renderer that reads markup takes its tags out).</summary>
         public virtual string VisualText
         {
             get { return Text; }
@@ -99,7 +92,6 @@ namespace Evtero.Renderers
             set { _context.UseAdvance = value; MarkDirty(); }
         }
 
-        /// <summary>Width and height the text takes with the current glyph map.</summary>
         public Size TextBounds
         {
             get
@@ -115,15 +107,12 @@ namespace Evtero.Renderers
 
         protected abstract Size MeasureText(string text);
 
-        /// <summary>Draws the laid-out text into the quad batch, one quad per glyph.</summary>
         public abstract void Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, Graphics.Batching.QuadBatch quadBatch);
 
-        /// <summary>Called each time the laid-out text may have changed (text, glyph map, box, spacing).</summary>
         protected virtual void OnLayoutChanged()
         {
         }
 
-        /// <summary>Marks the laid-out text for measuring again (a subclass's own layout settings changed).</summary>
         protected void Invalidate()
         {
             MarkDirty();

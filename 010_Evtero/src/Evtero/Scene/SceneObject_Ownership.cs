@@ -2,8 +2,6 @@ using System;
 
 namespace Evtero.Scene
 {
-    // Disposables a scene object owns (content manager resources of the scenes it was built from): they are
-    // disposed after it, through the game's DisposeCollector.
     public partial class SceneObject
     {
         public T AddOwnerhip<T>(T obj) where T : IDisposable

@@ -3,8 +3,6 @@ using Evtero.Scene.V3;
 
 namespace Evtero.Scene
 {
-    // Breadth-first search by id as V3 callers make it on a scene root: through the scene objects and on into the
-    // V3 nodes they host, so the match nearest to this object wins.
     public partial class SceneObject
     {
         public T BfSearch<T>(FastString id) where T : class
@@ -36,7 +34,6 @@ namespace Evtero.Scene
             return BfSearch<AbstractNode>(id);
         }
 
-        /// <summary>Collects pattern{startIndex}, pattern{startIndex + 1}, ... (each the nearest by id) until one is missing.</summary>
         public IList<T> GetAllChildByPattern<T>(string pattern, int startIndex = 0) where T : class
         {
             var list = new List<T>();

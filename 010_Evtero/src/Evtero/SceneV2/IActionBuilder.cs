@@ -4,7 +4,6 @@ using Evtero.SceneV2.Resource;
 
 namespace Evtero.SceneV2
 {
-	/// <summary>Builds the actions a scene's resources describe for a component (kept per resource type, extendable).</summary>
 	public interface IActionBuilder
 	{
 		void RegisterFunction(Type type, Func<object, GameComponent, ActionsResource, AbstractIntervalAction> func);

@@ -3,7 +3,6 @@ using Evtero.SceneV2.Resource;
 
 namespace Evtero.SceneV2
 {
-	/// <summary>Builds the rendering effect a scene's effects resource names (its effects' interfaces joined into one effect).</summary>
 	public interface IEffectBuilder
 	{
 		Effect BuildEffect(EffectsResource resource);

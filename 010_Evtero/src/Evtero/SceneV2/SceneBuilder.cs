@@ -6,11 +6,6 @@ using Evtero.SceneV2.Resource;
 
 namespace Evtero.SceneV2
 {
-	/// <summary>
-	/// Builds scene objects from a scene description (SceneResource: the scene's objects by name). An object's "type"
-	/// names its class (full or short name, a SceneObject; none: SceneObject); its children are nested descriptions or
-	/// names of other objects of the same scene; its "properties" are set by name (the type's PropertyMap). The objects it makes load their content through the content manager given.
-	/// </summary>
 	public class SceneBuilder
 	{
 		private readonly Game _game;
@@ -22,7 +17,6 @@ namespace Evtero.SceneV2
 			_contentManager = contentManager;
 		}
 
-		/// <summary>The object of that name in the scene, with its children; null when the scene has no such object.</summary>
 		public T BuildSceneObject<T>(FastString name, SceneResource scene) where T : SceneObject
 		{
 			object resource;

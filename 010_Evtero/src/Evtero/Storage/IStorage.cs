@@ -3,9 +3,6 @@ using System.IO;
 
 namespace Evtero.Storage
 {
-	/// <summary>
-	/// A tree of named streams (a directory, a zip file, a web folder).
-	/// </summary>
 	public interface IStorage : IDisposable
 	{
 		string GetDirectoryName(string path);
@@ -16,7 +13,6 @@ namespace Evtero.Storage
 
 		bool StreamExists(string name);
 
-		/// <summary>The stream of the name, or null when there is none.</summary>
 		Stream OpenStream(string name);
 
 		StorageEntry[] GetEntries();

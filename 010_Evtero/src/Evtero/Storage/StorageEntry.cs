@@ -1,8 +1,5 @@
 namespace Evtero.Storage
 {
-	/// <summary>
-	/// A file or directory of a storage, by its path.
-	/// </summary>
 	public class StorageEntry
 	{
 		public enum EntryType
@@ -26,8 +23,6 @@ namespace Evtero.Storage
 			get { return System.IO.Path.GetFileName(Path.TrimEnd('/', '\\')); }
 		}
 
-		// Entries are equal by kind and path: a storage's listing (a SetArray) holds each directory once, however many
-		// files of it the package names.
 		public override bool Equals(object obj)
 		{
 			var other = obj as StorageEntry;

@@ -11,9 +11,6 @@ namespace Evtero.Threading
 			return environment.ManagedThreadID == Thread.CurrentThread.ManagedThreadId;
 		}
 
-		/// <summary>
-		/// Runs the action on the environment's thread and waits for it (runs it at once when already there).
-		/// </summary>
 		public static void Marshal(this IThreadEnvironment environment, Action action)
 		{
 			if (environment.IsCurrent() || environment.SynchronizationContext == null)
@@ -22,9 +19,6 @@ namespace Evtero.Threading
 				environment.SynchronizationContext.Send(o => action(), null);
 		}
 
-		/// <summary>
-		/// Posts the action to the environment's thread; the task ends when the action has run.
-		/// </summary>
 		public static Task MarshalAsync(this IThreadEnvironment environment, Action action)
 		{
 			var completion = new TaskCompletionSource<bool>();
@@ -47,17 +41,11 @@ namespace Evtero.Threading
 			return completion.Task;
 		}
 
-		/// <summary>
-		/// The same with a state handed to the action (MessagingService hands its completion source).
-		/// </summary>
 		public static Task MarshalAsync<TState>(this IThreadEnvironment environment, Action<TState> action, TState state)
 		{
 			return environment.MarshalAsync(() => action(state));
 		}
 
-		/// <summary>
-		/// await environment.ToThis() continues on the environment's thread.
-		/// </summary>
 		public static SwitchAwaitable ToThis(this IThreadEnvironment environment)
 		{
 			return new SwitchAwaitable(environment.SynchronizationContext);
@@ -68,9 +56,6 @@ namespace Evtero.Threading
 			return environment.ToThis();
 		}
 
-		/// <summary>
-		/// await environment.Switch() continues on the environment's thread (at once when already there).
-		/// </summary>
 		public static SwitchContext.Awaitable Switch(this IThreadEnvironment environment)
 		{
 			return SwitchContext.To(environment);

@@ -3,10 +3,6 @@ using System.Runtime.CompilerServices;
 
 namespace Evtero.Utils
 {
-	/// <summary>
-	/// Reference counting for a stream shared by several owners (e.g. a downloaded asset held by a repository and
-	/// shown by views): each owner adds a reference, and the last Release disposes the stream.
-	/// </summary>
 	public static class StreamExtensions
 	{
 		private sealed class Counter

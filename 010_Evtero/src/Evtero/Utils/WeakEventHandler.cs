@@ -2,7 +2,6 @@ using System;
 
 namespace Evtero.Utils
 {
-	// Evtero.WeakEventHandler under the name newer callers import it by (Evtero.Utils): the same handlers.
 	public static class WeakEventHandler
 	{
 		public static WeakEventHandler<S, T> Make<S, T>(S source, T target, Action<T> action, Action<S, Action> unsubscribe)

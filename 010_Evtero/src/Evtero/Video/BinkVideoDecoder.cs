@@ -4,11 +4,6 @@ using Bink;
 
 namespace Evtero.Video
 {
-	/// <summary>
-	/// The decoder of the machines' Bink videos (.bik), over RAD's Bink library (stubs/Bink stands in for the native one):
-	/// the video's size, frame count, frame rate and alpha plane from the file, and each frame decoded into the
-	/// VideoFrame's planes.
-	/// </summary>
 	public sealed class BinkVideoDecoder : IVideoDecoder
 	{
 		private readonly BinkFile _file;
@@ -26,7 +21,6 @@ namespace Evtero.Video
 			get { return _description; }
 		}
 
-		/// <summary>A decoder for the Bink file in <paramref name="stream"/>, or null when the stream holds no Bink video.</summary>
 		public static BinkVideoDecoder FromStream(Stream stream)
 		{
 			var file = BinkFile.Open(stream);

@@ -3,12 +3,6 @@ using System.IO;
 
 namespace Evtero.Video
 {
-	/// <summary>
-	/// The stream a streaming video node reads its video from: a reading stream over a source its owner assigns and
-	/// reassigns (ReAssign) while the node lives, so the node keeps one stream object for its decoder. Reads go to the
-	/// source in blocks through a buffer. The source belongs to whoever assigned it: closing this stream (a decoder
-	/// closes the stream it read) ends the reading of the source but leaves the source open for its owner to dispose.
-	/// </summary>
 	public sealed class VideoBufferedStream : Stream
 	{
 		public const int DefaultBufferSize = 64 * 1024;
@@ -32,7 +26,6 @@ namespace Evtero.Video
 			_buffer = new byte[bufferSize];
 		}
 
-		/// <summary>The source now assigned; null when none is.</summary>
 		public Stream Source
 		{
 			get { lock (_sync) return _source; }
@@ -43,7 +36,6 @@ namespace Evtero.Video
 			get { lock (_sync) return _source != null; }
 		}
 
-		/// <summary>Reads from <paramref name="source"/> from its start (when it can seek) or from where it is; null takes the source away.</summary>
 		public void ReAssign(Stream source)
 		{
 			lock (_sync)
@@ -125,7 +117,6 @@ namespace Evtero.Video
 			}
 		}
 
-		/// <summary>Whether the reading came to the source's end (or there is no source).</summary>
 		public bool EndReached
 		{
 			get
@@ -174,7 +165,6 @@ namespace Evtero.Video
 			throw new NotSupportedException("The video stream is read-only");
 		}
 
-		// Closing ends this reading (what was buffered is dropped) and leaves the source to its owner.
 		protected override void Dispose(bool disposing)
 		{
 			lock (_sync)

@@ -2,11 +2,6 @@ using System;
 
 namespace Evtero.Video
 {
-	/// <summary>
-	/// Where a streamed (adaptive bitrate) video is read from: its url, and the bitrate, in bits a second, at which the
-	/// player starts before it adapts to the connection (0: the player chooses). A new description starts at
-	/// DefaultInitialBitrate, which the video player settings set for the whole app.
-	/// </summary>
 	public sealed class VideoDataSourceDescription
 	{
 		private static uint _defaultInitialBitrate;

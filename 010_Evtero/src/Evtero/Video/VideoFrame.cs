@@ -4,11 +4,6 @@ using Evtero.Graphics;
 
 namespace Evtero.Video
 {
-	/// <summary>
-	/// One decoded video picture as textures: FrameTexture is the full-size Y plane, U and V the half-size chroma
-	/// planes, A the alpha plane (null when the video has none). The planes are made blank (black, opaque) for the
-	/// description they are made for; a decoder fills them and sets FrameNumber.
-	/// </summary>
 	public sealed class VideoFrame : IDisposable
 	{
 		public VideoFrame(IGraphicsDevice device, VideoDescription description)
@@ -31,7 +26,6 @@ namespace Evtero.Video
 				A = CreatePlane(device, Width, Height, 255);
 		}
 
-		/// <summary>The Y plane: what a renderer draws, with U, V (and A) bound by the effect binder.</summary>
 		public Texture2D FrameTexture { get; private set; }
 
 		public Texture2D U { get; private set; }
@@ -40,7 +34,6 @@ namespace Evtero.Video
 
 		public Texture2D A { get; private set; }
 
-		/// <summary>Texture coordinates of the chroma planes against the Y plane's.</summary>
 		public Vector2D UVTexCoordScale { get; set; }
 
 		public int Width { get; private set; }
@@ -49,10 +42,8 @@ namespace Evtero.Video
 
 		public bool HasAlpha { get; private set; }
 
-		/// <summary>The frame of the video the planes hold, -1 while nothing is decoded into them.</summary>
 		public int FrameNumber { get; set; }
 
-		/// <summary>Whether the planes fit a video of that description (else the owner makes a new frame).</summary>
 		public bool Fits(VideoDescription description)
 		{
 			return description != null && Width == (int)description.FrameWidth && Height == (int)description.FrameHeight &&

@@ -3,10 +3,6 @@ using Evtero.Graphics;
 
 namespace Evtero.Video
 {
-	/// <summary>
-	/// The binder of planar YUV frames: they are drawn through IYUVConversion, the Y plane as the drawn texture and
-	/// U, V (and A) bound to the effect.
-	/// </summary>
 	public class VideoFrameEffectBinder : IVideoFrameEffectBinder
 	{
 		public static readonly IVideoFrameEffectBinder DefaultBinder = new VideoFrameEffectBinder();

@@ -5,18 +5,8 @@ using Evtero.Graphics;
 
 namespace Evtero.Video
 {
-	/// <summary>
-	/// Decoded video frames handed to a video sprite by number (VideoSpriteSceneObject.Frame): it decodes the frame
-	/// asked for and the ones after it, keeping up to DefaultVideoBufferLevel (as it was when the source was made)
-	/// decoded frames, reusing the planes of those that fell behind. The decoder is not the source's own: sprites of
-	/// the same video share one (SceneObjectsOptimizer), and whoever replaces it disposes it.
-	/// </summary>
 	public sealed class VideoFrameSource : IDisposable
 	{
-		/// <summary>
-		/// How many decoded frames a frame source keeps, the one shown and those after it (lower on devices short of
-		/// memory).
-		/// </summary>
 		public static int DefaultVideoBufferLevel = 5;
 
 		private readonly IGraphicsDevice _device;
@@ -41,16 +31,11 @@ namespace Evtero.Video
 				if (value == _decoder)
 					return;
 				_decoder = value;
-				// What the frames hold was decoded from the other video.
 				foreach (var frame in _frames)
 					frame.FrameNumber = -1;
 			}
 		}
 
-		/// <summary>
-		/// Frame <paramref name="frameNumber"/> of the video (kept within its frames); null when there is no decoder,
-		/// no frame, or no graphics device.
-		/// </summary>
 		public VideoFrame GetFrame(int frameNumber)
 		{
 			var decoder = _decoder;
@@ -95,7 +80,6 @@ namespace Evtero.Video
 			return null;
 		}
 
-		// A frame holding none of the frames from firstWanted on that the source keeps, fitted to the description.
 		private VideoFrame TakeFree(int firstWanted, VideoDescription description)
 		{
 			for (int i = 0; i < _frames.Count; i++)

@@ -3,12 +3,6 @@ using Evtero.Ext;
 
 namespace Evtero.Video
 {
-	/// <summary>
-	/// Plays a video decoder's frames with time: started, it moves on by the frames the frame pulse's milliseconds
-	/// cover at the video's frame rate, loops when Loop is set, else stops on the last frame and raises Done. The
-	/// player owns its decoder (a decoder it is given replaces and disposes the one before) and the frame it decodes
-	/// into, which it makes on the drawing side (CurrentFrame) with the platform's graphics device.
-	/// </summary>
 	public class VideoPlayer : IDisposable
 	{
 		private readonly object _sync = new object();
@@ -21,7 +15,6 @@ namespace Evtero.Video
 
 		private VideoFrame _frame;
 
-		// The place in the video, in frames (the whole part is the frame shown); -1 while nothing is shown.
 		private float _position = -1f;
 
 		private bool _playing;
@@ -59,10 +52,6 @@ namespace Evtero.Video
 			}
 		}
 
-		/// <summary>
-		/// The frame shown now, decoded into the player's frame; null when there is no decoder, nothing has been
-		/// started since it was set, or there is no graphics device to hold the planes.
-		/// </summary>
 		public VideoFrame CurrentFrame
 		{
 			get
@@ -93,7 +82,6 @@ namespace Evtero.Video
 			}
 		}
 
-		/// <summary>Plays from frame <paramref name="frame"/>; a player with nothing to play is done at once.</summary>
 		public void Start(int frame = 0)
 		{
 			bool done;
@@ -115,20 +103,17 @@ namespace Evtero.Video
 				RaiseDone();
 		}
 
-		/// <summary>Stops where it is, the frame shown staying; not done.</summary>
 		public void Stop()
 		{
 			lock (_sync)
 				_playing = false;
 		}
 
-		/// <summary>Whether the player is moving through its frames now.</summary>
 		public bool IsPlaying
 		{
 			get { lock (_sync) return _playing; }
 		}
 
-		/// <summary>Plays on from the frame shown (after Stop); a player that was never started starts at its first frame.</summary>
 		public void Resume()
 		{
 			bool start;
@@ -142,7 +127,6 @@ namespace Evtero.Video
 				Start();
 		}
 
-		/// <summary>Ends the playing at once on the last frame, and is done if it was playing.</summary>
 		public void Finish()
 		{
 			bool wasPlaying;

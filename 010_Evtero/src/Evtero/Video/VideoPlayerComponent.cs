@@ -3,11 +3,6 @@ using Evtero.Media;
 
 namespace Evtero.Video
 {
-	/// <summary>
-	/// The player part of a VideoPlayerNode: the platform's native streamed-video player (null when the platform
-	/// registers no INativeVideoPlayerProvider: streamed video is not supported there) and the source it plays.
-	/// The source is opened when the node is initialized, and at once when it is changed after that.
-	/// </summary>
 	public class VideoPlayerComponent : IDisposable
 	{
 		private VideoDataSourceDescription _sourceDescription;
@@ -40,7 +35,6 @@ namespace Evtero.Video
 			}
 		}
 
-		/// <summary>Hands the source to the player, once; nothing without a player or a source.</summary>
 		public void Open()
 		{
 			_openRequested = true;
@@ -50,7 +44,6 @@ namespace Evtero.Video
 			Player.Open(_sourceDescription);
 		}
 
-		/// <summary>The size a frame is drawn at: its picture's size in the texture.</summary>
 		public void CalculateRenderSize(VideoPlayerFrame frame, out Size size)
 		{
 			if (frame == null)

@@ -2,7 +2,6 @@ using System;
 
 namespace Evtero.Video
 {
-	/// <summary>Why a native video player failed: the player's message and, when there is one, the exception beneath it.</summary>
 	public sealed class VideoPlayerError
 	{
 		public VideoPlayerError(string message, Exception exception = null)

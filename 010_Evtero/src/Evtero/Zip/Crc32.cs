@@ -1,6 +1,5 @@
 namespace Evtero.Zip
 {
-    /// <summary>CRC-32 (the zip/PNG polynomial 0xEDB88320), fed in pieces.</summary>
     public class Crc32
     {
         private static readonly uint[] Table = BuildTable();

@@ -4,7 +4,6 @@ namespace Evtero.Zip
 {
     public static class StreamExtensions
     {
-        /// <summary>CRC-32 of the rest of the stream, read in pieces of <paramref name="bufferSize"/> bytes.</summary>
         public static uint CalculateCrc32(this Stream stream, int bufferSize)
         {
             var crc = new Crc32();

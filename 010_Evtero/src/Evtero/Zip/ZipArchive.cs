@@ -7,9 +7,6 @@ using IOCompression = System.IO.Compression;
 
 namespace Evtero.Zip
 {
-    /// <summary>
-    /// A zip archive read from a stream: its entries by name (case-sensitive or not) and a test of its integrity.
-    /// </summary>
     public class ZipArchive : IEnumerable<ZipArchiveEntry>, IDisposable
     {
         private IOCompression.ZipArchive _archive;
@@ -39,17 +36,12 @@ namespace Evtero.Zip
             return _entries.TryGetValue(name, out entry) ? entry : null;
         }
 
-        /// <summary>The entry's data, or null when the archive has no such entry.</summary>
         public Stream OpenStream(string name)
         {
             var entry = GetEntry(name);
             return entry != null ? entry.OpenStream() : null;
         }
 
-        /// <summary>
-        /// Whether the archive reads whole: every file entry decompresses and, when <paramref name="checkCrc"/>,
-        /// its data matches the CRC-32 stored for it.
-        /// </summary>
         protected bool TestEntries(bool checkCrc)
         {
             try

@@ -2,7 +2,6 @@ using System.IO;
 
 namespace Evtero.Zip
 {
-    /// <summary>A file or directory of a <see cref="ZipArchive"/>.</summary>
     public class ZipArchiveEntry
     {
         private readonly System.IO.Compression.ZipArchiveEntry _entry;
@@ -12,7 +11,6 @@ namespace Evtero.Zip
             _entry = entry;
         }
 
-        /// <summary>Full path of the entry inside the archive.</summary>
         public string Name
         {
             get { return _entry.FullName; }

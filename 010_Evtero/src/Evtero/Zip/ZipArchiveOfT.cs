@@ -2,7 +2,6 @@ using System.IO;
 
 namespace Evtero.Zip
 {
-    /// <summary>A <see cref="ZipArchive"/> whose integrity test is chosen by <typeparamref name="TStrategy"/>.</summary>
     public class ZipArchive<TStrategy> : ZipArchive where TStrategy : IZipStrategy, new()
     {
         private readonly TStrategy _strategy = new TStrategy();

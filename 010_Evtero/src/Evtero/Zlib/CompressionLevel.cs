@@ -1,6 +1,5 @@
 namespace Evtero.Zlib
 {
-	/// <summary>zlib's compression levels: 0 stores, 1 is the fastest, 9 the smallest (EventSender deflates at 5).</summary>
 	public enum CompressionLevel
 	{
 		Level0 = 0,

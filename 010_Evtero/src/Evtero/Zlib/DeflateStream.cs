@@ -4,10 +4,6 @@ using System.IO.Compression;
 
 namespace Evtero.Zlib
 {
-	/// <summary>
-	/// Writes the data deflated into the inner stream, at zlib's level and wrapping (InflateStream reads it back); closing
-	/// it ends the deflated data. The inner stream stays open.
-	/// </summary>
 	public class DeflateStream : Stream
 	{
 		private readonly Stream _deflater;

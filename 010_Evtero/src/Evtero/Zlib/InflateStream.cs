@@ -4,11 +4,6 @@ using System.IO.Compression;
 
 namespace Evtero.Zlib
 {
-	/// <summary>
-	/// Reads inflated data from a deflated stream, zlib's windowBits telling the wrapping as inflateInit2 does:
-	/// 8..15 a zlib stream (header and Adler-32), -8..-15 raw deflate, 16+ (24..31) gzip, 32+ (40..47) zlib or gzip
-	/// found from the header. The inner stream stays open.
-	/// </summary>
 	public class InflateStream : Stream
 	{
 		private readonly Stream _inflater;
@@ -30,7 +25,6 @@ namespace Evtero.Zlib
 				return new GZipStream(stream, CompressionMode.Decompress, true);
 			if (windowBits >= 40 && windowBits <= 47)
 			{
-				// automatic header detection: gzip starts with 0x1f 0x8b, else zlib
 				var first = stream.ReadByte();
 				var second = stream.ReadByte();
 				if (first < 0 || second < 0)
@@ -60,7 +54,6 @@ namespace Evtero.Zlib
 
 		public override int Read(byte[] buffer, int offset, int count)
 		{
-			// fill the buffer as far as the data goes, as the readers of whole headers expect
 			int total = 0;
 			while (total < count)
 			{
@@ -98,7 +91,6 @@ namespace Evtero.Zlib
 			base.Dispose(disposing);
 		}
 
-		// the two header bytes read for detection, then the rest of the stream
 		private sealed class ConcatStream : Stream
 		{
 			private readonly Stream _first;

@@ -1,7 +1,6 @@
 namespace Evtero.Scene.Resource
 {
-    // Members named by ActionBuilder; order (values) chosen: no file of the first commit gives it.
-    // How an Interpolation<T> moves between its frames (ActionBuilder picks the interpolation function by it).
+    // order (values) chosen: no file of the first commit gives it
     public enum InterpolationType
     {
         None,

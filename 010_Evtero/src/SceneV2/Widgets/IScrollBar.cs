@@ -1,6 +1,5 @@
 namespace Evtero.SceneV2.Widgets
 {
-    /// <summary>A scroll bar of a scroll area: shown while scrolling, told the viewport/content sizes and the content position.</summary>
     public interface IScrollBar
     {
         void Show();

@@ -1,4 +1,3 @@
-// MiniGame334's Round0 imports this namespace (another engine version's name) but uses none of its types; declared for the using directive.
 namespace NewMinigameEngine.GameSurface
 {
 }

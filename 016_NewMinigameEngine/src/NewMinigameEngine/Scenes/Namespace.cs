@@ -1,4 +1,3 @@
-// MiniGame269's TaleRoundBase imports this namespace (another engine version's name) but uses none of its types; declared for the using directive.
 namespace NewMinigameEngine.Scenes
 {
 }

@@ -2,7 +2,6 @@ using Evtero.Actions;
 
 namespace ReelsEngine.BaseGame
 {
-	/// <summary>Does nothing until a caller sets Skip (reel stopped, popup closed...); then it is done.</summary>
 	public class WaitAction : AbstractIntervalAction
 	{
 		public bool Skip { get; set; }

@@ -7,23 +7,15 @@ using Evtero.Scene.V3;
 
 namespace ReelsEngine
 {
-	/// <summary>
-	/// What the newer (V3 node) icon models share: an icon of the art is wrapped in a reference node put in its place
-	/// (the reels draw the wrapper), an animated icon's actions of the given names are gathered on the wrapper as one
-	/// parallel action each (and the last one also as "repeated"), and an icon's sound is its sound node. An icon scene
-	/// that is an older scene object hosted in V3 (SceneObjectNode) is searched through that scene object.
-	/// </summary>
 	public abstract class IconModelBase
 	{
 		private const string RepeatedActionName = "repeated";
 
-		/// <summary>The icon wrapped in a reference node standing where the icon stood (no animation gathered).</summary>
 		protected ReferenceNode WrapIcon(ContainerNode icon)
 		{
 			return Wrap(icon);
 		}
 
-		/// <summary>The icon wrapped in a reference node standing where the icon stood, with the named animations gathered on it.</summary>
 		protected ReferenceNode WrapIcon(AbstractNode icon, params string[] animationNames)
 		{
 			var result = Wrap(icon);
@@ -37,7 +29,6 @@ namespace ReelsEngine
 			return result;
 		}
 
-		/// <summary>Gathers the actions of that name in the icon's tree into one parallel action on the icon (also kept as "repeated").</summary>
 		protected virtual void CollectActions(AbstractNode icon, string animationName)
 		{
 			var actions = new List<AbstractIntervalAction>();
@@ -48,7 +39,6 @@ namespace ReelsEngine
 			icon.Actions[RepeatedActionName] = new RepeatAction(action);
 		}
 
-		/// <summary>The sound node of a sound of the art: the node itself, or the older sound scene object a hosted scene stands for.</summary>
 		protected virtual SoundPlayerNode GetSound(AbstractNode sound)
 		{
 			if (sound == null)
@@ -85,7 +75,6 @@ namespace ReelsEngine
 			return null;
 		}
 
-		/// <summary>The node of that id in the scene (searching an older hosted scene object through its host); null if none.</summary>
 		protected static AbstractNode FindNode(AbstractNode scene, string id)
 		{
 			if (scene == null)
@@ -116,7 +105,6 @@ namespace ReelsEngine
 			}
 			else if (host != null && host.SceneObject.SceneParent != null)
 			{
-				// an older icon in an older scene: the wrapper takes its place there
 				var sceneParent = host.SceneObject.SceneParent;
 				result.AddChild(host.SceneObject);
 				sceneParent.AddChild(result);

@@ -2,10 +2,6 @@ using System.Collections.Generic;
 
 namespace ReelsEngine
 {
-	/// <summary>
-	/// What the newer icon models ask of any icon model: how many icons a reel can show. A model answers by the icons
-	/// it maps: one more than the highest icon index among its static and animated icons (0 when it has none).
-	/// </summary>
 	public static class IconModelExtensions
 	{
 		public static int IconCount(this IIconModel iconModel, int reelIndex)

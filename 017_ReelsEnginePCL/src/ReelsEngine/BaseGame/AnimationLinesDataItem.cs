@@ -3,7 +3,6 @@ using ReelsEngine.Lines;
 
 namespace ReelsEngine.BaseGame
 {
-    /// <summary>One step of a win animation: the lines drawn, the icons animated, and the reels held by wilds.</summary>
     public class AnimationLinesDataItem
     {
         public readonly List<ColoringLine> LinesBatch = new List<ColoringLine>();

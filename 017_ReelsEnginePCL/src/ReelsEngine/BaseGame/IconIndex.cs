@@ -1,13 +1,11 @@
 namespace ReelsEngine.BaseGame
 {
-    /// <summary>An icon on the reels: its reel, its line, and the drawable it shows. Equal when these three are.</summary>
     public class IconIndex
     {
         public int Reel;
         public int Line;
         public int DrawableIndex;
         public bool IsAnimated;
-        /// <summary>Whether showing this icon in a win plays the win sound (TalesAndFables' scatter lines set it).</summary>
         public bool WinSound;
 
         public IconIndex(int reel, int line, int drawableIndex, bool isAnimated = true, bool winSound = false)

@@ -4,10 +4,6 @@ using System.Threading;
 
 namespace RemoteResources
 {
-    /// <summary>
-    /// The synchronization context of a ThreadWithContext: Post queues work and wakes the thread, Send waits for it
-    /// (or runs at once on the working thread); Process runs what is queued, on the working thread.
-    /// </summary>
     public class ThreadSyncronizationContext : SynchronizationContext
     {
         private readonly ManualResetEventSlim _waitHandle;

@@ -5,7 +5,6 @@ using System.Linq;
 
 namespace RemoteResources
 {
-    /// <summary>Items by priority: TryDequeue takes the greatest by the comparison (of equal ones, the first enqueued).</summary>
     public class PriorityQueue<T> : IEnumerable<T>
     {
         private readonly Comparison<T> _comparison;
@@ -43,7 +42,6 @@ namespace RemoteResources
             return true;
         }
 
-        /// <summary>Takes out the first item matching; default when none does.</summary>
         public T Remove(Func<T, bool> predicate)
         {
             int index = _items.FindIndex(i => predicate(i));

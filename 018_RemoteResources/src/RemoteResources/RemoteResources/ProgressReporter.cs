@@ -4,7 +4,6 @@ using System.Linq;
 
 namespace RemoteResources
 {
-    /// <summary>Keeps each bundle's download state and reports the state changes and the active download's progress.</summary>
     public class ProgressReporter<TBundleId> : IProgressReporter
     {
         private readonly Dictionary<TBundleId, ProgressState> _states = new Dictionary<TBundleId, ProgressState>();
@@ -13,7 +12,6 @@ namespace RemoteResources
         public event Action<TBundleId[], ProgressState> ProgressStateChanged = delegate { };
         public event Action<TBundleId, float> ProgressChanged = delegate { };
 
-        /// <summary>The bundle's state and done part: the active download's progress, 1 once done, else 0.</summary>
         public Progress<TBundleId> GetState(TBundleId bundleId)
         {
             ProgressState state;
@@ -52,7 +50,6 @@ namespace RemoteResources
             ProgressStateChanged(ids, state);
         }
 
-        /// <summary>The bundle now downloading, whose progress Report sends.</summary>
         public void SetActiveProgress(IDownloadableBundle<TBundleId> bundle)
         {
             _activeBundle = bundle;

@@ -1,6 +1,5 @@
 namespace RemoteResources
 {
-    /// <summary>A file of a bundle to download: downloaded when Offset has reached Size.</summary>
     public abstract class RemoteResource<TBundleId> : IDownloadable<TBundleId>
     {
         public virtual string Url { get; set; }

@@ -3,7 +3,6 @@ using System.Linq;
 
 namespace RemoteResources
 {
-    /// <summary>The resources downloaded together under one id (a game, an assets package).</summary>
     public class RemoteResourceBundle<TBundleId, TResource> : IDownloadableBundle<TBundleId>
         where TResource : IDownloadable<TBundleId>
     {
@@ -11,7 +10,6 @@ namespace RemoteResources
 
         public List<TResource> Resources { get; set; } = new List<TResource>();
 
-        /// <summary>Downloaded part of the whole bundle's size, 0..1.</summary>
         public float Progress
         {
             get

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace RemoteResources
 {
-    /// <summary>The known bundles by id.</summary>
     public class RemoteResourceBundleRepository<TBundleId, TResource>
         where TBundleId : IEquatable<TBundleId>
         where TResource : IDownloadable<TBundleId>

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 
 namespace RemoteResources
 {
-    /// <summary>Hands out each bundle's resources from the definitions list at RemoteResourcesUrl, once Initialize has read it.</summary>
     public abstract class RemoteResourceProvider<TBundleId, TBundle> : IRemoteResourceProvider<TBundleId, TBundle>
         where TBundle : IDownloadable<TBundleId>, ICanClone<TBundle>
     {
@@ -22,7 +21,6 @@ namespace RemoteResources
 
         public abstract string RemoteResourcesUrl { get; }
 
-        /// <summary>Downloads the definitions list; a failed download throws and keeps the list read before.</summary>
         public async Task Initialize()
         {
             string json;

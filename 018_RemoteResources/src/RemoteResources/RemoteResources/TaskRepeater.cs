@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 
 namespace RemoteResources
 {
-    /// <summary>Runs an async step again and again on a ThreadWithContext while awake; Sleep stops it after the current step.</summary>
     public class TaskRepeater : IDisposable
     {
         private readonly Func<Task> _step;

@@ -2,8 +2,6 @@ using Evtero;
 
 namespace SYDENOR.Common.SocialNetwork
 {
-	// The addresses of the players' avatars (any player's by id, the current player's) at a size, and the social network's
-	// way of making them (a stand-in when the network has none).
 	public interface IUserAvatarProvider
 	{
 		string GetUserAvatarUri(string userId, Size size);

@@ -1,9 +1,5 @@
 namespace SYDENOR.Common.SocialNetwork
 {
-	/// <summary>
-	/// A player's avatar as a notification shows it: the player's social id and the social network's way of
-	/// making an avatar address at a size (IUserAvatarProvider.GetUserAvatarUriDelegateOrStub).
-	/// </summary>
 	public class UserAvatarModel
 	{
 		private readonly UserAvatarUriDelegate _getAvatarUri;

@@ -6,9 +6,6 @@ using Core.Storage;
 
 namespace Core.Cache
 {
-    /// <summary>
-    /// Files cached on disk under a hash of their key (e.g. a URL); a file older than the lifetime has expired.
-    /// </summary>
     public class CacheManager
     {
         private static readonly TimeSpan DefaultLifetime = TimeSpan.FromDays(7);
@@ -37,7 +34,6 @@ namespace Core.Cache
             }
         }
 
-        /// <summary>True when the file is cached and has not expired.</summary>
         public bool IsValidFileExists(string hash)
         {
             lock (_lock)
@@ -47,7 +43,6 @@ namespace Core.Cache
             }
         }
 
-        /// <summary>Opens the cached file for reading; null when it is missing or expired.</summary>
         public Stream Open(string hash)
         {
             lock (_lock)
@@ -56,7 +51,6 @@ namespace Core.Cache
             }
         }
 
-        /// <summary>Stores the content under the hash (replacing what was there).</summary>
         public void Save(string hash, byte[] content)
         {
             lock (_lock)
@@ -69,7 +63,6 @@ namespace Core.Cache
             }
         }
 
-        /// <summary>Removes the cached file; false when there was none.</summary>
         public bool RemoveFile(string hash)
         {
             lock (_lock)

@@ -5,10 +5,6 @@ using System.Threading.Tasks;
 
 namespace Core.Cache
 {
-    /// <summary>
-    /// HTTP handler that answers GET requests from the <see cref="CacheManager"/> while the cached copy is valid,
-    /// and stores each successful download there (unless told to reload, the cache is read first).
-    /// </summary>
     public class CachingHandler : DelegatingHandler
     {
         private readonly CacheManager _cacheManager;

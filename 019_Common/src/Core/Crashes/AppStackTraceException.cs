@@ -2,10 +2,6 @@ using System;
 
 namespace Core.Crashes
 {
-    /// <summary>
-    /// An application error reported with a stack trace captured by the caller (e.g. a freeze detected elsewhere),
-    /// which it shows instead of the throw site's.
-    /// </summary>
     public class AppStackTraceException : AppException
     {
         private readonly string _stackTrace;

@@ -1,6 +1,5 @@
 namespace Core.Crashes
 {
-    /// <summary>One stored crash report.</summary>
     public class Crash
     {
         public Crash(string description, string stackTrace)

@@ -4,10 +4,6 @@ using System.Linq;
 
 namespace Core.Crashes
 {
-    /// <summary>
-    /// Keeps crash reports in the platform storage, one file each (a description line, then the exception text),
-    /// until a sender has delivered them. <see cref="Current"/> is the app's collector, set by the platform's crash handler.
-    /// </summary>
     public class CrashCollector
     {
         private const string Extension = ".crash";
@@ -28,7 +24,6 @@ namespace Core.Crashes
 
         public static CrashCollector Current { get; set; }
 
-        /// <summary>Stores every exception the reporter reports.</summary>
         public void SubscribeOnReporter(IExceptionReporter reporter)
         {
             reporter.ExceptionReported += e => Collect(e);
@@ -39,7 +34,6 @@ namespace Core.Crashes
             _handledThreadTypeReader = reader;
         }
 
-        /// <summary>Stores a report of the exception; returns its id.</summary>
         public string Collect(Exception exception)
         {
             var description = new StringWriter();
@@ -61,7 +55,6 @@ namespace Core.Crashes
             return name;
         }
 
-        /// <summary>OutOfMemoryException when the exception or one of its inner exceptions is one.</summary>
         public static HandledType GetHandledType(Exception exception)
         {
             for (var e = exception; e != null; e = e.InnerException)
@@ -74,7 +67,6 @@ namespace Core.Crashes
             return HandledType.Exception;
         }
 
-        /// <summary>Ids of the stored crashes, oldest first.</summary>
         public string[] GetCrashIds()
         {
             lock (_lock)
@@ -83,7 +75,6 @@ namespace Core.Crashes
             }
         }
 
-        /// <summary>The stored crash, or null when there is none under the id.</summary>
         public Crash GetCrash(string crashId)
         {
             lock (_lock)

@@ -3,7 +3,6 @@ using System.IO;
 
 namespace Core.Crashes
 {
-    /// <summary>Writes an exception and its inner exceptions as crash-report text ("Type: message" then the stack).</summary>
     public class ExceptionWriter
     {
         protected virtual string NoStackTrace => "(no stack trace)";

@@ -2,7 +2,6 @@ using System;
 
 namespace Core.Crashes
 {
-    /// <summary>The kind of thread an exception was handled on (written into the crash description).</summary>
     [Flags]
     public enum HandledThreadType
     {

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 
 namespace Core.Crashes
 {
-    /// <summary>Sends the stored crash reports to a crash service.</summary>
     public interface ICrashSender
     {
         event Action<string> CrashSending;
@@ -14,7 +13,6 @@ namespace Core.Crashes
 
         ICrashSender Configure(CrashCollector crashCollector);
 
-        /// <summary>Sends every stored crash; returns how many were sent.</summary>
         Task<int> Send();
 
         Task<bool> Send(string stackTrace, string description, string userId = null);

@@ -2,7 +2,6 @@ using System.IO;
 
 namespace Core.Crashes
 {
-    /// <summary>Files of the crash reports, by name.</summary>
     public interface IPlatformStorage
     {
         Stream OpenRead(string fileName);
@@ -11,7 +10,6 @@ namespace Core.Crashes
 
         bool Exists(string fileName);
 
-        /// <summary>Names (without extension) of the files matching the pattern.</summary>
         string[] GetFileNames(string fileNamePattern = null);
 
         bool Delete(string fileName);

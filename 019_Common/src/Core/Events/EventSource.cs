@@ -4,9 +4,6 @@ using System.Threading;
 
 namespace Core.Events
 {
-    /// <summary>
-    /// An event as an object: subscribers are called, in order of subscription, each time it is raised.
-    /// </summary>
     public class EventSource : IDisposable
     {
         private readonly object _lock = new object();
@@ -20,7 +17,6 @@ namespace Core.Events
             }
         }
 
-        /// <summary>Subscribes until the token is cancelled.</summary>
         public void SubscribeWithCancellation(Action handler, CancellationToken cancellationToken)
         {
             if (cancellationToken.IsCancellationRequested) return;

@@ -4,10 +4,6 @@ using System.Threading;
 
 namespace Core.Events
 {
-    /// <summary>
-    /// An <see cref="EventSource{T}"/> that keeps every raised value: a subscriber "with replay" first gets
-    /// the past values in order, then the new ones.
-    /// </summary>
     public class HistoricalEventSource<T> : EventSource<T>
     {
         private readonly object _historyLock = new object();
@@ -43,7 +39,6 @@ namespace Core.Events
             cancellationToken.Register(() => Unsubscribe(handler));
         }
 
-        /// <summary>Forgets the raised values.</summary>
         public void Clear()
         {
             lock (_historyLock)

@@ -3,10 +3,6 @@ using System.Threading;
 
 namespace Core.Events
 {
-    /// <summary>
-    /// An <see cref="EventSource"/> that remembers that it was raised: a subscriber "with replay" that comes
-    /// after the event is called at once, so it cannot miss an event that already happened.
-    /// </summary>
     public class HistoricalEventSource : EventSource
     {
         private readonly object _historyLock = new object();
@@ -39,7 +35,6 @@ namespace Core.Events
             cancellationToken.Register(() => Unsubscribe(handler));
         }
 
-        /// <summary>Forgets that the event was raised.</summary>
         public void Clear()
         {
             lock (_historyLock)

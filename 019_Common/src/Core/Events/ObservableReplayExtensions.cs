@@ -6,12 +6,6 @@ using Evtero;
 
 namespace Core.Events
 {
-    /// <summary>
-    /// SubscribeWithReplayWithCancellation, SubscribeWithReplay and Unsubscribe, as other versions' callers use them on an
-    /// event aggregator's subjects (RootEventAggregator.DataReceived, the machines' ViewPortOffset, SessionTrackingService):
-    /// the handler first gets the values the subject has already sent (its aggregator's connected replay, registered by
-    /// RegisterReplay), then each new one, until the token is cancelled or Unsubscribe is called with the same handler.
-    /// </summary>
     public static class ObservableReplayExtensions
     {
         private static readonly ConditionalWeakTable<object, object> Replays = new ConditionalWeakTable<object, object>();
@@ -19,7 +13,6 @@ namespace Core.Events
         private static readonly ConditionalWeakTable<object, Dictionary<Delegate, List<IDisposable>>> Subscriptions =
             new ConditionalWeakTable<object, Dictionary<Delegate, List<IDisposable>>>();
 
-        /// <summary>Names the replay of a subject (what it has sent since the replay was connected).</summary>
         public static void RegisterReplay<T>(IObservable<T> subject, IObservable<T> replay)
         {
             Replays.Remove(subject);
@@ -35,22 +28,17 @@ namespace Core.Events
             cancellationToken.Register(() => Remove(source, handler, subscription));
         }
 
-        /// <summary>What the subject sent before (when its aggregator keeps a replay of it), then what it sends;
-        /// Unsubscribe(handler) or disposing the result ends it.</summary>
         public static IDisposable SubscribeWithReplay<T>(this IObservable<T> source, Action<T> handler)
         {
             object replay;
             return Track(source, Replays.TryGetValue(source, out replay) ? (IObservable<T>)replay : source, handler);
         }
 
-        /// <summary>A handler subscription without the replay, that Unsubscribe(handler) can end.</summary>
         public static IDisposable SubscribeHandler<T>(this IObservable<T> source, Action<T> handler)
         {
             return Track(source, source, handler);
         }
 
-        /// <summary>A handler that takes no value (subjects of Unit): called on each value the subject sends, until the
-        /// token is disposed.</summary>
         public static SubscriptionToken SubscribeWithToken<T>(this IObservable<T> source, Action handler)
         {
             if (handler == null) throw new ArgumentNullException(nameof(handler));
@@ -73,13 +61,10 @@ namespace Core.Events
                 list.Add(subscription);
             }
 
-            // the replay may call the handler at once, and the handler may unsubscribe itself: the subscription is
-            // listed before it starts
             subscription.Set(ObservableExtensions.Subscribe(observable, handler));
             return subscription;
         }
 
-        /// <summary>Ends the last subscription of the handler on the source.</summary>
         public static void Unsubscribe<T>(this IObservable<T> source, Action<T> handler)
         {
             if (handler == null) return;

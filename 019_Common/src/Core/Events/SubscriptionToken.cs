@@ -3,10 +3,6 @@ using System.Threading;
 
 namespace Core.Events
 {
-    /// <summary>
-    /// A handler's subscription to an aggregator's subject, as SubscribeWithToken hands it out
-    /// (MachinesEventAggregatorAdapter keeps them): disposing it ends the subscription, once.
-    /// </summary>
     public sealed class SubscriptionToken : IDisposable
     {
         private IDisposable _subscription;

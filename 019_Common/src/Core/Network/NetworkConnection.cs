@@ -5,9 +5,7 @@ namespace Core.Network
         None,
         Wifi,
         Cellular,
-        // another version's name of no network interface (IdServiceDecorator)
         No = None,
-        // another version's name of the wifi connection (IdServiceWithNetworkDecorator)
         WiFi = Wifi,
     }
 }

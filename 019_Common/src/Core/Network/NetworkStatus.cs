@@ -1,6 +1,5 @@
 namespace Core.Network
 {
-    /// <summary>The device's connection at one moment: how it is connected, and the cellular generation.</summary>
     public struct NetworkStatus
     {
         public NetworkStatus(NetworkConnection connection, MobileNetworkType type = MobileNetworkType.Unknown)

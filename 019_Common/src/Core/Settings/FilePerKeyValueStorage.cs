@@ -4,9 +4,6 @@ using Core.Storage;
 
 namespace Core.Settings
 {
-    /// <summary>
-    /// Key-value storage on disk: each key is one file in the directory (named by the key), holding the serialized value.
-    /// </summary>
     public class FilePerKeyValueStorage : IKeyValueStorage
     {
         private readonly object _lock = new object();

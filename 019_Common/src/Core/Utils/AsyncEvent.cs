@@ -5,9 +5,6 @@ using System.Threading.Tasks;
 
 namespace Core.Utils
 {
-    /// <summary>
-    /// An event whose handlers return tasks: Fire awaits each handler in turn.
-    /// </summary>
     public class AsyncEvent
     {
         private Func<Task> _fired = () => TaskUtils.CompletedTask;

@@ -2,7 +2,6 @@ using System;
 
 namespace Core.Utils
 {
-    /// <summary>Holds several disposables (e.g. event bus subscriptions) and disposes them all at once, once.</summary>
     public class CompositeDisposable : IDisposable
     {
         private IDisposable[] _disposables;

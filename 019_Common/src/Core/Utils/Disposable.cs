@@ -2,7 +2,6 @@ using System;
 
 namespace Core.Utils
 {
-    /// <summary>Runs the given action when disposed (e.g. an event unsubscription), once.</summary>
     public class Disposable : IDisposable
     {
         private Action _action;

@@ -6,12 +6,6 @@ using XLog;
 
 namespace Core.Utils
 {
-    /// <summary>
-    /// A named sequence of steps (e.g. what the lobby shows after login, one popup after another). Run performs
-    /// them in the order they were added, each after the previous one has finished. Once the stop token is
-    /// cancelled no further step starts and the flow ends quietly; a step that fails stops the flow, and Run ends
-    /// with that step's exception.
-    /// </summary>
     public class Flow
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(Flow));

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 namespace Core.Utils
 {
-    // Keeps made objects for reuse: TakeOne hands back a returned one, or makes a new one by the factory;
-    // Dispose disposes the objects the pool still holds.
     public class ObjectPool<T> : IDisposable where T : class
     {
         private readonly Func<T> _factory;

@@ -10,10 +10,6 @@ namespace Core.Utils
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(TaskExtensions));
 
-        /// <summary>
-        /// Observes the task's fault (logged) so a task nobody awaits never raises an unobserved exception;
-        /// a task that returns a task (Task.Factory.StartNew of an async method) has its inner task observed too.
-        /// </summary>
         public static Task AvoidUnobserved(this Task task)
         {
             task.ContinueWith(t =>
@@ -30,18 +26,11 @@ namespace Core.Utils
             return task;
         }
 
-        /// <summary>
-        /// Runs the function on a background thread (<see cref="AsyncOps.TryOnBackgroundThread{T}"/>).
-        /// </summary>
         public static Task<OperationResult<T>> TryOnBackgroundThread<T>(this Func<T> func, CancellationToken cancellationToken)
         {
             return AsyncOps.TryOnBackgroundThread(func, cancellationToken);
         }
 
-        /// <summary>
-        /// The task's result, unless it matches <paramref name="dontReturn"/>: then the awaiting flow never resumes
-        /// (a cancelled load ends the flow that waited for it).
-        /// </summary>
         public static async Task<T> DontReturnIf<T>(this Task<T> task, Func<T, bool> dontReturn)
         {
             T result = await task;

@@ -4,10 +4,6 @@ using System.Threading.Tasks;
 
 namespace Core.Utils
 {
-    /// <summary>
-    /// Runs queued work at most N at a time (e.g. parallel downloads); work cancelled while waiting or running
-    /// ends with the given cancelled result instead of an exception.
-    /// </summary>
     public class TaskQueuer
     {
         private readonly SemaphoreSlim _slots;

@@ -4,9 +4,6 @@ using System.Threading.Tasks;
 
 namespace Core.Utils
 {
-    /// <summary>
-    /// Task helpers: background runs that are counted (pending/running), and tasks made from events, callbacks and tokens.
-    /// </summary>
     public static class TaskUtils
     {
         private static int _pendingTasks;
@@ -71,12 +68,10 @@ namespace Core.Utils
                     Interlocked.Decrement(ref _runningTasks);
                 }
             }, cancellationToken, options, TaskScheduler.Default);
-            // a task cancelled before it started never ran its body: take it off the pending count
             task.ContinueWith(t => { if (started == 0) Interlocked.Decrement(ref _pendingTasks); }, TaskContinuationOptions.ExecuteSynchronously);
             return task;
         }
 
-        /// <summary>Completes the first time the event fires (then unsubscribes); cancelled by the token.</summary>
         public static Task FromEvent(Action<Action> subscribe, Action<Action> unsubscribe, CancellationToken cancellationToken = default(CancellationToken))
         {
             var handlers = new System.Collections.Generic.Dictionary<Action<bool>, Action>();
@@ -86,7 +81,6 @@ namespace Core.Utils
                 cancellationToken);
         }
 
-        /// <summary>Completes with the argument of the first firing of the event (then unsubscribes); cancelled by the token.</summary>
         public static Task<T> FromEvent<T>(Action<Action<T>> subscribe, Action<Action<T>> unsubscribe, CancellationToken cancellationToken = default(CancellationToken))
         {
             var tcs = new TaskCompletionSource<T>();
@@ -115,7 +109,6 @@ namespace Core.Utils
             return tcs.Task;
         }
 
-        /// <summary>Starts the work, handing it a callback; the task completes when the work calls it back.</summary>
         public static Task FromCallback(Action<Action> start)
         {
             var tcs = new TaskCompletionSource<bool>();
@@ -123,14 +116,12 @@ namespace Core.Utils
             return tcs.Task;
         }
 
-        /// <summary>Yields once, then throws <see cref="OperationCanceledException"/> if the token is cancelled.</summary>
         public static async Task InterruptIfCanceled(CancellationToken cancellationToken)
         {
             await Task.Yield();
             cancellationToken.ThrowIfCancellationRequested();
         }
 
-        /// <summary>A task that completes when the token is cancelled.</summary>
         public static Task FromCancellationToken(this CancellationToken cancellationToken)
         {
             var tcs = new TaskCompletionSource<bool>();
@@ -138,16 +129,12 @@ namespace Core.Utils
             return tcs.Task;
         }
 
-        /// <summary>
-        /// A task that completes when the token is cancelled; the abandoned <paramref name="observedTask"/>'s failure is observed so it is not lost unhandled.
-        /// </summary>
         public static Task FromCancellationToken(this CancellationToken cancellationToken, Task observedTask)
         {
             observedTask.ContinueWith(t => t.Exception, TaskContinuationOptions.OnlyOnFaulted);
             return FromCancellationToken(cancellationToken);
         }
 
-        /// <summary>A token source cancelled as soon as the task completes (in any way).</summary>
         public static CancellationTokenSource CancelOnTaskCompletedSource(Task task)
         {
             var source = new CancellationTokenSource();

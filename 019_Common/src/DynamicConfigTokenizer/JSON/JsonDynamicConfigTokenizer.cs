@@ -7,10 +7,6 @@ using Newtonsoft.Json.Linq;
 
 namespace DynamicConfigTokenizer.JSON
 {
-    /// <summary>
-    /// Reads a JSON document: nested objects give key paths "a:b:c"; arrays stay whole as List&lt;object&gt; of
-    /// values and Dictionary&lt;object, object&gt; for objects.
-    /// </summary>
     public class JsonDynamicConfigTokenizer : IDynamicConfigTokenizer
     {
         public IEnumerable<KeyValuePair<string, object>> Tokenize(Stream stream)

@@ -6,10 +6,6 @@ using YamlDotNet.Serialization;
 
 namespace DynamicConfigTokenizer.YAML
 {
-    /// <summary>
-    /// Reads a YAML document (the stage and proxy lists): nested mappings give key paths "a:b:c"; sequences stay
-    /// whole as List&lt;object&gt; of values and Dictionary&lt;object, object&gt; for mappings; scalars stay strings.
-    /// </summary>
     public class YamlDynamicConfigTokenizer : IDynamicConfigTokenizer
     {
         public IEnumerable<KeyValuePair<string, object>> Tokenize(Stream stream)

@@ -17,13 +17,11 @@ namespace EventBus.Extensions
             publisher.Publish(topic, eventName, new SimpleData());
         }
 
-        /// <summary>Calls the handler on every event of topic/eventName, whatever it carries.</summary>
         public static IDisposable SubscribeSimple(this IEventBusSubscriber subscriber, string topic, string eventName, Action handler)
         {
             return subscriber.Subscribe<object>(topic, eventName, data => handler());
         }
 
-        /// <summary>PublishRequest that never throws: a failed or cancelled request gives default.</summary>
         public static async Task<TResponse> PublishRequestSafe<TResponse>(this IEventBusPublisher publisher, string topic, string eventName,
             object arg = null, CancellationToken token = default(CancellationToken))
         {
@@ -46,8 +44,6 @@ namespace EventBus.Extensions
             }
         }
 
-        /// <summary>Publishes a request that carries nothing and waits for its answer; a failed or cancelled
-        /// request is logged and swallowed (the task ends without throwing).</summary>
         public static Task PublishSimpleRequestSafe(this IEventBusPublisher publisher, string topic, string eventName,
             CancellationToken token = default(CancellationToken))
         {

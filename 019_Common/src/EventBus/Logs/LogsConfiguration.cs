@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace EventBus.Logs
 {
-    /// <summary>Which levels the bus logs per topic; a topic without a setting logs every level.</summary>
     public class LogsConfiguration
     {
         private readonly Dictionary<string, LogLevel> _topics = new Dictionary<string, LogLevel>();

@@ -5,10 +5,6 @@ using EventBus.Events.Data;
 
 namespace EventBus.Request
 {
-    /// <summary>
-    /// A request in flight. Task ends with the response; when cancelled (token, Dispose, or nobody answers) it ends
-    /// with default and IsCanceled is set; a failing responder fails the Task.
-    /// </summary>
     public sealed class Request<T> : IDisposable
     {
         private readonly TaskCompletionSource<T> _completion = new TaskCompletionSource<T>(TaskCreationOptions.RunContinuationsAsynchronously);

@@ -3,7 +3,6 @@ using System.Threading;
 
 namespace EventBus.Request
 {
-    /// <summary>What PublishRequest puts on the bus: the argument and how to answer. The first responder takes it.</summary>
     internal sealed class RequestMessage
     {
         private readonly Action<object> _complete;

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 
 namespace Messaging.Stomp
 {
-    /// <summary>How to open the STOMP session: the transport's own connect data, the virtual host, the CONNECT
-    /// frame's other headers (login, passcode...) and the destinations to subscribe to once connected.</summary>
     public sealed class StompConnectData<TTransportConnectData>
     {
         public StompConnectData(TTransportConnectData transportConnectData, string host,

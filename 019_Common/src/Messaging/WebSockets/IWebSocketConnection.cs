@@ -7,7 +7,6 @@ namespace Messaging.WebSockets
 {
     public interface IWebSocketConnection : IConnection<WebSocketConnectData, WebSocketDisconnectData>
     {
-        /// <summary>Raised for each whole message the server sends.</summary>
         event Action<WebSocketMessage> MessageReceived;
 
         Task Send(string text, CancellationToken cancellationToken);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace Messaging.WebSockets
 {
-    /// <summary>Where to open the WebSocket and the headers of its handshake request.</summary>
     public sealed class WebSocketConnectData
     {
         public WebSocketConnectData(Uri uri, IDictionary<string, string> headers = null)

@@ -1,6 +1,5 @@
 namespace Messaging.WebSockets
 {
-    /// <summary>Why the client closes the WebSocket (sent in the close frame).</summary>
     public sealed class WebSocketDisconnectData
     {
         public WebSocketDisconnectData(string reason = null)

@@ -5,9 +5,6 @@ using SyncPclStorage;
 
 namespace SYDENOR.Common.Env
 {
-    /// <summary>
-    /// The settings providers' key-value storage on the app's storage: each key is one file in the directory, holding the value as JSON.
-    /// </summary>
     public class FilePerKeyValueStorage : IKeyValueStorage
     {
         private readonly object _lock = new object();

@@ -2,7 +2,6 @@ using System;
 
 namespace SYDENOR.Common.Env
 {
-    /// <summary>The platform's full-screen mode.</summary>
     public interface IFullScreen
     {
         event Action<bool> ModeChanged;

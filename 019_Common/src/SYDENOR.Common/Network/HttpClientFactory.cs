@@ -6,7 +6,6 @@ using Core.Http;
 
 namespace SYDENOR.Common.Network
 {
-    /// <summary>Makes HttpClients whose handlers go through the configured proxy.</summary>
     public class HttpClientFactory
     {
         private readonly IProxyConfigurator _proxyConfigurator;
@@ -19,8 +18,6 @@ namespace SYDENOR.Common.Network
             _proxyConfigurator = proxyConfigurator;
         }
 
-        /// <summary>The later form (HttpModule): handlers from the handler factory, passed through the delegating
-        /// handlers in their order, and clients with the HTTP settings' timeout.</summary>
         public HttpClientFactory(IProxyConfigurator proxyConfigurator, IHttpMessageHandlerFactory handlerFactory,
             IHttpSettingsProvider settingsProvider, IEnumerable<IDelegatingHandlerFactory> delegatingHandlerFactories)
             : this(proxyConfigurator)
@@ -35,7 +32,6 @@ namespace SYDENOR.Common.Network
             return WithSettings(new HttpClient(GetHandler()));
         }
 
-        /// <summary>A client sending through <paramref name="handler"/>, which passes on to the proxied handler.</summary>
         public HttpClient Create(DelegatingHandler handler)
         {
             handler.InnerHandler = GetHandler();
@@ -47,8 +43,6 @@ namespace SYDENOR.Common.Network
             return CreateHandler();
         }
 
-        /// <summary>The handler factory's handler behind the proxy, wrapped in the delegating handlers (the first
-        /// factory's handler sees a request first).</summary>
         protected HttpMessageHandler CreateHandler()
         {
             var handler = _proxyConfigurator.Configure(_handlerFactory != null ? _handlerFactory.Create() : new HttpClientHandler());

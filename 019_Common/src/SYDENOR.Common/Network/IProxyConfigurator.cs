@@ -3,7 +3,6 @@ using System.Net.Http;
 
 namespace SYDENOR.Common.Network
 {
-    /// <summary>Chooses the HTTP proxy (the system's or one set by hand) and applies it to handlers.</summary>
     public interface IProxyConfigurator
     {
         event Action ProxyChanged;

@@ -9,9 +9,6 @@ using FbPermissions = global::Facebook.Common.Permissions;
 
 namespace SYDENOR.Common.SocialNetwork
 {
-	/// <summary>
-	/// The game's social network on Facebook: ISocialNetwork over the Facebook SDK facade (IFacebook).
-	/// </summary>
 	public class FacebookSocialNetwork : ISocialNetwork
 	{
 		private static readonly Logger Log = LogManager.Default.GetLogger("FacebookSocialNetwork");

@@ -6,7 +6,6 @@ using Core.Utils;
 
 namespace SYDENOR.Common.ThridParty
 {
-    // Every registered third-party dialog source (Facebook login, the social network's native dialogs, ...) as one: a dialog of any of them opens or closes here.
     public class CompositeThirdPartyDialogLifecycleEventProvider : IThirdPartyDialogLifecycleEventProvider
     {
         private readonly IReadOnlyList<IThirdPartyDialogLifecycleEventProvider> _providers;

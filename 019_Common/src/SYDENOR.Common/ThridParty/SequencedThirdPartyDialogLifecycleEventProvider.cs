@@ -4,8 +4,6 @@ using Core.Utils;
 
 namespace SYDENOR.Common.ThridParty
 {
-    // Keeps opening and closing in sequence over dialogs that overlap: opening passes on when the first dialog opens,
-    // closing when the last one open has closed; a close without an open dialog is dropped.
     public class SequencedThirdPartyDialogLifecycleEventProvider : IThirdPartyDialogLifecycleEventProvider
     {
         private readonly IThirdPartyDialogLifecycleEventProvider _provider;
@@ -44,7 +42,6 @@ namespace SYDENOR.Common.ThridParty
             return DialogClosed.Fire();
         }
 
-        // Both the fade and the pause controller dispose the one they share: the second call does nothing.
         public void Dispose()
         {
             if (_disposed)

@@ -2,10 +2,6 @@ using System;
 
 namespace SYDENOR.Common.TinyTween
 {
-	/// <summary>
-	/// Tweens a value from a start to an end over a duration: each Update adds the elapsed time, and the current
-	/// value is the lerp of start and end at the scale function of the share of time passed. Stops at the end.
-	/// </summary>
 	public class Tween<T> : ITween<T>
 		where T : struct
 	{

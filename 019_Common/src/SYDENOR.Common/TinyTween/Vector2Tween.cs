@@ -2,7 +2,6 @@ using Evtero;
 
 namespace SYDENOR.Common.TinyTween
 {
-	/// <summary>A tween of a 2D vector, lerped component by component.</summary>
 	public class Vector2Tween : Tween<Vector2D>
 	{
 		private static Vector2D Lerp(Vector2D start, Vector2D end, float progress)

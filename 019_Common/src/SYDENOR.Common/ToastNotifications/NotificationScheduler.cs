@@ -3,12 +3,6 @@ using XLog;
 
 namespace SYDENOR.Common.ToastNotifications
 {
-	/// <summary>
-	/// Shows toast notifications one at a time: each goes to the presenter registered for its type; while a
-	/// presenter shows one, the next wait in order and the first of them is shown when the presenter says its
-	/// notification was shown. A notification no presenter takes is dropped; a presenter that unregisters while
-	/// showing is hidden and lets the next one through.
-	/// </summary>
 	public class NotificationScheduler
 	{
 		private static readonly Logger Log = LogManager.Default.GetLogger("NotificationScheduler");
@@ -101,7 +95,6 @@ namespace SYDENOR.Common.ToastNotifications
 			next?.Show(nextNotification);
 		}
 
-		// The first waiting notification whose presenter is still registered becomes the one shown.
 		private void TakeNext(out INotificationPresenter next, out INotification nextNotification)
 		{
 			next = null;

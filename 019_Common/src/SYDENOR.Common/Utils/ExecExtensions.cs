@@ -3,9 +3,6 @@ using System.Threading.Tasks;
 
 namespace SYDENOR.Common.Utils
 {
-    /// <summary>
-    /// Exec.AsyncBlock written on the action itself (DrinksOnUsController: responseFunc.AsyncBlock().With(...).Build()).
-    /// </summary>
     public static class ExecExtensions
     {
         public static ExecBuilder<T> AsyncBlock<T>(this Func<Task<T>> action)

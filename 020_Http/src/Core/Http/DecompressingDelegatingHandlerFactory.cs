@@ -9,10 +9,6 @@ using ApiCommunication.Http;
 
 namespace Core.Http
 {
-    /// <summary>
-    /// Makes handlers that ask for the compressed answers the HTTP settings enable (Accept-Encoding gzip/deflate) and
-    /// unpack an answer that comes back still compressed (a platform handler that doesn't decompress itself).
-    /// </summary>
     public class DecompressingDelegatingHandlerFactory : IDelegatingHandlerFactory
     {
         private readonly IHttpSettingsProvider _settingsProvider;

@@ -3,8 +3,6 @@ using System.Net.Http;
 
 namespace Core.Http
 {
-    /// <summary>Lets the handler itself ask for and unpack the compressed answers the HTTP settings enable,
-    /// where the platform's handler can.</summary>
     public class HttpClientHandlerConfigurator : IHttpClientHandlerConfigurator
     {
         private readonly IHttpSettingsProvider _settingsProvider;

@@ -3,7 +3,6 @@ using ApiCommunication.Http;
 
 namespace Core.Http
 {
-    /// <summary>Makes HttpClientHandlers set up by the handler configurator.</summary>
     public class HttpClientHandlerFactory : IHttpMessageHandlerFactory
     {
         private readonly IHttpClientHandlerConfigurator _configurator;

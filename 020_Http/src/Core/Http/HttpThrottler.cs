@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 
 namespace Core.Http
 {
-    /// <summary>Lets HTTP requests go out at most maxRequestsOnAir at a time (in SequencialRequests mode), in the order they asked.</summary>
     public class HttpThrottler
     {
         public static readonly HttpThrottler NullThrottler = new HttpThrottler(HttpServiceMode.ParallelRequests, int.MaxValue);
@@ -25,7 +24,6 @@ namespace Core.Http
             get { lock (_lock) return _requestsOnAir; }
         }
 
-        /// <summary>Waits for a free slot; disposing the result frees it for the next request in line.</summary>
         public Task<IDisposable> AcquireRequestLock(CancellationToken token)
         {
             TaskCompletionSource<IDisposable> waiter;

@@ -9,12 +9,6 @@ using Newtonsoft.Json;
 
 namespace Core.Http
 {
-    /// <summary>
-    /// Builds "name=value&amp;..." from a request: a dictionary's entries, or an object's public fields and properties
-    /// (null values left out; values that aren't plain are sent as JSON). isForm escapes for a form body (space as '+').
-    /// As an instance it appends escaped arguments to a base URI (after its own query, if it has one); isDecoded says
-    /// the base URI is plain text still to be escaped.
-    /// </summary>
     public class UriQueryBuilder : IDisposable
     {
         private StringBuilder _uri;

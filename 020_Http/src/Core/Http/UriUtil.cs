@@ -4,9 +4,6 @@ using System.Net;
 
 namespace Core.Http
 {
-    /// <summary>
-    /// Query strings of links and referrers: "a=1&amp;b=2", "?a=1", or a whole URL (its query is taken).
-    /// </summary>
     public static class UriUtil
     {
         public static Dictionary<string, string> ParseQueryString(string query, bool urlDecode = true)
@@ -56,7 +53,6 @@ namespace Core.Http
             return value == null ? null : WebUtility.UrlDecode(value);
         }
 
-        /// <summary>forUrl: percent-escaped (space as %20); otherwise form-escaped (space as '+').</summary>
         public static string Encode(string value, bool forUrl = true)
         {
             if (value == null)

@@ -1,7 +1,5 @@
 namespace BRITEVEX.Arena.Load
 {
-    // Keys under which the arena load extenders hand each other their results (TaskResultNodeBase.SetResult/GetResult);
-    // each key is the name the extenders of other versions pass as a string ("GamesRepository", "UserInfo", ...).
     public static class RepositoryNames
     {
         public const string BalanceModel = "BalanceModel";

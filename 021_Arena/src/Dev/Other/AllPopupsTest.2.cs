@@ -6,11 +6,6 @@ using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Views.Overlays;
 
 namespace BRITEVEX.Arena.Dev {
-    /// <summary>
-    /// The rest of the service popup's popup tester (AllPopupsTest.cs holds the popups it makes): it is made by
-    /// ServicePopupController for itself, and shows every popup one after the other on the controller's view context,
-    /// each after the previous one closed.
-    /// </summary>
     partial class AllPopupsTest {
         private readonly ControllerBase servicePopupController;
         private readonly IOverlayFactory _overlayFactory;

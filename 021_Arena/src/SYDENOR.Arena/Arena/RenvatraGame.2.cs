@@ -10,12 +10,8 @@ namespace BRITEVEX.Arena
         private IContentProvider _contentProvider;
         private ScreenSettings _screenSettings;
 
-        // The screen as the newer generation's services take it (Game.ScreenSettings): made on first use from what the game's
-        // ScreenController was made from, the adapter's display mode and the resources' height (the package's scene.resolution).
         public ScreenSettings ScreenSettings => _screenSettings ?? (_screenSettings = new ScreenSettings(Platform.DefaultGraphicsAdapter.CurrentDisplayMode, ResourceManager.CoordinateSystemHeight));
 
-        // The content folders of the app's asset package (the package the ResourceManager opens) by key ("DynamicConfig"),
-        // as the newer generation's callers take them (StagesProvider lists the local stage configs); built on first use.
         public IContentProvider ContentProvider
         {
             get

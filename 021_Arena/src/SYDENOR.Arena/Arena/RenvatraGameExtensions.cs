@@ -4,8 +4,6 @@ using XLog;
 
 namespace BRITEVEX.Arena
 {
-    // Closing the app from a controller (LottoBonusControllerBase's terminate message): the game tells its listeners it
-    // closes (OnBeforeClose) and disposes itself, as the platform does when the app is closed.
     public static class RenvatraGameExtensions
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("RenvatraGame");

@@ -11,7 +11,6 @@ using SYDENOR.Common.Network;
 
 namespace ApiCommunication.API
 {
-    // Sends one RPC over HttpService and turns its answer into an ApiResponse: data, error code or exception.
     public class ApiRequestManager : IApiRequestManager
     {
         private const string JsonMediaType = "application/json";
@@ -38,12 +37,6 @@ namespace ApiCommunication.API
             _httpClientConfigurator = httpClientConfigurator;
         }
 
-        /// <summary>
-        /// The older generation's form (021 StageChecker): the request times are logged to the analytics per communicator,
-        /// the answers held and logged as <see cref="BRITEVEX.Shared.ApiCommunication.RenvatraApiLogger"/> does, and
-        /// no-cache requests configured as <see cref="CacheControlHttpClientConfigurator"/> does; the addresses are the
-        /// stage's (BRITEVEX.Shared.UriResolver: the stage config's server paths).
-        /// </summary>
         public ApiRequestManager(IDtoFormatter dtoFormatter, HttpService httpService, BRITEVEX.Shared.UriResolver uriResolver,
             BRITEVEX.Shared.Analytics.RenvatraAnalytics renvatraAnalytics)
             : this(dtoFormatter, httpService, (IApiUriResolver)uriResolver,
@@ -52,7 +45,6 @@ namespace ApiCommunication.API
         {
         }
 
-        // The older generation's forms (ApiBase): error -705 is an answer, not an error.
         public static readonly long[] IgnorableErrorCodes = { -705L };
 
         public async Task<T> MakeRequest<T>(RpcAddress rpcAddress, object request) where T : class
@@ -128,8 +120,6 @@ namespace ApiCommunication.API
             return new ApiResponse<T>(rpcAddress, response, apiResponse, new ApiResponseException(apiResponse.ErrorCode, uri) { Result = responseString });
         }
 
-        // The newer lobby server's calls (LobbyApi): its address, and one call sent as it was made; when no answer
-        // comes, a silent reconnect tries once more before NoResponseException.
         private static readonly RpcAddress JsonCallAddress = new RpcAddress(null, "/");
 
         public string RemoteServiceUri => _uriResolver.Resolve(JsonCallAddress);
@@ -158,12 +148,9 @@ namespace ApiCommunication.API
 
         private HttpRequest CreateHttpRequest(RpcAddress rpcAddress, string uri, object request, Func<object, string> createQuery, string mediaType)
         {
-            // A UniformRequest (the request formers' envelope: ChoosePromoApi, MachineApi) is sent as the fields it holds.
             if (request is SYDENOR.Common.Dal.Model.UniformRequest.UniformRequest uniformRequest)
                 request = uniformRequest.Build();
 
-            // createQuery writes the request's text: the query of a GET or query-placed request, else the body
-            // (of the given media type; the user service sends its DTOs as JSON this way).
             if (createQuery != null && request != null)
             {
                 var text = createQuery(request);

@@ -3,7 +3,6 @@ using System.Net;
 
 namespace ApiCommunication.Exceptions
 {
-    // The older generation's SYDENOR.Common.Network.NoResponseException with the HTTP status, if one came.
     public class NoResponseException : SYDENOR.Common.Network.NoResponseException
     {
         public readonly HttpStatusCode? StatusCode;

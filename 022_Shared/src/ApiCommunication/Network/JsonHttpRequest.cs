@@ -4,7 +4,6 @@ using Core.Http;
 
 namespace ApiCommunication.Network
 {
-    // A request whose DTO travels as a JSON body instead of a form.
     public class JsonHttpRequest : HttpRequest
     {
         private readonly byte[] _body;

@@ -6,11 +6,7 @@ namespace ApiCommunication.Network
         public readonly bool Retryable;
         public readonly bool IsLongTimeRequest;
 
-        // autoSendRequest (PersonalOffersV2Api): the conveyor sends the request again by itself after a lost session's
-        // re-login, which it does for the requests that need the session
-        // requireUserIdAndSessionId (JackpotApi): the request carries the user's id and session, as those that need the session;
-        // allowQuerying (LegacyUserBonusApi): the request may be sent again, as a retryable one (our reading: no file of the
-        // first commit says more)
+        // allowQuerying as Retryable chosen: no file of the first commit gives it
         public RequestExecutionParams(bool needSession = false, bool retryable = false, bool IsLongTimeRequest = false,
             bool autoSendRequest = false, bool requireUserIdAndSessionId = false, bool allowQuerying = false)
         {

@@ -16,9 +16,7 @@ namespace ApiCommunication.Network
         public bool NoCache { get; private set; }
         public bool ExpectNonSuccessStatusCode { get; private set; }
         public bool ExpectNullData { get; private set; }
-        // How long the client waits for the answer; zero: the HTTP client's own timeout.
         public TimeSpan Timeout { get; private set; }
-        // The request asks the server to close the connection after answering.
         public bool CloseConnection { get; private set; }
 
         public RpcAddress(IServerCommunicator serverCommunicator, string rpcMethod,
@@ -32,8 +30,6 @@ namespace ApiCommunication.Network
             Headers = headers;
         }
 
-        // The full form: every flag of the address set at once (InstallationTrackingService copies an address so,
-        // adding its session header).
         public RpcAddress(IServerCommunicator serverCommunicator, string rpcMethod, RequestPlacement requestPlacement,
             HttpMethod httpMethod, bool noCache, bool expectNonSuccessStatusCode, bool expectNullData, TimeSpan timeout,
             bool closeConnection, IDictionary<string, string> headers)

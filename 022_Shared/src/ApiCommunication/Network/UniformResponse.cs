@@ -1,6 +1,5 @@
 namespace ApiCommunication.Network
 {
-    // The older generation's answer (BRITEVEX.Shared.API.Infra.UniformResponse) with the server's error message.
     public class UniformResponse<T> : BRITEVEX.Shared.API.Infra.UniformResponse<T>
     {
         public UniformResponse(long errorCode) : base(errorCode)

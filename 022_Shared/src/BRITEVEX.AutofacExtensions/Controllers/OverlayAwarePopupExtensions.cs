@@ -8,11 +8,6 @@ using SYDENOR.Common.View;
 
 namespace BRITEVEX.AutofacExtensions.Controllers
 {
-    /// <summary>
-    /// An older Popup&lt;T&gt; from a newer controller (TournamaniaGameController): created and shown with the controller's
-    /// own overlay factory (it is IOverlayFactoryAware), or shown with a showing behaviour of the V3 generation
-    /// (IShowingBehavior&lt;AbstractNode&gt;), which puts the popup's host node onto the holder's V3 canvas.
-    /// </summary>
     public static class OverlayAwarePopupExtensions
     {
         public static Task<OperationResult<TResult>> CreateAndShowPopup<TResult, TController>(

@@ -6,11 +6,6 @@ using SYDENOR.Common.View;
 
 namespace BRITEVEX.AutofacExtensions.Controllers
 {
-    /// <summary>
-    /// An older Popup&lt;T&gt; created and shown by a controller whose overlay factory is the newer
-    /// SYDENOR.Common.View.IOverlayFactory (the machines' balance checks): the same showing as
-    /// BRITEVEX.Shared.ControllerExtensions.CreateAndShowPopup, the overlay shown while the popup is created.
-    /// </summary>
     public static class PopupControllerExtensions
     {
         public static Task<OperationResult<T>> CreateAndShowPopup<T>(
@@ -23,9 +18,6 @@ namespace BRITEVEX.AutofacExtensions.Controllers
             return BRITEVEX.Shared.ControllerExtensions.CreateAndShowPopup(@this, new BRITEVEX.Shared.ControllerExtensions.ViewOverlayFactory(overlayFactory), func, viewContext, showingBehaviour);
         }
 
-        // The caller names a showing behaviour of the V3 nodes (TournamaniaWinMonitorController: the invisible one, no
-        // fade behind the popup). An older popup is not a node: it stands among the game's top components by itself,
-        // with nothing faded behind it, which is that behaviour's showing; so it is shown as the call above shows it.
         public static Task<OperationResult<T>> CreateAndShowPopup<T, TScene>(
             this ControllerBase @this,
             IOverlayFactory overlayFactory,
@@ -37,8 +29,6 @@ namespace BRITEVEX.AutofacExtensions.Controllers
             return CreateAndShowPopup(@this, overlayFactory, func, viewContext);
         }
 
-        // An older popup already created, shown in the given view context (LottoBonusPremiumController's are-you-sure popup,
-        // created with its view's tag): the same showing as BRITEVEX.Shared.ControllerExtensions.ShowPopup.
         public static Task<OperationResult<T>> ShowPopup<T>(this ControllerBase @this, Popup<T> popup, IViewContext viewContext)
         {
             return BRITEVEX.Shared.ControllerExtensions.ShowPopup(@this, popup, viewContext);

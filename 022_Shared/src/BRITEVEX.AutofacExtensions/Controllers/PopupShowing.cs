@@ -3,8 +3,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.AutofacExtensions.Controllers
 {
-    // A popup being shown (ShowingBehaviorsPopupExtensions.CreateAndShowPopup): Result answers when it closes;
-    // IsCompleted answers whether it closed with a result (true) or was cancelled (false).
     public class PopupShowing<TResult>
     {
         public PopupShowing(Task<OperationResult<TResult>> result)

@@ -7,11 +7,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.AutofacExtensions.Controllers
 {
-    /// <summary>
-    /// A V3 popup (an IContentViewWithResult) created and shown by a component that holds the older overlay factory
-    /// (BRITEVEX.Shared.Common.Views.Overlays: the free spins popup components): the same showing as
-    /// ControllerExtensions.CreateAndShowPopup, that overlay standing while the popup is created.
-    /// </summary>
     public static class SharedOverlayPopupExtensions
     {
         public static Task<OperationResult<T>> CreateAndShowPopup<T, TScene>(this IControllerBase @this,

@@ -8,8 +8,6 @@ using Evtero.Scene.V3;
 
 namespace BRITEVEX.AutofacExtensions.Controllers
 {
-    // Another version's form of CreateAndShowPopup (AssetsPermissionsCancellationController's): the showing behaviour is
-    // named showingBehaviors, and the call answers a PopupShowing whose IsCompleted the caller awaits.
     public static class ShowingBehaviorsPopupExtensions
     {
         public static PopupShowing<TResult> CreateAndShowPopup<TResult, TController, TScene>(this TController @this,

@@ -6,10 +6,6 @@ using Core.Http;
 
 namespace BRITEVEX.FriendScoreboard.API
 {
-    /// <summary>
-    /// Sends the friend the player has passed on the scoreboard a push notification (FriendPassingNotificationController's
-    /// brag), through the main server's common route as the other session requests go.
-    /// </summary>
     public class FriendScoreboardPushNotificationApi : ApiBase
     {
         private static readonly RpcAddress CommonRpc = new RpcAddress(ServerCommunicator.Main, "Common", RequestPlacement.Body);

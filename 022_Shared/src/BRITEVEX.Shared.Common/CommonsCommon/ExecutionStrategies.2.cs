@@ -14,8 +14,6 @@ using BRITEVEX.CommonViews.Popups;
 
 namespace BRITEVEX.Shared.Common
 {
-    // The rest of ExecutionStrategies: the members of IExecutionStrategies (the form the newer callers,
-    // e.g. the machines' ServiceComponentsHolder, take it in) that the older class lacks.
     public partial class ExecutionStrategies : IExecutionStrategies
     {
         private readonly SYDENOR.Common.View.UIFactory _viewUiFactory;
@@ -26,10 +24,6 @@ namespace BRITEVEX.Shared.Common
             _viewUiFactory = viewUiFactory;
         }
 
-        /// <summary>
-        /// As RetryIfNoInternetWithPopup, but while the handler's reconnect flow is on, a lost connection
-        /// is retried at once without a popup (as many times in a row as the handler allows).
-        /// </summary>
         public Task<T> RetryIfNoInternetWithPopup<T>(
             Func<Task<T>> funcOfTask,
             IViewContext viewContext,
@@ -57,7 +51,6 @@ namespace BRITEVEX.Shared.Common
                     {
                         if (token.IsCancellationRequested || !connectionLostErrorHandler.IsReconnectFlowActive())
                         {
-                            // the popup asks the user; the next try starts a fresh run of reconnects
                             connectionLostErrorHandler.Reset();
                             throw;
                         }
@@ -101,10 +94,6 @@ namespace BRITEVEX.Shared.Common
             }
         }
 
-        /// <summary>
-        /// RetryOnException on any exception, as the load extenders of another version call it with an untyped handler
-        /// (GetGameFeaturesExtender, GetUpdatedFeaturesExtender): the same retries with TException = Exception.
-        /// </summary>
         public Task<T> RetryOnException<T>(
             Func<Task<T>> funcOfTask,
             Action<Exception> funcOnException,
@@ -147,7 +136,6 @@ namespace BRITEVEX.Shared.Common
 
                         var result = await viewContext.ShowModal(popup, token);
 
-                        // if popup was explicitly cancelled then stop retrying
                         if (result.IsCancelled)
                         {
                             return valueOnCancel;
@@ -187,10 +175,6 @@ namespace BRITEVEX.Shared.Common
             return ShowErrorPopupOnRecoverableException(funcOfTask, viewContext, defVal, ToSharedText(textDescriptor), token);
         }
 
-        /// <summary>
-        /// Retries the function while it fails with TException (and func, if given, accepts the exception),
-        /// each time after the service error popup; the popup's cancelling stops the retries.
-        /// </summary>
         public Task<T> RetryWithServiceErrorPopup<T, TException>(
             Func<Task<T>> funcOfTask,
             IViewContext viewContext,
@@ -217,10 +201,6 @@ namespace BRITEVEX.Shared.Common
                 valueOnCancel, token, func);
         }
 
-        /// <summary>
-        /// ExecuteOnException for the server's error responses (ApiCommunication's ApiResponseException), as the
-        /// raffles service calls it with a predicate on the error code.
-        /// </summary>
         public Task<T> ExecuteOnException<T>(Func<Task<T>> action, Func<Task> toDoOnException,
             Func<global::ApiCommunication.Exceptions.ApiResponseException, bool> predicate, T defaultVal)
         {

@@ -17,13 +17,8 @@ using Response = ApiCommunication.Network;
 
 namespace BRITEVEX.Shared.API
 {
-    // The login API: a guest registers its device (the user service answers a login token) and logs in with that
-    // token; a social (Facebook) user registers by its access token and logs in the same way.
-    // The session the login service answers is the session the other APIs send.
     public class AuthenticationApi : ApiBase
     {
-        // The user service answers its DTO, or refuses a register or login in the main server's error form ({service: {code}}:
-        // -702 an outdated app, -16 maintenance), which ApiBase throws as ForceUpdateException and ServerUnderMaintenanceException.
         private static readonly SYDENOR.Common.Dal.Communicators.ServerCommunicator UserServiceCommunicator =
             new SYDENOR.Common.Dal.Communicators.CompositeServerCommunicator(Communicators.ServerCommunicator.LoginService, Communicators.ServerCommunicator.Main);
 
@@ -45,10 +40,8 @@ namespace BRITEVEX.Shared.API
         private readonly SessionTrackingService _sessionTrackingService;
         private readonly SessionTrackingSettings _sessionTrackingSettings;
 
-        // The guest's login token from its device's registration.
         private string _standaloneLoginToken;
 
-        // The OneConnect user's login token from its OneConnect registration.
         private string _oneConnectLoginToken;
 
         public AuthenticationApi(ApiRequestManager apiRequestManager, AppSettings appSettings, IIdService idService, IDeviceInfo deviceInfo,
@@ -100,7 +93,6 @@ namespace BRITEVEX.Shared.API
             }
             catch (NoResponseException e) when (e.StatusCode == HttpStatusCode.Unauthorized)
             {
-                // The login service no longer knows the token: the device has to register again.
                 _standaloneLoginToken = null;
                 throw new UserIsNotRegisteredException(LoginRpc.ToString());
             }
@@ -113,8 +105,7 @@ namespace BRITEVEX.Shared.API
             return await Login(registration.Data.loginToken, _deviceInfo.SocialNetworkClientType).ConfigureAwait(false);
         }
 
-        // A OneConnect user registers by its OneConnect token (the user service's OneConnect registration, as LoginService's)
-        // and logs in as a signed-in user of the device (our reading: the device's social client type).
+        // social client type chosen: no file of the first commit gives it
         public async Task<Response.UniformResponse<LoginResponse>> OneConnectLogin(string token)
         {
             var registration = await MakeRequestSafe<UserServiceDto.RegisterResponse>(OneRegisterRpc,
@@ -123,11 +114,9 @@ namespace BRITEVEX.Shared.API
             return await Login(registration.Data.loginToken, _deviceInfo.SocialNetworkClientType).ConfigureAwait(false);
         }
 
-        // Joins this device's guest account to the OneConnect user, as Merge does for a Facebook user (the same route of ours).
         public async Task MergeStandaloneWithOneConnect(SYDENOR.Common.Model.ServerSession oneConnectSession, string standaloneUserId,
             string standaloneSessionId, BRITEVEX.Social.OneConnect.Model.OneConnectUserInfo oneConnectUserInfo)
         {
-            // no guest of this device to join (the last login was not a standalone one)
             if (standaloneUserId == null)
             {
                 return;
@@ -144,8 +133,6 @@ namespace BRITEVEX.Shared.API
             }, false).ConfigureAwait(false);
         }
 
-        // Joins this device's guest account (its registration's login token) to the social user: the social user's
-        // registrations answer the guest's account from then on.
         public async Task Merge(ServerSession socialSession, string accessToken, string snId)
         {
             if (_standaloneLoginToken == null)
@@ -155,7 +142,6 @@ namespace BRITEVEX.Shared.API
             await MergeStandalone(socialSession.UserId, accessToken, snId).ConfigureAwait(false);
         }
 
-        // The merge request of this device's guest account (its registration's login token) with the social user.
         private async Task MergeStandalone(string socialUserId, string accessToken, string snId)
         {
             await MakeRequestSafe<UserServiceDto.RegisterResponse>(MergeRpc, () => new MergeRequest
@@ -167,11 +153,9 @@ namespace BRITEVEX.Shared.API
             }, false).ConfigureAwait(false);
         }
 
-        // Joins this device's guest account to the Facebook user (FacebookLoginController's association), as Merge does.
         public async Task MergeStandaloneWithFacebook(SYDENOR.Common.Model.ServerSession socialSession, string standaloneUserId,
             string standaloneSessionId, string accessToken, string snId)
         {
-            // no guest registered on this device to join (the merge route names the guest by its login token, not its user id)
             if (_standaloneLoginToken == null)
             {
                 return;
@@ -179,12 +163,9 @@ namespace BRITEVEX.Shared.API
             await MergeStandalone(socialSession.UserId, accessToken, snId).ConfigureAwait(false);
         }
 
-        // Joins the OneConnect user's account (its registration's login token) to the Facebook user, on the same merge route:
-        // the Facebook user's registrations answer the OneConnect account from then on.
         public async Task MergeOneConnectWithFacebook(SYDENOR.Common.Model.ServerSession socialSession, string oneConnectUserId,
             string oneConnectSessionId, string accessToken, string snId, BRITEVEX.Shared.OneConnect.Model.OneConnectUserInfo oneConnectUserInfo)
         {
-            // no OneConnect user logged in on this device (the merge route names the account by its login token, not its user id)
             if (_oneConnectLoginToken == null)
             {
                 return;
@@ -211,7 +192,6 @@ namespace BRITEVEX.Shared.API
                 additionalData = new Dictionary<string, string>()
             }, false).ConfigureAwait(false);
 
-            // the session token is a JWT naming the user (as LoginServiceAdapter reads it)
             return new Response.UniformResponse<LoginResponse>(new LoginResponse
             {
                 session_id = response.Data.sessionToken,
@@ -226,8 +206,6 @@ namespace BRITEVEX.Shared.API
             }, response.ErrorCode);
         }
 
-        // The user service names the client type; the ids are the servers' (SYDENOR.Common.Model.ClientType's), named where the
-        // names' list has them, else sent as the id.
         private static string ClientTypeName(ClientType clientType)
         {
             return ClientTypeToNameMapping.Map.TryGetValue((SYDENOR.Common.Model.ClientType)(int)clientType, out var name)
@@ -242,7 +220,6 @@ namespace BRITEVEX.Shared.API
                 RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
         }
 
-        // The login's answer: the session, a new player's welcome bonus and the registration reminder's settings.
         private class UserLoginResponse : UserServiceDto.LoginResponse
         {
             public double welcome_bonus;
@@ -253,7 +230,6 @@ namespace BRITEVEX.Shared.API
             public int the_new_user_up_to_days;
         }
 
-        // The Facebook registration with the user's Facebook id (the id friends send gifts to).
         private class FbRegisterRequest : UserServiceDto.RegisterFbRequest
         {
             public string snId;
@@ -268,7 +244,6 @@ namespace BRITEVEX.Shared.API
             public string socialUserId;
         }
 
-        // The device's registration as the user service reads it, with the session tracking parameters.
         private class StandaloneRegisterRequest : AuthRequestBase
         {
             public string clientTypeName;

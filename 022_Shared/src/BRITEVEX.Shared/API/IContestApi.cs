@@ -4,7 +4,6 @@ using BRITEVEX.Tournamania.API.Contest.Dto;
 
 namespace BRITEVEX.Shared.API
 {
-    // The lobby server's Tournamania contest calls as the tournament popup, bottom panel and slot preloader use them.
     public interface IContestApi
     {
         bool IsMaintenance { get; }

@@ -8,7 +8,6 @@ using BRITEVEX.Payments.API.Model.TransactionStatus.V3;
 
 namespace BRITEVEX.Shared.API
 {
-    // The lobby server's payment transaction calls, as the payment verifier and extra preparer use them.
     public interface IPaymentServiceApi
     {
         Task<SessionTokenResponse> GetSessionToken();

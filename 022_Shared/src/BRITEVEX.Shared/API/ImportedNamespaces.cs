@@ -1,5 +1,3 @@
-// Namespaces that first-commit API files import from other versions although nothing they use comes from them
-// (no source of the first commit declares them): declared so those imports stay valid.
 namespace BRITEVEX.Shared.API.Contests
 {
 }
@@ -56,7 +54,6 @@ namespace BRITEVEX.Shared.API.Model.Promo
 {
 }
 
-// LobbyApi's two halves import these from other versions; nothing they name comes from them.
 namespace BRITEVEX.Shared.API.Model.Lobby.INBox
 {
 }
@@ -109,23 +106,18 @@ namespace SG.Protocol
 {
 }
 
-// TournamaniaPopupController imports it; nothing it names comes from it.
 namespace BRITEVEX.Shared.API.Launch
 {
 }
 
-// WelcomeBonusApi and the BonusGameService V1/V2 APIs import this namespace (another version's response parsers)
-// but use none of its types.
 namespace ApiCommunication.API.Infra.Parsing
 {
 }
 
-// VipChatApi imports this namespace (another version's response validators) but uses none of its types.
 namespace ApiCommunication.API.Infra.Validators
 {
 }
 
-// SpecificCheatConfigs imports this namespace (another version's bonus game models) but uses none of its types.
 namespace BRITEVEX.Shared.API.Model.Game.BonusGames
 {
 }

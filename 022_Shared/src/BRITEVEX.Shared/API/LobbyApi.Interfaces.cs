@@ -15,8 +15,6 @@ using SessionTokenResponse = BRITEVEX.Payments.API.Model.SessionTokenResponse;
 
 namespace BRITEVEX.Shared.API
 {
-    // LobbyApi's members for the payment, gift and contest interfaces as their callers (PaymentVerifier,
-    // PaymentExtraPreparer, the gift and tournament controllers) use them, over the lobby server's JSON calls.
     public partial class LobbyApi
     {
         static readonly RpcAddress PaymentJsonRpc = new RpcAddress(null, "common");
@@ -90,7 +88,6 @@ namespace BRITEVEX.Shared.API
             return request;
         }
 
-        // The user's gifts; with useCache the last list read, once there is one.
         public async Task<Coupon[]> GetGifts(bool useCache)
         {
             if (useCache && _gifts != null)
@@ -122,7 +119,6 @@ namespace BRITEVEX.Shared.API
             return httpResponse.ToUniformResponse<CouponLight>().Data;
         }
 
-        // The coupon with the sender's data (the collectibles cards' ids) beside its receivers.
         public async Task<CouponLight> SendGiftWithData(int giftType, SocialNetworkUser userProfile, IEnumerable<string> recieversId, int[] data)
         {
             var request = CreateJsonRequest(RemoteServiceUri + $"coupon/v2/send_coupon_v2/{(CouponType)giftType}");
@@ -154,13 +150,10 @@ namespace BRITEVEX.Shared.API
             return httpResponse.ToUniformResponse<CollectAllGiftsResponse>().Data;
         }
 
-        // A collected gift's (or all collected gifts') coins paid to the balance: the main server's gift service.
         Task<GainResponse> IGiftApi.GainGift(string couponToken) => ClaimGift(couponToken);
 
         Task<GainAllCoinsResponse> IGiftApi.GainAllCoins() => ClaimHourGift();
 
-        // A sharing's gift: the event's coupon type from the main server (create_event_coupon), then the sharing
-        // coupon from the coupon server (createCoupon.do with isSharing).
         Task<CreateShareGiftResponse> IGiftApi.CreateSharingVsGift(BRITEVEX.Shared.Gifts.Model.Sharings.SharingEvent sharingEvent) => CreateShareGift(sharingEvent);
 
         Task<CouponLight> IGiftApi.CreateSharingCoupon(CouponType couponType, SYDENOR.Common.SocialNetwork.SocialNetworkUserInfo userProfile) => CreateGift(couponType, userProfile);
@@ -203,7 +196,6 @@ namespace BRITEVEX.Shared.API
             return GetContests();
         }
 
-        // A contest call that follows the contest server's maintenance: an answer ends it, the maintenance error starts it.
         protected async Task<T> MakeContestRequest<T>(RpcAddress rpcAddress, Func<object> requestFunc, bool withSilentReconnect = true) where T : class
         {
             try

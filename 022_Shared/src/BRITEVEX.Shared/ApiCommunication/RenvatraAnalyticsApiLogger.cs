@@ -7,11 +7,6 @@ using BRITEVEX.Shared.Analytics;
 
 namespace BRITEVEX.Shared.ApiCommunication
 {
-    /// <summary>
-    /// The API logger of the older request manager's form (ApiRequestManager with RenvatraAnalytics): logs as
-    /// <see cref="RenvatraApiLogger"/> does, and logs each answered request's time to the analytics as
-    /// "time-to-respond-via-" and the communicator's name, as the older request manager did.
-    /// </summary>
     public class RenvatraAnalyticsApiLogger : IApiLogger
     {
         private readonly RenvatraAnalytics _renvatraAnalytics;

@@ -5,7 +5,6 @@ using BRITEVEX.Shared.Boosters.Models;
 
 namespace BRITEVEX.Shared.Boosters
 {
-    // The user's boosters by type, as BoostersService keeps them; ItemsChanged fires after each change.
     public class BoostersRepository : Dictionary<BoosterTypes, BoosterBase>
     {
         public event Action ItemsChanged = () => { };

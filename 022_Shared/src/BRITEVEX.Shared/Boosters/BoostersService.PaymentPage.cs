@@ -6,7 +6,6 @@ using BRITEVEX.Shared.Payments.Service;
 
 namespace BRITEVEX.Shared.Boosters
 {
-    // BoostersService's read of the boosters on sale through the payment system.
     public partial class BoostersService
     {
         private readonly PaymentSystem _paymentSystem;

@@ -10,8 +10,6 @@ using XLog;
 
 namespace BRITEVEX.Shared.Boosters
 {
-    // The logged-in user's boosters: those the server sent or a purchase added, the ones on sale
-    // ("possible", for the boost-me offers) and which boost-me tooltips were shown this session.
     public partial class BoostersService
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("BoostersService");
@@ -46,7 +44,6 @@ namespace BRITEVEX.Shared.Boosters
             get { return _possibleBonanza ?? (_possibleBonanza = BoostersFactory.CreatePossibleBonanza(null)); }
         }
 
-        // The active booster's multiplier, else the one on sale.
         public double LevelBlastMultiplier
         {
             get { return IsLevelBlastActive ? Boosters.Get<LevelBlastBooster>().Multiplier : PossibleLevelBlast.Multiplier; }
@@ -78,8 +75,6 @@ namespace BRITEVEX.Shared.Boosters
             IsBonanzaGiveYourMoreTooltipShown = true;
         }
 
-        // The server's active boosters (goods/getActiveGoods.do). With replace, boosters the server no
-        // longer sends are dropped; entries with an error, an unknown type or no time left are skipped.
         public void SetBoosters(BoostersDto boosters, bool replace)
         {
             var sent = new HashSet<BoosterTypes>();
@@ -106,7 +101,6 @@ namespace BRITEVEX.Shared.Boosters
             Boosters.RaiseItemsChanged();
         }
 
-        // A bought (or recovered) booster: an active one of the type gets the time added, else it starts now.
         public void AddBooster(BoosterTypes type, double multiplier, int timeToFinish, int levelLastDigit)
         {
             BoosterBase booster;
@@ -118,8 +112,6 @@ namespace BRITEVEX.Shared.Boosters
             Boosters.RaiseItemsChanged();
         }
 
-        // Drops the boosters whose time ran out; the first commit has no expiry view, so the change is
-        // shown through ItemsChanged (the panels hide their booster indications).
         public Task ShowExpired(ControllerBase controller)
         {
             var expired = Boosters.Where(b => !b.Value.IsActive()).Select(b => b.Key).ToList();
@@ -135,7 +127,6 @@ namespace BRITEVEX.Shared.Boosters
             return Task.CompletedTask;
         }
 
-        // The options on sale in the boosters payment page: the default option of each type (else its first).
         private void SetPossibleBoosters(PaymentPage<BoostersData> page)
         {
             var options = page != null && page.options != null ? page.options : new List<Option<BoostersData>>();

@@ -6,7 +6,6 @@ namespace BRITEVEX.Shared.Common
     {
         private static readonly DateTime UnixEpoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
-        /// <summary>The UTC time of a server's unix timestamp (seconds).</summary>
         public static DateTime ConvertUnixToDateTime(double unixSeconds)
         {
             return UnixEpoch.AddSeconds(unixSeconds);

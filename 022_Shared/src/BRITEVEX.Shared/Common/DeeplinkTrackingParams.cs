@@ -3,8 +3,6 @@ using BRITEVEX.Shared.Deeplinking;
 
 namespace BRITEVEX.Shared.Common
 {
-    // A deep link mapped for tracking (ParamsMapperBase.Map): how it came, the link itself and its query parameters,
-    // to which callers add their own keys (ExtendWith).
     public class DeeplinkTrackingParams
     {
         public DeeplinkTrackingParams(DeeplinkTargetType target, IDictionary<string, string> parameters, string link)

@@ -6,8 +6,6 @@ namespace BRITEVEX.Shared.CouponService
 {
     public partial class CouponSettings
     {
-        // The coupon types the server sends to a player itself (not a friend's gift): a coupon deeplink of one of these
-        // is collected in any login mode.
         private static readonly int[] SystemToUserTypes =
         {
             (int)UserBonusType.FreeSpinsSystemToUserCoupon,
@@ -16,7 +14,6 @@ namespace BRITEVEX.Shared.CouponService
             (int)UserBonusType.FreeSpinsSystemToUserCompensationCoupon
         };
 
-        /// <summary>The last coupon token collected, kept in the app's settings across login modes.</summary>
         public SettingProperty<string> LastCollectedCouponToken
         {
             get { return _appSettings.LastCollectedCouponToken; }
@@ -27,7 +24,6 @@ namespace BRITEVEX.Shared.CouponService
             get { return SystemToUserTypes; }
         }
 
-        /// <summary>How a coupon token carries its type ({0}: the type's id).</summary>
         // value chosen: no file of the first commit gives it
         public string TokenTypeTemplate
         {

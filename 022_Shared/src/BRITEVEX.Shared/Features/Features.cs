@@ -1,3 +1,2 @@
-// Only imported (by CollectLimitPopup, GenericInfoPopup, ...); the files use no type of it.
 namespace BRITEVEX.Shared.Features {
 }

@@ -1,4 +1,3 @@
-// MiniGame328 imports this namespace but uses none of its types; declared for the using directive.
 namespace BRITEVEX.Shared.Infra
 {
 }

@@ -1,5 +1,3 @@
-// Namespaces the arena's TopPanelPromotionController (and BuyMachineUnlockController: Analytics.Ext) imports from other versions although it takes no type from them
-// (no file of the first commit declares them): declared so those imports resolve.
 namespace BRITEVEX.Shared.AnalitiScreens { }
 namespace BRITEVEX.Shared.Notifications.FanPage { }
 namespace BRITEVEX.Shared.LuckyBow { }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace BRITEVEX.Shared.Settings
 {
-    /// <summary>The server config's sections, one object per section type; a section not received yet reads as its defaults.</summary>
     public class ServerConfigSource
     {
         private readonly Dictionary<Type, object> _sections = new Dictionary<Type, object>();

@@ -1,9 +1,5 @@
 namespace BRITEVEX.Shared.TextResources
 {
-	/// <summary>
-	/// The texts as files inside BRITEVEX.Shared name them (TextResources.AppResources.X, which there means this
-	/// namespace): each is BRITEVEX.TextResources.AppResources' own, read through its translator.
-	/// </summary>
 	public static class AppResources
 	{
 		public static string CoinSymbol => BRITEVEX.TextResources.AppResources.CoinSymbol;

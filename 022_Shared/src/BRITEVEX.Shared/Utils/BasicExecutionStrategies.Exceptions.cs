@@ -3,11 +3,8 @@ using System.Threading.Tasks;
 
 namespace SYDENOR.Common.Utils
 {
-	// The rest of the partial BasicExecutionStrategies: the forms keyed by exception type (bodies as in
-	// 019's older copy, plus the toDoOnException forms that receive the exception).
 	public partial class BasicExecutionStrategies
 	{
-		// the value-less form (PersonalOffersV2Service): the type's default (null for an offer) on a recoverable exception
 		public Task<T> ReturnOnRecoverableException<T>(Func<Task<T>> funcOfTask)
 		{
 			return ReturnOnRecoverableException(funcOfTask, default(T));
@@ -100,7 +97,6 @@ namespace SYDENOR.Common.Utils
 			}
 		}
 
-		/// <summary>The older callers' one-argument form (021 StageChecker): the default of T when TException is thrown.</summary>
 		public Task<T> ReturnOnException<TException, T>(Func<Task<T>> funcOfTask)
 			where TException : Exception
 		{

@@ -4,7 +4,6 @@ using SYDENOR.Common.Utils;
 
 namespace BRITEVEX.Shared.Utils
 {
-	// Shows a model's remaining time on a view, refreshed every interval by a frame pulse; tells once when it reaches zero.
 	public class UiTimerUpdater
 	{
 		public delegate UiTimerUpdater Factory(int interval, IFramePulse framePulse);

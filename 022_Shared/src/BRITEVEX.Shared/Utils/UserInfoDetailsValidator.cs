@@ -2,11 +2,6 @@ using System.Text.RegularExpressions;
 
 namespace BRITEVEX.Shared.Utils
 {
-	/// <summary>
-	/// Checks the contact details a player types in the in-app user info form (UserInfoDetailsControl): an e-mail
-	/// address of the form name@domain.tld, and a phone number of 7 to 15 digits (ITU E.164), optionally led by '+'
-	/// and written with spaces, dashes, dots or brackets between the digits.
-	/// </summary>
 	public static class UserInfoDetailsValidator
 	{
 		private const int MinPhoneDigits = 7;

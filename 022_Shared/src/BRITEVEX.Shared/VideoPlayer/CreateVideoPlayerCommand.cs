@@ -9,11 +9,6 @@ using BRITEVEX.VideoPlayer.Provider;
 
 namespace BRITEVEX.Shared.VideoPlayer
 {
-    /// <summary>
-    /// Makes the video player of an in-app video: the adaptive one when the in-app gives an adaptive address,
-    /// else the regular one fed by the video downloaded from its address. The player's texture is limited to the
-    /// screen's projection.
-    /// </summary>
     public class CreateVideoPlayerCommand
     {
         private static readonly XLog.Logger Log = XLog.LogManager.Default.GetLogger("CreateVideoPlayerCommand");
@@ -43,7 +38,6 @@ namespace BRITEVEX.Shared.VideoPlayer
             return _videoPlayerFactory.CreateAsync(parameters, stopToken);
         }
 
-        // The regular player's stream: the video downloaded from its address.
         private class WebVideoStreamProvider : IVideoStreamProvider
         {
             private readonly IWebLoader _webLoader;

@@ -4,16 +4,8 @@ using Evtero.Scene.V3;
 
 namespace BRITEVEX.Shared.VideoPlayer
 {
-    /// <summary>
-    /// Places a video node in an area (the screen's projection or a view's place): scaled evenly to fit the part of
-    /// the area the caller allows, and centred in it.
-    /// </summary>
     public static class VideoPlayerAlignmentHelper
     {
-        /// <summary>
-        /// The even scale that fits a video of <paramref name="videoSize"/> into <paramref name="maxVisibleCoefficient"/>
-        /// of the area's width and height (1: the whole area); 1 for a video of no size.
-        /// </summary>
         public static float CalcVideoScaleFactor(RectangleF area, Size videoSize, float maxVisibleCoefficient)
         {
             if (videoSize.Width <= 0 || videoSize.Height <= 0)
@@ -23,9 +15,6 @@ namespace BRITEVEX.Shared.VideoPlayer
             return Math.Min(scaleX, scaleY);
         }
 
-        /// <summary>
-        /// Gives the node the video's bounds, its centre as origin, the scale, and the area's centre as position.
-        /// </summary>
         public static void ConfigureVideoObject(AbstractNode videoObject, Size videoSize, RectangleF area, float scaleFactor)
         {
             videoObject.BoundingRect = new Rectangle(0, 0, videoSize.Width, videoSize.Height);

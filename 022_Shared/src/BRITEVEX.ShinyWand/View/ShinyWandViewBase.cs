@@ -6,8 +6,6 @@ using BRITEVEX.Presenters.Presenter;
 
 namespace BRITEVEX.ShinyWand.View
 {
-    // Base of the Shiny Wand views that are not popups (cards in the choose-for-me and apply screens): a V3 control
-    // that tells its presenter (IPresenterView.Disposing) when it goes away.
     public abstract class ShinyWandViewBase : UIControlV3, IPresenterView
     {
         public event Action Disposing = () => { };

@@ -7,11 +7,6 @@ using BRITEVEX.Shared.Collectibles;
 
 namespace BRITEVEX.SlotoCards.Command
 {
-    /// <summary>
-    /// Opens the SlotoCards (collectibles) root screen: the album, gallery or popup the setting names. The screen belongs to
-    /// the SlotoCards module; the command asks it over the event bus (topic "SM.SlotoCards") with the setting and the view
-    /// context of the controller it opens over, and ends when the module answers (or at once when no module listens).
-    /// </summary>
     public class OpenSlotoCardsRootCommand
     {
         public const string OpenRootEvent = "OpenSlotoCardsRoot";

@@ -10,10 +10,6 @@ using XLog;
 
 namespace BRITEVEX.SlotoCards.Controller
 {
-    // Shows the collectibles cards the user receives while the screen that made it (the arena, the saga) runs: the
-    // collectibles service shows its messages at once while this runs (else it keeps them in its cache, which this
-    // processes on start), each cards received event becomes a cards received in-game notification, and the notify
-    // view context storage holds this screen's view context.
     public class CollectiblesNotifyController : UIControllerBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(CollectiblesNotifyController));
@@ -82,7 +78,6 @@ namespace BRITEVEX.SlotoCards.Controller
                 _notificationsProducer.AddToQueue(notification);
                 return;
             }
-            // one popup at a time: the events that come while it shows wait in the service's cache
             _collectiblesService.IsShowMessageImmediatly = false;
             try
             {

@@ -3,18 +3,15 @@ using SYDENOR.Common.SocialNetwork;
 
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Friends
 {
-	// One friend in the friends popup's list: score, place, and whether a free gift can still go to them today.
 	public class FriendListItemModel
 	{
 		public enum GiftState
 		{
 			CanSendGift,
-			// the friend got a gift from this user today already
 			SentGiftEarlier,
 			SentCoins,
 			SentSpins,
 
-			// the names FriendsPopupController sets
 			SendGift = CanSendGift,
 			HappyFriend = SentGiftEarlier
 		}

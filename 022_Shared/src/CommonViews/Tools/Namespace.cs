@@ -1,4 +1,3 @@
-// GenericPopup and MaintenanceWithTitlePopup import this namespace but use none of its types; declared for the using directive.
 namespace BRITEVEX.CommonViews.Tools
 {
 }

@@ -3,7 +3,6 @@ using SYDENOR.Common;
 
 namespace ContentSystem.Resources
 {
-    // Loads an asset by its full content path ("Popups/sceneAbout.object") through its folder's content manager.
     public class ResourceFactory
     {
         private readonly IContentProvider _contentProvider;

@@ -7,8 +7,6 @@ using XLog;
 
 namespace ContentSystem.Scenes
 {
-    // A scene factory whose paths may stand for several files: the resolver gives the candidates, most particular
-    // first (platform "#" and aspect "@" fragments filled in), and the first one the content folders hold is the scene.
     public class MultiPathSceneFactory : SceneFactory
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("MultiPathSceneFactory");
@@ -21,7 +19,6 @@ namespace ContentSystem.Scenes
             _multiPathResolver = multiPathResolver;
         }
 
-        // The scene's root node; initialized at once when asked (else its owner initializes it when it hangs it).
         public T Create<T>(string path, bool initialize) where T : AbstractNode
         {
             var node = CreateAndInitialize<T>(path);

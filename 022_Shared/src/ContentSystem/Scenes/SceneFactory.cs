@@ -4,8 +4,6 @@ using Evtero.Scene.V3;
 
 namespace ContentSystem.Scenes
 {
-    // Gives the root node of a scene file. There is no Evtero scene reader yet: the scene is the node
-    // the scene's folder's content manager hands out for the file's name.
     public class SceneFactory
     {
         private readonly ResourceFactory _resourceFactory;
@@ -39,7 +37,6 @@ namespace ContentSystem.Scenes
             return (ContainerNode)node;
         }
 
-        // Loads the scene's root node; resolvedPath is the file it came from (a multi-path factory tries several).
         protected virtual AbstractNode LoadScene(string path, out string resolvedPath)
         {
             resolvedPath = path;

@@ -1,6 +1,5 @@
 namespace ContentSystem.Scenes
 {
-    // Where a view's scene lies and in which scene format, as its resource attribute names them.
     public class SceneMetadata
     {
         public SceneMetadata(string path, SceneVersion version)

@@ -1,6 +1,5 @@
 namespace ContentSystem.Scenes
 {
-    // Format of a scene file a view is bound to (Gmf: the old binary scenes; V1..V3: scene JSON generations).
     public enum SceneVersion
     {
         Gmf = 0,
@@ -10,7 +9,6 @@ namespace ContentSystem.Scenes
         V03 = V3,
         Scene3 = V3,
 
-        // the same generations as other versions' scene attributes name them
         One = V1,
         Ver1 = V1,
         Version1 = V1,
@@ -27,7 +25,6 @@ namespace ContentSystem.Scenes
         Scene3_0 = V3,
         Scene3Ortho = V3,
 
-        // later scene generations other versions' attributes name; each its own value above V3
         V4 = 4,
         Version5 = 5,
         V11 = 11,
@@ -49,7 +46,6 @@ namespace ContentSystem.Scenes
         VectorMask = 27,
         XHDPI = 28,
 
-        // the newest generation the content system reads
         Max = XHDPI,
         ActualVersion = Max,
         CURRENT = Max,

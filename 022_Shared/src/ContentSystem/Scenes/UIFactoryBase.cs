@@ -2,7 +2,6 @@ using Autofac;
 
 namespace ContentSystem.Scenes
 {
-    // Creates views on the scenes their resource attributes name.
     public class UIFactoryBase
     {
         private readonly IUIFactoryImplementor _implementor;

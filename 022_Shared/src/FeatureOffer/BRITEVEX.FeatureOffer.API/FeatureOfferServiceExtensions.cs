@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 
 namespace BRITEVEX.FeatureOffer.API
 {
-    // Another version's form of Trigger, the offer's fields one by one (PersonalOfferButtonController's decoy offer).
     public static class FeatureOfferServiceExtensions
     {
         public static Task Trigger(this IFeatureOfferService featureOfferService, FeatureOfferTrigger trigger,

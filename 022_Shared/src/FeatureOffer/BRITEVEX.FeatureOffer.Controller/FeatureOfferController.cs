@@ -8,11 +8,6 @@ using BRITEVEX.FeatureOffer.API.EventBus;
 
 namespace BRITEVEX.FeatureOffer.Controller
 {
-    /// <summary>
-    /// Stands, while a screen (the top panel, the trivia flow) is up, for the feature offers bought there: it listens
-    /// on the feature offer topic and completes with true once an offer is bought, or with false when its host stops
-    /// it first.
-    /// </summary>
     public class FeatureOfferController : ControllerWithResultBase<bool>
     {
         private readonly IEventBusSubscriber _subscriber;

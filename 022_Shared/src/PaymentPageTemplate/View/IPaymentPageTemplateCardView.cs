@@ -6,8 +6,6 @@ using BRITEVEX.Presenters.Presenter;
 
 namespace PaymentPageTemplate.View
 {
-    // The offer card (first version, scenePaymentPageFaceliftOption) as its card presenters drive it:
-    // buy buttons and prices, badges, title lines, coins/gems icons, coupon and benefit containers.
     public interface IPaymentPageTemplateCardView : IPresenterView
     {
         event Action BuyButtonClicked;

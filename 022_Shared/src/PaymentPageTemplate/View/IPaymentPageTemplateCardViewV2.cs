@@ -6,8 +6,6 @@ namespace PaymentPageTemplate.View
     using BRITEVEX.DynamicAssets.API;
     using BRITEVEX.Presenters.Presenter;
 
-    // The offer card (second version) as its presenters drive it: price, discount, coupon badges,
-    // benefits, timer and purchase limit, sale badge; the card's art is customizable by dynamic assets.
     public interface IPaymentPageTemplateCardViewV2 : IPresenterView, ICustomizableViewItem
     {
         event Action BuyButtonClicked;

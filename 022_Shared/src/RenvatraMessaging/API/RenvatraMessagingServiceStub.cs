@@ -6,11 +6,6 @@ using Messaging;
 
 namespace BRITEVEX.Messaging
 {
-    /// <summary>
-    /// The messaging service of a build without a messaging channel (RenvatraStubMessagingModule): it is not enabled and
-    /// never connects, so a connect attempt ends failed; subscriptions are taken but no message
-    /// ever comes to them. A disconnect or a dispose ends the session and is reported as a disconnection.
-    /// </summary>
     public class RenvatraMessagingServiceStub : IRenvatraMessagingService
     {
         private const string NoChannelReason = "messaging is not enabled in this build: there is no messaging channel";
@@ -38,10 +33,8 @@ namespace BRITEVEX.Messaging
             get { lock (_lock) return _state; }
         }
 
-        /// <summary>No transport: the protocol has no name.</summary>
         public string ProtocolName => string.Empty;
 
-        /// <summary>Never connected, so never measured.</summary>
         public TimeSpan? Latency => null;
 
         public Task<MessagingConnectResult> Connect(CancellationToken cancellationToken = default(CancellationToken))
@@ -63,13 +56,11 @@ namespace BRITEVEX.Messaging
             return Task.FromResult(new MessagingDisconnectResult());
         }
 
-        /// <summary>Completes when the service connects: with no channel, that is never.</summary>
         public Task FromMessagingConnected()
         {
             return new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously).Task;
         }
 
-        /// <summary>Completes at the next disconnection (Disconnect or Dispose).</summary>
         public Task<MessagingDisconnectedEventArgs> FromMessagingDisconnected()
         {
             lock (_lock)
@@ -106,7 +97,6 @@ namespace BRITEVEX.Messaging
             return new TaskCompletionSource<MessagingDisconnectedEventArgs>(TaskCreationOptions.RunContinuationsAsynchronously);
         }
 
-        /// <summary>Takes subscriptions; nothing ever delivers to them, so none needs keeping.</summary>
         private sealed class SubscriptionsOnlyMessenger : IMessenger
         {
             public Task<IDisposable> Subscribe<TPayload>(Func<Message<TPayload>, Task<bool>> asyncHandler, string subscriptionKey,

@@ -4,7 +4,6 @@ using Newtonsoft.Json;
 
 namespace BRITEVEX.Messaging
 {
-    /// <summary>Reads the Renvatra JSON message (id, type, payload) from a STOMP frame's body.</summary>
     public class RenvatraStompMessagePayloadExtractor : IRawMessagePayloadExtractor<StompMessage, RenvatraJsonMessageDto>
     {
         public RenvatraJsonMessageDto GetRawPayload(StompMessage rawMessage)

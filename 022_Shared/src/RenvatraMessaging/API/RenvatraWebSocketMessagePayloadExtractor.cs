@@ -4,7 +4,6 @@ using WebSockets;
 
 namespace BRITEVEX.Messaging
 {
-    /// <summary>Reads the Renvatra JSON message (id, type, payload) from a WebSocket text message.</summary>
     public class RenvatraWebSocketMessagePayloadExtractor : IRawMessagePayloadExtractor<WebSocketMessage, RenvatraJsonMessageDto>
     {
         public RenvatraJsonMessageDto GetRawPayload(WebSocketMessage rawMessage)

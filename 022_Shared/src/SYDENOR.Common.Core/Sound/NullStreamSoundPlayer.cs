@@ -2,11 +2,6 @@ using System;
 
 namespace SYDENOR.Common.Sound
 {
-    /// <summary>
-    /// The player StreamSoundPlayerProvider hands out for a sound that could not be loaded (or whose loading was
-    /// cancelled): it keeps the sound's address and plays nothing, so a single play is over at once (PlayFinished is
-    /// raised); a looping play, which never finishes, raises nothing.
-    /// </summary>
     public class NullStreamSoundPlayer : IStreamSoundPlayer
     {
         private bool _disposed;

@@ -2,12 +2,6 @@ using System;
 
 namespace SYDENOR.Common.Time
 {
-    /// <summary>
-    /// Writes a reward's duration as the largest whole unit it holds ("3 days", "12 hours", "30 minutes").
-    /// The words come from <see cref="Resolvers"/> (the app's texts) when set, else English ones.
-    /// "WithOneDay": a duration of exactly one day or more is written in days ("1 day"); without it one day
-    /// and less than two stay in hours ("24 hours").
-    /// </summary>
     public static class TimeDurationFormatter
     {
         public static ITimeDurationFormatterResolvers Resolvers { get; set; }

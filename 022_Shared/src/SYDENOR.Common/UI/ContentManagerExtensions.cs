@@ -4,7 +4,6 @@ namespace SYDENOR.Common.UI
 {
     public static class ContentManagerExtensions
     {
-        /// <summary>Lets go of the assets of the manager and of every manager under it.</summary>
         public static void UnloadHierarchy(this IHierarchicContentManager contentManager)
         {
             foreach (var child in contentManager.Children)
@@ -18,7 +17,6 @@ namespace SYDENOR.Common.UI
             contentManager.UnLoad();
         }
 
-        /// <summary>A manager of either kind: a hierarchic one with the managers under it, any other by itself.</summary>
         public static void UnloadHierarchy(this IContentManager contentManager)
         {
             var hierarchic = contentManager as IHierarchicContentManager;

@@ -13,18 +13,10 @@ using OneConnectUserInfo = BRITEVEX.Social.OneConnect.Model.OneConnectUserInfo;
 
 namespace BRITEVEX.Shared.Login
 {
-	/// <summary>
-	/// The newer login's forms (LegacyLoginController): a social user of the newer social layer, and the OneConnect
-	/// account. A OneConnect account has no social profile and asks no permissions (as Contracts.Session's
-	/// OneConnectLoginMode says), yet the first commit's callers tell it apart (the start's LastLoginWasOneConnect,
-	/// FacebookLoginController's merge): the last login is LoginMode.OneConnect, while its session is a standalone one, as
-	/// this generation's checks of the session's mode take it; the server registers its token as the device's social client type.
-	/// </summary>
 	public partial class AuthenticationFacade
 	{
 		private readonly global::OneConnect.IOneConnect _oneConnect;
 
-		// The container's form where the OneConnect SDK is registered: the player's OneConnect sign-in for LoginWithOneConnect.
 		public AuthenticationFacade(SessionEventAggregator eventAggregator,
 			AuthenticationApi authenticationApi,
 			ISocialNetwork socialNetwork,
@@ -43,7 +35,6 @@ namespace BRITEVEX.Shared.Login
 			return LoginWithSocialNetwork(ToSocialNetworkUserInfo(socialNetworkUser), cancellation);
 		}
 
-		// The player signs in to OneConnect (the SDK's own page, or its kept sign-in), then logs in with its token.
 		public async Task<GameSession> LoginWithOneConnect(CancellationToken cancellation)
 		{
 			Log.Info(LogCategory.Application | LogCategory.Social | LogCategory.Api, "Getting OneConnect state");
@@ -71,8 +62,6 @@ namespace BRITEVEX.Shared.Login
 
 			var data = _gameSessionFactory(
 				ServerSession.CreateStandalone(data1.user_id, data1.session_id, _deviceInfo.SocialNetworkClientType),
-				// the session is a standalone one (no social profile), as this generation's checks of the session's mode take it;
-				// the last login (above) tells OneConnect apart for the login and the Facebook association
 				LoginMode.Standalone,
 				(response.ErrorCode == -705L));
 			data.IsFirstLogin = (response.ErrorCode == 1L);
@@ -96,7 +85,6 @@ namespace BRITEVEX.Shared.Login
 			return data;
 		}
 
-		// The newer social layer's user as the older social network gives it (its avatar is a fixed address).
 		private static SocialNetworkUserInfo ToSocialNetworkUserInfo(global::SocialNetwork.Features.SocialNetworkUser user)
 		{
 			if (user == null)

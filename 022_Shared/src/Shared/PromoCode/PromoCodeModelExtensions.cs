@@ -4,8 +4,6 @@ namespace BRITEVEX.Shared.PromoCode
     using ApiPromoCodeState = BRITEVEX.PromoCodes.API.Model.PromoCodeState;
     using PromoCodeData = BRITEVEX.PromoCodes.API.Dto.PromoCodeData;
 
-    // The promo code service keeps this namespace's PromoCodeModel; the gift list items
-    // (PromoCodeListItemModel) hold the PromoCodes.API copy. Same fields, same enum values.
     public static class PromoCodeModelExtensions
     {
         private const double PercentMultiplier = 100;

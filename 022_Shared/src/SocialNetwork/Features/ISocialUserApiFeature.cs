@@ -4,7 +4,6 @@ using SYDENOR.Common.SocialNetwork;
 
 namespace SocialNetwork.Features
 {
-    // Reads the signed-in user's friends from the network.
     public interface ISocialUserApiFeature
     {
         Task<IReadOnlyList<SocialNetworkFriend>> GetFriends();

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace SocialNetwork.Features
 {
-    // The user signed in to a social network, as the network reported them.
     public class SocialNetworkUser
     {
         public string Id;
@@ -38,8 +37,6 @@ namespace SocialNetwork.Features
             Gender = other.Gender;
         }
 
-        // The older generation's social network user (SYDENOR.Common.SocialNetwork, as its SocialNetworkLoginController
-        // and GameSession.NetworkProfile give it) in these terms; its avatar is asked for by size, so none is kept here.
         public static implicit operator SocialNetworkUser(global::SYDENOR.Common.SocialNetwork.SocialNetworkUserInfo userInfo)
         {
             if (userInfo == null)

@@ -7,7 +7,6 @@ namespace SocialNetwork.Permissions
     {
         Task<bool> HasPermissionAsync(Permission permission);
 
-        /// <summary>Asks the user for the permissions; answers the permissions granted after the request.</summary>
         Task<ISet<Permission>> RequestPermissionsAsync(params Permission[] permissions);
 
         ISet<Permission> GetGrantedPermissions();

@@ -1,9 +1,5 @@
 namespace SocialNetwork.Permissions
 {
-    /// <summary>
-    /// A social network permission. Callers of several versions name the same permission differently:
-    /// the other names are the same value (the friends list, and publishing to the user's feed).
-    /// </summary>
     public enum Permission
     {
         BasicInfo,

@@ -2,10 +2,6 @@ using System.Threading.Tasks;
 
 namespace BRITEVEX.Machines.MiniGames.Infra
 {
-	/// <summary>
-	/// A scene that plays itself to its end, sending its picks through the processor, and answers what it came to
-	/// (Processor.WaitCompletion waits on it).
-	/// </summary>
 	public interface ICompletion<TResult>
 	{
 		Task<TResult> Complete(Processor processor);

@@ -6,7 +6,6 @@ using BRITEVEX.Shared.Common.Model;
 
 namespace BRITEVEX.Machines.MiniGames.Infra
 {
-	/// <summary>A mini game on the old xml engine (MiniGameBase): MiniGameInitializer hands it the game, the preloaded bonus and the canvas.</summary>
 	public interface IMiniGameEngine : IMiniGame
 	{
 		int GameId { get; set; }

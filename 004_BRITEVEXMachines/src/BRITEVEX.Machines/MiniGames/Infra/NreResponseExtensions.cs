@@ -2,10 +2,6 @@ using NreCommonResponse = BRITEVEX.GameNRE.Model.CommonResponse;
 
 namespace BRITEVEX.Machines.MiniGames.Infra
 {
-	/// <summary>
-	/// ResponseExtensions.GetState for the bonus responses of the GameNRE model (the art engine's bonus requests):
-	/// the same reading, of the same fields.
-	/// </summary>
 	public static class NreResponseExtensions
 	{
 		public static BonusState GetState(this NreCommonResponse response)
@@ -25,7 +21,6 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 			return response.bonusStateInt == 1 ? BonusState.Closed : BonusState.Open;
 		}
 
-		/// <summary>ResponseExtensions.GetAdditionalValue for the GameNRE model: the value of that key as T, default(T) when absent.</summary>
 		public static T GetAdditionalValue<T>(this NreCommonResponse response, string key)
 		{
 			object value;

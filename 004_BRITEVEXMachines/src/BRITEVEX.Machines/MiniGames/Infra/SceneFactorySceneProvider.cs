@@ -5,10 +5,6 @@ using NewMinigameEngine.Core;
 
 namespace BRITEVEX.Machines.MiniGames.Infra
 {
-	/// <summary>
-	/// The minigame engine's scene provider over a V3 scene factory (the newer preloader's MiniGameSceneFactory):
-	/// each scene is the V3 node the factory builds, taken as a SceneObject (its NodeSceneObject).
-	/// </summary>
 	public class SceneFactorySceneProvider : ISceneProvider
 	{
 		private readonly ISceneFactory _sceneFactory;

@@ -1,6 +1,5 @@
 namespace BRITEVEX.Machines.MiniGames.MiniGame36
 {
-    /// <summary>The dig bonus' levels, one line of items each, from the top; the server counts them from 1 (bonusLevel).</summary>
     public enum LineType : byte
     {
         FirstLine = 1,

@@ -5,7 +5,6 @@ using BRITEVEX.Shared.API.Model.GameNRE;
 
 namespace BRITEVEX.Machines.MiniGames
 {
-    /// <summary>The sub-game MiniGame50 plays (Richie's single pick or Fonzie's levels), chosen by its start response.</summary>
     internal interface ISubGame50
     {
         int RoundIndex { get; }

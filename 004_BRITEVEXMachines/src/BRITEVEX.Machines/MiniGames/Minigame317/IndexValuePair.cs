@@ -1,6 +1,5 @@
 namespace BRITEVEX.Machines.MiniGames.Minigame317
 {
-    // An item's index paired with its value, as WindowsRound zips the restored icons with their values.
     public struct IndexValuePair<TIndex, TValue>
     {
         public IndexValuePair(TIndex index, TValue value)

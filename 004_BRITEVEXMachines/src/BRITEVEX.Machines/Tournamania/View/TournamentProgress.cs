@@ -5,11 +5,6 @@ using Evtero.SceneV2.Widgets;
 
 namespace BRITEVEX.Machines.Tournamania.View
 {
-    /// <summary>
-    /// The time left of a contest: its timer text and its bar (a ProgressBar's value, or the width of a plain
-    /// element), both standing for the share of the contest's duration still to run. The in-game panel
-    /// (TournamaniaGamePanel) and the arena's tournament item (TournamentItem) update it every tick.
-    /// </summary>
     public class TournamentProgress
     {
         private readonly TextSceneObject _timerText;
@@ -37,7 +32,6 @@ namespace BRITEVEX.Machines.Tournamania.View
             }
         }
 
-        /// <summary>Share of the duration still to run, 0..1.</summary>
         public float LeftShare { get; private set; }
 
         public void Update(TimeSpan leftToEnd, TimeSpan duration, Action<int> secondChanged = null)
@@ -69,7 +63,6 @@ namespace BRITEVEX.Machines.Tournamania.View
             }
         }
 
-        // The short form (narrow 4:3 screens) leaves out the seconds while more than an hour is left.
         private string Format(TimeSpan left)
         {
             var totalHours = (int) left.TotalHours;

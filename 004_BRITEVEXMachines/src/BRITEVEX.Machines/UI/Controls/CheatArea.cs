@@ -7,10 +7,6 @@ using BRITEVEX.Shared.API.Model.Game;
 
 namespace BRITEVEX.Machines.UI.Controls
 {
-    /// <summary>
-    /// Touch area over the reels (SceneObject generation of AbstractCheatArea): a vertical swipe over a reel
-    /// spins and picks that reel's cheat for the next spin; a long touch over the device reel raises LongTouch.
-    /// </summary>
     public class CheatArea : SceneObject
     {
         private static readonly SpinCheat[] FiveReelCheats =

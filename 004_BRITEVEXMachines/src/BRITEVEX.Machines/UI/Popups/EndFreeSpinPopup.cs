@@ -10,11 +10,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Machines.UI.Popups
 {
-    /// <summary>
-    /// The popup at the end of free spins: total win, spins won and the win formula on the scene's pages
-    /// (the win or lose page by the total); closes when a back-to-game button is clicked.
-    /// Same scene as EndFreeSpinPopupWithBgSound.
-    /// </summary>
     [MachinesSceneResource("popups/freespins/scene.object")]
     public class EndFreeSpinPopup : Popup<Unit>
     {

@@ -1,4 +1,3 @@
-// Mini games 269, 317 and 321 import these namespaces but use none of their types; declared for the using directives.
 namespace BRITEVEX.Machines.Helpers
 {
 }

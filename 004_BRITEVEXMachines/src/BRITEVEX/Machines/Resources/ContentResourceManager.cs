@@ -8,11 +8,6 @@ using SYDENOR.Common.Resources;
 
 namespace BRITEVEX.Machines.Resources
 {
-    /// <summary>
-    /// A machine resource manager over the content system's ResourceFactory (the newer strategies' resources): paths
-    /// are taken under one content folder (a bonus's folder); what is built is kept by type and path until unloaded.
-    /// Unload without dispose deinitializes the loaded components, Initialize brings them back (as MachineResourceManager).
-    /// </summary>
     public class ContentResourceManager : IResourceManager
     {
         private readonly ResourceFactory _resourceFactory;
@@ -55,7 +50,6 @@ namespace BRITEVEX.Machines.Resources
             object result;
             try
             {
-                // ResourceFactory.Load<T> picks the content reader by T (its T is a class: TryBuild's is not bound).
                 result = LoadMethod.MakeGenericMethod(typeof(T)).Invoke(_resourceFactory, new object[] { GetFullPath(path) });
             }
             catch (Exception e) when (e is System.Reflection.TargetInvocationException || e is ArgumentException)

@@ -2,7 +2,6 @@ using System;
 
 namespace BRITEVEX.Machines.Resources
 {
-    /// <summary>A machine's loaded resources by path (MachineResourceManager).</summary>
     public interface IResourceManager : IDisposable, IResourceBuilder, IResourceProvider
     {
         bool TryBuild<T>(string path);
@@ -11,7 +10,6 @@ namespace BRITEVEX.Machines.Resources
 
         void Unload(bool dispose = false);
 
-        // Initializes again what was loaded once it was unloaded (a machine's resources when the machine starts again).
         void Initialize();
     }
 }

@@ -7,10 +7,6 @@ using BRITEVEX.Machines.Resources;
 
 namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
 {
-    /// <summary>
-    /// How the preloader readies a machine or bonus: Init with the game api, Load its resources reporting
-    /// progress, then BuildResult; ResourceManager holds what was loaded for the result's controller.
-    /// </summary>
     public interface IPreloaderStrategy<TResult>
     {
         IResourceManager ResourceManager { get; }

@@ -4,8 +4,6 @@ using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Networking.API
 {
-    // The double-or-nothing game (IGameApi's MultiplyWin calls) stands only on the Ore server (GameApi's Don routes, as
-    // GameApiOreProvider calls them); NreGameApi has no such route, so on an NRE machine the request fails as unsupported.
     public partial class GameApiNreProvider
     {
         public Task<MultiplyWinResponse> MultiplyWinStart(int gameSubTypeId)

@@ -11,9 +11,6 @@ using BRITEVEX.Machines.UI.Controls;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    // The newer generation of the game state machine component: built from the machine's ServiceComponentsHolder,
-    // it hands each spin response through the overridable steps its data-driven, free-spins and multi-engine
-    // descendants take part in (icon replacement, multisession check, response analysis, bonus restore reels).
     public partial class GameStateMachineComponent
     {
         protected readonly ICommandFactory CommandFactory;
@@ -42,11 +39,6 @@ namespace BRITEVEX.Machines.Slots.Components
         private readonly System.Collections.Generic.List<IDisposable> _cheatAreaLockSubscriptions = new System.Collections.Generic.List<IDisposable>();
         private BRITEVEX.Machines.Slots.Components.BottomPanelComponents.LockControlManager _cheatAreaLockManager;
 
-        /// <summary>
-        /// Whether the features lock the cheat area through the bottom panel's channel ("CheatAreaLockByManager" and
-        /// "CheatAreaUnLockByManager", each with its feature's name): no swipe cheats while any feature holds it, as the
-        /// facelifted bottom panel's lock manager does for the panel (the machine's config: "useLockControlManager").
-        /// </summary>
         public bool UseLockControlManager { get; set; }
 
         private void SubscribeCheatAreaLocks()
@@ -74,32 +66,18 @@ namespace BRITEVEX.Machines.Slots.Components
             base.OnStop();
         }
 
-        /// <summary>
-        /// Whether a spin response is checked against the one before it for a session played elsewhere
-        /// (another device) in between; such a response is not analyzed as the next step of this one.
-        /// </summary>
         protected bool NeedCheckMultisession { get; set; }
 
-        /// <summary>
-        /// The game fields' switcher the icon replacers work through: a single engine has one field, always active.
-        /// </summary>
         public virtual IMultiEngineSwitcher Switcher
         {
             get { return _singleEngineSwitcher ?? (_singleEngineSwitcher = new MultiEngineSwitcherForSingleEngine()); }
         }
 
-        /// <summary>
-        /// Replaces icons of the response on the client's side where the machine needs it;
-        /// true if icons were replaced. A plain machine has nothing to replace.
-        /// </summary>
         protected virtual bool TryIconReplacement(SpinResponseEx response)
         {
             return false;
         }
 
-        /// <summary>
-        /// Reads the features of the response; a plain machine has none beyond what the state machine reads.
-        /// </summary>
         protected virtual Task AnalyzeResponse(SpinResponseEx currentResponse)
         {
             return Task.CompletedTask;
@@ -120,10 +98,6 @@ namespace BRITEVEX.Machines.Slots.Components
             await AnalyzeResponse(currentResponse);
         }
 
-        /// <summary>
-        /// True when the current response does not follow from the previous one: the player went on
-        /// with this game in another session in between.
-        /// </summary>
         protected virtual bool NeedInterruptSession(SpinResponseEx current, SpinResponseEx previous)
         {
             if (current == null || previous == null || current == previous)
@@ -141,13 +115,9 @@ namespace BRITEVEX.Machines.Slots.Components
                 return false;
             }
 
-            // respins move one at a time; a jump means respins were played elsewhere
             return Math.Abs(previous.Respin.RespinPassed - current.Respin.RespinPassed) > 1 && !current.Respin.IsRespinFinished;
         }
 
-        /// <summary>
-        /// Stops the reels on the response's view reels when the machine goes to a restored bonus.
-        /// </summary>
         protected virtual void AssignBonusRestoreReels(SpinResponseEx response)
         {
             for (int i = 0; i < Params.SlotColumns; i++)
@@ -157,31 +127,20 @@ namespace BRITEVEX.Machines.Slots.Components
             GameEnvironment.ReelEngine.Update(new GameTime(TimeSpan.Zero, TimeSpan.Zero));
         }
 
-        /// <summary>
-        /// Sets the cheat the next spin request sends (the dev config cheats).
-        /// </summary>
         public void SetCheat(SYDENOR.Common.Model.Game.SpinCheat cheat)
         {
             SetSpinCheat(BRITEVEX.Machines.Networking.API.GameApiExtensions.ToServerCheat(cheat));
         }
 
-        // The newer generation's cheat area (a V3 node the machine hangs over its own reels, as the multi-engine
-        // machines' MultiEngineCheatArea over each game field), where the machine makes one; else the older CheatArea.
         private AbstractCheatArea _newerCheatArea;
 
-        // The cheat picked by hand (device config) waiting for the next spin where the newer cheat area stands.
         private BRITEVEX.Shared.API.Model.Game.SpinCheat _pendingCheat = BRITEVEX.Shared.API.Model.Game.SpinCheat.Default;
 
-        /// <summary>
-        /// Makes the machine's own cheat area of the newer generation and hangs it where it belongs; null where the
-        /// machine keeps the older CheatArea over "icons_holder".
-        /// </summary>
         protected virtual AbstractCheatArea CreateCheatArea()
         {
             return null;
         }
 
-        // Makes the newer cheat area if the machine has one: its swipes and long touches act as the older area's.
         private bool AttachNewerCheatArea()
         {
             _newerCheatArea = CreateCheatArea();
@@ -195,7 +154,6 @@ namespace BRITEVEX.Machines.Slots.Components
             return true;
         }
 
-        // The cheat the next spin request sends; each cheat goes with one spin only.
         private BRITEVEX.Shared.API.Model.Game.SpinCheat TakeCheat()
         {
             if (_newerCheatArea == null)

@@ -6,7 +6,6 @@ using BRITEVEX.Shared.API.Model.GameNRE;
 
 namespace BRITEVEX.Machines.MiniGames
 {
-    /// <summary>The bonus (jackpot pick) or scatter (board walk) game MiniGame256 plays, chosen by its start response.</summary>
     internal interface ISubGame256
     {
         INextRoundMessage StartMessage { get; }

@@ -6,11 +6,6 @@ using BRITEVEX.Shared.API.Model.GameNRE;
 
 namespace BRITEVEX.Machines.GameMode
 {
-    /// <summary>
-    /// The rest of the game api in the stubbed game mode: the stage's recorded responses cover the start and the spins
-    /// (StubGameModeGameApi.cs); the bonus games, the mini game win and the double-or-nothing game go to the server as on
-    /// any NRE machine (GameApiNreProvider over the same api and converters).
-    /// </summary>
     internal partial class StubGameModeGameApi
     {
         private Networking.API.GameApiNreProvider _serverApi;
@@ -20,7 +15,6 @@ namespace BRITEVEX.Machines.GameMode
             get { return _serverApi ?? (_serverApi = new Networking.API.GameApiNreProvider(_gameApi, _providerFactory)); }
         }
 
-        // The machine's spin as IGameApi asks it: the next recorded response (the cheat reaches the stub by name).
         public Task<SpinResponseEx> Spin(int gameSubTypeId, int betId, double betValue, int betMultiplierId, int betMultiplierValue,
             int linesCount, double totalBet, SpinCheat cheat = SpinCheat.None, int[][] cheatLinesConfig = null)
         {

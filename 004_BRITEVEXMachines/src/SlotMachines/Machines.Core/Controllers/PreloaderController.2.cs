@@ -7,13 +7,6 @@ using BRITEVEX.Machines.UI.Controls;
 
 namespace BRITEVEX.Machines.Controllers
 {
-    /// <summary>
-    /// The newer generation of the preloader controller, on the same class as the older one: its loading screen is
-    /// a V3 <see cref="PreloaderBase"/> that the machine's <see cref="IPreloaderFactory"/> builds (a subclass may build
-    /// another in <see cref="BuildPreloader"/>, as MachineGamePreloaderController does for a new player's welcome
-    /// splash), rather than the older "scene.object" read from <see cref="ResourceManager"/>; it registers on the
-    /// navigation stack by its interface. The rest (strategy, loading, results, cancelling) is the older one's.
-    /// </summary>
     public partial class PreloaderController<TResult>
     {
         private readonly IPreloaderFactory _preloaderFactory;
@@ -35,14 +28,11 @@ namespace BRITEVEX.Machines.Controllers
             get { return _game; }
         }
 
-        /// <summary>The loading screen of the newer generation: the machine's own, from the preloader factory.</summary>
         protected virtual PreloaderBase BuildPreloader()
         {
             return _preloaderFactory.Build();
         }
 
-        // The newer generation's initializing: the built loading screen, fitted to the screen's aspect. False for the
-        // older generation (no preloader factory), which reads its scene from the resource manager.
         private bool InitializeFromFactory()
         {
             if (_preloaderFactory == null)

@@ -4,9 +4,6 @@ using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Game314
 {
-    // Long-icon enumerator of Brewfest (BrewfestLongIconEnumeratorComponent): when the win tapes of a reel hold a long
-    // wild next to a long icon, the wild cells that run into the long icon are read as that icon, so the long icon
-    // keeps its whole length (the same rule as the other machines with long wilds, WildSeasons and WildPixies).
     internal class BrewfestIconEnumerator : LongIconEnumerator, IIconEnumerator
     {
         private readonly List<int> _longIcons;

@@ -4,11 +4,6 @@ using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    /// <summary>
-    /// The sound models of a machine whose sound scene is a V3 node tree (GameEnvironment.Sounds standing for a
-    /// ContainerNode): the sounds are the SoundPlayerNodes under the nodes of the same names as in the older scenes.
-    /// A V3 sound node can't be copied, so every reel stops with the one node of its stop sound.
-    /// </summary>
     public partial class ReelSoundModelComponent
     {
         protected const string ReelSpinsStopSound = "spin_stop";
@@ -19,7 +14,6 @@ namespace BRITEVEX.Machines.Slots.Components
         protected const string AnticipationSoundTemplate = "anticipation_sound_0_{0}";
         protected const string SpeedUpSound = "anticipation_speed_up";
 
-        /// <summary>The V3 container a sound scene stands for, or null for an older scene.</summary>
         protected static ContainerNode SoundSceneNode(SceneObject soundScene)
         {
             var host = soundScene as NodeSceneObject;
@@ -36,8 +30,6 @@ namespace BRITEVEX.Machines.Slots.Components
             return CreateSoundModel(soundScene, "", ReelSpinsStopSound);
         }
 
-        /// <param name="spinSoundName">Sound's name for background reels spin</param>
-        /// <param name="reelStopSound">Sound's name for a reel's stop</param>
         protected virtual IReelSoundModel CreateSoundModel(ContainerNode soundScene, string spinSoundName, string reelStopSound)
         {
             var reelSounds = GetReelStopSounds(soundScene, GameEnvironment.ReelConfig.ReelCount, reelStopSound);
@@ -84,7 +76,6 @@ namespace BRITEVEX.Machines.Slots.Components
             return GetSoundByName(soundScene, SpeedUpSound);
         }
 
-        /// <summary>The sound node of that name, or the first sound node under the node of that name (null when none).</summary>
         protected SoundPlayerNode GetSoundByName(ContainerNode soundScene, string name)
         {
             if (soundScene == null || string.IsNullOrEmpty(name))

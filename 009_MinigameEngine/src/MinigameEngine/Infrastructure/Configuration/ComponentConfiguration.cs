@@ -3,7 +3,6 @@ using MinigameEngine.Infrastructure.Enums;
 
 namespace MinigameEngine.Infrastructure.Configuration
 {
-    /// <summary>A round's component as the mini game's xml gives it (XmlMiniGameConfigurationReader); TouchableFactory builds it.</summary>
     public class ComponentConfiguration
     {
         public ComponentConfiguration(string type, string behaviour, ComponentTemplateConfiguration template, string sendValue,

@@ -1,6 +1,5 @@
 namespace MinigameEngine.Infrastructure.Configuration
 {
-    /// <summary>How a dynamic component's items are built: the scene and node to copy, and the id pattern of each copy.</summary>
     public class ComponentCreateConfiguration
     {
         public ComponentCreateConfiguration(string sourceScene, string sourceId, string templateId)

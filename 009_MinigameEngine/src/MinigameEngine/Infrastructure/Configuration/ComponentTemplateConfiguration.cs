@@ -1,6 +1,5 @@
 namespace MinigameEngine.Infrastructure.Configuration
 {
-    /// <summary>A component's Template or PlaceHolder: an id pattern ({0} is the index), how many, and the scene they come from.</summary>
     public class ComponentTemplateConfiguration
     {
         public ComponentTemplateConfiguration(string value, int count, string sourceScene)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace MinigameEngine.Infrastructure.Configuration
 {
-    /// <summary>A whole mini game as its xml describes it: its rounds in order and the templates they share.</summary>
     public class MiniGameConfiguration
     {
         public MiniGameConfiguration(string name, List<RoundConfiguration> rounds, TemplateConfiguration templateConfiguration)

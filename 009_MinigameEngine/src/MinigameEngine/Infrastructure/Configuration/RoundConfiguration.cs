@@ -3,7 +3,6 @@ using Evtero;
 
 namespace MinigameEngine.Infrastructure.Configuration
 {
-    /// <summary>A Round of the mini game's xml: its scene, how it is shown, its components and its Execute section.</summary>
     public class RoundConfiguration
     {
         public RoundConfiguration(string name, string type, string scene, string sceneAlign, bool jump, XmlNode execute,

@@ -2,7 +2,6 @@ using Evtero;
 
 namespace MinigameEngine.Infrastructure.Configuration
 {
-    /// <summary>The mini game's Templates section: shared Execute states the rounds refer to by name, and shared parameters.</summary>
     public class TemplateConfiguration
     {
         public TemplateConfiguration(XmlNode execute, XmlNode parameters)

@@ -1,6 +1,5 @@
 namespace MinigameEngine.Infrastructure.Executor
 {
-    /// <summary>The kind of an action in a round's Execute section (the "type" attribute; none means State). See ExecuteFactory.</summary>
     public enum ExecuteType
     {
         State,

@@ -4,10 +4,6 @@ using MinigameEngine.Infrastructure.Executor.OnceExecute;
 
 namespace MinigameEngine.Infrastructure.Executor
 {
-    /// <summary>
-    /// Executes that outlive a round (a sound that goes on over the next round), by area and name. Pop hands out the
-    /// execute kept under the name; they stay kept until Dispose, when the mini game ends.
-    /// </summary>
     public sealed class SharedExecutes : IDisposable
     {
         public static readonly SharedExecutes Instance = new SharedExecutes();

@@ -4,7 +4,6 @@ using MinigameEngine.Infrastructure.Messaging;
 
 namespace MinigameEngine.Infrastructure.Interface
 {
-    /// <summary>The pickable items of a round: raises OnTouch with the pick, keeps what is picked.</summary>
     public interface IButtonsComponent : IRoundComponent
     {
         string Name { get; }

@@ -4,7 +4,6 @@ using MinigameEngine.Infrastructure.Messaging;
 
 namespace MinigameEngine.Infrastructure.Interface
 {
-    /// <summary>A mini game as its game code drives it (MiniGameEngine): rounds, the server's messages in, the picks out.</summary>
     public interface IMiniGame : IDisposable
     {
         IRound CurrentRound { get; }

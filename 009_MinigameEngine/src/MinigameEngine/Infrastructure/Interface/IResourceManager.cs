@@ -4,7 +4,6 @@ using Evtero.SceneV2.Resource;
 
 namespace MinigameEngine.Infrastructure.Interface
 {
-    /// <summary>Loads and frees the scenes of a mini game's rounds (MinigameResourceManager in the machines).</summary>
     public interface IResourceManager : IDisposable
     {
         SceneObject LoadScene(string sceneFile, string key = "root");

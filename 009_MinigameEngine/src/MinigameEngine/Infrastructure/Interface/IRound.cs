@@ -5,7 +5,6 @@ using MinigameEngine.Infrastructure.Messaging;
 
 namespace MinigameEngine.Infrastructure.Interface
 {
-    /// <summary>One round of a mini game: its scene, its pickable components and the actions run on the server's answers.</summary>
     public interface IRound : IDisposable
     {
         string SceneFile { get; }
@@ -34,13 +33,10 @@ namespace MinigameEngine.Infrastructure.Interface
 
         SelectionInfo GetSelectionInfo();
 
-        /// <summary>The round's actions for a message are done.</summary>
         event EventHandler<IGameMessage> OnFihished;
 
-        /// <summary>The player picked: the pick goes to the game (and the server).</summary>
         event EventHandler<IGameMessage> OnSendMessage;
 
-        /// <summary>The round's finish actions are done and it can leave the screen.</summary>
         event EventHandler OnEnded;
     }
 }

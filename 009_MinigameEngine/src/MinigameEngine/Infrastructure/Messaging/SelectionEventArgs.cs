@@ -5,10 +5,6 @@ using MinigameEngine.Infrastructure.Enums;
 
 namespace MinigameEngine.Infrastructure.Messaging
 {
-    /// <summary>
-    /// A pick in a mini game: the index the player touched and the value sent to the server for it
-    /// (ButtonsComponent), or, coming back from the server, the indices already picked (restore).
-    /// </summary>
     public class SelectionEventArgs : EventArgs
     {
         public SelectionEventArgs(int index, int valueToServer)

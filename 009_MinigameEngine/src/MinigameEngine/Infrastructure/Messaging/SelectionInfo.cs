@@ -3,7 +3,6 @@ using System.Linq;
 
 namespace MinigameEngine.Infrastructure.Messaging
 {
-    /// <summary>What has been picked among a component's items (by index and by scene id), what is left, and the last pick.</summary>
     public class SelectionInfo
     {
         public SelectionInfo()
@@ -51,7 +50,6 @@ namespace MinigameEngine.Infrastructure.Messaging
             NotSelectedId.Remove(id);
         }
 
-        /// <summary>The items' ids changed (rebuilt scene): take the new ids, keeping what is picked by index.</summary>
         public void UpdateAll(List<string> allIds)
         {
             AllId = allIds;
@@ -59,7 +57,6 @@ namespace MinigameEngine.Infrastructure.Messaging
             NotSelectedId = NotSelectedIndex.Where(i => i < allIds.Count).Select(i => allIds[i]).ToList();
         }
 
-        /// <summary>With true, forgets every pick: all items can be picked again.</summary>
         public void RestoreDefaults(bool restore)
         {
             if (!restore)

@@ -2,11 +2,6 @@ using System;
 
 namespace Evtero.Actions.Interval
 {
-	/// <summary>
-	/// Carries the newer "Update returns done" form over Evtero.Actions' interpolation, as DoneReportingIntervalAction
-	/// does over the plain interval action: the frame's Update is sealed here, interpolates the value and keeps
-	/// UpdateDone's answer, and the action finishes once UpdateDone has reported done.
-	/// </summary>
 	public abstract class DoneReportingInterpolateAction<T> : InterpolateAction<T> where T : IEquatable<T>
 	{
 		private bool _done;
@@ -22,7 +17,6 @@ namespace Evtero.Actions.Interval
 			_done = UpdateDone(elapsedtime, lastupdatetime);
 		}
 
-		/// <summary>Moves the value to where the interpolation is at elapsedtime.</summary>
 		protected void Interpolate(float elapsedtime, float lastupdatetime)
 		{
 			base.Update(elapsedtime, lastupdatetime);

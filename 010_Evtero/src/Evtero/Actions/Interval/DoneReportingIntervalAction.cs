@@ -1,9 +1,5 @@
 namespace Evtero.Actions.Interval
 {
-	/// <summary>
-	/// Carries the newer "Update returns done" form over Evtero.Actions' interval action: the frame's Update is
-	/// sealed here and its answer kept, and the action finishes once UpdateDone has reported done.
-	/// </summary>
 	public abstract class DoneReportingIntervalAction : Evtero.Actions.AbstractIntervalAction
 	{
 		private bool _done;

@@ -3,13 +3,8 @@ using System.Collections.Generic;
 
 namespace Evtero.Actions.Interval
 {
-	// The older interval action, which Evtero.Actions' sequences take (the newer form of this namespace stands on it).
 	using OlderIntervalAction = global::Evtero.Actions.AbstractIntervalAction;
 
-	/// <summary>
-	/// A sequence whose actions can still be looked up by id and added to until it begins; it then runs them one after
-	/// another as a SequenceAction (ignoreDuration: each starts when the one before is done, whatever its duration).
-	/// </summary>
 	public class EditableSequenceInterval : OlderIntervalAction
 	{
 		private readonly List<OlderIntervalAction> _actions;

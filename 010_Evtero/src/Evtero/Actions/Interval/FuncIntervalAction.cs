@@ -2,10 +2,6 @@ using System;
 
 namespace Evtero.Actions.Interval
 {
-	/// <summary>
-	/// Runs the function once (Evtero.Actions.FuncAction under its newer name).
-	/// With updateOnStart it runs as the action begins, not on its first update.
-	/// </summary>
 	public class FuncIntervalAction : FuncAction
 	{
 		private readonly bool _updateOnStart;

@@ -2,11 +2,6 @@ using Evtero.Scene.V3;
 
 namespace Evtero.Actions.Interval
 {
-	/// <summary>
-	/// Moves a V3 node from where another node stands to where a third one stands (both taken in world space and
-	/// brought into the moved node's parent space); the target is followed while it moves. The V3 form of
-	/// MoveToObject/MoveFromToObject.
-	/// </summary>
 	public class MoveFromToObjectAction : InterpolateAction<Vector2D>
 	{
 		private readonly AbstractNode _source;

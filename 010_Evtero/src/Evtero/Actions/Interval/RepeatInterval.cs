@@ -1,12 +1,7 @@
 namespace Evtero.Actions.Interval
 {
-	// The older interval action, which Evtero.Actions' RepeatAction takes (the newer form of this namespace stands on it).
 	using OlderIntervalAction = global::Evtero.Actions.AbstractIntervalAction;
 
-	/// <summary>
-	/// Runs its action again and again: the given number of times, or without end when that number is 0
-	/// (Evtero.Actions.RepeatAction under its newer name).
-	/// </summary>
 	public class RepeatInterval : RepeatAction
 	{
 		public RepeatInterval(OlderIntervalAction action) : base(action)

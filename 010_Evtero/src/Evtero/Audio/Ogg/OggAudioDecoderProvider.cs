@@ -3,7 +3,6 @@ using Evtero.Media;
 
 namespace Evtero.Audio.Ogg
 {
-    /// <summary>Decodes Ogg Vorbis sounds (streams that start with "OggS"); other streams give null.</summary>
     public class OggAudioDecoderProvider : IAudioDecoderProvider
     {
         public IAudioDecoder GetAudioDecoder(Stream stream)

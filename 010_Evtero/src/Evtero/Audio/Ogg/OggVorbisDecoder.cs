@@ -5,10 +5,6 @@ using Evtero.Internal.NativeBindings.Ogg;
 
 namespace Evtero.Audio.Ogg
 {
-	/// <summary>
-	/// Decodes an Ogg Vorbis stream to 16-bit little-endian PCM with libvorbisfile, reading the stream
-	/// through callbacks.
-	/// </summary>
 	public sealed class OggVorbisDecoder : IAudioDecoder
 	{
 		private const int WordSize = 2;
@@ -54,9 +50,6 @@ namespace Evtero.Audio.Ogg
 
 		public double Duration { get; private set; }
 
-		/// <summary>
-		/// Fills the buffer with as much decoded PCM as the stream gives, up to count bytes.
-		/// </summary>
 		public int Read(byte[] buffer, int offset, int count)
 		{
 			if (_file == IntPtr.Zero)

@@ -4,15 +4,10 @@ using Evtero.Internal.NativeBindings.Ogg;
 
 namespace Evtero.Audio.Ogg
 {
-	/// <summary>
-	/// The calls of libvorbisfile (Debian: libvorbisfile3) the decoder makes; the OggVorbis_File state is
-	/// kept in an unmanaged block the library fills.
-	/// </summary>
 	internal static class VorbisFile
 	{
 		private const string Library = "libvorbisfile.so.3";
 
-		/// <summary>Room for OggVorbis_File on 32 and 64-bit targets (it is under 1 KB).</summary>
 		internal const int FileStateSize = 4096;
 
 		internal const int NotVorbis = -132;

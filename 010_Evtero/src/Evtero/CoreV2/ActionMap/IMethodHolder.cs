@@ -2,9 +2,6 @@ using System;
 
 namespace Evtero
 {
-	/// <summary>
-	/// A named method of a component type, called by reflection maps with its parameters.
-	/// </summary>
 	public interface IMethodHolder
 	{
 		int ParametersCount { get; }

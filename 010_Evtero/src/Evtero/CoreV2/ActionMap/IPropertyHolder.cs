@@ -1,8 +1,5 @@
 namespace Evtero
 {
-	/// <summary>
-	/// A named property of a component type, read and written by reflection maps (scene resources, actions).
-	/// </summary>
 	public interface IPropertyHolder
 	{
 		PropertyType PropertyType { get; }

@@ -2,9 +2,6 @@ using System;
 
 namespace Evtero
 {
-	/// <summary>
-	/// A pass the game runs once a frame (PassesCollection runs the active ones by PassOrder).
-	/// </summary>
 	public abstract class AbstractPass
 	{
 		private bool _active = true;

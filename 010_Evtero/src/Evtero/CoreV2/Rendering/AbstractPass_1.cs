@@ -2,10 +2,6 @@ using System.Collections.Generic;
 
 namespace Evtero
 {
-	/// <summary>
-	/// A pass over the items added to it during this frame (each once): Do runs DoPass over them, then empties the
-	/// pass for the next frame, so only what was updated in a frame takes part in it.
-	/// </summary>
 	public abstract class AbstractPass<T> : AbstractPass where T : class
 	{
 		protected readonly List<T> items;

@@ -3,9 +3,6 @@ using Android.Content;
 
 namespace Evtero.Android
 {
-	/// <summary>
-	/// The answer of the last activity started for a result.
-	/// </summary>
 	public struct ActivityResult
 	{
 		public int RequestCode { get; set; }

@@ -2,9 +2,6 @@ using System;
 
 namespace Evtero.Android
 {
-	/// <summary>
-	/// Where the activity stands: resumed (Active) and holding the window's focus (Focused); the game runs only when both.
-	/// </summary>
 	[Flags]
 	public enum ActivityState
 	{

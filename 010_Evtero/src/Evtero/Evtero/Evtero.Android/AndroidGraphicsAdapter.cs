@@ -6,10 +6,6 @@ using OpenTK;
 
 namespace Evtero.Android
 {
-	/// <summary>
-	/// The screen as the game's view shows it: ready while the view has its GL context (AdapterReady / AdapterLost), its display
-	/// mode follows the view's surface, and every rendered frame begins with BeginFrame.
-	/// </summary>
 	public sealed class AndroidGraphicsAdapter : IGraphicsAdapter, IDisposable
 	{
 		private readonly Size _screenSize;
@@ -55,9 +51,6 @@ namespace Evtero.Android
 
 		private ScreenOrientation _supportedOrientation = ScreenOrientation.All;
 
-		/// <summary>
-		/// The orientations the game allows; the activity showing the view is asked for the matching orientation.
-		/// </summary>
 		public ScreenOrientation SupportedOrientation
 		{
 			get { return _supportedOrientation; }

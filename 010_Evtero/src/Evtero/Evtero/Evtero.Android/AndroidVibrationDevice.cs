@@ -5,10 +5,6 @@ using Evtero.Device;
 
 namespace Evtero.Android
 {
-	/// <summary>
-	/// The vibration device over Android's vibrator service. A vibration type is a pulse length; a muted device
-	/// (vibration turned off in the settings) ignores requests.
-	/// </summary>
 	public sealed class AndroidVibrationDevice : IVibrationDevice
 	{
 		// value chosen: no file of the first commit gives the length of the default pulse

@@ -9,10 +9,6 @@ using OpenTK.Graphics.ES20;
 
 namespace Evtero.Android
 {
-	/// <summary>
-	/// The game's OpenGL ES 2.0 view. Its GL context lives while its surface does (ContextCreated / ContextLost); once Run it
-	/// raises UpdateFrame and RenderFrame on the main thread at the asked rate, while not paused and while the surface is there.
-	/// </summary>
 	public class GLView : SurfaceView, ISurfaceHolderCallback
 	{
 		private readonly Handler _handler = new Handler();

@@ -5,10 +5,6 @@ using System.Threading.Tasks;
 
 namespace Evtero.Android
 {
-	/// <summary>
-	/// The platform's loading thread: a thread of its own that runs, in order, the work posted to its synchronization context
-	/// or scheduled on its task scheduler (scene loads), off the game thread. Dispose ends it after the work already posted.
-	/// </summary>
 	public sealed class LoadingThread : IThreadEnvironment, IDisposable
 	{
 		private readonly BlockingCollection<Action> _work = new BlockingCollection<Action>();

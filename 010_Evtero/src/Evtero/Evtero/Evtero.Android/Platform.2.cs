@@ -6,7 +6,6 @@ namespace Evtero.Android
 	{
 		private AndroidVibrationDevice _vibrationDevice;
 
-		/// <summary>The activity's vibrator (the system's vibrator service), made on first use.</summary>
 		public IVibrationDevice VibrationDevice
 		{
 			get { return _vibrationDevice ?? (_vibrationDevice = new AndroidVibrationDevice(_activity)); }

@@ -1,9 +1,5 @@
 namespace Evtero.Graphics
 {
-    /// <summary>
-    /// Repeats the current frame over the whole size of its scene object. The alignments say from which
-    /// edge (or the centre) the tiles are laid, Offset shifts the pattern (a scrolling background).
-    /// </summary>
     public class TileSprite : ISprite
     {
         private SpriteFrameSheet _spriteFrameSheet;
@@ -87,7 +83,6 @@ namespace Evtero.Graphics
             return result;
         }
 
-        // where the tile that touches the aligned edge begins, in the sprite's own space
         static float StartOf(bool center, bool far, int length, int tile)
         {
             if (center)
@@ -97,7 +92,6 @@ namespace Evtero.Graphics
             return 0;
         }
 
-        // moves the pattern back so that the first tile covers the start (begins at or before 0, within one tile)
         static float FirstTile(float start, int tile)
         {
             float r = start % tile;

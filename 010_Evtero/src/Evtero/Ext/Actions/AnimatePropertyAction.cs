@@ -3,10 +3,6 @@ using Evtero.Actions;
 
 namespace Evtero.Ext.Actions
 {
-    /// <summary>
-    /// Interval action that drives one property from StartValue to EndValue: each update asks the subclass
-    /// for the value at the elapsed time (clamped to the duration) and sets it when it differs from the last one set.
-    /// </summary>
     public abstract class AnimatePropertyAction<T> : AbstractIntervalAction
     {
         public T StartValue;

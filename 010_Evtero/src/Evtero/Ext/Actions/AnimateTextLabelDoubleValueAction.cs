@@ -4,10 +4,6 @@ using Evtero.Scene.V3;
 
 namespace Evtero.Ext.Actions
 {
-    /// <summary>
-    /// Counts the number the text nodes show from the number the first of them shows when the action begins to
-    /// <c>EndValue</c>, comma separated (amounts under a million, shown with their fraction).
-    /// </summary>
     public class AnimateTextLabelDoubleValueAction : InterpolateAction<double>
     {
         private readonly TextRendererNode[] _labels;

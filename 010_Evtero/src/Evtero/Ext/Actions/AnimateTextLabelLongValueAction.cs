@@ -6,10 +6,6 @@ using Evtero.Scene.V3;
 
 namespace Evtero.Ext.Actions
 {
-    /// <summary>
-    /// Counts the number the text nodes show, in whole numbers, from the number the first of them shows when the action
-    /// begins to <c>EndValue</c>, comma separated.
-    /// </summary>
     public class AnimateTextLabelLongValueAction : InterpolateAction<long>
     {
         private readonly TextRendererNode[] _labels;
@@ -36,7 +32,6 @@ namespace Evtero.Ext.Actions
             }
         }
 
-        // The number the first label shows ("1,250" is 1250); 0 when it shows none.
         internal static double ShownValue(TextRendererNode[] labels)
         {
             var label = labels.FirstOrDefault(l => l != null);

@@ -3,10 +3,6 @@ using Evtero.Actions;
 
 namespace Evtero.Ext.Actions
 {
-	/// <summary>
-	/// An action built by its factory when it first begins, and only then: every later run (a repeat, or the same
-	/// instance placed in a second series) begins the action built the first time again.
-	/// </summary>
 	public class OnceFactoredLazyAction : AbstractIntervalAction
 	{
 		private readonly Func<AbstractIntervalAction> _actionFactory;

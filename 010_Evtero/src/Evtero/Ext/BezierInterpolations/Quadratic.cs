@@ -2,7 +2,6 @@ namespace Evtero.Ext.BezierInterpolations
 {
     public static class Quadratic
     {
-        /// <summary>Point of the quadratic Bezier curve p0, p1, p2 at t (0..1).</summary>
         public static Vector2D CalculateBezierPoint(float t, Vector2D p0, Vector2D p1, Vector2D p2)
         {
             var u = 1 - t;

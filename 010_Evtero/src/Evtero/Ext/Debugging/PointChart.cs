@@ -3,11 +3,6 @@ using Evtero.Graphics.Effects;
 
 namespace Evtero.Ext.Debugging
 {
-	/// <summary>
-	/// A debug chart: every frame each series takes a sample, and each is drawn as a line through its kept samples,
-	/// across Model.Size (a series' Capacity points fill the width), the value scaled from the series' Low (bottom)
-	/// to its High (top), at Model.Position.
-	/// </summary>
 	public class PointChart : DrawableGameComponent
 	{
 		private const float LineWidth = 1f;
@@ -51,7 +46,6 @@ namespace Evtero.Ext.Debugging
 			manager.PopStates();
 		}
 
-		/// <summary>The series' samples in the chart's box: x by index, y from the bottom (Low) up to the top (High), clamped.</summary>
 		private Graphics.Polyline.PolylinePoint[] Points(Series series)
 		{
 			var size = Model.Size;

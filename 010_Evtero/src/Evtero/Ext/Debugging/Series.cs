@@ -2,10 +2,6 @@ using System;
 
 namespace Evtero.Ext.Debugging
 {
-	/// <summary>
-	/// One line of a <see cref="PointChart"/>: a value sampled once a frame, of which the last Capacity samples are
-	/// kept (oldest first). The chart spans MinValue..MaxValue; a bound left unset follows the kept samples.
-	/// </summary>
 	public class Series
 	{
 		private readonly Func<float> _sample;
@@ -38,25 +34,21 @@ namespace Evtero.Ext.Debugging
 			get { return _count; }
 		}
 
-		/// <summary>The index-th kept sample, the oldest being 0.</summary>
 		public float this[int index]
 		{
 			get { return _points[(_first + index) % _points.Length]; }
 		}
 
-		/// <summary>The bottom of the chart: MinValue, or the lowest kept sample.</summary>
 		public float Low
 		{
 			get { return MinValue ?? Extreme(-1); }
 		}
 
-		/// <summary>The top of the chart: MaxValue, or the highest kept sample.</summary>
 		public float High
 		{
 			get { return MaxValue ?? Extreme(1); }
 		}
 
-		/// <summary>Takes a new sample; when full, it replaces the oldest.</summary>
 		public void Sample()
 		{
 			float value = _sample();

@@ -4,10 +4,6 @@ using System.Threading.Tasks;
 
 namespace Evtero.Ext.Utils
 {
-    /// <summary>
-    /// Animates values over the frames of a pulse: each frame sets the value interpolated for the time passed,
-    /// the last frame sets the end value. Disposing stops every running animation where it stands.
-    /// </summary>
     public class Animator : IAnimator
     {
         private readonly IFramePulse _pulse;
@@ -58,25 +54,21 @@ namespace Evtero.Ext.Utils
             LinearInterpolationAsync(duration, from, to, setter);
         }
 
-        /// <summary>Like LinearInterpolation, with the share of time passed first run through the easing (none when null).</summary>
         public void LinearInterpolation(float duration, float from, float to, Action<float> setter, Func<float, float> easing)
         {
             Animate(duration, from, to, setter, Eased(easing));
         }
 
-        /// <summary>Like LinearInterpolation, the value given by the interpolation (from, to, share of time passed), e.g. MathHelper.LinearInterpolation.</summary>
         public void LinearInterpolation<T>(float duration, T from, T to, Action<T> setter, Func<T, T, float, T> interpolate)
         {
             Animate(duration, from, to, setter, interpolate);
         }
 
-        /// <summary>Other versions' name of the generic LinearInterpolation: the value given by the interpolation (from, to, share of time passed).</summary>
         public void Interpolation<T>(float duration, T from, T to, Action<T> setter, Func<T, T, float, T> interpolate)
         {
             Animate(duration, from, to, setter, interpolate);
         }
 
-        /// <summary>Like LinearInterpolation with easing; onDone runs once the end value is set (not when stopped).</summary>
         public void LinearInterpolationWithDone(float duration, float from, float to, Action<float> setter, Func<float, float> easing, Action onDone)
         {
             Animate(duration, from, to, setter, Eased(easing)).ContinueWith(t =>
@@ -86,13 +78,11 @@ namespace Evtero.Ext.Utils
             }, TaskContinuationOptions.ExecuteSynchronously);
         }
 
-        /// <summary>Like LinearInterpolation, the value given by a tweener (share of time passed, from, change), as Evtero.Tweeners' functions take them.</summary>
         public void LinearInterpolation(float duration, float from, float to, Action<float> setter, Func<float, float, float, float> tweener)
         {
             Animate(duration, from, to, setter, Tweened(tweener));
         }
 
-        /// <summary>Like LinearInterpolation with a tweener; onDone runs once the end value is set (not when stopped).</summary>
         public void LinearInterpolationWithDone(float duration, float from, float to, Action<float> setter, Func<float, float, float, float> tweener, Action onDone)
         {
             Animate(duration, from, to, setter, Tweened(tweener)).ContinueWith(t =>
@@ -116,8 +106,6 @@ namespace Evtero.Ext.Utils
             return (a, b, t) => a + (b - a) * easing(t);
         }
 
-        /// <summary>Animates with the given interpolation (from, to, share of time passed in [0, 1]); the task answers
-        /// true once the end value is set, false when the animation was stopped.</summary>
         public Task<bool> Animate<T>(float duration, T from, T to, Action<T> setter, Func<T, T, float, T> interpolate)
         {
             var completion = new TaskCompletionSource<bool>();

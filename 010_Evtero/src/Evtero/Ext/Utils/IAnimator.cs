@@ -3,10 +3,6 @@ using System.Threading.Tasks;
 
 namespace Evtero.Ext.Utils
 {
-    /// <summary>
-    /// Animates values over the frames of a pulse (what IAnimatorFactory hands out); disposing stops
-    /// the running animations where they stand.
-    /// </summary>
     public interface IAnimator : IDisposable
     {
         Task LinearInterpolationAsync(float duration, float from, float to, Action<float> setter);

@@ -2,10 +2,6 @@ using System;
 
 namespace Evtero.Ext.Utils
 {
-    /// <summary>
-    /// Counts a shown value (balance, progress, win) towards a new one over the frames of a pulse. A new target
-    /// starts from the value last shown; <see cref="LastValue"/> is the value shown now.
-    /// </summary>
     public class ProgressAnimator : IDisposable
     {
         private readonly IFramePulse _pulse;
@@ -19,8 +15,6 @@ namespace Evtero.Ext.Utils
         private float _elapsed;
         private bool _running;
 
-        /// <param name="anim">Whether a target below the value shown is counted down over time too (true); when false
-        /// a drop (a reset) is shown at once and only rises are counted.</param>
         public ProgressAnimator(IFramePulse pulse, double initialValue, Action<double> setter, Action onStart = null, Action onEnd = null, bool anim = true)
         {
             _animateDown = anim;
@@ -33,7 +27,6 @@ namespace Evtero.Ext.Utils
 
         public double LastValue { get; private set; }
 
-        /// <summary>The value the next animation starts from (a panel restored with a value already shown), not shown now.</summary>
         public void SetRespinRecoveryInitialValue(double value)
         {
             LastValue = value;

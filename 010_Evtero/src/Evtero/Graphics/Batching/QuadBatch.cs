@@ -1,9 +1,5 @@
 namespace Evtero.Graphics.Batching
 {
-	/// <summary>
-	/// Draws quads given as vertices (four a quad, e.g. a <see cref="Polyline"/>'s) into the frame's sprite batch,
-	/// placed by a node's world position, origin and transform and tinted by its color.
-	/// </summary>
 	public class QuadBatch
 	{
 		private readonly SpriteBatchManager _batchManager;
@@ -14,7 +10,6 @@ namespace Evtero.Graphics.Batching
 			_batchManager = batchManager;
 		}
 
-		/// <summary>Starts a run of quads drawn with the texture (null: untextured, e.g. vertex-colored lines).</summary>
 		public void BeginBatch(Texture2D texture, int quadCount)
 		{
 			_texture = texture;

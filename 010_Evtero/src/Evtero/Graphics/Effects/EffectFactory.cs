@@ -4,10 +4,6 @@ using Evtero.Graphics.RenderFilters;
 
 namespace Evtero.Graphics.Effects
 {
-    /// <summary>
-    /// Makes effects by interface mask (Mask.InterfaceMask | MultiTexture.InterfaceMask ...): one effect that has every
-    /// interface the mask names (a Joint, as Game.EffectRegistrator makes them), drawing through the render support.
-    /// </summary>
     public class EffectFactory
     {
         private static readonly KeyValuePair<int, Type>[] Interfaces =
@@ -25,7 +21,6 @@ namespace Evtero.Graphics.Effects
                 typeof(IColorOffset), typeof(IMask), typeof(IYUVConversion), typeof(IMultiTexture));
         }
 
-        /// <summary>An effect with the interfaces whose bits are in interfaceMask.</summary>
         public Effect CreateEffect(int interfaceMask)
         {
             var types = new List<Type>();

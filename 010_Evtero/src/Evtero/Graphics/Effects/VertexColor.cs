@@ -2,7 +2,6 @@ using System;
 
 namespace Evtero.Graphics.Effects
 {
-    /// <summary>Draws with the vertex colour (a node's TransformModel.Color) applied to the texture by TextureFunction.</summary>
     public class VertexColor : Effect
     {
         public TextureFunction TextureFunction { get; set; }

@@ -1,4 +1,3 @@
 namespace Evtero.Graphics.Models
 {
-    // Imported by BRITEVEX.Machines.UI.Icons.IconReelIconsSceneObject, which uses no type of it.
 }

@@ -1,8 +1,5 @@
 namespace Evtero.Graphics.States
 {
-	/// <summary>
-	/// A projection the renderers draw with (RenderSupport.DefaultProjectionState makes it the device's coordinate system).
-	/// </summary>
 	public class ProjectionState
 	{
 		public ProjectionState(ProjectionDescription description)

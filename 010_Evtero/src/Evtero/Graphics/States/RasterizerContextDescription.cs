@@ -1,8 +1,5 @@
 namespace Evtero.Graphics.States
 {
-	/// <summary>
-	/// What a rasterizer context is made of: whether the scissor test and the viewport apply, and the viewport.
-	/// </summary>
 	public struct RasterizerContextDescription
 	{
 		public bool ScissorTestEnable;

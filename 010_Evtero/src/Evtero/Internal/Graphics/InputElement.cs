@@ -3,9 +3,6 @@ using Evtero.Graphics;
 
 namespace Evtero.Internal.Graphics
 {
-	/// <summary>
-	/// A vertex attribute as last given to the program: its format, the vertex stride and the data address.
-	/// </summary>
 	public struct InputElement
 	{
 		public readonly VertexFormat Format;

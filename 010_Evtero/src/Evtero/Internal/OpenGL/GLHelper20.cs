@@ -4,9 +4,6 @@ using OpenTK.Graphics.ES20;
 
 namespace Evtero.Internal.OpenGL
 {
-	/// <summary>
-	/// Evtero's graphics enums in OpenGL ES 2.0 terms.
-	/// </summary>
 	internal static class GLHelper20
 	{
 		public static All BufferUsage2GL(BufferUsage usage)

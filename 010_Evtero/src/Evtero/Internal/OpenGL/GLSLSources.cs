@@ -1,9 +1,5 @@
 namespace Evtero.Internal.OpenGL
 {
-	/// <summary>
-	/// GLSL ES 1.00 sources of the renderer's programs; each program puts its #defines in front.
-	/// Projection: clip = av_Pos * uv_Projection.xy + uv_Projection.zw.
-	/// </summary>
 	internal static class GLSLSources
 	{
 		internal static class DefaultShader

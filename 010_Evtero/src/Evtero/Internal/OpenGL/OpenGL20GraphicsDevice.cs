@@ -6,10 +6,6 @@ using OpenTK.Graphics.ES20;
 
 namespace Evtero.Internal.OpenGL
 {
-	/// <summary>
-	/// The graphics device on OpenGL ES 2.0: creates the GL resources, applies the bound states, program,
-	/// textures and buffers, and issues the draw calls.
-	/// </summary>
 	public sealed class OpenGL20GraphicsDevice : IGraphicsDevice
 	{
 		private const int TextureUnits = 8;
@@ -167,9 +163,6 @@ namespace Evtero.Internal.OpenGL
 			GL.Viewport(view.X, view.Y, view.Width, view.Height);
 		}
 
-		/// <summary>
-		/// The context is (back) up: the resources that live in it rebuild themselves.
-		/// </summary>
 		public void Reset()
 		{
 			Status = GraphicsDeviceStatus.Normal;
@@ -332,9 +325,6 @@ namespace Evtero.Internal.OpenGL
 			program.ProcessVertices(description, vertexData);
 		}
 
-		/// <summary>
-		/// Without an effect's program, vertices are drawn colored and with the texture of unit 0.
-		/// </summary>
 		private GLShaderProgram DefaultProgram()
 		{
 			ulong defines = (ulong)(ProgramDefines.Coloring | AbstractProgram.GetTextureDefines(_textures[0]));

@@ -4,9 +4,6 @@ using OpenTK.Graphics.ES20;
 
 namespace Evtero.Internal.OpenGL
 {
-	/// <summary>
-	/// A compiled GLSL shader; fails with the compiler's log when the source does not compile.
-	/// </summary>
 	internal abstract class Shader : IDisposable
 	{
 		internal int Id;

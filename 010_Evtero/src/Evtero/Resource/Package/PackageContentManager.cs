@@ -2,7 +2,6 @@ using Evtero.Content;
 
 namespace Evtero.Resource.Package
 {
-	/// <summary>A content manager reading its assets out of a binary package; disposing it unloads them and closes the package.</summary>
 	public class PackageContentManager : ContentManager, System.IDisposable
 	{
 		private readonly PackageStorage _package;

@@ -5,12 +5,7 @@ using System.Text;
 
 namespace Evtero.Resource.Package
 {
-	/// <summary>
-	/// Evtero's binary package (a .bip file): many named assets in one file, read in place. The layout (format chosen:
-	/// no file of the first commit gives it), little-endian: the signature (uint32; "SV3a", the value the remote assets'
-	/// verifier checks), the version (uint16, 1), the entry count (int32), then each entry's name (uint16 byte length,
-	/// UTF-8, '/'-separated), offset from the file's start (int64) and length (int64), then the entries' bytes.
-	/// </summary>
+	// format chosen: no file of the first commit gives it
 	public sealed class PackageFile : IDisposable
 	{
 		public const uint Signature = 1630754387u;
@@ -29,10 +24,6 @@ namespace Evtero.Resource.Package
 			_entries = entries;
 		}
 
-		/// <summary>
-		/// The package's version when the stream holds a package of that signature whose table reads whole (and, with
-		/// verifyEntries, whose every entry lies within the stream); 0 when it does not.
-		/// </summary>
 		public static int CheckFile(Stream stream, uint signature, bool verifyEntries)
 		{
 			var entries = ReadTable(stream, signature, StringComparer.Ordinal);
@@ -50,7 +41,6 @@ namespace Evtero.Resource.Package
 			return Version;
 		}
 
-		/// <summary>The package in the stream (which it keeps and disposes); null when the stream holds none of that signature.</summary>
 		public static PackageFile Open(Stream stream, uint signature, bool caseSensitive)
 		{
 			var entries = ReadTable(stream, signature, caseSensitive ? StringComparer.Ordinal : StringComparer.OrdinalIgnoreCase);
@@ -67,7 +57,6 @@ namespace Evtero.Resource.Package
 			return name != null && _entries.ContainsKey(Normalize(name));
 		}
 
-		/// <summary>The entry's bytes as a stream of their own; null when the package has no such entry.</summary>
 		public Stream OpenEntry(string name)
 		{
 			KeyValuePair<long, long> entry;

@@ -4,10 +4,6 @@ using Evtero.Storage;
 
 namespace Evtero.Resource.Package
 {
-	/// <summary>
-	/// A binary package (PackageFile) as a read-only storage: its entries are the streams, by their '/'-separated
-	/// names; the listing holds the files and directories at the package's top. Disposing closes the package.
-	/// </summary>
 	public class PackageStorage : IStorage
 	{
 		private readonly PackageFile _package;

@@ -5,10 +5,6 @@ namespace Evtero.Resource.Package
 {
 	public static class PackageStorageExtensions
 	{
-		/// <summary>
-		/// Opens the binary package of that name in the storage; null when the storage has no such file or it is no
-		/// package (the stream is then closed).
-		/// </summary>
 		public static PackageStorage CreateBinaryPackage(this IStorage storage, string packageName, bool caseSensitive = false)
 		{
 			if (storage == null || packageName == null)

@@ -1,4 +1,3 @@
-// MiniGame45's finish popup imports this namespace (another engine version's name) but uses none of its types; declared for the using directive.
 namespace Evtero.Scene.Core
 {
 }

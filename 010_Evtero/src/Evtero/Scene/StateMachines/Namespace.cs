@@ -1,4 +1,3 @@
 namespace Evtero.Scene.StateMachines
 {
-    // Imported by BRITEVEX.Shared.TotalRewardsSocial.UI.CoinsCollectedTRSPopup, which uses no type of it.
 }

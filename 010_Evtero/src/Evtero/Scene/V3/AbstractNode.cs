@@ -8,10 +8,6 @@ using Evtero.Scene.V3.Layout;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>
-    /// Base of the V3 scene graph: a node with a transform, bounds, draw order, visibility, event filters and a parent.
-    /// A point p of the node's space lies at Position + rotated((p - Origin) * Scale) in its parent's space.
-    /// </summary>
     public class AbstractNode : GameComponent, IEventListener, IDrawable
     {
         protected static readonly AbstractModel[] EmptyModelCollection = new AbstractModel[0];
@@ -30,7 +26,6 @@ namespace Evtero.Scene.V3
 
         public ContainerNode Parent { get; internal set; }
 
-        /// <summary>The topmost node of the tree this node stands in (the node itself when it has no parent).</summary>
         public AbstractNode Root
         {
             get
@@ -49,10 +44,8 @@ namespace Evtero.Scene.V3
 
         public TransformModel TransformModel { get; private set; }
 
-        /// <summary>The world place of the older-generation scene object hosting this (parentless) node, if one does.</summary>
         internal TransformModel HostTransformModel { get; set; }
 
-        /// <summary>Local bounds of the node (in its own space, before Origin is applied).</summary>
         public virtual Rectangle BoundingRect { get; set; }
 
         public LayoutElement LayoutElement
@@ -85,7 +78,6 @@ namespace Evtero.Scene.V3
             set { _hidden = !value; }
         }
 
-        /// <summary>An inactive node is neither updated nor takes events.</summary>
         public bool Active { get; set; } = true;
 
         public bool BlockEvents { get; set; }
@@ -110,7 +102,6 @@ namespace Evtero.Scene.V3
             return FramePulse;
         }
 
-        /// <summary>An older-generation scene object taken as a V3 node: the node it hosts, else its host node (SceneObjectNode.AsNode).</summary>
         public static explicit operator AbstractNode(SceneObject sceneObject)
         {
             return SceneObjectNode.AsNode(sceneObject);
@@ -136,7 +127,6 @@ namespace Evtero.Scene.V3
             return obj;
         }
 
-        /// <summary>A V3 node in an older-generation tree: its one host scene object (a host node gives back its scene object, a sound node its sound host).</summary>
         public static implicit operator SceneObject(AbstractNode node)
         {
             if (node == null)
@@ -200,7 +190,6 @@ namespace Evtero.Scene.V3
                 children[i].FindByType(collection);
         }
 
-        /// <summary>Breadth-first search: the node nearest to this one wins.</summary>
         public T BfSearch<T>(FastString id) where T : class
         {
             var queue = new Queue<AbstractNode>();
@@ -222,7 +211,6 @@ namespace Evtero.Scene.V3
             return BfSearch<AbstractNode>(id);
         }
 
-        /// <summary>Collects pattern{startIndex}, pattern{startIndex + 1}, ... until one is missing.</summary>
         public IList<T> GetAllChildByPattern<T>(string pattern, int startIndex = 0) where T : class
         {
             var list = new List<T>();
@@ -238,7 +226,6 @@ namespace Evtero.Scene.V3
         #endregion
 
         #region Transforms
-        /// <summary>Works out the world transform of this node and its parents from the current local ones.</summary>
         private void CalculateWorldParams()
         {
             if (Parent != null)
@@ -246,31 +233,24 @@ namespace Evtero.Scene.V3
             TransformModel.CalculateWorldParams(Parent != null ? Parent.TransformModel : HostTransformModel);
         }
 
-        /// <summary>A point of this node's space in world space.</summary>
         public Vector2D CalculateLocalToWorld(Vector2D local)
         {
             CalculateWorldParams();
             return TransformModel.TransformVector(local);
         }
 
-        /// <summary>A world point in this node's space.</summary>
         public Vector2D CalculateWorldToLocal(Vector2D world)
         {
             CalculateWorldParams();
             return TransformModel.InvertTransformVector(world);
         }
 
-        /// <summary>This node's transform model with its world params worked out from the current local ones of it and its parents.</summary>
         public TransformModel CalculateTransformModel()
         {
             CalculateWorldParams();
             return TransformModel;
         }
 
-        /// <summary>
-        /// Works out the world params of the given model, its local ones taken as this node's, under this node's parents (their
-        /// world transforms worked out from the current local ones first); returns the model.
-        /// </summary>
         public TransformModel CalculateTransformModel(TransformModel transformModel)
         {
             if (Parent != null)
@@ -285,7 +265,6 @@ namespace Evtero.Scene.V3
                 Parent.RemoveChild(this);
         }
 
-        /// <summary>Product of the scales of all parents of this node.</summary>
         public Vector2D CalculateParentNodeScaleFactor()
         {
             float x = 1, y = 1;
@@ -297,7 +276,6 @@ namespace Evtero.Scene.V3
             return new Vector2D(x, y);
         }
 
-        /// <summary>True when the world point falls in the node's BoundingRect.</summary>
         public bool IsInPoint(Point point)
         {
             return IsInPoint(point, BoundingRect);
@@ -313,10 +291,6 @@ namespace Evtero.Scene.V3
         #endregion
 
         #region Events
-        /// <summary>
-        /// Offers the event to the filters, then to the children from the topmost down, then to this node;
-        /// hidden, inactive or blocked nodes take nothing.
-        /// </summary>
         public void SendEvent(Event e)
         {
             if (BlockEvents || Hidden || !Active)
@@ -347,39 +321,30 @@ namespace Evtero.Scene.V3
             Update(time, Parent != null ? Parent.TransformModel : HostTransformModel, EmptyModelCollection);
         }
 
-        /// <summary>Updates the node under the given parent transform, with no custom models.</summary>
         public void Update(GameTime time, TransformModel transformModel)
         {
             Update(time, transformModel, EmptyModelCollection);
         }
 
-        /// <summary>Works out the node's world transform from its parent's (transformModel, null for a root).</summary>
         public virtual void Update(GameTime time, TransformModel transformModel, AbstractModel[] customModels)
         {
             TransformModel.CalculateWorldParams(transformModel);
         }
 
-        /// <summary>
-        /// Whether the node's last drawing interrupted the frame's batch (the batch was flushed to change states); a bare
-        /// node draws nothing of its own, so never does.
-        /// </summary>
         public virtual bool IsInterruptBatch
         {
             get { return false; }
         }
 
-        /// <summary>Draws the node into the frame's batch; a bare node has nothing of its own to draw.</summary>
         public virtual void Draw(RenderContext renderContext)
         {
         }
 
-        /// <summary>As a game component (a tree's root), the node draws its tree in each frame.</summary>
         public void Draw(GameTime time, SpriteBatchManager manager)
         {
             Draw(new RenderContext(manager));
         }
 
-        // The nodes' textures and fonts come from their content managers when they are built, not at the game's graphics load.
         void IDrawable.LoadGfxContent()
         {
         }

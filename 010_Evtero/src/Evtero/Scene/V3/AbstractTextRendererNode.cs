@@ -2,7 +2,6 @@ using Evtero.Renderers;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>Base of the text nodes: a node showing its TextRenderer, whose Size follows the node's BoundingRect.</summary>
     public abstract class AbstractTextRendererNode : AbstractNode
     {
         protected AbstractTextRendererNode(Game game) : base(game)
@@ -11,7 +10,6 @@ namespace Evtero.Scene.V3
 
         public abstract TextRenderer TextRenderer { get; }
 
-        /// <summary>The text shown (its renderer's).</summary>
         public string Text
         {
             get { return TextRenderer.Text; }

@@ -3,10 +3,6 @@ using Evtero.Renderers;
 
 namespace Evtero.Scene.V3
 {
-	/// <summary>
-	/// A V3 node that blurs a texture (its Renderer's Texture) when it updates and the renderer is due (Dirty, or
-	/// Dynamic mode); whoever shows the result takes it from the renderer's TextureReady. It draws nothing itself.
-	/// </summary>
 	public class BlurNode : AbstractNode
 	{
 		public BlurNode(Game game) : base(game)

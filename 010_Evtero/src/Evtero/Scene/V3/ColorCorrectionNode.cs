@@ -3,11 +3,6 @@ using Evtero.Models;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>
-    /// A container whose children are drawn with a color correction: its render states' effect (e.g. a Saturation,
-    /// or a vertex color fade; null: none) and its ColorCorrectionModel, whose world values (the parent corrections'
-    /// applied) are worked out on each update; a saturating effect takes the world saturation as its scale.
-    /// </summary>
     public class ColorCorrectionNode : ContainerNode
     {
         private readonly RenderStates _renderStates = new RenderStates();
@@ -37,7 +32,6 @@ namespace Evtero.Scene.V3
             base.Update(time, transformModel, customModels);
         }
 
-        // the nearest color-corrected ancestor's model; null when there is none
         private ColorCorrectionModel ParentCorrection()
         {
             for (var parent = Parent; parent != null; parent = parent.Parent)

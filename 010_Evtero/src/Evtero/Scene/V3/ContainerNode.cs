@@ -5,10 +5,6 @@ using Evtero.Models;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>
-    /// A node with children, kept in draw order (lowest DrawOrder first; equal orders keep insertion order).
-    /// Children are updated and drawn in that order and offered events from the last (topmost) down.
-    /// </summary>
     public class ContainerNode : AbstractNode
     {
         private readonly List<AbstractNode> _children;
@@ -28,11 +24,6 @@ namespace Evtero.Scene.V3
             get { return _children; }
         }
 
-        /// <summary>
-        /// The state machine driving this container's art: a control node's own (ControlNode's property), else that of
-        /// the nearest control node under it (breadth first), as a popup's scene root holds its animated control; null
-        /// when there is none.
-        /// </summary>
         public Evtero.Fsm.StateMachine StateMachine
         {
             get
@@ -52,7 +43,6 @@ namespace Evtero.Scene.V3
                 child.Initialize();
         }
 
-        /// <summary>Hangs an older-generation scene object here (taking it out of an older parent), through its one host node.</summary>
         public void AddChild(SceneObject child)
         {
             var oldParent = child.Parent as SceneObject;
@@ -73,7 +63,6 @@ namespace Evtero.Scene.V3
                 RemoveChild(node, mode);
         }
 
-        /// <summary>The V3 node a host scene object stands for (it goes back into a V3 tree as itself), else null.</summary>
         private static AbstractNode HostedNode(SceneObject sceneObject)
         {
             var host = sceneObject as NodeSceneObject;
@@ -83,7 +72,6 @@ namespace Evtero.Scene.V3
             return sound != null ? sound.Node : null;
         }
 
-        /// <summary>An older-generation scene object used as a V3 canvas: the one container hosted inside it.</summary>
         public static implicit operator ContainerNode(SceneObject sceneObject)
         {
             return sceneObject == null ? null : NodeSceneObject.CanvasOf(sceneObject);
@@ -94,7 +82,6 @@ namespace Evtero.Scene.V3
             RemoveChild(child, ComponentRemoveMode.Deinitialize);
         }
 
-        /// <summary>None leaves the child as it is, Deinitialize deinitializes it, Dispose disposes it.</summary>
         public void RemoveChild(AbstractNode child, ComponentRemoveMode removalMode)
         {
             if (!_children.Remove(child))
@@ -104,7 +91,6 @@ namespace Evtero.Scene.V3
             OnChildRemoved(child, removalMode);
         }
 
-        /// <summary>Called after a child has been taken out of this node (and deinitialized or disposed by the mode).</summary>
         protected virtual void OnChildRemoved(AbstractNode child, ComponentRemoveMode mode)
         {
         }
@@ -137,7 +123,6 @@ namespace Evtero.Scene.V3
             return null;
         }
 
-        /// <summary>Takes all children out of this node (they stay initialized) and returns them.</summary>
         public List<AbstractNode> ExtractChildren()
         {
             var children = new List<AbstractNode>(_children);
@@ -147,7 +132,6 @@ namespace Evtero.Scene.V3
             return children;
         }
 
-        /// <summary>Moves all children, in their order, under the target node.</summary>
         public void MoveChildrenToNode(ContainerNode target)
         {
             foreach (var child in ExtractChildren())
@@ -205,7 +189,6 @@ namespace Evtero.Scene.V3
             }
         }
 
-        /// <summary>Draws the visible children in draw order.</summary>
         public override void Draw(RenderContext renderContext)
         {
             _interruptBatch = false;
@@ -219,7 +202,6 @@ namespace Evtero.Scene.V3
             }
         }
 
-        /// <summary>Whether drawing any child interrupted the batch in the container's last drawing.</summary>
         public override bool IsInterruptBatch
         {
             get { return _interruptBatch; }

@@ -1,5 +1,3 @@
-// Namespaces the generated V3 popups of Dorvenia.CommonViews (SmallGenericPopup, SocialNetworkProblemPopup,
-// UnderMaintenancePopup) import without using a type of them: their generator writes every scene namespace.
 namespace Evtero.Renderers.Aspects
 {
 }

@@ -1,6 +1,5 @@
 namespace Evtero.Scene.V3
 {
-    /// <summary>A leaf node drawing a nine-patch image stretched over its BoundingRect.</summary>
     public class NinePatchNode : AbstractNode
     {
         private readonly Graphics.NinePatchSprite _sprite = new Graphics.NinePatchSprite();
@@ -9,7 +8,6 @@ namespace Evtero.Scene.V3
         {
         }
 
-        /// <summary>The nine-patch frames the node shows (frame Frame).</summary>
         public Graphics.NinePatchSprite NinePatchSprite
         {
             get { return _sprite; }

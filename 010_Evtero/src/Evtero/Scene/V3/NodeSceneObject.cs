@@ -6,12 +6,6 @@ using Evtero.Models;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>
-    /// Hosts a V3 node in an older-generation <see cref="SceneObject"/> tree (SceneObject.AddChild(node), through the
-    /// node's conversion to SceneObject): the node is updated under this object's world transform, drawn in its place
-    /// and order, offered its events, and initialized, deinitialized and disposed with it. Each node has one host
-    /// (<see cref="For"/>); <see cref="CanvasOf"/> gives the one V3 canvas that hangs inside a scene object.
-    /// </summary>
     public class NodeSceneObject : SceneObject
     {
         private static readonly ConditionalWeakTable<AbstractNode, NodeSceneObject> Hosts = new ConditionalWeakTable<AbstractNode, NodeSceneObject>();
@@ -31,13 +25,11 @@ namespace Evtero.Scene.V3
 
         public AbstractNode Node { get; private set; }
 
-        /// <summary>The host of the node (made on first use, the same one afterwards).</summary>
         public static NodeSceneObject For(AbstractNode node)
         {
             return Hosts.GetValue(node, n => new NodeSceneObject(n));
         }
 
-        /// <summary>What stands for the component among a scene object's children: a V3 node's host if it has one.</summary>
         internal static GameComponent HostOf(GameComponent component)
         {
             var sound = component as SoundPlayerNode;
@@ -48,10 +40,6 @@ namespace Evtero.Scene.V3
             return node != null && Hosts.TryGetValue(node, out host) ? host : component;
         }
 
-        /// <summary>
-        /// The V3 canvas inside the scene object: a container hosted as its child, made on first use, the same one
-        /// afterwards (a host of a container gives back that container).
-        /// </summary>
         public static ContainerNode CanvasOf(SceneObject sceneObject)
         {
             var host = sceneObject as NodeSceneObject;
@@ -65,7 +53,6 @@ namespace Evtero.Scene.V3
             });
         }
 
-        /// <summary>Hands this object's world transform and color to the node as its parent's, then updates it.</summary>
         protected override void UpdateSelf(GameTime time)
         {
             base.UpdateSelf(time);

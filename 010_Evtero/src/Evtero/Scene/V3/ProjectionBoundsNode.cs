@@ -2,11 +2,6 @@ using System;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>
-    /// A container whose bounds are the whole screen: its BoundingRect is the game's current projection, taken into the
-    /// node's own space, whatever the screen's shape (popups measure their full-screen area by it, as JourneyPopup's
-    /// "MainSize"). Before the game has a graphics device (no projection) it keeps the bounds the scene gave it.
-    /// </summary>
     public class ProjectionBoundsNode : ContainerNode
     {
         public ProjectionBoundsNode(Game game)

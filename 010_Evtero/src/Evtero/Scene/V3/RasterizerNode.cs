@@ -2,7 +2,6 @@ using Evtero.Models;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>A container whose children are drawn through its RasterizerModel (clipped to its scissor when that is on).</summary>
     public class RasterizerNode : ContainerNode
     {
         private readonly RasterizerModel _rasterizerModel = new RasterizerModel();

@@ -2,10 +2,6 @@ using Evtero.Components;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>
-    /// A control node (state machine driven) whose children are drawn with its own render states, as a RenderStatesNode's
-    /// are (the lobby's game icon node sets its blending).
-    /// </summary>
     public class RenderStatesControlNode : ControlNode
     {
         private readonly RenderStates _renderStates = new RenderStates();

@@ -1,6 +1,5 @@
 namespace Evtero.Scene.V3
 {
-    /// <summary>A container whose children are drawn with its own render states (blending, stencil).</summary>
     public class RenderStatesNode : ContainerNode
     {
         private readonly RenderStates _renderStates = new RenderStates();

@@ -3,10 +3,6 @@ using Evtero.Renderers;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>
-    /// A container whose children are drawn into a texture by its Renderer: once after it starts and after each
-    /// Invalidate, or on every update in Dynamic mode. A renderer with no size draws the node's BoundingRect.
-    /// </summary>
     public class RenderTargetNode : ContainerNode
     {
         private bool _invalid = true;
@@ -18,7 +14,6 @@ namespace Evtero.Scene.V3
 
         public RenderTargetRenderer Renderer { get; private set; }
 
-        /// <summary>Draws the children into the texture again on the next update.</summary>
         public void Invalidate()
         {
             _invalid = true;

@@ -5,11 +5,6 @@ using Evtero.Models;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>
-    /// Hosts an older-generation <see cref="SceneObject"/> in a V3 tree (ContainerNode.AddChild(SceneObject)): the scene
-    /// object is updated under the node's world transform, drawn in the node's place and order, offered the node's events,
-    /// and initialized, deinitialized and disposed with the node. Each scene object has one host (<see cref="For"/>).
-    /// </summary>
     public class SceneObjectNode : AbstractNode
     {
         private static readonly ConditionalWeakTable<SceneObject, SceneObjectNode> Hosts = new ConditionalWeakTable<SceneObject, SceneObjectNode>();
@@ -28,16 +23,11 @@ namespace Evtero.Scene.V3
 
         public SceneObject SceneObject { get; private set; }
 
-        /// <summary>The host of the scene object (made on first use, the same one afterwards).</summary>
         public static SceneObjectNode For(SceneObject sceneObject)
         {
             return Hosts.GetValue(sceneObject, so => new SceneObjectNode(so));
         }
 
-        /// <summary>
-        /// The V3 node standing for a scene object where V3 code takes one: the node it hosts if it is a node's host, else
-        /// its host node (which goes back to the scene object itself); null for null.
-        /// </summary>
         public static AbstractNode AsNode(SceneObject sceneObject)
         {
             if (sceneObject == null)
@@ -51,14 +41,12 @@ namespace Evtero.Scene.V3
             return For(sceneObject);
         }
 
-        /// <summary>The host of the scene object if it has one, else null.</summary>
         public static SceneObjectNode Find(SceneObject sceneObject)
         {
             SceneObjectNode host;
             return Hosts.TryGetValue(sceneObject, out host) ? host : null;
         }
 
-        /// <summary>Hands the node's world transform and color to the scene object as its parent's, then updates it.</summary>
         public override void Update(GameTime time, TransformModel transformModel, AbstractModel[] customModels)
         {
             base.Update(time, transformModel, customModels);
@@ -80,7 +68,6 @@ namespace Evtero.Scene.V3
                 SceneObject.Draw(_time, renderContext.BatchStateManager);
         }
 
-        /// <summary>Whether the scene object's last drawing interrupted the batch.</summary>
         public override bool IsInterruptBatch
         {
             get { return SceneObject.Visible && SceneObject.IsInterruptBatch; }

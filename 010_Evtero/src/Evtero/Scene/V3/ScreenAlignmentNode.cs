@@ -2,12 +2,6 @@ using Evtero.Models;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>
-    /// A container that keeps itself at a side of the screen whatever the screen's shape: with a horizontal and/or
-    /// vertical alignment set, each update moves it so that its position stands at that side (or the middle) of the
-    /// current projection, Margin inwards from it; an axis left at None keeps the position the scene gave it.
-    /// Scenes mark the screen's edges with such nodes (the scoreboard's left and right markers, the loading bar).
-    /// </summary>
     public class ScreenAlignmentNode : ContainerNode
     {
         public enum Horizontal
@@ -35,7 +29,6 @@ namespace Evtero.Scene.V3
 
         public Vertical VerticalAlignment { get; set; }
 
-        /// <summary>The distance from the aligned side, inwards, in screen units.</summary>
         public Vector2D Margin { get; set; }
 
         public override void Update(GameTime time, TransformModel transformModel, AbstractModel[] customModels)

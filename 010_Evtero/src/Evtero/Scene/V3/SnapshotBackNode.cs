@@ -4,10 +4,6 @@ using SYDENOR.Common.UI.Controls;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>
-    /// Shows its views one over another: only the last one is live; the ones behind it are drawn once into a
-    /// render target and shown as a snapshot texture (drawn with Effect), until the view above them is removed.
-    /// </summary>
     public class SnapshotBackNode : ContainerNode, ISnapshotNode<AbstractNode>
     {
         private readonly RenderTargetNode _snapshot;
@@ -29,7 +25,6 @@ namespace Evtero.Scene.V3
             AddChild(_lastContainer);
         }
 
-        /// <summary>The node showing the snapshot of the views behind the last one.</summary>
         public TextureNode Texture
         {
             get { return _texture; }
@@ -59,7 +54,6 @@ namespace Evtero.Scene.V3
             RemoveView(child, -1, mode);
         }
 
-        /// <summary>Removes a view; when it was the last one, the view behind it comes out of the snapshot and is live again.</summary>
         public void RemoveView(AbstractNode child, int requestId = -1, ComponentRemoveMode mode = ComponentRemoveMode.Deinitialize)
         {
             if (_last == null)

@@ -3,12 +3,6 @@ using Evtero.Components;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>
-    /// A view's content put behind a SnapshotBackNode for a while (ContainerNode.WrapWithSnapshotBack): what the view
-    /// held moves into one container, the snapshot node's first view, and the wrapper hangs in the view in its place.
-    /// Views added over it (AddView) are live while the content behind them is shown as a snapshot; Unwrap gives
-    /// the content back to the view as it was and takes the wrapper away.
-    /// </summary>
     public class SnapshotBackWrapperNode : ContainerNode
     {
         private readonly ContainerNode _view;
@@ -39,7 +33,6 @@ namespace Evtero.Scene.V3
             get { return _snapshotBackNode; }
         }
 
-        /// <summary>The view wrapped.</summary>
         public ContainerNode View
         {
             get { return _view; }
@@ -55,7 +48,6 @@ namespace Evtero.Scene.V3
             _snapshotBackNode.RemoveView(view, ComponentRemoveMode.Deinitialize);
         }
 
-        /// <summary>Gives the wrapped content back to the view and takes the wrapper away (with any view still over the content).</summary>
         public void Unwrap()
         {
             if (_unwrapped)

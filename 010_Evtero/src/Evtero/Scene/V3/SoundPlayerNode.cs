@@ -3,11 +3,6 @@ using Evtero.AudioPlayers;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>
-    /// A node of the art that plays a sound through its player: Play, Pause and Stop go to the player, and the
-    /// player is stopped when the node is deinitialized. Where V3 takes an older BaseSoundSceneObject, the one node
-    /// standing for it plays, pauses and stops that object and initializes, deinitializes and disposes it with itself.
-    /// </summary>
     public class SoundPlayerNode : AbstractNode
     {
         public SoundPlayerNode(Game game) : base(game)
@@ -31,7 +26,6 @@ namespace Evtero.Scene.V3
             }
         }
 
-        /// <summary>The node where the older generation takes a sound scene object: its one host.</summary>
         public static implicit operator BaseSoundSceneObject(SoundPlayerNode node)
         {
             if (node == null)
@@ -39,7 +33,6 @@ namespace Evtero.Scene.V3
             return node.Host ?? (node.Host = new SoundPlayerNodeSceneObject(node));
         }
 
-        /// <summary>An older sound scene object taken as a V3 sound node: the one node standing for it (a host gives back its node).</summary>
         public static implicit operator SoundPlayerNode(BaseSoundSceneObject sound)
         {
             if (sound == null)
@@ -50,7 +43,6 @@ namespace Evtero.Scene.V3
             return SceneSoundNodes.GetValue(sound, s => new SoundPlayerNode(s.Game) { Id = s.Id, _sceneSound = s });
         }
 
-        /// <summary>As a scene object, the node is its sound host (the same one as above).</summary>
         public static implicit operator SceneObject(SoundPlayerNode node)
         {
             return (BaseSoundSceneObject)node;
@@ -61,7 +53,6 @@ namespace Evtero.Scene.V3
             get { return Player != null ? Player.State : PlayerState.Stopped; }
         }
 
-        /// <summary>Starts the sound; true when it plays now (false without a player or once it is disposed).</summary>
         public bool Play()
         {
             if (_sceneSound != null)

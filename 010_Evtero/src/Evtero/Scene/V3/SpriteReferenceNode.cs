@@ -3,11 +3,6 @@ using Evtero.Sprite;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>
-    /// A sprite node that holds a reference on the frame sheet it shows: setting SpriteFrameSheetReference adds a
-    /// reference to the new sheet and releases the old one (the last owner's release disposes it); disposing the
-    /// node releases its sheet. A node with no size takes the size of the sheet's first frame.
-    /// </summary>
     public class SpriteReferenceNode : SpriteRendererNode
     {
         public SpriteReferenceNode(Game game) : base(game, new SpriteRenderer())

@@ -2,7 +2,6 @@ using Evtero.Renderers;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>A node showing a block of text wrapped at the node's width.</summary>
     public class TextBlockRendererNode : AbstractTextRendererNode
     {
         private readonly TextBlockRenderer _textBlockRenderer = new TextBlockRenderer();

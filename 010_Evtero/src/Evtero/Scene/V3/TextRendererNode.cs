@@ -2,7 +2,6 @@ using Evtero.Renderers;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>A node showing one line of text.</summary>
     public class TextRendererNode : AbstractTextRendererNode
     {
         private readonly TextLineRenderer _textLineRenderer = new TextLineRenderer();

@@ -2,7 +2,6 @@ using Evtero.Renderers;
 
 namespace Evtero.Scene.V3
 {
-    /// <summary>A leaf node showing a texture (e.g. one a RenderTargetNode drew) through its TextureRenderer.</summary>
     public class TextureNode : AbstractNode
     {
         private readonly TextureRenderer _textureRenderer = new TextureRenderer();

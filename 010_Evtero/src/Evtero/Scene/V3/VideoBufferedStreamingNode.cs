@@ -6,14 +6,6 @@ using Evtero.Video;
 
 namespace Evtero.Scene.V3
 {
-	/// <summary>
-	/// A V3 leaf node playing a video streamed from a stream its owner assigns (BufferedStream.ReAssign, then
-	/// Initialize or ReInitialize). Initializing makes the platform's decoder over the stream (IsDecoderInitialized,
-	/// VideoDescription) and starts Evtero's VideoPlayer on the game's frame pulse; the frame shown is handed to the
-	/// node's TextureRenderer when the node is drawn. LastFrameReached is raised when the video has played to its end,
-	/// StreamEnded when the stream held no video to play, ExceptionOccured when the decoder could not be made.
-	/// Deinitializing stops the playing and lets the decoder go; the stream stays assigned for the next initialize.
-	/// </summary>
 	public class VideoBufferedStreamingNode : AbstractNode
 	{
 		private readonly VideoPlayer _player;
@@ -58,7 +50,6 @@ namespace Evtero.Scene.V3
 			get { return _player.VideoDecoder != null; }
 		}
 
-		/// <summary>The decoded video's description; null until the decoder is made.</summary>
 		public VideoDescription VideoDescription
 		{
 			get
@@ -74,7 +65,6 @@ namespace Evtero.Scene.V3
 			set { _player.Loop = value; }
 		}
 
-		/// <summary>Holds the video on the frame shown; unpausing plays on from there.</summary>
 		public bool Paused
 		{
 			get { return _paused; }
@@ -92,7 +82,6 @@ namespace Evtero.Scene.V3
 			}
 		}
 
-		/// <summary>The video's sound level, 0 (silent) to 1.</summary>
 		public float Volume
 		{
 			get { return _volume; }

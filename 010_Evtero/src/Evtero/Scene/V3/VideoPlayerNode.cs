@@ -4,11 +4,6 @@ using TextureRenderer = Evtero.Renderers.TextureRenderer;
 
 namespace Evtero.Scene.V3
 {
-	/// <summary>
-	/// A V3 leaf node showing streamed video through the platform's native player (PlayerComponent). Initializing
-	/// opens the component's source; when drawn, the player's latest frame goes to the node's TextureRenderer,
-	/// whose Size the owner sets to the size the video is shown at. Disposing lets the native player go.
-	/// </summary>
 	public class VideoPlayerNode : AbstractNode
 	{
 		private readonly VideoPlayerComponent _playerComponent;

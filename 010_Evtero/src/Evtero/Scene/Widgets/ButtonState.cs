@@ -1,6 +1,5 @@
 namespace Evtero.Scene.Widgets
 {
-    /// <summary>The states a stacked button or check box shows a component for: AbstractButtonExtension.GetState's numbers.</summary>
     public static class ButtonState
     {
         public const int Disabled = 0;

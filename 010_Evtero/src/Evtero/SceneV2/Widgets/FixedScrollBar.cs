@@ -3,10 +3,6 @@ using Evtero.Graphics;
 
 namespace Evtero.SceneV2.Widgets
 {
-    /// <summary>
-    /// A scroll bar whose part keeps the size it was given (the sprite frame's), whatever the content's length:
-    /// only its position follows the content.
-    /// </summary>
     public class FixedScrollBar : ScrollBar
     {
         private Vector2D _startPos;

@@ -3,16 +3,10 @@ using System.Threading;
 
 namespace Evtero.Src.Utils
 {
-    /// <summary>
-    /// Checks of the engine's rules: which thread runs a call, and plain conditions.
-    /// The game thread is set by <see cref="Initialize"/> when the activity creates the game;
-    /// until then thread checks pass.
-    /// </summary>
     public static class Guard
     {
         public enum ThreadType
         {
-            // the game thread (the engine's main loop); older code calls it by other names
             Main = 0,
             MainThread = Main,
             Game = Main,
@@ -20,11 +14,9 @@ namespace Evtero.Src.Utils
             Scene = Main,
             UnityThread = Main,
 
-            // the platform's UI thread
             UI = 1,
             ui = UI,
 
-            // any other thread
             Background = 2,
             BackThread = Background,
             Networking = Background,
@@ -36,7 +28,6 @@ namespace Evtero.Src.Utils
         public static void Initialize(int gameThreadId)
         {
             _gameThreadId = gameThreadId;
-            // on a host with a single thread the UI runs on the game thread too
             if (_uiThreadId < 0)
                 _uiThreadId = gameThreadId;
         }

@@ -2,7 +2,6 @@ using System;
 
 namespace Evtero.Utils.Tweeners
 {
-    /// <summary>Elastic easing on the unit interval: springs past 1 and settles. Amplitudes under 1 spring by 1.</summary>
     public static class Elastic
     {
         private const float Period = 0.3f;

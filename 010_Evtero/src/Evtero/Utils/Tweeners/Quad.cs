@@ -2,7 +2,6 @@ using System;
 
 namespace Evtero.Utils.Tweeners
 {
-    /// <summary>Quadratic easing on the unit interval: maps t in [0, 1] to [0, 1].</summary>
     public static class Quad
     {
         public static readonly Func<float, float> EaseInOnUnitIntervalDelegate = EaseInOnUnitInterval;

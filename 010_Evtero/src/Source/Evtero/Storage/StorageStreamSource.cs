@@ -3,10 +3,6 @@ using System.IO;
 
 namespace Evtero.Storage
 {
-    /// <summary>
-    /// A stream of one file of a storage, opened when the source is made (a zip archive reads it; RemoteResourceVerifier
-    /// tests a downloaded bundle through it). Disposing the source closes the file and the storage.
-    /// </summary>
     public class StorageStreamSource : Stream
     {
         private readonly IFileStorage _storage;

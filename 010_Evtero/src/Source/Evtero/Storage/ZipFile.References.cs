@@ -1,8 +1,5 @@
 namespace Evtero.Storage
 {
-    /// <summary>
-    /// A zip file shared by storages: each holder adds a reference, and the last one to let go closes the archive.
-    /// </summary>
     public partial class ZipFile
     {
         private int _references;

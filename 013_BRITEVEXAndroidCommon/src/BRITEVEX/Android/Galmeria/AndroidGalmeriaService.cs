@@ -12,8 +12,6 @@ using BRITEVEX.Shared.Notifications;
 
 namespace BRITEVEX.Android.Galmeria
 {
-	// Galmeria push on Android: registers the app with the SDK (its keys and the activity a push opens, see GalmeriaPush)
-	// and hands the pushes the activity is opened with (their extras, see GalmeriaPush.SendNotification) to the app.
 	public class AndroidGalmeriaService : IGalmeriaService
 	{
 		private const string CouponExtra = "coupon_token";
@@ -31,7 +29,6 @@ namespace BRITEVEX.Android.Galmeria
 		public event Action<bool> IsInboxEnabledChanged = delegate { };
 		public event Action<string, bool> CouponReceived = delegate { };
 
-		// The ctor takes GoogleMainActivity's base: the bootstrapper passes its activity itself (Autofac doesn't resolve it).
 		public AndroidGalmeriaService(Activity activity, GalmeriaSettings settings, AndroidEventAggregator androidEvents, RootEventAggregator rootEvents, IGooglePlayServices playServices)
 		{
 			_activity = activity;
@@ -71,7 +68,6 @@ namespace BRITEVEX.Android.Galmeria
 			RegisteredForPush = true;
 			IsInboxEnabledChanged(IsInboxEnabled);
 
-			// A push that started the app: its coupon waits to be collected; one tapped while running is handed on at once.
 			var launchIntent = _activity.Intent;
 			if (launchIntent != null)
 			{

@@ -21,13 +21,11 @@ namespace BRITEVEX.Android
 
 		protected override void OnCreate(Bundle bundle)
 		{
-			// crashes go to the log file and HockeyApp under the app id the manifest's meta-data names
 			AndroidCrashHandler.Initialize(this, PackageManager.GetApplicationInfo(PackageName, PackageInfoFlags.MetaData).MetaData.GetString("net.hockeyapp.android.appIdentifier"));
 			base.OnCreate(bundle);
 			_orientationLockObserver = new OrientationLockObserver(new Handler(), this);
 		}
 
-		// The casino is played in landscape, either side up.
 		public override void SetupOptions(AndroidInitOptions options)
 		{
 			var size = Platform.DefaultGraphicsAdapter.ScreenSize;
@@ -39,7 +37,6 @@ namespace BRITEVEX.Android
 			return new GoogleBootstrapper(this);
 		}
 
-		// A tap on a Galmeria push opens the app with the push's extras (see Galmeria.NotificationBuilder): its rich message is shown.
 		protected override void OnHandleIntent(Intent intent)
 		{
 			if (intent == null || !intent.GetBooleanExtra("OPENED_FROM_NOTIFICATION", false))

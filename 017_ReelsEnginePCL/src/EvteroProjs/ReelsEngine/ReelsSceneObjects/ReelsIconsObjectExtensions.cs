@@ -8,8 +8,6 @@ namespace ReelsEngine
     {
         extension(IReelsIconsObject icons)
         {
-            /// <summary>The model (position, scale..) of the icon renderer when it is a scene object, as the
-            /// default IconRenderObjectComponent builds it; machines place their own icon layers by it.</summary>
             public SceneObjectModel Model
             {
                 get

@@ -6,8 +6,6 @@ namespace RemoteResources
     {
         private readonly HashSet<TBundleId> _canceledBundleIds = new HashSet<TBundleId>();
 
-        /// <summary>Cancels one bundle: it leaves the queue and the delayed items, and its running download stops.
-        /// DownloadCanceled tells the manager it is pending again (for a running download, once the download returns).</summary>
         public void Cancel(TBundleId bundleId)
         {
             var found = _downloadQueue.Remove(i => i.Id.Equals(bundleId)) != null;

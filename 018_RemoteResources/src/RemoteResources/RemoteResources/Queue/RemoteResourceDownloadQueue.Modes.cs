@@ -4,7 +4,6 @@ namespace RemoteResources
 {
     public partial class RemoteResourceDownloadQueue<TBundleId, TResource>
     {
-        /// <summary>Limited mode: queued bundles not allowed in it wait (or are cancelled), and so does the one downloading.</summary>
         void OnSwitchedFromUnlimitedToLimitedMode()
         {
             foreach (var item in _downloadQueue.Where(i => !_allowedInLimitedModeBundleIds.Contains(i.Id)).ToList())
@@ -20,7 +19,6 @@ namespace RemoteResources
             }
         }
 
-        /// <summary>Restricted mode: nothing downloads; every queued bundle waits until the mode allows it again.</summary>
         void OnSwitchedToRestrictedMode()
         {
             _downloader.Cancel();

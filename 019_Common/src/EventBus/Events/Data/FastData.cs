@@ -3,10 +3,6 @@ using System.Collections.Generic;
 
 namespace EventBus.Events.Data
 {
-    /// <summary>
-    /// Hands data between modules that each have their own class for it: the same type passes as is; otherwise an
-    /// IFastSerializable (or its dictionary) is deserialized into a new T.
-    /// </summary>
     internal static class FastData
     {
         public static bool TryConvert<T>(object value, out T result)

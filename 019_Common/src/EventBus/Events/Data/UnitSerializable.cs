@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace EventBus.Events.Data
 {
-    /// <summary>Data of a request or response that carries nothing.</summary>
     public class UnitSerializable : IFastSerializable, IFastDeserializable
     {
         public static readonly UnitSerializable Nothing = new UnitSerializable();

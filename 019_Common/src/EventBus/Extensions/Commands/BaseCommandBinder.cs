@@ -4,7 +4,6 @@ using EventBus.Extensions.RemoteApi;
 
 namespace EventBus.Extensions.Commands
 {
-    /// <summary>Makes its bindings answer command calls on the bus from BindAll until Dispose.</summary>
     public abstract class BaseCommandBinder : IEventBusCommandsBinder
     {
         private readonly IEventBusSubscriber _subscriber;

@@ -5,7 +5,6 @@ using System.Linq;
 
 namespace EventBus.Extensions.Commands
 {
-    /// <summary>Which commands run for an event of a topic, in sequence or in parallel, and which handler takes each error result type.</summary>
     public class CommandBinding
     {
         public CommandBinding(string topic, string eventName, IEnumerable<Type> commandTypes, IReadOnlyDictionary<Type, Type> errorHandlers,

@@ -3,7 +3,6 @@ using EventBus.Extensions.RemoteApi;
 
 namespace EventBus.Extensions.Commands
 {
-    /// <summary>A command run for a bound event: ProcessCommand sets Result, which is published on the response event when asked.</summary>
     public abstract class EventBusCommand<TParam> : IEventBusCommand
     {
         private readonly ResponseWithTopic _responseWithTopic;

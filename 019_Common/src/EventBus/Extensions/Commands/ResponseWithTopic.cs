@@ -1,6 +1,5 @@
 namespace EventBus.Extensions.Commands
 {
-    /// <summary>Where a command publishes its result when it completes.</summary>
     public class ResponseWithTopic
     {
         public ResponseWithTopic(string topicResponseName, string responseEventName)

@@ -6,10 +6,6 @@ using EventBus.Extensions.Commands;
 
 namespace EventBus.Extensions.RemoteApi
 {
-    /// <summary>
-    /// Runs the commands bound (by a binder's BindAll) to topic/eventName with the payload and gives back their result,
-    /// which the commands publish on the binding's response event.
-    /// </summary>
     public class EventBusCommandsProxy<TResponse, TRequest>
     {
         private readonly IEventBusService _busService;

@@ -4,7 +4,6 @@ using EventBus.Extensions.Commands;
 
 namespace EventBus.Extensions.RemoteApi
 {
-    /// <summary>The commands running for proxies, by call id (one for the whole app).</summary>
     public class EventBusProxyStorage
     {
         private readonly Dictionary<string, IEventBusCommand> _running = new Dictionary<string, IEventBusCommand>();

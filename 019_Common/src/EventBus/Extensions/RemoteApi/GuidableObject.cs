@@ -1,6 +1,5 @@
 namespace EventBus.Extensions.RemoteApi
 {
-    /// <summary>A command's result with the id of the call it answers.</summary>
     public class GuidableObject<T>
     {
         public GuidableObject(T data, string id)

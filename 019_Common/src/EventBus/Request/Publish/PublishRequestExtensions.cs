@@ -4,7 +4,6 @@ namespace EventBus.Request.Publish
 {
     public static class PublishRequestExtensions
     {
-        /// <summary>Asks the responder subscribed with SubscribeRequest on topic/eventName; without one the request ends cancelled.</summary>
         public static Request<TResponse> PublishRequest<TResponse>(this IEventBusPublisher publisher, string topic, string eventName,
             object arg = null, CancellationToken token = default(CancellationToken))
         {

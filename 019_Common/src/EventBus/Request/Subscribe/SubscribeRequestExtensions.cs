@@ -7,7 +7,6 @@ namespace EventBus.Request.Subscribe
 {
     public static class SubscribeRequestExtensions
     {
-        /// <summary>Answers requests on topic/eventName with the handler's result until the result is disposed.</summary>
         public static IDisposable SubscribeRequest<TArg, TResponse>(this IEventBusSubscriber subscriber, string topic, string eventName,
             Func<TArg, CancellationTokenSource, Task<TResponse>> handler)
         {

@@ -4,11 +4,6 @@ using System.Text;
 
 namespace Messaging.Stomp.Frames
 {
-    /// <summary>
-    /// A STOMP 1.2 frame: a command, headers and a body. The client's frames (CONNECT, SUBSCRIBE, SEND, ACK,
-    /// DISCONNECT) are made here and written with Serialize; the server's (CONNECTED, MESSAGE, RECEIPT, ERROR) are
-    /// read with Parse. Header names and values are escaped as STOMP 1.2 says (not in CONNECT and CONNECTED).
-    /// </summary>
     public class StompFrame
     {
         public const string AcceptVersion = "1.2";
@@ -24,7 +19,6 @@ namespace Messaging.Stomp.Frames
 
         public IDictionary<string, string> Headers { get; }
 
-        /// <summary>Null when the frame has no body.</summary>
         public string Body { get; }
 
         public string GetHeader(string name)
@@ -67,7 +61,6 @@ namespace Messaging.Stomp.Frames
             return new StompFrame("DISCONNECT", new Dictionary<string, string> { { "receipt", receipt } }, null);
         }
 
-        /// <summary>The frame as sent: command line, header lines, a blank line, the body and a NULL octet.</summary>
         public string Serialize()
         {
             var escape = Command != "CONNECT";
@@ -89,9 +82,6 @@ namespace Messaging.Stomp.Frames
             return text.ToString();
         }
 
-        /// <summary>
-        /// Reads one server frame; null for a heart-beat (only end-of-lines). The first of repeated headers counts.
-        /// </summary>
         public static StompFrame Parse(string text)
         {
             var position = 0;

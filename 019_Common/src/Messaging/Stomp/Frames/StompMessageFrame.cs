@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace Messaging.Stomp.Frames
 {
-    /// <summary>A MESSAGE frame: a message sent to one of the client's subscriptions.</summary>
     public sealed class StompMessageFrame : StompFrame
     {
         public StompMessageFrame(IDictionary<string, string> headers, string body) : base("MESSAGE", headers, body)
@@ -15,7 +14,6 @@ namespace Messaging.Stomp.Frames
 
         public string MessageId => GetHeader("message-id");
 
-        /// <summary>The id to acknowledge the message with; null when the subscription needs no ACK.</summary>
         public string Ack => GetHeader("ack");
     }
 }

@@ -7,12 +7,6 @@ using Evtero.Src.Utils;
 
 namespace SYDENOR.Common.UI
 {
-    /// <summary>
-    /// Shows a popup of the older SceneObject generation (Popup&lt;T&gt;) from a view context of nodes: the context is
-    /// locked while it shows (one modal at a time, as its own ShowModal), the popup is put among the game's top
-    /// components (drawn and updated over the nodes) until it closes or the token is cancelled (a cancelled result).
-    /// A showing behaviour, when given, shows it in a holder among those components (its fade, snapshot and removal).
-    /// </summary>
     public static class PopupViewContextExtensions
     {
         public static async Task<OperationResult<T>> ShowModal<T>(this IViewContext viewContext, Popup<T> popup, CancellationToken cancellationToken, IShowingBehaviour showingBehaviour = null)
@@ -34,7 +28,6 @@ namespace SYDENOR.Common.UI
                 return await ShowOn(locked, popup, cancellationToken, showingBehaviour).ConfigureAwait(true);
         }
 
-        // Non-modal: shown over the context without locking it (the older view context's Show).
         public static Task<OperationResult<T>> Show<T>(this IViewContext viewContext, Popup<T> popup, CancellationToken cancellationToken, IShowingBehaviour showingBehaviour = null)
         {
             if (cancellationToken.IsCancellationRequested)

@@ -5,9 +5,6 @@ using SYDENOR.Common.UI.Controls.V3;
 
 namespace SYDENOR.Common.UI.Controls
 {
-	/// <summary>
-	/// A web image node showing a player's avatar: setting AvatarModel loads the avatar's address at the node's size.
-	/// </summary>
 	public class UserAvatarImageNode : WebImageNode
 	{
 		private UserAvatarModel _avatarModel;

@@ -5,11 +5,6 @@ using Evtero.Ext.Utils;
 
 namespace SYDENOR.Common.UI.Progress
 {
-    /// <summary>
-    /// A progress animator whose animation can be awaited: Animate counts the shown value from one value to another over
-    /// the pulse's frames (Evtero's ProgressAnimator) and completes when the target is shown. Starting an animation while
-    /// one runs takes it over; the one taken over (or stopped by Dispose) completes too, with the value where it stands. onStart/onEnd run as the counting starts and stops.
-    /// </summary>
     public class ProgressAnimatorAsync : IDisposable
     {
         private readonly ProgressAnimator _animator;

@@ -10,10 +10,6 @@ using XLog;
 
 namespace SYDENOR.Common.UI.ViewContext
 {
-    /// <summary>
-    /// The place a controller shows its popups: a view node, on which modals are shown one at a time
-    /// (a locked context holds the others back until it is disposed), registered on the navigation stack while shown.
-    /// </summary>
     public class ViewContext : IViewContext
     {
         static readonly Logger Log = LogManager.Default.GetLogger("ViewContext");
@@ -122,7 +118,6 @@ namespace SYDENOR.Common.UI.ViewContext
             _navigationStack.Register(content);
             try
             {
-                // with no behaviour given the content is shown with the default one (fade + scale)
                 using ((showingBehavior ?? ShowingBehaviors<AbstractNode>.DefaultShowingBehavior()).Show(_view, scene))
                 {
                     var closed = TaskUtils.FromEvent(subscribe, unsubscribe, cancellationToken);

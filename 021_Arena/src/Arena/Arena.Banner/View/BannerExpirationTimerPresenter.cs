@@ -7,11 +7,6 @@ using BRITEVEX.InApp.API.Model;
 
 namespace BRITEVEX.Arena.Arena.Banner.View
 {
-  /// <summary>
-  /// Shows, under the lobby banner, the time left of the poster on show when its message has the timer on: the
-  /// message's timer text and the time to its expiration (days by the art's plural texts, else hh:mm:ss), ticking each
-  /// second; the timer hides when the poster goes, has no timer, or expires.
-  /// </summary>
   public class BannerExpirationTimerPresenter : IDisposable
   {
     public delegate BannerExpirationTimerPresenter Factory(BannerTimerViewObjects viewObjects);

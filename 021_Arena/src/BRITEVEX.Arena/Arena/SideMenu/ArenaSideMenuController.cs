@@ -7,13 +7,6 @@ using BRITEVEX.CommonViews.Items;
 
 namespace BRITEVEX.Arena.Arena.SideMenu
 {
-    /// <summary>
-    /// The lobby's side menu (FaceliftArenaController puts it on the arena's side menu canvas): the side menu view with
-    /// the UI settings' feature buttons, run by its presenter; the open menu fades what lies under the canvas (a fade
-    /// layer beneath the menu) and closes on a touch elsewhere (the arena's touch hook). A button clicked raises its
-    /// feature icon as the bottom panel's icons do; the arena's active feature stays highlighted.
-    /// No menu shows when the UI settings give no side menu.
-    /// </summary>
     public class ArenaSideMenuController : ControllerBase
     {
         private readonly UIFactory _uiFactory;

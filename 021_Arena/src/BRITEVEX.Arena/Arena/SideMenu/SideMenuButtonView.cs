@@ -9,11 +9,7 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Arena.Arena.SideMenu
 {
-    // One button of the lobby's side menu (SideMenuButtonsFactory makes one per configured feature icon, SideMenuView
-    // stacks them): it shows the icon's description, tells its feature icon when tapped, and shows itself highlighted
-    // (the feature on screen) and enabled or disabled (whether the feature's assets are ready).
-    // The scene path and the node names are not in the first commit, they follow SideMenuView's
-    // (value chosen: no file of the first commit gives it).
+    // scene path and node names chosen: no scene of the first commit gives them
     [SceneResource("Lobby/SideMenu/sceneSideMenuButton@.object")]
     public class SideMenuButtonView : UIControlV3
     {

@@ -7,11 +7,6 @@ using SM.NewsFeed.API.Contracts;
 
 namespace BRITEVEX.Arena.NewsFeed
 {
-    /// <summary>
-    /// The news feed opens on its first in-app (the highest priority, the order the background loader stores
-    /// images in). It can be shown when it needs no remote image, or once its image is stored; no in-app, or an
-    /// image that failed to load, and the feed has nothing to open on.
-    /// </summary>
     public class NewsFeedEnsureFirstInAppCommand : INewsFeedEnsureFirstInAppCommand
     {
         private readonly IUserMessagesRepository _userMessagesRepository;

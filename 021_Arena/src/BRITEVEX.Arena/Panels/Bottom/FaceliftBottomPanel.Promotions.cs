@@ -20,18 +20,10 @@ using BRITEVEX.Shared.Resources;
 
 namespace BRITEVEX.Arena.Panels.Bottom
 {
-    /// <summary>
-    /// The bar's middle, as the older BottomPanel did it on its scene (the same node names and state machine events,
-    /// here on V3 nodes): the bonus button (timer, ready states, the lotto days between), the boosters' indication and
-    /// boost me button, the HR power badge, the bonus tooltips (auto-hidden, closed by the touch hook), the coins
-    /// animation of a collected bonus, the friend scoreboard's placeholder and the sloto club background.
-    /// Node names the older scene does not have (star dice timer, rewarded video button, scoreboard placeholder and
-    /// button, sloto club background, Christmas decorations, the tooltips' star dice and special states) are chosen.
-    /// </summary>
     public partial class FaceliftBottomPanel : IFriendScoreboardView, IBottomPanelPromotionsView, ISlotoClubBottomPanelBackgroundView
     {
-        private const int AutoHideInterval = 20 * 1000; // as the older bottom panel: tooltips hide after 20 seconds
-        private const float CoinsAnimationDuration = 6800f; // the older bonus controller's coins animation length
+        private const int AutoHideInterval = 20 * 1000;
+        private const float CoinsAnimationDuration = 6800f;
         private const float BonusCollectionDuration = 3000f;
         private const float TimerShowDuration = 5000f;
         private const float LottoDaysShowDuration = 3000f;
@@ -112,7 +104,6 @@ namespace BRITEVEX.Arena.Panels.Bottom
 
         public WidgetNode MegaBonanzaContainer => _megaBonanzaContainer;
 
-        /// <summary>Hides the tooltips and takes the touch hook off (as the older panel's HideAll).</summary>
         public void HideAll()
         {
             _touchHook?.Remove();
@@ -202,7 +193,6 @@ namespace BRITEVEX.Arena.Panels.Bottom
             _hrPower.Disabled = false;
         }
 
-        /// <summary>The boost me button beside the bonus timer (the older panel's collect button "up2" and the timer's BoostMe states).</summary>
         private void SetBoostMe(bool shown, bool isMegaBonus)
         {
             var changed = _isBoostMe != shown;
@@ -233,7 +223,6 @@ namespace BRITEVEX.Arena.Panels.Bottom
             _centerBtn.PostStateMachineEvent("Empty");
         }
 
-        /// <summary>Shows the watch button with the video's description until it is clicked or the time runs out.</summary>
         public async Task ShowRewardedVideoWatchButton(int durationMs, string description)
         {
             SetText(_rewardedVideoTxt, description);
@@ -248,7 +237,6 @@ namespace BRITEVEX.Arena.Panels.Bottom
             }
         }
 
-        /// <summary>The timer toward the next bonus; between 1 and 3 lotto days it shows the days left in turns with the timer.</summary>
         public async Task SetTimerState(BonusModel bonusModel)
         {
             _bonusStateCts.Cancel();
@@ -381,10 +369,6 @@ namespace BRITEVEX.Arena.Panels.Bottom
             _coinsAnimationCanvas = canvas;
         }
 
-        /// <summary>
-        /// The collected bonus' coins: the first phase in the bonus button, the second over the canvas, for as long as the
-        /// older bonus controller's coins animation ran; stopped early by StopCoinsAnimation.
-        /// </summary>
         public async void RunCoinsAnimation()
         {
             if (_coinsAnimationPhaseOne == null || IsCoinsAnimationActive)
@@ -461,7 +445,6 @@ namespace BRITEVEX.Arena.Panels.Bottom
             }
         }
 
-        /// <summary>Fades the bonus button's current state out and the next one in (the older panel's center button events).</summary>
         private async Task ChangeVisualState(BonusVisualState nextState, BonusType bonusType, int daysToLotto)
         {
             var wwb = _isBoostMe ? "WWB" : string.Empty;
@@ -555,7 +538,6 @@ namespace BRITEVEX.Arena.Panels.Bottom
             KeepTooltip(share ? _hrTooltipInfoShareBt : null);
         }
 
-        /// <summary>A tooltip is up: the panel is busy, the touch hook closes it on a touch elsewhere, and it hides itself after a while.</summary>
         private async void KeepTooltip(AbstractNode touchable = null)
         {
             if (!_tooltipShown)
@@ -631,7 +613,6 @@ namespace BRITEVEX.Arena.Panels.Bottom
             }
         }
 
-        /// <summary>Slides the scoreboard's placeholder up when hidden, down when shown; ignored while it moves.</summary>
         public async Task TogglePlaceholder()
         {
             switch (_placeholderState)
@@ -650,7 +631,6 @@ namespace BRITEVEX.Arena.Panels.Bottom
             }
         }
 
-        /// <summary>Slides a shown placeholder down.</summary>
         public async void Collapse()
         {
             if (_placeholderState == ScoreboardPlaceholderState.Shown)

@@ -10,14 +10,7 @@ using BRITEVEX.Arena.Panels.Bottom.Icons;
 
 namespace BRITEVEX.Arena.Panels.Bottom
 {
-    /// <summary>
-    /// The lobby's bottom bar (FaceliftBottomPanelController makes it, one scene for the inner circle, one without): the
-    /// feature icons stand on its two sides, each side a row its BottomSideController fills with the icon holders
-    /// that have an icon, a divider between two holders.
-    /// Scene paths and the two side nodes' names are chosen: no file of the first commit gives them.
-    /// The bonus button, the promotions' badges and tooltips, the friend scoreboard's placeholder and the sloto club
-    /// background stand in FaceliftBottomPanel.Promotions.cs.
-    /// </summary>
+    // scene paths and side node names chosen: no file of the first commit gives them
     [SceneResource("BottomBar/scene@.object", ScreenConstructor.SynchronousLoading, SceneVersion.V3),
      MultiSceneResource(SceneVersion.V3, "BottomBar/scene@.object", "BottomBar/sceneInnerCircle@.object")]
     public partial class FaceliftBottomPanel : UIControlV3
@@ -44,7 +37,6 @@ namespace BRITEVEX.Arena.Panels.Bottom
             _uiFactory = uiFactory;
         }
 
-        /// <summary>Takes the side's holders and dividers off the bar; the holders stay their controller's.</summary>
         public void ClearPanel(Position position)
         {
             var side = SideOf(position);
@@ -56,7 +48,6 @@ namespace BRITEVEX.Arena.Panels.Bottom
             _dividers[position].Clear();
         }
 
-        /// <summary>Sets the holders on the side in order, with a divider sized for their count between each two.</summary>
         public void SetElements(IList<BottomPanelIconLayoutContainer> elements, Position position)
         {
             var side = SideOf(position);

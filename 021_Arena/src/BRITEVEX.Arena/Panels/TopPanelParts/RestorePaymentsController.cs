@@ -17,12 +17,6 @@ namespace BRITEVEX.Arena.Panels.TopPanelParts
     using IPiggyBankService = BRITEVEX.Shared.PiggyBank.Service.IPiggyBankService;
     using ApplicationState = BRITEVEX.Shared.Analytics.EventStreaming.Events.ApplicationState;
 
-    /// <summary>
-    /// The facelift top panel's purchase recovery (the older TopPanelController's): once the panel asks for it
-    /// (RunPurchaseRecovery), every payment the recover monitor holds, and each one it recovers later, is applied one
-    /// at a time (coins set the balance the server reports, piggy coins are added and the piggy bank refreshed) and
-    /// marked handled; then a paid lucky spin left unplayed is replayed.
-    /// </summary>
     public class RestorePaymentsController : ControllerBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("RestorePaymentsController");
@@ -133,8 +127,6 @@ namespace BRITEVEX.Arena.Panels.TopPanelParts
             Log.Info(LogCategory.Feature | LogCategory.Payments,
                 $"Recovered purchase of page {status.paymentPageTypeId} confirmed, cost {status.cost}");
 
-            // only what this panel applies is taken off the monitor: a recovered game unlock, second chance or booster
-            // stays for the controller that delivers it (the older TopPanelController)
             switch ((PaymentPageType)status.paymentPageTypeId)
             {
                 case PaymentPageType.Coins:

@@ -8,11 +8,6 @@ using BRITEVEX.Shared.Settings;
 
 namespace BRITEVEX.Arena.Panels.TopPanelParts
 {
-    /// <summary>
-    /// The facelift top panel's coins balance: shows the last balance the player saw, then animates the panel's
-    /// figure to the session's balance whenever the balance updater reports a change (as the older TopPanelController
-    /// did for its panel), and keeps the shown balance in the gamer's settings when stopped.
-    /// </summary>
     public class TopPanelBalanceController : ControllerBase
     {
         private readonly FaceliftTopPanel _panel;

@@ -4,10 +4,6 @@ using SYDENOR.Common.Controllers.Infra;
 
 namespace Trivia.Bootstrap.Command
 {
-    /// <summary>
-    /// Opens the Trivia show: the Trivia module listens on the event bus (topic "SM.Trivia", event "OpenTriviaShow"), as the
-    /// arena's OpenTriviaUserAction asks it.
-    /// </summary>
     public class OpenTriviaCommand
     {
         public const string Topic = "SM.Trivia";

@@ -2,9 +2,6 @@ using ApiCommunication.Network;
 
 namespace ApiCommunication.API.Infra
 {
-    // Full address of an RPC: its communicator's base url (or the default server's: the bootstrapper gives the stage's
-    // vs_server_path) plus the method. BRITEVEX.Shared.UriResolver resolves the Main, Infrastructure and Coupon
-    // communicators only; this one every communicator, as the lobby's calls need.
     public class UriResolver : IApiUriResolver
     {
         private readonly string _defaultServerUrl;

@@ -2,7 +2,6 @@ using System;
 
 namespace BRITEVEX.Adventures.Model.ShortInfo
 {
-    /// <summary>One adventure (mission) as the lobby sees it: its name, when it ends and whether the player started it.</summary>
     public class MissionShortInfoModel
     {
         public readonly long Id;

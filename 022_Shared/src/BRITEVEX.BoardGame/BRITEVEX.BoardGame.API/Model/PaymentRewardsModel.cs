@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 
 namespace BRITEVEX.BoardGame.API.Model {
-    /// <summary>
-    /// The dice rolls the board game gives for buying each payment page option (the "Snakes" topic's GetPaymentRewards
-    /// answer): an option is known by its sku and price; an option it doesn't list gives none.
-    /// </summary>
     public class PaymentRewardsModel {
         private const double PriceTolerance = 0.005;
 

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 
 namespace BRITEVEX.GameNRE.Model.Converters
 {
-    // The item type of the values of each feature trigger that the machines build from the start-game config
-    // (ConfigToFeatureMessageConverter): the config holds them as JSON arrays under a value key; each item is read
-    // as the type below, and the post action gives the trigger's Values from the items read.
-    // Ids (of an average total bet, a progressive, a jackpot, a free spins mode, a collected item) and counts are ints,
-    // amounts are doubles, as the readers take them (JackpotComponent, MinTotalBetCollection, JackpotWinChanceTooltip).
     public static class NreFeatureTriggerConversionTable
     {
         private static readonly Func<object[], object[]> AsRead = values => values;

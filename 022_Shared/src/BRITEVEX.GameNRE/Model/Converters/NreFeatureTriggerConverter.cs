@@ -6,8 +6,6 @@ using Newtonsoft.Json.Linq;
 
 namespace BRITEVEX.GameNRE.Model.Converters
 {
-    // Reads a feature trigger of the server's spin answer; its values take the type the feature kind carries
-    // (callers cast them: (int)o, (double)o, as NreCheckpointInfo ...).
     public class NreFeatureTriggerConverter : JsonConverter
     {
         private static readonly Dictionary<FeaturesType, Type> ValueTypes = new Dictionary<FeaturesType, Type>

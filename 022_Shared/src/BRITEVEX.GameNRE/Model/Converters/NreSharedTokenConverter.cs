@@ -5,8 +5,6 @@ using BRITEVEX.Sharing.API.Model;
 
 namespace BRITEVEX.GameNRE.Model.Converters
 {
-    // Reads a share token of the server's answer; its event comes as the SharingEvent number or as its
-    // server name (FIVE_IN_ROW, LEVEL_UP, ...); an event the client doesn't know is Giftless.
     public class NreSharedTokenConverter : JsonConverter
     {
         public override bool CanConvert(Type objectType)

@@ -8,8 +8,6 @@ using BRITEVEX.GameNRE.Model.NreClientConfig.MinTotalBetGroups;
 
 namespace BRITEVEX.GameNRE.Model.Converters
 {
-    // Reads the start answer's client config: one entry per config group, keyed by its ClientConfigType name;
-    // the min-total-bet groups become NreMinTotalBetGroup[], any other group stays plain JSON values.
     public class NreStartGameClientConfigConverter : JsonConverter
     {
         public override bool CanConvert(Type objectType)

@@ -4,8 +4,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Payments.API.Contracts.View
 {
-    // The older form of the drinks-on-us success popup, without the sloto bucks (the personal offer controllers pass
-    // the club points, then the locked view context).
     public static class PaymentPopupsExtensions
     {
         public static Task ShowSuccessPopupWithDrinkOnUs(this IPaymentPopups paymentPopups, IControllerBase controller,

@@ -15,7 +15,6 @@ namespace BRITEVEX.PersonalOffers.API.Contracts.Service
 
         IPersonalOfferModel ActiveOffer { get; }
 
-        /// <summary>Gets the active offer. First call can do IO operations, while waiting for result.</summary>
         Task<IPersonalOfferModel> GetActiveOffer();
 
         Task ReloadActiveOffer();

@@ -7,9 +7,6 @@ using Newtonsoft.Json;
 
 namespace BRITEVEX.Shared.API.Infra
 {
-    // A call of the newer lobby server (LobbyApi's CreateJsonRequest): a full address and its fields. Form fields
-    // travel as a form body; once a custom (typed) field is set, every field travels as one JSON body. A request
-    // without fields is a GET unless it was made as a POST.
     public class JsonApiRequest
     {
         private readonly List<KeyValuePair<string, string>> _formFields = new List<KeyValuePair<string, string>>();

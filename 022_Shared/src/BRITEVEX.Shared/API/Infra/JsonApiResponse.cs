@@ -8,10 +8,6 @@ using SYDENOR.Common.Dal.Communicators;
 
 namespace BRITEVEX.Shared.API.Infra
 {
-    // The newer lobby server's answer to a JsonApiRequest, in the common server form ({data, service: {errorCode}}).
-    // ToUniformResponse reads it as its data or its error code; the codes every call shares (-702: the app must be
-    // updated, -16: the server is under maintenance) throw as they do through ApiBase.
-    // The text is parsed where the answer is made (SendRequest, off the game thread): the callers read it on any thread.
     public class JsonApiResponse
     {
         private static readonly CommonServerCommunicator Communicator = new CommonServerCommunicator();
@@ -24,14 +20,12 @@ namespace BRITEVEX.Shared.API.Infra
             var text = httpResponse.GetResult();
             if (!string.IsNullOrEmpty(text))
             {
-                // dates stay the text they were, as a DTO's string fields read them
                 _json = JToken.ReadFrom(new JsonTextReader(new StringReader(text)) { DateParseHandling = DateParseHandling.None });
             }
         }
 
         public HttpResponse<string> HttpResponse { get; }
 
-        // The answer as the payment calls take it: its data, or its error code as ApiResponseException on EnsureSuccess.
         public global::ApiCommunication.Network.ApiResponse<T> ToApiResponse<T>(global::ApiCommunication.Network.RpcAddress rpcAddress)
         {
             var response = ToUniformResponse<T>();

@@ -3,8 +3,6 @@ using System.Globalization;
 
 namespace BRITEVEX.Shared.API.Infra
 {
-    // Adds a query parameter to an address (LobbyApi's calls): "?" for the first, "&" after; values escaped,
-    // booleans as true/false, numbers in the invariant culture.
     public static class UriHelper
     {
         public static string AddQueryParam(this string uri, string name, object value)
@@ -13,7 +11,6 @@ namespace BRITEVEX.Shared.API.Infra
             return uri + (uri.Contains("?") ? "&" : "?") + Uri.EscapeDataString(name) + "=" + Uri.EscapeDataString(text);
         }
 
-        // The address of a method under a base address, with a first parameter.
         public static string AddQueryParam(this string baseUri, string path, string name, object value)
         {
             return (baseUri + path).AddQueryParam(name, value);

@@ -1,2 +1,1 @@
-// Imported (with `using`) by first-commit files that take no type from it in this version: declared so the import resolves.
 namespace BRITEVEX.Shared.Api.Player { }

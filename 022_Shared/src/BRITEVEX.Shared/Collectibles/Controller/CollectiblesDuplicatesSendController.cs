@@ -9,18 +9,10 @@ using BRITEVEX.SlotoCards.API.Service;
 
 namespace BRITEVEX.Shared.Collectibles.Controller
 {
-    /// <summary>
-    /// Lets the player pick the duplicate SlotoCards to send as a gift: the duplicates (tradable cards held more than once,
-    /// as the small card view counts the extra ones) of the albums asked for are shown in
-    /// <see cref="CollectiblesDuplicatesSendPopup"/>, the card asked for (if any) already picked. A click picks or drops a
-    /// card; one more than the popup's picked-card places shows the limit tooltip instead. The send button is on while a
-    /// card is picked, and sending completes the controller with the picked cards; closing the popup cancels it.
-    /// </summary>
     public class CollectiblesDuplicatesSendController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<CardModel[]>
     {
         private static readonly XLog.Logger Log = XLog.LogManager.Default.GetLogger(nameof(CollectiblesDuplicatesSendController));
 
-        // the picked-card places of the popup (its CardContainer_0..4)
         private const int MaxSelectedCards = 5;
 
         private readonly Parameters _parameters;

@@ -9,10 +9,6 @@ using BRITEVEX.Promotions.Repository;
 
 namespace BRITEVEX.Shared.Common.Model
 {
-    // The session's promotions as the newer promotion model (BRITEVEX.Promotions) reads them: the arena's promotion
-    // controllers ask GameSession.Promotions by BRITEVEX.Promotions.Model.GamePromotion and read PromotionModels (Id,
-    // Type, their own data classes, the UI indications). Each PromotionModel is read from the promotion as the server
-    // wrote it, by the newer model's own converter; the newer repository answers the lookups.
     public partial class PromotionsRepository
     {
         private NewerPromotionsRepository _newer;
@@ -30,10 +26,6 @@ namespace BRITEVEX.Shared.Common.Model
             }
         }
 
-        // The newer repository the arena's loading builds (LoadPromotionsExtender), as the session keeps it
-        // (GameSession.SetState of SetGameSessionDataExtender): its promotions are read back into the older model
-        // (the id by its value, the expiry as "due", the data as the older data class of that id), and the newer
-        // lookups answer from the newer repository itself.
         public PromotionsRepository(NewerPromotionsRepository newer)
             : this(FromNewer(newer))
         {
@@ -65,7 +57,6 @@ namespace BRITEVEX.Shared.Common.Model
             return json.ToObject<PromotionInfo>();
         }
 
-        // The arena's LevelPromotionController holds GameSession.Promotions as the newer repository itself.
         public static implicit operator NewerPromotionsRepository(PromotionsRepository repository)
         {
             return repository?.Newer;
@@ -113,7 +104,6 @@ namespace BRITEVEX.Shared.Common.Model
 
         private static NewerPromotionModel ToPromotionModel(PromotionInfo info)
         {
-            // The newer model names the expiry "expiry" where the older one says "due".
             var json = new JObject
             {
                 ["id"] = (int) info.id,
@@ -128,7 +118,6 @@ namespace BRITEVEX.Shared.Common.Model
             }
             else
             {
-                // A promotion made without the server's record: its data as the older model holds it, if any.
                 json["data"] = info.data != null ? JObject.FromObject(info.data) : new JObject();
             }
 

@@ -4,11 +4,6 @@ using System.Text;
 
 namespace BRITEVEX.Shared.Factory.Tokenized
 {
-    /// <summary>
-    /// Fills a text template's tokens (a token's name between the opening and closing characters, e.g. "{userName}")
-    /// with the values given for them (UserBonusController: a gift's dynamic message). A token without a value, or an
-    /// opening character that is never closed, is an InvalidOperationException.
-    /// </summary>
     public class TemplateTextBuilder
     {
         private readonly string _template;

@@ -1,6 +1,5 @@
 namespace BRITEVEX.Shared.Server.Model
 {
-    // The player's score in an Ore server answer: level, balance, experience and the rewards of the level reached.
     public class ScoreInfo
     {
         public int level;

@@ -6,9 +6,6 @@ using BRITEVEX.Shared.Logging;
 
 namespace BRITEVEX.Shared.Icons
 {
-    // The rest of GameIconProviderFactory (IIconProviderFactory.cs): once the MachineIcons package is on the device
-    // (downloaded, or shipped with the app when nothing is downloaded), the icons it holds are shown first and the web
-    // provider serves the rest, as GameIconProviderWithLocalIcons does.
     public partial class GameIconProviderFactory
     {
         private void Upgrade()
@@ -39,7 +36,6 @@ namespace BRITEVEX.Shared.Icons
                     return;
                 }
 
-                // The local provider leaves the web one to its owner: the factory lets go of it when disposed.
                 _disposableSource = new DisposableSource(webProvider.Release);
                 _localAvailable = true;
 

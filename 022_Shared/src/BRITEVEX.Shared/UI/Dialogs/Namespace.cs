@@ -1,4 +1,3 @@
-// MiniGameBase imports this namespace but uses none of its types; declared for the using directive.
 namespace BRITEVEX.Shared.UI.Dialogs
 {
 }

@@ -4,7 +4,6 @@ using BRITEVEX.UserBonuses.API.Model.UserBonuses;
 
 namespace BRITEVEX.UserBonuses.API.Frontend
 {
-    // Makes the user bonus models of the frontend bonus service's records.
     public interface IUserBonusBuilder
     {
         List<UserBonus> ToUserBonuses(List<UserBonusDto> bonusesFrontend);

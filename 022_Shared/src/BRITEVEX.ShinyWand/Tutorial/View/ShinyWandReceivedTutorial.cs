@@ -5,7 +5,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.ShinyWand.Tutorial.View
 {
-    // Tutorial step: the wand received (step 1 of the receive flow): shown over the received popup.
     [SceneResource("ShinyWand/Tutorial/sceneReceivedTutorial@.object", ScreenConstructor.SharedCM, SceneVersion.V3)]
     public class ShinyWandReceivedTutorial : ShinyWandTutorialViewBase
     {

@@ -5,8 +5,6 @@ using BRITEVEX.Tutorial.Api.Handler.View;
 
 namespace BRITEVEX.ShinyWand.Tutorial.View
 {
-    // A step of the Shiny Wand's receive flow: the scene's "tutorial" control shows and hides its hint by its
-    // state machine ("show", "hide").
     public abstract class ShinyWandTutorialViewBase : TutorialViewBase
     {
         public ControlNode _tutorial;

@@ -8,8 +8,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.ShinyWand.View.AlbumFinished
 {
-    // The popup shown when the wand finished the album: the coins reward counts up on its balance text, and the
-    // collect button closes it (after its hide animation).
     [SceneResource(@"ShinyWand/AlbumFinishedPopup/sceneAlbumFinishedPopup@.object", ScreenConstructor.SharedCM, ContentSystem.Scenes.SceneVersion.V2)]
     public class ShinyWandAlbumFinishedPopup : ShinyWandPopupBase, IShinyWandAlbumFinishedPopup
     {

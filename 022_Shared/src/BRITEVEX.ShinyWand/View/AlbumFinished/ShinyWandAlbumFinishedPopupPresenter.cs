@@ -8,7 +8,6 @@ using BRITEVEX.ShinyWand.Api.Model;
 
 namespace BRITEVEX.ShinyWand.View.AlbumFinished
 {
-    // Opens the album-finished popup, counts its coins reward up, and only then lets the collect button close it.
     [UsedImplicitly]
     public class ShinyWandAlbumFinishedPopupPresenter : PresenterBase<IShinyWandAlbumFinishedPopup>
     {

@@ -8,8 +8,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.ShinyWand.View.Expired
 {
-    // The popup telling the player that unused wands expired: a description of what was lost; the ok and close
-    // buttons close it (after its hide animation).
     [SceneResource(@"ShinyWand/ExpiredPopup/sceneExpiredPopup@.object", ScreenConstructor.SharedCM, ContentSystem.Scenes.SceneVersion.V2)]
     public class ShinyWandExpiredPopup : ShinyWandPopupBase, IShinyWandExpiredPopup
     {

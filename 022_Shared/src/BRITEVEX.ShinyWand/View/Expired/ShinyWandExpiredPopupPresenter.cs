@@ -4,7 +4,6 @@ using BRITEVEX.ShinyWand.Api.Model;
 
 namespace BRITEVEX.ShinyWand.View.Expired
 {
-    // Fills the expired popup from what expired (how many wands, after how long) and shows it once it opens.
     [UsedImplicitly]
     public class ShinyWandExpiredPopupPresenter : PresenterBase<IShinyWandExpiredPopup>
     {

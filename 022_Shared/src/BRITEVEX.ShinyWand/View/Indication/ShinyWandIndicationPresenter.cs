@@ -6,8 +6,6 @@ using BRITEVEX.ShinyWand.Api.Model;
 
 namespace BRITEVEX.ShinyWand.View.Indication
 {
-    // Shows how many wands the player holds and how long until they expire, counting the time down each second
-    // while the view lives.
     [UsedImplicitly]
     public class ShinyWandIndicationPresenter : PresenterBase<IShinyWandIndication>
     {

@@ -8,9 +8,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.ShinyWand.View.ReceivePopup
 {
-    // The popup shown when wands arrive: how many, how long they last; in the regular mode "use now" (go to the
-    // apply screen) and "later" (collect and close); in the no-cards mode (nothing in the album to apply a wand to)
-    // only collect.
     [SceneResource(@"ShinyWand/ReceivedPopup/sceneReceivedPopup@.object", ScreenConstructor.SharedCM, ContentSystem.Scenes.SceneVersion.V2)]
     public class ShinyWandReceivedPopup : ShinyWandPopupBase, IShinyWandReceivedPopup
     {

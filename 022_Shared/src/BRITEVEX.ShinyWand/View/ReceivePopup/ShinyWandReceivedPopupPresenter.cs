@@ -7,9 +7,6 @@ using BRITEVEX.ShinyWand.View.Indication;
 
 namespace BRITEVEX.ShinyWand.View.ReceivePopup
 {
-    // Fills the received popup from the albums' info (the wands held and their time, through the indication
-    // presenter; the regular or no-cards mode by the status; the hours they last), shows it once it opens
-    // (PopupShown), and closes it with Accept on "use now" or Close on "later".
     [UsedImplicitly]
     public class ShinyWandReceivedPopupPresenter : PresenterBase<IShinyWandReceivedPopup>
     {

@@ -1,6 +1,5 @@
 namespace BRITEVEX.Jackpot.Extensions
 {
-    // A jackpot mini game the server holds for a machine of the lobby (JackpotModelBuilder makes one of each answer).
     public class JackpotMinigameModel
     {
         public int GameId;

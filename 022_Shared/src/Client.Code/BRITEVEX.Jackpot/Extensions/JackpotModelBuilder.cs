@@ -5,8 +5,6 @@ using BRITEVEX.Shared.Common.Model;
 
 namespace BRITEVEX.Jackpot.Extensions
 {
-    // Makes the jackpot models of the server's mini games (IJackpotMinigameApi.GetMinigames): expired ones and those of
-    // machines the lobby doesn't hold are dropped; a machine with several keeps its latest (the highest id).
     public class JackpotModelBuilder
     {
         public delegate JackpotModelBuilder Factory(GamesRepository gamesRepository);

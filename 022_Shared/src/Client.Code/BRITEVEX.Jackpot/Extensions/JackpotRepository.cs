@@ -5,8 +5,6 @@ using BRITEVEX.Shared.Common.Model;
 
 namespace BRITEVEX.Jackpot.Extensions
 {
-    // The lobby's jackpots: the jackpot mini game of each machine (by game id) and whether jackpots are on at all.
-    // Made at load by CreateJackpotExtender; the settings (SettingsSetProvider) and UpdateJackpotsExtender read its feature.
     public class JackpotRepository
     {
         public delegate JackpotRepository Factory(GamesRepository gamesRepository);
@@ -14,7 +12,6 @@ namespace BRITEVEX.Jackpot.Extensions
         private readonly GamesRepository _gamesRepository;
         private Dictionary<int, JackpotMinigameModel> _byGameId = new Dictionary<int, JackpotMinigameModel>();
 
-        // The jackpots changed (new ones loaded, or the feature went off and they were dropped).
         public event Action Updated;
 
         public JackpotRepository(GamesRepository gamesRepository)
@@ -42,7 +39,6 @@ namespace BRITEVEX.Jackpot.Extensions
             return _byGameId.TryGetValue(gameId, out model) ? model : null;
         }
 
-        // The server's jackpots replace the held ones; none are held while the feature is off.
         public void Update(IEnumerable<JackpotMinigameModel> jackpots)
         {
             if (!Feature.IsEnabled)

@@ -6,9 +6,6 @@ using BRITEVEX.Shared.Common.Model;
 
 namespace BRITEVEX.Jackpot.Extensions
 {
-    // Keeps the lobby's jackpot tickers up to date: when the jackpots change, the icons of the machines they came or
-    // went on refresh (their game models) and the event bus tells the jackpot views ("SM.Jackpots", JackpotTickerDataUpdated,
-    // which SlotoClubLinkedJackpotController listens to).
     public class JackpotTickerUpdater : IDisposable
     {
         public delegate JackpotTickerUpdater Factory(GamesRepository gamesRepository, JackpotRepository jackpotRepository);

@@ -4,10 +4,6 @@ using BRITEVEX.CommonViews.Popups.Social.Contracts;
 
 namespace BRITEVEX.Shared.RegistrationReminders.Views
 {
-    /// <summary>
-    /// The details popup as a login view for a BoundLoginController: while a login-mode binder listens, its connect
-    /// button also raises ConnectToFacebook; the binder's login, once done, closes the popup with CloseAfterConnected.
-    /// </summary>
     public partial class RegistrationInfoDetailsPopup : IConnectToFacebookAware
     {
         private Action _connectToFacebook;

@@ -12,10 +12,6 @@ using XLog;
 
 namespace BRITEVEX.Shared.ChoosePromoAfterPurchase
 {
-    /// <summary>
-    /// Inside a machine: after each successful coins purchase, shows the first choose-your-promo poll assigned to the
-    /// user that they have not voted in yet (the poll's source is the purchase).
-    /// </summary>
     public class ChoosePromoAfterPurchaseController : ControllerBase
     {
         public ChoosePromoAfterPurchaseController(IEventBusService eventBusService, IChoosePromoApi choosePromoApi,

@@ -1,4 +1,3 @@
-// IPaymentPageTemplateApi imports this namespace of request models; it uses none of its types.
 namespace PaymentPageTemplate.Api.Request
 {
 }

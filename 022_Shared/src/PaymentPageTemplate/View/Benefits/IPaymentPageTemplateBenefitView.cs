@@ -4,7 +4,6 @@ using BRITEVEX.Presenters.Presenter;
 
 namespace PaymentPageTemplate.View.Benefits
 {
-    // A benefit icon of a payment page card (PaymentPageTemplateBenefitView): the states, amounts and texts its icon presenter sets.
     public interface IPaymentPageTemplateBenefitView : IPresenterView
     {
         IFramePulse FramePulse { get; }

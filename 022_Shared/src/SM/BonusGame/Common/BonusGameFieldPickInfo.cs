@@ -1,6 +1,5 @@
 namespace SM.BonusGame.Common
 {
-    // One game field a pick bonus awarded: its progressive feature id, the spins it runs and its golden icons.
     public class BonusGameFieldPickInfo
     {
         public int Id;

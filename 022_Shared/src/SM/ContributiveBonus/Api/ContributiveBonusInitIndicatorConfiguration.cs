@@ -2,10 +2,6 @@ using ReelsEngine.BaseGame;
 
 namespace SM.ContributiveBonus.Api
 {
-    // What a machine hands the contributive bonus module to put up its indicator ("InitIndicator"): the action the
-    // machine's init animations wait on (skipped by the module once the indicator is up), the total bet the indicator
-    // starts from, and where it goes: the controller holding the machine's view, and the holder node (its id, and which
-    // of the nodes of that id, 0 being the first).
     public class ContributiveBonusInitIndicatorConfiguration
     {
         public ContributiveBonusInitIndicatorConfiguration(WaitAction waitAction, double totalBet, string controllerName,

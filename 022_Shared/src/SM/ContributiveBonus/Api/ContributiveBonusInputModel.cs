@@ -1,8 +1,5 @@
 namespace SM.ContributiveBonus.Api
 {
-    // The request a machine sends to set up its contributive bonus feature ("InitContributiveBonusFeature"): the feature,
-    // the machine, and the module resource the feature's art comes from. The answer (an InitializeType) comes on
-    // "Initialized.<feature name>".
     public class ContributiveBonusInputModel
     {
         public ContributiveBonusInputModel(string featureName, int machineId, int moduleResourceId)

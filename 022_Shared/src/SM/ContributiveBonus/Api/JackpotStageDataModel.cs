@@ -1,7 +1,5 @@
 namespace SM.ContributiveBonus.Api
 {
-    // The jackpot stages a machine publishes to the contributive bonus UI ("UpdateJackpotStagesUI"): the stage data shown
-    // (CurrentData), the latest the server sent (UpdatedData) and the reward of the stage just won.
     public class JackpotStageDataModel
     {
         public JackpotStageData CurrentData { get; private set; }
@@ -14,14 +12,12 @@ namespace SM.ContributiveBonus.Api
                                     || UpdatedData.Progress != CurrentData.Progress
                                     || UpdatedData.NextStageReward != CurrentData.NextStageReward);
 
-        // The stage data read at start: shown and latest at once.
         public void SetJackpotStageData(JackpotStageData data)
         {
             CurrentData = data;
             UpdatedData = data;
         }
 
-        // A newer stage data from the server, shown once the UI takes it.
         public void UpdateJackpotStageData(JackpotStageData data)
         {
             UpdatedData = data;

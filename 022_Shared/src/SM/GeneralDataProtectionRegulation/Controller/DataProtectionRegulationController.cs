@@ -11,12 +11,6 @@ using XLog;
 
 namespace SM.GeneralDataProtectionRegulation.Controller
 {
-    /// <summary>
-    /// The GDPR consent popup, asked during loading (LoadScreenPopupsController, when GdprShowDuringLoading is on) or
-    /// once the arena is up (FaceliftArenaController, when it is off). The popup is the OneReward (TRS) GDPR widget that
-    /// OpenGdprWidgetCommand opens: the player answers inside it and the widget's service keeps the answer. The controller
-    /// logs GDPR_POPUP_BEGIN/END (GDPR_POPUP_ERROR when the widget fails) and always completes, so loading goes on.
-    /// </summary>
     public class DataProtectionRegulationController : UIControllerWithResultBase
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(DataProtectionRegulationController));

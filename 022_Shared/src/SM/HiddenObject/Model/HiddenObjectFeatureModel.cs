@@ -2,9 +2,6 @@ using System;
 
 namespace SM.HiddenObject.Model
 {
-    /// <summary>
-    /// The running hidden object feature: when it ends (UTC), and the time left until then (never below zero).
-    /// </summary>
     public class HiddenObjectFeatureModel
     {
         public HiddenObjectFeatureModel(DateTime finishTime)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 namespace SM.Segmentation.API
 {
-    // Answers which features are on, from the user's latest segmentation profile less the features switched off locally.
     public class FeatureProvider : IFeatureProvider
     {
         private readonly HashSet<GameFeature> _disabled = new HashSet<GameFeature>();

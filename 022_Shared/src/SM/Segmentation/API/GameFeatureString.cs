@@ -1,6 +1,5 @@
 namespace SM.Segmentation.API
 {
-    // Features the server names by string id; a profile holds them by these names.
     public enum GameFeatureString
     {
         AlbumRecompletionV2,

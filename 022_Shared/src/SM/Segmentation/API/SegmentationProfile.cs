@@ -4,7 +4,6 @@ using System.Linq;
 
 namespace SM.Segmentation.API
 {
-    // The set of segments (feature names) the server has given the user.
     public class SegmentationProfile : IEquatable<SegmentationProfile>
     {
         public static readonly SegmentationProfile Empty = new SegmentationProfile(new string[0]);

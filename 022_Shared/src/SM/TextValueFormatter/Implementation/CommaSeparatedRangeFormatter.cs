@@ -4,7 +4,6 @@ using SM.TextValueFormatter.Contracts;
 
 namespace SM.TextValueFormatter.Implementation
 {
-    // 1234567 -> "1,234,567" (whole units).
     public class CommaSeparatedRangeFormatter : IValueFormatter
     {
         public string Format(double value)

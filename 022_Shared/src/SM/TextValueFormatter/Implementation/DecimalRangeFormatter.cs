@@ -3,8 +3,6 @@ using SM.TextValueFormatter.Contracts;
 
 namespace SM.TextValueFormatter.Implementation
 {
-    // Comma-separated with up to two decimals: 1234.5 -> "1,234.5", 0.25 -> "0.25", 3 -> "3".
-    // Decimals past the second are cut, not rounded, so a value never shows more than it is.
     public class DecimalRangeFormatter : IValueFormatter
     {
         public string Format(double value)

@@ -4,8 +4,6 @@ using SM.TextValueFormatter.Contracts;
 
 namespace SM.TextValueFormatter.Implementation
 {
-    // Short form with a unit letter: 2500 -> "2.5K", 1250000 -> "1.25M", 3000000000 -> "3B"; below 1000 the plain number.
-    // Decimals are cut, not rounded, so a value never shows more than it is.
     public class SimpleDigitRangeFormatter : IValueFormatter
     {
         private static readonly string[] Units = { "", "K", "M", "B", "T" };

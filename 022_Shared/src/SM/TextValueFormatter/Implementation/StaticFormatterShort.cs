@@ -3,9 +3,6 @@ using System.Globalization;
 
 namespace SM.TextValueFormatter.Implementation
 {
-    // Formats the numbers of a machine's texts with one fixed format: a .NET number format ("#,0" -> "1,250,000"),
-    // or a short code "$F<n>" that keeps at most n whole digits and abbreviates larger numbers with K/M/B/T
-    // ("$F3": 950 -> "950", 1250000 -> "1.25M"); decimals are cut, not rounded, as in SimpleDigitRangeFormatter.
     public class StaticFormatterShort
     {
         private const string ShortFormatPrefix = "$F";

@@ -1,6 +1,5 @@
 namespace SM.TextValueFormatter.Model
 {
-    // A half-open range of values [Min, Max).
     public class FormatRangeInfo
     {
         public readonly double Min;

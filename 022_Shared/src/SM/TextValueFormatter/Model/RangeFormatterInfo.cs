@@ -2,7 +2,6 @@ using SM.TextValueFormatter.Contracts;
 
 namespace SM.TextValueFormatter.Model
 {
-    // The formatter used for values in one range.
     public class RangeFormatterInfo
     {
         public readonly FormatRangeInfo Range;

@@ -6,8 +6,6 @@ using BRITEVEX.LevelUp.API.Model;
 
 namespace BRITEVEX.Shared.LevelUp
 {
-	// The level-up popup as the newer LevelUpPopupComponent asks for it (IShowLevelUpPopupCommand): the newer level-up
-	// info is shown by this popup command. Its popups show no promotion, so the promotion data is not used.
 	public partial class ShowLevelUpPopupCommand : IShowLevelUpPopupCommand
 	{
 		Task IShowLevelUpCommand.Execute(IControllerBase controller, global::BRITEVEX.LevelUp.API.Model.LevelUpPopupInfo info, LevelUpPromotionData promotionData, Action<int> updateBalance)

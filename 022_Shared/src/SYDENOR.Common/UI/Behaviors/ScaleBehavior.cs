@@ -5,10 +5,6 @@ using SYDENOR.Common.Screen;
 
 namespace SYDENOR.Common.UI.Behaviors
 {
-    /// <summary>
-    /// Fits a scene into the screen's coordinate system: the scene is scaled down (never up) about its centre so that
-    /// its bounding rect stays whole on screen, again each time the coordinate system changes (an orientation turn).
-    /// </summary>
     public class ScaleBehavior : ISceneBehavior
     {
         private readonly ScreenManager _screenManager;

@@ -5,10 +5,6 @@ using SYDENOR.Common.Screen;
 
 namespace SYDENOR.Common.UI.Behaviors
 {
-    /// <summary>
-    /// Keeps a scene's control in its "_landscape" or "_portrait" state (when it has both): posted when the scene
-    /// opens (Activate) and whenever the game's orientation changes, as ChangeOrientationStateBehavior does for the ScreenManager.
-    /// </summary>
     public class TrackLandscapeBehavior : ISceneBehavior
     {
         private const string LandscapeState = "_landscape";
@@ -17,10 +13,6 @@ namespace SYDENOR.Common.UI.Behaviors
         private readonly IGameOrientationProvider _orientationProvider;
         private ControlNode _control;
 
-        /// <summary>
-        /// Seconds the control's state waits after an orientation change before following it (the screen's own turn
-        /// plays first); 0 follows at once. The state posted on open (Activate) never waits.
-        /// </summary>
         public float Duration { get; set; }
 
         public TrackLandscapeBehavior(IGameOrientationProvider orientationProvider)

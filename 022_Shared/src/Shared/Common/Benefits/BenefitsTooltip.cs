@@ -10,8 +10,6 @@ using BRITEVEX.Shared.Resources;
 
 namespace BRITEVEX.Shared.Benefits
 {
-    // The purchase benefits tooltip of the payment popups: one box a benefit (3-hour power, Collect All, status
-    // points), laid out by the tooltip's one/two/three-box states, as MegaBonusScreen's own tooltip does.
     [SceneResource("Popups/Benefits/sceneBenefitsTooltip.object")]
     public class BenefitsTooltip : UIControl
     {

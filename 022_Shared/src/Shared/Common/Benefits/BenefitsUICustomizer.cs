@@ -6,8 +6,6 @@ using BRITEVEX.Shared.TotalRewardsSocial.Service;
 
 namespace BRITEVEX.Shared.Benefits
 {
-    // Tells a purchase view which benefits a purchase brings this player: the 3-hour power always, Collect All when
-    // the session has it, and social status points while Total Rewards Social runs (as TrsUiCustomizer decides).
     public class BenefitsUICustomizer
     {
         private readonly GameSession _gameSession;

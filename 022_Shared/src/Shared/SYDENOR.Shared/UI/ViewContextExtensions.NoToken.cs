@@ -5,7 +5,6 @@ using Evtero.Scene.V3;
 
 namespace SYDENOR.Common.UI
 {
-    // The forms other versions' callers write without a stop token: the popup is shown until it closes.
     public static partial class ViewContextExtensions
     {
         public static Task<OperationResult<T>> CreateAndShowPopup<T>(this IViewContext viewContext, Func<Popup<T>> func)

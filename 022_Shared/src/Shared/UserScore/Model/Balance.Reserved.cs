@@ -3,9 +3,6 @@ using System.Linq;
 
 namespace BRITEVEX.Shared.UserScore.Model
 {
-    // The rest of Balance for the IBalance of BRITEVEX.API: coins won outside a spin, and parts of the
-    // balance held back under a key (ReservedDelta) until released. DisplayBalance and RealBalance stay
-    // the whole balance; the *WithoutReservedDelta values are what is left when the held parts are taken out.
     public partial class Balance
     {
         private readonly Dictionary<string, double> _reserved = new Dictionary<string, double>();

@@ -3,8 +3,6 @@ using System.Linq;
 
 namespace BRITEVEX.Shared.UserScore.Model
 {
-    // The rest of OptimisticBalance for the IBalance of BRITEVEX.API (as Balance.Reserved.cs): coins won
-    // outside a spin, and parts of the balance held back under a key until released.
     public partial class OptimisticBalance
     {
         private readonly Dictionary<string, double> _reserved = new Dictionary<string, double>();

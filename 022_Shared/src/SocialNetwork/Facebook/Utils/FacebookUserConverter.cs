@@ -4,10 +4,6 @@ using SocialNetwork.Features;
 
 namespace SocialNetwork.Facebook.Utils
 {
-    /// <summary>
-    /// Turns the user the Facebook SDK reports into the game's social network user: ids, token, names, picture,
-    /// place, friends with the app, liked pages and gender.
-    /// </summary>
     public class FacebookUserConverter
     {
         public SocialNetworkUser Convert(FacebookUser user)

@@ -5,10 +5,6 @@ using Evtero.Scene.V3;
 
 namespace BRITEVEX.Viper.Extensions
 {
-    /// <summary>
-    /// Hands out a view of type TApi (by tag for views with several scenes), creating it once and keeping it until
-    /// the provider is disposed (ViewProvider: through the lifetime scope's UI factory).
-    /// </summary>
     public interface IViewProvider<TApi> : IDisposable
     {
         bool CanProvide(Type viewType);

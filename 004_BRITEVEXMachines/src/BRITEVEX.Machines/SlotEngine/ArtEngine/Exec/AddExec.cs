@@ -6,9 +6,6 @@ using Evtero.Scene.V3;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
 {
-    /// <summary>
-    /// Puts the art resource into the holder resource (both ids filled in from the message); the counterpart of RemoveExec.
-    /// </summary>
     public class AddExec : BaseActionExec
     {
         private readonly string _condition;

@@ -8,11 +8,6 @@ using SM.TextValueFormatter.Contracts;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
 {
-    /// <summary>
-    /// Counts the text of the art resource from one value to the other over the duration (ms); the values and the
-    /// duration are expressions filled in from the message. With immediately the count runs on the node's own frames
-    /// and the executer ends at once; without alwaysAnim equal values are written without a count.
-    /// </summary>
     public class AnimateTextProgressExec : BaseActionExec
     {
         private readonly string _resId;

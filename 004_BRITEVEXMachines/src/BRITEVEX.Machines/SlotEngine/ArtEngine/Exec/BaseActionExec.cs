@@ -5,10 +5,6 @@ using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
 {
-    /// <summary>
-    /// An executer whose work is an action: Exec builds it (CreateAction), runs it on the frame pulse and reports the
-    /// context ended once the action is done.
-    /// </summary>
     public abstract class BaseActionExec : BaseExec
     {
         private readonly List<Action<float>> _running = new List<Action<float>>();

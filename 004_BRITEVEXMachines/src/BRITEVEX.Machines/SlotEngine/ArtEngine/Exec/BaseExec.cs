@@ -7,10 +7,6 @@ using XLog;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
 {
-    /// <summary>
-    /// An executer of the art script: Init hands it the engine's frame pulse, resources and animations; Exec runs it
-    /// in an animation context, whose Ended it calls when it is through.
-    /// </summary>
     public abstract class BaseExec : IFeatureExecuter
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("ArtEngine");
@@ -40,7 +36,6 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
             LogTrace($"{this} runs in {context.AnimId} ({context.FeatureId}, {context.Trigger})");
         }
 
-        /// <summary>The art resource whose id the text names once the message's values are filled in; null when there is none of that type.</summary>
         protected T GetResource<T>(string resId, IDataMessage message) where T : class
         {
             if (ResourceManager == null)

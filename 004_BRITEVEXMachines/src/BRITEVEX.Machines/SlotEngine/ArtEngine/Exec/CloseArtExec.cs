@@ -6,10 +6,6 @@ using Evtero.Scene.V3;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
 {
-    /// <summary>
-    /// Closes the art popup that OpenArtExec ("showMode") opened on the resource: with CloseAndShare when it is a sharing
-    /// close, else with Close. The popup's own OpenArtExec then removes and disposes it.
-    /// </summary>
     public class CloseArtExec : BaseExec
     {
         private readonly string _condition;

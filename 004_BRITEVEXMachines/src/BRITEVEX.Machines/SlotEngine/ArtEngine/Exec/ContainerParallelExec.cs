@@ -6,10 +6,6 @@ using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
 {
-    /// <summary>
-    /// Runs all its executers at once, each in its own context on the same message; ends when the last of them ends
-    /// (at once when it has none, or when its condition does not hold).
-    /// </summary>
     public class ContainerParallelExec : BaseExec
     {
         private readonly List<IFeatureExecuter> _list;

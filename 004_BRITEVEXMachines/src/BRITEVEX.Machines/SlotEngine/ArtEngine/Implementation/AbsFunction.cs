@@ -2,7 +2,6 @@ using System;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
 {
-    /// <summary>MathParser's "abs".</summary>
     public class AbsFunction : ParserFunction
     {
         protected internal override double Evaluate(double[] args)

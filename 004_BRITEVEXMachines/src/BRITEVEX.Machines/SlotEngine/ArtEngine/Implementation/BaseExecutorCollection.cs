@@ -10,11 +10,6 @@ using BRITEVEX.Machines.SlotEngine.Builders;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
 {
-    /// <summary>
-    /// The art engine's executors that need no machine services (art, text, sound, popups, data):
-    /// those the parser has always made, less the containers (the parser's own) and the machine's
-    /// executors (MachineExecutorCollection's: requests, reels and icons).
-    /// </summary>
     public class BaseExecutorCollection
     {
         private static readonly HashSet<string> NotBaseExecutors = new HashSet<string>

@@ -5,10 +5,6 @@ using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
 {
-    /// <summary>
-    /// An executor collection's map (config type to executor maker) with the context the parser
-    /// initializes those executors with: frame pulse, resources and the animation repository.
-    /// </summary>
     public class ExecutorMap : Dictionary<string, Func<object, List<IFeatureExecuter>, IFeatureExecuter>>
     {
         public readonly IFramePulse Pulse;

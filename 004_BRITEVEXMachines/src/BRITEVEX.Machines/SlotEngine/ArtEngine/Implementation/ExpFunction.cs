@@ -2,7 +2,6 @@ using System;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
 {
-    /// <summary>MathParser's "exp".</summary>
     public class ExpFunction : ParserFunction
     {
         protected internal override double Evaluate(double[] args)

@@ -4,11 +4,6 @@ using System.Globalization;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
 {
-    /// <summary>
-    /// Evaluates the expressions of animation texts once their {values} are filled in: Process the arithmetic of
-    /// $M[...] (+ - * / % ^, parentheses, the functions of ParserFunction), ProcessIf the conditions of $C[...] and
-    /// $T[...] (|| &amp;&amp; !, comparisons of numbers or of plain words, true/false, a number other than 0).
-    /// </summary>
     public static class MathParser
     {
         private static readonly string[] Comparisons = { "==", "!=", ">=", "<=", ">", "<" };
@@ -136,7 +131,6 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
                 else if (c == ')') depth--;
                 else if (depth == 0 && string.CompareOrdinal(text, i, op, 0, op.Length) == 0)
                 {
-                    // "<" and ">" alone are not the start of "<=" / ">=", nor "=" the end of "==" / "!="
                     if (op.Length == 1 && i + 1 < text.Length && text[i + 1] == '=')
                         continue;
                     return i;

@@ -8,10 +8,6 @@ using JsonParser.Contract;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
 {
-    /// <summary>
-    /// The art engine's data message: named values that animation texts read as {key}. A dotted key
-    /// ("CURRENT.Spin.Win") not stored as such walks into the stored value (json, dictionary or list).
-    /// </summary>
     public class Message : IDataMessage, IShowPopupEventInfo
     {
         private readonly Dictionary<string, object> _data;
@@ -21,7 +17,6 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
             _data = data ?? new Dictionary<string, object>();
         }
 
-        /// <summary>A message holding no values (what a builder with nothing to add gives).</summary>
         public static readonly Message EmptyMsg = new Message(null);
 
         public bool TryGetMessage<T>(string key, out T value)

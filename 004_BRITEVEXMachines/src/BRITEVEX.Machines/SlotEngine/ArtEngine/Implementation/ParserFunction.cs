@@ -3,10 +3,6 @@ using System.Collections.Generic;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
 {
-    /// <summary>
-    /// A named function of MathParser's expressions ("pow(2, 3)", "pi"). The engine's own ones are known from the
-    /// start; AddFunction adds or replaces one by name.
-    /// </summary>
     public abstract class ParserFunction
     {
         private static readonly Dictionary<string, ParserFunction> Functions = new Dictionary<string, ParserFunction>(StringComparer.OrdinalIgnoreCase)

@@ -2,7 +2,6 @@ using System;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
 {
-    /// <summary>MathParser's "pow".</summary>
     public class PowFunction : ParserFunction
     {
         protected internal override double Evaluate(double[] args)

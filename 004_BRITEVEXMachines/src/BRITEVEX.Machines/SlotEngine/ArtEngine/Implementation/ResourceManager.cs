@@ -8,10 +8,6 @@ using BRITEVEX.RemoteResourcesExtensions.Assets;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
 {
-    /// <summary>
-    /// The art script's resources: the nodes of the machine's reel and popup scenes that the config's "res" entries
-    /// name by "resId" (a node's Id), found once the scenes are loaded and handed to the executers by that id.
-    /// </summary>
     public class ResourceManager : IDisposable
     {
         private readonly SceneFactory _sceneFactory;
@@ -45,7 +41,6 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
             }
         }
 
-        /// <summary>The resource of that id as T; null when none is loaded under it or it isn't a T.</summary>
         public T Get<T>(string resId) where T : class
         {
             AbstractNode node;

@@ -2,7 +2,6 @@ using System;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
 {
-    /// <summary>MathParser's "sqrt".</summary>
     public class SqrtFunction : ParserFunction
     {
         protected internal override double Evaluate(double[] args)

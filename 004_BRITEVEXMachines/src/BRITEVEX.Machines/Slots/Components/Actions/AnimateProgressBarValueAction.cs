@@ -4,10 +4,6 @@ using Evtero.Scene.V3.Widgets;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions
 {
-    /// <summary>
-    /// Moves a progress bar's value from the value it has when the action begins to <c>to</c> over the duration
-    /// (ms), as SuperBonusPromotionActionSource fills the bar after the flying icons land.
-    /// </summary>
     public class AnimateProgressBarValueAction : BaseAction
     {
         private readonly ProgressBarNode _progressBar;

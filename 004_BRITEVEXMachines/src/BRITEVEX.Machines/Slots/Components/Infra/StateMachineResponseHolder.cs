@@ -2,10 +2,6 @@ using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Slots.Components.Infra
 {
-    /// <summary>
-    /// The spins' responses of a machine as its game state machine's MakeRequest state holds them (the current one
-    /// and the one before); read each time, so it follows the state machine the environment has at the moment.
-    /// </summary>
     public class StateMachineResponseHolder : IResponseHolder
     {
         private readonly GameEnvironment _gameEnvironment;

@@ -12,11 +12,6 @@ using SM.Segmentation.API;
 
 namespace BRITEVEX.Machines.Slots.Components.MultiEngine
 {
-    /// <summary>
-    /// The newer symbols-icon N-in-row popup: built on NInRowPopupComponent (PopupIconInfo, Line[] win lines).
-    /// A symbol icon (one of Params.Symbols) is drawn with its non-single sprite, NonSingleIconsIdOffset further on.
-    /// The older one on FiveInRowPopupComponent is BRITEVEX.Machines.Slots.Components.PopupsComponents.SymbolsIconNInRowPopupComponent.
-    /// </summary>
     class SymbolsIconNInRowPopupComponent : PopupsComponents.LobbyPopups.NInRowPopupComponent
     {
         public SymbolsIconNInRowPopupComponent(UIFactory uiFactory,

@@ -5,10 +5,6 @@ using BRITEVEX.Machines.Slots.Components.Animations;
 
 namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
 {
-    /// <summary>
-    /// Free spins on a progress-panel machine: the progress icons a free spin (or the scatter starting free spins)
-    /// landed fly to the panel and fill its bar before the spin's line animation.
-    /// </summary>
     internal class ProgressBarFreeSpinsAnimationComponent : FreespinAnimationComponent
     {
         private readonly ProgressPanelComponent _progressPanelComponent;

@@ -5,10 +5,6 @@ using BRITEVEX.Machines.Slots.Components.Animations;
 
 namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
 {
-    /// <summary>
-    /// A scatter win on a progress-panel machine: the progress icons the spin landed fly to the panel and fill its
-    /// bar before the scatter line animation.
-    /// </summary>
     internal class ProgressBarScatterAnimationComponent : ScatterAnimationComponent
     {
         private readonly ProgressPanelComponent _progressPanelComponent;

@@ -9,9 +9,6 @@ using Game = Evtero.Game;
 
 namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
 {
-	// The bottom panel of the machines with a progress panel (SlotComponents306, 315, 326): the default panel,
-	// whose total win the progress panel's popups also set when the prize pool they paid out is added to the
-	// balance outside a spin (ProgressPanelPopupsComponent).
 	public class ProgressPanelBottomPanelComponent : DefaultBottomPanelComponent
 	{
 		private readonly GameSession _session;
@@ -25,8 +22,6 @@ namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
 			_session = gameSession;
 		}
 
-		// A prize paid out outside a spin (PeterPan's scatter mini games, SlotComponents332): the spin's balance
-		// component adds only the spin's own win, so the feature adds its prize to the player's balance here.
 		public void AddBalanceManually(double amount)
 		{
 			_session.Balance += amount;

@@ -1,8 +1,5 @@
 namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
 {
-	// Scene names, states and progress settings ProgressPanelComponent reads. A machine's subclass overrides the
-	// names its scene uses. The progress icon (index and height in rows) is one per slot, so it is kept statically
-	// for the components that find it on the reels without the panel's instance.
 	public class ProgressPanelConstants
 	{
 		public static int IconIndex { get; private set; }
@@ -14,12 +11,10 @@ namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
 			IconSize = iconSize;
 		}
 
-		// id of the spin response's progressive state the panel shows
 		public virtual int RequiredStateId { get { return 1; } }
 
 		public virtual string DigitDelimiter { get { return "_"; } }
 
-		// Panel
 		public virtual string ProgressPanel { get { return "progress_panel"; } }
 		public virtual string IconsHolder { get { return "icons_holder"; } }
 		public virtual string PanelWide { get { return "wide"; } }
@@ -33,13 +28,11 @@ namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
 		public virtual string PrizeCoin { get { return "prize_coin"; } }
 		public virtual string PrizeCoinSpinAnimation { get { return "spin"; } }
 
-		// Tooltip
 		public virtual string TooltipName { get { return "tooltip"; } }
 		public virtual string TooltipWideShow { get { return "show_wide"; } }
 		public virtual string TooltipNormalShow { get { return "show_normal"; } }
 		public virtual string TooltipHide { get { return "hide"; } }
 
-		// Slider
 		public virtual string Slider { get { return "slider"; } }
 		public virtual string SliderStaticAnimation { get { return "static"; } }
 		public virtual string SliderMoveAnimation { get { return "move"; } }
@@ -50,7 +43,6 @@ namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
 		public virtual string FinishMoveAnimation { get { return "move"; } }
 		public virtual string FinishWinAnimation { get { return "win"; } }
 
-		// Points flying from the progress icon to the slider
 		public virtual string PointStart { get { return "point_start"; } }
 		public virtual string PointFly { get { return "point_fly"; } }
 		public virtual string PointFlyAnimation { get { return "fly"; } }

@@ -6,12 +6,6 @@ using BRITEVEX.Machines.Slots.Games.Common.ProgressiveStates;
 
 namespace BRITEVEX.Machines.Slots.Components.Segmentation
 {
-    /// <summary>
-    /// Locks the machine's progressive by the user's valued segment instead of a bet range (SegmentationTotalBetComponent):
-    /// the progressive is unlocked while the total bet is at or above the segment's total bet of the feature id of its data
-    /// ("FeatureId"), as SegmentationJackpotUnlockerComponent unlocks a jackpot; with no segment it stays open. The first
-    /// segment state of the feature inits the lock state, the later ones that change it tell the listeners.
-    /// </summary>
     public class SegmentationTotalBetProgressiveLockerComponent : SlotComponentBase, IProgressiveLock
     {
         public string SegmentationId;
@@ -77,7 +71,6 @@ namespace BRITEVEX.Machines.Slots.Components.Segmentation
             get { return _unlocked ? ProgressiveLockState.Unlocked : ProgressiveLockState.Locked; }
         }
 
-        // Below the segment locks; at or above it, or with no segment for the feature, the progressive is open.
         private static bool IsProgressiveUnlockedByState(SegmentationTotalBetChangedState state)
         {
             return state != SegmentationTotalBetChangedState.BelowSegment;

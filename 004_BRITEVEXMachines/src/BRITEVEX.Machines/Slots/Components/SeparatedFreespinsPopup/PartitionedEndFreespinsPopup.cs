@@ -13,13 +13,6 @@ using SM.TextValueFormatter.Contracts;
 
 namespace BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup
 {
-	/// <summary>
-	/// The end free spins popup of the V3 machines, as SeparatedEndFreespinsPopupComponent builds it (the older
-	/// BRITEVEX.Machines.UI.Popups.PartitionedEndFreespinsPopup is its scene-object form): total win, spins won and the
-	/// win formula; the scene's "show" state shows it, its back-to-game button closes it through the "default" state,
-	/// with Share when sharing is offered and the "share" check box is checked. Its "sound_bg" node plays the popup's
-	/// background music. The scene path is the win popup's beside the lose one the components name.
-	/// </summary>
 	[MachinesSceneResource("slot/popups/freespins/win/scene.object")]
 	public class PartitionedEndFreespinsPopup : PopupV3<SharingPopupResult>
 	{

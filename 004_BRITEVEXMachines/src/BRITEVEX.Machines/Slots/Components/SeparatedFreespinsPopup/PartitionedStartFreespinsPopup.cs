@@ -11,13 +11,7 @@ using BRITEVEX.Machines.UI;
 
 namespace BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup
 {
-	/// <summary>
-	/// The start (or retrigger) free spins popup of the V3 machines, as SeparatedStartFreespinsPopupComponent builds it
-	/// (the older BRITEVEX.Machines.UI.Popups.PartitionedStartFreespinsPopup is its scene-object form): the scene's
-	/// "show" state shows it, its "btn_start" buttons hide it through the "default" state, and an additional
-	/// (retrigger) popup closes by itself once shown. Its "sound_bg" node plays the popup's background music.
-	/// The scene path is the start popup's beside the retrigger one the component names (our reading).
-	/// </summary>
+	// scene path chosen: no file of the first commit gives it
 	[MachinesSceneResource("slot/popups/freespins/start/scene.object")]
 	public class PartitionedStartFreespinsPopup : PopupV3<SharingPopupResult>
 	{
@@ -49,8 +43,6 @@ namespace BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup
 		{
 			if (isAdditional || _startButtons.Count == 0)
 			{
-				// Nothing to press: the popup closes once its show state is entered (listened to before the state is
-				// asked for, as a state without an animation is entered at once).
 				var showState = FindState(ShowStateName);
 				if (showState != null)
 				{
@@ -58,7 +50,6 @@ namespace BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup
 					stateDone = () =>
 					{
 						showState.Entered -= stateDone;
-						// The state may be entered while the popup is built, before it is shown: it closes once shown.
 						if (_opened)
 							OnDone();
 						else

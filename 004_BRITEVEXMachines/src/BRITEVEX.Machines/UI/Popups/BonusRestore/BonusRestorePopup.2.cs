@@ -9,11 +9,6 @@ using BRITEVEX.AutofacExtensions.Factories;
 
 namespace BRITEVEX.Machines.UI.Popups.BonusRestore
 {
-    /// <summary>
-    /// The offer as BonusComponent shows it: with its texts and the win of the spin the bonus came from, over the game,
-    /// answering the player's choice (play: start the bonus; close or back: ignore it). Closed from outside (the popup
-    /// cancelled, the machine left) it answers a cancelled result.
-    /// </summary>
     public partial class BonusRestorePopup
     {
         private bool _closedByPlayer;
@@ -35,7 +30,7 @@ namespace BRITEVEX.Machines.UI.Popups.BonusRestore
                     popup._closeBtn.Clicked += () => popup._closedByPlayer = true;
 
                 var result = await popup.ShowOverGame();
-                await Task.Yield(); // the close button's own handler closes the popup before the player's flag is set
+                await Task.Yield();
                 if (result.IsCompleted)
                     return new OperationResult<BonusRestorePopupResult>(BonusRestorePopupResult.StartBonus);
                 if (popup._closedByPlayer)
@@ -44,7 +39,6 @@ namespace BRITEVEX.Machines.UI.Popups.BonusRestore
             }
         }
 
-        // The older scene's labels, where it has them: the caption, the win, the line under it, the play button's name.
         private void SetTexts(BonusRestorePopupContext context, string win)
         {
             SetText(_sceneObject, "TitleTxt", context?.UpperCaption);
@@ -63,7 +57,6 @@ namespace BRITEVEX.Machines.UI.Popups.BonusRestore
                 label.Text = text;
         }
 
-        // Among the game's components until it closes, as a popup of this generation shows over the nodes.
         private async Task<OperationResult<Unit>> ShowOverGame()
         {
             var game = Game;

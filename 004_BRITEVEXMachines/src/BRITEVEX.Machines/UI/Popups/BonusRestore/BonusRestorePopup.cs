@@ -2,10 +2,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Machines.UI.Popups.BonusRestore
 {
-    /// <summary>
-    /// Offers to go back to a bonus game left unfinished: the play button closes it completed (restore the bonus),
-    /// the close button or back cancels it (the bonus is ignored). The older view of GenericBonusRestorePopup.
-    /// </summary>
     [SceneResource("Popups/sceneBonusRestore@.object", ScreenConstructor.GameScreen)]
     public partial class BonusRestorePopup : Popup<Evtero.Unit>
     {

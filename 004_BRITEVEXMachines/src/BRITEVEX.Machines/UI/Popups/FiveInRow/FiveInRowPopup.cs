@@ -9,11 +9,6 @@ using BRITEVEX.TextResources;
 
 namespace BRITEVEX.Machines.UI.Popups.FiveInRow
 {
-    /// <summary>
-    /// The "N in a row" popup of the older scene generation: the winning icon in the icon container and the count
-    /// in the title; closes with Close on its close button and with CloseAndShare on its share button.
-    /// Same scene as the V3 NInRow.NInRowPopup.
-    /// </summary>
     [SceneResource("Popups/SlotPopups/sceneFiveOfaKindPopup@.object", ScreenConstructor.SimpleControl)]
     public class FiveInRowPopup : Popup<SharingPopupResult>
     {
@@ -87,7 +82,6 @@ namespace BRITEVEX.Machines.UI.Popups.FiveInRow
         {
             if (disposing && _icon != null && _iconContainer != null)
             {
-                // the icon belongs to the caller (it disposes it after the popup closed)
                 _iconContainer.RemoveChild(_icon, ComponentRemoveMode.None);
                 _icon = null;
             }

@@ -7,10 +7,6 @@ using BRITEVEX.Shared.Resources;
 
 namespace BRITEVEX.Machines.UI.Popups.MachineUnlocked
 {
-    /// <summary>
-    /// Shown after a level up that unlocked one or two machines: their icons, play now (only while the one unlocked
-    /// machine can start at once), back to lobby, close (cancelled).
-    /// </summary>
     [SceneResource("Popups/SlotPopups/sceneMachineUnlockedPopup@.object", ScreenConstructor.SimpleControl)]
     public class MachineUnlockedPopup : Popup<MachineUnlockedPopupDestination>
     {

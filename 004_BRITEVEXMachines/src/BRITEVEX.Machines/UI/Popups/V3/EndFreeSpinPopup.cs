@@ -10,12 +10,7 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Machines.UI.Popups.V3
 {
-    /// <summary>
-    /// The popup at the end of free spins of the newer machines (the older BRITEVEX.Machines.UI.Popups.EndFreeSpinPopup
-    /// is its scene-object form): total win, spins won and the win formula on the scene's pages (the win or lose page
-    /// by the total); closes when a back-to-game button is clicked. The default scene path is the older one's under
-    /// the V3 machines' "slot/" folder (our reading); the promotions name their own.
-    /// </summary>
+    // scene path chosen: no file of the first commit gives it
     [MachinesSceneResource("slot/popups/freespins/scene.object")]
     public class EndFreeSpinPopup : PopupV3<Unit>
     {

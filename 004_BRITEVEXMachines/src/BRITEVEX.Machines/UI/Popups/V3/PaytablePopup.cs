@@ -8,12 +8,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Machines.UI.Popups.V3
 {
-    /// <summary>
-    /// The machine's pay table of the newer machines (the older BRITEVEX.Machines.UI.Popups.PaytablePopup is its
-    /// scene-object form): the "pages" node's states page_0 .. page_N-1 are turned by the "next" and "back" buttons
-    /// (each disabled at its end), "back_to_game" closes it with the machine's pay-table close sound. The scene path is
-    /// the one the promotions' "scene_promo.object" stands beside.
-    /// </summary>
     [MachinesSceneResource("slot/popups/paytable/scene.object")]
     public class PaytablePopup : PopupV3<Unit>
     {
@@ -61,7 +55,6 @@ namespace BRITEVEX.Machines.UI.Popups.V3
             }
         }
 
-        /// <summary>The close sound: the machine's "paytable_close" sound node itself, or found in the sounds given.</summary>
         public PaytablePopup WithSoundsScene(AbstractNode sounds)
         {
             _closeSound = sounds as SoundPlayerNode;

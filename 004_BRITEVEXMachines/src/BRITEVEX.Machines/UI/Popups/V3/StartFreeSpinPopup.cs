@@ -10,13 +10,7 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Machines.UI.Popups.V3
 {
-    /// <summary>
-    /// The start free spins popup of the newer machines (the older BRITEVEX.Machines.UI.Popups.StartFreeSpinPopup is
-    /// its scene-object form): the scene's "freespins" (or "freespins_add" for spins added to running ones) state shows
-    /// it with the spins' count; its "start" button hides it through the "hide" state, and an additional popup (or one
-    /// without a button) closes once its state is entered. The default scene path is the older one's under the V3
-    /// machines' "slot/" folder (our reading); the promotions name their own.
-    /// </summary>
+    // scene path chosen: no file of the first commit gives it
     [MachinesSceneResource("slot/popups/start_freespins/scene.object")]
     public class StartFreeSpinPopup : PopupV3<Unit>
     {
@@ -47,7 +41,6 @@ namespace BRITEVEX.Machines.UI.Popups.V3
             string state = isAdditional ? AdditionalStateName : DefaultStateName;
             if (isAdditional || _startButton == null)
             {
-                // Nothing to press: the popup closes once its state is entered (listened to before it is asked for).
                 var stateObj = FindState(state);
                 if (stateObj != null)
                 {
@@ -64,7 +57,6 @@ namespace BRITEVEX.Machines.UI.Popups.V3
                 }
                 else
                 {
-                    // no such state in the scene: nothing to wait for, the popup closes once shown
                     _doneBeforeOpened = true;
                 }
             }

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 
 namespace BRITEVEX.Eligibility.API.Model
 {
-    // The eligible total bets of a machine's features, in the order of the machine's feature ids
-    // (published on the event bus's "BRITEVEX.Eligibility" topic as "EligibilityTotalBetsUpdated").
     public class EligibilityModel
     {
         public static readonly EligibilityModel Empty = new EligibilityModel(-1, new List<double>());

@@ -9,19 +9,12 @@ namespace BRITEVEX.Machines.Networking.API
     {
         Task<StartGameResponseEx> StartGame(int gameTypeId, long contestId);
         Task<SpinResponseEx> Spin(int gameSubTypeId, int betId, double betValue, int betMultiplierId, int betMultiplierValue, int linesCount, double totalBet, SpinCheat cheat = SpinCheat.None, int[][] cheatLinesConfig = null);
-        // The server's answer to the ignored bonus (StartBonusModel reads it as a request result; awaiting callers drop it).
         Task<BRITEVEX.GameNRE.Model.NreBonusGameResponse> IgnoreBonus(int gameSubTypeId);
         Task DropReplayBonus(int gameSubTypeId);
         Task<CommonResponse> StartBonusGame(int gameSubTypeId, bool isRestored, int userChoice);
         Task<CommonResponse> StartBonusGame(int gameSubTypeId, int userChoice) => StartBonusGame(gameSubTypeId, false, userChoice);
         Task<CommonResponse> BonusChoose(int gameSubTypeId, int userChoice, long bonusId, BonusCheat cheat = BonusCheat.None, string addInfo = null);
 
-        /// <summary>
-        /// A pick in a bonus game as the mini games' bonus api asks it (MiniGameBonusApi): the client's cheat reaches the
-        /// server by name (none when the server's enum lacks it), and the answer comes as the GameNRE model. The server's
-        /// bonus request of this version carries no cheat value: a cheat value is sent only as the request's extra info
-        /// when no other extra info is given.
-        /// </summary>
         async Task<BRITEVEX.GameNRE.Model.CommonResponse> BonusChoose(int gameSubTypeId, int userChoice, long bonusId,
             SYDENOR.Common.Model.Game.BonusCheat cheat, string cheatValue, string addInfo)
         {
@@ -39,8 +32,6 @@ namespace BRITEVEX.Machines.Networking.API
         Task<MultiplyWinResponse> MultiplyWinStart(int gameSubTypeId);
         Task<MultiplyWinResponse> MultiplyWinSelect(int gameSubTypeId, int userSelection);
         Task<MultiplyWinResponse> MultiplyWinCollect(int gameSubTypeId);
-        // The machine's game features as the server has them now (the higher-max-bet requestor asks when a response's
-        // features key changes without the features).
         Task<BRITEVEX.GameNRE.Model.NreGameFeaturesInfo> UpdateMachineFeatures(int gameSubTypeId);
     }
 }

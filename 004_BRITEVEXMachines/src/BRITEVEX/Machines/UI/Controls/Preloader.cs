@@ -6,10 +6,6 @@ using Evtero.Scene.V3.Widgets;
 
 namespace BRITEVEX.Machines.UI.Controls
 {
-    /// <summary>
-    /// A machine's loading screen (its "loading/scene.object"): the preloader strategy reports load progress in
-    /// percent, shown on the scene's "progressBar" when it has one; Done fills it.
-    /// </summary>
     public class Preloader : PreloaderBase
     {
         private ProgressBarNode _progressBar;
@@ -19,7 +15,6 @@ namespace BRITEVEX.Machines.UI.Controls
         {
         }
 
-        // An older-generation loading scene, hosted in a container of its own.
         public Preloader(Game game, SceneObject scene)
             : this(Host(game, scene), null)
         {

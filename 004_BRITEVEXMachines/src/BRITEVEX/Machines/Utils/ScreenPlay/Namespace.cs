@@ -1,4 +1,3 @@
-// MiniGame317 imports this namespace but uses none of its types; declared for the using directive.
 namespace BRITEVEX.Machines.Utils.ScreenPlay.AnimationCommand.Animators
 {
 }

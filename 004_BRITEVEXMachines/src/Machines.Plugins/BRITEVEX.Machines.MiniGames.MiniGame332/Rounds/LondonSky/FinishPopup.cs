@@ -4,10 +4,6 @@ using NewMinigameEngine.Core;
 using NewMinigameEngine.Helpers;
 
 namespace BRITEVEX.Machines.MiniGames.MiniGame332.Rounds.LondonSky {
-	/// <summary>
-	/// London Sky's end popup when the stars gave coins (no free spins): the win page with the formula and the
-	/// total win; true when the player chose to share.
-	/// </summary>
 	public class FinishPopup : SceneBase {
 		protected override string ScenePath {
 			get { return Constants.LondonWinScene_Path; }

@@ -4,14 +4,8 @@ using BRITEVEX.Shared.API.Model.GameNRE;
 
 namespace BRITEVEX.Machines.MiniGames.MiniGame332
 {
-    /// <summary>
-    /// Peter Pan's bonus (mini game 332) holds two games: London Sky, which the London progress panel starts
-    /// (the spin's MinigameId is 1, as PeterPanFreeSpinAnimationComponent reads it), and Save Wendy, started
-    /// otherwise. The chosen game plays on this mini game's engine, processor, result and replay check.
-    /// </summary>
     public class MiniGame : MiniGameBaseNewEngine
     {
-        // The spin's MinigameId of the London Sky game (PeterPanConstants.LondonSkyFreeSpinsId).
         private const int LondonSkyMinigameId = 1;
 
         private MiniGameGameBase _game;
@@ -57,8 +51,6 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame332
             if (spin != null)
                 return spin.MinigameId == LondonSkyMinigameId;
 
-            // Restored without the spin that started it: Save Wendy's responses carry its fight's counters
-            // (FAILS, KEYS_COUNTER: WendyRestoreConverter) or a later round (bonusLevel); London Sky's do not.
             var response = Processor.LastResponse;
             if (response == null)
                 return false;

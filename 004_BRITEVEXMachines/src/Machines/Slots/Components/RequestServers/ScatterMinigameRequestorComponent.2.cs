@@ -6,9 +6,6 @@ using BRITEVEX.Machines.Slots.Components.Balance;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    // The newer request of the pick games (WheelScatterBonusPopup, the picker mini games): the pick goes with the cheat the
-    // player's dev panel set, and the win the game names (winSource: the picked value, all values, a bet multiplier; none for
-    // free spins) goes to the balance as the balance delta calculator counts a scatter win.
     public partial class ScatterMinigameRequestorComponent
     {
         public async Task<SpinMiniGameWinResponse> DoRequest(int selectedIndex, Func<SpinMiniGameWinResponse, double> winSource,

@@ -6,8 +6,6 @@ using BRITEVEX.Machines.Slots.Info;
 
 namespace BRITEVEX.Machines.Slots.Components.Promotions.LucyOnReels
 {
-    // The enumerator of several promotion icons (LucyOnReelsPromotionIconInjectComponent: one icon, or one per reel): none of
-    // them is enumerated in free spins.
     internal partial class LucyOnReelsPromotionIconEnumerator
     {
         private readonly int[] _promoIcons;

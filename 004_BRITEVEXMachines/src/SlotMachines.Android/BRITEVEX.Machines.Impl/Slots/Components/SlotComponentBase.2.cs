@@ -13,19 +13,12 @@ namespace BRITEVEX.Machines.Slots.Components
     using BRITEVEX.Machines.Resources;
     using BRITEVEX.Machines.Slots.Components.Infra;
 
-    // The newer generation's view of a slot component (ISlotComponent, as the newer SlotData hands the components
-    // out): its data, model and scope are handed to it by calls, and it loads its own resources through its
-    // resource manager. The resources are the ones its Load(IResourceBuilder) asks for.
     public abstract partial class SlotComponentBase : ISlotComponent
     {
         private readonly List<ResourceRecord> _resources = new List<ResourceRecord>();
 
-        // The nodes a component builds by path for itself (the newer generation's per-component resources:
-        // DashboardProgressComponent, BackgroundSoundComponent); disposed with the component's resources.
         protected ComponentResourceManager Resources { get; } = new ComponentResourceManager();
 
-        // The machine as the newer components read it (BonusComponent's restore offer shows the spin's win): its
-        // current spin, read from the state machine's current response.
         protected MachineState MachineModel => new MachineState(StateMachine?.MakeRequest?.CurrentResponse);
 
         protected sealed class MachineState
@@ -48,7 +41,6 @@ namespace BRITEVEX.Machines.Slots.Components
             }
         }
 
-        // the start game response the slot hands its components
         void ISlotComponent.SetData(object param)
         {
             var response = param as StartGameResponseEx;
@@ -59,7 +51,6 @@ namespace BRITEVEX.Machines.Slots.Components
             StartGameResponse = response;
         }
 
-        // the game's environment (state machine, root scene) the components work on
         void ISlotComponent.SetModel(object param)
         {
             var environment = param as GameEnvironment;
@@ -75,7 +66,6 @@ namespace BRITEVEX.Machines.Slots.Components
             Scope = scope;
         }
 
-        // builds the resources the component asks for through its resource manager, and keeps which they were
         void Bind.IResourceLoader.Load()
         {
             if (ResourceManager == null)
@@ -87,7 +77,6 @@ namespace BRITEVEX.Machines.Slots.Components
 
         bool ISlotComponent.ResourcesHasAny => _resources.Count > 0;
 
-        // builds again what was loaded once (after ResourcesDeinitialize)
         void ISlotComponent.ResourcesInitialize()
         {
             if (ResourceManager == null)
@@ -145,7 +134,6 @@ namespace BRITEVEX.Machines.Slots.Components
 
             public void Unload(IResourceManager manager, bool dispose)
             {
-                // Unload<T> takes reference types only; a value resource is held by no content manager
                 if (Type.GetTypeInfo().IsValueType)
                     return;
 

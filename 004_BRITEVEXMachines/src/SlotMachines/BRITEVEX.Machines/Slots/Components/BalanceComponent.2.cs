@@ -16,11 +16,6 @@ using BRITEVEX.Machines.Slots.Components.Infra;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-    // The newer form of BalanceComponent, which the newer machines' balance components (ManualBalanceComponent,
-    // CashSlotsBalanceComponent, FeatureBetBalanceComponent, ReelsJackpotBalanceComponent, ...) are built on:
-    // the player's coins are IBalanceProvider's balance (real balance, and the won coins not yet shown as its
-    // delta) and the experience goes to IUserInfoService. The same spin flow (BalanceComponent.cs) runs on
-    // whichever state the constructor was given; the older form (GameSession) is left as it was.
     public partial class BalanceComponent
     {
         #region Fields
@@ -33,8 +28,6 @@ namespace BRITEVEX.Machines.Slots.Components
 
         #region Constructors
 
-        // Protected: the container builds BalanceComponent itself by its public (older) constructor;
-        // the newer subclasses hand their own arguments on to this one.
         protected BalanceComponent(IUserInfoService userInfoService, IBalanceProvider balanceProvider, BetManager betManager, ICommandFactory commandFactory)
         {
             _userInfoService = userInfoService;
@@ -62,8 +55,6 @@ namespace BRITEVEX.Machines.Slots.Components
             get { return _commandFactory; }
         }
 
-        // The player's coins as the client keeps them (the real balance in the newer form: what is shown plus the
-        // won coins still to be shown).
         protected double ClientBalance
         {
             get { return _balanceProvider != null ? _balanceProvider.Balance.RealBalance : _gameSession.Balance; }
@@ -73,7 +64,6 @@ namespace BRITEVEX.Machines.Slots.Components
 
         #region Methods
 
-        // Takes the spin's bet off the player's coins.
         protected virtual void DecreaseBalance()
         {
             if (_balanceProvider != null)
@@ -85,8 +75,6 @@ namespace BRITEVEX.Machines.Slots.Components
             _gameSession.Balance -= _betManager.TotalBet;
         }
 
-        // Adds coins won to the player's coins. In the newer form a win the spin's answer already put into the real
-        // balance waits as the balance's delta: that part is shown (the delta goes down), anything beyond it is new.
         private void IncreaseBalance(double amount)
         {
             if (_balanceProvider == null)
@@ -131,7 +119,6 @@ namespace BRITEVEX.Machines.Slots.Components
             _gameSession.AddExperience(xp);
         }
 
-        // The newer form has no popup factories: a balance desync is reported as the balance itself reports one.
         private void ReportBalanceDesync(SpinResponseEx current, double delta)
         {
             _commandFactory.Get<ReportBalanceDesyncExceptionCommand>().Execute(

@@ -3,10 +3,6 @@ using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components.Promotions.LucyOnReels
 {
-    /// <summary>
-    /// The promotion's model where the reels engine takes it (ReelsEngine.IIconModel gives scene objects and sound scene
-    /// objects): the promotion icons' nodes and the current model's icons and sounds, as the newer members give them.
-    /// </summary>
     public partial class LucyOnReelsPromotionIconModel
     {
         SceneObject IIconModel.Icon(int reelIndex, int iconIndex, bool animated)

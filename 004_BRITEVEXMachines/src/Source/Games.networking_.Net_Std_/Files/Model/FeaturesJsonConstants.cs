@@ -1,10 +1,5 @@
 namespace BRITEVEX.Machines.Networking.Model
 {
-    /// <summary>
-    /// The server's names of the feature triggers' trigger and target types, as the reels jackpot commands filter them
-    /// (NreFeaturesTriggerExtensions.ByTrigger/ByTarget/ByTargetType/ByTriggerType); the same strings the other machine
-    /// files write out (CommonConstants.FeatureType).
-    /// </summary>
     public static class FeaturesJsonConstants
     {
         public static class Trigger

@@ -6,10 +6,6 @@ using BRITEVEX.CommonViews.Items;
 
 namespace BRITEVEX.Machines.UI.Popups.MegaWin.V3
 {
-	/// <summary>
-	/// The default big win popup of the V3 machines (DefaultMegaWinPopupFactory's V3 form): the older BigWinPopup's scene
-	/// read as V3 nodes, its "Dust" shown on a big win with dust.
-	/// </summary>
 	[SceneResource(SceneFolder.Popups + "MegaWin/sceneBigWinPopup@.object", ScreenConstructor.Hardware, SceneVersion.Max)]
 	public class BigWinPopup : MegaWinPopupBase
 	{

@@ -6,7 +6,6 @@ using BRITEVEX.CommonViews.Items;
 
 namespace BRITEVEX.Machines.UI.Popups.MegaWin.V3
 {
-	/// <summary>The default mega win popup of the V3 machines: the older MegaWinPopup's scene read as V3 nodes.</summary>
 	[SceneResource(SceneFolder.Popups + "MegaWin/sceneMegaWinPopup@.object", ScreenConstructor.Hardware, SceneVersion.Max)]
 	public class MegaWinPopup : MegaWinPopupBase
 	{

@@ -10,13 +10,6 @@ using BRITEVEX.CommonViews.Items;
 
 namespace BRITEVEX.Machines.UI.Popups.MegaWin.V3
 {
-	/// <summary>
-	/// The big/mega win popup of the V3 machines (the older BRITEVEX.Machines.UI.Popups.MegaWin.MegaWinPopupBase is its
-	/// scene-object form, which the older machines still build): the win amount shown in "ContentContainer"'s
-	/// "WinAmountTxt" as MegaWinController counts it up, a touch anywhere or the back button posts "HideElement" to the
-	/// content container and the popup closes once that state's animation is done.
-	/// A factory of the older IMegaWinPopupFactory hands it to MegaWinController through MegaWinPopupHost.
-	/// </summary>
 	public abstract class MegaWinPopupBase : PopupV3<MegaWinResult>
 	{
 		private const string ContentContainerName = "ContentContainer";
@@ -78,7 +71,6 @@ namespace BRITEVEX.Machines.UI.Popups.MegaWin.V3
 			HidePopup();
 		}
 
-		/// <summary>Plays the content container's hide state; the popup closes when it is done (at once without one).</summary>
 		protected virtual void HidePopup()
 		{
 			if (ContentContainer == null || ContentContainer.GetStateMachineAction(HideElement) == null)
@@ -127,7 +119,6 @@ namespace BRITEVEX.Machines.UI.Popups.MegaWin.V3
 			base.Dispose(disposing);
 		}
 
-		/// <summary>The popup as the older IMegaWinPopupFactory returns it (MegaWinController shows the V3 popup it holds).</summary>
 		public static implicit operator BRITEVEX.Machines.UI.Popups.MegaWin.MegaWinPopupBase(MegaWinPopupBase popup)
 		{
 			return popup == null ? null : new MegaWinPopupHost(popup);

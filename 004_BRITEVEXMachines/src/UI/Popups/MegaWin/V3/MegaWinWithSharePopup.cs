@@ -9,10 +9,6 @@ using BRITEVEX.CommonViews.Items;
 
 namespace BRITEVEX.Machines.UI.Popups.MegaWin.V3
 {
-	/// <summary>
-	/// The default mega win popup with sharing of the V3 machines: the older MegaWinWithSharePopup's scene read as V3
-	/// nodes; its "ShareBtn" closes it to share, a touch elsewhere closes it.
-	/// </summary>
 	[SceneResource(SceneFolder.Popups + "MegaWin/sceneMegaWinWithSharePopup@.object", ScreenConstructor.Hardware, SceneVersion.Max)]
 	public class MegaWinWithSharePopup : MegaWinPopupBase
 	{

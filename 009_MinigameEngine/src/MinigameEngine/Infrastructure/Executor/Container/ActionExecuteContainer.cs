@@ -6,7 +6,6 @@ using MinigameEngine.Infrastructure.Executor.OnceExecute;
 
 namespace MinigameEngine.Infrastructure.Executor.Container
 {
-    /// <summary>An action played over time on scene elements; "duration" gives its length (the actions' time unit).</summary>
     public abstract class ActionExecuteContainer : ElementExecuteContainer
     {
         protected double ActionDuration;

@@ -8,7 +8,6 @@ using MinigameEngine.Infrastructure.Executor.OnceExecute;
 
 namespace MinigameEngine.Infrastructure.Executor.Container
 {
-    /// <summary>An action on scene elements: the "elementId" attribute names them (one id, or a {parameter} of the message holding ids).</summary>
     public abstract class ElementExecuteContainer : BaseExecuteContainer
     {
         public string ElementId;

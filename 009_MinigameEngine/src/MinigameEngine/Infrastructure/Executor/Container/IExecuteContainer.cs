@@ -7,7 +7,6 @@ using MinigameEngine.Infrastructure.Messaging;
 
 namespace MinigameEngine.Infrastructure.Executor.Container
 {
-    /// <summary>An action of a round's Execute section as read from the xml; makes the executes that run it for a message.</summary>
     public interface IExecuteContainer
     {
         ExecuteType Type { get; }

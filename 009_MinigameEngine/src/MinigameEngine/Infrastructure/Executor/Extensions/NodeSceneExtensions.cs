@@ -2,7 +2,6 @@ using Evtero.Scene.V3;
 
 namespace MinigameEngine.Infrastructure.Executor.Extensions
 {
-    /// <summary>SceneExtensions' scene calls for V3 nodes: the child is added on the game thread.</summary>
     public static class NodeSceneExtensions
     {
         public static void AddSceneAsChild(this ContainerNode parent, AbstractNode child)

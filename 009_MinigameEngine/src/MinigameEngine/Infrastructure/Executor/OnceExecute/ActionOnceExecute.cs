@@ -3,7 +3,6 @@ using Evtero.Scene;
 
 namespace MinigameEngine.Infrastructure.Executor.OnceExecute
 {
-    /// <summary>Plays an Evtero action on the frames of the round's scene; done when the action is.</summary>
     public class ActionOnceExecute : BaseOnceExecute
     {
         private readonly AbstractAction _action;

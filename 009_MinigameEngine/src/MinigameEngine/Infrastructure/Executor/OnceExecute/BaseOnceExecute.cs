@@ -2,7 +2,6 @@ using System;
 
 namespace MinigameEngine.Infrastructure.Executor.OnceExecute
 {
-    /// <summary>The Done bookkeeping every execute shares: Done is raised once, when the execute's work ends.</summary>
     public abstract class BaseOnceExecute : IOnceExecute
     {
         protected BaseOnceExecute(bool isInitial)

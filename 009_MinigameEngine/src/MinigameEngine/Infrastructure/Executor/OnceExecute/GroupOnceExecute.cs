@@ -4,7 +4,6 @@ using System.Linq;
 
 namespace MinigameEngine.Infrastructure.Executor.OnceExecute
 {
-    /// <summary>Starts several executes together and is done when all (or any) of them are.</summary>
     public class GroupOnceExecute : BaseOnceExecute
     {
         private readonly List<IOnceExecute> _executes;

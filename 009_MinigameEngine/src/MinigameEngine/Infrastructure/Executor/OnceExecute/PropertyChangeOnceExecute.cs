@@ -3,7 +3,6 @@ using Evtero;
 
 namespace MinigameEngine.Infrastructure.Executor.OnceExecute
 {
-    /// <summary>Sets a reflected property (text, visibility, ...) on scene elements; done at once.</summary>
     public class PropertyChangeOnceExecute : BaseOnceExecute
     {
         private readonly List<ReflectComponent> _elements;

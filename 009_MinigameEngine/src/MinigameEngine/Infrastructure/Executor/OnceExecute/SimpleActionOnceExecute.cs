@@ -2,7 +2,6 @@ using System;
 
 namespace MinigameEngine.Infrastructure.Executor.OnceExecute
 {
-    /// <summary>Runs a plain call (add or remove a scene element) and is done at once.</summary>
     public class SimpleActionOnceExecute : BaseOnceExecute
     {
         private readonly Action _action;

@@ -2,7 +2,6 @@ using Evtero.States;
 
 namespace MinigameEngine.Infrastructure.Executor.OnceExecute
 {
-    /// <summary>A state change that happens only while the element is in the given "from" state; else it is done at once.</summary>
     public class StateFromOnceExecute : StateOnceExecute
     {
         private readonly StateMachine _stateMachine;

@@ -5,11 +5,6 @@ using Evtero.States;
 
 namespace MinigameEngine.Infrastructure.Executor.OnceExecute
 {
-    /// <summary>
-    /// Puts a scene element's state machine into a state (as StateHelpers.ToState does) and is done when the state's
-    /// enter action ends, after the given number of iterations. A looping one is done after its first run and goes on
-    /// entering the state until disposed.
-    /// </summary>
     public class StateOnceExecute : BaseOnceExecute
     {
         private readonly StateMachine _stateMachine;

@@ -2,11 +2,6 @@ using Evtero.AudioPlayers;
 
 namespace MinigameEngine.Infrastructure.Executor.OnceExecute
 {
-    /// <summary>
-    /// Plays a streamed sound; done when the sound has been heard to its end. A looping one is done after its first
-    /// run and goes on playing until disposed. A shared one (SharedArea) keeps playing over the next rounds: starting
-    /// it again while it plays does not restart it.
-    /// </summary>
     public class StreamSoundExecute : BaseOnceExecute
     {
         private readonly StreamingPlayer _player;

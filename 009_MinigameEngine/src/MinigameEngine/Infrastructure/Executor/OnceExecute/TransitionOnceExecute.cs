@@ -4,7 +4,6 @@ using Evtero.States;
 
 namespace MinigameEngine.Infrastructure.Executor.OnceExecute
 {
-    /// <summary>Fires a transition of a scene element's state machine by its id; done once the event is posted.</summary>
     public class TransitionOnceExecute : BaseOnceExecute
     {
         private readonly StateMachine _stateMachine;

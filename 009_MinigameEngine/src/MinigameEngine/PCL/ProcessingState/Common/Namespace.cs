@@ -1,4 +1,3 @@
-// MiniGame45 imports this namespace (another engine version's name) but uses none of its types; declared for the using directive.
 namespace MinigameEngine.PCL.ProcessingState.Common
 {
 }

@@ -4,10 +4,6 @@ using Evtero.Audio;
 
 namespace Evtero.Android.Audio
 {
-	/// <summary>
-	/// The device's sound output for the activity: the volume keys change the music stream, and while another app holds the
-	/// audio focus the game is silent (its mastering volume comes back when the focus does).
-	/// </summary>
 	public sealed class AndroidAudioDevice : AudioDevice
 	{
 		private readonly AndroidActivity _activity;
@@ -39,7 +35,6 @@ namespace Evtero.Android.Audio
 			}
 		}
 
-		// the music stream's track of each PCM format, made and started on first use
 		public override void Write(AudioFormat format, byte[] buffer, int count)
 		{
 			AudioTrack track;

@@ -3,10 +3,6 @@ using Evtero.Media;
 
 namespace Evtero.Android.Content
 {
-	/// <summary>
-	/// The content decoders of the Android platform: the image decoder registered with the platform's media providers
-	/// and, for video, the Bink decoder (Evtero.Video.BinkVideoDecoder).
-	/// </summary>
 	public sealed class AndroidContentProviderFactory : IContentProvidersFactory
 	{
 		private readonly IPlatform _platform;

@@ -3,10 +3,6 @@ using Evtero.Input;
 
 namespace Evtero.Android.Input
 {
-	/// <summary>
-	/// The screen's touches from the activity's motion events: each pointer going down, moving and going up becomes an
-	/// Evtero touch (finger, pointer id, pixel location, event time in ms); the first pointer down is the primary one.
-	/// </summary>
 	public sealed class AndroidTouchPanel : TouchPanel
 	{
 		private int _primaryId = -1;

@@ -9,10 +9,6 @@ using KeyEvent = Evtero.Events.KeyEvent;
 
 namespace Evtero.Android.Input
 {
-	/// <summary>
-	/// The soft keyboard over the game's view: shown for a listener (a text edit), which then gets the typed keys as Evtero key
-	/// events (the activity hands its key events here while the keyboard is up); hidden on request.
-	/// </summary>
 	public sealed class InputManager : IInputManager, IKeyEventListener
 	{
 		private readonly AndroidActivity _activity;

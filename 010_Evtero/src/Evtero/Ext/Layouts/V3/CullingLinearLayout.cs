@@ -3,10 +3,6 @@ using Evtero.Scene.V3;
 
 namespace Evtero.Ext.Layouts.V3
 {
-    /// <summary>
-    /// A linear layout that draws only the nodes that reach into WorldCullRect (a rectangle in world space, e.g. a
-    /// scroll area's viewport): a long scrolled row draws just what can be seen. An empty WorldCullRect culls nothing.
-    /// </summary>
     public class CullingLinearLayout : LinearLayout
     {
         private bool _interruptBatch;
@@ -43,7 +39,6 @@ namespace Evtero.Ext.Layouts.V3
             get { return WorldCullRect.Width <= 0 || WorldCullRect.Height <= 0 ? base.IsInterruptBatch : _interruptBatch; }
         }
 
-        // Whether the child's bounds, taken to world space, overlap the cull rectangle.
         private static bool Intersects(AbstractNode child, Rectangle cull)
         {
             var bounds = child.BoundingRect;

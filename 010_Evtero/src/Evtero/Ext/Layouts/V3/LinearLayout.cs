@@ -4,12 +4,6 @@ using Evtero.Scene.V3.Layout;
 
 namespace Evtero.Ext.Layouts.V3
 {
-    /// <summary>
-    /// A row (or column) of nodes laid out one after another in the order added: the V3 form of the older scene's
-    /// LinearLayout. Add puts a node at the end, Layout places them (a linear layout group's arrangement, which also
-    /// runs on every update) and makes the layout's bounds the row's size, RemoveAll takes them all out as they
-    /// stand (pooled items are reused by their owners).
-    /// </summary>
     public class LinearLayout : LinearLayoutGroupNode
     {
         public enum Direction

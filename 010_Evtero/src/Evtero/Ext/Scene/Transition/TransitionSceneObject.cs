@@ -7,14 +7,8 @@ using Evtero.Scene;
 
 namespace Evtero.Ext.Scene.Transition
 {
-	/// <summary>
-	/// A circle transition (an iris) over an area of the object it is hung on: outside a circle of <see cref="Radius"/>
-	/// around <see cref="Center"/> the area is drawn black and takes the touches that reach it, inside it what lies
-	/// beneath shows. <see cref="CircleTransition"/> opens or closes the circle on the game's frames.
-	/// </summary>
 	public class TransitionSceneObject : SceneObject
 	{
-		// The circle is drawn as this many horizontal strips, each black left and right of the circle's chord.
 		private const int Strips = 48;
 
 		public TransitionSceneObject(Game game, Vector2D position, Size size, float radius, Vector2D center)
@@ -27,14 +21,10 @@ namespace Evtero.Ext.Scene.Transition
 			Center = center - position;
 		}
 
-		/// <summary>The circle's centre in the area's own coordinates (0,0 is its top left corner).</summary>
 		public Vector2D Center { get; set; }
 
-		/// <summary>The circle's radius: 0 covers the whole area, past its corners shows all of it.</summary>
 		public float Radius { get; set; }
 
-		/// <summary>Changes the radius from the current one to <paramref name="radius"/> over <paramref name="duration"/> ms
-		/// and completes when it is there.</summary>
 		public Task CircleTransition(float radius, float duration)
 		{
 			var action = new InterpolateAction<float>()
@@ -43,7 +33,6 @@ namespace Evtero.Ext.Scene.Transition
 			return this.StartActionAsync(action);
 		}
 
-		/// <summary>A point of the area outside the circle is the transition's: what is hidden is not touched.</summary>
 		public override bool IsInPoint(Point point, Rectangle localRect)
 		{
 			if (!base.IsInPoint(point, localRect))
@@ -73,7 +62,6 @@ namespace Evtero.Ext.Scene.Transition
 			return interrupt;
 		}
 
-		/// <summary>The parts of the area outside the circle, in the area's coordinates.</summary>
 		public IEnumerable<RectangleF> CoveredRects()
 		{
 			float width = Model.Size.Width;

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 
 namespace Evtero.Internal.NativeBindings.FreeType
 {
-	/// <summary>The FreeType 2 calls Evtero's TrueType fonts make (libfreetype; FT_Long/FT_Pos/FT_ULong as native longs).</summary>
 	internal static class FT
 	{
 		private const string Library = "libfreetype.so.6";

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 
 namespace Evtero.Internal.NativeBindings.FreeType
 {
-	/// <summary>FT_FaceRec up to the fields Evtero reads (the glyph slot and the active size).</summary>
 	[StructLayout(LayoutKind.Sequential)]
 	internal struct FaceRec
 	{

@@ -2,7 +2,6 @@ using System;
 
 namespace Evtero.Scene.V3.Builders.V3.NodeFunctions
 {
-    /// <summary>One settable property of a V3 node type: SetObject writes a value (converted to the property's type) on a node of that type.</summary>
     public class NodePropertyHolder
     {
         private readonly Type _nodeType;

@@ -4,7 +4,6 @@ using System.Reflection;
 
 namespace Evtero.Scene.V3.Builders.V3.NodeFunctions
 {
-    /// <summary>The public settable properties and fields of one V3 node type, by name (found by reflection, kept once found).</summary>
     public class NodePropertyMap
     {
         private readonly Type _nodeType;

@@ -2,7 +2,6 @@ using Evtero.Models;
 
 namespace Evtero.Scene.V3.Layout
 {
-    /// <summary>How a node takes part in its parent's layout: its size (its bounds), its transform, and whether it is left out.</summary>
     public class LayoutElement : Evtero.Layouts.ILayoutElement
     {
         private readonly AbstractNode _node;
@@ -12,7 +11,6 @@ namespace Evtero.Scene.V3.Layout
             _node = node;
         }
 
-        /// <summary>A node marked Ignore keeps its place and takes no room in the layout.</summary>
         public bool Ignore { get; set; }
 
         public Size Size
@@ -25,7 +23,6 @@ namespace Evtero.Scene.V3.Layout
             get { return Size; }
         }
 
-        /// <summary>Setting it places the node so that the top-left corner of its bounds (after Origin and Scale) lands on the rect's corner.</summary>
         public Rectangle ElementRect
         {
             get { return _elementRect; }

@@ -3,13 +3,6 @@ using Evtero.Layouts;
 
 namespace Evtero.Scene.V3.Layout
 {
-    /// <summary>
-    /// A container whose elements are views added with AddLayoutElementAsChild: each view hangs in the group and its
-    /// layout element (ILayoutElementHolder.LayoutElementInterface) is given a rect of its preferred size, one after
-    /// another in the order added, left to right (or top to bottom when Vertical), Spacing apart. Elements whose view
-    /// was taken out of the group or hidden take no room. The group's BoundingRect becomes the size of the row.
-    /// Arranged on every update and on Arrange().
-    /// </summary>
     public class LayoutGroupNode : ContainerNode
     {
         private readonly List<KeyValuePair<AbstractNode, ILayoutElementHolder>> _elements =

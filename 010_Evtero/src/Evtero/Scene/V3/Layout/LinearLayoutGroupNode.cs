@@ -2,12 +2,6 @@ using Evtero.Layouts.Elements;
 
 namespace Evtero.Scene.V3.Layout
 {
-    /// <summary>
-    /// Places its visible children one after another in draw order, left to right (or top to bottom when Vertical),
-    /// Spacing apart, each taking its bounds times its scale; children whose LayoutElement is ignored keep their place.
-    /// The group's BoundingRect becomes the size of the row. Arranged on every update and on Arrange().
-    /// AbstractLayoutGroup tells what the row asks for: a text block child asks for the height its wrapped text takes.
-    /// </summary>
     public class LinearLayoutGroupNode : ContainerNode
     {
         private Evtero.Layouts.AbstractLayoutGroup _layoutGroup;
@@ -16,7 +10,6 @@ namespace Evtero.Scene.V3.Layout
         {
         }
 
-        /// <summary>The group's layout seen as one element (its preferred size, from its children's).</summary>
         public Evtero.Layouts.AbstractLayoutGroup AbstractLayoutGroup
         {
             get { return _layoutGroup ?? (_layoutGroup = new LinearLayoutGroup(this)); }
@@ -41,7 +34,6 @@ namespace Evtero.Scene.V3.Layout
                 var t = child.TransformModel;
                 var rect = child.BoundingRect;
                 float width = rect.Width * t.Scale.X, height = rect.Height * t.Scale.Y;
-                // the child's top-left corner (its bounds' corner, after Origin and Scale) lands at the offset
                 float left = (rect.X - t.Origin.X) * t.Scale.X, top = (rect.Y - t.Origin.Y) * t.Scale.Y;
                 if (Vertical)
                 {
@@ -66,10 +58,6 @@ namespace Evtero.Scene.V3.Layout
             base.Update(time, transformModel, customModels);
         }
 
-        /// <summary>
-        /// Measures the row as Arrange lays it: the children's sizes (times their scale) one after another, Spacing apart,
-        /// along the direction, the largest across it. A child showing a text block asks for its wrapped text's height.
-        /// </summary>
         private sealed class LinearLayoutGroup : Evtero.Layouts.AbstractLayoutGroup
         {
             private readonly LinearLayoutGroupNode _node;

@@ -3,10 +3,6 @@ using Evtero.Events;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>
-    /// The clickable widget other versions name as the buttons' base (ButtonNode derives from it): Clicked fires when a
-    /// touch pressed inside it is released inside it.
-    /// </summary>
     public abstract class AbstractButtonNode : WidgetNode
     {
         public event Action Clicked;

@@ -4,12 +4,6 @@ using Direction = Evtero.SceneV2.Widgets.Direction;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>
-    /// A V3 scroll bar: the node (with what it holds) is the slider, its parent's bounds are the track. The slider's
-    /// length is the viewport's share of the content (at least MinimalBarSize) and it moves along the track as the
-    /// content scrolls (UpdatePosition, called by the scroll view with its content position). Until a direction is given
-    /// it follows the track's longer side. Subclasses size their art to the slider's length (OnBarLengthChanged).
-    /// </summary>
     public abstract class AbstractScrollBarNode : ControlNode, IScrollBar
     {
         public static int MinimalBarSize = 10;
@@ -32,7 +26,6 @@ namespace Evtero.Scene.V3.Widgets
             _direction = direction;
         }
 
-        /// <summary>Raised when the bar is shown or hidden (by its style, or from outside).</summary>
         public event Action<AbstractScrollBarNode> VisibleChanged;
 
         public ScrollBarStyle Style { get; set; }
@@ -180,16 +173,11 @@ namespace Evtero.Scene.V3.Widgets
             OnBarLengthChanged(partSize);
         }
 
-        /// <summary>
-        /// The slider's length along its direction, from its share of the track (proportionalLength) and its length now
-        /// (currentLength); the share unless a subclass keeps another.
-        /// </summary>
         protected virtual float BarLength(float proportionalLength, float currentLength)
         {
             return proportionalLength;
         }
 
-        /// <summary>The slider took a new length along its direction (its BoundingRect already has it).</summary>
         protected virtual void OnBarLengthChanged(float length)
         {
         }

@@ -4,11 +4,6 @@ using Evtero.Renderers;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>
-    /// A text field: a touch released inside it opens the on-screen keyboard (of SoftInputType) for it, and the keys it
-    /// then gets edit its line (TextLineRenderer): characters are added up to MaxLength, BackSpace takes one off,
-    /// Enter or Back closes the keyboard. The line's box follows the node's BoundingRect.
-    /// </summary>
     public abstract class AbstractTextEditNode : WidgetNode
     {
         protected AbstractTextEditNode(Game game) : base(game)
@@ -72,7 +67,6 @@ namespace Evtero.Scene.V3.Widgets
             keyEvent.Accept();
         }
 
-        /// <summary>Whether a typed character goes into the text: a number field takes digits only.</summary>
         protected virtual bool Accepts(char symbol)
         {
             return SoftInputType != SoftInputType.NumberInput || char.IsDigit(symbol);

@@ -2,7 +2,6 @@ using Evtero.Renderers;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>A text field whose line is shown with a bitmap font's glyph map (as BitmapTextNode).</summary>
     public class BitmapTextEditNode : AbstractTextEditNode
     {
         private readonly TextEditLineRenderer _textLineRenderer = new TextEditLineRenderer();

@@ -3,11 +3,6 @@ using Evtero.Actions;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>
-    /// The V3 scroll areas' bouncing scroll (the form of SceneV2's BounceableScrollBehavior on Evtero.MVC's ScrollBehavior):
-    /// a drag past the content's edges meets a growing resistance, and on release the content glides on with the drag's
-    /// speed, slowing down (Damping), and springs back within the edges (SpringStiffness), frame by frame on the pulse.
-    /// </summary>
     public class BounceableScrollBehavior : Evtero.MVC.ScrollBehavior
     {
         private const float AccelEps = 0.1f;
@@ -31,13 +26,10 @@ namespace Evtero.Scene.V3.Widgets
             pulse.FramePulsate += WeakEventHandler.Make<IFramePulse, BounceableScrollBehavior, float>(pulse, this, (c, p) => c.Update(p), (s, e) => s.FramePulsate -= e);
         }
 
-        /// <summary>How fast the content springs back within its edges.</summary>
         public float SpringStiffness { get; set; }
 
-        /// <summary>How fast a released content slows down.</summary>
         public float Damping { get; set; }
 
-        /// <summary>How far past an edge the content can be dragged (the resistance grows to it).</summary>
         public float Resistance { get; set; }
 
         private bool HorizontalScrolled { get; set; }
@@ -92,7 +84,6 @@ namespace Evtero.Scene.V3.Widgets
             StartScrollAnimation(new ConditionalFuncAction(Decelerate));
         }
 
-        /// <summary>Stops the glide and the spring where the content stands.</summary>
         public override void Cancel()
         {
             StopScrollAnimation();
@@ -108,7 +99,6 @@ namespace Evtero.Scene.V3.Widgets
             return new Vector2D(_scrollSize.Width, _scrollSize.Height) - new Vector2D(scrollWidth, scrollHeight);
         }
 
-        // The share of a step that goes through past the allowed interval [min, max].
         private float CalculateResistance(float v, float direction, float min, float max)
         {
             float resistanceStep;

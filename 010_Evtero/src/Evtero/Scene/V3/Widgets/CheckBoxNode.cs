@@ -1,6 +1,5 @@
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>A button whose Checked state is kept between touches and toggled by each click.</summary>
     public class CheckBoxNode : ButtonNode
     {
         public CheckBoxNode(Game game) : base(game)

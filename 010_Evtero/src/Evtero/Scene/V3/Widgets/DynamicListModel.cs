@@ -4,11 +4,6 @@ using Evtero.MVC;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>
-    /// A one-column model over a list that changes while shown: each item is a row. Adding, inserting and removing items
-    /// change the list and tell the views (RowsInserted/RowsRemoved, then DataChanged from the changed row down), so a
-    /// table showing it lays its rows out anew.
-    /// </summary>
     public class DynamicListModel<T> : AbstractTableModel, IEnumerable<T>
     {
         private readonly IList<T> _items;
@@ -54,7 +49,6 @@ namespace Evtero.Scene.V3.Widgets
             AddAt(item, _items.Count);
         }
 
-        /// <summary>Puts the item in at the row (kept within 0..Count).</summary>
         public void AddAt(T item, int index)
         {
             index = System.Math.Max(0, System.Math.Min(index, _items.Count));

@@ -3,10 +3,6 @@ using System.Text;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>
-    /// The text an editor keeps: typed characters are added while it is shorter than MaxLength (0: no limit), BackSpace
-    /// takes the last one off, and a text set from code is cut to MaxLength. TextChanged gets each new text.
-    /// </summary>
     public class EditableText
     {
         private string _text = string.Empty;
@@ -27,7 +23,6 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
-        /// <summary>Most characters the text takes (0: no limit); a longer text is cut to it.</summary>
         public int MaxLength
         {
             get { return _maxLength; }
@@ -43,7 +38,6 @@ namespace Evtero.Scene.V3.Widgets
             get { return _text.Length; }
         }
 
-        /// <summary>Adds a typed character; false when MaxLength is reached.</summary>
         public bool Append(char symbol)
         {
             if (_maxLength > 0 && _text.Length >= _maxLength)
@@ -52,7 +46,6 @@ namespace Evtero.Scene.V3.Widgets
             return true;
         }
 
-        /// <summary>Takes the last character off; false when the text is empty.</summary>
         public bool Backspace()
         {
             if (_text.Length == 0)

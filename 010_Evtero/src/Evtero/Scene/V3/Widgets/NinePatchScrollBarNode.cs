@@ -3,10 +3,6 @@ using Direction = Evtero.SceneV2.Widgets.Direction;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>
-    /// A scroll bar whose slider is drawn with nine-patch images (AbstractScrollBarNode): as the slider takes its length
-    /// from the viewport's share of the content, the nine-patches it holds are stretched to that length along the bar.
-    /// </summary>
     public class NinePatchScrollBarNode : AbstractScrollBarNode
     {
         public NinePatchScrollBarNode(Game game) : base(game)

@@ -9,12 +9,6 @@ using IScrollBar = Evtero.SceneV2.Widgets.IScrollBar;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>
-    /// Shows a content of ContentSize through a viewport (ViewportSize; until set, the BoundingRect) and clips it there.
-    /// A drag moves the content through ScrollBehaviour; ContentOffset is the content's point at the viewport's top left,
-    /// and every change of it is raised in Scroll. A subclass that lays out its own content (TableNode) is made with the
-    /// protected constructor, which builds no clip and content view, and overrides the viewport, content and bar members.
-    /// </summary>
     public class ScrollAreaNode : WidgetNode
     {
         private readonly RasterizerNode _clip;
@@ -64,7 +58,6 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
-        /// <summary>The behaviour that runs the area's scrolls (its scroll behaviour; cancelling it stops a glide), as TableNode's.</summary>
         public ScrollBehavior ScrollToBehaviour => ScrollBehaviour;
 
         public virtual IScrollBar VerticalBar
@@ -118,7 +111,6 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
-        /// <summary>Raises Scroll with the content's new offset (subclasses that keep their own offset call it).</summary>
         protected void RaiseScroll(Vector2D contentOffset)
         {
             if (Scroll != null)
@@ -140,7 +132,6 @@ namespace Evtero.Scene.V3.Widgets
             _contentView.RemoveChild(node, mode);
         }
 
-        /// <summary>Scrolls to the offset, kept within the content.</summary>
         public virtual void ScrollTo(Vector2D offset)
         {
             var viewport = ViewportSize;
@@ -199,7 +190,6 @@ namespace Evtero.Scene.V3.Widgets
             ContentOffset = contentOffset;
         }
 
-        /// <summary>Hands the sizes to the behaviour and the bar and keeps the offset within the content.</summary>
         private void UpdateGeometry()
         {
             var viewport = ViewportSize;

@@ -4,13 +4,6 @@ using Direction = Evtero.SceneV2.Widgets.Direction;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>
-    /// A scroll bar whose slider shows a sprite taken from another renderer (a slider control's art): the node holds a
-    /// sprite node with that renderer's frame sheet and frame, sized to the slider. The slider's length comes from its
-    /// size strategy (FixedStrategy keeps the art's length) and it moves along its parent, the track, as the content
-    /// scrolls (AbstractScrollBarNode). The node holds its own reference on the frame sheet, so the sprite outlives the
-    /// control and the content manager it was loaded with.
-    /// </summary>
     public class SpriteContentScrollBarNode : AbstractScrollBarNode
     {
         private readonly IScrollBarSizeStrategy _sizeStrategy;
@@ -36,10 +29,8 @@ namespace Evtero.Scene.V3.Widgets
             AddChild(_spriteNode);
         }
 
-        /// <summary>The content manager the slider's sprite was loaded with.</summary>
         public IContentManager ContentManager { get; private set; }
 
-        /// <summary>The node showing the slider's sprite.</summary>
         public SpriteReferenceNode SpriteNode
         {
             get { return _spriteNode; }

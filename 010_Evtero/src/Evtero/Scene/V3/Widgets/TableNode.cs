@@ -9,13 +9,6 @@ using Index = Evtero.MVC.Index;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>
-    /// Shows the cells of a model in rows and columns and scrolls them. Each row and column takes its default size or
-    /// follows its items (ResizeMode). Only the cells that fall in the viewport get items from the binding; items scrolled
-    /// out go back to the binding for reuse. SizeMode Fit sizes the items to their cells; Scroll and Grow let rows and
-    /// columns that follow their items grow to the items' sizes. A drag scrolls the content through ScrollBehaviour.
-    /// It is a ScrollAreaNode (a scroll bar made for a scroll area serves a table) that lays out its own content.
-    /// </summary>
     public class TableNode : ScrollAreaNode
     {
         private readonly ContainerNode _content;
@@ -107,7 +100,6 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
-        /// <summary>The part of the content shown at once; until set, the size of the BoundingRect.</summary>
         public override Size ViewportSize
         {
             get { return _viewportSizeSet ? _viewportSize : new Size(BoundingRect.Width, BoundingRect.Height); }
@@ -119,13 +111,11 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
-        /// <summary>The size of the laid-out rows and columns (the table sizes its content itself).</summary>
         public override Size ContentSize
         {
             get { return _contentSize; }
         }
 
-        /// <summary>The point of the content shown at the viewport's top left corner.</summary>
         public override Vector2D ContentOffset
         {
             get { return _contentOffset; }
@@ -140,7 +130,6 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
-        /// <summary>The items currently shown, with their cells.</summary>
         public IEnumerable<ScrollItemContext> CurrentVisibleItems
         {
             get { return _current; }
@@ -175,7 +164,6 @@ namespace Evtero.Scene.V3.Widgets
             get { return new Vector2D(-_contentOffset.X, -_contentOffset.Y); }
         }
 
-        /// <summary>Scrolls to the offset, kept within the content.</summary>
         public override void ScrollTo(Vector2D offset)
         {
             var viewport = ViewportSize;
@@ -195,27 +183,23 @@ namespace Evtero.Scene.V3.Widgets
             return _rows.GetSize(row);
         }
 
-        /// <summary>Fixes the column's width (kept until another model is set).</summary>
         public void SetColumnWidth(int column, int width)
         {
             _columns.SetFixedSize(column, width);
             Relayout();
         }
 
-        /// <summary>Fixes the row's height (kept until another model is set).</summary>
         public void SetRowHeight(int row, int height)
         {
             _rows.SetFixedSize(row, height);
             Relayout();
         }
 
-        /// <summary>The column at the content's x: -1 before the first, the column count past the last.</summary>
         public int ColumnAt(int x)
         {
             return _columns.At(x);
         }
 
-        /// <summary>The row at the content's y: -1 before the first, the row count past the last.</summary>
         public int RowAt(int y)
         {
             return _rows.At(y);
@@ -226,7 +210,6 @@ namespace Evtero.Scene.V3.Widgets
             return new RectangleF(_columns.Offset(column), _rows.Offset(row), _columns.GetSize(column), _rows.GetSize(row));
         }
 
-        /// <summary>The cells that fall (wholly or partly) in the viewport, row by row.</summary>
         public virtual List<VisualIndex> VisibleIndexes()
         {
             var list = new List<VisualIndex>();
@@ -353,7 +336,6 @@ namespace Evtero.Scene.V3.Widgets
                 Relayout();
         }
 
-        /// <summary>Counts and sizes the rows and columns anew and shows the cells from scratch.</summary>
         private void Reload()
         {
             if (!IsInitialized)
@@ -370,7 +352,6 @@ namespace Evtero.Scene.V3.Widgets
             UpdateContent();
         }
 
-        /// <summary>The largest size hint (width or height) of the items of a row (column -1) or column (row -1).</summary>
         private int ItemsHint(int row, int column, bool width)
         {
             if (_binding == null)
@@ -419,8 +400,6 @@ namespace Evtero.Scene.V3.Widgets
             _content.TransformModel.Position = ContentPosition;
         }
 
-        /// <summary>Returns the items of cells scrolled out to the binding, then gives the visible cells their items (those
-        /// already shown stay; the binding reuses the returned ones).</summary>
         private void UpdateContent()
         {
             if (!IsInitialized || _model == null || _binding == null)
@@ -492,7 +471,6 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
-        /// <summary>Returns the items still in the current list to the binding.</summary>
         private void FlushItems()
         {
             foreach (var context in _current)
@@ -515,7 +493,6 @@ namespace Evtero.Scene.V3.Widgets
                 _binding.CacheItemContext(context);
         }
 
-        /// <summary>Sizes of the rows or the columns: the default, a size fixed by the caller, or one worked out from the items.</summary>
         private sealed class Series
         {
             private readonly List<int> _sizes = new List<int>();
@@ -575,7 +552,6 @@ namespace Evtero.Scene.V3.Widgets
                 _fixedSizes.Clear();
             }
 
-            /// <summary>Sizes the series by its mode: viewport is the viewport's extent, hint the items' largest size (0 if none).</summary>
             public void Fit(int i, int viewport, int hint)
             {
                 int size;
@@ -591,7 +567,6 @@ namespace Evtero.Scene.V3.Widgets
                     _sizes[i] = hint > 0 ? hint : DefaultSize;
             }
 
-            /// <summary>Grows a series that follows its items to an item's size; true when it changed.</summary>
             public bool Grow(int i, int size)
             {
                 if (i < 0 || i >= _sizes.Count || _fixedSizes.ContainsKey(i) || Mode == ResizeMode.Fit || Mode == ResizeMode.Fill

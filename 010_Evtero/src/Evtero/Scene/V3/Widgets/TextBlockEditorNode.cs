@@ -3,13 +3,6 @@ using Evtero.Input;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>
-    /// An editable block of text (a chat's input): a touch released inside it opens the on-screen keyboard (of
-    /// SoftInputType) for it, and the keys it then gets edit its EditableText (characters up to MaxLength, BackSpace
-    /// takes one off, Enter starts a new line, Back closes the keyboard). The text is shown by View, the text block node
-    /// the editor holds (the scene's own, else one it makes the size of the editor), which wraps it at its width; a
-    /// "pipe" sprite it holds (the caret) shows while the keyboard is open for it.
-    /// </summary>
     public class TextBlockEditorNode : WidgetNode
     {
         private readonly EditableText _editableText = new EditableText();
@@ -29,13 +22,11 @@ namespace Evtero.Scene.V3.Widgets
 
         public SoftInputType SoftInputType { get; set; }
 
-        /// <summary>Whether the keyboard is open for this editor.</summary>
         public bool IsEditing
         {
             get { return _editing && Game.Platform.SoftInput.IsOpened; }
         }
 
-        /// <summary>The node that shows the text.</summary>
         public TextBlockRendererNode View
         {
             get
@@ -120,7 +111,6 @@ namespace Evtero.Scene.V3.Widgets
             keyEvent.Accept();
         }
 
-        /// <summary>Whether a typed character goes into the text: a number field takes digits only.</summary>
         protected virtual bool Accepts(char symbol)
         {
             return SoftInputType != SoftInputType.NumberInput || char.IsDigit(symbol);

@@ -2,7 +2,6 @@ using Evtero.Renderers;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>A text field whose line is shown with a glyph map rendered from a TrueType font (as TtfTextNode).</summary>
     public class TtfTextEditNode : AbstractTextEditNode
     {
         private readonly TextEditLineRenderer _textLineRenderer = new TextEditLineRenderer();

@@ -2,7 +2,6 @@ using Evtero.MVC;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>A cell of a table and the rectangle it takes in the table's content.</summary>
     public struct VisualIndex
     {
         public Index Index;

@@ -3,11 +3,6 @@ using Evtero.Events;
 
 namespace Evtero.Scene.V3.Widgets
 {
-    /// <summary>
-    /// A control that takes touches: a touch pressed inside its touchable area is captured until it is released or
-    /// cancelled (a plain widget is Checked meanwhile), and every touch event it takes is raised in TouchEvent.
-    /// Disabled, hidden or inactive widgets take no touches. StateChanged gets the state flags (1 = checked, 2 = hover) on each change.
-    /// </summary>
     public class WidgetNode : ControlNode
     {
         private Rectangle _touchableArea;
@@ -32,7 +27,6 @@ namespace Evtero.Scene.V3.Widgets
         {
         }
 
-        /// <summary>The area (in the node's space) that takes touches; until set, the BoundingRect.</summary>
         public Rectangle TouchableArea
         {
             get { return _touchableAreaSet ? _touchableArea : BoundingRect; }
@@ -45,7 +39,6 @@ namespace Evtero.Scene.V3.Widgets
 
         public bool Disabled { get; set; }
 
-        /// <summary>Whether touches taken by the widget stop there (are not offered to nodes below).</summary>
         public bool AcceptTouch { get; set; } = true;
 
         public bool Checked
@@ -60,7 +53,6 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
-        /// <summary>Whether a pointer is over the widget (set by the HoverEvents that reach it; flag 2 of StateChanged).</summary>
         public bool Hover
         {
             get { return _hover; }
@@ -83,13 +75,11 @@ namespace Evtero.Scene.V3.Widgets
             get { return Disabled ? WidgetState.Disabled : Checked ? WidgetState.Down : WidgetState.Up; }
         }
 
-        /// <summary>Makes the widget take every touch that reaches it, inside its area or not.</summary>
         public void AcceptAllTouchEvent()
         {
             _acceptAllTouchEvents = true;
         }
 
-        /// <summary>The widget holds the current touch (AbstractTouchEvent.Capture) until it is up or cancelled.</summary>
         internal void CaptureTouch()
         {
             _capture = true;
@@ -137,7 +127,6 @@ namespace Evtero.Scene.V3.Widgets
             }
         }
 
-        /// <summary>A touch went down inside the widget: a plain widget or button is checked while pressed.</summary>
         protected virtual void OnPress()
         {
             Checked = true;
@@ -153,7 +142,6 @@ namespace Evtero.Scene.V3.Widgets
             TouchEvent?.Invoke(this, e);
         }
 
-        /// <summary>True while a touch pressed on this widget has not yet been released.</summary>
         protected bool IsCaptured
         {
             get { return _capture; }

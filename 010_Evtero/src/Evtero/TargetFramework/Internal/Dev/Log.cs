@@ -2,9 +2,6 @@ using System;
 
 namespace Evtero.Dev
 {
-	/// <summary>
-	/// The engine's log: lines of the default output go to the process's standard output.
-	/// </summary>
 	public static class Log
 	{
 		private static ILogOuput _defaultOutput = new ConsoleOutput();

@@ -4,16 +4,11 @@ using Evtero.Ext.Utils;
 
 namespace SYDENOR.Common.UI.Progress
 {
-    /// <summary>
-    /// The progress animator ProgressAnimatorFactory hands out: counts a shown value towards its target over the
-    /// frames of a pulse (Evtero's ProgressAnimator), keeping the target so that a delta adds to where the value is going.
-    /// </summary>
     public class SmProgressAnimator : IProgressAnimator
     {
         private readonly ProgressAnimator _animator;
         private double _target;
 
-        /// <param name="alwaysAnim">Whether a drop is counted down over time too (true) or shown at once (false).</param>
         public SmProgressAnimator(IFramePulse framePulse, double initialValue, Action<double> valueChangedAction, Action onStart = null, Action onEnd = null, bool alwaysAnim = false)
         {
             _animator = new ProgressAnimator(framePulse, initialValue, valueChangedAction, onStart, onEnd, alwaysAnim);

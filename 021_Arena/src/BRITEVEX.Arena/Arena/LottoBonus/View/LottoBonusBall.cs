@@ -7,11 +7,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Arena.Arena.LottoBonus.View
 {
-    /// <summary>
-    /// One ball of the lotto bonus (free and premium screens): its base and its multiplier text take the ball's colour
-    /// (the colour states of the ball scene: ShowPink, ShowGold, ...), and the text shows the ball's multiplier.
-    /// The screens put it into their animating balls' "TextAnimation" containers.
-    /// </summary>
     [SceneResource("LottoBonus/sceneBallAnim.object")]
     public class LottoBonusBall : UIControlV3
     {

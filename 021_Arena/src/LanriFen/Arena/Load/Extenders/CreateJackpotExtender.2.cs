@@ -7,8 +7,6 @@ namespace BRITEVEX.Arena.Load.Extenders
 {
     public partial class CreateJackpotExtender
     {
-        // The lobby's jackpot repository: off when none of the jackpot kinds is among the player's segments; else the
-        // server's jackpot mini games are loaded into it (a failing server leaves it empty) while the load goes on.
         private JackpotRepository CreateJackpotRepository(GamesRepository gamesRepository, SegmentationProfile features)
         {
             var repository = _jackpotRepositoryFactory(gamesRepository);

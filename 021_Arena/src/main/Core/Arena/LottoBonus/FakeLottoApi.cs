@@ -6,7 +6,6 @@ using BRITEVEX.Shared.Common.Model;
 
 namespace BRITEVEX.Arena.Arena.LottoBonus
 {
-	/// <summary>Lotto bonus without the server (service popup): a spin picks one of the multipliers, collect pays bonus times multiplier onto the session balance.</summary>
 	public class FakeLottoApi : ILottoBonusApi
 	{
 		private static readonly List<double> Multipliers = new List<double> { 1, 2, 3, 4, 5, 10 };

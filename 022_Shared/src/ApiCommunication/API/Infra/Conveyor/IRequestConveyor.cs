@@ -20,7 +20,6 @@ namespace ApiCommunication.API.Infra.Conveyor
             RequestExecutionParams reqParams, bool ignoreErrorCodes, Func<object, string> createQuery = null,
             string mediaType = RequestContentType.Encoded, bool ensureResponseSuccess = true) where T : class;
 
-        // The form other versions' APIs call (BonusApi): the server's error codes are read, not ignored.
         Task<ApiResponse<T>> MakeRawRequest<T>(RpcAddress rpcAddress, Func<object> requestDtoFactory,
             RequestExecutionParams reqParams) where T : class
         {

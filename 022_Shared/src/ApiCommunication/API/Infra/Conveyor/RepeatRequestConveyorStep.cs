@@ -5,8 +5,6 @@ using ApiCommunication.Network;
 
 namespace ApiCommunication.API.Infra.Conveyor
 {
-    // Repeats a retryable request when the server did not answer (no response, not an error code);
-    // an HTTP status the RPC expects is an answer and is not repeated.
     public class RepeatRequestConveyorStep : IRequestConveyorStep
     {
         public const int MaxAttempts = 3;

@@ -4,7 +4,6 @@ using ApiCommunication.Network;
 
 namespace ApiCommunication.API.Infra.Conveyor
 {
-    // Sends a request through the API manager, wrapped by the steps (Steps[0] outermost).
     public class RequestConveyor : IRequestConveyor
     {
         private readonly IApiRequestManager _apiRequestManager;

@@ -4,8 +4,6 @@ using ApiCommunication.Network;
 
 namespace ApiCommunication.API.Infra.Conveyor
 {
-    // Another version's parameter names of IRequestConveyor.MakeRequest (PersonalOffersV2Api calls it by name:
-    // request, E, requestParams, contentType).
     public static class RequestConveyorNamedExtensions
     {
         public static Task<T> MakeRequest<T>(this IRequestConveyor requestConveyor, RpcAddress request, Func<object> E,

@@ -2,8 +2,6 @@ using SYDENOR.Common.ToastNotifications;
 
 namespace BRITEVEX.FriendScoreboard.API.Model.Notification
 {
-    // A friend has passed the player on the friend scoreboard: the toast names the friend and lets the player brag
-    // (a push notification to the friend, signed by the friend's secret key).
     public class FriendPassingNotification : INotification
     {
         public readonly string UserSnId;

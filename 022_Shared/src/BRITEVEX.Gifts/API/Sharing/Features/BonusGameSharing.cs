@@ -2,10 +2,6 @@ using BRITEVEX.GameSharing.API.Model;
 
 namespace BRITEVEX.Gifts.API.Sharing.Features
 {
-    /// <summary>
-    /// A bonus game's win shared with the server's evidence of it: the bonus game sharing, with the share token
-    /// the spin's answer gave for the bonus game event.
-    /// </summary>
     public class BonusGameSharing : BRITEVEX.Shared.Gifts.Model.Sharings.BonusGameSharing
     {
         private readonly ShareTokenProvider _shareTokenProvider;
@@ -16,7 +12,6 @@ namespace BRITEVEX.Gifts.API.Sharing.Features
             _shareTokenProvider = shareTokenProvider;
         }
 
-        /// <summary>The server's token proving the bonus game's win (empty when the answer gave none).</summary>
         public string EvidenceToken
         {
             get

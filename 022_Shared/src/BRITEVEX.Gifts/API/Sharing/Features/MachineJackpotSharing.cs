@@ -2,10 +2,6 @@ using BRITEVEX.Shared.Gifts.Model.Sharings;
 
 namespace BRITEVEX.Gifts.API.Sharing.Features
 {
-    /// <summary>
-    /// A machine's jackpot win shared on the wall: the machine's name, the amount won and the jackpot's name
-    /// (its template filled with the machine's id). It carries no gift.
-    /// </summary>
     public class MachineJackpotSharing : SharingBase
     {
         public MachineJackpotSharing(string gameName, double winAmount, string jackpotName)

@@ -1,6 +1,5 @@
 namespace BRITEVEX.Shared.API.Model.Auth
 {
-    // The session tracking parameters every authentication request carries (SessionTrackingService fills them).
     public class AuthRequestBase
     {
         public string ch;

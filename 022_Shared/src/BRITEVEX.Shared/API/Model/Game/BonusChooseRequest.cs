@@ -1,6 +1,5 @@
 namespace BRITEVEX.Shared.API.Model.Game
 {
-    // The player's choice in a running bonus game.
     public class BonusChooseRequest : AuthenticatedRequestBase
     {
         // value chosen: no file of the first commit gives it (the NRE server's action of the same step)

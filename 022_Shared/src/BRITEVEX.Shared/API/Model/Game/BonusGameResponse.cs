@@ -2,8 +2,6 @@ using Newtonsoft.Json;
 
 namespace BRITEVEX.Shared.API.Model.Game
 {
-    // The main (Ore) server's answer to a bonus game step; the machines' OreBonusResponseProvider reads it
-    // into a CommonResponse, step by step through bonus_step_history.
     public class BonusGameResponse
     {
         public int[] icons;

@@ -1,6 +1,5 @@
 namespace BRITEVEX.Shared.API.Model.Game
 {
-    // A double-or-nothing round (as in the first commit's Generated/Requests.cs, which stays out).
     public class DonObject
     {
         public int[] cards_array;

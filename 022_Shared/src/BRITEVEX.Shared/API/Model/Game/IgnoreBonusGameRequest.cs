@@ -1,6 +1,5 @@
 namespace BRITEVEX.Shared.API.Model.Game
 {
-    // Drops a bonus game left unfinished instead of restoring it.
     public class IgnoreBonusGameRequest : AuthenticatedRequestBase
     {
         // value chosen: no file of the first commit gives it (the NRE server's action of the same step)

@@ -2,8 +2,6 @@ using Newtonsoft.Json;
 
 namespace BRITEVEX.Shared.API.Model.Game
 {
-    // As in the first commit's Generated/Requests.cs, which stays out; a plain answer as the main server's communicator
-    // reads one (SYDENOR.Common.Dal.Model.IPlainResponse, the same interface with the fuller ServiceMessage).
     public class OreSpinMiniGameWinResponse : SYDENOR.Common.Dal.Model.IPlainResponse
     {
         public double bet;

@@ -1,6 +1,5 @@
 namespace BRITEVEX.Shared.API.Model.Game
 {
-    // One spin on the main (Ore) server: the bet and the lines played.
     public class SpinRequest : AuthenticatedRequestBase
     {
         // value chosen: no file of the first commit gives it (the command stubs/Server answers)

@@ -1,6 +1,5 @@
 namespace BRITEVEX.Shared.API.Model.Game
 {
-    // Starts (or restores, by restore_bi) the bonus game of a machine on the main (Ore) server.
     public class StartBonusGameRequest : AuthenticatedRequestBase
     {
         // value chosen: no file of the first commit gives it (the NRE server's action of the same step)

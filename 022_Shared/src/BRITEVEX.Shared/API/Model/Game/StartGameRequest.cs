@@ -1,6 +1,5 @@
 namespace BRITEVEX.Shared.API.Model.Game
 {
-    // Starts a machine on the main (Ore) server.
     public class StartGameRequest : AuthenticatedRequestBase
     {
         // value chosen: no file of the first commit gives it (the command stubs/Server answers)

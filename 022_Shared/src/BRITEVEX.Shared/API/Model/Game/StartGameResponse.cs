@@ -1,6 +1,5 @@
 namespace BRITEVEX.Shared.API.Model.Game
 {
-    // Ore server's answer to a game start: the last bet, the game's bets (by id) and lines, the reels to spin, a double-or-nothing game left open.
     public class StartGameResponse
     {
         public UserBet user_bet;

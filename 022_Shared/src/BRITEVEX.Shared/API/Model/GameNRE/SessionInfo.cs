@@ -2,7 +2,6 @@ using BRITEVEX.Shared.Server.Model;
 
 namespace BRITEVEX.Shared.API.Model.GameNRE
 {
-    // Who plays, as the NRE game server reads it inside a client_request: the user and his session.
     public class SessionInfo
     {
         public string userId;

@@ -1,6 +1,5 @@
 namespace BRITEVEX.Shared.API.Model.Gifts
 {
-    // One gift of GainAllCoinsResponse and its collect status.
     public class CollectedCoupon
     {
         public string token;

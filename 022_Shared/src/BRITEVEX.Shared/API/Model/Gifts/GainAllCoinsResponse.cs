@@ -1,6 +1,5 @@
 namespace BRITEVEX.Shared.API.Model.Gifts
 {
-    // The answer to GainAllCoinsRequest (as in the first commit's Generated/Requests.cs, which stays out).
     public class GainAllCoinsResponse
     {
         public double total_collected_rewards;

@@ -1,4 +1,3 @@
-// Imported only (PaymentPageUserActionEvent.cs's events use no type of it).
 namespace BRITEVEX.Shared.API.Model.Purchase
 {
 }

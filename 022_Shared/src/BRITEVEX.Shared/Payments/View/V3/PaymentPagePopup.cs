@@ -16,16 +16,7 @@ using BRITEVEX.Shared.ExtraPicksIndication.Model;
 
 namespace BRITEVEX.Shared.Payments.View.V3
 {
-    /// <summary>
-    /// The coins payment page of the newer (node-based) generation, beside the older scene-object
-    /// BRITEVEX.Shared.Payments.View.PaymentPagePopup; the payment page's side controllers (snakes and ladders, Sloto Club,
-    /// extra picks, raffles) hang their indications on it. The scene is the older page's layout on nodes (our reading): the
-    /// radio buttons "Checkbox1".."Checkbox6", each with its "Checkbox{n}Content" (states "ShowSelected"/"ShowDefault",
-    /// "ShowPromocode") holding "AmountText", "TotalText", "ExtraPicksContainer" and the "RafflesIndication" node
-    /// ("GoldenTicketsText", "SilverTicketsText"; states "ShowRaffles"/"HideRaffles"); "GetDiceRolls" with "DiceRollsText"
-    /// (states "ShowDiceRollsIndication"/"HideDiceRollsIndication"), "SlotoClubPointsText" and "CloseBtn".
-    /// Clicking a radio selects its option and raises SelectedOptionChanged; the first option is selected at start.
-    /// </summary>
+    // scene path and node names chosen: no scene of the first commit gives them
     [SceneResource("Popups/PaymentPage/V3/scenePaymentPage@.object", ScreenConstructor.Code)]
     public class PaymentPagePopup : PopupV3<Unit>
     {
@@ -85,7 +76,6 @@ namespace BRITEVEX.Shared.Payments.View.V3
             CheckRadio(0, false);
         }
 
-        /// <summary>The dice rolls the selected option gives in the snakes and ladders board game; none hides the indication.</summary>
         public void SetSnakeAndLaddersBonusRollCount(int rollCount)
         {
             if (rollCount <= 0)
@@ -102,7 +92,6 @@ namespace BRITEVEX.Shared.Payments.View.V3
             GetDiceRolls_ShowDiceRollsIndication();
         }
 
-        /// <summary>The Sloto Club points the selected option gives.</summary>
         public void SetSlotoClubPoints(double points)
         {
             if (_slotoClubPointsText != null)
@@ -111,8 +100,6 @@ namespace BRITEVEX.Shared.Payments.View.V3
             }
         }
 
-        /// <summary>Each option shown gets a badge with the extra picks its purchase gives (the asset's icon when there is one);
-        /// options without extra picks, or all when the feature is off, get none.</summary>
         public void InitializeExtraPicksOnTab(PaymentExtraPickModel model, Stream icon)
         {
             foreach (var line in _optionLines.Values)
@@ -137,8 +124,6 @@ namespace BRITEVEX.Shared.Payments.View.V3
             }
         }
 
-        /// <summary>The options of the page and the raffle tickets each one's price gives (matched by price); without
-        /// rewards (not loaded yet) or with none for a price the option's indication is hidden.</summary>
         public void InitializeRafflesOnTab(List<Option<BonusData>> options, PaymentOptionRaffle[] raffles)
         {
             for (var i = 0; i < Math.Min(options.Count, _optionLines.Count); i++)

@@ -9,16 +9,6 @@ using BRITEVEX.Payments.API.Contracts.View;
 
 namespace BRITEVEX.Shared.Payments.View.V3
 {
-    /// <summary>
-    /// The payment result popup of the newer (node-based) generation, beside the older scene-object
-    /// <see cref="BRITEVEX.Shared.Payments.View.PaymentResultPopup"/>, on the same scene
-    /// ("Popups/scenePaymentResultPopup@.object") and nodes: "sound_money", "money", "dialog" with its "Pages"
-    /// (states "Success1"/"Oops2"), "CloseButtonContainer" (states "show"/"hide") with "CloseBtn", "Line1", "Multiline",
-    /// "OktBtn" with "BtnName". Its result is the player's answer: the popup's button closes it with
-    /// <see cref="SuccessPaymentPopupResult.Ok"/>, the close button (where it completes) with
-    /// <see cref="SuccessPaymentPopupResult.Close"/>. As the older popup it shows no get-coins indication: the balance is
-    /// updated and the popup closed at once (<see cref="BalanceIndicationAnimator"/>), and the back button is ignored.
-    /// </summary>
     [SceneResource("Popups/scenePaymentResultPopup@.object", ScreenConstructor.SharedCM, SceneVersion.V3)]
     public class PaymentResultPopup : PopupV3<SuccessPaymentPopupResult>, IBalanceIndication
     {
@@ -118,7 +108,6 @@ namespace BRITEVEX.Shared.Payments.View.V3
 
         #region balance indication
 
-        // as the older popup: no get-coins indication on the payment result
         public BalanceIndicationConfiguration GetBalanceIndicationConfiguration()
         {
             return new BalanceIndicationConfiguration { IsAnimEnabled = false };

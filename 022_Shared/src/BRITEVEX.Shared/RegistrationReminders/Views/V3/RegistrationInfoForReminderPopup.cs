@@ -5,7 +5,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Shared.RegistrationReminders.Views.V3
 {
-    /// <summary>The V3 reminder popup shown on the reminder's own triggers: the second title, as the older one shows.</summary>
     [SceneResource("Popups/Reminders/sceneRegistrationInfo2Popup@.object", ScreenConstructor.SharedCM, SceneVersion.V3)]
     public class RegistrationInfoForReminderPopup : RegistrationInfoPopup
     {

@@ -8,13 +8,6 @@ using BRITEVEX.TextResources;
 
 namespace BRITEVEX.Shared.RegistrationReminders.Views.V3
 {
-    /// <summary>
-    /// The registration reminder popup on its V3 scene (the same "Popups/Reminders/sceneRegistrationInfo2Popup@.object" as the
-    /// older SceneV2 <see cref="BRITEVEX.Shared.RegistrationReminders.Views.RegistrationInfoPopup"/>, with the same nodes):
-    /// the close button closes it with no result, "why connect" with <see cref="RegistrationInfoPopupResult.OpenDetails"/>,
-    /// connect with <see cref="RegistrationInfoPopupResult.Connect"/>. The reminders that derive from it put their own title
-    /// into <see cref="_title1Txt"/>; the titles they take are the texts of the title's resource keys.
-    /// </summary>
     public abstract class RegistrationInfoPopup : PopupV3<RegistrationInfoPopupResult>
     {
         protected ControlNode _titleContainer;

@@ -8,12 +8,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Shared.RegistrationReminders.Views.V3
 {
-    /// <summary>
-    /// The mega bonus's registration reminder on its V3 scene (the older SceneV2
-    /// <see cref="BRITEVEX.Shared.RegistrationReminders.Views.StandalonePopup"/>'s scene and buttons): the close button closes
-    /// it with no result, "why connect" with <see cref="RegistrationInfoPopupResult.OpenDetails"/>, connect with
-    /// <see cref="RegistrationInfoPopupResult.Connect"/>.
-    /// </summary>
     [SceneResource("Popups/Reminders/sceneBiggerMegaBonus@.object", ScreenConstructor.SharedCM, SceneVersion.V3)]
     public class StandalonePopup : PopupV3<RegistrationInfoPopupResult>
     {

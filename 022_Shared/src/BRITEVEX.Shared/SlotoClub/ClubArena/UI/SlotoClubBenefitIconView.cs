@@ -12,12 +12,7 @@ using BRITEVEX.Shared.SlotoClub.Model.Dto;
 
 namespace BRITEVEX.Shared.SlotoClub.ClubArena.UI
 {
-    /// <summary>
-    /// A club machine in the benefits page's table: the machine's background and logo (loaded from their urls), locked
-    /// when the player is not in the club, its prize pool when it is a jackpot machine; a click asks the model to launch
-    /// it (SlotoClubBenefitModel.OnClick). Scene path, node names and state names are chosen (no scene of the first
-    /// commit gives them).
-    /// </summary>
+    // scene path and node names chosen: no scene of the first commit gives them
     [SceneResource("SlotoClub/Benefits/sceneSlotoClubBenefitIcon.object", ScreenConstructor.SharedCM, SceneVersion.Version3)]
     public class SlotoClubBenefitIconView : ScrollItemNode, IDataView<SlotoClubBenefitModel>
     {

@@ -7,13 +7,7 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Shared.SlotoClub.ClubArena.UI
 {
-    /// <summary>
-    /// The benefits page of the club arena: the club's machines (a table the page controller hangs in MachinesContainer)
-    /// and the bonus benefits (icon holders laid out in BonusesContainer). The machines' part comes in first; the bonuses'
-    /// part comes in next and then asks for the icons' own start animations one by one (ShowBonusIconsStartAnim).
-    /// Scene path and node names are chosen (no scene of the first commit gives them), in the style of the club's other
-    /// pages (SlotoClubRulesPageView).
-    /// </summary>
+    // scene path and node names chosen: no scene of the first commit gives them
     [SceneResource("SlotoClub/Benefits/sceneSlotoClubBenefitsPage@.object", ScreenConstructor.SharedCM, SceneVersion.Version3)]
     public class SlotoClubBenefitsContainerView : UIControlV3
     {
@@ -40,7 +34,6 @@ namespace BRITEVEX.Shared.SlotoClub.ClubArena.UI
             _benefitsContainer.PostStateMachineEvent(ShowMachineBenefitsEvent);
         }
 
-        /// <summary>Shows the bonuses' part (hidden when no bonus benefit is given), then starts the icons' animations.</summary>
         public async void PlayBonusBenefitsStartAnimation(int iconsCount)
         {
             _bonusesContainer.Visible = iconsCount > 0;

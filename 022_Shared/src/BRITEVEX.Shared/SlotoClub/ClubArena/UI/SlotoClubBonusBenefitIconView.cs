@@ -8,13 +8,7 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Shared.SlotoClub.ClubArena.UI
 {
-    /// <summary>
-    /// One bonus benefit of the club (double XP, special bonus, cashback, SlotoCards, exclusive payment page) on the
-    /// benefits page: the icon shows its type and whether it is open to the player (in the club) or locked, and its
-    /// hint says what the benefit gives, the numbers put into the hint's own text from the art ({0}, {1}).
-    /// When its start animation is over it asks for the next icon's (ShowNextIconStartAnim).
-    /// Scene path, node names and state names are chosen (no scene of the first commit gives them).
-    /// </summary>
+    // scene path and node names chosen: no scene of the first commit gives them
     [SceneResource("SlotoClub/Benefits/sceneSlotoClubBonusBenefitIcon.object", ScreenConstructor.SharedCM, SceneVersion.Version3)]
     public class SlotoClubBonusBenefitIconView : UIControlV3
     {
@@ -49,7 +43,6 @@ namespace BRITEVEX.Shared.SlotoClub.ClubArena.UI
             }
         }
 
-        /// <summary>Shows the icon of the benefit's type (state "Show" + the type's name).</summary>
         public void SetBonusType(SlotoClubBonusBenefitsType type)
         {
             BonusType = type;

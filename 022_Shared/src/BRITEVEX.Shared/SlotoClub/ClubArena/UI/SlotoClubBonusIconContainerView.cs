@@ -8,11 +8,7 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Shared.SlotoClub.ClubArena.UI
 {
-    /// <summary>
-    /// The holder one bonus benefit icon stands in on the benefits page: a layout element in the page's bonuses group,
-    /// holding the icon it is given (as BottomPanelIconLayoutContainer holds a panel icon). Scene path and node name are
-    /// chosen (no scene of the first commit gives them).
-    /// </summary>
+    // scene path and node names chosen: no scene of the first commit gives them
     [SceneResource("SlotoClub/Benefits/sceneSlotoClubBonusIconContainer.object", ScreenConstructor.SharedCM, SceneVersion.Version3)]
     public class SlotoClubBonusIconContainerView : UIControlV3, ILayoutElementHolder
     {

@@ -12,9 +12,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.ShinyWand.View.ApplyScreen.Card
 {
-    // A card place of the apply screen: holds the album's card view; its button reports the touch going down and up
-    // (or cancelled); the spinner fills over the long-tap time while the card is held; the card container's state
-    // machine shows the card regular, special, shiny, pressed (minimize) or exploding.
     [SceneResource("ShinyWand/ApplyScreen/sceneApplyCard.object", ScreenConstructor.SharedCM, SceneVersion.V3)]
     public class ShinyWandApplyCardView : ShinyWandViewBase, IShinyWandApplyCardView
     {

@@ -7,9 +7,6 @@ using BRITEVEX.SlotoCardsV2.API.Card;
 
 namespace BRITEVEX.ShinyWand.View.ApplyScreen.Card
 {
-    // A card of the apply screen: shows the album's card (regular, special for an ace, shiny once the wand turned
-    // it); while the wand can be applied to it, holding it for the view's long-tap time runs the spinner and then
-    // applies the wand (Apply with the card's id); letting go earlier stops the spinner.
     [UsedImplicitly]
     public class ShinyWandApplyCardViewPresenter : PresenterBase<IShinyWandApplyCardView>
     {

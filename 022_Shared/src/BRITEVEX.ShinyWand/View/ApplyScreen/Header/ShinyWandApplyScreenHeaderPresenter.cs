@@ -7,7 +7,6 @@ using BRITEVEX.ShinyWand.Assets;
 
 namespace BRITEVEX.ShinyWand.View.ApplyScreen.Header
 {
-    // The apply screen's header: the shown set's logo and how many of its cards the player has collected.
     [UsedImplicitly]
     public class ShinyWandApplyScreenHeaderPresenter : PresenterBase<IShinyWandApplyScreenHeader>
     {

@@ -4,7 +4,6 @@ using BRITEVEX.Shared.ExtraPicksIndication.Model;
 
 namespace BRITEVEX.Shared.ExtraPicksIndication.Service
 {
-    /// <summary>The payment page's type as the payments' enum (PaymentPageExtraPicksController): the service takes its number.</summary>
     public static class ExtraPicksIndicationServiceExtensions
     {
         public static Task<PaymentExtraPickModel> GetPaymentRewards(this IExtraPicksIndicationService service, PaymentType paymentPageType, int[] optionIds)

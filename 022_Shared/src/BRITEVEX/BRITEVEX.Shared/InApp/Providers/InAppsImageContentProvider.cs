@@ -8,12 +8,6 @@ using XLog;
 
 namespace BRITEVEX.Shared.InApp.Providers
 {
-    /// <summary>
-    /// The image of an in-app that shows one (image, image with bundle, poll): downloaded through the web image loader from
-    /// the in-app's Url (the data's url, or its background for a poll, as the model converter and asset configurator set it).
-    /// The content is kept per in-app until Clear, so the in-app asked again in the round is not downloaded again; each Get
-    /// hands out its own stream over it.
-    /// </summary>
     public class InAppsImageContentProvider : IInAppsContentProvider
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("InAppsImageContentProvider");

@@ -9,11 +9,6 @@ using BRITEVEX.InApp.API.Model;
 
 namespace BRITEVEX.Shared.InApp.Providers
 {
-    /// <summary>
-    /// The in-app messages the in-app message controllers show: the user messages repository's messages of a type, less
-    /// those already viewed in this session, and their content (image) through the first content provider that takes them.
-    /// Raises StateChanged whenever the repository's messages change.
-    /// </summary>
     public class InAppsProvider : IDisposable
     {
         private readonly IUserMessagesRepository _userMessagesRepository;
@@ -50,7 +45,6 @@ namespace BRITEVEX.Shared.InApp.Providers
             return contentProvider.Get(inApp, cancellationToken);
         }
 
-        /// <summary>Marks the in-app viewed in this session: it is not handed out again.</summary>
         public void UpdateViewedInApp(UserMessageModel inApp)
         {
             lock (_viewedLock)
@@ -61,7 +55,6 @@ namespace BRITEVEX.Shared.InApp.Providers
             inApp.ViewCount++;
         }
 
-        /// <summary>Frees the content the providers keep for the in-apps handed out.</summary>
         public void Clear()
         {
             foreach (var contentProvider in _contentProviders)

@@ -6,8 +6,6 @@ using BRITEVEX.UserBonuses.API.Model.UserBonuses;
 
 namespace BRITEVEX.UserBonuses.API
 {
-    // The typed forms of IUserBonusService that the newer callers use: bonuses asked for by the server's
-    // bonus type name, their infos read as T.
     public static class UserBonusServiceGenericExtensions
     {
         public static IEnumerable<UserBonus<T>> GetBonusesInfo<T>(this IUserBonusService service, string bonusType)

@@ -7,9 +7,6 @@ using OfferTexts = BRITEVEX.TextResources.AppResources;
 
 namespace BRITEVEX.Shared.PersonalOffers.View
 {
-    // The rest of the personal offer popup as BuyPersonalOfferV2Controller uses it: the sloto club (mania) points, the
-    // sloto cards banner and the raffle tickets, on the scene's nodes of the same names as the V3 popup's
-    // (PersonalOffersCommon.View.BuyPersonalOfferPopup). A scene without one of them shows nothing for it.
     public partial class BuyPersonalOfferPopup : IRaffleTicketsRewardIndication
     {
         private static readonly string[] StarStates =

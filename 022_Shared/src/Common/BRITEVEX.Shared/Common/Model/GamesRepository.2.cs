@@ -9,11 +9,6 @@ using ApiMachineType = BRITEVEX.Games.API.Model.MachineType;
 
 namespace BRITEVEX.Shared.Common.Model
 {
-    // The older games repository (the games of GameSession, built from the lobby's GameInfoDto list) as the newer
-    // IGamesRepository, for the newer code it is handed to (IMachinesService, the arena model builders): each game is
-    // its older model seen as the newer one (ApiGameModel.From, one newer model an older one, kept up to date).
-    // The machines a type lists (lobby, classic, slotoclub, favorites, ...) are the repository's own games by id,
-    // in the order the server gives; a type not yet listed is the games of that room.
     public partial class GamesRepository : IGamesRepository
     {
         private readonly Dictionary<string, int[]> _machineIdsByType = new Dictionary<string, int[]>();
@@ -130,7 +125,6 @@ namespace BRITEVEX.Shared.Common.Model
                 && !game.AppUpdateRequired;
         }
 
-        // the same two asked with the older model, as the repository hands it out (GetById; OpenGameUserAction)
         public bool IsDownloaded(GameModel game)
         {
             return IsDownloaded(ApiGameModel.From(game));
@@ -166,8 +160,7 @@ namespace BRITEVEX.Shared.Common.Model
             return games.OrderBy(g => g.Position).Select(ApiGameModel.From).ToArray();
         }
 
-        // badgesConfig: (machine id, badge name). The badge names are not in the first commit; the two badges the
-        // newer model shows are named "vip" and "new" (value chosen: no file of the first commit gives it).
+        // badge names chosen: no file of the first commit gives them
         public const string VipPremiumBadge = "vip";
         public const string NewContentBadge = "new";
 
@@ -195,7 +188,6 @@ namespace BRITEVEX.Shared.Common.Model
             }
         }
 
-        // The load extenders' marks on the lobby's machines: each game is marked when its id is in the list, unmarked otherwise.
         public void UpdateSpecialIngredientsGames(long[] machineIds)
         {
             var ids = machineIds ?? new long[0];
@@ -223,7 +215,6 @@ namespace BRITEVEX.Shared.Common.Model
             }
         }
 
-        // The machines whose lobby icon is animated (the dynamic asset AnimatedLobbyIconExtender reads), by game id.
         private readonly List<int> _animatedLobbyIconGameIds = new List<int>();
 
         public List<int> AnimatedLobbyIconGameIds
@@ -247,9 +238,6 @@ namespace BRITEVEX.Shared.Common.Model
             }
         }
 
-        // After a reload (UpdateRemoteRepositoryManagerExtender): the remote resource manager reports its bundles'
-        // downloads to the progress reporter the repository listens to; each game takes again its download state and
-        // progress from it, as at the repository's making, for what the manager did while no event reached it.
         public void UpdateRemoteResourceManager()
         {
             foreach (var g in _gameModels)
@@ -260,13 +248,11 @@ namespace BRITEVEX.Shared.Common.Model
             }
         }
 
-        // Another version's name of UpdateUnlockedGames (GamesUpdatesCenter, at each level up).
         public void UpdateOnLevelUp(int level)
         {
             UpdateUnlockedGames(level);
         }
 
-        // The machines of the Game Mania promotion (its promotion record's list) are marked, the others unmarked.
         public void UpdateGameManiaStateByPromotionData(global::BRITEVEX.Promotions.Model.GameManiaPromotionData data)
         {
             foreach (var game in ApiGames)
@@ -275,7 +261,6 @@ namespace BRITEVEX.Shared.Common.Model
             }
         }
 
-        // The machines with an active Game Mania in the session's repository are marked, the others unmarked.
         public void UpdateGameManiaStateByRepository(global::BRITEVEX.Shared.Promotion.GameMania.GameManiaRepository gameMania)
         {
             foreach (var game in ApiGames)

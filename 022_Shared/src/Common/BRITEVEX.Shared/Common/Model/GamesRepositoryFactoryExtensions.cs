@@ -11,12 +11,8 @@ using SegmentGameFeature = SM.Segmentation.API.GameFeature;
 
 namespace BRITEVEX.Shared.Common.Model
 {
-    // The newer loading's form of the repository factory (GamesRepositoryCachedFactory, from CreateGameRepositoryExtender):
-    // the machines by type (IMachinesService: "lobby", "classic"), the segmentation's features and the user's level, made
-    // into the lobby's game records, features and user info that the older GamesRepository is built from.
     public static class GamesRepositoryFactoryExtensions
     {
-        // GameModel's room type ids: the lobby and the classic room
         private const int DefaultRoomTypeId = 1;
         private const int SlotoClassicsRoomTypeId = 3;
 
@@ -28,8 +24,6 @@ namespace BRITEVEX.Shared.Common.Model
                 loginMode);
         }
 
-        // each machine once, in the server's order within its type; a machine of the classic list is of the classic room
-        // (the older records give a machine one room, and the lobby shows only room 1, the classic room only room 3)
         private static GameInfoDto[] ToGameInfos(Dictionary<string, MachineModel[]> machineModels)
         {
             var games = new List<GameInfoDto>();
@@ -73,18 +67,15 @@ namespace BRITEVEX.Shared.Common.Model
                 level_type = machine.OpenToAll ? 0 : machine.LevelType,
                 room_type = roomType,
                 game_position = position,
-                // the machines' list says nothing against gifts
                 is_gift_allowed = true
             };
         }
 
-        // the lobby's features that the segmentation has on, by name (the classic room by the segmentation's own name)
         private static GameFeatures ToGameFeatures(IFeatureProvider featureProvider)
         {
             var features = new List<LobbyGameFeature>();
             if (featureProvider != null)
             {
-                // every name of the lobby's enum (aliases too: one feature, several names)
                 foreach (var name in Enum.GetNames(typeof(LobbyGameFeature)))
                 {
                     SegmentGameFeature segment;
@@ -93,7 +84,6 @@ namespace BRITEVEX.Shared.Common.Model
                         features.Add((LobbyGameFeature) Enum.Parse(typeof(LobbyGameFeature), name));
                     }
                 }
-                // the classic room: the segmentation's name for it
                 if (featureProvider.IsFeatureEnabled(SegmentGameFeature.Classics))
                 {
                     features.Add(LobbyGameFeature.ClassicRoom);

@@ -2,9 +2,6 @@ using System;
 
 namespace BRITEVEX.Shared.Common.Views
 {
-    // The balance update of an older balance indication popup as the newer BalanceIndicationAnimator tells it
-    // (TournamaniaWinMonitorController): RunUpdateBalance, with the duration to count the balance up in, when the popup's
-    // get-coins flow reaches its balance update (the popup's BalanceAnimDuration).
     public class PopupBalanceIndication<T>
     {
         private readonly BalanceIndicationPopupBase<T> _popup;

@@ -1,6 +1,5 @@
 namespace PaymentPageTemplate.View.Benefits
 {
-    // The benefit text template's localized lines that the benefit customizers read (PaymentPageTemplateBenefitText).
     public interface IPaymentPageTemplateBenefitText
     {
         string Line0CollectAllText { get; }

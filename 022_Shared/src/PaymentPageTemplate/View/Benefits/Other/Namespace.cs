@@ -1,4 +1,3 @@
-// PaymentPageTemplateBenefitScrollItem imports this namespace; it uses none of its types.
 namespace PaymentPageTemplate.View.Benefits.Other
 {
 }

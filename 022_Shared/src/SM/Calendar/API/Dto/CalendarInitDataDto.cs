@@ -1,8 +1,5 @@
 namespace SM.Calendar.API.Dto
 {
-    // What a machine's calendar component hands the calendar module as it starts (event "SM.CalendarComponentInitialized"):
-    // which calendar and art to show, the machine (game id, the config name of its average bet, its lines) and the
-    // mini game the calendar opens.
     public class CalendarInitDataDto
     {
         public string CalendarId;

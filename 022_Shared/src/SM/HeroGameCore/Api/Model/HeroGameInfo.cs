@@ -2,8 +2,6 @@ using System;
 
 namespace SM.HeroGameCore.Api.Model
 {
-    // A hero game's state as the hero game module reports it (event "HeroGamesStateUpdate" on topic "SM.HeroGameCore"):
-    // whether it can be activated now, and, while it cools down, when it can be again.
     public class HeroGameInfo
     {
         public HeroGameInfo(int id, int albumId, string gameType, HeroAvailability availability, DateTime activationTime, bool activatable, bool isInCooldown)

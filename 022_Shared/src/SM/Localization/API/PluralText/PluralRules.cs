@@ -2,7 +2,6 @@ using System;
 
 namespace SM.Localization.API.PluralText
 {
-    // CLDR cardinal plural rules for whole numbers, by two-letter language code.
     public static class PluralRules
     {
         public static PluralForm For(string language, long number)

@@ -5,8 +5,6 @@ using Evtero.Scene.V3;
 
 namespace SM.Localization.API.PluralText
 {
-    // Reads the plural texts an art holds and answers the one the number takes in the language;
-    // a form the art lacks falls back to "other".
     public class PluralTextResolver : IPluralTextResolver
     {
         private static readonly PluralForm[] Forms = (PluralForm[])Enum.GetValues(typeof(PluralForm));
@@ -15,7 +13,6 @@ namespace SM.Localization.API.PluralText
         private readonly string _language;
         private readonly Dictionary<PluralForm, string> _texts;
 
-        // textOf reads the shown text of a text node of the art.
         public PluralTextResolver(Func<AbstractNode, string> textOf, string language = null)
             : this(textOf, language ?? CultureInfo.CurrentUICulture.TwoLetterISOLanguageName, null)
         {

@@ -4,8 +4,6 @@ using BRITEVEX.InApp.API.Common;
 
 namespace SM.NewsFeed.API.Contracts
 {
-    // Loads the news feed's remote images into the cache in the background, newest content first, and tells
-    // what it is doing (the storage monitor listens).
     public interface INewsFeedBackgroundImagesLoader
     {
         event Action<string[]> ActualContentUpdated;

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 
 namespace SM.NewsFeed.API.Contracts
 {
-    // Knows which news feed images are stored and lets a view wait until one is.
     public interface INewsFeedImagesStorageMonitor
     {
         event Action<string> ImageStored;

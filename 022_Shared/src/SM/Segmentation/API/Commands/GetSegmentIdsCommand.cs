@@ -5,10 +5,6 @@ using System.Threading.Tasks;
 
 namespace SM.Segmentation.API.Commands
 {
-    /// <summary>
-    /// Answers from the feature provider's segmentation profile, once the profile has come from the server: the given
-    /// segment ids the user is in (those not switched off locally).
-    /// </summary>
     public class GetSegmentIdsCommand : IGetSegmentIdsCommand
     {
         private readonly IFeatureProvider _featureProvider;

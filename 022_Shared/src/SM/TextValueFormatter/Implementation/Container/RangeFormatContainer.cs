@@ -5,7 +5,6 @@ using SM.TextValueFormatter.Model;
 
 namespace SM.TextValueFormatter.Implementation.Container
 {
-    // Formats a value with the formatter of the first range that holds it (comma-separated when none does).
     public class RangeFormatContainer : IValueFormatter
     {
         private static readonly IValueFormatter Fallback = new CommaSeparatedRangeFormatter();

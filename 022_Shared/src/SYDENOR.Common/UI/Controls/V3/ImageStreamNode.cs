@@ -9,11 +9,6 @@ using Evtero.Sprite;
 
 namespace SYDENOR.Common.UI.Controls.V3
 {
-    /// <summary>
-    /// A sprite node showing a picture given as an encoded stream (a downloaded asset): SetStream decodes it with
-    /// the platform's image provider and shows it; a stream that cannot be decoded leaves the node empty.
-    /// The stream stays the caller's.
-    /// </summary>
     public class ImageStreamNode : SpriteReferenceNode
     {
         public ImageStreamNode(Game game) : base(game)
@@ -27,8 +22,6 @@ namespace SYDENOR.Common.UI.Controls.V3
             return this;
         }
 
-        /// <summary>Places the picture in a box of the given size: how it stretches, which way it may scale,
-        /// where it aligns in the box, and whether what falls outside the box is cut off.</summary>
         public ImageStreamNode SetRenderSettings(Size size, StretchMode stretchMode, StretchDirection stretchDirection,
             HAlignment hAlignment, VAlignment vAlignment, bool clipToBounds)
         {

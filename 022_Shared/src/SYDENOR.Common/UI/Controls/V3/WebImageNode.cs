@@ -14,13 +14,6 @@ using XLog;
 
 namespace SYDENOR.Common.UI.Controls.V3
 {
-    /// <summary>
-    /// A node showing a picture from the web: setting Url downloads it through the web image loader (in the
-    /// loader's queue or at once), decodes it with the platform's image provider and shows it in SpriteReferenceNode
-    /// on the game thread; Loaded tells whether it worked. A new Url or CancelCurrentDownload drops the download
-    /// under way. Stream shows a picture already at hand. The picture is let go when the node is deinitialized,
-    /// unless SuppressEarlyClean, and when it is disposed.
-    /// </summary>
     public class WebImageNode : RenderStatesNode
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(WebImageNode));
@@ -36,8 +29,6 @@ namespace SYDENOR.Common.UI.Controls.V3
 
         public event Action<bool> Loaded = delegate { };
 
-        /// <param name="isRounded">Shows the picture cut to the ellipse inscribed in it (a round badge or avatar): the
-        /// pixels outside are made transparent.</param>
         public WebImageNode(Game game, IWebImageLoader webImageLoader, bool loadInQueue = true, bool isRounded = false) : base(game)
         {
             _webImageLoader = webImageLoader;
@@ -62,7 +53,6 @@ namespace SYDENOR.Common.UI.Controls.V3
             get { return SpriteFrameSheetReference != null ? SpriteFrameSheetReference.Texture : null; }
         }
 
-        /// <summary>Keeps the picture when the node is deinitialized (it is let go on Dispose only).</summary>
         public bool SuppressEarlyClean { get; set; }
 
         public string Url
@@ -113,7 +103,6 @@ namespace SYDENOR.Common.UI.Controls.V3
             return _cancellation;
         }
 
-        /// <summary>Hands the download's stream (null when it failed) to the game thread as soon as it arrives.</summary>
         private void StartDownload(string url, CancellationTokenSource cancellation)
         {
             Task<Stream> download;
@@ -139,7 +128,6 @@ namespace SYDENOR.Common.UI.Controls.V3
             }, TaskContinuationOptions.ExecuteSynchronously);
         }
 
-        /// <summary>On the game thread: decodes the stream and shows it, unless this load was cancelled meanwhile.</summary>
         private void ShowFromStream(Stream stream, CancellationTokenSource cancellation)
         {
             Game.MarshalAsync(() =>
@@ -175,7 +163,6 @@ namespace SYDENOR.Common.UI.Controls.V3
             });
         }
 
-        /// <summary>Decodes the stream and puts the picture, cut to its inscribed ellipse, in a new texture.</summary>
         private Texture2D ReadRoundedTexture(Stream stream, IImageProvider provider)
         {
             if (provider == null)
@@ -191,11 +178,6 @@ namespace SYDENOR.Common.UI.Controls.V3
             return TextureReader.ReadTexture(rounded, Game.Platform);
         }
 
-        /// <summary>
-        /// A copy of the picture with 4 bytes a pixel (an RGB one gets an opaque alpha) whose pixels outside the ellipse
-        /// inscribed in it are all zero, i.e. transparent whether the alpha is premultiplied or not. Pictures of other
-        /// formats are shown as they are.
-        /// </summary>
         private static global::Evtero.Images.Image CutToEllipse(global::Evtero.Images.Image image)
         {
             var format = image.GetFormat();

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 
 namespace BRITEVEX.UserBonuses.API.Model
 {
-    /// <summary>
-    /// Keeps, for each bonus key (the server's bonus type name) and operation, the type of the bonus info the answer
-    /// carries. Each feature's registrar registers its own keys when it is made; the types registered last win.
-    /// </summary>
     public abstract class UserBonusDataRegistrar
     {
         private static readonly object Sync = new object();
@@ -32,7 +28,6 @@ namespace BRITEVEX.UserBonuses.API.Model
             }
         }
 
-        /// <summary>The bonus info type registered for the key and operation, or null when none is.</summary>
         public static Type GetDataType(string bonusKey, Operation operation)
         {
             if (string.IsNullOrEmpty(bonusKey))

@@ -3,10 +3,6 @@ using BRITEVEX.Bonuses.API.Models;
 
 namespace BRITEVEX.UserBonuses.API.Model.UserBonuses
 {
-    /// <summary>
-    /// A user bonus with its bonus info read as T, in the form the newer callers take it
-    /// (RafflesService, PaymentPageStoreBonusController): bonusId, bonusType, bonusInfo.
-    /// </summary>
     public class UserBonus<T> where T : class
     {
         public readonly string bonusId;

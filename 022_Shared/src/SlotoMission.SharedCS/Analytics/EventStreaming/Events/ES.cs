@@ -5,9 +5,6 @@ using EventStreaming;
 
 namespace BRITEVEX.Analytics.EventStreaming.Events
 {
-    // The client's event-stream events: each factory names its event type (the method's name in upper snake case,
-    // without "Event") and carries its arguments as the event's fields, in order, under their snake-case names.
-    // Values go as invariant-culture text (enums by name), as the event stream takes every field as a string.
     public static class ES
     {
         public static EventStreamEvent AbnormalImageSizeEvent(object height, object width, object url)
@@ -100,8 +97,6 @@ namespace BRITEVEX.Analytics.EventStreaming.Events
             return Create("BOTTOM_PANEL_GIFT_ICON_CLICK", "coupon_tag_state", couponTagState, "special_tag_state", specialTagState, "gift_count", giftCount);
         }
 
-        // The gifts icon (GCP: the gift collect panel) ready with its count, and clicked; first_run is "1" on the icon's first run.
-        // Event and field names ours, in the style of the bottom panel's: no file of the first commit names them.
         public static EventStreamEvent GcpIconReadyEvent(string giftCount, string firstRun)
         {
             return Create("GCP_ICON_READY", "gift_count", giftCount, "first_run", firstRun);

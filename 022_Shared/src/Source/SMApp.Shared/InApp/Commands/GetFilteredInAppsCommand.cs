@@ -9,11 +9,6 @@ using BRITEVEX.InApp.API.Model;
 
 namespace BRITEVEX.Shared.InApp.Commands
 {
-  /// <summary>
-  /// Asks the server for the in-app messages of the given filter (their ids, as an in-app message's action data names
-  /// them: OpenInAppUserAction) and hands them to the messages repository, which shows them; with
-  /// <c>inControllerContext</c> they show in the asking controller's view context.
-  /// </summary>
   public class GetFilteredInAppsCommand
   {
     private readonly IInAppApiService _inAppApiService;

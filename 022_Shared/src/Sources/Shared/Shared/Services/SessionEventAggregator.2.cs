@@ -4,8 +4,6 @@ using Core.Events;
 
 namespace BRITEVEX.Shared
 {
-	// The newer session contract: SessionChanged gives the server session (SYDENOR.Common.Model's form) each time a
-	// login brings a new one. It follows UserLoggedIn (with replay, so a login before the first subscriber counts).
 	public partial class SessionEventAggregator : ISessionEventAggregator
 	{
 		private readonly object _sessionChangedLock = new object();
@@ -40,7 +38,6 @@ namespace BRITEVEX.Shared
 
 		private static SYDENOR.Common.Model.ServerSession ToServerSession(BRITEVEX.Shared.Server.Model.ServerSession session)
 		{
-			// both ClientType enums carry the server's client type numbers
 			var clientType = (SYDENOR.Common.Model.ClientType)(int)session.ClientType;
 			return string.IsNullOrEmpty(session.UserSnId)
 				? SYDENOR.Common.Model.ServerSession.CreateStandalone(session.UserId, session.SessionId, clientType, null)

@@ -8,12 +8,8 @@ using NewerSpecialBonusInfo = BRITEVEX.Bonuses.API.Models.SpecialBonus.SpecialBo
 
 namespace BRITEVEX.Shared.Common.Model
 {
-    // The rest of BonusModel as the newer bonus services build it (the arena's bonus model extenders): from the special
-    // bonus service's answer or from the time bonuses service's info and settings, with the lotto bonus model, the star
-    // dice's expiry and the server's bonus type id.
     public partial class BonusModel
     {
-        // The model handed on when the services answered nothing usable.
         public static readonly BonusModel Empty = new BonusModel();
 
         private BonusTypeId? _bonusTypeId;
@@ -73,14 +69,11 @@ namespace BRITEVEX.Shared.Common.Model
             }
         }
 
-        // The special bonuses collected in the current row (the server's specialBonusCounter), as the bottom panel's
-        // HR power controller names it.
         public int SpecialBonusCounter
         {
             get { return Counter; }
         }
 
-        // The server's id of the bonus that comes next: the one it named, else the one the bonus type stands for.
         public BonusTypeId BonusTypeId
         {
             get
@@ -108,12 +101,10 @@ namespace BRITEVEX.Shared.Common.Model
             get { return BonusType == BonusType.MegaBonus; }
         }
 
-        // Whether the next bonus restores what the player missed (the restore bonuses the user bonus service holds).
         public bool IsRestoreBonus { get; private set; }
 
         public DateTime StarDiceExpireTime { get; private set; }
 
-        // The star dice booster's expiry as the boosters service gives it once the boosters changed (BonusBoostersController).
         public void UpdateStarDiceExpireTime(DateTime starDiceExpireTime)
         {
             StarDiceExpireTime = starDiceExpireTime;

@@ -5,7 +5,6 @@ using Evtero.Scene.V3;
 
 namespace BRITEVEX.VideoPlayer.View
 {
-    // A video player view: its node, the video's size, playing, pausing, restarting, its sound level, and its end.
     public interface IVideoPlayer : IDisposable
     {
         event Action OnLastFrameReached;

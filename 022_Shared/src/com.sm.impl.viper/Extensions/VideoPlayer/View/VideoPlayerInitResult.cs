@@ -1,6 +1,5 @@
 namespace BRITEVEX.VideoPlayer.View
 {
-    // How a video player's content initialization ended.
     public enum VideoPlayerInitResult
     {
         // values chosen: no file of the first commit gives them

@@ -10,13 +10,9 @@ using NewerContestDistributionModel = BRITEVEX.Tournamania.API.Model.ContestDist
 
 namespace BRITEVEX.Shared.Tournamania.Model
 {
-    /// <summary>
-    /// The older contest model as the newer code takes it: Empty (no contest, as the newer model's), and the newer model
-    /// (BRITEVEX.Tournamania.API.Model, the newer ITournamaniaService's WatchContest) made from this one.
-    /// </summary>
     public partial class ContestInfoModel
     {
-        // value chosen: no file of the first commit gives the avatar size the newer model's single url stands for.
+        // avatar size chosen: no file of the first commit gives it
         private static readonly Size NewerAvatarSize = new Size(100, 100);
 
         public static readonly ContestInfoModel Empty = new ContestInfoModel(new ContestInfoResponse(), DateTime.MinValue)
@@ -33,7 +29,6 @@ namespace BRITEVEX.Shared.Tournamania.Model
             if (contest == null)
                 return null;
 
-            // The time left as the server tells it: the newer model ends at the same time (never later than this one).
             var timeLeft = (contest.EndTime - DateTime.Now).TotalMilliseconds;
             var response = new ContestInfoResponse
             {

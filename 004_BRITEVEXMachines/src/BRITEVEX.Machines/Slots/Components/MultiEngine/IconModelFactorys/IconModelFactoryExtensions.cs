@@ -5,10 +5,6 @@ using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components.MultiEngine.IconModelFactorys
 {
-    /// <summary>
-    /// An icon model factory handed the older generation's icon and sound scenes (GameEnvironment.Icons/Sounds): it
-    /// creates the model on the nodes standing for them, as IconModelComponent does.
-    /// </summary>
     public static class IconModelFactoryExtensions
     {
         public static IIconModel Create(this IIconModelFactory factory, List<Symbol> symbols, List<LongIcon> longIcons,

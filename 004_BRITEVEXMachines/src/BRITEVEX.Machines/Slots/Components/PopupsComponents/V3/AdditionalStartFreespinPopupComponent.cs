@@ -5,11 +5,6 @@ using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.V3
 {
-    /// <summary>
-    /// The start free spins popup component of the newer machines: the older AdditionalStartFreespinPopupComponent
-    /// (whose additional-spins reading and counts it keeps) with a V3 popup from the machine's UI factory in place of
-    /// the older scene-object one.
-    /// </summary>
     public class AdditionalStartFreespinPopupComponent : global::BRITEVEX.Machines.Slots.Components.PopupsComponents.AdditionalStartFreespinPopupComponent
     {
         public AdditionalStartFreespinPopupComponent(SYDENOR.Common.View.IOverlayFactory loadingOverlayFactory)

@@ -9,13 +9,6 @@ using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.V3
 {
-    /// <summary>
-    /// The end-of-free-spins popup component of the newer machines (the older
-    /// BRITEVEX.Machines.Slots.Components.PopupsComponents.EndFreespinPopupComponent is its scene-object form):
-    /// its services come in one holder and its popup is a V3 one made by the machine's UI factory. When free spins
-    /// end it shows the popup in the game's view context, resumes the state machine, shows the mega win of the free
-    /// spins' total and says the popup is done (EndFreeSpinPopupCompleteEvent).
-    /// </summary>
     public class EndFreespinPopupComponent : SlotComponentBase
     {
         protected readonly IOverlayFactory LoadingOverlayFactory;
@@ -57,8 +50,6 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.V3
             await FinishAfterPopup(current);
         }
 
-        // After the popup (the bottom panel off): the mega win of the free spins' total, the panel back on, and the
-        // machine told; when stopped meanwhile, only the panel back on.
         protected async Task FinishAfterPopup(SpinResponseEx current)
         {
             if (StopToken.IsCancellationRequested)
@@ -89,7 +80,6 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.V3
             return MegaWinComponent.ShowPopup(response.WinType, response.FreeSpinsAmount, false, viewContext);
         }
 
-        // The machine's components hear that the end of free spins is over (the higher-max-bet chain, activities).
         protected void NotifyEndFreeSpinsPopupShown()
         {
             Parent.DispatchDivingEvent(EndFreeSpinPopupCompleteEvent.Default);

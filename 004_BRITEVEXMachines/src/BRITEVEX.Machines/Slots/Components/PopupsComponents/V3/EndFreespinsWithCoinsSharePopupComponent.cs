@@ -12,12 +12,6 @@ using PartitionedEndFreespinsPopup = BRITEVEX.Machines.Slots.Components.Separate
 
 namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.V3
 {
-    /// <summary>
-    /// The end-of-free-spins popup component of the newer machines that offers to share the free spins' win (the older
-    /// BRITEVEX.Machines.Slots.Components.PopupsComponents.EndFreespinsWithCoinsSharePopupComponent is its scene-object
-    /// form): the popup's sharing check box keeps the player's last choice (MachinePopupSharingSettings), and a share is
-    /// handed to the machine's sharing (SlotShareEvent) with the spin's complete-free-spins share token.
-    /// </summary>
     public class EndFreespinsWithCoinsSharePopupComponent : EndFreespinPopupComponent
     {
         protected readonly MachinePopupSharingSettings MachinePopupSharingSettings;
@@ -69,7 +63,6 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.V3
             return response.FreeSpinsAmount;
         }
 
-        // Done once the machine's sharing has answered (shared, refused or failed).
         protected Task ShareCoinsAfterFreeSpins(SpinResponseEx current)
         {
             var shareToken = current.ShareTokens != null ? current.ShareTokens.GetShareTokenForEvent(CompleteFreeSpinsSharing.Event) : null;

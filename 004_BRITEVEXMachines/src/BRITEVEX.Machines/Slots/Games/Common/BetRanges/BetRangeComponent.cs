@@ -10,12 +10,6 @@ using BRITEVEX.SlotEventDispatcher;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.BetRanges
 {
-    /// <summary>
-    /// The machine's total bet ranges, read from the start game config: each TOTAL_BET_RANGE trigger
-    /// (win type Int64Selection) is one range, its id the trigger id and its first value the minimal total
-    /// bet of the range. Tells the machine (InitBetRangeSelectedIndexEvent on start,
-    /// BetRangeSelectedIndexChangedEvent when the total bet moves into another range) the current range id.
-    /// </summary>
     public class BetRangeComponent : SlotComponentBase, IBetRange
     {
         public const string TotalBetRangeTriggerType = "TOTAL_BET_RANGE";
@@ -71,9 +65,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BetRanges
             get { return BetRangeInfos.Count > 0 ? BetRangeInfos[0] : BetManager.MinTotalBet; }
         }
 
-        /// <summary>
-        /// Reads the ranges again from the start game config; true when they changed.
-        /// </summary>
         public bool Update()
         {
             var triggers = StartGameConfig.ConfigTriggers ?? new NreFeaturesTrigger[0];

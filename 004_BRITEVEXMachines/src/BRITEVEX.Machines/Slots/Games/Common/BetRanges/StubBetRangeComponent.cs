@@ -4,10 +4,6 @@ using BRITEVEX.Machines.Slots.Games.Common.BetRanges.Contracts;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.BetRanges
 {
-    /// <summary>
-    /// Bet range for machines without bet ranges: one range (id 0) that starts at the
-    /// machine's minimal total bet and holds every total bet.
-    /// </summary>
     public class StubBetRangeComponent : SlotComponentBase, IBetRange
     {
         public const int SingleRangeId = 0;
@@ -43,9 +39,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BetRanges
             get { return BetRangeInfos.Count > 0 ? BetRangeInfos[0] : 0d; }
         }
 
-        /// <summary>
-        /// Reads the minimal total bet again; true when the range start changed.
-        /// </summary>
         public bool Update()
         {
             if (_betManager == null || _betManager.BetsFeatures == null || _betManager.BetsFeatures.Length == 0)

@@ -5,13 +5,6 @@ using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.IconModels
 {
-    /// <summary>
-    /// The newer icon models' base (the V3 form of ReelsEngine.AbstractIconModel): the icons and sounds of indexes
-    /// 0 .. iconsCount - 1 (or from startIndex on) are taken from the icon and sound scenes by the name convention,
-    /// each icon wrapped in its reference node (animated ones with their animations gathered); an index may be mapped
-    /// to another one's icon and sound. Where the reels engine takes a ReelsEngine.IIconModel, the icon is the node's
-    /// scene object and the sound the node's sound scene object.
-    /// </summary>
     public abstract class AbstractIconModel : IconModelBase, IIconModel
     {
         public Dictionary<int, int> StaticIconsMapping { get; private set; }
@@ -31,7 +24,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.IconModels
         {
         }
 
-        /// <summary>iconsCount icons from startIndex on (icon indexes startIndex .. startIndex + iconsCount - 1).</summary>
         protected AbstractIconModel(AbstractNode icons, AbstractNode sounds, IIconNameConvention nameConvention, string[] animationNames, int iconsCount, int startIndex)
         {
             StaticIconsMapping = new Dictionary<int, int>();

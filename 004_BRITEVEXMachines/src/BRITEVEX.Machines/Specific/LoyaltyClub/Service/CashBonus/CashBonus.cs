@@ -1,3 +1,1 @@
-// Namespace that GameSessionExtensions imports (with `using`) but from which it takes no type:
-// declared so the import resolves. Its types are added beside this file as callers need them.
 namespace BRITEVEX.Machines.Specific.LoyaltyClub.Service.CashBonus { }

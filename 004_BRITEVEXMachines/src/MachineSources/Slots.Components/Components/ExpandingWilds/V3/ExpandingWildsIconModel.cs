@@ -8,16 +8,8 @@ using BRITEVEX.Machines.Slots.Games.Common.IconModels;
 
 namespace BRITEVEX.Machines.Slots.Components.ExpandingWilds.V3
 {
-    /// <summary>
-    /// The expanding wilds' icon model of the newer (V3 node) icon scenes, as the multi-engine machines' factory makes it
-    /// (ExpandingWildsIconModelFactory): the older model (ExpandingWilds.ExpandingWildsIconModel, on scene objects) over
-    /// the node models' base with the machine's symbols. Each wild with a loop icon and expand icons (one per row it can
-    /// expand from) has them wrapped in reference nodes in their place, the icons' animation gathered under the loop
-    /// action's name (repeated) and the expand action's name; a wild's sound is its expand sound.
-    /// </summary>
     public class ExpandingWildsIconModel : SymbolIconModel
     {
-        // As many icons as the older model's default model takes.
         private const int IconsCount = 33;
 
         public IExpandingWildNameConvention NameConvention { get; private set; }
@@ -38,7 +30,6 @@ namespace BRITEVEX.Machines.Slots.Components.ExpandingWilds.V3
                 if (loop == null)
                     continue;
 
-                // search icons' expand states
                 var expands = new Dictionary<int, AbstractNode>();
                 for (var i = 0; i < rowCount; i++)
                 {
@@ -57,7 +48,7 @@ namespace BRITEVEX.Machines.Slots.Components.ExpandingWilds.V3
                 }
 
                 if (!expands.Any())
-                    continue; // no nodes, no prob
+                    continue;
 
                 LoopIcons.Add(wild, WrapWildIcon(loop, animationName, nameConvention.GetLoopActionName(), true));
                 foreach (var expand in expands)
@@ -70,7 +61,6 @@ namespace BRITEVEX.Machines.Slots.Components.ExpandingWilds.V3
             ExpandingWilds = LoopIcons.Select(i => i.Key).ToArray();
         }
 
-        // The icon wrapped in its place with its animation gathered, then named as the wild's action (the loop one repeated).
         private AbstractNode WrapWildIcon(AbstractNode icon, string oldAnimationName, string newAnimationName, bool loop)
         {
             var wrap = WrapIcon(icon, oldAnimationName);

@@ -5,11 +5,6 @@ using BRITEVEX.Shared.Settings;
 
 namespace BRITEVEX.Machines.Slots.Components.FriendScoreboard
 {
-    /// <summary>
-    /// When the machine shows the friend scoreboard's toasts (FriendScoreboardNotificationComponent): the top-win toast from a
-    /// user level on, the friend-passing toast at most once a cool-down. Read as FriendsAndGiftsTriggerSettings reads its
-    /// triggers: the level and the cool-down (in hours) from the dynamic config, the last showing from the user's settings.
-    /// </summary>
     public class FriendScoreboardNotificationSettings
     {
         private readonly SettingProperty<long> _friendPassingNotificationShownLastDateProperty;

@@ -6,16 +6,8 @@ using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators
 {
-    /// <summary>
-    /// The newer components' half: one set of anticipators by the holders, window and templates the caller names (a
-    /// multi-engine machine makes one per engine), the anticipators taken from the anticipators scene as V3 nodes.
-    /// </summary>
     internal partial class ReferenceAnticipatorsActivatorComponent
     {
-        /// <summary>
-        /// The load step (the newer components' name): builds the anticipators scene the activators are made from. A
-        /// machine that makes no anticipators from it (MutliEngineFakeAnticipatorActivatorComponent) replaces it.
-        /// </summary>
         protected virtual void OnLoad()
         {
             ResourceManager.Build<SceneObject>(AnticipatorsPath);
@@ -70,7 +62,6 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators
             return new CompositeReelAnimationActivator(animationActivators);
         }
 
-        /// <summary>Takes the border and background of each anticipation icon of the game's config from the anticipators scene.</summary>
         protected virtual void ProcessAnticipatorObjects(AbstractNode anticipatorsScene, string anticipatorTemplate, string anticipatorBgTemplate,
             Dictionary<int, ControlNode> anticipators, Dictionary<int, ControlNode> anticipatorBgs)
         {

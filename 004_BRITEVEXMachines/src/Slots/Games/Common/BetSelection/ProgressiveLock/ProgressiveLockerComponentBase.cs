@@ -13,12 +13,6 @@ using BRITEVEX.SlotEventDispatcher.EventData;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.BetSelection.ProgressiveLock
 {
-    /// <summary>
-    /// Locks the machine's progressive below a bet range: the progressive is unlocked while the current bet range is
-    /// at least <see cref="ProgressiveLockerSettings.UnlockBetRangeId"/>. Follows the bet range events, tells
-    /// listeners the lock state, shows the unlock bet on the locker, and while locked a touch on the locker raises
-    /// the total bet to that bet. Subclasses place and animate the locker.
-    /// </summary>
     public abstract class ProgressiveLockerComponentBase : SlotComponentBase, IProgressiveLock
     {
         private const string InitBetRangeSelectedIndexEvent = "InitBetRangeSelectedIndexEvent";
@@ -104,19 +98,14 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BetSelection.ProgressiveLock
             return base.HandleEvent(e);
         }
 
-        /// <summary>Shows the locker as the lock state is, without animation (on start and after free spins).</summary>
         protected abstract void SetProgressiveLocker();
 
-        /// <summary>Animates the locker into the new lock state.</summary>
         protected abstract void UpdateLocker();
 
-        /// <summary>Takes the locker away while the free spins play.</summary>
         protected abstract void StartFreeSpins(SpinResponseEx response);
 
-        /// <summary>Puts the locker back after the free spins.</summary>
         protected abstract void StopFreeSpins(SpinResponseEx response);
 
-        /// <summary>While locked, a touch on the locker raises the total bet to the unlock bet.</summary>
         protected void EnableProgressiveTouchArea()
         {
             if (_touchAreaEnabled || ProgressiveLocker == null)

@@ -4,8 +4,6 @@ using BRITEVEX.Machines.Slots.Games.Common.Features.Detectors.WinLines;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.FeatureSets
 {
-    // The win lines of a one-engine slot: detected when the response has win lines, built by WinLinesDataBuilder,
-    // played by DefaultWinLinesFeatureActionSource (special icons with their own sound, tall icons).
     public class DefaultWinLinesFeatureSet : FeatureSetBase
     {
         private readonly int[] _specialIconsWithSound;

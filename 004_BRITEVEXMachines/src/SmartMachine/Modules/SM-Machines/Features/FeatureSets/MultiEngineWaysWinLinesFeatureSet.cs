@@ -8,12 +8,6 @@ using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.WinLines;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.FeatureSets
 {
-    // The ways win lines (WaysWinLinesFeatureSet) of each reel engine of a multi-engine slot, as
-    // MultiEngineWinLineCombinationFeatureSet does for line combinations: one detector, data builder and action
-    // source per engine, joined by the MultiEngine feature parts.
-    // The caller (FeatureBuilderComponentBase.InitData) names the count "animationOnWinId", as it names the engine count
-    // it gives MultiEngineWinLineCombinationFeatureSet "generalStopWinId" (winLinesMapping.Length): read as the number
-    // of reel engines whose ways wins are animated.
     public class MultiEngineWaysWinLinesFeatureSet : FeatureSetBase
     {
         private readonly int _enginesCount;

@@ -12,11 +12,6 @@ using BRITEVEX.Machines.Slots.Components.ProgressPanel;
 
 namespace BRITEVEX.Machines.Slots.Games.Game336
 {
-    /// <summary>
-    /// Owl progress panel: every owl icon on the reels and every feather the wizard gifts (OwlAdvance on the wizard
-    /// reel) moves the owl one step; at the last step the progress bonus starts (the popups component shows it).
-    /// The panel animation can be skipped from the bottom panel.
-    /// </summary>
     internal class WizardOfLuckProgressPanelComponent : ProgressPanelComponent
     {
         private const string SliderDefaultState = "default";
@@ -68,7 +63,6 @@ namespace BRITEVEX.Machines.Slots.Games.Game336
             }
             _points = progressiveState.currentProgress;
 
-            // the gift icon builds the wizard's part and calls back BuildGiftFeathersAnimation / BuildGiftOwlAnimation
             var actions = new List<AbstractIntervalAction>();
             DisableBottomPanel(actions);
             actions.Add(GiftIconComponent.BuildFeathersWizardAction(response.ViewReels));
@@ -80,10 +74,6 @@ namespace BRITEVEX.Machines.Slots.Games.Game336
             return _progressBarAnimation;
         }
 
-        /// <summary>
-        /// Feathers fly from the wizard to the owl, together with the points of the owl icons on the reels
-        /// (those take the first fly objects, the feathers the next ones).
-        /// </summary>
         public AbstractIntervalAction BuildGiftFeathersAnimation(int giftedFeathers, int owlCountOnReels, Vector2D fromPosition)
         {
             var flights = new List<AbstractIntervalAction>();
@@ -121,10 +111,6 @@ namespace BRITEVEX.Machines.Slots.Games.Game336
             return new ParallelAction(flights);
         }
 
-        /// <summary>
-        /// The owl steps from the progress it had before the spin by the gifted feathers and the owl icons of the spin;
-        /// at the last step it celebrates and waits for the progress bonus.
-        /// </summary>
         public AbstractIntervalAction BuildGiftOwlAnimation(int currentProgress, int giftedFeathers, SpinResponseEx response)
         {
             var steps = giftedFeathers + FindWinItems(response.ViewReels).Count;
@@ -155,7 +141,6 @@ namespace BRITEVEX.Machines.Slots.Games.Game336
             return new SequenceAction(actions);
         }
 
-        /// <summary>Stops whatever the panel is still playing and puts its fly objects and slider at rest.</summary>
         public void AbortAllPanelAnimations()
         {
             if (_progressBarAnimation != null && !_progressBarAnimation.IsDone)
@@ -174,7 +159,6 @@ namespace BRITEVEX.Machines.Slots.Games.Game336
             Slider.PostStateMachineEvent(GetSliderDefaultStateName(_points < _pointsMax ? _points : 0));
         }
 
-        /// <summary>After the progress bonus: the panel shows the progress and prize pool of the last response.</summary>
         public void SetAfterBonusValues()
         {
             var response = StateMachine.MakeRequest.CurrentResponse;

@@ -5,7 +5,6 @@ using BRITEVEX.Machines.Slots.Components.Actions.Sounds;
 
 namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 {
-	// What a reel's stop is made of, for the stop actions that build it their own way (MappedBonusBlinkSingleReelStopAction).
 	internal partial class SingleReelStopAction
 	{
 		protected ReelEngine Engine

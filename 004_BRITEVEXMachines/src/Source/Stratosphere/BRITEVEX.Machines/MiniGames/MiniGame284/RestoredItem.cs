@@ -1,6 +1,5 @@
 namespace BRITEVEX.Machines.MiniGames.MiniGame284
 {
-	// A leaf the player picked before the game was restored: its place in the pool, what it held and the icon value.
 	public class RestoredItem
 	{
 		public int Id;

@@ -6,8 +6,6 @@ namespace Evtero.Graphics.RenderFilters
 {
 	public static class InterfaceHelper
 	{
-		// The effect interfaces a requested type stands for: the type itself when it is an interface, and the
-		// interfaces it inherits, less those every effect has (the ones baseType implements).
 		public static IEnumerable<Type> ExcludeBaseInterfaces(Type baseType, Type type)
 		{
 			HashSet<Type> result = new HashSet<Type>();

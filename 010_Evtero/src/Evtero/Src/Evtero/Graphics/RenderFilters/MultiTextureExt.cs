@@ -1,6 +1,5 @@
 namespace Evtero.Graphics.RenderFilters
 {
-	// Texture units 5, 6 and 7 carry the second, third and fourth textures (us_1..us_3 in the default program).
 	public static class MultiTextureExt
 	{
 		private const int SecondUnit = 5;

@@ -2,7 +2,6 @@ using Evtero.Sprite;
 
 namespace SYDENOR.Common.UI.Controls.V3.WebImageCachedNode
 {
-    // A web image kept by ImageCacheRepository: the sprite sheet decoded from its url.
     public class ImageCache
     {
         public readonly string Url;

@@ -3,9 +3,6 @@ using Evtero.Sprite;
 
 namespace SYDENOR.Common.UI.Controls.V3.WebImageCachedNode
 {
-    // The web images already loaded, by scope (a list or screen that shows them) and url, so that a
-    // WebImageCachedNode showing a url its scope has loaded takes the sprite sheet at once instead of downloading it
-    // again. A scope's images are dropped when the scope goes (RemoveScope). One repository for the application.
     public class ImageCacheRepository
     {
         private static readonly object InstanceLock = new object();

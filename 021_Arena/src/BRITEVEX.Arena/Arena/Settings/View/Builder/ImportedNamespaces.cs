@@ -1,5 +1,3 @@
-// SettingViewBindingBuilder imports these namespaces of another version of the settings and arena views and uses no
-// type of them; no source holds a type of them: declared empty so those imports stay valid.
 namespace BRITEVEX.Arena.Arena.AboutGame.Model
 {
 }

@@ -4,10 +4,6 @@ using BRITEVEX.Arena.Arena.Settings.View.ListItem;
 
 namespace BRITEVEX.Arena.Arena.Settings.View.Builder
 {
-    /// <summary>
-    /// The rest of SettingViewBindingBuilder: the settings list's binding of each settings model to the list item
-    /// that shows it (the items the views registration gives the app), each item made by the UI factory.
-    /// </summary>
     public partial class SettingViewBindingBuilder
     {
         public DataViewBindingEx CreateBinding()

@@ -13,8 +13,6 @@ using BRITEVEX.Arena.Panels.Bottom.Icons.NewBadge;
 
 namespace BRITEVEX.Arena.Panels.Bottom.Icons.Views
 {
-	// The clans icon of the bottom panel (ClansIconController): the clans button, the unread messages of the clan
-	// wall on its notification, and the logo of the user's active clan over the default picture while they are in one.
 	[SceneResource("BottomBar/Icons/sceneClansIcon.object", ScreenConstructor.Default, SceneVersion.V3)]
 	public class ClansIconView : UIControlV3, INewBadge
 	{
@@ -46,7 +44,6 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons.Views
 			UpdateUnreadMessagesCounter(null);
 		}
 
-		// The clan wall's unread count as the clans service gives it (text); nothing, empty or zero hides the notification.
 		public void UpdateUnreadMessagesCounter(string totalUnreadCount)
 		{
 			int count;
@@ -64,7 +61,6 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons.Views
 			Notification_NotificationShow();
 		}
 
-		// The user is in no clan (or their clan has no usable model): the default clans picture, no logo.
 		public void SwitchToDefaultButton()
 		{
 			_clanLogoNode.Url = null;
@@ -72,7 +68,6 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons.Views
 			ClansIcon_Default();
 		}
 
-		// The active clan's logo over the button.
 		public void UpdateLogoImage(string logoUrl)
 		{
 			if (string.IsNullOrEmpty(logoUrl))

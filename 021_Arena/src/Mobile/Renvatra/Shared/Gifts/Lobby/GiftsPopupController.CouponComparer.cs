@@ -6,10 +6,6 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 {
 	public partial class GiftsPopupController
 	{
-		/// <summary>
-		/// Orders coupons by id, then by token; two coupons compare as 0 when they are the same coupon
-		/// (GiftCardStatistics keeps a collected gift card once).
-		/// </summary>
 		public class CouponComparer : IComparer<Coupon>
 		{
 			public int Compare(Coupon x, Coupon y)

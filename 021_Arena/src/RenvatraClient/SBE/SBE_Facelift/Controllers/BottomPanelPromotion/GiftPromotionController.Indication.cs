@@ -5,9 +5,6 @@ namespace BRITEVEX.Arena.Panels.Promotion.Bottom
 {
     public partial class GiftPromotionController
     {
-        // The gifts icon's badge for the gifts promotion running now: the mystery gift's (with its texts and multiplier)
-        // while it runs and the user is in its segment, the jumbo gifts' and spins' gifts badge, the coins gift badge, the
-        // collect-all "open now" badge; no badge when no gifts promotion runs.
         private void ShowGiftsPromoIndication()
         {
             var promoGifts = PromotionsState.PromoGifts;

@@ -7,8 +7,6 @@ using ContractsLoginMode = BRITEVEX.Contracts.Session.LoginMode;
 
 namespace BRITEVEX.Shared.Settings
 {
-    // The app's settings as the newer code takes them (IAppSettings, as SettingsModule registers AppSettings): each of its
-    // properties is the stored setting of the same name, shown as a SYDENOR.Common.SettingProperty that reads and writes it.
     public partial class AppSettings : IAppSettings
     {
         private readonly ApplicationSettingsProvider _provider;
@@ -16,7 +14,6 @@ namespace BRITEVEX.Shared.Settings
         private bool _didResourceResolutionChange;
         private NetworkStatus _lastConnectedNetworkStatus;
 
-        // One shown property a setting: it takes the setting's value, and each side's changes go to the other.
         private global::SYDENOR.Common.SettingProperty<T> Shown<T>(string name, SettingProperty<T> stored)
         {
             object shown;
@@ -28,7 +25,6 @@ namespace BRITEVEX.Shared.Settings
             return (global::SYDENOR.Common.SettingProperty<T>)shown;
         }
 
-        // A property handed in stands for the setting from now on: its value (when it has one) becomes the setting's.
         private void Show<T>(string name, global::SYDENOR.Common.SettingProperty<T> shown, SettingProperty<T> stored)
         {
             _shown[name] = Join(shown, stored);
@@ -49,7 +45,6 @@ namespace BRITEVEX.Shared.Settings
             return shown;
         }
 
-        // the settings the class keeps no field for, stored by their names as the others
         private SettingProperty<T> Stored<T>(string name)
         {
             return _provider.GetProperty<T>(name);
@@ -66,7 +61,6 @@ namespace BRITEVEX.Shared.Settings
             set { Show(nameof(Guid), value, Guid); }
         }
 
-        // the guid's secure copy (LegacyLoginController compares the two): the guid until written
         global::SYDENOR.Common.SettingProperty<string> IAppSettings.SecureGuid
         {
             get { return Shown("SecureGuid", Stored("SecureGuid", Guid.GetValueOrDefault())); }
@@ -107,15 +101,12 @@ namespace BRITEVEX.Shared.Settings
 
         global::SYDENOR.Common.SettingProperty<bool> IAppSettings.UseRegularAppSecret => Shown("UseRegularAppSecret", Stored("UseRegularAppSecret", false));
 
-        // the login mode of the older generation (None, Standalone, OneConnect, SocialNetwork) in the newer one's terms: a social
-        // network login is Facebook (LoginMode's conversion); back, every login but none, standalone and OneConnect is a social one
         ContractsLoginMode IAppSettings.LastLoginType
         {
             get { return LastLoginType.Value; }
             set { LastLoginType.Value = value.ToModelLoginMode(); }
         }
 
-        // InitializeController counts each start into LaunchCount: the first start is the one counted first
         bool IAppSettings.IsFirstLaunch => LaunchCount.GetValueOrDefault() <= 1;
 
         bool IAppSettings.DidResourceResolutionChange

@@ -7,8 +7,6 @@ using Newtonsoft.Json.Linq;
 
 namespace BRITEVEX.Shared.API.Model.GameNRE.Converters
 {
-    // Reads free-form server JSON into plain values: objects become Dictionary<string, object>, arrays object[].
-    // An object[] field also accepts an object keyed by index ({"0": .., "1": ..}); a dictionary field also accepts an array.
     public class DictionaryConverter : JsonConverter
     {
         public override bool CanConvert(Type objectType)

@@ -7,12 +7,6 @@ using SYDENOR.Common.UI.ModelView.V3;
 
 namespace BRITEVEX.Shared.Machines.Views.GameIcon.V3
 {
-    /// <summary>
-    /// The lobby's room divider on its V3 scene (the game room separator <see cref="RoomTitle"/> shows as well), beside the
-    /// older SceneV2 <see cref="BRITEVEX.Shared.Machines.Views.GameIcon.RoomDivider"/>: the regular, facelift and SlotoClub
-    /// dividers derive from it and pick the separator's look by its SeparatorTypes states; the separator stands in the
-    /// middle of the divider, as the older one aligns it.
-    /// </summary>
     [SceneResource("MachineBadges/sceneGameRoomSeparator.object", ScreenConstructor.SharedCM, SceneVersion.V11)]
     public abstract class RoomDivider : ScrollItemNode
     {

@@ -5,8 +5,6 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.ShinyWand.View
 {
-    // Base of the Shiny Wand popups: a V3 popup that closes with a ShinyWandResult and tells its presenter
-    // (IPresenterView.Disposing) when it goes away.
     public abstract class ShinyWandPopupBase : PopupV3<ShinyWandResult>
     {
         public event Action Disposing = () => { };

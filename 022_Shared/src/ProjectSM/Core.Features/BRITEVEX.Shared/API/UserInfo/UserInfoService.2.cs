@@ -6,12 +6,6 @@ using BRITEVEX.Shared.API.UserInfo.Level;
 
 namespace BRITEVEX.Shared.API.UserInfo
 {
-    /// <summary>
-    /// The user's level as the level and score services last answered it, or as a spin's answer and the experience
-    /// a spin added moved it since: the provider the analytics' variables read (<c>EventStreamingInitializer.InitUserInfo</c>),
-    /// the top panel's experience bar (<c>TopPanelExperienceController</c>) and the slot's balance components
-    /// (<c>UserInfoExtensions.AddExperience</c>, <c>UpdateStateFromSpinResponse</c>).
-    /// </summary>
     public partial class UserInfoService : IUserInfoService
     {
         private UserLevelRewardsDto _lastLevelRewards = UserLevelRewardsDto.Empty;
@@ -21,16 +15,12 @@ namespace BRITEVEX.Shared.API.UserInfo
         private string _experience = "0";
         private string _xpToNextLevel = "0";
         private string _nextLevelReward = "0";
-        // the experience at which the next level starts (0: not known), so that what is still needed gives the experience
         private double _nextLevelExperience;
 
-        // true once the level service gave a level up (DoLevelUp): from then on level ups are taken from it
-        // (LevelChanged) and no longer from the spins' answers
         private bool _asyncLevelUpdates;
 
         public event Action ProgressChanged;
 
-        // A new level the level service gave (DoLevelUp), with its rewards.
         public event Action<int, LevelUpRewards> LevelChanged;
 
         public bool IsAsyncLevelUpdatesEnabled
@@ -63,23 +53,16 @@ namespace BRITEVEX.Shared.API.UserInfo
             get { return _nextLevelReward; }
         }
 
-        // Loads what the provider answers with (level, experience, the next level's reward) before the analytics
-        // read it (LoadUserInfoExtender); failing services leave the last known values.
         public async Task InitUserInfo()
         {
             await Task.WhenAll(GetUserInfoWithPossibleEmptyData(), GetUserLevelRewardsWithPossibleEmptyData());
         }
 
-        // Asks the level and score services again (the top panel's experience bar when it is clicked): their answer
-        // replaces what spins moved since.
         public async Task Refresh()
         {
             await Task.WhenAll(GetUserInfoWithPossibleEmptyData(), GetUserLevelRewardsWithPossibleEmptyData());
         }
 
-        // The experience reached the next level: the level service is asked for the new level; when it is higher, the
-        // rewards are the coins the level service named for the next level before it was reached. No level up (or the
-        // services failed): no rewards. A level up is told to LevelChanged.
         public async Task<LevelUpRewards> DoLevelUp()
         {
             var levelBefore = _level;
@@ -95,7 +78,6 @@ namespace BRITEVEX.Shared.API.UserInfo
                 return LevelUpRewards.Empty;
             }
 
-            // the new next level's reward
             await GetUserLevelRewardsWithPossibleEmptyData();
 
             var coins = rewards == null ? 0 : rewards.nextLevelReward;
@@ -105,7 +87,6 @@ namespace BRITEVEX.Shared.API.UserInfo
             return levelUpRewards;
         }
 
-        // Experience was added (a spin): the progress towards the next level and what is still needed for it.
         public void SetProgress(float progress, Experience xpToNextLevel)
         {
             _progress = Clamp(progress);
@@ -121,7 +102,6 @@ namespace BRITEVEX.Shared.API.UserInfo
             ProgressChanged?.Invoke();
         }
 
-        // A spin's answer gives the whole level state at once.
         public void Update(int level, float progress, Experience experience, Experience xpToNextLevel, string nextLevelReward)
         {
             _level = level;
@@ -147,7 +127,6 @@ namespace BRITEVEX.Shared.API.UserInfo
             ProgressChanged?.Invoke();
         }
 
-        // An empty answer (the services failed) keeps the last known level.
         private UserInfoModel Remember(UserInfoModel userInfo)
         {
             if (userInfo == null || ReferenceEquals(userInfo, UserInfoModel.Empty))

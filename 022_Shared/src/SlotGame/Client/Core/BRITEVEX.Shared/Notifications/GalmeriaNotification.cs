@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 namespace BRITEVEX.Shared.Notifications
 {
-    // Tells a Galmeria push from the keys the Galmeria SDK puts in its payload: the rich message id (apbcd) or the message id (p).
     public static class GalmeriaNotification
     {
         private const string RichMessageIdKey = "apbcd";

@@ -10,13 +10,6 @@ using BRITEVEX.TextResources;
 
 namespace BRITEVEX.Shared.Friends.UI.V3
 {
-    /// <summary>
-    /// The "invite your friends" popup of the newer (node-based) generation, beside the older scene-object
-    /// <see cref="BRITEVEX.Shared.Friends.UI.InviteYourFriendsPopup"/>, on the same scene
-    /// ("Popups/sceneInviteYourFriends@.object") and nodes ("NextBtn" with "BtnName", "CloseBtn"): the close button
-    /// (and the back button) closes it with no result; the next button raises <see cref="OnNextClick"/>, whose handler
-    /// (<c>AcquireFriendPermissionController</c>) asks for the permission and ends the popup's showing.
-    /// </summary>
     [SceneResource("Popups/sceneInviteYourFriends@.object", ScreenConstructor.SharedCM, SceneVersion.V3)]
     public class InviteYourFriendsPopup : PopupV3<Unit>
     {

@@ -3,7 +3,6 @@ using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.Interfaces
 {
-    /// <summary>Tells the bottom panel what the reels are doing: spins, free spins, auto spins, idle, and each spin's answer.</summary>
     public interface IReelStateProvider
     {
         event Action<SpinResponseEx> SpinResponse;

@@ -1,6 +1,5 @@
 namespace BRITEVEX.Machines.Slots.LineAllocator.Configs
 {
-    /// <summary>One step of a multi-directional line: the cell it passes, by reel and line (row).</summary>
     public struct LineCell
     {
         public readonly int Reel;

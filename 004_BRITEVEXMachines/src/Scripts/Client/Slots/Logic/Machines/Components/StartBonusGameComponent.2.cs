@@ -3,8 +3,6 @@ using BRITEVEX.Machines.Slots.Components.Composite;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-	// The bonus start as one of StartBonusCompositeComponent's handlers: it takes every bonus it is offered (the composite asks it
-	// after the promotions' handlers), as its own state machine handlers do.
 	public partial class StartBonusGameComponent : IStartBonusGameHandler
 	{
 		public bool HandleBonusEntered(SpinResponseEx current, SpinResponseEx previous)

@@ -1,6 +1,5 @@
 namespace BRITEVEX.TimeBonuses.API.Model.LottoBonus.Settings
 {
-    // the lotto bonus' balls in draw order (the super ball last) and the TRS points' multiplier of its win
     public class LottoBonusSettingsModel : TimeBonusSettingsModelBase
     {
         public readonly LottoBonusBallModel[] BallModels;

@@ -1,7 +1,5 @@
 namespace BRITEVEX.TimeBonuses.API.Model.LottoBonus.Shuffle
 {
-    // a lotto draw: the balls won (ids of the settings' balls) and the special bonus and TRS points it pays before the
-    // balls' multiplier
     public class LottoBonusShuffleModel : TimeBonusesProcessActionModelBase
     {
         public readonly int[] WinBallIds;

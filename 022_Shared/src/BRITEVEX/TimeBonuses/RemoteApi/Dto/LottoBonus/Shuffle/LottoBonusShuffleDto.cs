@@ -2,8 +2,7 @@ using BRITEVEX.TimeBonuses.RemoteApi.Dto.GetInfo;
 
 namespace BRITEVEX.TimeBonuses.RemoteApi.Dto.LottoBonus.Shuffle
 {
-    // a lotto draw's answer as LottoBonusShuffleModelBuilder reads it, its sku units as the star dice roll's
-    // (winBallIds and trsSkuUnits chosen: no file of the first commit gives the server's names)
+    // winBallIds and trsSkuUnits chosen: no file of the first commit gives the server's names
     public class LottoBonusShuffleDto
     {
         public string bonusId;

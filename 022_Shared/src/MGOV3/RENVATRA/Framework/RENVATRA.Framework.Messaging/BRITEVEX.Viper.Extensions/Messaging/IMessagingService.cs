@@ -3,8 +3,6 @@ using Messaging;
 
 namespace BRITEVEX.Viper.Extensions.Messaging
 {
-    // The features' messaging: the connection's state and its changes, and subscriptions to a message type, by its
-    // payload or by the whole message; a handler answers whether it handled the message.
     public interface IMessagingService
     {
         event Action Connected;

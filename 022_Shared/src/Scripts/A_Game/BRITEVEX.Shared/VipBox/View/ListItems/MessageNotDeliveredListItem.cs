@@ -11,11 +11,7 @@ using BRITEVEX.DynamicFont.API;
 
 namespace BRITEVEX.Shared.VipBox.View.ListItems
 {
-	/// <summary>
-	/// A message the player sent that failed to reach the VIP manager: the player's blob (as RightMessageListItem) with
-	/// the not-delivered mark under it; the row takes the blob's height and the mark's. Scene path and node names chosen
-	/// after the manager's blob: no file of the first commit gives them.
-	/// </summary>
+	// scene path and node names chosen: no scene of the first commit gives them
 	[SceneResource("Chat/VIPBox/sceneVIPBoxChatBlobNotDeliveredItem.object")]
 	public class MessageNotDeliveredListItem : MessageListItem
 	{

@@ -11,11 +11,7 @@ using BRITEVEX.DynamicFont.API;
 
 namespace BRITEVEX.Shared.VipBox.View.ListItems
 {
-	/// <summary>
-	/// A message the player sent, in a blob on the right of the chat: sized, as LeftMessageListItem, to the row's width by
-	/// the height its wrapped text asks for. The player's text is shown as typed (no markup read). Scene path and node
-	/// names chosen after the manager's blob: no file of the first commit gives them.
-	/// </summary>
+	// scene path and node names chosen: no scene of the first commit gives them
 	[SceneResource("Chat/VIPBox/sceneVIPBoxChatBlobUserItem.object")]
 	public class RightMessageListItem : MessageListItem
 	{

@@ -3,8 +3,6 @@ using SYDENOR.Common.Dto;
 
 namespace BRITEVEX.Bonuses.API.Models.Raffles
 {
-    // A raffle draw as the server sends it (getDrawResults, and the raffle's user bonus info):
-    // the top winners, the prizes of the regular places, and this user's winning tickets of the last draw.
     public class DrawResultDto : IDto
     {
         public List<WinnerDto> winners;

@@ -4,8 +4,6 @@ using BRITEVEX.Shared.Server.Model;
 
 namespace BRITEVEX.Tournamania.API.Contest.Dto
 {
-    // The contest server's list and info calls (LobbyApi.GetContests, GetContest): who asks, and for one contest
-    // which parts of its info.
     public class GetContestsInfoRequest : AuthenticatedRequestBase
     {
         public GetUserInfoResponse userInfo;

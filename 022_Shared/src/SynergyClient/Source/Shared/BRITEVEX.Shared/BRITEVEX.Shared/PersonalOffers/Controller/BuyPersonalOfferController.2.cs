@@ -26,8 +26,6 @@ using BRITEVEX.Shared.TotalRewardsSocial.Service;
 
 namespace BRITEVEX.Shared.PersonalOffers.Controller
 {
-    // The rest of BuyPersonalOfferController: the form PersonalOfferButtonController creates it by, with the offer to show
-    // and where the buy came from handed in as one parameter (the controller factory's typed parameter).
     public partial class BuyPersonalOfferController
     {
         public BuyPersonalOfferController(
@@ -62,7 +60,6 @@ namespace BRITEVEX.Shared.PersonalOffers.Controller
 
             public PersonalOffer PersonalOffer { get; }
 
-            /// <summary>Where the buy came from: the offer's button (the popup window) or the offer shown by itself (the bubble).</summary>
             public BRITEVEX.Payments.API.Analytics.BuyActionSource BuyActionSource { get; }
         }
     }

@@ -5,11 +5,6 @@ using BRITEVEX.SlotEventDispatcher;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.FortuneReelSlotComponents.ViewReels
 {
-    /// <summary>
-    /// Keeps the reels the Fortune Reel machine shows and the mode of its middle reel (tall icons in the regular mode,
-    /// single icons in the fortune mode), and tells the components when either changes
-    /// ("FortunesModeViewReelProviderUpdatedEvent").
-    /// </summary>
     public class FortuneReelModeViewReelProviderComponent : SlotComponentBase
     {
         public const string UpdatedEventId = "FortunesModeViewReelProviderUpdatedEvent";
@@ -24,11 +19,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FortuneReelSlotComponents.ViewRee
             CurrentViewReels = new List<List<int>>();
         }
 
-        /// <summary>
-        /// The middle reel's mode for the bet's feature trigger. Our reading (no file of the first commit says which
-        /// trigger plays which mode): the base bet range (trigger 0 or none) keeps the regular middle reel, a higher
-        /// bet range's trigger plays the fortune middle reel.
-        /// </summary>
+        // mapping chosen: no file of the first commit gives it
         public void UpdateMiddleReelMode(int triggerId)
         {
             var mode = triggerId > 0 ? FortuneReelMiddleReelMode.Fortune : FortuneReelMiddleReelMode.Regular;

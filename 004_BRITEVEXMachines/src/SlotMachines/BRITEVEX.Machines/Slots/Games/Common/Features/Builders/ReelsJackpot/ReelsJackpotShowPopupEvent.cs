@@ -5,10 +5,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.ReelsJackpot
     using BRITEVEX.SlotEventDispatcher;
     using BRITEVEX.SlotEventDispatcher.EventData;
 
-    /// <summary>
-    /// The reels jackpot's show-popup event: a SimpleEventWithId whose id is the class name (what ShowPopupComponent
-    /// registers the jackpot popup under), carrying the jackpot's info and the action that waits for the popup.
-    /// </summary>
     public class ReelsJackpotShowPopupEvent : SimpleEventWithId
     {
         public const string EventId = nameof(ReelsJackpotShowPopupEvent);

@@ -12,8 +12,6 @@ using BRITEVEX.Machines.Slots.Components.Actions.Sounds;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.FreeFallComponents.Actions
 {
-    // A free fall regular spin's win lines, shown before the winning icons explode and the respin falls in: all lines blink
-    // once with the win sound, and the action ends (a regular spin's line action repeats until the next spin).
     internal class FreeFallRegularSpinLineAction : RegularSpinNoWinLineAction
     {
         public FreeFallRegularSpinLineAction(ReelEngine engine, List<List<int>> viewReels, IEnumerable<Line> winLines, ILineModel lineModel,

@@ -8,12 +8,6 @@ using BRITEVEX.TextResources;
 
 namespace BRITEVEX.Shared.Gifts.View.V3
 {
-    /// <summary>
-    /// The "already collected" popup of the newer (node-based) generation, beside the older scene-object
-    /// <see cref="BRITEVEX.Shared.Gifts.View.AlreadyCollectedPopup"/>, on the same scene
-    /// ("Popups/LobbyPopups/sceneAlreadyCollectedPopup@.object") and nodes ("OkBtn" with "BtnName", "Line1Txt", "CloseBtn"):
-    /// the ok button closes it, the close button cancels it; the line says which bonus was already collected.
-    /// </summary>
     [SceneResource("Popups/LobbyPopups/sceneAlreadyCollectedPopup@.object", ScreenConstructor.SharedCM, SceneVersion.V3)]
     public class AlreadyCollectedPopup : PopupV3<Unit>
     {
@@ -30,7 +24,6 @@ namespace BRITEVEX.Shared.Gifts.View.V3
             _btnName.Text = AppResources.Popups_btnName_Ok;
         }
 
-        // the premium lotto bonus someone already collected (LottoBonusPremiumController)
         public AlreadyCollectedPopup AsLottoPremiumBonus()
         {
             _line1Txt.Text = AppResources.Popups_sceneAlreadyCollected_LottoBonusPremium;

@@ -9,11 +9,6 @@ using BRITEVEX.SlotEventDispatcher;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.AnimationComponents
 {
-    /// <summary>
-    /// The cash slots' respins animation: the data-driven respins flow on the machine's independent reels, and the way back
-    /// to the free spins when the respins came in the middle of them (EndOfRespins -> FreeSpin): the free spins' background
-    /// sound plays again, as on the free spins' own recovery.
-    /// </summary>
     public class CashSlotRespinAnimationComponent : DataDrivenRespinAnimationComponentBase
     {
         protected readonly MultiIndependentReelEngineEventSystemComponent EngineEventSystemComponent;
