@@ -15,6 +15,15 @@ namespace Renvatra.Stubs.Server
             { "PiggyBank", 78 }, { "PersonalOffers", 20 },
             { "CollectAllFunctionality", 133 }, { "GiftsCollectAll", 133 },
             { "Tournamania", 5 }, { "Tournaments", 5 },
+            // the bonus panel's bonuses and the hourly bonus's promotions
+            { "LottoBonus", 81 }, { "MiniGameAfterPurchase", 72 }, { "MiniGameAfterPersonalOffer", 168 },
+            { "BoostMeCoins", 302 }, { "IsBoostMeEnabled", 302 }, { "TwoWhiteWedges", 137 }, { "TwoWhiteWedgesPromo", 137 },
+            { "Hr3", 301 }, { "HourlyXWhenShareForMoreMinutes", 301 },
+            // the lobby's visual flags
+            { "LuckySpinOffer", 169 }, { "LuckySpin", 169 }, { "PiggyBank_PiggyGaugeOnLobby", 170 }, { "PurchaseCoins_MGAP_Indication", 171 },
+            { "POCrossOutDiscount", 119 }, { "POCrossOutQuantity", 120 }, { "PersonalOfferBonusInfo", 120 },
+            { "POCustomButtonText", 166 }, { "PersonalOfferAcceptNowButton", 166 }, { "PiggyBankCap", 79 }, { "LucyBonus", 90 },
+            { "AutomaticGameRestore", 178 }, { "LightitoPacks", 303 }, { "MachinesCleaner", 7 },
         };
 
         private string FeaturesAsked(Dictionary<string, string> request)

@@ -1,6 +1,6 @@
 // Stand-in for the game's servers, the personal offers and the promotions (LobbyApi's offers/ and lobby/activePromotions):
 // each player has one personal offer, triggered by its login and shown once; buying it is a store transaction of the
-// offer's coins (completed as the store's are). The day's promotion is double experience until the day's end.
+// offer's coins (completed as the store's are). The day's promotion (GameServer.Bonuses.cs) lasts until the day's end.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -63,17 +63,18 @@ namespace Renvatra.Stubs.Server
                     var transaction = NewTransaction(player, 0, PersonalOfferProduct, PersonalOfferCost, p => PersonalOfferCoins);
                     return CommonResult(new { tran_id = long.Parse(transaction.Ticket) });
                 case "lobby/activePromotions":
+                    var promotion = DayPromotion(now);
                     return CommonResult(new[]
                     {
                         new
                         {
-                            id = MultiplyXpPromotion,
-                            type = "MultiplyXp",
+                            id = promotion,
+                            type = promotion == MultiplyXpPromotion ? "MultiplyXp" : promotion == TurboSpecialBonusPromotion ? "TurboSpecialBonus" : "MultiplySpecialBonus",
                             segment_id = 0,
                             active = true,
                             due = new DateTimeOffset(now.Date.AddDays(1)).ToUnixTimeSeconds(),
-                            description = "Double experience today",
-                            data = new { multiplier = 2.0 }
+                            description = promotion == MultiplyXpPromotion ? "Double experience today" : promotion == TurboSpecialBonusPromotion ? "Hourly bonus twice as often today" : "Double hourly bonus today",
+                            data = new { multiplier = PromotionMultiplier }
                         }
                     });
                 default:

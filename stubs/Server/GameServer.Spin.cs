@@ -208,7 +208,7 @@ namespace Renvatra.Stubs.Server
             {
                 player.Balance -= totalBet;
                 player.PiggyBank += totalBet * Player.PiggyBankShare;
-                player.AddExperience(totalBet);
+                player.AddExperience(Experience(totalBet, Clock()));
             }
             var isMiniBonus = scatters.Length > 3;
             if (isMiniBonus)

@@ -23,7 +23,9 @@ namespace Renvatra.Stubs.Server
         {
             { 1, (10000, 0.99, "coins_pack_1") }, { 2, (50000, 4.99, "coins_pack_2") }, { 3, (120000, 9.99, "coins_pack_3") },
             { 4, (260000, 19.99, "coins_pack_4") }, { 5, (700000, 49.99, "coins_pack_5") }, { 6, (1500000, 99.99, "coins_pack_6") },
-            { PiggyBankOption, (0, 4.99, "piggy_bank_break") }
+            { PiggyBankOption, (0, 4.99, "piggy_bank_break") },
+            // the bonuses' options: the lucky spin, the mega bonus's respin and golden spin (their coins come from the bonus)
+            { LuckySpinOption, (0, 1.99, "lucky_spin") }, { RespinOption, (0, 1.99, "mega_bonus_respin") }, { GoldenSpinOption, (0, 4.99, "mega_bonus_golden_spin") }
         };
 
         private readonly Dictionary<string, Transaction> _transactions = new Dictionary<string, Transaction>();
@@ -134,8 +136,11 @@ namespace Renvatra.Stubs.Server
             {
                 return CommonError(UnknownPaymentOption);
             }
-            var options = pageType == CoinsPage ? PaymentOptions.Keys.Where(id => id != PiggyBankOption)
+            var options = pageType == CoinsPage ? PaymentOptions.Keys.Where(id => PaymentOptions[id].Coins > 0)
                 : pageType == BreakPiggyBankPage ? new[] { PiggyBankOption }
+                : pageType == LuckySpinPage ? new[] { LuckySpinOption }
+                : pageType == RespinPage ? new[] { RespinOption }
+                : pageType == GoldenSpinPage ? new[] { GoldenSpinOption }
                 : Enumerable.Empty<int>();
             return CommonResult(new
             {
@@ -193,6 +198,7 @@ namespace Renvatra.Stubs.Server
                 player.PiggyBank = 0;
                 player.PiggyBankToken = null;
             }
+            BonusPaid(player, transaction.PaymentOptionId, transaction.Ticket, transaction.Cost);
         }
 
         private static object TransactionStatus(Transaction transaction, string status)

@@ -397,7 +397,7 @@ namespace Renvatra.Stubs.Server
             };
         }
 
-        // The bonus service: answers as {result, code}. The hourly bonus is ready once its period has passed.
+        // The bonus service: answers as {result, code}. The hourly bonus is ready once its period has passed (the others in GameServer.Bonuses.cs).
         private string Bonus(string method, Dictionary<string, string> request)
         {
             var player = SessionPlayer(request);
@@ -413,26 +413,10 @@ namespace Renvatra.Stubs.Server
                 case "checkForHourlyBonus.do":
                     return Json(new { code = 0, result = BonusInfo(player, now) });
                 case "collectBonus.do":
-                    if (player.SecondsToBonus(now) > 0)
-                    {
-                        return Json(new { code = BonusNotReady, result = new { balance = player.Balance, bonusInfo = BonusInfo(player, now), bonusOperationStatus = "NOT_READY" } });
-                    }
-                    var value = Player.HourlyBonus * player.Level;
-                    player.Balance += value;
-                    player.NextBonusAt = now + Player.HourlyBonusPeriod;
-                    return Json(new
-                    {
-                        code = 0,
-                        result = new { balance = player.Balance, bonusId = player.NextBonusAt.Ticks, bonusInfo = BonusInfo(player, now), bonusOperationStatus = "COLLECTED", bonusType = "HOURLY", bonusValue = value }
-                    });
+                    return CollectBonus(player, request, now);
                 default:
-                    return Json(new { code = UnknownCommand });
+                    return Bonuses(player, method, request, now) ?? Json(new { code = UnknownCommand });
             }
-        }
-
-        private static object BonusInfo(Player player, DateTime now)
-        {
-            return new { specialBonusCounter = 0, timeToNextBonus = player.SecondsToBonus(now), lottoActive = false };
         }
 
         private Player SessionPlayer(Dictionary<string, string> request)

@@ -6,6 +6,8 @@ using BRITEVEX.Machines;
 using BRITEVEX.Machines.MiniGames.Infra;
 using BRITEVEX.Machines.Networking.API;
 using BRITEVEX.Machines.Networking.Model;
+using BRITEVEX.Shared.API;
+using BRITEVEX.Shared.API.Model.Lobby.Promotions;
 using BRITEVEX.Shared.API.Model.Game;
 using BRITEVEX.Shared.Common.Model;
 using Renvatra.Stubs.Server;
@@ -83,6 +85,23 @@ namespace Renvatra.Tests.Machines
             var rows = GameServer.Paylines[line.LineIndex - 1];
             Assert.Equal(Enumerable.Range(0, line.IconsIndexes.Count).Select(reel => rows[reel] * GameServer.ReelsCount + reel), line.IconsIndexes);
             Assert.Single(line.IconsIndexes.Select(i => paid.ViewReels[i % GameServer.ReelsCount][i / GameServer.ReelsCount]).Distinct());
+        }
+
+        [Fact]
+        public void On_a_double_experience_day_a_spin_gives_its_bet_times_the_promotions_multiplier_in_experience()
+        {
+            var day = DateTime.UtcNow;
+            while (GameServer.DayPromotion(day) != GameServer.MultiplyXpPromotion)
+            {
+                day = day.AddDays(-1);
+            }
+            _host.Server.Clock = () => day;
+            var promotion = Run(() => Authenticated.Resolve<LobbyApi>().GetAllActivePromotions()).Single();
+            Assert.Equal(GamePromotion.MultiplyXp, promotion.id);
+
+            var spin = Spin();
+
+            Assert.Equal(spin.Bet.BetValue * spin.Bet.Lines * promotion.GetData<MultiplyXpData>().multiplier, spin.UserStatus.Experience);
         }
 
         [Fact]

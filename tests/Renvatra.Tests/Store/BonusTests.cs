@@ -1,8 +1,15 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Autofac;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.API.Bonus;
+using BRITEVEX.Shared.API.Model.Lobby;
+using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Shared.Payments.Model;
+using BRITEVEX.Shared.Payments.Service;
 using ApiCommunication.Exceptions;
+using Com.Android.Vending.Billing;
 using BRITEVEX.Shared.RegistrationReminders;
 using BRITEVEX.Shared.RegistrationReminders.API;
 using Renvatra.Stubs.Server;
@@ -11,10 +18,39 @@ using Xunit;
 namespace Renvatra.Tests.Store
 {
     // What a new guest's lobby gets of the bonuses and the login: the hourly bonus as BonusController collects it, the
-    // welcome bonus and the registration reminder's settings the first login names.
+    // mega bonus, its paid respin, the lotto bonus and the lucky spin as their controllers call them (the bonus panel's
+    // state as BonusController reloads it into the session), the welcome bonus and the registration reminder's settings
+    // the first login names.
     [Collection("Android device")]
     public class BonusTests : LobbyShell
     {
+        private DateTime _now = new DateTime(2026, 12, 12, 9, 0, 0, DateTimeKind.Utc);
+
+        private BonusModel Reload()
+        {
+            _session.UpdateBonus(Run(() => _lobby.Resolve<BonusApi>().GetHourlyBonus()));
+            return _session.BonusModel;
+        }
+
+        // The server's clock passes the hourly bonus's period; the panel's reload halfway keeps the session.
+        private void PassTheHourlyPeriod()
+        {
+            _now += TimeSpan.FromTicks(Player.HourlyBonusPeriod.Ticks / 2);
+            Reload();
+            _now += TimeSpan.FromTicks(Player.HourlyBonusPeriod.Ticks / 2);
+        }
+
+        private PaymentFlowResult BuyTheOption(PaymentPageType pageType, PaymentType paymentType, TransactionSourceType source)
+        {
+            var system = _lobby.Resolve<PaymentSystem>();
+            var page = Run(() => system.GetPaymentPage<string>(pageType, new KeyValuePair<string, string>[0]));
+            var option = page.options.Single();
+            PlayStore.AddProduct(option.mobileProductName, "inapp", "$" + option.cost, pageType.ToString());
+            PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
+            return Run(() => _lobby.Resolve<PaymentFlow>().Buy(paymentType, option.mobileProductName, option.cost,
+                () => system.CreateTransaction(paymentType, option.mobileProductName, option.cost, page.pageId, option.optionId, source)));
+        }
+
         [Fact]
         public void The_hourly_bonus_is_paid_once_and_collecting_it_again_early_is_the_already_collected_error()
         {
@@ -28,6 +64,94 @@ namespace Renvatra.Tests.Store
             Assert.Equal(before + collected.bonusValue.Value, collected.balance);
             Assert.True(ServerErrorRegistry.IsBonusAlreadyCollectedError(early.ErrorCode));
             Assert.Equal(collected.balance, _host.Server.BalanceOf(UserId));
+        }
+
+        [Fact]
+        public void After_four_hourly_bonuses_the_mega_wheel_pays_the_value_the_server_drew_and_the_count_starts_again()
+        {
+            _host.Server.Clock = () => _now;
+            LoadTheLobby();
+            var mega = _lobby.Resolve<IMegaBonusApi>();
+            for (var i = 0; i < GameServer.MegaBonusAfter; i++)
+            {
+                Run(() => _lobby.Resolve<BonusApi>().CollectHourlyBonus());
+                PassTheHourlyPeriod();
+            }
+            Assert.Equal(BonusType.MegaBonus, Reload().BonusType);
+            Assert.True(_session.BonusModel.IsReady);
+
+            var wheel = Run(() => mega.GetMegaBonus(BonusType.DailyBonus));
+            var spin = Run(() => mega.SpinMegaBonus(BonusType.DailyBonus));
+            var before = _host.Server.BalanceOf(UserId);
+            var collected = Run(() => mega.CollectMegaBonus(false, spin.bonusId, BonusType.DailyBonus));
+
+            Assert.Equal(wheel.segments.Values.ElementAt(spin.winId), spin.totalAmount);
+            Assert.Equal(before + spin.totalAmount, collected.balance);
+            Assert.True(collected.respinAvailable);
+            Assert.Equal(BonusType.SpecialBonus, Reload().BonusType);
+            Assert.Equal(0, _session.BonusModel.Counter);
+            Assert.False(_session.BonusModel.IsReady);
+        }
+
+        [Fact]
+        public void A_paid_respin_is_to_recover_at_the_lobbys_start_until_it_is_spun_and_collected()
+        {
+            PlayStore.Reset();
+            LoadTheLobby();
+            var mega = _lobby.Resolve<IMegaBonusApi>();
+            Assert.False(Run(() => _lobby.Resolve<BonusApi>().NeedRecover()).needRecover);
+
+            Assert.Equal(PaymentFlowStatus.Completed, BuyTheOption(PaymentPageType.ReSpinMegaBonus, PaymentType.ReSpinMegaBonus, TransactionSourceType.RespinMegaBonusDialog).Status);
+            var recovery = Run(() => _lobby.Resolve<BonusApi>().NeedRecover());
+            Assert.True(recovery.needRecover);
+            Assert.Equal(BonusType.RespinMegaBonus, recovery.BonusType);
+            var spin = Run(() => mega.SpinMegaBonus(BonusType.RespinMegaBonus));
+            var collected = Run(() => mega.CollectMegaBonus(false, spin.bonusId, BonusType.RespinMegaBonus));
+
+            Assert.Equal(spin.totalAmount, collected.bonusValue);
+            Assert.Equal(collected.balance, _host.Server.BalanceOf(UserId));
+            Assert.False(Run(() => _lobby.Resolve<BonusApi>().NeedRecover()).needRecover);
+            Assert.ThrowsAny<ApiResponseException>(() => Run(() => mega.SpinMegaBonus(BonusType.RespinMegaBonus)));
+        }
+
+        [Fact]
+        public void On_a_lotto_day_the_lotto_bonus_takes_the_hourly_bonus_place_and_pays_its_value_times_the_drawn_multiplier()
+        {
+            while (!GameServer.IsLottoDay(_now))
+            {
+                _now = _now.AddDays(1);
+            }
+            _host.Server.Clock = () => _now;
+            LoadTheLobby();
+            var lotto = _lobby.Resolve<ILottoBonusApi>();
+            Assert.Equal(BonusType.LottoBonus, Reload().BonusType);
+
+            var spin = Run(() => lotto.SpinBonus(BonusType.Lotto));
+            var before = _host.Server.BalanceOf(UserId);
+            var collected = Run(() => lotto.CollectHourlyBonus());
+
+            Assert.Equal(spin.bonusValue * spin.multipliersBonusInfo.multipliers[spin.multipliersBonusInfo.selectedIndex], collected.bonusValue);
+            Assert.Equal(before + collected.bonusValue.Value, collected.balance);
+            Assert.Equal(BonusType.SpecialBonus, Reload().BonusType);
+        }
+
+        [Fact]
+        public void A_lucky_spin_bought_after_a_purchase_is_listed_until_its_spin_collects_a_value_of_its_reel()
+        {
+            PlayStore.Reset();
+            LoadTheLobby();
+            Assert.Contains(GameFeature.MiniGameAfterPurchase, _session.Features);
+            var lucky = _lobby.Resolve<ILuckySpinBonusApi>();
+
+            var bought = BuyTheOption(PaymentPageType.LuckySpin, PaymentType.LuckySpin, TransactionSourceType.MiniGameAfterPersonalOffer);
+            var values = Run(() => lucky.GetValues(bought.Payment.TransactionId));
+            Assert.Equal(values.bonusId, Run(() => lucky.GetUserBonuses()).Single(b => b.bonusType == GameServer.LuckySpinBonusType).bonusId);
+            var before = _host.Server.BalanceOf(UserId);
+            var spin = Run(() => lucky.CollectBonus(values.bonusId));
+
+            Assert.Contains(spin.bonusValue, values.bonusValues);
+            Assert.Equal(before + spin.bonusValue, spin.balance);
+            Assert.Empty(Run(() => lucky.GetUserBonuses()));
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System;
 using Autofac;
 using BRITEVEX.Shared.API.Model.Lobby.Promotions;
 using BRITEVEX.Shared.PersonalOffers.Service;
@@ -13,12 +14,14 @@ namespace Renvatra.Tests.Store
         [Fact]
         public void The_lobby_load_shows_the_players_personal_offer_and_holds_the_days_promotion()
         {
+            var now = DateTime.UtcNow;
+            _host.Server.Clock = () => now;
             LoadTheLobby();
             var offers = _lobby.Resolve<PersonalOffersService>();
 
             Assert.True(RunThrough(() => offers.ActiveOffer != null), "no offer shown");
             Assert.Equal(GameServer.PersonalOfferId, offers.ActiveOffer.Offer.offerId);
-            Assert.True(_session.Promotions.IsEnabled(GamePromotion.MultiplyXp));
+            Assert.True(_session.Promotions.IsEnabled((GamePromotion)GameServer.DayPromotion(now)));
         }
     }
 }
