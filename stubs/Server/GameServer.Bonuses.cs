@@ -20,7 +20,8 @@ namespace Renvatra.Stubs.Server
         public const string LuckySpinBonusType = "mgap_bonus";
         public const int MegaBonusAfter = 4;
         // values chosen where no file gives them: the golden spin's multiplier, the lotto's day (every fourth day, the
-        // client counts three days up to it), its balls' multipliers, the lucky spin's coins and reel multipliers, and the store's options for them (page * 10 + 1)
+        // client counts three days up to it), its balls' multipliers, the lucky spin's coins and reel multipliers, and
+        // the store's options for them (page * 10 + 1)
         public const int GoldenSpinMultiplier = 3;
         public const int LottoBonusEvery = 4;
         public static readonly double[] LottoMultipliers = { 1, 2, 3, 5, 10 };
