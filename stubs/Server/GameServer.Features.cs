@@ -15,6 +15,7 @@ namespace Renvatra.Stubs.Server
             { "PiggyBank", 78 }, { "PersonalOffers", 20 },
             { "CollectAllFunctionality", 133 }, { "GiftsCollectAll", 133 },
             { "Tournamania", 5 }, { "Tournaments", 5 },
+            { "Reminders", 4 }, { "Boosters", 154 }, { "InviteFriendsSendGiftsTriggers", 126 },
         };
 
         private string FeaturesAsked(Dictionary<string, string> request)

@@ -68,6 +68,10 @@ namespace Renvatra.Stubs.Server
             {
                 return PaymentPage(player, route.Substring("common/paymentPage/".Length).Split('/'), request);
             }
+            if (route == "common/v2/createTransaction" && BoosterTransaction(player, request) is string boosterTransaction)
+            {
+                return boosterTransaction;
+            }
             if (route == "common/v2/createTransaction")
             {
                 var optionId = (int)GetLong(request, "paymentOptionId");
@@ -130,6 +134,10 @@ namespace Renvatra.Stubs.Server
         private string PaymentPage(Player player, string[] parts, Dictionary<string, string> request)
         {
             var pageType = parts.Length > 0 && int.TryParse(parts[0], out var type) ? type : 0;
+            if (pageType == BoostersPage)
+            {
+                return BoosterOffers(player);
+            }
             if (pageType == BreakPiggyBankPage && (player.PiggyBankToken == null || Get(request, "token") != player.PiggyBankToken))
             {
                 return CommonError(UnknownPaymentOption);
@@ -188,6 +196,7 @@ namespace Renvatra.Stubs.Server
             transaction.Status = "OK";
             player.Balance += transaction.Coins(player);
             player.IsPayer = true;
+            AddBoughtBooster(player, transaction.PaymentOptionId);
             if (transaction.PaymentOptionId == PiggyBankOption)
             {
                 player.PiggyBank = 0;

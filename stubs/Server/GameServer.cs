@@ -264,6 +264,10 @@ namespace Renvatra.Stubs.Server
             {
                 return Contest(route.Substring("contests/".Length), request);
             }
+            if (IsGoodsRoute(route))
+            {
+                return Goods(route, request);
+            }
             if (request.ContainsKey("cmd"))
             {
                 return Main(request);
@@ -307,7 +311,9 @@ namespace Renvatra.Stubs.Server
                 // the lobby's load reads the machines cleaner's settings (MachinesCleanerSettings): off, two weeks
                 machines_cleaner = new { min_available_machines = 6, sticky_machines = new int[0], is_settings_enabled = false, expiration_period = "14:00:00" },
                 // the contests (TournamaniaService, the lobby's tournament popup): open to guests from level 1, the lists polled each minute
-                tournamania = new { available_in_sa = true, min_level = 1, arena_recheck_ms = 60000, arena_history_recheck_ms = 60000, after_contest_end_win_polling_ms = 5000 }
+                tournamania = new { available_in_sa = true, min_level = 1, arena_recheck_ms = 60000, arena_history_recheck_ms = 60000, after_contest_end_win_polling_ms = 5000 },
+                // a Facebook player's invite and send-gifts popups (FriendsAndGiftsTriggerSettings), each at most once a day. value chosen
+                invite_friends_send_gifts = new { invite_friends_trigger_cooldown = 24, send_gifts_trigger_cooldown = 24 }
             });
         }
 
@@ -417,7 +423,7 @@ namespace Renvatra.Stubs.Server
                     {
                         return Json(new { code = BonusNotReady, result = new { balance = player.Balance, bonusInfo = BonusInfo(player, now), bonusOperationStatus = "NOT_READY" } });
                     }
-                    var value = Player.HourlyBonus * player.Level;
+                    var value = Bonanza(player, Player.HourlyBonus * player.Level, now);
                     player.Balance += value;
                     player.NextBonusAt = now + Player.HourlyBonusPeriod;
                     return Json(new

@@ -8,9 +8,9 @@ namespace BRITEVEX.Shared.API.Model.Payments
         public string skuIds;
     }
 
-    public class BoostersDto : Dictionary<string, BoosterInfo>, IPlainResponse
+    public class BoostersDto : Dictionary<string, BoosterInfo>, SYDENOR.Common.Dal.Model.IPlainResponse
     {
-        public ServiceMessage ServiceMessage
+        public SYDENOR.Common.Dal.Model.ServiceMessage ServiceMessage
         {
             get { return null; }
         }
