@@ -310,7 +310,7 @@ namespace Renvatra.Stubs.Server
             }
             else
             {
-                value = Player.HourlyBonus * player.Level * (DayPromotion(now) == MultiplySpecialBonusPromotion ? PromotionMultiplier : 1);
+                value = Bonanza(player, Player.HourlyBonus * player.Level * (DayPromotion(now) == MultiplySpecialBonusPromotion ? PromotionMultiplier : 1), now);
                 state.Counter++;
             }
             player.Balance += value;

@@ -24,6 +24,7 @@ namespace Renvatra.Stubs.Server
             { "POCrossOutDiscount", 119 }, { "POCrossOutQuantity", 120 }, { "PersonalOfferBonusInfo", 120 },
             { "POCustomButtonText", 166 }, { "PersonalOfferAcceptNowButton", 166 }, { "PiggyBankCap", 79 }, { "LucyBonus", 90 },
             { "AutomaticGameRestore", 178 }, { "LightitoPacks", 303 }, { "MachinesCleaner", 7 },
+            { "Reminders", 4 }, { "Boosters", 154 }, { "InviteFriendsSendGiftsTriggers", 126 },
         };
 
         private string FeaturesAsked(Dictionary<string, string> request)
