@@ -28,9 +28,14 @@ namespace Renvatra.Start
         private readonly Instrumentation _instrumentation = new Instrumentation();
         private int _touchId;
 
-        public AppHost(string deviceRoot = null)
+        private readonly bool _ownServer;
+
+        // A server given is one a later start finds again (it is the giver's to stop).
+        public AppHost(string deviceRoot = null, GameServer server = null)
         {
             DeviceRoot = deviceRoot ?? Path.Combine(Path.GetTempPath(), "renvatra-start-" + Guid.NewGuid().ToString("N"));
+            Server = server;
+            _ownServer = server == null;
         }
 
         public string DeviceRoot { get; }
@@ -48,9 +53,12 @@ namespace Renvatra.Start
         /// <summary>Starts the server, the device, the application and its launcher activity (OnCreate, OnStart, OnResume).</summary>
         public void Start()
         {
-            Server = new GameServer().Start();
-            Server.Served += (path, status) => Console.WriteLine("[server] " + path + " -> " + status);
-            Console.WriteLine("[start] game server on " + Server.BaseUrl);
+            if (_ownServer)
+            {
+                Server = new GameServer().Start();
+                Server.Served += (path, status) => Console.WriteLine("[server] " + path + " -> " + status);
+                Console.WriteLine("[start] game server on " + Server.BaseUrl);
+            }
 
             Application.DeviceRoot = DeviceRoot;
             Directory.CreateDirectory(DeviceRoot);
@@ -217,7 +225,10 @@ namespace Renvatra.Start
             }
             finally
             {
-                Server?.Dispose();
+                if (_ownServer)
+                {
+                    Server?.Dispose();
+                }
             }
         }
     }

@@ -49,10 +49,11 @@ namespace Renvatra.Tests.Bootstrap
         {
         }
 
-        // A start on a device the test keeps (a later start finds what this one left: settings, downloads).
-        protected AppShell(string deviceRoot)
+        // A start on a device the test keeps (a later start finds what this one left: settings, downloads), and on a
+        // server the test keeps, if given.
+        protected AppShell(string deviceRoot, Renvatra.Stubs.Server.GameServer server = null)
         {
-            _host = new AppHost(deviceRoot);
+            _host = new AppHost(deviceRoot, server);
             _deviceKept = deviceRoot != null;
             global::Evtero.ContextMarshaller.Disabled = false;
             ForgetTheThreads();

@@ -45,9 +45,6 @@ namespace BRITEVEX.Shared.API
         private readonly SessionTrackingService _sessionTrackingService;
         private readonly SessionTrackingSettings _sessionTrackingSettings;
 
-        // The guest's login token from its device's registration.
-        private string _standaloneLoginToken;
-
         // The OneConnect user's login token from its OneConnect registration.
         private string _oneConnectLoginToken;
 
@@ -84,24 +81,24 @@ namespace BRITEVEX.Shared.API
             }
 
             var response = await MakeRequestSafe<UserServiceDto.RegisterResponse>(RegisterRpc(_deviceInfo.PlatformType), () => request, false).ConfigureAwait(false);
-            _standaloneLoginToken = response.Data.loginToken;
+            _appSettings.StandaloneLoginToken.Value = response.Data.loginToken;
             return new Response.UniformResponse<RegisterResponse>(new RegisterResponse(), response.ErrorCode);
         }
 
         public async Task<Response.UniformResponse<LoginResponse>> StandaloneLogin()
         {
-            if (_standaloneLoginToken == null)
+            if (_appSettings.StandaloneLoginToken.GetValueOrDefault() == null)
             {
                 throw new UserIsNotRegisteredException(LoginRpc.ToString());
             }
             try
             {
-                return await Login(_standaloneLoginToken, _deviceInfo.StandaloneClientType).ConfigureAwait(false);
+                return await Login(_appSettings.StandaloneLoginToken.Value, _deviceInfo.StandaloneClientType).ConfigureAwait(false);
             }
             catch (NoResponseException e) when (e.StatusCode == HttpStatusCode.Unauthorized)
             {
                 // The login service no longer knows the token: the device has to register again.
-                _standaloneLoginToken = null;
+                _appSettings.StandaloneLoginToken.Value = null;
                 throw new UserIsNotRegisteredException(LoginRpc.ToString());
             }
         }
@@ -132,13 +129,13 @@ namespace BRITEVEX.Shared.API
             {
                 return;
             }
-            if (_standaloneLoginToken == null)
+            if (_appSettings.StandaloneLoginToken.GetValueOrDefault() == null)
             {
                 throw new UserIsNotRegisteredException(MergeRpc.ToString());
             }
             await MakeRequestSafe<UserServiceDto.RegisterResponse>(MergeRpc, () => new MergeRequest
             {
-                loginToken = _standaloneLoginToken,
+                loginToken = _appSettings.StandaloneLoginToken.Value,
                 oneConnectAccessToken = oneConnectUserInfo.Token,
                 socialUserId = oneConnectSession.UserId
             }, false).ConfigureAwait(false);
@@ -148,7 +145,7 @@ namespace BRITEVEX.Shared.API
         // registrations answer the guest's account from then on.
         public async Task Merge(ServerSession socialSession, string accessToken, string snId)
         {
-            if (_standaloneLoginToken == null)
+            if (_appSettings.StandaloneLoginToken.GetValueOrDefault() == null)
             {
                 throw new UserIsNotRegisteredException(MergeRpc.ToString());
             }
@@ -160,7 +157,7 @@ namespace BRITEVEX.Shared.API
         {
             await MakeRequestSafe<UserServiceDto.RegisterResponse>(MergeRpc, () => new MergeRequest
             {
-                loginToken = _standaloneLoginToken,
+                loginToken = _appSettings.StandaloneLoginToken.Value,
                 facebookAccessToken = accessToken,
                 snId = snId,
                 socialUserId = socialUserId
@@ -172,7 +169,7 @@ namespace BRITEVEX.Shared.API
             string standaloneSessionId, string accessToken, string snId)
         {
             // no guest registered on this device to join (the merge route names the guest by its login token, not its user id)
-            if (_standaloneLoginToken == null)
+            if (_appSettings.StandaloneLoginToken.GetValueOrDefault() == null)
             {
                 return;
             }

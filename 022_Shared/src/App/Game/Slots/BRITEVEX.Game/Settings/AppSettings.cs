@@ -11,6 +11,7 @@ namespace BRITEVEX.Shared.Settings
         private readonly SettingProperty<long> _previousLoginDateTime;
         
         public readonly SettingProperty<string> Guid;
+        public readonly SettingProperty<string> StandaloneLoginToken;
         public readonly SettingProperty<string> Udid;
         public readonly SettingProperty<bool> HasSeenTournamaniaStandaloneIntroScreen;
         public readonly SettingProperty<string> CurrentServerUrl;
@@ -40,6 +41,7 @@ namespace BRITEVEX.Shared.Settings
             {
                 Guid.Value = System.Guid.NewGuid().ToString();
             }
+            StandaloneLoginToken = provider.GetProperty<string>("StandaloneLoginToken");
             Udid = provider.GetProperty<string>("Udid");
             HasSeenTournamaniaStandaloneIntroScreen = provider.GetProperty("HasSeenTournamaniaStandaloneIntroScreen", false);
             CurrentServerUrl = provider.GetProperty<string>("CurrentServerUrl");
