@@ -7,13 +7,13 @@ using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Model.Gifts;
 using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.Gifts.Facade;
-using SYDENOR.Common.SocialNetwork;
 using Xunit;
 
 namespace Renvatra.Tests.Store
 {
     // Gifts between the guest and a Facebook friend of another device (the friend's calls made here as its app makes them):
-    // sent (as GiftManager sends them) to the id the friend is known by, given back to the sender the coupon names, collected and paid, the inbox marked.
+    // sent as GiftManager sends them (the guest has no Facebook session for the app request) to the id the friend is known
+    // by, given back to the sender the coupon names, collected and paid, the inbox marked.
     [Collection("Android device")]
     public class GiftTests : LobbyShell
     {
@@ -39,7 +39,7 @@ namespace Renvatra.Tests.Store
             var gifts = _lobby.Resolve<GiftManager>();
             var api = _lobby.Resolve<LobbyApi>();
 
-            Run(() => api.SendGift(CouponType.Coins, (SocialNetworkUserInfo)null, new[] { "77" }));
+            Run(() => gifts.SendGift(CouponType.Coins, "77"));
             var received = Call("coupon/v2/user_coupons", new { }, friend)["data"]["data"].AsArray().Single();
             Call("coupon/v2/send_coupon_v2/Coins", new { receiverIds = new[] { (string)received["senderSnId"] }, groupId = 1 }, friend);
             var given = Run(() => api.GetGifts()).Data.Single();

@@ -94,9 +94,20 @@ namespace SYDENOR.Common.SocialNetwork
 			};
 		}
 
-		public Task<int> InviteFriendsAsync(string message, IEnumerable<string> requestTokens)
+		public async Task<int> InviteFriendsAsync(string message, IEnumerable<string> requestTokens)
 		{
-			return _facebook.SendAppRequest(message, requestTokens);
+			try
+			{
+				return await _facebook.SendAppRequest(message, requestTokens);
+			}
+			catch (FacebookUserCancelledException ex)
+			{
+				throw new SocialNetworkException("Facebook request cancelled", ex, SocialErrorType.Cancelled);
+			}
+			catch (FacebookException ex)
+			{
+				throw new SocialNetworkException("Facebook request failed", ex, SocialErrorType.NoAuth);
+			}
 		}
 
 		public async Task PostToWall(PostToWallMessage message, bool forcePermissionlessMode)
