@@ -37,15 +37,16 @@ namespace Renvatra.Stubs.Server
                     return CommonError(CouponUnknown);
                 }
                 _collectedGifts.Add(token);
+                player.GiftsCollectedAt.Add(Clock());
                 return CommonResult(CollectedInfo(gift));
             }
             var collected = player.Gifts.Where(g => !_collectedGifts.Contains(g.Token)).Take(GiftCollectLimit).ToList();
-            collected.ForEach(g => _collectedGifts.Add(g.Token));
+            collected.ForEach(g => { _collectedGifts.Add(g.Token); player.GiftsCollectedAt.Add(Clock()); });
             return CommonResult(new
             {
                 collectedCoupons = collected.Select(CollectedInfo).ToArray(),
                 data = collected.Select(g => new { couponId = g.Id, couponToken = g.Token, giftTypeId = g.Type, senderSnId = g.SenderId, status = 1 }).ToArray(),
-                collectData = new { todayCollected = collected.Count, sendLimit = GiftSendLimit, collectLimit = GiftCollectLimit, collectAllAvailable = false }
+                collectData = new { todayCollected = Today(player.GiftsCollectedAt, Clock()), sendLimit = GiftSendLimit, collectLimit = GiftCollectLimit, collectAllAvailable = false }
             });
         }
 

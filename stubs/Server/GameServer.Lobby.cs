@@ -13,6 +13,7 @@ namespace Renvatra.Stubs.Server
         public const long NoGiftReceivers = -40;
         public const int GiftSendLimit = 50;
         public const int GiftCollectLimit = 100;
+        public const long CouponSendLimitExceeded = 1008;
 
         // What a test reads of the server's state: the player a session belongs to, and its balance.
         public string UserIdOfSession(string sessionToken)
@@ -33,7 +34,7 @@ namespace Renvatra.Stubs.Server
 
         private static bool IsLobbyRoute(string route)
         {
-            return route.StartsWith("lobby/") || route.StartsWith("coupon/") || route.StartsWith("common/") || route.StartsWith("piggybank/") || route.StartsWith("offers/");
+            return route.StartsWith("lobby/") || route.StartsWith("coupon/") || route.StartsWith("common/") || route.StartsWith("piggybank/") || route.StartsWith("offers/") || route == "update_user_info";
         }
 
         private string Lobby(string route, Dictionary<string, string> request)
@@ -84,7 +85,7 @@ namespace Renvatra.Stubs.Server
                         senderFirstName = g.SenderFirstName,
                         senderLastName = g.SenderLastName
                     }).ToArray(),
-                    collectData = new { todayCollected = 0, sendLimit = GiftSendLimit, collectLimit = GiftCollectLimit, collectAllAvailable = player.Gifts.Count > 1 }
+                    collectData = new { todayCollected = Today(player.GiftsCollectedAt, now), sendLimit = GiftSendLimit, collectLimit = GiftCollectLimit, collectAllAvailable = player.Gifts.Count > 1 }
                 });
             }
             if (route.StartsWith("coupon/v2/send_coupon_v2/"))
@@ -94,6 +95,13 @@ namespace Renvatra.Stubs.Server
             if (IsGiftCollectRoute(route))
             {
                 return CollectGifts(player, route, request);
+            }
+            // the names a social player's profile gives (the load sends them after the user info)
+            if (route == "update_user_info")
+            {
+                player.FirstName = Get(request, "first_name");
+                player.LastName = Get(request, "last_name");
+                return CommonResult(null);
             }
             if (route == "lobby/gamesInfo")
             {
@@ -113,8 +121,13 @@ namespace Renvatra.Stubs.Server
             var receiverIds = Get(request, "receiverIds") is string ids && ids.StartsWith("[")
                 ? JsonNode.Parse(ids).AsArray().Select(n => n.ToString()).ToArray()
                 : new string[0];
+            var receivers = _players.Values.Where(p => p != sender && receiverIds.Contains(SnId(p))).ToList();
+            if (Today(sender.GiftsSentAt, now) + receivers.Count > GiftSendLimit)
+            {
+                return CommonError(CouponSendLimitExceeded);
+            }
             Player.Gift first = null;
-            foreach (var receiver in _players.Values.Where(p => p != sender && receiverIds.Contains(SnId(p))).ToList())
+            foreach (var receiver in receivers)
             {
                 var gift = new Player.Gift
                 {
@@ -127,10 +140,17 @@ namespace Renvatra.Stubs.Server
                     CreatedTs = new DateTimeOffset(now).ToUnixTimeSeconds()
                 };
                 receiver.Gifts.Add(gift);
+                sender.GiftsSentAt.Add(now);
                 receiver.AddMessage(_nextId++, 6, now);
                 first = first ?? gift;
             }
             return first == null ? CommonError(NoGiftReceivers) : CommonResult(new { couponId = first.Id, couponToken = first.Token });
+        }
+
+        // How many of the times fall on the server's day.
+        private static int Today(List<DateTime> times, DateTime now)
+        {
+            return times.Count(t => t.Date == now.Date);
         }
 
         // The id friends know a player by: its social id, or a guest's user id.

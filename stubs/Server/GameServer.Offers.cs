@@ -1,6 +1,6 @@
 // Stand-in for the game's servers, the personal offers and the promotions (LobbyApi's offers/ and lobby/activePromotions):
 // each player has one personal offer, triggered by its login and shown once; buying it is a store transaction of the
-// offer's coins (completed as the store's are). The day's promotion is double experience until the day's end.
+// offer's coins (completed as the store's are), once only. The day's promotion is double experience until the day's end.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,6 +16,7 @@ namespace Renvatra.Stubs.Server
         public static readonly TimeSpan PersonalOfferDuration = TimeSpan.FromHours(1);
         public const int UserLoginTrigger = 3;
         public const int MultiplyXpPromotion = 1;
+        public const int PersonalOfferLimit = 1;
 
         private string Offers(Player player, string route)
         {
@@ -37,8 +38,8 @@ namespace Renvatra.Stubs.Server
                                 mobileProductID = PersonalOfferProduct,
                                 offerTriggersTypeId = new[] { new { triggerType = new { triggerType = UserLoginTrigger }, value = 0 } },
                                 filters = new object[0],
-                                maxTransactionNumber = 1,
-                                currentTransactionCount = 0
+                                maxTransactionNumber = PersonalOfferLimit,
+                                currentTransactionCount = OfferPurchases(player)
                             }
                         }
                     });
@@ -54,12 +55,17 @@ namespace Renvatra.Stubs.Server
                         offerId = PersonalOfferId,
                         timeToFinishInSeconds = (long)PersonalOfferDuration.TotalSeconds,
                         creationTime = new DateTimeOffset(now).ToUnixTimeSeconds(),
-                        maxTransactionCount = 1,
-                        currentTransactionCount = 0,
+                        maxTransactionCount = PersonalOfferLimit,
+                        currentTransactionCount = OfferPurchases(player),
                         isForced = 0,
                         userOfferTriggerTypes = new[] { new { triggerType = new { triggerType = UserLoginTrigger }, value = 0 } }
                     });
                 case "offers/purchase":
+                    // past the offer's limit no transaction is made (the client reads a tran_id of 0 as refused)
+                    if (OfferPurchases(player) >= PersonalOfferLimit)
+                    {
+                        return CommonResult(new { tran_id = 0L });
+                    }
                     var transaction = NewTransaction(player, 0, PersonalOfferProduct, PersonalOfferCost, p => PersonalOfferCoins);
                     return CommonResult(new { tran_id = long.Parse(transaction.Ticket) });
                 case "lobby/activePromotions":
@@ -79,6 +85,12 @@ namespace Renvatra.Stubs.Server
                 default:
                     return null;
             }
+        }
+
+        // The player's completed purchases of its personal offer.
+        private int OfferPurchases(Player player)
+        {
+            return _transactions.Values.Count(t => t.UserId == player.UserId && t.Product == PersonalOfferProduct && t.Status == "OK");
         }
     }
 }

@@ -114,7 +114,8 @@ namespace Renvatra.Stubs.Server
             }
             if (route == "piggybank/paymentToken")
             {
-                player.PiggyBankToken = NewToken();
+                // an empty piggy has no break to sell: no token, so neither its page nor its transaction is given
+                player.PiggyBankToken = player.PiggyBank > 0 ? NewToken() : null;
                 return CommonResult(new { token = player.PiggyBankToken });
             }
             if (route == "piggybank/popupShown")

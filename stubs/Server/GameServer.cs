@@ -389,8 +389,9 @@ namespace Renvatra.Stubs.Server
                 balance = player.Balance,
                 experience = player.Experience,
                 level = player.Level,
-                first_name = "Guest",
-                last_name = player.UserId,
+                // a guest gives no names: "Guest" (value chosen)
+                first_name = player.FirstName ?? "Guest",
+                last_name = player.LastName ?? string.Empty,
                 next_level_experience = player.NextLevelExperience,
                 prev_level_experience = player.PreviousLevelExperience,
                 is_payer = player.IsPayer

@@ -30,12 +30,18 @@ namespace Renvatra.Stubs.Server
         public readonly List<Message> Messages = new List<Message>();
         public long LastSeenMessageId;
         public readonly List<Gift> Gifts = new List<Gift>();
+        // when each gift was collected and sent (the coupon service's counts of the day)
+        public readonly List<DateTime> GiftsCollectedAt = new List<DateTime>();
+        public readonly List<DateTime> GiftsSentAt = new List<DateTime>();
 
         // A new player's coins are its welcome bonus (the first login names them); the social id its Facebook
-        // registration or merge names (what friends send gifts to); the store's, the reminders' and the offers' state.
+        // registration or merge names (what friends send gifts to), and the names its profile gives; the store's, the
+        // reminders' and the offers' state.
         public const double WelcomeCoins = StartBalance;
         public double WelcomeBonus;
         public string SocialId;
+        public string FirstName;
+        public string LastName;
         public bool IsPayer;
         public long? LastReminderTs;
         public string PiggyBankToken;

@@ -1,12 +1,15 @@
 using Autofac;
 using BRITEVEX.Shared.API.Model.Lobby.Promotions;
+using BRITEVEX.Shared.Payments.Model;
+using BRITEVEX.Shared.Payments.Service;
 using BRITEVEX.Shared.PersonalOffers.Service;
+using Com.Android.Vending.Billing;
 using Renvatra.Stubs.Server;
 using Xunit;
 
 namespace Renvatra.Tests.Store
 {
-    // The lobby's load gives the player its personal offer (shown once, on its login) and the day's promotions.
+    // The lobby's load gives the player its personal offer (shown once, on its login, bought once) and the day's promotions.
     [Collection("Android device")]
     public class OfferTests : LobbyShell
     {
@@ -19,6 +22,30 @@ namespace Renvatra.Tests.Store
             Assert.True(RunThrough(() => offers.ActiveOffer != null), "no offer shown");
             Assert.Equal(GameServer.PersonalOfferId, offers.ActiveOffer.Offer.offerId);
             Assert.True(_session.Promotions.IsEnabled(GamePromotion.MultiplyXp));
+        }
+
+        [Fact]
+        public void The_once_only_offer_bought_and_paid_is_refused_the_second_time()
+        {
+            PlayStore.Reset();
+            LoadTheLobby();
+            var offers = _lobby.Resolve<PersonalOffersService>();
+            Assert.True(RunThrough(() => offers.ActiveOffer != null), "no offer shown");
+            var offer = offers.ActiveOffer.Offer;
+            PlayStore.AddProduct(offer.mobileProductID, "inapp", "$" + offer.offerCoinsCost, "Offer");
+            var system = _lobby.Resolve<PaymentSystem>();
+            // bought as BuyPersonalOfferController buys it, the store paid each time
+            PaymentFlowStatus Buy()
+            {
+                PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
+                return Run(() => _lobby.Resolve<PaymentFlow>().Buy(PaymentType.PersonalOffer, offer.mobileProductID, offer.offerCoinsCost,
+                    () => system.CreateTransactionFromOffer(offer.offerId, offer.mobileProductID, offer.offerCoinsCost))).Status;
+            }
+
+            Assert.Equal(PaymentFlowStatus.Completed, Buy());
+            var bought = _host.Server.BalanceOf(UserId);
+            Assert.Equal(PaymentFlowStatus.CreateTransactionFailed, Buy());
+            Assert.Equal(bought, _host.Server.BalanceOf(UserId));
         }
     }
 }

@@ -10,7 +10,7 @@ using Xunit;
 namespace Renvatra.Tests.Store
 {
     // The piggy bank: a share of each bet fills it, and breaking it (as BuyBreakPiggyBankController buys it, with the
-    // piggy's payment token) pays the piggy into the balance.
+    // piggy's payment token) pays the piggy into the balance; an empty one is not for sale.
     [Collection("Android device")]
     public class PiggyBankTests : LobbyShell
     {
@@ -40,6 +40,14 @@ namespace Renvatra.Tests.Store
             Assert.Equal(PaymentFlowStatus.Completed, result.Status);
             Assert.Equal(before + filled, _host.Server.BalanceOf(UserId));
             Assert.Equal(0, _session.PiggyBank.Balance);
+        }
+
+        [Fact]
+        public void An_empty_piggy_bank_has_no_break_to_buy()
+        {
+            LoadTheLobby();
+
+            Assert.Null(Run(() => _lobby.Resolve<PaymentSystem>().GetPaymentPageForPiggy(null, CancellationToken.None)));
         }
     }
 }
