@@ -4,7 +4,7 @@ namespace RemoteResources
     public static class RemoteResourcesConfig
     {
         /// <summary>A failed download leaves the queue and raises DownloadFailed instead of being retried after a pause.</summary>
-        public static bool FailDownloadOnError = true;
+        public static bool FailDownloadOnError = false;
 
         /// <summary>A bundle that may not download in the current mode is cancelled instead of delayed.</summary>
         public static bool CancelDownloadsInLimitedMode = false;
