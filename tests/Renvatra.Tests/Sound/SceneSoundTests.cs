@@ -16,7 +16,8 @@ using Xunit;
 
 namespace Renvatra.Tests.Sound
 {
-    // A scene's sound object as the app's content managers build it, playing through Evtero's voices into the device's audio output.
+    // A scene's sound object as the app's content managers build it, playing through Evtero's voices into the device's audio output
+    // (Sound/tone.ogg: a 440 Hz tone made with vorbis-tools' oggenc).
     [Collection("Android device")]
     public class SceneSoundTests : AppShell
     {
@@ -30,17 +31,19 @@ namespace Renvatra.Tests.Sound
         }
 
         // The piggy bank's shake as a scene holds it: a sound effect object and its sound, in a content folder of the app's resources.
-        private SoundEffectSceneObject LoadShake()
+        // Its sound is the Ogg Vorbis file given, decoded by the platform's decoder; else 1600 bytes of raw PCM.
+        private SoundEffectSceneObject LoadShake(byte[] ogg = null)
         {
             var resources = BuildContainer().Resolve<ResourceManager>();
-            MediaProviders.Of(_game.Platform).Register(typeof(IAudioDecoderProvider), new RawPcmDecoder());
+            if (ogg == null)
+                MediaProviders.Of(_game.Platform).Register(typeof(IAudioDecoderProvider), new RawPcmDecoder());
             Directory.CreateDirectory(_folder);
             using (var zip = System.IO.Compression.ZipFile.Open(Path.Combine(_folder, "package.zip"), ZipArchiveMode.Create))
             {
                 using (var scene = new StreamWriter(zip.CreateEntry("shake.object").Open(), Encoding.UTF8))
                     scene.Write("{ \"root\": { \"type\": \"SoundEffectSceneObject\", \"properties\": { \"SoundName\": \"shake.ogg\", \"Loop\": true, \"Volume\": 0.5 } } }");
                 using (var sound = zip.CreateEntry("shake.ogg").Open())
-                    sound.Write(new byte[1600], 0, 1600);
+                    sound.Write(ogg ?? new byte[1600]);
             }
             resources.AddExternalResourcesAs(new FileStorage(_folder), "PiggyShake");
             return (SoundEffectSceneObject)resources.GetContentManagerUnsafe("PiggyShake").Load<SceneObject>("shake.object");
@@ -71,6 +74,21 @@ namespace Renvatra.Tests.Sound
             _game.Platform.AudioDevice.MasteringVoice.Volume = 1f;
             Assert.True(Plays(shake), "the sound did not play out");
             Assert.Equal(before + 1600, AudioTrack.WrittenBytes);
+        }
+
+        [Fact]
+        public void An_ogg_vorbis_sound_plays_its_decoded_pcm_into_the_device()
+        {
+            var ogg = new MemoryStream();
+            using (var tone = typeof(SceneSoundTests).Assembly.GetManifestResourceStream("Renvatra.Tests.Sound.tone.ogg"))
+                tone.CopyTo(ogg);
+            var shake = LoadShake(ogg.ToArray());
+            shake.Loop = false;
+            shake.Initialize();
+            var before = AudioTrack.WrittenBytes;
+
+            Assert.True(Plays(shake), "the sound did not play out");
+            Assert.Equal(before + 1600, AudioTrack.WrittenBytes); // the tone: 0.1 s of 8 kHz mono 16-bit PCM
         }
 
         // Plays the sound through and tells whether its end was reached (told on the game thread).
