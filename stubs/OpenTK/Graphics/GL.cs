@@ -1,6 +1,6 @@
 // Stand-in for OpenTK.Graphics.ES20.GL (OpenTK-1.0): the OpenGL ES 2.0 calls of Evtero's renderer. It hands
-// out object names, keeps what is bound (buffers, textures per unit, framebuffer, program) and which programs
-// linked, and draws no pixels.
+// out object names, keeps what is bound (buffers, textures per unit, framebuffer, program), which programs
+// linked and how many triangles were drawn, and draws no pixels.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -184,7 +184,19 @@ namespace OpenTK.Graphics.ES20
         public static void StencilMask(int mask) { }
         public static void StencilOp(All fail, All zfail, All zpass) { }
 
-        public static void DrawArrays(All mode, int first, int count) { }
-        public static void DrawElements(All mode, int count, All type, IntPtr indices) { }
+        // The triangles the draw calls were given, counted per thread (a context is current on one thread): a triangle
+        // list's vertices or indices, three a triangle.
+        [ThreadStatic] private static long _trianglesDrawn;
+
+        public static long TrianglesDrawn => _trianglesDrawn;
+
+        public static void DrawArrays(All mode, int first, int count) { Drawn(mode, count); }
+        public static void DrawElements(All mode, int count, All type, IntPtr indices) { Drawn(mode, count); }
+
+        private static void Drawn(All mode, int count)
+        {
+            if (mode == All.Triangles)
+                _trianglesDrawn += count / 3;
+        }
     }
 }

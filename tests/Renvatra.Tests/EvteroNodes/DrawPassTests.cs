@@ -3,6 +3,7 @@ using Evtero;
 using Evtero.Graphics;
 using Evtero.Scene.V3;
 using Evtero.Sprite;
+using OpenTK.Graphics.ES20;
 using Xunit;
 
 namespace Renvatra.Tests.EvteroNodes
@@ -45,7 +46,7 @@ namespace Renvatra.Tests.EvteroNodes
         }
 
         [Fact]
-        public void A_sprite_node_draws_its_frame_through_the_sprite_batch_into_the_gl_stand_in()
+        public void A_sprite_node_draws_its_frame_as_one_quad_of_two_triangles()
         {
             var host = new NodeTestGame();
             var device = host.Game.GraphicsDevice;
@@ -56,12 +57,14 @@ namespace Renvatra.Tests.EvteroNodes
             root.AddChild(sprite);
             host.Game.AddComponent(root);
 
+            var before = GL.TrianglesDrawn;
             host.Frame();
-            var withoutTheSprite = device.Info.DrawCallsCount;
+            var withoutTheSprite = GL.TrianglesDrawn - before;
             sprite.Hidden = false;
+            before = GL.TrianglesDrawn;
             host.Frame();
 
-            Assert.True(device.Info.DrawCallsCount > withoutTheSprite, "the sprite node drew nothing"); // the counts are the frame's
+            Assert.Equal(withoutTheSprite + 2, GL.TrianglesDrawn - before);
         }
     }
 }

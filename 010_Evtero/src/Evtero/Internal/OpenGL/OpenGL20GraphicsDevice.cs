@@ -223,7 +223,7 @@ namespace Evtero.Internal.OpenGL
 		{
 			GL.BindBuffer(All.ArrayBuffer, 0);
 			ApplyState(description, IntPtr.Add(vertexData, startVertex * description.Stride));
-			GL.DrawArrays(All.Triangles, 0, primitiveCount * 3);
+			GL.DrawArrays(All.Triangles, 0, primitiveCount);
 			CountDraw(primitiveCount);
 		}
 
@@ -251,7 +251,7 @@ namespace Evtero.Internal.OpenGL
 				throw new InvalidOperationException("No index buffer set");
 
 			GL.BindBuffer(All.ElementArrayBuffer, indices.IndexBufferId);
-			GL.DrawElements(All.Triangles, primitiveCount * 3, indices.ElementType, (IntPtr)(startIndex * indices.ElementSize));
+			GL.DrawElements(All.Triangles, primitiveCount, indices.ElementType, (IntPtr)(startIndex * indices.ElementSize));
 			CountDraw(primitiveCount);
 		}
 
