@@ -48,19 +48,16 @@ namespace Renvatra.Tests.Login
             var api = new AuthenticationApi(manager, new AppSettings(settings), new AuthenticationApiTests.IdService(), device, null,
                 new SessionTrackingService(new SessionTrackingParameters(settings), new SessionEventAggregator(), new RootEventAggregator()),
                 new SessionTrackingSettings(config));
-            var lobby = new LobbyRawApi(manager, device);
-            Func<string, Task<string>> accountOf = async session =>
-                (await lobby.GetUserInfo(ServerSession.CreateStandalone("0", session, device.StandaloneClientType))).last_name;
 
             await Assert.ThrowsAsync<UserIsNotRegisteredException>(() => api.Merge(ServerSession.CreateSocial("0", "s", "fb-1", device.SocialNetworkClientType), "token-1", "fb-1"));
             await api.StandaloneRegister();
-            var guest = await accountOf((await api.StandaloneLogin()).Data.session_id);
+            var guest = (await api.StandaloneLogin()).Data.user_id;
             var social = await api.SocialLogin("fb-1", "token-1");
-            Assert.NotEqual(guest, await accountOf(social.Data.session_id));
+            Assert.NotEqual(guest, social.Data.user_id);
 
             await api.Merge(ServerSession.CreateSocial("0", social.Data.session_id, "fb-1", device.SocialNetworkClientType), "token-1", "fb-1");
 
-            Assert.Equal(guest, await accountOf((await api.SocialLogin("fb-1", "token-1")).Data.session_id));
+            Assert.Equal(guest, (await api.SocialLogin("fb-1", "token-1")).Data.user_id);
         }
     }
 }
