@@ -40,8 +40,6 @@ namespace BRITEVEX.Shared.API
         private readonly SessionTrackingService _sessionTrackingService;
         private readonly SessionTrackingSettings _sessionTrackingSettings;
 
-        private string _standaloneLoginToken;
-
         private string _oneConnectLoginToken;
 
         public AuthenticationApi(ApiRequestManager apiRequestManager, AppSettings appSettings, IIdService idService, IDeviceInfo deviceInfo,
@@ -77,23 +75,23 @@ namespace BRITEVEX.Shared.API
             }
 
             var response = await MakeRequestSafe<UserServiceDto.RegisterResponse>(RegisterRpc(_deviceInfo.PlatformType), () => request, false).ConfigureAwait(false);
-            _standaloneLoginToken = response.Data.loginToken;
+            _appSettings.StandaloneLoginToken.Value = response.Data.loginToken;
             return new Response.UniformResponse<RegisterResponse>(new RegisterResponse(), response.ErrorCode);
         }
 
         public async Task<Response.UniformResponse<LoginResponse>> StandaloneLogin()
         {
-            if (_standaloneLoginToken == null)
+            if (_appSettings.StandaloneLoginToken.GetValueOrDefault() == null)
             {
                 throw new UserIsNotRegisteredException(LoginRpc.ToString());
             }
             try
             {
-                return await Login(_standaloneLoginToken, _deviceInfo.StandaloneClientType).ConfigureAwait(false);
+                return await Login(_appSettings.StandaloneLoginToken.Value, _deviceInfo.StandaloneClientType).ConfigureAwait(false);
             }
             catch (NoResponseException e) when (e.StatusCode == HttpStatusCode.Unauthorized)
             {
-                _standaloneLoginToken = null;
+                _appSettings.StandaloneLoginToken.Value = null;
                 throw new UserIsNotRegisteredException(LoginRpc.ToString());
             }
         }
@@ -121,13 +119,13 @@ namespace BRITEVEX.Shared.API
             {
                 return;
             }
-            if (_standaloneLoginToken == null)
+            if (_appSettings.StandaloneLoginToken.GetValueOrDefault() == null)
             {
                 throw new UserIsNotRegisteredException(MergeRpc.ToString());
             }
             await MakeRequestSafe<UserServiceDto.RegisterResponse>(MergeRpc, () => new MergeRequest
             {
-                loginToken = _standaloneLoginToken,
+                loginToken = _appSettings.StandaloneLoginToken.Value,
                 oneConnectAccessToken = oneConnectUserInfo.Token,
                 socialUserId = oneConnectSession.UserId
             }, false).ConfigureAwait(false);
@@ -135,7 +133,7 @@ namespace BRITEVEX.Shared.API
 
         public async Task Merge(ServerSession socialSession, string accessToken, string snId)
         {
-            if (_standaloneLoginToken == null)
+            if (_appSettings.StandaloneLoginToken.GetValueOrDefault() == null)
             {
                 throw new UserIsNotRegisteredException(MergeRpc.ToString());
             }
@@ -146,7 +144,7 @@ namespace BRITEVEX.Shared.API
         {
             await MakeRequestSafe<UserServiceDto.RegisterResponse>(MergeRpc, () => new MergeRequest
             {
-                loginToken = _standaloneLoginToken,
+                loginToken = _appSettings.StandaloneLoginToken.Value,
                 facebookAccessToken = accessToken,
                 snId = snId,
                 socialUserId = socialUserId
@@ -156,7 +154,7 @@ namespace BRITEVEX.Shared.API
         public async Task MergeStandaloneWithFacebook(SYDENOR.Common.Model.ServerSession socialSession, string standaloneUserId,
             string standaloneSessionId, string accessToken, string snId)
         {
-            if (_standaloneLoginToken == null)
+            if (_appSettings.StandaloneLoginToken.GetValueOrDefault() == null)
             {
                 return;
             }
