@@ -15,6 +15,8 @@ namespace Renvatra.Stubs.Server
             { "PiggyBank", 78 }, { "PersonalOffers", 20 },
             { "CollectAllFunctionality", 133 }, { "GiftsCollectAll", 133 },
             { "Tournamania", 5 }, { "Tournaments", 5 },
+            { "Loyalty", 2 }, { "BuyUnlockMachine", 13 },
+            { "SlotoClassic", 6 }, { "SlotoClassicRoom", 6 }, { "ClassicRoom", 76 }, { "FeatureClassicRoom", 76 },
         };
 
         private string FeaturesAsked(Dictionary<string, string> request)

@@ -97,13 +97,17 @@ namespace Renvatra.Stubs.Server
             }
             if (route == "lobby/gamesInfo")
             {
-                return GamesInfo();
+                return GamesInfo(player);
+            }
+            if (route == "lobby/v4/SlotoClassicInfo")
+            {
+                return SlotoClassicInfo(player, request);
             }
             if (route == "lobby/v2/features")
             {
                 return FeaturesAsked(request);
             }
-            return Store(player, route, request) ?? CommonError(UnknownCommand);
+            return TierRoutes(player, route, request) ?? Store(player, route, request) ?? CommonError(UnknownCommand);
         }
 
         // A gift to each receiver the server knows (each gets it in its gifts and a message in its inbox).

@@ -1,6 +1,7 @@
 // Stand-in for the game's servers, what the login answers beside the session: the welcome bonus of a new player's first
-// login, and the registration reminder's settings (whether the player is joined to a social account, the reminders'
-// cool-downs in minutes, the last reminder's time, which UPDATE_REMINDER_TS sets).
+// login (and the status bonus its tier adds), the registration reminder's settings (whether the player is joined to a
+// social account, the reminders' cool-downs in minutes, the last reminder's time, which UPDATE_REMINDER_TS sets) and
+// the TRS state (GameServer.Tiers.cs).
 using System;
 
 namespace Renvatra.Stubs.Server
@@ -15,6 +16,8 @@ namespace Renvatra.Stubs.Server
         {
             var welcomeBonus = player.WelcomeBonus;
             player.WelcomeBonus = 0;
+            var statusBonus = StatusBonus(player, welcomeBonus);
+            player.Balance += statusBonus;
             return Json(new
             {
                 sessionToken = player.SessionToken,
@@ -24,7 +27,11 @@ namespace Renvatra.Stubs.Server
                 cool_down = ReminderCoolDownMinutes,
                 last_reminder_ts = player.LastReminderTs,
                 the_new_user_cool_down = NewUserReminderCoolDownMinutes,
-                the_new_user_up_to_days = NewUserDays
+                the_new_user_up_to_days = NewUserDays,
+                trs_state = true,
+                session_type = RegularSession,
+                user_registration_state = RegistrationState,
+                status_bonus = statusBonus
             });
         }
 

@@ -41,6 +41,8 @@ namespace Renvatra.Stubs.Server
             public double Cost;
             // the coins it adds (the piggy bank's break adds the piggy as it is then)
             public Func<Player, double> Coins;
+            // what else it gives (a machine's unlock)
+            public Action<Player> Provide;
             public string Status;
         }
 
@@ -71,6 +73,10 @@ namespace Renvatra.Stubs.Server
             if (route == "common/v2/createTransaction")
             {
                 var optionId = (int)GetLong(request, "paymentOptionId");
+                if (IsUnlockOption(optionId))
+                {
+                    return UnlockTransaction(player, optionId, request);
+                }
                 if (!PaymentOptions.ContainsKey(optionId) || optionId == PiggyBankOption && (player.PiggyBankToken == null || Get(request, "token") != player.PiggyBankToken))
                 {
                     return CommonError(UnknownPaymentOption);
@@ -130,6 +136,10 @@ namespace Renvatra.Stubs.Server
         private string PaymentPage(Player player, string[] parts, Dictionary<string, string> request)
         {
             var pageType = parts.Length > 0 && int.TryParse(parts[0], out var type) ? type : 0;
+            if (pageType == UnlockMachinePage)
+            {
+                return UnlockMachinePageAnswer(player);
+            }
             if (pageType == BreakPiggyBankPage && (player.PiggyBankToken == null || Get(request, "token") != player.PiggyBankToken))
             {
                 return CommonError(UnknownPaymentOption);
@@ -187,7 +197,9 @@ namespace Renvatra.Stubs.Server
             }
             transaction.Status = "OK";
             player.Balance += transaction.Coins(player);
+            transaction.Provide?.Invoke(player);
             player.IsPayer = true;
+            player.LoyaltyPoints += transaction.Cost * LoyaltyPointsPerDollar;
             if (transaction.PaymentOptionId == PiggyBankOption)
             {
                 player.PiggyBank = 0;

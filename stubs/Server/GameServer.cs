@@ -320,7 +320,7 @@ namespace Renvatra.Stubs.Server
             var player = Find(p => p.DeviceKey == deviceKey || p.SocialKey == deviceKey || snId != null && p.SocialId == snId);
             if (player == null)
             {
-                player = new Player { UserId = (_nextUserId++).ToString(), DeviceKey = deviceKey, SocialId = snId, NextBonusAt = Clock(), WelcomeBonus = Player.WelcomeCoins };
+                player = new Player { UserId = (_nextUserId++).ToString(), DeviceKey = deviceKey, SocialId = snId, NextBonusAt = Clock(), RegisteredAt = Clock(), WelcomeBonus = Player.WelcomeCoins };
                 player.AddMessage(1, 1, Clock());
                 _players[player.UserId] = player;
             }

@@ -1,0 +1,61 @@
+// Stand-in for the game's servers, the machines a player pays to unlock: payment page 3 offers the unlock of each
+// machine that supports it and that the player's level has not opened yet; a completed purchase opens the machine for
+// the player (lobby/gamesInfo's pay_to_unlock_status).
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Renvatra.Stubs.Server
+{
+    public partial class GameServer
+    {
+        public const int UnlockMachinePage = 3;
+        // values chosen: no file of the first commit gives them (an unlock's option id is this plus the machine's id; its price)
+        public const int UnlockOptionBase = 1000;
+        public const double UnlockMachineCost = 4.99;
+
+        public static string UnlockProduct(int gameId)
+        {
+            return "unlock_machine_" + gameId;
+        }
+
+        private static bool IsUnlockOption(int optionId)
+        {
+            return optionId > UnlockOptionBase && IsPayToUnlock(optionId - UnlockOptionBase);
+        }
+
+        private string UnlockMachinePageAnswer(Player player)
+        {
+            var machines = Machines.Where((id, i) => IsPayToUnlock(id) && MachineLevel(i + 1) > player.Level && !player.UnlockedMachines.Contains(id));
+            return CommonResult(new
+            {
+                paymentPageType = UnlockMachinePage,
+                paymentPageHash = UnlockMachinePage + ":" + player.UserId,
+                paymentPage = new
+                {
+                    pageId = UnlockMachinePage,
+                    status = "ACTIVE",
+                    options = machines.Select(id => new
+                    {
+                        optionId = UnlockOptionBase + id,
+                        quantity = 0,
+                        basicCoins = 0,
+                        cost = UnlockMachineCost,
+                        mobileProductName = UnlockProduct(id),
+                        skuData = new { id = UnlockOptionBase + id, name = UnlockProduct(id), pageType = UnlockMachinePage.ToString(), data = new { gameId = id, gameSubId = id } },
+                        defaultOption = false
+                    }).ToArray()
+                }
+            });
+        }
+
+        private string UnlockTransaction(Player player, int optionId, Dictionary<string, string> request)
+        {
+            var gameId = optionId - UnlockOptionBase;
+            var transaction = NewTransaction(player, optionId, UnlockProduct(gameId), UnlockMachineCost, p => 0);
+            transaction.Provide = p => p.UnlockedMachines.Add(gameId);
+            transaction.PaymentPageId = (int)GetLong(request, "paymentPageId");
+            transaction.SourceTypeId = (int)GetLong(request, "transactionSource");
+            return CommonResult(TransactionStatus(transaction, "OK"));
+        }
+    }
+}
