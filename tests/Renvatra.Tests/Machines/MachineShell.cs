@@ -80,6 +80,8 @@ namespace Renvatra.Tests.Machines
 
         protected ILifetimeScope GameScope => (ILifetimeScope)Field("_gameScope").GetValue(_root);
 
+        protected ContainerNode RootScene => (ContainerNode)Field("_rootScene").GetValue(_root);
+
         // The root's next step after its loading overlay (which a blank scene stops): MachineGameController built in the
         // game scope, onto the root's scene.
         protected MachineGameController BuildMachine(ILifetimeScope gameScope, GameModel game)
@@ -87,7 +89,7 @@ namespace Renvatra.Tests.Machines
             var build = Authenticated.Resolve<ControllerFactory>().CreateEx<MachineGameController>(gameScope)
                 .Set(c => c.GameInfo = game)
                 .Set(c => c.ContestId = -1)
-                .WithCanvas((ContainerNode)Field("_rootScene").GetValue(_root))
+                .WithCanvas(RootScene)
                 .BuildAsync();
             Assert.True(RunUntil(() => build.IsCompleted), "the machine was not built in time");
             return build.GetAwaiter().GetResult();

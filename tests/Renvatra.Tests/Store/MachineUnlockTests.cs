@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using Autofac;
+using BRITEVEX.Shared.API;
+using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Shared.Payments.Model;
+using BRITEVEX.Shared.Payments.Service;
+using Com.Android.Vending.Billing;
+using Renvatra.Stubs.Server;
+using Xunit;
+
+namespace Renvatra.Tests.Store
+{
+    // A machine above the player's level bought open as BuyMachineUnlockController buys it (payment page 3's option for the
+    // machine, PaymentFlow with Google Play's purchase): the lobby's next machine list has it open by the purchase.
+    [Collection("Android device")]
+    public class MachineUnlockTests : LobbyShell
+    {
+        [Fact]
+        public void A_locked_machine_the_player_paid_to_unlock_is_open_in_the_next_machine_list()
+        {
+            PlayStore.Reset();
+            LoadTheLobby();
+            var game = _session.Games.All[10];
+            Assert.True(game.IsPayToUnlock);
+            Assert.False(game.IsUnlocked(_session.UserInfo.level, BRITEVEX.Shared.Loyalty.LoyaltyStatus.Bronze));
+            var system = _lobby.Resolve<PaymentSystem>();
+            var page = Run(() => system.GetPaymentPage<GameData>(PaymentPageType.UnlockMachine, new KeyValuePair<string, string>[0]));
+            var option = page.options.Find(o => o.skuData.data.gameSubId == game.GameId);
+            PlayStore.AddProduct(option.mobileProductName, "inapp", "$" + option.cost, "Unlock");
+            PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
+
+            var result = Run(() => _lobby.Resolve<PaymentFlow>().Buy(PaymentType.UnlockMachine, option.mobileProductName, option.cost,
+                () => system.CreateTransaction(PaymentType.UnlockMachine, option.mobileProductName, option.cost, page.pageId, option.optionId, TransactionSourceType.BuyMachineUnlockDialog)));
+
+            Assert.Equal(PaymentFlowStatus.Completed, result.Status);
+            var games = _lobby.Resolve<GamesRepository.Factory>()(Run(() => _lobby.Resolve<LobbyApi>().GetGamesInfo()), _session.Features, _session.UserInfo, _session.LoginMode);
+            Assert.True(games[game.GameId].IsUnlockedByPay);
+            Assert.False(games[game.GameId].IsPayToUnlock);
+            Assert.False(games[game.GameId].IsLocked);
+        }
+    }
+}

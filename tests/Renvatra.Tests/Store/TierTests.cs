@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using Autofac;
+using BRITEVEX.Shared.Loyalty;
+using BRITEVEX.Shared.Payments.Model;
+using BRITEVEX.Shared.Payments.Service;
+using Com.Android.Vending.Billing;
+using Renvatra.Stubs.Server;
+using Xunit;
+
+namespace Renvatra.Tests.Store
+{
+    // The player's loyalty tier as the lobby's LoyaltyService reads it (lobby/tier/userInfo, lobby/tierv2/info): a new player
+    // starts at the lowest tier, a purchase's points raise it, and a machine opened by tier opens for the new tier.
+    [Collection("Android device")]
+    public class TierTests : LobbyShell
+    {
+        [Fact]
+        public void A_purchase_raises_the_players_tier_which_opens_the_machines_of_that_tier()
+        {
+            PlayStore.Reset();
+            LoadTheLobby();
+            var loyalty = _lobby.Resolve<LoyaltyService>();
+            var byTier = _session.Games.All[GameServer.TierMachinesEvery - 1];
+            Assert.False(loyalty.IsTierFake);
+            Assert.Equal(LoyaltyStatus.Bronze, loyalty.SocialStatus);
+            Assert.False(byTier.IsUnlocked(_session.UserInfo.level, loyalty.SocialStatus));
+            var system = _lobby.Resolve<PaymentSystem>();
+            var page = Run(() => system.GetPaymentPage<string>(PaymentPageType.Coins, new KeyValuePair<string, string>[0]));
+            var option = page.options[5];
+            PlayStore.AddProduct(option.mobileProductName, "inapp", "$" + option.cost, "Coins");
+            PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
+            Run(() => _lobby.Resolve<PaymentFlow>().Buy(PaymentType.Coins, option.mobileProductName, option.cost,
+                () => system.CreateTransaction(PaymentType.Coins, option.mobileProductName, option.cost, page.pageId, option.optionId, TransactionSourceType.InApp)));
+
+            Run(() => loyalty.Update(false));
+
+            Assert.Equal(LoyaltyStatus.Silver, loyalty.SocialStatus);
+            Assert.Equal("Silver", loyalty.GetTier().tierName);
+            Assert.Equal(5, loyalty.GetBenefitRealValue(LoyaltyBenefit.CoinPackages));
+            Assert.True(byTier.IsUnlocked(_session.UserInfo.level, loyalty.SocialStatus));
+        }
+    }
+}
