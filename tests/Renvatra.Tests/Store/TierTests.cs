@@ -9,8 +9,8 @@ using Xunit;
 
 namespace Renvatra.Tests.Store
 {
-    // The player's loyalty tier as the lobby's LoyaltyService reads it (lobby/tier/userInfo, lobby/tierv2/info): a new player
-    // starts at the lowest tier, a purchase's points raise it, and a machine opened by tier opens for the new tier.
+    // The player's loyalty tier as the lobby's LoyaltyService reads it (lobby/tier/userInfo, lobby/tierv2/info; the login
+    // turns TRS on): a new player starts at the lowest tier, a purchase's points raise it, and a machine opened by tier opens for the new tier.
     [Collection("Android device")]
     public class TierTests : LobbyShell
     {
@@ -21,6 +21,7 @@ namespace Renvatra.Tests.Store
             LoadTheLobby();
             var loyalty = _lobby.Resolve<LoyaltyService>();
             var byTier = _session.Games.All[GameServer.TierMachinesEvery - 1];
+            Assert.True(_session.IsTrsEnabled);
             Assert.False(loyalty.IsTierFake);
             Assert.Equal(LoyaltyStatus.Bronze, loyalty.SocialStatus);
             Assert.False(byTier.IsUnlocked(_session.UserInfo.level, loyalty.SocialStatus));

@@ -222,7 +222,11 @@ namespace BRITEVEX.Shared.API
                 cool_down = response.Data.cool_down,
                 last_reminder_ts = response.Data.last_reminder_ts,
                 the_new_user_cool_down = response.Data.the_new_user_cool_down,
-                the_new_user_up_to_days = response.Data.the_new_user_up_to_days
+                the_new_user_up_to_days = response.Data.the_new_user_up_to_days,
+                trs_state = response.Data.trs_state,
+                session_type = response.Data.session_type,
+                user_registration_state = response.Data.user_registration_state,
+                status_bonus = response.Data.status_bonus
             }, response.ErrorCode);
         }
 
@@ -242,7 +246,7 @@ namespace BRITEVEX.Shared.API
                 RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
         }
 
-        // The login's answer: the session, a new player's welcome bonus and the registration reminder's settings.
+        // The login's answer: the session, a new player's welcome bonus, the registration reminder's settings and the TRS state.
         private class UserLoginResponse : UserServiceDto.LoginResponse
         {
             public double welcome_bonus;
@@ -251,6 +255,10 @@ namespace BRITEVEX.Shared.API
             public object last_reminder_ts;
             public int the_new_user_cool_down;
             public int the_new_user_up_to_days;
+            public bool trs_state;
+            public int session_type;
+            public string user_registration_state;
+            public double status_bonus;
         }
 
         // The Facebook registration with the user's Facebook id (the id friends send gifts to).
