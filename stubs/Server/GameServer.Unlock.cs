@@ -1,6 +1,6 @@
 // Stand-in for the game's servers, the machines a player pays to unlock: payment page 3 offers the unlock of each
 // machine that supports it and that the player's level has not opened yet; a completed purchase opens the machine for
-// the player (lobby/gamesInfo's pay_to_unlock_status).
+// the player (lobby/gamesInfo's pay_to_unlock_status); a second purchase of it is refused as already bought.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -51,6 +51,10 @@ namespace Renvatra.Stubs.Server
         private string UnlockTransaction(Player player, int optionId, Dictionary<string, string> request)
         {
             var gameId = optionId - UnlockOptionBase;
+            if (player.UnlockedMachines.Contains(gameId))
+            {
+                return CommonResult(new { status = "MONETIZATION_FEATURE_ALREADY_PURCHASED" });
+            }
             var transaction = NewTransaction(player, optionId, UnlockProduct(gameId), UnlockMachineCost, p => 0);
             transaction.Provide = p => p.UnlockedMachines.Add(gameId);
             transaction.PaymentPageId = (int)GetLong(request, "paymentPageId");
