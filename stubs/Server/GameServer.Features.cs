@@ -25,6 +25,8 @@ namespace Renvatra.Stubs.Server
             { "POCustomButtonText", 166 }, { "PersonalOfferAcceptNowButton", 166 }, { "PiggyBankCap", 79 }, { "LucyBonus", 90 },
             { "AutomaticGameRestore", 178 }, { "LightitoPacks", 303 }, { "MachinesCleaner", 7 },
             { "Reminders", 4 }, { "Boosters", 154 }, { "InviteFriendsSendGiftsTriggers", 126 },
+            { "Loyalty", 2 }, { "BuyUnlockMachine", 13 },
+            { "SlotoClassic", 6 }, { "SlotoClassicRoom", 6 }, { "ClassicRoom", 76 }, { "FeatureClassicRoom", 76 },
         };
 
         private string FeaturesAsked(Dictionary<string, string> request)

@@ -43,6 +43,8 @@ namespace Renvatra.Stubs.Server
             public double Cost;
             // the coins it adds (the piggy bank's break adds the piggy as it is then)
             public Func<Player, double> Coins;
+            // what else it gives (a machine's unlock)
+            public Action<Player> Provide;
             public string Status;
         }
 
@@ -77,6 +79,10 @@ namespace Renvatra.Stubs.Server
             if (route == "common/v2/createTransaction")
             {
                 var optionId = (int)GetLong(request, "paymentOptionId");
+                if (IsUnlockOption(optionId))
+                {
+                    return UnlockTransaction(player, optionId, request);
+                }
                 if (!PaymentOptions.ContainsKey(optionId) || optionId == PiggyBankOption && (player.PiggyBankToken == null || Get(request, "token") != player.PiggyBankToken))
                 {
                     return CommonError(UnknownPaymentOption);
@@ -141,6 +147,10 @@ namespace Renvatra.Stubs.Server
             {
                 return BoosterOffers(player);
             }
+            if (pageType == UnlockMachinePage)
+            {
+                return UnlockMachinePageAnswer(player);
+            }
             if (pageType == BreakPiggyBankPage && (player.PiggyBankToken == null || Get(request, "token") != player.PiggyBankToken))
             {
                 return CommonError(UnknownPaymentOption);
@@ -201,8 +211,10 @@ namespace Renvatra.Stubs.Server
             }
             transaction.Status = "OK";
             player.Balance += transaction.Coins(player);
+            transaction.Provide?.Invoke(player);
             player.IsPayer = true;
             AddBoughtBooster(player, transaction.PaymentOptionId);
+            player.LoyaltyPoints += transaction.Cost * LoyaltyPointsPerDollar;
             if (transaction.PaymentOptionId == PiggyBankOption)
             {
                 player.PiggyBank = 0;

@@ -200,7 +200,11 @@ namespace BRITEVEX.Shared.API
                 cool_down = response.Data.cool_down,
                 last_reminder_ts = response.Data.last_reminder_ts,
                 the_new_user_cool_down = response.Data.the_new_user_cool_down,
-                the_new_user_up_to_days = response.Data.the_new_user_up_to_days
+                the_new_user_up_to_days = response.Data.the_new_user_up_to_days,
+                trs_state = response.Data.trs_state,
+                session_type = response.Data.session_type,
+                user_registration_state = response.Data.user_registration_state,
+                status_bonus = response.Data.status_bonus
             }, response.ErrorCode);
         }
 
@@ -226,6 +230,10 @@ namespace BRITEVEX.Shared.API
             public object last_reminder_ts;
             public int the_new_user_cool_down;
             public int the_new_user_up_to_days;
+            public bool trs_state;
+            public int session_type;
+            public string user_registration_state;
+            public double status_bonus;
         }
 
         private class FbRegisterRequest : UserServiceDto.RegisterFbRequest
