@@ -25,7 +25,6 @@ namespace Renvatra.Start
 
         private readonly bool _ownServer;
 
-        // A server given is one a later start finds again (it is the giver's to stop).
         public AppHost(string deviceRoot = null, GameServer server = null)
         {
             DeviceRoot = deviceRoot ?? Path.Combine(Path.GetTempPath(), "renvatra-start-" + Guid.NewGuid().ToString("N"));

@@ -27,7 +27,6 @@ namespace Evtero.Audio.Ogg
 				_callbacks.Seek = null;
 
 			_file = Marshal.AllocHGlobal(VorbisFile.FileStateSize);
-			// libvorbisfile reads nothing from a null datasource; the callbacks read _stream whatever it is
 			int result = VorbisFile.OpenCallbacks(new IntPtr(1), _file, IntPtr.Zero, IntPtr.Zero, _callbacks);
 			if (result != 0)
 			{
