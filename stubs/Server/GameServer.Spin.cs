@@ -1,7 +1,7 @@
 // Stand-in for the game's servers: the machines' rules on the main server (START_GAME, SPIN, free spins, big and mega
 // wins, the bonus game and the scatter mini game), answered in the form the client's Ore providers read. Each machine
-// (game_id) has its own five reel strips, drawn from its id; a spin's stops are drawn per request, its pays come from
-// the bet and the lines played. Each player's state on each machine (its last reels, free spins, open bonus game) is kept.
+// (game_id) has its own reel strips, one a reel of its shape (GameServer.Machines.cs), drawn from its id; a spin's stops
+// are drawn per request, its pays come from the bet and the lines played. Each player's state on each machine (its last reels, free spins, open bonus game) is kept.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,10 +10,9 @@ namespace Renvatra.Stubs.Server
 {
     public partial class GameServer
     {
-        // The rules: symbols 1..SymbolsCount pay on the paylines; three scatters anywhere start FreeSpinsWon free spins,
-        // four or more the scatter mini game (the player picks the free spins); three bonus symbols start the bonus game.
-        public const int ScatterSymbol = 9;
-        public const int BonusSymbol = 10;
+        // The rules: a machine's paying symbols pay on the paylines; three of its scatters anywhere start FreeSpinsWon free
+        // spins, four or more the scatter mini game (the player picks the free spins); three of its bonus symbols start the
+        // bonus game.
         public const int StripLength = 24;
         public const int FreeSpinsWon = 10;
         public static readonly int[] MiniGameFreeSpins = { 5, 10, 20 };
@@ -25,8 +24,12 @@ namespace Renvatra.Stubs.Server
         public const double MegaWinTimes = 25;
         // The server's answer when there is no bonus (or scatter mini game) to play: the client's "bonus already played".
         public const long BonusAlreadyPlayed = 5;
+        // The server's answer to a bet id or lines count the machine doesn't offer (value chosen: no file gives it; the
+        // client reads it as any server error, as -7 for a balance too small).
+        public const long InvalidBet = -4;
 
-        // The paylines: the row on each reel, payline 1 first.
+        // The paylines: the row on each reel, payline 1 first. A machine of another shape plays them over its top three
+        // rows on its own reels (a sixth reel takes the fifth's row).
         public static readonly int[][] Paylines =
         {
             new[] { 1, 1, 1, 1, 1 }, new[] { 0, 0, 0, 0, 0 }, new[] { 2, 2, 2, 2, 2 }, new[] { 0, 1, 2, 1, 0 }, new[] { 2, 1, 0, 1, 2 },
@@ -83,7 +86,7 @@ namespace Renvatra.Stubs.Server
             var key = player.UserId + ":" + gameId;
             if (!_machines.TryGetValue(key, out var machine))
             {
-                machine = new Machine { GameId = gameId, View = ViewAt(Strips(gameId), new int[ReelsCount]) };
+                machine = new Machine { GameId = gameId, View = ViewAt(ParamsOf(gameId), Strips(gameId), new int[ParamsOf(gameId).Reels]) };
                 _machines[key] = machine;
             }
             return machine;
@@ -96,13 +99,15 @@ namespace Renvatra.Stubs.Server
             switch (Get(request, "cmd"))
             {
                 case "START_GAME":
+                    var strips = Strips(machine.GameId);
                     return MainResult(new
                     {
                         user_bet = UserBet(player, machine, null),
                         bets_info = BetValues.Select((value, i) => new { id = i, value, level_id = 0 }).ToDictionary(b => b.id.ToString(), b => (object)b),
                         lines_count = Paylines.Length,
                         is_user_has_bonus = machine.Bonus != null,
-                        reels_to_spin = Strips(machine.GameId),
+                        // the strips as the client reads them: one list a strip position, across the reels
+                        reels_to_spin = Enumerable.Range(0, StripLength).Select(i => strips.Select(strip => strip[i]).ToArray()).ToArray(),
                         multiplier = 1
                     });
                 case "SPIN":
@@ -121,39 +126,51 @@ namespace Renvatra.Stubs.Server
             }
         }
 
-        // A machine's strips: symbols drawn from its id, with two scatters and two bonus symbols on each reel,
-        // never two of them in one view.
+        // A machine's strips: its paying symbols drawn from its id, with two of its scatters and two of its bonus symbols
+        // on each reel, never two scatters or two bonus symbols in one reel's view.
         private static int[][] Strips(int gameId)
         {
+            var shape = ParamsOf(gameId);
+            var symbols = shape.Symbols;
             var random = new Random(Seed("strips:" + gameId));
-            var strips = new int[ReelsCount][];
-            for (var reel = 0; reel < ReelsCount; reel++)
+            var strips = new int[shape.Reels][];
+            for (var reel = 0; reel < shape.Reels; reel++)
             {
-                var strip = Enumerable.Range(0, StripLength).Select(_ => random.Next(1, SymbolsCount + 1)).ToArray();
+                var strip = Enumerable.Range(0, StripLength).Select(_ => symbols[random.Next(symbols.Length)]).ToArray();
                 var first = random.Next(StripLength / 4);
-                strip[first] = strip[first + StripLength / 2] = ScatterSymbol;
-                strip[first + StripLength / 4] = strip[first + StripLength * 3 / 4] = BonusSymbol;
+                strip[first] = strip[first + StripLength / 2] = shape.Scatter;
+                if (shape.Bonus >= 0)
+                {
+                    strip[first + StripLength / 4] = strip[first + StripLength * 3 / 4] = shape.Bonus;
+                }
                 strips[reel] = strip;
             }
             return strips;
         }
 
-        private static int[][] ViewAt(int[][] strips, int[] stops)
+        private static int[][] ViewAt(MachineParams shape, int[][] strips, int[] stops)
         {
-            return Enumerable.Range(0, RowsCount)
-                .Select(row => Enumerable.Range(0, ReelsCount).Select(reel => strips[reel][(stops[reel] + row) % StripLength]).ToArray()).ToArray();
+            return Enumerable.Range(0, shape.Rows)
+                .Select(row => Enumerable.Range(0, shape.Reels).Select(reel => strips[reel][(stops[reel] + row) % StripLength]).ToArray()).ToArray();
         }
 
         // A spin: the bet (bet_id's value times lines_count) is taken, unless it is a free spin (played at the bet that
-        // won it); the stops are drawn from a generator seeded by the request. A line pays when three or more equal
-        // symbols run along it from the left: bet value x symbol x run length.
+        // won it); a bet id or lines count the machine doesn't offer is refused. The stops are drawn from a generator seeded
+        // by the request. A line pays when three or more equal paying symbols run along it from the left: bet value x the
+        // symbol's place among the machine's paying symbols (1 first) x run length.
         private string Spin(Player player, Machine machine, Dictionary<string, string> request)
         {
             var isFreeSpin = machine.FreeSpinsLeft > 0;
             if (!isFreeSpin)
             {
-                machine.BetId = Math.Max(0, Math.Min(BetValues.Length - 1, GetInt(request, "bet_id")));
-                machine.Lines = Math.Max(1, Math.Min(Paylines.Length, GetInt(request, "lines_count")));
+                var betId = GetInt(request, "bet_id");
+                var lines = GetInt(request, "lines_count");
+                if (betId < 0 || betId >= BetValues.Length || lines < 1 || lines > Paylines.Length)
+                {
+                    return MainError(InvalidBet, "no such bet");
+                }
+                machine.BetId = betId;
+                machine.Lines = lines;
                 machine.FreeSpinsTotal = 0;
                 machine.FreeSpinsWin = 0;
             }
@@ -165,28 +182,29 @@ namespace Renvatra.Stubs.Server
             }
             player.Spins++;
             var random = new Random(Seed(player.UserId + ":" + player.Spins + ":" + machine.GameId));
-            var strips = Strips(machine.GameId);
-            var view = ViewAt(strips, Enumerable.Range(0, ReelsCount).Select(_ => random.Next(StripLength)).ToArray());
+            var shape = ParamsOf(machine.GameId);
+            var symbols = shape.Symbols;
+            var view = ViewAt(shape, Strips(machine.GameId), Enumerable.Range(0, shape.Reels).Select(_ => random.Next(StripLength)).ToArray());
             var winLines = new List<object>();
             double win = 0;
             for (var line = 0; line < machine.Lines; line++)
             {
-                var rows = Paylines[line];
+                var rows = Enumerable.Range(0, shape.Reels).Select(reel => Paylines[line][Math.Min(reel, Paylines[line].Length - 1)]).ToArray();
                 var symbol = view[rows[0]][0];
                 var run = 1;
-                while (run < ReelsCount && view[rows[run]][run] == symbol)
+                while (run < shape.Reels && view[rows[run]][run] == symbol)
                 {
                     run++;
                 }
-                if (run >= 3 && symbol <= SymbolsCount)
+                if (run >= 3 && symbols.Contains(symbol))
                 {
-                    var amount = betValue * symbol * run;
+                    var amount = betValue * (Array.IndexOf(symbols, symbol) + 1) * run;
                     win += amount;
-                    winLines.Add(new { line_id = line + 1, amount, icons = Enumerable.Range(0, run).Select(reel => rows[reel] * ReelsCount + reel).ToArray(), is_scatter = false, is_bonus = false });
+                    winLines.Add(new { line_id = line + 1, amount, icons = Enumerable.Range(0, run).Select(reel => rows[reel] * shape.Reels + reel).ToArray(), is_scatter = false, is_bonus = false });
                 }
             }
-            var scatters = Cells(view, ScatterSymbol);
-            var bonuses = Cells(view, BonusSymbol);
+            var scatters = Cells(view, shape.Scatter);
+            var bonuses = Cells(view, shape.Bonus);
             var isScatter = scatters.Length >= 3;
             if (isScatter)
             {
@@ -239,7 +257,8 @@ namespace Renvatra.Stubs.Server
         // The cells (row * reels + reel) that show the symbol.
         private static int[] Cells(int[][] view, int symbol)
         {
-            return Enumerable.Range(0, RowsCount * ReelsCount).Where(cell => view[cell / ReelsCount][cell % ReelsCount] == symbol).ToArray();
+            var reels = view[0].Length;
+            return Enumerable.Range(0, view.Length * reels).Where(cell => view[cell / reels][cell % reels] == symbol).ToArray();
         }
 
         private static int[] WinTypes(double win, double totalBet)
@@ -256,7 +275,7 @@ namespace Renvatra.Stubs.Server
                 ["bet"] = new { id = machine.BetId, value = BetValues[machine.BetId], level_id = 0 },
                 ["lines_count"] = machine.Lines,
                 ["multiplier"] = 1,
-                ["view_reels"] = Enumerable.Range(0, RowsCount).ToDictionary(row => row.ToString(), row => machine.View[row]),
+                ["view_reels"] = Enumerable.Range(0, machine.View.Length).ToDictionary(row => row.ToString(), row => machine.View[row]),
                 ["win_lines"] = (winLines ?? new List<object>()).Select((line, i) => (i, line)).ToDictionary(p => p.i.ToString(), p => p.line),
                 ["current_free_spin"] = machine.FreeSpinsLeft,
                 ["total_free_spins"] = inFreeSpins ? machine.FreeSpinsTotal : 0,

@@ -28,8 +28,6 @@ namespace Renvatra.Stubs.Server
         public const long ForceUpdate = -702;
         public const long UnderMaintenanceCode = -16;
 
-        public const int ReelsCount = 5;
-        public const int RowsCount = 3;
         public const int SymbolsCount = 8;
         public static readonly double[] BetValues = { 10, 20, 50, 100, 200, 500, 1000 };
 

@@ -8,6 +8,7 @@ using BRITEVEX.Arena;
 using BRITEVEX.Arena.Arena.Arena;
 using BRITEVEX.Arena.Game;
 using BRITEVEX.Arena.Init;
+using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Model;
 using Evtero.Scene.V3;
@@ -76,6 +77,27 @@ namespace Renvatra.Tests.Machines
                     Failure = e;
                 }
             }
+        }
+
+        protected T Run<T>(Func<Task<T>> call)
+        {
+            var task = call();
+            Assert.True(RunUntil(() => task.IsCompleted), "the server did not answer in time");
+            return task.GetAwaiter().GetResult();
+        }
+
+        // Spins until the answer shows what is looked for (the stops are the server's own draw).
+        protected SpinResponseEx SpinUntil(Func<SpinResponseEx, bool> seen, Func<Task<SpinResponseEx>> spin)
+        {
+            for (var i = 0; i < 500; i++)
+            {
+                var answer = Run(spin);
+                if (seen(answer))
+                {
+                    return answer;
+                }
+            }
+            throw new Xunit.Sdk.XunitException("no such spin in 500");
         }
 
         protected ILifetimeScope GameScope => (ILifetimeScope)Field("_gameScope").GetValue(_root);

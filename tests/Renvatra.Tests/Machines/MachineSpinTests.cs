@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using System.Threading.Tasks;
+using ApiCommunication.Exceptions;
 using Autofac;
 using BRITEVEX.Machines;
 using BRITEVEX.Machines.MiniGames.Infra;
@@ -20,6 +20,7 @@ namespace Renvatra.Tests.Machines
     public class MachineSpinTests : MachineShell
     {
         private const int GameId = 1;
+        private const int Reels = 5;
         private readonly IGameApi _api;
         private readonly string _userId;
 
@@ -34,37 +35,21 @@ namespace Renvatra.Tests.Machines
             Assert.IsType<GameApiOreProvider>(_api);
         }
 
-        private T Run<T>(Func<Task<T>> call)
-        {
-            var task = call();
-            Assert.True(RunUntil(() => task.IsCompleted), "the server did not answer in time");
-            return task.GetAwaiter().GetResult();
-        }
-
         private SpinResponseEx Spin()
         {
             return Run(() => _api.Spin(GameId, 0, GameServer.BetValues[0], 1, 1, 20, GameServer.BetValues[0] * 20));
         }
 
-        // Spins until the answer shows what is looked for (the stops are the server's own draw).
-        private SpinResponseEx SpinUntil(Func<SpinResponseEx, bool> seen, Func<Task<SpinResponseEx>> spinAt = null)
+        private SpinResponseEx SpinUntil(Func<SpinResponseEx, bool> seen)
         {
-            for (var i = 0; i < 500; i++)
-            {
-                var spin = spinAt == null ? Spin() : Run(spinAt);
-                if (seen(spin))
-                {
-                    return spin;
-                }
-            }
-            throw new Xunit.Sdk.XunitException("no such spin in 500");
+            return SpinUntil(seen, () => _api.Spin(GameId, 0, GameServer.BetValues[0], 1, 1, 20, GameServer.BetValues[0] * 20));
         }
 
         [Fact]
         public void A_started_machine_spins_at_its_bet_and_the_client_reads_the_servers_stops_win_and_balance()
         {
             var start = Run(() => _api.StartGame(GameId, 0));
-            Assert.Equal(GameServer.ReelsCount, start.SpinedReels.Count);
+            Assert.Equal(GameServer.StripLength, start.SpinedReels.Count);
             Assert.Equal(GameServer.Paylines.Length, start.Bet.Lines);
             var bet = start.Bet;
 
@@ -73,7 +58,7 @@ namespace Renvatra.Tests.Machines
 
             var machine = _host.Server.MachineOf(_userId, GameId);
             var player = _host.Server.PlayerOf(_userId);
-            Assert.Equal(Enumerable.Range(0, GameServer.ReelsCount).Select(reel => machine.View.Select(row => row[reel])), paid.ViewReels);
+            Assert.Equal(Enumerable.Range(0, Reels).Select(reel => machine.View.Select(row => row[reel])), paid.ViewReels);
             Assert.Equal(machine.LastWin, paid.WinAmount);
             Assert.Equal(player.Balance, paid.UserStatus.Balance);
             Assert.Equal(player.Level, paid.UserStatus.Level);
@@ -81,8 +66,22 @@ namespace Renvatra.Tests.Machines
             // a payline's cells hold its symbol, read back through the client's reels
             var line = paid.WinLines.First(l => l.LineIndex > 0);
             var rows = GameServer.Paylines[line.LineIndex - 1];
-            Assert.Equal(Enumerable.Range(0, line.IconsIndexes.Count).Select(reel => rows[reel] * GameServer.ReelsCount + reel), line.IconsIndexes);
-            Assert.Single(line.IconsIndexes.Select(i => paid.ViewReels[i % GameServer.ReelsCount][i / GameServer.ReelsCount]).Distinct());
+            Assert.Equal(Enumerable.Range(0, line.IconsIndexes.Count).Select(reel => rows[reel] * Reels + reel), line.IconsIndexes);
+            Assert.Single(line.IconsIndexes.Select(i => paid.ViewReels[i % Reels][i / Reels]).Distinct());
+        }
+
+        [Fact]
+        public void A_bet_or_lines_count_the_machine_does_not_offer_is_refused_and_costs_nothing()
+        {
+            var balance = _host.Server.PlayerOf(_userId).Balance;
+
+            var bet = Record.Exception(() => Run(() => _api.Spin(GameId, 99, 0, 1, 1, 20, 0)));
+            var lines = Record.Exception(() => Run(() => _api.Spin(GameId, 0, GameServer.BetValues[0], 1, 1, GameServer.Paylines.Length + 1, 0)));
+
+            Assert.Equal(GameServer.InvalidBet, Assert.IsAssignableFrom<ApiResponseException>(bet).ErrorCode);
+            Assert.Equal(GameServer.InvalidBet, Assert.IsAssignableFrom<ApiResponseException>(lines).ErrorCode);
+            Assert.Equal(balance, _host.Server.PlayerOf(_userId).Balance);
+            Assert.Equal(0, _host.Server.PlayerOf(_userId).Spins);
         }
 
         [Fact]
@@ -92,7 +91,7 @@ namespace Renvatra.Tests.Machines
 
             var scatter = begin.WinLines.Single(l => l.IsScatter);
             Assert.Equal(0, scatter.LineIndex);
-            Assert.All(scatter.IconsIndexes, i => Assert.Equal(GameServer.ScatterSymbol, begin.ViewReels[i % GameServer.ReelsCount][i / GameServer.ReelsCount]));
+            Assert.All(scatter.IconsIndexes, i => Assert.Equal(GameServer.ParamsOf(GameId).Scatter, begin.ViewReels[i % Reels][i / Reels]));
             Assert.False(begin.IsScatter);
             Assert.Equal(GameServer.FreeSpinsWon, begin.FreeSpins.Count);
             Assert.Equal(GameServer.FreeSpinsWon, begin.TotalFreeSpins);
