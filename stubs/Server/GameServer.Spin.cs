@@ -1,7 +1,8 @@
 // Stand-in for the game's servers: the machines' rules on the main server (START_GAME, SPIN, free spins, big and mega
 // wins, the bonus game and the scatter mini game), answered in the form the client's Ore providers read. Each machine
 // (game_id) has its own reel strips, one a reel of its shape (GameServer.Machines.cs), drawn from its id; a spin's stops
-// are drawn per request, its pays come from the bet and the lines played. Each player's state on each machine (its last reels, free spins, open bonus game) is kept.
+// are drawn per request, its pays come from the bet and the lines played. Each player's state on each machine (its last
+// reels, free spins, open bonus game) is kept.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using ApiCommunication.Exceptions;
 using Autofac;
 using BRITEVEX.Machines;
@@ -35,14 +36,19 @@ namespace Renvatra.Tests.Machines
             Assert.IsType<GameApiOreProvider>(_api);
         }
 
+        private Task<SpinResponseEx> SpinAtTheFirstBet()
+        {
+            return _api.Spin(GameId, 0, GameServer.BetValues[0], 1, 1, 20, GameServer.BetValues[0] * 20);
+        }
+
         private SpinResponseEx Spin()
         {
-            return Run(() => _api.Spin(GameId, 0, GameServer.BetValues[0], 1, 1, 20, GameServer.BetValues[0] * 20));
+            return Run(SpinAtTheFirstBet);
         }
 
         private SpinResponseEx SpinUntil(Func<SpinResponseEx, bool> seen)
         {
-            return SpinUntil(seen, () => _api.Spin(GameId, 0, GameServer.BetValues[0], 1, 1, 20, GameServer.BetValues[0] * 20));
+            return SpinUntil(seen, SpinAtTheFirstBet);
         }
 
         [Fact]
