@@ -57,14 +57,6 @@ namespace Renvatra.Stubs.Server
             }
         }
 
-        public double PiggyBankOf(string userId)
-        {
-            lock (_lock)
-            {
-                return _players[userId].PiggyBank;
-            }
-        }
-
         // The store's, the piggy bank's and the offers' routes (null: not one of them).
         private string Store(Player player, string route, Dictionary<string, string> request)
         {

@@ -352,18 +352,6 @@ namespace Renvatra.Stubs.Server
             {
                 case "GET_USER_INFO":
                     return MainResult(UserInfo(player));
-                case "GET_GAMES_INFO":
-                    return MainResult(Enumerable.Range(1, 6).Select(id => new
-                    {
-                        game_type_id = id,
-                        game_position = id,
-                        game_type_name = "Machine " + id,
-                        default_lines_count = 20,
-                        default_bet_value_id = 0,
-                        is_open_by_level = player.Level >= id ? 1 : 0,
-                        featured_level = id,
-                        game_engine = 1
-                    }).ToArray());
                 case "START_GAME":
                 case "SPIN":
                 case "START_BONUS_GAME":
