@@ -1,7 +1,8 @@
 // Stand-in for the game's servers: the user service's refusals and the session's life. Under maintenance the register
-// and login routes answer -16; a login from an app older than MinimalAppVersion (its clientVersion) answers -702. They
-// answer in the main server's error form ({service: {code, error_desc}}), which the login's communicator reads as the
-// error code. A session not used for SessionIdleLimit is dropped: the next call with it is answered as a lost session.
+// and login routes answer -16; a login from an app older than MinimalAppVersion (its clientVersion) answers -702, as the
+// main server's calls do (their app_version). They answer in the main server's error form ({service: {code,
+// error_desc}}), which the login's communicator reads as the error code. A session not used for SessionIdleLimit is
+// dropped: the next call with it is answered as a lost session.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,19 +16,25 @@ namespace Renvatra.Stubs.Server
         // Per session token, when it was last used (or issued).
         private readonly Dictionary<string, DateTime> _sessionsUsedAt = new Dictionary<string, DateTime>();
 
-        private static bool IsLoginRoute(string route)
+        private static bool IsRegisterRoute(string route)
         {
-            return route.StartsWith("register/") || route == "registration/mobile/accesstoken" || route == "registration" || route == "login" || route == "refresh";
+            return route.StartsWith("register/") || route == "registration/mobile/accesstoken" || route == "registration";
         }
 
-        // The refusal of a register or login request, or null when the user service serves it.
-        private string LoginRefusal(Dictionary<string, string> request)
+        private static bool IsLoginRoute(string route)
+        {
+            return IsRegisterRoute(route) || route == "login" || route == "refresh";
+        }
+
+        // The refusal of a request from an app of that version (a register or login request, or the main server's), or
+        // null when it is served.
+        private string Refusal(string appVersion)
         {
             if (UnderMaintenance)
             {
                 return MainError(UnderMaintenanceCode, "under maintenance");
             }
-            if (IsOutdated(Get(request, "clientVersion")))
+            if (IsOutdated(appVersion))
             {
                 return MainError(ForceUpdate, "update required");
             }

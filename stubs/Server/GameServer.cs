@@ -222,12 +222,12 @@ namespace Renvatra.Stubs.Server
                 guest.SocialId = Get(request, "snId") ?? guest.SocialId;
                 return Json(new { loginToken = guest.LoginToken });
             }
-            if (IsLoginRoute(route) && LoginRefusal(request) is string refusal)
+            if (IsLoginRoute(route) && Refusal(Get(request, "clientVersion")) is string refusal)
             {
                 return refusal;
             }
             // A OneConnect player registers its OneConnect token (the user service's OneConnect "registration").
-            if (route.StartsWith("register/") || route == "registration/mobile/accesstoken" || route == "registration")
+            if (IsRegisterRoute(route))
             {
                 return Json(new { loginToken = Register(request).LoginToken });
             }
@@ -335,13 +335,9 @@ namespace Renvatra.Stubs.Server
         // The main server: form requests naming their command; answers as {result, service}.
         private string Main(Dictionary<string, string> request)
         {
-            if (UnderMaintenance)
+            if (Refusal(Get(request, "app_version")) is string refusal)
             {
-                return MainError(UnderMaintenanceCode, "under maintenance");
-            }
-            if (IsOutdated(Get(request, "app_version")))
-            {
-                return MainError(ForceUpdate, "update required");
+                return refusal;
             }
             var player = SessionPlayer(request);
             if (player == null)
