@@ -121,7 +121,7 @@ namespace Renvatra.Stubs.Server
         // A gift to each receiver the server knows (each gets it in its gifts and a message in its inbox).
         private string SendGift(Player sender, string type, Dictionary<string, string> request, DateTime now)
         {
-            var giftType = int.TryParse(type, out var number) ? number : Array.IndexOf(new[] { "Coins", "Spins5", "Spins10", "UserBonus" }, type) + 1;
+            var giftType = GiftType(type);
             var receiverIds = Get(request, "receiverIds") is string ids && ids.StartsWith("[")
                 ? JsonNode.Parse(ids).AsArray().Select(n => n.ToString()).ToArray()
                 : new string[0];
@@ -133,22 +133,28 @@ namespace Renvatra.Stubs.Server
             Player.Gift first = null;
             foreach (var receiver in receivers)
             {
-                var gift = new Player.Gift
-                {
-                    Id = _nextId++,
-                    Token = NewToken(),
-                    Type = giftType,
-                    SenderId = SnId(sender),
-                    SenderFirstName = Get(request, "firstName"),
-                    SenderLastName = Get(request, "lastName"),
-                    CreatedTs = new DateTimeOffset(now).ToUnixTimeSeconds()
-                };
+                var gift = NewGift(giftType, SnId(sender), Get(request, "firstName"), Get(request, "lastName"), now);
                 receiver.Gifts.Add(gift);
                 sender.GiftsSentAt.Add(now);
                 receiver.AddMessage(_nextId++, 6, now);
                 first = first ?? gift;
             }
             return first == null ? CommonError(NoGiftReceivers) : CommonResult(new { couponId = first.Id, couponToken = first.Token });
+        }
+
+        // A gift with an id and token of its own (sent to players, or kept for a sharing).
+        private Player.Gift NewGift(int type, string senderId, string senderFirstName, string senderLastName, DateTime now)
+        {
+            return new Player.Gift
+            {
+                Id = _nextId++,
+                Token = NewToken(),
+                Type = type,
+                SenderId = senderId,
+                SenderFirstName = senderFirstName,
+                SenderLastName = senderLastName,
+                CreatedTs = new DateTimeOffset(now).ToUnixTimeSeconds()
+            };
         }
 
         // How many of the times fall on the server's day.
@@ -161,6 +167,12 @@ namespace Renvatra.Stubs.Server
         private static string SnId(Player player)
         {
             return player.SocialId ?? player.UserId;
+        }
+
+        // A gift type by its number or its name.
+        private static int GiftType(string type)
+        {
+            return int.TryParse(type, out var number) ? number : Array.IndexOf(new[] { "Coins", "Spins5", "Spins10", "UserBonus" }, type) + 1;
         }
 
         private static double GiftValue(int type)

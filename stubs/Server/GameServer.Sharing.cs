@@ -46,23 +46,13 @@ namespace Renvatra.Stubs.Server
             {
                 return Json(new { code = InvalidSession });
             }
-            var type = Get(request, "couponTypeId");
-            var couponType = int.TryParse(type, out var number) ? number : Array.IndexOf(new[] { "Coins", "Spins5", "Spins10", "UserBonus" }, type) + 1;
+            var couponType = GiftType(Get(request, "couponTypeId"));
             var isSharing = string.Equals(Get(request, "isSharing"), "true", StringComparison.OrdinalIgnoreCase);
             if (!isSharing || !_grantedSharingCoupons.TryGetValue(player.UserId, out var granted) || !granted.Remove(couponType))
             {
                 return Json(new { code = SharingCouponNotGranted });
             }
-            var gift = new Player.Gift
-            {
-                Id = _nextId++,
-                Token = NewToken(),
-                Type = couponType,
-                SenderId = player.UserId,
-                SenderFirstName = Get(request, "userFirstName"),
-                SenderLastName = Get(request, "userLastName"),
-                CreatedTs = new DateTimeOffset(Clock()).ToUnixTimeSeconds()
-            };
+            var gift = NewGift(couponType, player.UserId, Get(request, "userFirstName"), Get(request, "userLastName"), Clock());
             _sharingCoupons[gift.Token] = (gift, player.UserId);
             return Json(new { couponId = gift.Id, couponToken = gift.Token });
         }
