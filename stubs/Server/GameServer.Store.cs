@@ -43,7 +43,7 @@ namespace Renvatra.Stubs.Server
             public double Cost;
             // the coins it adds (the piggy bank's break adds the piggy as it is then)
             public Func<Player, double> Coins;
-            // what else it gives (a machine's unlock)
+            // what else it gives (a machine's unlock; the piggy bank's break empties the piggy)
             public Action<Player> Provide;
             public string Status;
         }
@@ -64,24 +64,27 @@ namespace Renvatra.Stubs.Server
             {
                 return PaymentPage(player, route.Substring("common/paymentPage/".Length).Split('/'), request);
             }
-            if (route == "common/v2/createTransaction" && BoosterTransaction(player, request) is string boosterTransaction)
-            {
-                return boosterTransaction;
-            }
             if (route == "common/v2/createTransaction")
             {
+                if (BoosterTransaction(player, request) is string boosterTransaction)
+                {
+                    return boosterTransaction;
+                }
                 var optionId = (int)GetLong(request, "paymentOptionId");
                 if (IsUnlockOption(optionId))
                 {
                     return UnlockTransaction(player, optionId, request);
                 }
-                if (!PaymentOptions.ContainsKey(optionId) || optionId == PiggyBankOption && (player.PiggyBankToken == null || Get(request, "token") != player.PiggyBankToken))
+                if (!PaymentOptions.ContainsKey(optionId) || optionId == PiggyBankOption && !HoldsPiggyBankToken(player, request))
                 {
                     return CommonError(UnknownPaymentOption);
                 }
                 var option = PaymentOptions[optionId];
-                var transaction = NewTransaction(player, optionId, option.Product, option.Cost,
-                    optionId == PiggyBankOption ? p => p.PiggyBank : (Func<Player, double>)(p => option.Coins));
+                var transaction = NewTransaction(player, optionId, option.Product, option.Cost, p => OptionCoins(p, optionId));
+                if (optionId == PiggyBankOption)
+                {
+                    transaction.Provide = p => { p.PiggyBank = 0; p.PiggyBankToken = null; };
+                }
                 transaction.PaymentPageId = (int)GetLong(request, "paymentPageId");
                 transaction.SourceTypeId = (int)GetLong(request, "transactionSource");
                 return CommonResult(TransactionStatus(transaction, "OK"));
@@ -143,7 +146,7 @@ namespace Renvatra.Stubs.Server
             {
                 return UnlockMachinePageAnswer(player);
             }
-            if (pageType == BreakPiggyBankPage && (player.PiggyBankToken == null || Get(request, "token") != player.PiggyBankToken))
+            if (pageType == BreakPiggyBankPage && !HoldsPiggyBankToken(player, request))
             {
                 return CommonError(UnknownPaymentOption);
             }
@@ -164,8 +167,8 @@ namespace Renvatra.Stubs.Server
                     options = options.Select(id => new
                     {
                         optionId = id,
-                        quantity = id == PiggyBankOption ? player.PiggyBank : PaymentOptions[id].Coins,
-                        basicCoins = id == PiggyBankOption ? player.PiggyBank : PaymentOptions[id].Coins,
+                        quantity = OptionCoins(player, id),
+                        basicCoins = OptionCoins(player, id),
                         cost = PaymentOptions[id].Cost,
                         mobileProductName = PaymentOptions[id].Product,
                         skuData = new { id, name = PaymentOptions[id].Product, pageType = pageType.ToString() },
@@ -173,6 +176,18 @@ namespace Renvatra.Stubs.Server
                     }).ToArray()
                 }
             });
+        }
+
+        // The coins an option adds: the piggy bank's break adds the piggy as it is.
+        private static double OptionCoins(Player player, int optionId)
+        {
+            return optionId == PiggyBankOption ? player.PiggyBank : PaymentOptions[optionId].Coins;
+        }
+
+        // Whether the request holds the piggy bank's payment token (an empty piggy has none).
+        private static bool HoldsPiggyBankToken(Player player, Dictionary<string, string> request)
+        {
+            return player.PiggyBankToken != null && Get(request, "token") == player.PiggyBankToken;
         }
 
         private Transaction NewTransaction(Player player, int optionId, string product, double cost, Func<Player, double> coins)
@@ -207,11 +222,6 @@ namespace Renvatra.Stubs.Server
             player.IsPayer = true;
             AddBoughtBooster(player, transaction.PaymentOptionId);
             player.LoyaltyPoints += transaction.Cost * LoyaltyPointsPerDollar;
-            if (transaction.PaymentOptionId == PiggyBankOption)
-            {
-                player.PiggyBank = 0;
-                player.PiggyBankToken = null;
-            }
             BonusPaid(player, transaction.PaymentOptionId, transaction.Ticket, transaction.Cost);
         }
 
