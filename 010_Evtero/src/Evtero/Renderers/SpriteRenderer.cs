@@ -25,8 +25,7 @@ namespace Evtero.Renderers
             _sprite.Frame = Frame;
             _sprite.HorizontalAlignment = HorizontalAlignment;
             _sprite.VerticalAlignment = VerticalAlignment;
-            _sprite.DimensionSource = StretchMode == StretchMode.None || StretchMode == StretchMode.Center ? DimensionSource.Frame
-                : StretchMode == StretchMode.Stretch ? DimensionSource.Size : DimensionSource.ProportionalSize;
+            _sprite.DimensionSource = StretchMode.ToDimensionSource();
             _sprite.DimensionSourceScale = StretchDirection == StretchDirection.Both ? DimensionSourceScale.Both
                 : StretchDirection == StretchDirection.UpOnly ? DimensionSourceScale.UpOnly : DimensionSourceScale.DownOnly;
             return _sprite.Draw(position, origin, transform, color, Size, spriteBatch);

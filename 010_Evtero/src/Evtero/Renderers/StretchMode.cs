@@ -10,4 +10,13 @@ namespace Evtero.Renderers
         Expand,
         RepeatXY,
     }
+
+    internal static class StretchModeExtensions
+    {
+        public static Graphics.DimensionSource ToDimensionSource(this StretchMode stretchMode)
+        {
+            return stretchMode == StretchMode.None || stretchMode == StretchMode.Center ? Graphics.DimensionSource.Frame
+                : stretchMode == StretchMode.Stretch ? Graphics.DimensionSource.Size : Graphics.DimensionSource.ProportionalSize;
+        }
+    }
 }

@@ -19,8 +19,7 @@ namespace Evtero.Renderers
         public bool Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, ISpriteBatchDrawer spriteBatch)
         {
             _renderer.Texture = Texture;
-            _renderer.DimensionSource = StretchMode == StretchMode.None || StretchMode == StretchMode.Center ? DimensionSource.Frame
-                : StretchMode == StretchMode.Stretch ? DimensionSource.Size : DimensionSource.ProportionalSize;
+            _renderer.DimensionSource = StretchMode.ToDimensionSource();
             return _renderer.Draw(position, origin, transform, color, Size, spriteBatch);
         }
     }
