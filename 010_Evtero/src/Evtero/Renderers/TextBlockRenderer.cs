@@ -70,13 +70,7 @@ namespace Evtero.Renderers
             float top = 0;
             foreach (var line in _formater.FormatLines(Tokenizer.Tokenize(DisplayText), Context, Size, false).Lines)
             {
-                if (line.Glyphs != null && line.Glyphs.Length > 0)
-                {
-                    var vertices = new VertexPosition2DColorTexture[line.Glyphs.Length * 4];
-                    Graphics.TextRenderer.GlyphQuads(line, 0, top, color, vertices);
-                    quadBatch.BeginBatch(line.Texture, line.Glyphs.Length);
-                    quadBatch.AddQuads(vertices, line.Glyphs.Length, ref position, ref origin, ref transform, ref color);
-                }
+                DrawLine(line, top, position, origin, transform, color, quadBatch);
                 top += line.LineAdvance;
             }
         }

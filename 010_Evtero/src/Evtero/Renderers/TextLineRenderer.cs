@@ -60,14 +60,7 @@ namespace Evtero.Renderers
 
         public override void Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, Graphics.Batching.QuadBatch quadBatch)
         {
-            var parameters = Context.GetRenderParameters(Text);
-            var glyphs = parameters.Glyphs;
-            if (glyphs.Length == 0)
-                return;
-            var vertices = new VertexPosition2DColorTexture[glyphs.Length * 4];
-            Graphics.TextRenderer.GlyphQuads(parameters, 0, 0, color, vertices);
-            quadBatch.BeginBatch(parameters.Texture, glyphs.Length);
-            quadBatch.AddQuads(vertices, glyphs.Length, ref position, ref origin, ref transform, ref color);
+            DrawLine(Context.GetRenderParameters(Text), 0, position, origin, transform, color, quadBatch);
         }
 
         protected override Size MeasureText(string text)

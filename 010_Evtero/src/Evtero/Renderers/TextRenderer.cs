@@ -109,6 +109,17 @@ namespace Evtero.Renderers
 
         public abstract void Draw(Vector2D position, Vector2D origin, Matrix2D transform, Color color, Graphics.Batching.QuadBatch quadBatch);
 
+        protected static void DrawLine(TextLineRenderParameters line, float top, Vector2D position, Vector2D origin, Matrix2D transform, Color color, Graphics.Batching.QuadBatch quadBatch)
+        {
+            var glyphs = line.Glyphs;
+            if (glyphs == null || glyphs.Length == 0)
+                return;
+            var vertices = new VertexPosition2DColorTexture[glyphs.Length * 4];
+            Graphics.TextRenderer.GlyphQuads(line, 0, top, color, vertices);
+            quadBatch.BeginBatch(line.Texture, glyphs.Length);
+            quadBatch.AddQuads(vertices, glyphs.Length, ref position, ref origin, ref transform, ref color);
+        }
+
         protected virtual void OnLayoutChanged()
         {
         }
