@@ -190,22 +190,11 @@ namespace BRITEVEX.Shared.API
                 additionalData = new Dictionary<string, string>()
             }, false).ConfigureAwait(false);
 
-            return new Response.UniformResponse<LoginResponse>(new LoginResponse
-            {
-                session_id = response.Data.sessionToken,
-                user_id = Newtonsoft.Json.Linq.JObject.Parse(new SYDENOR.Common.Network.JwtToken(response.Data.sessionToken).Payload).Value<string>("userId"),
-                session_token = response.Data.sessionToken,
-                welcome_bonus = response.Data.welcome_bonus,
-                is_associated = response.Data.is_associated,
-                cool_down = response.Data.cool_down,
-                last_reminder_ts = response.Data.last_reminder_ts,
-                the_new_user_cool_down = response.Data.the_new_user_cool_down,
-                the_new_user_up_to_days = response.Data.the_new_user_up_to_days,
-                trs_state = response.Data.trs_state,
-                session_type = response.Data.session_type,
-                user_registration_state = response.Data.user_registration_state,
-                status_bonus = response.Data.status_bonus
-            }, response.ErrorCode);
+            var login = response.Data;
+            login.session_id = login.sessionToken;
+            login.user_id = Newtonsoft.Json.Linq.JObject.Parse(new SYDENOR.Common.Network.JwtToken(login.sessionToken).Payload).Value<string>("userId");
+            login.session_token = login.sessionToken;
+            return new Response.UniformResponse<LoginResponse>(login, response.ErrorCode);
         }
 
         private static string ClientTypeName(ClientType clientType)
@@ -222,18 +211,9 @@ namespace BRITEVEX.Shared.API
                 RequestPlacement.Body, HttpMethod.POST, UserService.Service.UserServiceUtils.CreateDefaultHeaders());
         }
 
-        private class UserLoginResponse : UserServiceDto.LoginResponse
+        private class UserLoginResponse : LoginResponse
         {
-            public double welcome_bonus;
-            public bool is_associated;
-            public int cool_down;
-            public object last_reminder_ts;
-            public int the_new_user_cool_down;
-            public int the_new_user_up_to_days;
-            public bool trs_state;
-            public int session_type;
-            public string user_registration_state;
-            public double status_bonus;
+            public string sessionToken;
         }
 
         private class FbRegisterRequest : UserServiceDto.RegisterFbRequest
