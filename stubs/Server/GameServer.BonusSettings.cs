@@ -17,15 +17,8 @@ namespace Renvatra.Stubs.Server
         private string BonusSettings(Player player, Dictionary<string, string> request)
         {
             var asked = (Get(request, "bonusTypes") ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-            return Json(asked.Where(type => type == MegaBonusType).Distinct().ToDictionary(type => type, type => (object)new
-            {
-                result = new
-                {
-                    bonusMultiplier = player.Level,
-                    segments = Enumerable.Range(1, MegaBonusTopMultiplier).ToDictionary(i => i.ToString(), i => Player.HourlyBonus * player.Level * i),
-                    totalMaxMegaBonusValue = MaxMegaBonus(player.Level)
-                }
-            }));
+            return Json(asked.Where(type => type == MegaBonusType).Distinct()
+                .ToDictionary(type => type, type => (object)new { result = MegaBonusValues(player, type, player.Level) }));
         }
     }
 }

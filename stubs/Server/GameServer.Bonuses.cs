@@ -136,16 +136,7 @@ namespace Renvatra.Stubs.Server
             switch (method)
             {
                 case "getMegaBonusValues.do":
-                    return Json(new
-                    {
-                        code = 0,
-                        result = new
-                        {
-                            bonusMultiplier = type == GoldenSpinType ? GoldenSpinMultiplier : 1,
-                            segments = MegaSegments(player, type).Select((value, i) => (value, i)).ToDictionary(s => (s.i + 1).ToString(), s => s.value),
-                            totalMaxMegaBonusValue = MegaSegments(player, type).Max()
-                        }
-                    });
+                    return Json(new { code = 0, result = MegaBonusValues(player, type, type == GoldenSpinType ? GoldenSpinMultiplier : 1) });
                 case "spinMegaBonus.do":
                     var ready = type == MegaBonusType ? state.Counter == MegaBonusAfter && player.SecondsToBonus(now) == 0 : state.PaidSpin == type;
                     if (!ready)
@@ -225,6 +216,18 @@ namespace Renvatra.Stubs.Server
         {
             return Enumerable.Range(1, MegaBonusTopMultiplier)
                 .Select(i => Player.HourlyBonus * player.Level * i * (type == GoldenSpinType ? GoldenSpinMultiplier : 1)).ToArray();
+        }
+
+        // The wheel as getMegaBonusValues.do and the bonus settings answer it.
+        private static object MegaBonusValues(Player player, string type, int bonusMultiplier)
+        {
+            var segments = MegaSegments(player, type);
+            return new
+            {
+                bonusMultiplier,
+                segments = segments.Select((value, i) => (value, i)).ToDictionary(s => (s.i + 1).ToString(), s => s.value),
+                totalMaxMegaBonusValue = segments.Max()
+            };
         }
 
         private string CollectBonus(Player player, Dictionary<string, string> request, DateTime now)
