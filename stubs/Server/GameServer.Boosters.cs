@@ -93,35 +93,25 @@ namespace Renvatra.Stubs.Server
         // Payment page 11: the boosters on sale, each option's booster and data as BuyBoostersController reads them.
         private string BoosterOffers(Player player)
         {
-            return CommonResult(new
+            return PaymentPageResult(player, BoostersPage, BoosterOptions.Select(option => new
             {
-                paymentPageType = BoostersPage,
-                paymentPageHash = BoostersPage + ":" + player.UserId,
-                paymentPage = new
+                optionId = option.Key,
+                quantity = 1,
+                basicCoins = 0,
+                cost = option.Value.Cost,
+                mobileProductName = option.Value.Product,
+                skuData = new
                 {
-                    pageId = BoostersPage,
-                    status = "ACTIVE",
-                    options = BoosterOptions.Select(option => new
-                    {
-                        optionId = option.Key,
-                        quantity = 1,
-                        basicCoins = 0,
-                        cost = option.Value.Cost,
-                        mobileProductName = option.Value.Product,
-                        skuData = new
-                        {
-                            id = option.Value.SkuId,
-                            name = option.Value.Product,
-                            pageType = BoostersPage.ToString(),
-                            data = new { duration = option.Value.Duration.TotalSeconds, multiplier = option.Value.Multiplier, levelLastDigit = 0 }
-                        },
-                        defaultOption = option.Key == BoosterOptions.Keys.First()
-                    }).ToArray()
-                }
-            });
+                    id = option.Value.SkuId,
+                    name = option.Value.Product,
+                    pageType = BoostersPage.ToString(),
+                    data = new { duration = option.Value.Duration.TotalSeconds, multiplier = option.Value.Multiplier, levelLastDigit = 0 }
+                },
+                defaultOption = option.Key == BoosterOptions.Keys.First()
+            }));
         }
 
-        // A booster option's transaction (null: the option is not a booster's); completed as the store's are.
+        // A booster option's transaction (null: the option is not a booster's); completed as the store's are, it adds the booster.
         private string BoosterTransaction(Player player, Dictionary<string, string> request)
         {
             var optionId = (int)GetLong(request, "paymentOptionId");
@@ -130,23 +120,18 @@ namespace Renvatra.Stubs.Server
                 return null;
             }
             var transaction = NewTransaction(player, optionId, option.Product, option.Cost, p => 0);
-            transaction.PaymentPageId = (int)GetLong(request, "paymentPageId");
-            transaction.SourceTypeId = (int)GetLong(request, "transactionSource");
-            return CommonResult(TransactionStatus(transaction, "OK"));
+            transaction.Provide = p => AddBoughtBooster(p, option.SkuId, option.Multiplier, option.Duration);
+            return TransactionCreated(transaction, request);
         }
 
-        // A completed transaction of a booster option: the booster starts now, or an active one gets the duration added.
-        private void AddBoughtBooster(Player player, int optionId)
+        // A bought booster starts now, or an active one gets the duration added.
+        private void AddBoughtBooster(Player player, int skuId, double multiplier, TimeSpan duration)
         {
-            if (!BoosterOptions.TryGetValue(optionId, out var option))
-            {
-                return;
-            }
             var now = Clock();
             var boosters = ActiveBoosters(player, now);
-            boosters[option.SkuId] = boosters.TryGetValue(option.SkuId, out var active)
-                ? (active.Multiplier, active.Until + option.Duration)
-                : (option.Multiplier, now + option.Duration);
+            boosters[skuId] = boosters.TryGetValue(skuId, out var active)
+                ? (active.Multiplier, active.Until + duration)
+                : (multiplier, now + duration);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Renvatra.Stubs.Server
             public double Cost;
             // the coins it adds (the piggy bank's break adds the piggy as it is then)
             public Func<Player, double> Coins;
-            // what else it gives (a machine's unlock; the piggy bank's break empties the piggy)
+            // what else it gives (a machine's unlock, a booster; the piggy bank's break empties the piggy)
             public Action<Player> Provide;
             public string Status;
         }
@@ -85,9 +85,7 @@ namespace Renvatra.Stubs.Server
                 {
                     transaction.Provide = p => { p.PiggyBank = 0; p.PiggyBankToken = null; };
                 }
-                transaction.PaymentPageId = (int)GetLong(request, "paymentPageId");
-                transaction.SourceTypeId = (int)GetLong(request, "transactionSource");
-                return CommonResult(TransactionStatus(transaction, "OK"));
+                return TransactionCreated(transaction, request);
             }
             if (route == "common/getTransactionStatus" || route == "common/updateTransaction")
             {
@@ -156,6 +154,21 @@ namespace Renvatra.Stubs.Server
                 : pageType == RespinPage ? new[] { RespinOption }
                 : pageType == GoldenSpinPage ? new[] { GoldenSpinOption }
                 : Enumerable.Empty<int>();
+            return PaymentPageResult(player, pageType, options.Select(id => new
+            {
+                optionId = id,
+                quantity = OptionCoins(player, id),
+                basicCoins = OptionCoins(player, id),
+                cost = PaymentOptions[id].Cost,
+                mobileProductName = PaymentOptions[id].Product,
+                skuData = new { id, name = PaymentOptions[id].Product, pageType = pageType.ToString() },
+                defaultOption = id == 2
+            }));
+        }
+
+        // A payment page with its options (each as the page's controller reads it).
+        private static string PaymentPageResult(Player player, int pageType, IEnumerable<object> options)
+        {
             return CommonResult(new
             {
                 paymentPageType = pageType,
@@ -164,16 +177,7 @@ namespace Renvatra.Stubs.Server
                 {
                     pageId = pageType,
                     status = "ACTIVE",
-                    options = options.Select(id => new
-                    {
-                        optionId = id,
-                        quantity = OptionCoins(player, id),
-                        basicCoins = OptionCoins(player, id),
-                        cost = PaymentOptions[id].Cost,
-                        mobileProductName = PaymentOptions[id].Product,
-                        skuData = new { id, name = PaymentOptions[id].Product, pageType = pageType.ToString() },
-                        defaultOption = id == 2
-                    }).ToArray()
+                    options = options.ToArray()
                 }
             });
         }
@@ -206,6 +210,14 @@ namespace Renvatra.Stubs.Server
             return transaction;
         }
 
+        // A transaction created from the payment page and source the request names, answered as created.
+        private string TransactionCreated(Transaction transaction, Dictionary<string, string> request)
+        {
+            transaction.PaymentPageId = (int)GetLong(request, "paymentPageId");
+            transaction.SourceTypeId = (int)GetLong(request, "transactionSource");
+            return CommonResult(TransactionStatus(transaction, "OK"));
+        }
+
         // Google Play's signed purchase data names the product and its purchase token.
         private void Complete(Player player, Transaction transaction, string signedData)
         {
@@ -220,7 +232,6 @@ namespace Renvatra.Stubs.Server
             player.Balance += transaction.Coins(player);
             transaction.Provide?.Invoke(player);
             player.IsPayer = true;
-            AddBoughtBooster(player, transaction.PaymentOptionId);
             player.LoyaltyPoints += transaction.Cost * LoyaltyPointsPerDollar;
             BonusPaid(player, transaction.PaymentOptionId, transaction.Ticket, transaction.Cost);
         }

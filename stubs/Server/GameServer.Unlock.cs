@@ -26,26 +26,16 @@ namespace Renvatra.Stubs.Server
         private string UnlockMachinePageAnswer(Player player)
         {
             var machines = Machines.Where((id, i) => IsPayToUnlock(id) && MachineLevel(i + 1) > player.Level && !player.UnlockedMachines.Contains(id));
-            return CommonResult(new
+            return PaymentPageResult(player, UnlockMachinePage, machines.Select(id => new
             {
-                paymentPageType = UnlockMachinePage,
-                paymentPageHash = UnlockMachinePage + ":" + player.UserId,
-                paymentPage = new
-                {
-                    pageId = UnlockMachinePage,
-                    status = "ACTIVE",
-                    options = machines.Select(id => new
-                    {
-                        optionId = UnlockOptionBase + id,
-                        quantity = 0,
-                        basicCoins = 0,
-                        cost = UnlockMachineCost,
-                        mobileProductName = UnlockProduct(id),
-                        skuData = new { id = UnlockOptionBase + id, name = UnlockProduct(id), pageType = UnlockMachinePage.ToString(), data = new { gameId = id, gameSubId = id } },
-                        defaultOption = false
-                    }).ToArray()
-                }
-            });
+                optionId = UnlockOptionBase + id,
+                quantity = 0,
+                basicCoins = 0,
+                cost = UnlockMachineCost,
+                mobileProductName = UnlockProduct(id),
+                skuData = new { id = UnlockOptionBase + id, name = UnlockProduct(id), pageType = UnlockMachinePage.ToString(), data = new { gameId = id, gameSubId = id } },
+                defaultOption = false
+            }));
         }
 
         private string UnlockTransaction(Player player, int optionId, Dictionary<string, string> request)
@@ -57,9 +47,7 @@ namespace Renvatra.Stubs.Server
             }
             var transaction = NewTransaction(player, optionId, UnlockProduct(gameId), UnlockMachineCost, p => 0);
             transaction.Provide = p => p.UnlockedMachines.Add(gameId);
-            transaction.PaymentPageId = (int)GetLong(request, "paymentPageId");
-            transaction.SourceTypeId = (int)GetLong(request, "transactionSource");
-            return CommonResult(TransactionStatus(transaction, "OK"));
+            return TransactionCreated(transaction, request);
         }
     }
 }
