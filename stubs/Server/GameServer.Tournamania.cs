@@ -41,9 +41,19 @@ namespace Renvatra.Stubs.Server
         // The running instance of a contest: its id counts its periods from the epoch (the type in the last digit).
         private static (long Id, DateTime End) ContestInstance(int index, DateTime now)
         {
-            var length = Contests[index].Length;
-            var period = (now - ContestsEpoch).Ticks / length.Ticks;
-            return (period * 10 + Contests[index].Type, ContestsEpoch + TimeSpan.FromTicks(length.Ticks * (period + 1)));
+            var id = (now - ContestsEpoch).Ticks / Contests[index].Length.Ticks * 10 + Contests[index].Type;
+            return (id, ContestEnd(id));
+        }
+
+        // The contest of an instance (-1: none), and when the instance ends.
+        private static int ContestOf(long id)
+        {
+            return Array.FindIndex(Contests, c => c.Type == id % 10);
+        }
+
+        private static DateTime ContestEnd(long id)
+        {
+            return ContestsEpoch + TimeSpan.FromTicks(Contests[ContestOf(id)].Length.Ticks * (id / 10 + 1));
         }
 
         // A spin's win counts in each running contest of its machine.
@@ -66,9 +76,11 @@ namespace Renvatra.Stubs.Server
             }
         }
 
-        private static List<KeyValuePair<string, double>> Standings(Dictionary<string, double> scores)
+        private List<KeyValuePair<string, double>> Standings(long id)
         {
-            return scores.OrderByDescending(s => s.Value).ThenBy(s => s.Key, StringComparer.Ordinal).ToList();
+            return _contestScores.TryGetValue(id, out var scores)
+                ? scores.OrderByDescending(s => s.Value).ThenBy(s => s.Key, StringComparer.Ordinal).ToList()
+                : new List<KeyValuePair<string, double>>();
         }
 
         private static double Prize(int rank, int players)
@@ -81,14 +93,13 @@ namespace Renvatra.Stubs.Server
         {
             foreach (var id in _contestScores.Keys.ToList())
             {
-                var index = Array.FindIndex(Contests, c => c.Type == id % 10);
-                var length = Contests[index].Length;
-                var end = ContestsEpoch + TimeSpan.FromTicks(length.Ticks * (id / 10 + 1));
+                var index = ContestOf(id);
+                var end = ContestEnd(id);
                 if (end > now)
                 {
                     continue;
                 }
-                var standings = Standings(_contestScores[id]);
+                var standings = Standings(id);
                 _contestScores.Remove(id);
                 for (var rank = 1; rank <= Math.Min(PrizeShares.Length, standings.Count); rank++)
                 {
@@ -171,14 +182,13 @@ namespace Renvatra.Stubs.Server
         // A running contest as a machine shows it: the player's place, the leaders, the players just above and below, the prizes.
         private string ContestInfo(Player player, long id, int highScoresLimit, int nextUsersLimit, DateTime now)
         {
-            var index = Array.FindIndex(Contests, c => c.Type == id % 10);
+            var index = ContestOf(id);
             if (index < 0 || ContestInstance(index, now).Id != id)
             {
                 return Json(new { code = NoSuchContest });
             }
             var contest = Contests[index];
-            _contestScores.TryGetValue(id, out var scores);
-            var standings = Standings(scores ?? new Dictionary<string, double>());
+            var standings = Standings(id);
             var rank = standings.FindIndex(s => s.Key == player.UserId) + 1;
             Func<int, object> entry = place =>
             {
@@ -198,7 +208,7 @@ namespace Renvatra.Stubs.Server
                     Id = id,
                     clientContestInfoDto = new
                     {
-                        rangeFrom = 1, rangeTo = standings.Count, ttf = (long)(ContestInstance(index, now).End - now).TotalMilliseconds,
+                        rangeFrom = 1, rangeTo = standings.Count, ttf = (long)(ContestEnd(id) - now).TotalMilliseconds,
                         totalPlayersCount = standings.Count, passedEligibilityThreshold = standings.Count, jackpot = JackpotPerPlayer * standings.Count,
                         duration = (long)contest.Length.TotalMilliseconds, name = contest.Name, gameSubtypeId = contest.Machines,
                         usersInSortedTh = standings.Count, prizeDistributionSize = PrizeShares.Length, tournament = true
@@ -207,7 +217,7 @@ namespace Renvatra.Stubs.Server
                     highScores = Enumerable.Range(1, Math.Min(highScoresLimit, standings.Count)).Select(entry).ToArray(),
                     nextUsers = rank > 1 ? Enumerable.Range(Math.Max(1, rank - nextUsersLimit), rank - Math.Max(1, rank - nextUsersLimit)).Select(entry).ToArray() : new object[0],
                     prevUsers = rank > 0 ? Enumerable.Range(rank + 1, Math.Max(0, Math.Min(nextUsersLimit, standings.Count - rank))).Select(entry).ToArray() : new object[0],
-                    prizesDistribution = PrizeShares.Select((share, i) => new { From = i + 1, To = i + 1, Prize = JackpotPerPlayer * standings.Count * share }).ToArray()
+                    prizesDistribution = PrizeShares.Select((_, i) => new { From = i + 1, To = i + 1, Prize = Prize(i + 1, standings.Count) }).ToArray()
                 }
             });
         }
@@ -216,8 +226,7 @@ namespace Renvatra.Stubs.Server
         private object ContestResult(int index, Player player, DateTime now)
         {
             var instance = ContestInstance(index, now);
-            _contestScores.TryGetValue(instance.Id, out var scores);
-            var standings = Standings(scores ?? new Dictionary<string, double>());
+            var standings = Standings(instance.Id);
             var rank = standings.FindIndex(s => s.Key == player.UserId) + 1;
             var contest = Contests[index];
             return new
