@@ -1,6 +1,6 @@
 // Stand-in for the game's servers, the loyalty tiers (TRS): a player's tier comes from the loyalty points its purchases
 // earned; lobby/tier/userInfo answers the player's tier and points, lobby/tierv2/info the tiers with their benefits,
-// common/event keeps the TRS popups the client reports shown. The login answers the TRS state and the status bonus
+// common/event takes the TRS popups the client reports shown. The login answers the TRS state and the status bonus
 // (the welcome bonus's share the player's tier adds).
 using System;
 using System.Collections.Generic;
@@ -71,7 +71,6 @@ namespace Renvatra.Stubs.Server
                 {
                     return CommonError(UnknownCommand);
                 }
-                player.ClientEvents.Add(eventType);
                 return CommonResult(null);
             }
             return null;

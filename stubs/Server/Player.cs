@@ -49,11 +49,10 @@ namespace Renvatra.Stubs.Server
         public bool OfferShown;
 
         // When it registered (the classic room's machines come by days), whether the classic room's intro was shown, the
-        // loyalty (TRS) points its purchases earned, the TRS popups the client reported shown, and the machines it paid to unlock.
+        // loyalty (TRS) points its purchases earned, and the machines it paid to unlock.
         public DateTime RegisteredAt;
         public bool ClassicRoomIntroShown;
         public double LoyaltyPoints;
-        public readonly HashSet<string> ClientEvents = new HashSet<string>();
         public readonly HashSet<int> UnlockedMachines = new HashSet<int>();
 
         public class Message
