@@ -36,6 +36,7 @@ namespace Renvatra.Stubs.Server
 
         // The day's promotions in turns (GamePromotion's ids): double experience, the turbo hourly bonus (half its
         // period), the hourly bonus's double coins.
+        public const int MultiplyXpPromotion = 1;
         public const int TurboSpecialBonusPromotion = 8;
         public const int MultiplySpecialBonusPromotion = 24;
         public static readonly int[] DayPromotions = { MultiplyXpPromotion, TurboSpecialBonusPromotion, MultiplySpecialBonusPromotion };

@@ -15,7 +15,6 @@ namespace Renvatra.Stubs.Server
         public const string PersonalOfferProduct = "offer_pack_1";
         public static readonly TimeSpan PersonalOfferDuration = TimeSpan.FromHours(1);
         public const int UserLoginTrigger = 3;
-        public const int MultiplyXpPromotion = 1;
         public const int PersonalOfferLimit = 1;
 
         private string Offers(Player player, string route)
