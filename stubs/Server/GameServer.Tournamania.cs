@@ -15,7 +15,7 @@ namespace Renvatra.Stubs.Server
         public static readonly (int Type, string Name, int[] Machines, int FromLevel, TimeSpan Length)[] Contests =
         {
             (1, "Daily Tournament", new[] { 1, 2, 3 }, 1, TimeSpan.FromDays(1)),
-            (2, "Weekly Tournament", new[] { 4, 5, 6 }, 3, TimeSpan.FromDays(7))
+            (2, "Weekly Tournament", new[] { 7, 8, 10 }, 3, TimeSpan.FromDays(7))
         };
         public const double JackpotPerPlayer = 10000;
         public const long NoSuchContest = -50;
