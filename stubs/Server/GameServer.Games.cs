@@ -12,7 +12,7 @@ namespace Renvatra.Stubs.Server
     {
         public const int DefaultRoom = 1;
         public const int ClassicRoom = 3;
-        // values chosen: no file of the first commit gives them (the classic room's machines, how many of them a player
+        // values chosen: no file of the sources gives them (the classic room's machines, how many of them a player
         // has at first and each next day, the level that opens them all; every tenth machine opens by tier from Silver)
         public const int ClassicMachinesCount = 8;
         public const int ClassicMachinesAtFirst = 2;

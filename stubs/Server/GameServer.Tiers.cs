@@ -11,7 +11,7 @@ namespace Renvatra.Stubs.Server
     public partial class GameServer
     {
         public const int OneClientTrsFeature = 92;
-        // values chosen: no file of the first commit gives them (points a dollar spent; the registration state of a
+        // values chosen: no file of the sources gives them (points a dollar spent; the registration state of a
         // player this server registered; the benefits' ids are the client's LoyaltyBenefit)
         public const double LoyaltyPointsPerDollar = 100;
         public const string RegistrationState = "NEW_TELRANIA_USER";
@@ -21,7 +21,7 @@ namespace Renvatra.Stubs.Server
         public const int MegaBonusMultiplierBenefit = 16;
 
         // The tiers, lowest first (id, name, points from, benefits: coin packages' extra %, welcome bonus multiplier,
-        // mega bonus extra %). values chosen: no file of the first commit gives them
+        // mega bonus extra %). values chosen: no file of the sources gives them
         public static readonly (int Id, string Name, long Points, double Packages, double WelcomeBonus, double MegaBonus)[] Tiers =
         {
             (1, "Bronze", 0, 0, 1, 0), (2, "Silver", 5000, 5, 1.5, 5), (3, "Gold", 20000, 10, 2, 10),

@@ -9,7 +9,7 @@ namespace Renvatra.Stubs.Server
     public partial class GameServer
     {
         public const int UnlockMachinePage = 3;
-        // values chosen: no file of the first commit gives them (an unlock's option id is this plus the machine's id; its price)
+        // values chosen: no file of the sources gives them (an unlock's option id is this plus the machine's id; its price)
         public const int UnlockOptionBase = 1000;
         public const double UnlockMachineCost = 4.99;
 

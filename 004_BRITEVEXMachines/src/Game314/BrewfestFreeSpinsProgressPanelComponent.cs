@@ -10,7 +10,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game314
     {
         private const int RequiredProgressStateId = 2;
 
-        // node names chosen: no scene of the first commit gives them
+        // node names chosen: no scene of the sources gives them
         private const string PanelName = "fs_panel";
         private const string ShowStateName = "show";
         private const string HideStateName = "hide";

@@ -4,6 +4,6 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame336
     {
         Normal = 0,
         Picks = -1,
-        Multiplier = -2 // value chosen: no file of the first commit gives it
+        Multiplier = -2 // value chosen: no file of the sources gives it
     }
 }

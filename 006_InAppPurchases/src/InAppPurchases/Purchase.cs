@@ -50,7 +50,7 @@ namespace InAppPurchases
         Provided = Verified,                // name of the payment api (server status OK / ALREADY_PROVIDED)
         InvalidReceipt = Unrecoverable,     // name of the lucky spin buy controller: the receipt failed verification
         UnVerified = NotVerified,           // name of the internal (Sloto Bucks) payment service: its verifier threw, the payment stays unverified
-        PurchaseWasAlreadyConsumed = Unrecoverable, // BuyMachineUnlockController: nothing more to verify (value chosen: no file of the first commit gives it)
+        PurchaseWasAlreadyConsumed = Unrecoverable, // BuyMachineUnlockController: nothing more to verify (value chosen: no file of the sources gives it)
         NotSent = NotVerified,              // BuyGoldenSpinController: the payment not sent to the server for verification yet
     }
 
@@ -67,12 +67,12 @@ namespace InAppPurchases
         Ok = Purchased,                     // names of the payment flow
         Cancelled = UserCanceled,
         Completed = Purchased,              // name of the buy controllers
-        Saved = Purchased,                  // BuyMachineUnlockController: bought and kept for verification (value chosen: no file of the first commit gives it)
+        Saved = Purchased,                  // BuyMachineUnlockController: bought and kept for verification (value chosen: no file of the sources gives it)
         Success = Purchased,                // BuyReplayBonusController: bought, its payment then verified
         COMPLETED = Purchased,              // BuyGoldenSpinController's name for it
 
         // A purchase the store still processes (pending): LottoBonusPremiumController ends its bonus on it and waits for
-        // the recovery. value chosen: no file of the first commit gives it
+        // the recovery. value chosen: no file of the sources gives it
         Processing = 3,
     }
 
@@ -103,7 +103,7 @@ namespace InAppPurchases
         UnexpectedError,
 
         IabNotReady,                        // in-app billing service not set up yet (no signed-in store account)
-        PaymentRewardFailed,                // PaymentVerifier: the server could not give the purchase's reward (REWARD_FAILED) (value chosen: no file of the first commit gives it)
+        PaymentRewardFailed,                // PaymentVerifier: the server could not give the purchase's reward (REWARD_FAILED) (value chosen: no file of the sources gives it)
 
         // names of the payment popups
         NONE = None,

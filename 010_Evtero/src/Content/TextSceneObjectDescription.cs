@@ -3,7 +3,7 @@ using Evtero.JSON;
 
 namespace Evtero.Content
 {
-	// JSON names but "font" and "text" chosen: no file of the first commit gives them
+	// JSON names but "font" and "text" chosen: no file of the sources gives them
 	public class TextSceneObjectDescription : PlaceHolderDescription
 	{
 		[JSONValue(Name = "font")]

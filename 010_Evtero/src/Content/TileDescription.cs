@@ -3,7 +3,7 @@ using Evtero.JSON;
 
 namespace Evtero.Content
 {
-	// JSON names chosen: no file of the first commit gives them
+	// JSON names chosen: no file of the sources gives them
 	public class TileDescription : SpriteSceneObjectDescription
 	{
 		[JSONValue(Name = "horizontalAlignment")]

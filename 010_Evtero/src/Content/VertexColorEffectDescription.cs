@@ -3,7 +3,7 @@ using Evtero.JSON;
 
 namespace Evtero.Content
 {
-	// JSON name chosen: no file of the first commit gives it
+	// JSON name chosen: no file of the sources gives it
 	public class VertexColorEffectDescription
 	{
 		[JSONValue(Name = "textureFunction")]

@@ -25,7 +25,7 @@ namespace SYDENOR.Common
 		// The mega-win share popup's name: its share button keeps its touches, touches outside are taken.
 		NormalDependence = ExclusiveOutsideOnly,
 		// ArenaPanel's classic-room intro tooltip: it stays until a touch, which closes it and goes no further.
-		// value chosen: no file of the first commit gives it
+		// value chosen: no file of the sources gives it
 		Sticky = Exclusive,
 		// GiftPopup's collect-all intro tooltip hook: only the given scene objects keep their touches, touches outside are taken.
 		OnlyForScenes = ExclusiveOutsideOnly,

@@ -2,7 +2,7 @@ namespace BRITEVEX.Contracts
 {
     public static class Const
     {
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         public const string Undefined = "undefined";
     }
 }

@@ -4,7 +4,7 @@ namespace BRITEVEX.Contracts
     {
         public static class App
         {
-            // values chosen: no file of the first commit gives them
+            // values chosen: no file of the sources gives them
             public static class AppKeys
             {
                 public const string UserServiceForAuth = "user_service";

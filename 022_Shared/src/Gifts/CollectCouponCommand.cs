@@ -48,11 +48,11 @@ namespace BRITEVEX.Shared
             // The newer user actions' names (CollectCouponUserAction): a coupon of free spins, a coupon of coins.
             CouponForFreeSpins = FinishFreeSpins,
             CouponForCoins = Collected,
-            // A coupon for the clans' challenges: value chosen, no file of the first commit gives it; the built
+            // A coupon for the clans' challenges: value chosen, no file of the sources gives it; the built
             // command's gain answer names no such coupon, so it does not return it.
             CouponForChallenges = 5,
             // The arena's DeeplinkingProcessorController's names: the coupon's free spins (FreeSpinsAmount set), and a
-            // coupon of gems (SecondCurrencyAmount set): value chosen, no file of the first commit gives it; the built
+            // coupon of gems (SecondCurrencyAmount set): value chosen, no file of the sources gives it; the built
             // command's gain answer names no gems, so it does not return it.
             FreeSpins = FinishFreeSpins,
             Gems = 6

@@ -20,7 +20,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame317
             Empty = Key,
             Refill = Bat,
 
-            // FrameHandler's no-result case. Value chosen: no file of the first commit gives it.
+            // FrameHandler's no-result case. Value chosen: no file of the sources gives it.
             Null = 2
         }
     }

@@ -1,6 +1,6 @@
 namespace BRITEVEX.Machines.MiniGames.MiniGame324
 {
-    // values chosen: no file of the first commit gives them
+    // values chosen: no file of the sources gives them
     public enum WinType
     {
         Multiplier = 0,

@@ -18,7 +18,7 @@ namespace Evtero.Components
 		BreakLinks = None,
 		Parent = None,
 		ChildOnly = None,
-		// value chosen: no file of the first commit gives it
+		// value chosen: no file of the sources gives it
 		DetachParent = None,
 		DoNotHandleComponentEvents = None,
 		DontModifyParent = None,
@@ -42,7 +42,7 @@ namespace Evtero.Components
 		DETACH_AND_DISPOSE = Dispose,
 		DisposeObject = Dispose,
 
-		// value chosen: no file of the first commit gives it
+		// value chosen: no file of the sources gives it
 		KeepChildren = None,
 		Soft = None,
 		SmoothWhenCan = None,
@@ -57,9 +57,9 @@ namespace Evtero.Components
 		All = Default,
 		ReleaseDataContext = Dispose,
 		ParentOnly = None,
-		// value chosen: no file of the first commit gives it
+		// value chosen: no file of the sources gives it
 		KeepController = None,
-		// value chosen: no file of the first commit gives it
+		// value chosen: no file of the sources gives it
 		DontAttach = None,
 		KeepComponentState = None,
 		WithAllChildren = Dispose,
@@ -68,9 +68,9 @@ namespace Evtero.Components
 		ClearAll = Dispose,
 		DisposeGameUnits = Dispose,
 		DestroyWithTimeout = Dispose,
-		// value chosen: no file of the first commit gives it
+		// value chosen: no file of the sources gives it
 		Keep = None,
-		// value chosen: no file of the first commit gives it
+		// value chosen: no file of the sources gives it
 		Detach = None,
 		KillComponent = Dispose
 	}

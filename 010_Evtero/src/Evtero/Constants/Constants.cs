@@ -2,7 +2,7 @@ namespace Evtero.Constants
 {
     public static class Constants
     {
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         public const double MinDiff = 0.0001;
     }
 }

@@ -4,7 +4,7 @@ using System.Text;
 
 namespace Evtero.Glyph
 {
-    // tag syntax chosen: no file of the first commit gives it
+    // tag syntax chosen: no file of the sources gives it
     public sealed class ColorTagMarkupCreator : IMarkupCreator
     {
         private const string OpenPrefix = "[color=";

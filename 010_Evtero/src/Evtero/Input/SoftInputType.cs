@@ -1,6 +1,6 @@
 namespace Evtero.Input
 {
-    // values chosen: no file of the first commit gives them
+    // values chosen: no file of the sources gives them
     public enum SoftInputType
     {
         Text = 0,

@@ -6,7 +6,7 @@ namespace Evtero.MVC
         Scroll,
         Grow,
         Relative,
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         Manual,
     }
 }

@@ -2,7 +2,7 @@ namespace Evtero.Renderers
 {
     public enum StretchDirection
     {
-        // values chosen: no file of the first commit gives them (MachineSidePanelsComponent names Both)
+        // values chosen: no file of the sources gives them (MachineSidePanelsComponent names Both)
         Both,
         UpOnly,
         DownOnly,

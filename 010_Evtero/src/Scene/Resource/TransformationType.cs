@@ -1,6 +1,6 @@
 namespace Evtero.Scene.Resource
 {
-    // order (values) chosen: no file of the first commit gives it
+    // order (values) chosen: no file of the sources gives it
     public enum TransformationType
     {
         Basic,

@@ -6,7 +6,7 @@ namespace Evtero.SceneV2.Widgets
         AutoHide,
         DependsContent,
         Fixed = DependsContent,
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         IOS = AutoHide
     }
 }

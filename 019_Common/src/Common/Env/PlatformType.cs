@@ -12,10 +12,10 @@ namespace SYDENOR.Common.Env
         // the name MobileRegistrationService gives iOS (its registration goes to register/apple)
         Apple = IOS,
 
-        // a desktop build (OpenContactSupportCommand sends its support mail otherwise). value chosen: no file of the first commit gives it
+        // a desktop build (OpenContactSupportCommand sends its support mail otherwise). value chosen: no file of the sources gives it
         PC = 3,
 
-        // the Windows 10 universal app (OnePlatformUtilities: the One platform Windows10). value chosen: no file of the first commit gives it
+        // the Windows 10 universal app (OnePlatformUtilities: the One platform Windows10). value chosen: no file of the sources gives it
         W10 = 4,
 	}
 }

@@ -21,7 +21,7 @@ namespace SYDENOR.Common.Network
         NonMetered,
         // Names of the top panel's connection icon and GameLaunchController's download question: wifi is the unmetered
         // connection, cellular (3G, HSPA) the metered one, and a lost connection the undefined one (None stays "no network").
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         Wifi = NonMetered,
         Cellular = Metered,
         HSPAType = Metered,

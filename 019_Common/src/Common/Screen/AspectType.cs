@@ -34,11 +34,11 @@ namespace SYDENOR.Common.Screen
         Aspect16X9 = Ratio16X9OrBigger,
 
         // 19.5:9, which the screen scale settings keep apart from 16:9 (AspectRatio.Aspect19_5X9).
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         Aspect19_5X9 = 5,
 
         // the names the Unity room's AspectRatio (built with its ScreenManager) gives its named ratios: 16:9 is the one above,
-        // 19.5:9 the one just named; 18:9 is its own. value chosen: no file of the first commit gives it
+        // 19.5:9 the one just named; 18:9 is its own. value chosen: no file of the sources gives it
         Ratio16X9 = Ratio16X9OrBigger,
         Ratio18X9 = 6,
         Ratio19_5X9 = Aspect19_5X9,

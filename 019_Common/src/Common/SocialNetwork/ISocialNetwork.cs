@@ -19,7 +19,7 @@ namespace SYDENOR.Common.SocialNetwork
         user_friends = Friends,
         // MiniGame37's players provider's name for it.
         ReadFriendsList = Friends,
-        // the likes read permission the friend-permission controller asks for (value chosen: no file of the first commit gives it)
+        // the likes read permission the friend-permission controller asks for (value chosen: no file of the sources gives it)
         UserLikes = 3,
     }
 

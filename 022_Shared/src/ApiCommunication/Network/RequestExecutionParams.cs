@@ -6,7 +6,7 @@ namespace ApiCommunication.Network
         public readonly bool Retryable;
         public readonly bool IsLongTimeRequest;
 
-        // allowQuerying as Retryable chosen: no file of the first commit gives it
+        // allowQuerying as Retryable chosen: no file of the sources gives it
         public RequestExecutionParams(bool needSession = false, bool retryable = false, bool IsLongTimeRequest = false,
             bool autoSendRequest = false, bool requireUserIdAndSessionId = false, bool allowQuerying = false)
         {

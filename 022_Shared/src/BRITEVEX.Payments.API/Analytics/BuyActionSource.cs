@@ -107,11 +107,11 @@ namespace BRITEVEX.Payments.API.Analytics
 
         // PersonalOfferButtonController's names: the offer opened from the deal button and shown by itself at the game's
         // start, as PersonalOfferRootController reports the same two (ClickOnPoInLobby, PoDialog).
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         ButtonOnFlagAnimation = ClickOnPoInLobby,
         GameLaunch = PoDialog,
         // the same two as PersonalOfferButtonController (HeistDark) names them: the offer opened from the button (the popup
-        // window) and shown by itself (the bubble). value chosen: no file of the first commit gives it
+        // window) and shown by itself (the bubble). value chosen: no file of the sources gives it
         PopupWindow = ClickOnPoInLobby,
         PopUpBubble = PoDialog,
         // PersonalOfferV2ButtonController's names of the same two: the offer opened by a click on the button's counter,

@@ -22,7 +22,7 @@ namespace BRITEVEX.Payments.API.Model
         HeroCoins = 10006,
         LucyCruiseCoins = 10007,
         // the pets' tier boost coins (HappyPawsProgressiveDataBuilder keeps their balance):
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         TierBoost = 10008,
         // the pet coins as PetBookComponent names them (the pet book's balance)
         Pet = PetPoints

@@ -41,7 +41,7 @@ namespace BRITEVEX.Payments.API.Model
         // Other versions' names, as the personal offer controllers switch on them (BuyPersonalOfferController,
         // BuyPersonalOfferV2Controller): the user left the purchase, the server's geo/user restriction, a failed
         // purchase. Declined (the store declined: the popup chosen by the payment), Suspicious and Refund are outcomes
-        // this enum has no name for. value chosen: no file of the first commit gives it
+        // this enum has no name for. value chosen: no file of the sources gives it
         Cancelled = Canceled,
         GeoIpRestricted = RestrictedByServer,
         RestrictedUser = RestrictedByServer,

@@ -14,11 +14,11 @@ namespace BRITEVEX.Payments.API.Model
         /// Монеты
         /// </summary>
         Coins = 1,
-        EarnChips = Coins, // PaymentPageCacheService's name for the coins page (its six options). value chosen: no file of the first commit gives it
-        FlatDiscounted = Coins, // CoinsPerDollarService's name for the coins store it reads coins per dollar from. value chosen: no file of the first commit gives it
+        EarnChips = Coins, // PaymentPageCacheService's name for the coins page (its six options). value chosen: no file of the sources gives it
+        FlatDiscounted = Coins, // CoinsPerDollarService's name for the coins store it reads coins per dollar from. value chosen: no file of the sources gives it
 
         /// <summary>
-        /// Gems store (TransactionStatusModelV3 reads its bundle as gems; value chosen: no file of the first commit gives it)
+        /// Gems store (TransactionStatusModelV3 reads its bundle as gems; value chosen: no file of the sources gives it)
         /// </summary>
         Gems = 2,
 
@@ -71,7 +71,7 @@ namespace BRITEVEX.Payments.API.Model
         Offers = 24,
 
         // BuyPersonalOfferController's name for the personal offer popup's page, where PersonalOfferPopupController
-        // publishes Offers for the same popup events. value chosen: no file of the first commit gives it
+        // publishes Offers for the same popup events. value chosen: no file of the sources gives it
         Po4Iap = Offers,
         
         /// <summary>
@@ -316,7 +316,7 @@ namespace BRITEVEX.Payments.API.Model
         /// </summary>
         CasinoGuardSpinBooster = 168,
         // The gift cards offer after a purchase (ExtendGiftCardsController): its popup page, its package and the first buy
-        // offer whose gems also count. value chosen: no file of the first commit gives it
+        // offer whose gems also count. value chosen: no file of the sources gives it
         GiftAfterPurchasePopup = 169,
         GiftAfterPurchasePackage = 170,
         FirstBuyOffer = 171,

@@ -114,7 +114,7 @@ namespace BRITEVEX.Payments.API.Model
         PersonalOfferWithJourney = 101,
 
         // The personal offer controllers' names for the offer's purchase (BuyPersonalOfferController pays it by card,
-        // BuyPersonalOfferV2Controller buys the second generation of offers). value chosen: no file of the first commit gives it
+        // BuyPersonalOfferV2Controller buys the second generation of offers). value chosen: no file of the sources gives it
         CreditCard = PersonalOffer,
         PersonalOfferV2 = PersonalOffer,
         

@@ -532,7 +532,7 @@ namespace BRITEVEX.Payments.API.Model
 
         // The store bonus in-app message's store (StoreBonusOpenBuyCoinsUserAction): the store bonus, as its banner names it
         StoreBonus = GcpStoreBonusBanner,
-        // The piggy bank opened from an in-app message (OpenPiggyBankUserAction). value chosen: no file of the first commit gives it
+        // The piggy bank opened from an in-app message (OpenPiggyBankUserAction). value chosen: no file of the sources gives it
         PiggyBankInApp = 310,
         // the names OpenBuyCoinsUserAction and OpenBoostersUserAction give the coins and boosters store opened from an
         // in-app banner: the store opened by an in-app message (InApp)
@@ -542,17 +542,17 @@ namespace BRITEVEX.Payments.API.Model
         // The machines' balance checks (BalanceCheckClassic/BestValue/OnlyPiggyController): the store opened from the
         // not-enough-coins popup (balance below the bet), from the out-of-coins popup (below the minimum bet), and the piggy
         // bank broken after running out of coins, plainly and as the best-value and only-piggy flows recommend it.
-        // value chosen: no file of the first commit gives it (as the older Shared.Payments.Model copy pairs its windows)
+        // value chosen: no file of the sources gives it (as the older Shared.Payments.Model copy pairs its windows)
         NotEnoughCoins = NotEnoughMoneyDialog,
         OutOfCoins = NotEnoughCoinsDialog,
         OutOfCoins_piggybank = PiggyBankAfterOutOfCoins,
         OutOfCoins_recommendation = PiggyBankOutOfCoinsBestValueFlow,
         OutOfCoins_piggybank_recommendation = PiggyBankOutOfCoinsOnlyPiggyFlow,
         // The piggy bank broken after running out of coins, as another version names it (CompositeBetRunOutOfCoinsFlowCommand).
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         OutOfCoinsBiddClub = PiggyBankAfterOutOfCoins,
         // The store opened from the top panel's level boom boost-me star (LevelPromotionController), the boost me source.
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         LevelBoostAppeal = BoostMe,
         // the store opened by a promo code redeemed from an in-app message (RedeemPromoCodeUserAction)
         RedeemPromoCode = PromoCodeFromInApp,
@@ -563,10 +563,10 @@ namespace BRITEVEX.Payments.API.Model
         // commit gives it
         AfterBuyOfferPackage = 400,
         // the store opened from the bottom panel's bonanza boost me (BonusBoostersController). value chosen: no file of the
-        // first commit gives it
+        // sources gives it
         HrBonanzaBoostMeBottomPanel = 401,
         // the store opened from the bottom panel's HR power "get it now" (HrPowerController). value chosen: no file of the
-        // first commit gives it
+        // sources gives it
         HrPowerBottomPanel = 402,
         // the store opened from the raffles screen (OpenRafflesScreenCommand's name for the raffles source)
         RaffelsPopUp = Raffle,

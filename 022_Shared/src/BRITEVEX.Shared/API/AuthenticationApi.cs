@@ -103,7 +103,7 @@ namespace BRITEVEX.Shared.API
             return await Login(registration.Data.loginToken, _deviceInfo.SocialNetworkClientType).ConfigureAwait(false);
         }
 
-        // social client type chosen: no file of the first commit gives it
+        // social client type chosen: no file of the sources gives it
         public async Task<Response.UniformResponse<LoginResponse>> OneConnectLogin(string token)
         {
             var registration = await MakeRequestSafe<UserServiceDto.RegisterResponse>(OneRegisterRpc,

@@ -24,7 +24,7 @@ namespace BRITEVEX.Shared.CouponService
             get { return SystemToUserTypes; }
         }
 
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         public string TokenTypeTemplate
         {
             get { return "_{0}_"; }

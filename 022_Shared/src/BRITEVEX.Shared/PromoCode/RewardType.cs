@@ -7,6 +7,6 @@ namespace BRITEVEX.Shared.PromoCode
         Gems,
         // the names RedeemPromoCodeUserAction gives the piggy bank reward and a discount on the store's products
         PiggyBank = Piggy,
-        ProductDiscount = 3 // value chosen: no file of the first commit gives it
+        ProductDiscount = 3 // value chosen: no file of the sources gives it
     }
 }

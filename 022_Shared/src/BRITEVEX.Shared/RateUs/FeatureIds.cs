@@ -2,7 +2,7 @@ namespace BRITEVEX.Shared.RateUs
 {
 	public enum FeatureIds
 	{
-		// value chosen: no file of the first commit gives it
+		// value chosen: no file of the sources gives it
 		RateUs = 1,
 	}
 }

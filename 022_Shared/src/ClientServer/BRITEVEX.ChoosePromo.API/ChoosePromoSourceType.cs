@@ -11,7 +11,7 @@ namespace BRITEVEX.ChoosePromo.API
         Restoring = 6,
 
         // the popup box the trivia teaser posts its poll answer from (TriviaTeaserRootController);
-        // value chosen: no file of the first commit gives it (the next free one)
+        // value chosen: no file of the sources gives it (the next free one)
         POPUP = 7
     }
 }

@@ -15,7 +15,7 @@ namespace BRITEVEX.FeatureOffer.API
         PuzzleGameOutOfGemsOffer = 9,
         ShinyTreeOffer = 10,
         // the sale and jackpot offers OpenPaymentPageCommandBase triggers when the store is left without a purchase.
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         Sale = 11,
         Jackpot = 12,
         // the names the in-app message's offer actions give the offers

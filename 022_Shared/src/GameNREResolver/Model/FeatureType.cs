@@ -128,15 +128,15 @@ namespace BRITEVEX.GameNRE.Model {
         PROGRESSIVE_WON = PersonalJackpotWon,
 
         // Win types whose first value is the id of what they start, as a mini game's (NreFeaturesTriggerExtensions'
-        // GetIdByWinType): value chosen: no file of the first commit gives it.
+        // GetIdByWinType): value chosen: no file of the sources gives it.
         Drop = 60,
         Lever = 61,
         // IsLastRespinCommand: the trigger that resets a feature after its last respin (read by name, as "FEATURE_RESET");
-        // value chosen: no file of the first commit gives it.
+        // value chosen: no file of the sources gives it.
         FeatureReset = 62,
 
         // The older jackpot win types IsMachineJackpotPredicate reads (a jackpot shared with the neighbours, and
-        // FancyCats 370's): value chosen: no file of the first commit gives it.
+        // FancyCats 370's): value chosen: no file of the sources gives it.
         JackpotForNeighbors = 63,
         NoMatchWinCoordinates = 64,
 
@@ -145,7 +145,7 @@ namespace BRITEVEX.GameNRE.Model {
 
         // Win types single machines' data builders read (medals' merits, Queen of Hearts' bonus intro, the cash wheel's
         // result spin, personal jackpots, repeat win, sticky wild icons):
-        // value chosen: no file of the first commit gives it.
+        // value chosen: no file of the sources gives it.
         Merit = 65,
         BonusGameIntro = 66,
         BonusCashWheelResultSpin = 67,
@@ -154,24 +154,24 @@ namespace BRITEVEX.GameNRE.Model {
         IconWinStickyFeature = 70,
 
         // The spin lock feature CustomTotalWinInfoPresenter looks for among a response's features:
-        // value chosen: no file of the first commit gives it.
+        // value chosen: no file of the sources gives it.
         SpinLock = 71,
         // A player's contribution to a progressive jackpot's prize pool (GetPrizePoolByJackpotIndex reads the jackpot's
-        // prize pool through it): value chosen: no file of the first commit gives it.
+        // prize pool through it): value chosen: no file of the sources gives it.
         Contribution = 72,
 
         // A bonus game started by a progressive jackpot (BonusGameFeatureMessageDetectorComponent takes the external
         // game infos of its values, as of EXTERNAL_GAME's; the server's name "PROGRESSIVE_JACKPOT" is read by name):
-        // value chosen: no file of the first commit gives it.
+        // value chosen: no file of the sources gives it.
         ProgressiveJackpot = 76,
         PROGRESSIVE_JACKPOT = ProgressiveJackpot,
 
         // The roaming wild's moves (RoamingWildDataBuilder takes the MOVING_ICON triggers of this win type):
-        // value chosen: no file of the first commit gives it.
+        // value chosen: no file of the sources gives it.
         ROAMING_WILD = 77,
         // The progressive's win types the Clash feature reads (ClashFeatureHelper, ClashBattleChangeValuesMonstersDataBuilder:
         // a progressive reset by a random transition, the checkpoint set of a multiplier and its value; the server sends
-        // them by name, read with '_' dropped): value chosen: no file of the first commit gives it.
+        // them by name, read with '_' dropped): value chosen: no file of the sources gives it.
         ProgressiveRandomTransitionToK = 90,
         ProgressiveSetsCheckpointMultiplierSet = 91,
         ProgressiveSetsCheckpointMultiplierValue = 92,
@@ -181,33 +181,33 @@ namespace BRITEVEX.GameNRE.Model {
 
         // The win types the spin activity notification predicates look for (IsBonusPredicate: a user's bonus;
         // IsProgressiveFinishedPredicate: a progressive's grand jackpot, its bonus and the bonus' accrual):
-        // value chosen: no file of the first commit gives it.
+        // value chosen: no file of the sources gives it.
         Bonus = 93,
         GrandJackpot = 94,
         ProgressiveBonus = 95,
         ProgressiveBonusAccrual = 96,
 
         // A jackpot checkpoint's prize as JackpotDataBuilderBase reads it: a win in coins, or a multiplier of the total bet
-        // (the server's "WIN", "TOTAL_BET_MULTIPLIER"): value chosen: no file of the first commit gives it.
+        // (the server's "WIN", "TOTAL_BET_MULTIPLIER"): value chosen: no file of the sources gives it.
         Win = 97,
         TotalBetMultiplier = 98,
 
         // The cash link's grand jackpot (CoinsGrabFeatureDataBuilderOld takes the progressive's user jackpot trigger of
-        // this win type): value chosen: no file of the first commit gives it.
+        // this win type): value chosen: no file of the sources gives it.
         CashLinkJackpot0 = 99,
         // The triggers the extended state machine's feature managers take (BonusFeatureManagers: a feature the user
         // activated; ExternalBonusFeatureManagers: a bonus game of another machine), named in FeatureTypes:
-        // value chosen: no file of the first commit gives it.
+        // value chosen: no file of the sources gives it.
         FeatureActiveTrigger = 103, // (99 is CashLinkJackpot0's)
         ExternalBonusFeatureTrigger = 100,
         // The config trigger that holds a bet range's feature bet (FeatureBetComponent sums its values for the range):
-        // value chosen: no file of the first commit gives it.
+        // value chosen: no file of the sources gives it.
         FeatureTrigger = 101,
         // The moves of sticky icons (RoamingStickyWildWithMultipliersDataBuilder takes the MOVING_ICON triggers of this
-        // win type, as RoamingWildDataBuilder takes ROAMING_WILD's): value chosen: no file of the first commit gives it.
+        // win type, as RoamingWildDataBuilder takes ROAMING_WILD's): value chosen: no file of the sources gives it.
         StickyIcons = 102,
         // A wild's win (JackpotIconsWinlinesDataBuilder animates the jackpot icons on the lines when the spin has a trigger of
-        // this win type): value chosen: no file of the first commit gives it.
+        // this win type): value chosen: no file of the sources gives it.
         WildWin = 104,
         // The progressive's reset as the progressive data builders name it (CalaveraProgressiveDataBuilder reads its
         // NreProgressReset values, as GetProgressResetValues reads ProgressReset's).
@@ -217,11 +217,11 @@ namespace BRITEVEX.GameNRE.Model {
         Trail = Coins,
         // A checkpoint's multiplier threshold (IndianEagleProgressiveDataBuilder reads a double from the checkpoint's
         // config trigger; the server's name "MULTIPLIER_THRESHOLD" is read with '_' dropped):
-        // value chosen: no file of the first commit gives it.
+        // value chosen: no file of the sources gives it.
         MultiplierThreshold = 105,
         MULTIPLIER_THRESHOLD = MultiplierThreshold,
         // The config trigger of a progressive jackpot's bet coefficient (JackpotIndicationDataBuilderOld takes the
-        // multiplier of the PROGRESSIVE_FEATURE trigger's UPDATE_COEF triggers): value chosen: no file of the first commit gives it.
+        // multiplier of the PROGRESSIVE_FEATURE trigger's UPDATE_COEF triggers): value chosen: no file of the sources gives it.
         UPDATE_COEF = 106,
     }
 }

@@ -247,18 +247,18 @@ namespace SYDENOR.Common.Model
 
 		ShinyCard							= 200110,
 
-		// value chosen: no file of the first commit gives it. A tournament reward granting access to the champions'
+		// value chosen: no file of the sources gives it. A tournament reward granting access to the champions'
 		// (ace) contests: SelectAceTournamentsCommand keeps the bundles that reward it.
 		CHAMPION_ACCESS_RESULT				= 300000,
 		// The gems package of the gift cards offer's gems page (ExtendGiftCardsAnalytics counts the gems it bought).
-		// value chosen: no file of the first commit gives it
+		// value chosen: no file of the sources gives it
 		GemsPackage5						= 300001,
 		// The experience boosters of the payment page template's cards (an hour's and a day's boost; the card shows
-		// their duration in days). value chosen: no file of the first commit gives it
+		// their duration in days). value chosen: no file of the sources gives it
 		XpHourBoost							= 300002,
 		XpDayBoost							= 300003,
 		// The choose-your-feature skus of the payment page template (its benefit builder takes the two ranges
-		// Coins56..DailyQuests and LockedBingoMarkers..FacebookCalendar1x). value chosen: no file of the first commit gives it
+		// Coins56..DailyQuests and LockedBingoMarkers..FacebookCalendar1x). value chosen: no file of the sources gives it
 		ChooseYourFeatureCoins56			= 300100,
 		ChooseYourFeatureDailyQuests		= 300101,
 		ChooseYourFeatureLockedBingoMarkers	= 300102,
@@ -269,7 +269,7 @@ namespace SYDENOR.Common.Model
 		GemsSkuId							= Gems,
 		RewardViaMiniGame					= MiniGame,
 		// The three boosters a collected bonus may give (UserBonusController refreshes the active boosters then).
-		// value chosen: no file of the first commit gives it
+		// value chosen: no file of the sources gives it
 		BoosterLose							= 300004,
 		BoosterMulti						= 300005,
 		BoosterWin							= 300006,

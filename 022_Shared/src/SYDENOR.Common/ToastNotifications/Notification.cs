@@ -5,7 +5,7 @@ namespace SYDENOR.Common.ToastNotifications
         Unknown,
         Jackpot,
         // the friend scoreboard's toasts (FriendPassingNotification, TopWinNotification)
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         FriendPassing,
         TopWin
     }

@@ -27,7 +27,7 @@ namespace BRITEVEX.Shared {
 			return (errorCode == 1200L || errorCode == 1004L);
 		}
 		// The bonus service answers a request it cannot serve with the server's maintenance code (-16) in the body:
-		// our reading, no file of the first commit names the bonus service's own code.
+		// our reading, no file of the sources names the bonus service's own code.
 		public static bool IsBonusServiceUnderMaintenance(long errorCode) {
 			return errorCode == -16L;
 		}
@@ -47,7 +47,7 @@ namespace BRITEVEX.Shared {
 			return errorCode == -23L;
 		}
 		// A login the server does not allow this user (the player is sent to support): value chosen, no file of the
-		// first commit gives its code.
+		// sources gives its code.
 		public static bool IsLoginRestrictedError(long errorCode) {
 			return errorCode == -22L;
 		}

@@ -9,7 +9,7 @@ namespace SYDENOR.Common.View.CanvasFactory
 		}
 
 		// The other versions' form also names the game the canvas is made for and a flag (false only for the
-		// machines' feature top-most layer) that no file of the first commit reads: both are kept as given.
+		// machines' feature top-most layer) that no file of the sources reads: both are kept as given.
 		public CanvasInitializationInfo(int drawOrder, string id, Evtero.Game game, bool flag)
 			: this(drawOrder, id)
 		{

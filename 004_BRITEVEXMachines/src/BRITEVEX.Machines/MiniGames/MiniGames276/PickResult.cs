@@ -1,6 +1,6 @@
 namespace BRITEVEX.Machines.MiniGames.MiniGames276
 {
-    // values chosen: no file of the first commit gives them
+    // values chosen: no file of the sources gives them
     public enum PickResult
     {
         None = 0,

@@ -6,12 +6,12 @@ namespace MinigameEngine.Infrastructure.Enums
         Popup,
         Cinematic,
 
-        // values chosen: no file of the first commit gives them
+        // values chosen: no file of the sources gives them
         Normal,
         Video,
         View,
 
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         Free
     }
 }

@@ -7,7 +7,7 @@ namespace Evtero.Android
 {
 	public sealed class AndroidVibrationDevice : IVibrationDevice
 	{
-		// value chosen: no file of the first commit gives the length of the default pulse
+		// value chosen: no file of the sources gives the length of the default pulse
 		private const long DefaultPulseMs = 100;
 
 		private readonly Context _context;

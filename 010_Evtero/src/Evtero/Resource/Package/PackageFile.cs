@@ -5,7 +5,7 @@ using System.Text;
 
 namespace Evtero.Resource.Package
 {
-	// format chosen: no file of the first commit gives it
+	// format chosen: no file of the sources gives it
 	public sealed class PackageFile : IDisposable
 	{
 		public const uint Signature = 1630754387u;

@@ -2,7 +2,7 @@ namespace ReelsEngine
 {
 	public enum BaseWildMode
 	{
-		// value chosen: no file of the first commit gives it
+		// value chosen: no file of the sources gives it
 		ThreePlus = 3,
 	}
 }

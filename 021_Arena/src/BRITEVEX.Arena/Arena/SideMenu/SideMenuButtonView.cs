@@ -9,7 +9,7 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Arena.Arena.SideMenu
 {
-    // scene path and node names chosen: no scene of the first commit gives them
+    // scene path and node names chosen: no scene of the sources gives them
     [SceneResource("Lobby/SideMenu/sceneSideMenuButton@.object")]
     public class SideMenuButtonView : UIControlV3
     {

@@ -10,7 +10,7 @@ using BRITEVEX.Arena.Panels.Bottom.Icons;
 
 namespace BRITEVEX.Arena.Panels.Bottom
 {
-    // scene paths and side node names chosen: no file of the first commit gives them
+    // scene paths and side node names chosen: no file of the sources gives them
     [SceneResource("BottomBar/scene@.object", ScreenConstructor.SynchronousLoading, SceneVersion.V3),
      MultiSceneResource(SceneVersion.V3, "BottomBar/scene@.object", "BottomBar/sceneInnerCircle@.object")]
     public partial class FaceliftBottomPanel : UIControlV3

@@ -9,7 +9,7 @@ namespace BRITEVEX.SecondCurrency.API.Enum
         // the same after gems bought in the store (BuySecondCurrencyResultCommand)
         SecondCurrencyBoughtClient = AfterPurchase,
         // the balance refreshed after the player's own action, such as a bonus game that awarded the currency
-        // (HappyPawsProgressiveDataBuilder): value chosen: no file of the first commit gives it
+        // (HappyPawsProgressiveDataBuilder): value chosen: no file of the sources gives it
         UserAction = 2,
         // the gems a collected gift gave (UserBonusController): the same refresh after what the player collected
         Increment = UserAction,

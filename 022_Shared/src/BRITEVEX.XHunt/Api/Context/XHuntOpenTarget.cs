@@ -1,6 +1,6 @@
 namespace BRITEVEX.XHunt.Api.Context
 {
-    // values chosen: no file of the first commit gives them
+    // values chosen: no file of the sources gives them
     public enum XHuntOpenTarget
     {
         Arena,

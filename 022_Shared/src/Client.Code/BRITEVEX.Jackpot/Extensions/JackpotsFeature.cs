@@ -16,7 +16,7 @@ namespace BRITEVEX.Jackpot.Extensions
             get { return !_disabled; }
         }
 
-        // segment names chosen: no file of the first commit gives them
+        // segment names chosen: no file of the sources gives them
         public bool IsAnyJackpotEnabled(SegmentationProfile features)
         {
             return features != null && Enum.GetNames(typeof(JackpotKind)).Any(features.Contains);

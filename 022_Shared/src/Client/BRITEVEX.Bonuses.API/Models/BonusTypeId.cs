@@ -9,7 +9,7 @@ namespace BRITEVEX.Bonuses.API.Models
 		// the name other versions' BonusApi gives a bonus type the converter doesn't know
 		Undefined = Unknown,
 		// a gift a friend sent (a user-to-user coupon), as the arena's deeplinks look for one; the ids follow the server's
-		// user bonus types (UserBonusType: FreeCoinsUserToUserCoupon = 3): value chosen, no file of the first commit gives it
+		// user bonus types (UserBonusType: FreeCoinsUserToUserCoupon = 3): value chosen, no file of the sources gives it
 		SendGift = 3,
 		SpecialBonus = 8,
 		MegaBonus = 9,
@@ -89,10 +89,10 @@ namespace BRITEVEX.Bonuses.API.Models
 		LevelRushRally = 336,
 		Saga = 339,
 		// The coins granted when the balance runs out below the lowest bet, as another version names the play-on-low-bet
-		// bonus (PlayOnLowBetService). value chosen: no file of the first commit gives it
+		// bonus (PlayOnLowBetService). value chosen: no file of the sources gives it
 		OutOfTokensCoins = PlayOnLowBet,
 		// The restore bonuses (what a player who missed bonuses gets back, now or after a "not now"), as the arena's bonus
-		// model extenders ask the user bonus service for them. value chosen: no file of the first commit gives it
+		// model extenders ask the user bonus service for them. value chosen: no file of the sources gives it
 		RestoreBonus = 340,
 		NotNowRestoreBonus = 341,
 		// The bonuses as the arena's icons name them: the golden bonus (CashbackOnGiftIndicationComponent) and the store's
@@ -100,10 +100,10 @@ namespace BRITEVEX.Bonuses.API.Models
 		Golden = GoldenBonus,
 		StorePromotions = StoreBonus,
 		// The club's cashback (its info says CLUB or CLUB_VIP), beside the online Cashback.
-		// value chosen: no file of the first commit gives it
+		// value chosen: no file of the sources gives it
 		CashbackClub = 342,
 		// The lotto bonuses as the newer lotto bonus controllers name them: the free (mega) lotto, collected as the
-		// super lotto, and the premium one. value chosen: no file of the first commit gives it
+		// super lotto, and the premium one. value chosen: no file of the sources gives it
 		MegaLotto = LottoBonus,
 		SuperLotto = LottoBonus,
 		PremiumMegaLotto = LottoBonusPremium,
@@ -114,15 +114,15 @@ namespace BRITEVEX.Bonuses.API.Models
 		// the special bonus by its server name, as LottoBonusFreeController names it
 		SPECIAL_BONUS = SpecialBonus,
 		// The raffles' draw results, kept by the user bonus service under the RAFFLES type (RafflesService).
-		// value chosen: no file of the first commit gives it
+		// value chosen: no file of the sources gives it
 		Raffles = 343,
 		// The bus and treasure bonuses, beside which the bottom panel's HR power reminder stays hidden (HrPowerController).
-		// value chosen: no file of the first commit gives it
+		// value chosen: no file of the sources gives it
 		Bus = 344,
 		Treasure = 345,
 		// The bonuses the gifts icon counts as plain ones (not special): the machines' reel respin, free spins and wheel
 		// spin gifts, the like bonus, and the standard (online) cashback (GiftsIconController).
-		// values chosen: no file of the first commit gives them
+		// values chosen: no file of the sources gives them
 		ReelRespin = 346,
 		FreeSpin = 347,
 		WheelSpin = 348,

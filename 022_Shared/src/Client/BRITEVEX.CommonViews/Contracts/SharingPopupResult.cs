@@ -8,9 +8,9 @@ namespace BRITEVEX.CommonViews.Contracts
 		Close,
 		CloseAndShare,
 		Other,
-		// value chosen: no file of the first commit gives it (ArtEngine's OpenArtExec: the popup's share box is checked)
+		// value chosen: no file of the sources gives it (ArtEngine's OpenArtExec: the popup's share box is checked)
 		WantToShareItem,
-		// value chosen: no file of the first commit gives it (ArtEngine's OpenArtExec: the popup is closed on cancel)
+		// value chosen: no file of the sources gives it (ArtEngine's OpenArtExec: the popup is closed on cancel)
 		ClosePopup,
 		// As EndFreespinsPopup answers its share check box: closed with sharing asked, or closed plainly.
 		Yes = CloseAndShare,

@@ -17,7 +17,7 @@ namespace BRITEVEX.Shared.Common.Model
         // the name AboutPopupController gives a player logged in by a social network (its "social network mode")
         FullMode = SocialNetwork,
 
-        // A OneConnect account (LoginWithOneConnect): the first commit's login controllers and relogin tell it from the
+        // A OneConnect account (LoginWithOneConnect): the sources' login controllers and relogin tell it from the
         // guest and from Facebook (Contracts.Session's OneConnect); like the guest it has no social profile.
         OneConnect = 3
     }

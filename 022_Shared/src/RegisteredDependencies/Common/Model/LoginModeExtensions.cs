@@ -12,7 +12,7 @@ namespace BRITEVEX.Shared.Common.Model
 
             public static LoginMode FullMode => LoginMode.SocialNetwork;
 
-            // value chosen: no file of the first commit gives it
+            // value chosen: no file of the sources gives it
             public static LoginMode UserAccount => LoginMode.Standalone;
 
             public static LoginMode GameCenter => LoginMode.Standalone;

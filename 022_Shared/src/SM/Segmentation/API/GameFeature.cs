@@ -103,37 +103,37 @@ namespace SM.Segmentation.API
         VipBoxMaintenance,
         WelcomeBonus,
         special_ingredients_for_bakery_on,
-        PaymentsV3,                 // value chosen: no file of the first commit gives it
-        CheatPanel,                 // value chosen: no file of the first commit gives it
-        ClassicRoomInApp,           // value chosen: no file of the first commit gives it
-        DrinkOnUs3Cocktails,        // value chosen: no file of the first commit gives it
-        GET_COINS_IF_MIN_BET_IS_MISSED, // value chosen: no file of the first commit gives it
-        BEST_VALUE_BALANCE_CHECK_POPUP, // value chosen: no file of the first commit gives it
-        BALANCE_CHECK_ONLY_PIGGY_POPUP, // value chosen: no file of the first commit gives it
-        GAME_FACELIFT_ENABLED,          // value chosen: no file of the first commit gives it
-        SendLogIdToSupport,         // value chosen: no file of the first commit gives it
-        ShowBadge,                  // value chosen: no file of the first commit gives it
-        BakeryMain,                 // value chosen: no file of the first commit gives it
-        PromoCode,                  // value chosen: no file of the first commit gives it
-        GenericRecovery,            // value chosen: no file of the first commit gives it
-        NewURLParameters,           // value chosen: no file of the first commit gives it
-        HoHintsButton,              // value chosen: no file of the first commit gives it
-        FavoritesAreaOpenButtonInApp, // value chosen: no file of the first commit gives it
-        AdventuresOpenButtonInApp,  // value chosen: no file of the first commit gives it
-        ONBOARDING_PANEL,           // value chosen: no file of the first commit gives it
-        LevelUpAsPopup,             // value chosen: no file of the first commit gives it
-        HIDE_LOTTOFREE_WON_SMALL_POPUP, // value chosen: no file of the first commit gives it
-        Settings_SessionBasedRemoval, // value chosen: no file of the first commit gives it
-        Settings_AdPersonalization, // value chosen: no file of the first commit gives it
-        lotto_progress_segmented,   // value chosen: no file of the first commit gives it
-        lotto_bonus,                // value chosen: no file of the first commit gives it
-        ChristmasTheme,             // value chosen: no file of the first commit gives it
-        UpdatedProfileIcon,         // value chosen: no file of the first commit gives it
-        NewSlotoClubTopPanelItem,   // value chosen: no file of the first commit gives it
-        CheaterByBet_V2_EligibilityFeatureId, // value chosen: no file of the first commit gives it
-        LottoBonusPremiumSuperBall, // value chosen: no file of the first commit gives it
-        XmasThemed,                 // value chosen: no file of the first commit gives it
-        DeletionWithConfirmation,   // value chosen: no file of the first commit gives it
+        PaymentsV3,                 // value chosen: no file of the sources gives it
+        CheatPanel,                 // value chosen: no file of the sources gives it
+        ClassicRoomInApp,           // value chosen: no file of the sources gives it
+        DrinkOnUs3Cocktails,        // value chosen: no file of the sources gives it
+        GET_COINS_IF_MIN_BET_IS_MISSED, // value chosen: no file of the sources gives it
+        BEST_VALUE_BALANCE_CHECK_POPUP, // value chosen: no file of the sources gives it
+        BALANCE_CHECK_ONLY_PIGGY_POPUP, // value chosen: no file of the sources gives it
+        GAME_FACELIFT_ENABLED,          // value chosen: no file of the sources gives it
+        SendLogIdToSupport,         // value chosen: no file of the sources gives it
+        ShowBadge,                  // value chosen: no file of the sources gives it
+        BakeryMain,                 // value chosen: no file of the sources gives it
+        PromoCode,                  // value chosen: no file of the sources gives it
+        GenericRecovery,            // value chosen: no file of the sources gives it
+        NewURLParameters,           // value chosen: no file of the sources gives it
+        HoHintsButton,              // value chosen: no file of the sources gives it
+        FavoritesAreaOpenButtonInApp, // value chosen: no file of the sources gives it
+        AdventuresOpenButtonInApp,  // value chosen: no file of the sources gives it
+        ONBOARDING_PANEL,           // value chosen: no file of the sources gives it
+        LevelUpAsPopup,             // value chosen: no file of the sources gives it
+        HIDE_LOTTOFREE_WON_SMALL_POPUP, // value chosen: no file of the sources gives it
+        Settings_SessionBasedRemoval, // value chosen: no file of the sources gives it
+        Settings_AdPersonalization, // value chosen: no file of the sources gives it
+        lotto_progress_segmented,   // value chosen: no file of the sources gives it
+        lotto_bonus,                // value chosen: no file of the sources gives it
+        ChristmasTheme,             // value chosen: no file of the sources gives it
+        UpdatedProfileIcon,         // value chosen: no file of the sources gives it
+        NewSlotoClubTopPanelItem,   // value chosen: no file of the sources gives it
+        CheaterByBet_V2_EligibilityFeatureId, // value chosen: no file of the sources gives it
+        LottoBonusPremiumSuperBall, // value chosen: no file of the sources gives it
+        XmasThemed,                 // value chosen: no file of the sources gives it
+        DeletionWithConfirmation,   // value chosen: no file of the sources gives it
         SlotoQuest = Adventures,
         SlotoCard = SlotoCards,
         BoardGame = SnakesAndLadders,

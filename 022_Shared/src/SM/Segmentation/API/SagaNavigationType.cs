@@ -1,6 +1,6 @@
 namespace SM.Segmentation.API
 {
-    // values chosen: no file of the first commit gives them
+    // values chosen: no file of the sources gives them
     public static class SagaNavigationType
     {
         public const int None = 0;

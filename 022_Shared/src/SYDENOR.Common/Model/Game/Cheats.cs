@@ -30,13 +30,13 @@ namespace SYDENOR.Common.Model.Game
         JACKPOT = JackpotWin,
         SPIN_MC = JackpotStopOnWheel,
         Device = ConfigFromDevice,
-        // The reel cheats of ReelCheatConfig (a swipe over a reel picks the stop): value chosen: no file of the first commit gives it.
+        // The reel cheats of ReelCheatConfig (a swipe over a reel picks the stop): value chosen: no file of the sources gives it.
         Bottom = 17,
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         NearUnplaytable = 18,
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         Top = 19,
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         Unplaytable = 20
     }
 

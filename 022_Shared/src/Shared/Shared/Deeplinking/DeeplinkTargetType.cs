@@ -1,6 +1,6 @@
 namespace BRITEVEX.Shared.Deeplinking
 {
-    // value chosen: no file of the first commit gives it
+    // value chosen: no file of the sources gives it
     public enum DeeplinkTargetType
     {
         ExternalClick = 0,

@@ -15,7 +15,7 @@ namespace BRITEVEX.Shared.RegistrationReminders
         UserPurchaseCoins,
 
         // The newer reminder API's sharing, lotto, SlotoCards, mystery gift and mega bonus triggers, as RegistrationReminderPopupFactory
-        // names them (each picks its popup there); values chosen: no file of the first commit gives them for this enum.
+        // names them (each picks its popup there); values chosen: no file of the sources gives them for this enum.
         ShareGift = 6,
         PromotionSharing = 7,
         LottoBonus = 8,

@@ -45,7 +45,7 @@ namespace BRITEVEX.Contracts.Arena
         // the name PetBookComponent gives the lobby, where its back button returns
         ArenaLobby = Default,
         // names SlimArenaRedirector gives: no destination (the lobby itself), the social lift, and the basic and
-        // classic games rooms (values chosen: no file of the first commit gives them)
+        // classic games rooms (values chosen: no file of the sources gives them)
         None = Default,
         SocialLift = SocialLiftFromMachine,
         BasicGame = 10,

@@ -8,7 +8,7 @@ namespace BRITEVEX.Analytics.FeaturesTracking
         CollectAndShare,
         ActionTwo,
         AutoClose,
-        // value chosen: no file of the first commit gives it (the toast's button tapped, TopWinNotificationController)
+        // value chosen: no file of the sources gives it (the toast's button tapped, TopWinNotificationController)
         Click,
 
         // the names LottoBonusFreeController gives its result's buttons: collect (the first action) and collect and share

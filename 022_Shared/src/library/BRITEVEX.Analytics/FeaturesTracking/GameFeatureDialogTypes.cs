@@ -12,11 +12,11 @@ namespace BRITEVEX.Analytics.FeaturesTracking
 
         CollectiblesReceivedCards = 0,
 
-        // value chosen: no file of the first commit gives it (the daily lotto offer, LottoBonusControllerBase)
+        // value chosen: no file of the sources gives it (the daily lotto offer, LottoBonusControllerBase)
         DailyLotto = 4,
-        // value chosen: no file of the first commit gives it (the friend scoreboard's top-win toast, TopWinNotificationController)
+        // value chosen: no file of the sources gives it (the friend scoreboard's top-win toast, TopWinNotificationController)
         TopWinDialog = 5,
-        // value chosen: no file of the first commit gives it (the friend scoreboard's passing toast, FriendPassingNotificationController)
+        // value chosen: no file of the sources gives it (the friend scoreboard's passing toast, FriendPassingNotificationController)
         FriendPassingDialog = 6,
 
         // the free lotto's result screen as LottoBonusFreeController names it

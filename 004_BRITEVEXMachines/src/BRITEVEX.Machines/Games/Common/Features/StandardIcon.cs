@@ -1,6 +1,6 @@
 namespace BRITEVEX.Machines.Slots.Games.Common.Features
 {
-    // value chosen: no file of the first commit gives it
+    // value chosen: no file of the sources gives it
     public enum StandardIcon
     {
         Wild = 0,

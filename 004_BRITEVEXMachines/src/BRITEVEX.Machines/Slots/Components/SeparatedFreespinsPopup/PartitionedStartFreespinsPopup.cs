@@ -11,7 +11,7 @@ using BRITEVEX.Machines.UI;
 
 namespace BRITEVEX.Machines.Slots.Components.SeparatedFreespinsPopup
 {
-	// scene path chosen: no file of the first commit gives it
+	// scene path chosen: no file of the sources gives it
 	[MachinesSceneResource("slot/popups/freespins/start/scene.object")]
 	public class PartitionedStartFreespinsPopup : PopupV3<SharingPopupResult>
 	{

@@ -10,7 +10,7 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Machines.UI.Popups.V3
 {
-    // scene path chosen: no file of the first commit gives it
+    // scene path chosen: no file of the sources gives it
     [MachinesSceneResource("slot/popups/start_freespins/scene.object")]
     public class StartFreeSpinPopup : PopupV3<Unit>
     {

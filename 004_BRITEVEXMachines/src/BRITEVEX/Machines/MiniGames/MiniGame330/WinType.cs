@@ -2,7 +2,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame330
 {
     public enum WinType
     {
-        // values chosen: no file of the first commit gives them
+        // values chosen: no file of the sources gives them
         None,
         Cash,
         Pizza,

@@ -2,7 +2,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame45
 {
     public enum WinType
     {
-        // values chosen: no file of the first commit gives them
+        // values chosen: no file of the sources gives them
         Win,
         Picks
     }

@@ -1,6 +1,6 @@
 namespace BRITEVEX.Machines.MiniGames.MiniGame275
 {
-    // values chosen: no file of the first commit gives them
+    // values chosen: no file of the sources gives them
     public enum RoundType
     {
         Selector = 0,

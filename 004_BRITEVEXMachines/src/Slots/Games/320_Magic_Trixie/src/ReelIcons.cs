@@ -1,6 +1,6 @@
 namespace BRITEVEX.Machines.Slots.Games.Game320
 {
-    // values chosen: no file of the first commit gives these ids
+    // values chosen: no file of the sources gives these ids
     public enum ReelIcons
     {
         Joker = 0,

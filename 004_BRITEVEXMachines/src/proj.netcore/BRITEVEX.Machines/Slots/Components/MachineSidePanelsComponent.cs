@@ -35,9 +35,9 @@ using SYDENOR.Common.GameServices.Routing;
 using SYDENOR.Common.Tasking;
 using Evtero.Actions.Interval;
 using SYDENOR.Common.Logging;
-// using BRITEVEX.Analytics.Partners; (another version's namespace, nothing taken from it; no file of the first commit declares it)
-// using BRITEVEX.Analytics.Partners.Dto.Fire; (another version's namespace, nothing taken from it; no file of the first commit declares it)
-// using BRITEVEX.Analytics.Partners.Singular; (another version's namespace, nothing taken from it; no file of the first commit declares it)
+// using BRITEVEX.Analytics.Partners; (another version's namespace, nothing taken from it; no file of the sources declares it)
+// using BRITEVEX.Analytics.Partners.Dto.Fire; (another version's namespace, nothing taken from it; no file of the sources declares it)
+// using BRITEVEX.Analytics.Partners.Singular; (another version's namespace, nothing taken from it; no file of the sources declares it)
 using BRITEVEX.Contracts.Arena;
 using BRITEVEX.EventBusExtensions.Events;
 using Evtero.Actions;

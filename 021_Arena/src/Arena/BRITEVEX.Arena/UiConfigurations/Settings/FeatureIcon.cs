@@ -29,15 +29,15 @@ namespace BRITEVEX.Arena.UiConfigurations.Settings
         Auctions = 31,
         Dashes = 32,
         Saga = 33,
-        // BadgeIconController's icon. value chosen: no file of the first commit gives it
+        // BadgeIconController's icon. value chosen: no file of the sources gives it
         Badge = 34,
         // BakeryArenaIconHolderController's and ChallengesLobbyIconController's icons.
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         Bakery = 35,
         Challenges = 36,
-        // RafflesIconController's icon. value chosen: no file of the first commit gives it
+        // RafflesIconController's icon. value chosen: no file of the sources gives it
         Raffles = 37,
-        // SlotoTalesIconController's icon. value chosen: no file of the first commit gives it
+        // SlotoTalesIconController's icon. value chosen: no file of the sources gives it
         SlotoTales = 38
     }
 }

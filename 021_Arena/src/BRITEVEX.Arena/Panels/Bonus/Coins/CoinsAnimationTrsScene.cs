@@ -6,7 +6,7 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Arena.Panels.Bonus.Coins
 {
-    // scene path chosen: no file of the first commit gives it
+    // scene path chosen: no file of the sources gives it
     [SceneResource("Coins/sceneCoinsTrs@.object", ScreenConstructor.SharedCM, SceneVersion.V3)]
     [MultiSceneResource(SceneVersion.V3, "Coins/sceneCoinsTrs@.object", "Coins/sceneCoinsTrsSlotoclub@.object")]
     public class CoinsAnimationTrsScene : UIControlV3

@@ -280,7 +280,7 @@ namespace BRITEVEX.Arena.Panels.Tooltips
 
 		// The BoostMe tooltip of the level boom booster (TopPanelBoostMeTooltipsController): the next level's reward with the booster
 		// bought, the plain reward it beats, and the booster's second multiplier under the "booster gives you more" title. Its state
-		// is named as the scene's other level-boom states (our reading: no scene of the first commit names it).
+		// is named as the scene's other level-boom states (our reading: no scene of the sources names it).
 		public void ShowBoostMeLevelBoomTooltip(double boostedReward, double reward, double secondMultiplier)
 		{
 			this.LevelXpTooltipsContainer_BoostMeLevelBoomShow();

@@ -2,7 +2,7 @@ namespace BRITEVEX.Shared.API.Model.Game
 {
     public class BonusChooseRequest : AuthenticatedRequestBase
     {
-        // value chosen: no file of the first commit gives it (the NRE server's action of the same step)
+        // value chosen: no file of the sources gives it (the NRE server's action of the same step)
         public readonly string cmd = "BONUS_ACTION_PROCESS";
 
         public int game_id;

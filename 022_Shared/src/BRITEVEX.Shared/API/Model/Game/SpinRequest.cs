@@ -2,7 +2,7 @@ namespace BRITEVEX.Shared.API.Model.Game
 {
     public class SpinRequest : AuthenticatedRequestBase
     {
-        // value chosen: no file of the first commit gives it (the command stubs/Server answers)
+        // value chosen: no file of the sources gives it (the command stubs/Server answers)
         public readonly string cmd = "SPIN";
 
         public int game_id;

@@ -2,7 +2,7 @@ namespace BRITEVEX.Shared.API.Model.Game
 {
     public class StartBonusGameRequest : AuthenticatedRequestBase
     {
-        // value chosen: no file of the first commit gives it (the NRE server's action of the same step)
+        // value chosen: no file of the sources gives it (the NRE server's action of the same step)
         public readonly string cmd = "START_BONUS_GAME";
 
         public int game_id;

@@ -8,10 +8,10 @@ namespace BRITEVEX.Shared.API.Model.Gifts
         UserBonus = 4,
         // A collected user bonus as a gift: the gift page command (SPINBACK_BONUS) makes it with the bonus's id, the
         // arena's bottom panel (Ubext) reads it back; never a server coupon (UserBonus keeps its name in the coupon
-        // routes). value chosen: no file of the first commit gives it
+        // routes). value chosen: no file of the sources gives it
         Ubext = 5,
         SPINBACK_BONUS = Ubext,
-        FreeSpinsSharing = 6, // value chosen: no file of the first commit gives it
+        FreeSpinsSharing = 6, // value chosen: no file of the sources gives it
         // The gift types as the arena's gifts popup names them: coins, 5 free spins, 10 free spins (the popup collects
         // both spin gifts alike; OpenGiftPageCommand counts 5 and 10 spins for ids 2 and 3).
         FreeCoins = Coins,

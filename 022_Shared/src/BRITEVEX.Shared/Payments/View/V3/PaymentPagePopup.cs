@@ -16,7 +16,7 @@ using BRITEVEX.Shared.ExtraPicksIndication.Model;
 
 namespace BRITEVEX.Shared.Payments.View.V3
 {
-    // scene path and node names chosen: no scene of the first commit gives them
+    // scene path and node names chosen: no scene of the sources gives them
     [SceneResource("Popups/PaymentPage/V3/scenePaymentPage@.object", ScreenConstructor.Code)]
     public class PaymentPagePopup : PopupV3<Unit>
     {

@@ -12,7 +12,7 @@ using BRITEVEX.Shared.SlotoClub.Model.Dto;
 
 namespace BRITEVEX.Shared.SlotoClub.ClubArena.UI
 {
-    // scene path and node names chosen: no scene of the first commit gives them
+    // scene path and node names chosen: no scene of the sources gives them
     [SceneResource("SlotoClub/Benefits/sceneSlotoClubBenefitIcon.object", ScreenConstructor.SharedCM, SceneVersion.Version3)]
     public class SlotoClubBenefitIconView : ScrollItemNode, IDataView<SlotoClubBenefitModel>
     {

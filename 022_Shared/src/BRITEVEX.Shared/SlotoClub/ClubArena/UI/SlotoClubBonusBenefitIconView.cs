@@ -8,7 +8,7 @@ using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Shared.SlotoClub.ClubArena.UI
 {
-    // scene path and node names chosen: no scene of the first commit gives them
+    // scene path and node names chosen: no scene of the sources gives them
     [SceneResource("SlotoClub/Benefits/sceneSlotoClubBonusBenefitIcon.object", ScreenConstructor.SharedCM, SceneVersion.Version3)]
     public class SlotoClubBonusBenefitIconView : UIControlV3
     {

@@ -160,7 +160,7 @@ namespace BRITEVEX.Shared.Common.Model
             return games.OrderBy(g => g.Position).Select(ApiGameModel.From).ToArray();
         }
 
-        // badge names chosen: no file of the first commit gives them
+        // badge names chosen: no file of the sources gives them
         public const string VipPremiumBadge = "vip";
         public const string NewContentBadge = "new";
 

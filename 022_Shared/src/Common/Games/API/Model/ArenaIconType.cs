@@ -2,7 +2,7 @@ namespace BRITEVEX.Games.API.Model
 {
     public static class ArenaIconType
     {
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         public const int RoomTitle = 2;
     }
 }

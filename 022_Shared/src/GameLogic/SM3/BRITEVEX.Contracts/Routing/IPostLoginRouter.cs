@@ -15,7 +15,7 @@ namespace BRITEVEX.Contracts.Routing
         DeepLinkToMachine,
         OnBoardingDirectToMachine,
         // the priority DeepLinkToMachineRouter gives itself: after the others (the strategy asks routers in ascending order).
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         Low = 2
     }
 
@@ -27,7 +27,7 @@ namespace BRITEVEX.Contracts.Routing
         // the name DeepLinkToMachineRouter gives the slot target
         Machine = Slot,
         // a router's answer that it routes nowhere, so PostLoginRoutingStrategy asks the next one.
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         ContentGatheringTab = 2
     }
 }

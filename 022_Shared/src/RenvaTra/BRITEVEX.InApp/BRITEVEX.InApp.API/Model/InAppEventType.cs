@@ -14,7 +14,7 @@ namespace BRITEVEX.InApp.API.Model
 
         StartGame,
 
-        // In a machine (pulled with the game id as the event's value); the server's numbers are not in the first commit.
+        // In a machine (pulled with the game id as the event's value); the server's numbers are not in the sources.
         Slot = 6,
 
         // Forced in a machine even while the user spins.

@@ -182,17 +182,17 @@ namespace BRITEVEX.InApp.API.Model
         OpenTRSBenefitTable = OpenTrsBenefit,
         FriendsSocialLogin = InviteFriends,
 
-        // a poll poster, shown until the user has voted. value chosen: no file of the first commit gives it
+        // a poll poster, shown until the user has voted. value chosen: no file of the sources gives it
         Poll = 84,
 
-        // a poster hidden while XHunt hides the payment. value chosen: no file of the first commit gives it
+        // a poster hidden while XHunt hides the payment. value chosen: no file of the sources gives it
         HidePayment = 85,
-        // a thank-you message (ShowThankYouPopupAction). value chosen: no file of the first commit gives it
+        // a thank-you message (ShowThankYouPopupAction). value chosen: no file of the sources gives it
         ThankYou = 86,
-        // a message opening the bakery's main screen (OpenBakeryAction). value chosen: no file of the first commit gives it
+        // a message opening the bakery's main screen (OpenBakeryAction). value chosen: no file of the sources gives it
         OpenBakery = 87,
         // messages opening the Sloto arena on its home, points leaderboard and race leaderboard (OpenSlotoArenaUserAction).
-        // values chosen: no file of the first commit gives them
+        // values chosen: no file of the sources gives them
         OpenSlotoArena = 88,
         OpenSlotoArenaPointsLeaderboard = 89,
         OpenSlotoArenaRaceLeaderboard = 90,
@@ -209,7 +209,7 @@ namespace BRITEVEX.InApp.API.Model
         BuyCoins = OpenBuyCoins,
         LaunchMachine = OpenMachine,
         OpenInnerCircle = OpenInnerCircleBenefits,
-        // a message opening the trivia show (OpenTriviaUserAction). value chosen: no file of the first commit gives it
+        // a message opening the trivia show (OpenTriviaUserAction). value chosen: no file of the sources gives it
         ARENA_MESSAGE_2_3_OPEN_TRIVIA = 91,
         // the names other versions' user actions give the same server actions (each the member it pairs with):
         // RefreshSegmentsUserAction, ShowChoosePromoUserAction, OpenWOSUserAction, OpenAceMachineUserAction,
@@ -222,7 +222,7 @@ namespace BRITEVEX.InApp.API.Model
         AlbumAceLaunch = OpenCollectiblesAce,
         OpenClanChallengePopup = OpenClanChallengesArena,
         // messages opening XHunt on its story onboarding, quest editor and challenge (OpenXHuntAction).
-        // values chosen: no file of the first commit gives them
+        // values chosen: no file of the sources gives them
         OpenXHuntQuestStory = 92,
         OpenXHuntQuestEditor = 93,
         OpenXHuntQuestChallenge = 94,

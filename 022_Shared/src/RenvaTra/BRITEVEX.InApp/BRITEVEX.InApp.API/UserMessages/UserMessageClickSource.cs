@@ -32,11 +32,11 @@ namespace BRITEVEX.InApp.API.UserMessages
         // commit gives it
         Purchase = 15,
         // the sources ShowThankYouPopupAction shows its popup for: a message shown at login and one from an advert.
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         Login = 100,
         Advert = 101,
         // the top panel's menu (TopPanelMenuController opens the language selector from it). value chosen: no file of
-        // the first commit gives it
+        // the sources gives it
         TopPanelMenu = 16
     }
 }

@@ -1,6 +1,6 @@
 namespace SM.ElevatorMiniGame.Api.Model
 {
-    // values chosen: no file of the first commit gives them
+    // values chosen: no file of the sources gives them
     public enum ElevatorMiniGamePlayMode
     {
         Once = 0

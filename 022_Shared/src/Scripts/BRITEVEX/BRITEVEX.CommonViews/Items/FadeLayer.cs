@@ -21,7 +21,7 @@ namespace BRITEVEX.CommonViews.Items
         private CancellationTokenSource _cancellation;
 
         // The side menu's fade: over the container's children of the default draw order (value chosen: no file of the
-        // first commit gives it)
+        // sources gives it)
         public FadeLayer(Game game, ContainerNode container) : this(game, container, 0)
         {
         }

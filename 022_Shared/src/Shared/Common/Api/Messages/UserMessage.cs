@@ -26,7 +26,7 @@ namespace BRITEVEX.Shared.API
             OpenTournamania = OpenTournaments,
             OpenCoupon = CollectCoupon,
             // A message whose image is a page of its own (a tap does not close it), and the store opened on its packs tab.
-            // value chosen: no file of the first commit gives it
+            // value chosen: no file of the sources gives it
             OpenAdditionalPage = 20,
             OpenLightitoPacks = 21
         }
@@ -38,7 +38,7 @@ namespace BRITEVEX.Shared.API
             Promotional = 2,
             Forced = 3,
             // The arena's InAppMessageController (another version) shows its messages in three passes: pictures, gifts
-            // (first run only), the rest. Pairing chosen: no file of the first commit gives it.
+            // (first run only), the rest. Pairing chosen: no file of the sources gives it.
             Pic = Notification,
             Other = Promotional,
             Gift = Forced

@@ -12,7 +12,7 @@ namespace BRITEVEX.Shared.Boosters.Models
         ShowFirstStep = FirstStepShown,
         Completed = Shown,
 
-        // the player skipped the tutorial (the service takes it as completed). value chosen: no file of the first commit gives it
+        // the player skipped the tutorial (the service takes it as completed). value chosen: no file of the sources gives it
         Skip = 4,
     }
 }

@@ -8,7 +8,7 @@ namespace BRITEVEX.Shared.Payments.Controller
         // The store opened on its first tab, as OpenGiftPageCommand names it.
         All = Coins,
         // The packs tab the arena's InAppMessageController opens when GameFeature.LightitoPacks is on.
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         Packs = 2
     }
 }

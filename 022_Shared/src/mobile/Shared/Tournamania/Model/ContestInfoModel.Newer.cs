@@ -12,7 +12,7 @@ namespace BRITEVEX.Shared.Tournamania.Model
 {
     public partial class ContestInfoModel
     {
-        // avatar size chosen: no file of the first commit gives it
+        // avatar size chosen: no file of the sources gives it
         private static readonly Size NewerAvatarSize = new Size(100, 100);
 
         public static readonly ContestInfoModel Empty = new ContestInfoModel(new ContestInfoResponse(), DateTime.MinValue)

@@ -2,7 +2,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame328.Rounds
 {
     internal enum MessageState
     {
-        // values chosen: no file of the first commit gives them
+        // values chosen: no file of the sources gives them
         None = 0,
         Delay = 1,
         Showing = 2,

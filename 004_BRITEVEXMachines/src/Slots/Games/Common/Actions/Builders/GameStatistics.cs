@@ -6,7 +6,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Builders
         {
             public static class Points
             {
-                // value chosen: no file of the first commit gives it
+                // value chosen: no file of the sources gives it
                 public const int UpdateInnerCounters = 2;
             }
         }

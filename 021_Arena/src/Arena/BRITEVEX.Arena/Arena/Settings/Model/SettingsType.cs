@@ -19,7 +19,7 @@ namespace BRITEVEX.Arena.Arena.Settings.Model
 
         // The OneConnect account's row, as SettingsSetProvider names it.
         OneConnect = OneConnectUserInfo,
-        // No row (SettingsSetProvider's place of the OneConnect row when OneConnect is off); value chosen: no file of the first commit gives it
+        // No row (SettingsSetProvider's place of the OneConnect row when OneConnect is off); value chosen: no file of the sources gives it
         None = -1
     }
 }

@@ -34,7 +34,7 @@ namespace BRITEVEX.Arena.Arena
 			GiftsCollected,
 			OpenFreeSpins,
 			// named by the user actions' switch (OpenGiftsUserActionBase); no gift of this popup gives gems.
-			// value chosen: no file of the first commit gives it
+			// value chosen: no file of the sources gives it
 			CollectGems
 		}
 

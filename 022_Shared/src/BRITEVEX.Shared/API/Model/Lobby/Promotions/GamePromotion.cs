@@ -48,7 +48,7 @@ namespace BRITEVEX.Shared.API.Model.Lobby.Promotions
 
         // The promotions' names as the arena's TopPanelPromotionController writes them (the server's ids): multiply_xp is
         // MultiplyXp, double_sp the multiplied status points (MultiplySp), fan_page the share-from-UI promotion (its
-        // caller keeps it in _isShareFromUIEnabled). value chosen: no file of the first commit gives it
+        // caller keeps it in _isShareFromUIEnabled). value chosen: no file of the sources gives it
         none = None,
         multiply_xp = MultiplyXp,
         level_blast = LevelBlast,

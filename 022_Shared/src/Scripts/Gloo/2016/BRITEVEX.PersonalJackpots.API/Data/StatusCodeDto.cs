@@ -34,7 +34,7 @@ namespace BRITEVEX.PersonalJackpots.API.Data
         /// </summary>
         ErrorGroupKeyInvalid = 6,
         // the machine's personal jackpot context has expired; the bet failed the service's validation
-        // (PersonalJackpotsComponent goes back to the lobby on either): value chosen: no file of the first commit gives it
+        // (PersonalJackpotsComponent goes back to the lobby on either): value chosen: no file of the sources gives it
         ExpiredContext = 7,
         BetValidationError = 8
     }

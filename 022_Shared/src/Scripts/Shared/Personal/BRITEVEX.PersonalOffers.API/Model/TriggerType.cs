@@ -36,7 +36,7 @@ namespace BRITEVEX.PersonalOffers.API.Model
         OpenPaymentPage = 49,
 
         // The machines' balance checks: the balance below the bet but not below the minimum bet, and below the minimum
-        // bet (as the older BalanceCheckController's OutOfGameCoins/OutOfMinGameCoins). value chosen: no file of the first commit gives it
+        // bet (as the older BalanceCheckController's OutOfGameCoins/OutOfMinGameCoins). value chosen: no file of the sources gives it
         ChipsNotEnoughForCurrentBet = RunOutOfCoins,
         ChipsNotEnoughForMinBet = RunOutOfMoney,
 

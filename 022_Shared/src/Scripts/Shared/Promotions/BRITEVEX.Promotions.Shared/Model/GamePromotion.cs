@@ -47,7 +47,7 @@ namespace BRITEVEX.Promotions.Model
         ChooseYourPromoPiggy = 55,
         PiggySlotoClubBonus = 64,
 
-        // value chosen: no file of the first commit gives it (the top panel's "no promotion running" state)
+        // value chosen: no file of the sources gives it (the top panel's "no promotion running" state)
         NotAvailable = -1,
 
         // The promotions as the arena's GamePromotionExtensions (analytics pages) names them: jumbo_gifts_sp,
@@ -56,9 +56,9 @@ namespace BRITEVEX.Promotions.Model
         JumboCoins = JumboFreeCoins,
         JumboSpins = JumboFreeSpins,
         SpecialPromotionNoFreeSpins_Fixed = TwoWhiteWedges,
-        // value chosen: no file of the first commit gives it (double_trs_sp, the doubled treasures promotion)
+        // value chosen: no file of the sources gives it (double_trs_sp, the doubled treasures promotion)
         DoubleTreasures = 100,
-        // value chosen: no file of the first commit gives it (mystery_gift, the mystery gift promotion and its trigger)
+        // value chosen: no file of the sources gives it (mystery_gift, the mystery gift promotion and its trigger)
         MysteryGift = 101,
         MysteryGiftTrigger = 102,
         // The loyalty promotions as the arena's SRPromotionController names them: the loyalty SR promotion shows the
@@ -92,7 +92,7 @@ namespace BRITEVEX.Promotions.Model
         turbo = TurboSpecialBonus,
         double_white_wedges_boost = DoubleWhiteWedges,
         multiply_special_bonus = MultiplySpecialBonus,
-        // value chosen: no file of the first commit gives it (the drinks-on-us promotion of the special bonus)
+        // value chosen: no file of the sources gives it (the drinks-on-us promotion of the special bonus)
         Drink = 103,
         // The XP promotions as the arena's LevelPromotionController names them: the multiplied XP (its data is MultiplyXpData),
         // the double boom (DoubleBoomData) and the level-up promotion (as PromoLevelUpXp above).
@@ -101,16 +101,16 @@ namespace BRITEVEX.Promotions.Model
         LevelUpByMachine = LevelBlast,
         // The store bonus's promotion as the arena's StoreBonusTopPanelIndicatorController names it: the daily store bonus.
         StoreBonusPromotion = DailySoreBonus,
-        // value chosen: no file of the first commit gives it (the bold bet promotion, while it runs the top panel shows no
+        // value chosen: no file of the sources gives it (the bold bet promotion, while it runs the top panel shows no
         // store bonus indication)
         BoldBet = 104,
-        // value chosen: no file of the first commit gives it (the TRS boost of a concrete lotto offer, LottoBonusControllerBase)
+        // value chosen: no file of the sources gives it (the TRS boost of a concrete lotto offer, LottoBonusControllerBase)
         TrsBonusConcreteOffer = 105,
         // The loyalty promotions of the top panel's rewards tooltip (TopPanelRewardTooltipsController): the status boost of
-        // the daily bonus slots and the double status points of gold only. values chosen: no file of the first commit gives them
+        // the daily bonus slots and the double status points of gold only. values chosen: no file of the sources gives them
         PromoDailyBonusSlots = 106,
         PromoGoldOnly = 107,
-        // value chosen: no file of the first commit gives it (the registration reminder promotion: while it runs a guest
+        // value chosen: no file of the sources gives it (the registration reminder promotion: while it runs a guest
         // may share, SharingSettings.SharingEnabled)
         RegistrationReminder = 108,
         // The gifts' promotions as the arena's GiftPromotionController names them (each with the share flag it pairs
@@ -119,7 +119,7 @@ namespace BRITEVEX.Promotions.Model
         Gifts1000 = JumboFreeGifts,
         Coins20 = JumboFreeCoins,
         Gifts10 = JumboFreeSpins,
-        // the mystery gift promotion once the user has activated it. value chosen: no file of the first commit gives it
+        // the mystery gift promotion once the user has activated it. value chosen: no file of the sources gives it
         MysteryGiftActivated = 109,
         // The mystery gift's multipliers as the friend scoreboard's gifting names them (the same pair MysteryGiftController
         // reads, in the same order; their data is MysteryGiftMultiplier): the win multiplier, else the in-game one-time one

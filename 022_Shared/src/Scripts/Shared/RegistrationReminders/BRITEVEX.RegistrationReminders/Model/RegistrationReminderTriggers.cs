@@ -46,8 +46,8 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// <summary>
         /// When user shares a machine feature's win (popups of the machines' ShowPopupComponent)
         /// </summary>
-        Feature = 8, // value chosen: no file of the first commit gives it
-        ShareButtonClicked = 9, // value chosen: no file of the first commit gives it
+        Feature = 8, // value chosen: no file of the sources gives it
+        ShareButtonClicked = 9, // value chosen: no file of the sources gives it
 
         /// <summary>
         /// X icons in a row on a machine (the N-in-row popup's sharing), as XInRowPopupComponentBase names the five-in-row trigger
@@ -72,7 +72,7 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// <summary>
         /// When user shares the star dice bonus's win (StarDiceBonusController)
         /// </summary>
-        ShareStarDiceBonus = 10, // value chosen: no file of the first commit gives it
+        ShareStarDiceBonus = 10, // value chosen: no file of the sources gives it
         /// <summary>
         /// The lotto premium's promotion shared from the lotto promo popup, as ShowLottoBonusReadyCommand names its trigger
         /// </summary>
@@ -80,7 +80,7 @@ namespace BRITEVEX.RegistrationReminders.API.Model
         /// <summary>
         /// When user shares a tournament's win (TournamaniaWinMonitorController)
         /// </summary>
-        SpecialEvent = 11, // value chosen: no file of the first commit gives it
+        SpecialEvent = 11, // value chosen: no file of the sources gives it
         /// <summary>
         /// A bonus game's coins win shared from its own popup (the Lucy scratch card promotion's), as LucyScratchCardPromotionComponent names it
         /// </summary>

@@ -22,7 +22,7 @@ namespace BRITEVEX.Shared.Payments.Model
 
         // The page types as the top panel's purchase recovery names them: a machine bought (Game), its bonus replayed
         // (SecondChanceBonus), the piggy bank broken, the lucky bonus replayed and boosters bought; the two grind packages
-        // take free ids (the recovery does nothing for them). value chosen: no file of the first commit gives it
+        // take free ids (the recovery does nothing for them). value chosen: no file of the sources gives it
         Game = UnlockMachine,
         SecondChanceBonus = ReplayBonusGame,
         Piggy = BreakPiggyBank,

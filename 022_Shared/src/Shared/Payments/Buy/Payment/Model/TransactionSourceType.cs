@@ -157,13 +157,13 @@ namespace BRITEVEX.Shared.Payments.Model
         BoostersTab = 101,
 
         // Sources as the top panel and its promotion controller name them: its buy-coins button, its boost-me click, and
-        // the boosters page opened after a recovered booster purchase. value chosen: no file of the first commit gives it
+        // the boosters page opened after a recovered booster purchase. value chosen: no file of the sources gives it
         TopPanelButton = BuyCoinsButton,
         Boosters = BoostMe,
         BoosterRecovery = BoostersPurchaseSuccessful,
         // The boost-me click of the arena's BonusController.
         Bonus_Mega_BestValue_Coins = BoostMe,
-        // The store opened from the gifts popup (OpenGiftPageCommand). value chosen: no file of the first commit gives it
+        // The store opened from the gifts popup (OpenGiftPageCommand). value chosen: no file of the sources gives it
         Gifts = 60,
         // The machines' BalanceCheckController: the store opened when the balance is below the bet (its not-enough-coins
         // popup) and when it is below the minimum bet (its out-of-coins popup).

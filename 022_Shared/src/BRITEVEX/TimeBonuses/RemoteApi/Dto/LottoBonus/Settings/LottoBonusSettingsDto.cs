@@ -2,7 +2,7 @@ using BRITEVEX.TimeBonuses.API.Model.LottoBonus.Settings;
 
 namespace BRITEVEX.TimeBonuses.RemoteApi.Dto.LottoBonus.Settings
 {
-    // field names chosen: no file of the first commit gives the server's
+    // field names chosen: no file of the sources gives the server's
     public class LottoBonusSettingsDto
     {
         public LottoBonusBallModel[] balls;

@@ -32,7 +32,7 @@ namespace BRITEVEX.Sharing.API.Model
         TenInRow = 21,
         RespinMegaBonus = 22,
         LottoBonus = 23,
-        StarDice = 25, // value chosen: no file of the first commit gives it (free in both sharing enums: the other one gives 24 to MachineUnlocked)
+        StarDice = 25, // value chosen: no file of the sources gives it (free in both sharing enums: the other one gives 24 to MachineUnlocked)
         LuckySpin = 26,
         LottoBonusPremiumRegularBall = 27,
         LottoBonusPremiumSuperBall = 28,
@@ -40,7 +40,7 @@ namespace BRITEVEX.Sharing.API.Model
         LottoBonusPremiumMultiplyApplied = LottoBonusPremiumRegularBall,
         DrinksOnUs = 29,
         MysteryGiftSharing = 30,
-        FriendScoreboardTopWinSharing = 31, // value chosen: no file of the first commit gives it (the gap between 30 and 32)
+        FriendScoreboardTopWinSharing = 31, // value chosen: no file of the sources gives it (the gap between 30 and 32)
         CollectiblesReceiveCardsSharing = 32,
         CollectiblesFinishSetSharing = 33,
         CollectiblesFinishAlbumSharing = 34,

@@ -9,7 +9,7 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
     {
         Lobby,
         Game,
-        Slot, // value chosen: no file of the first commit gives it (own value, not an alias of Game: BuyBreakPiggyBankController tracks UserLocation.ToString())
+        Slot, // value chosen: no file of the sources gives it (own value, not an alias of Game: BuyBreakPiggyBankController tracks UserLocation.ToString())
         // The lobby as the arena's ArenaController names it, and as OpenGiftPageCommand names it when the gifts popup
         // (in the lobby) opens the store (Lobby keeps its name in ToString: first declared).
         Arena = Lobby,

@@ -11,7 +11,7 @@ using BRITEVEX.DynamicFont.API;
 
 namespace BRITEVEX.Shared.VipBox.View.ListItems
 {
-	// scene path and node names chosen: no scene of the first commit gives them
+	// scene path and node names chosen: no scene of the sources gives them
 	[SceneResource("Chat/VIPBox/sceneVIPBoxChatBlobUserItem.object")]
 	public class RightMessageListItem : MessageListItem
 	{

@@ -6,7 +6,7 @@ namespace BRITEVEX.Promotions.Contracts.View
         Red = 1,
         Yellow = 2,
         // The level boom's and the XP promotions' colours (LevelPromotionController).
-        // value chosen: no file of the first commit gives it
+        // value chosen: no file of the sources gives it
         Gold = 3,
         Violet = 4,
         // The colours as the facelift top panel names them, after LevelPromotionController's use: the regular bar is blue,

@@ -25,7 +25,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Clash
     // the built FeatureActionSourceBase's animation sets return the older Evtero.Actions.AbstractIntervalAction (the newer
     // Evtero.Actions.Interval one derives from it); this file came from the generation whose base took the newer one.
     using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction;
-    // using Evtero.Core.Scenes; (another version's namespace, nothing taken from it; no file of the first commit declares it)
+    // using Evtero.Core.Scenes; (another version's namespace, nothing taken from it; no file of the sources declares it)
     using Evtero.Ext;
     using Evtero.Fsm;
     using Evtero.Scene.V3;

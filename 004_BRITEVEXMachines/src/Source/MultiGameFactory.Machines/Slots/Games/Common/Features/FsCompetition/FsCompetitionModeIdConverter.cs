@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.FsCompetition
 {
-    // mapping chosen: no file of the first commit gives it
+    // mapping chosen: no file of the sources gives it
     public class FsCompetitionModeIdConverter
     {
         public List<int> ConvertFreeSpinModeIdToGameFields(int freeSpinModeId, int[] alternateModeFsModeIds)

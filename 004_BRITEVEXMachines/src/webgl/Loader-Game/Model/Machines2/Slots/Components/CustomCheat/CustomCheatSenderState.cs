@@ -1,6 +1,6 @@
 namespace BRITEVEX.Machines.Slots.Components.CustomCheat
 {
-    // values chosen: no file of the first commit gives them
+    // values chosen: no file of the sources gives them
     internal enum CustomCheatSenderState
     {
         Stopped = 0,

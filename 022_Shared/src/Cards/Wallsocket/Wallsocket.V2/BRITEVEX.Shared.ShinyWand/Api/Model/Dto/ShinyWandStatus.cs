@@ -8,7 +8,7 @@ namespace BRITEVEX.ShinyWand.Api.Model.Dto
         Completed = 2,
 
         // Other versions' names for a status whose wand can be applied (the receive flow's tutorial, the assets
-        // caching): value chosen: no file of the first commit gives it.
+        // caching): value chosen: no file of the sources gives it.
         Active = AvailableForApply,
         OK = AvailableForApply
     }

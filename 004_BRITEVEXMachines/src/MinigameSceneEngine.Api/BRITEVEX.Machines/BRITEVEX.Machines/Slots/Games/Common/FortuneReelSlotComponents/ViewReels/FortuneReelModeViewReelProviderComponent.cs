@@ -19,7 +19,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FortuneReelSlotComponents.ViewRee
             CurrentViewReels = new List<List<int>>();
         }
 
-        // mapping chosen: no file of the first commit gives it
+        // mapping chosen: no file of the sources gives it
         public void UpdateMiddleReelMode(int triggerId)
         {
             var mode = triggerId > 0 ? FortuneReelMiddleReelMode.Fortune : FortuneReelMiddleReelMode.Regular;

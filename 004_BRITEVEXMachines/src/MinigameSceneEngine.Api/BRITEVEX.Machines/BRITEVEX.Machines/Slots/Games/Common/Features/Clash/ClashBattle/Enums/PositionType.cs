@@ -2,6 +2,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Clash.ClashBattle.Enums
 {
     public enum PositionType
     {
-        Hero = -1 // value chosen: no file of the first commit gives it (outside the monsters' progressive ids 0..n)
+        Hero = -1 // value chosen: no file of the sources gives it (outside the monsters' progressive ids 0..n)
     }
 }
