@@ -142,13 +142,19 @@ namespace Renvatra.Tests.Bootstrap
         }
 
         // A player who last played as a guest (and answered the notifications question): RenvatraGame.Initialize's steps after
-        // the bootstrapper make the root and start it; runs the app until the root makes the lobby's load controller, and
-        // gives the lifetime scope it was made in.
-        protected ILifetimeScope RunUntilTheLobbyLoads(IContainer container, out LoadController load)
+        // the bootstrapper make the root and start it.
+        protected void StartTheRoot(IContainer container)
         {
             var settings = container.Resolve<AppSettings>();
             settings.LastLoginType.Value = LoginMode.Standalone;
             settings.NotificationsEnabled.Value = false;
+            _root = container.Resolve<ControllerFactory>().CreateEx<RootController>(container).WithCanvas(_game.Navigator.Root).Build();
+            _root.Start();
+        }
+
+        // The root started for that player, run until it makes the lobby's load controller; gives the lifetime scope it was made in.
+        protected ILifetimeScope RunUntilTheLobbyLoads(IContainer container, out LoadController load)
+        {
             LoadController made = null;
             ILifetimeScope scope = null;
             container.ComponentRegistry.RegistrationsFor(new TypedService(typeof(LoadController))).Single().Activated += (s, e) =>
@@ -157,8 +163,7 @@ namespace Renvatra.Tests.Bootstrap
                 scope = e.Context.Resolve<ILifetimeScope>();
             };
 
-            _root = container.Resolve<ControllerFactory>().CreateEx<RootController>(container).WithCanvas(_game.Navigator.Root).Build();
-            _root.Start();
+            StartTheRoot(container);
             Assert.True(RunUntil(() => made != null), "the root did not move on from the login");
             load = made;
             return scope;

@@ -1,12 +1,8 @@
 using System;
 using System.Threading;
 using Autofac;
-using BRITEVEX.Arena;
-using BRITEVEX.Arena.Init;
-using BRITEVEX.Shared;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Shared.Settings;
 using Renvatra.Stubs.Server;
 using Renvatra.Tests.Bootstrap;
 using Xunit;
@@ -59,11 +55,7 @@ namespace Renvatra.Tests.Login
         // holds no art, so the screen's overlay stops at its blank scene, with the step in the error's trace.
         private bool RunTheLoginUntilItReaches(string step, IContainer container)
         {
-            var settings = container.Resolve<AppSettings>();
-            settings.LastLoginType.Value = LoginMode.Standalone;
-            settings.NotificationsEnabled.Value = false;
-            _root = container.Resolve<ControllerFactory>().CreateEx<RootController>(container).WithCanvas(_game.Navigator.Root).Build();
-            _root.Start();
+            StartTheRoot(container);
 
             var until = DateTime.UtcNow.AddSeconds(60);
             var reached = false;
