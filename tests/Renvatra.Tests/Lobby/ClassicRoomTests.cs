@@ -23,11 +23,10 @@ namespace Renvatra.Tests.Lobby
         [Fact]
         public void Switching_to_the_classic_room_loads_its_machines_open_by_the_players_days()
         {
-            LogIn();
-            var session = Authenticated.Resolve<GameSession>();
-            var games = session.Games;
-            var build = Authenticated.Resolve<ControllerFactory>().CreateEx<ArenaLoadingController>(Authenticated)
-                .Set(c => c.Job = Authenticated.Resolve<ArenaLoadJob>())
+            LoadTheLobby();
+            var games = _session.Games;
+            var build = _lobby.Resolve<ControllerFactory>().CreateEx<ArenaLoadingController>(_lobby)
+                .Set(c => c.Job = _lobby.Resolve<ArenaLoadJob>())
                 .Set(c => c.Room = ArenaRoom.Classic)
                 .WithCanvas(RootScene)
                 .BuildAsync();
@@ -35,16 +34,16 @@ namespace Renvatra.Tests.Lobby
 
             new Handler(Looper.MainLooper).Post(() => _root.AddController(build.Result));
             // the reload's job stops where the top panel needs its art
-            var end = Record.Exception(() => RunUntil(() => session.Games != games));
+            var end = Record.Exception(() => RunUntil(() => _session.Games != games));
 
             Assert.True(end == null || end.GetBaseException() is NullReferenceException, end?.ToString());
-            var classic = session.Games.All.Where(g => g.IsClassicRoom).OrderBy(g => g.Position).ToArray();
+            var classic = _session.Games.All.Where(g => g.IsClassicRoom).OrderBy(g => g.Position).ToArray();
             Assert.Equal(GameServer.ClassicMachinesCount, classic.Length);
             Assert.All(classic, g => Assert.True(g.IsAvailable));
             Assert.Equal(new[] { SlotoClassicState.Unlocked, SlotoClassicState.Unlocked, SlotoClassicState.Tomorrow, SlotoClassicState.Tomorrow },
                 classic.Take(4).Select(g => g.SlotoClassicState));
             Assert.All(classic.Skip(4), g => Assert.Equal(SlotoClassicState.FromLevel, g.SlotoClassicState));
-            Assert.Equal(GameServer.ClassicRoomAllMachinesLevel, session.ClassicRoomSettings.AllGamesUnlockLevel);
+            Assert.Equal(GameServer.ClassicRoomAllMachinesLevel, _session.ClassicRoomSettings.AllGamesUnlockLevel);
         }
     }
 }

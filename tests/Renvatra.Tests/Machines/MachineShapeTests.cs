@@ -6,7 +6,6 @@ using Autofac;
 using BRITEVEX.Machines.Networking.API;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots;
-using BRITEVEX.Shared.Common.Model;
 using Renvatra.Stubs.Server;
 using Xunit;
 
@@ -23,18 +22,15 @@ namespace Renvatra.Tests.Machines
         [InlineData(341)]
         public void A_machine_of_another_shape_starts_and_spins_in_its_own_rows_reels_and_symbols(int gameId)
         {
-            LogIn();
-            var userId = Authenticated.Resolve<GameSession>().Session.UserId;
-            var game = Machine(gameId);
-            OpenFromTheLobby(game);
-            BuildMachine(GameScope, game);
-            var api = GameScope.Resolve<IGameApi>();
-            var slot = GameScope.Resolve<SlotFactory>().GetSlotData(gameId).SlotParameters;
+            LoadTheLobby();
+            var scope = Open(gameId);
+            var api = scope.Resolve<IGameApi>();
+            var slot = scope.Resolve<SlotFactory>().GetSlotData(gameId).SlotParameters;
             var reels = slot.SlotColumns;
 
             var start = Run(() => api.StartGame(gameId, 0));
             // the starting view row by row, the strips a row of the reels for each strip position: the view is the strips' first rows
-            var view = _host.Server.MachineOf(userId, gameId).View;
+            var view = _host.Server.MachineOf(UserId, gameId).View;
             Assert.Equal(slot.SlotRows, start.InitialReels.Count);
             Assert.All(start.InitialReels.Concat(start.SpinedReels), row => Assert.Equal(reels, row.Count));
             Assert.Equal<IEnumerable<int>>(view, start.InitialReels);
@@ -43,7 +39,7 @@ namespace Renvatra.Tests.Machines
             var bet = start.Bet;
             Func<Task<SpinResponseEx>> spin = () => api.Spin(gameId, bet.BetId, bet.BetValue, 1, 1, bet.Lines, bet.BetValue * bet.Lines);
             var paid = SpinUntil(s => s.WinLines.Any(l => l.LineIndex > 0), spin);
-            Assert.Equal(Enumerable.Range(0, reels).Select(reel => _host.Server.MachineOf(userId, gameId).View.Select(row => row[reel])), paid.ViewReels);
+            Assert.Equal(Enumerable.Range(0, reels).Select(reel => _host.Server.MachineOf(UserId, gameId).View.Select(row => row[reel])), paid.ViewReels);
             var line = paid.WinLines.First(l => l.LineIndex > 0);
             Assert.Equal(Enumerable.Range(0, line.IconsIndexes.Count).Select(reel => GameServer.Paylines[line.LineIndex - 1][reel] * reels + reel), line.IconsIndexes);
             var symbol = Assert.Single(line.IconsIndexes.Select(i => paid.ViewReels[i % reels][i / reels]).Distinct());

@@ -10,7 +10,6 @@ using BRITEVEX.Arena.Game;
 using BRITEVEX.Arena.Init;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Shared;
-using BRITEVEX.Shared.Common.Model;
 using Evtero.Scene.V3;
 using Renvatra.Tests.Bootstrap;
 using Xunit;
@@ -21,35 +20,30 @@ namespace Renvatra.Tests.Machines
     // The app shell after the login, where the root opens a machine: RootController.Process(ArenaController.OpenGameResult)
     // starts the "Game" lifetime scope under the authenticated one and builds MachineGameController in it, whose Initialize
     // opens the machine's package and registers the machine's components in that scope.
-    public abstract class MachineShell : AppShell
+    public abstract class MachineShell : LobbyShell
     {
-        protected ILifetimeScope Authenticated;
-
-        // A guest's login and the lobby's load, run until its job builds the top panel (no art here): the session then holds
-        // the server's machines and features.
-        protected void LogIn()
-        {
-            typeof(SpinnerSplash).GetField("_splash", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(_game.Navigator.Splash, new global::Evtero.Scene.SceneObject(_game));
-            Authenticated = RunUntilTheLobbyLoads(BuildContainer(), out _);
-            var end = Record.Exception(() => RunUntil(() => false));
-            Assert.True(end is Autofac.Core.DependencyResolutionException, end?.ToString());
-        }
-
         // The machine of that id as the lobby's games list (lobby/gamesInfo) gives it.
         protected GameModel Machine(int id)
         {
-            return Authenticated.Resolve<GameSession>().Games.All.Single(g => g.GameId == id);
+            return _session.Games.All.Single(g => g.GameId == id);
         }
 
-        // The root takes the lobby's OpenGameResult (its Redirect, as after the arena completes); gives what stopped it (the root's
-        // async steps end on the app's context, here one that keeps their failure).
-        protected Exception OpenFromTheLobby(GameModel game)
+        // The machine of that id opened from the lobby as the root opens it, MachineGameController built in its game scope.
+        protected ILifetimeScope Open(int id)
         {
-            var result = new ArenaController.OpenGameResult(Authenticated.Resolve<ArenaController>(), game, ArenaRoom.Home);
+            var game = Machine(id);
+            OpenFromTheLobby(game);
+            BuildMachine(GameScope, game);
+            return GameScope;
+        }
+
+        // The root takes the lobby's OpenGameResult (its Redirect, as after the arena completes), which starts the game scope
+        // and stops at the loading overlay (the root's async steps end on the app's context, here one that drops their failure).
+        private void OpenFromTheLobby(GameModel game)
+        {
+            var result = new ArenaController.OpenGameResult(_lobby.Resolve<ArenaController>(), game, ArenaRoom.Home);
             var context = SynchronizationContext.Current;
-            var failures = new Failures();
-            SynchronizationContext.SetSynchronizationContext(failures);
+            SynchronizationContext.SetSynchronizationContext(new Failures());
             try
             {
                 typeof(RootController).GetMethod("Redirect", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(ArenaController.ResultBase) }, null)
@@ -59,31 +53,20 @@ namespace Renvatra.Tests.Machines
             {
                 SynchronizationContext.SetSynchronizationContext(context);
             }
-            return failures.Failure;
         }
 
         private sealed class Failures : SynchronizationContext
         {
-            public Exception Failure;
-
             public override void Post(SendOrPostCallback d, object state)
             {
                 try
                 {
                     d(state);
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-                    Failure = e;
                 }
             }
-        }
-
-        protected T Run<T>(Func<Task<T>> call)
-        {
-            var task = call();
-            Assert.True(RunUntil(() => task.IsCompleted), "the server did not answer in time");
-            return task.GetAwaiter().GetResult();
         }
 
         // Spins until the answer shows what is looked for (the stops are the server's own draw).
@@ -108,7 +91,7 @@ namespace Renvatra.Tests.Machines
         // game scope, onto the root's scene.
         protected MachineGameController BuildMachine(ILifetimeScope gameScope, GameModel game)
         {
-            var build = Authenticated.Resolve<ControllerFactory>().CreateEx<MachineGameController>(gameScope)
+            var build = _lobby.Resolve<ControllerFactory>().CreateEx<MachineGameController>(gameScope)
                 .Set(c => c.GameInfo = game)
                 .Set(c => c.ContestId = -1)
                 .WithCanvas(RootScene)

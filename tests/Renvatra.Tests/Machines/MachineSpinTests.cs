@@ -10,7 +10,6 @@ using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Model.Lobby.Promotions;
 using BRITEVEX.Shared.API.Model.Game;
-using BRITEVEX.Shared.Common.Model;
 using Renvatra.Stubs.Server;
 using Xunit;
 
@@ -25,16 +24,11 @@ namespace Renvatra.Tests.Machines
         private const int GameId = 1;
         private const int Reels = 5;
         private readonly IGameApi _api;
-        private readonly string _userId;
 
         public MachineSpinTests()
         {
-            LogIn();
-            _userId = Authenticated.Resolve<GameSession>().Session.UserId;
-            var game = Machine(GameId);
-            OpenFromTheLobby(game);
-            BuildMachine(GameScope, game);
-            _api = GameScope.Resolve<IGameApi>();
+            LoadTheLobby();
+            _api = Open(GameId).Resolve<IGameApi>();
             Assert.IsType<GameApiOreProvider>(_api);
         }
 
@@ -64,8 +58,8 @@ namespace Renvatra.Tests.Machines
             var paid = SpinUntil(s => s.WinLines.Any(l => l.LineIndex > 0) && s.FreeSpins.Count == 0,
                 () => _api.Spin(GameId, bet.BetId, bet.BetValue, 1, 1, bet.Lines, bet.BetValue * bet.Lines));
 
-            var machine = _host.Server.MachineOf(_userId, GameId);
-            var player = _host.Server.PlayerOf(_userId);
+            var machine = _host.Server.MachineOf(UserId, GameId);
+            var player = _host.Server.PlayerOf(UserId);
             Assert.Equal(Enumerable.Range(0, Reels).Select(reel => machine.View.Select(row => row[reel])), paid.ViewReels);
             Assert.Equal(machine.LastWin, paid.WinAmount);
             Assert.Equal(player.Balance, paid.UserStatus.Balance);
@@ -81,15 +75,15 @@ namespace Renvatra.Tests.Machines
         [Fact]
         public void A_bet_or_lines_count_the_machine_does_not_offer_is_refused_and_costs_nothing()
         {
-            var balance = _host.Server.PlayerOf(_userId).Balance;
+            var balance = _host.Server.PlayerOf(UserId).Balance;
 
             var bet = Record.Exception(() => Run(() => _api.Spin(GameId, 99, 0, 1, 1, 20, 0)));
             var lines = Record.Exception(() => Run(() => _api.Spin(GameId, 0, GameServer.BetValues[0], 1, 1, GameServer.Paylines.Length + 1, 0)));
 
             Assert.Equal(GameServer.InvalidBet, Assert.IsAssignableFrom<ApiResponseException>(bet).ErrorCode);
             Assert.Equal(GameServer.InvalidBet, Assert.IsAssignableFrom<ApiResponseException>(lines).ErrorCode);
-            Assert.Equal(balance, _host.Server.PlayerOf(_userId).Balance);
-            Assert.Equal(0, _host.Server.PlayerOf(_userId).Spins);
+            Assert.Equal(balance, _host.Server.PlayerOf(UserId).Balance);
+            Assert.Equal(0, _host.Server.PlayerOf(UserId).Spins);
         }
 
         [Fact]
@@ -101,7 +95,7 @@ namespace Renvatra.Tests.Machines
                 day = day.AddDays(-1);
             }
             _host.Server.Clock = () => day;
-            var promotion = Run(() => Authenticated.Resolve<LobbyApi>().GetAllActivePromotions()).Single();
+            var promotion = Run(() => _lobby.Resolve<LobbyApi>().GetAllActivePromotions()).Single();
             Assert.Equal(GamePromotion.MultiplyXp, promotion.id);
 
             var spin = Spin();
@@ -123,7 +117,7 @@ namespace Renvatra.Tests.Machines
 
             var free = Spin();
             Assert.Equal(begin.UserStatus.Balance + free.WinAmount, free.UserStatus.Balance);
-            Assert.Equal(_host.Server.MachineOf(_userId, GameId).FreeSpinsLeft, free.FreeSpins.Count);
+            Assert.Equal(_host.Server.MachineOf(UserId, GameId).FreeSpinsLeft, free.FreeSpins.Count);
         }
 
         [Fact]
@@ -157,8 +151,8 @@ namespace Renvatra.Tests.Machines
 
             Assert.Equal(GameServer.BonusRounds, step.bonusRound);
             Assert.Equal(won, step.totalWin);
-            Assert.Equal(spin.UserStatus.Balance + won, _host.Server.PlayerOf(_userId).Balance);
-            Assert.Null(_host.Server.MachineOf(_userId, GameId).Bonus);
+            Assert.Equal(spin.UserStatus.Balance + won, _host.Server.PlayerOf(UserId).Balance);
+            Assert.Null(_host.Server.MachineOf(UserId, GameId).Bonus);
             // the bonus game's win against the bet it was won at: a big win from ten times the bet
             Assert.Equal(won >= step.totalbet * GameServer.BigWinTimes, step.GetWinType() != WinType.Normal);
         }

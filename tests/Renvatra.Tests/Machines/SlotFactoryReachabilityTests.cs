@@ -21,9 +21,9 @@ namespace Renvatra.Tests.Machines
         [Fact]
         public void Every_machine_the_factory_names_gets_its_components_in_its_game_scope_and_an_unknown_id_fails()
         {
-            LogIn();
-            var slots = Authenticated.Resolve<SlotFactory>();
-            var miniGames = Authenticated.Resolve<MiniGameFactory>();
+            LoadTheLobby();
+            var slots = _lobby.Resolve<SlotFactory>();
+            var miniGames = _lobby.Resolve<MiniGameFactory>();
             var ids = Enumerable.Range(1, 1000).Where(slots.IsSupported).ToArray();
 
             Assert.Equal(115, ids.Length); // the machines SlotFactory.cs names

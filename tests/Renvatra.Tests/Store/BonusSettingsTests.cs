@@ -1,6 +1,7 @@
 using Autofac;
 using BRITEVEX.Shared.API.Bonus;
 using Renvatra.Stubs.Server;
+using Renvatra.Tests.Bootstrap;
 using Xunit;
 
 namespace Renvatra.Tests.Store

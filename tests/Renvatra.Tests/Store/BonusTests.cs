@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Autofac;
 using BRITEVEX.Shared;
@@ -13,6 +12,7 @@ using Com.Android.Vending.Billing;
 using BRITEVEX.Shared.RegistrationReminders;
 using BRITEVEX.Shared.RegistrationReminders.API;
 using Renvatra.Stubs.Server;
+using Renvatra.Tests.Bootstrap;
 using Xunit;
 
 namespace Renvatra.Tests.Store
@@ -38,17 +38,6 @@ namespace Renvatra.Tests.Store
             _now += TimeSpan.FromTicks(Player.HourlyBonusPeriod.Ticks / 2);
             Reload();
             _now += TimeSpan.FromTicks(Player.HourlyBonusPeriod.Ticks / 2);
-        }
-
-        private PaymentFlowResult BuyTheOption(PaymentPageType pageType, PaymentType paymentType, TransactionSourceType source)
-        {
-            var system = _lobby.Resolve<PaymentSystem>();
-            var page = Run(() => system.GetPaymentPage<string>(pageType, new KeyValuePair<string, string>[0]));
-            var option = page.options.Single();
-            PlayStore.AddProduct(option.mobileProductName, "inapp", "$" + option.cost, pageType.ToString());
-            PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
-            return Run(() => _lobby.Resolve<PaymentFlow>().Buy(paymentType, option.mobileProductName, option.cost,
-                () => system.CreateTransaction(paymentType, option.mobileProductName, option.cost, page.pageId, option.optionId, source)));
         }
 
         [Fact]
@@ -101,7 +90,8 @@ namespace Renvatra.Tests.Store
             var mega = _lobby.Resolve<IMegaBonusApi>();
             Assert.False(Run(() => _lobby.Resolve<BonusApi>().NeedRecover()).needRecover);
 
-            Assert.Equal(PaymentFlowStatus.Completed, BuyTheOption(PaymentPageType.ReSpinMegaBonus, PaymentType.ReSpinMegaBonus, TransactionSourceType.RespinMegaBonusDialog).Status);
+            PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
+            Assert.Equal(PaymentFlowStatus.Completed, Buy<string>(PaymentPageType.ReSpinMegaBonus, PaymentType.ReSpinMegaBonus, TransactionSourceType.RespinMegaBonusDialog, o => o.Single(), out _).Status);
             var recovery = Run(() => _lobby.Resolve<BonusApi>().NeedRecover());
             Assert.True(recovery.needRecover);
             Assert.Equal(BonusType.RespinMegaBonus, recovery.BonusType);
@@ -143,7 +133,8 @@ namespace Renvatra.Tests.Store
             Assert.Contains(GameFeature.MiniGameAfterPurchase, _session.Features);
             var lucky = _lobby.Resolve<ILuckySpinBonusApi>();
 
-            var bought = BuyTheOption(PaymentPageType.LuckySpin, PaymentType.LuckySpin, TransactionSourceType.MiniGameAfterPersonalOffer);
+            PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
+            var bought = Buy<string>(PaymentPageType.LuckySpin, PaymentType.LuckySpin, TransactionSourceType.MiniGameAfterPersonalOffer, o => o.Single(), out _);
             var values = Run(() => lucky.GetValues(bought.Payment.TransactionId));
             Assert.Equal(values.bonusId, Run(() => lucky.GetUserBonuses()).Single(b => b.bonusType == GameServer.LuckySpinBonusType).bonusId);
             var before = _host.Server.BalanceOf(UserId);

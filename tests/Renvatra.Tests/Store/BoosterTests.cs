@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using Autofac;
 using BRITEVEX.Shared.API.Boosters;
@@ -10,6 +9,7 @@ using BRITEVEX.Shared.Payments.Model;
 using BRITEVEX.Shared.Payments.Service;
 using Com.Android.Vending.Billing;
 using Renvatra.Stubs.Server;
+using Renvatra.Tests.Bootstrap;
 using Xunit;
 
 namespace Renvatra.Tests.Store
@@ -29,14 +29,10 @@ namespace Renvatra.Tests.Store
             var boosters = _lobby.Resolve<BoostersService>();
             Assert.False(boosters.IsBonanzaActive);
             Assert.Equal(BoosterTutorialStates.Empty, _lobby.Resolve<BoostersSettings>().TutorialState.Value);
-            var system = _lobby.Resolve<PaymentSystem>();
-            var page = Run(() => system.GetPaymentPage<BoostersData>(PaymentPageType.Boosters, new KeyValuePair<string, string>[0]));
-            var option = page.options.First(o => o.skuData.id == (int)BoosterTypes.WhiteWedgeBonanza);
-            PlayStore.AddProduct(option.mobileProductName, "inapp", "$" + option.cost, "Bonanza");
             PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
 
-            var result = Run(() => _lobby.Resolve<PaymentFlow>().Buy(PaymentType.WhiteWedgeBonanza, option.mobileProductName, option.cost,
-                () => system.CreateTransaction(PaymentType.WhiteWedgeBonanza, option.mobileProductName, option.cost, page.pageId, option.optionId, TransactionSourceType.InApp)));
+            var result = Buy<BoostersData>(PaymentPageType.Boosters, PaymentType.WhiteWedgeBonanza, TransactionSourceType.InApp,
+                options => options.First(o => o.skuData.id == (int)BoosterTypes.WhiteWedgeBonanza), out var option);
             boosters.SetBoosters(Run(() => _lobby.Resolve<BoostersApi>().GetBoosters(new[] { BoosterTypes.WhiteWedgeBonanza })), true);
             var collected = Run(() => _lobby.Resolve<BonusApi>().CollectHourlyBonus());
 

@@ -7,6 +7,7 @@ using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Model.Gifts;
 using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.Gifts.Facade;
+using Renvatra.Tests.Bootstrap;
 using Xunit;
 
 namespace Renvatra.Tests.Store

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Autofac;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.Common.Model;
@@ -6,6 +5,7 @@ using BRITEVEX.Shared.Payments.Model;
 using BRITEVEX.Shared.Payments.Service;
 using Com.Android.Vending.Billing;
 using Renvatra.Stubs.Server;
+using Renvatra.Tests.Bootstrap;
 using Xunit;
 
 namespace Renvatra.Tests.Store
@@ -23,14 +23,10 @@ namespace Renvatra.Tests.Store
             var game = _session.Games.All[10];
             Assert.True(game.IsPayToUnlock);
             Assert.False(game.IsUnlocked(_session.UserInfo.level, BRITEVEX.Shared.Loyalty.LoyaltyStatus.Bronze));
-            var system = _lobby.Resolve<PaymentSystem>();
-            var page = Run(() => system.GetPaymentPage<GameData>(PaymentPageType.UnlockMachine, new KeyValuePair<string, string>[0]));
-            var option = page.options.Find(o => o.skuData.data.gameSubId == game.GameId);
-            PlayStore.AddProduct(option.mobileProductName, "inapp", "$" + option.cost, "Unlock");
             PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
 
-            var result = Run(() => _lobby.Resolve<PaymentFlow>().Buy(PaymentType.UnlockMachine, option.mobileProductName, option.cost,
-                () => system.CreateTransaction(PaymentType.UnlockMachine, option.mobileProductName, option.cost, page.pageId, option.optionId, TransactionSourceType.BuyMachineUnlockDialog)));
+            var result = Buy<GameData>(PaymentPageType.UnlockMachine, PaymentType.UnlockMachine, TransactionSourceType.BuyMachineUnlockDialog,
+                options => options.Find(o => o.skuData.data.gameSubId == game.GameId), out _);
 
             Assert.Equal(PaymentFlowStatus.Completed, result.Status);
             var games = _lobby.Resolve<GamesRepository.Factory>()(Run(() => _lobby.Resolve<LobbyApi>().GetGamesInfo()), _session.Features, _session.UserInfo, _session.LoginMode);

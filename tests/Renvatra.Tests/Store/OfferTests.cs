@@ -6,6 +6,7 @@ using BRITEVEX.Shared.Payments.Service;
 using BRITEVEX.Shared.PersonalOffers.Service;
 using Com.Android.Vending.Billing;
 using Renvatra.Stubs.Server;
+using Renvatra.Tests.Bootstrap;
 using Xunit;
 
 namespace Renvatra.Tests.Store

@@ -1,5 +1,6 @@
 using Autofac;
 using BRITEVEX.Shared.RegistrationReminders;
+using Renvatra.Tests.Bootstrap;
 using Xunit;
 
 namespace Renvatra.Tests.Store

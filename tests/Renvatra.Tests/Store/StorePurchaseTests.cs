@@ -1,8 +1,8 @@
-using System.Collections.Generic;
 using Autofac;
 using BRITEVEX.Shared.Payments.Model;
 using BRITEVEX.Shared.Payments.Service;
 using Com.Android.Vending.Billing;
+using Renvatra.Tests.Bootstrap;
 using Xunit;
 
 namespace Renvatra.Tests.Store
@@ -14,14 +14,13 @@ namespace Renvatra.Tests.Store
     {
         private PaymentFlowResult BuyTheSecondPackage(out double coins)
         {
-            var system = _lobby.Resolve<PaymentSystem>();
-            var page = Run(() => system.GetPaymentPage<string>(PaymentPageType.Coins, new KeyValuePair<string, string>[0]));
-            Assert.Equal(6, page.options.Count);
-            var option = page.options[1];
-            PlayStore.AddProduct(option.mobileProductName, "inapp", "$" + option.cost, "Coins");
+            var result = Buy<string>(PaymentPageType.Coins, PaymentType.Coins, TransactionSourceType.InApp, options =>
+            {
+                Assert.Equal(6, options.Count);
+                return options[1];
+            }, out var option);
             coins = option.quantity;
-            return Run(() => _lobby.Resolve<PaymentFlow>().Buy(PaymentType.Coins, option.mobileProductName, option.cost,
-                () => system.CreateTransaction(PaymentType.Coins, option.mobileProductName, option.cost, page.pageId, option.optionId, TransactionSourceType.InApp)));
+            return result;
         }
 
         [Fact]

@@ -1,10 +1,10 @@
-using System.Collections.Generic;
 using Autofac;
 using BRITEVEX.Shared.Loyalty;
 using BRITEVEX.Shared.Payments.Model;
 using BRITEVEX.Shared.Payments.Service;
 using Com.Android.Vending.Billing;
 using Renvatra.Stubs.Server;
+using Renvatra.Tests.Bootstrap;
 using Xunit;
 
 namespace Renvatra.Tests.Store
@@ -25,13 +25,8 @@ namespace Renvatra.Tests.Store
             Assert.False(loyalty.IsTierFake);
             Assert.Equal(LoyaltyStatus.Bronze, loyalty.SocialStatus);
             Assert.False(byTier.IsUnlocked(_session.UserInfo.level, loyalty.SocialStatus));
-            var system = _lobby.Resolve<PaymentSystem>();
-            var page = Run(() => system.GetPaymentPage<string>(PaymentPageType.Coins, new KeyValuePair<string, string>[0]));
-            var option = page.options[5];
-            PlayStore.AddProduct(option.mobileProductName, "inapp", "$" + option.cost, "Coins");
             PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
-            Run(() => _lobby.Resolve<PaymentFlow>().Buy(PaymentType.Coins, option.mobileProductName, option.cost,
-                () => system.CreateTransaction(PaymentType.Coins, option.mobileProductName, option.cost, page.pageId, option.optionId, TransactionSourceType.InApp)));
+            Buy<string>(PaymentPageType.Coins, PaymentType.Coins, TransactionSourceType.InApp, options => options[5], out _);
 
             Run(() => loyalty.Update(false));
 

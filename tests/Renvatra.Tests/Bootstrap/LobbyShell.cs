@@ -1,15 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Threading.Tasks;
 using Autofac;
 using Autofac.Core;
 using BRITEVEX.Arena;
 using BRITEVEX.Shared.Common.Model;
+using BRITEVEX.Shared.Payments.Model;
+using BRITEVEX.Shared.Payments.Service;
+using Com.Android.Vending.Billing;
 using RemoteResources;
-using Renvatra.Tests.Bootstrap;
 using Xunit;
 
-namespace Renvatra.Tests.Store
+namespace Renvatra.Tests.Bootstrap
 {
     // The app shell with a guest's lobby loaded against stubs/Server: the lobby's classes as the "Authenticated" scope
     // gives them, called as the lobby's controllers call them, the app's main thread run until each call ends.
@@ -64,6 +67,19 @@ namespace Renvatra.Tests.Store
         protected void Run(Func<Task> call)
         {
             Run(async () => { await call(); return 0; });
+        }
+
+        // The option picked of a store page bought as the page's buy controller buys it (PaymentSystem's page and transaction,
+        // PaymentFlow with Google Play's purchase and the server's verification).
+        protected PaymentFlowResult Buy<T>(PaymentPageType pageType, PaymentType paymentType, TransactionSourceType source,
+            Func<List<Option<T>>, Option<T>> pick, out Option<T> option)
+        {
+            var system = _lobby.Resolve<PaymentSystem>();
+            var page = Run(() => system.GetPaymentPage<T>(pageType, new KeyValuePair<string, string>[0]));
+            var picked = option = pick(page.options);
+            PlayStore.AddProduct(picked.mobileProductName, "inapp", "$" + picked.cost, pageType.ToString());
+            return Run(() => _lobby.Resolve<PaymentFlow>().Buy(paymentType, picked.mobileProductName, picked.cost,
+                () => system.CreateTransaction(paymentType, picked.mobileProductName, picked.cost, page.pageId, picked.optionId, source)));
         }
     }
 }
