@@ -4,7 +4,7 @@ using Evtero.Media;
 
 namespace Renvatra.Tests.EvteroNodes
 {
-    /// <summary>"PCM" of the stream's bytes as 8 kHz mono 16-bit sound (16000 bytes a second): the tests' sounds, as the first commit holds no Ogg Vorbis files.</summary>
+    /// <summary>"PCM" of the stream's bytes as 8 kHz mono 16-bit sound (16000 bytes a second).</summary>
     internal sealed class RawPcmDecoder : IAudioDecoder, IAudioDecoderProvider
     {
         private Stream _stream;

@@ -12,8 +12,6 @@ namespace Renvatra.Tests.EvteroNodes
 {
     public class StreamingPlayerTests
     {
-
-
         private sealed class SoundLoader : IWebLoader
         {
             public Task<Stream> Load(string url, CancellationToken cancellationToken = default(CancellationToken))

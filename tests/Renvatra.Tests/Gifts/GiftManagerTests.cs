@@ -64,8 +64,8 @@ namespace Renvatra.Tests.Gifts
             var userId = _server.UserIdOfSession(token);
             _headers.SessionId = token;
             var session = new GameSession(ServerSession.CreateStandalone(userId, token, default(ClientType)), LoginMode.Standalone, false);
-            var deviceInfo = System.Reflection.DispatchProxy.Create<BRITEVEX.Shared.Common.IDeviceInfo, Renvatra.Tests.Api.ApiCallTests.Device>();
-            ((Renvatra.Tests.Api.ApiCallTests.Device)(object)deviceInfo).Version = "1.0.0";
+            var deviceInfo = System.Reflection.DispatchProxy.Create<BRITEVEX.Shared.Common.IDeviceInfo, Renvatra.Tests.Api.Device>();
+            ((Renvatra.Tests.Api.Device)(object)deviceInfo).Version = "1.0.0";
             return (userId, new LobbyApi(_manager, deviceInfo, session, null, null, null));
         }
 

@@ -37,7 +37,6 @@ namespace Renvatra.Tests.RemoteResources
 
             public ResourceManager Resources { get; }
 
-
             public string[] BundleRequests => _host.Server.BundleRequests.ToArray();
         }
 

@@ -21,7 +21,6 @@ namespace Renvatra.Tests.Sound
     [Collection("Android device")]
     public class SceneSoundTests : AppShell
     {
-
         private readonly string _folder = Path.Combine(Path.GetTempPath(), "renvatra-sound-" + Guid.NewGuid().ToString("N"));
 
         public override void Dispose()

@@ -9,9 +9,8 @@ using Xunit;
 
 namespace Renvatra.Tests.Machines
 {
-    public class SoundEffectAndFastStringTests
+    public class SoundEffectTests
     {
-
         [Fact]
         public async Task A_stopped_sound_effect_gives_back_its_voice_without_reporting_an_end()
         {
