@@ -52,7 +52,7 @@ namespace Renvatra.Stubs.Server
             {
                 return Json(new { code = SharingCouponNotGranted });
             }
-            var gift = NewGift(couponType, player.UserId, Get(request, "userFirstName"), Get(request, "userLastName"), Clock());
+            var gift = NewGift(couponType, SnId(player), Get(request, "userFirstName"), Get(request, "userLastName"), Clock());
             _sharingCoupons[gift.Token] = (gift, player.UserId);
             return Json(new { couponId = gift.Id, couponToken = gift.Token });
         }
