@@ -70,8 +70,6 @@ namespace EventStreaming
             ModelFormatter = modelFormatter;
         }
 
-        // A dispatcher with a formatter of its own (no variables set yet), as EarlyRenvatraAnalytics makes one
-        // before the app's analytics exist.
         public EventDispatcher(IEventSender eventSender)
             : this(eventSender, new EventModelFormatter())
         {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Evtero.Actions.Interval;
 using ReelsEngine;
 using static ReelsEngine.BaseGame.ActionPlans;
-using ReelsEngine.BaseGame; // was ReelsEngine.BaseGame.ActionPlans.SlotActions (another version's; nothing taken from it, no file of the sources declares it); ActionPlans stands in ReelsEngine.BaseGame
+using ReelsEngine.BaseGame;
 using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Games.Common.BigVideo;
 using BRITEVEX.Machines.Slots.Games.Common.SuperStacks;

@@ -23,7 +23,6 @@ using Evtero.Ext;
 using Evtero.Scene;
 using BRITEVEX.Gaming.Commands;
 using ReelsEngine.Commands;
-// using BRITEVEX.Shared.Thread; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Shared.Thread would hide System.Threading.Thread in BRITEVEX.Shared code)
 using ReelsEngine.Common.Animation;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Machines.Slots.Components;

@@ -1,5 +1,4 @@
 using Evtero;
-// using Evtero.Event; (another version's namespace, nothing taken from it; not declared: a namespace Evtero.Event would hide the class Evtero.Events.Event inside Evtero)
 using Evtero.Scene;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Games.Game40.IconModels;

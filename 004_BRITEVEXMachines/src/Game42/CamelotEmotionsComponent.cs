@@ -1,5 +1,4 @@
 using Evtero;
-// using Evtero.Event; (other version; nothing used here comes from it, and a namespace Evtero.Event would hide the class Evtero.Events.Event inside Evtero)
 using System.Linq;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components;

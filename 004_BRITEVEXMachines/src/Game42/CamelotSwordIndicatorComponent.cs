@@ -5,13 +5,9 @@ using Evtero.Scene;
 using ReelsEngine.BaseGame;
 using BRITEVEX.Machines.Events;
 using BRITEVEX.Machines.Networking.Model;
-// using BRITEVEX.Machines.Shared.Common; (other version; these three namespaces give nothing used here, and declaring them would hide BRITEVEX.Shared, BRITEVEX.Machines.UI and BRITEVEX.Machines.Controllers for files that name Shared.*, UI.*, Controllers.*)
-// using BRITEVEX.Machines.Shared.Services.Networking.Model;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.BottomPanelItems;
-// using BRITEVEX.Machines.Slots.Games.Controllers.Infra.Events;
 using BRITEVEX.Machines.Slots.Games.Game43;
-// using BRITEVEX.Machines.Slots.UI;
 using System.Linq;
 
 namespace BRITEVEX.Machines.Slots.Games.Game42

@@ -33,17 +33,11 @@ namespace BRITEVEX.Machines
 			return true;
 		}
 
-		// The newer balance checks' name for lowering the total bet to what the balance covers.
 		public bool DecreaseTotalBetTo(double value)
 		{
 			return AdjustTotalBetTo(value);
 		}
 
-		/// <summary>
-		/// Sets the highest total bet not above the value (the lowest there is when all are above it). The bet and the
-		/// multiplier move as the machine supports them; the lines move too only when decreaseLines says so, else they
-		/// stay as they are.
-		/// </summary>
 		public void ChangeTotalBetLowerOrEqualThen(double value, bool decreaseLines = false)
 		{
 			var choice = ChooseLowerOrEqual(value, decreaseLines);
@@ -51,7 +45,6 @@ namespace BRITEVEX.Machines
 				Apply(choice);
 		}
 
-		/// <summary>Sets the lowest total bet not below the value (the highest there is when all are below it).</summary>
 		public void ChangeTotalBetHigherOrEqualThen(double value)
 		{
 			var choice = ChooseHigherOrEqual(value);
@@ -59,13 +52,8 @@ namespace BRITEVEX.Machines
 				Apply(choice);
 		}
 
-		/// <summary>
-		/// The features (Features flags) that lowering the total bet leaves as they stand or raises, never lowers
-		/// (BetCalculatorConfiguratorComponent sets them for its machine).
-		/// </summary>
 		public uint FeaturesThatNotDecreaseMask { get; set; }
 
-		/// <summary>The highest total bet the machine offers below the value (the lowest when none is below it).</summary>
 		public double GetLowerTotalBetThen(double value)
 		{
 			var all = Combinations(true, true).ToList();
@@ -75,21 +63,18 @@ namespace BRITEVEX.Machines
 			return below.Count == 0 ? all.Min(c => c.TotalBet) : below.Max(c => c.TotalBet);
 		}
 
-		/// <summary>The bet (per line) of the total bet the machine sets for that value (the highest not above it).</summary>
 		public double GetBetForTotalBet(double totalBet)
 		{
 			var choice = ChooseLowerOrEqual(totalBet, false);
 			return choice == null ? _betManager.CurrentBet.Value : _betManager.BetsFeatures[choice.BetIndex].Value;
 		}
 
-		/// <summary>The highest total bet the machine offers not above the value (the lowest when all are above it).</summary>
 		public double GetLowerOrEqualTotalBetThen(double value)
 		{
 			var choice = ChooseLowerOrEqual(value, true);
 			return choice == null ? _betManager.MinTotalBet : choice.TotalBet;
 		}
 
-		/// <summary>The lowest total bet the machine offers not below the value (the highest when all are below it).</summary>
 		public double GetHigherOrEqualTotalBetThen(double value)
 		{
 			var choice = ChooseHigherOrEqual(value);
@@ -126,7 +111,6 @@ namespace BRITEVEX.Machines
 			return Best(above, above.Min(c => c.TotalBet));
 		}
 
-		// Among the combinations making that total: the most lines, then the biggest bet (the smallest multiplier).
 		private static Combination Best(System.Collections.Generic.IEnumerable<Combination> combinations, double totalBet)
 		{
 			return combinations.Where(c => c.TotalBet == totalBet)
@@ -135,9 +119,6 @@ namespace BRITEVEX.Machines
 				.First();
 		}
 
-		// Every total bet the player can set: the supported features from their first step to the highest the player's
-		// level allows, the others as they stand; when lowering, the features of FeaturesThatNotDecreaseMask from where
-		// they stand.
 		private System.Collections.Generic.IEnumerable<Combination> Combinations(bool varyLines, bool lowering)
 		{
 			var m = _betManager;

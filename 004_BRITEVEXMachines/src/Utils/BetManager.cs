@@ -37,7 +37,6 @@ namespace BRITEVEX.Machines
 		public event Action<int, bool> LinesChanged = delegate { };
 		public event Action<Bet> BetChanged = delegate { };
 		public event Action<Multiplier> MultiplierChanged = delegate { };
-		/// <summary>The total bet may have changed: raised with each change of the lines, the bet or the multiplier.</summary>
 		public event Action TotalBetChanged = delegate { };
 		#endregion
 
@@ -57,10 +56,6 @@ namespace BRITEVEX.Machines
 		public double MaxTotalBet => GetMaxTotalBet();
 		public double MinTotalBet => GetMinTotalBet();
 
-		/// <summary>
-		/// Which bets can be set: those the user's level opens (Available, the usual mode) or all of them (All: the
-		/// bet of free spins or a bonus reward, an average bet, may stand above the level's maximum).
-		/// </summary>
 		public BetsFeaturesMode BetsFeaturesMode { get; private set; }
 		#endregion
 
@@ -75,7 +70,6 @@ namespace BRITEVEX.Machines
 			MultiplierChanged += multiplier => TotalBetChanged();
 		}
 
-		/// <summary>Switches which bets can be set; back to Available, a bet above the level's maximum comes down to it.</summary>
 		public void SetBetsFeaturesMode(BetsFeaturesMode mode)
 		{
 			BetsFeaturesMode = mode;

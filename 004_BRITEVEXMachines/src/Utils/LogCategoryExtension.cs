@@ -9,7 +9,6 @@ namespace BRITEVEX.Shared.Logging
 			logger.Trace((long)category, message, null);
 		}
 
-		// A trace of the category alone (BuyBreakPiggyBankFromPanelController marks a cancelled wait so).
 		public static void Trace(this Logger logger, LogCategory category)
 		{
 			logger.Trace((long)category, category.ToString(), null);

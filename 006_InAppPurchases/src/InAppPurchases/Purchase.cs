@@ -13,7 +13,7 @@ namespace InAppPurchases
         PurchaseFailedWithException = 2,    // произошёл exception во время выполнения PurchaseService<T>.Purchase
         VerifyFailedWithException   = 3,    // произошёл exception во время выполнения Purchase.Verify 
 
-        InternalError = VerifyFailedWithException, // name of the internal (Sloto Bucks) payment service: its verifier threw
+        InternalError = VerifyFailedWithException,
     }
 
     public enum PaymentWarning
@@ -27,8 +27,8 @@ namespace InAppPurchases
 
         AlreadyProvided,                    // загрузка статуса верификации показала, что такой продукт уже был доставлен 
 
-        TransactionDuplicated = AlreadyProvided, // name the payment api sets on the server's ALREADY_PROVIDED
-        AlreadyProvidedOnBank = AlreadyProvided, // name PaymentVerifier sets on the server's ALREADY_PROVIDED
+        TransactionDuplicated = AlreadyProvided,
+        AlreadyProvidedOnBank = AlreadyProvided,
     }
 
     public enum VerifyStatus
@@ -38,20 +38,20 @@ namespace InAppPurchases
         Verified,                           // verified - send payment to the client
         Unrecoverable,                      // unrecoverable error - store payment info without any further actions  
 
-        Success = Verified,                 // name the Google Play purchase observer reads
-        Fail = Unrecoverable,               // name of the piggy bank buy controller
+        Success = Verified,
+        Fail = Unrecoverable,
 
-        Ok = Verified,                      // names of the payment flow and payment popups
+        Ok = Verified,
         NeedRepeat = NeedRetry,
         IN_PROGRESS = NeedRetry,
         VerificationFailed = Unrecoverable,
         FAIL = Unrecoverable,
-        Failed = Unrecoverable,             // name of the buy controllers
-        Provided = Verified,                // name of the payment api (server status OK / ALREADY_PROVIDED)
-        InvalidReceipt = Unrecoverable,     // name of the lucky spin buy controller: the receipt failed verification
-        UnVerified = NotVerified,           // name of the internal (Sloto Bucks) payment service: its verifier threw, the payment stays unverified
-        PurchaseWasAlreadyConsumed = Unrecoverable, // BuyMachineUnlockController: nothing more to verify (value chosen: no file of the sources gives it)
-        NotSent = NotVerified,              // BuyGoldenSpinController: the payment not sent to the server for verification yet
+        Failed = Unrecoverable,
+        Provided = Verified,
+        InvalidReceipt = Unrecoverable,
+        UnVerified = NotVerified,
+        PurchaseWasAlreadyConsumed = Unrecoverable, // value chosen
+        NotSent = NotVerified,
     }
 
     public enum PurchaseStatus
@@ -60,19 +60,18 @@ namespace InAppPurchases
         Purchased,
         Failed,
 
-        Succeeded = Purchased,              // names of the Google Play purchase service
+        Succeeded = Purchased,
         Canceled = UserCanceled,
-        Successful = Purchased,             // name of the piggy bank buy controller
+        Successful = Purchased,
 
-        Ok = Purchased,                     // names of the payment flow
+        Ok = Purchased,
         Cancelled = UserCanceled,
-        Completed = Purchased,              // name of the buy controllers
-        Saved = Purchased,                  // BuyMachineUnlockController: bought and kept for verification (value chosen: no file of the sources gives it)
-        Success = Purchased,                // BuyReplayBonusController: bought, its payment then verified
-        COMPLETED = Purchased,              // BuyGoldenSpinController's name for it
+        Completed = Purchased,
+        Saved = Purchased, // value chosen
+        Success = Purchased,
+        COMPLETED = Purchased,
 
-        // A purchase the store still processes (pending): LottoBonusPremiumController ends its bonus on it and waits for
-        // the recovery. value chosen: no file of the sources gives it
+        // value chosen
         Processing = 3,
     }
 
@@ -102,10 +101,9 @@ namespace InAppPurchases
         AlreadyPurchased,
         UnexpectedError,
 
-        IabNotReady,                        // in-app billing service not set up yet (no signed-in store account)
-        PaymentRewardFailed,                // PaymentVerifier: the server could not give the purchase's reward (REWARD_FAILED) (value chosen: no file of the sources gives it)
+        IabNotReady,
+        PaymentRewardFailed, // value chosen
 
-        // names of the payment popups
         NONE = None,
         PAYMENT_NOT_ALLOWED = PaymentsRestricted,
         UNKNOWN_ERROR = UnexpectedError,

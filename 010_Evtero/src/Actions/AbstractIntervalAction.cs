@@ -22,7 +22,6 @@ namespace Evtero.Actions
             }
         }   
 
-        /// <summary>The duration under its newer name, in whole milliseconds (durations are in milliseconds).</summary>
         public int DurationInMilliseconds
         {
             get { return (int)_duration; }

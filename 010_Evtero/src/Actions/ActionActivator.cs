@@ -21,7 +21,6 @@ namespace Evtero.Actions
 			_action = action;
 		}
 
-        /// <summary>Raised once the action has run to its end (or was ended by End).</summary>
         public event System.Action Ended;
 
 		public AbstractAction Action

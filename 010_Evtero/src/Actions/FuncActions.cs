@@ -8,8 +8,6 @@ namespace Evtero.Actions
 		readonly bool _doActionOnEnd;
 		bool _finished;
 
-		// queued: another version's name for doActionOnEnd (the action stays queued until it has run,
-		// so End runs it when the plan is ended before it); when given it decides.
 		public FuncAction (Action action, bool doActionOnEnd = true, bool? queued = null)
 		{
 			_action = action;

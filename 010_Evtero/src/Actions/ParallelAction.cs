@@ -27,7 +27,6 @@ namespace Evtero.Actions
 		{
 		}
 
-		// Collection initializer form (new ParallelAction { a, b }): runs the action alongside the others.
 		public void Add (AbstractIntervalAction action)
 		{
 			_list.Add (action);

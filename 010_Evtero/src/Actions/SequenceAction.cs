@@ -45,7 +45,6 @@ namespace Evtero.Actions
 		{
 		}
 
-		// Collection initializer form (new SequenceAction { a, b }): appends an action after the last one.
 		public void Add (AbstractIntervalAction action)
 		{
 			if (_ignoreDuration) {

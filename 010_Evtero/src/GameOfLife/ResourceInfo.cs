@@ -5,10 +5,8 @@ public class ResourceInfo : System.IEquatable<ResourceInfo>
 	
 	public ResourceInfo(string name) { _cachingAllowed = true; _name = name; }
 
-	// the newer content readers' form: the asset's name with the type it is read as (StoredImage)
 	public ResourceInfo(System.Type type, string name) : this(name) { Type = type; }
 
-	/// <summary>The type the asset is read as; null when it was not given.</summary>
 	public System.Type Type { get; private set; }
 	
 	public virtual ResourceInfo NewInstance(string name)

@@ -30,7 +30,6 @@ namespace Evtero.Scene
         {
         }
 
-        // A sprite without a content manager of its own (its texture is set by code, as web images are).
         public SpriteSceneObject(Game game)
             : this(game, null, null)
         {

@@ -28,7 +28,6 @@ namespace ReelsEngine
         private readonly uint[][] _mappedBottomCorrectionIndex;
         private readonly Func<int, int> _correctFunction;
 
-        /// <summary>The correction function the enumerator was given (an icon id for a reel), for the enumerators built on this one.</summary>
         protected Func<int, int> CorrectFunction
         {
             get { return _correctFunction; }
@@ -89,9 +88,6 @@ namespace ReelsEngine
         {
         }
 
-        // extendedBottomCorrection: the bottom correction after a stop goes on over two screens of lines
-        // below the stop (the lines the reel still shows while it settles) instead of ending at the first line
-        // past the tallest symbol that needed none.
         public SymbolEnumerator(int reelCount, int lineCount, IEnumerable<Symbol> symbols, Func<int, int> correctFunction, int[][] symbolReels, bool extendedBottomCorrection)
         {
             _extendedBottomCorrection = extendedBottomCorrection;
@@ -352,8 +348,6 @@ namespace ReelsEngine
             }
         }
 
-        // True when the icon at enumerationIndex and the one above it (enumerationIndex + 1) on the spun reel
-        // are the same big symbol's part: a big symbol cut by the win tapes there must be replaced.
         protected virtual bool IsNeedCorrecting(uint enumerationIndex, int reelIndex)
         {
             var reel = _originalReels[reelIndex];

@@ -145,7 +145,6 @@ namespace BRITEVEX.Arena
 			typeof(LobbyBannerIndicator),
 			typeof(BenefitsTooltip),
 			typeof(BoostersTutorialArrow),
-			// typeof(RenewBoosterPopup), no file of the sources defines it and nothing resolves it (the built BoostersService has no expiry view)
 			typeof(ClassicRoomAllGamesUnlockedPopup),
 			typeof(AllowNotificationsPopup),
 			typeof(ConnectionLostPopup),

@@ -7,7 +7,6 @@ namespace BRITEVEX.Arena.Load
 		ClassicRoomInfoError,
 		UnknownError,
 		Disposed,
-		// StandRootController's name for a load that finished well
 		Ok = Success,
 	}
 }

@@ -4,7 +4,6 @@ using Facebook.Common;
 using BRITEVEX.Contracts.Session;
 using BRITEVEX.Contracts.Settings;
 using BRITEVEX.Login.API.Command;
-// using SocialNetwork.Common.Context; (another version's namespace: nothing of it is used here)
 
 namespace BRITEVEX.Arena.Login
 {

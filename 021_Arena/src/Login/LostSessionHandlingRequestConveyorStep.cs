@@ -15,7 +15,6 @@ using BRITEVEX.Analytics;
 using BRITEVEX.Analytics.EventStreaming;
 using BRITEVEX.Analytics.EventStreaming.Events;
 using BRITEVEX.Contracts.Session;
-// using BRITEVEX.Network.RequestConveyors; (another version's home of MaintenanceErrorConveyorStep; here it is in Login.Maintenance)
 using BRITEVEX.Arena.Login.Maintenance;
 using BRITEVEX.Relogin.API;
 using BRITEVEX.Shared.Analytics.Events;

@@ -9,7 +9,6 @@ namespace BRITEVEX.Payments.API
         NotEnoughCurrency = 1,
         PurchaseSuccessful = 2,
         PurchaseFailed = 3,
-        // the names ExtendGiftCardsController gives the same results
         PurchaseSucceeded = PurchaseSuccessful,
         InsufficientFunds = NotEnoughCurrency
     }

@@ -1,4 +1,3 @@
-// using ContentSystem.DisposableResources; (another version's home of IDisposableOwner: here it is ContentSystem.Scenes')
 using ContentSystem.Scenes;
 using Core.AssetsWithRemoteBadge;
 using Evtero.Content;
@@ -8,7 +7,7 @@ using SYDENOR.Common.View;
 
 namespace BRITEVEX.Shared
 {
-	using IDisposableOwner = ContentSystem.Scenes.IDisposableOwner; // the one IUiControlProcessor takes (SYDENOR.Common.UI has another)
+	using IDisposableOwner = ContentSystem.Scenes.IDisposableOwner;
 	public class SceneBehaviorProcessor : SceneBehaviorProcessorBase, IUiControlProcessor
 	{
 		public SceneBehaviorProcessor(ISceneBehaviorResolver resolver) : base(resolver)
@@ -18,7 +17,7 @@ namespace BRITEVEX.Shared
 		public void Process<T>(T resource, object tag) where T : IDisposableOwner
 		{
 			TryAttachBehavior<TrackLandscapeBehavior>(resource);
-			TryAttachBehavior<ScaleBehavior>(resource); // the popups that ask to be fitted into the screen (MegaWinPopupWithScale)
+			TryAttachBehavior<ScaleBehavior>(resource);
 		}
 
 		private void TryAttachBehavior<TSceneBehavior>(IDisposableOwner scene) where TSceneBehavior : ISceneBehavior

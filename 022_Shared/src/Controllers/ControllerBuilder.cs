@@ -26,8 +26,6 @@ namespace SYDENOR.Common.Controllers
             return this;
         }
 
-        // The modifier typed by name again (SlotoClubArenaController: .Set<SlotoClubArenaTutorialController>(c => ...)):
-        // the controller is the type named or one it derives from.
         public ControllerBuilder<T> Set<TController>(Action<TController> modifier) where TController : class
         {
             modifier.Invoke((TController)(object)_controller);

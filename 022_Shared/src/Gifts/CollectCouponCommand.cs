@@ -27,9 +27,9 @@ using BRITEVEX.Shared.TotalRewardsSocial.Service;
 using BRITEVEX.Shared.TotalRewardsSocial.UI;
 using XLog;
 using XLog.Targets;
-using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFactory; // the built copy
-using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor; // the one ExecutionStrategies takes (SYDENOR.Common.Utils has another)
-using ViewContext = SYDENOR.Common.UI.ViewContext; // the namespace of NullShowingBeahaviour
+using InvisibleOverlayFactory = BRITEVEX.CommonViews.Overlays.InvisibleOverlayFactory;
+using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor;
+using ViewContext = SYDENOR.Common.UI.ViewContext;
 
 namespace BRITEVEX.Shared
 {
@@ -42,18 +42,12 @@ namespace BRITEVEX.Shared
             FinishFreeSpins,
             CouponExpired,
             AlreadyCollected,
-            // The coupon's free spins collected (FreeSpinsAmount set), as the arena's DeeplinkingController reads it after
-            // CollectCouponFlowCommand, which passes on only this result.
             Success = FinishFreeSpins,
-            // The newer user actions' names (CollectCouponUserAction): a coupon of free spins, a coupon of coins.
             CouponForFreeSpins = FinishFreeSpins,
             CouponForCoins = Collected,
-            // A coupon for the clans' challenges: value chosen, no file of the sources gives it; the built
-            // command's gain answer names no such coupon, so it does not return it.
+            // value chosen
             CouponForChallenges = 5,
-            // The arena's DeeplinkingProcessorController's names: the coupon's free spins (FreeSpinsAmount set), and a
-            // coupon of gems (SecondCurrencyAmount set): value chosen, no file of the sources gives it; the built
-            // command's gain answer names no gems, so it does not return it.
+            // value chosen
             FreeSpins = FinishFreeSpins,
             Gems = 6
         }
@@ -62,7 +56,6 @@ namespace BRITEVEX.Shared
         {
             public Result Result;
             public int FreeSpinsAmount;
-            // The second currency a coupon gave; the gain answer the built command reads carries none, so it stays 0.
             public double SecondCurrencyAmount;
         }
 
@@ -105,7 +98,6 @@ namespace BRITEVEX.Shared
             _gamerSettings = gamerSettings;
         }
 
-        // The user actions hold their controller by its interface; every controller is a ControllerBase.
         public Task<CollectCouponResult> Execute(IControllerBase controller, string couponToken)
         {
             return Execute((ControllerBase)controller, couponToken);

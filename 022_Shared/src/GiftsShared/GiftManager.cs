@@ -68,8 +68,6 @@ namespace BRITEVEX.Shared.Gifts.Facade
 			}
 		}
 
-		// A friend may be sent one gift of each kind: the coin and spin gifts (ids 1-3, as CouponType) share the
-		// receivers above, every other kind keeps its own.
 		public bool CanSendGiftTo(CouponKind giftKind, string friendSnId)
 		{
 			if (giftKind == null || Enum.IsDefined(typeof(CouponType), giftKind.Id) && giftKind.Id <= (int)CouponType.Spins10)
@@ -83,7 +81,6 @@ namespace BRITEVEX.Shared.Gifts.Facade
 			}
 		}
 
-		// Sends a gift of this kind that carries data (the collectibles cards' ids) to the friends, and invites them.
 		public async Task SendGiftWithData(CouponKind giftKind, IEnumerable<string> recievers, int[] data)
 		{
 			Log.Info(LogCategory.Feature | LogCategory.Api, string.Format("Sending gift {0} with data {1}", giftKind, data == null ? string.Empty : String.Join(",", data)));
@@ -117,8 +114,6 @@ namespace BRITEVEX.Shared.Gifts.Facade
 			}
 		}
 
-		// A gift of a kind to one friend: the coin and spin kinds (ids 1-3) go as their CouponType (their texts and
-		// shared receivers), every other kind (the mystery gift) as a gift of that kind without data.
 		public Task SendGift(CouponKind giftKind, string reciever)
 		{
 			if (Enum.IsDefined(typeof(CouponType), giftKind.Id) && giftKind.Id <= (int)CouponType.Spins10)

@@ -18,7 +18,6 @@ namespace SYDENOR.Common
             return new Routine().ThenAsync(first, next, cancelToken, scheduler);
         }
 
-        // The forms without a token (other versions' callers): the next step always runs once the first is done.
         public static Task<Unit> Then(this Task first, Action next)
         {
             return new Routine().ThenAsync(first, next, System.Threading.CancellationToken.None, null);

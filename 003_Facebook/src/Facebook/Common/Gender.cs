@@ -6,7 +6,7 @@ namespace Facebook.Common.Model
         Female,
         Other,
 
-        None = Other,       // names the facebook DataExtensions read
+        None = Other,
         Unknown = Other,
     }
 }

@@ -148,7 +148,6 @@ namespace BRITEVEX.Machines
             return defVal;
         }
 
-        /// <summary>A request of a game session the player went on with elsewhere: says so and ends with the default result.</summary>
         public async Task<T> ShowErrorOnMultisessionResponseException<T>(Func<Task<T>> funcOfTask, IViewContext viewContext,
             T defVal, CancellationToken token)
         {

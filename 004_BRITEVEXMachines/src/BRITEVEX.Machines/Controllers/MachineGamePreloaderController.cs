@@ -21,7 +21,6 @@ using BRITEVEX.Machines.Controllers.Common.Interstitial;
 
 using BRITEVEX.Machines.Controllers.PreloaderBuilder;
 using BRITEVEX.Machines.Events;
-// using BRITEVEX.Machines.Game.Modal; (another version's namespace, nothing taken from it; declaring it would capture the name Game in BRITEVEX.Machines)
 using BRITEVEX.Machines.Networking.API;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Networking.Providers;

@@ -13,14 +13,11 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame317
             Bat = -1,
             Key = 0,
             Win = 1,
-
-            // Another version's names (its ResultConvertor reads the server icon's sign as Bat/Key/Win do):
-            // a jackpot is a positive icon, an empty one zero, a refill negative.
             Jackpot = Win,
             Empty = Key,
             Refill = Bat,
 
-            // FrameHandler's no-result case. Value chosen: no file of the sources gives it.
+            // value chosen
             Null = 2
         }
     }

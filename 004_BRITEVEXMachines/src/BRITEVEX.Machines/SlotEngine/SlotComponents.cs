@@ -47,7 +47,6 @@ namespace BRITEVEX.Machines.SlotEngine
 
 			SlotComponentsFeatureMatrix.CreateFeatureMatrixAdded();
             var featureMatrix = SlotComponentsFeatureMatrix.CreateFeatureMatrix();
-            // the machine's own components, by their config name: engine-only, before the matrix's of the same name
             foreach (var custom in _customComponents ?? new Dictionary<string, Type>())
                 featureMatrix[custom.Key] = new Tuple<int, Type, Type, Type[]>(0, custom.Value, null, null);
 

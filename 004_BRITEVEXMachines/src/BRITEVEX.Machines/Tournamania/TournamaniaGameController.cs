@@ -84,10 +84,6 @@ namespace BRITEVEX.Machines.Tournamania
         private readonly LaunchGameProxy _launchGameProxy;
         public GameModel GameInfo;
 
-        /// <summary>
-        /// The slot's top-most canvas (SlotController's older host): the panel goes onto the controller's canvas and the
-        /// player's own tube icon over the reels, on this view.
-        /// </summary>
         public Evtero.Scene.SceneObject TopMostView;
 
         private readonly GenericCommandProxy _commandProxy;

@@ -22,7 +22,6 @@ namespace BRITEVEX.Machines.Slots.Components
 {
 	public class FreeSpinsIndicatorComponent : SlotComponentBase
 	{
-		/// <summary>The machine's event bus, for indicators that talk to the panels through it (may be null).</summary>
 		protected readonly global::EventBus.IEventBusService EventBusService;
 
 		public FreeSpinsIndicatorComponent()
@@ -52,8 +51,6 @@ namespace BRITEVEX.Machines.Slots.Components
 			StateMachine.Scatter.Entering += HideIndicator;
 		}
 
-		// The state handlers by name, so that a derived indicator (a fixed count, sticky wilds, several engines) can
-		// take them over one by one.
 		protected virtual void BeginFreeSpinsOnParamedExited(SpinResponseEx current, SpinResponseEx previous)
 		{
 			UpdateIndicator(current);

@@ -7,7 +7,6 @@ using BRITEVEX.Machines.Slots.Games.Common.Anticipation.Presenter.Contract;
 using BRITEVEX.Machines.Slots.Games.Common.Anticipation.Presenter.StoppedOrderReelSound;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons;
-// using BRITEVEX.Machines.Slots.Games.Common.Anticipation.DataValidation; -- namespace in no file of the sources; this class uses none of its types
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.Anticipation
 {

@@ -13,7 +13,6 @@ using BRITEVEX.Machines.Slots.Games.Common.Anticipation.Component;
 using BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.MultiReelTypes;
 using BRITEVEX.Machines.Slots.Games.Common.Features;
 using BRITEVEX.Machines.Networking.Model;
-// using BRITEVEX.Machines.Slots.StateMachine.Slot; (another version's namespace: nothing here comes from it, and declaring it would hide the components' StateMachine for the machines)
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.Anticipation
 {

@@ -9,7 +9,6 @@ using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
-// using BRITEVEX.Machines.Slots.Games.Common.Icons.Config; (another version's namespace: nothing here comes from it, and declaring it would hide the machines' Icons members)
 using BRITEVEX.Machines.Networking.Model;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.BlastIconFeature

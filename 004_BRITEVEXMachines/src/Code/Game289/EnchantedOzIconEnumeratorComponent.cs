@@ -4,7 +4,6 @@ using System.Linq;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using ReelsEngine.BaseGame.StateMachine.States;
 using ReelsEngine.GameStateMachine;
-// using ReelsEngine.Math; (another version's namespace, nothing taken from it; not declared: ReelsEngine.Math would hide System.Math in the reels engine)
 using ReelsEngine.RngSystem;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Networking.Shared;

@@ -2,7 +2,7 @@ using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Games.Common;
 using BRITEVEX.Shared.API.Model.GameNRE;
 using BRITEVEX.Machines.Networking.Model;
-using NreWildIconInfo = BRITEVEX.GameNRE.Model.NreWildIconInfo; // SpinResponseEx.WildIconInfo gives the GameNRE.Model form
+using NreWildIconInfo = BRITEVEX.GameNRE.Model.NreWildIconInfo;
 
 namespace BRITEVEX.Machines.Slots.Games.Game330
 {

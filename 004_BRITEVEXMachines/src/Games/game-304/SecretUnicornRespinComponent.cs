@@ -6,7 +6,6 @@ namespace BRITEVEX.Machines.Slots.Games.Game304 {
     using Controllers.Events;
     using Machines.Networking.Model;
     using Evtero.Ext;
-    // using StateMachine; (another version's namespace, nothing taken from it: StateMachine here is the component's state machine)
     using Evtero.Actions;
     using Evtero.Scene;
     using Evtero;

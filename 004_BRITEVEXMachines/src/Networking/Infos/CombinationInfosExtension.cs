@@ -33,7 +33,6 @@ namespace BRITEVEX.Machines.Networking.Infos
             return combinations.Select(p => p.Icons.ByIconIds(iconIds)).SelectMany(p => p).Distinct();
         }
 
-        // The combinations' icons that stand at the given icons' places (each once).
         public static IEnumerable<ReelLinePositionIconInfo> GetIconsByIcons(this IEnumerable<CombinationInfo> combinations,
             params IIconLocation[] icons)
         {

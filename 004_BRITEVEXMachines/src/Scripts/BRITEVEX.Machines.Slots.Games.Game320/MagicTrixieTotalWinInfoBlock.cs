@@ -4,7 +4,6 @@ namespace BRITEVEX.Machines.Slots.Games.Game320
 
     using ReelsEngine.BaseGame;
 
-    // using BRITEVEX.Machines.Game.Common.UI.BottomPanelBlocks; (another version's namespace, nothing taken from it; declaring it would capture the name Game in BRITEVEX.Machines)
 
     using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks;
     using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.Interfaces;

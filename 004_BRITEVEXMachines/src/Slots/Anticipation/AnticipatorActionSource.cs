@@ -15,9 +15,7 @@ using Evtero.Actions;
 using Evtero.Actions.Interval;
 using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Games.Common.GameFieldPresenter.Resource;
-// using BRITEVEX.Machines.Slots.Games.Common.Generic.ConfigMergeExt; (another version's namespace, nothing taken from it; not declared: it would capture the name Generic in the machines' code)
 using BRITEVEX.Machines.Slots.Games.Common.ResourceManagement_new.Actions;
-// using BRITEVEX.Machines.Slots.Models; (another version's namespace, nothing taken from it; not declared: it would capture the name Models in the machines' code)
 using BRITEVEX.SlotEventDispatcher;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation

@@ -26,7 +26,6 @@ namespace BRITEVEX.Machines.Slots.Components
 			var scene = GameEnvironment.RootScene.BFSearch<SceneObject>("slot_start");
 			var holder = GameEnvironment.RootScene.BFSearch<SceneObject>("icons_holder");
 			var obj = CreateIconSceneObject();
-			// A node-based icons object (the newer components') stands in the holder as its host scene object.
 			var host = obj as SceneObject ?? (SceneObject)(global::Evtero.Scene.V3.AbstractNode)obj;
 			host.Model.Position = scene.Model.Position;
 			holder.AddChild(host);
@@ -34,8 +33,6 @@ namespace BRITEVEX.Machines.Slots.Components
 			GameEnvironment.IconRenderObject = obj;
 		}
 
-		// Declared as the reels' icons object so that a machine may make the scene-object one (IconsSceneObject) or the
-		// node-based one (BRITEVEX.Machines.UI.IconsSceneObject): each override names its own.
 		protected virtual IReelsIconsObject CreateIconSceneObject()
 		{
 			return new IconsSceneObject(_game, null)

@@ -14,7 +14,6 @@ using BRITEVEX.Machines.UI.Strips;
 using Evtero.Actions;
 using Evtero.Actions.Interval;
 using XLog;
-// using Content = Core.Controllers.Content.Content; (another version's content type; the file uses none)
 
 namespace BRITEVEX.Machines.Slots.Components
 {

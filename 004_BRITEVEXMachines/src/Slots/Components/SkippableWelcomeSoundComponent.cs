@@ -6,10 +6,8 @@ using EventBus;
 using BonusGame.Api.Model.Dto;
 using Evtero;
 using Evtero.Ext;
-// using Evtero.Update; (another version's namespace, nothing taken from it)
 using BRITEVEX.Analytics;
 using BRITEVEX.CommonViews.Contracts;
-// using BRITEVEX.GameNRE.Wins.WinDetector; (another version's namespace, nothing taken from it)
 
 namespace BRITEVEX.Machines.Slots.Components
 {

@@ -6,7 +6,6 @@ using BRITEVEX.Machines.Slots.Info;
 
 namespace BRITEVEX.Machines.Slots.Info
 {
-    // FiveInRowPopupComponent's subclass (Replace checks it), not the LobbyPopups one on XInRowPopupComponentBase.
     using NInRowPopupComponent = BRITEVEX.Machines.Slots.Components.PopupsComponents.NInRowPopupComponent;
 
     class SlotComponents300 : DefaultSlotComponents

@@ -84,7 +84,6 @@ using System;
 using System.Collections.Generic;
 namespace BRITEVEX.Machines.SlotEngine
 {
-	// Names standing in two imported namespaces: the matrix's (the fuller, derived ones; FreeFallSlot's state machine derives from this one).
 	using NInRowPopupComponent = BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups.NInRowPopupComponent;
 	using BackgroundSoundComponent = BRITEVEX.Machines.Slots.Components.Sounds.BackgroundSound.BackgroundSoundComponent;
 	using GameStateMachineComponent = BRITEVEX.Machines.Slots.Components.GameStateMachineComponent;

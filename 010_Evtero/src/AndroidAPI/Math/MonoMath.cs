@@ -46,7 +46,6 @@ public static class MathHelper
     {
         return value1 + (value2 - value1) * amount;
     }
-    /// <summary>LinearInterpolation(float, float, float) as a delegate, for interpolate actions' InterpolateFunction.</summary>
     public static readonly System.Func<float, float, float, float> LinearFloatInterpolationDelegate = LinearInterpolation;
 
     public static double LinearInterpolation(double value1, double value2, float amount)
@@ -118,7 +117,6 @@ public static class MathHelper
         return (float)(num6 * value1 + 3f * num * num5 * value2 + 3f * num2 * num4 * value3 + num3 * value4);
     }
 
-    /// <summary>How many bits of the value are set (the flags of a flags enum taken as uint).</summary>
     public static int BitsCount(uint value)
     {
         int count = 0;

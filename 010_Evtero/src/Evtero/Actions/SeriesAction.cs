@@ -20,7 +20,6 @@ namespace Evtero.Actions
         {
         }
 
-        // Collection initializer form (new SeriesAction { a, b }): appends an action after the last one.
         public void Add(AbstractIntervalAction action)
         {
             if (_actions.IsReadOnly)

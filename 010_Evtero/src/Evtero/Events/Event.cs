@@ -16,9 +16,6 @@ namespace Evtero.Events
 			accept = true;
 		}
 
-		/// <summary>
-		/// Leaves this instance to others (a button's tap that the view under it handles).
-		/// </summary>
 		public void Ignore()
 		{
 			accept = false;
@@ -36,7 +33,6 @@ namespace Evtero.Events
 		
 		public Input.Touch Touch { get { return touch; } }
 
-		/// <summary>Makes the widget hold this touch: it keeps getting the touch's events, inside its area or not, until the touch is up or cancelled.</summary>
 		public void Capture(Scene.V3.Widgets.WidgetNode widget)
 		{
 			widget.CaptureTouch();

@@ -105,7 +105,6 @@ namespace Evtero
 				  (byte)MathHelper.Clamp(color.B * 255, 0, 255),
 				  (byte)MathHelper.Clamp(color.A * 255, 0, 255)) { }
 
-		// From channels in 0..1, as ColorF holds them.
 		public Color(float r, float g, float b, float a)
 			: this(new ColorF(r, g, b, a)) { }
 

@@ -34,7 +34,6 @@ namespace Evtero
 		
 		public FastString(string str) : this(Make(str).Id, str) { }
 
-		/// <summary>Another version's name for Make (the River Boat machine calls it).</summary>
 		public static FastString Get(string str)
 		{
 			return Make(str);
@@ -91,14 +90,11 @@ namespace Evtero
 			return _stringId;
 		}
 		
-		/// <summary>Whether the string holds value (ordinal), as string.Contains.</summary>
 		public bool Contains(string value)
 		{
 			return _str != null && _str.Contains(value);
 		}
 
-		/// <summary>The string with every oldValue replaced by newValue, as string.Replace (a node id read as the string
-		/// it was in other versions: PersonalJackpotsView).</summary>
 		public string Replace(string oldValue, string newValue)
 		{
 			return _str == null ? null : _str.Replace(oldValue, newValue);

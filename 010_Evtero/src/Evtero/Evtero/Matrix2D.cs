@@ -142,10 +142,6 @@ namespace Evtero
 			m1.D = m1.D * Y;
 		}
 
-		/// <summary>
-		/// The scale the matrix applies along each axis (what Scale multiplied its columns by): the lengths of its
-		/// columns, so a rotation in it does not count.
-		/// </summary>
 		public static void ExtractScale(ref Matrix2D m1, ref Vector2D scale)
 		{
 			scale.X = (float)Math.Sqrt(m1.A * m1.A + m1.C * m1.C);

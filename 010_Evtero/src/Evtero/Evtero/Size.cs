@@ -23,13 +23,11 @@ namespace Evtero
 			}
 		}
 
-		/// <summary>IsZero, as other versions name it (SpriteFrameSheetReferenceNode: a size not yet given).</summary>
 		public bool IsValueZero
 		{
 			get { return IsZero; }
 		}
 
-		/// <summary>The size in fractional units.</summary>
 		public static void ToSizeF(ref Size size, out SizeF sizeF)
 		{
 			sizeF = new SizeF(size.Width, size.Height);

@@ -72,7 +72,6 @@ namespace Evtero.Graphics
             _spriteBatchItem.Begin(null);
         }
 
-        /// <summary>Begins with a rasterizer context: its state is drawn with, and its scissor rectangle put on the device.</summary>
         public void Begin(BlendState blendState, SamplerState samplerState, RasterizerState rasterizerState, StencilState stencilState, Effect effect, Evtero.Graphics.States.RasterizerContext rasterizerContext)
         {
             Begin(blendState, samplerState, rasterizerContext != null ? rasterizerContext.State : rasterizerState, stencilState, effect);
@@ -123,7 +122,6 @@ namespace Evtero.Graphics
 
         public bool DrawRect(RectangleF rect, Color color, Vector2D origin, Matrix2D transform)
         {
-            // No texture: the quad is filled with the color.
             _srcRect = Rectangle.Empty;
             return DrawInternal(null, ref rect, ref _srcRect, ref origin, ref transform, ref color);
         }

@@ -58,7 +58,6 @@ namespace Evtero.Scene
 
         }
 
-        // A scene object without a content manager of its own (a container, a root).
         public SceneObject(Game game)
             : this(game, null)
         {
@@ -290,13 +289,11 @@ namespace Evtero.Scene
             }
         }
 
-        /// <summary>The model as drawing reads it (world position, transform, color, size); the older widgets' name for Model.</summary>
         protected SceneObjectModel worldState
         {
             get { return sceneModel; }
         }
 
-        /// <summary>The same model under the name the cheat panels' scene objects use (ColoringSceneObject, CustomCheatConfigPanel).</summary>
         protected SceneObjectModel model
         {
             get { return sceneModel; }

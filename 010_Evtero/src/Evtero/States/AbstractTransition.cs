@@ -120,9 +120,6 @@ namespace Evtero.States
         /// </summary>
         public AbstractIntervalAction Animation { get; set; }
 
-        /// <summary>
-        /// The transition's animation under the newer versions' name (Evtero.Fsm's transitions call it Action).
-        /// </summary>
         public AbstractIntervalAction Action
         {
             get { return Animation; }

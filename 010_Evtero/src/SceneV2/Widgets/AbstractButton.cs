@@ -32,7 +32,6 @@ namespace Evtero.SceneV2.Widgets
             }
         }
 		
-        /// <summary>An inactive button takes no touches (and drops a press in progress).</summary>
         public bool Active {
             get {
                 return active;

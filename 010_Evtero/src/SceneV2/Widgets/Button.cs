@@ -15,7 +15,6 @@ namespace Evtero.SceneV2.Widgets
 
         public Button(){}
 		public Button(Game game, Evtero.Content.IContentManager contentManager):base (game, contentManager){}
-		// a button of no content of its own (its children draw it), as ReferenceModelSceneObject(game) is made
 		public Button(Game game):this (game, null){}
 
         protected override void OnTouch (AbstractTouchEvent e)

@@ -27,7 +27,6 @@ namespace Evtero.SceneV2
             _videoPlayer = new VideoPlayer(Game.Platform, FramePulse);
         }
 
-        // A video whose decoder is set by its owner (no content manager of its own: VideoSceneObjectWithDynamicDecoder).
         public VideoSceneObject(Game game) : this(game, null)
         {
         }
@@ -59,13 +58,11 @@ namespace Evtero.SceneV2
             base.RegisterProperties(map);
         }
 
-        /// <summary>Plays the video from its start (the scene's "Play" method).</summary>
         public void Start()
         {
             _videoPlayer.Start(0);
         }
 
-        /// <summary>Stops the video (the scene's "Stop" method).</summary>
         public void Stop()
         {
             _videoPlayer.Stop();

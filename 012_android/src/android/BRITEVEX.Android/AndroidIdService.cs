@@ -26,7 +26,6 @@ namespace BRITEVEX.Android
         public override async Task FillIdentificationAsync(IDeviceIdentification identification)
         {
             await base.FillIdentificationAsync(identification);
-            // not back on the caller's thread: ConfigEventStreaming waits for the ids on the main thread
             GoogleAdvertisingIdInfo info = await _playServices.GetAdvertisingIdInfo().ConfigureAwait(false);
             if (!info.IsLimitAdTrackingEnabled)
             {

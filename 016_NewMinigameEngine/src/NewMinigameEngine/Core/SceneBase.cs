@@ -25,8 +25,6 @@ namespace NewMinigameEngine.Core
 			Init();
 		}
 
-		/// <summary>The scene's object named id, in the plain-call form some rounds use (a using static of
-		/// SceneExtensions does not bring its extension methods in as plain calls).</summary>
 		protected static SceneObject ById(SceneObject obj, Evtero.FastString id)
 		{
 			return Helpers.SceneExtensions.ById(obj, id);

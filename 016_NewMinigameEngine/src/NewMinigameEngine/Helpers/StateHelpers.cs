@@ -35,7 +35,6 @@ namespace NewMinigameEngine.Helpers
 			obj.StateMachine.PostEvent(new ParamEvent<FastString>(eventId));
 		}
 
-		/// <summary>Back to the object's "default" state (the form MiniGame330's rounds call).</summary>
 		public static void ToState(this SceneObject obj)
 		{
 			obj.ToState("default");
@@ -123,7 +122,6 @@ namespace NewMinigameEngine.Helpers
 			await Task.WhenAll(list);
 		}
 
-		/// <summary>The same with the states named by plain strings (the form MiniGame45's rounds call).</summary>
 		public static Task ToStateAsync(this IEnumerable<SceneObject> sceneObjects, IEnumerable<string> eventIds, FastString fromStateId = null)
 		{
 			return sceneObjects.ToStateAsync(eventIds.Select(id => (FastString)id), fromStateId);

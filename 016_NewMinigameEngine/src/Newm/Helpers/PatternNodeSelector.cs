@@ -54,7 +54,6 @@ namespace NewMinigameEngine.Helpers
             return new PatternNodeSelector(pattern, count).Select<T>(parent);
         }
 
-        /// <summary>The scene objects named by the pattern with 0..count-1 (the older rounds' call form, no type argument).</summary>
         public static IEnumerable<SceneObject> Select(
             SceneObject parent,
             string pattern,

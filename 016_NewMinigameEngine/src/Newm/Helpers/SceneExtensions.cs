@@ -19,7 +19,6 @@ namespace NewMinigameEngine.Helpers
             return returnedSceneObject;
         }
 
-        /// <summary>The object named id inside parent (a part of obj's scene: the form MiniGame337's rounds call).</summary>
         public static SceneObject ById(this SceneObject obj,
             SceneObject parent,
             FastString id)
@@ -100,7 +99,6 @@ namespace NewMinigameEngine.Helpers
             return PatternNodeSelector.Select<T>(obj, pattern, indices);
         }
 
-        /// <summary>The objects named by the pattern with startIndex..startIndex+count-1 (MiniGame324's cars and scores from 1).</summary>
         public static IEnumerable<T> Select<T>(this SceneObject obj, string pattern, int count, int startIndex) where T : GameComponent
         {
             return PatternNodeSelector.Select<T>(obj, pattern, count, startIndex);

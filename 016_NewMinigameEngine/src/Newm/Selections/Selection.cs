@@ -49,10 +49,6 @@ namespace NewMinigameEngine.Selections
             }
         }
 
-        /// <summary>
-        /// A selection among V3 buttons (LucyScratchCardPromotionMiniGameScene): each stands in it as its host scene
-        /// object (NodeSceneObject); a click selects it as a touch-up does and disables the button.
-        /// </summary>
         public Selection(IEnumerable<ButtonNode> buttons)
         {
             _selections = new Queue<SelectionResult>();
@@ -74,10 +70,6 @@ namespace NewMinigameEngine.Selections
             }
         }
 
-        /// <summary>
-        /// A selection among a data-driven mini game view's items (BonusViewBase.Items): widgets that are buttons,
-        /// as the view itself treats them.
-        /// </summary>
         public Selection(IEnumerable<WidgetNode> items)
             : this(items.Cast<ButtonNode>())
         {

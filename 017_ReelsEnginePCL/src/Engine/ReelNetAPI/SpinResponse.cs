@@ -10,10 +10,8 @@ namespace ReelsEngine.BaseGame.ReelNetAPI
         public List<int> IconsIndexes;
         // WinAmount is total amount of money won by this line.
         public double WinAmount;
-        // IsBonus/IsScatter: the server marks the line as paid by bonus/scatter icons (NRE winLines bonus/scatter, ORE win_lines is_bonus/is_scatter).
         public bool IsBonus;
         public bool IsScatter;
-        // WinMultiplier: what the line's win was multiplied by (the game mode's generated lines pay x1).
         public double WinMultiplier = 1;
     }
 

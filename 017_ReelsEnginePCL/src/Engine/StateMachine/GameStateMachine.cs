@@ -170,10 +170,6 @@ namespace ReelsEngine.BaseGame.StateMachine
             BonusRecovery.AddTransition(BonusRecoveryToInit);
         }
 
-        /// <summary>
-        /// The transitions a derived machine may make in its own form (as the extended machines do, each with its
-        /// feature-availability check); by default the plain transitions.
-        /// </summary>
         protected virtual BonusRecoveryToInit<TResponse> CreateBonusRecoveryToInitTransition()
         {
             return new BonusRecoveryToInit<TResponse>(InitGame, ResponseHolder);
@@ -286,16 +282,12 @@ namespace ReelsEngine.BaseGame.StateMachine
 
         public MakeRequest<TResponse> MakeRequest { get; private set; }
 
-        /// <summary>
-        /// The state a spin begins with, as newer components name it: here the spin begins by entering the request state.
-        /// </summary>
         public MakeRequest<TResponse> BeginMakeRequest { get { return MakeRequest; } }
 
         public ResponseState<TResponse> RegularSpin { get; private set; }
 
         public StopState<TResponse> Stop { get; private set; }
 
-        /// <summary>The stop state by the name newer machines give it.</summary>
         public StopState<TResponse> Stopping { get { return Stop; } }
 
         public ResponseState<TResponse> ImmediatelyStop { get; private set; }
@@ -455,7 +447,6 @@ namespace ReelsEngine.BaseGame.StateMachine
             return new ResponseState<TResponse>(Stm, id, ResponseHolder);
         }
 
-        /// <summary>A state of the given kind (a response state taking the machine, its id and the response holder).</summary>
         protected TState CreateState<TState>(string id) where TState : ResponseState<TResponse>
         {
             return (TState)Activator.CreateInstance(typeof(TState), Stm, (FastString)id, ResponseHolder);

@@ -10,7 +10,6 @@ namespace ReelsEngine
         Entity this[int reelIndex, int lineIndex] { get; set; }
         Entity[] this[int reelIndex] { get;}
 
-        // The entity at the place, if the reel holds one there (lines above the reel are negative).
         bool TryGetEntity(int reelIndex, int lineIndex, out Entity entity);
     }
 }

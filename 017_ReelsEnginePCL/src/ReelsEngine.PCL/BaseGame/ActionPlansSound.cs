@@ -219,7 +219,6 @@ namespace ReelsEngine.BaseGame
 			}
 		}
 
-		// other version's form: the sound's own fade-out as an action (sound.FadeStop(); PeterPan 332's progress panel)
 		public static AbstractIntervalAction FadeStop(this BaseSoundSceneObject sound)
 		{
 			return Sounds.FadeStop(sound);

@@ -11,7 +11,6 @@ namespace ReelsEngine
 		{
 		}
 
-		/// <summary>The newer models' form: the first iconsCount icons.</summary>
 		public DefaultIconModel(SceneObject icons, SceneObject soundsScene, IIconNameConvention nameConvention, FastString animationName, int iconsCount) :
 			base(icons, soundsScene, nameConvention, new FastString[] { animationName }, iconsCount)
 		{

@@ -25,7 +25,6 @@ namespace ReelsEngine
 			_speedUp = speedUp;
 		}
 
-		/// <summary>The sounds of a V3 sound scene: each node plays as the older sound object standing for it.</summary>
 		public DefaultReelSoundModel(SoundPlayerNode[] stopReels, SoundPlayerNode startSpin, SoundPlayerNode win,
 		                             IList<SoundPlayerNode> anticipators, SoundPlayerNode speedUp)
 			: this(stopReels == null ? null : stopReels.Select(s => (BaseSoundSceneObject)s).ToArray(), startSpin, win,

@@ -29,7 +29,6 @@ namespace ReelsEngine
             ProcessIcons(iconsCount, icons, sounds, nameConvention, animationNames);
         }
 
-        /// <summary>The newer models' form: iconsCount icons from startIndex on (icon indexes startIndex .. startIndex + iconsCount - 1).</summary>
         protected AbstractIconModel(SceneObject icons, SceneObject sounds, IIconNameConvention nameConvention, FastString[] animationNames, int iconsCount, int startIndex)
         {
             StaticIconsMapping = new Dictionary<int, int>();

@@ -23,7 +23,6 @@ namespace RemoteResources
         public void Dispose()
         {
             _running = false;
-            // the worker waits for work: woken, it sees it is to stop
             _waitHandle.Set();
         }
 

@@ -19,9 +19,7 @@ namespace SYDENOR.Common.Network
         None,
         Metered,
         NonMetered,
-        // Names of the top panel's connection icon and GameLaunchController's download question: wifi is the unmetered
-        // connection, cellular (3G, HSPA) the metered one, and a lost connection the undefined one (None stays "no network").
-        // value chosen: no file of the sources gives it
+        // value chosen
         Wifi = NonMetered,
         Cellular = Metered,
         HSPAType = Metered,

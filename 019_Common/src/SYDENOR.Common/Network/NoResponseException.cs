@@ -12,7 +12,6 @@ namespace SYDENOR.Common.Network
             IsLocal = isLocal;
         }
 
-        /// <summary>No answer because the device has no connection (as the Facebook decorators read a no-internet failure): local.</summary>
         public NoResponseException(string message, Exception inner) : this(message, inner, true)
         {
         }

@@ -86,8 +86,6 @@ namespace SYDENOR.Common.Utils
             return this;
         }
 
-        // The same step with its argument and result types named (RespinsRequestorComponent writes
-        // With<Func<Task<T>>, Task<T>>(policy)): only a step over this builder's action fits.
         public ExecBuilder<T> With<TAction, TResult>(Func<TAction, TResult> recovery)
         {
             var step = recovery as Func<Func<Task<T>>, Task<T>>;

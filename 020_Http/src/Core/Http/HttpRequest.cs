@@ -11,7 +11,6 @@ namespace Core.Http
         public readonly string Query;
         public readonly Encoding Encoding;
         public readonly string ContentType;
-        /// <summary>Send once more if the first attempt fails before a response (see HttpService).</summary>
         public readonly bool Retry;
 
         public HttpRequest(HttpMethod method, string uri, object request = null, RequestPlacement requestPlacement = RequestPlacement.WebForms,

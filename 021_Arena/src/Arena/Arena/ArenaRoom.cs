@@ -7,7 +7,6 @@ namespace BRITEVEX.Arena.Arena.Arena
 		Home = Default,
 		Lobby = Default,
 		ClassicArena = Classic,
-		// SlimArenaController's name for the main room it sends the player back to
 		Basic = Default,
 	}
 }

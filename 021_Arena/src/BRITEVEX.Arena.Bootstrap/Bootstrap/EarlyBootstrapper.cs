@@ -11,7 +11,6 @@ namespace BRITEVEX.Arena.Bootstrap
     using SYDENOR.Common.Settings;
     using Core.Settings;
     using FilePerKeyValueStorage = Core.Settings.FilePerKeyValueStorage;
-    // using Lib.RemoteResources; (another version's namespace, declared by no file; nothing here uses it)
     using Core.Utils;
     using Extensions;
     using XLog;

@@ -95,7 +95,6 @@ namespace BRITEVEX.Arena.FriendScoreboard
             }
         }
 
-        // The icons put in the placeholders are pooled: they go back to their pool as they stand.
         public void ClearPlaceholders()
         {
             ClearPlaceholders(Evtero.Components.ComponentRemoveMode.None);

@@ -32,9 +32,6 @@ using BRITEVEX.Arena.Arena.SlimArena;
 using BRITEVEX.Arena.Bootstrap;
 using BRITEVEX.Arena.Game;
 using BRITEVEX.Arena.Load;
-// using BRITEVEX.Arena.Machines.ArenaToGameMachine; (another version's namespace, declared nowhere; declared, BRITEVEX.Arena.Machines would hide BRITEVEX.Machines from `Machines.*` names in BRITEVEX.Arena code; nothing of it used)
-// using BRITEVEX.Arena.Machines.ArenaToGameMachine.Job.StateMachine.Controllers; (another version's namespace, declared nowhere (see above); nothing of it used)
-// using BRITEVEX.Arena.Machines.GameToArenaMachine.Job.StateMachine.Controllers; (another version's namespace, declared nowhere (see above); nothing of it used)
 using BRITEVEX.Arena.PhoneScreenIgnore;
 using BRITEVEX.Arena.Tutorial;
 using BRITEVEX.Arena.Tutorial.Core.Extensions;
@@ -50,7 +47,6 @@ using SM.Localization.API;
 using BRITEVEX.Login.API.Model;
 using SM.Machine.SSFF;
 using BRITEVEX.Machines.Controllers;
-// using BRITEVEX.Machines.Shared; (another version's namespace, declared nowhere; declared, it would hide BRITEVEX.Shared from `Shared.*` names in BRITEVEX.Machines code; nothing of it used)
 using BRITEVEX.PlayerProfile.API;
 using BRITEVEX.PlayerProfile.Inbox.API;
 using BRITEVEX.RemoteResourcesExtensions;
@@ -69,7 +65,7 @@ using SM.UnlockFeature.MenuButtons;
 using SM.UnlockFeature.Utils.Model.Extensions;
 using GameIconViewModel = BRITEVEX.Games.API.Model.GameIconViewModel;
 using GameModel = BRITEVEX.Games.API.Model.GameModel;
-using ArenaRoom = BRITEVEX.Contracts.Arena.ArenaRoom; // SlotRootController's and FaceliftArenaController's; the arena's results and loading take their own namespace's (cast: same order)
+using ArenaRoom = BRITEVEX.Contracts.Arena.ArenaRoom;
 
 namespace BRITEVEX.Arena.Init
 {

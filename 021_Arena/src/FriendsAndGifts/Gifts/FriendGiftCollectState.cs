@@ -4,7 +4,6 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 	{
 		NotCollected,
 		Collected,
-		// the gift list item's name for a gift still to collect
 		Available = NotCollected,
 	}
 }

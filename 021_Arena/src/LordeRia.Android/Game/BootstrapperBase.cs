@@ -141,7 +141,6 @@ namespace BRITEVEX.Arena
                 var remoteResourcesOverrideDirectory = RemoteResourcesMode.IsOverride ? ctx.ResolveNamed<IDirectory>("RemoteResourcesOverrideDirectory") : ctx.ResolveNamed<IDirectory>("RemoteResourcesDirectory");
                 return new GameContentProvider(ctx.Resolve<Evtero.Game>(), remoteResourcesDirectory, remoteResourcesOverrideDirectory);
             }).As<IGameContentProvider>();
-            // the machines' content trees (MachinesContentProvider): each machine's package under the app's Game/Common
             builder.RegisterInstance(Game.ContentProvider).As<ContentSystem.IContentProvider>().ExternallyOwned();
             builder.RegisterType<ContentBuilder>().As<ContentSystem.IContentBuilder>().InstancePerDependency();
             builder.RegisterType<BRITEVEX.Machines.Load.GameContentHierarchyBuilder>().AsSelf();
@@ -177,7 +176,6 @@ namespace BRITEVEX.Arena
 			builder.RegisterModule(new RemoteAssetsModule(_remoteAssetsThreadWithContext));
             BRITEVEX.AutofacExtensions.AutofacExtensions.RegisterModule(builder, new BRITEVEX.Shared.VipBox.VipBoxModule());
             BRITEVEX.AutofacExtensions.AutofacExtensions.RegisterModule(builder, new EventBusModule());
-            // messaging as the newer bootstrapper chooses it from the stage's config; its web socket modules are not built, so only the disabled form registers
             BRITEVEX.AutofacExtensions.AutofacExtensions.OnLateRegisteredComponentActivating<DynamicConfig.IDynamicConfig>(builder, e =>
             {
                 var messagingBuilder = new ContainerBuilder();
@@ -187,7 +185,6 @@ namespace BRITEVEX.Arena
             });
 
 			builder.RegisterType<BalanceUpdater>().InstancePerMatchingLifetimeScope("Authenticated");
-			// the user's level (level and score services over the request conveyor): the top panel's experience bar and the slots' balance components take it as IUserInfoService
 			builder.RegisterType<ApiCommunication.API.ApiRequestManager>().As<ApiCommunication.API.IApiRequestManager>().InstancePerLifetimeScope();
 			builder.Register(c => new ApiCommunication.API.Infra.Conveyor.RequestConveyor(c.Resolve<ApiCommunication.API.IApiRequestManager>()) { Steps = new ApiCommunication.API.Infra.Conveyor.IRequestConveyorStep[] { new ApiCommunication.API.Infra.Conveyor.RepeatRequestConveyorStep() } }).As<ApiCommunication.API.Infra.Conveyor.IRequestConveyor>().InstancePerMatchingLifetimeScope("Authenticated");
 			builder.RegisterType<BRITEVEX.Shared.API.UserInfo.Level.LevelServiceApi>().InstancePerMatchingLifetimeScope("Authenticated");
@@ -233,7 +230,6 @@ namespace BRITEVEX.Arena
             builder.RegisterType<GameApi>().InstancePerMatchingLifetimeScope("Authenticated").PropertiesAutowired();
             builder.RegisterType<BonusApi>().AsSelf().AsImplementedInterfaces().InstancePerMatchingLifetimeScope("Authenticated").PropertiesAutowired();
             builder.RegisterType<NreGameApi>().InstancePerMatchingLifetimeScope("Authenticated").PropertiesAutowired();
-            // the lobby's calls carry the session in their headers (as NetworkModule joins them); the login's, made before there is one, go unwired
             builder.RegisterType<BRITEVEX.Shared.ApiCommunication.HeaderParametersConfigurator>();
             builder.RegisterType<BRITEVEX.Shared.ApiCommunication.CdnHeaderParametersGuard>().As<BRITEVEX.Shared.ApiCommunication.IHeaderParametersGuard>();
             builder.RegisterType<ApiRequestManager>().InstancePerLifetimeScope().Named<ApiRequestManager>(NetworkModule.Unwired);

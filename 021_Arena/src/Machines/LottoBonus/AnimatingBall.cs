@@ -60,7 +60,7 @@ namespace BRITEVEX.Arena.Arena.LottoBonus
             OnStop();
         }
 
-        private void OnFramePulsate(float elapsedMs) => OnFramePulsate(new GameTime(TimeSpan.FromMilliseconds(elapsedMs), TimeSpan.Zero)); // IFramePulse gives the elapsed milliseconds
+        private void OnFramePulsate(float elapsedMs) => OnFramePulsate(new GameTime(TimeSpan.FromMilliseconds(elapsedMs), TimeSpan.Zero));
 
         private void OnFramePulsate(GameTime obj)
         {

@@ -7,6 +7,6 @@ namespace BRITEVEX.Arena.Panels.UI
 		LottoBonus,
 		Timer,
 		LottoTimer,
-		StarDiceTimer, // the timer of the VIP mission and tip-of-the-day bonuses (BonusTypeExt.GetTimerVisualState)
+		StarDiceTimer,
 	}
 }

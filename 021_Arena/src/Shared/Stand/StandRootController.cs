@@ -4,7 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
 using Evtero;
-// using Evtero.GL; (another version's namespace, declared nowhere; declared, Evtero.GL would hide the renderer's GL class from Evtero code; nothing of it used)
 using Evtero.Input;
 using Evtero.Scene;
 using SYDENOR.Common;
@@ -21,7 +20,6 @@ using BRITEVEX.Arena.Load;
 using BRITEVEX.Arena.Login;
 using BRITEVEX.Login.API.Model;
 using BRITEVEX.Arena.Login.Anonymous;
-// using BRITEVEX.Arena.Login.Facebook; (another version's namespace, declared nowhere; declared, it would hide the Facebook namespace from `Facebook.*` names in BRITEVEX.Arena.Login code; nothing of it used)
 using BRITEVEX.Arena.Login.IOS;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Assets;

@@ -15,11 +15,9 @@ using BRITEVEX.Shared.Analytics.SessionTracking;
 
 namespace BRITEVEX.Arena.Init
 {
-    // AuthenticationApi takes the SessionTracking namespace's service and settings; the older copies in BRITEVEX.Shared.Analytics share the names.
     using SessionTrackingService = BRITEVEX.Shared.Analytics.SessionTracking.SessionTrackingService;
     using SessionTrackingParameters = BRITEVEX.Shared.Analytics.SessionTracking.SessionTrackingParameters;
     using SessionTrackingSettings = BRITEVEX.Shared.Analytics.SessionTracking.SessionTrackingSettings;
-    // AuthenticationApi answers the newer UniformResponse (ApiCommunication.Network), a subclass of the older one of BRITEVEX.Shared.API.Infra.
     using global::ApiCommunication.Network;
 
     class StageChecker

@@ -9,7 +9,7 @@ using BRITEVEX.Shared.Navigation.Converter;
 
 namespace BRITEVEX.Shared.CompositionModules
 {
-    using EventBus = global::EventBus; // not BRITEVEX.Shared.EventBus
+    using EventBus = global::EventBus;
     public class LaunchGameModule : IModuleBootstrapper
     {
         public void Register(ContainerBuilder builder)

@@ -9,7 +9,6 @@ using BRITEVEX.Shared.OneConnect.Controller;
 using BRITEVEX.Shared.OneConnect.Model;
 using BRITEVEX.Shared.OneConnect.Service;
 using SYDENOR.Common.Env;
-// using IDeviceInfo = SYDENOR.Common.Env.IDeviceInfo; -- the name is given project-wide by 019 SYDENOR.Common/Env/DeviceInfoNames.cs (global alias)
 
 namespace BRITEVEX.Shared.CompositionModules
 {

@@ -1,5 +1,5 @@
 using Nito.AsyncEx;
-using System.Threading.Tasks; // Nito.AsyncEx 4's non-generic TaskCompletionSource is .NET's own since Nito.AsyncEx 5
+using System.Threading.Tasks;
 
 namespace BRITEVEX.EventBusExtensions.Params {
     public class OpenCasinoBonusParams {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Core;
-// using Log.Ext; (XLog's extensions: nothing of it is used here, the logger is XLog.Logger; declaring a namespace Log would hide Evtero.Log)
 using Evtero;
 using Evtero.Ext;
 using SYDENOR.Common.Controllers.Infra;

@@ -105,17 +105,12 @@ namespace BRITEVEX.Payments.API.Analytics
 
         [Description("tartopPopup")] ClickOnPoInLobby = 38,
 
-        // PersonalOfferButtonController's names: the offer opened from the deal button and shown by itself at the game's
-        // start, as PersonalOfferRootController reports the same two (ClickOnPoInLobby, PoDialog).
-        // value chosen: no file of the sources gives it
+        // value chosen
         ButtonOnFlagAnimation = ClickOnPoInLobby,
         GameLaunch = PoDialog,
-        // the same two as PersonalOfferButtonController (HeistDark) names them: the offer opened from the button (the popup
-        // window) and shown by itself (the bubble). value chosen: no file of the sources gives it
+        // value chosen
         PopupWindow = ClickOnPoInLobby,
         PopUpBubble = PoDialog,
-        // PersonalOfferV2ButtonController's names of the same two: the offer opened by a click on the button's counter,
-        // and shown by the button itself (at start when not yet shown, on a new offer, on request)
         PersonalOffersButtonCounter = ClickOnPoInLobby,
         PersonalOffersButton = PoDialog,
 

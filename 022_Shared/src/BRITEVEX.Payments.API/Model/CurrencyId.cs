@@ -21,10 +21,8 @@ namespace BRITEVEX.Payments.API.Model
         SlotoBucks = 10005,
         HeroCoins = 10006,
         LucyCruiseCoins = 10007,
-        // the pets' tier boost coins (HappyPawsProgressiveDataBuilder keeps their balance):
-        // value chosen: no file of the sources gives it
+        // value chosen
         TierBoost = 10008,
-        // the pet coins as PetBookComponent names them (the pet book's balance)
         Pet = PetPoints
     }
 }

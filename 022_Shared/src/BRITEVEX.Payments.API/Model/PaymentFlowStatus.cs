@@ -35,13 +35,9 @@ namespace BRITEVEX.Payments.API.Model
         /// </summary>
         CreateTransactionFailed,
 
-        // Another version's name of a completed purchase (PersonalOfferPopupController tests it): the same value as Completed.
         Success = Completed,
 
-        // Other versions' names, as the personal offer controllers switch on them (BuyPersonalOfferController,
-        // BuyPersonalOfferV2Controller): the user left the purchase, the server's geo/user restriction, a failed
-        // purchase. Declined (the store declined: the popup chosen by the payment), Suspicious and Refund are outcomes
-        // this enum has no name for. value chosen: no file of the sources gives it
+        // value chosen
         Cancelled = Canceled,
         GeoIpRestricted = RestrictedByServer,
         RestrictedUser = RestrictedByServer,
@@ -51,10 +47,6 @@ namespace BRITEVEX.Payments.API.Model
         Unavailable = Declined,
         Suspicious = 8,
         Refund = 9,
-
-        // LottoBonusPremiumController's names, switched on as BuyGoldenSpinController switches on these: the client's purchase
-        // limits (the payments restricted popup), the server's restriction (the purchase failed popup), the transaction not
-        // created (its error may say the bonus was already bought) and the purchase completed.
         FixedLimitsExceeded = RestrictedByClient,
         TransactionFailed = RestrictedByServer,
         ServerError = CreateTransactionFailed,

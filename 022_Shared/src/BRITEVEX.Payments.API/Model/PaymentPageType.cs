@@ -14,17 +14,11 @@ namespace BRITEVEX.Payments.API.Model
         /// Монеты
         /// </summary>
         Coins = 1,
-        EarnChips = Coins, // PaymentPageCacheService's name for the coins page (its six options). value chosen: no file of the sources gives it
-        FlatDiscounted = Coins, // CoinsPerDollarService's name for the coins store it reads coins per dollar from. value chosen: no file of the sources gives it
+        EarnChips = Coins, // value chosen
+        FlatDiscounted = Coins, // value chosen
 
-        /// <summary>
-        /// Gems store (TransactionStatusModelV3 reads its bundle as gems; value chosen: no file of the sources gives it)
-        /// </summary>
+        // value chosen
         Gems = 2,
-
-        /// <summary>
-        /// the newer gems store: the V2 one (TransactionStatusModelV3)
-        /// </summary>
         GemsNew = GemsV2,
         
         /// <summary>
@@ -57,7 +51,6 @@ namespace BRITEVEX.Payments.API.Model
         /// </summary>
         LottoBonusPremium = 13,
 
-        // LottoBonusPremiumController's name for the premium lotto's payment
         LottoPremium = LottoBonusPremium,
         
         /// <summary>
@@ -70,8 +63,7 @@ namespace BRITEVEX.Payments.API.Model
         /// </summary>
         Offers = 24,
 
-        // BuyPersonalOfferController's name for the personal offer popup's page, where PersonalOfferPopupController
-        // publishes Offers for the same popup events. value chosen: no file of the sources gives it
+        // value chosen
         Po4Iap = Offers,
         
         /// <summary>
@@ -315,8 +307,7 @@ namespace BRITEVEX.Payments.API.Model
         /// 76642
         /// </summary>
         CasinoGuardSpinBooster = 168,
-        // The gift cards offer after a purchase (ExtendGiftCardsController): its popup page, its package and the first buy
-        // offer whose gems also count. value chosen: no file of the sources gives it
+        // value chosen
         GiftAfterPurchasePopup = 169,
         GiftAfterPurchasePackage = 170,
         FirstBuyOffer = 171,

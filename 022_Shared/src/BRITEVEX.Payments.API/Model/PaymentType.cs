@@ -15,9 +15,6 @@ namespace BRITEVEX.Payments.API.Model
         /// </summary>
         Coins = 1,
 
-        /// <summary>
-        /// the classic (coins) payment page, as PaymentPageExtraPicksController names it: an alias of Coins
-        /// </summary>
         Classic = Coins,
         
         /// <summary>
@@ -55,7 +52,6 @@ namespace BRITEVEX.Payments.API.Model
         /// </summary>
         LottoBonusPremium = 13,
 
-        // LottoBonusPremiumController's name for the premium lotto's payment
         LottoPremium = LottoBonusPremium,
         
         /// <summary>
@@ -113,8 +109,7 @@ namespace BRITEVEX.Payments.API.Model
         /// </summary>
         PersonalOfferWithJourney = 101,
 
-        // The personal offer controllers' names for the offer's purchase (BuyPersonalOfferController pays it by card,
-        // BuyPersonalOfferV2Controller buys the second generation of offers). value chosen: no file of the sources gives it
+        // value chosen
         CreditCard = PersonalOffer,
         PersonalOfferV2 = PersonalOffer,
         

@@ -180,7 +180,6 @@ namespace BRITEVEX.Payments.API.Model
         /// </summary>
         LottoBonusPremiumAreYouSure = 55,
 
-        // LottoBonusPremiumController's names for the premium lotto's purchase and its are-you-sure purchase
         LottoSpinPremiumBonus = LottoBonusPremium,
         LottoSpinPremiumBonusAreYouSure = LottoBonusPremiumAreYouSure,
 
@@ -245,7 +244,6 @@ namespace BRITEVEX.Payments.API.Model
         BottomBarButton = 97,
 
         PersonalOfferFacelift = 151,
-        // another version's name of the personal offer's popup (PurchasePersonalOfferUserAction): the facelift offer popup
         PersonalOffer_Pop_Up = PersonalOfferFacelift,
         
         HintOffer = 152,
@@ -529,49 +527,32 @@ namespace BRITEVEX.Payments.API.Model
         InAppMessageN1X2,
 
         PotentialMatchPopup,
-
-        // The store bonus in-app message's store (StoreBonusOpenBuyCoinsUserAction): the store bonus, as its banner names it
         StoreBonus = GcpStoreBonusBanner,
-        // The piggy bank opened from an in-app message (OpenPiggyBankUserAction). value chosen: no file of the sources gives it
+        // value chosen
         PiggyBankInApp = 310,
-        // the names OpenBuyCoinsUserAction and OpenBoostersUserAction give the coins and boosters store opened from an
-        // in-app banner: the store opened by an in-app message (InApp)
         SlotBundle = InApp,
         SlotBooster = InApp,
 
-        // The machines' balance checks (BalanceCheckClassic/BestValue/OnlyPiggyController): the store opened from the
-        // not-enough-coins popup (balance below the bet), from the out-of-coins popup (below the minimum bet), and the piggy
-        // bank broken after running out of coins, plainly and as the best-value and only-piggy flows recommend it.
-        // value chosen: no file of the sources gives it (as the older Shared.Payments.Model copy pairs its windows)
+        // value chosen
         NotEnoughCoins = NotEnoughMoneyDialog,
         OutOfCoins = NotEnoughCoinsDialog,
         OutOfCoins_piggybank = PiggyBankAfterOutOfCoins,
         OutOfCoins_recommendation = PiggyBankOutOfCoinsBestValueFlow,
         OutOfCoins_piggybank_recommendation = PiggyBankOutOfCoinsOnlyPiggyFlow,
-        // The piggy bank broken after running out of coins, as another version names it (CompositeBetRunOutOfCoinsFlowCommand).
-        // value chosen: no file of the sources gives it
+        // value chosen
         OutOfCoinsBiddClub = PiggyBankAfterOutOfCoins,
-        // The store opened from the top panel's level boom boost-me star (LevelPromotionController), the boost me source.
-        // value chosen: no file of the sources gives it
+        // value chosen
         LevelBoostAppeal = BoostMe,
-        // the store opened by a promo code redeemed from an in-app message (RedeemPromoCodeUserAction)
         RedeemPromoCode = PromoCodeFromInApp,
-        // the names OpenBuyGemsUserAction gives the gems store opened from a banner and from the message center's message
         GemsBundle = InAppOpenPaymentPageGems,
         MessageCenter = InAppMessageN1X2,
-        // the gift cards bought with gems after a purchase (ExtendGiftCardsController). value chosen: no file of the first
-        // commit gives it
+        // value chosen
         AfterBuyOfferPackage = 400,
-        // the store opened from the bottom panel's bonanza boost me (BonusBoostersController). value chosen: no file of the
-        // sources gives it
+        // value chosen
         HrBonanzaBoostMeBottomPanel = 401,
-        // the store opened from the bottom panel's HR power "get it now" (HrPowerController). value chosen: no file of the
-        // sources gives it
+        // value chosen
         HrPowerBottomPanel = 402,
-        // the store opened from the raffles screen (OpenRafflesScreenCommand's name for the raffles source)
         RaffelsPopUp = Raffle,
-        // the facelift top panel's coins balance and buy button (FaceliftTopPanelController), which the older top panel
-        // sent as its top panel button (there an alias of BuyCoinsButton)
         TopPanel_CoinBalance = BuyCoinsButton
     }
 }

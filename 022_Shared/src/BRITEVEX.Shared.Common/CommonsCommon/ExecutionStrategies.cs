@@ -91,7 +91,6 @@ namespace BRITEVEX.Shared.Common
             }, viewContext, Unit.Nothing, token);
         }
 
-        // The form UserBonusController calls: retries until done, with no cancelling.
         public Task<T> RetryIfNoInternetWithPopup<T>(Func<Task<T>> funcOfTask, IViewContext viewContext)
         {
             return RetryIfNoInternetWithPopup(funcOfTask, viewContext, default(T), CancellationToken.None);

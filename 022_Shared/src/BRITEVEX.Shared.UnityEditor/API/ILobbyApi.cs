@@ -22,8 +22,6 @@ namespace BRITEVEX.Shared.API
 
         Task SendUserActionRequest(long inAppId, long ctaId, MessageAction actionId);
 
-        // the lobby's features the user has of those asked (LobbyApi.GetFeatures: lobby/v2/features), as the load
-        // extenders ask for them (GetGameFeaturesExtender, GetUpdatedFeaturesExtender)
         Task<BRITEVEX.Shared.API.Model.FeatureDto[]> GetFeatures(IEnumerable<BRITEVEX.Shared.API.Model.Lobby.GameFeature> features);
     }
 }

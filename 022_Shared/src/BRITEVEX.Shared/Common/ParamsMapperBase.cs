@@ -31,7 +31,6 @@ namespace BRITEVEX.Shared.Common
             return false;
         }
 
-        // A link's query parameters, mapped for tracking with how the link came.
         public DeeplinkTrackingParams Map(DeeplinkTargetType target, Dictionary<string, string> parameters, string link)
         {
             return new DeeplinkTrackingParams(target, parameters, link);

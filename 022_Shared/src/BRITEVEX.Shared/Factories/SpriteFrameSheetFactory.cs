@@ -5,7 +5,6 @@ using Evtero.Media;
 using Evtero.Sprite;
 
 namespace BRITEVEX.FeatureMachineCommon.Bootstrap.Factories {
-    // Evtero's game (BRITEVEX.FeatureMachineCommon.Game is a namespace)
     using Game = Evtero.Game;
 
     public class SpriteFrameSheetFactory : ISpriteFrameSheetFactory {

@@ -41,11 +41,11 @@ using XLog;
 
 namespace BRITEVEX.Shared.Login
 {
-    using Contracts = BRITEVEX.Contracts; // not BRITEVEX.Shared.Contracts
-    using LoginMode = BRITEVEX.Contracts.Session.LoginMode; // IAppSettings.LastLoginType's
-    using UIFactory = SYDENOR.Common.View.UIFactory; // the V3 factory: its popups are PopupV3s
-    using Unit = Evtero.Unit; // MaintenanceModeController's result
-    public class FacebookLoginController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<SocialNetworkUser> // the V3 factory's base
+    using Contracts = BRITEVEX.Contracts;
+    using LoginMode = BRITEVEX.Contracts.Session.LoginMode;
+    using UIFactory = SYDENOR.Common.View.UIFactory;
+    using Unit = Evtero.Unit;
+    public class FacebookLoginController : SYDENOR.Common.Controllers.Infra.UIControllerWithResultBase<SocialNetworkUser>
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(typeof(FacebookLoginController).Name);
         private readonly SessionEventAggregator _eventAggregator;

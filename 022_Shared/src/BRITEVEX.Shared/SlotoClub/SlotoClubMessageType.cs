@@ -14,12 +14,10 @@ namespace BRITEVEX.Shared.SlotoClub
         AchievedLastPass,
         Expired,
         ExpiredLastPass,
-        // the name another version's SlotoClubController gives the message of entering the club (it starts the club
-        // timer, as SlotoClubTimerPresenter does on Achieved)
         ShowIntro = Achieved,
-        // value chosen: no file of the sources gives it (SlotoClubController: the double-XP club bonus shows)
+        // value chosen
         ShowBonus = 12,
-        // value chosen: no file of the sources gives it (SlotoClubController: a club round ended, the timer restarts)
+        // value chosen
         ClubRoundFinished = 13
     }
 }

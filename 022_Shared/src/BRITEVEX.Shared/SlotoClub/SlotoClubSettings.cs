@@ -117,7 +117,6 @@ namespace BRITEVEX.Shared.SlotoClub
 			SlotoClubMachineBenefitType.ExclusiveGameSinfulWins
 		};
 
-		// the tooltip's line naming what a club points reward was for, by reward type (SlotoClubRewardsType)
 		public static readonly Dictionary<string, string> SlotoClubMessagesText = new Dictionary<string, string>
 		{
 			{ SlotoClubRewardsType.Spin, "FOR SPINS" },
@@ -221,7 +220,6 @@ namespace BRITEVEX.Shared.SlotoClub
 			return !IsTooltipHiddenMode || ClubStatusMessages.Contains(message.Type) || AllowedMessagesInTooltipHiddenMode.Contains(message.Type);
 		}
 
-		// other version's name of IsNeedShowTooltipMessage
 		public bool IsNeedShowMessage(ISlotoClubMessage message)
 		{
 			return IsNeedShowTooltipMessage(message);

@@ -7,7 +7,6 @@ namespace BRITEVEX.Shared.SlotoClub
         HowToGetInClub,
         Passes,
         Cashback,
-        // the name another version's SlotoClubController gives the video shown the first time in the club
         SlotoClubTutorial = FirstTimeInClub
     }
 }

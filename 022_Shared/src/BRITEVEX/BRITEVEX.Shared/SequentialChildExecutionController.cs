@@ -10,7 +10,7 @@ namespace BRITEVEX.Shared
 	public abstract class SequentialChildExecutionController : ControllerWithResultBase
 	{
 		private readonly IEnumerable<Type> _childControllerTypes;
-		private readonly BRITEVEX.AutofacExtensions.Factories.ControllerFactory _controllerFactory; // the imported one: inside BRITEVEX.Shared the short name is the older type
+		private readonly BRITEVEX.AutofacExtensions.Factories.ControllerFactory _controllerFactory;
 
 
 		protected SequentialChildExecutionController(IEnumerable<Type> childControllerTypes, BRITEVEX.AutofacExtensions.Factories.ControllerFactory controllerFactory)

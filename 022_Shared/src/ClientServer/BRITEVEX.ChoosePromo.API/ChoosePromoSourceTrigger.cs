@@ -10,12 +10,10 @@ namespace BRITEVEX.ChoosePromo.API
 
         Closed,
 
-        // the in-app trigger the trivia teaser posts its poll answer with (TriviaTeaserRootController);
-        // value chosen: no file of the sources gives it (the next free one)
+        // value chosen
         INAPP = 4,
 
-        // ChooseYourPromoInAppController's names: the poll shown from an in-app message (the in-app trigger above), and
-        // the poll shown inside a machine. value chosen: no file of the sources gives it (the next free one)
+        // value chosen
         Inapp = INAPP,
         InGame = 5
     }

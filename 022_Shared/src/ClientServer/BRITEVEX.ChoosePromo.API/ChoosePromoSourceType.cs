@@ -10,8 +10,7 @@ namespace BRITEVEX.ChoosePromo.API
         InApp = 5,
         Restoring = 6,
 
-        // the popup box the trivia teaser posts its poll answer from (TriviaTeaserRootController);
-        // value chosen: no file of the sources gives it (the next free one)
+        // value chosen
         POPUP = 7
     }
 }

@@ -51,8 +51,6 @@ namespace BRITEVEX.Shared.ContactSupport
             popup.DisposeIfNotNull();
         }
 
-        // The error popup of a controller shown in the view context it names, as StarDiceBonusController calls it
-        // (Execute(this, viewContext: ...)): the same as the controller's Execute with that context locked.
         public Task Execute(IControllerBase controller, IViewContext viewContext)
         {
             return Execute(controller, lockedContext: viewContext);

@@ -9,7 +9,6 @@ namespace BRITEVEX.DynamicAssets.API
 {
     public static class DynamicAssetsServiceExtensions
     {
-        // one asset's cache brought up to date (GenericPayTableComponent's form)
         public static Task UpdateAssetsCache(this IDynamicAssetsService service, string assetsId)
             => service.UpdateAssetsCache(new[] { assetsId });
 
@@ -31,7 +30,6 @@ namespace BRITEVEX.DynamicAssets.API
         public static Task<Stream> GetMediaAsset(this IDynamicAssetsService service, string assetsId, string assetName, CancellationToken token = default)
             => service.GetAsset<Stream>(new[] { assetsId }, assetName, token);
 
-        // The asset's id as a number, as older offers keep it (PersonalOffersFaceliftService.GetOfferAssets).
         public static Task<Stream> GetMediaAsset(this IDynamicAssetsService service, long assetsId, string assetName, CancellationToken token = default)
             => service.GetMediaAsset(assetsId.ToString(System.Globalization.CultureInfo.InvariantCulture), assetName, token);
 
@@ -68,7 +66,6 @@ namespace BRITEVEX.DynamicAssets.API
         public static Task<T> GetObjectAsset<T>(this IDynamicAssetsService service, string assetsId, string assetName, CancellationToken token = default) where T: class
             => service.GetAsset<T>(new[] { assetsId }, assetName, token);
 
-        // The asset's id as a number, as HotTodaySettings.GetAssetId keeps it (HotTodayAssetsProvider).
         public static Task<T> GetObjectAsset<T>(this IDynamicAssetsService service, long assetsId, string assetName, CancellationToken token = default) where T : class
             => service.GetObjectAsset<T>(assetsId.ToString(System.Globalization.CultureInfo.InvariantCulture), assetName, token);
 

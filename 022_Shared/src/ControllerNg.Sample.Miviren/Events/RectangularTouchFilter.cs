@@ -20,11 +20,8 @@ namespace SYDENOR.Common
         {
             TouchArea = 0,
             Size = 1,
-            // The node's own touchable area, as FaceliftMachineBottomPanel names it for its autospin panel's filter.
             Original = TouchArea,
-            // The news feed icon's reminder (NewsFeedIconReminderView): the icon's touchable area keeps its touches, a touch outside closes the reminder.
             MakeInside = TouchArea,
-            // TouchOutsideAllowedAreasHandler's part-screen handler: only the nodes' touchable areas keep their touches.
             AllowOnly = TouchArea
         }
 

@@ -8,7 +8,6 @@ namespace BRITEVEX.Shared.SlotoClub.UI {
     using Evtero.Events.Filters;
     using Evtero.FontProviders;
     using Evtero.Materials;
-    // using Evtero.Math.Geometry; (nothing of it is used here; declaring Evtero.Math would hide System.Math inside Evtero.*)
     using Evtero.Renderers;
     using Evtero.Renderers.Buffers;
     using Evtero.Renderers.Layouts;

@@ -7,7 +7,7 @@ namespace BRITEVEX.Games.API.Api
     {
         Nre,
         Nre3,
-        // the data-driven (slot engine) machines' common api, as the newer SlotData names it; value chosen: no file of the sources gives it
+        // value chosen
         SM_COMMON = 2
     }
 

@@ -19,7 +19,6 @@ namespace BRITEVEX.Shared.Loyalty
         VipLoungeGames = 10,
         WelcomeBonusMultiplier = 15,
         TRSMegaBonusMultiplier = 16,
-        // the gifts popup's name for the free coin gift benefit (the multiplier of coins in collected coupons)
         FreeCoinsInCouponsCollected = FreeCoinGift
     }
 }

@@ -39,7 +39,6 @@ namespace BRITEVEX.Shared.Notifications
             _eventAggregator.Launched.WeakSubscribe(this, (o, v) => o.ClearOldNotifications());
         }
 
-        // The session contracts' login mode, as SheduleBonusNotificationExtender has it: no login, the guest, or a social network.
         public void ScheduleBonusNotification(BonusModel bonusModel, global::BRITEVEX.Contracts.Session.LoginMode loginMode, string firstName)
         {
             var mode = loginMode.ToModelLoginMode();

@@ -83,8 +83,6 @@ namespace SYDENOR.Common.Model
 		RussianAppleSignIn				= 420,
 		TaiwanAppleSignIn				= 421,
 		JapaneseAppleSignIn				= 422,
-
-		// the names the settings' user info list item gives the web (PC) and the iOS PWA Facebook clients
 		WebPC							= FbWeb,
 		PWAIos							= PwaIosFb
 	}

@@ -247,29 +247,22 @@ namespace SYDENOR.Common.Model
 
 		ShinyCard							= 200110,
 
-		// value chosen: no file of the sources gives it. A tournament reward granting access to the champions'
-		// (ace) contests: SelectAceTournamentsCommand keeps the bundles that reward it.
+		// value chosen
 		CHAMPION_ACCESS_RESULT				= 300000,
-		// The gems package of the gift cards offer's gems page (ExtendGiftCardsAnalytics counts the gems it bought).
-		// value chosen: no file of the sources gives it
+		// value chosen
 		GemsPackage5						= 300001,
-		// The experience boosters of the payment page template's cards (an hour's and a day's boost; the card shows
-		// their duration in days). value chosen: no file of the sources gives it
+		// value chosen
 		XpHourBoost							= 300002,
 		XpDayBoost							= 300003,
-		// The choose-your-feature skus of the payment page template (its benefit builder takes the two ranges
-		// Coins56..DailyQuests and LockedBingoMarkers..FacebookCalendar1x). value chosen: no file of the sources gives it
+		// value chosen
 		ChooseYourFeatureCoins56			= 300100,
 		ChooseYourFeatureDailyQuests		= 300101,
 		ChooseYourFeatureLockedBingoMarkers	= 300102,
 		ChooseYourFeatureFacebookCalendar1x	= 300103,
-		// The gift collection's names (UserBonusController: the balances a collected bonus changed): the coins, the gems and
-		// the reward that comes through a mini game (the wild card's).
 		CoinsSkuId							= Coins,
 		GemsSkuId							= Gems,
 		RewardViaMiniGame					= MiniGame,
-		// The three boosters a collected bonus may give (UserBonusController refreshes the active boosters then).
-		// value chosen: no file of the sources gives it
+		// value chosen
 		BoosterLose							= 300004,
 		BoosterMulti						= 300005,
 		BoosterWin							= 300006,

@@ -4,7 +4,7 @@ namespace SYDENOR.Common.ToastNotifications
 {
     public interface INotificationPresenter
     {
-        event Action<INotificationPresenter, INotification> NotificationShown; // the notification shown, as its presenters (the friend scoreboard's) raise it
+        event Action<INotificationPresenter, INotification> NotificationShown;
         Notification Type { get; }
         void Show(INotification notification);
         void Hide();

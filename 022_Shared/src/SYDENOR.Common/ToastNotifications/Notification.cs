@@ -4,8 +4,7 @@ namespace SYDENOR.Common.ToastNotifications
     {
         Unknown,
         Jackpot,
-        // the friend scoreboard's toasts (FriendPassingNotification, TopWinNotification)
-        // value chosen: no file of the sources gives it
+        // value chosen
         FriendPassing,
         TopWin
     }

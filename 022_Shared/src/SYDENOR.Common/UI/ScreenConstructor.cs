@@ -9,8 +9,6 @@ namespace SYDENOR.Common.UI
         SelfCreatedCM = 1,
         SharedCM = 2,
         Both = SelfCreatedCM | SharedCM,
-
-        // constructor kinds other versions' scene attributes name; each its own value above the content manager flags
         AllPreviews = 1 << 2,
         Animated = 2 << 2,
         AsyncAddToUI = 3 << 2,

@@ -4,6 +4,6 @@ namespace SYDENOR.Common.Utils
     {
         Immidiately,
         Manualy,
-        Seconds // value chosen: no file of the sources gives it; counts (not Manualy) and ticks by the refresh interval, like Immidiately
+        Seconds // value chosen
     }
 }

@@ -28,7 +28,6 @@ namespace BRITEVEX.Shared.Settings
             _profileProvider = profileProvider;
             _minFriendForCoupons = dynamicConfig.Get<int>("gift_after_purchase:minimum_friends_to_show_cards");
             _userInfoProvider = userInfoProvider;
-            // the payment page's tutorial level (our key): none given, the tutorial waits for the server (DisabledUntilServerConfirmation)
             _tutorialMinLevel = dynamicConfig.TryGet("gift_after_purchase:tutorial_min_level", out int tutorialMinLevel) ? tutorialMinLevel : DisabledUntilServerConfirmation;
         }
 

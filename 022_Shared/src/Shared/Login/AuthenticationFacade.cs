@@ -168,21 +168,18 @@ namespace BRITEVEX.Shared.Login
 			return user;
 		}
 
-		// The social network user's login by its id and access token (a silent relogin's); the caller takes the session.
 		public Task<global::ApiCommunication.Network.UniformResponse<LoginResponse>> SocialLogin(string snId, string accessToken)
 		{
 			Log.Info(LogCategory.Application | LogCategory.Social | LogCategory.Api, "Starting SN relogin");
 			return _authenticationApi.SocialLogin(snId, accessToken);
 		}
 
-		// The device's standalone login (a silent relogin's); the caller takes the session.
 		public Task<global::ApiCommunication.Network.UniformResponse<LoginResponse>> StandaloneLogin()
 		{
 			Log.Info(LogCategory.Application | LogCategory.Api, "Starting SA relogin");
 			return _authenticationApi.StandaloneLogin();
 		}
 
-		// The OneConnect user's login (its registration by the OneConnect token); the caller makes the session.
 		public Task<global::ApiCommunication.Network.UniformResponse<LoginResponse>> OneConnectLogin(string token)
 		{
 			Log.Info(LogCategory.Application | LogCategory.Social | LogCategory.Api, "Starting OneConnect login");

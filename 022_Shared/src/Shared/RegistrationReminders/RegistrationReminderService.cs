@@ -122,8 +122,6 @@ namespace BRITEVEX.Shared.RegistrationReminders
             return false;
         }
 
-        // The newer controllers name the reminder by its trigger: a trigger's reminder is no sharing's, so it
-        // duplicates the reminder just shown on a try to share (as a reminder without a sharing does).
         public bool WillDuplicateSharingReminder(RegistrationReminderTriggers trigger)
         {
             return WillDuplicateSharingReminder((SharingBase) null);
@@ -171,9 +169,6 @@ namespace BRITEVEX.Shared.RegistrationReminders
             }
         }
 
-        // The newer triggers (ShowRegistrationReminderCommand): the return to the lobby and the N-in-row wait for the
-        // reminder's cool-down as their older names do; a sharing needs an account, so a guest sharing is reminded
-        // each time (as ShareGiftCommand shows the sharing reminder to every guest).
         public bool Approve(global::BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers trigger)
         {
             switch (trigger)

@@ -23,13 +23,10 @@ namespace BRITEVEX.Shared.Settings
 		public bool IsPromoTurboShared;
 		public bool IsPromoPiggyMoreCoinsShared;
 		public bool IsPromoTwoWhiteWedgesShared;
-		// The mystery gift's promotion shared in this session, and its intro tooltip seen (GiftPromotionController)
 		public bool IsPromoMysteryGiftShared;
-		// The lotto premium's multiplier promotions (for all, for premium users) shared from the lotto promo popup (ShowLottoBonusReadyCommand)
 		public bool IsPromoLottoPremiumMultiplyAllShared;
 		public bool IsPropoLottoPremiumMultiplyPremiumShared;
 		public readonly SYDENOR.Common.SettingProperty<bool> HasSeenMysteryGiftIntroTooltip = new SYDENOR.Common.SettingProperty<bool>(false);
-		// The promotions shared in this session (the panels' tooltips offer no second share)
 		public readonly System.Collections.Generic.HashSet<BRITEVEX.Promotions.Model.GamePromotion> SharedPromotions = new System.Collections.Generic.HashSet<BRITEVEX.Promotions.Model.GamePromotion>();
 	}
 }

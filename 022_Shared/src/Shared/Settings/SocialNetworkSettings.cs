@@ -29,7 +29,6 @@ namespace BRITEVEX.Shared.Settings
 			LastName = provider.GetProperty(Setting.LastName, string.Empty);
 		}
 
-		// Whether the game user tied to the stored social user is this one (as BRITEVEX.Social.Settings' copy answers).
 		public bool IsAssociatedUser(string userId) {
 			if (!HasAssociatedUserId) {
 				return false;
@@ -42,7 +41,6 @@ namespace BRITEVEX.Shared.Settings
 			return AssociatedUserId.Value == userId;
 		}
 
-		// Another social user than the one stored: the game user tied to the old one no longer applies.
 		public void Update(SocialNetworkUserInfo socialNetworkUser) {
 			if (socialNetworkUser == null) {
 				return;

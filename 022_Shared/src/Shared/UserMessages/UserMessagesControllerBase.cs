@@ -20,7 +20,6 @@ using SYDENOR.Common.Utils.Attributes;
 
 namespace BRITEVEX.Shared.UserMessages
 {
-    // (another version bound T to a ControllerFeatureResult no file gives; its subclasses here take Unit and ActionResult)
     public abstract class UserMessagesControllerBase<T> : ControllerWithResultBase<T>
     {
         protected readonly RenvatraAnalytics Analytics;
@@ -105,7 +104,6 @@ namespace BRITEVEX.Shared.UserMessages
             await UpdateMessages();
         }        
         
-        // the view the messages' controller works in (LobbyBannersController switches to its game's thread)
         protected GameComponent View => (GameComponent)ViewContext.View;
 
         protected async Task UpdateMessages()

@@ -40,7 +40,6 @@ namespace BRITEVEX.Shared.Common
 
         ClientType SocialNetworkClientType { get; }
 
-        // The client type of a OneConnect login (ClientTypeConvertor): only the newer enum names the One clients.
         SYDENOR.Common.Model.ClientType OneConnectClientType { get; }
 
         PlatformType PlatformType { get; }

@@ -20,7 +20,6 @@ namespace BRITEVEX.AutofacExtensions.Factories
             _scope = scope;
         }
 
-        /// <summary>The older BRITEVEX.Shared factory over the same scope: other versions' components hand this factory to bases built on that one.</summary>
         public static implicit operator BRITEVEX.Shared.ControllerFactory(ControllerFactory factory)
         {
             return factory == null ? null : new BRITEVEX.Shared.ControllerFactory(factory._scope);

@@ -8,8 +8,6 @@ namespace SYDENOR.Common.View.CanvasFactory
 			Id = id;
 		}
 
-		// The other versions' form also names the game the canvas is made for and a flag (false only for the
-		// machines' feature top-most layer) that no file of the sources reads: both are kept as given.
 		public CanvasInitializationInfo(int drawOrder, string id, Evtero.Game game, bool flag)
 			: this(drawOrder, id)
 		{

@@ -4,8 +4,6 @@ namespace BRITEVEX.AlbumRecompletion.API
 	{
 		Default,
 		InApp,
-
-		// the name another version's in-app action (OpenAlbumRecompletionUserAction) gives the default trigger
 		Unknown = Default
 	}
 }

@@ -5,6 +5,6 @@ namespace Facebook.Common.Model
         InApp,
         Invitable,
 
-        User = InApp,       // name AndroidFacebook reads
+        User = InApp,
     }
 }

@@ -64,7 +64,6 @@ namespace BRITEVEX.Machines.Networking.API
                 gameSubTypeId,
                 _gameSession.Session)
                 .ConfigureAwait(false);
-            // The ORE answer as the NRE model: the machines' bonus answer (same server fields) read again from its JSON.
             var common = response == null ? null : BRITEVEX.Machines.Utils.CommonResponseTaskExtensions.ToNreModel(Convert<BonusGameResponse, CommonResponse>(response));
             return common == null ? null : Newtonsoft.Json.JsonConvert.DeserializeObject<BRITEVEX.GameNRE.Model.NreBonusGameResponse>(Newtonsoft.Json.JsonConvert.SerializeObject(common));
         }
@@ -74,7 +73,6 @@ namespace BRITEVEX.Machines.Networking.API
             return TaskUtils.CompletedTask;
         }
 
-        // The Ore server keeps no game features for a machine: there is nothing to update (the tracker reads no answer as no change).
         public Task<BRITEVEX.GameNRE.Model.NreGameFeaturesInfo> UpdateMachineFeatures(int gameSubTypeId)
         {
             return Task.FromResult<BRITEVEX.GameNRE.Model.NreGameFeaturesInfo>(null);

@@ -13,7 +13,6 @@ namespace BRITEVEX.Machines.Controllers.Events
 			_event = e;
 		}
 
-		// TopPanelStarter's plain back: out of the machine to the lobby as it stands
 		public ManualExitEvent() : this(global::BRITEVEX.EventBusExtensions.Events.OpenArenaEvent.Default)
 		{
 		}

@@ -2,7 +2,7 @@ using System;
 using System.Threading.Tasks;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.View;
-using SYDENOR.Common.UI; // OperationResult<T>
+using SYDENOR.Common.UI;
 using Core;
 
 namespace BRITEVEX.Machines.Controllers.JackpotCheat

@@ -80,7 +80,6 @@ namespace BRITEVEX.Machines.Slots.Components.Composite
             ResumeStateMachineIfNeeded();
         }
 
-        /// <summary>Resumes the state machine after the handlers, if asked to (ResumeStateMachine) and if it may be now.</summary>
         protected void ResumeStateMachineIfNeeded()
         {
             if (this._resumeStateMachine && CanResumeStateMachine())
@@ -89,7 +88,6 @@ namespace BRITEVEX.Machines.Slots.Components.Composite
             }
         }
 
-        /// <summary>Whether the state machine may be resumed now (a postponing handler says no once it resumed it itself).</summary>
         protected virtual bool CanResumeStateMachine()
         {
             return true;

@@ -51,10 +51,6 @@ namespace BRITEVEX.Machines.MiniGames.Common
 			CancellationTokenSource = new System.Threading.CancellationTokenSource();
 		}
 
-		/// <summary>
-		/// The data-driven scenarios' form: no result source (the switcher hands the game's result on from the share
-		/// the scenario sets), and the game's own cancellation, which the scenario's actions run under.
-		/// </summary>
 		protected MiniGameScenarioBase(Func<IEvteroEngine> getEngineFunc, Func<Processor> getProcessorFunc,
 			Func<Task<bool>> isReplayAvailable, AdditionalBonusGameParams additionalParams, System.Threading.CancellationTokenSource cancellationTokenSource)
 			: this(getEngineFunc, getProcessorFunc, null, isReplayAvailable, additionalParams)
@@ -64,13 +60,11 @@ namespace BRITEVEX.Machines.MiniGames.Common
 
 		protected System.Threading.CancellationTokenSource CancellationTokenSource { get; }
 
-		/// <summary>The last pick's answer (null before the first pick).</summary>
 		protected global::BRITEVEX.GameNRE.Model.CommonResponse LastBonusResponse
 		{
 			get { return Processor.LastBonusResponse; }
 		}
 
-		/// <summary>What the player chose on the scenario's finish popup (share).</summary>
 		protected bool IsShare { get; set; }
 
 		public void Dispose()
@@ -78,7 +72,6 @@ namespace BRITEVEX.Machines.MiniGames.Common
 			OnDispose();
 		}
 
-		// What the scenario holds beyond the game's own engine (an animation player...) is let go here.
 		protected virtual void OnDispose()
 		{
 		}

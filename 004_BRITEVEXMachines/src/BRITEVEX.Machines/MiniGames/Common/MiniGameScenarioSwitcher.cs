@@ -63,10 +63,6 @@ namespace BRITEVEX.Machines.MiniGames.Common
 			_scenarios.Add(key, item);
 		}
 
-		/// <summary>
-		/// The data-driven scenarios' form: the scenario gets the game's cancellation instead of the result source,
-		/// and sets the player's share through SetSharing; the game's result is handed on when the scenario ends.
-		/// </summary>
 		protected void AddScenario(int key, Func<Func<IEvteroEngine>, Func<Processor>, Func<Task<bool>>, AdditionalBonusGameParams, System.Threading.CancellationTokenSource, MiniGameScenarioBase> scenario)
 		{
 			AddScenario(key, (getEngineFunc, getProcessorFunc, getResultSourceFunc, isReplayAvailable, additionalParams) =>
@@ -74,7 +70,6 @@ namespace BRITEVEX.Machines.MiniGames.Common
 			_scenarios[key].HandsOnResult = true;
 		}
 
-		// The share the player chose on a data-driven scenario's finish popup: the game's result.
 		protected void SetSharing(bool isShare)
 		{
 			IsAuto = isShare;
@@ -95,7 +90,6 @@ namespace BRITEVEX.Machines.MiniGames.Common
 			await scenarioTask;
 			if (_scenarios[ScenarioKey].HandsOnResult)
 			{
-				// a replay popup has set the result already
 				ResultSource.TrySetResult(new Result(IsAuto));
 			}
 		}

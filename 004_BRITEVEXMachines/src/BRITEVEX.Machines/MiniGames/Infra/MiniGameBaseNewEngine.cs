@@ -20,7 +20,6 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 
 		protected TaskCompletionSource<Result> ResultSource;
 
-		/// <summary>What the player chose on the game's own finish popup (share), which the game hands on as its Result.</summary>
 		protected bool IsAuto { get; set; }
 		private readonly CancellationTokenSource _cancellationTokenSource;
 		
@@ -66,7 +65,6 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 			Engine.InitWithSceneProvider(sceneProvider);
 		}
 
-		// The newer preloader's form: the scenes come from a V3 scene factory.
 		public void InitWithSceneFactory(ISceneFactory sceneFactory)
 		{
 			InitWithSceneProvider(new SceneFactorySceneProvider(sceneFactory));
@@ -117,13 +115,11 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 			((IDisposable)Engine).Dispose();
 		}
 
-		// The game's own cancellation, which a data-driven scenario's actions run under.
 		protected CancellationTokenSource CancellationTokenSource
 		{
 			get { return _cancellationTokenSource; }
 		}
 
-		// What a game holds beyond its engine (its scenarios) is let go here.
 		protected virtual void OnDispose()
 		{
 		}

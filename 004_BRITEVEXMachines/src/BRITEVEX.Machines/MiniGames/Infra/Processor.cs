@@ -42,8 +42,6 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 			_cancellationToken = cancellationToken;
 		}
 
-		// applyServerSelection: the data-driven scenarios (which show the server's picked items) pass false, keeping
-		// the player's pick when the server answered for another one.
 		public async Task<TDto> Process<TDto>(SelectionResult selectionResult, ServerConverter<TDto> converter, bool applyServerSelection = true) where TDto : DtoBase
 		{
 			var continueAdInfo = GetAddInfo(selectionResult.AddInfo);
@@ -65,7 +63,6 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 		private CommonResponse _lastBonusResponseSource;
 		private global::BRITEVEX.GameNRE.Model.CommonResponse _lastBonusResponseModel;
 
-		/// <summary>The start response in the newer model the data-driven mini games read (BRITEVEX.GameNRE.Model).</summary>
 		public global::BRITEVEX.GameNRE.Model.CommonResponse StartResponse
 		{
 			get
@@ -76,7 +73,6 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 			}
 		}
 
-		/// <summary>The last pick's answer in the newer model (null before the first pick).</summary>
 		public global::BRITEVEX.GameNRE.Model.CommonResponse LastBonusResponse
 		{
 			get

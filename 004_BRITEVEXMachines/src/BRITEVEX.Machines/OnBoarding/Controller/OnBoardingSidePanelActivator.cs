@@ -6,8 +6,6 @@ using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.LeftSideBar;
 using BRITEVEX.Orchestrator.Registration;
 using SM.Segmentation.API;
-// using BRITEVEX.Segmentation.API.GameFeatures; (other versions' home of GameFeature: here SM.Segmentation.API, imported
-// above; a BRITEVEX.Segmentation namespace would hide the global Segmentation alias from every BRITEVEX.* file)
 using BRITEVEX.Tutorial.Api.Command;
 
 namespace BRITEVEX.Machines.OnBoarding.Controller

@@ -9,8 +9,6 @@ using BRITEVEX.Machines.PlayOnLowBet.Service;
 using BRITEVEX.Machines.PlayOnLowBet.View;
 using BRITEVEX.RemoteResourcesExtensions.Assets;
 using SM.Segmentation.API;
-// using BRITEVEX.Segmentation.API.GameFeatures; (other versions' home of GameFeature: here SM.Segmentation.API, imported
-// above; a BRITEVEX.Segmentation namespace would hide the global Segmentation alias from every BRITEVEX.* file)
 using XLog;
 
 namespace BRITEVEX.Machines.PlayOnLowBet.Command

@@ -12,8 +12,6 @@ using BRITEVEX.Machines.Controllers.Popups;
 using BRITEVEX.Machines.PlayOnLowBet.Params;
 using BRITEVEX.Machines.PlayOnLowBet.Service;
 using SM.Segmentation.API;
-// using BRITEVEX.Segmentation.API.GameFeatures; (other versions' home of GameFeature: here SM.Segmentation.API, imported
-// above; a BRITEVEX.Segmentation namespace would hide the global Segmentation alias from every BRITEVEX.* file)
 
 namespace BRITEVEX.Machines.PlayOnLowBet.Command
 {

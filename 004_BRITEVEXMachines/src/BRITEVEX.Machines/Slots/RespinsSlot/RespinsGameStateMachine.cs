@@ -101,7 +101,6 @@ namespace BRITEVEX.Machines.Slots.RespinsSlot
             RespinsRecovery.AddTransition(RespinsRecoveryToRespin);
         }
 
-        // The respin transitions a derived machine may make in its own form (the feature machine's, checked by feature).
         protected virtual MakeRequestToStopBeginRespins<TResponse> CreateMakeRequestToStopBeginRespins()
         {
             return new MakeRequestToStopBeginRespins<TResponse>(Stop, ResponseHolder);

@@ -54,7 +54,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.BlastIconFeatu
 			base.Begin();
 		}
 
-		// Done as soon as the action or the max delay is done (the older Update's answer).
 		protected override bool Finished()
 		{
 			return _anyDone;

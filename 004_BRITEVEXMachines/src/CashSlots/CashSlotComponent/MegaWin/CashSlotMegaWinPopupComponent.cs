@@ -8,12 +8,12 @@ using BRITEVEX.SlotEventDispatcher.EventData;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.MegaWin
 {
-    using ControllerFactory = global::BRITEVEX.Shared.ControllerFactory; // the one the built MegaWinPopupComponent takes
+    using ControllerFactory = global::BRITEVEX.Shared.ControllerFactory;
 
     public class CashSlotMegaWinPopupComponent : MegaWinPopupComponent
     {
         private double _additionalWinAnount;
-        public CashSlotMegaWinPopupComponent(global::BRITEVEX.Machines.Slots.ComponentFactory componentFactory, // Evtero.Components' in another version
+        public CashSlotMegaWinPopupComponent(global::BRITEVEX.Machines.Slots.ComponentFactory componentFactory,
             ControllerFactory controllerFactory, InvisibleOverlayFactory loadingOverlayFactory) :
             base(componentFactory, controllerFactory, loadingOverlayFactory)
         {

@@ -151,7 +151,6 @@ namespace BRITEVEX.Machines.Networking.Model
         public int WinBetMultiplier;
         public int Choose;
 
-        /// <summary>The win the free spins won by this choice start from (the server's initialFreeSpinsAmount).</summary>
         public double InitialFsWinAmount;
     }
 
@@ -230,7 +229,6 @@ namespace BRITEVEX.Machines.Networking.Model
         /// </summary>
         public NreProgressiveState[] ProgressiveStates;
 
-        /// <summary>The integer progress bars (INT_PROGRESS) of this answer, with their change since the previous one.</summary>
         public DynamicIntProgressive DynamicIntProgressive;
 
         public NreSuperStacks[] SuperStacks;
@@ -250,7 +248,6 @@ namespace BRITEVEX.Machines.Networking.Model
         public NreFeatureState[] FeatureStates;
         public bool RandomFreeSpins;
         public bool Scatter;
-        /// <summary>Other versions' name of <see cref="SpinResponse.IsBonus"/>.</summary>
         public bool Bonus { get { return IsBonus; } set { IsBonus = value; } }
         public int FreeSpinsWon;
         public double InitialReSpinWinAmount;
@@ -270,9 +267,6 @@ namespace BRITEVEX.Machines.Networking.Model
         IStickyIconsModel ISpinResponse.StickyIcons { get { return StickyIcons; } }
         IProgressiveModel ISpinResponse.Progressive { get { return Progressive; } }
 
-        /// <summary>
-        /// The evidence tokens the server gave this spin for sharing its events (N in a row, big wins...).
-        /// </summary>
         public BRITEVEX.GameSharing.API.Model.ShareTokenProvider ShareTokens;
     }
 
@@ -286,19 +280,15 @@ namespace BRITEVEX.Machines.Networking.Model
         public NreFeaturesTrigger[] ConfigTriggers;
         public ScatterBucksReelInfo[] ScatterBucksReelInfos = new ScatterBucksReelInfo[0];
 
-        /// <summary>The game's feature configs the server sent at start (each a feature type, its values and sub-config ids).</summary>
         public StartGameConfig[] StartGameConfigs = new StartGameConfig[0];
 
-        /// <summary>The client config groups the server sent at start (null when it sent none).</summary>
         public BRITEVEX.GameNRE.Model.NreClientConfig.NreStartGameClientConfig ClientConfig;
 
-        /// <summary>The feature configs of the given feature type (e.g. "PROGRESSIVE_FEATURE").</summary>
         public StartGameConfig[] GetStartGameConfigsByName(string configName)
         {
             return StartGameConfigs.Where(c => c.FeatureType == configName).ToArray();
         }
 
-        /// <summary>The feature config of the given id, or null.</summary>
         public StartGameConfig GetStartGameConfigById(int configId)
         {
             return StartGameConfigs.FirstOrDefault(c => c.Id == configId);

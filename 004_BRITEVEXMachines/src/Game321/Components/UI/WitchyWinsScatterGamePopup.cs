@@ -1,7 +1,6 @@
 using Evtero;
 using Evtero.Scene;
 using Evtero.SceneV2.Widgets;
-// using Evtero.SceneV2.Widgets.TouchDispatcher; (another version's namespace, nothing taken from it; declaring it would capture the class name TouchDispatcher in Evtero.SceneV2.Widgets)
 using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.Behaviors;
 using BRITEVEX.Machines.UI;

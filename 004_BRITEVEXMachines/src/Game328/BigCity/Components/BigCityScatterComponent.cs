@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Evtero;
-// using Evtero.Xml; (Evtero.Xml is a class here, nothing taken from it)
 using ReelsEngine.BaseGame;
 using SYDENOR.Common.Statistics;
 using SYDENOR.Common.UI;

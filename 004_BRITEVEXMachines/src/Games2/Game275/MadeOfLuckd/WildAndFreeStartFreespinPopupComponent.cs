@@ -5,7 +5,6 @@ using BRITEVEX.Machines.Slots.Common.Model;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents;
 using BRITEVEX.Machines.Slots.Games.Common;
-// using BRITEVEX.Machines.Slots.Networking.Serialization; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Networking would capture `Networking` in the machines' code)
 using BRITEVEX.Machines.Slots.States;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Shared.Analytics.GameAnalytics;

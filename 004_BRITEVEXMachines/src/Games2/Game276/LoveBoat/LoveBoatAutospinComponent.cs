@@ -6,7 +6,6 @@ using BRITEVEX.Machines.Networking.Serialization;
 using BRITEVEX.Machines.Slots.Common.Model;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.Autospins;
-// using BRITEVEX.Machines.Slots.Networking.Serialization; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Networking would capture `Networking` in the machines' code)
 using BRITEVEX.Shared.Analytics;
 using BRITEVEX.Shared.Analytics.GameAnalytics;
 

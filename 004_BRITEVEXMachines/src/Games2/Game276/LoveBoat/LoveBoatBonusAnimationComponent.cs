@@ -3,7 +3,6 @@ using ReelsEngine.BaseGame;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Networking.Serialization;
 using BRITEVEX.Machines.Slots.Components.Animations;
-// using BRITEVEX.Machines.Slots.Networking.Serialization; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Networking would capture `Networking` in the machines' code)
 
 namespace BRITEVEX.Machines.Slots.Games.Game276
 {

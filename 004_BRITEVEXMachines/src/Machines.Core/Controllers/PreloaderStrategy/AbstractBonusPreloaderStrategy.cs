@@ -28,7 +28,6 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
             _spinResponse = spinResponse;
         }
 
-        // The newer strategies' form: built by the container, then given their game, bonus and scope (With...).
         protected AbstractBonusPreloaderStrategy(IExecutionStrategies executionStrategies, MachinesExecutionStrategies machinesExecutionStrategies, MachinesResourceFactory resourceFactory, MachinesSceneFactory sceneFactory)
             : base(executionStrategies, machinesExecutionStrategies, "BonusPreloaderStrategy")
         {
@@ -66,8 +65,6 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
             set { _components = value; }
         }
 
-        // The start request (StartRequestTask) in the newer strategies' form: the NRE response, or Cancelled when the
-        // request was given up, or Invalid when the server answered nothing (the bonus was already played).
         protected Task<MachinesRequestResult<NreCommonResponse>> StartBonusRequestTask
         {
             get

@@ -41,7 +41,6 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
             Log = LogManager.Default.GetLogger(strategyName);
         }
 
-        // The newer strategies' form: the game id comes later (WithGameId), the resources through MachinesResourceFactory.
         protected AbstractPreloaderStrategy(IExecutionStrategies executionStrategies, MachinesExecutionStrategies machinesExecutionStrategies, string strategyName)
         {
             _executionStrategies = executionStrategies;
@@ -86,8 +85,6 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
             }
         }
 
-        // Task<OperationResult<TResult>> in the built strategies, Task<MachinesRequestResult<TResult>> in the newer ones
-        // (each override returns its own form); the preloader controller reads both as an OperationResult.
         public abstract Task BuildResult(CancellationToken stopToken);
 
         async Task<OperationResult<TResult>> IPreloaderStrategy<TResult>.BuildResult(CancellationToken stopToken)
@@ -102,7 +99,6 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
             if (requestResult.IsCompleted)
                 return new OperationResult<TResult>(requestResult.Result);
 
-            // An invalid result stops the preloader (completed without a result); a cancelled one cancels it.
             return requestResult.IsInvalid ? new OperationResult<TResult>(default(TResult)) : new OperationResult<TResult>();
         }
     }

@@ -3,10 +3,6 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using Evtero;
 using ReelsEngine.BaseGame.Systems;
-// using ReelsEngine.Event; (an older engine's namespace: this one has no such namespace, and nothing here is taken from it)
-// using ReelsEngine.Game; (an older engine's namespace: this one has no such namespace, and nothing here is taken from it)
-// using ReelsEngine.State; (an older engine's namespace: this one has no such namespace, and nothing here is taken from it)
-// using ReelsEngine.StateMachine; (an older engine's namespace: this one has no such namespace, and nothing here is taken from it)
 using Autofac;
 using Evtero.Scene;
 using NewMinigameEngine;
@@ -40,7 +36,6 @@ using SYDENOR.Common.Resources.Settings;
 using BRITEVEX.Machines.Slots.Components.CustomCheat;
 using BRITEVEX.Machines.Slots.Components.Views.Common;
 using BRITEVEX.Shared.Utils;
-// using GameState = ReelsEngine.Game.GameState; (an older engine's namespace: this one has no such namespace, and nothing here is taken from it)
 
 namespace BRITEVEX.Machines.Slots.Components
 {

@@ -18,7 +18,6 @@ namespace BRITEVEX.Machines.Slots.Components
             _welcomeSound.Player.PlayingFinished += () => GameEnvironment.TickableObject.RemoveChild(_welcomeSound);
         }
 
-        /// <summary>What plays the welcome sound: the game's first idle or its bonus recovery (SkippableWelcomeSoundComponent waits for the bonus game instead).</summary>
         protected virtual void SubscribePlayWelcomeSoundTrigger()
         {
             StateMachine.InitToIdle.Triggered += PlayWelcomeSound;

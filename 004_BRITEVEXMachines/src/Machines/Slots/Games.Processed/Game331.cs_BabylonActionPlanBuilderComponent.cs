@@ -2,11 +2,9 @@ using Evtero;
 using ReelsEngine;
 using ReelsEngine.Activation;
 using BRITEVEX.Machines.Configuration;
-// using BRITEVEX.Machines.Slots.Actions.Mutators; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Actions would capture `Actions` in the machines' code)
 using BRITEVEX.Machines.Slots.Common.ActionPlanBuilder;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Utils.Wild;
-// using Game = BRITEVEX.Machines.Slots.Actions.Game; (another version's type, unused here; not declared: BRITEVEX.Machines.Slots.Actions would capture `Actions` in the machines' code)
 
 namespace BRITEVEX.Machines.Slots.Games.Game331
 {

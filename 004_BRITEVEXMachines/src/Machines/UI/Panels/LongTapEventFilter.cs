@@ -23,7 +23,6 @@ namespace BRITEVEX.Machines.UI.Panels {
 			}
 		}
 
-		// As above, and a long tap's release calls longTapUpEvent (a held bet button stops stepping then).
 		public void TouchEventFilter(AbstractTouchEvent touchEvent, Action upEvent, Action lontTapEvent, Action longTapUpEvent) {
 			if (touchEvent is UpEvent && IsLongTap) {
 				IsLongTap = false;

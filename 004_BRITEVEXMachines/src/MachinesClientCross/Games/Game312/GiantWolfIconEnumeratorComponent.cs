@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ReelsEngine;
-// using BRITEVEX.Machines.Environment; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Environment would capture `Environment` in the machines' code)
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.Configs;
 

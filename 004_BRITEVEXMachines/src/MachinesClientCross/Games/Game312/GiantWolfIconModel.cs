@@ -1,5 +1,4 @@
 using Evtero;
-// using Evtero.Config; (another version's namespace, nothing taken from it; declaring it would capture the name Config in Evtero)
 using Evtero.Graphics.RenderFilters;
 using Evtero.Scene;
 using ReelsEngine;

@@ -10,14 +10,12 @@ namespace BRITEVEX.Machines.Slots.Components
         private SceneObject _slotBgObject;
         private SceneObject _reelBgObject;
 
-        /// <summary>The slot's background (the node "slot_bg"), for derived backgrounds.</summary>
         protected SceneObject SlotBgObject
         {
             get { return _slotBgObject; }
             set { _slotBgObject = value; }
         }
 
-        /// <summary>The reels' background (the node "reel_bg"), for derived backgrounds.</summary>
         protected SceneObject ReelBgObject
         {
             get { return _reelBgObject; }

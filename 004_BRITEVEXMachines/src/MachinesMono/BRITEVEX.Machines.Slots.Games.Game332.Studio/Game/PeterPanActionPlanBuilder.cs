@@ -13,7 +13,6 @@ using ReelsEngine.Lines;
 using ReelsEngine.ReelsSceneObjects;
 using BRITEVEX.Machines.Slots.Games.Common;
 using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
-// using Sounds = BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans.Sounds; (the alias stands twice: the calls below are ReelsEngine's forms; RegularWildActionPlans.Sounds is named in full where meant)
 using Spin = BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans.Spin;
 using Sounds = ReelsEngine.BaseGame.ActionPlans.Sounds;
 

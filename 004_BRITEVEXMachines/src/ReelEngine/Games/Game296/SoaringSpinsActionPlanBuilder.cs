@@ -6,7 +6,6 @@ using Evtero.Ext;
 using Evtero.Scene;
 using Evtero.States;
 using ReelsEngine;
-// using ReelsEngine.ActionPlans; (ActionPlans is a class of ReelsEngine.BaseGame here, imported below; nothing taken from a namespace of that name)
 using ReelsEngine.BaseGame;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.Lines;

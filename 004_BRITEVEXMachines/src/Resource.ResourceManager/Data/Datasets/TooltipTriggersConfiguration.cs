@@ -17,13 +17,11 @@ namespace BRITEVEX.Machines.Slots.Components.Tooltips.Implementations {
             return this;
         }
 
-        /// <summary>One more tooltip the event shows (added to those it shows already).</summary>
         public TooltipTriggersConfiguration ShowOnTrigger(string eventId, string tooltipId) {
             AddTrigger(ShowTriggers, eventId, tooltipId);
             return this;
         }
 
-        /// <summary>One more tooltip the event hides (added to those it hides already).</summary>
         public TooltipTriggersConfiguration HideOnTrigger(string eventId, string tooltipId) {
             AddTrigger(HideTriggers, eventId, tooltipId);
             return this;

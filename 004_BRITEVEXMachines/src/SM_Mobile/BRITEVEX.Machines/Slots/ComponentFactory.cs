@@ -25,7 +25,6 @@ namespace BRITEVEX.Machines.Slots
             return _lifetimeScope.Resolve<T>();
         }
 
-        // Other versions ask a given scope (a machine's own): the same questions of that scope.
         public bool IsRegistered<T>(ILifetimeScope scope)
             where T : SlotComponentBase
         {

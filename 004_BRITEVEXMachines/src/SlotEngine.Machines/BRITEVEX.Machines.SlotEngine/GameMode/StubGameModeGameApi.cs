@@ -9,8 +9,8 @@ using SYDENOR.Common.Settings;
 
 namespace BRITEVEX.Machines.GameMode
 {
-    using NreGameApi = BRITEVEX.Shared.API.NreGameApi; // the built NRE api (the later copy in BRITEVEX.GameNRE is left out)
-    using Contracts = BRITEVEX.Contracts; // the app's contracts, not BRITEVEX.Machines.Contracts
+    using NreGameApi = BRITEVEX.Shared.API.NreGameApi;
+    using Contracts = BRITEVEX.Contracts;
     internal partial class StubGameModeGameApi : Networking.API.IGameApi
     {
         private readonly NreGameApi _gameApi;

@@ -4,7 +4,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 {
 	public static class ReelsProbe
 	{
-        /// <summary>A copy of the reels (each reel a new list), to change without touching the response's own.</summary>
         public static List<List<int>> CopyReels(List<List<int>> reels)
         {
             if (reels == null)
@@ -38,7 +37,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
             return res;
         }
 
-        // The same search over the read-only view reels the feature contexts hand out.
         public static bool DoReelsContainSymbolWithIndex(IReadOnlyList<IReadOnlyList<int>> reels, params int[] symbolsArr)
         {
             for (int reelIndex = 0; reelIndex < reels.Count; reelIndex++)
@@ -51,7 +49,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
             return false;
         }
 
-        // Whether the reel holds at least one of the given icons.
         public static bool HasIntersection(IReadOnlyList<int> reel, int[] symbolsArr)
         {
             if (reel == null || symbolsArr == null)
@@ -82,14 +79,11 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        return false;
 	    }
 
-	    // The icon's place on the reels counted line by line (row * reelsCount + reel), as LinearMatrixUtils counts.
 	    public static int GetIconPosition(int reel, int line, int reelsCount)
 	    {
 	        return LinearMatrixUtils.GetLinearIndex(reel, line, reelsCount);
 	    }
 
-	    // Where each run of the icon starts on a reel strip (the strip wraps round): the cell holding it whose
-	    // previous cell does not; a strip of that icon only starts at 0.
 	    public static List<int> GetOccurenceIndexes(List<int> reel, int icon)
 	    {
 	        var indexes = new List<int>();
@@ -108,8 +102,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        return indexes;
 	    }
 
-	    // The icon at index stands alone on the strip (wrapping round): neither neighbour is the same icon (also as an
-	    // extension: LucyOnReelsPromotionIconInjectComponent asks the strip).
 	    public static bool IsSingleIcon(this int[] reel, int index)
 	    {
 	        var count = reel.Length;
@@ -121,7 +113,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        return reel[(index - 1 + count) % count] != icon && reel[(index + 1) % count] != icon;
 	    }
 
-	    // Any of the icons stands within distance cells of index (either way, wrapping round, the cell itself included).
 	    public static bool DoesHaveIconsInRange(int[] reel, int index, int distance, IReadOnlyList<int> icons)
 	    {
 	        if (icons == null || icons.Count == 0 || reel.Length == 0 || distance < 0)
@@ -143,7 +134,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        return false;
 	    }
 
-	    // The reel (X) and line (Y) of a place counted line by line on the machine's reels, as GetIconPosition counts.
 	    public static Evtero.Point GetReelLine(int position, ReelsEngine.IReelsConfig reelsConfig)
 	    {
 	        return GetReelLine(position, reelsConfig.ReelCount);
@@ -153,9 +143,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	    {
 	        return LinearMatrixUtils.LinearToMatrixIndex(position, reelsCount);
 	    }
-		    // The config's reel strips made ready for the fake reels: each strip turned by a random shift (when applyShift),
-	    // never stopping inside a run of a symbol (the machine's Symbols), as GameConfigIconEnumeratorComponent prepares
-	    // its reels. No strips in the config: null (the caller falls back on the start response's reels).
 	    public static List<List<int>> PrepareSpinedReels(BRITEVEX.Machines.Slots.Info.SlotParams slotParams, int[][] reels,
 	        System.Random random, bool applyShift = true)
 	    {
@@ -183,7 +170,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	                {
 	                    continue;
 	                }
-	                reelShift[i] = rnd.Next(0, System.Math.Max(1, reels[i].Length - 1)); // any place but the last one
+	                reelShift[i] = rnd.Next(0, System.Math.Max(1, reels[i].Length - 1));
 	                if (symbols.Count > 0)
 	                {
 	                    reelShift[i] = GetSymbolShift(symbols, reels[i], reelShift[i]);
@@ -205,7 +192,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        return resultReels;
 	    }
 
-	    // The older static forms of ReelsLayoutExtensions' turns, as the cash slot icon enumerators call them.
 	    public static List<List<int>> ToLineReel(List<List<int>> reels)
 	    {
 	        return BRITEVEX.Machines.Slots.Components.ReelsLayoutExtensions.ToLineReel(reels);
@@ -216,8 +202,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        return BRITEVEX.Machines.Slots.Components.ReelsLayoutExtensions.GetSpinedReels(spinedReels);
 	    }
 
-	    // The fake reels from strips given by lines: by reels, each turned by a random shift (when applyShift) that does
-	    // not stop inside a run of a big symbol.
 	    public static List<List<int>> PrepareSpinedReels(BRITEVEX.Machines.Slots.Info.SlotParams slotParams, List<List<int>> lineReels,
 	        System.Random random, bool applyShift)
 	    {
@@ -225,9 +209,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        return strips == null ? null : PrepareSpinedReels(slotParams, strips, random, applyShift);
 	    }
 
-	    // The fake reels of a machine whose reels are single cells (the cash slots' respins, every cell a reel of its own):
-	    // from strips given by lines, by reels, each turned by its own random shift (when applyShift); a cell shows one icon,
-	    // so no run of a symbol is kept whole.
 	    public static List<List<int>> PrepareReelsIconSpinedReels(BRITEVEX.Machines.Slots.Info.SlotParams slotParams, List<List<int>> lineReels,
 	        System.Random random, bool applyShift)
 	    {
@@ -235,7 +216,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        return strips == null ? null : PrepareSpinedReels(null, strips, random, applyShift);
 	    }
 
-	    // Strips given by lines turned into one array a reel.
 	    private static int[][] ToStrips(List<List<int>> lineReels)
 	    {
 	        if (lineReels == null || lineReels.Count == 0)
@@ -258,7 +238,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        return strips;
 	    }
 
-	    // The first place from shift on where the strip does not go on with the same symbol into the next cell.
 	    private static int GetSymbolShift(IList<int> symbols, IList<int> reel, int shift)
 	    {
 	        var reelSize = reel.Count;
@@ -275,7 +254,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        return shift;
 	    }
 
-	    /// <summary>Puts otherIcon in each place of the reels holding iconToReplace (the reels are changed in place).</summary>
 	    public static void ReplaceIconWithOtherIcon(IEnumerable<IList<int>> reels, int iconToReplace, int otherIcon)
 	    {
 	        if (reels == null)
@@ -298,10 +276,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	        }
 	    }
 
-	    /// <summary>
-	    /// Puts a random icon of the given ones in each place of the reels holding iconToReplace, one that the reel
-	    /// does not hold yet (any of them once the reel holds them all).
-	    /// </summary>
 	    public static void ReplaceIconWithUniqueRandomIcon(List<List<int>> reels, int iconToReplace, int[] iconIds, System.Random random)
 	    {
 	        foreach (var reel in reels)

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using BRITEVEX.Contracts.Components;
 using EventBus;
-using EventBus.Extensions; // PublishSimple/SubscribeSimple (EventBusServiceExtensions)
+using EventBus.Extensions;
 using ReelsEngine.BaseGame;
 using ReelsEngine.BaseGame.StateMachines.Slot.Triggers;
 using BRITEVEX.Contracts.Slots.Dto;
@@ -14,7 +14,6 @@ using BRITEVEX.Machines.Slots.Components.PetBook.ModulesReferences.Dto;
 using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks.Interfaces;
 using BRITEVEX.Machines.Slots.Games.Common.AnimationPlayer;
 using BRITEVEX.Machines.Slots.Games.Common.Commands;
-// using BRITEVEX.Machines.Slots.Games.Common.Controllers; (another version's namespace; declaring it would hide BRITEVEX.Machines.Controllers for Games.Common)
 using BRITEVEX.Games.API.Games;
 using BRITEVEX.Games.API.Model;
 using Evtero.Scene.V3.Widgets;

@@ -9,7 +9,6 @@ using BRITEVEX.Machines.Slots.Components.Tooltips.Implementations.Events;
 using BRITEVEX.Machines.Slots.Components.Tooltips.Implementations.Resource;
 using BRITEVEX.Machines.Slots.Components.Tooltips.Types;
 using BRITEVEX.Machines.Slots.Games.Common.AnimationPlayer;
-// using BRITEVEX.Machines.Slots.SlotEngine; -- another version's namespace no file declares (declaring it would capture the 'SlotEngine.' names written inside BRITEVEX.Machines.Slots); nothing is used from it
 
 namespace BRITEVEX.Machines.Slots.Components.Tooltips
 {

@@ -6,14 +6,12 @@ namespace BRITEVEX.Machines.Slots.Config.Dto
     {
         [JSONValue(Name = "reels")]
         public int[][] reels;
-        // the reel strips of each free-spin mode (by mode id) where a machine's modes spin their own strips; the key is
-        // chosen: no file of the sources gives it
+        // value chosen
         [JSONValue(Name = "reelsByFreeSpinModeId")]
         public System.Collections.Generic.Dictionary<int, int[][]> reelsByFreeSpinModeId;
         [JSONValue(Name = "spinSpeed")]
         public int spinSpeed;
-        // the spin speed of each free-spin mode (by mode id) where a machine's modes spin at their own speeds; the key is
-        // chosen: no file of the sources gives it
+        // value chosen
         [JSONValue(Name = "spinSpeedById", Type = JSONType.Array)]
         public int[] spinSpeedById;
         [JSONValue(Name = "nextSpinDelay")]

@@ -14,8 +14,7 @@ namespace BRITEVEX.Machines.Slots.Config.Dto
         public int accelerationDuration;
         [JSONValue(Name = "continueDuration")]
         public int continueDuration;
-        // The icon reels' stop bounce (IconReelIconsSceneObject's deceleration); JSON name chosen: no file of the first
-        // commit gives it.
+        // JSON name chosen
         [JSONValue(Name = "bounceDuration")]
         public int bounceDuration;
     }

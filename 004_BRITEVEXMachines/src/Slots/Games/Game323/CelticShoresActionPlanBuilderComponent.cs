@@ -3,7 +3,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game323 {
 	using Components;
 	using Games.Common;
 	using Games.Common.BigVideo;
-	using BigVideoActivator = Games.Common.BigVideo.BigVideoActivator; // not Games.Common's state-machine BigVideoActivator
+	using BigVideoActivator = Games.Common.BigVideo.BigVideoActivator;
 	using Evtero;
 	using Evtero.Scene;
 	using ReelsEngine;

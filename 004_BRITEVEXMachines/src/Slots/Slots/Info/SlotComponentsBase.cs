@@ -27,11 +27,8 @@ namespace BRITEVEX.Machines.Slots.Info
         protected abstract void Register();
         protected abstract void Configure();
 
-        // the machine's context (facelift, stub game api, external bonus) of the newer generation; null when not given
         protected SlotContext SlotContext { get; }
 
-        // the machine's own scope the components are resolved from (GetComponents(scope)); null before, or in the older
-        // generation (a component factory then takes its own scope). Read by the components' initialize actions.
         protected ILifetimeScope Scope { get; private set; }
 
         public IEnumerable<ComponentType> GetTypes()
@@ -52,7 +49,6 @@ namespace BRITEVEX.Machines.Slots.Info
                 });
         }
 
-        // the newer generation: the components are resolved from the machine's own scope, where RegisterSlotTypes put them
         public IEnumerable<SlotComponentBase> GetComponents(ILifetimeScope scope)
         {
             Scope = scope;
@@ -78,7 +74,6 @@ namespace BRITEVEX.Machines.Slots.Info
             RegisterSlotTypesInternal(builder);
         }
 
-        // each component as itself, its base type and its aliases, one per machine scope (as MachineGameController does)
         protected virtual void RegisterSlotTypesInternal(ContainerBuilder containerBuilder)
         {
             foreach (var t in _components)
@@ -114,8 +109,6 @@ namespace BRITEVEX.Machines.Slots.Info
             _components[i].AliasTypes = _components[i].AliasTypes.Concat(aliases).Distinct().ToArray();
         }
 
-        // checkBaseType false: the new type need not derive from the old one's base type; it then takes the old one's
-        // place under its own type
         protected void Replace(Type tOld, Type tNew, bool checkBaseType)
         {
             if (checkBaseType)

@@ -34,7 +34,6 @@ namespace BRITEVEX.Machines.UI.Popups.MegaWin
 			};
 		}
 
-		// A popup standing for another generation's popup (V3.MegaWinPopupHost): an empty scene, without a content container.
 		protected MegaWinPopupBase(SceneObject shell) : base(shell)
 		{
 		}

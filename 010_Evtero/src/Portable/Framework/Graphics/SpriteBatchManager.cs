@@ -10,7 +10,6 @@ namespace Evtero.Graphics
 		public RasterizerState RasterizerState;
 		public StencilState StencilState;
 		public Effect Effect;
-		/// <summary>When set, the batch draws with its state and clips to its scissor rectangle.</summary>
 		public Evtero.Graphics.States.RasterizerContext RasterizerContext;
 
 		public bool Equals(SpriteBatchStates other)
@@ -102,9 +101,6 @@ namespace Evtero.Graphics
 			PushStates(null, blendState, null, null, null);
 		}
 
-		/// <summary>
-		/// Pushes a blend state and an effect (the newer callers' order). Null for not changing.
-		/// </summary>
 		public void PushStates(BlendState blendState, Effect effect)
 		{
 			PushStates(effect, blendState, null, null, null);

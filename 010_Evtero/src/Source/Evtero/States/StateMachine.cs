@@ -103,7 +103,6 @@ namespace Evtero.States
             }
         }
 
-        // a named event, as the scene popups post a state's name: a ParamEvent carrying it
         public void PostEvent(FastString name)
         {
             PostEvent(new ParamEvent<FastString>(name));

@@ -20,10 +20,6 @@ namespace ReelsEngine
 			_slotSize = new Vector2D(config.SlotSize.X, config.SymbolSize.Y * (_lineCount - 1) );
 		}
 		
-		/// <summary>
-		/// The newer engines' form: spareLines lines beyond those the slot shows and its offset needs (the form above
-		/// keeps one, the default engine's config none).
-		/// </summary>
 		public InternalReelsConfig(IReelsConfig config, int spareLines)
 		{
 			_config = config;

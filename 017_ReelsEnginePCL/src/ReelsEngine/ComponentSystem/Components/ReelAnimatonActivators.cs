@@ -16,8 +16,6 @@ namespace ReelsEngine
 		public int AnimationNumber { get; private set; }
 
 		
-		// Parameter names as QueenDesert's callers give them (reel, position, level = icon index, animation);
-		// no caller names the earlier ones.
 		public ReelActivatorParameters(int reel, int position, int level, int animation)
 		{
 			ReelNumber = reel;
@@ -26,16 +24,11 @@ namespace ReelsEngine
 			AnimationNumber = animation;
 		}
 
-		// The anticipators' form (StopAllAnticipatorsCommand): no animation named, the activator's first (0), as the reel
-		// highlight builders start and stop it.
 		public ReelActivatorParameters(int reel, int position, int level)
 			: this(reel, position, level, 0)
 		{
 		}
 
-		// The respins activators' form (AliceReturn's respins builder): no reel named means the feature as a
-		// whole (reel -1, as AliceReturnRespinsActivator reads it); stickyRespinsCounter is the respin count the
-		// feature shows, which that activator reads as the animation number (-1: none, the award state).
 		public ReelActivatorParameters(int reel = -1, int stickyRespinsCounter = -1)
 			: this(reel, 0, 0, stickyRespinsCounter)
 		{

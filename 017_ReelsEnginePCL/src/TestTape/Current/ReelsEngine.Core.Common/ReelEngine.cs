@@ -44,7 +44,6 @@ namespace ReelsEngine
         private int directionChangeMask;
         private readonly IEntityCache _entityCache;
 
-        // Raised when a reel is told to start spinning (Start), before it accelerates.
         public event Action<int> ReelStarting;
         public event Action<int> ReelStoped;
         public event Action SlotsStoped;
@@ -134,7 +133,6 @@ namespace ReelsEngine
             get { return _iconEnumerator; }
         }
 
-        /// <summary>Stops the engine for good: it is no longer active, so whatever updates it leaves it.</summary>
         public virtual void Dispose()
         {
             Active = false;

@@ -10,13 +10,9 @@ namespace SYDENOR.Common.SocialNetwork
 		{
 			InGame,
 			All,
-			// The gift sender's name for friends who play the app.
 			App = InGame,
-			// The friends list's name for them (FriendsPopupController).
 			AppUser = InGame,
-			// The invite popup's name for the friends it may invite: all of them, as FacebookSocialNetwork asks for FriendCategory.Invitable when the kind is not InGame.
 			Invitable = All,
-			// MiniGame37's players provider's name for them.
 			Playing = InGame
 		}
 

@@ -24,7 +24,6 @@ using BRITEVEX.Shared;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Model.Gifts;
 using BRITEVEX.Shared.Collectibles;
-// using BRITEVEX.Shared.CollectCouponCommand; (names a class, not a namespace)
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.CouponService;

@@ -21,13 +21,11 @@ namespace BRITEVEX.Arena.Init
 			_screenSettings = screenSettings;
 		}
 
-		/// <summary>The older callers' form (StageConfigurator, ProxyConfigurator, in this namespace): a config of the YAML documents.</summary>
 		public static IDynamicConfig CreateConfig(params Stream[] streams)
 		{
 			return global::DynamicConfig.DynamicConfigFactory.CreateConfig(streams);
 		}
 
-		/// <summary>The callers' form with a tokenizer (StagesProvider: the stage list is JSON).</summary>
 		public static IDynamicConfig CreateConfig(IDynamicConfigTokenizer tokenizer, params Stream[] streams)
 		{
 			return global::DynamicConfig.DynamicConfigFactory.CreateConfig(tokenizer, streams);

@@ -27,7 +27,6 @@ namespace BRITEVEX.Arena.Panels.Tooltips
             TooltipsView = tooltipsView;
         }
 
-        // A tooltip controller that shares nothing (TopPanelBoostMeTooltipsController): no share proxy nor social profile.
         protected TopPanelTooltipsControllerBase(FaceliftTopPanelTooltips tooltipsView,
                                                  PromoSettings promoSettings,
                                                  ICommandFactory commandFactory,
@@ -46,8 +45,6 @@ namespace BRITEVEX.Arena.Panels.Tooltips
 
         public abstract void HideTooltips();
 
-        // Shows the panel's promotion tooltip if one is due; true when the tooltip stays shown. A controller with no
-        // promotion tooltip of its own shows none.
         public virtual bool ShowTooltips()
         {
             return false;

@@ -33,10 +33,7 @@ using SM.Common.Advertisement;
 using SM.Common.WarningOverlay;
 using SM.Features;
 using SM.Features.Notifications;
-// using BRITEVEX.Machines.Action.Rules; (declared nowhere; a namespace BRITEVEX.Machines.Action would hide System.Action in BRITEVEX.Machines code; nothing of it used)
 using BRITEVEX.Machines.Controllers.Promotions.Common;
-// using BRITEVEX.Machines.ProgressBar; (declared nowhere; a namespace BRITEVEX.Machines.ProgressBar would hide Evtero's ProgressBar widget in BRITEVEX.Machines code; nothing of it used)
-// using BRITEVEX.Machines.ProgressBar.Controllers; (likewise)
 using BRITEVEX.Promotions.Controllers.InGame;
 using BRITEVEX.Promotions.Controllers.InGame.Offers;
 using BRITEVEX.Promotions.Offers;

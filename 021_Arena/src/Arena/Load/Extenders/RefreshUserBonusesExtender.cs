@@ -3,7 +3,6 @@ using SYDENOR.Common.Utils.TaskResultNode;
 using SM.Segmentation.Model;
 using BRITEVEX.UserBonuses.API;
 using System.Threading.Tasks;
-// The SM version's name for the loading graph's game features (what the load controllers' nodes produce).
 using GameFeaturesModel = BRITEVEX.Shared.API.Model.Lobby.GameFeatures;
 
 namespace BRITEVEX.Arena.Load.Extenders

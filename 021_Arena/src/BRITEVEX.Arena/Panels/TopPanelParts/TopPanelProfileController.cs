@@ -2,7 +2,6 @@ using Core.TokenSources.Extensions;
 using EventBus;
 using EventBus.Extensions;
 using EventBus.Extensions.RemoteApi;
-// using SYDENOR.Common.Action.Components; (another version's namespace: nothing of it is used here)
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Logging;
 using SYDENOR.Common.View;
@@ -12,14 +11,8 @@ using BRITEVEX.Arena.Panels.UI.TopPanelViews;
 using BRITEVEX.Contracts.Session;
 using BRITEVEX.EventBusExtensions.Commands;
 using BRITEVEX.PlayerProfile.API;
-// using BRITEVEX.PlayerProfile.API.Events.Events; (another version's namespace: nothing of it is used here)
 using BRITEVEX.Profile.API.Events.Params;
-// using BRITEVEX.Profile.API.Events.Params.RemoteApi; (another version's namespace: nothing of it is used here)
-// using BRITEVEX.Profile.API.Events.Results; (another version's namespace: nothing of it is used here)
 using BRITEVEX.Profile.API.Model;
-// using BRITEVEX.Profile.API.RemoteApi.Events; (another version's namespace: nothing of it is used here)
-// using BRITEVEX.UserDataManagement.Hydrators; (another version's namespace: nothing of it is used here)
-// using BRITEVEX.UserDataManagement.Hydrators.Profile; (another version's namespace: nothing of it is used here)
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

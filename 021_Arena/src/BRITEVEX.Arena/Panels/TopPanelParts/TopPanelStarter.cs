@@ -7,12 +7,11 @@ using Core.Controllers.Infra.Events;
 using Core.TokenSources.Extensions;
 using Evtero.Scene.V3;
 using Evtero.Ext;
-// using BRITEVEX.Arena.Panels.Promotion.EventControllers; (another version's namespace: nothing of it is used here)
 using BRITEVEX.Arena.Panels.Promotion.Top;
 using BRITEVEX.Arena.Panels.TopPanelParts.Events;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Jackpot.API.Parameters;
-using SM.Machine.SSFF; // another version wrote BRITEVEX.Machine.SSFF: StartSlotDtoEvent stands in SM.Machine.SSFF
+using SM.Machine.SSFF;
 using BRITEVEX.Machines.Bind;
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Jackpot;
@@ -20,7 +19,6 @@ using BRITEVEX.Orchestrator.Registration;
 using BRITEVEX.EventBusExtensions.Commands;
 using BRITEVEX.Promotions.Contracts.View;
 using SYDENOR.Common.EvteroAssets;
-// using BRITEVEX.Promotions.Contracts.PromotionPanel; (another version's namespace: nothing of it is used here)
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;

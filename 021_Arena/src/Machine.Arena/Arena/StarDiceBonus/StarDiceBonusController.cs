@@ -11,7 +11,7 @@ using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Logging;
 using SYDENOR.Common.Utils;
 using SYDENOR.Common.View;
-using ViewContext = SYDENOR.Common.UI.ViewContext; // the namespace of ViewContext and its Factory
+using ViewContext = SYDENOR.Common.UI.ViewContext;
 using BRITEVEX.Analytics.AnalyticsServices;
 using BRITEVEX.Arena.Arena.StarDiceBonus.Model;
 using BRITEVEX.AutofacExtensions.Controllers;
@@ -322,7 +322,7 @@ namespace BRITEVEX.Arena.Arena.StarDiceBonus
                 return;
             }
 
-            await this.CreateAndShowPopup(OverlayFactory, () => popup.AsStarDiceBonus(), CurrentViewContext); // the built AlreadyCollectedPopup is the older Popup<Unit>, not a PopupV3
+            await this.CreateAndShowPopup(OverlayFactory, () => popup.AsStarDiceBonus(), CurrentViewContext);
         }
 
         private Task ShowErrorPopup()

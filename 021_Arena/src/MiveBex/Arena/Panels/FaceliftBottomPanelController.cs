@@ -13,7 +13,7 @@ using BRITEVEX.Arena.Panels.UI;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.CommonViews.Items;
 using SM.Segmentation.API;
-using SM.StaticAssetsLoadingSettings; // another version wrote BRITEVEX.StaticAssetsLoadingSettings: IInnerCircleAvailableSettings stands in SM.StaticAssetsLoadingSettings
+using SM.StaticAssetsLoadingSettings;
 using System;
 
 namespace BRITEVEX.Arena.Panels {

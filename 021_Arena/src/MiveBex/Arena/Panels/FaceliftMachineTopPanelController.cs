@@ -15,7 +15,7 @@ using BRITEVEX.Contracts.Slots;
 using BRITEVEX.Machines.Bind;
 using BRITEVEX.Machines.UI.Panels;
 using BRITEVEX.Promotions.Contracts.View;
-using SM.StaticAssetsLoadingSettings; // another version wrote BRITEVEX.StaticAssetsLoadingSettings: IInnerCircleAvailableSettings stands in SM.StaticAssetsLoadingSettings
+using SM.StaticAssetsLoadingSettings;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -75,7 +75,6 @@ namespace BRITEVEX.Arena.Panels {
             Panel.ShowBackButton();
         }
 
-        // IFaceliftMachinesTopPanel's form: the back button shows in every room; where it leads is the caller's BackAction.
         public void ShowBackButton(BRITEVEX.Contracts.Arena.ArenaRoom room, bool isAdventureRoom) {
             ShowBackButton();
         }

@@ -13,7 +13,6 @@ namespace BRITEVEX.Arena.CompositionModules
             Register(builder);
         }
 
-        // the newer module form (IModuleBootstrapper.Register) that DrinksOnUsModule overrides
         public virtual void Register(ContainerBuilder builder)
         {
             builder.RegisterType<BoostersApi>();

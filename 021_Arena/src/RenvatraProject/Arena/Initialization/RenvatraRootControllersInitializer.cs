@@ -4,7 +4,6 @@ using SYDENOR.Common.Controllers.Orientation;
 using BRITEVEX.Arena.Login;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Shared.Common.Controllers.UI;
-// using BRITEVEX.Shared.GameFeature.Promotions; (another version's namespace, declared nowhere; declared, BRITEVEX.Shared.GameFeature would hide the GameFeature enum from BRITEVEX.Shared code; nothing of it used)
 using BRITEVEX.Shared.Login;
 using BRITEVEX.Shared.Login.Reconnect.TransactionsRecovery;
 

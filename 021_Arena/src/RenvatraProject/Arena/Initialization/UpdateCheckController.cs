@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Shared;
-// using BRITEVEX.Shared.EntryPoints; (another version's namespace: nothing of it is used here)
 using ControllerFactory = BRITEVEX.AutofacExtensions.Factories.ControllerFactory;
 
 namespace BRITEVEX.Arena.Init

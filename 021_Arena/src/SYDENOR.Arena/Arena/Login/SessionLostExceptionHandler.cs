@@ -48,7 +48,6 @@ namespace BRITEVEX.Arena.Login
                         UniformResponse<LoginResponse> res = await _authenticationApi.StandaloneLogin();
                         _gameSession.Session.SessionId = res.Data.session_id;
                     }
-                    // the session's login again: who keeps the session (the request headers) takes the new one
                     _sessionEventAggregator.UserLoggedIn.OnNext(_gameSession);
                 } else {
                     Log.Info(LogCategory.Application, "Ignoring session lost as process earlier");

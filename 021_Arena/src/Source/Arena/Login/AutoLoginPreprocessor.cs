@@ -57,7 +57,6 @@ namespace BRITEVEX.Arena.Login
 					loginData = response.Data;
 				}
 				_gameSession.Session.SessionId = loginData.session_id;
-				// the session's login again: who keeps the session (the request headers) takes the new one
 				_sessionEventAggregator.UserLoggedIn.OnNext(_gameSession);
 			}
 		}

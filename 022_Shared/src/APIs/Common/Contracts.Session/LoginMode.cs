@@ -101,8 +101,6 @@ namespace BRITEVEX.Contracts.Session
             return !Equals(left, right);
         }
 
-        // The older generation's login mode (GameSession's, BRITEVEX.Shared.Common.Model) in these terms: its social
-        // network is Facebook (as LoginModeExtensions names it), a standalone login is standalone, OneConnect is OneConnect, else none.
         public static implicit operator LoginMode(global::BRITEVEX.Shared.Common.Model.LoginMode mode)
         {
             switch (mode)

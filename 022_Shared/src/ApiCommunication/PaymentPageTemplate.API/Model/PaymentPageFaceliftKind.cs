@@ -4,7 +4,6 @@ namespace PaymentPageTemplate.API.Model
 	{
 		DefaultPaymentPage = 0,
 		SlotoClubPaymentPage = 1,
-		// PersonalOfferPosterBenefitBox's name for the default payment page
 		Base = DefaultPaymentPage
 	}
 }

@@ -12,7 +12,6 @@ namespace BRITEVEX.AceMachine.API.Context
 			IsActiveAlbum = isActiveAlbum;
 		}
 
-		// the form the ace machine's user action gives: the tries the machine grants, no album
 		public AceMachineContext(IViewContext viewContext, int triesCount)
 		{
 			ViewContext = viewContext;

@@ -396,9 +396,6 @@ namespace BRITEVEX.Games.API.Model
         private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Shared.Common.Model.GameModel, GameModel> _fromOlderModel =
             new System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Shared.Common.Model.GameModel, GameModel>();
 
-        // The older games model (BRITEVEX.Shared.Common.Model, the older GamesRepository's) as this newer one, for the newer
-        // code it is handed to: one newer model an older one, kept up to date when the older one refreshes. The older
-        // model names its resources by the game id (its icon and machine-unlock urls are the game id's).
         public static GameModel From(BRITEVEX.Shared.Common.Model.GameModel model)
         {
             if (model == null)
@@ -469,7 +466,6 @@ namespace BRITEVEX.Games.API.Model
             OriginId = originId;
         }
 
-        // A launch source read as its kind (GameInfo.LaunchSource == GameLaunchSource.TournamaniaBanner).
         public static bool operator ==(LaunchGameSource source, GameLaunchSource launchSource)
         {
             return !ReferenceEquals(source, null) && source.LaunchSource == launchSource;

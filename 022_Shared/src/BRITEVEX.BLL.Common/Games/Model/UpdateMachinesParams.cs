@@ -4,7 +4,6 @@ namespace BRITEVEX.Games.API.Model
     {
         public readonly bool WithRetry;
         public readonly int TimeoutSeconds;
-        // Whether the server lists only the enabled machines (the newer form FavoritesService calls names it; true unless said).
         public readonly bool FilterIsEnabled = true;
 
         public UpdateMachinesParams(bool withRetry, int timeoutSeconds)
@@ -13,12 +12,10 @@ namespace BRITEVEX.Games.API.Model
             TimeoutSeconds = timeoutSeconds;
         }
 
-        /// <summary>The callers' form without a timeout (CreateGameRepositoryExtender): no timeout of its own (0).</summary>
         public UpdateMachinesParams(bool withRetry) : this(withRetry, 0)
         {
         }
 
-        // The newer form: the enabled-machines filter and the time to wait for the machines' list.
         public UpdateMachinesParams(bool filterIsEnabled, int machinesReceiveTimeoutSec, bool withRetry = false)
             : this(withRetry, machinesReceiveTimeoutSec)
         {

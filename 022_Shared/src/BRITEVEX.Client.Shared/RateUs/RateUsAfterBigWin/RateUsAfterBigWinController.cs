@@ -18,7 +18,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.RateUs.RateUsAfterBigWin
 {
-    using UIFactory = SYDENOR.Common.View.UIFactory; // the one RateUsControllerBase takes, not BRITEVEX.Shared's
+    using UIFactory = SYDENOR.Common.View.UIFactory;
     public class RateUsAfterBigWinController : RateUsControllerBase<bool>
     {
         private static readonly Logger Log = LogManager.Default.GetLogger(nameof(RateUsAfterBigWinController));

@@ -5,7 +5,6 @@ namespace BRITEVEX.EventBusExtensions.Params.MachineBottomPanel {
     public class GetBottomPanelPlaceHolderContentRequest {
         public readonly Action<UIControlV3> ResponseHandler;
 
-        /// <summary>The view context of the machine whose panel asks (null when the asker gives none).</summary>
         public readonly IViewContext ViewContext;
 
         public GetBottomPanelPlaceHolderContentRequest(Action<UIControlV3> responseHandler) {

@@ -30,9 +30,6 @@ namespace BRITEVEX.Login.API.Model
         ChosenYahooJapanLogin,
 
         ChosenAppleIdLogin,
-
-        // AuthenticatedRootController's names: the login's first page (the user chooses how to sign in) after a
-        // logout, and the network the user signed in with, to log in again on it
         FirstPage = LetUserChoose,
 
         Standalone = ChosenStandaloneLogin,
@@ -50,10 +47,7 @@ namespace BRITEVEX.Login.API.Model
         SpilGames = ChosenSpilGamesLogin,
 
         YahooJapan = ChosenYahooJapanLogin,
-        // The older arena login's name (BRITEVEX.Arena.Login's copy of this enum, with the same values).
         ForceSocialLogin = ChosenFacebookLogin,
-
-        // LegacyLoginController's names.
         shouldShowLoginScreen = LetUserChoose,
         shouldShowErrorScreen = LetUserChooseAfterError,
         shouldShowConnectionErrorScreen = LetUserChooseAfterConnectionError,

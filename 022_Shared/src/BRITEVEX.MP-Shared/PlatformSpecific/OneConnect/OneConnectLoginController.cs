@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Browser.Ng.Exceptions;
 using Core.Utils;
-// using Log.Ext; (XLog's extensions: nothing of it is used here, the logger is XLog.Logger; declaring a namespace Log would hide Evtero.Log)
 using OneConnect;
 using OneConnect.Exceptions;
 using BRITEVEX.AutofacExtensions.Controllers;

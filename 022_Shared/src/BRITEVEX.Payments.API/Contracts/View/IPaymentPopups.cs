@@ -18,7 +18,6 @@ namespace BRITEVEX.Payments.API.Contracts.View
         Task ShowSmallGenericPopup(IControllerBase controller, string title, string message, string button, IViewContext viewContext = null);
         Task ShowSmallGenericPopupInViewContext(IViewContext viewContext, string title, string message, string button);
         Task ShowSuccessBoostersPopup(IControllerBase controller, int boosterType, int seconds, double cost, long srPoints, double clubPoints, IViewContext viewContext = null, bool purchaseWithGiftCard = false);
-        // the boosters' success popup as BuyBoosterResultCommand shows it: the booster by its full name (BoosterTypesExt.ToFullName)
         Task ShowSuccessBoostersPopup(IControllerBase controller, string boosterName, int seconds, double cost, long srPoints, double clubPoints, IViewContext viewContext = null, bool purchaseWithGiftCard = false);
         Task ShowSuccessPopup(IControllerBase controller, double coinsAmount, double cost, long srPoints, double clubPoints, long hintsOfferAmount, IViewContext viewContext = null, bool purchaseWithGiftCard = false, bool purchaseWithStamp = false, long extraPicksPoints = 0, long doorsExtraTickets = 0, double slotoBucks = 0, bool needUpdateCoinsBalance = true);
         /// <summary>
@@ -64,7 +63,6 @@ namespace BRITEVEX.Payments.API.Contracts.View
         /// <returns></returns>
         Task ShowSuccessSecondCurrencyPopup(IControllerBase controller, double secondCurrencyAmount, double cost, long srPoints, double clubPoints, long hintsOfferAmount, double slotoBucks, IViewContext viewContext = null, bool purchaseWithGiftCard = false, bool purchaseWithStamp = false, long extraPicksPoints = 0, long doorsExtraTickets = 0);
 
-        // The same popup as BuySecondCurrencyResultCommand shows it (a version without sloto bucks): none are shown.
         Task ShowSuccessSecondCurrencyPopup(IControllerBase controller, double secondCurrencyAmount, double cost, long srPoints, double clubPoints, long hintsOfferAmount, IViewContext viewContext, bool purchaseWithGiftCard = false, bool purchaseWithStamp = false, long extraPicksPoints = 0)
         {
             return ShowSuccessSecondCurrencyPopup(controller, secondCurrencyAmount, cost, srPoints, clubPoints, hintsOfferAmount, 0, viewContext, purchaseWithGiftCard, purchaseWithStamp, extraPicksPoints);

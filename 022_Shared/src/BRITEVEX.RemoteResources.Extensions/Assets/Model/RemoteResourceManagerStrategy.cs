@@ -98,7 +98,6 @@ namespace BRITEVEX.RemoteResourcesExtensions
 			ResourceVersionProvider.RemoveZipDownloaded(game.ResourceId);
 		}
 
-		// the stand's game resources controller's form: a download that the limited mode need not allow
 		public Task<bool> DownloadOrPrioritize(IGameResourceModel gameModel)
 		{
 			return DownloadOrPrioritize(gameModel, false);

@@ -8,9 +8,9 @@ namespace BRITEVEX.Shared.API.Bonus
         GoldenBonus,
         LottoBonus,
         FreeCoins,
-        VipMission, Totd, // the VIP mission and the tip-of-the-day bonus: their timers show the star dice state (BRITEVEX.Arena.Panels.UI.BonusTypeExt)
+        VipMission, Totd,
         MEGA_BONUS = MegaBonus, LOTTO_BONUS = LottoBonus, SPECIAL_BONUS = SpecialBonus, GOLDEN_SPIN = GoldenBonus,
-        Mega = MegaBonus, Respin = RespinMegaBonus, Golden = GoldenBonus, Lotto = LottoBonus, // short names MegaBonusScreen and LottoBonusController use
-        DailyBonus = MegaBonus, GoldenSpin = GoldenBonus, // names MegaBonusController uses
+        Mega = MegaBonus, Respin = RespinMegaBonus, Golden = GoldenBonus, Lotto = LottoBonus,
+        DailyBonus = MegaBonus, GoldenSpin = GoldenBonus,
     }
 }

@@ -45,14 +45,11 @@ namespace BRITEVEX.Shared.Common.Model
             _onTooltipRequested(text);
         }
 
-        // The newer icon this one was made from, if any.
         public BRITEVEX.Games.API.Model.GameIconViewModel GamesIcon { get; private set; }
 
         private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Games.API.Model.GameIconViewModel, GameIconViewModel> _fromGamesIcon =
             new System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Games.API.Model.GameIconViewModel, GameIconViewModel>();
 
-        // The newer games model's icon (BRITEVEX.Games.API.Model) handed to an older view or controller (GameLaunchController,
-        // GameIconSceneObject): one older icon a newer one, whose clicks and long taps reach the newer icon's listeners.
         public static implicit operator GameIconViewModel(BRITEVEX.Games.API.Model.GameIconViewModel icon)
         {
             if (icon == null)

@@ -211,8 +211,6 @@ namespace BRITEVEX.Shared.Common.Model
         private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Games.API.Model.GameModel, GameModel> _fromGamesModel =
             new System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Games.API.Model.GameModel, GameModel>();
 
-        // The newer games model (BRITEVEX.Games.API.Model) as this older one, for the older views and controllers it is handed to;
-        // one older model a newer one, kept up to date when the newer one refreshes.
         public static GameModel From(BRITEVEX.Games.API.Model.GameModel model)
         {
             if (model == null)

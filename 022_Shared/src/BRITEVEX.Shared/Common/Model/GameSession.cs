@@ -47,8 +47,6 @@ namespace BRITEVEX.Shared.Common.Model
 
         public int SessionType;
 
-        // The session kinds as HandleWelcomeScreenCommand names them: a Renvatra session is the regular one (as
-        // ArenaController checks SessionType.Regular with the same registration states).
         public static class EntryType
         {
             public const int RENVATRA = Model.SessionType.Regular;
@@ -78,7 +76,6 @@ namespace BRITEVEX.Shared.Common.Model
             GamesUpdated(repository);
         }
 
-        // Raised each time the session takes a new games repository (GameDownloadProgressReporter, GamesUpdatesCenter).
         public event Action<BRITEVEX.Games.API.Games.IGamesRepository> GamesUpdated = delegate { };
 
         public void SetUser(GetUserInfoResponse getUserInfoResponse)
@@ -135,7 +132,6 @@ namespace BRITEVEX.Shared.Common.Model
 
         public SocialNetworkUserInfo SocialNetworkProfile;
 
-        // the name the friend scoreboard's notification factory gives the social network profile
         public SocialNetworkUserInfo NetworkProfile => SocialNetworkProfile;
 
         public string FirstName
@@ -166,7 +162,6 @@ namespace BRITEVEX.Shared.Common.Model
             BonusModel.Update(bonusInfo, Features.Contains(GameFeature.LottoBonus));
         }
 
-        // the star dice booster's expiry (the arena's bonus boosters controller, when the boosters changed)
         public void UpdateStarDiceBonus(DateTime starDiceExpireTime)
         {
             BonusModel.UpdateStarDiceExpireTime(starDiceExpireTime);
@@ -184,7 +179,6 @@ namespace BRITEVEX.Shared.Common.Model
             get { return BonusType.MegaBonus == BonusModel.BonusType; }
         }
 
-        // the form SaveGameFeaturesExtender sets the features the lobby gave in
         public void SetGameFeatures(GameFeatures features)
         {
             SetFeatures(features);
@@ -255,7 +249,6 @@ namespace BRITEVEX.Shared.Common.Model
             SetBonus(bonusModel);
         }
 
-        // The update of the games and the bonus alone, as the arena's UpdateGameSessionExtender makes it after a reload.
         public void UpdateState([NotNull] GamesRepository gamesRepository, [NotNull] BonusModel bonusModel)
         {
             SetGames(gamesRepository);

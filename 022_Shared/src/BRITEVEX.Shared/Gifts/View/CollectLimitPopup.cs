@@ -51,8 +51,6 @@ namespace BRITEVEX.Shared.Gifts.View
             return this;
         }
 
-        // The collect limit of the gift cards a purchase brings (gift after purchase): the try-again-tomorrow state,
-        // with the gift card limit's title and text.
         public CollectLimitPopup WithCollectLimitGiftAfterPurchase()
         {
             Content_ShowTryAgainTomorrow();

@@ -4,6 +4,6 @@ namespace BRITEVEX.Shared.InApp.Views
     {
         Close,
         ExecuteAction,
-        None // no tap of the user's: the popup ended by itself
+        None
     }
 }

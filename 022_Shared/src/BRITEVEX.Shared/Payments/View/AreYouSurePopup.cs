@@ -35,8 +35,6 @@ namespace BRITEVEX.Shared.Payments.View
             DoClose(Unit.Nothing);
         }
 
-        // The premium lotto's form (LottoBonusPremiumController): the cost comes formatted with its currency sign, and the view
-        // is the one the popup was created for.
         public AreYouSurePopup With(double amount, string cost, LobbyPopupViewType viewType)
         {
             ViewType = viewType;
@@ -50,8 +48,6 @@ namespace BRITEVEX.Shared.Payments.View
 
         private bool _closeCancels;
 
-        // The premium lotto's are-you-sure: buying completes the popup, closing it (or the back button) cancels it, so the
-        // caller buys only on a completed result.
         public AreYouSurePopup ForLottoPremium(string cost, bool isWithTrs, int requiredNumberOfDays)
         {
             _closeCancels = true;
@@ -61,7 +57,6 @@ namespace BRITEVEX.Shared.Payments.View
             return this;
         }
 
-        // This popup's own closings (its close button, the back button): completed as ever, cancelled for the premium lotto.
         private new void DoClose(Unit result)
         {
             if (_closeCancels)

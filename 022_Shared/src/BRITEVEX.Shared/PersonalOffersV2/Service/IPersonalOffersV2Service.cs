@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using Evtero;
 using BRITEVEX.PersonalOffers.API.Contracts.Service;
 using BRITEVEX.Shared.PersonalOffersV2.Model;
-using IPersonalOffersService = BRITEVEX.Shared.PersonalOffersV2.Contracts.Service.IPersonalOffersService; // the V2 generation's base (PersonalOffer ActiveOffer), as its service and stub implement it
+using IPersonalOffersService = BRITEVEX.Shared.PersonalOffersV2.Contracts.Service.IPersonalOffersService;
 
 namespace BRITEVEX.Shared.PersonalOffersV2.Service
 {

@@ -8,8 +8,7 @@ namespace BRITEVEX.Shared.RateUs.RateUsAfterBigWin
         SurveyDeclined,
         NotShown,
         Closed,
-        // values chosen: no file of the sources gives them (RateUsAfterBigWinController: the popup is shown, or not
-        // shown since the player closed the rate-us dialogs as often as the settings allow)
+        // values chosen
         Shown,
         CancelledCountLimits
     }

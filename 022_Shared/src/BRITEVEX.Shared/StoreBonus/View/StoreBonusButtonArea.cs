@@ -7,11 +7,10 @@ using Evtero.Ext;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 using SYDENOR.Common.UI;
-// using BRITEVEX.Trs.API.LikeDislike; (another version's namespace: nothing of it is used here)
 
 namespace BRITEVEX.Shared.StoreBonus.View
 {
-    using TextResources = BRITEVEX.TextResources; // the app's texts (StoreBonus_*), not BRITEVEX.Shared.TextResources
+    using TextResources = BRITEVEX.TextResources;
     [SceneResource("StoreBonus/sceneStoreBonus.object", ScreenConstructor.NodeAndContentManager, SceneVersion.V3)]
     public class StoreBonusButtonArea : UIControlV3, IPaymentPageStoreBonusArea
     {

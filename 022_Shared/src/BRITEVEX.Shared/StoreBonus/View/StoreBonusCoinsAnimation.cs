@@ -5,7 +5,6 @@ using Evtero.Ext;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 using SYDENOR.Common.UI;
-// using BRITEVEX.Trs.API.LikeDislike; (another version's namespace: nothing of it is used here)
 
 namespace BRITEVEX.Shared.StoreBonus.View
 {

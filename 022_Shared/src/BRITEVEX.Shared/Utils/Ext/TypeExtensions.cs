@@ -159,7 +159,6 @@ namespace SYDENOR.Common.Utils
             }));
         }
 
-        // a whole amount (PersonalOfferBannerView's former coins), as the double is shown
         public static string ToCommaSeparatedLineThroughStringWithFractional(this long value)
         {
             return ((double)value).ToCommaSeparatedLineThroughStringWithFractional();

@@ -6,6 +6,6 @@ namespace BRITEVEX.Shared.RegistrationReminders
     {
         bool WillDuplicateSharingReminder(RegistrationReminderTriggers triggers);
         void UpdateTimeStamp();
-        bool Approve(global::BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers trigger); // the API trigger, as the using above means (the namespace's own enum hides it)
+        bool Approve(global::BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers trigger);
     }
 }

@@ -5,7 +5,6 @@ namespace BRITEVEX.Shared.UserBonuses
         Success,
         Error,
         AlreadyCollected,
-        // The success as the arena's bonus model extenders name it.
         Ok = Success
     }
 }

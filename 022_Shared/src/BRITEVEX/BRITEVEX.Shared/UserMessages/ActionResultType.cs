@@ -8,7 +8,6 @@ namespace BRITEVEX.Shared.UserMessages
         OpenGame,
         OpenClassicRoom,
         CollectSecondCurrency,
-        // the names the later user actions give their results
         ClosedPopup,
         PageOpened,
         DialogOpened,

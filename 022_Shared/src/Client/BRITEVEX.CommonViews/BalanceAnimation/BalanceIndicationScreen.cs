@@ -25,9 +25,7 @@ namespace BRITEVEX.CommonViews.BalanceAnimation
 		SnakePrizePopup,
 		SlotoClub,
 		RestoreYourBalance,
-		// The free lotto bonus's screen as LottoBonusFreeScreen names it.
 		LottoBonus = LottoBonusFree,
-		// The star dice bonus's screen as StarDiceBonusScene names it (the dice bonus).
 		StarDice = DiceBonus
 	}
 }

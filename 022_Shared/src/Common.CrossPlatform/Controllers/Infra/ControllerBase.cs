@@ -14,7 +14,6 @@ namespace SYDENOR.Common.Controllers.Infra
 {
     public abstract class ControllerBase : IControllerBase, IDisposable
     {
-        // Protected: the purchase controllers (BuyBreakPiggyBankController, BuyMachineUnlockController, ...) log through it.
         protected static readonly Logger Log = LogManager.Default.GetLogger(nameof(ControllerBase));
 
         protected readonly List<IControllerBase> _childControllers;
@@ -212,11 +211,9 @@ namespace SYDENOR.Common.Controllers.Infra
             return Task.CompletedTask;
         }
 
-        // StartAsync's pair: the facelift top panel stops its store bonus indicator so when the machine turns landscape.
         public Task StopAsync()
         {
             Stop();
-            // a controller with a lifecycle notifier is stopped once its own stopping has run
             return (this as SYDENOR.Common.Controllers.ILifecycleStateAware)?.LifecycleStopped ?? Task.CompletedTask;
         }
 

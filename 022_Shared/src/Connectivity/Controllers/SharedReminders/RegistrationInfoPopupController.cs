@@ -33,8 +33,6 @@ namespace BRITEVEX.Shared.RegistrationReminders
 
         public BRITEVEX.Shared.Gifts.Model.Sharings.SharingBase Sharing;
 
-        // The trigger that brought the reminder up (ShowRegistrationReminderCommand sets it); it names the
-        // analytics category when no category is given.
         public BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers? Trigger;
 
         public RegistrationInfoPopupController(

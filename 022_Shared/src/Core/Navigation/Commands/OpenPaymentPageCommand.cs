@@ -48,7 +48,6 @@ namespace BRITEVEX.Shared
 			_boostersService = boostersService;
 		}
 
-		// The form the arena's InAppMessageController calls: only the tab to open; the source is not known.
 		public Task<PaymentPageResult> Execute(ControllerBase controller, PaymentPageTabs shopsource = PaymentPageTabs.Coins)
 		{
 			return Execute(controller, TransactionSourceType.Unknown, ApplicationState.Lobby, shopsource);

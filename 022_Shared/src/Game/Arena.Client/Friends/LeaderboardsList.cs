@@ -3,7 +3,6 @@ using Evtero;
 using Evtero.Events;
 using Evtero.Ext;
 using Evtero.MVC;
-// using Evtero.Math.LinearAlgebra; (another version's namespace, nothing taken from it; declared, Evtero.Math would capture `Math` in Evtero's code)
 using Evtero.Scene;
 using SYDENOR.Common.Network;
 using SYDENOR.Common.UI;

@@ -299,7 +299,6 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
 				_lockOverlay.MovingPart_Default();
 		}
 
-		// the machine's icon sprite (inside the game button) as a V3 node
 		public Evtero.Scene.V3.AbstractNode GetIconNode()
 		{
 			return (Evtero.Scene.V3.AbstractNode)_iconSceneObject;

@@ -24,19 +24,16 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
 			return this;
 		}
 
-		/// <summary>The level map's text: level up to unlock the machine.</summary>
 		public LockLevelOverlay WithLevelUpText()
 		{
 			return WithText(global::BRITEVEX.TextResources.AppResources.MachineIcons_LevelUpToUnlock);
 		}
 
-		/// <summary>The level the machine opens from (the same text GameLaunchController's tooltip shows).</summary>
 		public LockLevelOverlay WithFromLevelText(int level)
 		{
 			return WithText(string.Format(global::BRITEVEX.Shared.Resources.AppResources.MachineIcons_FromLevel, level));
 		}
 
-		/// <summary>Shows the moving part; completes when its ShowElement state has played.</summary>
 		public Task ShowLockElementAsync()
 		{
 			return _movingPart.PostStateMachineEventAsync(FastString.Make("ShowElement"));

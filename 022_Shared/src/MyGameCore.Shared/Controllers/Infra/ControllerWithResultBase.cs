@@ -19,7 +19,6 @@ namespace SYDENOR.Common.Controllers.Infra
             _resultSource.TrySetResult(result);
         }
 
-        // Completes with no result (the default of T): PaymentPageController closes so when nothing was bought.
         protected void Complete()
         {
             Complete(default(T));

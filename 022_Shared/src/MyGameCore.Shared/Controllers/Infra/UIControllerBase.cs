@@ -50,10 +50,6 @@ namespace SYDENOR.Common.Controllers.Infra
 
         public IOverlayFactory OverlayFactory => _overlayFactory;
 
-        /// <summary>
-        /// ShowPopup as the controller's own method, as another version calls it (TriviaTeaserRootController): the popup is shown
-        /// modally in the controller's view context until it closes or the controller stops (ControllerExtensions.ShowPopup).
-        /// </summary>
         protected System.Threading.Tasks.Task<SYDENOR.Common.UI.OperationResult<TResult>> ShowPopup<TResult>(SYDENOR.Common.UI.PopupV3<TResult> popup)
         {
             return BRITEVEX.AutofacExtensions.Controllers.ControllerExtensions.ShowPopup(this, popup);

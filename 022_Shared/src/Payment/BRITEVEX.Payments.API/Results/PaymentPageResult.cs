@@ -12,7 +12,6 @@ namespace BRITEVEX.Payments.API.Model.Result
         public bool IsBoosterResult;
         public int BoosterType;
 
-        // What the store sold, when it sold anything (OpenPaymentPageCommandBase); not serialized.
         public BuyResultBase BuyResult;
 
         public PaymentPageResult()

@@ -11,8 +11,6 @@ namespace BRITEVEX.LevelMap.API
         AchievedMilestone,
         
         Restoring,
-
-        // the name another version's lobby icon (LevelMapIconController) gives the source it opens the map from: the lobby icon
         MainMenu = LobbyIcon
     }
 }

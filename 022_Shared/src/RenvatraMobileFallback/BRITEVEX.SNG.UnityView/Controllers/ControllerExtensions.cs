@@ -45,9 +45,6 @@ namespace BRITEVEX.AutofacExtensions.Controllers
                     .Invoke(null, new object[] {thisController, controllerContext, overlayFactory, null, addAction, viewContext, cancellationToken});
         }
 
-        /// <summary>
-        /// The same without an overlay, as another version calls it (SequentialChildExecutionController runs its children so).
-        /// </summary>
         public static Task<OperationResult<TResult>> CreateAndAddController<TResult>([NotNull] this IControllerBase thisController,
             [NotNull] Type controllerType, [NotNull] Factories.IControllerFactory controllerContext)
         {
@@ -256,11 +253,6 @@ namespace BRITEVEX.AutofacExtensions.Controllers
             }
         }
 
-        /// <summary>
-        /// An older Popup&lt;T&gt; created and shown by the same call as the V3 content views (DeleteGameResourcesCommand
-        /// names the scene type): the overlay stands while the popup is created, then the popup is shown modal in the
-        /// locked context and its result returned.
-        /// </summary>
         public static async Task<OperationResult<T>> CreateAndShowPopup<T, TScene>([NotNull] this IControllerBase @this,
             [NotNull] IOverlayFactory overlayFactory, [NotNull] Func<Popup<T>> func,
             IViewContext viewContext = null, IShowingBehaviour showingBehaviour = null,
@@ -292,10 +284,6 @@ namespace BRITEVEX.AutofacExtensions.Controllers
             }
         }
 
-        /// <summary>
-        /// The same, as the machines' out-of-coins flow calls it (CompositeBetRunOutOfCoinsFlowCommand), naming the token
-        /// that stops it <c>stopToken</c>.
-        /// </summary>
         public static Task<OperationResult<T>> CreateAndShowPopup<T, TScene>([NotNull] this IControllerBase @this,
             [NotNull] IOverlayFactory overlayFactory, [NotNull] Func<Popup<T>> func, CancellationToken stopToken,
             IViewContext viewContext = null, IShowingBehaviour showingBehaviour = null)
@@ -304,10 +292,6 @@ namespace BRITEVEX.AutofacExtensions.Controllers
             return @this.CreateAndShowPopup<T, TScene>(overlayFactory, func, viewContext, showingBehaviour, stopToken);
         }
 
-        /// <summary>
-        /// ShowPopup as another version names its token (stopToken: PromoCodeErrorPopupController): the popup is shown
-        /// in the controller's own view context until the controller stops or the token is cancelled.
-        /// </summary>
         public static Task<OperationResult<T>> ShowPopup<T>([NotNull] this IControllerBase thisController,
             [NotNull] PopupV3<T> popup, CancellationToken stopToken)
         {

@@ -19,24 +19,21 @@ namespace SYDENOR.Common.Model.Game
         JackpotWin = 14,
         JackpotStopOnWheel = 15,
 		ComplexCheat = 16,
-        // Names other versions' callers give: the debug bonus cheat (BonusCheatEvent), the config cheats
-        // (ConfigCheatEvent, ConfigInfinityCheatEvent), no cheat and the device's own config (AbstractCheatArea).
         AlwaysBonus = Bonus,
         BigWin = Config,
         InfinityJackpot = ConfigInfinity,
         NoCheat = None,
-        // The jackpot cheat panel's names (JackpotCheatController): no cheat, win the jackpot, stop on the jackpot wheel.
         NONE = None,
         JACKPOT = JackpotWin,
         SPIN_MC = JackpotStopOnWheel,
         Device = ConfigFromDevice,
-        // The reel cheats of ReelCheatConfig (a swipe over a reel picks the stop): value chosen: no file of the sources gives it.
+        // value chosen
         Bottom = 17,
-        // value chosen: no file of the sources gives it
+        // value chosen
         NearUnplaytable = 18,
-        // value chosen: no file of the sources gives it
+        // value chosen
         Top = 19,
-        // value chosen: no file of the sources gives it
+        // value chosen
         Unplaytable = 20
     }
 
@@ -45,7 +42,6 @@ namespace SYDENOR.Common.Model.Game
         None = 0,
         WinBonusRound = 1,
         LoseBonusRound = 2,
-        // The cheat popup's win and lose buttons (BonusCheatPopup) pick the bonus round's outcome under these names.
         PredefinedWin = WinBonusRound,
         PredefinedLose = LoseBonusRound
     }

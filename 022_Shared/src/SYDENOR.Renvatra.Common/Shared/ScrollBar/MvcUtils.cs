@@ -35,7 +35,6 @@ namespace BRITEVEX.CommonViews.Scroll
             return CreateSliderForScroll<TSliderContainer, TSlider>(scroll, size, contentManager, uiFactory.CreateAndInitialize<TSliderContainer>, uiFactory.CreateAndInitialize<TSlider>);
         }
 
-        // The slider made by either factory type (IUIFactory above, the older BRITEVEX.Shared.UIFactory in SharedUIFactoryScrollExtensions).
         public static TSliderContainer CreateSliderForScroll<TSliderContainer, TSlider>(ScrollAreaNode scroll, Size size, IContentManager contentManager,
             Func<TSliderContainer> createSliderContainer, Func<TSlider> createSlider)
             where TSliderContainer : BaseSliderContainer 

@@ -117,8 +117,6 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets
                 assetsHandler.DefaultDownloadTimeout);
         }
 
-        // The older overlay factory (BRITEVEX.Shared.Common.Views.Overlays), as SlotoClubArenaController's base holds it:
-        // the overlay stands while the assets download.
         public static async Task<bool> RequestAndWait(this IRemoteAssetsHandler assetsHandler,
             string tag, CancellationToken token,
             IViewContext viewContext, BRITEVEX.Shared.Common.Views.Overlays.IOverlayFactory overlayFactory)

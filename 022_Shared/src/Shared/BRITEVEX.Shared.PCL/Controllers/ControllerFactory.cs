@@ -24,8 +24,6 @@ namespace BRITEVEX.Shared
             return new ControllerBuilder<T>(controller);
         }
 
-        // The controller made with one constructor argument handed in (FriendScoreboardNotificationController hands its scene
-        // to the notification controllers), the rest resolved from the scope.
         public ControllerBuilder<T> CreateEx<T, TParam>(TParam parameter, ILifetimeScope scope = null) where T : ControllerBase
         {
             scope = scope ?? _scope;

@@ -7,7 +7,6 @@ namespace BRITEVEX.Shared.BannerInLobby.Model
         LaunchGame = 1,
         
         OpenMarketplace = 2,
-        // ArenaController's names: the store, and the marketplace's update page.
         OpenStore = OpenPaymentPage,
         Update = OpenMarketplace,
     }

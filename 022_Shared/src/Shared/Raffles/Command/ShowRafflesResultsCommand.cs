@@ -4,17 +4,16 @@ namespace BRITEVEX.Shared.Raffles.Command
     using System.Threading;
     using System.Threading.Tasks;
     using Common.UI;
-    using SYDENOR.Common.UI.ModelView; // ModelViewUtils and SimpleListModel stand in SYDENOR.Common's ModelView namespace
+    using SYDENOR.Common.UI.ModelView;
     using Common.View;
     using Core.Utils;
     using Evtero.MVC;
     using Evtero.Scene.V3.Widgets;
-    // using Evtero.Utility.DataStructures; (another version's namespace: nothing used here comes from it)
-    using Model; // RafflesResults
+    using Model;
     using Service;
     using UI;
     using IViewContext = SYDENOR.Common.UI.IViewContext;
-    using UIFactory = SYDENOR.Common.View.UIFactory; // the V3 factory: RafflesResultsPopup is a PopupV3
+    using UIFactory = SYDENOR.Common.View.UIFactory;
 
     public partial class ShowRafflesResultsCommand
     {

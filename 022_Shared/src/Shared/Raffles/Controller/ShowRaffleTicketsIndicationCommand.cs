@@ -17,7 +17,6 @@ namespace BRITEVEX.Shared.Raffles.Controller
             _rafflesService = rafflesService;
         }
 
-        // one price (the personal offer controllers)
         public Task<bool> Execute(CancellationToken cancellationToken, double price, IRaffleTicketsRewardIndication view)
         {
             return Execute(cancellationToken, new[] { price }, view);

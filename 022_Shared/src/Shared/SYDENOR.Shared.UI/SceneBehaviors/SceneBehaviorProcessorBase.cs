@@ -42,7 +42,6 @@ namespace SYDENOR.Common.UI
             return false;
         }
 
-        // A target typed by its behaviour (another version's form, SceneBehaviorProcessor): the behaviour type is the target's.
         public bool TryAttachBehavior<TSceneBehavior>(ISceneBehaviorTarget<TSceneBehavior> target, out TSceneBehavior behavior)
             where TSceneBehavior : ISceneBehavior
         {

@@ -33,8 +33,6 @@ namespace SYDENOR.Common.UI
             Id = GetType().Name;
         }
 
-        // The root as some views hand it (StickyBanner casts its node to AbstractNode): it must be a container, as the
-        // control hangs the scene inside itself and finds its fields under it.
         protected UIControlV3(AbstractNode rootNode, IHierarchicContentManager contentManager)
             : this(rootNode as ContainerNode ?? throw new System.ArgumentException("The root of a UIControlV3 must be a ContainerNode", nameof(rootNode)), contentManager)
         {

@@ -46,7 +46,6 @@ namespace BRITEVEX.Shared.Deeplinking
             _rootEventAggregator.LaunchedFromDeeplink.OnNext(parameters);
         }
 
-        // A link's query parameters, as AppendLink reads them (not queued).
         public Dictionary<string, string> ParseDeeplink(string url)
         {
             return Core.Http.UriUtil.ParseQueryString(url, false);
@@ -57,13 +56,11 @@ namespace BRITEVEX.Shared.Deeplinking
             return dict.TryGetValue(key, out string value) && value == expected;
         }
 
-        // The form without a login mode (ProcessOneConnectDeeplinkCommand's): every link in the queue is handled.
         public Task ProcessLinks(Func<DeeplinkBase, Task<bool>> process)
         {
             return ProcessLinks(process, LoginMode.None);
         }
 
-        // The form other versions call with no login mode (CheckForTriviaDeeplinkCommand passes null): as the form without one.
         public Task ProcessLinks(Func<DeeplinkBase, Task<bool>> process, LoginMode? loginMode)
         {
             return ProcessLinks(process, loginMode ?? LoginMode.None);

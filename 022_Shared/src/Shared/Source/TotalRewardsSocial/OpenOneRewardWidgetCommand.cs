@@ -29,7 +29,6 @@ namespace BRITEVEX.Shared.TotalRewardsSocial {
 		}
 
 		public Task Execute(IControllerBase controller, IViewContext viewContext, string deeplink) {
-			// this version's widget (TrsService.ShowPopup) opens at its start page: the deeplink is only logged
 			if (!string.IsNullOrEmpty(deeplink))
 				Log.Info("OneReward widget opened from deeplink " + deeplink);
 			return Execute(controller, viewContext);

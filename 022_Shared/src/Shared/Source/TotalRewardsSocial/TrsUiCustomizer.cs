@@ -25,7 +25,6 @@ namespace BRITEVEX.Shared.TotalRewardsSocial {
 			}
 		}
 
-		// the V3 personal offer popup (BuyPersonalOfferController), which shows the Trs SDK's tiers (the same numbers)
 		public void Customize(BRITEVEX.Shared.PersonalOffersCommon.View.IBuyPersonalOfferPopup popup, long srPoints) {
 			if (_trsService.Enabled && !IsMaintenance) {
 				popup.ApplyTotalRewardsSocialView((BRITEVEX.Trs.API.Model.Loyalty.LoyaltyStatus)(int)_loyaltyService.SocialStatus, srPoints);

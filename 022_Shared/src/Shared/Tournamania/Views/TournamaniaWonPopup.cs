@@ -71,11 +71,9 @@ namespace BRITEVEX.Shared.Tournamania.Views
         private SYDENOR.Common.SettingProperty<bool> _shareValueHolder;
         private PopupBalanceIndication<SharingPopupResult> _balanceIndicationAnimator;
 
-        // The balance update told with its duration, as the newer popups' animator tells it (TournamaniaWinMonitorController).
         public PopupBalanceIndication<SharingPopupResult> BalanceIndicationAnimator =>
             _balanceIndicationAnimator ?? (_balanceIndicationAnimator = new PopupBalanceIndication<SharingPopupResult>(this));
 
-        // The share box starts as the player left it last and keeps the player's choice when the popup closes.
         public TournamentWonPopup WithShareValueHolder(SYDENOR.Common.SettingProperty<bool> shareValueHolder)
         {
             _shareValueHolder = shareValueHolder;

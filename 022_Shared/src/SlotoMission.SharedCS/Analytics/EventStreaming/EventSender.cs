@@ -26,7 +26,6 @@ namespace BRITEVEX.Analytics.EventStreaming
             _httpClientSource = httpClientSource;
         }
 
-        // IEventSender's form: the events' fields, sent as one batch
         public Task SendEvents(IEnumerable<EventModel> events)
         {
             var data = new List<Dictionary<string, string>>();

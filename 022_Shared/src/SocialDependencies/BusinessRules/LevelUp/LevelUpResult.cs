@@ -6,7 +6,6 @@ namespace BRITEVEX.Shared.LevelUp
 
         CloseAndShare,
 
-        // the level-up popups' names for these two results
         Closed = Close,
         None = Close,
         CollectWithoutShare = Close,

@@ -6,7 +6,6 @@ namespace BRITEVEX.GameNRE.Model
 {
     public class CommonResponse
     {
-        // The same server answer in the API's older model (BRITEVEX.Shared.API.Model.GameNRE), field by field by name.
         public static implicit operator CommonResponse(BRITEVEX.Shared.API.Model.GameNRE.CommonResponse response)
         {
             return response == null ? null : JsonConvert.DeserializeObject<CommonResponse>(JsonConvert.SerializeObject(response));

@@ -22,7 +22,6 @@ namespace BRITEVEX.GameNRE.Model
 
         public BetInfoDto BetInfoDto => _betInfoDto;
 
-        /// <summary>The game features the response brings (the bets a higher max bet opens), when the server sends them.</summary>
         public NreGameFeaturesInfo GameFeaturesInfo { get; private set; }
     }
 
@@ -35,7 +34,6 @@ namespace BRITEVEX.GameNRE.Model
             set { _totalBet = value; }
         }
 
-        /// <summary>The bet the response was played with (id, level, value), and its multiplier.</summary>
         public NreBet Bet { get; set; }
 
         public NreBet Multiplier { get; set; }

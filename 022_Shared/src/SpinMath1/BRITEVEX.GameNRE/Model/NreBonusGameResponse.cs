@@ -4,8 +4,6 @@ namespace BRITEVEX.GameNRE.Model
     {
         public GameResponseDto GameResponseDto => new GameResponseDto();
 
-        // The bonus answer as the machines read it (IGameApi's CommonResponse, the API model of the same server fields):
-        // NreBonusResponseProvider hands it on so, read again from the same JSON.
         public static implicit operator BRITEVEX.Shared.API.Model.GameNRE.CommonResponse(NreBonusGameResponse response)
         {
             if (response == null)

@@ -13,7 +13,6 @@ namespace BRITEVEX.GameNRE.Model
         public int accumulatedFreeSpinAmount;
         public int bonusChoosenRoom;
         public double freeSpinsAmount;
-        // the bonus game's win within the free spins (LoveBoat's end-of-free-spins formula), as the server sends it
         public double freeSpinsBonusWin;
         public double initialFsWinAmount;
         public double initialReSpinWinAmount;
@@ -36,7 +35,7 @@ namespace BRITEVEX.GameNRE.Model
         public bool randomWilds;
         public int increasingFreeSpinMultiplier;
         public NreBet betMultiplier;
-        // the game features of the spin (ResponseTracker): JSON key chosen as the model's other camelCase fields
+        // JSON key chosen
         public NreGameFeaturesInfo gameFeaturesInfo;
         public int minigameId;
         public double minigamePoolSize;
@@ -46,7 +45,6 @@ namespace BRITEVEX.GameNRE.Model
         public int freeSpinModeId;
         public int surpriseType;
         public double randomEventMultiplier;
-        // the coins a random event pays on its own (River Boat's brilliant scatter pay), as the server sends it
         public double randomCoinsWin;
         public NreCollapsedIcon[] previousCollapsedIcons;
         public NreProgressiveState[] progressiveStates;

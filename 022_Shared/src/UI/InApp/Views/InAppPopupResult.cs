@@ -20,10 +20,7 @@ namespace BRITEVEX.Shared.InApp.Views
         /// </summary>
         Action,
 
-        // The name other versions' popups close with.
         Close = Closed,
-
-        // The name the arena's InAppMessageController reads the action result by.
         ActionTriggered = Action,
     }
 }

@@ -55,8 +55,6 @@ namespace SYDENOR.Common.DebugInfo
             }
         }
 
-        // The older debug display's form (DebugLinesManager hands each line the frame's GameTime): the same sampling, the
-        // line updated through UpdateDebugLine(GameTime).
         public virtual void Update(GameTime gameTime)
         {
             if (!Freeze)
@@ -94,7 +92,6 @@ namespace SYDENOR.Common.DebugInfo
         {
         }
 
-        // A line of the float form updated from the GameTime form gets the frame's time in milliseconds.
         protected virtual void UpdateDebugLine(GameTime gameTime)
         {
             UpdateDebugLine((float)gameTime.ElapsedTime.TotalMilliseconds);

@@ -4,7 +4,6 @@ using Core.Storage;
 using XLog;
 using Evtero;
 using Evtero.Storage;
-// using Evtero.Types; (another version's namespace; this file uses nothing from it)
 using Evtero.Utils;
 using Evtero.Zip;
 using Newtonsoft.Json;

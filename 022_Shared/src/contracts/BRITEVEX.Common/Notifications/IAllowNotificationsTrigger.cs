@@ -14,18 +14,9 @@ namespace BRITEVEX.Contracts.Notifications
         OSDialog,
         MegaBonus,
         OnBoardingTutorial,
-
-        // A purchase in the store, as BuyCoinsResultCommand names it.
         PaymentsPurchased = Purchase,
-
-        // The free lotto bonus collected, as LottoBonusFreeController names it.
         AfterLottoFree = LottoBonus,
-
-        // A level up shown in a machine, as LevelUpPopupComponent names it.
         OnLevelUp = Level,
-
-        // The premium lotto bonus over and the lobby shown again, as LottoBonusPremiumController names it (the popup's
-        // lotto bonus page)
         LobbyShown = LottoBonus
     }
 

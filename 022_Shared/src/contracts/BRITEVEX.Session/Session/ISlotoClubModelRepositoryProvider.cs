@@ -17,7 +17,6 @@ namespace BRITEVEX.Contracts.Session
         int SlotoCardsBenefitCardsCount { get; }
         int TotalDaysInClub { get; }
         int[] ClubMachines { get; }
-        // the least total bet that earns club points (SlotoClubBetTooltipController)
         double MinEligibleBet { get; }
     }
 }

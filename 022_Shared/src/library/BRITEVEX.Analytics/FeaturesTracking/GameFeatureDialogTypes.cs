@@ -12,22 +12,15 @@ namespace BRITEVEX.Analytics.FeaturesTracking
 
         CollectiblesReceivedCards = 0,
 
-        // value chosen: no file of the sources gives it (the daily lotto offer, LottoBonusControllerBase)
+        // value chosen
         DailyLotto = 4,
-        // value chosen: no file of the sources gives it (the friend scoreboard's top-win toast, TopWinNotificationController)
+        // value chosen
         TopWinDialog = 5,
-        // value chosen: no file of the sources gives it (the friend scoreboard's passing toast, FriendPassingNotificationController)
+        // value chosen
         FriendPassingDialog = 6,
-
-        // the free lotto's result screen as LottoBonusFreeController names it
         LottoBonus = LottoFreeResultsScreen,
-
-        // the friend scoreboard's toasts as the machines' FriendScoreboardNotificationComponent names them
         Topwin = TopWinDialog,
         FriendPass = FriendPassingDialog,
-
-        // the premium lotto's screens as LottoBonusPremiumController names them: the shuffle, the super ball's result and the
-        // regular result
         GrandGold = LottoPremiumShuffle,
         CollectGrandGold = LottoPremiumSuperResult,
         CollectButtonGrandGold = LottoPremiumRegularResult

@@ -5,12 +5,11 @@ namespace BRITEVEX.Analytics.FeaturesTracking
         LottoBonusPremium = 1,
         MysteryGift = 2,
         Collectibles = 204,
-        // value chosen: no file of the sources gives it (the lotto bonus offers, LottoBonusControllerBase)
+        // value chosen
         SpecialOffer = 205,
-        // value chosen: no file of the sources gives it (the friend scoreboard's toasts, TopWin/FriendPassingNotificationController)
+        // value chosen
         FriendsScoreboardNotification = 206,
-        // value chosen: no file of the sources gives it (the machine's friend scoreboard toasts, logged in the
-        // transaction funnel by FriendScoreboardNotificationComponent)
+        // value chosen
         Bank = 207,
     }
 }

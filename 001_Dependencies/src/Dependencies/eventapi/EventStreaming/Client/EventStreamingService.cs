@@ -38,7 +38,6 @@ namespace EventStreaming
             _conf = conf;
         }
 
-        // Configures and sets how the events go out: in batches of dispatchSize, or every dispatchPeriod.
         public void Configure(EventsConfig conf, int dispatchSize, TimeSpan dispatchPeriod)
         {
             Configure(conf);
@@ -72,7 +71,6 @@ namespace EventStreaming
             SendEvent(e, false);
         }
 
-        // force: the event goes out whatever the sampling percent of its type
         public void SendEvent(ESEventBase e, bool force)
         {
             if (_conf == null)

@@ -36,10 +36,6 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
         private IBalanceProvider _balanceProvider;
         private ReadOnlyCollection<ReelEngine> _reelEngines;
 
-        /// <summary>
-        /// A parser knowing only the containers (series, parallel, loop): the executors come from the
-        /// collections' maps (AddConfExec), each map with the context its executors are initialized with.
-        /// </summary>
         public ConfAnimationParser()
         {
             this._execMapFunc = new Dictionary<string, Func<object, List<IFeatureExecuter>, IFeatureExecuter>>
@@ -50,7 +46,6 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
             };
         }
 
-        /// <summary>Adds (or replaces) executors by their config type; an ExecutorMap also gives its executors' context.</summary>
         public void AddConfExec(Dictionary<string, Func<object, List<IFeatureExecuter>, IFeatureExecuter>> map)
         {
             foreach (var item in map)
@@ -70,7 +65,6 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
             this._animationManager = animationManager;
         }
 
-        /// <summary>The executors by config type, as this parser makes them.</summary>
         internal IReadOnlyDictionary<string, Func<object, List<IFeatureExecuter>, IFeatureExecuter>> ExecutorMap
         {
             get { return _execMapFunc; }

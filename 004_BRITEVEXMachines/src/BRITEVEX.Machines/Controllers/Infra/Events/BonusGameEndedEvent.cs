@@ -7,7 +7,6 @@ namespace BRITEVEX.Machines.Controllers.Events
     {
         public double WinAmount;
 
-        /// <summary>The amount is added to the total win shown (false: it is the total win).</summary>
         public bool IsAdditional;
 
         public WinAmountEvent(double winAmount)
@@ -20,7 +19,6 @@ namespace BRITEVEX.Machines.Controllers.Events
             IsAdditional = isAdditional;
         }
 
-        /// <summary>Whether the total win counts up to the amount (false: it shows at once, as the Fast Cash promotion's cash).</summary>
         public bool Animate = true;
 
         public WinAmountEvent(double winAmount, bool isAdditional = false, bool animate = true) : this(winAmount, isAdditional)
@@ -49,10 +47,8 @@ namespace BRITEVEX.Machines.Controllers.Events
 
         public readonly System.Threading.CancellationToken StopToken;
 
-        /// <summary>The game that ended is a mini game of the machine (false: a bonus game).</summary>
         public readonly bool IsMiniGame;
 
-        /// <summary>A bonus or mini game ended with its last answers; the free spins won are the scatter answer's.</summary>
         public BonusGameEndedEvent(int bonusId, double winAmount, WinType winType, global::BRITEVEX.GameNRE.Model.CommonResponse lastBonusResponse,
             SpinMiniGameWinResponse lastScatterResponse, System.Threading.CancellationToken stopToken, bool isMiniGame)
             : this(winAmount, winType, lastScatterResponse != null ? lastScatterResponse.WinFreeSpinsCount : 0)
@@ -77,7 +73,6 @@ namespace BRITEVEX.Machines.Controllers.Events
             WinType = winType;
         }
 
-        /// <summary>The picker mini game that ended (PickerMinigameSetComponent); 0 where the caller names none.</summary>
         public readonly int MinigameId;
 
         public ScatterMinigameEndedEvent(int minigameId, double winAmount, WinType winType) : this(winAmount, winType)

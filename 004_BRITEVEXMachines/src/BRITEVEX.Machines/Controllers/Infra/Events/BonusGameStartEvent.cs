@@ -15,7 +15,6 @@ namespace BRITEVEX.Machines.Controllers.Events
             IsRestore = isRestore;
         }
 
-        /// <summary>The bonus preloader's context the event starts the bonus with (the newer bonus flow reads it).</summary>
         public readonly BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Component.BonusPreloaderContext PreloaderContext;
 
         public BonusGameStartEvent(BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Component.BonusPreloaderContext preloaderContext, bool isRestore)

@@ -47,13 +47,11 @@ namespace BRITEVEX.Machines.Slots.Components
 
         }
 
-        // how many of the bet's lines are drawn (a machine may draw fewer than it plays, as the ante bet does)
         protected virtual int PrepareLineCount(int lines)
         {
             return lines;
         }
 
-        /// <summary>The lines the renderer draws (a machine with several reel engines picks its engine's).</summary>
         protected virtual List<ColoringLine> GetDrawableLines()
         {
             return GameEnvironment.LineRenderObject.DrawableLines;

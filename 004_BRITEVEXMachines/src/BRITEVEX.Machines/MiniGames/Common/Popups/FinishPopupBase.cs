@@ -16,7 +16,6 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
 		private readonly string _formula;
 		private readonly string _totalWin;
 		private readonly string _scenePath = "bonus/win/scene.object";
-		// Set by the data-driven form only: the older form leaves the share box as its scene has it.
 		private readonly bool? _machinePopupSharingEnabled;
 		private readonly Action<SceneBase> _customInitAction;
 		private readonly bool _hasShare = true;
@@ -32,11 +31,6 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
 			_shareCheckBoxId = shareCheckBoxId;
 		}
 
-		/// <summary>
-		/// The data-driven mini games' form: the share box starts as the player's machine-popup sharing setting
-		/// (and stays hidden, sharing nothing, without share), the scene path is given, and the caller's action
-		/// finishes the popup's setup once its texts are set.
-		/// </summary>
 		public FinishPopupBase(string formula, string totalWin, string[] totalWinIdIds, string[] formulaTextIdIds, bool machinePopupSharingEnabled,
 			WinType winType = WinType.None, string backButtonId = "btn_backToGame", string shareCheckBoxId = "ckx_share",
 			string scenePath = "bonus/win/scene.object", Action<SceneBase> customInitAction = null, bool hasShare = true)
@@ -48,10 +42,6 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
 			_hasShare = hasShare;
 		}
 
-		/// <summary>
-		/// The same with the bonus's win type as the server marks it (the data-driven mini games' BonusDtoBase.WinType):
-		/// a big win of any size shows the big page, a normal win the small one, none keeps the scene's own page.
-		/// </summary>
 		public FinishPopupBase(string formula, string totalWin, string[] totalWinIdIds, string[] formulaTextIdIds, bool machinePopupSharingEnabled,
 			BRITEVEX.Machines.WinType winType, string backButtonId = "btn_backToGame", string shareCheckBoxId = "ckx_share",
 			string scenePath = "bonus/win/scene.object", Action<SceneBase> customInitAction = null, bool hasShare = true)
@@ -109,7 +99,6 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
 				_customInitAction(this);
 		}
 
-		// The page the popup opens on; a popup whose pages stand on another node (FinishPopupPagesNodeFree) finds its own.
 		protected virtual void InitPageState()
 		{
 			switch (_pageState)

@@ -22,7 +22,6 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
 		{
 		}
 
-		/// <summary>The intro popup of the given scene (the data-driven mini games name it in their popup context).</summary>
 		public StartPopupBase(string startButtonId, string scenePath)
 		{
 			_startButtonId = startButtonId;

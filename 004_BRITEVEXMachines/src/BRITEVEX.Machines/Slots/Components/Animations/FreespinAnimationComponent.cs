@@ -60,7 +60,6 @@ namespace BRITEVEX.Machines.Slots.Components.Animations
             return apb.BuildFreeSpinsLineAnimation(response.WinLines, response.ViewReels, GameEnvironment.GameConfig.GiftSpinConfig, GameEnvironment.FreeSpinSoundModel);
         }
 
-        // The stop of the spin that begins the free spins (a regular spin: its config and sounds); multi-engine machines stop each game field.
         protected virtual AbstractIntervalAction CreateMakeRequestToStopBeginFreeSpinAnimation(BaseActionPlanBuilder apb, SpinResponseEx current, SpinResponseEx previous)
         {
             return apb.CheckAnticipationsBehavior(current.ViewReels,

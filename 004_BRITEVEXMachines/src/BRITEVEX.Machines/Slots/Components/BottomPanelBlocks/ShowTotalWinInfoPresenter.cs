@@ -46,13 +46,11 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             _progressAnimator.Animate(value, 500);
         }
 
-        /// <summary>Adds to the total win shown (counted up from what it shows).</summary>
         public void AddTotalWin(double delta)
         {
             SetTotalWin(_totalWin + delta);
         }
 
-        /// <summary>Shows a restored total win at once (free spins recovered with their win so far).</summary>
         public void SetRecoveryTotalWin(double value, bool isFractional = true)
         {
             _totalWin = value;
@@ -61,7 +59,6 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             _infoBlock.SetTotalWin(value, isFractional);
         }
 
-        /// <summary>What the total win shows when the free spins end (their whole win by default).</summary>
         public ShowTotalWinInfoPresenter SetFreeSpinsWinAmountCalculator(System.Func<SpinResponseEx, double> winAmountCalculator)
         {
             _freeSpinsWinAmountCalculator = winAmountCalculator;
@@ -80,10 +77,6 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 
         protected IReelStateProvider ReelStateProvider => _reelStateProvider;
 
-        /// <summary>
-        /// What the panel tells the slot's sync points each time the total win it shows changes (from the value shown
-        /// to the new one): nothing unless a statement is set (a TriggerSlotSyncNotificationStatement publishes it).
-        /// </summary>
         protected SlotSyncStatement SlotSyncNotificationStatement { get; private set; } =
             new global::BRITEVEX.Machines.EventBus.SlotSyncPoints.EmptySlotSyncNotificationStatement<TotalWinUpdatingInfo>();
 
@@ -94,19 +87,15 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             return this;
         }
 
-        /// <summary>The last spin's response (null before the first).</summary>
         protected SpinResponseEx SpinResponse => _spinResponse;
 
-        /// <summary>The animator that counts the shown total win up.</summary>
         protected ProgressAnimator ProgressAnimator => _progressAnimator;
 
-        /// <summary>What the total win shows at the free spins' end for the last response (the calculator set).</summary>
         protected double GetFreeSpinsWinAmount()
         {
             return _freeSpinsWinAmountCalculator(_spinResponse);
         }
 
-        // What a presenter releases beyond the base's subscriptions; the base's own last one is the free spins' end.
         protected virtual void OnDispose()
         {
             _reelStateProvider.EndFreeSpins -= OnEndFreespins;

@@ -35,7 +35,6 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
         public event Action StartAutospins = () => { };
         public event Action StopAutospins = () => { };
         public event Action ImmediatelyStop = () => { };
-        /// <summary>Respins begin: the slot's state turns to a respin one (regular or within free spins).</summary>
         public event Action StartReSpins = () => { };
 
         protected BottomPanelComponentBase(MachinesEventAggregator machinesEventAggregator)
@@ -43,16 +42,10 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
             _machinesEventAggregator = machinesEventAggregator;
         }
 
-        /// <summary>
-        /// The panel whose spin/stop button a click from code goes to (panels that have one say which).
-        /// </summary>
         protected virtual BRITEVEX.Machines.UI.Panels.ISpinStopClickProvider ClickProvider => null;
 
         protected MachinesEventAggregator MachinesEventAggregator => _machinesEventAggregator;
 
-        /// <summary>
-        /// The registered presenters (disposed with the component).
-        /// </summary>
         protected List<IBottomPanelPresenter> Blocks => _blocks;
 
         protected abstract void Show();

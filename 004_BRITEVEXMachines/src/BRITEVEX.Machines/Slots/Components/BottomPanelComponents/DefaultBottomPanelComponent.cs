@@ -44,9 +44,6 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
             _autospinFeature = autospinFeature;
         }
 
-        /// <summary>
-        /// The newer form: a component that makes its own panel and blocks (the default panel is not made).
-        /// </summary>
         protected DefaultBottomPanelComponent(MachinesEventAggregator machinesEventAggregator) :
             base(machinesEventAggregator)
         {

@@ -44,7 +44,6 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
             return (T)ActionPlanBuilder;
         }
 
-        //events of the slot (dispatched down to / bubbled up from the slot's controllers)
         public ISlotEventDispatcher SlotEventDispatcher;
 
         //Anticipation
@@ -63,7 +62,6 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         //config
         public IGameConfig GameConfig;
 
-        //config of each engine of a multi-engine machine; where none is set, every engine plays the machine's one config
         private IList<IGameConfig> _gameConfigs;
         public IList<IGameConfig> GameConfigs
         {
@@ -76,7 +74,6 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
 
         public GameStateMachine<SpinResponseEx> GameStateMachine;
 
-        //the spins' responses (the current one and the one before), as the game state machine's request state holds them
         private IResponseHolder _responseHolder;
         public IResponseHolder ResponseHolder
         {
@@ -86,8 +83,6 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         public SlotStateProvider SlotState;
         public FreeSpinIndicator FreeSpinIndicator;
 
-        //free spins indicators of the newer panels: the one the game counts free spins on (the top panel's, or the
-        //bottom panel's where the machine shows them at the bottom) and the bottom panel's own
         public BRITEVEX.Contracts.Slots.IFreeSpinIndicator PrimaryFreeSpinIndicator;
         public BRITEVEX.Contracts.Slots.IFreeSpinIndicator SecondaryFreeSpinIndicator;
     }

@@ -49,7 +49,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
                 return new SequenceAction(actions);
             }
 
-            // other version's form: waiting for a reel is ReelsEngine's (PeterPan 332 calls it through this class)
             public static AbstractIntervalAction WaitForStopReel(ReelEngine engine, int reelNumber) => global::ReelsEngine.BaseGame.ActionPlans.Spin.WaitForStopReel(engine, reelNumber);
 
             public static AbstractIntervalAction RegularSpinStop(ReelEngine engine, int delay, List<List<int>> viewReels, IReelSoundModel sounds)
@@ -69,7 +68,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
         /// </summary>
         public static class Sounds
         {
-            // other version's forms: the plain sound actions are ReelsEngine's (AmericanEagle 341 calls them through this class)
             public static AbstractIntervalAction Play(BaseSoundSceneObject sound) => global::ReelsEngine.BaseGame.ActionPlans.Sounds.Play(sound);
             public static AbstractIntervalAction Stop(BaseSoundSceneObject sound) => global::ReelsEngine.BaseGame.ActionPlans.Sounds.Stop(sound);
             public static AbstractIntervalAction FadeStop(BaseSoundSceneObject sound) => global::ReelsEngine.BaseGame.ActionPlans.Sounds.FadeStop(sound);
@@ -167,7 +165,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
         /// </summary>
         public static class Line
         {
-            // other version's forms: the plain line actions are ReelsEngine's (AmericanEagle 341 calls them through this class)
             public static AbstractIntervalAction Blink(IReelsLinesObject renderer, float blinkDuration, int iterations) => global::ReelsEngine.BaseGame.ActionPlans.Line.Blink(renderer, blinkDuration, iterations);
             public static AbstractIntervalAction StartAnimationOnIcon(ReelEngine engine, int reelIndex, int lineIndex, FastString animation) => global::ReelsEngine.BaseGame.ActionPlans.Line.StartAnimationOnIcon(engine, reelIndex, lineIndex, animation);
             public static AbstractIntervalAction StopAnimationOnIcon(ReelEngine engine, int reelIndex, int lineIndex, FastString animation = null) => global::ReelsEngine.BaseGame.ActionPlans.Line.StopAnimationOnIcon(engine, reelIndex, lineIndex, animation);

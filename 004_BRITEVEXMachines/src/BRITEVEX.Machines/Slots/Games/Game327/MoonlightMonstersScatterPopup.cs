@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Evtero;
 using Evtero.Scene;
-// using NewMinigameEngine.Components; (another version's namespace, nothing taken from it; declaring it would capture the name Components in NewMinigameEngine)
 using NewMinigameEngine.Helpers;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents;

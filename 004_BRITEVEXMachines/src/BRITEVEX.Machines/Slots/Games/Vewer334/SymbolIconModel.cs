@@ -25,7 +25,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
             CollectSymbols(iconsScene, soundsScene, nameConvention, animationNames);
         }
 
-        /// <summary>The newer models' form (as the multi-engine SymbolIconModelFactory makes it): iconsCount icons from startIndex on.</summary>
         public SymbolIconModel(SceneObject iconsScene, SceneObject soundsScene,
             int iconsCount, IIconNameConvention nameConvention, IList<Symbol> superSymbols,
             string[] animationNames, int startIndex)

@@ -9,9 +9,7 @@ namespace BRITEVEX.Machines.Slots.Info
 		public Type Type;
 		public Type BaseType;
 		public Action<object> InitializeAction;
-		// the newer generation's further services the component is registered as (SlotComponentsBase.SetAliases)
 		public Type[] AliasTypes = System.Type.EmptyTypes;
-		// the component's part of the machine's config (the data-driven slot's json), handed to InitData
 		public Dictionary<string, object> ConfigData;
 
 		public ComponentType(Type type, Type baseType, Action<object> initializeAction)

@@ -60,10 +60,6 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine
             return result;
         }
 
-        /// <summary>
-        /// The same in a machine scene of the older generation (GameEnvironment.RootScene): the icons node hangs in the
-        /// holder through its scene-object host, placed where the start object stands.
-        /// </summary>
         public static IconsSceneObject AppendIconsSceneObject(Evtero.Scene.SceneObject rootScene, Func<int, IconsSceneObject> renderObjFunc, string startNameTemplate, string holderNameTemplate, int index)
         {
             var start = rootScene.BFSearch<Evtero.Scene.SceneObject>(string.Format(startNameTemplate, index));

@@ -5,7 +5,7 @@ using BRITEVEX.Machines.Slots.Components.ExpandingWilds;
 
 namespace BRITEVEX.Machines.Slots.Components.MultiEngine.IconModelFactorys
 {
-    using ExpandingWildsIconModel = BRITEVEX.Machines.Slots.Components.ExpandingWilds.V3.ExpandingWildsIconModel; // the node (V3) model
+    using ExpandingWildsIconModel = BRITEVEX.Machines.Slots.Components.ExpandingWilds.V3.ExpandingWildsIconModel;
     public class ExpandingWildsIconModelFactory : IIconModelFactory
     {
         private readonly IEnumerable<int> _wilds;

@@ -48,7 +48,6 @@ namespace BRITEVEX.Machines.Networking.Providers
             return resp;
         }
 
-        // values and subConfigs come untyped (JSON objects and arrays as the server wrote them)
         private static StartGameConfig ToStartGameConfig(NreStartGameConfig config)
         {
             return new StartGameConfig

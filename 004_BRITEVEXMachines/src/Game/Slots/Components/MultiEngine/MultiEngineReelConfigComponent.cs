@@ -105,7 +105,6 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine
             return DefineSlotParams(index);
         }
 
-        // The first game field's (CollectionsComponent lays its watermarks over the machine's first field).
         internal SlotParams GetSlotParams()
         {
             return DefineSlotParams(_reelconfigInfo.First().GameFieldId);

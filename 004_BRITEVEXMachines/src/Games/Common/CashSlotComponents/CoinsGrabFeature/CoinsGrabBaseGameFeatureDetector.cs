@@ -7,7 +7,6 @@ using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.Features;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
-// using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureStatus; -- namespace in no file of the sources; this class uses none of its types
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.CoinsGrabFeature
 {

@@ -6,7 +6,6 @@ using ReelsEngine.Symbols;
 using BRITEVEX.Machines.Slots.Components;
 using ReelsEngine.ReelsSceneObjects;
 using BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine;
-// using BRITEVEX.Machines.Slots.Game.Common; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Game would capture `Game` in the machines' code)
 using System.Collections.Generic;
 
 namespace BRITEVEX.Machines.Slots.Games.Game338

@@ -10,7 +10,7 @@ using ReelsEngine.Components;
 
 namespace BRITEVEX.Machines.Slots.Games.Game314
 {
-    using Components = ReelsEngine.Components; // inside the namespace: BRITEVEX.Machines.Slots.Components would be found first
+    using Components = ReelsEngine.Components;
     using Sounds = ReelsEngine.BaseGame.ActionPlans.Sounds;
 
     internal class BrewfestFreeSpinProgressPanelAnimator

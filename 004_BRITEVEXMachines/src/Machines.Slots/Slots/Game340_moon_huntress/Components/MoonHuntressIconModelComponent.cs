@@ -2,7 +2,6 @@ using ReelsEngine;
 using Evtero.Scene;
 using BRITEVEX.Machines.Slots.Components;
 
-// using Symbol = BRITEVEX.Machines.Slots.Games.Common.Symbol; (another version's type, the alias is not used)
 
 namespace BRITEVEX.Machines.Slots.Games.Game340
 {

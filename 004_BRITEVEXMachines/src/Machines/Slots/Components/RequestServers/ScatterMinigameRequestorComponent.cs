@@ -24,7 +24,6 @@ namespace BRITEVEX.Machines.Slots.Components
             _machinesExecutionStrategies = machinesExecutionStrategies;
         }
 
-        // selectedIndex 0 for a scatter minigame the player picks nothing in (as Mojo passes; ChiliLoco calls it bare)
         public Task<SpinMiniGameWinResponse> DoRequest(int selectedIndex = 0)
         {
             return Request(selectedIndex, SpinCheat.None);

@@ -19,10 +19,8 @@ using ReelsEngine.BaseGame.StateMachine;
 using ReelsEngine.BaseGame.StateMachine.Transitions;
 using ReelsEngine.Components;
 using ReelsEngine.LineAnimations;
-// using ReelsEngine.ReelEngine; (ReelsEngine.ReelEngine is a class here, nothing taken from it)
 using ReelsEngine.ReelsSceneObjects;
 using ReelsEngine.ReelsSceneObjects.Data;
-// using BRITEVEX.Machines.Environment; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Environment would capture `Environment` in the machines' code)
 using BRITEVEX.Machines.Slots.Components.Configs;
 using BRITEVEX.Machines.Slots.Components.Interfaces;
 

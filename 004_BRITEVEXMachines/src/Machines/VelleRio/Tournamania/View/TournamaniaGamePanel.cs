@@ -635,9 +635,6 @@ namespace BRITEVEX.Machines.Tournamania.View
         #endregion
 
         #region Left side panel
-        // The panel as the newer TournamaniaGameController drives it: a left side panel (ILeftSidePanel, its content the
-        // V3 node that hosts this scene object) that is activated while the game has a contest, shrinks (closes, then
-        // opens again as it was) while the jackpot panel shows, and tells its width with its open state.
 
         private readonly System.Collections.Generic.Dictionary<Action<float>, Action> _widthHandlers = new System.Collections.Generic.Dictionary<Action<float>, Action>();
         private Action<BRITEVEX.LeftSideBar.LeftPanelType> _tabClicked = type => { };
@@ -647,14 +644,12 @@ namespace BRITEVEX.Machines.Tournamania.View
         private bool _wasOpenBeforeShrink;
         private BRITEVEX.LeftSideBar.LeftPanelType _shownButtons = BRITEVEX.LeftSideBar.LeftPanelType.Tournamania;
 
-        /// <summary>Raised when the panel opens or closes (its covered width changes with it).</summary>
         public event Action PanelStateChanged
         {
             add { StateChanged += value; }
             remove { StateChanged -= value; }
         }
 
-        /// <summary>The history button of the end-of-contest panel (HistoryBtn, where the scene has one).</summary>
         public event Action OnHistoryBtnClicked
         {
             add { HookLeftSideButtons(); _historyBtnClicked += value; }
@@ -680,7 +675,6 @@ namespace BRITEVEX.Machines.Tournamania.View
             }
         }
 
-        /// <summary>Raised with the panel's type when its tab (the open button) is clicked.</summary>
         public event Action<BRITEVEX.LeftSideBar.LeftPanelType> TabClicked
         {
             add { HookLeftSideButtons(); _tabClicked += value; }
@@ -693,13 +687,11 @@ namespace BRITEVEX.Machines.Tournamania.View
 
         public event Func<BRITEVEX.LeftSideBar.ShowMeModel, System.Threading.Tasks.Task> ShowMeRequested;
 
-        /// <summary>The panel's root model (where the controller places it on the screen).</summary>
         public SceneObjectModel TransformModel
         {
             get { return Model; }
         }
 
-        /// <summary>The player's own icon on the tube.</summary>
         public TournamaniaOnTubeIcon MyIconHandler
         {
             get { return _myIconHandler; }
@@ -730,15 +722,11 @@ namespace BRITEVEX.Machines.Tournamania.View
             get { return !IsOpen; }
         }
 
-        /// <summary>The side buttons shown beside the panel (its own tab, the snake and ladder one...).</summary>
         public BRITEVEX.LeftSideBar.LeftPanelType ShownButtons
         {
             get { return _shownButtons; }
         }
 
-        /// <summary>
-        /// While the jackpot panel shows, the panel closes; when it goes, the panel opens again if it was open.
-        /// </summary>
         public bool Shrink
         {
             get { return _isShrunk; }
@@ -762,14 +750,12 @@ namespace BRITEVEX.Machines.Tournamania.View
             }
         }
 
-        /// <summary>The game has a contest: the panel shows.</summary>
         public void Activate()
         {
             Hidden = false;
             Activated();
         }
 
-        /// <summary>The game has no contest: the panel closes and hides.</summary>
         public void Deactivate()
         {
             IsOpen = false;
@@ -811,7 +797,6 @@ namespace BRITEVEX.Machines.Tournamania.View
             ShowButton(BRITEVEX.LeftSideBar.LeftPanelType.SnakeAndLadder);
         }
 
-        /// <summary>The contest is over: the ace indication (AceIndication, where the scene has one) goes.</summary>
         public void StopAceIndication()
         {
             var aceIndication = _sceneObject.FindById<SceneObject>(FastString.Make("AceIndication"));

@@ -74,8 +74,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.SlotState
             return new PositionOnReelsEngineDto(GetPositionOnReelsInfos(reelEngine), goldenHolder);
         }
 
-        // The older scenes' root (a scene object): the holder is found through its scene objects and the V3 nodes they
-        // host; a holder that is a scene object gives its V3 canvas, which stands at its place.
         protected PositionOnReelsEngineDto CollectPositionsOnReels(Evtero.Scene.SceneObject scene, ReelEngine reelEngine, string iconsHolderId)
         {
             var holder = scene.BfSearch<ContainerNode>(iconsHolderId) ?? (ContainerNode)scene.BfSearch<Evtero.Scene.SceneObject>(iconsHolderId);

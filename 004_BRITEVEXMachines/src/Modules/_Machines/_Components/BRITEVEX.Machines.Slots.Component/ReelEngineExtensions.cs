@@ -5,7 +5,6 @@ using ReelsEngine;
 using ReelsEngine.Components;
 using ReelsEngine.ReelsSceneObjects;
 using BRITEVEX.Machines.Networking.Model;
-// using BRITEVEX.Machines.Slots.Game.Common; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Game would capture `Game` in the machines' code)
 
 using BRITEVEX.Shared.API.Model.GameNRE;
 

@@ -14,7 +14,6 @@ namespace BRITEVEX.Machines.Slots.Games.Game326
     using Components;
     using Components.MiniGame;
     using Components.MultiLine;
-    // using Components.ProgressBar; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Components.ProgressBar would capture `ProgressBar` in the machines' code)
     using Components.Swarm;
     using Components.ProgressPanel;
 

@@ -2,7 +2,6 @@ namespace BRITEVEX.Machines.Slots.Games.Game326
 {
     using Components.BottomPanelBlocks;
     using Components.BottomPanelBlocks.Interfaces;
-    // using Components.ProgressBar; (no file declares it, nothing is taken from it; declaring it would hide the ProgressBar widget from the progress-panel components)
     using UI.Panels.BottomPanelItems;
 
     internal class PagodaBeautiesProgressPanelSkipPresenter : IBottomPanelButtonsPresenter

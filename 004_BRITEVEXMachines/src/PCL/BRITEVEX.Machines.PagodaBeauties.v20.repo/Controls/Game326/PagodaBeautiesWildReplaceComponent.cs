@@ -6,7 +6,6 @@ namespace BRITEVEX.Machines.Slots.Games.Game326
     using Evtero.Entities;
     using Networking.Model;
     using Components;
-    // using Components.ReelEngine; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Components.ReelEngine would capture `ReelEngine` in the machines' code)
 
     internal class PagodaBeautiesWildReplaceComponent : SlotComponentBase
     {

@@ -27,7 +27,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Maps
         private ControlNode _mapBackground;
         private bool _isMapLoaded;
 
-        // The machine's root scene as the slot environment hands it (an older scene object): the node standing for it.
         public MapsResource(int[] allMapIndexes, int coinsCollectionProgressiveIndex, Evtero.Scene.SceneObject rootScene, SceneFactory sceneFactory, bool mapWithTips)
             : this(allMapIndexes, coinsCollectionProgressiveIndex, SceneObjectNode.AsNode(rootScene), sceneFactory, mapWithTips)
         {

@@ -6,12 +6,10 @@ namespace BRITEVEX.Machines.Slots.Games.Game297
 
 	using BRITEVEX.Machines.Networking.Model;
 	using BRITEVEX.Machines.Slots.Components;
-	// using BRITEVEX.Machines.Slots.Networking.Commands; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Networking would capture `Networking` in the machines' code)
 	using BRITEVEX.Shared;
 	using BRITEVEX.Shared.ActionHandling;
 	using BRITEVEX.Shared.Common.Model;
 	using BRITEVEX.Shared.Common.Views.Overlays;
-	// using BRITEVEX.Shared.Core; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Shared.Core would capture `Core` in the machines' code)
 
 	using System;
 

@@ -11,7 +11,6 @@ namespace BRITEVEX.Machines.Slots.Components
 {
 	public class EmotionsGameComponent:SlotComponentBase
 	{
-		// the least win, in total bets, that plays an emotion (other versions' subclasses set it)
 		protected int Multiplier = 4;
 		private readonly Game _game;
 		private readonly BetManager _betManager;
@@ -41,16 +40,11 @@ namespace BRITEVEX.Machines.Slots.Components
 			_emotions = _emotionsRoot.Components.All.OfType<SceneObject>().Select(s => s.Components.All[0] as SoundEffectSceneObject).ToArray();
 		}
 
-		/// <summary>The object holding the emotion sounds (each child holds one).</summary>
 		protected SceneObject EmotionsRoot
 		{
 			get { return _emotionsRoot; }
 		}
 
-		/// <summary>
-		/// Takes the emotions from the object of the given id inside the loaded Path (a scene holding more than the
-		/// emotions, as the slot's sounds scene), where that object stays.
-		/// </summary>
 		protected void InitEmotionsRoot(string rootId)
 		{
 			var resource = ResourceManager.Get<SceneObject>(Path);

@@ -2,7 +2,6 @@ using ReelsEngine;
 using ReelsEngine.BaseGame;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.Animations;
-// using BRITEVEX.Machines.Slots.Controllers.GameComponents; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Controllers would capture `Controllers` in the machines' code)
 using BRITEVEX.Machines.Slots.Model;
 using BRITEVEX.Machines.Slots.Network;
 

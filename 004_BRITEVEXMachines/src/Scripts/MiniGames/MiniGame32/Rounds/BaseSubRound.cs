@@ -209,14 +209,11 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame32.Rounds
 			}
 			return animalsWithoutCollisions;
 		}
-		/// <summary>Puts each animal of the round into its state (a round of one animal: animal_container0).</summary>
 		protected virtual void StartAnimalsWinAnimation(string[] animalsStates)
 		{
 			_animalContainer0.ToState(animalsStates[0]);
 		}
 
-		/// <summary>The states of the round's animals after a lose: the animal stands behind the first losing
-		/// icon, losing ("loose" + pick) when the pick is that icon, else winning there.</summary>
 		protected virtual string[] GetAnimalsStateName(MiniGame32Dto dto)
 		{
 			return GetAnimalsLosePositions(dto).Take(1)

@@ -13,7 +13,7 @@ using XLog;
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Dev
 {
     using ArtEngine = BRITEVEX.Machines.SlotEngine.ArtEngine.Core.ArtEngine;
-    using ConfigLoader = BRITEVEX.Machines.Slots.ConfigLoader; // this version's ArtEngine.Base.ArtEngine.Loader.ConfigLoader: the built one stands in BRITEVEX.Machines.Slots
+    using ConfigLoader = BRITEVEX.Machines.Slots.ConfigLoader;
 
     // NOTE: Dev
     public class AutomationApi

@@ -14,14 +14,12 @@ using Evtero.Utils;
 using BRITEVEX.AnimationActions;
 using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.AnimationPlayer.Contracts;
-using SM.ContributiveBonus.Api; // was BRITEVEX.ContributiveBonus.Api: InitializeType stands in SM.ContributiveBonus.Api
+using SM.ContributiveBonus.Api;
 using BRITEVEX.GameNRE.Model;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Games.Common;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 using BRITEVEX.Machines.Slots.Games.Common.AnimationPlayer;
-// using BRITEVEX.Machines.Slots.Games.Machines.Common.Components; (another version's namespace; the file uses none of it, and declaring it would hide BRITEVEX.Machines for the machines)
-// using BRITEVEX.Machines.Slots.SlotEngine.State; (another version's namespace; the file uses none of it, and declaring it would hide BRITEVEX.Machines.SlotEngine)
 using BRITEVEX.Trs.API;
 using XLog;
 

@@ -94,7 +94,6 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.SkipAnimationComponents
 
 	internal class SkipAnimationEvent : IEvent
 	{
-		// The event holds nothing, so one instance serves every dispatch (as SkipFeatureHandler sends it).
 		public static readonly SkipAnimationEvent Default = new SkipAnimationEvent();
 	}
 }

@@ -17,7 +17,6 @@ namespace BRITEVEX.Machines
 					IsStop = isStop;
 				}
 
-				/// <summary>From the stack description of the other detector's copy (SuperStacks.ResponseSuperStackDetector, BigVideoAction's).</summary>
 				public BigVideoParameters(SuperStacks.SuperStackDescription superStack, bool isStop = false)
 					: this(Copy(superStack), isStop)
 				{

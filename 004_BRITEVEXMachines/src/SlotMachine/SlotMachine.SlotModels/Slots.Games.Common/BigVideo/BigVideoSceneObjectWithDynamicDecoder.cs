@@ -21,7 +21,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 			_resourceManager = resourceManager;
 		}
 
-		// The videos read from a content manager (the older big video objects' AbstractBigVideoSceneObject).
 		protected VideoSceneObjectWithDynamicDecoder(Game game, Evtero.Content.IContentManager contentManager)
 			: base(game)
 		{

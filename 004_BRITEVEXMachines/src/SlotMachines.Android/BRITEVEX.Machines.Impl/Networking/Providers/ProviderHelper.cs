@@ -29,10 +29,6 @@ namespace BRITEVEX.Machines.Networking.Providers
         }
 
 
-        /// <summary>
-        /// The server's view reels (reel by reel, each top to bottom) as the icons of one game field: reel, line,
-        /// position (reel + line * reel count, as the multi-engine switcher numbers a field that fills the view) and icon id.
-        /// </summary>
         public static IReadOnlyList<BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons.ReelLinePositionIconInfo> ConvertViewReels( List<List<int>> viewReels, int gameFieldId )
         {
             var res = new List<BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons.ReelLinePositionIconInfo>();

@@ -54,13 +54,11 @@ namespace BRITEVEX.Machines.Slots.Components
         public SYDENOR.Common.UI.IViewContext GameViewContext;
         public SYDENOR.Common.UI.IViewContext GlobalViewContext;
         public int GameId;
-        public int ResourceId; // the machine's resources' id (the slot controller sets it)
+        public int ResourceId;
         public long ContestId;
         public SlotScenes Scenes;
-        public global::BRITEVEX.Machines.UI.MachinesUIFactory MachinesUIFactory; // the machine's popups (the slot controller sets it)
-        // the machine's scenes: the scene factory the machine's popup factory makes its scenes with
+        public global::BRITEVEX.Machines.UI.MachinesUIFactory MachinesUIFactory;
         public global::ContentSystem.Scenes.SceneFactory SceneFactory => MachinesUIFactory?.SceneFactory;
-        // the stand (offline) mode the machine runs in: off, as the app plays against the server, unless its host sets it
         public global::BRITEVEX.Shared.GameMode.OfflineModeOptions OfflineModeOptions = new global::BRITEVEX.Shared.GameMode.OfflineModeOptions();
 
         #endregion
@@ -105,8 +103,6 @@ namespace BRITEVEX.Machines.Slots.Components
 
         public virtual void Load( IResourceBuilder resourceBuilder ) { }
 
-        // the component's part of the machine's config, as the slot's config hands it; components that read their
-        // settings from it override InitData, the others keep it here as given
         public System.Collections.Generic.Dictionary< string, object > ConfigData { get; private set; }
 
         public virtual void InitData( System.Collections.Generic.Dictionary< string, object > data )

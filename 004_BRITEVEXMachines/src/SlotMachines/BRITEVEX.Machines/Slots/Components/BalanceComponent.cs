@@ -12,10 +12,8 @@ using SYDENOR.Common.Data.Log;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
 
-// using BRITEVEX.Machines.Common.Extensions; (another version's namespace, nothing taken from it; declared, BRITEVEX.Machines.Common would capture `Common` in the machines' code)
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;
-// using BRITEVEX.Machines.Slots.Machines.Common; (same: BRITEVEX.Machines.Slots.Machines would capture `Machines.Slots...` names)
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Common.Model;
@@ -24,7 +22,7 @@ using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.Resources;
 
 using Unit = Evtero.Unit;
-using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor; // the one GenericErrorPopup.WithText takes (SYDENOR.Common.Utils has another)
+using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor;
 
 #endregion
 
@@ -164,7 +162,7 @@ namespace BRITEVEX.Machines.Slots.Components
         [Conditional("DEV_BUILD")]
         private async void ShowMessage(SpinResponseEx current, double delta)
         {
-            if (_uiFactory == null) { ReportBalanceDesync(current, delta); return; } // the newer form
+            if (_uiFactory == null) { ReportBalanceDesync(current, delta); return; }
             await this.CreateAndShowPopup(
                 _loadingOverlayFactory,
                 () => _uiFactory.CreateAndInitialize<GenericErrorPopup>()

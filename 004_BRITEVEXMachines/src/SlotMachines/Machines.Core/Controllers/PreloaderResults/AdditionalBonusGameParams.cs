@@ -6,7 +6,6 @@ namespace BRITEVEX.Machines.Controllers.PreloaderResults
     {
         public SpinResponseEx SpinResponse;
 
-        // The newer bonus preloader's: which bonus of the spin, and what the bonus flow hands the minigame.
         public int BonusId;
         public BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Component.BonusPreloaderContext BonusPreloaderContext;
     }

@@ -8,7 +8,6 @@ namespace BRITEVEX.Machines.Controllers.PreloaderResults
     {
         public MiniGameConfiguration Configuration;
 
-        // The newer strategies' form: the read configuration with its reader; Configuration is the same configuration.
         private MiniGameConfigurationHolder _configurationHolder;
 
         public MiniGameConfigurationHolder ConfigurationHolder
@@ -21,7 +20,6 @@ namespace BRITEVEX.Machines.Controllers.PreloaderResults
             }
         }
 
-        // The newer strategies' form: the bonus's scenes, loaded by the preloader.
         public BRITEVEX.Machines.MiniGames.Infra.MinigameResourceManager XmlMinigameResourceManager;
     }
 }

@@ -6,7 +6,6 @@ namespace BRITEVEX.Machines.Controllers.PreloaderResults
     {
         public MiniGameBaseNewEngine MiniGameInstance;
 
-        // The newer bonus preloader's: which bonus of the spin the minigame plays.
         public int BonusId;
     }
 }

@@ -8,7 +8,6 @@ using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;
 using BRITEVEX.Machines.UI.Popups;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Views.Overlays;
-// using static Evtero.Actions.Actions; (another version's helper class, nothing taken from it)
 using static ReelsEngine.BaseGame.ActionPlans;
 using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
 

@@ -2,7 +2,6 @@ using ReelsEngine.BaseGame;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Animations;
 using Evtero.Actions;
-// using static Evtero.Actions.Actions; (another version's helper class, nothing taken from it)
 
 namespace BRITEVEX.Machines.Slots.Games.Game320
 {

@@ -43,7 +43,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features
     using Slots.Games.Common.AnimationPlayer;
     using Slots.Games.Common.Anticipation;
     using Slots.Games.Common.Features.WinLineCombination;
-    using Slots.Games.Common.Features.WinLineCombination.Contract; // IIconsProvider
+    using Slots.Games.Common.Features.WinLineCombination.Contract;
     using Slots.Games.Common.SlotState.Dto;
     using Slots.Components.MultiEngine;
 

@@ -100,10 +100,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.StickyIcons
 			return 0;
 		}
 
-		// A sticky icon's appearing over a reel cell: the replaced icon's sticky animation there stops, the transform icon
-		// sticks on and plays for its animation's length, then gives way to the sticky icon (which keeps playing).
-		// applyToReel also puts the sticky icon into the stopped reel icon beneath (callers that change the reel icon
-		// themselves, as StickyScatterPromoActionSource, leave it off).
 		public AbstractIntervalAction CreateStickyAnimation(int reel, int line, int transformDrawableIndex, int stickyDrawableIndex,
 			int replacedDrawableIndex, FastString animationName = null, bool applyToReel = false)
 		{

@@ -1,7 +1,5 @@
 using Evtero;
 using ReelsEngine;
-// using ReelsEngine.Entity; (another version's namespace, nothing taken from it; not declared: ReelsEngine.Entity would capture the `Entity` type named in the reels engine's code)
-// using ReelsEngine.Entity.ReelVisualModel.Activator; (same)
 using BRITEVEX.Machines.Slots.Components.Infra;
 
 namespace BRITEVEX.Machines.Slots.Games

@@ -42,7 +42,6 @@ namespace BRITEVEX.Machines.Networking.Model
             return featuresTriggers.Where(trigger => trigger.TriggerType == triggerType);
         }
 
-        // The triggers of a type, whatever their id (ExpandingWildFeatureDataBuilder's form): as ByTriggerType.
         public static IEnumerable<NreFeaturesTrigger> ByTrigger(this IEnumerable<NreFeaturesTrigger> featuresTriggers,
             string triggerType)
         {
@@ -106,8 +105,6 @@ namespace BRITEVEX.Machines.Networking.Model
                         trigger.TriggerId == GetIdByWinType(featuresTrigger)));
         }
 
-        // The older form naming the win type of the triggers to follow: those of this win type, followed to the triggers
-        // they point at.
         public static IEnumerable<NreFeaturesTrigger> GetFeatureTriggerWhereWinTypeIsTriggerType(
             this IEnumerable<NreFeaturesTrigger> featuresTriggers, FeaturesType winType,
             IEnumerable<NreFeaturesTrigger> allFeaturesTriggers, IFeatureTypeConverter typeConverter = null)
@@ -281,7 +278,6 @@ namespace BRITEVEX.Machines.Networking.Model
                                    .SelectMany(trigger => trigger.Values.Select(o => (T)o));
         }
 
-        // The values of all the triggers, whatever their win type (ConstantsFeatureBetComponent reads the feature bet's so).
         public static IEnumerable<T> GetValues<T>(this IEnumerable<NreFeaturesTrigger> featuresTriggers)
         {
             return featuresTriggers.SelectMany(trigger => trigger.Values.Select(o => (T)o));

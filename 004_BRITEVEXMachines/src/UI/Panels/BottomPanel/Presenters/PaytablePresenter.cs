@@ -39,10 +39,6 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             _paytableButton.PaytableClick += OnPaytableClick;
         }
 
-        /// <summary>
-        /// The newer form: a click asks the slot's paytable component to show the paytable (an OpenPayTableEvent
-        /// dispatched to the slot's components) instead of making the popup here.
-        /// </summary>
         public PaytablePresenter(BottomPanelItemFactory factory,
             IPaytableButton paytableButton,
             BottomPanelSounds bottomPanelSounds,

@@ -52,7 +52,6 @@ namespace BRITEVEX.Machines.Controllers
 			_analytics = analytics;
 		}
 
-		/// <summary>The same, with the machine's popup factory, which every slot component is handed (MachinesUIFactory).</summary>
 		public SlotController(ScreenController screenController, Game game, SlotFactory slotFactory,
 			ControllerFactory controllerContext, IOverlayFactory loadingOverlayFactory,
 			BetManager betManager, GameSession gameSession, MachinesViewContext.Factory viewContextFactory,
@@ -79,7 +78,7 @@ namespace BRITEVEX.Machines.Controllers
 		private readonly MachinesUIFactory _machinesUIFactory;
 		public SlotPreloaderResult Params;
 		public int GameId;
-		public GameModel GameInfo; // the machine's game (older Shared.Common model), handed on to the Tournamania panel
+		public GameModel GameInfo;
 		public long ContestId;
 		private TaskCompletionSource<ResultBase> _slotResult;
 		private SlotComponentBase[] _components;
@@ -103,12 +102,12 @@ namespace BRITEVEX.Machines.Controllers
 		private enum CanvasType
 		{
 			// draw order
-			GameWrapper, // behind everything: the side panels around the game (newer versions' SlotScenes.GameWrapperScene)
+			GameWrapper,
 			ReelContainer,
 			Contest,
 			BootomPanel,
 			ContestTopMost,
-			FeatureTopMost, // the features' top layer (newer versions' SlotScenes.FeatureTopMost): above the panels, below the popups
+			FeatureTopMost,
 			Popups
 		}
 
@@ -166,7 +165,7 @@ namespace BRITEVEX.Machines.Controllers
 			{
 				component.Parent = this;
 				component.GameId = Params.GameId;
-				component.ResourceId = Params.GameId; // the older game model's resources are the game's own (as GameModel.From takes them)
+				component.ResourceId = Params.GameId;
 				component.ContestId = Params.ContestId;
 				component.GameViewContext = _gameViewContext;
 				component.GlobalViewContext = ViewContext;

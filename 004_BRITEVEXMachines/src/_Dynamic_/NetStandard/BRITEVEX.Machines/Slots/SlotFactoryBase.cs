@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Evtero;
-// using Evtero.Game.Spins; (Evtero.Game is the game class; the file uses nothing of it)
 using Evtero.Scene;
 using BRITEVEX.Contracts.Slots;
 using BRITEVEX.Games.API.Api;
@@ -143,7 +142,6 @@ namespace BRITEVEX.Machines.Slots
 
 		protected abstract Dictionary<int, Lazy<SlotData>> GetSlots();
 
-		// a slot made after the factory was built (as GetSlots gives them: made on first use); replaces one of the same id
 		protected void AddSlot(int gameId, Lazy<SlotData> slot)
 		{
 			_slots[gameId] = slot;

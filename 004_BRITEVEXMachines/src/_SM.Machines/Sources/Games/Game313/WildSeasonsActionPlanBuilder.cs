@@ -14,7 +14,6 @@ using BRITEVEX.Machines.Resources;
 using BRITEVEX.Machines.Slots.Games.Common;
 using BRITEVEX.Machines.Slots.Games.Common.StickyIcons;
 using BaseWildActionPlanBuilder = BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlanBuilder;
-// using ComponentRemoveMode = Evtero.ComponentRemoveMode; (the global alias in Evtero ComponentNames.cs names the same enum)
 using AbstractState = Evtero.States.AbstractState;
 using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
 

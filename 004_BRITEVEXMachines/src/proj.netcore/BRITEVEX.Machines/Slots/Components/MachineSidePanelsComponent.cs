@@ -22,22 +22,18 @@ using Evtero.Components;
 using Evtero.Content;
 using Evtero.Ext;
 using Evtero.Renderers;
-// using SYDENOR.Common.AspectRatio; (another version's namespace; declaring it would hide the type SYDENOR.Common.Screen.AspectRatio this file names)
 using SYDENOR.Common.Cancellation;
 using SYDENOR.Common.Convenient.Injections.Params;
 using SYDENOR.Common.DynamicConfig;
 using SYDENOR.Common.Navigation;
 using SYDENOR.Common.Threading;
 using SYDENOR.Common.Utils;
-using Evtero.Graphics; // was Evtero.Graphics.Drawables, another version's home of HAlignment/VAlignment (here in Evtero.Graphics)
+using Evtero.Graphics;
 using SYDENOR.Common.GameExceptions;
 using SYDENOR.Common.GameServices.Routing;
 using SYDENOR.Common.Tasking;
 using Evtero.Actions.Interval;
 using SYDENOR.Common.Logging;
-// using BRITEVEX.Analytics.Partners; (another version's namespace, nothing taken from it; no file of the sources declares it)
-// using BRITEVEX.Analytics.Partners.Dto.Fire; (another version's namespace, nothing taken from it; no file of the sources declares it)
-// using BRITEVEX.Analytics.Partners.Singular; (another version's namespace, nothing taken from it; no file of the sources declares it)
 using BRITEVEX.Contracts.Arena;
 using BRITEVEX.EventBusExtensions.Events;
 using Evtero.Actions;

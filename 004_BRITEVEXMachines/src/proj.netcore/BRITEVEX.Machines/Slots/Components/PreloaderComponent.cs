@@ -1,9 +1,6 @@
 using EventBus.Extensions;
-// using Evtero.Games; (no file of the sources declares it; nothing here uses it)
 using Evtero.Scene.V3;
-// using Evtero.Update; (no file of the sources declares it; nothing here uses it)
 using SYDENOR.Common.Utils;
-// using BRITEVEX.Machines.UI.Modals; (no file of the sources declares it; nothing here uses it)
 
 namespace BRITEVEX.Machines.Slots.Components
 {

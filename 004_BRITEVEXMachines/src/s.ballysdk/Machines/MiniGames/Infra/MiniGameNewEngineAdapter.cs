@@ -122,8 +122,6 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 
         private readonly string[] _pathsToLoad;
 
-        // The newer strategies' form: the bonus's scenes come from its content folder (customRoot, else the game's
-        // config folder) through the machines' resource factory; the preloader loads pathsToLoad (Load) beforehand.
         public MinigameResourceManager(MachinesSceneFactory sceneFactory, string[] pathsToLoad, string customRoot = null)
             : this(new ContentResourceManager(sceneFactory.ResourceFactory, customRoot ?? sceneFactory.ResourceFactory.GetConfigFolder()))
         {

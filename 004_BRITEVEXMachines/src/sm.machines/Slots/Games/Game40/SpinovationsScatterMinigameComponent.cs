@@ -15,9 +15,7 @@ using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Resources;
 using BRITEVEX.Machines.Slots.Components;
-// using BRITEVEX.Machines.Slots.Model; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Model would capture `Model` in the machines' code)
 using BRITEVEX.Machines.Slots.ReelsEngineEvtero;
-// using BRITEVEX.Machines.StateMachine.SlotStates; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.StateMachine would capture `StateMachine` in the machines' code)
 using BRITEVEX.Machines.Utils;
 
 namespace BRITEVEX.Machines.Slots.Games.Game40

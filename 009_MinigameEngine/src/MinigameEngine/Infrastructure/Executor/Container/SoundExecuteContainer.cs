@@ -43,7 +43,7 @@ namespace MinigameEngine.Infrastructure.Executor.Container
                 return shared;
             }
 
-            var fileStream = manager.OpenStream(soundName); // read by the decoder while the sound plays
+            var fileStream = manager.OpenStream(soundName);
             {
                 var streamingPlayer = new StreamingPlayer(platform, new OggVorbisDecoder(fileStream), 3);
                 var result = new StreamSoundExecute(streamingPlayer, loop, isInitial)

@@ -16,7 +16,6 @@ namespace MinigameEngine.Infrastructure.Messaging
         Custom,
         Add,
         Remove,
-        // the results the games' rounds send (each names the xml method the round plays for it)
         Animate,
         AnimateTreasureBonus,
         AutoBetArea,

@@ -6,6 +6,6 @@ namespace Evtero.Graphics
         Left,
         Center,
         Right,
-        Near = Left // newer name of Left (the leading edge), UniformGridConfiguration's default
+        Near = Left
     }
 }

@@ -14,7 +14,7 @@ namespace Evtero.Graphics
         LandscapeSensor = (1 << 3) | (1 << 4),
         All = (1 << 0) | (1 << 1) | (1 << 3) | (1 << 4),
 
-        // the names the Unity room's ScreenManager asks for (either way up); value chosen: no file of the sources gives it
+        // value chosen
         Portrait = PortraitSensor,
         Landscape = LandscapeSensor
     }

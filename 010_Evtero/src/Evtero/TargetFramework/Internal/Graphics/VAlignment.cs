@@ -6,6 +6,6 @@ namespace Evtero.Graphics
         Top,
         Center,
         Bottom,
-        Middle = Center // newer name of Center (vertical middle), set by 022's card views
+        Middle = Center
     }
 }

@@ -12,7 +12,6 @@ namespace ReelsEngine.BaseGame.Config
         bool UseAnticipation { get; }
         int[] Directions { get; }
         int AccelerationDuration { get; }
-        /// <summary>How long a stopping icon bounces (decelerates) on the independent icon reels.</summary>
         int BounceDuration { get; }
         
         int SpinStartDelay { get; }

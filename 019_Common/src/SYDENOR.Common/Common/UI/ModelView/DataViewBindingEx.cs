@@ -28,7 +28,6 @@ namespace SYDENOR.Common.UI.ModelView
 			_viewFactory.Add(viewType, () => viewFactoryFunc());
 		}
 
-		/// <summary>Makes count items of the view type ahead, from its registered factory, and keeps them for reuse.</summary>
 		public void PreCacheItem<TViewType>(int count) where TViewType : IScrollItem
 		{
 			var viewType = typeof(TViewType);

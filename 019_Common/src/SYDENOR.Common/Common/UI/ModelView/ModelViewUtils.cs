@@ -20,8 +20,6 @@ namespace SYDENOR.Common.UI.ModelView
 			return table;
 		}
 
-		// The V3 table (TableNode) the newer views scroll in: as wide as the size, a column being the width over the
-		// columns' count (which may be fractional: 3.65 shows a part of the next column), rows fitting their items.
 		public static Evtero.Scene.V3.Widgets.TableNode CreateTableNode(Game game, IDataViewBinding binding, Size size, float columns = 1)
 		{
 			var table = new Evtero.Scene.V3.Widgets.TableNode(game, binding);

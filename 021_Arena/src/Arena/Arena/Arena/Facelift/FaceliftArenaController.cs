@@ -11,7 +11,7 @@ using Core.Core.Utils;
 using Core.Core.Utils.Events;
 using Core.Utils;
 using EventBus;
-using EventBus.Extensions; // PublishSimple/SubscribeSimple stand there
+using EventBus.Extensions;
 using JsonParser;
 using Evtero;
 using Evtero.Components;
@@ -50,7 +50,6 @@ using BRITEVEX.Arena.Panels.Bonus.Coins;
 using BRITEVEX.Arena.Panels.Promotion.Bottom;
 using BRITEVEX.Arena.Panels.Promotion.Top;
 using BRITEVEX.Arena.Panels.TopPanelParts.Events;
-// using BRITEVEX.Arena.Segmentation; (another version's namespace, nothing used from it; not declared: it would capture the relative Segmentation.API of the gift user actions)
 using BRITEVEX.Arena.UiConfigurations.Settings;
 using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.AutofacExtensions.Factories;
@@ -121,12 +120,12 @@ using XLog;
 namespace BRITEVEX.Arena.Arena.Arena.Facelift
 {
     using Game = Evtero.Game;
-    using ICollectiblesService = BRITEVEX.SlotoCards.API.Service.ICollectiblesService; // the one the built CollectiblesService implements
-    using SwitchGameEvent = BRITEVEX.Games.API.Events.SwitchGameEvent; // the one ArenaControllerResults.OpenGameResult takes
-    using GameModel = BRITEVEX.Shared.Common.Model.GameModel; // the games repository's
-    using ArenaRoom = BRITEVEX.Contracts.Arena.ArenaRoom; // the rooms and destinations the arena's games controller, storage and factory take; its results take their own namespace's (cast: same order)
+    using ICollectiblesService = BRITEVEX.SlotoCards.API.Service.ICollectiblesService;
+    using SwitchGameEvent = BRITEVEX.Games.API.Events.SwitchGameEvent;
+    using GameModel = BRITEVEX.Shared.Common.Model.GameModel;
+    using ArenaRoom = BRITEVEX.Contracts.Arena.ArenaRoom;
     using ArenaDestination = BRITEVEX.Contracts.Arena.ArenaDestination;
-    using TournamaniaGenericPopup = BRITEVEX.Machines.Tournamania.View.TournamaniaGenericPopup; // another version's BRITEVEX.Tournamania.View
+    using TournamaniaGenericPopup = BRITEVEX.Machines.Tournamania.View.TournamaniaGenericPopup;
     public abstract class FaceliftArenaController : UIControllerBase, ICommandFactoryAware
     {
         private const string ParentName = "ArenaController";

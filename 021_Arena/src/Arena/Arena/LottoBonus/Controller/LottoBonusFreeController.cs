@@ -12,7 +12,7 @@ using SYDENOR.Common.Utils;
 using SYDENOR.Common.View;
 using BRITEVEX.Arena.Arena.LottoBonus.Animation;
 using BRITEVEX.Arena.Arena.LottoBonus.Model;
-using BRITEVEX.Arena.Arena.LottoBonus.Models; // LottoBonusResult stands there (LottoBonusControllerBase's version)
+using BRITEVEX.Arena.Arena.LottoBonus.Models;
 using BRITEVEX.Arena.Arena.LottoBonus.View;
 using BRITEVEX.Arena.Model;
 using BRITEVEX.Bonuses.API.Contracts;

@@ -20,8 +20,7 @@ namespace BRITEVEX.Arena.Panels.MainMenu
 
         Minimize,
 
-        // a plain menu item (the menu view shows its default icon): TopPanelMenuController gives the fullscreen item this
-        // type outside the fullscreen mode. value chosen: no file of the sources gives it
+        // value chosen
         MenuItem
     }
 }

@@ -29,15 +29,14 @@ namespace BRITEVEX.Arena.UiConfigurations.Settings
         Auctions = 31,
         Dashes = 32,
         Saga = 33,
-        // BadgeIconController's icon. value chosen: no file of the sources gives it
+        // value chosen
         Badge = 34,
-        // BakeryArenaIconHolderController's and ChallengesLobbyIconController's icons.
-        // value chosen: no file of the sources gives it
+        // value chosen
         Bakery = 35,
         Challenges = 36,
-        // RafflesIconController's icon. value chosen: no file of the sources gives it
+        // value chosen
         Raffles = 37,
-        // SlotoTalesIconController's icon. value chosen: no file of the sources gives it
+        // value chosen
         SlotoTales = 38
     }
 }

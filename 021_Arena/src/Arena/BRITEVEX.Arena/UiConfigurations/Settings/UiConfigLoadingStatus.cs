@@ -5,7 +5,6 @@ namespace BRITEVEX.Arena.UiConfigurations.Settings
         NotUsed,
         Remote,
         Embeded,
-        // the name UiSettingsProvider gives settings read from the app's own (embedded) config
         Local = Embeded
     }
 }

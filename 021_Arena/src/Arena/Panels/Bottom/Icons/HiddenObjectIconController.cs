@@ -12,7 +12,6 @@ using SYDENOR.Common.Spinners;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.View;
 using BRITEVEX.Analytics;
-// using BRITEVEX.AutofacExtensions.Lifetime; // unused: no type of it is named here, and in this build Lifetime is the class of scope tags the composition modules name
 using BRITEVEX.Arena.Panels.Bottom.Icons.Views;
 using SYDENOR.Common;
 using BRITEVEX.Arena.Arena.Features.Events;

@@ -11,7 +11,6 @@ using SYDENOR.Common.View;
 using BRITEVEX.Analytics;
 using BRITEVEX.Arena.Panels.Bottom.Icons.Views;
 using BRITEVEX.Arena.UiConfigurations.Settings;
-// using BRITEVEX.AutofacExtensions.Lifetime; // unused: no type of it is named here, and in this build Lifetime is the class of scope tags the composition modules name
 using BRITEVEX.LevelMap.API;
 using UnityEngine.Scripting;
 

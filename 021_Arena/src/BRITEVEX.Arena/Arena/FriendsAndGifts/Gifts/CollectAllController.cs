@@ -22,7 +22,7 @@ using BRITEVEX.Shared.Gifts.Model;
 using BRITEVEX.Shared.Gifts.View;
 using BRITEVEX.Shared.Logging;
 using BRITEVEX.Shared.Resources;
-using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor; // the one GenericErrorPopup.WithText takes (SYDENOR.Common.Utils has another)
+using PopupTextDescriptor = BRITEVEX.Shared.Common.PopupTextDescriptor;
 
 namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 {

@@ -9,9 +9,7 @@ using SYDENOR.Common;
 using SYDENOR.Common.Controllers.Infra;
 using BRITEVEX.Analytics;
 using BRITEVEX.AutofacExtensions.Factories;
-// using BRITEVEX.Boosters.API.Events; -- imported from another version, nothing of it used; no file of the sources declares it
 using BRITEVEX.Boosters.API.Model.Boosters;
-// using BRITEVEX.Boosters.API.Model.Boosters.AfterBattle; -- imported from another version, nothing of it used; no file of the sources declares it
 using BRITEVEX.Boosters.API.Service;
 using BRITEVEX.Contracts.Settings;
 using BRITEVEX.Contracts.UserInfo;

@@ -6,13 +6,10 @@ using SYDENOR.Common;
 using SYDENOR.Common.Screen;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Analytics;
-// using BRITEVEX.LevelRush.API.Events; -- imported from another version, nothing of it used; no file of the sources declares it
 using BRITEVEX.LevelRush.API.Model;
 using BRITEVEX.Promotions.Contracts.View;
 using BRITEVEX.Shared.Common.Model;
-// using BRITEVEX.Machines.Shared.Events; -- nothing of it used; declaring it would hide BRITEVEX.Shared from the `Shared.X` names of BRITEVEX.* code
 using BRITEVEX.Promotions.Model;
-// using BRITEVEX.Promotions.Indications.LevelRush; -- imported from another version, nothing of it used; no file of the sources declares it
 using SM.Segmentation.API;
 
 namespace BRITEVEX.Arena.Panels.Promotion.Top

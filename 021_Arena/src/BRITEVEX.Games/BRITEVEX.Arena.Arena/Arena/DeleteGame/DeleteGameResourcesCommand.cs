@@ -5,7 +5,6 @@ using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Logging;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.View;
-// using SlotFactory.Common.AssetProvider; (another version's namespace, nothing used from it; declaring a global SlotFactory namespace would hide the SlotFactory class)
 using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.Games.API.Model;
 using BRITEVEX.RemoteResourcesExtensions;

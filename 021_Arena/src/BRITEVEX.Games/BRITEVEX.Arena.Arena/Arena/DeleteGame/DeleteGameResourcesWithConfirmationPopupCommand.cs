@@ -4,7 +4,6 @@ using Core;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Logging;
 using SYDENOR.Common.View;
-// using SlotFactory.Common.AssetProvider; (another version's namespace, nothing used from it; declaring a global SlotFactory namespace would hide the SlotFactory class)
 using BRITEVEX.Arena.Arena.Arena.Commands;
 using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.Contracts.UserInfo;

@@ -145,7 +145,6 @@ namespace BRITEVEX.Arena.Panels.Tooltips
 			this.HidePiggyTooltip();
 		}
 
-		// The level's last digit as a number, as TopPanelXpIndicationTooltipsController hands it
 		public void ShowLevelBlastTooltip(bool withSharing, string multiplier, int level)
 		{
 			ShowLevelBlastTooltip(withSharing, multiplier, level.ToString());
@@ -278,9 +277,6 @@ namespace BRITEVEX.Arena.Panels.Tooltips
 			this.AddTouchHook();
 		}	
 
-		// The BoostMe tooltip of the level boom booster (TopPanelBoostMeTooltipsController): the next level's reward with the booster
-		// bought, the plain reward it beats, and the booster's second multiplier under the "booster gives you more" title. Its state
-		// is named as the scene's other level-boom states (our reading: no scene of the sources names it).
 		public void ShowBoostMeLevelBoomTooltip(double boostedReward, double reward, double secondMultiplier)
 		{
 			this.LevelXpTooltipsContainer_BoostMeLevelBoomShow();

@@ -14,11 +14,8 @@ using static SYDENOR.Common.Utils.TaskResultNode.TaskNodeResultKeyNames;
 
 namespace BRITEVEX.Arena.Load.Extenders
 {
-    // the session's login mode (IGameSession.LoginMode)
     using LoginMode = BRITEVEX.Contracts.Session.LoginMode;
-    // the request's answer-less error (Core's older name)
     using NoResponseException = global::ApiCommunication.Exceptions.NoResponseException;
-    // the result key names come before the imported namespaces' types: GamesRepository is a key and a type
     using static SYDENOR.Common.Utils.TaskResultNode.TaskNodeResultKeyNames;
 
     public class CreateGameRepositoryExtender : TaskResultNodeBase

@@ -18,7 +18,6 @@ using static SYDENOR.Common.Utils.TaskResultNode.TaskNodeResultKeyNames;
 
 namespace BRITEVEX.Arena.Load.Extenders
 {
-    // the result key names come before the imported namespaces' types: SegmentationProfile and GamesRepository are keys and types
     using static SYDENOR.Common.Utils.TaskResultNode.TaskNodeResultKeyNames;
 
     public partial class CreateJackpotExtender : TaskResultNodeBase

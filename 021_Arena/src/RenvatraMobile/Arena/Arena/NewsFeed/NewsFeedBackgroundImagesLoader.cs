@@ -9,7 +9,6 @@ using SYDENOR.Common.Env;
 using SYDENOR.Common.Logging;
 using BRITEVEX.InApp.API.Common;
 using BRITEVEX.InApp.API.Model;
-// using BRITEVEX.NewsFeed.API.Contracts; (another version's home of INewsFeedBackgroundImagesLoader: it stands in SM.NewsFeed.API.Contracts)
 using SM.NewsFeed.API.Contracts;
 using XLog;
 

@@ -3,14 +3,9 @@ using Autofac;
 using Evtero.Scene.V3;
 using SYDENOR.Common.Chat;
 using SYDENOR.Common.Screen;
-// using BRITEVEX.Arena.Identification; (another version's namespace: nothing of it is used here)
-// using BRITEVEX.Arena.Machines; (another version's namespace: nothing of it is used here)
 using BRITEVEX.Arena.Splash;
 using BRITEVEX.Arena.Splash.Dynamic;
-// using BRITEVEX.Arena.Stats; (another version's namespace: nothing of it is used here)
 using BRITEVEX.AutofacExtensions;
-// using BRITEVEX.Shared.Mobile; (another version's namespace: nothing of it is used here)
-// using BRITEVEX.Shared.SlotoClub.InitSequence; (another version's namespace: nothing of it is used here)
 using ContentSystem.Scenes;
 using SceneFactory = ContentSystem.Scenes.SceneFactory;
 using SYDENOR.Common.UI;
@@ -18,9 +13,7 @@ using System.Collections.Generic;
 using Evtero.Utils;
 using Evtero.Ext;
 using BRITEVEX.Arena.Game;
-// using BRITEVEX.Arena.Version; (another version's namespace: nothing of it is used here)
 using BRITEVEX.CommonViews.Overlays;
-// using BRITEVEX.Shared.FirstStart; (another version's namespace: nothing of it is used here)
 
 namespace BRITEVEX.Arena.GameMode
 {

@@ -17,11 +17,9 @@ using SYDENOR.Common.Settings;
 using SYDENOR.Common.UI;
 using BRITEVEX.Arena.Login;
 using BRITEVEX.Arena.Splash;
-// using BRITEVEX.Arena.Version; (declared nowhere; declaring it would hide the name Version in BRITEVEX.Arena code; nothing of it used)
 using BRITEVEX.Contracts.Arena;
 using BRITEVEX.Machines.Load;
 using BRITEVEX.Shared.FirstStart;
-// using BRITEVEX.Shared.Loading; (declared nowhere; declaring it would hide the name Loading in BRITEVEX.Shared code; nothing of it used)
 using GamePackageNameFormatter = BRITEVEX.Machines.Load.GamePackageNameFormatter;
 
 namespace BRITEVEX.Arena.GameMode

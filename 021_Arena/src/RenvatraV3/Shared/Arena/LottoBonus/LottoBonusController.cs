@@ -13,7 +13,7 @@ using BRITEVEX.Shared.API.Bonus;
 using BRITEVEX.Shared.API.Infra;
 using BRITEVEX.Shared.Assets;
 using BRITEVEX.Shared.Common;
-using BRITEVEX.Shared.Panels; // was BRITEVEX.Shared.Common.Chips: no file of the sources has that namespace
+using BRITEVEX.Shared.Panels;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Common.Views;
 using BRITEVEX.Shared.Common.Views.Overlays;

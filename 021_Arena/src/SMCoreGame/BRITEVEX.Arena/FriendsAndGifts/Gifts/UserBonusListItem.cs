@@ -8,8 +8,6 @@ using Evtero.SceneV2.Widgets;
 using Evtero.Ext;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.ModelView;
-// using BRITEVEX.Arena.Facebook.Contracts; (another version's namespace, nothing taken from it; declared, BRITEVEX.Arena.Facebook would capture `Facebook.*` names in BRITEVEX.Arena code)
-// using BRITEVEX.Arena.GameScenes; (another version's namespace, nothing taken from it)
 
 #endregion
 

@@ -28,10 +28,8 @@ using BRITEVEX.Arena.Arena.Arena.Commands;
 using BRITEVEX.Arena.Panels.ComponentManager;
 using BRITEVEX.Arena.Panels.MainMenu;
 using BRITEVEX.Arena.Panels.Repository;
-// using BRITEVEX.Arena.Panels.Repository.Model; (another version's namespace: nothing of it is used here)
 using BRITEVEX.Arena.Panels.TopPanelParts;
 using BRITEVEX.Arena.Panels.TopPanelParts.Experience;
-// using BRITEVEX.Arena.Panels.TopPanelParts.Premium; (another version's namespace: nothing of it is used here)
 using BRITEVEX.Arena.Panels.TopPanelParts.SlotoClub;
 using BRITEVEX.Arena.Panels.Tooltips;
 using BRITEVEX.Arena.Panels.UI.Facelift;
@@ -42,7 +40,6 @@ using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.CommonViews.Items;
 using BRITEVEX.FeatureOffer.Controller;
-// using BRITEVEX.Navigation.Events; (another version's namespace: nothing of it is used here)
 using BRITEVEX.Payments.API.Contracts.Command;
 using BRITEVEX.PersonalOffers.API;
 using SM.Segmentation.API;
@@ -51,18 +48,16 @@ using BRITEVEX.Shared.Notifications.Controller;
 using BRITEVEX.Shared.Notifications.View;
 using BRITEVEX.Shared.PersonalOffers.Controller;
 using BRITEVEX.Shared.SlotoClub.UI.Interfaces;
-// using BRITEVEX.Shared.StoreBonus.Controller.Indicator; (another version's namespace: nothing of it is used here)
 using BRITEVEX.Shared.StoreBonus.Events;
-using SM.StaticAssetsLoadingSettings; // another version wrote BRITEVEX.StaticAssetsLoadingSettings: IInnerCircleAvailableSettings stands in SM.StaticAssetsLoadingSettings
+using SM.StaticAssetsLoadingSettings;
 using BRITEVEX.TextResources;
 using SYDENOR.Common.Algorithm;
-// using BRITEVEX.TextResources.Layout; (another version's namespace: nothing of it is used here)
 using XLog;
 using Evtero.Scene.V3;
 
 namespace BRITEVEX.Arena.Panels
 {
-    using Payments = BRITEVEX.Payments; // Payments.API.Model below is BRITEVEX.Payments', not BRITEVEX.Arena.Payments'
+    using Payments = BRITEVEX.Payments;
 
     public class FaceliftTopPanelController : ControllerBase
     {

@@ -11,8 +11,7 @@ namespace BRITEVEX.Shared.Payments.Service
 
         public readonly TimeSpan PaymentUnrecoverableTimeout;
 
-        // PaymentVerifier: the timeout of its update-transaction calls, and how many times (and how far apart) it asks again
-        // for a transaction still IN_PROCESS. Keys and defaults chosen: no file of the sources gives them.
+        // keys and defaults chosen
         public readonly TimeSpan HttpTimeout = TimeSpan.FromSeconds(30);
 
         public readonly int InProcessRetryCount = 3;

@@ -27,7 +27,6 @@ namespace SYDENOR.Common.UI.ModelView
 
         public WrappedListModel(T[] dataList, int itemsPerRow) : this(dataList.ToList(), itemsPerRow) { }
 
-        // One item a row: a vertical list (the payment page template's benefits scroll).
         public WrappedListModel(List<T> dataList) : this(dataList, 1) { }
 
         public override int RowsCount

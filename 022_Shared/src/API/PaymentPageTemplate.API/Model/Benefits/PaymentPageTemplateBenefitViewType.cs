@@ -6,7 +6,6 @@ namespace PaymentPageTemplate.API.Model.Benefits
 		Big,
 		Middle,
 		Small,
-		// the lobby's personal offer poster (PersonalOfferPosterBenefitBox) shows its benefits small
 		PersonalOffer = Small
 	}
 }

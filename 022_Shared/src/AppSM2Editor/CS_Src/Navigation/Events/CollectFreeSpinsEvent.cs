@@ -6,7 +6,6 @@ namespace BRITEVEX.Shared.Navigation.Events
     {
         public readonly int FreeSpinsAmount;
 
-        // Whether the free spins are shown in a popup when they run (the arena runs them without one).
         public readonly bool WithPopup;
 
         public CollectFreeSpinsEvent(int freeSpinsAmount)

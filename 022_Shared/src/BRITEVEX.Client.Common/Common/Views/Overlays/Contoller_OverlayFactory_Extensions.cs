@@ -22,8 +22,6 @@ namespace BRITEVEX.Shared
             return @this.CreateAndShowPopup( @this.OverlayFactory, func, viewContext, showingBehaviour );
         }
 
-        // A V3 popup (PopupV3, an IContentViewWithResult) from a controller of this generation, as SlotoClubArenaController
-        // shows its error popup: the overlay stands while the popup is created, then the popup is shown modal.
         public static async Task<OperationResult<TResult>> CreateAndShowPopup<TResult, TController, TScene>( this TController @this,
             System.Func<IContentViewWithResult<TResult, TScene>> func, IViewContext viewContext = null )
             where TController : ControllerBase, IOverlayFactoryAware

@@ -34,7 +34,6 @@ namespace BRITEVEX.Shared.Machines.Cleaner
             _analytics.LogEvent(_analytics.CreateEventBuilder(DeleteMachineEvents.DeleteMachineEndEvent(_deletedMachinesCount)).ApplyFunnel("delete_machine").Build());
         }
 
-        // The older games model (GamesRepository.All), read as the newer one.
         public void RunCleaner(BRITEVEX.Shared.Common.Model.GameModel[] games)
         {
             RunCleaner(games.Select(GameModel.From).ToArray());

@@ -10,7 +10,6 @@ using BRITEVEX.Shared.Promotion.GameMania;
 
 namespace BRITEVEX.Shared.Machines.Logic
 {
-    // GameSession.PromotionsUpdated hands the session's older repository (PromotionsRepository.2.cs answers by the newer GamePromotion)
     using PromotionsRepository = BRITEVEX.Shared.Common.Model.PromotionsRepository;
 
     public class GamesUpdatesCenter : IDisposable

@@ -10,16 +10,13 @@ namespace BRITEVEX.Shared.API.Model.Game
         RandomFreeSpins = 5,
         ConfigFromDevice = 6,
         SurpiseBonus = 7,
-        // the config cheat that keeps its config (SYDENOR.Common.Model.Game.SpinCheat.ConfigInfinity, which the machines'
-        // ConfigInfinityCheatEvent sets): value chosen: no file of the sources gives it
+        // value chosen
         ConfigInfinity = 8,
         Default = None,
         CustomCheat = ConfigFromDevice,
-        // the surprise bonus as the cheat panel's SpecificCheatConfigs.AddSurpiseBonus sends it (a bonus game line on the
-        // bottom line); value chosen: no file of the sources gives it, so it is the member it pairs with
+        // value chosen
         BottomLineBonusGameLine = SurpiseBonus,
-        // the cheat panel's view reels layouts (CustomCheatFileManager): sent as a reels config cheat, so it is the member
-        // it pairs with (value chosen: no file of the sources gives it)
+        // value chosen
         CustomSlotViewReelsLayouts = Config,
     }
 }

@@ -39,7 +39,7 @@ namespace BRITEVEX.Shared.API.Model.LuckySpin
         TrsMegaBonus = 34,
         StampCardBonus = 35,
         MgapBonus = 36,
-        // tournament entries the arena's bottom panel counts; value chosen: no file of the sources gives it
+        // value chosen
         SpecialTournamentEntry = 37,
         FullScreenSpecialTournamentEntry = 38
     }

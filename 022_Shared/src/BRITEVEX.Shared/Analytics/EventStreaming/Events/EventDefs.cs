@@ -1308,7 +1308,6 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
     /// <param name="userAction">user action</param>
     public class MgapUserActionEvent : EventBase
     {
-        // The user's actions on the lucky spin popup (BuyLuckySpinController); the event carries the name.
         public enum UserActions
         {
             Allow,

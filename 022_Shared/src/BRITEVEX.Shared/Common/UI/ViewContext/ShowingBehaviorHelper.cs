@@ -118,8 +118,6 @@ namespace SYDENOR.Common.UI.ViewContext
             return showingBehavior;
         }
         
-        /// <summary>The behaviour named by its factory (ShowingBehaviors&lt;T&gt;.DefaultShowingBehavior, as PaymentPageGiftAfterPurchaseControllerSm
-        /// passes it): a new one made and its fade configured.</summary>
         public static GenericShowingBehavior<TScene> ConfigureFade<TScene>(Func<GenericShowingBehavior<TScene>> showingBehavior, Action<FadeSettings> configureAction)
             where TScene : AbstractNode
         {

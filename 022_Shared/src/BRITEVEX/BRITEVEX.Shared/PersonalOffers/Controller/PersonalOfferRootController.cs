@@ -26,7 +26,7 @@ using XLog;
 
 namespace BRITEVEX.Shared.PersonalOffers.Controller
 {
-    using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFactory; // the imported one, not BRITEVEX.Shared's
+    using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFactory;
 
     public class PersonalOfferRootController : ControllerBase
     {

@@ -55,17 +55,13 @@ namespace BRITEVEX.Shared.Navigation.Controller
         public bool IsFreeSpinsMode;
         public GameIconViewModel Game;
         public GameLaunchSource LaunchSource;
-        // the id of the place the launch came from (a banner's, a mission's), as LaunchGameCommand hands it on
         public string LaunchSourceAdditionalId;
 
-        // the id of the launch's source as another version sets it (OpenGameUserAction: the in-app message's id): the
-        // same as LaunchSourceAdditionalId, kept there as text
         public long LaunchSourceId
         {
             get { long id; return long.TryParse(LaunchSourceAdditionalId, out id) ? id : 0; }
             set { LaunchSourceAdditionalId = value.ToString(); }
         }
-        // the origin of the launch (LaunchMachineParams.OriginId), as LaunchGameEventBusCommand hands it on
         public string OriginId;
 
         public GameLaunchController(RenvatraAnalytics analytics, UIFactory uiFactory, GamerSettings gamerSettings, IRemoteResourceManager<int, RemoteResource> remoteResourceManager,
@@ -420,7 +416,6 @@ namespace BRITEVEX.Shared.Navigation.Controller
             Complete(Unit.Nothing);
         }
 
-        // The lobby's newer icon (when the game came from one) is the machine AutoLaunchGameController launches once downloaded.
         private void RaiseMachineLoadingStarts()
         {
             if (Game.GamesIcon != null)

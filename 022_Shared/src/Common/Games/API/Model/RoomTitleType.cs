@@ -6,7 +6,6 @@ namespace BRITEVEX.Games.API.Model
         Favorites,
         SlotoClassic,
         SlotoClub,
-        // ArenaModelBuilder's name for the classic room's title
         ClassicSlot = SlotoClassic
     }
 }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace BRITEVEX.Shared.Settings
 {
-    using BonusType = BRITEVEX.Shared.API.Bonus.BonusType; // the bonus kinds; BRITEVEX.Bonuses.API.Models holds none
+    using BonusType = BRITEVEX.Shared.API.Bonus.BonusType;
     public class BonusSharingSettings
     {
         private readonly UserSettingsProvider _provider;

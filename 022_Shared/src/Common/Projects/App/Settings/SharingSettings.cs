@@ -6,7 +6,6 @@ using BRITEVEX.Shared.Common.Model;
 
 namespace BRITEVEX.Shared.Settings
 {
-    // GameSession.LoginMode is the session model's own
     using LoginMode = BRITEVEX.Shared.Common.Model.LoginMode;
 
     public class SharingSettings

@@ -23,12 +23,12 @@ namespace BRITEVEX.Social.Facebook
             _facebook.DialogClosed -= OnDialogClosed;
         }
 
-        private async void OnDialogClosed() // the built IFacebook's dialog events are Actions
+        private async void OnDialogClosed()
         {
             await DialogClosed.Fire();
         }
 
-        private async void OnDialogOpening() // the built IFacebook's dialog events are Actions
+        private async void OnDialogOpening()
         {
             await DialogOpening.Fire();
         }

@@ -58,9 +58,6 @@ namespace BRITEVEX.Games.API.Model
 		private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Shared.Common.Model.GameIconViewModel, GameIconViewModel> _fromOlderIcon =
 			new System.Runtime.CompilerServices.ConditionalWeakTable<BRITEVEX.Shared.Common.Model.GameIconViewModel, GameIconViewModel>();
 
-		// The older icon model (BRITEVEX.Shared.Common.Model: what the older GameIconViewModelBuilder makes, as
-		// ContestModelBuilder's games) handed to newer code: one newer icon an older one, over GameModel.From; a click or
-		// long tap on the older icon reaches the newer icon's listeners.
 		public static implicit operator GameIconViewModel(BRITEVEX.Shared.Common.Model.GameIconViewModel icon)
 		{
 			if (icon == null)

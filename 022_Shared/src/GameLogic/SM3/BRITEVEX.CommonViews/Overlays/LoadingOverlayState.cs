@@ -5,7 +5,6 @@ namespace BRITEVEX.CommonViews.Overlays
         Regular,
         InnerCircle,
 
-        // the newer SegmentedOverlayFactory names the two states so
         DefaultRock = Regular,
         DisabledIC = InnerCircle,
     }

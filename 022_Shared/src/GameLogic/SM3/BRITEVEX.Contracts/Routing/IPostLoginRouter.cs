@@ -14,8 +14,7 @@ namespace BRITEVEX.Contracts.Routing
     {
         DeepLinkToMachine,
         OnBoardingDirectToMachine,
-        // the priority DeepLinkToMachineRouter gives itself: after the others (the strategy asks routers in ascending order).
-        // value chosen: no file of the sources gives it
+        // value chosen
         Low = 2
     }
 
@@ -24,10 +23,8 @@ namespace BRITEVEX.Contracts.Routing
         Default = 0,
         Lobby = PostLoginRoutingTarget.Default,
         Slot,
-        // the name DeepLinkToMachineRouter gives the slot target
         Machine = Slot,
-        // a router's answer that it routes nowhere, so PostLoginRoutingStrategy asks the next one.
-        // value chosen: no file of the sources gives it
+        // value chosen
         ContentGatheringTab = 2
     }
 }

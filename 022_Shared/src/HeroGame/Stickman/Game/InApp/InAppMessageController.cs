@@ -35,7 +35,6 @@ using LogManager = XLog.LogManager;
 
 namespace BRITEVEX.Shared.InApp
 {
-    // this file's names are the SYDENOR V3 factories and the in-app API's events (BRITEVEX.Shared holds older ones of the same names)
     using global::EventBus.Request.Subscribe;
     using UIFactory = SYDENOR.Common.View.UIFactory;
     using IUIFactoryAware = SYDENOR.Common.View.IUIFactoryAware;
@@ -104,8 +103,6 @@ namespace BRITEVEX.Shared.InApp
             _game.Resumed += GameOnResumed;
         }
 
-        // The older form (the slot's in-app controller): the event bus as its publisher (the registered bus service), and no
-        // user info, so no first-level welcome flow.
         protected InAppMessageController(Evtero.Game game, UIFactory uiFactory, IOverlayFactory overlayFactory,
             IInAppApiService inAppApiService, WebImageLoader webImageLoader, BRITEVEX.Analytics.RenvatraAnalytics analytics,
             InAppsProvider inAppsProvider, InAppsSettings inAppsSettings, ICommandFactory commandFactory, InAppExpirationMonitor inAppExpirationMonitor,

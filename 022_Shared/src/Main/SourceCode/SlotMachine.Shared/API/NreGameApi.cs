@@ -22,7 +22,6 @@ namespace BRITEVEX.Shared.API
 
         private static readonly RpcAddress StartGameRpc = new RpcAddress(ServerCommunicator.Main, "json/plugin/startGame");
         private static readonly RpcAddress ProcessBetRpc = new RpcAddress(ServerCommunicator.Main, "json/plugin/processBetAction");
-        // The machine's features route, named as the later api's json/plugin/availableTotalBets is (no file names it).
         private static readonly RpcAddress AvailableGameFeaturesRpc = new RpcAddress(ServerCommunicator.Main, "json/plugin/availableGameFeatures");
 
         public NreGameApi(ApiRequestManager apiRequestManager, GameSession gameSession) : base(apiRequestManager)
@@ -193,10 +192,6 @@ namespace BRITEVEX.Shared.API
 
         private static readonly System.Net.Http.HttpClient StubHttpClient = new System.Net.Http.HttpClient();
 
-        /// <summary>
-        /// A recorded game response read from a full url (the stage's response stubs the game mode plays back): fetched
-        /// uncached, as the later api does, and read as the NRE model.
-        /// </summary>
         public async Task<T> GetResponseAsync<T>(string url) where T : BRITEVEX.GameNRE.Model.IGameResponse
         {
             using (var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, url))

@@ -1,7 +1,7 @@
 namespace BRITEVEX.Shared.Gifts
 {
     using API.Model.Gifts;
-    using BRITEVEX.Contracts.Balance; // IBalanceProvider (inside BRITEVEX.Shared, "Contracts." would be BRITEVEX.Shared.Contracts)
+    using BRITEVEX.Contracts.Balance;
 
     public class CouponCollector : ICouponCollector
     {

@@ -1,6 +1,6 @@
 namespace BRITEVEX.Shared.GlobalAppParams
 {
-    using BRITEVEX.Contracts.Settings; // IGlobalAppParams (inside BRITEVEX.Shared, "Contracts." would be BRITEVEX.Shared.Contracts)
+    using BRITEVEX.Contracts.Settings;
 
     public class WebJapanGlobalAppParams : IGlobalAppParams
     {

@@ -6,7 +6,7 @@ using SYDENOR.Common.Model;
 
 namespace BRITEVEX.Payments.API.Model.TransactionStatus.V3
 {
-    public class TransactionStatusModelV3 : ITransactionStatusModelV3, ITransactionStatusModel // TransactionStatusModelBuilder.BuildV3 hands it on as the common model
+    public class TransactionStatusModelV3 : ITransactionStatusModelV3, ITransactionStatusModel
     {
         private readonly string _status;
         private readonly string _message;

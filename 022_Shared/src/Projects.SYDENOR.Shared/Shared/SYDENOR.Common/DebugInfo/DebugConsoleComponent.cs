@@ -33,7 +33,6 @@ namespace SYDENOR.Common
             _contentNode = contentProvider.Get(_settings.ContentPath);
         }
 
-        // The form the bootstrapper registers: the font's folder as an owned content manager (released with the console), and the font's path.
         public DebugConsoleComponent(Game game, SYDENOR.Common.DebugInfo.IDebugDisplay debugDisplay,
             SYDENOR.Common.Resources.OwnedResource<Evtero.Content.IHierarchicContentManager> contentManager, string fontPath)
             : base(game)

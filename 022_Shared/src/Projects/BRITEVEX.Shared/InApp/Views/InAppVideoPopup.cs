@@ -216,7 +216,6 @@ namespace BRITEVEX.Shared.InApp.Views
       _stopToken = stopToken;
     }
 
-    // A player was handed, or the stream's video is decoding or decoded without failure.
     public bool IsVideoReady
     {
       get
@@ -262,7 +261,6 @@ namespace BRITEVEX.Shared.InApp.Views
       SetData(player, IsCloseOnTap);
     }
 
-    // The video's bytes, kept so that a replay (Reset) reads them again from the start.
     private class BufferedVideoStreamProvider : BRITEVEX.VideoPlayer.Provider.IVideoStreamProvider
     {
       private readonly byte[] _video;

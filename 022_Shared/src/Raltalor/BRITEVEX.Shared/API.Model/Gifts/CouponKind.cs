@@ -99,7 +99,6 @@ namespace BRITEVEX.Shared.API.Model.Gifts
             return Id.GetHashCode();
         }
 
-        // A gift's coupon type against a kind, as GiftsIconController compares its collected gifts: the same server id.
         public static bool operator ==(CouponType type, CouponKind kind)
         {
             return !ReferenceEquals(kind, null) && (int)type == kind.Id;

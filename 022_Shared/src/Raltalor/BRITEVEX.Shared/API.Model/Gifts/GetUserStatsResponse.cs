@@ -11,7 +11,6 @@ namespace BRITEVEX.Shared.API.Model.Gifts
         public UserStatsSettings userSettings;
         public CouponGroupDailyStatus[] dailyStats;
 
-        // The friends sent a gift today, of every group and kind, as the arena's gifts popup reads the stats.
         public static implicit operator string[](GetUserStatsResponse stats)
         {
             if (stats == null || stats.dailyStats == null) return null;

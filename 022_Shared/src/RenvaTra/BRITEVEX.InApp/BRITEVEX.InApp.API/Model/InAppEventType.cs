@@ -14,10 +14,7 @@ namespace BRITEVEX.InApp.API.Model
 
         StartGame,
 
-        // In a machine (pulled with the game id as the event's value); the server's numbers are not in the sources.
         Slot = 6,
-
-        // Forced in a machine even while the user spins.
         EnterAmount = 7,
 
         DailyDashLucy = 18,
@@ -33,7 +30,6 @@ namespace BRITEVEX.InApp.API.Model
 
         BeforePremiumLottoBonus = 25,
 
-        // LottoBonusPremiumController's name for the same trigger (its RequestBeforePremiumLottoBonusInApps pulls it)
         LottoBonusWon = BeforePremiumLottoBonus,
 
         AfterNewsFeed = 26,

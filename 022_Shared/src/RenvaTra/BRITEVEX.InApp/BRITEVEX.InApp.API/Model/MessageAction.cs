@@ -153,17 +153,11 @@ namespace BRITEVEX.InApp.API.Model
         /// This is same as InapStore action - buton id == "tid:" + template Id
         /// </summary>
         OpenPersonalOfferByTemplateId = 83,
-
-        // the names the lobby banners' poster provider and controller give (another version's)
         MachineOpen = OpenMachine,
         MessagePersonalOffer = PersonalOffer,
         CallPersonalOffer = PersonalOffer,
-
-        // the names the gifts user actions give (OpenCollectGiftsUserAction, OpenSendGiftsUserAction; another version's)
         CollectGifts = OpenCollectGifts,
         SendGifts = OpenSendGifts,
-
-        // the names other versions' user actions give the same server actions (each the member it pairs with)
         OpenReferralInviteOverlay = ShareReferralInvitationLink,
         BannerUpdateSlot = UpdateRenvatraVersion,
         ClanArena = OpenClanArena,
@@ -182,21 +176,19 @@ namespace BRITEVEX.InApp.API.Model
         OpenTRSBenefitTable = OpenTrsBenefit,
         FriendsSocialLogin = InviteFriends,
 
-        // a poll poster, shown until the user has voted. value chosen: no file of the sources gives it
+        // value chosen
         Poll = 84,
 
-        // a poster hidden while XHunt hides the payment. value chosen: no file of the sources gives it
+        // value chosen
         HidePayment = 85,
-        // a thank-you message (ShowThankYouPopupAction). value chosen: no file of the sources gives it
+        // value chosen
         ThankYou = 86,
-        // a message opening the bakery's main screen (OpenBakeryAction). value chosen: no file of the sources gives it
+        // value chosen
         OpenBakery = 87,
-        // messages opening the Sloto arena on its home, points leaderboard and race leaderboard (OpenSlotoArenaUserAction).
-        // values chosen: no file of the sources gives them
+        // values chosen
         OpenSlotoArena = 88,
         OpenSlotoArenaPointsLeaderboard = 89,
         OpenSlotoArenaRaceLeaderboard = 90,
-        // the names other versions' user actions give the same server actions (each the member it pairs with)
         BlastOffer = OpenBlastOffer,
         HoHintsOffer = OpenHoHintsOffer,
         OpenSecondCurrency = OpenSecondCurrencyOffer,
@@ -209,11 +201,8 @@ namespace BRITEVEX.InApp.API.Model
         BuyCoins = OpenBuyCoins,
         LaunchMachine = OpenMachine,
         OpenInnerCircle = OpenInnerCircleBenefits,
-        // a message opening the trivia show (OpenTriviaUserAction). value chosen: no file of the sources gives it
+        // value chosen
         ARENA_MESSAGE_2_3_OPEN_TRIVIA = 91,
-        // the names other versions' user actions give the same server actions (each the member it pairs with):
-        // RefreshSegmentsUserAction, ShowChoosePromoUserAction, OpenWOSUserAction, OpenAceMachineUserAction,
-        // OpenAlbumAction (the album and its ace game), OpenClanChallengesArenaAction
         RefreshFeatureByInApp = RefreshSegments,
         ShowChoosePromo = ChooseYourPromo,
         OPEN_WOS = OpenWheelOfStarsV2,
@@ -221,12 +210,10 @@ namespace BRITEVEX.InApp.API.Model
         CollectiblesOpenAlbum = OpenCollectiblesAlbum,
         AlbumAceLaunch = OpenCollectiblesAce,
         OpenClanChallengePopup = OpenClanChallengesArena,
-        // messages opening XHunt on its story onboarding, quest editor and challenge (OpenXHuntAction).
-        // values chosen: no file of the sources gives them
+        // values chosen
         OpenXHuntQuestStory = 92,
         OpenXHuntQuestEditor = 93,
         OpenXHuntQuestChallenge = 94,
-        // the name another version's OpenRafflesUserAction gives the same server action
         Raffles = OpenRaffles
     }
 }

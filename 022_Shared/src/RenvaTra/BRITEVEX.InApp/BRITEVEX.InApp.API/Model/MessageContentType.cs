@@ -25,9 +25,6 @@ namespace BRITEVEX.InApp.API.Model
         ImageWithBundle,
 
         AlbumRestart,
-
-        // the name another version gives a message whose content type the server did not give (NewsFeedBackgroundImagesLoader
-        // loads its asset from its url): here that is None, which UserMessageModelConverter clarifies from the url
         Unknown = None
     }
 }

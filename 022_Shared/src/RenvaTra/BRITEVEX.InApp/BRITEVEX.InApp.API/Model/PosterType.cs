@@ -8,11 +8,8 @@ namespace BRITEVEX.InApp.API.Model
     {
         Poster = 0,
         FeaturedGame = 1,
-
-        // the names PosterModel gives the two kinds: a game's banner, an in-app message's poster
         Game = FeaturedGame,
         InApp = Poster,
-        // the kind StickyBanner takes taps on (as the older LobbyBanner did with Poster): an in-app message's poster
         BannerClicked = Poster
     }
 }

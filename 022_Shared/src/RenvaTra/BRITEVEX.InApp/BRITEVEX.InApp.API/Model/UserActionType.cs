@@ -15,8 +15,6 @@ namespace BRITEVEX.InApp.API.Model
         PauseAutoScroll,
 
         ResumeAutoScroll,
-
-        // the name another version's bottom panel in-app icon (BottomPanelInAppIconController) gives the user's click on it
         Click = Action
     }
 }

@@ -7,8 +7,6 @@ namespace BRITEVEX.Jackpot.API.Model
         Eligible,
 
         NonEligible,
-
-        // The older name (CashLinkJackpotComponent's check); same member.
         NotEligiable = NonEligible
     }
 }

@@ -65,12 +65,10 @@ namespace BRITEVEX.LeftSideBar
     public enum LeftPanelType
     {
         Nothing           = 0,
-        // the name LeftPanelController gives it
         None              = Nothing,
         Tournamania       = 0x00000001,
         SnakeAndLadder    = 0x00000002,
         OnBoardingProgress = 0x000000008,
-        // the name the machines' on-boarding side panel (OnBoardingSidePanelActivator, its view) gives it
         ONBOARDING        = OnBoardingProgress,
         BlastGame         = 0x00000010,
         HiddenObjects     = 0x00000020,

@@ -12,7 +12,7 @@ namespace BRITEVEX.Shared
         [Obsolete("Use EventBusTopics.Gifts, EventBusEvents.ShareGift")]
         public static async void Share(this ControllerBase @this, SharingBase sharing, ICommandFactory commandFactory)
         {
-            await commandFactory.Get<ShareGiftCommand>().Execute(@this, sharing); // the built command takes the controller (its ViewContext shows the guest's registration popup)
+            await commandFactory.Get<ShareGiftCommand>().Execute(@this, sharing);
         }
     }
 }

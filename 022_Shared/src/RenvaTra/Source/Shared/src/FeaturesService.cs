@@ -4,8 +4,8 @@ using Core.Utils;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Contracts.Segments;
 using BRITEVEX.Shared.API;
-using BRITEVEX.Shared.API.Model; // FeatureDto
-using BRITEVEX.Shared.API.Model.Lobby; // GameFeature (the lobby's, as ILobbyApi.GetFeatures takes it)
+using BRITEVEX.Shared.API.Model;
+using BRITEVEX.Shared.API.Model.Lobby;
 
 namespace BRITEVEX.Shared
 {

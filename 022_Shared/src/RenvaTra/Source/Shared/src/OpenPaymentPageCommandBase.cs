@@ -85,7 +85,6 @@ namespace BRITEVEX.Shared
             }
         }
 
-        // IOpenPaymentPageCommand's form: a controller seen by its interface, and no location (an unknown place).
         Task<PaymentPageResult> IOpenPaymentPageCommand.Execute(IControllerBase controller, TransactionSourceType source,
             PaymentPageTabs startTab, string inAppId)
         {

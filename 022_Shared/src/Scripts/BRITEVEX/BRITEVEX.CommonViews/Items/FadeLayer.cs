@@ -20,8 +20,7 @@ namespace BRITEVEX.CommonViews.Items
         private readonly Animator _fadeAnimator;
         private CancellationTokenSource _cancellation;
 
-        // The side menu's fade: over the container's children of the default draw order (value chosen: no file of the
-        // sources gives it)
+        // value chosen
         public FadeLayer(Game game, ContainerNode container) : this(game, container, 0)
         {
         }

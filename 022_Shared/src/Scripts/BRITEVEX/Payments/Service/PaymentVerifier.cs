@@ -18,7 +18,6 @@ using SYDENOR.Common.Utils;
 using EventBus;
 using BRITEVEX.Payments.API.Model.TransactionStatus.V3;
 using PaymentMethod = BRITEVEX.Payments.API.Model.PaymentMethod;
-// using BRITEVEX.Shared.InAppPurchases.NetStandard.Extensions; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Shared.InAppPurchases would capture `InAppPurchases` in BuyMachineUnlockController)
 
 namespace BRITEVEX.Shared.Payments.Service
 {

@@ -19,14 +19,12 @@ namespace BRITEVEX.Shared.API
             OpenMachine = 10,
             OpenTournaments = 14,
             Boosters = 16,
-            // The names the arena's InAppMessageController (another version) gives the same actions.
             OpenShop = OpenBuyCoins,
             OpenUrl = OpenLink,
             OpenInviteFriends = InviteFriends,
             OpenTournamania = OpenTournaments,
             OpenCoupon = CollectCoupon,
-            // A message whose image is a page of its own (a tap does not close it), and the store opened on its packs tab.
-            // value chosen: no file of the sources gives it
+            // value chosen
             OpenAdditionalPage = 20,
             OpenLightitoPacks = 21
         }
@@ -37,8 +35,7 @@ namespace BRITEVEX.Shared.API
             Notification = 1,
             Promotional = 2,
             Forced = 3,
-            // The arena's InAppMessageController (another version) shows its messages in three passes: pictures, gifts
-            // (first run only), the rest. Pairing chosen: no file of the sources gives it.
+            // pairing chosen
             Pic = Notification,
             Other = Promotional,
             Gift = Forced

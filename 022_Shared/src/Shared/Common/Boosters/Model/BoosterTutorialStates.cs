@@ -7,12 +7,11 @@ namespace BRITEVEX.Shared.Boosters.Models
         SecondStepShown,
         Shown,
 
-        // the names BoostersTutorialService gives the same states: none shown yet, first step on, all shown
         Empty = NotShown,
         ShowFirstStep = FirstStepShown,
         Completed = Shown,
 
-        // the player skipped the tutorial (the service takes it as completed). value chosen: no file of the sources gives it
+        // value chosen
         Skip = 4,
     }
 }

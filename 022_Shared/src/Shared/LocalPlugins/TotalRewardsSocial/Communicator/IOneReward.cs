@@ -26,7 +26,6 @@ namespace BRITEVEX.Shared.TotalRewardsSocial.Communicator
 
         Double StatusPoints { get; }
 
-        /// <summary>The status points the program gave for the player's last level-up (LevelUpModelBuilder shows them).</summary>
         Double LevelUpStatusPoints { get; }
     }
 }

@@ -10,7 +10,7 @@ namespace BRITEVEX.Shared.Notifications
 
         BoosterTakeAdvantage,
 
-        // the star dice hourly bonus's push (SessionTrackingService); value chosen: no file of the sources gives it
+        // value chosen
         CollectStarDiceBonusNow
     }
 }

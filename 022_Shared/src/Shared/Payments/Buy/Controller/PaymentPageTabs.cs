@@ -5,10 +5,8 @@ namespace BRITEVEX.Shared.Payments.Controller
         Coins,
         
         Boosters,
-        // The store opened on its first tab, as OpenGiftPageCommand names it.
         All = Coins,
-        // The packs tab the arena's InAppMessageController opens when GameFeature.LightitoPacks is on.
-        // value chosen: no file of the sources gives it
+        // value chosen
         Packs = 2
     }
 }

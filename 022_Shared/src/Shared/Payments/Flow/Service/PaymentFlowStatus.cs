@@ -14,8 +14,7 @@ namespace BRITEVEX.Shared.Payments.Service
 
         CreateTransactionFailed = 5,
         TransactionFailed = CreateTransactionFailed,
-        // Names of BuyBreakPiggyBankFromPanelController: payments the device does not allow, and a purchase that did not go
-        // through (this flow reports that as Failed, so NotCompleted takes a free value). value chosen: no file of the sources gives it
+        // value chosen
         PaymentsRestricted = RestrictedByClient,
         NotCompleted = 6,
     }

@@ -20,7 +20,7 @@ namespace BRITEVEX.Shared.Payments.Service
         LevelBlast = 9,
 
         WhiteWedgeBonanza = 10,
-        // Names of the top panel's purchase recovery. value chosen: no file of the sources gives it
+        // value chosen
         BonanzaBonus = WhiteWedgeBonanza,
         LevelBlastBonus = LevelBlast,
 

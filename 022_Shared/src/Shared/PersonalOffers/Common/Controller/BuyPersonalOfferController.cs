@@ -46,7 +46,7 @@ using BRITEVEX.ExtraBenefitsBox.Api.Events;
 
 namespace BRITEVEX.Shared.PersonalOffersCommon.Controller
 {
-    using CrossoutPo = BRITEVEX.Shared.PersonalOffers.CrossoutPo; // the one PoEvents takes
+    using CrossoutPo = BRITEVEX.Shared.PersonalOffers.CrossoutPo;
 
     public class BuyPersonalOfferController : ControllerWithResultBase<double>
     {

@@ -27,8 +27,6 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
             _iconProvider = iconProvider;
         }
 
-        // The newer lobby (FaceliftArenaPanel) hands its arena model (games, banners, playlists, separators) and the newer
-        // icon provider: its games are read through the older icons made from them, its other items go to the binding as they are.
         public GamesModel(Game game, BRITEVEX.Games.API.Model.ArenaIconViewModel[,] arenaIcons, BRITEVEX.Games.API.GameIcon.IGameIconProvider iconProvider)
         {
             _game = game;
@@ -40,14 +38,12 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
                     _games[i, j] = arenaIcons[i, j] as BRITEVEX.Games.API.Model.GameIconViewModel;
         }
 
-        // Refreshes the table's items once the model is in the game loop (before that OnAddedToGameLoop does it).
         public void SafeInvalidate()
         {
             if (_readyTask.Task.IsCompleted)
                 Invalidate();
         }
 
-        // The panel is going: icons still loading no longer refresh the table.
         public void SetCancelSpriteLoading()
         {
             _cancelSpriteLoading = true;

@@ -4,7 +4,6 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
     {
     }
 
-    // An item of the newer lobby's arena model too (ArenaModelBuilder, FaceliftArenaPanel put separators among the icons).
     public class PageSeparatorData : BRITEVEX.Games.API.Model.ArenaIconViewModel
     {
         public int SeparatorWidth;
@@ -16,7 +15,6 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
             SeparatorWidth = separatorWidth;
         }
 
-        // The newer lobby's separators (EmptyPageSeparatorData, FaceliftPageSeparatorData) take their width from the table.
         public PageSeparatorData(bool newGameIndicator) : this(0, newGameIndicator)
         {
         }

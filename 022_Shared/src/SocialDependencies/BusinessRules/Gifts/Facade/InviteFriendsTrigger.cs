@@ -7,11 +7,7 @@ namespace BRITEVEX.Shared.Gifts
         CloseTournamaniaEndedPopup,
 
         CollectSpecialBonus,
-
-        // The special bonus's trigger as the arena's BonusController names it.
         BonusCollected = CollectSpecialBonus,
-
-        // OpenGiftPageCommand's trigger when the gifts popup closed with nothing collected.
         None = CloseGiftCollectPopup
     }
 }

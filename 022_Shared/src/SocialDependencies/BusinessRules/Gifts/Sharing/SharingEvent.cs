@@ -16,7 +16,7 @@ namespace BRITEVEX.Shared.Gifts.Model.Sharings
 
         MegaBonus = 5,
 
-        MegabonusSharing = MegaBonus, // name MegaBonusSharing uses
+        MegabonusSharing = MegaBonus,
 
         MiniBonusGame = 6,
 
@@ -48,7 +48,7 @@ namespace BRITEVEX.Shared.Gifts.Model.Sharings
 
         MysteryGiftSharing = 30,
 
-        FriendScoreboardTopWinSharing = 31, // value chosen: no file of the sources gives it (the gap between 30 and 32)
+        FriendScoreboardTopWinSharing = 31, // value chosen
 
         CollectiblesReceiveSharing = 32,
 
@@ -56,12 +56,12 @@ namespace BRITEVEX.Shared.Gifts.Model.Sharings
 
         CollectiblesFinishAlbumSharing = 34,
 
-        // the sharing of a mini game won after a purchase; value chosen: no file of the sources gives it
+        // value chosen
         MiniGameAfterPurchaseSharing = 35,
 
-        // a sharing no server event stands for (StarDiceBonusSharing); value chosen: no file of the sources gives it
+        // value chosen
         Undefined = 0,
 
-        CollectiblesAskSharing = 36 // value chosen: no file of the sources gives it (next free after the collectibles' sharings; CollectiblesAskCardSharing)
+        CollectiblesAskSharing = 36 // value chosen
     }
 }

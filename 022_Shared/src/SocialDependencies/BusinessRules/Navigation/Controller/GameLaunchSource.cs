@@ -15,7 +15,6 @@ namespace BRITEVEX.Shared.Navigation.Controller
         InAppMessage,
 
         LobbyBanner,
-        // A machine launched from the arena's machine panel (ArenaController), the lobby itself.
         ArenaPanel = Lobby
     }
 }

@@ -5,8 +5,6 @@ namespace BRITEVEX.Shared.Tournamania.Views
         Close,
 
         CloseAndShare,
-
-        // The names the machines' scatter and free-spins popups give: closed with sharing asked, or closed plainly.
         Share = CloseAndShare,
         Ok = Close,
         Cancel = Close,
@@ -18,10 +16,8 @@ namespace BRITEVEX.Shared.Tournamania.Views
         NoShow = Close,
         ShareResult = CloseAndShare,
         ShareClick = CloseAndShare,
-        // WitchyWins' scatter game popup: closed with sharing asked, or closed plainly.
         Yes = CloseAndShare,
         No = Close,
-        // TournamaniaWinMonitorController: the won prize claimed with its share box checked (the win is then shared).
         Claim = CloseAndShare
     }
 }

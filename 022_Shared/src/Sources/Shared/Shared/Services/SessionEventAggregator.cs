@@ -40,7 +40,6 @@ namespace BRITEVEX.Shared
 		public readonly ISubject<Tuple<LoyaltyStatus, LoyaltyStatus>> StatusChanged = new Subject<Tuple<LoyaltyStatus, LoyaltyStatus>>();
 		public readonly IObservable<Tuple<LoyaltyStatus, LoyaltyStatus>> StatusChangedReplay;
 
-		// A machine's download started from its lobby icon (GameLaunchController); AutoLaunchGameController launches it once downloaded.
 		public readonly Core.Events.EventSource<BRITEVEX.Games.API.Model.GameIconViewModel> MachineLoadingStarts = new Core.Events.EventSource<BRITEVEX.Games.API.Model.GameIconViewModel>();
 		
 	    #endregion

@@ -1,8 +1,7 @@
 using System;
-// using Evtero.Effect; (another version's namespace: nothing used here comes from it)
 using Evtero.Scene.V3;
 using SYDENOR.Common.Controllers.Infra;
-using BRITEVEX.Contracts.Common; // IControllerComponent
+using BRITEVEX.Contracts.Common;
 
 namespace BRITEVEX.Contracts.Arena
 {

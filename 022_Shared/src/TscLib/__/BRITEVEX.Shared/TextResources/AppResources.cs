@@ -268,7 +268,6 @@ namespace BRITEVEX.TextResources
         public static string StarDice_XTodayField { get; } = "StarDice_XToday";
 
         public static string StarDice_XToday => TranslateString(StarDice_XTodayField);
-        // the star dice bonus screen's win line (StarDiceBonusScene: the total amount won)
         public static string StarDice_WinTxtField { get; } = "StarDice_WinTxt";
 
         public static string StarDice_WinTxt => TranslateString(StarDice_WinTxtField);

@@ -14,7 +14,6 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
             _uiFactory = uiFactory;
         }
 
-        // The V3 machines' form (their custom factories fall back on it): the same scenes read as V3 popups.
         public DefaultMegaWinPopupFactory(SYDENOR.Common.View.UIFactory uiFactory)
         {
             _uiFactoryV3 = uiFactory;

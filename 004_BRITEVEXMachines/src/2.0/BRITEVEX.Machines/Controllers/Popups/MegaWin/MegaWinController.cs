@@ -31,7 +31,6 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
         public double Amount;
         public WinType WinType;
         public IMegaWinPopupFactory PopupFactory;
-        // The machine the win is on (the shared mega win names it) and the spin's sharing tokens: a big-win token offers sharing.
         public int GameId;
         public BRITEVEX.GameSharing.API.Model.ShareTokenProvider ShareTokens;
 
@@ -128,7 +127,6 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
 
             if (createPopupFunc != null)
             {
-                // A V3 machine's factory hands its popup through a host of the older type: the V3 popup is shown.
                 var created = createPopupFunc();
                 var host = created as BRITEVEX.Machines.UI.Popups.MegaWin.V3.MegaWinPopupHost;
                 if (host != null)
@@ -137,7 +135,6 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
                     return;
                 }
 
-                // The popup made to look is the one shown under the loading overlay (createFunc).
                 var createFunc = new Func<Popup<MegaWinResult>>(delegate
                     {
                         var popup = created ?? createPopupFunc();
@@ -151,7 +148,6 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
                     });
 
                 var result = await this.CreateAndShowPopup(_loadingOverlayFactory, createFunc);
-                // A show cancelled before the popup was taken never disposes it.
                 if (created != null)
                 {
                     created.Dispose();
@@ -171,7 +167,6 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
                 !string.IsNullOrEmpty(ShareTokens.GetShareTokenForEvent(BRITEVEX.Sharing.API.Model.SharingEvent.BigWin));
         }
 
-        // The V3 popup counts the win up as the older one does and is shown over the same loading overlay.
         private async Task ShowPopupV3(BRITEVEX.Machines.UI.Popups.MegaWin.V3.MegaWinPopupBase popup, double amount)
         {
             var taken = false;
@@ -189,7 +184,6 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
                 },
                 ViewContext);
 
-            // A show cancelled before the popup was taken never disposes it.
             if (!taken)
             {
                 popup.Dispose();

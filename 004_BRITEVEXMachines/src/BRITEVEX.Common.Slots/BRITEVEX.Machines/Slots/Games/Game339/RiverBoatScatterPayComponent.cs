@@ -9,7 +9,6 @@ using Evtero.Ext;
 using Evtero.Scene;
 using NewMinigameEngine.Helpers;
 using NewMinigameEngine.UI.Controls;
-// using SYDENOR.Common.Core.Token; (another version's namespace, nothing taken from it; not declared: SYDENOR.Common.Core would capture `Core` in the machines' code)
 using SYDENOR.Common.Screen;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.Controls;
@@ -47,9 +46,6 @@ using BRITEVEX.Machines.UI.UserInterfaceControlStateComponents;
 using BRITEVEX.Machines.UI.UserInterfaceControlStateComponents.Containers;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Model;
-// using BRITEVEX.Machines.Engine; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Engine would capture `Engine` in the machines' code)
-// using GameEnvironment = Evtero.GameEnvironment; (another version's type, the alias is not used: the component's own GameEnvironment field is what it reads)
-// using VectorExtensions = SYDENOR.Common.UI.Description.VectorExtensions; (another version's type, the alias is not used)
 
 namespace BRITEVEX.Machines.Slots.Games.Game339
 {

@@ -6,7 +6,6 @@ using BRITEVEX.Machines.Slots.Components.CustomCheat;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Common.Views.Overlays;
-// using BRITEVEX.Machines.Engine; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Engine would capture `Engine` in the machines' code)
 
 namespace BRITEVEX.Machines.Slots.Games.Game339
 {

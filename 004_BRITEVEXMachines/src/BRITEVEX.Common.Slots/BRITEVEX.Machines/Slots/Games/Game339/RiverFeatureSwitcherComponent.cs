@@ -3,7 +3,6 @@ using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Games.Common;
 using BRITEVEX.Shared.API.Model.GameNRE;
 using BRITEVEX.GameNRE.Model;
-// using BRITEVEX.Machines.Engine; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Engine would capture `Engine` in the machines' code)
 
 namespace BRITEVEX.Machines.Slots.Games.Game339
 {

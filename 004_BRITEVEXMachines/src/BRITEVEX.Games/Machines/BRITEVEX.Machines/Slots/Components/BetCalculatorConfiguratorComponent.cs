@@ -3,7 +3,7 @@ namespace BRITEVEX.Machines.Slots.Components
 	public class BetCalculatorConfiguratorComponent: SlotComponentBase
 	{
 		private readonly BetCalculator _betCalculator;
-		public BRITEVEX.Machines.Features Features; // BRITEVEX.Machines.Slots.Components.Features, a namespace, would be found first
+		public BRITEVEX.Machines.Features Features;
 
 		public BetCalculatorConfiguratorComponent(BetCalculator betCalculator)
 		{

@@ -12,12 +12,10 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.StickyWilds
             _promoInfo = promoInfoComponent;
         }
 
-        /// <summary>Controlled by a promotion repository (PromoInfo, set by the subclass) instead of the promotion info.</summary>
         public StickyWildWithPromoComponent(PromotionsRepositoryComponent repositoryComponent)
         {
         }
 
-        /// <summary>The promotion repository whose promo enables the sticky wilds, when the component is controlled by one.</summary>
         protected IPromotionRepository PromoInfo { get; set; }
 
         private bool HasPromo()

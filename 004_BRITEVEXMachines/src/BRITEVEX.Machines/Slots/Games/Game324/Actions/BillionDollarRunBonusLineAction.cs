@@ -7,7 +7,6 @@ using ReelsEngine.BaseGame.ReelNetAPI;
 using ReelsEngine.Lines;
 using ReelsEngine.ReelsSceneObjects;
 using BRITEVEX.Machines.Slots.Components.Actions.NoWinLines;
-// using BRITEVEX.Machines.Slots.Sounds; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Sounds would capture `Sounds.Play` etc. in the machines' code)
 
 namespace BRITEVEX.Machines.Slots.Games.Game324.Actions
 {

@@ -27,7 +27,6 @@ using BRITEVEX.Machines.Slots.Games.Walking.GameFieldAnimator;
 using BRITEVEX.SlotEventDispatcher;
 using BRITEVEX.Machines.Slots.Games.Common.Commands;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.BonusRestore;
-// using BRITEVEX.Machines.Slots.Games.Common.Commands.Common; (another version's namespace: nothing here comes from it, and declaring it would hide Games.Common for the Commands files)
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Icon.EntityReplacement;
 using Core.Controllers.Infra.Events;
 

@@ -57,8 +57,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.DoubleIcons
             return _doubleIcons.Contains(drawIdx);
         }
 
-        // The feature's data as the slot engine hands it (DoubleIconsActionPlanBuilderComponent.InitData): its "DoubleIds",
-        // where given, are the icons drawn doubled.
         public void InitData(Dictionary<string, object> data)
         {
             if (data == null || _doubleIcons == null || !data.ContainsKey("DoubleIds"))

@@ -24,7 +24,6 @@ using BRITEVEX.Machines.Slots.Components.EarlyInitialization;
 using BRITEVEX.Machines.Slots.Components.PayTable.PayTableAssistant;
 using BRITEVEX.Machines.Slots.Games.Common.AnimationPlayer;
 using BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GameStateMachine.Respin;
-// using BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.GroupStateMachineDefiner; (another version's namespace, nothing taken from it)
 using BRITEVEX.SlotEventDispatcher;
 using BRITEVEX.SlotEventDispatcher.EventData;
 using BRITEVEX.TextResources;

@@ -4,7 +4,6 @@ using Evtero;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;
-// using BRITEVEX.Machines.Slots.Sounds.SlotSoundActions; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Sounds would capture `Sounds.Play` etc. in the machines' code)
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common.Logging;
 using BRITEVEX.Shared.Common.Views.Overlays;

@@ -1,7 +1,6 @@
 using Evtero.Scene;
 using Evtero.SceneV2;
 using BRITEVEX.Machines.Slots.Components.Sounds;
-// using BRITEVEX.Machines.Slots.Sounds; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Sounds would capture `Sounds.Play` etc. in the machines' code)
 using ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Games.Game37

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using Core.Controllers.Infra.Events;
 using Evtero.Ext;
-// using BRITEVEX.Machines.Controllers.Arena; (another version's namespace, nothing taken from it; no file of the sources declares it)
 using BRITEVEX.Machines.Controllers.Events;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Games.Common.Commands;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
-// using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureMessage; (another version's namespace, nothing taken from it; no file of the sources declares it)
 using BRITEVEX.Machines.Slots.Games.Common.SlotState;
 using BRITEVEX.Machines.SlotEngine;
 

@@ -6,7 +6,6 @@ using ReelsEngine.BaseGame.Config;
 using ReelsEngine.BaseGame.StateMachine;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Animations;
-// using BRITEVEX.Shared.Actions; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Shared.Actions would capture `Actions` in BRITEVEX.Shared code)
 using BRITEVEX.Machines.Slots.Games.Common;
 
 namespace BRITEVEX.Machines.Slots.Games.Game262

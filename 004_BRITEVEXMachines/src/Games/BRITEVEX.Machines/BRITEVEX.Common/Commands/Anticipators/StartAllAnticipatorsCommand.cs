@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using ReelsEngine;
 using ReelsEngine.BaseGame.Config;
-// using ReelsEngine.Extents.Anticipation; (namespace no file declares; nothing used here comes from it)
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
-// using BRITEVEX.Machines.Slots.Games.Common.Features.Components.AnticipationComponents; (namespace no file declares; nothing used here comes from it)
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Commands.Anticipators
 {

@@ -17,8 +17,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel
             _disableCheatArea = disableCheatArea;
         }
 
-        // The machines' event aggregator's subjects (MachinesEventAggregator.DisableBottomPanel, DisableCheatArea ...): raising the
-        // command's event pushes into the subject.
         public DisableBottomPanelCommand(ISubject<Unit> disableBottomPanel, ISubject<Unit> disableCheatArea = null)
             : this(ToEventSource(disableBottomPanel), ToEventSource(disableCheatArea))
         {

@@ -17,8 +17,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel
             _enableCheatArea = enableCheatArea;
         }
 
-        // The machines' event aggregator's subjects (MachinesEventAggregator.EnableBottomPanel, EnableCheatArea ...): raising the
-        // command's event pushes into the subject.
         public EnableBottomPanelCommand(ISubject<Unit> enableBottomPanel, ISubject<Unit> enableCheatArea = null)
             : this(ToEventSource(enableBottomPanel), ToEventSource(enableCheatArea))
         {

@@ -17,7 +17,6 @@ namespace BRITEVEX.Machines.Networking.Model.Interface
 
         double GetProgressAccumulatedPrizePool(int progressiveId);
 
-        /// <summary>The prize pool of the machine's first progressive (id 0), as the single-progressive callers ask it.</summary>
         double GetProgressAccumulatedPrizePool()
         {
             return GetProgressAccumulatedPrizePool(0);

@@ -36,8 +36,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions
 			_waitForSoundEnd = waitForSoundEnd;
 		}
 
-		// The newer form (RoamingStickyWildWithMultipliersActionSource): the sound node's play and empty states, and whether
-		// the action ends as soon as the sound starts instead of when it ends.
 		public PlaySoundViaStatesAction(string stateId, string emptyStateId, Func<ControlNode> soundControlNode, bool fallInstantlyOnStatesEnd)
 			: this(stateId, emptyStateId, soundControlNode, false, !fallInstantlyOnStatesEnd)
 		{

@@ -19,7 +19,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.GameFieldIconsComponents
             Data = data;
         }
 
-        // The form for one icon (TwinkAnticipatorReelPresenter hides and shows each anticipated icon so).
         public IconInfosEvent(string id, IIconLocation icon)
             : this(id, new[] { icon })
         {

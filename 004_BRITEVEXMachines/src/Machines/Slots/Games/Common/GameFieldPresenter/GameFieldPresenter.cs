@@ -64,7 +64,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.GameFieldPresenter
             return _gameFieldActionSource.MoveToPinCenter(key, iconLocation, destinationObject, duration);
         }
 
-        // The duration as a state's duration is read (FindStateDuration: ms as float).
         public AbstractIntervalAction MoveToPinCenter(string key, IIconLocation iconLocation, ContainerNode destinationObject, float duration)
         {
             return MoveToPinCenter(key, iconLocation, destinationObject, (int)duration);

@@ -16,7 +16,6 @@ namespace BRITEVEX.Machines.Slots.Components.Animations
     using ReelsEngine.Lines;
     using Sounds;
     using static ReelsEngine.BaseGame.ActionPlans;
-    // using ReelsEngine.BaseGame.ActionPlans; (ActionPlans is a class here: imported by the `using static` above)
     using RegularWildActionPlans = Games.Common.RegularWildActionPlans;
     using Infra.ReelsEngine;
 

@@ -39,7 +39,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.SlotState.Dto
             return position + _parent.TransformModel.WorldTransform.Position;
         }
 
-        // The reel's own place in world (the anticipators' form, one per reel): the middle of its lines' places.
         public Vector2D GetWorldPositionOnReels(int reelNumber)
         {
             var sum = Vector2D.Zero;

@@ -15,7 +15,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.SlotState.Events
             PreviousResponse = previousResponse;
         }
 
-        /// <summary>An event on the current answer alone (no previous one).</summary>
         public SlotStateBaseEvent(string id, SpinResponseEx currentResponse)
             : this(id, currentResponse, null)
         {

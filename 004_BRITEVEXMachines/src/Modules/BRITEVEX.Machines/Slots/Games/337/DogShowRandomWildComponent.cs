@@ -10,7 +10,7 @@ using BRITEVEX.Machines.Slots.Games.Common.StickyIcons;
 using BRITEVEX.Machines.Slots.Observables;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Shared.API.Model.GameNRE;
-using NreWildIconInfo = BRITEVEX.GameNRE.Model.NreWildIconInfo; // the spin response's wild info
+using NreWildIconInfo = BRITEVEX.GameNRE.Model.NreWildIconInfo;
 
 namespace BRITEVEX.Machines.Slots.Games.Game337
 {

@@ -40,9 +40,6 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             machinesEventAggregator.UpdateAutoSpinCounter.WeakSubscribe(this, (o, v) => o.SetSpinCount(v));
         }
 
-        /// <summary>
-        /// The newer form (the slot's state given too): the component is the one whose reel states are given.
-        /// </summary>
         public AutoSpinPresenter([NotNull] BottomPanelItemFactory factory,
             [NotNull] IAutoSpin autoSpin,
             IReelStateProvider reelStateProvider,

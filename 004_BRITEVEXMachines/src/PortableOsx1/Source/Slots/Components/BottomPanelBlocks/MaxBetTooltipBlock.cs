@@ -26,7 +26,6 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
 
         protected BetManager BetManager => _betManager;
 
-        /// <summary>The value the tooltip shows: the max total bet (subclasses may count it their way).</summary>
         protected virtual double GetTooltipValue()
         {
             return _betManager.MaxTotalBet;

@@ -33,7 +33,6 @@ namespace BRITEVEX.Machines.Slots.Games.Game289
 			}
 		}
 
-		// isAdditional false when not given: free spins that start ("start_show"), not more added to running ones
 		public EnchantedOzStartFreeSpinPopup WithParams(int minigameId, bool isAdditional = false)
 		{
 			_isAdditional = isAdditional;

@@ -7,7 +7,6 @@ using ReelsEngine;
 using ReelsEngine.BaseGame.StateMachine;
 using ReelsEngine.HistoryService;
 using SYDENOR.Common.Controllers.Infra;
-// using BRITEVEX.Animations; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Animations would capture `Animations` in the machines' code)
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Games.Game309;

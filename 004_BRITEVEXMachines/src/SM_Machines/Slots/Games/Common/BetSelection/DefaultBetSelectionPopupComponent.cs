@@ -18,8 +18,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BetSelection
     using Evtero.Fsm;
     using Evtero.Scene.V3;
     using UI;
-    // using global::SYDENOR.Common.Core.Events.Dispatch; (another version's namespace, of no type used here: a
-    // SYDENOR.Common.Core namespace would hide the global Core from every SYDENOR.Common file)
     using global::SYDENOR.Common.UI;
     using global::SYDENOR.Common.UI.ViewContext;
     using global::SYDENOR.Common.Utils;
@@ -35,8 +33,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BetSelection
     using Shared.FormatNumber.Contract;
     using Shared.LocalizationContract;
     using Shared.Services.Applications.Anr;
-    // using Slots.Contracts.DefaultSettingsStore; (another version's namespace, of no type used here: a
-    // BRITEVEX.Machines.Slots.Contracts namespace would hide BRITEVEX.Machines.Contracts from the bet selection popup)
     using SlotsTrs.MachineNameProvider;
     using SlotsTrs.TestGame;
     using SlotsTrs.Utils;

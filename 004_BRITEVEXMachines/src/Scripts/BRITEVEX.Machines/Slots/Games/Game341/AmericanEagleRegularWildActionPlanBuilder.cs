@@ -16,7 +16,7 @@ using BRITEVEX.Machines.Slots.Games.Common;
 using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
 using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
 using Sounds = BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans.Sounds;
-using Spin = ReelsEngine.BaseGame.ActionPlans.Spin; // both static imports have a Spin; WaitForStopReel is ReelsEngine's
+using Spin = ReelsEngine.BaseGame.ActionPlans.Spin;
 
 namespace BRITEVEX.Machines.Slots.Games.Game341
 {

@@ -7,7 +7,7 @@ using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;
 using BRITEVEX.Machines.SlotEngine.Builders;
-using BRITEVEX.Machines.SlotEngine; // GetIntArr, Int (SlotEngineExt)
+using BRITEVEX.Machines.SlotEngine;
 using BRITEVEX.Machines.Slots.Games.Common;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons;

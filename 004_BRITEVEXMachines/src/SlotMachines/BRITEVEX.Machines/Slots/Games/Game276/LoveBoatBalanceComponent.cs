@@ -3,12 +3,10 @@
 using BRITEVEX.Machines.Models;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components;
-// using BRITEVEX.Machines.Slots.Machines.Common; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Machines would capture `Machines` in the machines' code)
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Common.Views.Overlays;
-// using BRITEVEX.Shared.Input; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Shared.Input would capture `Input` in BRITEVEX.Shared code)
 
 #endregion
 

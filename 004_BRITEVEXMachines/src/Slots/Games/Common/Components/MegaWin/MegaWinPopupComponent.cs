@@ -40,7 +40,6 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
             return ShowPopup(current.WinType, GetWinAmount(current), CanShare(current));
         }
 
-        // The amount the popup shows for the spin (a machine may add what its features won beside the lines).
         protected virtual double GetWinAmount(SpinResponseEx current)
         {
             return current.WinAmount;
@@ -57,10 +56,6 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
             return ShowPopupInternal(winType, winAmount, canShare, null, viewContext);
         }
 
-        /// <summary>
-        /// Shows the mega-win controller for a win that is not normal (a machine may give its own popup factory):
-        /// the machine's id and the spin's sharing tokens go with it.
-        /// </summary>
         protected virtual Task ShowPopupInternal(WinType winType, double winAmount, bool canShare,
             BRITEVEX.GameSharing.API.Model.ShareTokenProvider shareTokens, IViewContext viewContext = null)
         {
@@ -77,10 +72,6 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
             );
         }
 
-        /// <summary>
-        /// The popup after a bonus game (EndBonusModel): sharing is offered when the caller allows it, or when the spin's
-        /// answer carries the server's evidence token for sharing a big win (our reading: the token is what lets the share count).
-        /// </summary>
         public Task ShowPopup(WinType winType, double winAmount, bool canShare,
             BRITEVEX.GameSharing.API.Model.ShareTokenProvider shareTokens, IViewContext viewContext = null)
         {
@@ -90,8 +81,6 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
             return ShowPopup(winType, winAmount, canShare || hasShareToken, viewContext);
         }
 
-        // The machine's X-in-row popup (DefaultSlotWithCombinationsComponents): when set, a big win is shared here only
-        // if that popup doesn't show (and share) the same spin.
         private BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups.IXInRowPopupComponentFactory _xInRowPopupFactory;
 
         public void SetXInRowPopupFactory(BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups.IXInRowPopupComponentFactory factory)

@@ -11,7 +11,6 @@ using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
-// using BRITEVEX.TextValueFormatter.Abstract; (another version's namespace, nothing taken from it; the formatter used is SM.TextValueFormatter's; not declared: it would capture the name TextValueFormatter in BRITEVEX.*)
 using SM.TextValueFormatter.Implementation.Container;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.RepeatWin

@@ -5,7 +5,6 @@ using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.DefaultBehavior;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto;
-// using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.Flow; (another version's namespace, nothing taken from it; no file of the sources declares it)
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StartReel;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StopReel;
 using Core.Controllers.Infra.Events;

@@ -1,8 +1,6 @@
 using SM.Segmentation.API;
 using SYDENOR.Common.Settings;
 using SYDENOR.Common;
-// using BRITEVEX.Segmentation.API.Extensions; (another version's namespace, of no type used here: a BRITEVEX.Segmentation
-// namespace would hide the global Segmentation alias from every BRITEVEX.* file)
 
 namespace BRITEVEX.Machines.Slots.Components.Infra
 {

@@ -27,7 +27,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent
             AnimationPlayer = animationPlayer;
         }
 
-        /// <summary>The context of a response alone (no previous response, positions or animation player).</summary>
         public FeatureContext(SpinResponseEx currentResponse)
             : this(currentResponse, null, null, null)
         {

@@ -10,7 +10,6 @@ using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using Line = ReelsEngine.BaseGame.ReelNetAPI.Line;
-// using ReelsEngine.Entity.ReelVisualModel.Activator; (another version's namespace, nothing taken from it; not declared: ReelsEngine.Entity would hide the class Evtero.Entities.Entity in the reels engine)
 using ReelsEngine.Lines;
 using ReelsEngine.ReelsSceneObjects;
 using BRITEVEX.Machines.Slots.Games.Common;

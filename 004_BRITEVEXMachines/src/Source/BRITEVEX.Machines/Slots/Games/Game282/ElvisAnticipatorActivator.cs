@@ -3,8 +3,6 @@ using Evtero;
 using Evtero.Events;
 using Evtero.Scene;
 using ReelsEngine;
-// using ReelsEngine.Entity; (another version's namespace, nothing taken from it; not declared: ReelsEngine.Entity would hide the class Evtero.Entities.Entity in the reels engine)
-// using ReelsEngine.Entity.ReelVisualModel.Activator; (another version's namespace, nothing taken from it; not declared: ReelsEngine.Entity would hide the class Evtero.Entities.Entity in the reels engine)
 
 namespace BRITEVEX.Machines.Slots.Games.Game282
 {

@@ -15,7 +15,6 @@ namespace BRITEVEX.Machines.UI
     {
         private readonly MachinesContentProvider _contentProvider;
 
-        /// <summary>The machine's scene factory, which this factory's scenes are made with.</summary>
         public readonly MachinesSceneFactory SceneFactory;
 
         public MachinesUIFactory(MachinesContentProvider contentProvider, MachinesSceneFactory sceneFactory, IUiControlResolver uiControlResolver, IUiControlSceneMetadataResolver uiControlSceneMetadataResolver, Game game, ILifetimeScope scope)

@@ -24,10 +24,6 @@ namespace BRITEVEX.Machines.Slots.Components.Composite {
         private readonly CommandFactory _commandFactory;
         private readonly MachinesEventAggregator _eventAggregator;
 
-        /// <summary>
-        /// The newer handler's form (EndBonusCompositeResponseEventHandler): the rate-us check goes through the
-        /// command factory's IRateUsCheckCommand, and the machine's aggregator hears that the bonus ended.
-        /// </summary>
         public EndBonusCompositeEventHandler(MegaWinPopupComponent megaWinComponent, CommandFactory commandFactory,
                                              MachinesEventAggregator eventAggregator) {
             _megaWinComponent = megaWinComponent;

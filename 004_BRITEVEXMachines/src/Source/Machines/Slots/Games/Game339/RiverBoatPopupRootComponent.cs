@@ -1,9 +1,7 @@
 using Evtero.Ext;
 using Evtero.Scene;
 using SYDENOR.Common.Screen;
-// using BRITEVEX.Machines.Slots.Common.Scenes; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Common.Scenes would capture `Scenes` in the machines' code)
 using BRITEVEX.Machines.Slots.Components;
-// using Scenes = BRITEVEX.Machines.Slots.Common.Scenes.Scenes; (another version's type, the alias is not used: the component's own Scenes field is what it reads)
 
 namespace BRITEVEX.Machines.Slots.Games.Game339
 {

@@ -3,7 +3,6 @@ using BRITEVEX.Games.API.Games;
 using BRITEVEX.InGameNotifications.API.Contracts.Repository;
 using BRITEVEX.InGameNotifications.API.Model;
 using BRITEVEX.Machines.Networking.Model;
-// using BRITEVEX.Machines.Utils.DebugTools; -- another version's namespace no file declares; nothing is used from it
 
 namespace BRITEVEX.Machines.Slots.Components
 {

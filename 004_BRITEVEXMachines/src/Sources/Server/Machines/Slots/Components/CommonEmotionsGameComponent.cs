@@ -1,4 +1,3 @@
-// using BRITEVEX.Machines.Slots.Component.Base; -- another version's namespace no file declares; nothing is used from it
 
 namespace BRITEVEX.Machines.Slots.Components
 {

@@ -6,7 +6,6 @@ using SM.ReelsEngine;
 
 namespace BRITEVEX.Machines.Slots.Components
 {
-	// the reels' scene-object icons layer the base IconRenderObjectComponent makes (not BRITEVEX.Machines.UI's node)
 	using IconsSceneObject = global::ReelsEngine.ReelsSceneObjects.IconsSceneObject;
 
 	public abstract class IconRenderObjectDuplexComparerComponent: IconRenderObjectComponent

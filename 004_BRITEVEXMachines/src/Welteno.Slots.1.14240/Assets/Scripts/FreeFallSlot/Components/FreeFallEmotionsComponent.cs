@@ -2,7 +2,6 @@ using Evtero;
 using Evtero.States;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Networking.Model;
-// using BRITEVEX.Machines.Slots.Data; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.Data would capture `Data` in the machines' code)
 
 namespace BRITEVEX.Machines.Slots.FreeFallSlot.Components
 {

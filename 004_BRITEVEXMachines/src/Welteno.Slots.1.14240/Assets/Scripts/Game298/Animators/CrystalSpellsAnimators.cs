@@ -5,13 +5,9 @@ using ReelsEngine;
 using BRITEVEX.Machines.Networking.Model;
 using Evtero;
 using Evtero.Actions;
-// using Evtero.Context; (other version; nothing used here comes from these four)
-// using Evtero.Context.Extension;
 using Evtero.Entities;
 using Evtero.Events;
-// using Evtero.MapServices.Data;
 using Evtero.Scene;
-// using Evtero.Scene.Extension;
 using Evtero.States;
 
 namespace BRITEVEX.Machines.Slots.Games.Game298

@@ -4,7 +4,6 @@ using Evtero.Events;
 using Evtero.Scene;
 using Evtero.States;
 using BRITEVEX.Machines.Networking.Model;
-// using BRITEVEX.Machines.Slots.Data; (other version; nothing used here comes from it)
 using BRITEVEX.Machines.Slots.FreeFallSlot;
 using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Shared.API.Model.GameNRE;

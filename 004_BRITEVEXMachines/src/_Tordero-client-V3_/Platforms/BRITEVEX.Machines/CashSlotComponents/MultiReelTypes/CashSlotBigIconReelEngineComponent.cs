@@ -2,10 +2,7 @@ using Evtero;
 using Evtero.Scene.V3;
 using BRITEVEX.Machines.Slots.Components.MultiEngine;
 using BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.FakeReels.BigIcons;
-// using BRITEVEX.Machines.Slots.Games.Common.ReelEngine; (another version's namespace: nothing here comes from it, and declaring it would hide the reels engine's ReelEngine and the responses' Features for the machines)
-// using BRITEVEX.Machines.ReelEngine; (another version's namespace: nothing here comes from it, and declaring it would hide the reels engine's ReelEngine and the responses' Features for the machines)
 using BRITEVEX.Machines.Slots.Components;
-// using BRITEVEX.Machines.Slots.Features; (another version's namespace: nothing here comes from it, and declaring it would hide the reels engine's ReelEngine and the responses' Features for the machines)
 
 namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.MultiReelTypes
 {

@@ -45,7 +45,6 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame341
             }
         }
 
-        // the sound's own states "off" and "play" (Mg341Constants' sound states)
         public static void PlaySound(this SceneObject soundObj)
         {
             soundObj.PlaySound("off", "play");

@@ -21,8 +21,6 @@ namespace BRITEVEX.Machines.Slots.Components.Infra
         public event Action<SpinResponseEx> StopFreeSpins = delegate { };
         public event Action<SpinResponseEx> StopGiftFreeSpins = delegate { };
 
-        // Respins (the respin machines' run of spins while the server counts respins): begun when a stopping response
-        // has respins left after one that had none, over when a stopping response has none left after one that had.
         public event Action<SpinResponseEx> StartGeneralRespin = delegate { };
         public event Action<SpinResponseEx> StopGeneralRespin = delegate { };
 

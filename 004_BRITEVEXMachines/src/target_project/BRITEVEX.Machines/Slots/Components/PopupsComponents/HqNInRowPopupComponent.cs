@@ -11,7 +11,7 @@ using BRITEVEX.InGameNotifications.API.Contracts.Repository;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups;
 using BRITEVEX.Machines.UI;
-using BRITEVEX.Machines.Utils; // ResourceUtils
+using BRITEVEX.Machines.Utils;
 using SM.ReelsEngine;
 using SM.Segmentation.API;
 using SM.SoundManager.Core;

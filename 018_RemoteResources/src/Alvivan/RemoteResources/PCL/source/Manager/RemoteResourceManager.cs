@@ -26,7 +26,6 @@ namespace RemoteResources
         private bool _ran;
         private readonly RemoteResourceManagerSettings _managerSettings;
 
-        /// <summary>The later form: the manager's switches come in its settings (no logger: this manager logs nothing itself).</summary>
         public RemoteResourceManager(RemoteResourceManagerSettings managerSettings,
             IRemoteResourceBundleInitializer<TBundleId, TResource> remoteResourceBundleInitializer,
             IRemoteResourceBundleUpdater<TBundleId, TResource> remoteResourceBundleUpdater,

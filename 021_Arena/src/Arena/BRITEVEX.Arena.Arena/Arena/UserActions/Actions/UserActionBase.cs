@@ -16,7 +16,6 @@ namespace BRITEVEX.Arena.Arena.UserActions.Actions
 
         public abstract bool CanExecute(UserMessageModel message);
 
-        // Actions override one of the two forms (IControllerBase, or ControllerBase in older versions); each form hands on to the other.
         public virtual Task<ActionResult> Execute(IControllerBase controller, UserMessageModel message, ActionSource actionSource) => Execute((ControllerBase)controller, message, actionSource);
 
         public virtual Task<ActionResult> Execute(ControllerBase controller, UserMessageModel message, ActionSource actionSource) => Execute((IControllerBase)controller, message, actionSource);

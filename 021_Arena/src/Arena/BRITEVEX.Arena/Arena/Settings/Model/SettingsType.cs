@@ -16,10 +16,8 @@ namespace BRITEVEX.Arena.Arena.Settings.Model
         OneConnectUserInfo,
         FacebookConnect,
         PersonalizedAds,
-
-        // The OneConnect account's row, as SettingsSetProvider names it.
         OneConnect = OneConnectUserInfo,
-        // No row (SettingsSetProvider's place of the OneConnect row when OneConnect is off); value chosen: no file of the sources gives it
+        // value chosen
         None = -1
     }
 }

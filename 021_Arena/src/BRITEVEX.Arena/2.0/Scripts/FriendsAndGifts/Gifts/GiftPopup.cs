@@ -108,8 +108,7 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
         protected TextSceneObject _nextBtnBtnName;
         protected TextSceneObject _connectBtnBtnName;
         protected TextSceneObject _okBtnBtnName;
-		// How long the collect-all intro tooltip stays up untouched (ms).
-		// value chosen: no file of the sources gives it
+		// value chosen
 		private const float CollectAllTooltipAutoHideInterval = 5000f;
 		public GiftPopup(SceneObject rootSceneObject, UIFactory uiFactory, RenvatraAnalytics analytics, Navigator navigator, NavigationStack navigationStack) : base(rootSceneObject)
 		{

@@ -31,8 +31,8 @@ using BRITEVEX.Arena.Arena.Features;
 using BRITEVEX.Arena.Arena.Features.Events;
 using BRITEVEX.Arena.Panels.Bottom;
 using BRITEVEX.Arena.Panels.Bottom.Icons;
-using BRITEVEX.Arena.Arena.Banner.View; // BannerExpirationTimerPresenter stands there
-using BannerExpirationTimerView = BRITEVEX.Arena.Arena.Banner.View.BannerTimerViewObjects; // another version's name of the banner timer's view (the nodes the presenter is made with)
+using BRITEVEX.Arena.Arena.Banner.View;
+using BannerExpirationTimerView = BRITEVEX.Arena.Arena.Banner.View.BannerTimerViewObjects;
 
 namespace BRITEVEX.Arena.CompositionModules
 {

@@ -7,7 +7,6 @@ using BRITEVEX.Arena.Arena.ModelBuilder;
 using BRITEVEX.Shared.Machines.Views.GameIcon;
 using BRITEVEX.Arena.Arena.Favorites.Commands;
 using BRITEVEX.Arena.Arena.Favorites.UI.Factory;
-// using BRITEVEX.Shared.Favorites.Views.EmptyFavoritesState; (unused here: the module registers nothing of it, and no file declares the namespace)
 using BRITEVEX.Arena.Arena.Arena;
 
 namespace BRITEVEX.Arena.CompositionModules

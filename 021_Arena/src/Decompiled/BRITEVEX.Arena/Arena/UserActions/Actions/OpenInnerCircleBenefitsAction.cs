@@ -9,7 +9,6 @@ namespace BRITEVEX.Arena.Arena.UserActions.Actions {
 
     using BRITEVEX.EventBusExtensions.Commands;
     using BRITEVEX.InApp.API.Model;
-    // using BRITEVEX.StaticAssetsLoadingSettings; (another version's home of IInnerCircleAvailableSettings: it stands in SM.StaticAssetsLoadingSettings)
     using SM.StaticAssetsLoadingSettings;
     using BRITEVEX.InApp.API.UserMessages;
     using BRITEVEX.Shared.UserMessages;

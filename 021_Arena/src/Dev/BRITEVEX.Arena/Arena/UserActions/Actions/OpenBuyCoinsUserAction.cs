@@ -12,7 +12,7 @@ namespace BRITEVEX.Arena.Arena.UserActions.Actions
 	using BRITEVEX.Payments.API.Contracts.Command;
 	using BRITEVEX.Payments.API.Model;
 	using BRITEVEX.Shared.UserMessages;
-	using Payments = global::BRITEVEX.Payments; // Payments.API below: BRITEVEX.Payments, not BRITEVEX.Arena.Payments
+	using Payments = global::BRITEVEX.Payments;
 
 	#endregion
 

@@ -29,7 +29,7 @@ namespace BRITEVEX.Arena.GameMode
 {
     using InAppEventType = BRITEVEX.Shared.API.InAppEventType;
     using IPromotionsApi = BRITEVEX.Promotions.Api.IPromotionsApi;
-    using UnlockFeatureDto = BRITEVEX.Shared.API.Model.FeatureDto; // the lobby's answer of features (ILobbyApi.GetFeatures)
+    using UnlockFeatureDto = BRITEVEX.Shared.API.Model.FeatureDto;
     public class GameModeLobbyApi : ILobbyApi, IPaymentServiceApi, IGiftApi, IPromotionsApi
     {
         public Task UpdateViewedInApp(long inAppId)
@@ -303,15 +303,11 @@ namespace BRITEVEX.Arena.GameMode
             return null;
         }
 
-        // The game mode has no lobby server: no answer, so the features extender keeps the session's features as they are
-        // (an empty answer would read as every feature turned off).
         Task<UnlockFeatureDto[]> ILobbyApi.GetFeatures(IEnumerable<BRITEVEX.Shared.API.Model.Lobby.GameFeature> features)
         {
             return Task.FromResult<UnlockFeatureDto[]>(null);
         }
 
-        // No gift server either: no gift to collect or gain and no sharing coupon is made (no answer, as the contests'
-        // members give); gaining all coins collects none.
         public Task<LucyGiftCollectResponse> CollectLucyGift()
         {
             return Task.FromResult((LucyGiftCollectResponse)null);

@@ -1,6 +1,4 @@
 using System;
-// using Configs; (another version's namespace: nothing of it is used here)
-// using Configs.Db.Models; (another version's namespace: nothing of it is used here)
 using Evtero.Ext;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
@@ -9,23 +7,15 @@ using SYDENOR.Common.UI;
 using SYDENOR.Common.View;
 using SM.Addressables;
 using BRITEVEX.Analytics;
-// using BRITEVEX.Arena.Sound; (another version's namespace: nothing of it is used here)
 using SM.Configs;
-// using Evtero.Resources; (another version's namespace: nothing of it is used here)
 using Autofac;
 using Evtero.Content;
-// using Evtero.Resources.Resource; (another version's namespace: nothing of it is used here)
 using BRITEVEX.AutofacExtensions;
-// using BRITEVEX.Arena.Generic.Models.Configs; (another version's namespace: nothing of it is used here)
-// using ContentSystem.Libs; (another version's namespace: nothing of it is used here)
 using ContentSystem;
 using Core;
 using Evtero;
-// using BRITEVEX.Arena.Generic.View.MainMenu; (another version's namespace: nothing of it is used here)
 using SM.FOS.Sound;
 using SM.Network;
-// using XMath; (another version's namespace: nothing of it is used here)
-// using Type = Evtero.Resources.Resource.Type; (another version's namespace: nothing of it is used here)
 
 namespace BRITEVEX.Arena.Login.UI
 {

@@ -22,7 +22,7 @@ using BRITEVEX.Shared.Settings;
 using EventBus.Extensions.RemoteApi;
 using BRITEVEX.Analytics.EventStreaming.Events;
 using BRITEVEX.RegistrationReminders.API.Model;
-using ViewContext = SYDENOR.Common.UI.ViewContext; // the namespace of NullShowingBehavior
+using ViewContext = SYDENOR.Common.UI.ViewContext;
 
 
 namespace BRITEVEX.Arena.Panels.Bonus

@@ -197,7 +197,7 @@ namespace BRITEVEX.Arena.Arena.LottoBonus.View
             : base(rootSceneObject, navigationStack, uiFactory, contentManager, touchHookFactory, lottoBonusSettings)
         {
             _rewardsCustomizer = rewardsCustomizer;
-            BalanceIndicationAnimator = new BalanceIndicationAnimator(balanceIndicationSettings, BalanceIndicationScreen.LottoBonus, this, this, fadeEnabled: true, startFade: FadeValue); // newer names (useScreenShift, targetItemsScaleMultiplier) of the built animator's fade
+            BalanceIndicationAnimator = new BalanceIndicationAnimator(balanceIndicationSettings, BalanceIndicationScreen.LottoBonus, this, this, fadeEnabled: true, startFade: FadeValue);
             _balls = new List<LottoBonusBall>(20);
             _cancellationToken = new CancellationTokenSource();
             _fadeSceneObject = new FadeNode(_sceneObject.Game, FadeValue) { DrawOrder = FadeDrawOrder };

@@ -14,7 +14,7 @@ using BRITEVEX.Shared.TotalRewardsSocial.Model.Analytics;
 using BRITEVEX.Shared.TotalRewardsSocial.Service;
 using Evtero.Ext;
 using BRITEVEX.Arena.Login.UI.WelcomeScreenBonus;
-using ViewContext = SYDENOR.Common.UI.ViewContext; // the namespace of NullShowingBeahaviour
+using ViewContext = SYDENOR.Common.UI.ViewContext;
 
 namespace BRITEVEX.Arena.Arena
 {

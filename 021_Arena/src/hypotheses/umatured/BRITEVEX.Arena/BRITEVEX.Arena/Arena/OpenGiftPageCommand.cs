@@ -24,7 +24,6 @@ namespace BRITEVEX.Arena.Arena
 			
 			public int FreeSpinsAmount;
 
-			// the gifts of this popup are coins and free spins: no gift it collects gives gems, so this stays 0
 			public int GemsAmount;
 		}
 
@@ -33,8 +32,7 @@ namespace BRITEVEX.Arena.Arena
 			Default,
 			GiftsCollected,
 			OpenFreeSpins,
-			// named by the user actions' switch (OpenGiftsUserActionBase); no gift of this popup gives gems.
-			// value chosen: no file of the sources gives it
+			// value chosen
 			CollectGems
 		}
 

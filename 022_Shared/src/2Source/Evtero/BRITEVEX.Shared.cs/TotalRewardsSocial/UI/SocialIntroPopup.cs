@@ -18,7 +18,6 @@ namespace BRITEVEX.Shared.TotalRewardsSocial.UI
             KeepSpinning,
             LearnMore,
             OpenWidget,
-            // ArenaController's names: keep spinning, and the social button accepted.
             KeepClicked = KeepSpinning,
             AcceptClicked = OpenWidget
         }

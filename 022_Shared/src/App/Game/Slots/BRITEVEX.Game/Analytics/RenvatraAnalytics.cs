@@ -43,7 +43,6 @@ namespace BRITEVEX.Shared.Analytics
             }
         }
 
-        /// <summary>The older callers' form (021 StageChecker): no event streaming initializer to run.</summary>
         public RenvatraAnalytics(SlotsGame game, IGoogleAnalytics googleAnalytics, IEventStreaming eventStreaming)
             : this(game, googleAnalytics, eventStreaming, null)
         {

@@ -12,7 +12,6 @@ namespace BRITEVEX.Shared.API.Bonus
 
         public bool lottoActive;
 
-        // Whether the player paid lately (the newer BRITEVEX.Bonuses SpecialBonusInfo's field of the same answer)
         public bool recentPayer;
     }
 }

@@ -27,15 +27,9 @@ namespace BRITEVEX.Shared.API.Model.Lobby.Promotions
         PiggyMoreCoins = 23,
         MultiplySpecialBonus = 24,
         CollectAll = 26,
-        // The gifts' collect-all promotion as the arena's bottom panel names it (it tracks "/lobby/gifts/collect_all").
         Global_GCFE_100 = CollectAll,
-        // The hourly bonus's promotions as the arena's BonusController names them: the turbo (shorter wait) and the
-        // doubled coins of the special bonus.
         Promo_Hr_Double_Time = TurboSpecialBonus,
         HrDoubleCoins = MultiplySpecialBonus,
-        // The promotions as the arena's BottomPanelPromotionController (a Unity port) names them; its analytics pages
-        // say which: jumbo_gifts, jumbo_coins, jumbo_spins, collect_all, turbo_special_bonus, two_white_wedges, and the
-        // special bonus's x2 tooltip (QuadrupleYourBets); Social is the share-from-UI promotion.
         Null = None,
         Social = ShareFromUi,
         DoubleYourSpinsAndGiveYourFriendsFreeBonusSpins = JumboFreeGifts,
@@ -46,9 +40,7 @@ namespace BRITEVEX.Shared.API.Model.Lobby.Promotions
         TwoWhiteWedgesPromo = TwoWhiteWedges,
         QuadrupleYourBets = MultiplySpecialBonus,
 
-        // The promotions' names as the arena's TopPanelPromotionController writes them (the server's ids): multiply_xp is
-        // MultiplyXp, double_sp the multiplied status points (MultiplySp), fan_page the share-from-UI promotion (its
-        // caller keeps it in _isShareFromUIEnabled). value chosen: no file of the sources gives it
+        // value chosen
         none = None,
         multiply_xp = MultiplyXp,
         level_blast = LevelBlast,

@@ -30,7 +30,6 @@ namespace BRITEVEX.Shared.Collectibles.UI.Card
             _view.SetData(cardViewModel, tag);
         }
 
-        // The form without a list tag (a card shown on its own, as the received-package popup does): tag 0.
         public void SetData(TModel cardViewModel)
         {
             SetData(cardViewModel, 0);

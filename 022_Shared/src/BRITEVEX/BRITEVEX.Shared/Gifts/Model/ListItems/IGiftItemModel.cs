@@ -23,7 +23,6 @@ namespace BRITEVEX.Shared.Gifts.Model.ListItems
         SentNow,
         SendingFailed,
         Disabled,
-        // other versions' names: a friend who may be sent a gift back, and one who may not (the item shows collect only)
         CanSend = NotSent,
         CantSend = Disabled,
     }

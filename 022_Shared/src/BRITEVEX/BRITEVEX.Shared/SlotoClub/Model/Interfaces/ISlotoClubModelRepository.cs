@@ -4,8 +4,6 @@ namespace BRITEVEX.Shared.SlotoClub.Model.Interfaces
     {
         bool IsEmpty { get; }
 
-        // other version's names: the club points goal is the threshold to reach,
-        // the spins rewarded are counted against the Spin rule's threshold (spinsCountConfig)
         double GoalValue => Threshold;
 
         int RewardSpinsCount => (int) (GetArenaRuleByType(SlotoClubArenaRulesType.Spin)?.Threshold ?? 0);

@@ -45,7 +45,6 @@ namespace BRITEVEX.Shared
             }
         }
 
-        // The result-less controllers (UIControllerWithResultBase, a Unit result): TournamaniaPopupController launches a game so.
         public static Task<OperationResult<Unit>> CreateAndAddController<T>(
             this ControllerBase thisController,
             IControllerFactory controllerContext,
@@ -57,7 +56,6 @@ namespace BRITEVEX.Shared
             return thisController.CreateAndAddController<T, Unit>(controllerContext, overlayFactory, customize, addAction, viewContext);
         }
 
-        // The V3 overlay factory (SYDENOR.Common.View) beside this controller factory, as AutoLaunchGameController hands them.
         public static Task<OperationResult<TResult>> CreateAndAddController<T, TResult>(
             this ControllerBase thisController,
             ControllerFactory controllerContext,
@@ -70,8 +68,6 @@ namespace BRITEVEX.Shared
                 overlayFactory == null ? null : new ViewOverlayFactory(overlayFactory), customize, addAction, viewContext);
         }
 
-        // The commands in BRITEVEX.Shared.* name this namespace's IControllerFactory beside the V3 overlay factory on any
-        // IControllerBase (an orchestrator's root): the controller is built by that factory and added as the Autofac form does.
         public static Task<OperationResult<TResult>> CreateAndAddController<T, TResult>(
             this IControllerBase thisController,
             IControllerFactory controllerContext,
@@ -86,8 +82,6 @@ namespace BRITEVEX.Shared
                 viewContext, token);
         }
 
-        // The same, the caller building the controller with this factory (PersonalOfferButtonController makes its buy
-        // controller with a parameter so): then added as the Autofac form does.
         public static Task<OperationResult<TResult>> CreateAndAddController<T, TResult>(
             this IControllerBase thisController,
             IControllerFactory controllerContext,
@@ -96,7 +90,6 @@ namespace BRITEVEX.Shared
             Action<T> prepareAction)
             where T : ControllerWithResultBase<TResult>
         {
-            // no optional parameters: the calls handing null after the overlay factory keep the form above
             return BRITEVEX.AutofacExtensions.Controllers.ControllerExtensions.CreateAndAddController<T, TResult>(
                 thisController, null, overlayFactory,
                 _ => createBuilderAction != null ? createBuilderAction(controllerContext) : controllerContext.CreateEx<T>(), prepareAction);

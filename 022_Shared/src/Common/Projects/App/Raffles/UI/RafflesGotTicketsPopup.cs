@@ -14,8 +14,6 @@ namespace BRITEVEX.Shared.Raffles.UI
         {
             ProceedToTicketScreen,
             Close,
-
-            // The name ShowGotRaffleTicketsPopupCommand reads the "to the tickets" choice by.
             OpenRafflesScreen = ProceedToTicketScreen
         }
 

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using SYDENOR.Common.Controllers.Infra;
 using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.AutofacExtensions.Factories;
-// using BRITEVEX.Shared.SlotoCards.Constants; (another version's SlotoCards home; nothing of it is used here, and declaring it would hide BRITEVEX.SlotoCards)
-// using BRITEVEX.Shared.SlotoCards.Controller; (another version's SlotoCards home; nothing of it is used here, and declaring it would hide BRITEVEX.SlotoCards)
 
 namespace BRITEVEX.Shared.Deeplinking
 {

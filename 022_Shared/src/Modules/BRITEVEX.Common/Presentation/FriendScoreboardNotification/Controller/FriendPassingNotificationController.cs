@@ -77,7 +77,7 @@ namespace BRITEVEX.Shared.FriendScoreboard.Notification.Controller
             }
         }
 
-        public INotification GetNotification => _friendNotification; // the notification shown last (INotificationPresenter)
+        public INotification GetNotification => _friendNotification;
 
         public void Hide()
         {

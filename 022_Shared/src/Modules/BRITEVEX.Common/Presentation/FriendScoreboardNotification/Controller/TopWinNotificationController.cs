@@ -57,7 +57,7 @@ namespace BRITEVEX.Shared.FriendScoreboard.Notification.Controller
             }
         }
 
-        public INotification GetNotification => _topWinNotification; // the notification shown last (INotificationPresenter)
+        public INotification GetNotification => _topWinNotification;
 
         public void Hide()
         {

@@ -2,7 +2,7 @@ namespace BRITEVEX.Shared.InApp.Commands
 {
     using System.Linq;
     using System.Threading.Tasks;
-    using global::EventBus; // not BRITEVEX.Shared.EventBus
+    using global::EventBus;
     using global::EventBus.Extensions.Commands;
     using BRITEVEX.InApp.API.Model;
     using BRITEVEX.Orchestrator.Registration;

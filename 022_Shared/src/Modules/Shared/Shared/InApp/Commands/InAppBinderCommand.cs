@@ -1,6 +1,6 @@
 namespace BRITEVEX.Shared.InApp.Commands
 {
-    using global::EventBus; // not BRITEVEX.Shared.EventBus
+    using global::EventBus;
     using EventBusExtensions.Commands;
 
     public class InAppBinderCommand : GenericCommandBinder

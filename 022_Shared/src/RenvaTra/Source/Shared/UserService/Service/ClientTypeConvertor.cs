@@ -21,7 +21,6 @@ namespace BRITEVEX.Shared.UserService.Service
         {
             switch (credentialType)
             {
-                // the device info's ClientType (BRITEVEX.Shared.Server.Model) gives the same server ids as this one
                 case CredentialType.Standalone:
                     return (ClientType)deviceInfo.StandaloneClientType;
                 case CredentialType.SocialNetwork:

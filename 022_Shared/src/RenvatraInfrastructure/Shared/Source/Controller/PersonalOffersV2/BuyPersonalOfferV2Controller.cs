@@ -51,12 +51,11 @@ using BRITEVEX.Trs.API.Model;
 using BRITEVEX.SlotoCards.API.Extensions;
 using XLog;
 using IApplicationStateHolder = BRITEVEX.Contracts.GameState.IApplicationStateHolder;
-using CreateTransactionResult = BRITEVEX.Payments.API.Model.Result.CreateTransactionResult; // the one IPaymentFlow.Buy takes (with OfferId)
+using CreateTransactionResult = BRITEVEX.Payments.API.Model.Result.CreateTransactionResult;
 
 
 namespace BRITEVEX.Shared.PersonalOffersV2.Controller
 {
-    // the payment flow's own types (IPaymentFlow.Buy), and the session's features
     using PaymentFlowResult = BRITEVEX.Payments.API.Model.Result.PaymentFlowResult;
     using PaymentFlowStatus = BRITEVEX.Payments.API.Model.PaymentFlowStatus;
     using PaymentType = BRITEVEX.Payments.API.Model.PaymentType;
@@ -371,7 +370,7 @@ namespace BRITEVEX.Shared.PersonalOffersV2.Controller
 
             Log.Info(LogCategory.Feature | LogCategory.Payments, $"Payment flow after buying personal offer with result {paymentResult.Status}");
 
-            if (paymentResult.Status == PaymentFlowStatus.Canceled) // this version's Completed: the flow left without a purchase (the built Completed is the purchase)
+            if (paymentResult.Status == PaymentFlowStatus.Canceled)
             {
                 CompleteBuy();
                 if(_personalOffer.HasExpired)

@@ -33,8 +33,7 @@ namespace BRITEVEX.PersonalJackpots.API.Data
         /// Ошибка при работе с groupKey
         /// </summary>
         ErrorGroupKeyInvalid = 6,
-        // the machine's personal jackpot context has expired; the bet failed the service's validation
-        // (PersonalJackpotsComponent goes back to the lobby on either): value chosen: no file of the sources gives it
+        // value chosen
         ExpiredContext = 7,
         BetValidationError = 8
     }

@@ -12,12 +12,10 @@ namespace BRITEVEX.PersonalOffers.API.Model
         QuickBuy = 6,
         Special = 7,
         PaymentPage = 8,
-        // the offer a personal offer lobby poster shows (LobbyBannerPostersProvider). value chosen: no file of the sources gives it
+        // value chosen
         Bump = 9,
-        // PersonalOfferButtonController: the offer shown as a feature offer (its decoy offer), as PersonalOfferRootController
-        // maps Decoy to FeatureOfferType.DecoyOffer. value chosen: no file of the sources gives it
+        // value chosen
         FeatureOffer = Decoy,
-        // the names the in-app message's offer actions give the decoy and double offers
         DecoyOffer = Decoy,
         DoubleOffer = Double
     }

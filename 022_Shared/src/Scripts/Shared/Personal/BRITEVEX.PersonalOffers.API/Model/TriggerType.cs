@@ -35,13 +35,9 @@ namespace BRITEVEX.PersonalOffers.API.Model
         CardSetComplete = 48, //by default must be set for the trigger with ID 48 (48)
         OpenPaymentPage = 49,
 
-        // The machines' balance checks: the balance below the bet but not below the minimum bet, and below the minimum
-        // bet (as the older BalanceCheckController's OutOfGameCoins/OutOfMinGameCoins). value chosen: no file of the sources gives it
+        // value chosen
         ChipsNotEnoughForCurrentBet = RunOutOfCoins,
         ChipsNotEnoughForMinBet = RunOutOfMoney,
-
-        // OpenPaymentPageCommandBase's name for the offer after the store is left without a purchase: the transaction the
-        // user did not complete (42).
         FailedPurchase = DidntCompleteTransaction,
     }
 }

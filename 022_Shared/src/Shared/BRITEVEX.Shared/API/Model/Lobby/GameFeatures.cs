@@ -14,13 +14,10 @@ namespace BRITEVEX.Shared.API.Model.Lobby
 
         }
 
-        // the features as a set of them (GetUpdatedFeaturesExtender: the session's features with those the server switched
-        // on or off since)
         public GameFeatures(IEnumerable<GameFeature> features) : base(features)
         {
         }
 
-        // the features the session has on (every feature of the set)
         public GameFeature[] GetActiveFeatures()
         {
             return this.ToArray();

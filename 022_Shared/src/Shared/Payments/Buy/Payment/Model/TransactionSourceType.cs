@@ -156,17 +156,13 @@ namespace BRITEVEX.Shared.Payments.Model
         
         BoostersTab = 101,
 
-        // Sources as the top panel and its promotion controller name them: its buy-coins button, its boost-me click, and
-        // the boosters page opened after a recovered booster purchase. value chosen: no file of the sources gives it
+        // value chosen
         TopPanelButton = BuyCoinsButton,
         Boosters = BoostMe,
         BoosterRecovery = BoostersPurchaseSuccessful,
-        // The boost-me click of the arena's BonusController.
         Bonus_Mega_BestValue_Coins = BoostMe,
-        // The store opened from the gifts popup (OpenGiftPageCommand). value chosen: no file of the sources gives it
+        // value chosen
         Gifts = 60,
-        // The machines' BalanceCheckController: the store opened when the balance is below the bet (its not-enough-coins
-        // popup) and when it is below the minimum bet (its out-of-coins popup).
         OutOfGameCoinsWindow = NotEnoughMoneyDialog,
         OutOfMinGameCoinsWindow = NotEnoughCoinsDialog,
     }

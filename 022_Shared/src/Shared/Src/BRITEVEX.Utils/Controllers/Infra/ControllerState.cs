@@ -8,10 +8,8 @@ namespace Core.Controllers.Infra
 		Running,
 		Stopped,
 		Disposed,
-		// The state after the controller is done, as another version names it (OnBoardingPanelController).
-		// value chosen: no file of the sources gives it
+		// value chosen
 		Unloaded = Disposed,
-		// Another version's name for a started controller (HiddenObjectIconController)
 		Started = Running
 	}
 }

@@ -35,7 +35,6 @@ namespace BRITEVEX.Shared.Raffles.Model
     
     public enum RaffleType {
         Invalid = -1,
-        // RafflesIconController's "no nearest raffle": the model's Invalid.
         None = Invalid,
         Golden = 0,
         Silver

@@ -13,7 +13,7 @@ using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.PersonalOffersV2.Api;
 using BRITEVEX.Shared.PersonalOffersV2.Contracts.Service;
 using BRITEVEX.Shared.PersonalOffersV2.Model;
-using IPersonalOffersService = BRITEVEX.Shared.PersonalOffersV2.Contracts.Service.IPersonalOffersService; // of the two imported, the V2 generation's
+using IPersonalOffersService = BRITEVEX.Shared.PersonalOffersV2.Contracts.Service.IPersonalOffersService;
 using PersonalOffer = BRITEVEX.Shared.PersonalOffers.Model.PersonalOffer;
 using BRITEVEX.DynamicAssets.API;
 

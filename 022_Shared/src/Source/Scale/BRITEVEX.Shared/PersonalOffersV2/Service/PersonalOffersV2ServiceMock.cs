@@ -6,7 +6,7 @@ using BRITEVEX.PersonalOffers.API.Contracts.Service;
 using BRITEVEX.PersonalOffers.API.Model;
 using BRITEVEX.Shared.PersonalOffersV2.Contracts.Service;
 using BRITEVEX.Shared.PersonalOffersV2.Model;
-using IPersonalOffersService = BRITEVEX.Shared.PersonalOffersV2.Contracts.Service.IPersonalOffersService; // of the two imported, the V2 generation's
+using IPersonalOffersService = BRITEVEX.Shared.PersonalOffersV2.Contracts.Service.IPersonalOffersService;
 using PersonalOffer = BRITEVEX.Shared.PersonalOffers.Model.PersonalOffer;
 
 namespace BRITEVEX.Shared.PersonalOffersV2.Service

@@ -13,7 +13,7 @@ using BRITEVEX.InGameNotifications.API.Model;
 
 namespace BRITEVEX.Shared.SlotoClub.Command
 {
-    using GameFeature = BRITEVEX.Shared.API.Model.Lobby.GameFeature; // the session's features
+    using GameFeature = BRITEVEX.Shared.API.Model.Lobby.GameFeature;
     public class ShowSlotoClubNotificationCommandDecorator
     {
         private static readonly Logger Log = LogManager.Default.GetLogger("ShowSlotoClubNotificationCommandDecorator");

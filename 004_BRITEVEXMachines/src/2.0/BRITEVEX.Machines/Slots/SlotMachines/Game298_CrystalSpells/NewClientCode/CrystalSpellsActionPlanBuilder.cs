@@ -10,15 +10,12 @@ using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.Lines;
 using ReelsEngine.ReelsSceneObjects;
-// using ReelsEngine.StateMachine.States; (other version: these states stand in ReelsEngine.BaseGame.StateMachine.States)
 using ReelsEngine.BaseGame.StateMachine.States;
-// using BRITEVEX.Machines.CustomEvents; (other version; nothing used here comes from it)
 using BRITEVEX.Machines.Slots.FreeFallSlot.Engine;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.FreeFallSlot;
 using BRITEVEX.Machines.Slots.Games.Common;
 using static BRITEVEX.Machines.Slots.Games.Common.RegularWildActionPlans;
-// RegularWildActionPlans also has Sounds and Line; the calls here are ReelsEngine's (Pause/Stop/Play/FadeStop, StartLineAnimations/Blink)
 using Sounds = ReelsEngine.BaseGame.ActionPlans.Sounds;
 using Line = ReelsEngine.BaseGame.ActionPlans.Line;
 

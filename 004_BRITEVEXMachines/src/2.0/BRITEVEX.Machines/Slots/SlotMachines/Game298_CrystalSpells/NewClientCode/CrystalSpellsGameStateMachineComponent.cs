@@ -1,13 +1,10 @@
 using System.Threading.Tasks;
 using Evtero;
-// using Evtero.Unity; (other version; nothing used here comes from these three)
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Machines.Controllers.Events;
-// using BRITEVEX.Machines.CustomEvents;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.FreeFallSlot.Components;
-// using BRITEVEX.Machines.Slots.SlotMachines;
 using BRITEVEX.Shared.API.Model.Game;
 
 namespace BRITEVEX.Machines.Slots.Games.Game298

@@ -50,7 +50,6 @@ namespace BRITEVEX.Machines.SlotEngine.Builders
             return Updated;
         }
 
-        /// <summary>Builds the data of a spin response alone (no previous response or message to add to).</summary>
         public IDataMessage Build(SpinResponseEx spinResponse)
         {
             return Build(spinResponse, null, null);

@@ -4,7 +4,6 @@ namespace BRITEVEX.Machines.Slots.Components.Sounds.BackgroundSound.Core
     {
         Regular,
         FreeSpin,
-        // the name the other version's BackgroundSoundOrchestrator gives the free spin
         Free = FreeSpin,
     }
 }

@@ -5,7 +5,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions.Builders
 {
     public interface IActionBuilder
     {
-        // returns the builder, so that adds chain (MapsActionSource builds its series so)
         IActionBuilder Add(AbstractIntervalAction action);
         void Add(IReadOnlyCollection<AbstractIntervalAction> actions);
         void AddIf(bool condition, AbstractIntervalAction action);

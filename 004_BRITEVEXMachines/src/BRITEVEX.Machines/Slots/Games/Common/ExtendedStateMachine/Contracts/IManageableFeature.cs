@@ -7,7 +7,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Contracts
     {
         void AddFeature(int id, string trigger, int triggerId);
 
-        // A feature added without a trigger message (StartBonusModel's restored bonus): it has no trigger id.
         void AddFeature(int id, string trigger) => AddFeature(id, trigger, BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Core.FeatureManagersBase.NoTriggerId);
        
         void Start();

@@ -8,7 +8,6 @@ namespace BRITEVEX.Machines.Tournamania.View
 		Maintenance,
 		ContestIsFull,
 		SaIsForbidden,
-		// names the in-game Tournamania controller uses
 		ContestIsRunning = Normal,
 		ContestIsNotRunning = NoContest
 	}

@@ -29,7 +29,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands
 			}
 		}
 
-		// Another version's form: the predicate held as a plain command (it is one answering bool).
 		public ConditionalRunActionCommand(IBaseCommand predicateCommand, Action trueAction = null, Action falseAction = null)
 			: this((ICommandWithResult<bool>)predicateCommand, trueAction, falseAction)
 		{

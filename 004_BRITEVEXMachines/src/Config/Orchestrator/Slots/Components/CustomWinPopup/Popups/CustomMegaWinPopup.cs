@@ -1,7 +1,7 @@
 using BRITEVEX.CommonViews.Items;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.UI.Popups.MegaWin;
-using MegaWinPopupBase = BRITEVEX.Machines.UI.Popups.MegaWin.V3.MegaWinPopupBase; // the V3 popup base (the namespace's own is the older scene-object one)
+using MegaWinPopupBase = BRITEVEX.Machines.UI.Popups.MegaWin.V3.MegaWinPopupBase;
 using SM.TextValueFormatter.Contracts;
 using static Evtero.Ext.NodeExtensions;
 using ContentSystem.Scenes;

@@ -10,7 +10,6 @@ using BRITEVEX.AnimationActions.Hierarchy;
 using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.Machines.Slots.Games.Common.Actions;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
-// using BRITEVEX.Machines.Slots.Games.Common.Commands.Animation; (another version's namespace, nothing taken from it; no file of the sources declares it)
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Icon.EntityReplacement;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;

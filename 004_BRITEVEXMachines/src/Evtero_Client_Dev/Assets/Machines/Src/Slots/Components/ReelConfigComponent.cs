@@ -29,7 +29,6 @@ namespace BRITEVEX.Machines.Slots.Components
         iconStep.Y * Params.SlotRows), iconStep, Params.SlotColumns, Params.SlotRows);
     }
 
-    // one reel field: no engines whose win lines map onto it (MultiEngineReelConfigComponent maps one per engine)
     public virtual WinLinesMapping[] GetWinLinesMapping()
     {
       return new WinLinesMapping[0];

@@ -21,7 +21,6 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Lines
         {
         }
 
-        // The bonus icons of the machine (SlotParams.BonusIcons); without them the bonus icon is 0.
         private readonly List<int> _bonusIcons;
 
         public BonusLineAction(ReelEngine engine, List<List<int>> viewReels, IEnumerable<Line> winLines, ILineModel lineModel,

@@ -7,7 +7,6 @@ using Evtero.Scene;
 using Evtero.SceneV2.Widgets;
 using Evtero.States;
 using SYDENOR.Common.UI;
-// using BRITEVEX.Machines.Networking.Resources; (another version's namespace, nothing taken from it; declaring it would capture the name Resources in BRITEVEX.Machines.Networking)
 using BRITEVEX.Machines.UI;
 
 namespace BRITEVEX.Machines.Slots.Games.Game313

@@ -12,8 +12,6 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators {
             Anticipators = new List<ReferenceAnticipator>();
         }
 
-        // The V3 canvas hung in this object (its world transform is this object's): the newer presenters place
-        // their anticipators in its space.
         public Evtero.Scene.V3.ContainerNode GetGameComponent() {
             return this;
         }

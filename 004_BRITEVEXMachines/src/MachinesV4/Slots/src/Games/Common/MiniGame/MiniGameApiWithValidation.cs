@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Core.Utils;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
-// using BRITEVEX.MinigameCore.Contracts; (other versions' home of IMiniGameApi: here SM.MinigameCore.Contracts)
 using SM.MinigameCore.Contracts;
 using BRITEVEX.Machines.Networking.Common;
 using BRITEVEX.Machines.Utils;

@@ -23,32 +23,24 @@ namespace BRITEVEX.Machines
         public readonly ISubject<int>  UpdateAutoSpinCounter = new Subject<int>();
         public readonly ISubject<Unit> OutOfCoins = new Subject<Unit>();
         public readonly ISubject<Unit> BalanceToLow = new Subject<Unit>();
-        /// <summary>The same stream as another version spells it (BaseRunOutOfCoinsFlowCommand).</summary>
         public ISubject<Unit> BalanceTooLow => BalanceToLow;
         public readonly ISubject<float> ViewPortOffset = new Subject<float>();
         public readonly IObservable<float> ViewPortOffsetReplay;
 
         public readonly ISubject<Unit> ClickBottomPanelButton = new Subject<Unit>();
-        /// <summary>The machine's state machine is entering idle (the bottom panel sends it as it goes idle).</summary>
         public readonly ISubject<Unit> EnteringIdle = new Subject<Unit>();
 
-        /// <summary>The machine's screen turned (panels and reels lay themselves out for the new orientation).</summary>
         public readonly Core.Events.EventSource<SYDENOR.Common.Screen.GameOrientation> OrientationChanged =
             new Core.Events.EventSource<SYDENOR.Common.Screen.GameOrientation>();
 
-        /// <summary>A bonus game started (true when it is restored).</summary>
         public readonly Core.Events.EventSource<bool> BonusStart = new Core.Events.EventSource<bool>();
-        /// <summary>A bonus game ended and the machine goes on.</summary>
         public readonly Core.Events.EventSource BonusEnded = new Core.Events.EventSource();
 
-        /// <summary>The machine's state machine got a spin's response (raised by GameStateMachineComponent as it enters MakeRequest with it).</summary>
         public readonly Core.Events.EventSource<BRITEVEX.Machines.Networking.Model.SpinResponseEx> SpinResponse =
             new Core.Events.EventSource<BRITEVEX.Machines.Networking.Model.SpinResponseEx>();
 
-        /// <summary>The slot finished its init (PreloaderComponent): the machine's preloader may go.</summary>
         public readonly Core.Events.EventSource SlotReady = new Core.Events.EventSource();
 
-        /// <summary>A level up was shown in the machine (LevelUpPopupComponent raises it after its popup or notification).</summary>
         public readonly Core.Events.EventSource LevelUpShown = new Core.Events.EventSource();
 
         public MachinesEventAggregator()

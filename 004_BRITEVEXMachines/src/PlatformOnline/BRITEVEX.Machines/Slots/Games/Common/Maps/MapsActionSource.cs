@@ -11,7 +11,6 @@ using Evtero.Ext;
 using Evtero.Fsm;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
-// using Evtero.TimingSystem; (another version's namespace, nothing taken from it; no file of the sources declares it)
 using ReelsEngine.BaseGame;
 using BRITEVEX.AnimationActions;
 using BRITEVEX.AnimationActions.StateMachine;
@@ -22,7 +21,6 @@ using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
 using BRITEVEX.Machines.Slots.Games.Common.ManualBalance;
-// using BRITEVEX.Machines.Slots.Reels.Logic; (another version's namespace, nothing taken from it; no file of the sources declares it)
 using BRITEVEX.SlotEventDispatcher;
 
 #endregion

@@ -26,8 +26,6 @@ using BRITEVEX.Machines.Slots.Games.Game266;
 using BRITEVEX.Machines.Slots.Helpers;
 using BRITEVEX.Machines.Slots.HUD.Components;
 using BRITEVEX.Machines.Slots.Interfaces;
-// using BRITEVEX.Machines.Slots.UI.IconEnumerators; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.UI would capture `UI` in the machines' code)
-// using BRITEVEX.Machines.Slots.UI.SceneObjects.HUD; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.UI would capture `UI` in the machines' code)
 using BRITEVEX.Machines.UI.Popups;
 using BRITEVEX.Shared.API.Model.GameNRE;
 using BRITEVEX.Shared.Common;

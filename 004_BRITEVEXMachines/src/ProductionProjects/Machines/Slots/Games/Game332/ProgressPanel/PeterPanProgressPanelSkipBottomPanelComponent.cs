@@ -7,7 +7,6 @@ using BRITEVEX.Machines.Slots.Components.Autospins;
 using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks;
 using BRITEVEX.Machines.Slots.Components.ProgressPanel;
 using BRITEVEX.Machines.Slots.Events;
-// using BRITEVEX.Machines.Slots.UI.SceneObjects; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Machines.Slots.UI would capture `UI` in the machines' code)
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Common;

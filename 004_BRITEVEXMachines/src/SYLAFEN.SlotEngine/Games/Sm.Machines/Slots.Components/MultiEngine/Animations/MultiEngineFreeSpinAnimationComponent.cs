@@ -8,7 +8,6 @@ using static ReelsEngine.BaseGame.ActionPlans;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.BaseGame.StateMachine.Transitions;
 using BRITEVEX.AnimationActions;
-// using BRITEVEX.Machines.ActionPlans.Models; (another version's namespace: nothing here comes from it, and declaring it would hide ReelsEngine.BaseGame.ActionPlans for the machines)
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Actions;
 using BRITEVEX.Machines.Slots.Components.Actions.Animations;

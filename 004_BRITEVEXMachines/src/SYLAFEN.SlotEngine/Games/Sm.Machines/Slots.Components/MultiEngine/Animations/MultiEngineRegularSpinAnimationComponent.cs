@@ -29,7 +29,7 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine.Animations
                 MultiEngineLineModelComponent lineModelComponent,
                 MultiEngineLineRendererComponent lineRendererComponent,
                 MultiEngineResponseHolderComponent responseHolder)
-            : base() // the other version's base took an optional art engine, given none here (null); the built base has none
+            : base()
         {
             ConfigComponent = configComponent;
             this.ReelEngineComponent = reelEngineComponent;

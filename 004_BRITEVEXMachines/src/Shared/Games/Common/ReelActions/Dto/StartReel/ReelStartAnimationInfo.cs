@@ -29,7 +29,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StartReel
                 get { return AfterReelAcceleratedDelay; }
             }
 
-            // playSound/continueDuration: the newer callers' names of shouldStart/afterReelAcceleratedDelay.
             public ReelInfo(int reelNumber, Vector2D speed, int accelerationDuration, int reelStartDelay, int[] reelIcons, bool shouldStart = true, int afterReelAcceleratedDelay = 0, System.Action startReelAction = null, System.Action acceleratedReelAction = null, bool playSound = true, int continueDuration = 0)
             {
                 shouldStart = shouldStart && playSound;

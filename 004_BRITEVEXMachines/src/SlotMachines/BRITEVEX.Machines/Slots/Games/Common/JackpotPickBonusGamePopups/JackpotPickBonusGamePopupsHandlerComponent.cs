@@ -18,7 +18,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.JackpotPickBonusGamePopups
     using Evtero.Scene.V3;
 
     using EventBus;
-    using IEventBusSubscriber = global::EventBus.IEventBusSubscriber; // inside BRITEVEX.Machines, EventBus is BRITEVEX.Machines.EventBus
+    using IEventBusSubscriber = global::EventBus.IEventBusSubscriber;
 
     public class JackpotPickBonusGamePopupsHandlerComponent : SlotComponentBase
     {

@@ -5,7 +5,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.StackedScatter
     using Games.Common;
 
     using Evtero.Actions.Interval;
-    using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction; // the stop action it builds is of the older form (README: interval actions)
+    using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction;
 
     using Networking.Model;
 

@@ -7,7 +7,6 @@ namespace BRITEVEX.Machines.Slots.Components.Composite.Contracts
     {
         ModifyFreeSpin CreateModifyFreeSpinsDto(CommonResponse bonusResponse, SpinResponseEx slotCurrentResponse, SpinResponseEx slotPreviousResponse);
 
-        // How the bonus restore offer writes the win the bonus came from (BonusComponent): coins, comma separated.
         System.Func<double, string> GetPopResultFormatter() => win => Evtero.Ext.TypeExtensions.ToCommaSeparatedString(win);
     }
 }

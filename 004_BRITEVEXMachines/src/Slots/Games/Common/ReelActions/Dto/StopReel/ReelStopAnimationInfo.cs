@@ -14,7 +14,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ReelActions.Dto.StopReel
         public readonly ReelInfo Reel;
         public readonly BlinkIconInfo BlinkIcon;
 
-        // the older form, without a blink icon (IconReelsActionDataBuilderPassiveLogicComponent)
         public ReelStopAnimationInfo(TriggerIconInfo triggerIcon, HighlightInfo highlight, AccelerationInfo acceleration, ReelInfo reel)
             : this(triggerIcon, highlight, acceleration, reel, null)
         {

@@ -116,7 +116,6 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame265.Rounds.Scatter
 			return _freeSpins;
 		}
 
-		// LanternsGame's WaitCompletion: the free spins won, none when no lantern gave any
 		public async Task<int?> Complete(Processor processor)
 		{
 			var freeSpins = await Play(processor);

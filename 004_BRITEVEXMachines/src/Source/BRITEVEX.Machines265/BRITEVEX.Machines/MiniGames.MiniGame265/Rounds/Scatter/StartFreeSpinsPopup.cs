@@ -32,7 +32,6 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame265.Rounds.Scatter
 			return new StartPopupHandler(Scene, "start").Result;
 		}
 
-		// LanternsGame's WaitCompletion
 		public Task Complete(Processor processor)
 		{
 			return Start();

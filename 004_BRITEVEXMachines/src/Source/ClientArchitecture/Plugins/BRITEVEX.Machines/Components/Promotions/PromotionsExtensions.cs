@@ -57,7 +57,6 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions
 			}
 		}
 
-		// The older machines' transitions (Evtero.States): the animation runs once appended, then the transition's own again.
 		internal static void AppendPlayOnceAnimation(this Evtero.States.AbstractTransition transition, AbstractIntervalAction animation)
 		{
 			var baseAnimation = transition.Animation;

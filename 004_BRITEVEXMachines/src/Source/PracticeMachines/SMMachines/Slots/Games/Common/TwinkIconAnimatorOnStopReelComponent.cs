@@ -14,7 +14,6 @@ using ReelsEngine.LegacyReelsEngine;
 using ReelsEngine.LegacyReelsEngine.SetEvents;
 using BRITEVEX.Machines.Slots.Games.Common.IconAnimator;
 using BRITEVEX.Machines.Slots.Games.Common.IconAnimator.Contracts;
-// using BRITEVEX.Machines.Slots.StateMachine.States; (other versions' namespace, nothing used from it; declaring it would hide the type StateMachine in BRITEVEX.Machines.Slots.*)
 
 namespace BRITEVEX.Machines.Slots.Games.Common
 {

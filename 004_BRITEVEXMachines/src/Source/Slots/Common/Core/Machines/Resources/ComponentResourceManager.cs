@@ -12,7 +12,6 @@ namespace BRITEVEX.Machines.Resources
 
         public bool HasResources { get { return _resources.Count > 0; } }
 
-        // The texts a component shows through its resources (BonusComponent's bonus restore offer), in the app's language.
         public string youve_won { get { return BRITEVEX.TextResources.AppResources.TranslateString("youve_won"); } }
 
         public string collect { get { return BRITEVEX.TextResources.AppResources.TranslateString("collect"); } }

@@ -7,7 +7,6 @@ using BRITEVEX.Machines.Slots.Games.Common.Commands;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Winlines;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Builders.WinLines.LineConfigBuilder;
-// using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.IconBatch; (another version's namespace, no file of the sources declares it; IFeatureModelDto is in Features.Dto)
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.WinLines;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;

@@ -30,8 +30,6 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
             _uiFactory = uiFactory;
         }
 
-        // The newer popup components take only the V3 overlay factory: their popups come from the
-        // MachinesUIFactory the slot controller sets on the component.
         public AdditionalStartFreespinPopupComponent(SYDENOR.Common.View.IOverlayFactory loadingOverlayFactory)
             : this(new global::BRITEVEX.Shared.ControllerExtensions.ViewOverlayFactory(loadingOverlayFactory), null)
         {
@@ -53,8 +51,6 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
                    !previous.FreeSpins.IsGift;
         }
 
-        // Whether the start popup takes its additional look (SeparatedStartFreespinsPopupComponent: the popup then closes
-        // once shown): when free spins are added to running ones.
         protected virtual bool IsAdditionalVisualState(SpinResponseEx current, SpinResponseEx previous)
         {
             return IsAdditionalFreespins(current, previous);

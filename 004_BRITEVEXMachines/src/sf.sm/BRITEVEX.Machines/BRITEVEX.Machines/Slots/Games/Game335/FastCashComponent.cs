@@ -11,7 +11,7 @@ using NewMinigameEngine.Helpers;
 using ReelsEngine;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Shared.API.Model.GameNRE;
-using NreScatterBucksReelInfos = BRITEVEX.GameNRE.Model.NreScatterBucksReelInfos; // StartGameResponse.AsNre() gives the GameNRE.Model form
+using NreScatterBucksReelInfos = BRITEVEX.GameNRE.Model.NreScatterBucksReelInfos;
 using BRITEVEX.Machines.Slots.Components;
 using ReelsEngine.BaseGame;
 using ReelsEngine.BaseGame.ReelNetAPI;

@@ -5,22 +5,14 @@ using BRITEVEX.Machines.Slots.Components;
 using BRITEVEX.Machines.Slots.Components.Animations;
 using BRITEVEX.Machines.Slots.Components.Composite;
 using BRITEVEX.Machines.Slots.Components.Infra;
-// using BRITEVEX.Machines.Slots.Components.ReelsBehavior; -- namespace in no built file; this class uses none of its types
-// using BRITEVEX.Machines.Slots.Components.StaticIcons; -- namespace in no built file; this class uses none of its types
 using BRITEVEX.Machines.Slots.Games.Common;
 using BRITEVEX.Machines.Slots.Games.Common.BetRanges;
 using BRITEVEX.Machines.Slots.Games.Common.BetRanges.Contracts;
-// using BRITEVEX.Machines.Slots.Games.Common.Blind; -- namespace in no built file; this class uses none of its types
 using BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents;
 using BRITEVEX.Machines.Slots.Games.Common.Features;
-// using BRITEVEX.Machines.Slots.Games.Common.IdleBehavior; -- namespace in no built file; this class uses none of its types
-// using BRITEVEX.Machines.Slots.Games.Common.IdleBehaviour; -- namespace in no built file; this class uses none of its types
 using BRITEVEX.Machines.Slots.Games.Common.PostponedEmotionSounds;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions.DefaultBehavior;
-// using BRITEVEX.Machines.Slots.Games.Common.ReelActions.Features; -- namespace in no built file; this class uses none of its types
-// using BRITEVEX.Machines.Slots.Games.Common.ReelActions.FeaturesDefaultBehavior; -- namespace in no built file; this class uses none of its types
-// using BRITEVEX.Machines.Slots.Games.Common.Spin; -- namespace in no built file; this class uses none of its types
 
 namespace BRITEVEX.Machines.Slots.Info
 {

@@ -15,7 +15,6 @@ using BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents;
 using BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.MultiReelTypes.ReelsModeSelector;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel;
 using BRITEVEX.Machines.Slots.Games.Common.CompositeTotalBet.Contracts;
-// using BRITEVEX.Payments.API.Commands; -- namespace in no file of the sources; this class uses none of its types
 using BRITEVEX.SlotEventDispatcher;
 using BRITEVEX.SlotEventDispatcher.EventData;
 using SM.Sound.Projects.Core;

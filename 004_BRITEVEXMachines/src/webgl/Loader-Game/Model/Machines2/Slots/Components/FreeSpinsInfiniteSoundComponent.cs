@@ -7,7 +7,7 @@ namespace BRITEVEX.Machines.Slots.Components
     {
         protected SceneObject _bgSoundObject;
         protected BaseSoundSceneObject _bgSound;
-        private protected HoldAction _soundHoldAction; // HoldAction is internal: the derived sounds of this assembly hold it
+        private protected HoldAction _soundHoldAction;
 
         public SceneObject SoundObject { get { return _bgSoundObject; } protected set { _bgSoundObject = value; } }
 

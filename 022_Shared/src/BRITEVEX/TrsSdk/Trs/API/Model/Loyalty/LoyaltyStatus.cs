@@ -10,7 +10,6 @@ namespace BRITEVEX.Trs.API.Model.Loyalty
         RoyalDiamond,
         BlackDiamond,
         MaxTier = BlackDiamond,
-        // The tiers by number, as the lotto bonus controllers name the sixth and seventh.
         LevelSix = RoyalDiamond,
         LevelSeven = BlackDiamond
     }

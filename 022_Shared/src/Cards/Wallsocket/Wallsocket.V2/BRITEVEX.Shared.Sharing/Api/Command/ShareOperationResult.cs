@@ -7,7 +7,6 @@ namespace BRITEVEX.Sharing.API.Command
         Cancelled = 3,
         Unavailable = 4,
         Unsupported = 5,
-        // Other versions' names for a share that went through (the promotion sharing controllers)
         Success = Successful,
         Completed = Successful
     }

@@ -18,7 +18,6 @@ namespace BRITEVEX.Sharing.API.Model
     {
         Giftless = -1,
         LevelUp = 1,
-        // The level up's sharing as LevelUpPopupComponent names it.
         OnLevelUp = LevelUp,
         FiveInRow = 2,
         CompleteFreeSpins = 3,
@@ -32,15 +31,14 @@ namespace BRITEVEX.Sharing.API.Model
         TenInRow = 21,
         RespinMegaBonus = 22,
         LottoBonus = 23,
-        StarDice = 25, // value chosen: no file of the sources gives it (free in both sharing enums: the other one gives 24 to MachineUnlocked)
+        StarDice = 25, // value chosen
         LuckySpin = 26,
         LottoBonusPremiumRegularBall = 27,
         LottoBonusPremiumSuperBall = 28,
-        // The premium lotto's regular ball (its multiplier applied to the win) as LottoBonusPremiumRegularBallSharing names it.
         LottoBonusPremiumMultiplyApplied = LottoBonusPremiumRegularBall,
         DrinksOnUs = 29,
         MysteryGiftSharing = 30,
-        FriendScoreboardTopWinSharing = 31, // value chosen: no file of the sources gives it (the gap between 30 and 32)
+        FriendScoreboardTopWinSharing = 31, // value chosen
         CollectiblesReceiveCardsSharing = 32,
         CollectiblesFinishSetSharing = 33,
         CollectiblesFinishAlbumSharing = 34,

@@ -25,8 +25,6 @@ namespace BRITEVEX.ShinyWand.View.ApplyScreen
     {
         Left,
         Right,
-
-        // The apply screen presenter's names for the arrows: the previous set and the next.
         Prev = Left,
         Next = Right
     }

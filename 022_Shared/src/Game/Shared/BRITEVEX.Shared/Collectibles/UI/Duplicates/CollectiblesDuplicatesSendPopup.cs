@@ -28,7 +28,6 @@ using BRITEVEX.SlotoCards.API.Model;
 
 namespace BRITEVEX.Shared.Collectibles.UI.Duplicates
 {
-	// the hook with a Factory delegate (BRITEVEX.Shared.TouchHook of the enclosing namespace has none)
 	using TouchHook = BRITEVEX.CommonViews.Items.TouchHook;
 
 	[SceneResource("Popups/CollectiblesCardsSend/sceneSendCards@.object", ScreenConstructor.SharedCM, SceneVersion.Hd)]

@@ -23,7 +23,7 @@ using SM.Segmentation.API;
 namespace BRITEVEX.Shared.PersonalOffersCommon.Controller
 {
     using IPersonalOfferButton = BRITEVEX.Shared.PersonalOffersCommon.View.IPersonalOfferButton;
-    using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFactory; // not BRITEVEX.Shared's
+    using IControllerFactory = BRITEVEX.AutofacExtensions.Factories.IControllerFactory;
 
     public class PersonalOfferButtonController : SYDENOR.Common.Controllers.Infra.ControllerWithNotifierBase
     {

@@ -8,9 +8,8 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
         MegaBonus,
         Email,
         MegaBonusReminder,
-        // names MegaBonusController and its friends-permission popups give the same two dialogs
         MegaBonusFacebookPermission = MegaBonus, FBPointLoss = MegaBonusReminder, POST_20_POPUP = MegaBonus, POST_20_REMINDER = MegaBonusReminder,
-        // the gifts popup's send-gift dialog. value chosen: no file of the sources gives it
+        // value chosen
         FromGifts = 6,
     }
 }

@@ -30,7 +30,6 @@ namespace BRITEVEX.Shared
         public async Task<bool> Execute(ControllerBase controller, ApplicationState location=ApplicationState.Lobby, bool refresh=true, bool silent=true, bool isAutoInvokedBreaking=false)
         {
             var success = false;
-            // an automatic break comes from a caller that has just refreshed the bank itself
             if (refresh && !isAutoInvokedBreaking)
             {
                 using (_overlayFactory.Show(controller.ViewContext))

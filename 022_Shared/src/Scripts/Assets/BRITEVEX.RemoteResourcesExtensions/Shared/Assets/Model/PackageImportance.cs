@@ -7,6 +7,6 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets.Model
         BeforeArena,
         External,
         OnDemand,
-        Surgical // value chosen: no file of the sources gives it
+        Surgical // value chosen
     }
 }

@@ -79,7 +79,6 @@ namespace BRITEVEX.Shared.API.Model.Lobby.Promotions
 
         public PromotionDataBase data;
 
-        // The promotion as the server wrote it (kept by PromotionInfoConverter): the newer BRITEVEX.Promotions model is read from it.
         [JsonIgnore] public Newtonsoft.Json.Linq.JObject source;
 
         public TData GetData<TData>() where TData : PromotionDataBase

@@ -25,7 +25,6 @@ namespace BRITEVEX.Shared
             return connectable;
         }
 
-        // the base holds no sources of its own; aggregators that do dispose them in their override
         public virtual void Dispose()
         {
         }

@@ -48,8 +48,6 @@ namespace BRITEVEX.Shared.Gifts.Command
                 c => c.Sharing = sharing);
         }
 
-        // The newer callers hand only the view context (TopWinNotificationController): a guest's sharing reminder is
-        // built in that context and run to its end, as the parent's form above adds it.
         public async Task Execute(SharingBase sharing, IViewContext viewContext)
         {
             if (_gameSession.LoginMode == LoginMode.SocialNetwork)

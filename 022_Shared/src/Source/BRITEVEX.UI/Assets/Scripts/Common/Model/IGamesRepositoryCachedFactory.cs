@@ -12,10 +12,6 @@ namespace BRITEVEX.Shared.Common.Model
         IGamesRepository Create(Dictionary<string, MachineModel[]> machineModels, IFeatureProvider featureProvider,
             IUserInfoProvider userInfoProvider, LoginMode loginMode);
 
-        /// <summary>
-        /// The session contracts' login mode (CreateGameRepositoryExtender hands IGameSession's), as
-        /// LocalNotificationsScheduler reads it: no login, the guest, or a social network.
-        /// </summary>
         IGamesRepository Create(Dictionary<string, MachineModel[]> machineModels, IFeatureProvider featureProvider,
             IUserInfoProvider userInfoProvider, global::BRITEVEX.Contracts.Session.LoginMode loginMode)
         {

@@ -7,7 +7,6 @@ namespace BRITEVEX.Shared.Gifts.Model.Sharings
 			Coins = coins;
 		}
 
-		// The win on a machine the sharing names (the V3 mega-win controller's form).
 		public MegaWinSharing(double coins, int gameId) : this(coins)
 		{
 			GameId = gameId;

@@ -15,7 +15,6 @@ namespace BRITEVEX.Shared.Deeplinking.Social
 
         protected abstract Task ProcessDeferredDeepLink();
 
-        // The deferred deep link found on the first launch, mapped for tracking; null when none.
         public BRITEVEX.Shared.Common.DeeplinkTrackingParams PendingDeeplinkData { get; protected set; }
 
         protected HandleDeeplinkOnFirstLoginController(IAppSettings settings)

@@ -17,7 +17,6 @@ using Evtero.Scene.V3.Widgets;
 
 namespace BRITEVEX.Shared.Collectibles.UI.Set  
 {
-    // the engine's event (BRITEVEX.Shared.Collectibles.Event, a namespace, would be found first)
     using Event = Evtero.Events.Event;
 
     [SceneResource("SlotoCards/Album/sceneSlotoCardsAlbumItem.object")]

@@ -6,7 +6,7 @@ using BRITEVEX.Contracts.Segments;
 
 namespace BRITEVEX.Shared.Payments.Service
 {
-    using GameFeature = BRITEVEX.Shared.API.Model.Lobby.GameFeature; // the session's features
+    using GameFeature = BRITEVEX.Shared.API.Model.Lobby.GameFeature;
 
     /// <summary>
     ///     Defines methods for indication required for Payment Page.

@@ -12,7 +12,7 @@ using SYDENOR.Common.Utils;
 
 namespace BRITEVEX.Shared.Payments.Service
 {
-    using Events = BRITEVEX.Analytics.EventStreaming.Events; // the imported event stream's, not BRITEVEX.Shared.Events
+    using Events = BRITEVEX.Analytics.EventStreaming.Events;
 
     public class PaymentPageCacheService : IDisposable
     {

@@ -156,7 +156,6 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
 		/// <returns>
 		/// The <see cref="Popup"/>.
 		/// </returns>
-		// picks 1 when not given: the single pick every caller passes (EnchantedOz's popups give none)
 		public ScatterMinigamePopup WithParams(SpinResponseEx response, ScatterMinigameRequestorComponent minigameRequestorComponent, int picks = 1)
 		{
 			this.InitResponse = response;

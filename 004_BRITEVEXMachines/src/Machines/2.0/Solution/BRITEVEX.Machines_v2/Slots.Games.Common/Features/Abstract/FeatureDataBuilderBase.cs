@@ -8,7 +8,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Abstract
     /// </summary>
     public abstract class FeatureDataBuilderBase
     {
-        // the win line builders cut the icons' frames out of a line with it (PolylineExcluder.Exclude)
         protected readonly global::ReelsEngine.Lines.PolylineExcluder PolylineExcluder = new global::ReelsEngine.Lines.PolylineExcluder();
         
         public abstract IFeatureModelDto CustomCalculateModelDto(IResponseFeatureContext featureContext);

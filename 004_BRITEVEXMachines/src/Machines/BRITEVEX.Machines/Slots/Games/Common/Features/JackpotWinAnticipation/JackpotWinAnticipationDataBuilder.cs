@@ -6,7 +6,6 @@ using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.PersonalJackpots;
 using BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.Features;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
-// using BRITEVEX.Machines.Slots.Games.Common.Features.Detectors.Extensions; (another version's namespace, nothing taken from it; the trigger extensions used are NreFeaturesTriggerExtensions; no file of the sources declares it)
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Icons;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;

@@ -20,7 +20,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ExtendedStateMachine.Core
             _featuresQueue.Enqueue(new FeatureItem(id, trigger, triggerId));
         }
 
-        // A feature the spin itself starts (its icons, a random event) comes from no trigger message: it has no trigger id.
         public void AddFeature(int id, string trigger)
         {
             AddFeature(id, trigger, NoTriggerId);

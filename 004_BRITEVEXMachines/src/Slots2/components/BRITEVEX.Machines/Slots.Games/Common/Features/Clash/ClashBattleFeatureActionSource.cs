@@ -22,10 +22,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Clash
     using Evtero;
     using Evtero.Actions;
     using Evtero.Actions.Interval;
-    // the built FeatureActionSourceBase's animation sets return the older Evtero.Actions.AbstractIntervalAction (the newer
-    // Evtero.Actions.Interval one derives from it); this file came from the generation whose base took the newer one.
     using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction;
-    // using Evtero.Core.Scenes; (another version's namespace, nothing taken from it; no file of the sources declares it)
     using Evtero.Ext;
     using Evtero.Fsm;
     using Evtero.Scene.V3;
@@ -35,7 +32,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Clash
     using System.Linq;
 
     using ActionHelpers = Evtero.Ext.ActionHelpers;
-    // the interval delay of BRITEVEX.AnimationActions, as the rest of this file's actions
     using DelayAction = BRITEVEX.AnimationActions.DelayAction;
 
     public class ClashBattleFeatureActionSource : FeatureActionSourceBase

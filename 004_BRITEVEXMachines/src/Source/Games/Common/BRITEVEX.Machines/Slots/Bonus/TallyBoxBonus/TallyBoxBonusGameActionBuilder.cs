@@ -1,7 +1,7 @@
 #region using
 
 using BRITEVEX.AnimationActions;
-using BRITEVEX.Machines.Utils.Bezier; // other versions held the Bezier builders in BRITEVEX.AnimationActions.Bezier
+using BRITEVEX.Machines.Utils.Bezier;
 using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.AnimationActions.Text;
 using BRITEVEX.AnimationActions.Transform;

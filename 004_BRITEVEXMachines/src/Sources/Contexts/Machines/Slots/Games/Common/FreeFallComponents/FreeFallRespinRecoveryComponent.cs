@@ -4,7 +4,7 @@ using Evtero.Actions.Interval;
 using Evtero.Fsm;
 using SYDENOR.Common.Model.WindowMessage;
 using SYDENOR.Common.View;
-using UIFactory = BRITEVEX.Shared.UIFactory; // the factories of the older views, as its base RespinRecoveryComponent takes them
+using UIFactory = BRITEVEX.Shared.UIFactory;
 using IOverlayFactory = BRITEVEX.Shared.Common.Views.Overlays.IOverlayFactory;
 using BRITEVEX.EventBusExtensions.Events;
 using BRITEVEX.EventBusExtensions.Model;

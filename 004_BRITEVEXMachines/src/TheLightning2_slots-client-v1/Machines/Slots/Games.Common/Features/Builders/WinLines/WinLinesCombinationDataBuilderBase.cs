@@ -93,8 +93,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.WinLines
             }
         }
 
-        // The general win animates, besides the lines, the line's icons that the icons-on-general-win provider names
-        // for this response (WinLineCombinationDataBuilder calls it for each win line of the general win).
         protected virtual void AddAdditionalIconsBatches(AnimationLinesDataItem linesDataItem, IReadOnlyList<ReelLinePositionIconInfo> iconsInLine, global::BRITEVEX.Machines.Networking.Model.SpinResponseEx response)
         {
             var iconsOnGeneralWin = IconsOnGeneralWin.GetIconsIds(response);

@@ -11,8 +11,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands.ReelsActionCommands
 		private readonly ReelStopAnimationInfo _currentReelStopAnimationInfo;
 		private readonly bool _playSound;
 
-		// playSound: false leaves the blink sound out. rightToLeft (newer callers): the sound is played as the action
-		// ends rather than as it begins (the meaning chosen: no file of the sources says more of it).
+		// meaning chosen
 		public GetBlinkIconSoundActionCommand(ReelStopAnimationInfo currentReelStopAnimationInfo, bool autoStopSoundWhenItFinished = false, bool playSoundOnEnd = false, bool playSound = true, bool rightToLeft = false)
 		{
 			_currentReelStopAnimationInfo = currentReelStopAnimationInfo;

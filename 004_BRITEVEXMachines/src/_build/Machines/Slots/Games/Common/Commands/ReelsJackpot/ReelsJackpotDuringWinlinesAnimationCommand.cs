@@ -6,7 +6,6 @@ using BRITEVEX.Machines.Slots.Components.Infra;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.ReelsJackpot;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
-// using BRITEVEX.Machines.Slots.Games.Common.Features.Infra.WithId; (another version's namespace, nothing taken from it; not declared: Features.Infra would capture the name Infra)
 using BRITEVEX.SlotEventDispatcher;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Commands.ReelsJackpot

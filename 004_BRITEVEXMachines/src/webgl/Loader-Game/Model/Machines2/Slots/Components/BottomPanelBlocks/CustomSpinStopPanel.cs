@@ -30,9 +30,6 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelBlocks
             _spinBtn.TouchUp += OnSpinBtnTouch;
         }
 
-        /// <summary>
-        /// The same panel over a V3 spin button (the newer machines' scenes): its click does what the touch does.
-        /// </summary>
         internal CustomSpinStopPanel(Evtero.Scene.V3.Widgets.ButtonNode spinBtn)
         {
             _spinBtnNode = spinBtn;

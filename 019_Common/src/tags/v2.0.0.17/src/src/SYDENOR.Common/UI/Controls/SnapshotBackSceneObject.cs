@@ -121,7 +121,6 @@ namespace SYDENOR.Common.UI.Controls
             _lastContainer.AddChild(_last);
         }
 
-        // Removal with no request id to log (MachineGameController, ArenaCanvasProvider), as SnapshotBackNode's.
         public void RemoveView(SceneObject child, ComponentRemoveMode mode = ComponentRemoveMode.Deinitialize)
         {
             RemoveView(child, -1, mode);

@@ -6,10 +6,8 @@ namespace BRITEVEX.Arena.Panels.Bottom.DynamicIcon.SlotoCards.Service
 
     public interface ISlotoCardsDynamicIconUrlResolver
     {
-        // Without an iteration (-1) the album's own icons (SlotoCardsDynamicIconProvider asks by album only).
         Task<SlotoCardsDynamicIconInfo> ResolveForId(int albumId, int iteration = -1, bool isLimited = false);
 
-        // The icons resolved so far, whose images SlotoCardsDynamicIconLoader loads ahead.
         Task<SlotoCardsPendingIconsInfo> Resolve();
     }
 }

@@ -166,7 +166,6 @@ namespace BRITEVEX.Arena.Panels.UI.Facelift
 		public WidgetNode _levelRushVerticalRallytouchLevelRushRally;
 		public BitmapTextNode _levelRushRallytxtTimerRally;
 		public BitmapTextNode _levelRushVerticalRallytxtTimerRally;
-		// the landscape rally timer's text, as LevelRushRallyTimerText names it
 		private BitmapTextNode _levelRushtxtTimerRally => _levelRushRallytxtTimerRally;
 		public ContainerNode _btnDictionarytexts;
 		public ControlNode _dictionarytexts;

@@ -61,7 +61,7 @@ namespace BRITEVEX.Shared.Gifts.Controller
         private async void OnShareRequested(SharingBase sharingInfo)
         {
             var cmd = _cmdFactory.Get<ShareGiftCommand>();
-            await cmd.Execute(this, sharingInfo); // the built command takes the controller (its ViewContext shows the guest's registration popup)
+            await cmd.Execute(this, sharingInfo);
         }
 
         #endregion

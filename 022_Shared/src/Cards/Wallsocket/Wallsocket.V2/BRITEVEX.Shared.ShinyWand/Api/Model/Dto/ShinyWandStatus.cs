@@ -7,8 +7,7 @@ namespace BRITEVEX.ShinyWand.Api.Model.Dto
         NoAvailableCards = 1,
         Completed = 2,
 
-        // Other versions' names for a status whose wand can be applied (the receive flow's tutorial, the assets
-        // caching): value chosen: no file of the sources gives it.
+        // value chosen
         Active = AvailableForApply,
         OK = AvailableForApply
     }

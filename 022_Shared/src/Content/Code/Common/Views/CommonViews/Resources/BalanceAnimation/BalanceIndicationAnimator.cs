@@ -30,11 +30,6 @@ namespace BRITEVEX.CommonViews.BalanceAnimation {
 
         public bool AnimateSecondCurrency { get; }
 
-        // animateWithExchangingSupport (named by newer callers, DrinkOnUsPresenter): the node's content is exchanged into the
-        // fade node, faded with it and given back at the end (as the older callers always had it); false lays the fade node
-        // over the content without taking it.
-        // animateSecondCurrency (named by newer callers, StarDiceBonusScene): the balance update also runs the second
-        // currency's (RunUpdateSecondCurrency); false updates the coins only.
         public BalanceIndicationAnimator(BalanceIndicationSettings settings, BalanceIndicationScreen screen, ControlNode node, IBalanceIndication balanceIndication, bool fadeEnabled = true, float startFade = 0.8f, bool animateWithExchangingSupport = true, bool animateSecondCurrency = false)
         {
             AnimateSecondCurrency = animateSecondCurrency;

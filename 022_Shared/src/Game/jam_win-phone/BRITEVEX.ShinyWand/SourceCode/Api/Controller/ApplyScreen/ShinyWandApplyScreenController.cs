@@ -4,7 +4,7 @@ using EventBus;
 using EventBus.Extensions;
 using SYDENOR.Common;
 using SYDENOR.Common.Utils;
-using XLog; // the logger namespace of another version (SYDENOR.Common.Utils.Logger): the base class's Log is XLog's
+using XLog;
 using SYDENOR.Common.View;
 using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.AutofacExtensions.Factories;

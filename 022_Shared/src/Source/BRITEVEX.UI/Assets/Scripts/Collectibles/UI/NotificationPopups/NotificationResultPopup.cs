@@ -9,8 +9,6 @@ namespace BRITEVEX.Shared.Collectibles.UI.NotificationPopups
         OpenGallery = 1 << 0,
         OpenSetWithAceGame = 1 << 1,
         Share = 1 << 2,
-
-        // ReceivedPackagePopup's names: the package held an ace (its set's ace game opens), or a series (the gallery opens).
         Ace = OpenSetWithAceGame,
         Series = OpenGallery
     }

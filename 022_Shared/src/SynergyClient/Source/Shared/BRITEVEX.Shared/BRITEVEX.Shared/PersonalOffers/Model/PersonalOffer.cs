@@ -8,7 +8,6 @@ namespace BRITEVEX.Shared.PersonalOffers.Model
         public UserOffer Offer;
         public DateTime EndTime;
         public bool Shown;
-        // the offer's end time passed (EndTime is set local or UTC by the services: compared in UTC)
         public bool HasExpired => EndTime.ToUniversalTime() <= DateTime.UtcNow;
     }
 }

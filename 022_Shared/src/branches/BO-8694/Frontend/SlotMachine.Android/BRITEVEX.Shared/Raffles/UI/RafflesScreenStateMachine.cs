@@ -28,8 +28,6 @@ namespace BRITEVEX.Shared.Raffles.UI
 			ShowCurrentRaffle = 5,
 			Exit = 6,
 			Back = 7,
-			// the start trigger another version's OpenRafflesUserAction gives when a message opens the raffles
-			// (the screen's own default start, RafflesScreenController's StartTrigger)
 			Machines = ShowCurrentRaffle,
 		}
 

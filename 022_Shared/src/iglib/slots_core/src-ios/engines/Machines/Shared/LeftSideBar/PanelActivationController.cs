@@ -10,8 +10,6 @@ using SM.Segmentation.API;
 using ControllerBase = SYDENOR.Common.Controllers.Infra.ControllerBase;
 using Evtero.Ext;
 using Evtero.Scene.V3;
-// using BRITEVEX.Scene; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Scene would capture `Scene` (Evtero.Scene) in the BRITEVEX code)
-// using BRITEVEX.Common.Consts; (another version's namespace, nothing taken from it; no file declares it)
 
 namespace BRITEVEX.LeftSideBar
 {
@@ -26,7 +24,6 @@ namespace BRITEVEX.LeftSideBar
 		protected List<IDisposable> Subscriptions = new List<IDisposable>();
 		protected LeftPanelFeatureController PanelController;
 
-		// other versions' activators (Tournamania, OnBoarding) give only Feature and their own IsEnabled
 		protected virtual GameFeatureString FeatureString { get; }
 		protected abstract LeftPanelType Type { get; }
 		protected abstract LeftPanelFeatureController CreatePanelController(ContainerNode leftPanelCanvas);

@@ -9,7 +9,7 @@ using SYDENOR.Common.Proto;
 using SYDENOR.Common.Proto.Machines;
 using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Networking.Model;
-using BRITEVEX.Machines.Slots.Games.Common.SlotState.Events; // the slot events of BRITEVEX.Machines.Slots.Common.SlotEvents in another version
+using BRITEVEX.Machines.Slots.Games.Common.SlotState.Events;
 using BRITEVEX.Machines.Slots.Components.DefaultReelsEngine;
 using BRITEVEX.Machines.Slots.Components.MultiEngine;
 using BRITEVEX.Machines.Slots.Games.Common.Actions;

@@ -5,7 +5,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Dto.WinLines
         public readonly int BlinkDuration;
         public readonly int BlinkIterations;
 
-        // the spin configs' blink time (ISpinConfig.BlinkDuration, a float of milliseconds) as the line builders hand it
         public LineConfigInfo(float blinkDuration, int blinkIterations) : this((int)System.Math.Round(blinkDuration), blinkIterations)
         {
         }

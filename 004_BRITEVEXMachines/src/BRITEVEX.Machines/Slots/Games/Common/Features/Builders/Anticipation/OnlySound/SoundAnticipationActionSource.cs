@@ -9,7 +9,6 @@ using BRITEVEX.Machines.Slots.Games.Common.Anticipation.Logic;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Abstract;
 using BRITEVEX.Machines.Slots.Games.Common.Features.Dto.Anticipation.OnlySound;
 using BRITEVEX.Machines.Slots.Games.Common.Features.FeatureEvent;
-// using BRITEVEX.Utils; (another version's namespace, nothing taken from it; not declared: BRITEVEX.Utils would capture the name Utils in BRITEVEX.*)
 
 namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.Anticipation.OnlySound
 {

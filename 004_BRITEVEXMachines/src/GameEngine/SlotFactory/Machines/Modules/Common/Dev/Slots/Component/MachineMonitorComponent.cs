@@ -5,8 +5,6 @@ using Evtero;
 using Core.Controllers.Infra.Events;
 using Evtero.Events;
 using Evtero.Ext;
-// the slot's game state machine is of the Evtero.States generation (ResponseState : State), whose states and
-// transitions raise the events watched here
 using Evtero.States;
 using BaseState = Evtero.States.State;
 using BRITEVEX.Machines.Slots.Components.DefaultReelsEngine;

@@ -7,7 +7,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ResourceManagement_new.Actions
         Run,
         HandlingResultStarted,
         Finished,
-        // An action not yet started (ResourceReferenceActions' name for the first state).
         Created = None
     }
 }

@@ -6,7 +6,7 @@ using SYDENOR.Common.UI.Behaviors;
 
 using BRITEVEX.CommonViews.Items;
 using BRITEVEX.Machines.UI.Popups.MegaWin;
-using MegaWinPopupBase = BRITEVEX.Machines.UI.Popups.MegaWin.V3.MegaWinPopupBase; // the V3 popup base (the namespace's own is the older scene-object one)
+using MegaWinPopupBase = BRITEVEX.Machines.UI.Popups.MegaWin.V3.MegaWinPopupBase;
 
 namespace BRITEVEX.Machines.GameMode.Games.Game10289.Slot.Popups
 {

@@ -18,8 +18,6 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 		private readonly IEnumerable<int> _bonusIcons;
 		private List<SceneObject> _affectedIcons;
 
-		// the bonus icons that blink, and the icons blinking now (set back to "default" when the reels stop), as a mapped
-		// subclass (MappedBonusBlinkSlotStopAction) reads them
 		protected IEnumerable<int> BonusIcons => _bonusIcons;
 		protected List<SceneObject> AffectedIcons => _affectedIcons;
 

@@ -94,10 +94,6 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 			return new ReelStopParams(delay, showAnticipator, addAccelerationFromNextReel, anticipationTask);
 		}
 
-		/// <summary>
-		/// The part of one anticipation icon (index) in the reel's stop: counts the reel and the icon on it, sets whether the
-		/// anticipator shows and the next reel speeds up, and answers whether the icon can no longer win (its anticipator stops).
-		/// </summary>
 		protected bool CollectAnticipationParams(int reel, int i, int[] successAttempts, ref bool showAnticipator, ref bool addAccelerationFromNextReel)
 		{
 			var reelHasTaraget = AnticipationConfig.AnticipationReels[i].Contains(reel);

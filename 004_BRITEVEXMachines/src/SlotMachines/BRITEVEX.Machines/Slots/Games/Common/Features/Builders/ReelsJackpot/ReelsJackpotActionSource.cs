@@ -13,7 +13,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.ReelsJackpot
 
     using Evtero.Actions;
     using Evtero.Actions.Interval;
-    using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction; // the form FeatureActionSourceBase and the builders use
+    using AbstractIntervalAction = Evtero.Actions.AbstractIntervalAction;
     using Evtero.Ext;
     using Evtero.Scene.V3;
 

@@ -269,7 +269,7 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons
         private async Task<Coupon[]> CheckGifts(CancellationToken arg)
         {   
             Log.Debug(LogCategory.Feature | LogCategory.Api, "Retrieving gifts...");
-            return (await _giftApi.GetGifts()).Data.Where(CouponGroupKind.IsCouponSupported).ToArray(); // GetGifts() answers the coupons with their collect counters
+            return (await _giftApi.GetGifts()).Data.Where(CouponGroupKind.IsCouponSupported).ToArray();
         }
 
         private async Task<Unit> CheckBonuses(CancellationToken token)
@@ -379,7 +379,7 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons
                 await _bonusPoller.GetData();
                 var bonuses = _userBonusService.GetBonuses(_gcpSettings.SupportedBonusTypes).ToList();
 
-                bonuses.RemoveAll(b => coupons.Where(c => c.Type == CouponKind.UserBonus).Select(c => c.Id.ToString()).Contains(b.BonusId)); // the user bonus's id is its server id as text
+                bonuses.RemoveAll(b => coupons.Where(c => c.Type == CouponKind.UserBonus).Select(c => c.Id.ToString()).Contains(b.BonusId));
 
                 specialBonusesCount = bonuses.Count(bonus => _nonSpecialBonusTypes.All(nonSpecialType => nonSpecialType != bonus.BonusType));
                 notCollectedBonusesCount = bonuses.Count;

@@ -12,8 +12,6 @@ namespace BRITEVEX.Shared.Gifts.Model.Sharings
 			_gamePromotion = gamePromotion;
 		}
 
-		// the newer promotion model (SpecialTurboPromotionSharing, SpecialLottoPremiumPromotionSharing): the same server id,
-		// type and expiry, as the older record
 		public SpecialPromotionSharing(BRITEVEX.Promotions.Model.PromotionModel promoModel)
 			: this(new PromotionInfo
 			{

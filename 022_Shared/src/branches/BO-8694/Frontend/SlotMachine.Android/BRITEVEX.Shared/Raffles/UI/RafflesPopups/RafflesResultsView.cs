@@ -7,7 +7,7 @@ using Evtero.Scene.V3.Layout;
 using Evtero.Scene.V3.Widgets;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.ModelView.V3;
-using ViewContext = SYDENOR.Common.UI.ViewContext; // the showing behaviour and its options stand in that namespace, as RafflesMainScreenView names it
+using ViewContext = SYDENOR.Common.UI.ViewContext;
 
 namespace BRITEVEX.Shared.Raffles.UI
 {

@@ -4,7 +4,6 @@ namespace BRITEVEX.Machines.UI.Panels.BottomPanelItems
 	{
 		void SetTotalBet(double value, bool fractional);
 
-		// Other versions' name of SetTotalBet.
 		void SetTotalBetInfoText(double value, bool fractional) => SetTotalBet(value, fractional);
 	}
 }

@@ -6,23 +6,19 @@ using Evtero.Scene.V3;
 using ReelsEngine.BaseGame.Engine;
 using ReelsEngine.BaseGame.StateMachine.Result;
 using ReelsEngine.BaseGame.StateMachine.Transitions;
-// using ReelsEngine.SlotState.Adapters; (another version's namespace, which no file of the sources declares: nothing here comes from it)
 using BRITEVEX.AnimationActions;
 using BRITEVEX.AnimationActions.Hierarchy;
 using BRITEVEX.AnimationActions.StateMachine;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Promotions;
-// using BRITEVEX.Machines.Slots.Components.Promotions.PromoNotification; (another version's namespace, which no file of the sources declares: nothing here comes from it)
 using BRITEVEX.Machines.Slots.Components.Promotions.VegasCashPromo;
 using BRITEVEX.Machines.Slots.Components.Composite;
-// using BRITEVEX.Machines.Slots.Components.Slots.Components.ReSpin; (another version's namespace, which no file of the sources declares: nothing here comes from it)
 using BRITEVEX.Machines.Slots.Games.Common.Actions;
 using BRITEVEX.Machines.Slots.Games.Common.Actions.Builders;
 using BRITEVEX.Machines.Slots.Games.Common.Commands;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.BottomPanel;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Predicates;
-// using BRITEVEX.Machines.Slots.Games.Common.CommonGame.States; (another version's namespace, which no file of the sources declares: nothing here comes from it)
 using BRITEVEX.Machines.Slots.Games.Common.DataDrivenAnimationComponents;
 using BRITEVEX.Machines.Slots.Games.Common.ReelActions;
 using BRITEVEX.Machines.Slots.Games.Common.ResourceManagement_new;

@@ -3,14 +3,9 @@ using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Evtero.Ext.Utils;
 using Evtero.Scene.V3;
-// using ReelsEngine.BaseGame.Common.Components; (another version's namespace, which no file of the sources declares: nothing here comes from it)
-// using ReelsEngine.BaseGame.Configuration.Common; (another version's namespace, which no file of the sources declares: nothing here comes from it)
 using ReelsEngine.BaseGame.Engine;
-// using ReelsEngine.BaseGame.Math.CollectSymbol; (another version's namespace, which no file of the sources declares: nothing here comes from it)
 using BRITEVEX.AnimationActions;
 using BRITEVEX.AnimationActions.StateMachine;
-// using BRITEVEX.GameNRE.Auto; (another version's namespace, which no file of the sources declares: nothing here comes from it)
-// using BRITEVEX.GameNRE.Infra.Logger.Logs; (another version's namespace, which no file of the sources declares: nothing here comes from it)
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Promotions;
 using BRITEVEX.Machines.Slots.Components.Promotions.VegasCashPromo;

@@ -6,7 +6,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.IconReels.RotatingIcons.RotationB
         Starting,
         Started,
         Rotation,
-        Rotating = Rotation, // LinearRotationBehavior names the rotating state so
+        Rotating = Rotation,
         Stopping,
         Stopped,
         Swap,

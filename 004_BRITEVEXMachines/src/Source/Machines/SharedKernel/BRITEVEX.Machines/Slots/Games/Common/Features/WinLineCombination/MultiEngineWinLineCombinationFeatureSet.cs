@@ -8,7 +8,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.WinLineCombination
     using Dto.WinLines;
     using System.Collections.Generic;
     using Networking.Infos;
-    using global::BRITEVEX.Machines.Slots.Components.MultiEngine; // WinLinesMapping; written "Components.MultiEngine", which here names Games.Common.Components
+    using global::BRITEVEX.Machines.Slots.Components.MultiEngine;
 
     public class MultiEngineWinLineCombinationFeatureSet : WinLineCombinationFeatureSet
     {

@@ -4,20 +4,16 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.WinLineCombination
     using System.Linq;
     using Builders.WinLines;
     using Contract;
-    // using CustomCombinations.Computing; (another version's namespace, nothing taken from it; no file of the sources declares it)
-    // using Models; (another version's namespace, nothing taken from it; no file of the sources declares it)
     using Dto;
     using FeatureEvent;
     using Info;
-    // using Networking.Di; (another version's namespace, nothing taken from it; no file of the sources declares it)
     using Networking.Infos;
     using Newtonsoft.Json;
     using Utils;
-    // using LinesColoring; (another version's namespace, nothing taken from it; no file of the sources declares it)
     using Evtero.Ext;
     using ReelsEngine.BaseGame;
     using ReelsEngine.Lines;
-    using global::BRITEVEX.Machines.Slots.Components.MultiEngine; // WinLinesMapping; written "Components.MultiEngine", which here names Games.Common.Components
+    using global::BRITEVEX.Machines.Slots.Components.MultiEngine;
 
     public class WinLineCombinationDataBuilder : WinLinesCombinationDataBuilderBase
     {

@@ -1,12 +1,7 @@
 using System;
-// using ArenaControls.ListItem; (another version's namespace: nothing of it is used here)
-// using ArenaControls.Settings.OneConnect.View.ListItem; (another version's namespace: nothing of it is used here)
 using Autofac;
 using ContentSystem;
-// using DraGame.Views; (another version's namespace: nothing of it is used here)
-// using Evtero.Components.Model; (another version's namespace: nothing of it is used here)
 using Evtero.Content;
-// using Evtero.Content.Extensions; (another version's namespace: nothing of it is used here)
 using Evtero.Ext;
 using Evtero.MVC;
 using Evtero.Scene.V3;
@@ -21,7 +16,6 @@ using SYDENOR.Common.UI.ModelView.V3;
 using SYDENOR.Common.View;
 using SF.Localization;
 using BRITEVEX.Arena.Arena.Settings.Model;
-// using BRITEVEX.Arena.Localization; (another version's namespace: nothing of it is used here)
 using BRITEVEX.CommonViews.Popups.Social;
 using BRITEVEX.CommonViews.Popups.Social.Contracts;
 using BRITEVEX.Contracts.Segments;
@@ -30,10 +24,6 @@ using BRITEVEX.Shared.Settings;
 using BRITEVEX.Social;
 using BRITEVEX.Social.Avatar;
 using BRITEVEX.Social.Facebook;
-// using BRITEVEX.Social.OneConnect; (another version's namespace: nothing of it is used here)
-// using BRITEVEX.Social.SocialAuthorization; (another version's namespace: nothing of it is used here)
-// using BRITEVEX.Social.SocialAuthorization.EventContracts; (another version's namespace: nothing of it is used here)
-// using BRITEVEX.Social.SocialAuthorization.Model; (another version's namespace: nothing of it is used here)
 using SM.Utils.Extensions;
 using SM.Utils.Stream;
 using SocialNetwork.Features;

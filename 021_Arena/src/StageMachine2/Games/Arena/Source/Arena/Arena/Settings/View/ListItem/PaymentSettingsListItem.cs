@@ -1,12 +1,10 @@
 using Autofac;
 using ContentSystem;
 using Evtero.Content;
-// using Evtero.Content.Extensions; (another version's namespace: nothing of it is used here)
 using Evtero.MVC;
 using SYDENOR.Common.UI.Controls.V3;
 using Evtero.Ext;
 using Evtero.Ext.Utils;
-// using ArenaControls.ListItem; (another version's namespace: nothing of it is used here)
 using Evtero.Scene.V3.Widgets;
 using SYDENOR.Common.UI.DialogWindow;
 using SYDENOR.Common.UI.ModelView;
@@ -14,16 +12,12 @@ using SYDENOR.Common.UI.ModelView.V3;
 using SYDENOR.Common.View;
 using BRITEVEX.Arena.Arena.Settings.Model;
 using BRITEVEX.Shared.Messaging;
-// using Messaging.Events; (another version's namespace: nothing of it is used here)
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Extensions;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Localization;
-// using BRITEVEX.Arena.Localization; (another version's namespace: nothing of it is used here)
 using SF.Localization;
 using SYDENOR.Common.Renderers;
-// using BRITEVEX.Arena.Textures; (another version's namespace: nothing of it is used here)
-// using DraGame.Views; (another version's namespace: nothing of it is used here)
 
 namespace BRITEVEX.Arena.Arena.Settings.View.ListItem
 {

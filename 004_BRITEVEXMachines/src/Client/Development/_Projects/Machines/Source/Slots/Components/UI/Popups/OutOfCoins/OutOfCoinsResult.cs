@@ -4,7 +4,7 @@ namespace BRITEVEX.Machines.UI.Popups.OutOfCoins
 	{
 		Close,
 		BuyCoins,
-		// The popup left without an answer (BalanceCheckOnlyPiggyController goes on with its flow). value chosen: no file of the sources gives it
+		// value chosen
 		Continue
 	}
 }

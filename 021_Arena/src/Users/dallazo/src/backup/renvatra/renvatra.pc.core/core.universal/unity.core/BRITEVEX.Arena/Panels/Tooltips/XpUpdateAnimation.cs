@@ -1,6 +1,4 @@
 using System;
-// using Microsoft.Xna.Framework; (the XNA framework of another port: nothing of it is used here)
-// using Evtero.Commands; (another version's namespace: nothing of it is used here)
 using Evtero.Ext;
 using Evtero.Scene.V3;
 using BRITEVEX.Arena.UiConfigurations;

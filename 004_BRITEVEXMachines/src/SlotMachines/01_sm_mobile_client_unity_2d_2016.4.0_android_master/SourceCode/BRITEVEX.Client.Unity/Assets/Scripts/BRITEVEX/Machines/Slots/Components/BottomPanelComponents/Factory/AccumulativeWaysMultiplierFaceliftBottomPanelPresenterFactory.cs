@@ -3,7 +3,6 @@ using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using Evtero.Scene.V3;
 using BRITEVEX.Machines.Slots.Components.BottomPanelBlocks;
 using BRITEVEX.Machines.Slots.Games.Common.ManualBalance;
-// using BRITEVEX.Machines.Slots.Games.Common.Multiplier; (other version; nothing used here comes from it, and declaring it would hide BRITEVEX.Machines.Multiplier)
 using BRITEVEX.Machines.Utils;
 
 namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents.Factory
