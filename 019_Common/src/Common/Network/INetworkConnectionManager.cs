@@ -26,6 +26,8 @@ namespace SYDENOR.Common.Network
         Cellular = Metered,
         HSPAType = Metered,
         Disconnected = Undefined,
+        NotConnected = None,
+        WiFi = NonMetered,
     }
 
     public delegate void NetworkConnectionChangedDelegate(NetworkConnection previous, NetworkConnection current);

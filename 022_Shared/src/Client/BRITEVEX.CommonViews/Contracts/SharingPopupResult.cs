@@ -23,6 +23,9 @@ namespace BRITEVEX.CommonViews.Contracts
 		Cancel = Close,
 		// SlotoCards' AlbumCompletePopup: closed with its share box checked, or plainly.
 		Accepted = CloseAndShare,
-		Canceled = Close
+		Canceled = Close,
+		Share = CloseAndShare,
+		NotShare = Close,
+		Sharing = CloseAndShare
 	}
 }

@@ -4,23 +4,6 @@ namespace BRITEVEX.Shared.Common.Model
     {
         extension(LoginMode mode)
         {
-            public static LoginMode Facebook => LoginMode.SocialNetwork;
-
-            public static LoginMode FB => LoginMode.SocialNetwork;
-
-            public static LoginMode Social => LoginMode.SocialNetwork;
-
-            public static LoginMode FullMode => LoginMode.SocialNetwork;
-
-            // value chosen: no file of the sources gives it
-            public static LoginMode UserAccount => LoginMode.Standalone;
-
-            public static LoginMode GameCenter => LoginMode.Standalone;
-
-            public static LoginMode Registered => LoginMode.SocialNetwork;
-
-            public static LoginMode StandAlone => LoginMode.Standalone;
-
             public bool HasSocialProfile => mode == LoginMode.SocialNetwork;
 
             public bool SocialProfileCanChange => mode == LoginMode.SocialNetwork;

@@ -8,6 +8,7 @@ namespace BRITEVEX.Shared.Tournamania.Views
 
         // The names the machines' scatter and free-spins popups give: closed with sharing asked, or closed plainly.
         Share = CloseAndShare,
+        Confirm = CloseAndShare,
         Ok = Close,
         Cancel = Close,
         Cancelled = Close,
