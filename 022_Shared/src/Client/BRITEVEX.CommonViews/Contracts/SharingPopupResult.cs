@@ -19,6 +19,9 @@ namespace BRITEVEX.CommonViews.Contracts
 		HasShared = CloseAndShare,
 		Cancel = Close,
 		Accepted = CloseAndShare,
-		Canceled = Close
+		Canceled = Close,
+		Share = CloseAndShare,
+		NotShare = Close,
+		Sharing = CloseAndShare
 	}
 }

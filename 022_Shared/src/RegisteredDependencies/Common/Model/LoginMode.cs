@@ -11,6 +11,14 @@ namespace BRITEVEX.Shared.Common.Model
 
         SocialNetwork,
         FullMode = SocialNetwork,
+        Facebook = SocialNetwork,
+        FB = SocialNetwork,
+        Social = SocialNetwork,
+        Registered = SocialNetwork,
+        // value chosen: no file of the sources gives it
+        UserAccount = Standalone,
+        GameCenter = Standalone,
+        StandAlone = Standalone,
         OneConnect = 3
     }
 }

@@ -6,6 +6,7 @@ namespace BRITEVEX.Shared.Tournamania.Views
 
         CloseAndShare,
         Share = CloseAndShare,
+        Confirm = CloseAndShare,
         Ok = Close,
         Cancel = Close,
         Cancelled = Close,
