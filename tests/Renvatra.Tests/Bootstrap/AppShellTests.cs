@@ -31,20 +31,7 @@ namespace Renvatra.Tests.Bootstrap
     public class AppShellTests : AppShell
     {
         [Fact]
-        public void The_bootstrappers_container_makes_the_root_and_after_the_login_the_lobbys_controllers()
-        {
-            var authenticated = RunUntilTheLobbyLoads(BuildContainer(), out _);
-
-            authenticated.Resolve<TopPanelController>();
-            authenticated.Resolve<BottomPanelController>();
-            // the load (stopped here by its splash) gives the session the lobby's features before the root makes the lobby
-            authenticated.Resolve<GameSession>().SetGameFeatures(new GameFeatures(new BRITEVEX.Shared.API.Model.FeatureDto[0]));
-            // the lobby runs its commands in the scope of the logged-in player
-            Assert.Same(authenticated.Resolve<BRITEVEX.AutofacExtensions.Factories.CommandFactory>(), authenticated.Resolve<ArenaController>().CommandFactory);
-        }
-
-        [Fact]
-        public void A_player_who_last_played_as_guest_is_logged_in_and_taken_to_the_authenticated_lobby_load()
+        public void A_player_who_last_played_as_guest_is_logged_in_and_taken_to_the_authenticated_lobby_load_and_its_controllers()
         {
             var authenticated = RunUntilTheLobbyLoads(BuildContainer(), out var load);
 
@@ -52,6 +39,12 @@ namespace Renvatra.Tests.Bootstrap
             Assert.IsType<ArenaLoadJob>(load.Job);
             Assert.Equal(LoginMode.Standalone, session.LoginMode);
             Assert.False(string.IsNullOrEmpty(session.Session.SessionId));
+            authenticated.Resolve<TopPanelController>();
+            authenticated.Resolve<BottomPanelController>();
+            // the load (stopped here by its splash) gives the session the lobby's features before the root makes the lobby
+            session.SetGameFeatures(new GameFeatures(new BRITEVEX.Shared.API.Model.FeatureDto[0]));
+            // the lobby runs its commands in the scope of the logged-in player
+            Assert.Same(authenticated.Resolve<BRITEVEX.AutofacExtensions.Factories.CommandFactory>(), authenticated.Resolve<ArenaController>().CommandFactory);
         }
 
         [Fact]

@@ -20,7 +20,7 @@ namespace Renvatra.Tests.Common
 
         private FilePerKeyValueStorage Storage()
         {
-            return new FilePerKeyValueStorage(new FileSystemStorage().OpenDirectory(_root).Subdirectory("Settings"), new JsonObjectSerializer());
+            return new FilePerKeyValueStorage(new FileSystemDirectory(_root).Subdirectory("Settings"), new JsonObjectSerializer());
         }
 
         [Fact]

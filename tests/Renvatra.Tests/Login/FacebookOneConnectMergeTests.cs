@@ -27,8 +27,8 @@ using Xunit;
 
 namespace Renvatra.Tests.Login
 {
-    // A OneConnect player who connects Facebook: FacebookLoginController's login-and-associate step (the deepest first-commit
-    // method of its merge branch; OnStart first needs the maintenance controller and the Facebook SDK's page) sees the last
+    // A OneConnect player who connects Facebook: FacebookLoginController's login-and-associate step (the deepest step of
+    // its merge branch; OnStart first needs the maintenance controller and the Facebook SDK's page) sees the last
     // login the OneConnect login recorded and joins the OneConnect account to the Facebook user on stubs/Server.
     public class FacebookOneConnectMergeTests : IDisposable
     {
@@ -80,7 +80,7 @@ namespace Renvatra.Tests.Login
                 (session, mode, newVersion) => new GameSession(session, mode, newVersion));
             var controller = new FacebookLoginController(events, null, null, facade, new ExecutionStrategies(null, null), null, (view, id) => null, null,
                 new BRITEVEX.Social.Settings.SocialNetworkSettings(new SYDENOR.Common.Settings.ApplicationSettingsProvider(new Core.Settings.FilePerKeyValueStorage(
-                    new Core.Storage.FileSystemStorage().OpenDirectory(Path.Combine(_home, "social")), new SYDENOR.Common.Env.JsonObjectSerializer()))), null, null, appSettings, null,
+                    new Core.Storage.FileSystemDirectory(Path.Combine(_home, "social")), new SYDENOR.Common.Env.JsonObjectSerializer()))), null, null, appSettings, null,
                 DispatchProxy.Create<SYDENOR.Common.Env.IClientTypeResolver, Settings>(), null, null,
                 DispatchProxy.Create<BRITEVEX.Shared.OneConnect.Model.IOneConnectProfileProvider, Settings>(), null, null, null,
                 (UserServiceFeatureFilter)RuntimeHelpers.GetUninitializedObject(typeof(UserServiceFeatureFilter)));

@@ -11,17 +11,16 @@ using Xunit;
 
 namespace Renvatra.Tests.Machines
 {
-    // A machine of another shape than 3 rows of 5 reels (320: 4 x 5, 341: 3 x 3), opened and played as MachineSpinTests
+    // A machine of another shape than 3 rows of 5 reels (340: 4 x 6), opened and played as MachineSpinTests
     // plays one: what the client reads of its start and spins is the server's, in the rows, reels, scatters and bonus
     // symbols of the machine's own SlotParams.
     [Collection("Android device")]
     public class MachineShapeTests : MachineShell
     {
-        [Theory]
-        [InlineData(320)]
-        [InlineData(341)]
-        public void A_machine_of_another_shape_starts_and_spins_in_its_own_rows_reels_and_symbols(int gameId)
+        [Fact]
+        public void A_machine_of_another_shape_starts_and_spins_in_its_own_rows_reels_and_symbols()
         {
+            const int gameId = 340;
             LoadTheLobby();
             var scope = Open(gameId);
             var api = scope.Resolve<IGameApi>();

@@ -23,7 +23,7 @@ namespace Renvatra.Tests.Machines
         private UserSettingsProvider UserSettings()
         {
             return new UserSettingsProvider(new FilePerKeyValueStorage(
-                new FileSystemStorage().OpenDirectory(_root).Subdirectory("Settings_42"), new JsonObjectSerializer()));
+                new FileSystemDirectory(_root).Subdirectory("Settings_42"), new JsonObjectSerializer()));
         }
 
         [Fact]

@@ -10,7 +10,6 @@ using BRITEVEX.Shared.Payments.Service;
 using ApiCommunication.Exceptions;
 using Com.Android.Vending.Billing;
 using BRITEVEX.Shared.RegistrationReminders;
-using BRITEVEX.Shared.RegistrationReminders.API;
 using Renvatra.Stubs.Server;
 using Renvatra.Tests.Bootstrap;
 using Xunit;
@@ -154,7 +153,6 @@ namespace Renvatra.Tests.Store
             var reminders = _lobby.Resolve<RegistrationReminderSettings>();
             Assert.Equal(GameServer.ReminderCoolDownMinutes, reminders.CoolDown);
             Assert.Null(reminders.LastReminderTs);
-            Run(() => _lobby.Resolve<RegistrationReminderApi>().UpdateReminderInfo());
         }
     }
 }

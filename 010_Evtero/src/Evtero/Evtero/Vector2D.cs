@@ -28,11 +28,6 @@ namespace Evtero
 			return (float)Math.Sqrt(X * X + Y * Y);
 		}
 
-		public float LengthSquared()
-		{
-			return X * X + Y * Y;
-		}
-
 		public void Normalize()
 		{
 			float length = Length();

@@ -42,11 +42,6 @@ namespace Evtero.Ext
             return text.StartActionAsync(text.GetAnimateDoubleValueAction(value, duration));
         }
 
-        public static Task AnimateLongValueAsync(this TextSceneObject text, long value, float duration)
-        {
-            return text.StartActionAsync(text.GetAnimateLongValueAction(value, duration));
-        }
-
         private static double CurrentValue(TextSceneObject[] labels)
         {
             var text = labels.Select(l => l.Text).FirstOrDefault(t => !string.IsNullOrEmpty(t));

@@ -20,21 +20,6 @@ namespace Renvatra.Tests.Evtero.Ext
             }
         }
 
-        private class Named : Event
-        {
-            public readonly string Name;
-
-            public Named(string name)
-            {
-                Name = name;
-            }
-        }
-
-        private static EventTransition On(string name, AbstractState target)
-        {
-            return new EventTransition(target, e => e is Named n && n.Name == name);
-        }
-
         [Fact]
         public void EventsMoveBetweenStatesAndEnterActionsRunOnFrames()
         {
@@ -45,15 +30,15 @@ namespace Renvatra.Tests.Evtero.Ext
             var show = new BaseState { Id = "show", EnterAction = new EmptyAction(100) };
             machine.AddState(idle);
             machine.AddState(show);
-            machine.AddTransition(On("show", show));
+            machine.AddTransition(new ParamEventTransition(show, "show"));
             idle.Entered += () => log.Add("default entered");
             idle.Exited += () => log.Add("default exited");
             show.Entering += () => log.Add("show entering");
             show.Entered += () => log.Add("show entered");
 
             machine.Start();
-            machine.SendEvent(new Named("other"));
-            machine.SendEvent(new Named("show"));
+            machine.SendEvent(new ParamEvent<string>("other"));
+            machine.SendEvent(new ParamEvent<string>("show"));
             pulse.Frame(60);
             Assert.Equal(new[] { "default entered", "default exited", "show entering" }, log);
 
@@ -72,14 +57,14 @@ namespace Renvatra.Tests.Evtero.Ext
             var show = new BaseState { Id = "show", EnterAction = new EmptyAction(1000) };
             machine.AddState(idle);
             machine.AddState(show);
-            machine.AddTransition(On("show", show));
-            show.AddTransition(On("hide", idle));
+            machine.AddTransition(new ParamEventTransition(show, "show"));
+            show.AddTransition(new ParamEventTransition(idle, "hide"));
             var shown = false;
             show.Entered += () => shown = true;
 
             machine.Start();
-            machine.SendEvent(new Named("show"));
-            machine.SendEvent(new Named("hide"));
+            machine.SendEvent(new ParamEvent<string>("show"));
+            machine.SendEvent(new ParamEvent<string>("hide"));
 
             Assert.True(shown);
             Assert.Same(idle, machine.GetActiveStates()[0]);

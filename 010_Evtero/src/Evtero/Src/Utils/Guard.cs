@@ -69,11 +69,5 @@ namespace Evtero.Src.Utils
             if (!condition)
                 throw new InvalidOperationException(message ?? "Condition expected to be true");
         }
-
-        public static void IsFalse(bool condition, string message = null)
-        {
-            if (condition)
-                throw new InvalidOperationException(message ?? "Condition expected to be false");
-        }
     }
 }

@@ -17,7 +17,6 @@ namespace BRITEVEX.Arena.Arena.SideMenu
         private ContainerNode _fadeContainer;
         private SideMenuPresenter _presenter;
         private TouchHook _touchHook;
-        private FeatureIcon? _activeFeature;
 
         public ArenaSideMenuController(UIFactory uiFactory, SideMenuPresenter.Factory presenterFactory,
             FeatureIconEventAggregator featureIconEventAggregator)
@@ -31,12 +30,6 @@ namespace BRITEVEX.Arena.Arena.SideMenu
         {
             _touchHook = touchHook;
             _presenter?.SetTouchHook(touchHook);
-        }
-
-        public void SetActiveFeature(FeatureIcon feature)
-        {
-            _activeFeature = feature;
-            _presenter?.HighlightArenaItem(feature);
         }
 
         protected override void OnInitialize()
@@ -60,10 +53,6 @@ namespace BRITEVEX.Arena.Arena.SideMenu
             _presenter = presenter;
             _presenter.MenuItemClicked += OnMenuItemClicked;
             _presenter.Initialize();
-            if (_activeFeature.HasValue)
-            {
-                _presenter.HighlightArenaItem(_activeFeature.Value);
-            }
 
             Canvas.AddChild(_fadeContainer);
             Canvas.AddChild(_view);

@@ -33,12 +33,6 @@ namespace BRITEVEX.Jackpot.Extensions
             get { return _byGameId.Values.ToArray(); }
         }
 
-        public JackpotMinigameModel GetByGameId(int gameId)
-        {
-            JackpotMinigameModel model;
-            return _byGameId.TryGetValue(gameId, out model) ? model : null;
-        }
-
         public void Update(IEnumerable<JackpotMinigameModel> jackpots)
         {
             if (!Feature.IsEnabled)

@@ -27,20 +27,5 @@ namespace BRITEVEX.UserBonuses.API.Model
                 byOperation[operation] = dataType;
             }
         }
-
-        public static Type GetDataType(string bonusKey, Operation operation)
-        {
-            if (string.IsNullOrEmpty(bonusKey))
-                return null;
-
-            lock (Sync)
-            {
-                Dictionary<Operation, Type> byOperation;
-                Type dataType;
-                return DataTypes.TryGetValue(bonusKey, out byOperation) && byOperation.TryGetValue(operation, out dataType)
-                    ? dataType
-                    : null;
-            }
-        }
     }
 }
