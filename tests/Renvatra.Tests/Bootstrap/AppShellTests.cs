@@ -82,7 +82,7 @@ namespace Renvatra.Tests.Bootstrap
         }
 
         [Fact]
-        public void A_link_that_comes_before_the_game_is_initialized_is_held_from_the_deeplinking_service()
+        public void A_link_that_comes_before_the_game_is_initialized_is_kept_by_the_game_and_held_from_the_deeplinking_service()
         {
             var container = BuildContainer();
             var link = new Intent(Intent.ActionView, global::Android.Net.Uri.Parse("renvatra://open?coupon_token=abc")).AddCategory(Intent.CategoryBrowsable);
@@ -91,6 +91,8 @@ namespace Renvatra.Tests.Bootstrap
             _host.Pump();
 
             Assert.False(container.Resolve<DeeplinkingService>().DidLaunchDeeplink);
+            // kept for the end of RenvatraGame.Initialize, which hands it to the service
+            Assert.Equal("renvatra://open?coupon_token=abc", typeof(RenvatraGame).GetField("_pendingDeeplink", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_game));
         }
     }
 }
