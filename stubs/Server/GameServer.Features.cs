@@ -17,7 +17,7 @@ namespace Renvatra.Stubs.Server
             { "Tournamania", 5 }, { "Tournaments", 5 },
             // the bonus panel's bonuses and the hourly bonus's promotions
             { "LottoBonus", 81 }, { "MiniGameAfterPurchase", 72 }, { "MiniGameAfterPersonalOffer", 168 },
-            { "BoostMeCoins", 302 }, { "IsBoostMeEnabled", 302 }, { "TwoWhiteWedges", 137 }, { "TwoWhiteWedgesPromo", 137 },
+            { "BoostMeCoins", 302 }, { "IsBoostMeEnabled", 302 },
             { "Hr3", 301 }, { "HourlyXWhenShareForMoreMinutes", 301 },
             // the lobby's visual flags
             { "LuckySpinOffer", 169 }, { "LuckySpin", 169 }, { "PiggyBank_PiggyGaugeOnLobby", 170 }, { "PurchaseCoins_MGAP_Indication", 171 },

@@ -49,6 +49,19 @@ namespace Renvatra.Stubs.Server
             return Math.Max(1, position - 2);
         }
 
+        // A classic machine opens from level 1 once the player has it (SlotoClassicInfo), else at the level that opens them all.
+        private int LevelOf(Player player, int gameId, int position)
+        {
+            return !IsClassic(gameId) ? MachineLevel(position)
+                : position - (Machines.Length - ClassicMachinesCount) <= ClassicMachinesGiven(player) ? 1 : ClassicRoomAllMachinesLevel;
+        }
+
+        private int ClassicMachinesGiven(Player player)
+        {
+            var days = Math.Max(0, (int)(Clock() - player.RegisteredAt).TotalDays);
+            return Math.Min(ClassicMachinesCount, ClassicMachinesAtFirst + days * ClassicMachinesEachDay);
+        }
+
         public static string MachineResourceFile(int gameId)
         {
             return "machines/machine_" + gameId + ".zip";
@@ -65,8 +78,8 @@ namespace Renvatra.Stubs.Server
                 game_position = IsClassic(id) ? i + 1 - (Machines.Length - ClassicMachinesCount) : i + 1,
                 room_type = IsClassic(id) ? ClassicRoom : DefaultRoom,
                 is_open_by_level = 1,
-                level_type = MachineLevel(i + 1),
-                featured_level = MachineLevel(i + 1),
+                level_type = LevelOf(player, id, i + 1),
+                featured_level = LevelOf(player, id, i + 1),
                 is_open_by_tier = !IsClassic(id) && (i + 1) % TierMachinesEvery == 0 ? 1 : 0,
                 minimum_required_tier = !IsClassic(id) && (i + 1) % TierMachinesEvery == 0 ? TierMachinesFromTier : 0,
                 is_support_unlock_machine = IsPayToUnlock(id) ? 1 : 0,
@@ -86,7 +99,6 @@ namespace Renvatra.Stubs.Server
         // registered), and the intro popup until the lobby (not the classic room, noDialog) has been told of it once.
         private string SlotoClassicInfo(Player player, Dictionary<string, string> request)
         {
-            var days = Math.Max(0, (int)(Clock() - player.RegisteredAt).TotalDays);
             var showIntro = !player.ClassicRoomIntroShown;
             if (Get(request, "noDialog") != "true")
             {
@@ -96,7 +108,7 @@ namespace Renvatra.Stubs.Server
             {
                 should_user_see_intro_popup = showIntro,
                 machines_to_unlock_each_time = ClassicMachinesEachDay,
-                unlocked_machines_count = Math.Min(ClassicMachinesCount, ClassicMachinesAtFirst + days * ClassicMachinesEachDay),
+                unlocked_machines_count = ClassicMachinesGiven(player),
                 sloto_classics_level_threshold = ClassicRoomAllMachinesLevel,
                 need_to_show_sloto_classics_popup = false
             });

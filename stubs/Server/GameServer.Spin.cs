@@ -127,22 +127,29 @@ namespace Renvatra.Stubs.Server
             }
         }
 
-        // A machine's strips: its paying symbols drawn from its id, with two of its scatters and two of its bonus symbols
-        // on each reel, never two scatters or two bonus symbols in one reel's view.
+        // A machine's strips: its paying symbols drawn from its id, with about as many of its scatters over the reels as
+        // show one a spin (the first reels holding the most), evenly spaced, and a bonus symbol halfway after each: never two
+        // scatters or two bonus symbols in one reel's view, and a free spin wins less than one free spin on average.
         private static int[][] Strips(int gameId)
         {
             var shape = ParamsOf(gameId);
             var symbols = shape.Symbols;
             var random = new Random(Seed("strips:" + gameId));
             var strips = new int[shape.Reels][];
+            var count = (StripLength + shape.Rows - 1) / shape.Rows;
             for (var reel = 0; reel < shape.Reels; reel++)
             {
                 var strip = Enumerable.Range(0, StripLength).Select(_ => symbols[random.Next(symbols.Length)]).ToArray();
-                var first = random.Next(StripLength / 4);
-                strip[first] = strip[first + StripLength / 2] = shape.Scatter;
-                if (shape.Bonus >= 0)
+                var onReel = count / shape.Reels + (reel < count % shape.Reels ? 1 : 0);
+                var step = StripLength / Math.Max(1, onReel);
+                var first = random.Next(step / 2);
+                for (var i = 0; i < onReel; i++)
                 {
-                    strip[first + StripLength / 4] = strip[first + StripLength * 3 / 4] = shape.Bonus;
+                    strip[first + i * step] = shape.Scatter;
+                    if (shape.Bonus >= 0)
+                    {
+                        strip[first + i * step + step / 2] = shape.Bonus;
+                    }
                 }
                 strips[reel] = strip;
             }

@@ -79,6 +79,11 @@ namespace Renvatra.Stubs.Server
                 {
                     return CommonError(UnknownPaymentOption);
                 }
+                // a respin or golden spin is sold again only once the one paid for is spun and collected
+                if ((optionId == RespinOption || optionId == GoldenSpinOption) && StateOf(player).PaidSpin != null)
+                {
+                    return CommonResult(new { status = "MONETIZATION_FEATURE_ALREADY_PURCHASED" });
+                }
                 var option = PaymentOptions[optionId];
                 var transaction = NewTransaction(player, optionId, option.Product, option.Cost, p => OptionCoins(p, optionId));
                 if (optionId == PiggyBankOption)
@@ -157,7 +162,8 @@ namespace Renvatra.Stubs.Server
             return PaymentPageResult(player, pageType, options.Select(id => new
             {
                 optionId = id,
-                quantity = OptionCoins(player, id),
+                // the lucky spin's: the top of the values its spin draws from
+                quantity = id == LuckySpinOption ? LuckySpinValues().Last() : OptionCoins(player, id),
                 basicCoins = OptionCoins(player, id),
                 cost = PaymentOptions[id].Cost,
                 mobileProductName = PaymentOptions[id].Product,

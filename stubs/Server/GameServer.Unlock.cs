@@ -1,6 +1,7 @@
 // Stand-in for the game's servers, the machines a player pays to unlock: payment page 3 offers the unlock of each
-// machine that supports it and that the player's level has not opened yet; a completed purchase opens the machine for
-// the player (lobby/gamesInfo's pay_to_unlock_status); a second purchase of it is refused as already bought.
+// machine that supports it and that the player's level or tier has not opened yet; a completed purchase opens the machine
+// for the player (lobby/gamesInfo's pay_to_unlock_status); a second purchase of it is refused as already bought, one of
+// a machine already open as an option the page does not offer.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -23,10 +24,16 @@ namespace Renvatra.Stubs.Server
             return optionId > UnlockOptionBase && IsPayToUnlock(optionId - UnlockOptionBase);
         }
 
+        // The machines that support an unlock and that neither the player's level, its tier nor a purchase has opened.
+        private static IEnumerable<int> ClosedMachines(Player player)
+        {
+            return Machines.Where((id, i) => IsPayToUnlock(id) && MachineLevel(i + 1) > player.Level && !player.UnlockedMachines.Contains(id)
+                && !((i + 1) % TierMachinesEvery == 0 && TierOf(player.LoyaltyPoints) >= TierMachinesFromTier));
+        }
+
         private string UnlockMachinePageAnswer(Player player)
         {
-            var machines = Machines.Where((id, i) => IsPayToUnlock(id) && MachineLevel(i + 1) > player.Level && !player.UnlockedMachines.Contains(id));
-            return PaymentPageResult(player, UnlockMachinePage, machines.Select(id => new
+            return PaymentPageResult(player, UnlockMachinePage, ClosedMachines(player).Select(id => new
             {
                 optionId = UnlockOptionBase + id,
                 quantity = 0,
@@ -44,6 +51,10 @@ namespace Renvatra.Stubs.Server
             if (player.UnlockedMachines.Contains(gameId))
             {
                 return CommonResult(new { status = "MONETIZATION_FEATURE_ALREADY_PURCHASED" });
+            }
+            if (!ClosedMachines(player).Contains(gameId))
+            {
+                return CommonError(UnknownPaymentOption);
             }
             var transaction = NewTransaction(player, optionId, UnlockProduct(gameId), UnlockMachineCost, p => 0);
             transaction.Provide = p => p.UnlockedMachines.Add(gameId);
