@@ -1,6 +1,5 @@
 // Stand-in for Org.Json (Mono.Android's org.json): JSONObject over Newtonsoft-free plain parsing with System.Text.Json.
 using System;
-using System.Collections.Generic;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 
@@ -35,8 +34,6 @@ namespace Org.Json
             if (n is JsonValue v2 && v2.TryGetValue<string>(out var s) && int.TryParse(s, out var p)) return p;
             throw new JSONException("Value at " + name + " is not an int");
         }
-        public long GetLong(string name) { var n = Node(name); if (n is JsonValue v && v.TryGetValue<long>(out var l)) return l; throw new JSONException("Value at " + name + " is not a long"); }
-        public bool GetBoolean(string name) { var n = Node(name); if (n is JsonValue v && v.TryGetValue<bool>(out var b)) return b; throw new JSONException("Value at " + name + " is not a boolean"); }
         public JSONObject GetJSONObject(string name) => Node(name) is JsonObject o ? new JSONObject(o) : throw new JSONException("Value at " + name + " is not a JSONObject");
         public JSONArray GetJSONArray(string name) => Node(name) is JsonArray a ? new JSONArray(a) : throw new JSONException("Value at " + name + " is not a JSONArray");
         public JSONObject OptJSONObject(string name) => _o.TryGetPropertyValue(name, out var n) && n is JsonObject o ? new JSONObject(o) : null;
@@ -55,11 +52,8 @@ namespace Org.Json
         };
         public JSONObject Put(string name, string value) { _o[name] = value; return this; }
         public JSONObject Put(string name, int value) { _o[name] = value; return this; }
-        public JSONObject Put(string name, long value) { _o[name] = value; return this; }
         public JSONObject Put(string name, bool value) { _o[name] = value; return this; }
-        public JSONObject Put(string name, double value) { _o[name] = value; return this; }
         public JSONObject Put(string name, JSONObject value) { _o[name] = value == null ? null : JsonNode.Parse(value.ToString()); return this; }
-        public IEnumerable<string> Keys() => ((IDictionary<string, JsonNode>)_o).Keys;
         public override string ToString() => _o.ToJsonString();
     }
 }
@@ -69,13 +63,11 @@ namespace Org.Json
     public class JSONArray : Java.Lang.Object
     {
         private readonly JsonArray _a;
-        public JSONArray() { _a = new JsonArray(); }
         internal JSONArray(JsonArray a) { _a = a; }
         public int Length() => _a.Count;
         private JsonNode At(int index) => index >= 0 && index < _a.Count ? _a[index] : throw new JSONException("Index " + index + " out of range [0.." + _a.Count + ")");
         public Java.Lang.Object Get(int index) => JSONObject.Wrap(At(index)) ?? throw new JSONException("Value at " + index + " is null.");
         public JSONObject GetJSONObject(int index) => Get(index) as JSONObject ?? throw new JSONException("Value at " + index + " is not a JSONObject");
-        public string GetString(int index) => Get(index).ToString();
         public override string ToString() => _a.ToJsonString();
     }
 }

@@ -120,14 +120,11 @@ namespace Xamarin.Facebook
 
     public class FacebookDialogException : FacebookException
     {
-        public FacebookDialogException(string message, int errorCode, string failingUrl) : base(message) { ErrorCode = errorCode; FailingUrl = failingUrl; }
         public int ErrorCode { get; }
-        public string FailingUrl { get; }
     }
 
     public class FacebookServiceException : FacebookException
     {
-        public FacebookServiceException(FacebookRequestError error, string message) : base(message) { RequestError = error; }
         public FacebookRequestError RequestError { get; }
     }
 
@@ -187,7 +184,6 @@ namespace Xamarin.Facebook
         public static Session ActiveSession { get; set; }
         public SessionState State { get; private set; }
         public bool IsOpened => State == SessionState.Opened || State == SessionState.OpenedTokenUpdated;
-        public bool IsClosed => State == SessionState.Closed || State == SessionState.ClosedLoginFailed;
         public string AccessToken { get; private set; }
         public Date ExpirationDate { get; private set; } = new Date(0);
         public IList<string> Permissions => _permissions;
@@ -358,7 +354,6 @@ namespace Xamarin.Facebook.Model
     public interface IOpenGraphAction : IGraphObject
     {
         bool ExplicitlyShared { get; set; }
-        string Type { get; }
     }
 
     internal sealed class GraphObjectImpl : Java.Lang.Object, IGraphUser, IOpenGraphAction
@@ -369,7 +364,6 @@ namespace Xamarin.Facebook.Model
         public string Name => InnerJSONObject.OptString("name", null);
         public string FirstName => InnerJSONObject.OptString("first_name", null);
         public string LastName => InnerJSONObject.OptString("last_name", null);
-        public string Type => InnerJSONObject.OptString("type", null);
         public bool ExplicitlyShared { get => InnerJSONObject.OptBoolean("fb:explicitly_shared", false); set => InnerJSONObject.Put("fb:explicitly_shared", value); }
         public void SetProperty(string propertyName, Java.Lang.Object propertyValue) => InnerJSONObject.Put(propertyName, propertyValue?.ToString());
     }
@@ -387,13 +381,11 @@ namespace Xamarin.Facebook.Model
 
 namespace Xamarin.Facebook.Widget
 {
-    /// <summary>A Facebook web dialog: Show logs it; nobody acts in it unless a test answers (Answer/Cancel).</summary>
+    /// <summary>A Facebook web dialog: Show logs it; nobody acts in it.</summary>
     public class WebDialog : Dialog
     {
         public class CompleteEventArgs : EventArgs
         {
-            public CompleteEventArgs(Bundle p0, FacebookException p1) { P0 = p0; P1 = p1; }
-            public Bundle P0 { get; }
             public FacebookException P1 { get; }
         }
 
@@ -401,20 +393,9 @@ namespace Xamarin.Facebook.Widget
         private readonly Bundle _parameters;
         internal WebDialog(string action, Bundle parameters) { _action = action; _parameters = parameters; }
 
-        public event EventHandler<CompleteEventArgs> Complete;
-        public event EventHandler CancelEvent;
-        public string Action => _action;
-        public Bundle Parameters => new Bundle(_parameters);
+        public event EventHandler<CompleteEventArgs> Complete { add { } remove { } }
+        public event EventHandler CancelEvent { add { } remove { } }
         protected override string Describe() => "Facebook " + _action + " dialog " + _parameters;
-
-        /// <summary>The user sends the dialog (posted or requests sent).</summary>
-        public void Answer(Bundle values) { Dismiss(); Complete?.Invoke(this, new CompleteEventArgs(values, null)); }
-        public new void Cancel()
-        {
-            Dismiss();
-            CancelEvent?.Invoke(this, EventArgs.Empty);
-            Complete?.Invoke(this, new CompleteEventArgs(null, new FacebookOperationCanceledException("User canceled the dialog")));
-        }
 
         public abstract class BuilderBase<T> : Java.Lang.Object where T : BuilderBase<T>
         {

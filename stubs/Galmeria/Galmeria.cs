@@ -114,11 +114,6 @@ namespace Com.Galmeria.Push.Notificationqueue
         public virtual Java.Util.PriorityQueue NotificationQueue => _queue;
         public virtual bool IsNotificationQueueFull => _queue.Size() >= Math.Max(1, Com.Galmeria.GalmeriaManager.NumOfPushNotificationsToDisplay.LongValue());
         public virtual bool AddNotificationToQueue(Java.Lang.Long id) => _queue.Add(id);
-        public virtual bool ContainsNotification(Java.Lang.Long id) => _queue.Contains(id);
-        public virtual int NotificationQueueSize() => _queue.Size();
-        public virtual void PrintQueue() => Com.Galmeria.Utils.Utils.Debug("NotificationPriorityQueue: " + _queue);
-        public virtual bool RemoveNotificationFromQueue(Java.Lang.Long id) => _queue.Remove(id);
-        public virtual bool RemoveMessageFromNotificationManager(NotificationManager manager, long id) { manager.Cancel((int)id); return RemoveNotificationFromQueue(Java.Lang.Long.ValueOf(id)); }
 
         /// <summary>Drops the oldest push from the queue and from the notification bar.</summary>
         public virtual bool RemoveBottomOfQueue(NotificationManager manager)

@@ -31,10 +31,7 @@ namespace Android.Gms.Common
         public GooglePlayServicesNotAvailableException(int errorCode) : base("Google Play services not available: " + errorCode) { }
     }
 
-    public class GooglePlayServicesRepairableException : Java.Lang.Exception
-    {
-        public GooglePlayServicesRepairableException(int errorCode) : base("Google Play services repairable: " + errorCode) { }
-    }
+    public class GooglePlayServicesRepairableException : Java.Lang.Exception { }
 }
 
 namespace Android.Gms.Ads.Identifier
@@ -132,7 +129,6 @@ namespace Android.Gms.Analytics.HitBuilders
     {
         public ExceptionBuilder() : base("exception") { }
         public ExceptionBuilder SetDescription(string v) => Set("&exd", v);
-        public ExceptionBuilder SetFatal(bool v) => Set("&exf", v ? "1" : "0");
     }
 
     public class TransactionBuilder : HitBuilder<TransactionBuilder>
@@ -141,8 +137,6 @@ namespace Android.Gms.Analytics.HitBuilders
         public TransactionBuilder SetTransactionId(string v) => Set("&ti", v);
         public TransactionBuilder SetAffiliation(string v) => Set("&ta", v);
         public TransactionBuilder SetRevenue(double v) => Set("&tr", v);
-        public TransactionBuilder SetTax(double v) => Set("&tt", v);
-        public TransactionBuilder SetShipping(double v) => Set("&ts", v);
         public TransactionBuilder SetCurrencyCode(string v) => Set("&cu", v);
     }
 }

@@ -19,22 +19,12 @@ namespace OneConnect
     /// <summary>A player signed in to OneConnect: the token the game's servers register.</summary>
     public class OneConnectId
     {
-        public OneConnectId(string token)
-        {
-            Token = token;
-        }
-
         public string Token { get; }
     }
 
     public class OneConnectStandIn : IOneConnect
     {
         private readonly List<KeyValuePair<string, string>> _openedPages = new List<KeyValuePair<string, string>>();
-
-        public IReadOnlyList<KeyValuePair<string, string>> OpenedPages
-        {
-            get { lock (_openedPages) return _openedPages.ToArray(); }
-        }
 
         public Task OpenCustomPage(string page, string payload)
         {
@@ -71,12 +61,7 @@ namespace OneConnect.Exceptions
 
     public class OneConnectExitCodeException : OneConnectException
     {
-        public OneConnectExitCodeException(int exitCode) : base("the OneConnect page ended with code " + exitCode)
-        {
-            ExitCode = exitCode;
-        }
-
-        public int ExitCode { get; }
+        public OneConnectExitCodeException(int exitCode) : base("the OneConnect page ended with code " + exitCode) { }
     }
 
     public class OneConnectNoInternetException : OneConnectException

@@ -1,7 +1,7 @@
 // Stand-in for the OneConnect SDK's clients (part of the OneConnect account SDK stand-in): RestOneConnect (the SDK's
 // client over the service's REST API, made from the app's settings), OneConnectFacade (the SDK's entry the app calls)
 // and OneConnectActiveObjectDecorator (runs each call on the scheduler the app hands it). No OneConnect service is
-// reachable: RestOneConnect keeps its settings and answers as OneConnectStandIn (pages close at once, no sign-in).
+// reachable: RestOneConnect takes its settings and answers as OneConnectStandIn (pages close at once, no sign-in).
 using System;
 using System.Threading;
 using System.Threading.Tasks;
@@ -12,10 +12,8 @@ namespace OneConnect
     {
         public RestOneConnect(IOneConnectSettings settings)
         {
-            Settings = settings ?? throw new ArgumentNullException(nameof(settings));
+            if (settings == null) throw new ArgumentNullException(nameof(settings));
         }
-
-        public IOneConnectSettings Settings { get; }
     }
 
     public class OneConnectFacade : IOneConnect

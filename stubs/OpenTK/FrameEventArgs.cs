@@ -5,10 +5,6 @@ namespace OpenTK
 {
     public class FrameEventArgs : EventArgs
     {
-        public FrameEventArgs()
-        {
-        }
-
         public FrameEventArgs(double elapsed)
         {
             Time = elapsed;

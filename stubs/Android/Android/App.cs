@@ -37,7 +37,6 @@ namespace Android.App
 
         /// <summary>Installs a service on the device (e.g. Google Play's billing) answering intents with this action and package.</summary>
         public void Install(string action, string package, Func<Intent, IBinder> binder) { lock (_installed) _installed[Key(action, package)] = binder; }
-        public void Uninstall(string action, string package) { lock (_installed) _installed.Remove(Key(action, package)); }
 
         internal IEnumerable<string> Resolve(Intent intent) { lock (_installed) return _installed.ContainsKey(Key(intent.Action, intent.Package)) ? new[] { intent.Package } : new string[0]; }
 
@@ -194,10 +193,8 @@ namespace Android.App
 
         public override Context ApplicationContext => this;
         public virtual void OnCreate() { }
-        public virtual void OnLowMemory() { }
 
         public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) { lock (_callbacks) _callbacks.Add(callback); }
-        public void UnregisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) { lock (_callbacks) _callbacks.Remove(callback); }
         internal void Dispatch(Action<IActivityLifecycleCallbacks> call) { IActivityLifecycleCallbacks[] all; lock (_callbacks) all = _callbacks.ToArray(); foreach (var c in all) call(c); }
 
         public interface IActivityLifecycleCallbacks : Java.Interop.IJavaObject
@@ -230,7 +227,6 @@ namespace Android.App
         public void CallActivityOnStop(Activity activity) => activity.PerformStop();
         public void CallActivityOnDestroy(Activity activity) => activity.PerformDestroy();
         public void CallActivityOnNewIntent(Activity activity, Intent intent) => activity.PerformNewIntent(intent);
-        public void CallActivityOnSaveInstanceState(Activity activity, Bundle outState) => activity.PerformSaveInstanceState(outState);
         public void CallActivityOnBackPressed(Activity activity) => activity.OnBackPressed();
     }
 
@@ -240,7 +236,6 @@ namespace Android.App
         private bool _finished;
 
         public Activity() { }
-        protected Activity(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { }
 
         internal void Attach(Application application, Intent intent) { _application = application; Intent = intent; }
 
@@ -257,9 +252,6 @@ namespace Android.App
         public void Finish() => _finished = true;
         public void TakeKeyEvents(bool get) { }
         public void SetContentView(Android.Views.View view) => Window.SetContentView(view);
-        public Android.Views.View CurrentFocus => null;
-
-        public void RunOnUiThread(Action action) => new Handler().Post(action);
 
         internal void PerformCreate(Bundle b) => OnCreate(b);
         internal void PerformStart() => OnStart();
@@ -268,7 +260,6 @@ namespace Android.App
         internal void PerformStop() => OnStop();
         internal void PerformDestroy() => OnDestroy();
         internal void PerformNewIntent(Intent intent) => OnNewIntent(intent);
-        internal void PerformSaveInstanceState(Bundle b) => OnSaveInstanceState(b);
 
         protected virtual void OnCreate(Bundle savedInstanceState) => Application?.Dispatch(c => c.OnActivityCreated(this, savedInstanceState));
         protected virtual void OnStart() => Application?.Dispatch(c => c.OnActivityStarted(this));
@@ -285,11 +276,6 @@ namespace Android.App
         public virtual bool DispatchKeyEvent(Android.Views.KeyEvent e) => false;
 
         public override void StartActivity(Intent intent) => base.StartActivity(intent);
-        public void StartActivityForResult(Intent intent, int requestCode)
-        {
-            base.StartActivity(intent);
-            DeliverResult(requestCode, PendingIntent.Answer(intent));
-        }
 
         /// <summary>Runs the pending intent's target (e.g. a store's purchase screen); its answer comes back through OnActivityResult
         /// on the main queue. A target nobody answers for is closed by the user: Result.Canceled.</summary>
@@ -315,7 +301,6 @@ namespace Android.App
 
         public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent, requestCode);
         public static PendingIntent GetService(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent, requestCode);
-        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent, requestCode);
 
         /// <summary>Registers what a screen outside the app (keyed by the intent's action) answers when started for a result.</summary>
         public static void SetAnswerer(string action, Func<Intent, (Result, Intent)> answerer) { lock (Answerers) Answerers[action] = answerer; }
@@ -375,8 +360,6 @@ namespace Android.App
         public override Context ApplicationContext => (Context)Application.Context ?? this;
         public virtual void OnCreate() { }
         public virtual void OnDestroy() { }
-        public virtual IBinder OnBind(Intent intent) => null;
-        public void StopSelf() { }
     }
 
     public abstract class IntentService : Service
@@ -395,7 +378,6 @@ namespace Android.App
         public event EventHandler DismissEvent;
         public virtual void Show() { IsShowing = true; lock (Showing) Showing.Add(this); Android.Util.Log.Info("Dialog", Describe()); }
         public void Dismiss() { if (!IsShowing) return; IsShowing = false; lock (Showing) Showing.Remove(this); DismissEvent?.Invoke(this, EventArgs.Empty); }
-        public void Cancel() => Dismiss();
         protected virtual string Describe() => GetType().Name + " shown";
     }
 
@@ -406,7 +388,6 @@ namespace Android.App
         private AlertDialog(Builder b) { _b = b; }
         public string Title => _b.Title;
         public string Message => _b.Message;
-        public bool Cancelable => _b.Cancelable;
         protected override string Describe() => "AlertDialog '" + Title + "': " + Message + " [" + _b.PositiveText + "/" + _b.NegativeText + "]";
 
         public void Answer(DialogButtonType button)
@@ -415,8 +396,8 @@ namespace Android.App
             var which = (int)button;
             switch (button)
             {
-                case DialogButtonType.Positive: _b.PositiveHandler?.Invoke(this, new DialogClickEventArgs(which)); _b.PositiveListener?.OnClick(this, which); break;
-                case DialogButtonType.Negative: _b.NegativeHandler?.Invoke(this, new DialogClickEventArgs(which)); _b.NegativeListener?.OnClick(this, which); break;
+                case DialogButtonType.Positive: _b.PositiveHandler?.Invoke(this, new DialogClickEventArgs(which)); break;
+                case DialogButtonType.Negative: _b.NegativeListener?.OnClick(this, which); break;
             }
         }
 
@@ -424,18 +405,15 @@ namespace Android.App
         {
             internal string Title, Message, PositiveText, NegativeText;
             internal bool Cancelable = true;
-            internal EventHandler<DialogClickEventArgs> PositiveHandler, NegativeHandler;
-            internal IDialogInterfaceOnClickListener PositiveListener, NegativeListener;
+            internal EventHandler<DialogClickEventArgs> PositiveHandler;
+            internal IDialogInterfaceOnClickListener NegativeListener;
             public Builder(Context context) { }
             public Builder SetTitle(string title) { Title = title; return this; }
             public Builder SetMessage(string message) { Message = message; return this; }
             public Builder SetCancelable(bool cancelable) { Cancelable = cancelable; return this; }
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { PositiveText = text; PositiveHandler = handler; return this; }
-            public Builder SetPositiveButton(string text, IDialogInterfaceOnClickListener listener) { PositiveText = text; PositiveListener = listener; return this; }
-            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) { NegativeText = text; NegativeHandler = handler; return this; }
             public Builder SetNegativeButton(string text, IDialogInterfaceOnClickListener listener) { NegativeText = text; NegativeListener = listener; return this; }
             public AlertDialog Create() => new AlertDialog(this);
-            public AlertDialog Show() { var d = Create(); d.Show(); return d; }
         }
     }
 
@@ -445,43 +423,24 @@ namespace Android.App
         public string Name { get; set; }
         public string Label { get; set; }
         public string Icon { get; set; }
-        public string Theme { get; set; }
         public bool Debuggable { get; set; }
-        public bool LargeHeap { get; set; }
-        public bool AllowBackup { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ActivityAttribute : Attribute
     {
-        public string Name { get; set; }
         public string Label { get; set; }
         public string Icon { get; set; }
-        public string Theme { get; set; }
         public bool MainLauncher { get; set; }
-        public bool Exported { get; set; }
         public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
         public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
         public Android.Content.PM.LaunchMode LaunchMode { get; set; }
-        public bool AlwaysRetainTaskState { get; set; }
-        public bool HardwareAccelerated { get; set; }
-        public Android.Views.SoftInput WindowSoftInputMode { get; set; }
     }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ServiceAttribute : Attribute
     {
         public string Name { get; set; }
-        public bool Exported { get; set; }
-        public string Permission { get; set; }
-    }
-
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class MetaDataAttribute : Attribute
-    {
-        public MetaDataAttribute(string name) { Name = name; }
-        public string Name { get; }
-        public string Value { get; set; }
     }
 }
 
@@ -497,7 +456,6 @@ namespace Android.Content
     {
         public string Name { get; set; }
         public bool Exported { get; set; }
-        public bool Enabled { get; set; } = true;
         public string Permission { get; set; }
     }
 
@@ -508,7 +466,5 @@ namespace Android.Content
         public string[] Actions { get; }
         public string[] Categories { get; set; }
         public int Priority { get; set; }
-        public string DataScheme { get; set; }
-        public string DataHost { get; set; }
     }
 }

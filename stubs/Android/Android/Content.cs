@@ -20,7 +20,7 @@ namespace Android.Content
     [Flags]
     public enum Bind { None = 0, AutoCreate = 1, DebugUnbind = 2, NotForeground = 4 }
 
-    public interface IDialogInterface { void Dismiss(); void Cancel(); }
+    public interface IDialogInterface { void Dismiss(); }
     public interface IDialogInterfaceOnClickListener { void OnClick(IDialogInterface dialog, int which); }
 
     public class DialogClickEventArgs : EventArgs
@@ -38,17 +38,12 @@ namespace Android.Content
     public class ComponentName : Java.Lang.Object
     {
         public ComponentName(string packageName, string className) { PackageName = packageName; ClassName = className; }
-        public ComponentName(Context context, Type type) : this(context.PackageName, type.FullName) { }
         public string PackageName { get; }
         public string ClassName { get; }
-        public string ShortClassName => ClassName;
         public override string ToString() => "ComponentInfo{" + PackageName + "/" + ClassName + "}";
     }
 
-    public class ActivityNotFoundException : Java.Lang.RuntimeException
-    {
-        public ActivityNotFoundException(string message) : base(message) { }
-    }
+    public class ActivityNotFoundException : Java.Lang.RuntimeException { }
 
     public class IntentSender : Java.Lang.Object
     {
@@ -65,7 +60,6 @@ namespace Android.Content
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
         public const string ExtraText = "android.intent.extra.TEXT";
         public const string ExtraSubject = "android.intent.extra.SUBJECT";
-        public const string ExtraEmail = "android.intent.extra.EMAIL";
 
         private readonly HashSet<string> _categories = new HashSet<string>();
         private Bundle _extras;
@@ -88,24 +82,20 @@ namespace Android.Content
         public string Package { get; private set; }
         public ComponentName Component { get; set; }
         public ActivityFlags Flags { get; set; }
-        public ICollection<string> Categories => _categories;
         /// <summary>A copy of the extras, as Android hands out; null when none were put.</summary>
         public Bundle Extras => _extras == null ? null : new Bundle(_extras);
 
         private Bundle E => _extras ?? (_extras = new Bundle());
 
-        public Intent SetAction(string action) { Action = action; return this; }
         public Intent SetData(Android.Net.Uri data) { Data = data; return this; }
         public Intent SetType(string type) { Type = type; return this; }
         public Intent SetPackage(string package) { Package = package; return this; }
         public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
-        public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
         public Intent AddCategory(string category) { _categories.Add(category); return this; }
         public bool HasCategory(string category) => _categories.Contains(category);
         public Intent SetClass(Context context, Type type) { Component = new ComponentName(context?.PackageName, type.FullName); return this; }
         public Intent SetClassName(Context context, string className) { Component = new ComponentName(context?.PackageName, className); return this; }
         public Intent SetClassName(string packageName, string className) { Component = new ComponentName(packageName, className); return this; }
-        public Intent SetComponent(ComponentName component) { Component = component; return this; }
 
         public bool HasExtra(string name) => _extras != null && _extras.ContainsKey(name);
         public Intent PutExtras(Bundle extras) { if (extras != null) E.PutAll(extras); return this; }
@@ -114,17 +104,9 @@ namespace Android.Content
         public Intent PutExtra(string name, int value) { E.PutInt(name, value); return this; }
         public Intent PutExtra(string name, long value) { E.PutLong(name, value); return this; }
         public Intent PutExtra(string name, bool value) { E.PutBoolean(name, value); return this; }
-        public Intent PutExtra(string name, float value) { E.PutFloat(name, value); return this; }
-        public Intent PutExtra(string name, Bundle value) { E.PutBundle(name, value); return this; }
-        public Intent PutExtra(string name, string[] value) { E.PutStringArray(name, value); return this; }
-        public void RemoveExtra(string name) => _extras?.Remove(name);
         public string GetStringExtra(string name) => _extras?.GetString(name);
-        public int GetIntExtra(string name, int defaultValue) => _extras?.GetInt(name, defaultValue) ?? defaultValue;
         public long GetLongExtra(string name, long defaultValue) => _extras?.GetLong(name, defaultValue) ?? defaultValue;
         public bool GetBooleanExtra(string name, bool defaultValue) => _extras?.GetBoolean(name, defaultValue) ?? defaultValue;
-        public Bundle GetBundleExtra(string name) => _extras?.GetBundle(name);
-
-        public static Intent CreateChooser(Intent target, string title) => new Intent("android.intent.action.CHOOSER").PutExtra("android.intent.extra.TITLE", title).PutExtra("android.intent.extra.INTENT", target.Extras);
 
         public override string ToString() => "Intent { act=" + Action + (Data != null ? " dat=" + Data : "") + (Component != null ? " cmp=" + Component.ClassName : "") + (_extras != null ? " (has extras)" : "") + " }";
     }
@@ -132,13 +114,9 @@ namespace Android.Content
     public class IntentFilter : Java.Lang.Object
     {
         private readonly List<string> _actions = new List<string>();
-        private readonly List<string> _categories = new List<string>();
         public IntentFilter() { }
-        public IntentFilter(string action) { _actions.Add(action); }
         public int Priority { get; set; }
         public void AddAction(string action) => _actions.Add(action);
-        public void AddCategory(string category) => _categories.Add(category);
-        public bool HasAction(string action) => _actions.Contains(action);
         public bool Matches(Intent intent) => intent.Action != null && _actions.Contains(intent.Action);
     }
 
@@ -150,16 +128,12 @@ namespace Android.Content
         public bool IsOrderedBroadcast { get; internal set; }
         internal bool Aborted { get; private set; }
         public void SetResult(Android.App.Result code, string data, Bundle extras) { ResultCode = code; ResultData = data; }
-        public void AbortBroadcast() { if (IsOrderedBroadcast) Aborted = true; }
-        public void ClearAbortBroadcast() => Aborted = false;
     }
 
     public interface ISharedPreferencesEditor : IDisposable
     {
         ISharedPreferencesEditor PutString(string key, string value);
         ISharedPreferencesEditor PutInt(string key, int value);
-        ISharedPreferencesEditor PutLong(string key, long value);
-        ISharedPreferencesEditor PutFloat(string key, float value);
         ISharedPreferencesEditor PutBoolean(string key, bool value);
         ISharedPreferencesEditor Remove(string key);
         ISharedPreferencesEditor Clear();
@@ -173,8 +147,6 @@ namespace Android.Content
         bool Contains(string key);
         string GetString(string key, string defValue);
         int GetInt(string key, int defValue);
-        long GetLong(string key, long defValue);
-        float GetFloat(string key, float defValue);
         bool GetBoolean(string key, bool defValue);
         ISharedPreferencesEditor Edit();
     }
@@ -231,8 +203,6 @@ namespace Android.Content
         }
         public string GetString(string key, string defValue) => Read(key, defValue);
         public int GetInt(string key, int defValue) => Read(key, defValue);
-        public long GetLong(string key, long defValue) => Read(key, defValue);
-        public float GetFloat(string key, float defValue) => Read(key, defValue);
         public bool GetBoolean(string key, bool defValue) => Read(key, defValue);
         public ISharedPreferencesEditor Edit() => new Editor(this);
 
@@ -266,8 +236,6 @@ namespace Android.Content
             }
             public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
             public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value);
-            public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value);
-            public ISharedPreferencesEditor PutFloat(string key, float value) => Put(key, value);
             public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
             public ISharedPreferencesEditor Remove(string key) { _removed.Add(key); return this; }
             public ISharedPreferencesEditor Clear() { _clear = true; return this; }
@@ -283,13 +251,6 @@ namespace Android.Content
         public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) => null;
         public void RegisterContentObserver(Android.Net.Uri uri, bool notifyForDescendents, Android.Database.ContentObserver observer) { lock (_observers) _observers.Add((uri, observer)); }
         public void UnregisterContentObserver(Android.Database.ContentObserver observer) { lock (_observers) _observers.RemoveAll(o => o.observer == observer); }
-        /// <summary>What a content provider does on change: every observer of the uri hears of it.</summary>
-        public void NotifyChange(Android.Net.Uri uri, Android.Database.ContentObserver observer)
-        {
-            List<Android.Database.ContentObserver> hit;
-            lock (_observers) hit = _observers.Where(o => uri.ToString().StartsWith(o.uri.ToString())).Select(o => o.observer).ToList();
-            foreach (var o in hit) o.DispatchChange(false, uri);
-        }
     }
 
     /// <summary>android.content.Context: the stand-in device's services, files, preferences and broadcasts.</summary>
@@ -305,7 +266,6 @@ namespace Android.Content
         public const string SensorService = "sensor";
         public const string InputMethodService = "input_method";
         public const string WindowService = "window";
-        public const string ActivityService = "activity";
 
         public abstract Context ApplicationContext { get; }
         public virtual Context BaseContext => this;
@@ -318,7 +278,6 @@ namespace Android.Content
         public virtual Java.IO.File CacheDir => Dir("cache");
         public virtual Java.IO.File ExternalCacheDir => ExternalDir("cache");
         public virtual Java.IO.File GetExternalFilesDir(string type) => ExternalDir(type == null ? "files" : Path.Combine("files", type));
-        public virtual Java.IO.File GetDir(string name, FileCreationMode mode) => Dir("app_" + name);
 
         private Java.IO.File Dir(string name) { var f = new Java.IO.File(Path.Combine(Android.App.Application.DeviceStorage("data"), PackageName, name)); f.Mkdirs(); return f; }
         private Java.IO.File ExternalDir(string name) { var f = new Java.IO.File(Path.Combine(Android.App.Application.DeviceStorage("sdcard"), "Android", "data", PackageName, name)); f.Mkdirs(); return f; }
@@ -327,7 +286,6 @@ namespace Android.Content
             FileSharedPreferences.Get(Path.Combine(Android.App.Application.DeviceStorage("data"), PackageName, "shared_prefs", name + ".prefs"));
 
         public virtual Java.Lang.Object GetSystemService(string name) => Android.App.Application.SystemService(name, this);
-        public virtual string GetString(int resId) => Resources.GetString(resId);
 
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { Android.App.Application.Broadcasts.Register(receiver, filter); return null; }
         public virtual void UnregisterReceiver(BroadcastReceiver receiver)
@@ -346,13 +304,9 @@ namespace Android.Content
 
     public class ContextWrapper : Context
     {
-        private Context _base;
         public ContextWrapper() { }
-        public ContextWrapper(Context baseContext) { _base = baseContext; }
         protected ContextWrapper(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base() { }
-        public override Context ApplicationContext => _base?.ApplicationContext ?? (Context)Android.App.Application.Context ?? this;
-        public override Context BaseContext => _base ?? this;
-        protected void AttachBaseContext(Context baseContext) => _base = baseContext;
+        public override Context ApplicationContext => (Context)Android.App.Application.Context ?? this;
     }
 }
 
@@ -369,8 +323,6 @@ namespace Android.Content.PM
     [Flags]
     public enum PackageInfoFlags { Activities = 1, Receivers = 2, Services = 4, Configurations = 0x4000, MetaData = 128 }
 
-    [Flags]
-    public enum ApplicationInfoFlags { None = 0, Debuggable = 2 }
 
     public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6, SensorPortrait = 7, ReverseLandscape = 8, ReversePortrait = 9 }
 
@@ -381,8 +333,6 @@ namespace Android.Content.PM
     {
         public string PackageName { get; set; }
         public string SourceDir { get; set; }
-        public string DataDir { get; set; }
-        public ApplicationInfoFlags Flags { get; set; }
         public Android.OS.BuildVersionCodes TargetSdkVersion { get; set; } = Android.OS.BuildVersionCodes.Lollipop;
         public Android.OS.Bundle MetaData { get; set; } = new Android.OS.Bundle();
     }
@@ -392,7 +342,6 @@ namespace Android.Content.PM
         public string PackageName { get; set; }
         public string VersionName { get; set; }
         public int VersionCode { get; set; }
-        public long FirstInstallTime { get; set; }
         public ApplicationInfo ApplicationInfo { get; set; }
     }
 
@@ -450,40 +399,21 @@ namespace Android.Content.Res
     public class Configuration : Java.Lang.Object
     {
         public Orientation Orientation { get; set; } = Orientation.Portrait;
-        public Java.Util.Locale Locale { get; set; } = Java.Util.Locale.Default;
     }
 
-    /// <summary>The app's resources: identifiers come from the app's Resource classes (registered by name), strings from a table the start may fill.</summary>
+    /// <summary>The app's resources: identifiers come from the app's Resource class.</summary>
     public class Resources : Java.Lang.Object
     {
         public static Resources System { get; } = new Resources();
-        private readonly Dictionary<string, int> _ids = new Dictionary<string, int>();
-        private readonly Dictionary<int, string> _strings = new Dictionary<int, string>();
         public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics();
         public Configuration Configuration { get; } = new Configuration();
 
-        public void DefineIdentifier(string name, string defType, int id) { lock (_ids) _ids[defType + "/" + name] = id; }
-        public void DefineString(int id, string value) { lock (_strings) _strings[id] = value; }
         /// <summary>The id of a resource by name, from the app's Resource class (its nested Drawable, Id, Layout... classes); 0 if none.</summary>
         public int GetIdentifier(string name, string defType, string defPackage)
         {
-            lock (_ids)
-            {
-                if (_ids.TryGetValue(defType + "/" + name, out var id)) return id;
-                var group = Android.Runtime.ResourceIdManager.AppDesigner?.GetNestedTypes().FirstOrDefault(t => string.Equals(t.Name, defType, StringComparison.OrdinalIgnoreCase));
-                var field = group?.GetField(name, global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.Static);
-                return field != null && field.FieldType == typeof(int) ? (int)field.GetValue(null) : 0;
-            }
-        }
-        public string GetString(int id)
-        {
-            lock (_strings) if (_strings.TryGetValue(id, out var s)) return s;
-            throw new NotFoundException("String resource ID #0x" + id.ToString("x"));
-        }
-
-        public class NotFoundException : Java.Lang.RuntimeException
-        {
-            public NotFoundException(string message) : base(message) { }
+            var group = Android.Runtime.ResourceIdManager.AppDesigner?.GetNestedTypes().FirstOrDefault(t => string.Equals(t.Name, defType, StringComparison.OrdinalIgnoreCase));
+            var field = group?.GetField(name, global::System.Reflection.BindingFlags.Public | global::System.Reflection.BindingFlags.Static);
+            return field != null && field.FieldType == typeof(int) ? (int)field.GetValue(null) : 0;
         }
     }
 }

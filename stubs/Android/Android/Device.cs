@@ -23,8 +23,6 @@ namespace Android.Util
         public static int Info(string tag, string msg) => Write('I', tag, msg);
         public static int Warn(string tag, string msg) => Write('W', tag, msg);
         public static int Error(string tag, string msg) => Write('E', tag, msg);
-        public static int Wtf(string tag, string msg) => Write('F', tag, msg);
-        public static int Error(string tag, string msg, Java.Lang.Throwable tr) => Write('E', tag, msg + "\n" + tr);
         public static int WriteLine(LogPriority priority, string tag, string msg) => Write("??VDIWEA"[(int)priority], tag, msg);
     }
 
@@ -36,8 +34,6 @@ namespace Android.Util
         public int HeightPixels { get; set; } = 1280;
         public float Density { get; set; } = 2f;
         public int DensityDpi { get; set; } = 320;
-        public float Xdpi { get; set; } = 320f;
-        public float Ydpi { get; set; } = 320f;
     }
 }
 
@@ -53,7 +49,6 @@ namespace Android.Views
     public enum Keycode { Back = 4, Menu = 82, Enter = 66, Del = 67 }
     public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, PointerDown = 5, PointerUp = 6, Mask = 255, PointerIndexMask = 0xff00 }
     public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
-    [Flags] public enum SoftInput { StateHidden = 2, AdjustResize = 16, AdjustPan = 32 }
 
     public class View : Java.Lang.Object
     {
@@ -79,7 +74,6 @@ namespace Android.Views
         protected virtual void OnVisibilityChanged(View changedView, ViewStates visibility) { }
         public virtual View FindViewById(int id) => Id == id ? this : null;
         public void PostInvalidate() { }
-        public void Invalidate() { }
         public void SetBackgroundColor(Android.Graphics.Color color) { BackgroundColor = color; }
         public Android.Graphics.Color BackgroundColor { get; private set; }
     }
@@ -185,7 +179,6 @@ namespace Android.Views
             var m = Android.Content.Res.Resources.System.DisplayMetrics;
             outMetrics.WidthPixels = m.WidthPixels; outMetrics.HeightPixels = m.HeightPixels; outMetrics.Density = m.Density; outMetrics.DensityDpi = m.DensityDpi;
         }
-        public void GetMetrics(Android.Util.DisplayMetrics outMetrics) => GetRealMetrics(outMetrics);
     }
 
     public interface IWindowManager : Java.Interop.IJavaObject { Display DefaultDisplay { get; } }
@@ -218,8 +211,6 @@ namespace Android.Views
         public int GetPointerId(int index) => _pointers[index].id;
         public float GetX(int index) => _pointers[index].x;
         public float GetY(int index) => _pointers[index].y;
-        public float GetX() => GetX(0);
-        public float GetY() => GetY(0);
     }
 
     public class LayoutInflater : Java.Lang.Object
@@ -352,11 +343,7 @@ namespace Android.Hardware
 
     public class SensorEvent : Java.Lang.Object
     {
-        public SensorEvent(Sensor sensor, IList<float> values) { Sensor = sensor; Values = values; Timestamp = DateTime.UtcNow.Ticks * 100; }
-        public Sensor Sensor { get; }
         public IList<float> Values { get; }
-        public long Timestamp { get; }
-        public SensorStatus Accuracy { get; set; } = SensorStatus.AccuracyHigh;
     }
 
     public interface ISensorEventListener : Java.Interop.IJavaObject
@@ -365,7 +352,7 @@ namespace Android.Hardware
         void OnSensorChanged(SensorEvent e);
     }
 
-    /// <summary>The device's accelerometer: listeners hear the readings that Feed hands in (the device lies still unless fed).</summary>
+    /// <summary>The device's accelerometer: the device lies still, so listeners hear no readings.</summary>
     public class SensorManager : Java.Lang.Object
     {
         private readonly Sensor _accelerometer = new Sensor(SensorType.Accelerometer);
@@ -373,13 +360,6 @@ namespace Android.Hardware
         public Sensor GetDefaultSensor(SensorType type) => type == SensorType.Accelerometer ? _accelerometer : null;
         public bool RegisterListener(ISensorEventListener listener, Sensor sensor, SensorDelay rate) { lock (_listeners) _listeners.Add((listener, sensor)); return true; }
         public void UnregisterListener(ISensorEventListener listener) { lock (_listeners) _listeners.RemoveAll(x => x.l == listener); }
-        public void UnregisterListener(ISensorEventListener listener, Sensor sensor) { lock (_listeners) _listeners.RemoveAll(x => x.l == listener && x.s == sensor); }
-        public void Feed(SensorType type, params float[] values)
-        {
-            List<(ISensorEventListener l, Sensor s)> hit;
-            lock (_listeners) hit = _listeners.FindAll(x => x.s.Type == type);
-            foreach (var x in hit) x.l.OnSensorChanged(new SensorEvent(x.s, values));
-        }
     }
 }
 
@@ -391,11 +371,6 @@ namespace Android.Graphics
     {
         public Color(int argb) { ToArgb = argb; }
         public int ToArgb { get; }
-        public byte A => (byte)(ToArgb >> 24);
-        public byte R => (byte)(ToArgb >> 16);
-        public byte G => (byte)(ToArgb >> 8);
-        public byte B => (byte)ToArgb;
-        public static implicit operator int(Color c) => c.ToArgb;
 
         private static readonly Dictionary<string, uint> Named = new Dictionary<string, uint>(StringComparer.OrdinalIgnoreCase)
         {
@@ -449,7 +424,6 @@ namespace Android.Net
         private readonly string _text;
         private Uri(string text) { _text = text; }
         public static Uri Parse(string uriString) => new Uri(uriString);
-        public string Scheme => _text.Contains(':') ? _text.Substring(0, _text.IndexOf(':')) : null;
         public override string ToString() => _text;
         public override bool Equals(object obj) => obj is Uri u && u._text == _text;
         public override int GetHashCode() => _text.GetHashCode();
@@ -463,7 +437,6 @@ namespace Android.Net
         public ConnectivityType Type { get; }
         public bool IsConnected { get; }
         public bool IsConnectedOrConnecting => IsConnected;
-        public string TypeName => Type.ToString().ToUpperInvariant();
     }
 
     /// <summary>The device is on Wi-Fi unless the start program or a test sets another ActiveNetworkInfo (null: offline).</summary>
@@ -479,14 +452,12 @@ namespace Android.Net.Wifi
     public class WifiInfo : Java.Lang.Object
     {
         public string MacAddress => "02:00:00:00:00:00";
-        public string SSID => "<unknown ssid>";
     }
 
     public class WifiManager : Java.Lang.Object
     {
         public const string WifiStateChangedAction = "android.net.wifi.WIFI_STATE_CHANGED";
         public WifiInfo ConnectionInfo { get; } = new WifiInfo();
-        public bool IsWifiEnabled => true;
     }
 }
 
@@ -500,9 +471,6 @@ namespace Android.Telephony
         public PhoneType PhoneType => PhoneType.None;
         public string DeviceId => null;
         public string NetworkOperatorName => string.Empty;
-        public string SimOperatorName => string.Empty;
-        public string NetworkCountryIso => string.Empty;
-        public string SimCountryIso => string.Empty;
     }
 }
 
@@ -511,13 +479,6 @@ namespace Android.Provider
     public static class Settings
     {
         private static readonly Dictionary<string, string> Values = new Dictionary<string, string> { { "android_id", "9774d56d682e549c" }, { "accelerometer_rotation", "1" } };
-
-        /// <summary>Changes a system setting, as the user does in the settings app; observers of its uri hear of it.</summary>
-        public static void Change(string name, string value)
-        {
-            lock (Values) Values[name] = value;
-            Android.App.Application.DeviceContentResolver.NotifyChange(System.GetUriFor(name), null);
-        }
 
         private static string Read(string name) { lock (Values) return Values.TryGetValue(name, out var v) ? v : null; }
 
@@ -532,7 +493,6 @@ namespace Android.Provider
             public const string AccelerometerRotation = "accelerometer_rotation";
             public static Android.Net.Uri GetUriFor(string name) => Android.Net.Uri.Parse("content://settings/system/" + name);
             public static int GetInt(ContentResolver resolver, string name, int def) => int.TryParse(Read(name), out var v) ? v : def;
-            public static string GetString(ContentResolver resolver, string name) => Read(name);
         }
     }
 }
@@ -548,14 +508,8 @@ namespace Android.Database
 
     public class ContentObserver : Java.Lang.Object
     {
-        private readonly Handler _handler;
-        public ContentObserver(Handler handler) { _handler = handler; }
+        public ContentObserver(Handler handler) { }
         public virtual void OnChange(bool selfChange) { }
-        public virtual void OnChange(bool selfChange, Android.Net.Uri uri) => OnChange(selfChange);
-        public void DispatchChange(bool selfChange, Android.Net.Uri uri)
-        {
-            if (_handler != null) _handler.Post(() => OnChange(selfChange, uri)); else OnChange(selfChange, uri);
-        }
     }
 }
 

@@ -7,15 +7,6 @@ namespace Android.Runtime
 {
     public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
 
-    [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
-    public sealed class RegisterAttribute : Attribute
-    {
-        public RegisterAttribute(string name) { Name = name; }
-        public RegisterAttribute(string name, string signature, string connector) { Name = name; }
-        public string Name { get; }
-        public bool DoNotGenerateAcw { get; set; }
-    }
-
     public class RaiseThrowableEventArgs : EventArgs
     {
         public RaiseThrowableEventArgs(Exception e) { Exception = e; }
@@ -36,16 +27,8 @@ namespace Android.Runtime
         }
     }
 
-    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
-    public sealed class ResourceDesignerAttribute : Attribute
-    {
-        public ResourceDesignerAttribute(string fullName) { FullName = fullName; }
-        public string FullName { get; }
-        public bool IsApplication { get; set; }
-    }
-
     /// <summary>Copies the app's resource ids into the libraries' Resource classes, as Xamarin does at start. The app's designer is
-    /// the class marked by [ResourceDesigner(IsApplication=true)], else the class named Resource that has UpdateIdValues.</summary>
+    /// the class named Resource that has UpdateIdValues.</summary>
     public static class ResourceIdManager
     {
         private static bool _done;
@@ -62,11 +45,6 @@ namespace Android.Runtime
 
         private static Type FindAppDesigner()
         {
-            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic))
-            {
-                var marked = assembly.GetCustomAttributes(typeof(ResourceDesignerAttribute), false).Cast<ResourceDesignerAttribute>().FirstOrDefault(a => a.IsApplication);
-                if (marked != null && assembly.GetType(marked.FullName) != null) return assembly.GetType(marked.FullName);
-            }
             foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic && !a.GetName().Name.StartsWith("System") && !a.GetName().Name.StartsWith("Microsoft")))
             {
                 Type[] types;
@@ -99,7 +77,6 @@ namespace Android.OS
         public static string Manufacturer { get; set; } = "Renvatra";
         public static string Brand { get; set; } = "standin";
         public static string Serial { get; set; } = "0123456789ABCDEF";
-        public static string SERIAL => Serial;
     }
 
     public interface IParcelable { }
@@ -112,12 +89,8 @@ namespace Android.OS
         public Bundle(int capacity) { }
         public Bundle(Bundle other) { if (other != null) PutAll(other); }
 
-        public bool IsEmpty => _map.Count == 0;
-        public int Size() => _map.Count;
         public ICollection<string> KeySet() => _map.Keys.ToList();
         public bool ContainsKey(string key) => _map.ContainsKey(key);
-        public void Remove(string key) => _map.Remove(key);
-        public void Clear() => _map.Clear();
         public void PutAll(Bundle other) { foreach (var kv in other._map) _map[kv.Key] = kv.Value; }
 
         public Java.Lang.Object Get(string key) => _map.TryGetValue(key, out var v) ? v : null;
@@ -126,20 +99,13 @@ namespace Android.OS
         public void PutInt(string key, int value) => _map[key] = value;
         public void PutLong(string key, long value) => _map[key] = value;
         public void PutBoolean(string key, bool value) => _map[key] = value;
-        public void PutFloat(string key, float value) => _map[key] = value;
-        public void PutDouble(string key, double value) => _map[key] = value;
-        public void PutBundle(string key, Bundle value) => _map[key] = value;
         public void PutParcelable(string key, IParcelable value) => _map[key] = Java.Lang.Object.Wrap(value);
         public void PutStringArrayList(string key, IList<string> value) => _map[key] = value == null ? null : new Java.Util.ArrayList(value);
-        public void PutStringArray(string key, string[] value) => _map[key] = Java.Lang.Object.Wrap((object)value);
 
         public string GetString(string key) => Get(key) is Java.Lang.String s ? s.ToString() : null;
-        public string GetString(string key, string defaultValue) => GetString(key) ?? defaultValue;
         public int GetInt(string key, int defaultValue = 0) => Get(key) is Java.Lang.Number n ? n.IntValue() : defaultValue;
         public long GetLong(string key, long defaultValue = 0) => Get(key) is Java.Lang.Number n ? n.LongValue() : defaultValue;
-        public float GetFloat(string key, float defaultValue = 0) => Get(key) is Java.Lang.Number n ? n.FloatValue() : defaultValue;
         public bool GetBoolean(string key, bool defaultValue = false) => Get(key) is Java.Lang.Boolean b ? b.BooleanValue() : defaultValue;
-        public Bundle GetBundle(string key) => Get(key) as Bundle;
         public IParcelable GetParcelable(string key) => Get(key) is IParcelable p ? p : (Java.Lang.Object.Unwrap(Get(key)) as IParcelable);
         public IList<string> GetStringArrayList(string key) => Get(key) is Java.Util.ArrayList list ? Enumerable.Range(0, list.Size()).Select(i => (string)list.Get(i)).ToList() : null;
 
@@ -157,7 +123,6 @@ namespace Android.OS
         private long _seq;
 
         public static Looper MainLooper { get; } = new Looper();
-        public static Looper MyLooper() => MainLooper;
 
         /// <summary>The thread that drives the main queue (the one that called PrepareMainLooper or RunPending last).</summary>
         public int ThreadId { get; private set; } = -1;
@@ -200,8 +165,6 @@ namespace Android.OS
             lock (_queue) _queue.RemoveAll(e => e.owner == owner && (work == null || ReferenceEquals(e.work, work)));
         }
 
-        public int PendingCount { get { lock (_queue) return _queue.Count; } }
-
         /// <summary>Runs every queued work item due by now (or, when ignoreDelays, also those queued before the call, however delayed),
         /// in due order; returns how many ran. Work that reposts itself with a delay (a frame loop) waits for a later call.</summary>
         public int RunPending(bool ignoreDelays = false)
@@ -240,21 +203,16 @@ namespace Android.OS
         private readonly Looper _looper;
         public Handler() : this(Looper.MainLooper) { }
         public Handler(Looper looper) { _looper = looper; }
-        public Looper Looper => _looper;
 
         public bool Post(Action action) => Post(new Java.Lang.Runnable(action));
         public bool Post(Java.Lang.IRunnable r) { _looper.Enqueue(this, r, 0); return true; }
-        public bool PostDelayed(Action action, long delayMillis) => PostDelayed(new Java.Lang.Runnable(action), delayMillis);
         public bool PostDelayed(Java.Lang.IRunnable r, long delayMillis) { _looper.Enqueue(this, r, delayMillis); return true; }
         public void RemoveCallbacks(Java.Lang.IRunnable r) => _looper.Remove(this, r);
-        public void RemoveCallbacksAndMessages(Java.Lang.Object token) => _looper.Remove(this, null);
     }
 
     public static class Environment
     {
         public static Java.IO.File ExternalStorageDirectory => new Java.IO.File(Android.App.Application.DeviceStorage("sdcard"));
-        public static string ExternalStorageState => MediaMounted;
-        public const string MediaMounted = "mounted";
     }
 
     public class Vibrator : Java.Lang.Object
@@ -264,8 +222,6 @@ namespace Android.OS
         public void Vibrate(long milliseconds) { LastVibration = milliseconds; Android.Util.Log.Debug("Vibrator", "vibrate " + milliseconds + " ms"); }
         public void Cancel() => LastVibration = 0;
     }
-
-    public enum ParcelableWriteFlags { None = 0 }
 
     public static class Debug
     {

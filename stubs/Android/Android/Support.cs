@@ -13,7 +13,6 @@ namespace Android.Support.V4.App
             public Builder(Context context) { }
             public Builder SetWhen(long when) { _n.When = when; return this; }
             public Builder SetSmallIcon(int icon) { _n.Icon = icon; return this; }
-            public Builder SetContentTitle(string title) { _n.ContentTitle = title; return this; }
             public Builder SetContentText(string text) { _n.ContentText = text; return this; }
             public Builder SetTicker(string ticker) { _n.TickerText = ticker; return this; }
             public Builder SetAutoCancel(bool autoCancel) { _n.Flags = autoCancel ? _n.Flags | NotificationFlags.AutoCancel : _n.Flags & ~NotificationFlags.AutoCancel; return this; }

@@ -4,39 +4,15 @@ using System.Collections.Generic;
 
 namespace Java.Interop
 {
-    public interface IJavaObject : IDisposable { IntPtr Handle { get; } }
-
-    [AttributeUsage(AttributeTargets.Method)]
-    public sealed class ExportAttribute : Attribute
-    {
-        public ExportAttribute() { }
-        public ExportAttribute(string name) { Name = name; }
-        public string Name { get; set; }
-    }
-
-    public static class JavaObjectExtensions
-    {
-        public static T JavaCast<T>(this IJavaObject instance) where T : class => instance as T;
-    }
+    public interface IJavaObject : IDisposable { }
 }
 
 namespace Java.Lang
 {
     public class Object : Java.Interop.IJavaObject
     {
-        private static long _nextHandle;
-        private readonly IntPtr _handle;
-
-        public Object() { _handle = new IntPtr(System.Threading.Interlocked.Increment(ref _nextHandle)); }
-        public Object(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) { _handle = handle; }
-
-        public IntPtr Handle => _handle;
-        protected virtual IntPtr ThresholdClass => IntPtr.Zero;
-        protected virtual System.Type ThresholdType => GetType();
-        public Class Class => new Class(GetType());
-
-        public static T GetObject<T>(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) where T : class => null;
-        public static T GetObject<T>(IntPtr jnienv, IntPtr handle, Android.Runtime.JniHandleOwnership transfer) where T : class => null;
+        public Object() { }
+        public Object(IntPtr handle, Android.Runtime.JniHandleOwnership transfer) { }
 
         public void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
         protected virtual void Dispose(bool disposing) { }
@@ -45,14 +21,9 @@ namespace Java.Lang
         public static implicit operator Object(int value) => new Integer(value);
         public static implicit operator Object(long value) => new Long(value);
         public static implicit operator Object(bool value) => new Boolean(value);
-        public static implicit operator Object(float value) => new Float(value);
         public static implicit operator Object(double value) => new Double(value);
         public static explicit operator string(Object value) => value?.ToString();
         public static explicit operator int(Object value) => Convert.ToInt32(Unwrap(value));
-        public static explicit operator long(Object value) => Convert.ToInt64(Unwrap(value));
-        public static explicit operator bool(Object value) => Convert.ToBoolean(Unwrap(value));
-        public static explicit operator float(Object value) => Convert.ToSingle(Unwrap(value));
-        public static explicit operator double(Object value) => Convert.ToDouble(Unwrap(value));
 
         internal static object Unwrap(Object value) => value is IBoxed b ? b.Value : value;
 
@@ -100,7 +71,6 @@ namespace Java.Lang
         object IBoxed.Value => Boxed;
         public int IntValue() => Convert.ToInt32(Boxed);
         public long LongValue() => Convert.ToInt64(Boxed);
-        public float FloatValue() => Convert.ToSingle(Boxed);
         public override string ToString() => Convert.ToString(Boxed, System.Globalization.CultureInfo.InvariantCulture);
         public override bool Equals(object obj) => obj is Number n && n.GetType() == GetType() && Equals(n.Boxed, Boxed);
         public override int GetHashCode() => Boxed.GetHashCode();
@@ -161,24 +131,15 @@ namespace Java.Lang
         public virtual void Run() => _action?.Invoke();
     }
 
-    public class Thread : Object
-    {
-        public interface IUncaughtExceptionHandler { void UncaughtException(Thread thread, Throwable ex); }
-        public static IUncaughtExceptionHandler DefaultUncaughtExceptionHandler { get; set; }
-    }
-
     public sealed class Class : Object
     {
-        private readonly System.Type _type;
-        internal Class(System.Type type) { _type = type; }
-        public string Name => _type?.FullName;
-        public string SimpleName => _type?.Name;
+        private Class() { }
 
         /// <summary>The device knows Android's own classes only; anything else is not on its class path.</summary>
         public static Class ForName(string className)
         {
             if (className != null && (className.StartsWith("android.") || className.StartsWith("java.")))
-                return new Class(null);
+                return new Class();
             throw new ClassNotFoundException(className);
         }
     }
@@ -192,14 +153,12 @@ namespace Java.Lang
         public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
         /// <summary>A system property; the device has no proxy set (http.proxyHost and http.proxyPort are absent) unless set.</summary>
         public static string GetProperty(string key) { lock (Properties) return Properties.TryGetValue(key, out var v) ? v : null; }
-        public static string SetProperty(string key, string value) { lock (Properties) { var old = GetProperty(key); Properties[key] = value; return old; } }
     }
 
     public sealed class Runtime : Object
     {
         private static readonly Runtime Instance = new Runtime();
         public static Runtime GetRuntime() => Instance;
-        public long MaxMemory() => GC.GetGCMemoryInfo().TotalAvailableMemoryBytes;
         public long TotalMemory() => GC.GetTotalMemory(false);
         public long FreeMemory() => Math.Max(0, GC.GetGCMemoryInfo().TotalAvailableMemoryBytes - GC.GetTotalMemory(false));
     }
@@ -207,7 +166,6 @@ namespace Java.Lang
     public sealed class StringBuilder : Object
     {
         private readonly System.Text.StringBuilder _builder;
-        public StringBuilder() { _builder = new System.Text.StringBuilder(); }
         public StringBuilder(int capacity) { _builder = new System.Text.StringBuilder(capacity); }
         public StringBuilder Append(string value) { _builder.Append(value); return this; }
         public StringBuilder Append(object value) { _builder.Append(value); return this; }
@@ -218,19 +176,13 @@ namespace Java.Lang
     {
         public Throwable() { }
         public Throwable(string message) : base(message) { }
-        public Throwable(string message, System.Exception inner) : base(message, inner) { }
-        public IntPtr Handle => IntPtr.Zero;
         public void Dispose() { }
-        public virtual string LocalizedMessage => Message;
-        public void PrintStackTrace() => Console.Error.WriteLine(this);
-        public static Throwable FromException(System.Exception e) => e as Throwable ?? new Throwable(e.Message, e);
     }
 
     public class Exception : Throwable
     {
         public Exception() { }
         public Exception(string message) : base(message) { }
-        public Exception(string message, System.Exception inner) : base(message, inner) { }
     }
 
     public class RuntimeException : Exception
@@ -241,7 +193,6 @@ namespace Java.Lang
 
     public class IllegalStateException : RuntimeException
     {
-        public IllegalStateException() { }
         public IllegalStateException(string message) : base(message) { }
     }
 

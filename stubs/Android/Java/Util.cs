@@ -9,11 +9,9 @@ namespace Java.Util
     public class ArrayList : Java.Lang.Object, System.Collections.IEnumerable
     {
         private readonly List<Java.Lang.Object> _items = new List<Java.Lang.Object>();
-        public ArrayList() { }
         public ArrayList(IEnumerable<string> items) { foreach (var s in items) _items.Add(s); }
         public int Size() => _items.Count;
         public Java.Lang.Object Get(int index) => _items[index];
-        public bool Add(Java.Lang.Object item) { _items.Add(item); return true; }
         public System.Collections.IEnumerator GetEnumerator() => _items.GetEnumerator();
         public override string ToString() => "[" + string.Join(", ", _items) + "]";
     }
@@ -26,8 +24,6 @@ namespace Java.Util
         public bool Add(Java.Lang.Object item) { _items.Add(item); _items.Sort((a, b) => Key(a).CompareTo(Key(b))); return true; }
         public Java.Lang.Object Peek() => _items.Count == 0 ? null : _items[0];
         public Java.Lang.Object Poll() { var head = Peek(); if (head != null) _items.RemoveAt(0); return head; }
-        public bool Remove(Java.Lang.Object item) => _items.Remove(item);
-        public bool Contains(Java.Lang.Object item) => _items.Contains(item);
         public int Size() => _items.Count;
         public override string ToString() => "[" + string.Join(", ", _items) + "]";
     }
@@ -38,7 +34,6 @@ namespace Java.Util
         public Date(long time) { Time = time; }
         public long Time { get; set; }
         public bool Before(Date other) => Time < other.Time;
-        public bool After(Date other) => Time > other.Time;
         internal DateTime ToLocal() => DateTimeOffset.FromUnixTimeMilliseconds(Time).LocalDateTime;
         public override string ToString() => ToLocal().ToString("ddd MMM dd HH:mm:ss yyyy", CultureInfo.InvariantCulture);
     }
@@ -48,7 +43,6 @@ namespace Java.Util
         private readonly TimeZoneInfo _zone;
         private TimeZone(TimeZoneInfo zone) { _zone = zone; }
         public static TimeZone Default => new TimeZone(TimeZoneInfo.Local);
-        public string ID => _zone.Id;
         public int GetOffset(long date) => (int)_zone.GetUtcOffset(DateTimeOffset.FromUnixTimeMilliseconds(date)).TotalMilliseconds;
     }
 
@@ -92,7 +86,6 @@ namespace Java.Text
     {
         private readonly string _netPattern;
         public SimpleDateFormat(string pattern) { _netPattern = pattern.Replace("'", "\"").Replace("S", "f").Replace("a", "tt").Replace("Z", "zzz"); }
-        public SimpleDateFormat(string pattern, Java.Util.Locale locale) : this(pattern) { }
         public override string Format(Java.Util.Date date) => date.ToLocal().ToString(_netPattern, CultureInfo.InvariantCulture);
         public override Java.Util.Date Parse(string text)
         {
@@ -110,7 +103,6 @@ namespace Java.Util
         private readonly CultureInfo _culture;
         private Locale(CultureInfo culture) { _culture = culture; }
         public static Locale Default => new Locale(CultureInfo.CurrentCulture);
-        public static Locale Us => new Locale(CultureInfo.GetCultureInfo("en-US"));
         public string Language => _culture.TwoLetterISOLanguageName;
         public string Country => _culture.Name.Contains('-') ? _culture.Name.Split('-').Last() : string.Empty;
         public override string ToString() => _culture.Name.Replace('-', '_');
@@ -126,7 +118,6 @@ namespace Java.IO
         public File(File parent, string child) { _path = System.IO.Path.Combine(parent._path, child); }
         public string Name => System.IO.Path.GetFileName(_path.TrimEnd('/'));
         public string AbsolutePath => System.IO.Path.GetFullPath(_path);
-        public string Path => _path;
         public bool IsFile => System.IO.File.Exists(_path);
         public bool IsDirectory => System.IO.Directory.Exists(_path);
         public bool IsHidden => Name.StartsWith(".");
@@ -153,11 +144,6 @@ namespace Java.IO
         public RandomAccessFile(string name, string mode) { _reader = new System.IO.StreamReader(name); }
         public string ReadLine() => _reader.ReadLine();
         protected override void Dispose(bool disposing) { if (disposing) _reader.Dispose(); }
-    }
-
-    public class IOException : Java.Lang.Exception
-    {
-        public IOException(string message) : base(message) { }
     }
 }
 
