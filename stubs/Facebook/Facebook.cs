@@ -13,11 +13,11 @@ using Xamarin.Facebook.Model;
 
 namespace Xamarin.Facebook
 {
-    public enum LoggingBehavior { Requests, IncludeAccessTokens, IncludeRawResponses, Cache, Insights, AppEvents, DeveloperErrors }
-    public enum SessionState { Created, CreatedTokenLoaded, Opening, Opened, OpenedTokenUpdated, ClosedLoginFailed, Closed }
-    public enum SessionLoginBehavior { SsoWithFallback, SsoOnly, SuppressSso }
-    public enum AccessTokenSource { None, FacebookApplicationWeb, FacebookApplicationNative, FacebookApplicationService, Web, TestUser, ClientToken }
-    public enum HttpMethod { Get, Post, Delete }
+    public enum LoggingBehavior { Requests, IncludeRawResponses, Cache, Insights, AppEvents, DeveloperErrors }
+    public enum SessionState { Created, Opening, Opened, OpenedTokenUpdated, ClosedLoginFailed, Closed }
+    public enum SessionLoginBehavior { SsoWithFallback }
+    public enum AccessTokenSource { FacebookApplicationWeb }
+    public enum HttpMethod { Get, Post }
 
     public static class Settings
     {

@@ -9,22 +9,22 @@ using Android.OS;
 
 namespace Android.App
 {
-    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
+    public enum Result { Canceled = 0, Ok = -1 }
 
     [Flags]
-    public enum PendingIntentFlags { OneShot = 0x40000000, NoCreate = 0x20000000, CancelCurrent = 0x10000000, UpdateCurrent = 0x08000000 }
+    public enum PendingIntentFlags { OneShot = 0x40000000, CancelCurrent = 0x10000000, UpdateCurrent = 0x08000000 }
 
-    public enum AlarmType { RtcWakeup = 0, Rtc = 1, ElapsedRealtimeWakeup = 2, ElapsedRealtime = 3 }
-
-    [Flags]
-    public enum NotificationDefaults { Sound = 1, Vibrate = 2, Lights = 4, All = -1 }
-
-    public enum NotificationPriority { Min = -2, Low = -1, Default = 0, High = 1, Max = 2 }
+    public enum AlarmType { Rtc = 1 }
 
     [Flags]
-    public enum NotificationFlags { AutoCancel = 16, OngoingEvent = 2 }
+    public enum NotificationDefaults { Sound = 1, Vibrate = 2 }
 
-    public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
+    public enum NotificationPriority { Max = 2 }
+
+    [Flags]
+    public enum NotificationFlags { AutoCancel = 16 }
+
+    public enum DialogButtonType { Positive = -1, Negative = -2 }
 
     /// <summary>The stand-in device's services: names bound by intent action/package; an installed service is a factory of its binder.</summary>
     public sealed class DeviceServices
@@ -446,7 +446,7 @@ namespace Android.App
 
 namespace Android.Content.PM
 {
-    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
+    public enum LaunchMode { SingleTask = 2 }
 }
 
 namespace Android.Content

@@ -8,17 +8,16 @@ using Android.OS;
 
 namespace Android.Content
 {
-    public enum FileCreationMode { Private = 0, WorldReadable = 1, WorldWriteable = 2, Append = 32768, MultiProcess = 4 }
+    public enum FileCreationMode { Private = 0 }
 
     [Flags]
     public enum ActivityFlags
     {
-        NoHistory = 0x40000000, SingleTop = 0x20000000, NewTask = 0x10000000, ClearTop = 0x04000000,
-        ReorderToFront = 0x00020000, NoAnimation = 0x00010000, ClearTask = 0x00008000,
+        SingleTop = 0x20000000, NewTask = 0x10000000, ClearTop = 0x04000000,
     }
 
     [Flags]
-    public enum Bind { None = 0, AutoCreate = 1, DebugUnbind = 2, NotForeground = 4 }
+    public enum Bind { AutoCreate = 1 }
 
     public interface IDialogInterface { void Dismiss(); }
     public interface IDialogInterfaceOnClickListener { void OnClick(IDialogInterface dialog, int which); }
@@ -321,13 +320,13 @@ namespace Java.Lang
 namespace Android.Content.PM
 {
     [Flags]
-    public enum PackageInfoFlags { Activities = 1, Receivers = 2, Services = 4, Configurations = 0x4000, MetaData = 128 }
+    public enum PackageInfoFlags { Activities = 1, Configurations = 0x4000, MetaData = 128 }
 
 
-    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Portrait = 1, User = 2, Behind = 3, Sensor = 4, Nosensor = 5, SensorLandscape = 6, SensorPortrait = 7, ReverseLandscape = 8, ReversePortrait = 9 }
+    public enum ScreenOrientation { Unspecified = -1, Landscape = 0, Sensor = 4, SensorLandscape = 6, SensorPortrait = 7, ReverseLandscape = 8 }
 
     [Flags]
-    public enum ConfigChanges { Orientation = 128, KeyboardHidden = 32, Keyboard = 16, ScreenSize = 1024, ScreenLayout = 256 }
+    public enum ConfigChanges { Orientation = 128, KeyboardHidden = 32, ScreenSize = 1024 }
 
     public class ApplicationInfo : Java.Lang.Object
     {
@@ -394,7 +393,7 @@ namespace Android.Content.PM
 
 namespace Android.Content.Res
 {
-    public enum Orientation { Undefined = 0, Portrait = 1, Landscape = 2, Square = 3 }
+    public enum Orientation { Portrait = 1, Landscape = 2 }
 
     public class Configuration : Java.Lang.Object
     {

@@ -26,7 +26,7 @@ namespace Android.Util
         public static int WriteLine(LogPriority priority, string tag, string msg) => Write("??VDIWEA"[(int)priority], tag, msg);
     }
 
-    public enum LogPriority { Verbose = 2, Debug = 3, Info = 4, Warn = 5, Error = 6, Assert = 7 }
+    public enum LogPriority { Assert = 7 }
 
     public class DisplayMetrics : Java.Lang.Object
     {
@@ -39,16 +39,16 @@ namespace Android.Util
 
 namespace Android.Views
 {
-    public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
-    [Flags] public enum SystemUiFlags { Visible = 0, LowProfile = 1, HideNavigation = 2, Fullscreen = 4, LayoutStable = 256, LayoutHideNavigation = 512, LayoutFullscreen = 1024, Immersive = 2048, ImmersiveSticky = 4096 }
-    [Flags] public enum StatusBarVisibility { Visible = 0, Hidden = 1 }
+    public enum ViewStates { Visible = 0, Invisible = 4 }
+    [Flags] public enum SystemUiFlags { LowProfile = 1, HideNavigation = 2, Fullscreen = 4, LayoutStable = 256, LayoutHideNavigation = 512, LayoutFullscreen = 1024, ImmersiveSticky = 4096 }
+    [Flags] public enum StatusBarVisibility { }
     public enum WindowFeatures { NoTitle = 1 }
     [Flags] public enum WindowManagerFlags { KeepScreenOn = 128, Fullscreen = 1024 }
-    [Flags] public enum KeyEventFlags { FromSystem = 8, SoftKeyboard = 2 }
-    public enum KeyEventActions { Down = 0, Up = 1, Multiple = 2 }
-    public enum Keycode { Back = 4, Menu = 82, Enter = 66, Del = 67 }
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, PointerDown = 5, PointerUp = 6, Mask = 255, PointerIndexMask = 0xff00 }
-    public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1, Rotation180 = 2, Rotation270 = 3 }
+    [Flags] public enum KeyEventFlags { FromSystem = 8 }
+    public enum KeyEventActions { Up = 1, Multiple = 2 }
+    public enum Keycode { Back = 4, Enter = 66, Del = 67 }
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, PointerDown = 5, PointerUp = 6, Mask = 255 }
+    public enum SurfaceOrientation { Rotation0 = 0, Rotation90 = 1 }
 
     public class View : Java.Lang.Object
     {
@@ -241,7 +241,7 @@ namespace Android.Views.InputMethods
 
 namespace Android.Widget
 {
-    public enum ToastLength { Short = 0, Long = 1 }
+    public enum ToastLength { Short = 0 }
 
     public class Toast : Java.Lang.Object
     {
@@ -276,13 +276,13 @@ namespace Android.Widget
 
 namespace Android.Media
 {
-    public enum AudioFocus { Gain = 1, GainTransient = 2, Loss = -1, LossTransient = -2, LossTransientCanDuck = -3 }
-    public enum AudioFocusRequest { Failed = 0, Granted = 1 }
-    public enum Stream { VoiceCall = 0, System = 1, Ring = 2, Music = 3, Alarm = 4, Notification = 5 }
+    public enum AudioFocus { Gain = 1, Loss = -1, LossTransient = -2, LossTransientCanDuck = -3 }
+    public enum AudioFocusRequest { Granted = 1 }
+    public enum Stream { Music = 3 }
 
     public enum ChannelOut { Mono = 4, Stereo = 12 }
     public enum Encoding { Pcm16bit = 2, Pcm8bit = 3 }
-    public enum AudioTrackMode { Static = 0, Stream = 1 }
+    public enum AudioTrackMode { Stream = 1 }
 
     /// <summary>The device's PCM output: makes no sound; counts the bytes written (one total for the device, WrittenBytes).</summary>
     public class AudioTrack : Java.Lang.Object
@@ -331,9 +331,9 @@ namespace Android.Media
 
 namespace Android.Hardware
 {
-    public enum SensorType { Accelerometer = 1, Gyroscope = 4 }
-    public enum SensorDelay { Fastest = 0, Game = 1, Ui = 2, Normal = 3 }
-    public enum SensorStatus { Unreliable = 0, AccuracyLow = 1, AccuracyMedium = 2, AccuracyHigh = 3 }
+    public enum SensorType { Accelerometer = 1 }
+    public enum SensorDelay { Game = 1 }
+    public enum SensorStatus { }
 
     public class Sensor : Java.Lang.Object
     {
@@ -365,7 +365,7 @@ namespace Android.Hardware
 
 namespace Android.Graphics
 {
-    public enum Format { Unknown = 0, Rgba8888 = 1, Rgbx8888 = 2, Rgb888 = 3, Rgb565 = 4 }
+    public enum Format { Rgba8888 = 1 }
 
     public struct Color
     {
@@ -429,7 +429,7 @@ namespace Android.Net
         public override int GetHashCode() => _text.GetHashCode();
     }
 
-    public enum ConnectivityType { Mobile = 0, Wifi = 1, Wimax = 6, Ethernet = 9 }
+    public enum ConnectivityType { Mobile = 0, Wifi = 1 }
 
     public class NetworkInfo : Java.Lang.Object
     {
@@ -463,7 +463,7 @@ namespace Android.Net.Wifi
 
 namespace Android.Telephony
 {
-    public enum PhoneType { None = 0, Gsm = 1, Cdma = 2, Sip = 3 }
+    public enum PhoneType { None = 0 }
 
     /// <summary>A device without a SIM card: no device id, no operator.</summary>
     public class TelephonyManager : Java.Lang.Object

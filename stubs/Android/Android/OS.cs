@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Android.Runtime
 {
-    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+    public enum JniHandleOwnership { DoNotTransfer = 0 }
 
     public class RaiseThrowableEventArgs : EventArgs
     {
@@ -61,8 +61,7 @@ namespace Android.OS
 {
     public enum BuildVersionCodes
     {
-        Base = 1, Froyo = 8, Gingerbread = 9, Honeycomb = 11, HoneycombMr2 = 13, IceCreamSandwich = 14, IceCreamSandwichMr1 = 15,
-        JellyBean = 16, JellyBeanMr1 = 17, JellyBeanMr2 = 18, Kitkat = 19, Lollipop = 21, M = 23, N = 24, O = 26,
+        HoneycombMr2 = 13, IceCreamSandwich = 14, IceCreamSandwichMr1 = 15, Kitkat = 19, Lollipop = 21,
     }
 
     /// <summary>The stand-in device: a Lollipop phone; the start program may change these before the app starts.</summary>

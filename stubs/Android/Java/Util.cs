@@ -46,7 +46,7 @@ namespace Java.Util
         public int GetOffset(long date) => (int)_zone.GetUtcOffset(DateTimeOffset.FromUnixTimeMilliseconds(date)).TotalMilliseconds;
     }
 
-    public enum CalendarField { Millisecond = 14, Second = 13, Minute = 12, HourOfDay = 11, DayOfMonth = 5 }
+    public enum CalendarField { Millisecond = 14, Second = 13, Minute = 12, HourOfDay = 11 }
 
     public class Calendar : Java.Lang.Object
     {
