@@ -1,8 +1,7 @@
 // Stand-in for the OneConnect account SDK (the company's own sign-in service, its pages shown in the SDK's web view).
-// No OneConnect service is reachable here: a page the app opens is kept in OpenedPages (and logged) and closes at
-// once, as if the player closed it. Only the members the parts call are here.
+// No OneConnect service is reachable here: a page the app opens is logged and closes at once, as if the player closed
+// it. Only the members the parts call are here.
 using System;
-using System.Collections.Generic;
 using System.Threading.Tasks;
 
 namespace OneConnect
@@ -24,14 +23,10 @@ namespace OneConnect
 
     public class OneConnectStandIn : IOneConnect
     {
-        private readonly List<KeyValuePair<string, string>> _openedPages = new List<KeyValuePair<string, string>>();
-
         public Task OpenCustomPage(string page, string payload)
         {
             if (string.IsNullOrEmpty(page))
                 throw new ArgumentException("page is empty", nameof(page));
-            lock (_openedPages)
-                _openedPages.Add(new KeyValuePair<string, string>(page, payload));
             Console.WriteLine("[OneConnect] page " + page + " opened and closed (stand-in)");
             return Task.CompletedTask;
         }
@@ -39,8 +34,6 @@ namespace OneConnect
         /// <summary>No OneConnect service is reachable: the sign-in page closes at once, as if the player closed it.</summary>
         public Task<OneConnectId> Authenticate()
         {
-            lock (_openedPages)
-                _openedPages.Add(new KeyValuePair<string, string>("login", null));
             Console.WriteLine("[OneConnect] login page opened and closed (stand-in)");
             return Task.FromException<OneConnectId>(new OneConnect.Exceptions.OneConnectUserCanceledException());
         }

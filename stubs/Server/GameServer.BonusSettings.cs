@@ -12,8 +12,6 @@ namespace Renvatra.Stubs.Server
         public const string MegaBonusType = "MEGA_BONUS";
         public const int MegaBonusTopMultiplier = 10;
 
-        public static double MaxMegaBonus(int level) => Player.HourlyBonus * level * MegaBonusTopMultiplier;
-
         private string BonusSettings(Player player, Dictionary<string, string> request)
         {
             var asked = (Get(request, "bonusTypes") ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
