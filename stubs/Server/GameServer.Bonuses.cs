@@ -1,7 +1,7 @@
 // Stand-in for the game's servers, the bonus panel's bonuses past the hourly one (bonusservice/*): the mega bonus after
 // four hourly collects (its wheel drawn from the MEGA_BONUS segments, paid at its collect, which starts the count again),
 // the respin and golden spin bought after it, the lotto bonus once on every lotto day (its value times the drawn
-// multiplier), and the lucky spin bought after a purchase (a coin value of its reel drawn at its collect). collectBonus.do
+// multiplier), and the lucky spin bought after a purchase (its coins times a multiplier drawn at its collect). collectBonus.do
 // tells them apart by what the client sends: a lucky spin's bonusId, a mega spin's bonusType and bonusID, or SPECIAL_BONUS
 // (the lotto drawn on its day, else the hourly bonus). The day's promotion (one a day, in turns) applies here
 // and in the spin's experience.
@@ -20,13 +20,12 @@ namespace Renvatra.Stubs.Server
         public const string LuckySpinBonusType = "mgap_bonus";
         public const int MegaBonusAfter = 4;
         // values chosen where no file gives them: the golden spin's multiplier, the lotto's day (every fourth day, the
-        // client counts three days up to it), its balls' multipliers, the lucky spin's coins and reel multipliers, and
-        // the store's options for them (page * 10 + 1)
+        // client counts three days up to it), its balls' multipliers, and the store's options for them (page * 10 + 1);
+        // the lucky spin's six reel multipliers are the client's LuckySpinApiStub's
         public const int GoldenSpinMultiplier = 3;
         public const int LottoBonusEvery = 4;
         public static readonly double[] LottoMultipliers = { 1, 2, 3, 5, 10 };
-        public const double LuckySpinCoins = 20000;
-        public static readonly double[] LuckySpinMultipliers = { 1, 2, 3, 5, 10 };
+        public static readonly double[] LuckySpinMultipliers = { 2, 3.5, 4, 4.5, 5, 10 };
         public const int LuckySpinPage = 8;
         public const int RespinPage = 5;
         public const int GoldenSpinPage = 4;
@@ -54,6 +53,8 @@ namespace Renvatra.Stubs.Server
             // the lotto day the player collected last
             public DateTime LottoCollected;
             public LottoSpin Lotto;
+            // the coins and cost of the last purchase that added coins (what a lucky spin bought after it multiplies)
+            public (double Coins, double Cost) Purchase;
             public readonly List<LuckySpin> LuckySpins = new List<LuckySpin>();
         }
 
@@ -76,6 +77,7 @@ namespace Renvatra.Stubs.Server
         {
             public long BonusId;
             public string Transaction;
+            public double Amount;
             public double Cost;
             public DateTime BoughtAt;
             public bool Collected;
@@ -190,7 +192,7 @@ namespace Renvatra.Stubs.Server
                     {
                         return Json(new { code = BonusNotReady });
                     }
-                    return Json(new { code = 0, result = new { bonusId = bought.BonusId, bonusValues = LuckySpinValues() } });
+                    return Json(new { code = 0, result = new { bonusId = bought.BonusId, bonusValues = LuckySpinMultipliers } });
                 case "getUserBonuses.do":
                     return Json(new
                     {
@@ -202,15 +204,13 @@ namespace Renvatra.Stubs.Server
                             bonusActiveFromTs = new DateTimeOffset(s.BoughtAt).ToUnixTimeSeconds(),
                             bonusActiveToTs = new DateTimeOffset(s.BoughtAt.AddDays(1)).ToUnixTimeSeconds(),
                             bonusValue = 0.0,
-                            bonusInfo = new { origTransactionAmount = LuckySpinCoins, origTransactionCost = s.Cost, multipliers = LuckySpinValues() }
+                            bonusInfo = new { origTransactionAmount = s.Amount, origTransactionCost = s.Cost, multipliers = LuckySpinMultipliers }
                         }).ToArray()
                     });
                 default:
                     return null;
             }
         }
-
-        private static double[] LuckySpinValues() => LuckySpinMultipliers.Select(m => LuckySpinCoins * m).ToArray();
 
         // The wheel's values: the hourly bonus's times 1 to the top multiplier (the golden spin's times its multiplier).
         private static double[] MegaSegments(Player player, string type)
@@ -241,8 +241,10 @@ namespace Renvatra.Stubs.Server
                 {
                     return Json(new { code = BonusNotReady });
                 }
-                var index = new Random(Seed(player.UserId + ":lucky:" + spin.BonusId)).Next(LuckySpinMultipliers.Length);
-                var won = LuckySpinCoins * LuckySpinMultipliers[index];
+                var random = new Random(Seed(player.UserId + ":lucky:" + spin.BonusId));
+                var index = random.Next(LuckySpinMultipliers.Length);
+                // the purchase's coins are already paid: the spin adds the rest of its multiple
+                var won = spin.Amount * (LuckySpinMultipliers[index] - 1);
                 spin.Collected = true;
                 player.Balance += won;
                 return Json(new
@@ -258,9 +260,10 @@ namespace Renvatra.Stubs.Server
                         bonusInfo = new
                         {
                             mgapId = index,
-                            origTransactionAmount = LuckySpinCoins,
+                            origTransactionAmount = spin.Amount,
                             winMultiplier = LuckySpinMultipliers[index],
-                            reelsConfiguration = new[] { LuckySpinMultipliers.Select((m, i) => i).ToArray() },
+                            // the three rows each of the three reels stops on, as symbols 1 to 5
+                            reelsConfiguration = Enumerable.Range(0, 3).Select(reel => Enumerable.Range(0, 3).Select(row => random.Next(1, 6)).ToArray()).ToArray(),
                             srPoints = 0
                         }
                     }
@@ -337,13 +340,17 @@ namespace Renvatra.Stubs.Server
             return totalBet * (DayPromotion(now) == MultiplyXpPromotion ? PromotionMultiplier : 1);
         }
 
-        // A completed purchase of a bonus's option: the lucky spin to play, or the respin or golden spin to spin.
-        private void BonusPaid(Player player, int optionId, string transaction, double cost)
+        // A completed purchase: one of coins, or a bonus's option: the lucky spin to play, or the respin or golden spin to spin.
+        private void BonusPaid(Player player, int optionId, string transaction, double cost, double coins)
         {
             var state = StateOf(player);
+            if (coins > 0)
+            {
+                state.Purchase = (coins, cost);
+            }
             if (optionId == LuckySpinOption)
             {
-                state.LuckySpins.Add(new LuckySpin { BonusId = _nextId++, Transaction = transaction, Cost = cost, BoughtAt = Clock() });
+                state.LuckySpins.Add(new LuckySpin { BonusId = _nextId++, Transaction = transaction, Amount = state.Purchase.Coins, Cost = state.Purchase.Cost, BoughtAt = Clock() });
             }
             else if (optionId == RespinOption || optionId == GoldenSpinOption)
             {

@@ -162,8 +162,8 @@ namespace Renvatra.Stubs.Server
             return PaymentPageResult(player, pageType, options.Select(id => new
             {
                 optionId = id,
-                // the lucky spin's: the top of the values its spin draws from
-                quantity = id == LuckySpinOption ? LuckySpinValues().Last() : OptionCoins(player, id),
+                // the lucky spin's: the top multiplier its spin draws from
+                quantity = id == LuckySpinOption ? LuckySpinMultipliers.Last() : OptionCoins(player, id),
                 basicCoins = OptionCoins(player, id),
                 cost = PaymentOptions[id].Cost,
                 mobileProductName = PaymentOptions[id].Product,
@@ -235,11 +235,12 @@ namespace Renvatra.Stubs.Server
                 return;
             }
             transaction.Status = "OK";
-            player.Balance += transaction.Coins(player);
+            var coins = transaction.Coins(player);
+            player.Balance += coins;
             transaction.Provide?.Invoke(player);
             player.IsPayer = true;
             player.LoyaltyPoints += transaction.Cost * LoyaltyPointsPerDollar;
-            BonusPaid(player, transaction.PaymentOptionId, transaction.Ticket, transaction.Cost);
+            BonusPaid(player, transaction.PaymentOptionId, transaction.Ticket, transaction.Cost, coins);
         }
 
         private static object TransactionStatus(Transaction transaction, string status)

@@ -125,21 +125,28 @@ namespace Renvatra.Tests.Store
         }
 
         [Fact]
-        public void A_lucky_spin_bought_after_a_purchase_is_listed_until_its_spin_collects_a_value_of_its_reel()
+        public void A_lucky_spin_bought_after_a_coins_purchase_multiplies_its_coins_by_one_of_its_reels_multipliers_and_is_listed_until_collected()
         {
             PlayStore.Reset();
             LoadTheLobby();
             Assert.Contains(GameFeature.MiniGameAfterPurchase, _session.Features);
             var lucky = _lobby.Resolve<ILuckySpinBonusApi>();
+            PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
+            Buy<string>(PaymentPageType.Coins, PaymentType.Coins, TransactionSourceType.InApp, o => o.First(), out var coins);
 
             PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
-            var bought = Buy<string>(PaymentPageType.LuckySpin, PaymentType.LuckySpin, TransactionSourceType.MiniGameAfterPersonalOffer, o => o.Single(), out _);
+            var bought = Buy<string>(PaymentPageType.LuckySpin, PaymentType.LuckySpin, TransactionSourceType.MiniGameAfterPersonalOffer, o => o.Single(), out var option);
             var values = Run(() => lucky.GetValues(bought.Payment.TransactionId));
             Assert.Equal(values.bonusId, Run(() => lucky.GetUserBonuses()).Single(b => b.bonusType == GameServer.LuckySpinBonusType).bonusId);
             var before = _host.Server.BalanceOf(UserId);
             var spin = Run(() => lucky.CollectBonus(values.bonusId));
 
-            Assert.Contains(spin.bonusValue, values.bonusValues);
+            // the popup's six multipliers, its "up to" the top one, its win the purchase's coins plus the spin's
+            Assert.Equal(6, values.bonusValues.Length);
+            Assert.Equal(values.bonusValues.Last(), option.quantity);
+            Assert.Contains(spin.bonusInfo.winMultiplier, values.bonusValues);
+            Assert.Equal(coins.quantity, spin.bonusInfo.origTransactionAmount);
+            Assert.Equal(coins.quantity * spin.bonusInfo.winMultiplier, spin.bonusInfo.origTransactionAmount + spin.bonusValue);
             Assert.Equal(before + spin.bonusValue, spin.balance);
             Assert.Empty(Run(() => lucky.GetUserBonuses()));
         }
