@@ -2,7 +2,8 @@
 // downloads. The asset map (external/<version>/assets.json) lists the asset packages the server holds (AssetPackages:
 // id and version), each with the size and CRC-32 of its bundle; a bundle (external/<id>/<version>/package.zip, or a
 // machine's <name>/<name>.zip) is a blank placeholder zip made from its request's path (BundleFiles), the same bytes on
-// every request. HEAD answers its Content-Length, a GET with a Range header the bytes asked for (206).
+// every request; a package the server has lost is not found (404), one it holds damaged has a byte off the map's CRC-32.
+// HEAD answers its Content-Length, a GET with a Range header the bytes asked for (206).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,6 +23,10 @@ namespace Renvatra.Stubs.Server
 
         /// <summary>The asset packages the server holds: package id and its version.</summary>
         public Dictionary<string, string> AssetPackages { get; } = new Dictionary<string, string>(StringComparer.Ordinal);
+
+        /// <summary>Asset packages the map lists whose file the server has lost, and those whose file it holds damaged.</summary>
+        public HashSet<string> LostPackages { get; } = new HashSet<string>(StringComparer.Ordinal);
+        public HashSet<string> DamagedPackages { get; } = new HashSet<string>(StringComparer.Ordinal);
 
         /// <summary>The bundle paths (under data/) answered so far, one a request (HEAD and GET alike).</summary>
         public List<string> BundleRequests { get; } = new List<string>();
@@ -122,9 +127,16 @@ namespace Renvatra.Stubs.Server
             if (asset >= 0)
             {
                 if (parts.Length != asset + 4 || parts[asset + 3] != "package.zip"
-                    || !AssetPackages.TryGetValue(parts[asset + 1], out var version) || version != parts[asset + 2])
+                    || !AssetPackages.TryGetValue(parts[asset + 1], out var version) || version != parts[asset + 2]
+                    || LostPackages.Contains(parts[asset + 1]))
                 {
                     return null;
+                }
+                if (DamagedPackages.Contains(parts[asset + 1]))
+                {
+                    var damaged = (byte[])Bundle(path).Clone();
+                    damaged[damaged.Length / 2] ^= 0x20;
+                    return damaged;
                 }
             }
             else if (!path.EndsWith(".zip", StringComparison.Ordinal))

@@ -40,6 +40,7 @@ namespace Renvatra.Tests.Bootstrap
         private readonly string _deviceRoot = Application.DeviceRoot;
         private readonly string _installedApk = Application.DeviceApplicationInfo.SourceDir;
         private readonly string _xdgConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+        private readonly SynchronizationContext _context = SynchronizationContext.Current;
 
         private readonly bool _deviceKept;
         private readonly System.Collections.Generic.Queue<Exception> _raised = new System.Collections.Generic.Queue<Exception>();
@@ -81,6 +82,8 @@ namespace Renvatra.Tests.Bootstrap
             Application.DeviceRoot = _deviceRoot;
             Application.DeviceApplicationInfo.SourceDir = _installedApk;
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _xdgConfig);
+            // the test's thread as the test had it (the start made it the main looper's)
+            SynchronizationContext.SetSynchronizationContext(_context);
             if (!_deviceKept)
                 Directory.Delete(_host.DeviceRoot, true);
             ForgetTheThreads();

@@ -121,17 +121,15 @@ namespace Renvatra.Tests.Infrastructure
         }
 
         [Fact]
-        public async Task A_failed_download_stays_in_the_queue_and_is_not_tried_again_before_the_queues_pause()
+        public async Task A_failed_download_enqueued_again_alone_is_not_tried_again_before_the_queues_pause()
         {
-            var failed = false;
             var requests = 0;
-            _queue.DownloadFailed += (id, e) => failed = true;
+            _queue.DownloadFailed += (id, e) => _queue.Enqueue(id);
             _server.Handler = request => { System.Threading.Interlocked.Increment(ref requests); return null; };
 
             _thread.Send(() => _queue.Enqueue(4));
             await Task.Delay(2000);
 
-            Assert.False(failed);
             Assert.True(_queue.IsInQueue(4));
             Assert.Equal(1, requests);
         }

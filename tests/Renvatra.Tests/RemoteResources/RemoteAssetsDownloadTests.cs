@@ -1,10 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
 using Android.App;
 using Autofac;
+using Autofac.Core;
+using BRITEVEX.Shared.Assets.Logic;
+using BRITEVEX.Shared.Assets.Model;
 using Evtero.Content;
+using RemoteResources;
+using Renvatra.Stubs.Server;
 using Renvatra.Tests.Bootstrap;
 using SYDENOR.Common.Resources;
 using Xunit;
@@ -23,14 +29,24 @@ namespace Renvatra.Tests.RemoteResources
                 Directory.Delete(_device, true);
         }
 
-        // One start of the app on the test's device, up to the lobby's load, with the server holding one asset package.
+        // One start of the app on the test's device, up to the lobby's load, with the server holding one asset package
+        // (and those the test gives it besides).
         private sealed class Start : AppShell
         {
-            public Start(string device)
+            public Start(string device, Action<GameServer> holds = null)
                 : base(device)
             {
                 _host.Server.AssetPackages["lobby_extras"] = "2.1";
-                RunUntilTheLobbyLoads(BuildContainer(), out _);
+                holds?.Invoke(_host.Server);
+                var container = BuildContainer();
+                container.ComponentRegistry.RegistrationsFor(new TypedService(typeof(RemoteAssetsManager))).Single().Activated += (s, e) =>
+                {
+                    Queue = e.Context.Resolve<RemoteResourceDownloadQueue<string, RemoteAssetsPackage>>();
+                    Queue.DownloadStarting += id => { lock (Downloads) Downloads.Add(id); };
+                    Queue.Downloaded += id => { lock (Downloads) Downloads.Add(id + " downloaded"); };
+                    Queue.DownloadFailed += (id, error) => { lock (Downloads) Downloads.Add(id + " " + error.GetType().Name); };
+                };
+                RunUntilTheLobbyLoads(container, out _);
                 Resources = _game.ResourceManager;
                 Assert.True(RunUntil(() => Resources.ContentManagerExists("lobby_extras")), "the asset package was not registered");
             }
@@ -38,6 +54,13 @@ namespace Renvatra.Tests.RemoteResources
             public ResourceManager Resources { get; }
 
             public string[] BundleRequests => _host.Server.BundleRequests.ToArray();
+
+            // The assets manager's download queue, and the downloads it started and ended (after the manager took each end).
+            public RemoteResourceDownloadQueue<string, RemoteAssetsPackage> Queue { get; private set; }
+
+            public List<string> Downloads { get; } = new List<string>();
+
+            public bool Until(Func<bool> condition) => RunUntil(condition);
         }
 
         private void FirstStart()
@@ -83,6 +106,28 @@ namespace Renvatra.Tests.RemoteResources
                 Assert.Contains(next.BundleRequests, r => r.StartsWith("GET ") && r.EndsWith("/external/lobby_extras/2.1/package.zip"));
                 using (var reader = new StreamReader(next.Resources.GetContentManagerUnsafe("lobby_extras").OpenStream("bundle.txt")))
                     Assert.EndsWith("external/lobby_extras/2.1/package.zip", reader.ReadToEnd());
+            }
+        }
+
+        [Fact]
+        public void A_package_refused_by_its_CRC_is_tried_again_behind_the_others_and_a_missing_one_is_not()
+        {
+            using (var start = new Start(_device, server =>
+            {
+                server.AssetPackages["bonus_art"] = server.AssetPackages["club_art"] = "1.0";
+                server.DamagedPackages.Add("bonus_art");
+                server.LostPackages.Add("club_art");
+            }))
+            {
+                Assert.True(start.Until(() => { lock (start.Downloads) return start.Downloads.Count(d => d.StartsWith("bonus_art ")) == 2; }));
+
+                Assert.Equal(new[]
+                {
+                    "bonus_art", "bonus_art RemoteResourceInvalidException", "club_art", "club_art RemoteResourceMissingException",
+                    "lobby_extras", "lobby_extras downloaded", "bonus_art", "bonus_art RemoteResourceInvalidException"
+                }, start.Downloads);
+                Assert.True(start.Queue.IsInQueue("bonus_art"));
+                Assert.False(start.Queue.IsInQueue("club_art"));
             }
         }
     }

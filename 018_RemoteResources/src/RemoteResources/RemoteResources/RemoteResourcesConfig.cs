@@ -2,7 +2,7 @@ namespace RemoteResources
 {
     public static class RemoteResourcesConfig
     {
-        public static bool FailDownloadOnError = false;
+        public static bool FailDownloadOnError = true;
 
         public static bool CancelDownloadsInLimitedMode = false;
 
