@@ -2,11 +2,14 @@ using System.Linq;
 using System.Net.Http;
 using System.Text;
 using System.Text.Json.Nodes;
+using ApiCommunication.Exceptions;
 using Autofac;
+using BRITEVEX.Shared;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Model.Gifts;
 using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.Gifts.Facade;
+using Renvatra.Stubs.Server;
 using Renvatra.Tests.Bootstrap;
 using Xunit;
 
@@ -55,6 +58,20 @@ namespace Renvatra.Tests.Store
             Assert.Equal(before + 1000, _host.Server.BalanceOf(UserId));
             Assert.Contains(inbox, m => m.message_act_id == UserMessage.Action.OpenGifts);
             Assert.Empty(Run(() => api.GetUserMessages()));
+        }
+
+        [Fact]
+        public void A_gift_past_the_days_send_limit_is_refused_with_the_code_the_popups_show_the_send_limit_for()
+        {
+            LoadTheLobby();
+            Call("registration/mobile/accesstoken", new { facebookAccessToken = "EAAB-friend", snId = "77" });
+            var gifts = _lobby.Resolve<GiftManager>();
+            for (var i = 0; i < GameServer.GiftSendLimit; i++)
+                Run(() => gifts.SendGift(CouponType.Coins, "77"));
+
+            var refused = Assert.ThrowsAny<ApiResponseException>(() => Run(() => gifts.SendGift(CouponType.Coins, "77")));
+
+            Assert.True(ServerErrorRegistry.IsCouponSendLimitExceeded(refused.ErrorCode));
         }
     }
 }

@@ -116,7 +116,7 @@ namespace BRITEVEX.Shared.API
                 request.WithCustomParam("lastName", userProfile.LastName);
             }
             var httpResponse = await ApiRequestManager.SendRequest(request);
-            return httpResponse.ToUniformResponse<CouponLight>().Data;
+            return httpResponse.ToApiResponse<CouponLight>(null).GetResult().Data;
         }
 
         public async Task<CouponLight> SendGiftWithData(int giftType, SocialNetworkUser userProfile, IEnumerable<string> recieversId, int[] data)
@@ -131,7 +131,7 @@ namespace BRITEVEX.Shared.API
                 request.WithCustomParam("lastName", userProfile.LastName);
             }
             var httpResponse = await ApiRequestManager.SendRequest(request);
-            return httpResponse.ToUniformResponse<CouponLight>().Data;
+            return httpResponse.ToApiResponse<CouponLight>(null).GetResult().Data;
         }
 
         public async Task<CollectedCouponInfo> CollectGift(string token)
@@ -140,14 +140,14 @@ namespace BRITEVEX.Shared.API
             request.WithCustomParam("couponToken", token);
             var httpResponse = await ApiRequestManager.SendRequest(request);
             _gifts = null;
-            return httpResponse.ToUniformResponse<CollectedCouponInfo>().Data;
+            return httpResponse.ToApiResponse<CollectedCouponInfo>(null).GetResult().Data;
         }
 
         public async Task<CollectAllGiftsResponse> CollectAllGifts()
         {
             var httpResponse = await ApiRequestManager.SendRequest(CreateJsonRequest(RemoteServiceUri + "coupon/v2/collect_all_coupons", true));
             _gifts = null;
-            return httpResponse.ToUniformResponse<CollectAllGiftsResponse>().Data;
+            return httpResponse.ToApiResponse<CollectAllGiftsResponse>(null).GetResult().Data;
         }
 
         Task<GainResponse> IGiftApi.GainGift(string couponToken) => ClaimGift(couponToken);
