@@ -121,17 +121,22 @@ namespace Renvatra.Tests.Infrastructure
         }
 
         [Fact]
-        public async Task A_failed_download_enqueued_again_alone_is_not_tried_again_before_the_queues_pause()
+        public async Task A_missing_resource_fails_its_bundle_and_leaves_the_queue_while_the_next_one_downloads()
         {
-            var requests = 0;
-            _queue.DownloadFailed += (id, e) => _queue.Enqueue(id);
-            _server.Handler = request => { System.Threading.Interlocked.Increment(ref requests); return null; };
+            RemoteResourceException error = null;
+            _queue.DownloadFailed += (id, e) => error = e;
+            var finished = WaitFor(2, new List<int>());
 
-            _thread.Send(() => _queue.Enqueue(4));
-            await Task.Delay(2000);
+            _thread.Send(() =>
+            {
+                _queue.Enqueue(2);
+                _queue.Enqueue(4);
+            });
 
-            Assert.True(_queue.IsInQueue(4));
-            Assert.Equal(1, requests);
+            Assert.Equal(new[] { -4, 2 }, await finished);
+            Assert.IsType<RemoteResourceMissingException>(error);
+            Assert.False(_queue.IsInQueue(4));
+            Assert.Equal(new byte[] { 2, 2 }, File.ReadAllBytes(Path.Combine(_dir, "2.zip")));
         }
     }
 }

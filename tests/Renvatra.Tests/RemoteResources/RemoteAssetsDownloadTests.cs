@@ -119,14 +119,16 @@ namespace Renvatra.Tests.RemoteResources
                 server.LostPackages.Add("club_art");
             }))
             {
-                Assert.True(start.Until(() => { lock (start.Downloads) return start.Downloads.Count(d => d.StartsWith("bonus_art ")) == 2; }));
+                Assert.True(start.Until(() => { lock (start.Downloads) return start.Downloads.Count(d => d.StartsWith("bonus_art ")) >= 2; }));
+                string[] downloads;
+                lock (start.Downloads)
+                    downloads = start.Downloads.Take(8).ToArray();
 
                 Assert.Equal(new[]
                 {
                     "bonus_art", "bonus_art RemoteResourceInvalidException", "club_art", "club_art RemoteResourceMissingException",
                     "lobby_extras", "lobby_extras downloaded", "bonus_art", "bonus_art RemoteResourceInvalidException"
-                }, start.Downloads);
-                Assert.True(start.Queue.IsInQueue("bonus_art"));
+                }, downloads);
                 Assert.False(start.Queue.IsInQueue("club_art"));
             }
         }

@@ -27,7 +27,6 @@ namespace RemoteResources
         private readonly PriorityQueue<Prioritizable<TBundleId>> _downloadQueue;
         private readonly List<Prioritizable<TBundleId>> _delayedItems;
         private readonly List<TBundleId> _allowedInLimitedModeBundleIds;
-        private readonly HashSet<TBundleId> _failedBundleIds = new HashSet<TBundleId>();
         private int _maxPriority;
         private int _minPriority;
 
@@ -232,7 +231,6 @@ namespace RemoteResources
             if (result.IsSuccess)
             {
                 _allowedInLimitedModeBundleIds.Remove(item.Id);
-                _failedBundleIds.Remove(item.Id);
                 _progressReporter.SetState(item.Id, ProgressState.Done);
                 Downloaded(item.Id);
             }
@@ -264,14 +262,8 @@ namespace RemoteResources
                     }
 
                     var exception = result.Error as RemoteResourceException ?? new RemoteResourceException("Download failed", result.Error);
-                    _failedBundleIds.Add(item.Id);
                     DownloadFailed(item.Id, exception);
-
-                    // the pause only when nothing but failed bundles is left to try
-                    if (_downloadQueue.Count == 0 || _downloadQueue.Any(i => !_failedBundleIds.Contains(i.Id)))
-                    {
-                        return;
-                    }
+                    return;
                 }
 
                 await SafeDelay(15000); //wait a while in case of errors, so it's not spamming too much
