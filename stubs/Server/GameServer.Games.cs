@@ -56,6 +56,11 @@ namespace Renvatra.Stubs.Server
                 : position - (Machines.Length - ClassicMachinesCount) <= ClassicMachinesGiven(player) ? 1 : ClassicRoomAllMachinesLevel;
         }
 
+        private static bool OpensByTier(int gameId, int position)
+        {
+            return !IsClassic(gameId) && position % TierMachinesEvery == 0;
+        }
+
         private int ClassicMachinesGiven(Player player)
         {
             var days = Math.Max(0, (int)(Clock() - player.RegisteredAt).TotalDays);
@@ -80,8 +85,8 @@ namespace Renvatra.Stubs.Server
                 is_open_by_level = 1,
                 level_type = LevelOf(player, id, i + 1),
                 featured_level = LevelOf(player, id, i + 1),
-                is_open_by_tier = !IsClassic(id) && (i + 1) % TierMachinesEvery == 0 ? 1 : 0,
-                minimum_required_tier = !IsClassic(id) && (i + 1) % TierMachinesEvery == 0 ? TierMachinesFromTier : 0,
+                is_open_by_tier = OpensByTier(id, i + 1) ? 1 : 0,
+                minimum_required_tier = OpensByTier(id, i + 1) ? TierMachinesFromTier : 0,
                 is_support_unlock_machine = IsPayToUnlock(id) ? 1 : 0,
                 pay_to_unlock_status = player.UnlockedMachines.Contains(id) ? 1 : 0,
                 game_engine = 1,

@@ -28,7 +28,7 @@ namespace Renvatra.Stubs.Server
         private static IEnumerable<int> ClosedMachines(Player player)
         {
             return Machines.Where((id, i) => IsPayToUnlock(id) && MachineLevel(i + 1) > player.Level && !player.UnlockedMachines.Contains(id)
-                && !((i + 1) % TierMachinesEvery == 0 && TierOf(player.LoyaltyPoints) >= TierMachinesFromTier));
+                && !(OpensByTier(id, i + 1) && TierOf(player.LoyaltyPoints) >= TierMachinesFromTier));
         }
 
         private string UnlockMachinePageAnswer(Player player)
