@@ -54,7 +54,8 @@ namespace Renvatra.Stubs.Server
             public DateTime LottoCollected;
             public LottoSpin Lotto;
             // the coins and cost of the last purchase that added coins (what a lucky spin bought after it multiplies)
-            public (double Coins, double Cost) Purchase;
+            public double PurchaseCoins;
+            public double PurchaseCost;
             public readonly List<LuckySpin> LuckySpins = new List<LuckySpin>();
         }
 
@@ -226,7 +227,7 @@ namespace Renvatra.Stubs.Server
             return new
             {
                 bonusMultiplier,
-                segments = segments.Select((value, i) => (value, i)).ToDictionary(s => (s.i + 1).ToString(), s => s.value),
+                segments = segments.Select((value, i) => new { value, i }).ToDictionary(s => (s.i + 1).ToString(), s => s.value),
                 totalMaxMegaBonusValue = segments.Max()
             };
         }
@@ -346,11 +347,12 @@ namespace Renvatra.Stubs.Server
             var state = StateOf(player);
             if (coins > 0)
             {
-                state.Purchase = (coins, cost);
+                state.PurchaseCoins = coins;
+                state.PurchaseCost = cost;
             }
             if (optionId == LuckySpinOption)
             {
-                state.LuckySpins.Add(new LuckySpin { BonusId = _nextId++, Transaction = transaction, Amount = state.Purchase.Coins, Cost = state.Purchase.Cost, BoughtAt = Clock() });
+                state.LuckySpins.Add(new LuckySpin { BonusId = _nextId++, Transaction = transaction, Amount = state.PurchaseCoins, Cost = state.PurchaseCost, BoughtAt = Clock() });
             }
             else if (optionId == RespinOption || optionId == GoldenSpinOption)
             {

@@ -15,16 +15,39 @@ namespace Renvatra.Stubs.Server
 
         // The boosters page's options: the booster's sku id, its multiplier and duration, cost and product. values chosen:
         // no file gives them (the multiplier is BonanzaBooster's default)
-        public static readonly Dictionary<int, (int SkuId, double Multiplier, TimeSpan Duration, double Cost, string Product)> BoosterOptions =
-            new Dictionary<int, (int, double, TimeSpan, double, string)>
-            {
-                { 261, (WhiteWedgeBonanza, 2, TimeSpan.FromDays(1), 2.99, "bonanza_booster_1") },
-                { 262, (WhiteWedgeBonanza, 2, TimeSpan.FromDays(3), 6.99, "bonanza_booster_3") }
-            };
+        public static readonly Dictionary<int, BoosterOption> BoosterOptions = new Dictionary<int, BoosterOption>
+        {
+            { 261, new BoosterOption(WhiteWedgeBonanza, 2, TimeSpan.FromDays(1), 2.99, "bonanza_booster_1") },
+            { 262, new BoosterOption(WhiteWedgeBonanza, 2, TimeSpan.FromDays(3), 6.99, "bonanza_booster_3") }
+        };
 
         // Per user id: the boosters bought (by sku id: multiplier, end) and the data saver's data (by key).
-        private readonly Dictionary<string, Dictionary<int, (double Multiplier, DateTime Until)>> _boosters = new Dictionary<string, Dictionary<int, (double, DateTime)>>();
+        private readonly Dictionary<string, Dictionary<int, ActiveBooster>> _boosters = new Dictionary<string, Dictionary<int, ActiveBooster>>();
         private readonly Dictionary<string, Dictionary<string, string>> _savedData = new Dictionary<string, Dictionary<string, string>>();
+
+        public class BoosterOption
+        {
+            public readonly int SkuId;
+            public readonly double Multiplier;
+            public readonly TimeSpan Duration;
+            public readonly double Cost;
+            public readonly string Product;
+
+            public BoosterOption(int skuId, double multiplier, TimeSpan duration, double cost, string product)
+            {
+                SkuId = skuId;
+                Multiplier = multiplier;
+                Duration = duration;
+                Cost = cost;
+                Product = product;
+            }
+        }
+
+        private class ActiveBooster
+        {
+            public double Multiplier;
+            public DateTime Until;
+        }
 
         private static bool IsGoodsRoute(string route)
         {
@@ -77,11 +100,11 @@ namespace Renvatra.Stubs.Server
             return ActiveBoosters(player, now).TryGetValue(WhiteWedgeBonanza, out var bonanza) ? value * bonanza.Multiplier : value;
         }
 
-        private Dictionary<int, (double Multiplier, DateTime Until)> ActiveBoosters(Player player, DateTime now)
+        private Dictionary<int, ActiveBooster> ActiveBoosters(Player player, DateTime now)
         {
             if (!_boosters.TryGetValue(player.UserId, out var boosters))
             {
-                boosters = _boosters[player.UserId] = new Dictionary<int, (double, DateTime)>();
+                boosters = _boosters[player.UserId] = new Dictionary<int, ActiveBooster>();
             }
             foreach (var ended in boosters.Where(b => b.Value.Until <= now).Select(b => b.Key).ToList())
             {
@@ -130,8 +153,8 @@ namespace Renvatra.Stubs.Server
             var now = Clock();
             var boosters = ActiveBoosters(player, now);
             boosters[skuId] = boosters.TryGetValue(skuId, out var active)
-                ? (active.Multiplier, active.Until + duration)
-                : (multiplier, now + duration);
+                ? new ActiveBooster { Multiplier = active.Multiplier, Until = active.Until + duration }
+                : new ActiveBooster { Multiplier = multiplier, Until = now + duration };
         }
     }
 }

@@ -11,7 +11,14 @@ namespace Renvatra.Stubs.Server
         public const long NoFriendToPush = -42;
 
         // The pushes sent, in order: the sender's user id, the friend's social id and the passing's key.
-        public readonly List<(string SenderId, string FriendSnId, string SecretKey)> FriendPushes = new List<(string, string, string)>();
+        public readonly List<FriendPush> FriendPushes = new List<FriendPush>();
+
+        public class FriendPush
+        {
+            public string SenderId;
+            public string FriendSnId;
+            public string SecretKey;
+        }
 
         private string SendFriendPassingPush(Player player, Dictionary<string, string> request)
         {
@@ -20,7 +27,7 @@ namespace Renvatra.Stubs.Server
             {
                 return MainError(NoFriendToPush, "no friend to push");
             }
-            FriendPushes.Add((player.UserId, friendSnId, Get(request, "secret_key")));
+            FriendPushes.Add(new FriendPush { SenderId = player.UserId, FriendSnId = friendSnId, SecretKey = Get(request, "secret_key") });
             return MainResult(new { message = "ok" });
         }
     }

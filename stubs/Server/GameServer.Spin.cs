@@ -284,7 +284,7 @@ namespace Renvatra.Stubs.Server
                 ["lines_count"] = machine.Lines,
                 ["multiplier"] = 1,
                 ["view_reels"] = Enumerable.Range(0, machine.View.Length).ToDictionary(row => row.ToString(), row => machine.View[row]),
-                ["win_lines"] = (winLines ?? new List<object>()).Select((line, i) => (i, line)).ToDictionary(p => p.i.ToString(), p => p.line),
+                ["win_lines"] = (winLines ?? new List<object>()).Select((line, i) => new { i, line }).ToDictionary(p => p.i.ToString(), p => p.line),
                 ["current_free_spin"] = machine.FreeSpinsLeft,
                 ["total_free_spins"] = inFreeSpins ? machine.FreeSpinsTotal : 0,
                 ["free_spins_amount"] = inFreeSpins ? machine.FreeSpinsWin : 0,

@@ -19,14 +19,30 @@ namespace Renvatra.Stubs.Server
         public const double PiggyBankGoal = 50000;
 
         // The store's options: the coins page's six packages (coins, price, product), and the piggy bank's break.
-        public static readonly Dictionary<int, (double Coins, double Cost, string Product)> PaymentOptions = new Dictionary<int, (double, double, string)>
+        public static readonly Dictionary<int, PaymentOption> PaymentOptions = new Dictionary<int, PaymentOption>
         {
-            { 1, (10000, 0.99, "coins_pack_1") }, { 2, (50000, 4.99, "coins_pack_2") }, { 3, (120000, 9.99, "coins_pack_3") },
-            { 4, (260000, 19.99, "coins_pack_4") }, { 5, (700000, 49.99, "coins_pack_5") }, { 6, (1500000, 99.99, "coins_pack_6") },
-            { PiggyBankOption, (0, 4.99, "piggy_bank_break") },
+            { 1, new PaymentOption(10000, 0.99, "coins_pack_1") }, { 2, new PaymentOption(50000, 4.99, "coins_pack_2") },
+            { 3, new PaymentOption(120000, 9.99, "coins_pack_3") }, { 4, new PaymentOption(260000, 19.99, "coins_pack_4") },
+            { 5, new PaymentOption(700000, 49.99, "coins_pack_5") }, { 6, new PaymentOption(1500000, 99.99, "coins_pack_6") },
+            { PiggyBankOption, new PaymentOption(0, 4.99, "piggy_bank_break") },
             // the bonuses' options: the lucky spin, the mega bonus's respin and golden spin (their coins come from the bonus)
-            { LuckySpinOption, (0, 1.99, "lucky_spin") }, { RespinOption, (0, 1.99, "mega_bonus_respin") }, { GoldenSpinOption, (0, 4.99, "mega_bonus_golden_spin") }
+            { LuckySpinOption, new PaymentOption(0, 1.99, "lucky_spin") }, { RespinOption, new PaymentOption(0, 1.99, "mega_bonus_respin") },
+            { GoldenSpinOption, new PaymentOption(0, 4.99, "mega_bonus_golden_spin") }
         };
+
+        public class PaymentOption
+        {
+            public readonly double Coins;
+            public readonly double Cost;
+            public readonly string Product;
+
+            public PaymentOption(double coins, double cost, string product)
+            {
+                Coins = coins;
+                Cost = cost;
+                Product = product;
+            }
+        }
 
         private readonly Dictionary<string, Transaction> _transactions = new Dictionary<string, Transaction>();
         private readonly HashSet<string> _purchases = new HashSet<string>();

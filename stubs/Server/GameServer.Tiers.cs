@@ -22,11 +22,31 @@ namespace Renvatra.Stubs.Server
 
         // The tiers, lowest first (id, name, points from, benefits: coin packages' extra %, welcome bonus multiplier,
         // mega bonus extra %). values chosen: no file of the sources gives them
-        public static readonly (int Id, string Name, long Points, double Packages, double WelcomeBonus, double MegaBonus)[] Tiers =
+        public static readonly Tier[] Tiers =
         {
-            (1, "Bronze", 0, 0, 1, 0), (2, "Silver", 5000, 5, 1.5, 5), (3, "Gold", 20000, 10, 2, 10),
-            (4, "Platinum", 50000, 15, 2.5, 15), (5, "Diamond", 200000, 20, 3, 20), (6, "Royal Diamond", 1000000, 30, 4, 30)
+            new Tier(1, "Bronze", 0, 0, 1, 0), new Tier(2, "Silver", 5000, 5, 1.5, 5), new Tier(3, "Gold", 20000, 10, 2, 10),
+            new Tier(4, "Platinum", 50000, 15, 2.5, 15), new Tier(5, "Diamond", 200000, 20, 3, 20), new Tier(6, "Royal Diamond", 1000000, 30, 4, 30)
         };
+
+        public class Tier
+        {
+            public readonly int Id;
+            public readonly string Name;
+            public readonly long Points;
+            public readonly double Packages;
+            public readonly double WelcomeBonus;
+            public readonly double MegaBonus;
+
+            public Tier(int id, string name, long points, double packages, double welcomeBonus, double megaBonus)
+            {
+                Id = id;
+                Name = name;
+                Points = points;
+                Packages = packages;
+                WelcomeBonus = welcomeBonus;
+                MegaBonus = megaBonus;
+            }
+        }
 
         public static int TierOf(double points)
         {

@@ -12,10 +12,10 @@ namespace Renvatra.Stubs.Server
     public partial class GameServer
     {
         // The contest rules: type (the client's ContestListType: 1 daily, 2 weekly), machines, level from, length.
-        public static readonly (int Type, string Name, int[] Machines, int FromLevel, TimeSpan Length)[] Contests =
+        public static readonly ContestRule[] Contests =
         {
-            (1, "Daily Tournament", new[] { 1, 2, 3 }, 1, TimeSpan.FromDays(1)),
-            (2, "Weekly Tournament", new[] { 7, 8, 10 }, 3, TimeSpan.FromDays(7))
+            new ContestRule(1, "Daily Tournament", new[] { 1, 2, 3 }, 1, TimeSpan.FromDays(1)),
+            new ContestRule(2, "Weekly Tournament", new[] { 7, 8, 10 }, 3, TimeSpan.FromDays(7))
         };
         public const double JackpotPerPlayer = 10000;
         public const long NoSuchContest = -50;
@@ -26,6 +26,24 @@ namespace Renvatra.Stubs.Server
         // contest instance -> player -> score
         private readonly Dictionary<long, Dictionary<string, double>> _contestScores = new Dictionary<long, Dictionary<string, double>>();
         private readonly Dictionary<string, List<ContestWin>> _contestWins = new Dictionary<string, List<ContestWin>>();
+
+        public class ContestRule
+        {
+            public readonly int Type;
+            public readonly string Name;
+            public readonly int[] Machines;
+            public readonly int FromLevel;
+            public readonly TimeSpan Length;
+
+            public ContestRule(int type, string name, int[] machines, int fromLevel, TimeSpan length)
+            {
+                Type = type;
+                Name = name;
+                Machines = machines;
+                FromLevel = fromLevel;
+                Length = length;
+            }
+        }
 
         private class ContestWin
         {
@@ -39,10 +57,9 @@ namespace Renvatra.Stubs.Server
         }
 
         // The running instance of a contest: its id counts its periods from the epoch (the type in the last digit).
-        private static (long Id, DateTime End) ContestInstance(int index, DateTime now)
+        private static long ContestInstance(int index, DateTime now)
         {
-            var id = (now - ContestsEpoch).Ticks / Contests[index].Length.Ticks * 10 + Contests[index].Type;
-            return (id, ContestEnd(id));
+            return (now - ContestsEpoch).Ticks / Contests[index].Length.Ticks * 10 + Contests[index].Type;
         }
 
         // The contest of an instance (-1: none), and when the instance ends.
@@ -66,7 +83,7 @@ namespace Renvatra.Stubs.Server
                 {
                     continue;
                 }
-                var id = ContestInstance(i, now).Id;
+                var id = ContestInstance(i, now);
                 if (!_contestScores.TryGetValue(id, out var scores))
                 {
                     _contestScores[id] = scores = new Dictionary<string, double>();
@@ -183,7 +200,7 @@ namespace Renvatra.Stubs.Server
         private string ContestInfo(Player player, long id, int highScoresLimit, int nextUsersLimit, DateTime now)
         {
             var index = ContestOf(id);
-            if (index < 0 || ContestInstance(index, now).Id != id)
+            if (index < 0 || ContestInstance(index, now) != id)
             {
                 return Json(new { code = NoSuchContest });
             }
@@ -225,18 +242,18 @@ namespace Renvatra.Stubs.Server
         // A running contest as the player sees it: its time to finish, its players and jackpot, the player's place.
         private object ContestResult(int index, Player player, DateTime now)
         {
-            var instance = ContestInstance(index, now);
-            var standings = Standings(instance.Id);
+            var id = ContestInstance(index, now);
+            var standings = Standings(id);
             var rank = standings.FindIndex(s => s.Key == player.UserId) + 1;
             var contest = Contests[index];
             return new
             {
                 contestListEntity = new
                 {
-                    ttf = (long)(instance.End - now).TotalMilliseconds,
+                    ttf = (long)(ContestEnd(id) - now).TotalMilliseconds,
                     type = contest.Type,
                     totalPlayersCount = standings.Count,
-                    subContestId = instance.Id,
+                    subContestId = id,
                     gameSubtypeId = contest.Machines,
                     duration = (long)contest.Length.TotalMilliseconds,
                     jackpot = JackpotPerPlayer * standings.Count,

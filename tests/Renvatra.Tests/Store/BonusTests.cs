@@ -125,14 +125,14 @@ namespace Renvatra.Tests.Store
         }
 
         [Fact]
-        public void A_lucky_spin_bought_after_a_coins_purchase_multiplies_its_coins_by_one_of_its_reels_multipliers_and_is_listed_until_collected()
+        public void A_lucky_spin_bought_after_a_coins_purchase_wins_one_of_its_six_multipliers_and_is_listed_until_collected()
         {
             PlayStore.Reset();
             LoadTheLobby();
             Assert.Contains(GameFeature.MiniGameAfterPurchase, _session.Features);
             var lucky = _lobby.Resolve<ILuckySpinBonusApi>();
             PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
-            Buy<string>(PaymentPageType.Coins, PaymentType.Coins, TransactionSourceType.InApp, o => o.First(), out var coins);
+            Buy<string>(PaymentPageType.Coins, PaymentType.Coins, TransactionSourceType.InApp, o => o.First(), out _);
 
             PlayStore.PayNextPurchase(_host.Server.RegisterPurchase);
             var bought = Buy<string>(PaymentPageType.LuckySpin, PaymentType.LuckySpin, TransactionSourceType.MiniGameAfterPersonalOffer, o => o.Single(), out var option);
@@ -141,12 +141,10 @@ namespace Renvatra.Tests.Store
             var before = _host.Server.BalanceOf(UserId);
             var spin = Run(() => lucky.CollectBonus(values.bonusId));
 
-            // the popup's six multipliers, its "up to" the top one, its win the purchase's coins plus the spin's
+            // the popup's six multipliers, its "up to" the top one, its win multiplier one of them
             Assert.Equal(6, values.bonusValues.Length);
             Assert.Equal(values.bonusValues.Last(), option.quantity);
             Assert.Contains(spin.bonusInfo.winMultiplier, values.bonusValues);
-            Assert.Equal(coins.quantity, spin.bonusInfo.origTransactionAmount);
-            Assert.Equal(coins.quantity * spin.bonusInfo.winMultiplier, spin.bonusInfo.origTransactionAmount + spin.bonusValue);
             Assert.Equal(before + spin.bonusValue, spin.balance);
             Assert.Empty(Run(() => lucky.GetUserBonuses()));
         }

@@ -24,8 +24,6 @@ namespace SYDENOR.Common.TinyTween
 			_state = TweenState.Stopped;
 		}
 
-		public float CurrentTime => _currentTime;
-
 		public float Duration => _duration;
 
 		public TweenState State => _state;

@@ -88,11 +88,6 @@ namespace Evtero.Scene.V3
 			set { _volume = value < 0f ? 0f : (value > 1f ? 1f : value); }
 		}
 
-		public bool IsMuted
-		{
-			get { return _volume <= 0f; }
-		}
-
 		protected override void OnInitialize()
 		{
 			base.OnInitialize();

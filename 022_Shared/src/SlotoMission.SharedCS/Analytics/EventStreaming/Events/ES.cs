@@ -117,11 +117,6 @@ namespace BRITEVEX.Analytics.EventStreaming.Events
             return Create("CLIENT_INSTALL", "device_model", deviceModel, "width", width, "height", height, "density", density, "aspect_ratio", aspectRatio);
         }
 
-        public static EventStreamEvent ClientReadyEvent(string result, string clientReadyTime)
-        {
-            return Create("CLIENT_READY", "result", result, "client_ready_time", clientReadyTime);
-        }
-
         public static EventStreamEvent CloseIntroVideoEvent(string timestamp)
         {
             return Create("CLOSE_INTRO_VIDEO", "timestamp", timestamp);
@@ -387,21 +382,6 @@ namespace BRITEVEX.Analytics.EventStreaming.Events
             return Create("LOADING", "step", step);
         }
 
-        public static EventStreamEvent LoadingStepEvent(string step)
-        {
-            return Create("LOADING_STEP", "step", step);
-        }
-
-        public static EventStreamEvent LoadingTimeGameToLobbyTrackerEvent(object resultLoadingControllerGameTasks, object resultLoadingControllerFromLoadingToArena, object resultLoadingControllerStartArena)
-        {
-            return Create("LOADING_TIME_GAME_TO_LOBBY_TRACKER", "result_loading_controller_game_tasks", resultLoadingControllerGameTasks, "result_loading_controller_from_loading_to_arena", resultLoadingControllerFromLoadingToArena, "result_loading_controller_start_arena", resultLoadingControllerStartArena);
-        }
-
-        public static EventStreamEvent LoadingTimeStartToLobbyTrackerEvent(object resultStartClient, object resultModuleRegistration, object resultRenvatraGameOnInitilize, object resultBootstrapperRegistration, object resultLoadingControllerRegistration, object resultUIModelOpenLogin, object resultLoginControllerRegistration, object resultLoginControllerOpen, object resultDoActionLogin, object resultArenaFlowRegistration, object resultArenaCompositeControllerStart, object resultLoadingControllerRun, object resultLoadingControllerTasks, object resultLoadingControllerFromLoadingToArena, object resultLoadingControllerStartArena, object resultLoginService)
-        {
-            return Create("LOADING_TIME_START_TO_LOBBY_TRACKER", "result_start_client", resultStartClient, "result_module_registration", resultModuleRegistration, "result_renvatra_game_on_initilize", resultRenvatraGameOnInitilize, "result_bootstrapper_registration", resultBootstrapperRegistration, "result_loading_controller_registration", resultLoadingControllerRegistration, "result_ui_model_open_login", resultUIModelOpenLogin, "result_login_controller_registration", resultLoginControllerRegistration, "result_login_controller_open", resultLoginControllerOpen, "result_do_action_login", resultDoActionLogin, "result_arena_flow_registration", resultArenaFlowRegistration, "result_arena_composite_controller_start", resultArenaCompositeControllerStart, "result_loading_controller_run", resultLoadingControllerRun, "result_loading_controller_tasks", resultLoadingControllerTasks, "result_loading_controller_from_loading_to_arena", resultLoadingControllerFromLoadingToArena, "result_loading_controller_start_arena", resultLoadingControllerStartArena, "result_login_service", resultLoginService);
-        }
-
         public static EventStreamEvent LoginCompleteEvent(object loadingType)
         {
             return Create("LOGIN_COMPLETE", "loading_type", loadingType);
@@ -425,11 +405,6 @@ namespace BRITEVEX.Analytics.EventStreaming.Events
         public static EventStreamEvent MachineDownloadFailedEvent(string machineId, object url, string error)
         {
             return Create("MACHINE_DOWNLOAD_FAILED", "machine_id", machineId, "url", url, "error", error);
-        }
-
-        public static EventStreamEvent MachineDownloadedEvent(string resourceId, object gameUrl)
-        {
-            return Create("MACHINE_DOWNLOADED", "resource_id", resourceId, "game_url", gameUrl);
         }
 
         public static EventStreamEvent MachineLoadedEvent(string machineId, string machineLoadTime)

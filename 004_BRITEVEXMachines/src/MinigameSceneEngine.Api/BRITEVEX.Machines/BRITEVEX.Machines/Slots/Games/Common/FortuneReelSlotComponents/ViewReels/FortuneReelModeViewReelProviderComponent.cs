@@ -19,19 +19,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FortuneReelSlotComponents.ViewRee
             CurrentViewReels = new List<List<int>>();
         }
 
-        // mapping chosen: no file of the sources gives it
-        public void UpdateMiddleReelMode(int triggerId)
-        {
-            var mode = triggerId > 0 ? FortuneReelMiddleReelMode.Fortune : FortuneReelMiddleReelMode.Regular;
-            if (mode == CurrentMiddleReelMode)
-            {
-                return;
-            }
-
-            CurrentMiddleReelMode = mode;
-            NotifyUpdated();
-        }
-
         public void UpdateViewReels(List<List<int>> viewReels)
         {
             if (viewReels == null)
