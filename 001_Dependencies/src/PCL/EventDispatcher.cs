@@ -35,7 +35,7 @@ namespace EventStreaming
             Events.TryGetValue(eb.event_type, out e);
             if (e != null && eb.Percent.HasValue)
             {
-                e.Percent = eb.Percent.Value;
+                e = new EventInfo(e.EventType, e.Group, e.SubGroup) { Percent = eb.Percent.Value, Fields = e.Fields };
             }
             return e;
         }

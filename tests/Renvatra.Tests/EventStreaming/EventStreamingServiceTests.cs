@@ -97,5 +97,20 @@ namespace Renvatra.Tests.EventStreaming
 
             Assert.Empty(sender.Sent);
         }
+
+        [Fact]
+        public void An_event_with_its_own_percent_leaves_the_sampling_of_later_events_of_its_type_alone()
+        {
+            var sender = new RecordingSender();
+            var service = new EventStreamingService(new EventDispatcher(sender, new EventModelFormatter()));
+            service.Configure(Config(10));
+            service.Seed = 11;
+            service.DispatchSize = 1;
+
+            service.SendEvent(new SpinEvent("always") { Percent = 100000000 });
+            service.SendEvent(new SpinEvent("m7"));
+
+            Assert.Equal(new[] { "always" }, sender.Sent.Select(m => m.Data["machine_id"]));
+        }
     }
 }
