@@ -39,6 +39,8 @@ namespace Facebook.Android
 
     private string[] _currentPermissions;
 
+    private bool _ogDialogPending;
+
     public AndroidFacebook(Activity activity, IActivityLifecycle lifecycle, string appId, string appNamespace, TimeSpan timeout)
     {
       SubscribeOnLifecycle(activity, lifecycle);
@@ -101,7 +103,15 @@ namespace Facebook.Android
       lifecycle.Stopped += () => _uiHelper.OnStop();
       lifecycle.Paused += () => _uiHelper.OnPause();
       lifecycle.Resumed += () => _uiHelper.OnResume();
-      lifecycle.Resulted += (requestCode, result, intent) => _uiHelper.OnActivityResult(requestCode, (int)result, intent);
+      lifecycle.Resulted += (requestCode, result, intent) =>
+      {
+        _uiHelper.OnActivityResult(requestCode, (int)result, intent);
+        if (_ogDialogPending)
+        {
+          _ogDialogPending = false;
+          DialogClosed();
+        }
+      };
       lifecycle.StateSaved += bundle => _uiHelper.OnSaveInstanceState(bundle);
     }
 
@@ -630,6 +640,7 @@ namespace Facebook.Android
       var shareDialog = new FacebookDialog.OpenGraphActionDialogBuilder(_activity, action, previewProperty).Build();
 
       // This might only show the dialog for couple of events
+      _ogDialogPending = true;
       DialogOpened();
       var pendingCall = shareDialog.Present();
 
