@@ -27,9 +27,13 @@ namespace Facebook.Common
                 return;
             }
 
-            var subSplits = _query.Split('&');
-            _map = subSplits.ToDictionary(s => Uri.UnescapeDataString(s.Split('=')[0]),
-                                       s => Uri.UnescapeDataString(s.Split('=')[1]));
+            var subSplits = _query.Split(new[] { '&' }, StringSplitOptions.RemoveEmptyEntries);
+            _map = new Dictionary<string, string>();
+            foreach (var s in subSplits)
+            {
+                var parts = s.Split('=');
+                _map[Uri.UnescapeDataString(parts[0])] = parts.Length > 1 ? Uri.UnescapeDataString(parts[1]) : string.Empty;
+            }
         }
 
         public Dictionary<string, string> Pairs
