@@ -70,7 +70,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game263
                 .Where(a => a.drawIdx == 1 || a.drawIdx == 5)
                 .Select(a => a.a.a.a.winLine);
 
-            foreach(var line in winLines.Where(line => line.LineIndex > scatterLines.Last().LineIndex))
+            foreach(var line in winLines.Where(line => line.LineIndex > scatterLines.Select(s => s.LineIndex).DefaultIfEmpty(0).Last()))
                 primaryLines.LinesBatch.Add(lineModel.GetLine(line.LineIndex - 1));
             bool primaryLinesCountIsZero = primaryLines.LinesBatch.Count == 0;
             animationData.Add(primaryLines);
