@@ -262,7 +262,7 @@ namespace BRITEVEX.Machines.MiniGames
                 initMessage.SetValue(string.Format(SectorStateFormat, sector), state);
             }
 
-            int wheelIndex = _selectedWheelItems.Last();
+            int wheelIndex = _selectedWheelItems.LastOrDefault();
             if (wheelIndex >= 0 && GameState != BonusState.Closed)
             {
                 initMessage.SetValue(CursorState, Blink);
@@ -440,6 +440,7 @@ namespace BRITEVEX.Machines.MiniGames
                     {
                         if (_currentSectorMapping[e.Index] < 0)
                         {
+                            _isWheelTapped = false;
                             return;
                         }
 
