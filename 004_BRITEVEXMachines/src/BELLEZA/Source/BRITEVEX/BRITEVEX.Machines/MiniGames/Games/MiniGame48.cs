@@ -54,11 +54,12 @@ namespace BRITEVEX.Machines.MiniGames
             {
                 var values = bonusMessage.bonus_step_history.FirstOrDefault().icons;
 
-                _currentTotalPicks = _picks = bonusMessage.bonus_step_history[0].icons[selection];
+                _picks = bonusMessage.bonus_step_history[0].icons[selection];
+                _currentTotalPicks = 0;
                 var firstRoundMessage = GetFirstRoundMessage(selection, values.OfType<object>());
                 firstRoundMessage.SetPicksManually = true;
                 RestoreMessages.Add(firstRoundMessage);
-                var nextMessage = new RoundMessage { Picks = _currentTotalPicks };
+                var nextMessage = new RoundMessage { Picks = _picks };
                 nextMessage.SetValue("scene_type", "level2");
                 RestoreMessages.Add(new NextRoundMessage(2, nextMessage));
 
