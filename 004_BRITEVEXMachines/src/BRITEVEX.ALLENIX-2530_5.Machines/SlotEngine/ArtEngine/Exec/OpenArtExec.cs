@@ -83,6 +83,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
             if (result.IsCancelled)
             {
                 IsCancel(context, node, popup, lockContext, result);
+                return;
             }
             if (_eventName.ToLower() != "none")
                 _eventBus.Publish("ConfigEvents", _eventName, new FeatureDtoEvent() { Result = result });
