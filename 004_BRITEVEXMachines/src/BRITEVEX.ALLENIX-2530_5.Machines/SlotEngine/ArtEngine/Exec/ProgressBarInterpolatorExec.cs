@@ -4,6 +4,7 @@ using Evtero.Actions.Interval;
 using Evtero.Scene.V3.Widgets;
 using Evtero.Utils;
 using Evtero;
+using System.Globalization;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
 {
@@ -37,10 +38,10 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
             }
 
             _bar = GetResource<ProgressBarNode>(_resId, context.Message);
-            var fromValue = float.Parse(_from.ModifyName(context.Message));
-            var toValue = float.Parse(_to.ModifyName(context.Message));
-            var duration = float.Parse(_duration.ModifyName(context.Message));
-            _size = float.Parse(_sizeString.ModifyName(context.Message));
+            var fromValue = float.Parse(_from.ModifyName(context.Message), CultureInfo.InvariantCulture);
+            var toValue = float.Parse(_to.ModifyName(context.Message), CultureInfo.InvariantCulture);
+            var duration = float.Parse(_duration.ModifyName(context.Message), CultureInfo.InvariantCulture);
+            _size = float.Parse(_sizeString.ModifyName(context.Message), CultureInfo.InvariantCulture);
 
             var action = new InterpolateIntervalAction<float>().WithParameters(
                 duration, fromValue, toValue, Interpolation);
