@@ -86,8 +86,16 @@ namespace BRITEVEX.Machines.Networking.API
 
 		private async void OnResponse(TaskCompletionSource<NreGameFeaturesInfo> tcs)
 		{
-			NreGameFeaturesInfo result = await GameFeatureRequestor.DoRequest();
-			tcs.TrySetResult(result);
+			try
+			{
+				NreGameFeaturesInfo result = await GameFeatureRequestor.DoRequest();
+				tcs.TrySetResult(result);
+			}
+			catch (Exception)
+			{
+				// a failed request yields no feature info, same as a null result
+				tcs.TrySetResult(null);
+			}
 		} 
 		
 		private async Task<NreGameFeaturesInfo> ReceiveGameFeature()
