@@ -26,6 +26,7 @@ namespace BRITEVEX.Machines.MiniGames.Common.Popups
             if (controlNode == null)
             {
                 Log.Error("Scene is NULL");
+                return;
             }
             else if (controlNode.StateMachine == null)
             {
