@@ -20,7 +20,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation.Presenter.StoppedOrd
                 && Sounds[anticipatorId] != null 
                 && Sounds[anticipatorId].ContainsKey(orderIndex) 
                 && Sounds[anticipatorId][orderIndex] != null
-                ? Sounds[soundOfStoppedSoundAnticipatorId][orderIndex]
+                ? Sounds[anticipatorId][orderIndex]
                 : null;
         }
         
