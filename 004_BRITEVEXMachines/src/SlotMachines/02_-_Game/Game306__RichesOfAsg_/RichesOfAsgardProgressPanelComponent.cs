@@ -19,7 +19,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game306
 		{
 			var baseAnimation = base.BuildTreasureAnimation(treasureIndex, reel, line);
 
-			return new SeriesAction(baseAnimation, new FuncAction(() => _pointsFly[treasureIndex].PostStateMachineEvent(_panelConstants.PointInvisibleAnimation), true));
+			return new SeriesAction(baseAnimation, new FuncAction(() => _pointsFly[treasureIndex % _pointsFly.Count].PostStateMachineEvent(_panelConstants.PointInvisibleAnimation), true));
 		}
 	}
 }

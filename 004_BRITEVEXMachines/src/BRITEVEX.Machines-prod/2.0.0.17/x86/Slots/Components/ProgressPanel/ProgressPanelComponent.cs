@@ -529,6 +529,7 @@ namespace BRITEVEX.Machines.Slots.Components.ProgressPanel
          var position = iconAnimated.Get<Evtero.Vector2D>(GameEnvironment.ReelEngine.EntitiesEngine.GetComponentIndex(ComponentNames.Position));
          var iconSound = GameEnvironment.IconModel.GetIconSound(ProgressPanelConstants.IconIndex);
 
+         treasureIndex %= _pointsFly.Count;
          _lastAnimationEntity = iconAnimated; // need for test purpose.
          position += _pointOffset;
          var slider = Slider;
