@@ -30,13 +30,20 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FixedFreeSpinsIndicator
             if (BeginFreeSpins(current, previous))
             {
                 var animationName = IsAdditionalFreespins(current, previous) ? "OnStartRespins" : "OnStartFreespins";
-                AnimationPlayerComponent.PlayAnimationAndSubscribe(animationName, ArtMainEngine.BuildAnimation(animationName), id =>
+                if (ArtMainEngine == null)
                 {
-                    if (AnimationPlayerComponent.StopToken.IsCancellationRequested)
-                        return;
-
                     Next();
-                });
+                }
+                else
+                {
+                    AnimationPlayerComponent.PlayAnimationAndSubscribe(animationName, ArtMainEngine.BuildAnimation(animationName), id =>
+                    {
+                        if (AnimationPlayerComponent.StopToken.IsCancellationRequested)
+                            return;
+
+                        Next();
+                    });
+                }
             }
             StateMachine.Resume();
         }
