@@ -32,6 +32,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FortuneReelSlotComponents.BetSele
         {
             if (_showPopupByInfoButton)
             {
+                _showPopupByInfoButton = false;
                 return true;
             }
             _showPopupByInfoButton = false;
