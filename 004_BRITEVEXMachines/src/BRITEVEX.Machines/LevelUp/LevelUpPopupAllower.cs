@@ -20,7 +20,10 @@ namespace BRITEVEX.Machines.LevelUp
 
         public void DisallowShowing()
         {
-            _allowTcs = new TaskCompletionSource<Unit>();
+            if (_allowTcs.Task.IsCompleted)
+            {
+                _allowTcs = new TaskCompletionSource<Unit>();
+            }
         }
 
         public void AllowShowing()
