@@ -74,7 +74,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.ExpandingWild
 
                 foreach (var replaceIcon in expandedReelIcons)
                 {
-                    NreUpgradeWinInfo newWinIcon = expandedInfos.First(z => z.position == expandingIcon.Position);
+                    NreUpgradeWinInfo newWinIcon = expandedInfos.First(z => z.position == replaceIcon.Position);
 
                     //for get only drawID
                     ReelLinePositionIconInfo toExpandedIcon = new ReelLinePositionIconInfo(replaceIcon.ReelIndex,
