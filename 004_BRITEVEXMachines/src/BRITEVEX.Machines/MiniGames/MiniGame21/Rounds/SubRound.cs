@@ -101,7 +101,14 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame21.Rounds
             SetItemsText(dto.Icons);
             PlaySound(_clickSound);
 
-            await PlayWinAnimation(restoreDto.UserSelection);
+            if (selectedItem.IsWin)
+            {
+                await PlayWinAnimation(restoreDto.UserSelection);
+            }
+            else
+            {
+                await PlayLoseAnimation(restoreDto.UserSelection);
+            }
             var unselectedIndexes = GetUnselectedIndexes(dto.Icons, restoreDto.UserSelection);
             await Scene.WaitAsync(1000);
             await PlayDimAnimation(unselectedIndexes);
