@@ -116,7 +116,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame330
         {
             var dto = await _rounds[_roundIndex].WaitForResult(Processor);
             
-            if (dto.PickResult.WinType != default(WinType))
+            if (dto.PickResult.WinType != default(WinType) && _roundIndex < MaxRoundIndex - 1)
             {
                 await SwipeToNextRound(dto);
                 
