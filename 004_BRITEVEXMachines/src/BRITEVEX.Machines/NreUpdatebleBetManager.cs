@@ -105,7 +105,7 @@ namespace BRITEVEX.Machines
             var lastState = Lines;
             Lines = GetLinesFromNreGameFeature(features);
 
-            if (lastState != null && (lastState.Length != Lines.Length && lastState[0] != Lines[0]))
+            if (lastState != null && Lines.Length > 0 && (lastState.Length != Lines.Length || lastState[0] != Lines[0]))
             {
                 var max = Lines.Max(line => line);
 

@@ -95,5 +95,28 @@ namespace Renvatra.Tests.Machines
             bus.PublishSimple("BRITEVEX.Machines:MachinesActivity", EventBusEvents.TotalBetRequest);
             Assert.Null(answered);
         }
+
+        [Fact]
+        public void TellsTheLinesChangeWhenAFeatureUpdateAddsALine()
+        {
+            var tracker = new Tracker();
+            var manager = new NreUpdatebleBetManager(new Session(), new UserInfo(), new Triggers(), tracker, new EventBusService(null));
+            var start = new StartGameResponseEx
+            {
+                RawResponse = new NreStartGameResponse
+                {
+                    gameFeatures = new[] { F("LINE", 30, 20), F("BET", 1, 1), F("MULTIPLIER", 11, 1) }
+                },
+                Bet = new BRITEVEX.Machines.Networking.Model.Bet { Lines = 20 }
+            };
+            manager.Initialize(start, 7);
+            tracker.Bet(new BetInfoDto { Bet = new NreBet { id = 1, value = 1 }, Multiplier = new NreBet { id = 11, value = 1 } });
+            var changes = new List<int>();
+            manager.LinesChanged += (lines, silent) => changes.Add(lines);
+
+            tracker.Features(F("LINE", 30, 20), F("LINE", 31, 25, 5), F("BET", 1, 1), F("MULTIPLIER", 11, 1));
+
+            Assert.Equal(new[] { 25 }, changes);
+        }
     }
 }
