@@ -53,10 +53,7 @@ namespace BRITEVEX.Machines.PlayOnLowBet.Command
                 return Task.FromResult(false);
             }
             
-            using (_overlayFactory.Show(parentController.ViewContext))
-            {
-                return ShowRewardPopup(parentController);
-            }
+            return ShowRewardPopup(parentController);
         }
 
         private async Task<bool> ShowRewardPopup(ControllerBase parentController)
@@ -64,9 +61,14 @@ namespace BRITEVEX.Machines.PlayOnLowBet.Command
             Log.Info("Not enough coins for min bet requesting coins");
             _assetsHandler.RequestResources("min_bet_reward_popup");
             
-            var coinsGranted = await _playOnLowBetService.RequestCoins();
-            var assetsLoaded = await _assetsHandler.WaitWithCancellationWithTimeout(
-                "min_bet_reward_popup", parentController.StopToken, _assetsHandler.DefaultDownloadTimeout);
+            double coinsGranted;
+            bool assetsLoaded;
+            using (_overlayFactory.Show(parentController.ViewContext))
+            {
+                coinsGranted = await _playOnLowBetService.RequestCoins();
+                assetsLoaded = await _assetsHandler.WaitWithCancellationWithTimeout(
+                    "min_bet_reward_popup", parentController.StopToken, _assetsHandler.DefaultDownloadTimeout);
+            }
             
             if (coinsGranted <= double.Epsilon || !assetsLoaded || parentController.StopToken.IsCancellationRequested)
             {
