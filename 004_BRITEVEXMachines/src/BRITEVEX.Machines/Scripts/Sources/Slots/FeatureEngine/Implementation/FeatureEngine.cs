@@ -162,6 +162,7 @@ namespace BRITEVEX.Machines.SlotEngine.FeatureEngine.Implementation
             catch (Exception e)
             {
                 Log.Error(LogCategory.Machine, $"FeatureEngine:Fail, FeatureId: {FeatureId}, AnimId: {AnimId}, _trigger: {_trigger} Exception:{e}");
+                Status.State = FeatureState.Idle;
             }
         }
 
