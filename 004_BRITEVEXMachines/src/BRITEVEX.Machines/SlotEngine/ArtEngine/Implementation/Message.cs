@@ -31,7 +31,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
 
             if (found == null || found is T)
             {
-                value = (T)found;
+                value = found == null ? default(T) : (T)found;
                 return true;
             }
 
