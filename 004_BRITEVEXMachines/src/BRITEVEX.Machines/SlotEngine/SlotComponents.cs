@@ -53,7 +53,7 @@ namespace BRITEVEX.Machines.SlotEngine
             foreach (Dictionary<string, object> c in _jsonConfig.Components)
             {
                 var name = c["name"].ToString();
-                if (c.ContainsKey("isDev") && c["isDev"] is bool)
+                if (c.ContainsKey("isDev") && c["isDev"] is bool && (bool)c["isDev"])
                 {
                     continue;
                 }
