@@ -37,7 +37,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CompositeTotalBet.Provider
 			var id = _betRange.GetRangeIdByTotalBet(lowerTotalBet);
 			var featureBet = _featureBetByRange.GetFeatureBetByRangeId(id);
 			var fb =  FeatureBetCalculator.CalculateFeatureBetValueByTotalBet(featureBet, lowerTotalBet);
-			return fb > 0 ? lowerTotalBet + fb : totalBet;
+			return lowerTotalBet + fb;
 		}
 
 	}
