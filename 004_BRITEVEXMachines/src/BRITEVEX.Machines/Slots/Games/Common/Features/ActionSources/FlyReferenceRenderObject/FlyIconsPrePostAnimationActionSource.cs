@@ -105,6 +105,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.ActionSources.FlyReferen
         {
             ResourceReference flyingIconsResReference = featureBuilderViewInfo.GetResourceReferenceByPath(FlyingIconsResourcePath);
             var flyingPreIconsResReferences = featureBuilderViewInfo.GetAllResourceReferencesByPath(_flyingIconsPreResourcePath);
+            var flyingPostIconsResReferences = featureBuilderViewInfo.GetAllResourceReferencesByPath(_flyingIconsPostResourcePath);
 
             List<AbstractIntervalAction> actionBuilder = new List<AbstractIntervalAction>();
             actionBuilder.Add(GameFieldPresenter.HideAll());
@@ -116,6 +117,11 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.ActionSources.FlyReferen
             actionBuilder.Add(_gamePostFieldPresenter.Dispose());
 
             foreach (var path in flyingPreIconsResReferences)
+            {
+                actionBuilder.Add(new DisposeResourceAction(path));
+            }
+
+            foreach (var path in flyingPostIconsResReferences)
             {
                 actionBuilder.Add(new DisposeResourceAction(path));
             }
