@@ -70,7 +70,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.Anticipation.On
 			var modelDto = (SoundAnticipationModelDto) featureBuilderViewInfo.CurrentFeatureViewDto;
 
 			if (modelDto == null 
-			    || modelDto.RegularModelDto.AnticipationEvents[reelIndex].States[reelIndex].SoundStopReel == -1
+			    || modelDto.RegularModelDto.AnticipationEvents.First(e => e.GameFieldIndex == gameFieldIndex && e.ReelIndex == reelIndex).States[reelIndex].SoundStopReel == -1
 			    || modelDto.ScatterNumbers[reelIndex] == 0)
 			{
 				return new EmptyIntervalAction(0);
