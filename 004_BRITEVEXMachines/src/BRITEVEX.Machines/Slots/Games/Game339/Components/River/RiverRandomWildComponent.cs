@@ -72,6 +72,10 @@ namespace BRITEVEX.Machines.Slots.Games.Game339
         {
             if (_popupScene != null)
             {
+                if (_popupScene.WildAnim != null && _popupScene.WildAnim.SceneParent == _wheelHolder)
+                {
+                    _wheelHolder.RemoveChild(_popupScene.WildAnim);
+                }
                 _popupHolder.RemoveChild(_popupScene);
             }
 
