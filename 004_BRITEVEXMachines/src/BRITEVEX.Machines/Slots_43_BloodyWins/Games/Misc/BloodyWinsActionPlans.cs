@@ -74,6 +74,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game43
 
                     actions.AddRange(
                         from wild in notAnimatedAndWilds
+                        where wildActivator != null
                         select new
                         {
                             wild,
@@ -106,6 +107,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game43
 
                     actions.AddRange(
                         from wild in realAnimatedIcons
+                        where wildActivator != null
                         select new
                         {
                             wild,
