@@ -92,7 +92,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game339.Popups
 
         void WheelAnimBlinkOne()
         {
-            _timer.GetStateMachineAction(TimerStateSectorWin).Done -= WheelAnimBlinkOne;
+            _timer.GetStateMachineAction(TimerStateAnim).Done -= WheelAnimBlinkOne;
 
             _timer.PostStateMachineEvent(TimerStateOff);
 
