@@ -149,6 +149,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame306Sample
         public override async Task OnRestorePreload()
         {
             var dto = Processor.ProcessRestore<RestoreDto>(new RestoreConverter());
+            _personIndex = dto.PersonIndex;
             switch (dto.CurrrentRound)
             {
                 case 1:
