@@ -23,6 +23,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame317.Rounds
         public void SetNext(FrameRound nextFrame)
         {
             _curentFrame = nextFrame;
+            _restoredIndexes = null;
         }
 
         public void Restore(RestoreDto dto)
