@@ -48,6 +48,15 @@ namespace BRITEVEX.Machines.Slots.Components.ScatterMinigame.FreeSpins
 			}
 		}
 
+		public void EnableButtons()
+		{
+			foreach (var buttonSceneObject in Buttons)
+			{
+				buttonSceneObject.IsTouchable = true;
+				buttonSceneObject.TouchUp += ButtonOnTouchUp;
+			}
+		}
+
 		protected void EndScatter()
 		{
 			if (ScatterEnded != null)

@@ -48,6 +48,11 @@ namespace BRITEVEX.Machines.Slots.Components.ScatterMinigame.FreeSpins
 
                 await _popupScene.ShowResultAsync(index, result.ScatterFeatures);
             }
+            else
+            {
+                _popupScene.ItemSelected += OnItemSelected;
+                _popupScene.EnableButtons();
+            }
         }
 
         private void ClosePopup()
