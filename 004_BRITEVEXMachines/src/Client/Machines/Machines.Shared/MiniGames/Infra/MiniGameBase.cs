@@ -513,7 +513,14 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 			var result = await GameApi.StartBonusGameRequest(selection);
 			if (result != null)
 			{
-				OnStartBonusGameResponse(result, selection);
+				try
+				{
+					OnStartBonusGameResponse(result, selection);
+				}
+				catch
+				{
+					TerminateWithError();
+				}
 			}
 		}
 		#endregion
