@@ -70,7 +70,14 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame14NewEngine.Rounds
             MakeAllItemsUntachable();
             var selectedItem = _items[dto.user_selection];
 
-            await ProccessWinAnimation(selectedItem.Item, dto);
+            if (dto.LevelAmount > 0)
+            {
+                await ProccessWinAnimation(selectedItem.Item, dto);
+            }
+            else
+            {
+                await ProccessLoseAnimation(selectedItem.Item, dto);
+            }
 
             await ProccessDimAnimation(dto);
             await Scene.WaitAsync(1500);
