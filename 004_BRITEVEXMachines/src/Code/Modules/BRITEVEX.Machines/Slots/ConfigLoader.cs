@@ -52,6 +52,9 @@ namespace BRITEVEX.Machines.Slots
                 MergeConfigData(mainData, container, configPath);
                 MergeConfigDataConstants(mainData, container, configPath);
 
+                mainData.Triggers  = mainData.Triggers  ?? new List<Dictionary<string, object>>();
+                mainData.Resources = mainData.Resources ?? new List<Dictionary<string, object>>();
+                mainData.Anims     = mainData.Anims     ?? new List<Dictionary<string, object>>();
                 MergeConfigDataBlock(mainData.Triggers,  container.Triggers,  "featureId", configPath);
                 MergeConfigDataBlock(mainData.Resources, container.Resources, "resId",    configPath);
                 MergeConfigDataBlock(mainData.Anims,     container.Anims,     "animId",   configPath);
@@ -141,6 +144,10 @@ namespace BRITEVEX.Machines.Slots
 
         private static void MergeConfigDataBlock(List<Dictionary<string, object>> mainData, List<Dictionary<string, object>> subData, string key, string configPath)
         {
+            if (subData == null)
+            {
+                return;
+            }
             foreach (var subItem in subData)
             {
                 var subItemIdStr = subItem[key].Str();
@@ -178,7 +185,7 @@ namespace BRITEVEX.Machines.Slots
                 if (mainConstants.ContainsKey(keyStr))
                 {
                     Log.Debug("We have conflict of Art:const - " + keyStr + " in " + configPath);
-                    return;
+                    continue;
                 }
                 mainConstants.Add(keyValuePair.Key, keyValuePair.Value);
             }
