@@ -61,7 +61,7 @@ namespace BRITEVEX.Machines.Slots.Components.DefaultReelsEngine
             for (int i = 0; i < delta; ++i)
             {
                 ++_stoppedReelsCount;
-                ReelDirectionChanged(engineInfo, reel);
+                ReelDirectionChanged(engineInfo, _stoppedReelsCount - 1);
             }
         }
 
