@@ -49,7 +49,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game262
 
             double win = response.WinLines.Sum(s => s.WinAmount);
 
-            return isFireworks ? scatterAnim : _bottomPanel.AttachBottomPanelAnimation(scatterAnim, win, Convert.ToInt32(response.AsOre().user_bet.specificGameParameters[MultiplierKey]), response.ViewReels.Last().Contains(12));
+            return isFireworks || response.AsOre().user_bet.specificGameParameters == null ? scatterAnim : _bottomPanel.AttachBottomPanelAnimation(scatterAnim, win, Convert.ToInt32(response.AsOre().user_bet.specificGameParameters[MultiplierKey]), response.ViewReels.Last().Contains(12));
         }
 
         protected override AbstractIntervalAction CreateStartSpinAnimation(BaseActionPlanBuilder apb, ISpinConfig spinConfig)
