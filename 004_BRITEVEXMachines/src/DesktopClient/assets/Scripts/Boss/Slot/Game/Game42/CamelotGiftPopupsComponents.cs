@@ -63,6 +63,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game42
         {
             if (_showEndPopup)
             {
+                _showEndPopup = false;
                 double totalWin;
                 int spinCount;
                 var spinResult = current.AsNre().spinResult;
