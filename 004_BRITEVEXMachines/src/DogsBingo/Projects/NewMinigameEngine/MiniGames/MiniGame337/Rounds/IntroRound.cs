@@ -65,7 +65,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame337.Rounds
         public override async Task OnRestore(DtoBase dto)
         {
             var restoreDto = (RestoreDto) dto;
-            await ProcessAnimations(restoreDto.Values, restoreDto.Multiplier);
+            await ProcessAnimations(restoreDto.Values, restoreDto.BreedType);
         }
 
         public override void Start(object parameters = null)
