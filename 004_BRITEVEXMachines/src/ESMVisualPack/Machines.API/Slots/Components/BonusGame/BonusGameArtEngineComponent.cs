@@ -57,7 +57,7 @@ namespace BRITEVEX.Machines.Slots.Components.BonusGame
        private void OnBonusUnavailable(BonusGameData bonusGameData)
        {
             if (bonusGameData.LaunchMode != BonusLaunchModes.FreespinsGame ||
-                bonusGameData.Type != BonusGameType)
+                bonusGameData.Type != BonusGameType + BonusGameSlotUtil.GetPrefix(_gameRepository.GetById(GameId)))
             {
                 return;
             }
