@@ -93,6 +93,7 @@ namespace BRITEVEX.Machines.MiniGames
             if (isWin)
             {
                 this.ClearMessagesQuery();
+                this._notSelectedIds.UnionWith(Enumerable.Range(0, 9));
                 this._roundIndex++;
 
                 this.SetMonsterPartOfBody(this.MiniGameEngine.CurrentRoundIndex, (int)bonusMessage.levelAmount);
@@ -173,7 +174,7 @@ namespace BRITEVEX.Machines.MiniGames
             showWinMessage.SetValue("MonsterState", this.GetMosterColorByState(mosterState));
             showWinMessage.SetValue(
                 "NotSelectedIds",
-                this._notSelectedIds.Select(i => string.Format("btn_{0}", i)));
+                this._notSelectedIds.Select(i => string.Format("btn_{0}", i)).ToList());
 
             return showWinMessage;
         }
@@ -196,7 +197,7 @@ namespace BRITEVEX.Machines.MiniGames
             var PartOfBodyState = new List<string>(3);
             partOfBody.Add("foot");
             PartOfBodyState.Add(this.GetMosterColorByState(this._monsterBody.Legs, "_appear"));
-            if (roundIndex == 2)
+            if (roundIndex >= 2)
             {
                 partOfBody.Add("body");
                 PartOfBodyState.Add(this.GetMosterColorByState(this._monsterBody.Body, "_appear"));
