@@ -32,9 +32,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 
         protected override SceneObject GetIconInternal(int reelIndex, int iconIndex, bool animated)
         {
-            if (iconIndex == 0 && !animated)
+            if (iconIndex == 0 && !animated && _bonusIcons.TryGetValue(reelIndex, out var bonusIcon))
             {
-                return _bonusIcons[reelIndex];
+                return bonusIcon;
             }
             return base.GetIconInternal(reelIndex, iconIndex, animated);
         }
