@@ -43,6 +43,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game329
 
         private List<List<int>> CorrectWildIcons(List<List<int>> initReels, int[] otherIconsToReplace)
         {
+            initReels = initReels.Select(reel => new List<int>(reel)).ToList();
             var jokerMagicNumber = -1;
             var nonWildsCounter = 0;
             var rnd = new System.Random();
