@@ -226,7 +226,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.FakeReels
         {
           AbstractNode abstractNode = _iconModelComponent.IconModels[independentReelsModeId].Icon(reelIndex, iconId, false).Children[0];
           
-          int reelIndex1 = GetReelIndex(independentReelsModeId, 0);
+          int reelIndex1 = GetReelIndex(independentReelsModeId, reelIndex);
           double num = betFromLastSpinResponse * GetMultiplier(reelIndex1, iconId);
           TextHelpers.ChangeText(abstractNode.Parent, _rangeFormatContainer.Format(num));
         }
