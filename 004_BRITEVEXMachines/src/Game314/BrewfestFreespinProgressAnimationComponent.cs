@@ -130,7 +130,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game314
             var parallel = new ParallelAction(lineAnimation,  new FuncAction(() =>
             {
                 _animator.SetFractFlag(response.FreeSpinsAmount);
-                _balanceAnimator.Animate(response.FreeSpinsAmount, 500.0f);
+                if (_balanceAnimator != null) _balanceAnimator.Animate(response.FreeSpinsAmount, 500.0f);
             }));
             int reelIndex = response.ViewReels[GameEnvironment.ReelConfig.ReelCount - 1].IndexOf(IconId);
             if (reelIndex == -1 || ((prevState.checkpoints == null || prevState.checkpoints.Length == 0) && prevState.currentProgress == prevState.progressiveSize))
