@@ -81,7 +81,8 @@ namespace BRITEVEX.Machines.Slots.Games.Game306
             var tasks = new List<Task>();
             var dimActions = new List<AbstractIntervalAction>();
 
-            var selectedFeatures = result.ScatterFeatures.Where(p => (int)p.ProgressiveMultiplier != (int)result.ProgressiveMultiplier).ToArray();
+            var pickedIndex = result.ScatterFeatures.Select(p => (int)p.ProgressiveMultiplier).ToList().IndexOf((int)result.ProgressiveMultiplier);
+            var selectedFeatures = result.ScatterFeatures.Where((p, idx) => idx != pickedIndex).ToArray();
             var maxRes = (int)result.ScatterFeatures.Max(p => (int)p.ProgressiveMultiplier);
 
             for (var i = 0; i < UnselectedButtons.Count; i++)
