@@ -83,8 +83,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation.Data
                 SoundStopReel = SoundStopReel,
                 StoppedIconAnim = StoppedIconAnim,
                 Sound = Sound,
-                LowLevelData = LowLevelData.Clone(),
-                FeaturedIconInfos = (ReelLinePositionIconInfo[])FeaturedIconInfos.Clone()
+                LowLevelData = LowLevelData?.Clone(),
+                FeaturedIconInfos = (ReelLinePositionIconInfo[])FeaturedIconInfos?.Clone()
             };
 
             return clone;
