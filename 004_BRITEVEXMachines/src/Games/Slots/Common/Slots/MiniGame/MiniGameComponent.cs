@@ -240,16 +240,33 @@ namespace BRITEVEX.Machines.Slots.Games.Common.MiniGame
 			{
 				Log.Error(string.Format("Service unavailable for MiniGame with id '{0}'", minigameId), e);
 				RemoveController(controller);
+				ReleaseMinigameHolder();
 				ReturnToLobby();
 				return;
 			}
 
 			RemoveController(controller);
+			ReleaseMinigameHolder();
 		}
 
 		void RemoveBonusController(MiniGameController<CommonResponse, CommonResponse> controller)
 		{
 			RemoveController(controller);
+		}
+
+		void ReleaseMinigameHolder()
+		{
+			if (NeedUseShadowBehavior)
+			{
+				_showingBehaviorDisposable.DisposeIfNotNull();
+				_showingBehaviorDisposable = null;
+			}
+			else
+			{
+				Scenes.FeatureTopMost.RemoveChild(_minigameHolder, ComponentRemoveMode.Dispose);
+			}
+			_minigameHolder.Dispose();
+			_minigameHolder = null;
 		}
 
 		void ReturnToLobby()
