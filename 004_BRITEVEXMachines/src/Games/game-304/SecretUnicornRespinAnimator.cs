@@ -65,7 +65,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game304 {
             for (var i = 0; i < reelCount; i++) {
                 var reelContainer = iconFramesContainer.FindById<SceneObject>((FastString)string.Format(ReelPattern, i));
                 if (reelContainer != null) {
-                    for (var j = 1; j < reelCount; j++) {
+                    for (var j = 1; j < reelCount && j <= _maxFrameCount.Length; j++) {
                         for (var k = 0; k < _maxFrameCount[j - 1]; k++) {
                             var iconFrame = reelContainer.FindById<SceneObject>((FastString)string.Format(IconFramePattern, j, k));
                             if (iconFrame != null) {
@@ -79,7 +79,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game304 {
 
         private void InitIconFrameAnticipators(ComplexGameComponent rootScene, int reelCount) {
             _iconFramesAnticipators = new Dictionary<string, SceneObject>();
-            for (var i = 1; i < reelCount; i++) {
+            for (var i = 1; i < reelCount && i <= _maxFrameCount.Length; i++) {
                 for (var j = 0; j < _maxFrameCount[i - 1]; j++) {
                     var iconFrame = rootScene.FindById<SceneObject>((FastString)string.Format(IconFrameAnticipatorPattern, i, j));
                     if (iconFrame != null) {
