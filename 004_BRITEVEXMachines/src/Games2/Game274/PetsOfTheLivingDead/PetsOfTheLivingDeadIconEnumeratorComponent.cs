@@ -16,10 +16,12 @@ namespace BRITEVEX.Machines.Slots.Games.Game274
 			var regularReels = GetRegularSpinReels();
 			var result = new List<List<int>>(_regularSpinReels.Count);
 			int wildIcon = Params.WildIcons.First();
+			int reelIndex = 0;
 			foreach (var reel in regularReels)
 			{
-				var r = reel.Select((icon, reelIndex) => reelIndex == WildOnlyReel ? wildIcon : icon).ToList();
+				var r = reel.Select(icon => reelIndex == WildOnlyReel ? wildIcon : icon).ToList();
 				result.Add(r);
+				reelIndex++;
 			}
 			return result;
 		}
