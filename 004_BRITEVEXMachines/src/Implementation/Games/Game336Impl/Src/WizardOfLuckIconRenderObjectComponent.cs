@@ -54,7 +54,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game336
             {
                 if (_giftType.IsEnumDefined(x.Id) || x.Id == TransitionWizardSymbolId)
                 {
-                    return 1;
+                    return (_giftType.IsEnumDefined(y.Id) || y.Id == TransitionWizardSymbolId) ? 0 : 1;
                 }
                 
                 if (_giftType.IsEnumDefined(y.Id) || y.Id == TransitionWizardSymbolId)
