@@ -111,6 +111,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame334
 
             bonusLevel = BonusLevelPickSkull;
             bonusLevelHasChanged = false;
+            bonusFinished = false;
             restoreMode = false;
 
             skullSelection = new Selection(skullItems.Select(b => b.Item));
