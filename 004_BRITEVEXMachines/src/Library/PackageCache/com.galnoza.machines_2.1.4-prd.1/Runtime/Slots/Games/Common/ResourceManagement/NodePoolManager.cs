@@ -36,9 +36,14 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ResourceManagement {
 				throw new InvalidOperationException("Pool Managed is disposed.");	
 			}
 			
+			var remainingItems = _availableItems.ToList();
 			_availableItems.Clear();
 
 			foreach (var node in _usedItems) {
+				_availableItems.Enqueue(node);
+			}
+
+			foreach (var node in remainingItems) {
 				_availableItems.Enqueue(node);
 			}
 
