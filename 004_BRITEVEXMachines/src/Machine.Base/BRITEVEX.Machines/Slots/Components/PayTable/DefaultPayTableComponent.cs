@@ -135,7 +135,7 @@ namespace BRITEVEX.Machines.Slots.Components.PayTable
                 }
                 catch (Exception)
                 {
-                    paytablePopup = machinesUiFactory.CreateAndInitialize<DynamicPaytablePopup>(CustomPath, SceneVersion.V3);
+                    paytablePopup = machinesUiFactory.CreateAndInitialize<DynamicPaytablePopup>();
                 }
             }
 
