@@ -70,6 +70,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.MultiReelTypes
 
                 if (_multiEngineResponseHolderComponent.ActiveEnginesFromResponse[engineIndex])
                 {
+                    EngineIndex = engineIndex;
                     ReelsActionsContext context = CreateStopReelsActionsContextForEngineIndex(engineIndex, isFreeSpinsInterupted, currentResponse, previousResponse);
                     engineReelsStopAnimationDto = CreateReelsStopAnimationDto(BuildEngineReelStopAnimationInfos(_multiEngineResponseHolderComponent.SubViewReels[engineIndex], context), context);
                 }
