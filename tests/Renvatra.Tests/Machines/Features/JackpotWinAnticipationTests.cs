@@ -36,5 +36,28 @@ namespace Renvatra.Tests.Machines.Features
                 dto.AnticipationAnimations.Select(a => (a.JackpotId, a.AnimationState)).ToArray());
             Assert.Same(first, dto.AnticipationAnimations[1].AnimationPosition);
         }
+
+        [Fact]
+        public void A_finished_respin_removes_the_won_personal_jackpot_with_no_prefix_config()
+        {
+            var builder = new JackpotWinAnticipationDataBuilder(3, 3, 0, FeaturesType.ProgressStep, null);
+            var spin = new SpinResponseEx
+            {
+                FeatureStates = new NreFeatureState[0],
+                Icons = new ReelLinePositionIconInfo[0],
+                FeaturesTrigger = new[]
+                {
+                    new NreFeaturesTrigger { WinType = FeaturesType.FeatureModeTrigger },
+                    new NreFeaturesTrigger { WinType = FeaturesType.PROGRESSIVE_WON, Values = new object[] { new NrePersonalJackpotWon { jackpotType = "2" } } }
+                }
+            };
+            spin.InitializateSpinResponse(null);
+
+            var dto = (JackpotWinAnticipationDto)builder.CalculateModelDto(new FeatureContext(spin, null, null, null));
+
+            Assert.True(dto.IsCoinsGrabFeatureFinished);
+            Assert.Equal(new[] { (2, JackpotAnimationState.Remove) },
+                dto.AnticipationAnimations.Select(a => (a.JackpotId, a.AnimationState)).ToArray());
+        }
     }
 }

@@ -97,7 +97,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.JackpotWinAnticipation
 
                 if (FeatureTriggersContainsWonJackpot(feature))
                 {
-                    string jackpotId = ((NrePersonalJackpotWon)feature.Values[0]).jackpotType.Replace(_jackpotIdPrefix, string.Empty);
+                    string jackpotType = ((NrePersonalJackpotWon)feature.Values[0]).jackpotType;
+                    string jackpotId = string.IsNullOrEmpty(_jackpotIdPrefix) ? jackpotType : jackpotType.Replace(_jackpotIdPrefix, string.Empty);
                     result.Add(Convert.ToInt32(jackpotId));
                 }
             }
