@@ -31,10 +31,10 @@ namespace BRITEVEX.Machines.Slots.Games.Common.SuperStacks
                 case 1:
                     return idsWithoutWild[0];
                 case 2:
-                    if (_doubleIcons.Contains(ids[1]) && ids[1] - _dubleIdOffset == ids[0])
-                        return ids[0];
-                    if (_doubleIcons.Contains(ids[0]) && ids[0] - _dubleIdOffset == ids[1])
-                        return ids[1];
+                    if (_doubleIcons.Contains(idsWithoutWild[1]) && idsWithoutWild[1] - _dubleIdOffset == idsWithoutWild[0])
+                        return idsWithoutWild[0];
+                    if (_doubleIcons.Contains(idsWithoutWild[0]) && idsWithoutWild[0] - _dubleIdOffset == idsWithoutWild[1])
+                        return idsWithoutWild[1];
                     return -1;
                 default:
                     return -1;
