@@ -129,7 +129,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game22
 											{
 												anticipatorActivators.Stop(new ReelActivatorParameters(config.AnticipationReels[closureAnticipator][l], closureAnticipator, -1, closureAnticipator));
 											}
-											var soundanticipator = sounds.GetAnticipatorSound(l, closureAnticipator);
+											var soundanticipator = sounds.GetAnticipatorSound(config.AnticipationReels[closureAnticipator][l], closureAnticipator);
 											if (soundanticipator != null) soundanticipator.Stop();
 										}
 									}));
