@@ -36,7 +36,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands
 
                         int endPosition = positionOffset + stackedSize;
 
-                        while (positionOffset < stackedSize - 1)
+                        _replacingList[i][positionOffset] = _replacingList[i][j];
+
+                        while (positionOffset < endPosition - 1)
                         {
                             if (endPosition <= _replacingList[i].Count)
                             {
