@@ -210,7 +210,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame324.Rounds
 
             var value = _wins[0];
 
-            for (var i = 0; i < _wins.Length - 1; i++)
+            for (var i = 0; i < _wins.Length; i++)
             {
                 _texts[i].DrawOrder = newDrawOrder;
 
