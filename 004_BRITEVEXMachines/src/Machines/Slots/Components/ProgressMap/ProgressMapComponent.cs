@@ -226,7 +226,10 @@ namespace BRITEVEX.Machines.Slots.Components.ProgressMap
 
         private void OnMiniGameResourcesUnavailable(MiniGameEventData miniGameEventData)
         {
-            GameEnvironment.SlotEventDispatcher.Bubble(OpenArenaEvent.Default);
+            if (miniGameEventData.SkinId == GameId)
+            {
+                GameEnvironment.SlotEventDispatcher.Bubble(OpenArenaEvent.Default);
+            }
         }
     }
 }
