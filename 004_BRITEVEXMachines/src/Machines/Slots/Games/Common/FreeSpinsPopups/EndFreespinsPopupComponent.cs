@@ -93,7 +93,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.FreeSpinsPopups
                 GameEnvironment.SlotEventDispatcher.Dispatch(new SimpleEventWithId("EndFsPopupOpenedEventId"));
                 endFreeSpinsPopup.Opened -= onOpened;
             };
-            endFreeSpinsPopup.Opened += onOpened;
+            if (endFreeSpinsPopup != null)
+                endFreeSpinsPopup.Opened += onOpened;
             endFreeSpinsPopup?.ShowPopup();
             return endFreeSpinsPopup;
         }
