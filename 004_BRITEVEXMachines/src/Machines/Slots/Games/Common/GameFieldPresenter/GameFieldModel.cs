@@ -39,6 +39,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.GameFieldPresenter
 
         public void ShowReset(string key, IIconLocation iconLocation)
         {
+            Hide(iconLocation);
             if (_iconsReferenceSource.ContainsKey(iconLocation))
                 _iconsReferenceSource.Remove(iconLocation);
             Show(key, iconLocation);
