@@ -1073,7 +1073,7 @@ namespace BRITEVEX.Machines.Tournamania.View
 
             public void Cancel()
             {
-                if (MenuMode != ContestMenuMode.Normal)
+                if (_isMenuOpen && MenuMode != ContestMenuMode.Normal)
                 {
                     CloseRedPanelMenu();
                 }
