@@ -28,9 +28,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.MiniGame
 
         public async Task<TStartResponse> StartMiniGameRequest()
         {
-            var baseApiCall = _miniGameApi.StartMiniGameRequest().AsMachinesRequestResult();
             var requestResult = await Exec.AsyncBlock(() =>
-                    baseApiCall)
+                    _miniGameApi.StartMiniGameRequest().AsMachinesRequestResult())
                 .With(func =>
                     _executionStrategies.RetryIfNoInternetWithPopup(func, _viewContext, MachinesRequestResult<TStartResponse>.CancelledResult, _token))
                 .With(func =>
@@ -48,9 +47,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.MiniGame
 
         public async Task<TClickResponse> MiniGameActionRequest(int userChoice)
         {
-            var baseApiCall = _miniGameApi.MiniGameActionRequest(userChoice).AsMachinesRequestResult();
             var requestResult = await Exec.AsyncBlock(() =>
-                    baseApiCall)
+                    _miniGameApi.MiniGameActionRequest(userChoice).AsMachinesRequestResult())
                 .With(func =>
                     _executionStrategies.RetryIfNoInternetWithPopup(func, _viewContext, MachinesRequestResult<TClickResponse>.CancelledResult, _token))
                 .With(func =>
