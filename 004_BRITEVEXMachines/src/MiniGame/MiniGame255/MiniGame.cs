@@ -121,10 +121,9 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame255
             {
                 if (_prevRoundResponce.WinType == WinType.BigWin)
                 {
-                    var currentRound = (SubRound)_rounds.CurrentItem;
-                    _baseRound.RemoveRound(currentRound);
-                    await _baseRound.ShowSandAnimation(currentRound.RoundId);
-                    _rounds.CurrentItem.Dispose();   
+                    _baseRound.RemoveRound(round);
+                    await _baseRound.ShowSandAnimation(round.RoundId);
+                    round.Dispose();   
                 }
             
                 _baseRound.TurnOffBackgroundMusic();
