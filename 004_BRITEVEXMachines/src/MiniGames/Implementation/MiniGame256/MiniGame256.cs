@@ -94,7 +94,7 @@ namespace BRITEVEX.Machines.MiniGames
         {
             if (_subGame is ScatterMiniGame256 || (response.values != null && response.values.Length != 5))
             {
-                var bonus = response.bonus_step_history != null
+                var bonus = response.bonus_step_history != null && response.bonus_step_history.Any()
                     ? response.bonus_step_history.Last()
                     : response;
 
