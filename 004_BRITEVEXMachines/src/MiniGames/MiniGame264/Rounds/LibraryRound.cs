@@ -268,14 +268,17 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame264.Rounds
 
             _totalWinPoins = dto.TotalWin;
 
-            var needDouble = false;
+            var catPicks = 0;
             for (var i = 0; i < restoreDto.Selections.Count; i++)
             {
                 _selectedItems.Add(restoreDto.Selections[i]);
                 _items[restoreDto.Selections[i]].SetValues(restoreDto.SelectedAmounts[i], restoreDto.SelectedTypes[i]);
                 _items[restoreDto.Selections[i]].Static();
 
-                needDouble ^= restoreDto.SelectedTypes[i] == CatType;
+                if (restoreDto.SelectedTypes[i] == CatType)
+                {
+                    catPicks++;
+                }
 
                 if (restoreDto.SelectedTypes[i] >= 0)
                 {
@@ -287,7 +290,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame264.Rounds
             for (var i = 0; i < _ghosts.Length; i++)
             {
                 tasks.Add(_ghosts[i].UpdateGhostPanel());
-                if (needDouble)
+                for (var d = 0; d < catPicks; d++)
                 {
                     _ghosts[i].DoubleMultiplier();
                 }
