@@ -54,7 +54,7 @@ namespace BRITEVEX.Machines.MiniGames
                         eggValues.Add(values[i]);
                 }
 
-                SetStatesAndValues(initMessage, values, eggValues, false);
+                SetStatesAndValues(initMessage, values ?? new int[0], eggValues, false);
                 initMessage.SelectionArgs = new SelectionEventArgs(icons);
             }
         }
