@@ -178,7 +178,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame37
         {
             var r = new Random();
             var ids = new List<int>();
-            var usersCount = Math.Min(Players.Length - 1, snFriends.Count);
+            var usersCount = Math.Min(Players.Length - 1, snFriends.Count(f => f.Id != UserId));
             while (ids.Count < usersCount)
             {
                 var i = r.Next(snFriends.Count);
