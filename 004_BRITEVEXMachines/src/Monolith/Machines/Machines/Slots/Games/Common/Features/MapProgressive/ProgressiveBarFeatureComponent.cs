@@ -219,7 +219,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.MapProgressive
         {
             if (SimpleEventWithId.IsSimpleEvent(e, "AddInitAnimationsEvent"))
             {
-                _animationPlayer.AddInChannel(InitChannelKey, _featureState == SegmentationTotalBetChangedState.AboveSegment ? _configDto.ActionBuilder.BuildLockProgressBarAction(true) : new EmptyIntervalAction(0));
+                _animationPlayer.AddInChannel(InitChannelKey, IsFeatureDisabledBySegmentation() ? _configDto.ActionBuilder.BuildLockProgressBarAction(true) : new EmptyIntervalAction(0));
             }
 
             if (SegmentationTotalBetChangedEvent.TryGetSegmentState(e, _configDto.ProgressBarSegmentationId, out var data))
