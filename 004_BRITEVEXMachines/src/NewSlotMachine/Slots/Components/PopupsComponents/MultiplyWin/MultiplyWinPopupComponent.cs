@@ -76,6 +76,11 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents
                 _gameSession.Balance -= response.Balance;
                 MultiplyWinGame(response);
             }
+            else
+            {
+                _machinesEventAggregator.EnableBottomPanel.OnNext(Unit.Nothing);
+                _machinesEventAggregator.EnableChaetArea.OnNext(Unit.Nothing);
+            }
         }
 
         private async void MultiplyWinGame(MultiplyWinResponse response)
