@@ -181,6 +181,7 @@ namespace BRITEVEX.Machines.UI.Popups
 
             if (response == null)
             {
+                EnableButtons();
                 return;
             }
 
@@ -223,6 +224,16 @@ namespace BRITEVEX.Machines.UI.Popups
             }
 
             CollectButton.IsTouchable = false;
+        }
+
+        private void EnableButtons()
+        {
+            foreach (var bts in Buttons)
+            {
+                bts.IsTouchable = true;
+            }
+
+            CollectButton.IsTouchable = true;
         }
     }
 }
