@@ -76,7 +76,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game324.Actions
                 for (int j = 0; j < AnticipationConfig.AnticipationIcons.Length; j++)
                 {
                     var iconType = AnticipationConfig.AnticipationIcons[j];
-                    if (AnticipationConfig.AnticipationReels[j].Contains(reel))
+                    if (AnticipationConfig.AnticipationReels[j].Contains(i))
                     {
                         if (_scatterIcons.Contains(iconType))
                         {

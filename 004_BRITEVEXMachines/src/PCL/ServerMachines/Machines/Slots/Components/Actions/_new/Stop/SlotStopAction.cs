@@ -152,7 +152,7 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 			{
 				for (var j = 0; j < AnticipationConfig.AnticipationIcons.Length; j++)
 				{
-					if (AnticipationConfig.AnticipationReels[j].Contains(reel) && ViewReels[i].Contains(AnticipationConfig.AnticipationIcons[j]))
+					if (AnticipationConfig.AnticipationReels[j].Contains(i) && ViewReels[i].Contains(AnticipationConfig.AnticipationIcons[j]))
 						successAttempts[j]++;
 				}
 			}
