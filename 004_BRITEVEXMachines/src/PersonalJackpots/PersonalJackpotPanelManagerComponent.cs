@@ -87,16 +87,22 @@ namespace BRITEVEX.Machines.Slots.Components.PersonalJackpots
         private void RemovePanels(object data)
         {
             var panelDisposeEventIds = (string[])data;
+            var removedDisposeEventIds = new List<string>();
             foreach (var panelDisposeEventId in panelDisposeEventIds)
             {
                 if (!_addedPanelKeys.ContainsKey(panelDisposeEventId) || _addedPanelKeys[panelDisposeEventId].Count == 0)
                 {
-                    return;
+                    continue;
                 }
 
                 _addedPanelKeys[panelDisposeEventId].Clear();
+                removedDisposeEventIds.Add(panelDisposeEventId);
             }
-            _eventBusService.Publish("SM.PersonalJackpots", "PersonalJackpots.RemoveAdditionalPanel", panelDisposeEventIds);
+            if (removedDisposeEventIds.Count == 0)
+            {
+                return;
+            }
+            _eventBusService.Publish("SM.PersonalJackpots", "PersonalJackpots.RemoveAdditionalPanel", removedDisposeEventIds.ToArray());
         }
     }
 }
