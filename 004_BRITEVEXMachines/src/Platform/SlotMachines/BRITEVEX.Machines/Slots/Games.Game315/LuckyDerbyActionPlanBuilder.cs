@@ -218,6 +218,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game315
 				}
 
 				var anticipationsIndex = actions.Count;
+				var fiveOfKindReelStopped = false;
 
 				for (var anticipatorNum = 0; anticipatorNum < config.AnticipationIcons.Length; ++anticipatorNum)
 				{
@@ -271,6 +272,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game315
 								actions.Add(new ParallelAction(new FuncAction(() => anticipatorActivators.Stop(new ReelActivatorParameters(num, closureAnticipator, -1, closureAnticipator)), true), ActionPlans.Sounds.Play(sounds.GetAnticipatorSound(closureReel, closureAnticipator))));
 
 								notFinishedAnticipation.Add(new FuncAction(() => engine.Stop(closureReel, viewReels[closureReel]), true));
+								fiveOfKindReelStopped = true;
 
 								actions.Insert(anticipationsIndex, new SequenceAction(notFinishedAnticipation));
 							}
@@ -327,6 +329,11 @@ namespace BRITEVEX.Machines.Slots.Games.Game315
 							anticipatorSounds[anticipatorNum] = true;
 						}
 					}
+				}
+
+				if (isFiveOfKindReel && !fiveOfKindReelStopped)
+				{
+					actions.Insert(anticipationsIndex, new FuncAction(() => engine.Stop(closureReel, viewReels[closureReel]), true));
 				}
 			}
 
