@@ -336,16 +336,19 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Maps
                         new SimpleEventWithId("wait back btn",
                             new WaitEventDataWithAmount(waitCloseMapAction, (long) _winAmount))));
 
-                foreach (var text in _mapTips.FindAllById<AbstractNode>("txt_totalWin"))
+                if (_mapTips != null)
                 {
-                    actionBuilder.Add(new ChangeTextAction(_winAmount.ToCommaSeparatedString(), () => text));
+                    foreach (var text in _mapTips.FindAllById<AbstractNode>("txt_totalWin"))
+                    {
+                        actionBuilder.Add(new ChangeTextAction(_winAmount.ToCommaSeparatedString(), () => text));
+                    }
                 }
 
                 actionBuilder.Add(AddPointSoundAction(dto.PreviousStage));
                 actionBuilder.Add(AnimPoint(dto.PreviousStage, MapForeground, dto.PreviousStage));
 
                 actionBuilder.Add(new DelayAction(_context.DelayBeforeDialog));
-                actionBuilder.Add(new ChangeStateAction("dialog_final", () => _mapTips.BfSearch<ControlNode>("bonus_dialog").StateMachine));
+                actionBuilder.AddIf(_mapTips != null, new ChangeStateAction("dialog_final", () => _mapTips.BfSearch<ControlNode>("bonus_dialog").StateMachine));
                 actionBuilder.Add(new DelayAction(_context.DelayAfterDialog));
 
                 actionBuilder.Add(
