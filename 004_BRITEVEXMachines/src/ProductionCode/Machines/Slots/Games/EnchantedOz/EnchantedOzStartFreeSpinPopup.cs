@@ -69,7 +69,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game289
 				_currentPopupTheme.PostStateMachineEvent(transitionEventId);
 			}
 
-			if (_isAdditional)
+			if (_isAdditional && transitionEventId != "")
 			{
 				var state = _currentPopupTheme.StateMachine.FindStateById<Evtero.States.State>(FastString.Make(transitionEventId));
 				state.EnterAction.Done += OnDone;
