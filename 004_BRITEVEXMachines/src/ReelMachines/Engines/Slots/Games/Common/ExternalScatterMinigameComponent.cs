@@ -265,6 +265,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common
             }
             else
             {
+                this.ShowScatterIcons();
+                this.HideScatterPanel();
                 this.StateMachine.Resume();
             }
 
