@@ -107,12 +107,12 @@ namespace BRITEVEX.Machines.MiniGames
             foreach (var choice in restoreMessage.userChoices.ToList())
             {
                 _prevAmount = _winAmount;
-                if (restoreMessage.values[index] > 0)
+                if (restoreMessage.values[choice] > 0)
                 {
-                    _winAmount += restoreMessage.values[index];
+                    _winAmount += restoreMessage.values[choice];
                     
                     RestoreMessages.Add(CreateStartMessage(choice, false, true));
-                    RestoreMessages.Add(CreateWinMessage(restoreMessage.values[index], choice, true));
+                    RestoreMessages.Add(CreateWinMessage(restoreMessage.values[choice], choice, true));
                 }
                 else
                 {
