@@ -118,7 +118,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game339
                     foreach (var iconIndex in prevIconsBatch)
                     {
                         int indexDrawable = iconIndex.DrawableIndex;
-                        if (wildIcons.Contains(indexDrawable))
+                        if ((wildActivator != null) && wildIcons.Contains(indexDrawable))
                         {
                             int reel = iconIndex.Reel;
                             int line = iconIndex.Line;
@@ -137,7 +137,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game339
                     foreach (var iconIndex in curIconsBatch)
                     {
                         int indexDrawable = iconIndex.DrawableIndex;
-                        if (wildIcons.Contains(indexDrawable))
+                        if ((wildActivator != null) && wildIcons.Contains(indexDrawable))
                         {
                             int reel = iconIndex.Reel;
                             int line = iconIndex.Line;
