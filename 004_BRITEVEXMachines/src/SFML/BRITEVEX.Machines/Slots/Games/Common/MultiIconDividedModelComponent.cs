@@ -48,9 +48,10 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 
         protected override SceneObject GetIconInternal(int reelIndex, int iconIndex, bool animated)
         {
-            if (iconIndex == _iconIndex && !animated)
+            ReferenceModelSceneObject icon;
+            if (iconIndex == _iconIndex && !animated && _icons.TryGetValue(reelIndex, out icon))
             {
-                return _icons[reelIndex];
+                return icon;
             }
 
             return base.GetIconInternal(reelIndex, iconIndex, animated);
