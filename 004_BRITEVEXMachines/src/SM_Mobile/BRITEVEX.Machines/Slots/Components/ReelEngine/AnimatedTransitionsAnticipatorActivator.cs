@@ -43,7 +43,7 @@ namespace BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine
 
 		public void ResetActivatedReels(int reel)
 		{
-			if (reel!=0)
+			if (reel!=0 || _activatedReels == null)
 				return;
 
 			_activatedReels = _activatedReels.Select(i => false).ToList();
@@ -58,7 +58,7 @@ namespace BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine
 
 		public void SetActivatedReel(int reel)
 		{
-			if (!_isImmediatelyStop)
+			if (!_isImmediatelyStop && _activatedReels != null)
 			{
 				_activatedReels[reel] = true;
 			}
@@ -68,7 +68,8 @@ namespace BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine
 
 		public void Start(IReelActivatorParameters parameters)
 		{
-			_preActivatedReels[parameters.ReelNumber] = true;
+			if (_preActivatedReels != null)
+				_preActivatedReels[parameters.ReelNumber] = true;
 
 			if (_anticipators == null || _anticipators[parameters.ReelNumber] == null)
 				return;
@@ -122,7 +123,7 @@ namespace BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine
 		public float AnimationDuration(IReelActivatorParameters parameters)
 		{
 			AbstractIntervalAction action;
-			if (parameters.ReelNumber < _anticipators.Count && _anticipators[parameters.ReelNumber].Actions.TryGetValue(_nameConvention.GetIconStateName(parameters.AnimationNumber), out action))
+			if (_anticipators != null && parameters.ReelNumber < _anticipators.Count && _anticipators[parameters.ReelNumber] != null && _anticipators[parameters.ReelNumber].Actions.TryGetValue(_nameConvention.GetIconStateName(parameters.AnimationNumber), out action))
 			{
 				return action.Duration;
 			}
