@@ -52,7 +52,7 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine.Animations
 
             StateMachine.FreeSpinToMakeRequest.SetLazyAnimation<FreeSpinToMakeRequest>(() => CreateStartSpinAnimation(GameEnvironment.FreeSpinSoundModel, i => ConfigComponent.GameConfigs[i].FreeSpinConfig));            
             StateMachine.GiftSpinToMakeRequest.SetLazyAnimation<GiftSpinToMakeRequest>(() => CreateStartSpinAnimation(GameEnvironment.FreeSpinSoundModel, i => ConfigComponent.GameConfigs[i].GiftSpinConfig));
-            StateMachine.MakeRequestToStopGift.SetLazyAnimation<MakeRequestToStopGift<SpinResponseEx>>(r => CreateSlotStopAction(r, GameEnvironment.GameConfig.GiftSpinConfig, GameEnvironment.FreeSpinSoundModel));
+            StateMachine.MakeRequestToStopGift.SetLazyAnimation<MakeRequestToStopGift<SpinResponseEx>>(r => CreateSlotStopAnimation(r, GameEnvironment.FreeSpinSoundModel, i => ConfigComponent.GameConfigs[i].GiftSpinConfig));
         }
 
         protected override AbstractIntervalAction CreateFreeSpinAnimation(BaseActionPlanBuilder apb, SpinResponseEx response)
