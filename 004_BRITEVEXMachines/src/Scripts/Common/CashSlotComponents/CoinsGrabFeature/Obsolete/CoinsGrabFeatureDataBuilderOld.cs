@@ -84,8 +84,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.CoinsGrabFeatu
             {
                 var showPopup  = false;
                 var prizePool = response.WinLines
-                                        .First(l => l.IconsIndexes.Contains(item.Position))
-                                        .WinAmount;
+                                        .FirstOrDefault(l => l.IconsIndexes.Contains(item.Position))
+                                        ?.WinAmount ?? 0;
                 var jackpotIndex = -1;
                 if (CashSlotConstants.IconIndexFastCashJackpots.ContainsKey(item.IconId))
                 {
