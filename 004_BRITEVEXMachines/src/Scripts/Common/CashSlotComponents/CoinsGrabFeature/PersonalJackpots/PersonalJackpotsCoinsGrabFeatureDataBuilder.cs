@@ -45,7 +45,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.CoinsGrabFeatu
         protected override bool IsProgressiveJustFinished(ISpinResponse response,
                                                           int jackpotId)
         {
-            return _jackpotInfos.Any(j => j.PersonalJackpotId.Equals($"{_jackpotIdPrefix}{0}"));
+            return _jackpotInfos.Any(j => j.PersonalJackpotId.Equals($"{_jackpotIdPrefix}{jackpotId}"));
         }
 
         protected override double CalculateJackpotPrize(int jackpotId)
