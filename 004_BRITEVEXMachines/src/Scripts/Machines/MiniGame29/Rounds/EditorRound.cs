@@ -298,15 +298,17 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame29.Rounds
 
             Dictionary<int, bool> builtVideosDict = _startVideosToBuild;
 
-            if (length == 3)
-            {
-                var isWin = history.Last().IsWin;
-                builtVideosDict.Add(isWin ? 3 : 0, isWin);
-            }
-
             Multiplier = (int)history.First().LevelAmount;
 
             await Prepare(MaxPicks - length, length, builtVideosDict);
+
+            if (length == 3)
+            {
+                var isWin = history.Last().IsWin;
+                _builtVideos.Add(
+                    await
+                        _engine.BuildSceneAsync(() => new BonusVideo(isWin ? 3 : 0, isWin)));
+            }
 
             for (var i = 0; i < history.Length; i++)
             {
