@@ -322,7 +322,8 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Core
             
             SpinMiniGameWinResponse miniGameClickResponse =
                 MainBuilder.Updated.TryGetMessage<SpinMiniGameWinResponse>("miniGameRawResp", out var spinMiniGameWinResponse) ? spinMiniGameWinResponse : null;
-            AddFreeSpins(miniGameClickResponse);
+            if (miniGameClickResponse != null)
+                AddFreeSpins(miniGameClickResponse);
             
             StateMachine.Resume();
         }
