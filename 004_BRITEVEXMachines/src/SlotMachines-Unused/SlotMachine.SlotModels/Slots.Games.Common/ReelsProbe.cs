@@ -170,7 +170,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 	                {
 	                    continue;
 	                }
-	                reelShift[i] = rnd.Next(0, System.Math.Max(1, reels[i].Length - 1));
+	                reelShift[i] = rnd.Next(0, reels[i].Length);
 	                if (symbols.Count > 0)
 	                {
 	                    reelShift[i] = GetSymbolShift(symbols, reels[i], reelShift[i]);
