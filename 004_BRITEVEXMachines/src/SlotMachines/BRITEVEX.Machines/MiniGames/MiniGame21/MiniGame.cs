@@ -178,13 +178,20 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame21
 
 			await _baseRound.WaitForNextRound(DelayBetweenRounds);
 
-			_baseRound.RemoveRound((SubRound)_rounds.PreviousItem);
-			_rounds.PreviousItem.Dispose();
+			if (newDto.IsFinished)
+			{
+				await FinishPopup((Common.Popups.WinType)newDto.BonusFinishType);
+			}
+			else
+			{
+				_baseRound.RemoveRound((SubRound)_rounds.PreviousItem);
+				_rounds.PreviousItem.Dispose();
 
-			_baseRound.ChangeInstructionScreen(_rounds.CurrentIndex);
-			await _baseRound.MoveBackgroundToNextRound(_rounds.PreviousIndex, _rounds.CurrentIndex);
+				_baseRound.ChangeInstructionScreen(_rounds.CurrentIndex);
+				await _baseRound.MoveBackgroundToNextRound(_rounds.PreviousIndex, _rounds.CurrentIndex);
 
-			await DoRound();
+				await DoRound();
+			}
 		}
 
 		private string GetSubRoundPathByIndex(int roundIndex)
