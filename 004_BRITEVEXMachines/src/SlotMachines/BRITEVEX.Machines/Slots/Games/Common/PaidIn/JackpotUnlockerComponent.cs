@@ -268,7 +268,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.JackpotUnlocker
             {
                 SetDisableFeature(enabledButtonState, isChangedBetRange);
             }
-            else if (FeatureLockedFlag)
+            else if (betRangeIndex >= Configuration.MinBetRangeIdForUnlockedJackpot && FeatureLockedFlag)
             {
                 SetEnableFeature(disabledButtonState, isChangedBetRange);
             }
