@@ -47,6 +47,7 @@ namespace Renvatra.Tests.Machines.Preloading
         {
             public readonly List<float> Reported = new List<float>();
             public bool WaitForCancel;
+            public bool Fail;
 
             public IResourceManager ResourceManager { get { return null; } }
 
@@ -56,6 +57,8 @@ namespace Renvatra.Tests.Machines.Preloading
             {
                 progress.Report(40);
                 Reported.Add(40);
+                if (Fail)
+                    throw new IOException("machine 42 not downloaded");
                 if (WaitForCancel)
                 {
                     stopToken.WaitHandle.WaitOne(TimeSpan.FromSeconds(10));
@@ -118,6 +121,20 @@ namespace Renvatra.Tests.Machines.Preloading
 
             var result = await controller.PreloaderResult;
             Assert.IsType<PreloaderController<string>.CancelResult>(result);
+            Assert.Equal(new[] { 40f }, strategy.Reported);
+        }
+
+        [Fact]
+        public async Task AStrategyFailingToLoadEndsWithCancelResult()
+        {
+            var game = new Game(null);
+            var strategy = new TwoStepStrategy { Fail = true };
+            var controller = Start(game, new LoadingResources(game), strategy);
+
+            var ended = await Task.WhenAny(controller.PreloaderResult, Task.Delay(TimeSpan.FromSeconds(10)));
+
+            Assert.Same(controller.PreloaderResult, ended);
+            Assert.IsType<PreloaderController<string>.CancelResult>(await controller.PreloaderResult);
             Assert.Equal(new[] { 40f }, strategy.Reported);
         }
 

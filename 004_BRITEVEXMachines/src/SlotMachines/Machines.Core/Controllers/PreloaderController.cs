@@ -107,7 +107,15 @@ namespace BRITEVEX.Machines.Controllers
 
             Strategy.Init(_gameApi, ViewContext, StopToken);
             _resultResourceManager = Strategy.ResourceManager;
-            await TaskUtils.RunLong(LoadAsync).ConfigureAwait(false);
+            try
+            {
+                await TaskUtils.RunLong(LoadAsync).ConfigureAwait(false);
+            }
+            catch (Exception)
+            {
+                Complete(new CancelResult(this));
+                return;
+            }
 
             OperationResult<TResult> result;
             if (_isCancelled)
