@@ -49,7 +49,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.StickyWilds
 
         protected override void OnStart()
         {
-            if (_promoInfo.StickyWild.HasPromo())
+            if (_promoInfo.StickyWild.HasPromo() && _wildAnimator != null)
             {
                 var baseStopToFreeSpinAnim = StateMachine.StopToFreeSpin.Animation;
                 var baseStopToBeginFreeSpinAnim = StateMachine.StopToBeginFreeSpin.Animation;
