@@ -149,7 +149,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game38
 
 		private void UpdateSpecificParams(SpinResponseEx response)
 		{
-			_previousParams = _params;
+			_previousParams = _params ?? new Parameters();
 			_params = GetParameters(response);
 		}
 
