@@ -31,18 +31,18 @@ namespace BRITEVEX.Machines.Slots.Components.Autospins
 			RxExtensions.WeakSubscribe(this._machinesEventAggregator.BeginAutoSpin, this, (o, v) => o.BeginAutospins(v));
 			RxExtensions.WeakSubscribe(this._machinesEventAggregator.EndAutoSpin, this, (o, _) =>
 			{
-				o.StopAutospin();
 				o.LogAutospinEndedEvent(AutoSpinsFinishReason.UserStop);
+				o.StopAutospin();
 			});
 			RxExtensions.WeakSubscribe(this._machinesEventAggregator.OutOfCoins, this, (o, _) =>
 			{
-				o.StopAutospin(true);
 				o.LogAutospinEndedEvent(AutoSpinsFinishReason.OutOfCoins);
+				o.StopAutospin(true);
 			});
 			RxExtensions.WeakSubscribe(this._machinesEventAggregator.BalanceToLow, this, (o, _) =>
 			{
-				o.StopAutospin(true);
 				o.LogAutospinEndedEvent(AutoSpinsFinishReason.OutOfCoins);
+				o.StopAutospin(true);
 			});
 			this.StateMachine.Idle.Entered += IdleOnEntered;
 			this.StateMachine.MakeRequest.Entering += this.MakeRequestOnEntering;
@@ -71,9 +71,9 @@ namespace BRITEVEX.Machines.Slots.Components.Autospins
 		    if (current.MinigameId == 0) return;
 			if (current.ScatterType != "MINI_GAME" && current.ScatterType != "PAYING") return;
 			
-		    this.StopAutospin(true);
-
 		    LogAutospinEndedEvent(AutoSpinsFinishReason.BonusGameMenu);
+
+		    this.StopAutospin(true);
 		}
 
         private void StopOnExited()
@@ -85,9 +85,9 @@ namespace BRITEVEX.Machines.Slots.Components.Autospins
             }
 
             if (_spins < this.AutospinCount.Value || this.AutospinCount.SpinUntilBonus) return;
-            this.StopAutospin(true);
-			
 			LogAutospinEndedEvent(AutoSpinsFinishReason.Ended);
+			
+            this.StopAutospin(true);
         }
 
         protected virtual void MakeRequestOnEntering()
@@ -122,9 +122,9 @@ namespace BRITEVEX.Machines.Slots.Components.Autospins
 
 		    if (this.AutospinCount.SpinUntilBonus)
 		    {
-			    this.StopAutospin(true);
-				
 				LogAutospinEndedEvent(AutoSpinsFinishReason.BonusGameMain);
+				
+			    this.StopAutospin(true);
 		    }
 		}
 
@@ -170,8 +170,9 @@ namespace BRITEVEX.Machines.Slots.Components.Autospins
 
 		protected void LogAutospinEndedEvent(AutoSpinsFinishReason finishReason)
 		{
+			var spins = this._spins;
 			this._analytics.LogEvent(
-				() => new AutoSpinEndedEvent(this.AutospinCount.SpinUntilBonus ? -1 : this.AutospinCount.Value, this._spins, finishReason, this.GameId));
+				() => new AutoSpinEndedEvent(this.AutospinCount.SpinUntilBonus ? -1 : this.AutospinCount.Value, spins, finishReason, this.GameId));
 		}
 	}
 }
