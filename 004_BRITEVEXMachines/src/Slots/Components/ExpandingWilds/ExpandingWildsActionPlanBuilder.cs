@@ -170,7 +170,7 @@ namespace BRITEVEX.Machines.Slots.Components.ExpandingWilds
                         {
                             int reel = index % reelCount;
                             int line = index / reelCount;
-                            if (viewReels[reel][line] == wildIcon)
+                            if (viewReels[reel][line] == wildIcon && !inserted.Any())
                             {
                                 lineData = MakeExcludedLineDataItem(winLine, viewReels, WildIcons);
                                 animationData.Add(lineData);
