@@ -141,7 +141,7 @@ namespace BRITEVEX.Machines.Slots.Components.FakeReels.Patcher
             {
                 result = TailType.Maximum;
             }
-            else if (_allLength.Contains(_tailLength))
+            else if (_allLength.Contains(GetCurrentIconHeigth()))
             {
                 result = TailType.Normal;
             }
