@@ -30,7 +30,7 @@ namespace BRITEVEX.Machines.Slots.Components
         private List<List<int>> CreateSpinnedReels(IList<int[]> additionalSpinedReels)
         {
             var reels = new List<List<int>>();
-            if (additionalSpinedReels == null)
+            if (additionalSpinedReels == null || additionalSpinedReels.Count == 0)
                 return reels;
 
             var spinsCount = additionalSpinedReels.First().Length;
