@@ -233,7 +233,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.LucyOnReels
                 for (int j = 0; j < _iconMask.Length && j < spinReel.Count; j++)
                 {
                     if (_iconMask[j] > 0)
-                        spinReel[j] = promoIcon;
+                        spinReel[j] = _perReelIcons ? _promoIconsPerReel[j] : promoIcon;
                 }
             }
         }
