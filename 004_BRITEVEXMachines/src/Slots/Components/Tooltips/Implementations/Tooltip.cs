@@ -118,6 +118,7 @@ namespace BRITEVEX.Machines.Slots.Components.Tooltips.Implementations
         private void ShowAnimation()
         {
             State = TooltipState.Show;
+            _waitFinished = false;
             PlayAnimationAndSubscribe(_channelId, GetShowAnimation(), OnShowEnd);
         }
 
