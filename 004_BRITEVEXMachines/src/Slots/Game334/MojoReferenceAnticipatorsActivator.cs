@@ -101,7 +101,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game334
 			for (int i = 0; i < _anticipatorsByReels.Count; i++)
 			{
 				var a3 = _anticipatorsByReels[i];
-				if (!a3.HasValue || a3.Value.ReelIndex != parameters.IconIndex)
+				if (!a3.HasValue || a3.Value.ReelIndex != reel)
 					continue;
 				
 				flag = false;
