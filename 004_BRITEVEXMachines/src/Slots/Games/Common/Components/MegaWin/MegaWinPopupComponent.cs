@@ -16,6 +16,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
         private readonly ComponentFactory _componentFactory;
         private readonly ControllerFactory _controllerFactory;
         private readonly IOverlayFactory _loadingOverlayFactory;
+        private BRITEVEX.GameSharing.API.Model.ShareTokenProvider _shareTokens;
 
         public MegaWinPopupComponent(ComponentFactory componentFactory, ControllerFactory controllerFactory,
             InvisibleOverlayFactory loadingOverlayFactory)
@@ -53,7 +54,7 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
                 return TaskUtils.CompletedTask;
             }
 
-            return ShowPopupInternal(winType, winAmount, canShare, null, viewContext);
+            return ShowPopupInternal(winType, winAmount, canShare, _shareTokens, viewContext);
         }
 
         protected virtual Task ShowPopupInternal(WinType winType, double winAmount, bool canShare,
@@ -78,7 +79,15 @@ namespace BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups
             var hasShareToken = shareTokens != null &&
                 !string.IsNullOrEmpty(shareTokens.GetShareTokenForEvent(BRITEVEX.Sharing.API.Model.SharingEvent.BigWin));
 
-            return ShowPopup(winType, winAmount, canShare || hasShareToken, viewContext);
+            _shareTokens = shareTokens;
+            try
+            {
+                return ShowPopup(winType, winAmount, canShare || hasShareToken, viewContext);
+            }
+            finally
+            {
+                _shareTokens = null;
+            }
         }
 
         private BRITEVEX.Machines.Slots.Components.PopupsComponents.LobbyPopups.IXInRowPopupComponentFactory _xInRowPopupFactory;
