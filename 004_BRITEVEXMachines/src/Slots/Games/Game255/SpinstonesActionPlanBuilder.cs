@@ -174,7 +174,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game255
                                     }
 
                                     Evtero.Scene.BaseSoundSceneObject playAnticipator =
-                                        sounds.GetAnticipatorSound(j, closureAnticipator);
+                                        sounds.GetAnticipatorSound(config.AnticipationReels[closureAnticipator][j], closureAnticipator);
                                     if (playAnticipator != null)
                                     {
                                         playAnticipator.Stop();
