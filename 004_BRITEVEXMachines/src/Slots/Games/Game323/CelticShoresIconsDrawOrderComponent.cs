@@ -40,7 +40,10 @@ namespace BRITEVEX.Machines.Slots.Games.Game323 {
 						if (x.Position.X < y.Position.X) {
 							return 1;
 						}
-						return -1;
+						if (x.Position.X > y.Position.X) {
+							return -1;
+						}
+						return 0;
 					}
 				}
 				if (isXWild) {
