@@ -182,7 +182,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game332
             var enumerator = _mappedWinIndex[reelIndex][0];
             var additionalSteps = correctLineIndex < 0 ? 0 : _mappedTopCorrectionIndex[reelIndex][correctLineIndex] - enumerator;
             
-            while (_spinedReels[reelIndex][(enumerator++ + 1) % _spinedReels[reelIndex].Length] != NonDrawableIconId)
+            while ((enumerator - _mappedWinIndex[reelIndex][0] < _spinedReels[reelIndex].Length) && (_spinedReels[reelIndex][(enumerator++ + 1) % _spinedReels[reelIndex].Length] != NonDrawableIconId))
             {
                 additionalSteps++;
             }
@@ -425,6 +425,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game332
                         {
                             for (var offset = line; offset < (line + _lineCount); offset += 2)
                             {
+                                enumerationId = (uint) (_enumerationCache[reel] - offset);
                                 var originalId = (int) (enumerationId % _originalReels[reel].Length);
                                 var originalValue = _originalReels[reel][originalId];
                                 if (_symbols.ContainsKey(originalValue))
@@ -570,7 +571,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game332
             var reelIndexComponent = engine.EntitiesEngine.GetComponentIndex(ReelsEngine.Components.ComponentNames.ReelIndex);
             var posInReelComponent = engine.EntitiesEngine.GetComponentIndex(ReelsEngine.Components.ComponentNames.PositionInReel);
 
-            for (var reelIndex = 0; reelIndex < _reelCount; reelIndex++)
+            for (var reelIndex = 0; reelIndex < _symbolReelsCount; reelIndex++)
             {
                 MapWinSymbols(reelIndex);
             }
