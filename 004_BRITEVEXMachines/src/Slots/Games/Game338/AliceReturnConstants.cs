@@ -17,7 +17,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game338
 
         public static readonly int[] HighIcons = Enumerable.Range(3, 6).ToArray();
 
-        public static readonly int[] LowIcons = Enumerable.Range(7, 13).ToArray();
+        public static readonly int[] LowIcons = Enumerable.Range(9, 5).ToArray();
 
         public static readonly int[] WildFreespinIds = { 1, 6 };
 
