@@ -11,9 +11,9 @@ namespace BRITEVEX.Machines.Slots.Components.Infra.ReelsEngine.Systems
         public ImmediatelyBrakingSystem(Engine engine)
             : base(engine)
         {
-            engine.GetComponentIndex(ComponentNames.Velocity);
-            engine.GetComponentIndex(ComponentNames.BrakingInterpolate);
-            var choose = engine.GetFilterByIndex(new Index[0]);
+            var velocity = engine.GetComponentIndex(ComponentNames.Velocity);
+            var braking = engine.GetComponentIndex(ComponentNames.BrakingInterpolate);
+            var choose = engine.GetFilterByIndex(new Index[] { velocity, braking });
             _interpolations = engine.GetEntities(choose);
         }
 
