@@ -127,9 +127,9 @@ namespace BRITEVEX.Machines.Slots.Components.Merits
 
         protected virtual void UpdateMeritsButton(int meritsAmount)
         {
-            if (meritsAmount > 0)
+            if (meritsAmount > 0 && MeritsButton != null)
             {
-                _meritsButtonCounter.ChangeText(meritsAmount.ToString());
+                _meritsButtonCounter?.ChangeText(meritsAmount.ToString());
                 MeritsButton.Visible = true;
             }
         }
