@@ -1,3 +1,4 @@
+using System;
 using Core.Controllers.Infra.Events;
 using BRITEVEX.EventBusExtensions.Commands;
 using BRITEVEX.GameSharing.API.Model;
@@ -56,23 +57,30 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 
         private async void Share(SlotShareEvent sharingEvent)
         {
-            var sharing = sharingEvent.Sharing;
-            FulfillSharingWithData(sharing);
-            if (sharing is ISharingWithGiftCoupon)
+            try
             {
-                object result = await _commandProxy.Execute("BRITEVEX.Sharing", "ShareGiftCoupon",
-                        new ShareGiftCouponParams((ISharingWithGiftCoupon)sharing, ViewContext, StopToken,
-                            BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers.ShareButtonClicked));
-                sharingEvent.ShareTask.SetResult((ShareResult)result);
-            }
-            else
-            {
-                object result = await _commandProxy.Execute("BRITEVEX.Sharing", "Share",
-                        new ShareParams(sharing, ViewContext, StopToken,
-                            BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers.ShareButtonClicked));
-                sharingEvent.ShareTask.SetResult((ShareResult)result);
-            }
+                var sharing = sharingEvent.Sharing;
+                FulfillSharingWithData(sharing);
+                if (sharing is ISharingWithGiftCoupon)
+                {
+                    object result = await _commandProxy.Execute("BRITEVEX.Sharing", "ShareGiftCoupon",
+                            new ShareGiftCouponParams((ISharingWithGiftCoupon)sharing, ViewContext, StopToken,
+                                BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers.ShareButtonClicked));
+                    sharingEvent.ShareTask.SetResult((ShareResult)result);
+                }
+                else
+                {
+                    object result = await _commandProxy.Execute("BRITEVEX.Sharing", "Share",
+                            new ShareParams(sharing, ViewContext, StopToken,
+                                BRITEVEX.RegistrationReminders.API.Model.RegistrationReminderTriggers.ShareButtonClicked));
+                    sharingEvent.ShareTask.SetResult((ShareResult)result);
+                }
             
+            }
+            catch (Exception ex)
+            {
+                sharingEvent.ShareTask.SetException(ex);
+            }
         }
     }
 }
