@@ -35,9 +35,9 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.SuperBonus
             ProgressBar = scene.BfSearch<ProgressBarNode>("progress");
 
             FlyingIconsContainer = scene.BfSearch<ContainerNode>("flying_icons");
-            FlyingIcons = FlyingIconsContainer.GetAllChildByPattern<ControlNode>("item_{0}", 0).ToArray();
-            FlyingIconsSoundHolder = FlyingIconsContainer.BfSearch("flying_icon_sound");
-            FlyingIconsSound = FlyingIconsSoundHolder.FindByType<SoundNode>().First();
+            FlyingIcons = FlyingIconsContainer?.GetAllChildByPattern<ControlNode>("item_{0}", 0).ToArray();
+            FlyingIconsSoundHolder = FlyingIconsContainer?.BfSearch("flying_icon_sound");
+            FlyingIconsSound = FlyingIconsSoundHolder?.FindByType<SoundNode>().First();
         }
 
         public void Show()
