@@ -108,8 +108,11 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame265.Rounds.Scatter
 					_lanterns[index].ChangeState(dto.Types[index] == LanternType.Picks ? "dim_picks" : "dim_fs");
 				}
 			}
-			_lanterns[length].SetAmount(dto.Icons[length]);
-			await _lanterns[length].ChangeStateAsync(dto.Types[length] == LanternType.Picks ? "dim_picks" : "dim_fs");
+			if (length >= 0)
+			{
+				_lanterns[length].SetAmount(dto.Icons[length]);
+				await _lanterns[length].ChangeStateAsync(dto.Types[length] == LanternType.Picks ? "dim_picks" : "dim_fs");
+			}
 			#endregion
 			await Scene.WaitAsync(Delay);
 			_sound.ToState("stop");
