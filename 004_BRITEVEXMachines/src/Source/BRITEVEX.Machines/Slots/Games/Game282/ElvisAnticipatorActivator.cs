@@ -59,7 +59,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game282
         public float AnimationDuration(IReelActivatorParameters parameters)
         {
             Evtero.Actions.AbstractIntervalAction activatorAction;
-            if (parameters.ReelNumber < _anticipators.Count)
+            if (_anticipators != null && parameters.ReelNumber < _anticipators.Count && _anticipators[parameters.ReelNumber] != null)
             {
                 if (_anticipators[parameters.ReelNumber]
                     .Actions.TryGetValue(GetStateName(parameters.ReelNumber), out activatorAction))
