@@ -33,7 +33,7 @@ namespace BRITEVEX.Machines.Utils.Bezier
 
         private static Vector2D CalculateLimitedMiddlePoint(Vector2D firstPoint, double middleAngle, double middleLenght)
         {
-            Vector2D middlePoint = new Vector2D(firstPoint.X, 0);
+            Vector2D middlePoint = new Vector2D(firstPoint.X, firstPoint.Y);
 
             if (Math.Abs(middleAngle - 90) < Single.Epsilon)
             {
