@@ -88,7 +88,7 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 								return actions;
 						}
 
-						int iconPosition = _iconsOnReel.First(x => x == anticipatedIconId);
+						int iconPosition = _iconsOnReel.ToList().IndexOf(anticipatedIconId);
 						actions.Add(new FuncAction(() => _anticipatorActivators.Start(new ReelActivatorParameters(_reelId, iconPosition, anticipatedIconId, index)), true));
 						actions.Add(new PlaySoundAction(_sounds.GetAnticipatorSound(_reelId, index)));
 
