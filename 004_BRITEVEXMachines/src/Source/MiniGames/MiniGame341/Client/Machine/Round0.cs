@@ -148,7 +148,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame341
             _totalWinAmount = dto.TotalWin;
 
             _picksCounter = dto.MaxPickCount - dto.TotalPickCount;
-            _pickIndex = dto.TotalPickCount - 1;
+            _pickIndex = dto.TotalPickCount;
 
             if (dto.SelectedItems != null)
             {
@@ -257,7 +257,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame341
             tasks.Add(_totalWin.ToStateAsync("anim", _winAmountCompletionSources[animContext.PickIndex]));
             tasks.Add(_dollarItemsHandler.OnCoinsOpened(ctx));
 
-            Task.WhenAll(tasks);
+            await Task.WhenAll(tasks);
 
             _winCoinsAnim.ToState("default");
             _totalWin.ToState("default");
