@@ -41,7 +41,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game338
         {
             var lines = winLines.ToList();
             var id = base.GetIconId(lines, response);
-            var line = lines.First(l => ToIconDrawIds(response, l).Except(Params.WildIcons).FirstOrDefault() == id);
+            var line = lines.FirstOrDefault(l => ToIconDrawIds(response, l).Except(Params.WildIcons).FirstOrDefault() == id);
 
             _iconsCount = line != null ? line.IconsIndexes.Count : GameEnvironment.ReelConfig.ReelCount;
 
