@@ -77,7 +77,7 @@ namespace BRITEVEX.Machines.Slots.Components.ReferenceAnticipators
             var target = _render.Anticipators.FirstOrDefault(i => i.Anticipator == anticipator.Value.Anticipator && i.Reel == reel);
             if (target != null) _render.Anticipators.Remove(target);
                     
-            if (_anticipatorsByReels.All(a => a.HasValue && a.Value.ReelIndex != parameters.IconIndex))
+            if (_anticipatorsByReels.All(a => a.HasValue && a.Value.ReelIndex != reel))
             {
                 ((SceneObject)anticipator.Value.Anticipator.Components.All[0]).PostStateMachineEvent(_animationConvention.GetStopStateName());
             }
