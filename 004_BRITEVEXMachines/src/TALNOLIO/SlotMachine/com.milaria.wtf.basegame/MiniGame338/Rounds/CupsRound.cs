@@ -56,7 +56,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame338.Rounds
 
                 var isMulriplier = dto.LevelAmount < 0;
                 result.SelectedObject.ToState(isMulriplier ? "win_picks_0" : "win_0");
-                SetCupText(result.SelectedObject, isMulriplier, dto.LevelAmount);
+                SetCupText(result.SelectedObject, isMulriplier, isMulriplier ? -dto.LevelAmount : dto.LevelAmount);
 
                 if (!(isLoop = isMulriplier))
                     continue;
@@ -78,7 +78,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame338.Rounds
                 var button = Scene.ById<Button>(string.Format("item_{0}", i));
                 var amount = dto.Values[i];
                 var isNegative = amount > 0;
-                SetCupText(button, !isNegative, dto.Values[i]);
+                SetCupText(button, !isNegative, isNegative ? amount : -amount);
                 button.ToState(isNegative ? "dim" : "dim_picks");
             }
 
