@@ -124,7 +124,7 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Stop
 
                 if (anyUsedOnThisReel)
                 {
-                    AllAttempts[index]++;
+                    AllAttempts[m]++;
                 }
 
                 var idx = index;
