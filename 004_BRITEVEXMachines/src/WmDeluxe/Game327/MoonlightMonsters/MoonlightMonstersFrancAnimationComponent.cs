@@ -40,6 +40,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game327 {
       Creature.PostStateMachineEvent("frankenstein_idle");
 
       if (response.RestoredIconsIndexes == null || response.RestoredIconsIndexes.Length == 0) {
+        _shownIcons = new int[0];
         WelcomeSound.PostStateMachineEvent("on");
         return;
       }
