@@ -130,7 +130,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
                       anticipatorActivators.Stop(new ReelActivatorParameters(config.AnticipationReels[closureAnticipator][j], closureAnticipator, -1, closureAnticipator));
                     }
 
-                    var anticipatorSound = sounds.GetAnticipatorSound(j, closureAnticipator);
+                    var anticipatorSound = sounds.GetAnticipatorSound(config.AnticipationReels[closureAnticipator][j], closureAnticipator);
                     if (anticipatorSound != null)
                     {
                       anticipatorSound.Stop();

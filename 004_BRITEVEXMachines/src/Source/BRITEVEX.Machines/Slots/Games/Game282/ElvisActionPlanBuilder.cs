@@ -219,7 +219,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game282
                                                         -1,
                                                         closureActivator));
                                             }
-                                            Evtero.Scene.BaseSoundSceneObject sound = sounds.GetAnticipatorSound(i, closureActivator);
+                                            Evtero.Scene.BaseSoundSceneObject sound = sounds.GetAnticipatorSound(config.AnticipationReels[closureActivator][i], closureActivator);
                                             if (sound != null)
                                             {
                                                 sound.Stop();

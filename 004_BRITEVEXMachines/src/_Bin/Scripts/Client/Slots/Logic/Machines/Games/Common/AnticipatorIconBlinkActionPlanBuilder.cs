@@ -195,7 +195,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 													closureAnticipator));
 										}
 
-										var startSound = sounds.GetAnticipatorSound(j,
+										var startSound = sounds.GetAnticipatorSound(config.AnticipationReels[closureAnticipator][j],
 											closureAnticipator);
 										if (startSound != null)
 										{
