@@ -170,13 +170,11 @@ namespace BRITEVEX.Machines.Slots.Games.Game313
                     {
                         _wildAnimator.StickOnAnimation(reelClosure, lineClosure, _staticStickyWildsMap[iconIndex]);
                         _wildAnimator.StopAnimation(reelClosure, lineClosure, drawIndex);
-                        if (!isRestore)
-                        {
-                            ActionPlans.Delay(AfterAppearDelay);
-                        }
                     });
 
-                    sequence.Add(new SequenceAction(action, stickyAction));
+                    sequence.Add(isRestore
+                        ? new SequenceAction(action, stickyAction)
+                        : new SequenceAction(new SequenceAction(action, stickyAction), ActionPlans.Delay(AfterAppearDelay)));
                 }
             }
 
