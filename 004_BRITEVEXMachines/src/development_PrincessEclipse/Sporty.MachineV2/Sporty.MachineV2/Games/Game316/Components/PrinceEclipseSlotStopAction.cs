@@ -97,7 +97,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game316
                 result[iconIndex] = 0;
                 for (int r = 0; r < reel && reel < Engine.ReelConfig.ReelCount; r++)
                 {
-                    if (AnticipationConfig.AnticipationReels[iconIndex].Contains(reel))
+                    if (AnticipationConfig.AnticipationReels[iconIndex].Contains(r))
                         result[iconIndex] += ViewReels[r].Count(p => p == AnticipationConfig.AnticipationIcons[iconIndex]);
                 }
             }
