@@ -46,7 +46,7 @@ namespace BRITEVEX.Machines.Slots.Components.Tooltips.Implementations.Resource {
             var items = Tooltip.GetAllChildByPattern<ContainerNode>("item_{0}", 0);
 
             if (items.Count > 0) {
-                for (var i = 0; i < items.Count; i++) {
+                for (var i = 0; i < items.Count && i < dto.Texts.Count(); i++) {
                     items[i].ChangeText(dto.Texts[i]);
                 }
 
