@@ -23,7 +23,10 @@ namespace BRITEVEX.Machines.Slots.Games.Common.GameStateMachine.ResponseIconRepl
             {
                 for (var lineIndex = 0; lineIndex < iconReplaceContext.ViewReels[reelIndex].Count; lineIndex++)
                 {
-                    var replaceIcon = _icons.FirstOrDefault(a => a.FromIcon == iconReplaceContext.ViewReels[reelIndex][lineIndex]);
+                    var replaceIcon = _icons.FirstOrDefault(a => a.FromIcon == iconReplaceContext.ViewReels[reelIndex][lineIndex] &&
+                        _allowedGameFields.Contains(a.GameFieldIndex) &&
+                        a.ReelIndex == reelIndex &&
+                        a.LineIndex == lineIndex);
 
                     if (replaceIcon != null &&
                         _allowedGameFields.Contains(replaceIcon.GameFieldIndex) &&
