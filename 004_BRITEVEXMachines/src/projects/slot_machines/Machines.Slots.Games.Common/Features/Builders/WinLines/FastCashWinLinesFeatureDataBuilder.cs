@@ -39,7 +39,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.WinLines
             var animationAllLinesDataItem = CreateAnimationAllLinesDataItem(winLineData.GetCurrentWinLines(), viewReelsData.GetCurrentViewReels());
             FastCashAnimationLinesData = CreateFastCashAnimationLineDataItem(winLineData.GetCurrentWinLines(), viewReelsData.GetCurrentViewReels());
             var animationFramedLinesDataItems = CreateAnimationFramedLinesDataItems(winLineData.GetCurrentWinLines(), viewReelsData.GetCurrentViewReels());
-            if (animationFramedLinesDataItems.Count > 0 || FastCashAnimationLinesData != null)
+            if (animationFramedLinesDataItems.Count > 0 || FastCashAnimationLinesData.IconsBatch.Count > 0)
             {
                 var context = new LineConfigContext(IsFreespinSlotState(), IsIconBatch(animationAllLinesDataItem.IconsBatch));
                 var lineConfigInfo = LineConfigBuilderContainer.GetLineConfigInfoBuilder(context);
