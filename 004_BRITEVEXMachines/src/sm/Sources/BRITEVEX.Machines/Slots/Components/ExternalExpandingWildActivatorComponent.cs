@@ -103,6 +103,7 @@ namespace BRITEVEX.Machines.Slots.Components
       _isWildPresentOnReels = DoReelsContainSymbolWithIndex(current.ViewReels, _iconIndexToFind);
       if (_isWildPresentOnReels)
       {
+        _wildPositions = GetInitialExpendingWildIconsPosition(Params.SlotColumns);
         SetWildButtonsPosition(current);
         SetWildIconsAnimationPositions(_wildPositions);
         ShowWildPanel();
