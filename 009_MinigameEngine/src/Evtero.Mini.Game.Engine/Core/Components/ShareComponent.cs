@@ -46,7 +46,10 @@ namespace MinigameEngine.Core.Components
             set
             {
                 _enable = value;
-                _shareCheckbox.IsTouchable = value;
+                if (_shareCheckbox != null)
+                {
+                    _shareCheckbox.IsTouchable = value;
+                }
             }
         }
 
