@@ -16,14 +16,7 @@ namespace MinigameEngine.Infrastructure.Executor.Container
     {
         public string TransitionId;
 
-        private bool isInitial;
-
         public Dictionary<string, ComponentProperty> Properties { get; private set; }
-
-        public bool IsInitial
-        {
-            get { return isInitial; }
-        }
 
         public ComponentTransitionExecuteContainer()
             : base(ExecuteType.ComponentTransition)
