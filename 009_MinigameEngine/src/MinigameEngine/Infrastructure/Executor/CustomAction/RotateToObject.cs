@@ -22,7 +22,7 @@ namespace MinigameEngine.Infrastructure.Executor.CustomAction
             StartValue = _source.Model.Skew;
             var dx = -(_source.Model.Position.X - _destination.Model.Position.X);
             var dy = (_source.Model.Position.Y - _destination.Model.Position.Y);
-            var angle = (int) (Math.Atan(dx/dy)*(180/Math.PI));
+            var angle = (int) (Math.Atan2(dx, dy)*(180/Math.PI));
             EndValue = new Vector2D(angle, angle);
             base.Begin();
         }
