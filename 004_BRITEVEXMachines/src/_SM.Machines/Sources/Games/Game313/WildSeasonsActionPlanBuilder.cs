@@ -174,7 +174,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game313
 
                     sequence.Add(isRestore
                         ? new SequenceAction(action, stickyAction)
-                        : new SequenceAction(new SequenceAction(action, stickyAction), ActionPlans.Delay(AfterAppearDelay)));
+                        : new SequenceAction(action, stickyAction, ActionPlans.Delay(AfterAppearDelay)));
                 }
             }
 

@@ -28,10 +28,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.GameStateMachine.ResponseIconRepl
                         a.ReelIndex == reelIndex &&
                         a.LineIndex == lineIndex);
 
-                    if (replaceIcon != null &&
-                        _allowedGameFields.Contains(replaceIcon.GameFieldIndex) &&
-                        replaceIcon.ReelIndex == reelIndex &&
-                        replaceIcon.LineIndex == lineIndex)
+                    if (replaceIcon != null)
                     {
                         iconReplaceContext.ViewReels[reelIndex][lineIndex] = replaceIcon.ToIcon;
                         hasChanges = true;
