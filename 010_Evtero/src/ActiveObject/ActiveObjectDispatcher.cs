@@ -44,10 +44,10 @@ namespace Evtero.ActiveObject
 
 		void AddForExecute (WorkItem item)
 		{
+			Monitor.Enter (syncObject);
 			if (!thread.IsAlive)
 				thread.Start ();
 			queue.Enqueue (item);
-			Monitor.Enter (syncObject);
 			Monitor.Pulse (syncObject);
 			Monitor.Exit (syncObject);
 		}
@@ -72,6 +72,18 @@ namespace Evtero.ActiveObject
 					if (item != null && item.syncObj != null) {
 						item.syncObj.Post ();
 						item.syncObj.Release ();
+					}
+				}
+			}
+			WorkItem rest;
+			while (queue.TryDequeue (out rest)) {
+				try {
+					rest.routine.Invoke ();
+				} catch {
+				} finally {
+					if (rest.syncObj != null) {
+						rest.syncObj.Post ();
+						rest.syncObj.Release ();
 					}
 				}
 			}
