@@ -172,7 +172,7 @@ namespace Evtero
                 r *= 2f;
                 if(r < 1)
                     return -dx / 2 * ((float)Math.Sqrt(1 - r * r) - 1) + x0;
-                return dx / 2 * ((float)Math.Sqrt(1 - r * (r -= 2)) + 1) + x0;
+                return dx / 2 * ((float)Math.Sqrt(1 - (r -= 2) * r) + 1) + x0;
             }
         }
 
