@@ -117,6 +117,9 @@ namespace Evtero.Internal.NativeBindings.Bink
             [DllImport(BinkLibrary, EntryPoint = "BinkCloseTrack")]
             public static extern void BinkCloseTrack(ref BINKTRACK bnkt);
 
+            [DllImport(BinkLibrary, EntryPoint = "BinkCloseTrack")]
+            public static extern void BinkCloseTrack(IntPtr bnkt);
+
             [DllImport(BinkLibrary, EntryPoint = "BinkGetTrackData")]
             public static extern UInt32 BinkGetTrackData(ref BINKTRACK bnkt, IntPtr dest);
 
