@@ -26,6 +26,7 @@ namespace Evtero.Audio
                 return null;
             var source = new MemoryStream();
             stream.CopyTo(source);
+            source.Position = 0;
             using (var decoder = decoderProvider.GetAudioDecoder(source))
             {
                 if (decoder == null)
