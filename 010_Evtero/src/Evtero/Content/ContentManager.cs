@@ -116,13 +116,15 @@ namespace Evtero.Content
             if (type == typeof(string))
                 return new StreamReader(stream).ReadToEnd();
             if (type == typeof(SoundResource))
-                return SoundResource.Read(stream, _game.Platform.GetMediaProvider<IAudioDecoderProvider>());
+                return SoundResource.Read(stream, _game != null ? _game.Platform.GetMediaProvider<IAudioDecoderProvider>() : null);
             Log.Warn("No reader for " + type.Name + " assets");
             return null;
         }
 
         private Texture2D ReadTexture(Stream stream)
         {
+            if (_game == null)
+                return null;
             return TextureReader.ReadTexture(stream, _game.Platform.GetMediaProvider<IImageProvider>(), _game.Platform);
         }
 
