@@ -243,10 +243,6 @@ namespace Evtero
                 normalScenes.Remove(t);
                 int pos = 0;
 
-                for (; pos < normalScenes.Count && normalScenes[pos].Item2.Mode == Mode.Normal; ++pos)
-                {
-                }
-
                 normalScenes.Insert(pos, t);
                 Rearrange();
             }
