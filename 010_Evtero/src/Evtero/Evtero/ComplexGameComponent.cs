@@ -233,6 +233,10 @@ namespace Evtero
 				{
 					complex.FindByType(collection);
 				}
+				else if (comps[i] is T)
+				{
+					collection.Add(comps[i] as T);
+				}
 			}
 		}
 		#endregion
