@@ -15,11 +15,11 @@ namespace Evtero.Content
 		public static bool isCompatible(Stream st)
 		{
 			byte[] waveDescr = {(byte)'W', (byte)'A', (byte)'V', (byte)'E'};
-			WavHeader header = ReadHeader (st);
-			bool isComp = (header.wave_type == PCM_FORMAT);
+			byte[] head = new BinaryReader (st, Encoding.UTF8).ReadBytes (22); // up to the audio format field
+			bool isComp = head.Length == 22 && BitConverter.ToUInt16 (head, 20) == PCM_FORMAT;
 
 			for (int i = 0; i < 4; i++) {
-				isComp = isComp && (header.wav_description [i] == waveDescr [i]);
+				isComp = isComp && (head [8 + i] == waveDescr [i]);
 			}
 
 			return isComp;
