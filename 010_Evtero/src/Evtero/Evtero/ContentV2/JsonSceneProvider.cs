@@ -177,7 +177,11 @@ namespace Evtero.ContentV2
 
 			foreach (string key in _dictionary.Keys) {
 				
-				obj = ParseSceneResource(_dictionary [key] as Dictionary<string, object>);
+				Dictionary<string, object> entry = _dictionary [key] as Dictionary<string, object>;
+				if (entry == null) {
+					continue;
+				}
+				obj = ParseSceneResource(entry);
 				
 				if (obj != null) {
 					result.Objects.Add ((FastString)key, obj);
