@@ -43,12 +43,12 @@ namespace Evtero.Graphics
             if (header.metadata_size > 0)
             {
                 byte[] metaData = new byte[header.metadata_size];
-                st.Read(metaData, 0, (int)header.metadata_size);
+                ReadFully(st, metaData, (int)header.metadata_size);
             }
             uint dataSize = Texture.SurfaceSize(GetFormat(), header.width, header.height);
             textureData = new byte[dataSize];
             handle = GCHandle.Alloc(textureData, GCHandleType.Pinned);
-            st.Read(textureData, 0, (int)dataSize);
+            ReadFully(st, textureData, (int)dataSize);
 
             switch (format)
             {
@@ -326,7 +326,7 @@ namespace Evtero.Graphics
             int headerSize = Marshal.SizeOf(typeof(PVRHeader));
 
             byte[] buffer = new byte[headerSize];
-            st.Read(buffer, 0, headerSize);
+            ReadFully(st, buffer, headerSize);
 
             GCHandle handle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
 
@@ -336,6 +336,16 @@ namespace Evtero.Graphics
             handle.Free();
 
             return result;
+        }
+
+        private static void ReadFully(Stream st, byte[] buffer, int count)
+        {
+            int offset = 0;
+            int read;
+            while (offset < count && (read = st.Read(buffer, offset, count - offset)) > 0)
+            {
+                offset += read;
+            }
         }
 
         protected override void Dispose(bool disposing)
