@@ -278,7 +278,7 @@ namespace Evtero.Graphics
                 PolylineItem.Correct(verticesArray[i], verticesArray[i + 1]);
             }
 
-            if (_isClosed)
+            if (_isClosed && count > 1)
             {
                 PolylineItem.Correct(verticesArray[count - 1], verticesArray[0]);
             }
