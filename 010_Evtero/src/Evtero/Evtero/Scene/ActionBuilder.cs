@@ -127,7 +127,10 @@ namespace Evtero.Scene
 					switch (interpolationDesc.InterpolationType) {
 						case Evtero.Scene.Resource.InterpolationType.Cubic:
 							var f = interpolationFunc.Item2;
-							interpolateAction.InterpolateFunction = (v1, v2, amount) => f (first.PreviousControlPoint, v1, v2, first.NextControlPoint, amount);
+							if (f == null)
+								interpolateAction.InterpolateFunction = interpolationFunc.Item1;
+							else
+								interpolateAction.InterpolateFunction = (v1, v2, amount) => f (first.PreviousControlPoint, v1, v2, first.NextControlPoint, amount);
 						break;
 
 						case Evtero.Scene.Resource.InterpolationType.Linear:
@@ -174,7 +177,7 @@ namespace Evtero.Scene
 				var va = value as VideoAnimation;
 				if (va != null) {
 					action = new VideoAction (vso.VideoPlayer);
-					action.Duration = va.Duration;
+					action.Duration = va.Duration * 1000;
 
 					if (va.Time > 0) {
 						var bias = new EmptyAction ();
