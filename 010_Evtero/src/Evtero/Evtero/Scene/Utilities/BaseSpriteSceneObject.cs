@@ -64,10 +64,12 @@ namespace Evtero.Scene
 			get {return _spriteFrameSheet;}
 			set
 			{
-				_spriteFrameSheet.Release();
+				if (_spriteFrameSheet != null)
+					_spriteFrameSheet.Release();
 				_spriteFrameSheet = value;
 				_sprite.SpriteFrameSheet = _spriteFrameSheet;
-				_spriteFrameSheet.AddReference();
+				if (_spriteFrameSheet != null)
+					_spriteFrameSheet.AddReference();
 			}
 		}
 
