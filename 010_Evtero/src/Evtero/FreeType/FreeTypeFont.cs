@@ -103,7 +103,7 @@ namespace Evtero.FreeType
 					Marshal.Copy(bitmap.buffer, pixels, 0, pixels.Length);
 				else
 					for (int row = 0; row < bitmap.rows; row++)
-						Marshal.Copy(bitmap.buffer + bitmap.pitch * row, pixels, (bitmap.rows - 1 - row) * pitch, pitch);
+						Marshal.Copy(bitmap.buffer + pitch * row, pixels, (bitmap.rows - 1 - row) * pitch, pitch);
 			}
 			return new RenderedGlyph(character, bitmap.width, bitmap.rows, pitch, pixels,
 				slot.bitmap_left, slot.bitmap_top, Round(slot.advance.x));
