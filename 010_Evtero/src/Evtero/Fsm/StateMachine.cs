@@ -197,7 +197,10 @@ namespace Evtero.Fsm
                 return;
             action.Step(milliseconds);
             if (action.IsDone)
+            {
+                action.End();
                 Complete();
+            }
         }
 
         private void Finish()
