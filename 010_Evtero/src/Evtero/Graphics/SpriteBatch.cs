@@ -247,7 +247,7 @@ namespace Evtero.Graphics
         {
             var flushed = false;
 
-            if (vertices.Length > 3)
+            if (vertices.Length >= 3)
             {
                 Flush();
 
