@@ -67,6 +67,8 @@ namespace Evtero.Graphics
             if (missing.Count > 0)
             {
                 NextRow();
+                if (_y >= SheetSize)
+                    StartOver();
                 var batch = font.RenderGlyphBatch(missing, new Size(SheetSize, SheetSize - _y));
                 try
                 {
