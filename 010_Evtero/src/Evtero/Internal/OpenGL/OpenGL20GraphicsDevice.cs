@@ -225,6 +225,7 @@ namespace Evtero.Internal.OpenGL
 			if (_vertexBuffer == null)
 				throw new InvalidOperationException("No vertex buffer set");
 
+			SetVertexBuffer(_vertexBuffer);
 			ApplyState(_vertexBuffer.Description, IntPtr.Zero);
 			DrawIndexed(startIndex, primitiveCount);
 		}
