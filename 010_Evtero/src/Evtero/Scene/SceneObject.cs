@@ -55,7 +55,9 @@ namespace Evtero.Scene
         //c-tor
         public SceneObject()
         {
-
+            sceneModel = new SceneObjectModel();
+            imageModel = new ImageAdjustModel();
+            _eventFilters = new List<IEventFilter>();
         }
 
         public SceneObject(Game game)
