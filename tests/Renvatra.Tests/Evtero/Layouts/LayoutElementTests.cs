@@ -16,7 +16,7 @@ namespace Renvatra.Tests.Evtero.Layouts
 
             element.ElementRect = new Rectangle(100, 50, 80, 40);
 
-            Assert.Equal(new Size(40, 20), element.PrefferedSize);
+            Assert.Equal(new Size(80, 40), element.PrefferedSize);
             Assert.Equal(120f, node.TransformModel.Position.X);
             Assert.Equal(60f, node.TransformModel.Position.Y);
         }

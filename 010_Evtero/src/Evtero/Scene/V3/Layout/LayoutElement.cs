@@ -20,7 +20,7 @@ namespace Evtero.Scene.V3.Layout
 
         public Size PrefferedSize
         {
-            get { return Size; }
+            get { return new Size((int)System.Math.Round(Size.Width * _node.TransformModel.Scale.X), (int)System.Math.Round(Size.Height * _node.TransformModel.Scale.Y)); }
         }
 
         public Rectangle ElementRect
