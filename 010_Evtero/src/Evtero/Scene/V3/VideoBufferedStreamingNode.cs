@@ -139,6 +139,8 @@ namespace Evtero.Scene.V3
 				return;
 			var frame = _player.CurrentFrame;
 			_textureRenderer.Texture = frame == null ? null : frame.FrameTexture;
+			var world = TransformModel.WorldTransform;
+			_textureRenderer.Draw(world.Position, TransformModel.Origin, world.Transform, TransformModel.WorldColor, renderContext.BatchStateManager);
 		}
 
 		private void OnPlayerDone()
