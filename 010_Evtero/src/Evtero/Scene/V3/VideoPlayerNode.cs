@@ -38,6 +38,8 @@ namespace Evtero.Scene.V3
 			var player = _playerComponent.Player;
 			var frame = player == null ? null : player.GetFrame();
 			_textureRenderer.Texture = frame == null ? null : frame.Texture;
+			var world = TransformModel.WorldTransform;
+			_textureRenderer.Draw(world.Position, TransformModel.Origin, world.Transform, TransformModel.WorldColor, renderContext.BatchStateManager);
 		}
 
 		protected override void Dispose(bool disposing)
