@@ -84,9 +84,9 @@ namespace Evtero.SceneV2.Widgets
             float y = isHorizontal ? Model.Position.Y : -contentPosition.Y * _factor + _startPos.Y;
 
             if (isHorizontal)
-                x = MathHelper.Clamp(x, _startPos.X, _distance);
+                x = MathHelper.Clamp(x, _startPos.X, _startPos.X + _distance);
             else
-                y = MathHelper.Clamp(y, _startPos.Y, _distance);
+                y = MathHelper.Clamp(y, _startPos.Y, _startPos.Y + _distance);
 
             Model.Position = new Vector2D(x, y);
         }
