@@ -108,7 +108,7 @@ namespace Evtero.Graphics.RenderFilters
 			Blur blur = other as Blur;
 			if (blur != null)
 			{
-				if (blur.Radius == Radius && blur.Mode == Mode && blur.Function == Function)
+				if (blur.Radius == Radius && blur.Mode == Mode && blur.Function == Function && blur.RadiusMultiplier == RadiusMultiplier && blur.Strength == Strength)
 				{
 					return blur.Color.Equals(Color);
 				}
