@@ -7,7 +7,7 @@ namespace Evtero.Internal.NativeBindings.FreeType
     {
         internal System.IntPtr face;
         internal Evtero.Internal.NativeBindings.FreeType.Encoding encoding;
-        internal System.PlatformID platform_id;
+        internal ushort platform_id;
         internal ushort encoding_id;
     }
 }
