@@ -39,6 +39,7 @@ namespace Evtero.Video
 			set
 			{
 				IVideoDecoder old;
+				VideoFrame oldFrame;
 				lock (_sync)
 				{
 					if (value == _decoder)
@@ -47,8 +48,11 @@ namespace Evtero.Video
 					_decoder = value;
 					_playing = false;
 					_position = -1f;
+					oldFrame = _frame;
+					_frame = null;
 				}
 				old.DisposeIfNotNull();
+				oldFrame.DisposeIfNotNull();
 			}
 		}
 
