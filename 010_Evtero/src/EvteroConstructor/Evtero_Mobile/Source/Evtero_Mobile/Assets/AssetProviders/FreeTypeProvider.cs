@@ -60,7 +60,8 @@ namespace Evtero.Content
 			}else{
 
 				var ms = st as MemoryStream;
-				buf = ms.GetBuffer();
+				buf = new byte[ms.Length - ms.Position];
+				ms.Read(buf, 0, buf.Length);
 			}
 
 			return buf;
