@@ -120,6 +120,8 @@ namespace Evtero.Scene
 
 		public MaskSceneObject()
 		{
+			_customModels = new ModelCollection();
+			_maskModel = new MaskModel();
 		}
 		public MaskSceneObject(Game game, IContentManager manager)
 			: this(game, manager, null)
