@@ -52,10 +52,10 @@ namespace Evtero.Scene
 			map.Register<ParticleSceneObject, string>(
                 "Particles",
                 (ParticleSceneObject o, string v) => {
-                    o._particleTextureName = v;
+                    o.ParticlesName = v;
                 },
                 (ParticleSceneObject o) => {
-                    return o._particleTextureName;
+                    return o.ParticlesName;
                 },
                 null);
 			map.Register<ParticleSceneObject, Vector2D>(
