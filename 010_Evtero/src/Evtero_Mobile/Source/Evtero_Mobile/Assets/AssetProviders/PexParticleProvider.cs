@@ -81,7 +81,7 @@ namespace Evtero.Content
 				description.StartParticleSize = ReadFloatElement (xml.Root.Element ("startParticleSize"));
 				description.StartParticleSizeVariance = ReadFloatElement (xml.Root.Element ("startParticleSizeVariance"));
 				description.FinishParticleSize = ReadFloatElement (xml.Root.Element ("finishParticleSize"));
-				description.FinishParticleSizeVariance = ReadFloatElement (xml.Root.Element ("FinishParticleSizeVariance"));
+				description.FinishParticleSizeVariance = ReadFloatElement (xml.Root.Element ("finishParticleSizeVariance"));
 
 				description.Duration = ReadFloatElement (xml.Root.Element ("duration"));
 				description.BlendFuncSource = ReadIntElement (xml.Root.Element ("blendFuncSource"));
