@@ -24,9 +24,9 @@ namespace Evtero.Scene
             get { return _nativeView; }
             set
             {
-                _nativeView.Release();
+                if (_nativeView != null) _nativeView.Release();
                 _nativeView = value;
-                _nativeView.AddReference();
+                if (_nativeView != null) _nativeView.AddReference();
                 if (_nativeView != null && IsInitialized)
                 {
                     _nativeView.Initialize();
@@ -67,9 +67,10 @@ namespace Evtero.Scene
         protected override void Dispose(bool disposing)
         {
             base.Dispose(disposing);
-            if (disposing)
+            if (disposing && _nativeView != null)
             {
                 _nativeView.Release();
+                _nativeView = null;
             }
         }
 
