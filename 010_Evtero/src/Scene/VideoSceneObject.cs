@@ -81,11 +81,13 @@ namespace Evtero.Scene
             set
             {
                 if (value != _videoPlayer) {
-                    _videoPlayer.Release();
+                    if (_videoPlayer != null) {
+                        _videoPlayer.Release();
+                    }
                     _ownPlayer = false;
                     _videoPlayer = value;
-                    _videoPlayer.AddReference();
                     if (_videoPlayer != null) {
+                        _videoPlayer.AddReference();
                         SetRenderParameters(_videoPlayer.VideoDecoder);
                     }
                 }
@@ -147,7 +149,7 @@ namespace Evtero.Scene
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing) {
+            if (disposing && _videoPlayer != null) {
                 _videoPlayer.Release();
             }
             base.Dispose(disposing);
