@@ -137,7 +137,7 @@ namespace Evtero
           if (scrollBehavior != null)
           {
             scrollBehavior.Move(contentView.Model.Position, 
-              contentView.Model.Position.X - value.X, contentView.Model.Position.Y - value.Y, 0, false);
+              -contentView.Model.Position.X - value.X, -contentView.Model.Position.Y - value.Y, 0, false);
           }
         }
       }
