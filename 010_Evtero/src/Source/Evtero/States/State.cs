@@ -98,7 +98,7 @@ namespace Evtero.States
 
         public T FindTransitionById<T>(FastString id) where T : class
         {
-            return FindTransitionById(id) as T;
+            return FindTransitionById(id).OfType<T>().FirstOrDefault();
         }
 
         public List<T> FindAllTransitionsById<T>(FastString id) where T : class
