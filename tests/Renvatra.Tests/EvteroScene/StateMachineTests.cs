@@ -1,5 +1,6 @@
 using System;
 using Evtero;
+using Evtero.Events;
 using Evtero.States;
 using Xunit;
 
@@ -29,6 +30,24 @@ namespace Renvatra.Tests.EvteroScene
 
             Assert.Contains(pressed, machine.ActiveStates);
             Assert.DoesNotContain(idle, machine.ActiveStates);
+        }
+
+        [Fact]
+        public void An_event_of_a_transition_without_target_state_triggers_it_and_keeps_the_state()
+        {
+            var machine = new StateMachine(new ManualFramePulse());
+            var idle = new State(machine);
+            machine.InitialState = idle;
+            var transition = new ParamEventTransition<FastString>("ping", null);
+            idle.AddTransition(transition);
+            var triggered = 0;
+            transition.Triggered += e => triggered++;
+            machine.Start();
+
+            machine.SendEvent(new ParamEvent<FastString>("ping"));
+
+            Assert.Equal(1, triggered);
+            Assert.Contains(idle, machine.ActiveStates);
         }
     }
 }

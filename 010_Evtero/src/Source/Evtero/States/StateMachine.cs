@@ -171,13 +171,14 @@ namespace Evtero.States
                 EnterState(e, targetState, true);
             }
 
+            AbstractState transitionKey = targetState ?? sourceState;
             Action InterruptTransition = null;
             Action FinishTransition = null;
             InterruptTransition = () =>
             {
                 transition.Interrupted -= InterruptTransition;
                 transition.Finished -= FinishTransition;
-                activeTransitions.Remove(targetState);
+                activeTransitions.Remove(transitionKey);
             };
             FinishTransition = () =>
             {
@@ -191,7 +192,7 @@ namespace Evtero.States
                     }
                 }
             };
-            activeTransitions[targetState] = transition;
+            activeTransitions[transitionKey] = transition;
             transition.Interrupted += InterruptTransition;
             transition.Finished += FinishTransition;
             transition.DoTrigger(e, Animated, changingState);
