@@ -38,6 +38,7 @@ namespace Evtero.Storage
                 {
                     var memoryStream = new MemoryStream();
                     stream.CopyTo(memoryStream);
+                    memoryStream.Position = 0;
                     return memoryStream;
                 }
             }
