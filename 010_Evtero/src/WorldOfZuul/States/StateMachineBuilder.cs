@@ -191,10 +191,9 @@ namespace Evtero.SceneV2
 				BuildChildState(stateResources, statesWithTransitions, stateId, so, stateRes, resultMachine, smr, sc);
 			}
 
-			int count = statesWithTransitions.Count;
-			for (int i = 0; i < count; ++i)
+			foreach (var stateId in smr.States.Keys)
 			{
-				var stateRes = statesWithTransitions[i];
+				var stateRes = smr.States[stateId];
 				BuildStateTransitions(stateResources, stateRes as Resource.StateResource, resultMachine, so, sc);
 			}
 
@@ -377,6 +376,10 @@ namespace Evtero.SceneV2
 				for (int i = 0; i < tcount; ++i)
 				{
 					var t = transitions[i];
+					if (t == null)
+					{
+						continue;
+					}
 					t.Id = resource.Id;
 					t.Animation = action;
 					sourceState.AddTransition(t);
