@@ -499,8 +499,11 @@ namespace Evtero.SceneV2
             else if (res.Operation == Operation.Mult)
                 func = (initV, v) => initV & v;
 
+            var interpolationFunc = new Tuple<Func<bool, bool, float, bool>,
+                Func<bool, bool, bool, bool, float, bool>>((v1, v2, amount) => amount < 1f ? v1 : v2, null);
+
             bool initialValue = false;
-            return BuildTypedInterpolateAction(res, initialValue, null, func, funcHolder, sceneObject);
+            return BuildTypedInterpolateAction(res, initialValue, interpolationFunc, func, funcHolder, sceneObject);
         }
 
         protected AbstractIntervalAction BuildInterpolateAction(object resource, GameComponent gameComponent, ActionsResource actionsResource)
@@ -551,7 +554,7 @@ namespace Evtero.SceneV2
                         if (currentFrame.Method == InterpolationMethod.None)
                         {
                             DiscreteAction<S> discreteAction = new DiscreteAction<S>();
-                            BuildTypedDiscreteAction(discreteAction, (nextFrame.Time - currentFrame.Time) * 1000, currentFrame.value, res.Operation, funcHolder, sceneObject, operationFunc);
+                            BuildTypedDiscreteAction(discreteAction, (nextFrame.Time - currentFrame.Time) * 1000, currentFrame.value, res.Operation, funcHolder, sceneObject, (initV, v) => operationFunc(initialValue, v));
                             actions.Add(discreteAction);
                         }
                         else
@@ -567,7 +570,6 @@ namespace Evtero.SceneV2
                             }
                             else
                             {
-                                interpolateAction.Beginning += () => initialValue = funcHolder.Get(sceneObject);
                                 interpolateAction.ValueChange += (v) => funcHolder.Set(sceneObject, operationFunc(initialValue, v));
                             }
                             Func<S, S, S, S, float, S> func;
@@ -589,6 +591,8 @@ namespace Evtero.SceneV2
                             }
                             actions.Add(interpolateAction);
                         }
+                        if (i == 0 && res.Operation != Operation.Set)
+                            actions[actions.Count - 1].Beginning += () => initialValue = funcHolder.Get(sceneObject);
                     }
                     if (actions.Count > 1)
                     {
