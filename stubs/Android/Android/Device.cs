@@ -271,6 +271,7 @@ namespace Android.Widget
         public void SetImageViewBitmap(int viewId, Android.Graphics.Bitmap bitmap) => Bitmaps[viewId] = bitmap;
         public void SetTextColor(int viewId, Android.Graphics.Color color) => TextColors[viewId] = color;
         public void SetFloat(int viewId, string methodName, float value) { }
+        public void SetInt(int viewId, string methodName, int value) { }
     }
 }
 
@@ -369,8 +370,9 @@ namespace Android.Graphics
 
     public struct Color
     {
-        public Color(int argb) { ToArgb = argb; }
-        public int ToArgb { get; }
+        private readonly int _argb;
+        public Color(int argb) { _argb = argb; }
+        public int ToArgb() => _argb;
 
         private static readonly Dictionary<string, uint> Named = new Dictionary<string, uint>(StringComparer.OrdinalIgnoreCase)
         {

@@ -80,6 +80,7 @@ namespace BRITEVEX.Android.Galmeria
                         {
                             var backGround = Color.ParseColor(backGroundSet.ToUpperInvariant());
                             var push_image_id = GalmeriaManager.GetResourceId("push_image" + suffix).IntValue();
+                            notificationView.SetInt(push_image_id, "setBackgroundColor", backGround.ToArgb());
                             var imgview = (ImageView)LayoutInflater.From(ctx).Inflate(GalmeriaManager.GetResourceId("custom_push").IntValue(), null).FindViewById(push_image_id);
                             imgview.SetBackgroundColor(backGround);
                             imgview.PostInvalidate();
@@ -236,7 +237,7 @@ namespace BRITEVEX.Android.Galmeria
                     {
                         soundResource = soundResource.Substring(0, soundResource.LastIndexOf('.')).ToLowerInvariant();
                     }
-                    sound = global::Android.Net.Uri.Parse("android.resource://" + ctx.PackageName + "/raw/" + (GalmeriaManager.IsAirVersion ? "galmeriasound.wav" : soundResource));
+                    sound = global::Android.Net.Uri.Parse("android.resource://" + ctx.PackageName + "/raw/" + (GalmeriaManager.IsAirVersion ? "galmeriasound" : soundResource));
                 }
 
                 NotificationCompat.Builder notificationBuilder = new NotificationCompat.Builder(ctx)
