@@ -51,13 +51,13 @@ namespace BRITEVEX.Android.Common.Notifications
                 TimeSpan timeFromNow = scheduledNotifications[i].Time - DateTime.Now;
                 int notificationId = LocalNotificationIds[i];
 
-                int timeToWaitBeforeFire = (int)(Math.Abs(timeFromNow.TotalMilliseconds - 0) < double.Epsilon ? 10000d : timeFromNow.TotalMilliseconds);
-                tomorrowDate.Add(CalendarField.Millisecond, timeToWaitBeforeFire);
+                long timeToWaitBeforeFire = (long)(Math.Abs(timeFromNow.TotalMilliseconds - 0) < double.Epsilon ? 10000d : timeFromNow.TotalMilliseconds);
+                tomorrowDate.TimeInMillis += timeToWaitBeforeFire;
                 var alarmIntent = new Intent(_context, typeof(ReminderService));
                 alarmIntent.PutExtras(message.ToBundle());
                 var pendingIntent = PendingIntent.GetService(_context, notificationId, alarmIntent, PendingIntentFlags.CancelCurrent);
                 _alarmManager.Set(AlarmType.Rtc, tomorrowDate.TimeInMillis, pendingIntent);
-                tomorrowDate.Add(CalendarField.Millisecond, -timeToWaitBeforeFire);
+                tomorrowDate.TimeInMillis -= timeToWaitBeforeFire;
             }
         }
 
