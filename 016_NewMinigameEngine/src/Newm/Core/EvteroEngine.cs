@@ -13,6 +13,7 @@ namespace NewMinigameEngine.Core
         private SceneObject _root;
         private IScenePositioningService _scenePositioningService;
         private FadeSceneObject _fadeScene;
+        private Game _game;
         public ISceneProvider SceneProvider { get; private set; }
         public SceneObject CurrentScene { get; private set; }
         public SceneObject Popup { get; private set; }
@@ -27,6 +28,7 @@ namespace NewMinigameEngine.Core
             IScenePositioningService scenePositioningService)
         {
             _root = root;
+            _game = game;
             _scenePositioningService = scenePositioningService;
             _fadeScene = new FadeSceneObject(game);
             _fadeScene.DrawOrder = _scenePositioningService.FooterDrawOrder - 1;
@@ -79,6 +81,8 @@ namespace NewMinigameEngine.Core
             Popup = popup;
             if (isFadeNeed)
             {
+                _fadeScene = new FadeSceneObject(_game);
+                _fadeScene.DrawOrder = _scenePositioningService.FooterDrawOrder - 1;
                 _fadeScene.Fade = fadeAmount;
                 _root.AddChild(_fadeScene);
             }
@@ -98,6 +102,7 @@ namespace NewMinigameEngine.Core
             {
                 Popup.Deinitialize();
             }
+            Popup = null;
         }
 
         private void CenterScene(SceneObject scene)
