@@ -59,5 +59,21 @@ namespace Renvatra.Tests.MiniGames
             Assert.False(items[1].IsTouchable);
             Assert.Equal(new[] { items[0], items[2] }, selection.Unselected);
         }
+
+        [Fact]
+        public void AnItemLetGoOfBeforeThePickIsAskedForIsThePick()
+        {
+            var game = new Game(new TestPlatform());
+            var items = Enumerable.Range(0, 3).Select(i => new SceneObject(game, null) { IsTouchable = true }).ToList();
+            var selection = new Selection(items);
+            var touch = new Touch(TouchDeviceType.Finger, true, 1, new Point(5, 5), 0);
+
+            items[2].DoTouchUp(touch, touch);
+            var pick = selection.SelectionResult();
+
+            Assert.True(pick.IsCompleted);
+            Assert.Equal(2, pick.Result.SelectedIndex);
+            Assert.Same(items[2], pick.Result.SelectedObject);
+        }
     }
 }

@@ -13,19 +13,23 @@ namespace NewMinigameEngine.Selections
     {
         private readonly Queue<SelectionResult> _selections;
         private readonly List<SceneObject> _unselected;
+        private bool _headReturned;
         public event Action<SelectionResult> OnSelect = p => {};
         public async Task<SelectionResult> SelectionResult()
         {
-            if (_selections.Any())
+            if (_selections.Any() && _headReturned)
             {
                 _selections.Dequeue();
             }
             if (!_selections.Any())
             {
-                return await TaskUtils.FromEvent<SelectionResult>(
+                var awaited = await TaskUtils.FromEvent<SelectionResult>(
                     t => OnSelect += t,
                     t => OnSelect -= t);
+                _headReturned = true;
+                return awaited;
             }
+            _headReturned = true;
             return _selections.Peek();
         }
 
@@ -87,6 +91,7 @@ namespace NewMinigameEngine.Selections
             };
             if (!_selections.Any())
             {
+                _headReturned = false;
                 OnSelect(result);
             }
             _selections.Enqueue(result);

@@ -24,6 +24,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame328
         private readonly Queue<SelectionResult> _selections;
         private readonly List<AbstractButton> _unselected;
         private readonly SceneObject _root;
+        private bool _headReturned;
 
         public event Action<SelectionResult> OnSelect = selection => { };
 
@@ -47,16 +48,18 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame328
 
         public async Task<SelectionResult> SelectionResult()
         {
-            if (_selections.Any())
+            if (_selections.Any() && _headReturned)
                 _selections.Dequeue();
 
             if (!_selections.Any())
             {
                 var task = TaskUtils.FromEvent<SelectionResult>(x => OnSelect += x, x => OnSelect -= x);
                 var result = await task;
+                _headReturned = true;
                 return result;
             }
 
+            _headReturned = true;
             return _selections.Peek();
         }
 
@@ -68,7 +71,10 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame328
             var selectionResult = CreateSelectionResult(sceneObject);
 
             if (!_selections.Any())
+            {
+                _headReturned = false;
                 OnSelect(selectionResult);
+            }
 
             _selections.Enqueue(selectionResult);
         }
