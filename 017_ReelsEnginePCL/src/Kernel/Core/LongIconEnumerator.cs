@@ -183,15 +183,21 @@ namespace ReelsEngine
             int tmp = -1;
             var lastWindow = window.Last();
             bool success = lastWindow.Value == longIcon.Icon;
+            var corrected = new List<KeyValuePair<uint, int>>(window);
             for (int li = 0; li < longIcon.Length && success != false; ++li)
             {
-                if (TryGetWinIcon(reelIndex, window[li].Key, out tmp) == -1)
+                if (TryGetWinIcon(reelIndex, corrected[corrected.Count - 1 - li].Key, out tmp) == -1)
                 {
-                    var lastValue = window[window.Count - 1 - li];
-                    window[window.Count - 1 - li] = new KeyValuePair<uint, int>(lastValue.Key, longIcon.Icon);
+                    var lastValue = corrected[corrected.Count - 1 - li];
+                    corrected[corrected.Count - 1 - li] = new KeyValuePair<uint, int>(lastValue.Key, longIcon.Icon);
                 }
                 else
                     success = false;
+            }
+            if (success)
+            {
+                window.Clear();
+                window.AddRange(corrected);
             }
             return success;
         }
