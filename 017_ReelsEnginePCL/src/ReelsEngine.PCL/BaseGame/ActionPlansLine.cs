@@ -139,7 +139,8 @@ namespace ReelsEngine.BaseGame
 							int wildIndex = wildEnumerator.GetIconIndex(icon.DrawableIndex, reel, line, viewReels);
 							int wildPosition = wildEnumerator.GetIconPosition(icon.DrawableIndex, reel, line, viewReels);
 
-							actions.Add(new FuncAction(() => wildActivator.Stop( new ReelActivatorParameters(reel, wildPosition, wildIndex, WildActivator.CycleAnimation)), doActionOnEnd: true));
+							if (wildActivator != null)
+								actions.Add(new FuncAction(() => wildActivator.Stop( new ReelActivatorParameters(reel, wildPosition, wildIndex, WildActivator.CycleAnimation)), doActionOnEnd: true));
 						}
 					}
 
@@ -157,7 +158,8 @@ namespace ReelsEngine.BaseGame
 							int wildIndex = wildEnumerator.GetIconIndex(icon.DrawableIndex, reel, line, viewReels);
 							int wildPosition = wildEnumerator.GetIconPosition(icon.DrawableIndex, reel, line, viewReels);
 
-							actions.Add(new FuncAction(() => wildActivator.Start( new ReelActivatorParameters(reel, wildPosition, wildIndex, WildActivator.CycleAnimation)), doActionOnEnd: true));
+							if (wildActivator != null)
+								actions.Add(new FuncAction(() => wildActivator.Start( new ReelActivatorParameters(reel, wildPosition, wildIndex, WildActivator.CycleAnimation)), doActionOnEnd: true));
 						}
 					}
 
