@@ -187,7 +187,7 @@ namespace ReelsEngine
         {
             reelStopMask |= 1 << reel;
             var velInFrames = CalculateVelocityInFrames(velocity);
-            commandSystem.StartEntity(reel, line, velInFrames, time);
+            commandSystem.StartEntity(reel, line, velInFrames, time / FrameLength);
         }
 
         protected float FrameLength
