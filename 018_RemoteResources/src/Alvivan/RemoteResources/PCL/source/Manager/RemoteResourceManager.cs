@@ -177,7 +177,7 @@ namespace RemoteResources
 
             InitializeBundles(newBundles);
 
-            _progressReporter.SetState(newPendingBundleIds.ToArray(), ProgressState.Pending);
+            _progressReporter.SetState(newPendingBundleIds.Where(id => _pendingBundleIds.Contains(id)).ToArray(), ProgressState.Pending);
             _progressReporter.SetState(_downloadedBundleIds.ToArray(), ProgressState.Done);
         }
 
@@ -305,6 +305,7 @@ namespace RemoteResources
                 _lockedBundleIds.Remove(newUnlockedBundleId);
                 if (!_downloadedBundleIds.Contains(newUnlockedBundleId))
                 {
+                    _pendingBundleIds.Remove(newUnlockedBundleId);
                     _remoteResourceDownloadQueue.EnqueueNonPriority(newUnlockedBundleId);
                 }
             }
