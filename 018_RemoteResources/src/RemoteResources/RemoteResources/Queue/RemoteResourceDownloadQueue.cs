@@ -106,7 +106,7 @@ namespace RemoteResources
         {
 	        var item = new Prioritizable<TBundleId> { Id = bundleId, Priority = _minPriority-- };
 
-            if (_allowedInLimitedModeBundleIds.Contains(bundleId))
+            if (_downloadMode == DownloadMode.Unlimited || _allowedInLimitedModeBundleIds.Contains(bundleId))
             {
                 _downloadQueue.Enqueue(item);
                 _progressReporter.SetState(bundleId, ProgressState.Progress);
