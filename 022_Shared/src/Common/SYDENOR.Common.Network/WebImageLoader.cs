@@ -140,7 +140,7 @@ namespace SYDENOR.Common.Network
 				async () =>
 				{
 					SpriteFrameSheet sheet =
-						await LoadAsSpriteFrameSheet(url, cancellationToken, false, httpTimeOut).ConfigureAwait(false);
+						await LoadAsSpriteFrameSheet(url, cancellationToken, forceReload, httpTimeOut).ConfigureAwait(false);
 					if (sheet == null || cancellationToken.IsCancellationRequested)
 					{
 					    return null;

@@ -88,9 +88,9 @@ namespace SYDENOR.Common.Network
 
 		public Task<SpriteSceneObject> LoadAsSpriteSceneObject(string url, Size size, CancellationToken cancellationToken = default(CancellationToken), bool forceReload = false)
 		{
-			return PerformInQueue(async () =>
+			return Task.Run(async () =>
 				{
-					var spriteFrameSheet = await LoadAsSpriteFrameSheet(url, cancellationToken).ConfigureAwait(false);
+					var spriteFrameSheet = await LoadAsSpriteFrameSheet(url, cancellationToken, forceReload).ConfigureAwait(false);
 
 					if (spriteFrameSheet == null || cancellationToken.IsCancellationRequested)
 					{
@@ -105,7 +105,7 @@ namespace SYDENOR.Common.Network
 					((GameComponent)rtn).Initialize();
 
 					return rtn;
-				}, cancellationToken);
+				});
 		}
 
 		private async Task<Stream> LoadInternal(string url, CancellationToken cancellationToken = default(CancellationToken), bool forceReload = false)
