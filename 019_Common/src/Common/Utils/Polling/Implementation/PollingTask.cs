@@ -8,6 +8,7 @@ namespace SYDENOR.Common.Utils.Polling.Implementation
 	{
 		private readonly Func<CancellationToken, Task<T>> _pollingFunction;
 		private T _data;
+		private bool _hasData;
 		private Task<T> _currentTask;
 		private readonly CancellationTokenSource _cancellationTokenSource;
 		public async Task<T> GetDataSafe(CancellationToken cancellationToken, T defaultVal)
@@ -23,7 +24,7 @@ namespace SYDENOR.Common.Utils.Polling.Implementation
 		}
 		public Task<T> GetData(CancellationToken cancellationToken)
 		{
-			if (_data != null)
+			if (_hasData)
 			{
 				return Task.FromResult(_data);
 			}
@@ -61,10 +62,18 @@ namespace SYDENOR.Common.Utils.Polling.Implementation
 		private async Task<T> PollImpl(CancellationToken cancellationToken)
 		{
 			_currentTask = _pollingFunction(cancellationToken);
-			var data = await _currentTask;
-			_data = data;
-			LastUpdateTime = DateTime.UtcNow;
-			return _data;
+			try
+			{
+				var data = await _currentTask;
+				_data = data;
+				_hasData = data != null;
+				LastUpdateTime = DateTime.UtcNow;
+				return _data;
+			}
+			finally
+			{
+				_currentTask = null;
+			}
 		}
 
 		public async void Poll()

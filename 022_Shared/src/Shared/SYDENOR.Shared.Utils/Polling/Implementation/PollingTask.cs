@@ -13,6 +13,7 @@ namespace SYDENOR.Common.Utils.Polling.Implementation
         private readonly Func<CancellationToken, Task<T>> _pollingFunction;
 
         private T _data;
+        private bool _hasData;
         private Task<T> _currentTask;
         private readonly CancellationTokenSource _cancellationTokenSource;
 
@@ -30,7 +31,7 @@ namespace SYDENOR.Common.Utils.Polling.Implementation
 
         public Task<T> GetData(CancellationToken cancellationToken)
         {
-            if (_data != null) return Task.FromResult(_data);
+            if (_hasData) return Task.FromResult(_data);
             if (_currentTask != null) return _currentTask;
 
             return PollImpl(cancellationToken);
@@ -71,10 +72,18 @@ namespace SYDENOR.Common.Utils.Polling.Implementation
         private async Task<T> PollImpl(CancellationToken cancellationToken)
         {
             _currentTask = _pollingFunction(cancellationToken);
-            _data = await _currentTask;
-            LastUpdateTime = DateTime.UtcNow;
+            try
+            {
+                _data = await _currentTask;
+                _hasData = _data != null;
+                LastUpdateTime = DateTime.UtcNow;
 
-            return _data;
+                return _data;
+            }
+            finally
+            {
+                _currentTask = null;
+            }
         }
         public async void Poll()
         {
