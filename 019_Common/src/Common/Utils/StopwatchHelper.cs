@@ -35,7 +35,7 @@ namespace SYDENOR.Common.Utils
 
             private void LogTime()
             {
-                _writer(string.Format("{1} took '{0:N0} ms'", _stopWatch.ElapsedTicks / 10000.0, _message));
+                _writer(string.Format("{1} took '{0:N0} ms'", _stopWatch.Elapsed.TotalMilliseconds, _message));
             }
         }
 
