@@ -42,7 +42,9 @@ namespace Core.Events
         public static SubscriptionToken SubscribeWithToken<T>(this IObservable<T> source, Action handler)
         {
             if (handler == null) throw new ArgumentNullException(nameof(handler));
-            return new SubscriptionToken(SubscribeHandler<T>(source, _ => handler()));
+            Action<T> wrapper = _ => handler();
+            var subscription = SubscribeHandler<T>(source, wrapper);
+            return new SubscriptionToken(new ActionDisposable(() => Remove(source, wrapper, subscription)));
         }
 
         private static IDisposable Track<T>(IObservable<T> source, IObservable<T> observable, Action<T> handler)
@@ -93,6 +95,21 @@ namespace Core.Events
             }
 
             subscription?.Dispose();
+        }
+
+        private sealed class ActionDisposable : IDisposable
+        {
+            private readonly Action _action;
+
+            public ActionDisposable(Action action)
+            {
+                _action = action;
+            }
+
+            public void Dispose()
+            {
+                _action();
+            }
         }
 
         private sealed class Subscription : IDisposable
