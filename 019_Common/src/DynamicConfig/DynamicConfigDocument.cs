@@ -79,7 +79,7 @@ namespace DynamicConfig
                 value = Convert<T>(raw);
                 return true;
             }
-            catch (Exception ex) when (ex is InvalidCastException || ex is FormatException || ex is OverflowException)
+            catch (Exception ex) when (ex is InvalidCastException || ex is FormatException || ex is OverflowException || ex is ArgumentException)
             {
                 value = default(T);
                 return false;
@@ -90,7 +90,7 @@ namespace DynamicConfig
         {
             if (raw == null || raw is T)
             {
-                return (T)raw;
+                return raw == null ? default(T) : (T)raw;
             }
             Type type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
             if (type.IsEnum)
