@@ -83,10 +83,11 @@ namespace SYDENOR.Common.UI.Controls
 
 		private async void StartDownload()
 		{
-			_cancellationToken = new CancellationTokenSource();
-			Stream stream = await (_loadInQueue ? _webImageLoader.LoadInQueue(Url, _cancellationToken.Token, forceReload: false) :
-				_webImageLoader.Load(Url, _cancellationToken.Token, forceReload: false)).ConfigureAwait(false);
-			LoadFromStream(stream);
+			var cancellation = new CancellationTokenSource();
+			_cancellationToken = cancellation;
+			Stream stream = await (_loadInQueue ? _webImageLoader.LoadInQueue(Url, cancellation.Token, forceReload: false) :
+				_webImageLoader.Load(Url, cancellation.Token, forceReload: false)).ConfigureAwait(false);
+			LoadFromStream(stream, cancellation);
 		}
 
 		public Stream Stream
@@ -102,6 +103,14 @@ namespace SYDENOR.Common.UI.Controls
 
 		private void LoadFromStream(Stream stream)
 		{
+			LoadFromStream(stream, _cancellationToken);
+		}
+
+		private void LoadFromStream(Stream stream, CancellationTokenSource cancellation)
+		{
+			if (cancellation.IsCancellationRequested)
+				return;
+
 			SpriteFrameSheet frame = null;
 			if (stream != null)
 			{
@@ -109,7 +118,6 @@ namespace SYDENOR.Common.UI.Controls
 				_stream = stream;
 			}
 
-			var cancellation = _cancellationToken;
 			ContextMarshaller.MarshalAsync(Game.Platform.GameThreadEnvironment, () =>
 			{
 				if (!cancellation.IsCancellationRequested)
