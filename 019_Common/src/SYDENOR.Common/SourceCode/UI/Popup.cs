@@ -18,6 +18,7 @@ namespace SYDENOR.Common.UI
 
         protected Popup(SceneObject rootSceneObject) : base(rootSceneObject)
         {
+            _close = result => _closeTokenSource.Cancel();
         }
 
         protected void HandleCloseButton(Button button)
