@@ -45,5 +45,24 @@ namespace Renvatra.Tests.Common
             Assert.Equal(new INotification[] { second }, passing.Shown);
             Assert.Single(topWin.Shown);
         }
+
+        // A presenter of the same type registered while the first one shows its toast: the first still frees the queue.
+        [Fact]
+        public void The_next_toast_follows_when_the_showing_presenter_is_replaced()
+        {
+            var scheduler = new NotificationScheduler();
+            var topWin = new Presenter(Notification.TopWin);
+            var passing = new Presenter(Notification.FriendPassing);
+            scheduler.Register(topWin);
+            scheduler.Register(passing);
+            var second = new FriendPassingNotification("friend-2", "Ann", "key");
+
+            scheduler.Show(new TopWinNotification("friend-1"));
+            scheduler.Show(second);
+            scheduler.Register(new Presenter(Notification.TopWin));
+            topWin.Done();
+
+            Assert.Equal(new INotification[] { second }, passing.Shown);
+        }
     }
 }

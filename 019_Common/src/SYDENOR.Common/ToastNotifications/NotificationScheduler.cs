@@ -17,7 +17,7 @@ namespace SYDENOR.Common.ToastNotifications
 			lock (_sync)
 			{
 				INotificationPresenter previous;
-				if (_presenters.TryGetValue(presenter.Type, out previous) && previous != presenter)
+				if (_presenters.TryGetValue(presenter.Type, out previous) && previous != presenter && previous != _showing)
 				{
 					previous.NotificationShown -= OnNotificationShown;
 				}
