@@ -57,7 +57,7 @@ namespace SYDENOR.Common.Utils
             {
                 lock (lockObject)
                 {
-                    return dictionary.Keys;
+                    return new List<TKey>(dictionary.Keys);
                 }
             }
         }
@@ -68,7 +68,7 @@ namespace SYDENOR.Common.Utils
             {
                 lock (lockObject)
                 {
-                    return dictionary.Values;
+                    return new List<TValue>(dictionary.Values);
                 }
             }
         }
