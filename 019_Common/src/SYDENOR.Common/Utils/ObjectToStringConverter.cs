@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -8,10 +9,21 @@ namespace SYDENOR.Common.Utils
 {
     public class ObjectToStringConverter
     {
+        [ThreadStatic]
+        static List<object> _visiting;
+
         string SerializeSelf(object obj, ref int recursionLevel)
         {
             var builder = new StringBuilder();
             var objectType = obj.GetType();
+
+            if (obj is MemberInfo || obj is Assembly || obj is Module || obj is ParameterInfo)
+                return CreateTabs(recursionLevel) + obj;
+
+            if (_visiting.Any(v => ReferenceEquals(v, obj)))
+                return CreateTabs(recursionLevel) + "(" + objectType.Name + ") <circular reference>";
+
+            _visiting.Add(obj);
 
             var members = objectType.GetRuntimeProperties()
                 .Where(p => !p.GetIndexParameters().Any())
@@ -100,6 +112,7 @@ namespace SYDENOR.Common.Utils
             var strResult = builder.ToString().TrimEnd(',');
             strResult = string.Format("{0} {1}{2}}}", strResult, Environment.NewLine, CreateTabs(recursionLevel));
 
+            _visiting.RemoveAt(_visiting.Count - 1);
             return strResult;
         }
 
@@ -151,9 +164,18 @@ namespace SYDENOR.Common.Utils
         {
 
             var recursionLevel = 0;
-            var resultString = SerializeSelf(obj, ref recursionLevel);
+            var previousVisiting = _visiting;
+            _visiting = new List<object>();
+            try
+            {
+                var resultString = SerializeSelf(obj, ref recursionLevel);
 
-            return resultString;
+                return resultString;
+            }
+            finally
+            {
+                _visiting = previousVisiting;
+            }
         }
     }
 }
