@@ -461,17 +461,17 @@ namespace BRITEVEX.Arena.Load
             }
         }
 
-        Task<BoostersDto> GetBoostersTask(GameFeatures features)
+        async Task<BoostersDto> GetBoostersTask(GameFeatures features)
         {
             try
             {
                 return features.Contains(GameFeature.Boosters)
-                           ? _boostersApi.GetBoosters(Enum.GetValues(typeof(BoosterTypes)).Cast<BoosterTypes>())
-                           : Task.FromResult(new BoostersDto());
+                           ? await _boostersApi.GetBoosters(Enum.GetValues(typeof(BoosterTypes)).Cast<BoosterTypes>())
+                           : new BoostersDto();
             }
             catch
             {
-                return Task.FromResult(new BoostersDto());
+                return new BoostersDto();
             }
         }
 
@@ -540,10 +540,17 @@ namespace BRITEVEX.Arena.Load
 
             Log.Debug(LogCategory.ThirdParty | LogCategory.Update, "Update Adx info");
 
-            await Exec.AsyncBlock(() => _lobbyApi.UpdateAdxInfo(referral))
-                      .With(func => _executionStrategies.RetryWithProgressiveTimeoutOn<Exception>(func, 3, CancellationToken.None))
-                      .With(_executionStrategies.IgnoreCancellation)
-                      .Build().ConfigureAwait(false);
+            try
+            {
+                await Exec.AsyncBlock(() => _lobbyApi.UpdateAdxInfo(referral))
+                          .With(func => _executionStrategies.RetryWithProgressiveTimeoutOn<Exception>(func, 3, CancellationToken.None))
+                          .With(_executionStrategies.IgnoreCancellation)
+                          .Build().ConfigureAwait(false);
+            }
+            catch (Exception ex)
+            {
+                Log.Warn(LogCategory.ThirdParty | LogCategory.Update, "Failed to update Adx info", ex);
+            }
         }
 
         async void InitializeGalmeria(LoyaltyService loyaltyService, GetUserInfoResponse userInfo)
