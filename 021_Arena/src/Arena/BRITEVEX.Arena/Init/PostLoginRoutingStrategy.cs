@@ -30,7 +30,7 @@ namespace BRITEVEX.Arena.Init
                 }
 
                 var routingModel = await router.Execute();
-                if (routingModel?.RoutingTarget != PostLoginRoutingTarget.ContentGatheringTab)
+                if (routingModel != null && routingModel.RoutingTarget != PostLoginRoutingTarget.ContentGatheringTab)
                 {
                     model = routingModel;
                     break;
