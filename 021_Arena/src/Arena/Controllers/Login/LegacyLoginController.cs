@@ -614,7 +614,7 @@ namespace BRITEVEX.Arena.Login
             }
             catch (OneConnectException oneConnectEx)
             {
-                Log.Warn(LogCategory.Social, "Unable to force oneconnect login " + (OneConnectUser != null ? OneConnectUser.Token : string.Empty), oneConnectEx);
+                Log.Warn(LogCategory.Social, "Unable to force oneconnect login", oneConnectEx);
 
                 throw;
             }
@@ -634,7 +634,7 @@ namespace BRITEVEX.Arena.Login
             }
             catch (OneConnectException oneConnectEx)
             {
-                Log.Warn(LogCategory.Social, "Unable to login OneConnect " + (OneConnectUser != null ? OneConnectUser.Token : string.Empty), oneConnectEx);
+                Log.Warn(LogCategory.Social, "Unable to login OneConnect", oneConnectEx);
 
                 throw;
             }
@@ -743,6 +743,11 @@ namespace BRITEVEX.Arena.Login
             {
                 _navigator.ApplicationSplashScreenController.ShowSplashScreen();
                 Canvas.RemoveChild(_loginScreen as AbstractNode);
+                _loginScreen.LaterClicked -= OnLaterClicked;
+                _loginScreen.FacebookClicked -= OnFacebookClicked;
+                _loginScreen.OneConnectClicked -= OnOneConnectClicked;
+                _loginScreen.DisposeIfNotNull();
+                _loginScreen = null;
                 showLoginScreenTimeTracker?.Dispose();
                 showLoginScreenTimeTracker = null;
             }
