@@ -237,7 +237,16 @@ namespace BRITEVEX.Arena.Panels
 			}
 			else
 			{
-				var bonuses = await _bonusPoller.GetData();
+				List<UserBonus> bonuses;
+				try
+				{
+					bonuses = await _bonusPoller.GetData();
+				}
+				catch (AppException ex)
+				{
+					Log.Warn(LogCategory.Feature, "Unable to update gift counter badge. Possible reason: internet connection lost.", ex);
+					return;
+				}
 				if (bonuses != null)
 				{
 					var notCollectedBonuses = bonuses
