@@ -52,23 +52,22 @@ namespace BRITEVEX.Arena.Adapters
             _eventBusService = eventBusService;
             _commandProxy = commandProxy;
 
-            if (MachineTopPanel != null)
             {
                 _subscriptions.Add(_eventBusService.SubscribeSimple(EventBusNames.StartStopSlot, EventBusNames.TopPanelStart, () =>
                 {
-                    MachineTopPanel.GetControllerBase.Start();
+                    MachineTopPanel?.GetControllerBase.Start();
                 }));
                 _subscriptions.Add(_eventBusService.SubscribeSimple(EventBusNames.StartStopSlot, EventBusNames.TopPanelStop, () =>
                 {
-                    MachineTopPanel.GetControllerBase.Stop();
+                    MachineTopPanel?.GetControllerBase.Stop();
                 }));
                 _subscriptions.Add(_eventBusService.SubscribeSimple(EventBusNames.StartStopSlot, EventBusNames.TopPanelLoad, () =>
                 {
-                    MachineTopPanel.Load();
+                    MachineTopPanel?.Load();
                 }));
                 _subscriptions.Add(_eventBusService.SubscribeSimple(EventBusNames.StartStopSlot, EventBusNames.TopPanelUnload, () =>
                 {
-                    MachineTopPanel.Unload();
+                    MachineTopPanel?.Unload();
                 }));
             }
 
