@@ -56,6 +56,12 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts.GiftCardsOffer.Controller
                 if (!IsControllerAlive) return;
 
                 _cardResultView = await _uiFactory.CreateAndInitializeAsync<ExtendGiftCardsResultPopup>();
+                if (!IsControllerAlive)
+                {
+                    _cardResultView.Dispose();
+                    _cardResultView = null;
+                    return;
+                }
                 _cardResultView.SetDeltaCardsAmount(GetAdditionalCardsAmount(_extendGiftCardsStorage.Model));
                 _cardResultView.OnClick += OnSubmitClicked;
                 _cardResultView.Closed += OnSubmitClosed;
