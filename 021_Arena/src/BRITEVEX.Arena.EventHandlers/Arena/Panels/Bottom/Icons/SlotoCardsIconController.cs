@@ -383,6 +383,7 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons
             {
                 var minTime = _heroGames.Where(x => !x.Activatable && x.InCooldown).Select(x => x.ActivationTime).Min();
                 _shinyIndicationTimer.ResetAndStart(minTime);
+                _shinyIndicationTimer.Expire -= OnShinyIndicationTimerExpired;
                 _shinyIndicationTimer.Expire += OnShinyIndicationTimerExpired;
             }
         }
