@@ -81,7 +81,14 @@ namespace BRITEVEX.Arena.Arena.Features
             var handlerFound = this._handlers.TryGetValue(icon, out var handler);
             if (handlerFound)
             {
-                await handler();
+                try
+                {
+                    await handler();
+                }
+                catch (Exception e)
+                {
+                    Log.Warn($"Feature icon {icon} handler failed", e);
+                }
             }
 
             if (this.IsControllerAlive)
