@@ -218,9 +218,9 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts.Controller
         }
       }
                 
-      Task<CollectUserBonusResponse> collectTask = _userBonusService.Collect(userBonus.BonusId, userBonus.BonusType, userBonus.IsFromNewFrontend);
+      Func<Task<CollectUserBonusResponse>> collectTask = () => _userBonusService.Collect(userBonus.BonusId, userBonus.BonusType, userBonus.IsFromNewFrontend);
 
-      var response = await Exec.AsyncBlock(async () => await collectTask)
+      var response = await Exec.AsyncBlock(async () => await collectTask())
         .With(func => _executionStrategies.RetryIfNoInternetWithPopup(func, lockedContext, default(CollectUserBonusResponse), StopToken))
         .With(func => _executionStrategies.ExecuteOnException<ApiResponseException, CollectUserBonusResponse>(func,
           async () => {
