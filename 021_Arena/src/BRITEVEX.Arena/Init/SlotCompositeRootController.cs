@@ -283,7 +283,7 @@ namespace BRITEVEX.Arena.Init
         private void OnRemoteAssetsDownloaded(string id)
         {
             var resourceId = _remoteGameAssetsManager.GetResourceIdByPackage(id);
-            if (resourceId > 0)
+            if (resourceId > 0 && resourceId == GetGameModel().ResourceId)
             {
                 if (_remoteGameAssetsManager.GetDownloadProgress(resourceId).Equals(1f))
                 {
@@ -294,6 +294,7 @@ namespace BRITEVEX.Arena.Init
 
         private void OnRemoteResourceDownloaded(int resourceId)
         {
+            if (resourceId != GetGameModel().ResourceId) return;
             AfterDownload();
         }
 
