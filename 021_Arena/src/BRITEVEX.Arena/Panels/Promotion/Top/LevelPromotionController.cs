@@ -64,7 +64,7 @@ namespace BRITEVEX.Arena.Panels.Promotion.Top
         private bool IsDoubleXpPromotionActivated =>
             Promotions.IsEnabled(GamePromotion.DoubleXp) &&
             (Promotions.Get(GamePromotion.DoubleXp).GetData<MultiplyXpData>().machines.IsNullOrEmpty() ||
-             PanelApplicationState == GameState.ApplicationState.InLobby && Promotions
+             PanelApplicationState != GameState.ApplicationState.InLobby && Promotions
                  .Get(GamePromotion.DoubleXp)
                  .GetData<MultiplyXpData>()
                  .machines.Contains(_gamerSettings.LastOpenGameId.Value));
