@@ -89,6 +89,12 @@ namespace BRITEVEX.Arena.Panels.Promotion.Top
             var isSpecial = _gameSession.Promotions.IsEnabled(GamePromotion.CoinsSale, "special");
             var showNewBadge = _featureProvider.IsSegmentIdEnabled(GameFeature.ShowSaleNew);
 
+            SalePromotionView.ChangeSpecial(false);
+            SalePromotionView.ChangeSale(false);
+            SalePromotionView.SetDrinkOnUs(false);
+            SalePromotionView.SetMgap(false);
+            SalePromotionView.SetNewBadge(false);
+
             //ask promo after special, because special is more important
             if (isSpecial)
             {
