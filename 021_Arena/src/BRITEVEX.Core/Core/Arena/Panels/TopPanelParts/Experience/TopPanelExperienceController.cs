@@ -181,7 +181,14 @@ namespace BRITEVEX.Arena.Panels.TopPanelParts.Experience
         private async void RunXpInfoUpdate()
         {
             UnsubscribeFromProgressUpdates();
-            await _userInfoService.Refresh();
+            try
+            {
+                await _userInfoService.Refresh();
+            }
+            catch (Exception e)
+            {
+                Log.Warn("Unable to refresh user info on xp click", e);
+            }
             if (IsControllerAlive)
             {
                 SubscribeForProgressUpdates();
