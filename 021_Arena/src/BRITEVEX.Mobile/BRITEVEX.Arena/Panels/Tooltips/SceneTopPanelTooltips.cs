@@ -112,6 +112,7 @@ namespace BRITEVEX.Arena.Panels.Tooltips
 		private void HideAllTooltips()
 		{
 			HideXpTooltip();
+			HideRewardsTooltips();
 			HidePiggyTooltip();
 		}
 
