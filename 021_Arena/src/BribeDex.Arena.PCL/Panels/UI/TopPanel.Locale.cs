@@ -1001,6 +1001,14 @@ namespace BRITEVEX.Arena.Panels.UI
                     }
                 }
             }
+            else if (isShareBtnShow && showWithShareButton != null)
+            {
+                showWithShareButton();
+                if (_touchHook != null)
+                {
+                    _touchHook.Add(_xpPopupShareBtn);
+                }
+            }
             else
             {
                 show();
