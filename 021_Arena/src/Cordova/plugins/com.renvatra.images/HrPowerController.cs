@@ -53,7 +53,7 @@ namespace BRITEVEX.Arena.Panels.Bonus
                 return;
             }
 
-            if (_gameSession.BonusModel.SpecialBonusCounter == 1 && _hrPowerSettings.ShowTooltipAfterAnim)
+            if (_gameSession.BonusModel?.SpecialBonusCounter == 1 && _hrPowerSettings.ShowTooltipAfterAnim)
             {
                 ShowHrPowerReminderTooltip();
             }
@@ -112,7 +112,7 @@ namespace BRITEVEX.Arena.Panels.Bonus
 
         private void OnBonusClicked()
         {
-            if (BottomPanelPromotionsView.Dispatcher.IsFree && !_gameSession.BonusModel.IsReady && ShouldShowHrPowerReminderTooltip())
+            if (BottomPanelPromotionsView.Dispatcher.IsFree && _gameSession.BonusModel?.IsReady == false && ShouldShowHrPowerReminderTooltip())
             {
                 ShowHrPowerReminderTooltip();
             }
