@@ -1,8 +1,17 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
+using BRITEVEX.Arena.Backgrounds;
 using BRITEVEX.Arena.Load.Extenders;
 using BRITEVEX.Arena.Load;
+using BRITEVEX.DynamicAssets;
+using BRITEVEX.DynamicAssets.API;
 using BRITEVEX.Tutorial.Api.Command;
+using DynamicConfig;
+using Renvatra.Tests.EvteroNodes;
 using SM.Segmentation.API;
 using SYDENOR.Common.Utils.TaskResultNode;
 using Xunit;
@@ -15,6 +24,30 @@ namespace Renvatra.Tests.Arena
         {
             public int Runs;
             public Task Execute() { Runs++; return Task.CompletedTask; }
+        }
+
+        private sealed class Features : IFeatureProvider
+        {
+            public event Action FeatureUpdated = () => { };
+            public event Action ActiveFeatureSetChanged = () => { };
+            public bool IsFeaturesUpdated => true;
+            public bool IsSegmentIdEnabled(GameFeature feature) => true;
+            public bool IsFeatureEnabled(GameFeature feature) => true;
+            public bool IsFeatureIdEnabled(GameFeatureString featureId) => true;
+            public void DisableFeature(GameFeature feature) { }
+        }
+
+        private sealed class FailingAssets : IDynamicAssetsService
+        {
+            public Task UpdateAssetsCache(string[] assetsIds) => Task.CompletedTask;
+            public Task UpdateAssetsCacheIfNeeded(string[] assetsIds) => Task.CompletedTask;
+            public Task<DynamicAssetsType> GetAssetType(string[] assetsId, string assetName) => Task.FromResult(default(DynamicAssetsType));
+            public Task<T> GetAsset<T>(string[] assetsIds, string assetName, CancellationToken token) where T : class
+                => Task.FromException<T>(new IOException("asset server down"));
+            public Task<T> GetAssetWithCache<T>(string[] assetsIds, string assetName, CancellationToken token) where T : class
+                => GetAsset<T>(assetsIds, assetName, token);
+            public bool CheckIfCached(string[] assetsIds) => false;
+            public string[] GetAssetNames(string[] assetIds) => new string[0];
         }
 
         [Fact]
@@ -38,6 +71,26 @@ namespace Renvatra.Tests.Arena
             Assert.Equal(1, command.Runs);
             Assert.True(node.IsProcessFinished);
             Assert.Null(withTutorials.Exception);
+        }
+
+        [Fact]
+        public async Task LobbyBackgroundExtender_SkipsTheBackgroundWhenItsDownloadFails()
+        {
+            var config = DynamicConfigFactory.CreateConfig(new MemoryStream(Encoding.UTF8.GetBytes(
+                "lobby_background:\n  wait_loading_timeout_seconds: 5\n  background_asset_id: lobby_bg\n")));
+            config.Build();
+            var builder = new ContainerBuilder();
+            builder.RegisterInstance(new LobbyBackgroundProvider(new NodeTestGame().Game, null));
+            builder.RegisterInstance(new LobbyBackgroundSettings(config));
+            builder.RegisterInstance(new FailingAssets()).As<IDynamicAssetsService>();
+            builder.RegisterInstance(new Features()).As<IFeatureProvider>();
+            builder.RegisterType<LobbyBackgroundLoaderExtender>();
+            using var container = builder.Build();
+
+            var manager = new TaskResultNodeManager(container, null);
+            await manager.Add<LobbyBackgroundLoaderExtender>().Process();
+
+            Assert.Null(manager.Exception);
         }
     }
 }

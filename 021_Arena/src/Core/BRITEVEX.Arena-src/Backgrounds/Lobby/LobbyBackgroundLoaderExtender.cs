@@ -39,7 +39,7 @@ namespace BRITEVEX.Arena.Backgrounds
             var getAssetTask = GetBackgroundAsset(backgroundAssetId);
             await Task.WhenAny(getAssetTask,
                 Task.Delay(TimeSpan.FromSeconds(_lobbyBackgroundSettings.WaitLoadingTimeoutSeconds)));
-            if (getAssetTask.IsCompleted)
+            if (getAssetTask.Status == TaskStatus.RanToCompletion)
             {
                 _lobbyBackgroundProvider.LoadBackground(getAssetTask.Result);
             }
