@@ -69,12 +69,17 @@ namespace BRITEVEX.Arena.Arena.UserActions.Actions
 
 			this._isFacebookLoginProcess = true;
 
-			await this._commandProxy.Execute<SocialNetworkUser, SocialLoginParams>(
-				"BRITEVEX.SocialLogin",
-				"LoginToFacebook",
-				new SocialLoginParams(ParentName, InAppSource));
-
-			this._isFacebookLoginProcess = false;
+			try
+			{
+				await this._commandProxy.Execute<SocialNetworkUser, SocialLoginParams>(
+					"BRITEVEX.SocialLogin",
+					"LoginToFacebook",
+					new SocialLoginParams(ParentName, InAppSource));
+			}
+			finally
+			{
+				this._isFacebookLoginProcess = false;
+			}
 		}
 	}
 }
