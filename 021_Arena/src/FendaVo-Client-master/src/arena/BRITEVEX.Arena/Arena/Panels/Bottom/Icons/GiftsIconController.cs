@@ -249,6 +249,8 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons
                     bonuses = _userBonusService.GetBonuses(_gcpSettings.SupportedBonusTypes).ToList();
                 }
 
+                if (_refreshPromoCodeTask.IsFaulted)
+                    _refreshPromoCodeTask = _promoCodeService.Value.RefreshPromoCodes();
                 await _refreshPromoCodeTask;
                 var promoCodes = _promoCodeService.Value.GetAvailablePromoCodes();
                 CoreGiftsAndBonusesUpdate(gifts, bonuses, promoCodes);
