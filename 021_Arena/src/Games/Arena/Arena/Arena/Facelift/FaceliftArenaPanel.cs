@@ -534,7 +534,7 @@ namespace BRITEVEX.Arena.Arena.Arena.Facelift
                 }
             }
 
-            return (column != 0 || row != 0)
+            return (column != 0 || row != 0) && column + 1 < ArenaIcons.GetLength(0)
                 ? ArenaIcons[column + 1, row] as GameIconViewModel
                 : null;
         }
