@@ -33,6 +33,7 @@ namespace BRITEVEX.Arena.Dev
             _debugDisplay.AddLine(_reservedDelta);
             _debugDisplay.AddLine(_lineDelta);
             OnBalanceUpdated();
+            Subscribe();
         }
 
         private void OnBalanceUpdated()
@@ -54,6 +55,7 @@ namespace BRITEVEX.Arena.Dev
 
 		public void Dispose()
 		{
+		    Unsubscribe();
 		    _debugDisplay.RemoveLine(_lineDisplayBalance);
 		    _debugDisplay.RemoveLine(_lineRealBalance);
 		    _debugDisplay.RemoveLine(_reservedDelta);
