@@ -146,6 +146,7 @@ namespace BRITEVEX.Arena.Arena.LinkedJackpot
             if (e is ArenaGamesUpdatedEvent arenaGamesUpdatedEvent)
             {
                 _games = arenaGamesUpdatedEvent.Game;
+                _slotoClubLinkedJackpotGames = _games.Where(g => g.GameModel.IsSlotoClub && g.GameModel.IsJackpot).ToArray();
                 ResetSlotoClubLinkedJackpot();
 
                 if (_arenaNavigationType == ArenaNavigationType.OneRoom)
