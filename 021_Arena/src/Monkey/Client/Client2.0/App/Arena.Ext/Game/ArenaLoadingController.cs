@@ -202,8 +202,8 @@ namespace BRITEVEX.Arena.Game
                 .With("Load Games Info", () => _lobbyApi.GetGamesInfo())
                 .DependsOn<GetUserInfoResponse>()
                 .DependsOn<GameFeatures>()
-                .Result((games, userInfo, features) => _gamesRepositoryFact(games, _gameSession.Features,
-                    _gameSession.UserInfo, _gameSession.LoginMode));
+                .Result((games, userInfo, features) => _gamesRepositoryFact(games, features,
+                    userInfo, _gameSession.LoginMode));
 
             graph.Node("Load Classic Room Info")
                 .DependsOn<GameFeatures>()
