@@ -92,6 +92,7 @@ namespace BRITEVEX.Arena.TriviaTeaser
                 if (!assetsRequest)
                 {
                     Log.Error("Trivia Teaser: assets loading failed!");
+                    Complete(Unit.Nothing);
                     return;
                 }
 
@@ -149,6 +150,7 @@ namespace BRITEVEX.Arena.TriviaTeaser
             {
                 _triviaTeaserPopup.DoClose(Unit.Nothing);
                 Log.Info("Trivia Teaser: User closed the teaser by X button!");
+                Complete(Unit.Nothing);
             }
             else
             {
