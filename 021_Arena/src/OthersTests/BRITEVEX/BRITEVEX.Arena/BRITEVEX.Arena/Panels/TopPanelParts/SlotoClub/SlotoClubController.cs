@@ -163,7 +163,8 @@ namespace BRITEVEX.Arena.Panels.TopPanelParts.SlotoClub
 
             if (!_slotoClubModelRepository.InClub)
             {
-                DestroyClubTimer();
+                if (!_slotoClubModelRepository.IsBonusMode)
+                    DestroyClubTimer();
             }
             else
             {
@@ -228,8 +229,7 @@ namespace BRITEVEX.Arena.Panels.TopPanelParts.SlotoClub
                     SlotoClubTimerRestartDurationSec);
                 _clubTimer.Elapsed += BonusModeTimerSyncWithServerListener;
             }
-
-            if (!_slotoClubModelRepository.InClub)
+            else if (!_slotoClubModelRepository.InClub)
             {
                 DestroyClubTimer();
             }
