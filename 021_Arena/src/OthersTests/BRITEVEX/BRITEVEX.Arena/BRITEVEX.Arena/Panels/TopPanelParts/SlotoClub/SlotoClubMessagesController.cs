@@ -124,6 +124,7 @@ namespace BRITEVEX.Arena.Panels.TopPanelParts.SlotoClub
             {
                 if (additionalData != null && LevelUpRewardPredicate(additionalData.userLevel))
                 {
+                    _levelUpCompletedSubscription.DisposeIfNotNull();
                     _levelUpCompletedSubscription = _eventBusSubscriber.Subscribe<int>("SM.Machines:LevelUp", "LevelUpFinished", OnLevelUpFlowFinished);
                 }
                 else
@@ -181,6 +182,7 @@ namespace BRITEVEX.Arena.Panels.TopPanelParts.SlotoClub
                 {
                     Log.Error(LogCategory.Feature | LogCategory.Resources,
                         "Sloto Club popup assets wasn't loaded");
+                    _message = null;
                 }
             }
             else
