@@ -563,6 +563,11 @@ namespace BRITEVEX.Arena.Panels.Promotion
 
         private void SetupLevelBlastIndication()
         {
+            if (_activeBooster != null)
+            {
+                _activeBooster.TimerElapsed -= ActiveBoosterOnTimerElapsed;
+                _activeBooster.Finished -= ActiveBoosterOnFinished;
+            }
             _activeBooster = _boostersService.Boosters.Get<LevelBlastBooster>();
             _panel.ShowLevelBlastIndication();
 	        _panel.ProgressContainer_Red();

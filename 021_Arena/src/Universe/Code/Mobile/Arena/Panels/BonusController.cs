@@ -624,6 +624,11 @@ namespace BRITEVEX.Arena.Panels
         {
             if (_boostersService.IsBonanzaActive)
             {
+                if (_activeBooster != null)
+                {
+                    _activeBooster.TimerElapsed -= ActiveBoosterOnTimerElapsed;
+                    _activeBooster.Finished -= ActiveBoosterOnFinished;
+                }
                 _activeBooster = _boostersService.Boosters.Get<BonanzaBooster>();
             }
             else
