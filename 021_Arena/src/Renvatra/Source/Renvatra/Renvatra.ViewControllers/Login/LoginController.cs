@@ -373,39 +373,50 @@ namespace BRITEVEX.Arena.Login
 
         private async void OnLogIn(GameSession session)
         {
-            if (this.Mode == LoginScreenMode.Normal)
+            try
             {
-                _analytics.LogTiming("time-to-successful-login");
-            }
+                if (this.Mode == LoginScreenMode.Normal)
+                {
+                    _analytics.LogTiming("time-to-successful-login");
+                }
 
-            if (session.IsUpdatePossible)
+                if (session.IsUpdatePossible)
+                {
+                    var _ = await this.CreateAndShowPopup(_overlayFactory, () => _uiFactory.CreateAndInitialize<RenvatraUpdateAvailablePopup>().AsOptional());
+                    if (_.IsCompleted)
+                        _applicationMarketplace.OpenUpdatePage();
+                }
+
+                _gamerSettings.Value.LaunchCount.Value++;
+
+                if (session.LoginMode == LoginMode.Social)
+                {
+                    _socialNetworkSettings.Update(session.SocialNetworkProfile);
+
+                    if (await _socialNetwork.HasPermission(SocialNetworkPermission.Friends))
+                        _gamerSettings.Value.LastLaunchWithFriendsPermission.Value = (int)_gamerSettings.Value.LaunchCount;
+
+                    if (await _socialNetwork.HasPermission(SocialNetworkPermission.Email))
+                        _gamerSettings.Value.LastLaunchWithEmailPermission.Value = (int)_gamerSettings.Value.LaunchCount;
+
+                    if (await _socialNetwork.HasPermission(SocialNetworkPermission.Publish))
+                        _gamerSettings.Value.LastLaunchWithPublishPermission.Value = (int)_gamerSettings.Value.LaunchCount;
+                }
+
+                Log.Debug(LogCategory.Application | LogCategory.Social, string.Format("LaunchCount is: {0}, LoginMode is: {1}",
+                     _gamerSettings.Value.LaunchCount, session.LoginMode));
+
+                _settings.HasUserAlreadyLoggedIn = true;
+                _loginResultSource.SetResult(new Result(this, session));
+            }
+            catch (OperationCanceledException)
             {
-                var _ = await this.CreateAndShowPopup(_overlayFactory, () => _uiFactory.CreateAndInitialize<RenvatraUpdateAvailablePopup>().AsOptional());
-                if (_.IsCompleted)
-                    _applicationMarketplace.OpenUpdatePage();
             }
-
-            _gamerSettings.Value.LaunchCount.Value++;
-
-            if (session.LoginMode == LoginMode.Social)
+            catch (Core.AppException ex)
             {
-                _socialNetworkSettings.Update(session.SocialNetworkProfile);
-
-                if (await _socialNetwork.HasPermission(SocialNetworkPermission.Friends))
-                    _gamerSettings.Value.LastLaunchWithFriendsPermission.Value = (int)_gamerSettings.Value.LaunchCount;
-
-                if (await _socialNetwork.HasPermission(SocialNetworkPermission.Email))
-                    _gamerSettings.Value.LastLaunchWithEmailPermission.Value = (int)_gamerSettings.Value.LaunchCount;
-
-                if (await _socialNetwork.HasPermission(SocialNetworkPermission.Publish))
-                    _gamerSettings.Value.LastLaunchWithPublishPermission.Value = (int)_gamerSettings.Value.LaunchCount;
+                Log.Warn(LogCategory.Application | LogCategory.Social, "Unable to complete login", ex);
+                OnError();
             }
-
-            Log.Debug(LogCategory.Application | LogCategory.Social, string.Format("LaunchCount is: {0}, LoginMode is: {1}",
-                 _gamerSettings.Value.LaunchCount, session.LoginMode));
-
-            _settings.HasUserAlreadyLoggedIn = true;
-            _loginResultSource.SetResult(new Result(this, session));
         }
 
         protected override void OnStop()
