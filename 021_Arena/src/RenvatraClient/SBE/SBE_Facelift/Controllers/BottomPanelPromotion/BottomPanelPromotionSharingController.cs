@@ -128,7 +128,7 @@ namespace BRITEVEX.Arena.Panels.Promotion.Bottom
                     _promoSettings.IsPromoTurboShared = true;
                 }
 
-                TrackUI(GamePromotion.Turbo);
+                TrackUI(GamePromotion.Turbo, false);
             }
         }
     }
