@@ -1,13 +1,21 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
+using Core.Cache;
+using Core.Storage;
 using BRITEVEX.Arena.Load.Extenders;
 using BRITEVEX.Arena.NewsFeed;
 using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.InApp.API.Common;
+using BRITEVEX.InApp.API.Model;
 using SM.NewsFeed.API.Contracts;
 using SM.Segmentation.API;
+using SYDENOR.Common.Env;
+using SYDENOR.Common.Network;
 using SYDENOR.Common.Utils.TaskResultNode;
 using Xunit;
 
@@ -33,6 +41,28 @@ namespace Renvatra.Tests.Arena
             public int Runs;
             public Task Execute() { Runs++; return Task.CompletedTask; }
         }
+
+        private sealed class NoProxy : IProxyConfigurator
+        {
+            public event Action ProxyChanged = () => { };
+            public bool IsProxySupported => false;
+            public bool IsSystemProxy => false;
+            public void UseProxy(string proxyAddress) { }
+            public void UseSystemProxy() { }
+            public HttpMessageHandler Configure(HttpMessageHandler handler) => handler;
+        }
+
+        private sealed class UserAgent : IUserAgentProvider
+        {
+            public Task<string> GetUserAgent() => Task.FromResult("tests");
+        }
+
+        private static UserMessageModel NewsFeedImage(long id, int priority, string url) =>
+            new UserMessageModel
+            {
+                Id = id, Priority = priority, ContentType = MessageContentType.Image, Url = url,
+                Data = new UserMessageData { Type = MessageType.NewsFeed }
+            };
 
         [Fact]
         public async Task StorageMonitor_WaitsForAnImageInLoadingAndAnswersByHowTheLoadEnded()
@@ -85,6 +115,38 @@ namespace Renvatra.Tests.Arena
             }
 
             Assert.Equal(1, run.Runs);
+        }
+
+        [Fact]
+        public async Task BackgroundLoader_GoesOnWithTheNextImagesWhenOneCannotBeDownloaded()
+        {
+            if (XLog.LogManager.Default.Config == null)
+                XLog.LogManager.Init(new XLog.LogConfig(null));
+            var root = Path.Combine(Path.GetTempPath(), "newsfeed-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                var cache = new CacheManager(new FileSystemDirectory(root));
+                cache.Save(cache.CreateHash("http://127.0.0.1/stored.png"), new byte[] { 1 });
+                var repository = new UserMessagesRepository();
+                // nothing listens on port 1: the first image fails after its retries
+                repository.SetMessages(new[]
+                {
+                    NewsFeedImage(1, 9, "http://127.0.0.1:1/gone.png"),
+                    NewsFeedImage(2, 1, "http://127.0.0.1/stored.png"),
+                });
+                var loader = new NewsFeedBackgroundImagesLoader(new HttpClientFactory(new NoProxy()), cache, new UserAgent());
+                var loaded = new List<string>();
+                loader.ImageLoaded += loaded.Add;
+
+                await loader.Load(repository);
+
+                Assert.Equal(new[] { "http://127.0.0.1/stored.png" }, loaded);
+            }
+            finally
+            {
+                if (Directory.Exists(root))
+                    Directory.Delete(root, true);
+            }
         }
     }
 }

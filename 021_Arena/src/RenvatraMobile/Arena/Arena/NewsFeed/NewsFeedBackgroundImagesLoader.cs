@@ -108,6 +108,11 @@ namespace BRITEVEX.Arena.NewsFeed
                     Log.Warn("Image loading was cancelled " + url);
                     break;
                 }
+                catch (Exception e)
+                {
+                    Log.Error("Failed to load image " + url, e);
+                    continue;
+                }
 
                 try
                 {
