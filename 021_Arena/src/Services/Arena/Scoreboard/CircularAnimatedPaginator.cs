@@ -62,7 +62,7 @@ namespace BRITEVEX.Arena.FriendScoreboard
 			UpdatePlaceholders(MoveDirection.None);
 		}
 
-		public T Current => _circularList[_initialSelectedIndex];
+		public T Current => _circularList[0];
 
 		public bool CanMoveForward => !_scrolling;
 		public bool CanMoveBackwards => !_scrolling;
@@ -228,7 +228,7 @@ namespace BRITEVEX.Arena.FriendScoreboard
 		private int Anchor
 		{
 			get => _anchor;
-			set => _anchor = value % _items.Length;
+			set => _anchor = Mod(value, _items.Length);
 		}
 		
 		private static int Mod(int x, int m) {
