@@ -227,7 +227,7 @@ namespace BRITEVEX.Arena.Stand
 
 		private async Task OpenLoginAfterLoading(LoadResult result)
 		{
-			var authScope = _authScope.BeginLifetimeScope("Authenticated");
+			var authScope = _rootScope.BeginLifetimeScope("Authenticated");
 
 			AddSelfToSelf(authScope);
 
