@@ -106,6 +106,7 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons.Views
         {
             if (disposing)
             {
+                UnsubscribeFromTouch();
                 _fade.DisposeIfNotNull();
             }
 
