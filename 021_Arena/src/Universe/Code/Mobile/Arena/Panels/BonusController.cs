@@ -480,6 +480,7 @@ namespace BRITEVEX.Arena.Panels
 
         private void RunBonusTimer()
         {
+            KillBonusTimer();
             _bonusTimer = new GameTimer(0, 1000, Panel.FramePulse);
             _bonusTimer.Elapsed += UpdateBonusTimer;
         }
