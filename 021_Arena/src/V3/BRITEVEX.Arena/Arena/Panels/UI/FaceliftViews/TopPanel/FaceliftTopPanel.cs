@@ -1230,7 +1230,14 @@ namespace BRITEVEX.Arena.Panels.UI.Facelift
 
 		public void HideLevelRushIndication()
 		{
-			LevelRush_Default();
+			if (_screenManager.Orientation == GameOrientation.Landscape)
+			{
+				LevelRush_Default();
+			}
+			else
+			{
+				LevelRushVertical_Default();
+			}
 		}
 
 		public void UpdateLevelsToFinish(int levelsToFinish)
