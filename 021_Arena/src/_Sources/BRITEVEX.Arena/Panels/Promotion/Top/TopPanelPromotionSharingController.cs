@@ -112,21 +112,27 @@ namespace BRITEVEX.Arena.Panels.Promotion.Top
 			switch (PromotionsState.PromoLoyalty)
 			{
 				case GamePromotion.PromoLoyaltySR:
-					await SharePromotion(GamePromotion.PromoLoyaltySR);
+					var loyaltyShareResult = await SharePromotion(GamePromotion.PromoLoyaltySR);
 					if (!IsControllerAlive)
 					{
 						break;
 					}
-					_promoSettings.IsPromoBoostShared = true;
+					if (loyaltyShareResult.ResultType == ShareOperationResult.Success)
+					{
+						_promoSettings.IsPromoBoostShared = true;
+					}
 					TrackUI(GamePromotion.PromoLoyaltySR);
 					break;
 				case GamePromotion.PromoBoostMeTrigger:
-					await SharePromotion(GamePromotion.PromoBoostMeTrigger);
+					var boostShareResult = await SharePromotion(GamePromotion.PromoBoostMeTrigger);
 					if (!IsControllerAlive)
 					{
 						break;
 					}
-					_promoSettings.IsPromoDoubleSPShared = true;
+					if (boostShareResult.ResultType == ShareOperationResult.Success)
+					{
+						_promoSettings.IsPromoDoubleSPShared = true;
+					}
 					TrackUI(GamePromotion.PromoBoostMeTrigger);
 					break;
 			}
