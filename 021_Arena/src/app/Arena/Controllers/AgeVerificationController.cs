@@ -73,7 +73,10 @@ namespace BRITEVEX.Arena
 			}
 			else
 			{
-				SetVerified();
+				if (!_ageVerificationSettings.Enabled)
+				{
+					SetVerified();
+				}
 				Complete(VerificationResult.Proceeed);
 			}
 		}
