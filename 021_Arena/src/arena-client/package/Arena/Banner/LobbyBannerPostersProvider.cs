@@ -212,9 +212,14 @@ namespace BRITEVEX.Arena.Arena.Banner
                     {
                         var personalOfferBannerTask = _remoteAssetsHandler.RequestAndWait(PersonalOfferBannerTag, token);
 
-                        if (token.IsCancellationRequested && !await personalOfferBannerTask)
+                        if (token.IsCancellationRequested)
                         {
                             break;
+                        }
+
+                        if (!await personalOfferBannerTask)
+                        {
+                            continue;
                         }
 
                         var personalOfferBanner = await _uiFactory.CreateAndInitializeAsync<PersonalOfferBannerView>(token);
