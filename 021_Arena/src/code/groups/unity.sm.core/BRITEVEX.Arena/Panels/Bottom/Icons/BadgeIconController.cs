@@ -51,7 +51,8 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons
 
         protected override void OnDispose()
         {
-            _badgeIcon.PlayerProfileBadgeClicked -= OnIconClick;
+            if (_badgeIcon != null)
+                _badgeIcon.PlayerProfileBadgeClicked -= OnIconClick;
             _badgeIcon.DisposeIfNotNull();
             _featureProvider.FeatureUpdated -= OnFeatureUpdated;
         }
