@@ -83,6 +83,8 @@ namespace BRITEVEX.Shared.TotalRewardsSocial.UI
         public void ApplyRenvatraUserView(LoyaltyStatus oldStatus, LoyaltyStatus status)
         {
             Content_ShowTwoStatuses();
+            _leftStatusStatusTxt.Text = oldStatus.ToStatusName();
+            _rightStatusStatusTxt.Text = status.ToStatusName();
             _leftStatus.PostStateMachineEvent(oldStatus.ToState());
             _rightStatus.PostStateMachineEvent(status.ToState());
             _statuses.PostStateMachineEvent(status.ToState());
