@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using Autofac;
 using BRITEVEX.Shared.API.Model.Lobby.Promotions;
 using BRITEVEX.Shared.Payments.Model;
@@ -8,6 +10,8 @@ using Com.Android.Vending.Billing;
 using Renvatra.Stubs.Server;
 using Renvatra.Tests.Bootstrap;
 using Xunit;
+using PromotionModel = BRITEVEX.Promotions.Model.PromotionModel;
+using PromotionsRepository = BRITEVEX.Promotions.Repository.PromotionsRepository;
 
 namespace Renvatra.Tests.Store
 {
@@ -50,6 +54,35 @@ namespace Renvatra.Tests.Store
             var bought = _host.Server.BalanceOf(UserId);
             Assert.Equal(PaymentFlowStatus.CreateTransactionFailed, Buy());
             Assert.Equal(bought, _host.Server.BalanceOf(UserId));
+        }
+
+        private sealed class PromotionsApi : BRITEVEX.Promotions.Api.IPromotionsApi
+        {
+            public int Calls;
+            public Task<IReadOnlyCollection<PromotionModel>> GetAllActivePromotions()
+            {
+                Calls++;
+                return Task.FromResult<IReadOnlyCollection<PromotionModel>>(new PromotionModel[0]);
+            }
+        }
+
+        private sealed class PromotionProvider : BRITEVEX.Promotions.Contracts.IPromotionProvider
+        {
+            public PromotionsRepository Promotions { get; private set; }
+            public void UpdateState(PromotionsRepository promotions) { Promotions = promotions; }
+        }
+
+        // an update the promotions API answers at once leaves no update running: the next one asks the API again
+        [Fact]
+        public void Promotions_updated_at_once_are_asked_for_again_on_the_next_update()
+        {
+            var api = new PromotionsApi();
+            var service = new BRITEVEX.Promotions.PromotionsUpdateService(api, new PromotionProvider(),
+                Jobs.SmallRulesTests.Config("{\"promotions\":{\"delay_before_refresh_ms\":0}}"));
+
+            Assert.True(service.UpdatePromotions().IsCompleted);
+            Assert.True(service.UpdatePromotions().IsCompleted);
+            Assert.Equal(2, api.Calls);
         }
     }
 }

@@ -40,7 +40,13 @@ namespace BRITEVEX.Promotions
         {
             if (_currentUpdate == null)
             {
-                _currentUpdate = UpdatePromotionsInternal(delay, silent);
+                var update = UpdatePromotionsInternal(delay, silent);
+                if (!update.IsCompleted)
+                {
+                    _currentUpdate = update;
+                }
+
+                return update;
             }
 
             return _currentUpdate;
