@@ -127,7 +127,7 @@ namespace BRITEVEX.Shared.PersonalOffers.View
         {
             ContextMarshaller.MarshalAsync(_sceneObject.Game.Platform.GameThreadEnvironment, () =>
             {
-                _sceneObject.RemoveChild(itemToRemove, ComponentRemoveMode.Quick);
+                itemToRemove.SceneParent?.RemoveChild(itemToRemove, ComponentRemoveMode.Quick);
                 item.AddChild(itemToAdd);
             });
         }

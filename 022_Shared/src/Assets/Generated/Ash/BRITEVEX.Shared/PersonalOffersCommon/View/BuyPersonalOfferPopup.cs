@@ -166,7 +166,7 @@ namespace BRITEVEX.Shared.PersonalOffersCommon.View
         {
             _sceneObject.Game.Platform.GameThreadEnvironment.MarshalAsync(() =>
             {
-                _sceneObject?.RemoveChild(itemToRemove);
+                itemToRemove.Parent?.RemoveChild(itemToRemove);
                 item.AddChild(itemToAdd);
             });
         }
