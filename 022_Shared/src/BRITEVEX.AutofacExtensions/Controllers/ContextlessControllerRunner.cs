@@ -70,7 +70,7 @@ namespace BRITEVEX.AutofacExtensions.Controllers
                 var cts = CancellationTokenSource.CreateLinkedTokenSource(token, parentController.StopToken);
                 var linkedToken = cts.Token;
                 
-                var builder = createBuilderAction(null);
+                var builder = createBuilderAction(scope);
                 if (prepareAction != null)
                     builder.Set(prepareAction);
                 
