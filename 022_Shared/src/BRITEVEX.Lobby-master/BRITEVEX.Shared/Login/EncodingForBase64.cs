@@ -13,7 +13,7 @@ namespace BRITEVEX.Shared.Login
 
         public static string DecodeBase64(Encoding encoding, string encodedText)
         {
-            var decodedBytes = Convert.FromBase64String(UriUtil.Encode(encodedText, false) + new string('=', (4 - encodedText.Length % 4) % 4));
+            var decodedBytes = Convert.FromBase64String(encodedText + new string('=', (4 - encodedText.Length % 4) % 4));
             return encoding.GetString(decodedBytes, 0, decodedBytes.Length);
         }
     }
