@@ -45,7 +45,7 @@ namespace BRITEVEX.Shared.Gifts.Controller {
 		protected override async void OnStart() {
 			Tuple<FriendsPickerListModel[], int> result;
 			using(_loadingOverlayFactory.Show(ViewContext)) {
-				result = await Exec.AsyncBlock(LoadFriends).With(func => _executionStrategies.RetryIfNoInternetWithPopup(func, ViewContext, null, StopToken)).With(func => _executionStrategies.ReturnOnRecoverableException(func, null)).Build().ConfigureAwait(false);
+				result = await Exec.AsyncBlock(LoadFriends).With(func => _executionStrategies.RetryIfNoInternetWithPopup(func, ViewContext, null, StopToken)).With(func => _executionStrategies.ReturnOnRecoverableException(func, null)).Build();
 
 				if (result == null) {
 					Log.Info(LogCategory.Feature | LogCategory.Api, "Unable Loading friends, becasue response is null");
