@@ -248,7 +248,7 @@ namespace BRITEVEX.Cheat.Controller
         {
             var browserDialogMessages = new DialogMessages {RetryMessage = "Retry"};
             var url = GenerateDialogUrl();
-            var timeout = new TimeSpan(5000);
+            var timeout = TimeSpan.FromMilliseconds(5000);
             _browserDialog = _browserPlatformServices.CreateBrowserDialog(url, timeout, browserDialogMessages);
 
             ConfigureBrowserDialogSize();
@@ -315,6 +315,11 @@ namespace BRITEVEX.Cheat.Controller
 
         private void RemoveBrowserDialog(CloseCheatPanelType closeType)
         {
+            if (_browserDialog == null)
+            {
+                return;
+            }
+
             Unsubscribe();
 
             if (closeType == CloseCheatPanelType.Default)
