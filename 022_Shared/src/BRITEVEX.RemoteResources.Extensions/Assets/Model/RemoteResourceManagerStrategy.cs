@@ -153,7 +153,7 @@ namespace BRITEVEX.RemoteResourcesExtensions
 
 		public async Task ProcessNewUnlockedBundles(IEnumerable<int> lockedGameIds, IGameResourceModel nextUnlockedGameModel)
 		{
-			if (ResourceVersionProvider.IsV3(nextUnlockedGameModel.GameId))
+			if (ResourceVersionProvider.IsV3(nextUnlockedGameModel.ResourceId))
 			{
 				await _remoteGameAssetsManager.DownloadOrPrioritize(nextUnlockedGameModel.ResourceId, nextUnlockedGameModel.ResourceVersion, false);
 
