@@ -92,7 +92,7 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets.Logic
             var packageId = package.BundleId;
             var version = _versions[packageId];
             package.Version = version;
-            package.SetUrl(_uriResolver.ResolveAssets($"{packageId}/{version}/{GetPackageFileName(package)}"));
+            package.SetUrl(ResolveUri(package));
         }
         
         public virtual string ResolveUri(RemoteAssetsPackage package)
