@@ -216,7 +216,7 @@ namespace BRITEVEX.Shared.LuckySpin.Controller
                     .With(func => _executionStrategies.ExecuteOnException<NoResponseException, GetBonusValuesResponse>(func, ShowErrorPopupOnGetValues))
                     .With(func => _executionStrategies.ExecuteOnException<AppException, GetBonusValuesResponse>(func, ShowErrorPopupOnGetValues))
                     .Build()
-                    .ConfigureAwait(false);
+                    .ConfigureAwait(true);
             }
             if (values == null)
             {
@@ -256,7 +256,7 @@ namespace BRITEVEX.Shared.LuckySpin.Controller
                 .With(func => _executionStrategies.RetryIfNoInternetWithPopup(func, ViewContext, null, StopToken))
                 .With(func => _executionStrategies.ExecuteOnRecoverableException(func, ShowErrorPopup))
                 .Build()
-                .ConfigureAwait(false);
+                .ConfigureAwait(true);
             if (result == null && _errorCountOnSpin <= 2)
             {
                 if (_errorCountOnSpin == 2)
