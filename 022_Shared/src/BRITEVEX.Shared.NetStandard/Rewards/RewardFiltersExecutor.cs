@@ -26,7 +26,7 @@ namespace BRITEVEX.Contracts.Rewards
                 foreach (var rewardFilter in _rewardFilters)
                 {
                     if (rewardFilter.CanExecute(skuId))
-                        isAllowed = await rewardFilter.Filter();
+                        isAllowed &= await rewardFilter.Filter();
                 }
 
                 if (isAllowed)
