@@ -49,6 +49,8 @@ namespace BRITEVEX.Shared.API
             TriggerType triggerType, IEnumerable<long> offerIds)
         {
             var apiRequest = CreateJsonRequest(GetUri("offers/showOnceOnTrigger"), true);
+            apiRequest.WithCustomParam("triggerType", triggerType);
+            apiRequest.WithCustomParam("offerIds", offerIds);
             var httpResponse = await ApiRequestManager.SendRequest(apiRequest).ConfigureAwait(false);
             return httpResponse.ToUniformResponse<GameOfferResponse>();
         }
