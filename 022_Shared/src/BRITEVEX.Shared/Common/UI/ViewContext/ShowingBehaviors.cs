@@ -30,7 +30,7 @@ namespace SYDENOR.Common.UI.ViewContext
         public ShowingBehaviorBuilder<TScene> Scale(ScaleSettings scaleSettings = null)
         {
             _scale = true;
-            _scaleSettings = scaleSettings;
+            _scaleSettings = scaleSettings ?? new ScaleSettings();
             return this;
         }
 
