@@ -33,7 +33,6 @@ namespace BRITEVEX.Viper.Extensions.ErrorHandlingV2.Presenter
 
 		protected override void OnDispose()
 		{
-			_viewContext.Dispose();
 		}
 
 		private async Task< Unit > ShowErrorPopup()
