@@ -51,7 +51,7 @@ namespace BRITEVEX.Shared.Login
 				try
 				{
 					Log.Info(LogCategory.Network | LogCategory.Application, "Polling in maintenance mode to exit from it");
-					await Task.Delay(7500).ConfigureAwait(continueOnCapturedContext: false);
+					await Task.Delay(7500).ConfigureAwait(continueOnCapturedContext: true);
 					string result = (await _httpService.GetStringResponse(new HttpRequest(HttpMethod.GET, string.Format("{0}?rnd={1}", uri, random.Next())), StopToken)).GetResult();
 					if (string.Equals(result, "false", StringComparison.OrdinalIgnoreCase))
 					{
