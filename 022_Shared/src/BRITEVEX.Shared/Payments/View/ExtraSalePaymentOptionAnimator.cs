@@ -79,6 +79,7 @@ namespace BRITEVEX.Shared.Payments.View
         private Task AnimateIndicator(ExtraSaleBadge indicator, long saleDiscount, PaymentPagePopup.OptionLine optionLine,
             Option<BonusData> option, ControlNode amountField)
         {
+            string oldAmountText = null;
             return indicator.AnimateBadgeAsync()
                 .Then(() =>
                 {
@@ -90,15 +91,15 @@ namespace BRITEVEX.Shared.Payments.View
                 .Then(_ =>
                 {
                     logger.Log(LogLevel.Verbose, "Shouw animation with amount text");
-                    _oldAmountText = "WAS " + ((double)option.quantityWithoutDiscount).ToCommaSeparatedStringWithFractional();
-                    optionLine.Amount.TextLineRenderer.Text = _oldAmountText;
+                    oldAmountText = "WAS " + ((double)option.quantityWithoutDiscount).ToCommaSeparatedStringWithFractional();
+                    optionLine.Amount.TextLineRenderer.Text = oldAmountText;
                     
                     return amountField.PostStateMachineEventAsync("ShowAnimationWithAmountTxt", new System.Threading.CancellationToken());
                 }, CancellationToken.None, _scheduler.TaskScheduler)
                 .Then(_ =>
                 {
                     logger.Log(LogLevel.Verbose, "Update old amount");
-                    UpdateOldAmount(new Animator(_framePulser), optionLine.Amount, _oldAmountText, lineThroughOffset);
+                    UpdateOldAmount(new Animator(_framePulser), optionLine.Amount, oldAmountText, lineThroughOffset);
                 }, CancellationToken.None, _scheduler.TaskScheduler);
         }
 
