@@ -169,18 +169,22 @@ namespace BRITEVEX.Shared.PersonalOffersFacelift.Service
                 {
                     offer = null;
                 }
+            }
+            else
+            {
+                offer = null;
+            }
 
-                if (_activeOffer != null && _activeOffer.HasExpired)
-                {
-                    var timeDiff = DateTime.UtcNow - _activeOffer.EndTime;
-                    Log.Warn(LogCategory.Feature | LogCategory.Network, $"Offer has expired {timeDiff.TotalMinutes} minutes ago. OfferId={_activeOffer.OfferId}", null);
-                }
+            if (_activeOffer != null && _activeOffer.HasExpired)
+            {
+                var timeDiff = DateTime.UtcNow - _activeOffer.EndTime;
+                Log.Warn(LogCategory.Feature | LogCategory.Network, $"Offer has expired {timeDiff.TotalMinutes} minutes ago. OfferId={_activeOffer.OfferId}", null);
+            }
 
-                if (!AreEquals(ActiveOffer, offer))
-                {
-                    _activeOffer = offer;
-                    ActiveOfferChanged(_activeOffer);
-                }
+            if (!AreEquals(ActiveOffer, offer))
+            {
+                _activeOffer = offer;
+                ActiveOfferChanged(_activeOffer);
             }
         }
 
