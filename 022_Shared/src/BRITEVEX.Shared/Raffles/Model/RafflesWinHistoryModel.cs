@@ -16,7 +16,7 @@ namespace BRITEVEX.Shared.Raffles.Model
         {
             if (dto != null)
             {
-                DrawTime = DateTime.FromFileTimeUtc(dto.drawTs);
+                DrawTime = DateTimeOffset.FromUnixTimeMilliseconds(dto.drawTs).UtcDateTime;
                 WinConfigs = dto.winConfigs?.Select(wc => new WinConfig(wc.place, wc.ticket,
                         wc.rewards?.Select(r => new WinReward(RaffleWinRewardTypeParser.Parse(r.type), r.value)).ToList()
                         ?? new List<WinReward>()))
