@@ -120,6 +120,7 @@ namespace BRITEVEX.Shared.RegistrationReminders
 			var registrationInfoPopup = await CreateRegistrationInfoPopup();
 			if (!IsControllerAlive || registrationInfoPopup == null)
 			{
+				Complete(Evtero.Unit.Nothing);
 				return;
 			}
 
