@@ -64,6 +64,7 @@ namespace BRITEVEX.Shared.SlotoClub
 
 		private void RunSlotoClubTimer()
 		{
+			DestroySlotoClubTimer();
 			_slotoClubTimer = new GameTimer(1000f, _framePulse, GameTimer.TimerMode.PulseUpdate);
 			_slotoClubTimer.Elapsed += OnSlotoClubTimeTick;
 			_slotoClubTimer.Start();
