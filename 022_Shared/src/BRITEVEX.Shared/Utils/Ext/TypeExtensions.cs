@@ -243,10 +243,10 @@ namespace SYDENOR.Common.Utils
 
             if (firstFractionalDigit == 0)
             {
-                return Math.Floor(shortenNumber).ToString("#") + suffix;
+                return Math.Floor(shortenNumber).ToString("0") + suffix;
             }
 
-            return Math.Floor(shortenNumber).ToString("#") + "." + firstFractionalDigit.ToString("#") + suffix;
+            return Math.Floor(shortenNumber).ToString("0") + "." + firstFractionalDigit.ToString("#") + suffix;
         }
 
         public static string ToShorthandStringWithFractional(this double number, int startAt = 4, int digitsAfterComa = 3)
@@ -292,7 +292,7 @@ namespace SYDENOR.Common.Utils
 
             roundedNumber = isCeiling == true ? Math.Ceiling(roundedNumber) / Math.Pow(10, digitsAfterComa) : Math.Floor(roundedNumber) / Math.Pow(10, digitsAfterComa);
 
-            return roundedNumber.ToString("#,#." + new string('#', digitsAfterComa), CultureInfo.InvariantCulture) + resultString;
+            return roundedNumber.ToString("#,0." + new string('#', digitsAfterComa), CultureInfo.InvariantCulture) + resultString;
         }
 
         private static string GetShortenSuffix(double number)
@@ -339,6 +339,7 @@ namespace SYDENOR.Common.Utils
             else
             {
                 flooredNumber = number;
+                digitsAfterComa = 0;
             }
 
             return Math.Floor(flooredNumber) / Math.Pow(10, digitsAfterComa);
