@@ -91,6 +91,7 @@ namespace BRITEVEX.Shared.Utils
             catch (Exception ex)
             {
                 SafeLog("CRITICAL: " + ex.Message);
+                return false;
             }
 
             return true;
