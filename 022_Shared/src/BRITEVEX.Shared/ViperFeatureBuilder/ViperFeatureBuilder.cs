@@ -51,9 +51,11 @@ namespace BRITEVEX.Viper.Extensions.Builder
 
 		private async Task< Unit > WaitEndAndFinalizy()
 		{
-			await _feature.Observe();
+			var feature = _feature;
+			await feature.Observe();
 
-			_feature = null;
+			if ( _feature == feature )
+				_feature = null;
 
 			return Unit.Nothing;
 		}
@@ -113,9 +115,11 @@ namespace BRITEVEX.Viper.Extensions.Builder
 
 		private async Task< Unit > WaitEndAndFinalizy()
 		{
-			await _feature.Observe();
+			var feature = _feature;
+			await feature.Observe();
 
-			_feature = null;
+			if ( _feature == feature )
+				_feature = null;
 
 			return Unit.Nothing;
 		}
