@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using SYDENOR.Common.Model;
 using BRITEVEX.Bonuses.API.Models;
@@ -143,6 +144,12 @@ namespace BRITEVEX.UserBonuses.API.Frontend
 
         private static void ParsePachinkoData(UserBonusDto dto)
         {
+            if (!dto.skuUnits.Any())
+            {
+                Log.Warn($"No sku units for {dto.bonusTypeId} with id {dto.id}");
+                return;
+            }
+
             if (dto.skuUnits[0].skuId == 0 || dto.skuUnits[0].skuId == SkuId.Gems || dto.skuUnits[0].skuId == SkuId.Piggy || dto.skuUnits[0].skuId == SkuId.PiggyPinata)
             {
                 var idInfo = JsonConvert.DeserializeObject<PachinkoGameIdInfo>(dto.additionalData.ToString());
