@@ -278,6 +278,13 @@ namespace BRITEVEX.Shared.Collectibles.UI.Card
                 CardViewModel.TimeToNextAskTimer.Updated -= UpdateTimerText;
         }
 
+        private void ReleaseAskTimer()
+        {
+            StopAskTimer();
+            if (CardViewModel != null)
+                CardViewModel.TimeToNextAskTimer.Finished -= AskTimerFinished;
+        }
+
         private void StartAskTimer()
         {
             CardViewModel.TimeToNextAskTimer.Updated -= UpdateTimerText;
@@ -300,7 +307,7 @@ namespace BRITEVEX.Shared.Collectibles.UI.Card
 
         protected override void OnDispose()
         {
-            StopAskTimer();
+            ReleaseAskTimer();
             _touchHook.Canceled -= TouchHookOnCanceled;
             _touchHook.Dispose();
             base.OnDispose();
@@ -356,6 +363,8 @@ namespace BRITEVEX.Shared.Collectibles.UI.Card
 
         public override void SetData(T cardViewModel, int tag)
         {
+            if (CardViewModel != cardViewModel)
+                ReleaseAskTimer();
             CardViewModel = cardViewModel;
             if (cardViewModel.Model.CardType == SlotoCardType.Puzzle)
             {
