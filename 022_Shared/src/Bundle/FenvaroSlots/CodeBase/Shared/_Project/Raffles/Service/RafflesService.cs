@@ -64,8 +64,6 @@ namespace BRITEVEX.Shared.Raffles.Service
                 .Build()
                 .ConfigureAwait(false);
 
-            _nearestDrawTimer.Stop();
-            _nearestDrawTimer.Elapsed -= NearestDrawTimerOnElapsed;
             
 
             var prevDrawTime = _rafflesModel.NearestDrawTime;
@@ -80,7 +78,9 @@ namespace BRITEVEX.Shared.Raffles.Service
             if (Math.Abs((prevDrawTime - _rafflesModel.NearestDrawTime).TotalSeconds) > 3 && 
                 _rafflesModel.NearestRaffleType != RaffleType.Invalid)
             {
-                _nearestDrawTimer = new GameTimer((_rafflesModel.NearestDrawTime - DateTime.UtcNow).Milliseconds);
+                _nearestDrawTimer.Stop();
+                _nearestDrawTimer.Elapsed -= NearestDrawTimerOnElapsed;
+                _nearestDrawTimer = new GameTimer((float)(_rafflesModel.NearestDrawTime - DateTime.UtcNow).TotalMilliseconds);
                 _nearestDrawTimer.Elapsed += NearestDrawTimerOnElapsed;
                 _nearestDrawTimer.Start();
             }
@@ -94,8 +94,6 @@ namespace BRITEVEX.Shared.Raffles.Service
                 .Build()
                 .ConfigureAwait(false);
 
-            _nearestDrawTimer.Stop();
-            _nearestDrawTimer.Elapsed -= NearestDrawTimerOnElapsed;
             
 
             var prevDrawTime = _rafflesModel.NearestDrawTime;
@@ -110,7 +108,9 @@ namespace BRITEVEX.Shared.Raffles.Service
             if (Math.Abs((prevDrawTime - _rafflesModel.NearestDrawTime).TotalSeconds) > 3 && 
                 _rafflesModel.NearestRaffleType != RaffleType.Invalid)
             {
-                _nearestDrawTimer = new GameTimer((_rafflesModel.NearestDrawTime - DateTime.UtcNow).Milliseconds);
+                _nearestDrawTimer.Stop();
+                _nearestDrawTimer.Elapsed -= NearestDrawTimerOnElapsed;
+                _nearestDrawTimer = new GameTimer((float)(_rafflesModel.NearestDrawTime - DateTime.UtcNow).TotalMilliseconds);
                 _nearestDrawTimer.Elapsed += NearestDrawTimerOnElapsed;
                 _nearestDrawTimer.Start();
             }
