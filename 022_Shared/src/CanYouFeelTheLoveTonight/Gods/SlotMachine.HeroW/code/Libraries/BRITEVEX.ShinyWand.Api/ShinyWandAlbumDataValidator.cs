@@ -22,6 +22,7 @@ namespace BRITEVEX.ShinyWand.Album
                                 && card.Type.CheckStringNotEmpty()
                         )
                 )
+                && response.Sets.CheckNotNull()
                 && response.Sets.All(
                     set =>
                         set.SetId.CheckIntNotLess(1)
