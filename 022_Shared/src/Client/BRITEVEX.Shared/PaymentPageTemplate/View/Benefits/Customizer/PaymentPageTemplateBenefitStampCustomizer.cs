@@ -73,9 +73,9 @@ namespace PaymentPageTemplate.View.Benefits.Customizer
         {
             bonusMultiplier = System.Math.Max(bonusMultiplier, 1);
 
-            return System
+            return ((double)System
                 .Math
-                .Ceiling((bonusMultiplier - 1) * 100)
+                .Ceiling(((decimal)bonusMultiplier - 1) * 100))
                 .ToString(CultureInfo.InvariantCulture);
         }
     }
