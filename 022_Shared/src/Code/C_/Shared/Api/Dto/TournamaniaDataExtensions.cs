@@ -9,7 +9,8 @@ namespace BRITEVEX.Tournamania.API
     public static class TournamaniaDataExtensions
     {
         public static List<ContestResult> GetActiveTournamentsList(ContestsModel data) =>
-            data.Contests.Where(c => !GetIgnoredTournamentsIds(data).Contains(c.contestListEntity.subContestId)).ToList();
+            data.Contests.Where(c => c.contestListEntity.ttf - (long)(DateTime.UtcNow - data.Time.ToUniversalTime()).TotalMilliseconds > 0
+                && !GetIgnoredTournamentsIds(data).Contains(c.contestListEntity.subContestId)).ToList();
         public static List<int> GetIgnoredTournamentsIds(ContestsModel data)
         {
             long elapsedTimeFromResponseMs = (long)(DateTime.UtcNow - data.Time.ToUniversalTime()).TotalMilliseconds;
