@@ -28,6 +28,7 @@ namespace SYDENOR.Common.Utils
 				}
 			}
 			int partWidth2 = inputImage.GetWidth() % partWidth;
+			if (partWidth2 > 0)
 			using (BitmapImage outputImageBuffer = new BitmapImage(inputImage.GetFormat(), partWidth2, height, inputImage.PremultipliedAlpha))
 			{
 				SpriteReferenceNode part = CreateImagePart(game, inputImage, new Rectangle(width, 0, partWidth2, height), outputImageBuffer);
@@ -52,6 +53,7 @@ namespace SYDENOR.Common.Utils
 				}
 			}
 			int partHeight2 = inputImage.GetHeight() % partHeight;
+			if (partHeight2 > 0)
 			using (BitmapImage outputImageBuffer = new BitmapImage(inputImage.GetFormat(), height, partHeight2, inputImage.PremultipliedAlpha))
 			{
 				SpriteReferenceNode part = CreateImagePart(game, inputImage, new Rectangle(0, width, height, partHeight2), outputImageBuffer);
