@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using Evtero.Ext;
@@ -18,7 +20,7 @@ namespace SYDENOR.Common.Utils
 				{
 					if (!(pair.Key.ToLower() == "name"))
 					{
-						foreach (FieldInfo fieldInfo in runtimeFields)
+						foreach (FieldInfo fieldInfo in runtimeFields.OrderByDescending(f => string.Equals(f.Name, pair.Key, StringComparison.OrdinalIgnoreCase)))
 						{
 							if (Regex.IsMatch(fieldInfo.Name, pair.Key, RegexOptions.IgnoreCase))
 							{
