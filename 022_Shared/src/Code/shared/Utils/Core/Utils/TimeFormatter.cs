@@ -38,7 +38,7 @@ namespace SYDENOR.Common.Utils
 		{
 			DateTime currentDate = DateTime.Now;
 			DateTime receivedDate = timestampMs.ToDateTime().ToLocalTime();
-			if (DateTime.UtcNow.Date == timestampMs.ToDateTime().Date)
+			if (currentDate.Date == receivedDate.Date)
 			{
 				return receivedDate.ToString(timeFormat);
 			}
