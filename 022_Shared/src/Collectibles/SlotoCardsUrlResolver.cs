@@ -159,7 +159,7 @@ namespace BRITEVEX.Shared.Collectibles
         
         public string GetTutorialVideoLink()
         {
-            string handledBaseLink = HandleBaseLink( "gallery_video_tutorial.bik");
+            string handledBaseLink = HandleBaseLink( "/gallery_video_tutorial.bik");
             return UrlWithCache(handledBaseLink);
         }
 

@@ -125,7 +125,7 @@ namespace BRITEVEX.Shared.Collectibles.Settings
 
 			CollectiblesCacheId = dynamicConfig.Get<int>("other:collectibles_cache_id");
 			ImagesUrlBase = dynamicConfig.Get<string>("stage_data:collectibles_image_path");
-			CraftingVideoUrl = $"{ImagesUrlBase}{CraftingVideoTutorialFile}?cache={CollectiblesCacheId}";
+			CraftingVideoUrl = $"{ImagesUrlBase}/{CraftingVideoTutorialFile}?cache={CollectiblesCacheId}";
 
 			TriggersAssetsId = dynamicConfig.Get<string>("collectibles:triggers_assets_id");
 		}
