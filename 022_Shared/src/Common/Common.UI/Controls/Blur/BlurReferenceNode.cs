@@ -21,14 +21,16 @@ namespace SYDENOR.Common.UI.Controls.Blur
 
         public void UpdateSprite(SpriteFrameSheet sprite)
         {
-            Task.Run(() =>
+            var newSprite = SpriteFrameSheet.Create(sprite.Texture);
+            _spriteReferenceNode.SpriteFrameSheetReference = newSprite;
+
+            if (_blurNode == null)
             {
-                var newSprite = SpriteFrameSheet.Create(sprite.Texture);
-                _spriteReferenceNode.SpriteFrameSheetReference = newSprite;
-                
-                _blurNode.Renderer.Texture = _spriteReferenceNode.NormalSpriteRenderer.SpriteFrameSheet.Texture;
-                _blurNode.Renderer.Dirty = true;
-            });
+                return;
+            }
+
+            _blurNode.Renderer.Texture = _spriteReferenceNode.NormalSpriteRenderer.SpriteFrameSheet.Texture;
+            _blurNode.Renderer.Dirty = true;
         }
         
         protected override void OnInitialize()
