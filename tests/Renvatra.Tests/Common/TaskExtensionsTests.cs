@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using Nito.AsyncEx;
 using SYDENOR.Common;
 using Xunit;
 
@@ -56,6 +57,20 @@ namespace Renvatra.Tests.Common
 
             await Assert.ThrowsAsync<TimeoutException>(() => task);
             Assert.False(handled);
+        }
+
+        [Fact]
+        public async Task ProperWaitAsync_cancelled_while_waiting_leaves_the_semaphore_taken()
+        {
+            var semaphore = new AsyncSemaphore(1);
+            await semaphore.WaitAsync();
+            var cts = new CancellationTokenSource();
+
+            var waiting = semaphore.ProperWaitAsync(cts.Token);
+            cts.Cancel();
+
+            await Assert.ThrowsAnyAsync<OperationCanceledException>(() => waiting);
+            Assert.Equal(0L, semaphore.CurrentCount);
         }
     }
 }

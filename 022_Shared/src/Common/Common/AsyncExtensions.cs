@@ -17,6 +17,7 @@ namespace SYDENOR.Common
 			}
 			catch (OperationCanceledException)
 			{
+				throw;
 			}
 
 			if (cancellationToken.IsCancellationRequested)
