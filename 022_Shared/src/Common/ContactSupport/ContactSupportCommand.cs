@@ -132,26 +132,34 @@ namespace BRITEVEX.Shared.ContactSupport
         {
             var childViewContext = viewContext.CreateChild();
             
-            using (var lockedContext = await childViewContext.Lock(token))
+            try
             {
-                string log;
-                using (_overlayFactory.Show(lockedContext))
+                using (var lockedContext = await childViewContext.Lock(token))
                 {
-                    log = await _logSender.SendLastLogs();
-                }
+                    string log;
+                    using (_overlayFactory.Show(lockedContext))
+                    {
+                        log = await _logSender.SendLastLogs();
+                    }
 
-                var lines = new List<string> { AppResources.LogSentText };
-                lines.AddRange(log.SplitBy(120).Take(2));
+                    var lines = new List<string> { AppResources.LogSentText };
+                    lines.AddRange(log.SplitBy(120).Take(2));
 
-                var sentNotificationPopup = _uiFactory
-                    .CreateAndInitialize<GenericPopup>()
-                    .WithOneButton(AppResources.Popups_btnName_Okay, AppResources.LogSentTitle, lines.ToArray());
+                    var sentNotificationPopup = _uiFactory
+                        .CreateAndInitialize<GenericPopup>()
+                        .WithOneButton(AppResources.Popups_btnName_Okay, AppResources.LogSentTitle, lines.ToArray());
                 
-                await lockedContext.ShowModal(sentNotificationPopup, token);
+                    await lockedContext.ShowModal(sentNotificationPopup, token);
+                }
             }
-            
-            parentPopup.DoClose(Unit.Nothing);
-            childViewContext.Dispose();
+            catch (OperationCanceledException)
+            {
+            }
+            finally
+            {
+                parentPopup.DoClose(Unit.Nothing);
+                childViewContext.Dispose();
+            }
         }
     }
 }
