@@ -121,7 +121,8 @@ namespace BRITEVEX.DynamicAssets.API
         {
             var result = await service.GetAssetWithCache<T>(assetsIds, assetName, token);
             if (result != null)
-                assets[assetName] = result; 
+                lock (assets)
+                    assets[assetName] = result; 
         }
         #endregion
     }
