@@ -136,7 +136,7 @@ namespace SYDENOR.Common.Network
 			bool forceReload = false,
 			TimeSpan httpTimeOut = default(TimeSpan))
 		{
-			return _queuer.PerformInQueue<SpriteRendererNode>(
+			return Task.Run<SpriteRendererNode>(
 				async () =>
 				{
 					SpriteFrameSheet sheet =
@@ -156,9 +156,7 @@ namespace SYDENOR.Common.Network
 					n.BoundingRect = new Rectangle(size);
 					n.Initialize();
 					return n;
-				},
-				cancellationToken,
-				null);
+				});
 		}
 
 		private async Task<Stream> LoadInternal(
