@@ -63,7 +63,7 @@ namespace BRITEVEX.CommonViews.Popups
         {
             _infoText.Visible = true;
             _infoText.TextLineRenderer.Text = text;
-            _infoIcon.Visible = showInfoIcon;
+            _infoIcon.Visible = true;
 
             return this;
         }
