@@ -11,7 +11,7 @@ namespace SYDENOR.Common.Exceptions
         }
 
         public LowMemoryWarningException(string message, Exception inner)
-            : base(message, null, Environment.StackTrace)
+            : base(message, inner, Environment.StackTrace)
         {
         }
 
