@@ -29,6 +29,7 @@ namespace BRITEVEX.TimeBonuses.RemoteApi.ModelBuilders.MegaBonus
             }
 
             if (dataModel.wheel == null || dataModel.wheel.wedges.Any(aw => aw.additionalWins.IsNullOrEmpty()) ||
+                dataModel.wheel.wedges.Any(aw => aw.additionalWins.All(x => x.type != FriendsBonusId)) ||
                 dataModel.wheel.wedges.Any(su => su.skuUnits.IsNullOrEmpty()) ||
                 dataModel.wheel.wedges.Any(tsu => tsu.totalSkuUnits?.First().skuData == null))
             {
