@@ -56,7 +56,7 @@ namespace Evtero.ActiveObject
 
 		void Processing ()
 		{
-			while (needProcessing) {
+			while (needProcessing || !queue.IsEmpty) {
 				Monitor.Enter (syncObject);
 				if (queue.IsEmpty && needProcessing)
 					Monitor.Wait (syncObject);
@@ -72,18 +72,6 @@ namespace Evtero.ActiveObject
 					if (item != null && item.syncObj != null) {
 						item.syncObj.Post ();
 						item.syncObj.Release ();
-					}
-				}
-			}
-			WorkItem rest;
-			while (queue.TryDequeue (out rest)) {
-				try {
-					rest.routine.Invoke ();
-				} catch {
-				} finally {
-					if (rest.syncObj != null) {
-						rest.syncObj.Post ();
-						rest.syncObj.Release ();
 					}
 				}
 			}

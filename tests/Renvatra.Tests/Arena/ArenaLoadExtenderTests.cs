@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Text;
 using System.Threading;
@@ -24,17 +23,6 @@ namespace Renvatra.Tests.Arena
         {
             public int Runs;
             public Task Execute() { Runs++; return Task.CompletedTask; }
-        }
-
-        private sealed class Features : IFeatureProvider
-        {
-            public event Action FeatureUpdated = () => { };
-            public event Action ActiveFeatureSetChanged = () => { };
-            public bool IsFeaturesUpdated => true;
-            public bool IsSegmentIdEnabled(GameFeature feature) => true;
-            public bool IsFeatureEnabled(GameFeature feature) => true;
-            public bool IsFeatureIdEnabled(GameFeatureString featureId) => true;
-            public void DisableFeature(GameFeature feature) { }
         }
 
         private sealed class FailingAssets : IDynamicAssetsService
@@ -83,7 +71,7 @@ namespace Renvatra.Tests.Arena
             builder.RegisterInstance(new LobbyBackgroundProvider(new NodeTestGame().Game, null));
             builder.RegisterInstance(new LobbyBackgroundSettings(config));
             builder.RegisterInstance(new FailingAssets()).As<IDynamicAssetsService>();
-            builder.RegisterInstance(new Features()).As<IFeatureProvider>();
+            builder.RegisterInstance(new LoyaltyExtenderTests.Features()).As<IFeatureProvider>();
             builder.RegisterType<LobbyBackgroundLoaderExtender>();
             using var container = builder.Build();
 

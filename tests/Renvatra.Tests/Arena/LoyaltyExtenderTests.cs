@@ -13,7 +13,7 @@ namespace Renvatra.Tests.Arena
 {
     public class LoyaltyExtenderTests
     {
-        private sealed class Features : IFeatureProvider
+        internal sealed class Features : IFeatureProvider
         {
             public event Action FeatureUpdated = () => { };
             public event Action ActiveFeatureSetChanged = () => { };

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reactive.Disposables;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using Evtero;
@@ -44,7 +45,7 @@ namespace Core.Events
             if (handler == null) throw new ArgumentNullException(nameof(handler));
             Action<T> wrapper = _ => handler();
             var subscription = SubscribeHandler<T>(source, wrapper);
-            return new SubscriptionToken(new ActionDisposable(() => Remove(source, wrapper, subscription)));
+            return new SubscriptionToken(Disposable.Create(() => Remove(source, wrapper, subscription)));
         }
 
         private static IDisposable Track<T>(IObservable<T> source, IObservable<T> observable, Action<T> handler)
@@ -95,21 +96,6 @@ namespace Core.Events
             }
 
             subscription?.Dispose();
-        }
-
-        private sealed class ActionDisposable : IDisposable
-        {
-            private readonly Action _action;
-
-            public ActionDisposable(Action action)
-            {
-                _action = action;
-            }
-
-            public void Dispose()
-            {
-                _action();
-            }
         }
 
         private sealed class Subscription : IDisposable

@@ -1,4 +1,3 @@
-using System.Threading.Tasks;
 using Evtero;
 using Evtero.Graphics;
 using Evtero.Renderers;
