@@ -11,7 +11,9 @@ using BRITEVEX.Shared.ChoosePromoAfterPurchase;
 using EventBus;
 using EventBus.Extensions.Commands;
 using EventBus.Extensions.RemoteApi;
+using Evtero.Scene.V3;
 using SYDENOR.Common.Controllers;
+using SYDENOR.Common.UI;
 using XLog;
 using Xunit;
 
@@ -89,6 +91,45 @@ namespace Renvatra.Tests.Shared
                 Assert.Equal(77, shown.Param.SourceId);
                 Assert.Equal(ChoosePromoSourceType.MiniGameAfterPurchase, shown.Param.SourceType);
                 controller.Stop();
+            }
+        }
+
+        // The root runs in the lobby's context; a machine's scene (SceneInitialized) hands it the machine's context,
+        // where the poll after a purchase made in that machine is shown.
+        [Fact]
+        public void After_a_coins_purchase_in_a_machine_the_poll_is_shown_in_the_machines_context()
+        {
+            if (LogManager.Default.Config == null)
+                LogManager.Init(new LogConfig(null));
+            var builder = new ContainerBuilder();
+            builder.RegisterType<EventBusService>().As<IEventBusService>().As<IEventBusPublisher>().As<IEventBusSubscriber>().SingleInstance();
+            builder.RegisterType<EventBusConfiguration>().As<IEventBusConfiguration>();
+            builder.RegisterType<EventBusProxyStorage>().SingleInstance();
+            builder.RegisterType<EventBusCommandsFactory>().As<IEventBusCommandsFactory>();
+            builder.RegisterType<EventBusErrorHandlersFactory>().As<IEventBusErrorHandlersFactory>();
+            builder.RegisterType<ChoosePromoShowCommandsProxy>();
+            builder.RegisterType<Binder>().As<IEventBusCommandsBinder>().SingleInstance();
+            builder.RegisterType<ShowCommand>();
+            builder.RegisterType<Shown>().SingleInstance();
+            builder.RegisterType<Api>().As<IChoosePromoApi>();
+            builder.RegisterType<ChoosePromoAfterPurchaseController>();
+            builder.RegisterType<ChoosePromoAfterPurchaseRootController>();
+            builder.RegisterType<BRITEVEX.Shared.ControllerFactory>().As<BRITEVEX.Shared.IControllerFactory>();
+            using (var container = builder.Build())
+            {
+                container.Resolve<IEventBusCommandsBinder>().BindAll();
+                IViewContext lobby = new SYDENOR.Common.UI.ViewContext.ViewContext(new ContainerNode(null), new SYDENOR.Common.NavigationStack());
+                IViewContext machine = new SYDENOR.Common.UI.ViewContext.ViewContext(new ContainerNode(null), new SYDENOR.Common.NavigationStack());
+                var root = new ControllerBuilder<ChoosePromoAfterPurchaseRootController>(container.Resolve<ChoosePromoAfterPurchaseRootController>()).WithContext(lobby).Build();
+                root.Start();
+
+                container.Resolve<IEventBusPublisher>().Publish("SM.Machines:MachinesActivity", "SceneInitialized", machine);
+                container.Resolve<IEventBusPublisher>().Publish("Payments", "SuccessfulCoinsPurchase", new BuyCoinsResult { PaymentAttributeId = 77 });
+
+                Assert.True(container.Resolve<Shown>().Contexts.TryTake(out var shown, 5000));
+                Assert.Same(machine, shown.Context);
+                root.Stop();
+                root.Dispose();
             }
         }
     }

@@ -48,7 +48,7 @@ namespace BRITEVEX.Shared.ChoosePromoAfterPurchase
             Log.Debug(LogCategory.Application | LogCategory.Init, "Init Choose You promo after purchase");
             _choosePromoAfterPurchaseController = _controllerFactory
                 .CreateEx<ChoosePromoAfterPurchaseController>()
-                .WithContext(ViewContext)
+                .WithContext(viewContext)
                 .Build();
 
             AddController(_choosePromoAfterPurchaseController);
