@@ -49,5 +49,15 @@ namespace Renvatra.Tests.Shared
             Assert.Equal(RaffleType.Invalid, result.RaffleType);
             Assert.Empty(result.Wins);
         }
+
+        [Fact]
+        public void Draw_results_are_stored_past_a_draw_without_the_users_last_result()
+        {
+            var model = new RafflesModel();
+
+            model.UpdateFromDrawResultDto(new List<DrawResultDto> { new DrawResultDto(), Draw(("S-1", 30)) });
+
+            Assert.Equal(7, Assert.Single(model.GetDrawResults()).RaffleId);
+        }
     }
 }

@@ -155,6 +155,10 @@ namespace BRITEVEX.Shared.Raffles.Model
             var drawResults = new Dictionary<long, DrawResult>(_drawResults);
             foreach (var drawResultDto in dto)
             {
+                if (drawResultDto.userLastDrawResult == null)
+                {
+                    continue;
+                }
                 var raffleId = drawResultDto.userLastDrawResult.raffleId;
                 DrawResult result;
                 if (!_drawResults.TryGetValue(raffleId, out result))

@@ -183,7 +183,7 @@ namespace BRITEVEX.Shared.Raffles.Service
         public async Task CollectRewards(DrawResult drawResult)
         {
             var bonuses = _userBonusService.GetBonusesInfo<DrawResultDto>(BonusType).
-                Where(b => b.bonusInfo.userLastDrawResult.raffleId == drawResult.RaffleId).
+                Where(b => b.bonusInfo.userLastDrawResult?.raffleId == drawResult.RaffleId).
                 Where(dto => dto.bonusInfo.userLastDrawResult.wins.Any(r => drawResult.Wins.Any(w => w.Ticket == r.ticket))).
                 ToList();
 
