@@ -98,7 +98,7 @@ namespace BRITEVEX.PickGame.API.Model
         public bool IsCabinGolden(int boardId)
         {
             int boardIndex = boardId - 1;
-            if (boardIndex < 0 || boardId > Boards.Max(b => b.Id))
+            if (boardIndex < 0 || boardIndex >= Boards.Length || boardId > Boards.Max(b => b.Id))
             {
                 return false;
             }
