@@ -84,5 +84,17 @@ namespace Renvatra.Tests.Store
             Assert.True(service.UpdatePromotions().IsCompleted);
             Assert.Equal(2, api.Calls);
         }
+
+        // a promotion the server sends without its data is read as off, and the promotions after it are read still
+        [Fact]
+        public void A_promotion_without_its_data_is_read_as_off_and_the_next_one_still_read()
+        {
+            var promotions = Newtonsoft.Json.JsonConvert.DeserializeObject<BRITEVEX.Promotions.Model.Promotions>(
+                "[{\"id\":1,\"type\":\"MultiplyXp\",\"expiry\":0},{\"id\":8,\"type\":\"TurboSpecialBonus\",\"expiry\":0,\"data\":{}}]");
+
+            Assert.Equal(2, promotions.Count);
+            Assert.False(promotions[0].IsActive);
+            Assert.True(promotions[1].IsActive);
+        }
     }
 }

@@ -26,7 +26,7 @@ namespace BRITEVEX.Promotions.Converters
             var dataToken = jObject.GetValue("data");
             if (PromotionDataBase.PromotionsDataTypes.TryGetValue(model.Id, out var dataType))
             {
-                model.PromotionData = (PromotionDataBase) dataToken.ToObject(dataType);
+                model.PromotionData = (PromotionDataBase) dataToken?.ToObject(dataType);
                 model.IsActive = model.PromotionData != null;
             }
 
