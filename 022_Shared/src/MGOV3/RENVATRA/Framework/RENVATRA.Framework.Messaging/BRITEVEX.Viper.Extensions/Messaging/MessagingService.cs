@@ -3,6 +3,7 @@ using System.Threading.Tasks;
 using Messaging;
 using Evtero.Threading;
 using BRITEVEX.Messaging;
+using XLog;
 
 namespace BRITEVEX.Viper.Extensions.Messaging
 {
@@ -47,7 +48,14 @@ namespace BRITEVEX.Viper.Extensions.Messaging
 
             private async void Subscribe(string message, MessageReplayMode replayMode)
             {
-                _internalSub = await _messenger.Subscribe<TPayload>(_internalHandler, message, replayMode);
+                try
+                {
+                    _internalSub = await _messenger.Subscribe<TPayload>(_internalHandler, message, replayMode);
+                }
+                catch (Exception e)
+                {
+                    Log.Error($"Subscription to {message} failed", e);
+                }
             }
 
             private Task<bool> MessengerHandler(Message<TPayload> message)
@@ -61,6 +69,8 @@ namespace BRITEVEX.Viper.Extensions.Messaging
                 return tcs.Task;
             }
         }
+
+        private static readonly Logger Log = LogManager.Default.GetLogger(nameof(MessagingService));
 
         private readonly IRenvatraMessagingService _messagingService;
         private readonly IMessenger _messenger;
