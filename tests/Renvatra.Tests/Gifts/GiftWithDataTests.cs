@@ -142,5 +142,17 @@ namespace Renvatra.Tests.Gifts
             Assert.False(gifts.CanSendGiftTo(CouponKind.FreeCoins, receiver.UserId));
             Assert.Equal(2, _sent.Gifts.Count);
         }
+
+        // The scoreboard's gifting also asks the day's coupon stats (UserCouponStatsService); before they are
+        // loaded they hold no friend back.
+        [Fact]
+        public async Task Before_the_days_coupon_stats_are_loaded_they_let_a_gift_be_sent()
+        {
+            var receiver = await LogInGuest("device-r3");
+            var sender = await LogInGuest("device-s3");
+            var stats = new BRITEVEX.Shared.Gifts.UserCouponStatsService(sender.Api, null);
+
+            Assert.True(stats.CanSendGiftTo(CouponGroupKind.MysteryGift, receiver.UserId));
+        }
     }
 }
