@@ -82,11 +82,19 @@ namespace BRITEVEX.Shared.Payments.Controller
 
             using (_overlayFactory.Show(ViewContext))
             {
-                paymentPage = await _paymentSystem.GetPaymentPage<GameData>(
-                    PaymentPageType.UnlockMachine,
-                    new KeyValuePair<string, string>[0],
-                    ViewContext,
-                    StopToken);
+                try
+                {
+                    paymentPage = await _paymentSystem.GetPaymentPage<GameData>(
+                        PaymentPageType.UnlockMachine,
+                        new KeyValuePair<string, string>[0],
+                        ViewContext,
+                        StopToken);
+                }
+                catch (Exception e) when (!(e is OperationCanceledException))
+                {
+                    ControllerBase.Log.Warn(LogCategory.Feature | LogCategory.Payments, $"Unable to get payment page: {e}");
+                    paymentPage = null;
+                }
             }
 
             Option<GameData> option;
