@@ -1,5 +1,6 @@
 using BRITEVEX.SkuHandler.API.Model.Data;
 using Newtonsoft.Json;
+using PaymentPageTemplate.API.Model;
 using PaymentPageTemplate.API.Model.Benefits;
 using PaymentPageTemplate.Api.Response;
 using PaymentPageTemplate.Model.BenefitData.Builder;
@@ -39,6 +40,20 @@ namespace Renvatra.Tests.PaymentPage
         public void BenefitOfUnknownItemTypeIsDropped()
         {
             Assert.Same(PaymentPageTemplateBenefitModel.Empty, Build("{\"skuId\":0,\"positionId\":1,\"type\":\"bonus\",\"benefitData\":{\"quantity\":10}}"));
+        }
+
+        [Fact]
+        public void SingleCardWithoutBundleItemsIsBuiltFromItsOption()
+        {
+            var benefits = new PaymentPageTemplateBenefitModelBuilder(new IPaymentPageTemplateBenefitDataModelBuilder[] { new PaymentPageTemplateBenefitCoinsModelBuilder() });
+            var options = new PaymentPageTemplateOptionModelBuilder(benefits, new Renvatra.Tests.Arena.LoyaltyExtenderTests.Features(), null);
+            var dto = JsonConvert.DeserializeObject<PaymentPageTemplateCardDto>("{\"type\":\"single\",\"options\":[{\"cost\":4.99,\"currencyId\":104,\"mobileProductName\":\"coins_1\",\"prices\":[]," +
+                "\"mainBundleItems\":[{\"skuId\":0,\"positionId\":1,\"type\":\"main\",\"benefitData\":{\"quantity\":5000}}]}]}");
+
+            var card = new PaymentPageTemplateCardModelBuilder(options, benefits, null).Build(dto);
+
+            Assert.Equal(PaymentPageTemplateCardType.Single, card.Type);
+            Assert.Equal(4.99, Assert.Single(card.Options).Cost);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace PaymentPageTemplate.Model.Builder
 
             var cardType = CardTypeMap[cardDto.type];
             
-            if (cardType == PaymentPageTemplateCardType.Single)
+            if (cardType == PaymentPageTemplateCardType.Single && cardDto.benefitBundleItems != null)
             {
                 AdjustStatusPointsByTrs(cardDto.benefitBundleItems.ToArray(), cardDto.options.First().cost);
             }
