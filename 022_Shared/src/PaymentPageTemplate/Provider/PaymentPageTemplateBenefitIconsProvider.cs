@@ -88,7 +88,7 @@ namespace PaymentPageTemplate.Provider
                                            : cardViewModel.GetVisibleBenefitsWithDiscount().Length > 1;
             bool isSingleBenefit = cardViewModel.VisibleBenefits.Length == 1;
 
-            for (int i = 0; i < benefits.Length; i++)                              
+            for (int i = 0; i < benefits.Length && i < iconPresenters.Length; i++)                              
             {
                 switch(benefits[i].SkuId)
                 {
