@@ -96,5 +96,34 @@ namespace Renvatra.Tests.PaymentPage
             Assert.Equal(0, model.GetBoardBonus(new PaymentOptionData { sku_id = 9, price = 9.99 }));
             Assert.Equal(0, PaymentRewardsModel.Empty.GetBoardBonus(new PaymentOptionData { sku_id = 7, price = 4.99 }));
         }
+
+        // An option without a sku has no dice rolls: selecting it hides the indication left by the option before.
+        [Fact]
+        public void BoardBonus_OptionWithoutSku_HidesTheDiceRolls()
+        {
+            var machine = new StateMachine(new NoPulse());
+            var show = new BaseState { Id = "ShowDiceRollsIndication" };
+            var hide = new BaseState { Id = "HideDiceRollsIndication" };
+            machine.AddState(new BaseState { Id = "Default" });
+            machine.AddState(show);
+            machine.AddState(hide);
+            machine.AddTransition(new ParamEventTransition(show, "ShowDiceRollsIndication"));
+            machine.AddTransition(new ParamEventTransition(hide, "HideDiceRollsIndication"));
+            machine.Start();
+            var diceRolls = new ControlNode(null) { Id = "GetDiceRolls", StateMachine = machine };
+            diceRolls.AddChild(new BitmapTextNode(null) { Id = "DiceRollsText" });
+            var scene = Scene(new List<Line>(), 1);
+            scene.AddChild(diceRolls);
+            var popup = new PaymentPagePopup(scene, null, null);
+            var page = new BRITEVEX.Payments.API.Model.PaymentPage<BonusData> { options = new List<Option<BonusData>> { new Option<BonusData> { cost = 4.99 } } };
+            var controller = new BRITEVEX.Shared.Payments.Controller.PaymentPageSnakeAndLaddersController(
+                new BRITEVEX.Shared.Payments.Controller.PaymentPageSnakeAndLaddersControllerActivationParameters { PaymentPagePopup = popup, PaymentPageModel = page },
+                null, null, null, null, null);
+            popup.SetSnakeAndLaddersBonusRollCount(2);
+
+            controller.OnPaymentOptionSelected();
+
+            Assert.Equal("HideDiceRollsIndication", machine.GetActiveStates()[0].Id.ToString());
+        }
     }
 }

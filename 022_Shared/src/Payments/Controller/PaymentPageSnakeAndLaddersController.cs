@@ -90,7 +90,7 @@ namespace BRITEVEX.Shared.Payments.Controller
             }
 
             var option = _paymentPage.options[_paymentPagePopup.SelectedIndex];
-            var rollCount = _model.GetBoardBonus(new PaymentOptionData() { sku_id = option.skuData.id, price = option.cost });
+            var rollCount = option.skuData == null ? 0 : _model.GetBoardBonus(new PaymentOptionData() { sku_id = option.skuData.id, price = option.cost });
             _paymentPagePopup.SetSnakeAndLaddersBonusRollCount(rollCount);
         }
 
