@@ -107,6 +107,7 @@ namespace BRITEVEX.Shared.Payments.View
 	        BoostersRepository activeBoosters, Stream stream)
 	    {
 	        var scrollArea = CreateScrollArea(boosters);
+	        var pos = 0;
 
             for (var i = 0; i < _boostersOrder.Count(); i++)
 	        {
@@ -114,7 +115,7 @@ namespace BRITEVEX.Shared.Payments.View
 
 	            if(booster == null) continue;
                 
-	            var boosterScene = CreateBoosterScene(booster, stream, activeBoosters, i);
+	            var boosterScene = CreateBoosterScene(booster, stream, activeBoosters, pos++);
                 boosterScene.BuyButtonClicked += c => BuyBoosterClicked(c);
                 boosterScene.InfoClicked += s => BoosterInfoClicked(s);
 	            scrollArea.AddContent(boosterScene);
