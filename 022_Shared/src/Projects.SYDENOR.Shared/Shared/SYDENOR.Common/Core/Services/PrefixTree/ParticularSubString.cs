@@ -76,6 +76,7 @@ namespace SYDENOR.Common
         {
             Dictionary<char, Node> _children;
             T _data;
+            bool _hasData;
             Substring _key;
 
             public Node()
@@ -94,6 +95,7 @@ namespace SYDENOR.Common
                 if (key.Length == 0)
                 {
                     node._data = data;
+                    node._hasData = true;
                     return;
                 }
 
@@ -127,6 +129,7 @@ namespace SYDENOR.Common
                 else
                 {
                     var node2 = new Node(key, data);
+                    node2._hasData = true;
                     node._children.Add(key.String[key.Start], node2);
                 }
             }
@@ -169,7 +172,7 @@ namespace SYDENOR.Common
 
             internal static IEnumerable<T> GetData(Node node)
             {
-                if (node._data != null)
+                if (node._hasData)
                     yield return node._data;
 
                 foreach (var child in node._children)
@@ -181,7 +184,8 @@ namespace SYDENOR.Common
 
             internal static void Count(Node node, ref int count)
             {
-                count++;
+                if (node._hasData)
+                    count++;
                 foreach (var child in node._children)
                 {
                     Count(child.Value, ref count);
