@@ -22,7 +22,7 @@ namespace BRITEVEX.Shared.InApp.Views
     {
       bool close;
       bool.TryParse(_actionData, out close);
-      if(close)
+      if(close && IsCloseOnTap)
       {
         CloseWithAction();
         return;
