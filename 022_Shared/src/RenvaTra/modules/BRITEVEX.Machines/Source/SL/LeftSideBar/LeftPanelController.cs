@@ -112,7 +112,7 @@ namespace BRITEVEX.LeftSideBar
 
         private void RemovePanel(ILeftSidePanel panel)
         {
-            panel.WidthChanged -= OnPanelWidthChanged;
+            panel.WidthChanged -= PanelWidthChanged;
             panel.TabClicked -= ShowLeftPanelByType;
             if (panel.Content != null && panel.Content.Parent != null &&  panel.Content.Parent is Evtero.Scene.V3.ContainerNode)
             {
@@ -218,6 +218,7 @@ namespace BRITEVEX.LeftSideBar
                     }
                     else
                     {
+                        _currentOpenedPanelType = LeftPanelType.None;
                         OnPanelWidthChanged.Invoke(0);
                     }
                 }
@@ -240,7 +241,7 @@ namespace BRITEVEX.LeftSideBar
                     _activePanels |= panel.PanelType;
                 }
 
-                if (!_isPanelCollapsed && _currentOpenedPanelType == LeftPanelType.None)
+                if (!_isPanelCollapsed && !_mustBeHide && _currentOpenedPanelType == LeftPanelType.None)
                 {
                     ShowPanel(panel);
                 }
