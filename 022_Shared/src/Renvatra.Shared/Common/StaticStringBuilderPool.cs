@@ -21,7 +21,7 @@ namespace BRITEVEX.Shared
 
 		public static StringBuilder Get() {
 			int interlocked = Interlocked.Increment(ref _index);
-			StringBuilder stringBuilder = Builders[interlocked % BuildersCount];
+			StringBuilder stringBuilder = Builders[(uint)interlocked % BuildersCount];
 			stringBuilder.Clear();
 			return stringBuilder;
 		}
