@@ -434,8 +434,8 @@ namespace BRITEVEX.Shared.PersonalOffersV2.Controller
                     return;
                 }
 
-                var containsDrinksOption = _personalOffer.paymentPage.options
-                    .Any(option => option.bundle.bundleItems
+                var containsDrinksOption = _personalOffer.paymentPage?.options != null && _personalOffer.paymentPage.options
+                    .Any(option => option.bundle?.bundleItems != null && option.bundle.bundleItems
                         .Any(item => item.skuData.cocktailBonusOn));
 
                 if (containsDrinksOption)
