@@ -60,10 +60,22 @@ namespace SYDENOR.Common.View.Snapshot
 
             _snapshotNode.AddChild(texture);
 
-            //Wait for texture to appear
-            await TaskUtils.FromEvent<float>(a => _game.FramePulse.FramePulsate += a, a => _game.FramePulse.FramePulsate -= a, token);
-            //Wait for texture to appear
-            await TaskUtils.FromEvent<float>(a => _game.FramePulse.FramePulsate += a, a => _game.FramePulse.FramePulsate -= a, token);
+            try
+            {
+                //Wait for texture to appear
+                await TaskUtils.FromEvent<float>(a => _game.FramePulse.FramePulsate += a, a => _game.FramePulse.FramePulsate -= a, token);
+                //Wait for texture to appear
+                await TaskUtils.FromEvent<float>(a => _game.FramePulse.FramePulsate += a, a => _game.FramePulse.FramePulsate -= a, token);
+            }
+            catch (OperationCanceledException)
+            {
+                renderTarget.Active = false;
+                renderTarget.RemoveChild(view, ComponentRemoveMode.JustRemove);
+                _snapshotNode.AddView(view);
+                DisposeContainer(texture);
+                DisposeContainer(renderTarget);
+                throw;
+            }
 
             renderTarget.Active = false;
             renderTarget.RemoveChild(view, ComponentRemoveMode.JustRemove);
