@@ -129,7 +129,11 @@ namespace BRITEVEX.Shared.API
                     if(_isMaintenance != flag)
                     {
                         _isMaintenance = flag;
-                        ServerMaintenanceChanged(_isMaintenance);
+                        var handler = ServerMaintenanceChanged;
+                        if (handler != null)
+                        {
+                            handler(_isMaintenance);
+                        }
                     }
                 });
             }
