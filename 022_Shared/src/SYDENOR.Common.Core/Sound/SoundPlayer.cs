@@ -118,6 +118,8 @@ namespace SYDENOR.Common.Sound
         {
             if (State == PlayerState.Playing)
             {
+                InterruptInterpolateAction();
+                _targetState = PlayerState.Playing;
                 ChangeVolumeInternal(1, duration);
                 return;
             }
@@ -211,6 +213,7 @@ namespace SYDENOR.Common.Sound
             ValidatePlayer();
             if (volume == Volume)
             {
+                onDone?.Invoke();
                 return;
             }
 
