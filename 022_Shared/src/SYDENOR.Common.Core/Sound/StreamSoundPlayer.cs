@@ -95,6 +95,7 @@ namespace SYDENOR.Common.Sound
             {
                 memoryStream = new MemoryStream();
                 await stream.CopyToAsync(memoryStream);
+                memoryStream.Position = 0;
             }
             catch (Exception ex)
             {
