@@ -279,11 +279,14 @@ namespace BRITEVEX.Shared.DrinksOnUs
             var drinksOnUsInfo = _bonus.GetBonusInfo<DrinksOnUsBonusInfo>();
             
             presenter.WithShareValueHolder(_gamerSettings.ShareCheckboxStateChecked);
-            presenter.WithCocktailsInfo(
-                drinksOnUsInfo.wonCocktails, 
-                drinksOnUsInfo.lostCocktails,
-                GetCocktailType
-            );
+            if (drinksOnUsInfo != null)
+            {
+                presenter.WithCocktailsInfo(
+                    drinksOnUsInfo.wonCocktails, 
+                    drinksOnUsInfo.lostCocktails,
+                    GetCocktailType
+                );
+            }
 
             return presenter;
         }
