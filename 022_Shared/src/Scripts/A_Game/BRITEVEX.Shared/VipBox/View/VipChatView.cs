@@ -91,6 +91,7 @@ namespace BRITEVEX.Shared.VipBox.View
 			_defaultPositionY = _sceneObject.TransformModel.PositionY;
 			_defaultTypePanelPositionY = _typePanel.TransformModel.PositionY;
 
+			Game.Platform.SoftInput.KeyboardHeightChanged -= OnKeyboardHeightChanged;
 			Game.Platform.SoftInput.KeyboardHeightChanged += OnKeyboardHeightChanged;
 		}
 
