@@ -23,7 +23,9 @@ namespace BRITEVEX.Analytics.SessionTracking
         public readonly bool IsAllEmpty;
         
         private SessionTrackingInfo()
-        { }
+        {
+            IsAllEmpty = true;
+        }
 
         public SessionTrackingInfo(string ch, string src, string cmp, string afp, string crt, string p1, string p2, string p3, string link,
             string linkType)
