@@ -81,6 +81,8 @@ namespace BRITEVEX.CommonViews.Items
                 _fade.Dispose();
                 _cancellation.DisposeIfNotNull();
             }
+
+            base.Dispose(disposing);
         }
 
         private void UpdateFade(float value, CancellationToken cancellationToken)
