@@ -289,7 +289,7 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets.Logic
         {
             DeinitializeAssets(resourceId);
 
-            foreach (var remoteAssetsPackage in _gamePackageList[resourceId])
+            foreach (var remoteAssetsPackage in GetResourcePackages(resourceId))
             {
                 int savedResourceId;
                 _gamePackages.TryRemove(remoteAssetsPackage.BundleId, out savedResourceId);
