@@ -77,9 +77,10 @@ namespace BRITEVEX.RemoteResourcesExtensions.Assets
             if (permission)
             {
                 var result = IsAllPackagesReadyByTag(tag);
-                if (!result)
+                if (!result && GetResourceIdsByTag(tag).Length > 0)
                 {
-                    result = await GetTaskByTag(tag);
+                    var monitor = GetTaskByTag(tag);
+                    result = IsAllPackagesReadyByTag(tag) || await monitor;
                 }
 
                 return result;
