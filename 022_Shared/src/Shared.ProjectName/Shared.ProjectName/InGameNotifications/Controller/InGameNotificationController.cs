@@ -105,10 +105,20 @@ namespace BRITEVEX.Shared.InGameNotifications.Controller
         {
             InGameNotificationResult result = InGameNotificationResult.Nothing;
 
-            var notificationView = await CreateNotificationView(notificationDemand);
-            if (notificationView != null)
+            try
             {
-                result = await ShowNotification(notificationView);
+                var notificationView = await CreateNotificationView(notificationDemand);
+                if (notificationView != null)
+                {
+                    result = await ShowNotification(notificationView);
+                }
+            }
+            catch (OperationCanceledException)
+            {
+            }
+            catch (Exception e)
+            {
+                Log.Error(string.Format("Failed to show notification: {0}", e));
             }
 
             notificationDemand.SetResult(result);
