@@ -96,5 +96,16 @@ namespace Renvatra.Tests.Store
             Assert.False(promotions[0].IsActive);
             Assert.True(promotions[1].IsActive);
         }
+
+        // a promotion of a known id that comes without its data is read as inactive, and the rest of the list is read
+        [Fact]
+        public void A_known_promotion_without_data_is_read_inactive_beside_the_others()
+        {
+            var promotions = Newtonsoft.Json.JsonConvert.DeserializeObject<Promotions>(
+                "[{\"id\":1,\"active\":true},{\"id\":1,\"active\":true,\"data\":{\"multiplier\":2}}]");
+
+            Assert.False(promotions[0].active);
+            Assert.Equal(2, promotions[1].GetData<MultiplyXpData>().multiplier);
+        }
     }
 }

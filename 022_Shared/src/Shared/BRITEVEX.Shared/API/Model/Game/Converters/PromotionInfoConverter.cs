@@ -23,7 +23,8 @@ namespace BRITEVEX.Shared.API.Model.Lobby.Promotions.Converters
             Type dataType;
             if (PromotionDataBase.PromotiosDataTypes.TryGetValue(info.id, out dataType))
             {
-                info.data = (PromotionDataBase)jo.GetValue("data").ToObject(dataType);
+                JToken dataToken = jo.GetValue("data");
+                info.data = dataToken != null ? (PromotionDataBase)dataToken.ToObject(dataType) : null;
                 if (info.data == null)
                     info.active = false;
             }
