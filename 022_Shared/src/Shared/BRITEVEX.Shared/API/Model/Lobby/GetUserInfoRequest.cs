@@ -29,7 +29,7 @@ namespace BRITEVEX.Shared.API.Model.Lobby
 
         public bool IsLucyGiftReady
         {
-            get { return DateTime.Today != new DateTime(1970, 1, 1, 0, 0, 0).AddSeconds(lucy_last_ts).Date; }
+            get { return DateTime.Today != new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(lucy_last_ts).ToLocalTime().Date; }
         }
 
         public GetUserInfoResponse Clone()
