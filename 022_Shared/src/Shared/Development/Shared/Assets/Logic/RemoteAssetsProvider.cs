@@ -226,7 +226,9 @@ namespace BRITEVEX.Shared.Assets.Logic
 				if (assets.Groups != null) {
 					foreach (var group in assets.Groups)
 					{
-						var resources = group.Packages.Select(packageReference => _packages[packageReference.Ref]).ToList();
+						var resources = group.Packages
+							.Where(packageReference => !_resourceManager.ContentManagerExists(packageReference.Ref))
+							.Select(packageReference => _packages[packageReference.Ref]).ToList();
 						
 						_groups[group.Id] = resources;
 					}
