@@ -134,6 +134,7 @@ namespace BRITEVEX.Shared.PersonalOffersCommon.Controller
             if (po == null && !_buying && _closePopupCts != null && !_closePopupCts.IsCancellationRequested)
             {
                 _closePopupCts.Cancel();
+                Complete(0);
             }
 
             if (_personalOffer != null && po != null && _personalOffer.OfferId == po.OfferId)

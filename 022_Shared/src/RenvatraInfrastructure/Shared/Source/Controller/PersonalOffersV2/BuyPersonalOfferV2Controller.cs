@@ -155,6 +155,7 @@ namespace BRITEVEX.Shared.PersonalOffersV2.Controller
             if (po == null && !_buying && _closePopupCts != null && !_closePopupCts.IsCancellationRequested)
             {
                 _closePopupCts.Cancel();
+                Complete(0);
             }
 
             if (_personalOffer != null && po != null && _personalOffer.Offer.offerId == po.Offer.offerId)

@@ -85,6 +85,7 @@ namespace BRITEVEX.Shared.PersonalOffers.Controller
             if (po == null && !_buying) {
                 if (_closePopupCts != null && !_closePopupCts.IsCancellationRequested) {
                     _closePopupCts.Cancel();
+                    Complete(0);
                 }
             }
 
