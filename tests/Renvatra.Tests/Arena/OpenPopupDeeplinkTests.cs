@@ -7,6 +7,8 @@ using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Payments.API.Contracts.Command;
 using BRITEVEX.Payments.API.Model;
 using BRITEVEX.Payments.API.Model.Result;
+using BRITEVEX.Shared;
+using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Deeplinking;
 using SYDENOR.Common.Controllers.Infra;
 using Xunit;
@@ -42,6 +44,26 @@ namespace Renvatra.Tests.Arena
 
             Assert.True(handled);
             Assert.Equal(new[] { (TransactionSourceType.Deeplink, PaymentPageTabs.Coins) }, page.Opened);
+        }
+
+        [Fact]
+        public async Task In_standalone_mode_a_handled_link_leaves_the_queue_and_the_next_is_handled_on_the_next_call()
+        {
+            var service = new DeeplinkingService(new RootEventAggregator());
+            service.AppendLink("renvatra://open?coupon_token=first");
+            service.AppendLink("renvatra://open?coupon_token=second");
+            var handled = new List<string>();
+
+            for (int i = 0; i < 2; i++)
+            {
+                await service.ProcessLinks(link =>
+                {
+                    handled.Add(((CouponDeeplink)link).CouponToken);
+                    return Task.FromResult(true);
+                }, LoginMode.Standalone);
+            }
+
+            Assert.Equal(new[] { "first", "second" }, handled);
         }
     }
 }

@@ -82,9 +82,9 @@ namespace BRITEVEX.Shared.Deeplinking
                 {
                     var deeplink = _deeplinks.Peek();
                     var shouldRemove = await process(deeplink);
-                    if (!shouldRemove)
+                    if (shouldRemove)
                     {
-                        _deeplinks.Clear();
+                        _deeplinks.Dequeue();
                     }
 
                     return;
