@@ -63,6 +63,7 @@ namespace BRITEVEX.Shared.InGameNotifications.View
         {
             Items_Empty();
             ClearPlaceholder();
+            ClearRenderTarget();
             InGameNotification_Hide();
             _tcsOnButton = new TaskCompletionSource();
         }
@@ -234,6 +235,7 @@ namespace BRITEVEX.Shared.InGameNotifications.View
                 controlNodePos.X -= CalculateRectangleOffset(placeholderBounds.Width, ratioX, ratioY);
             }
 
+            _renderTargetDrawContainer.TransformModel.Position = controlNodePos;
             _renderTargetDrawContainer.TransformModel.Scale = iconScale;
         }
 
