@@ -132,7 +132,7 @@ namespace BRITEVEX.Shared.Machines.Views.GameIcon
                 for (int i = index.Column + 1; i < _games.GetLength(0) - 1; i++)
                 {
                     if (_games[i, 0] == null || _games[i, 1] == null)
-                        return new PageSeparatorData(_separatorWidth, false);
+                        return new PageSeparatorData(_separatorWidth, newGamesCount > 0);
 
                     // Count comming soon games in page segment
                     if (_games[i, 0] != null && !_games[i, 0].IsDummy && _games[i, 0].GameModel.IsComingSoon) 
