@@ -39,32 +39,32 @@ namespace BRITEVEX.Shared.Logging
 
         public static void Warn(this Logger logger, LogCategory category, string message)
         {
-            logger.Trace((long)category, message);
+            logger.Warn((long)category, message);
         }
 
         public static void Warn(this Logger logger, LogCategory category, string message, Exception ex)
         {
-            logger.Trace((long)category, message, ex);
+            logger.Warn((long)category, message, ex);
         }
 
         public static void Error(this Logger logger, LogCategory category, string message)
         {
-            logger.Trace((long)category, message);
+            logger.Error((long)category, message);
         }
 
         public static void Error(this Logger logger, LogCategory category, string message, Exception ex)
         {
-            logger.Trace((long)category, message, ex);
+            logger.Error((long)category, message, ex);
         }
 
         public static void Fatal(this Logger logger, LogCategory category, string message)
         {
-            logger.Trace((long)category, message);
+            logger.Fatal((long)category, message);
         }
 
         public static void Fatal(this Logger logger, LogCategory category, string message, Exception ex)
         {
-            logger.Trace((long)category, message, ex);
+            logger.Fatal((long)category, message, ex);
         }
     }
 }
