@@ -90,6 +90,7 @@ namespace BRITEVEX.SlotoCardsV2.UnlockShinySets.Common.Loader
                 if (res == null)
                 {
                     Log.Warn("SetConfigs were not loaded.");
+                    _loadingMap.TryRemove(message.MessageId, out var _);
                     return Unit.Nothing;
                 }
 
@@ -103,6 +104,7 @@ namespace BRITEVEX.SlotoCardsV2.UnlockShinySets.Common.Loader
             catch (System.Exception ex)
             {
                 Log.Error("Failed load sets info:  ", ex);
+                _loadingMap.TryRemove(message.MessageId, out var _);
             }
 
             return Unit.Nothing;
