@@ -73,6 +73,9 @@ namespace BRITEVEX.Shared.SlotoClub.Model {
 
     public List<SlotoClubPassEvents> SortPassEvents(SlotoClubPassEvents[] passEvents) {
       var sortPassEvents = new List<SlotoClubPassEvents>();
+      if (passEvents == null) {
+        return sortPassEvents;
+      }
 
       foreach (var passEventOrder in SlotoClubSettings.SlotoClubPassEventsOrder) {
         var passEvent = passEvents.FirstOrDefault(p => p.eventType == passEventOrder);
@@ -131,6 +134,9 @@ namespace BRITEVEX.Shared.SlotoClub.Model {
     }
 
     private void UpdateMessageScopes(SlotoClubPassEvents[] passEvents, double clubPoints) {
+      if (passEvents == null) {
+        return;
+      }
       var isTransferedToTheNextPass = passEvents.Any(i => i.eventType == "ACHIEVED");
       var isReleasedMaxPass = !isTransferedToTheNextPass && IsBonusMode
                               && passEvents.Any(i => i.eventType == "ACHIEVED_LAST_AVAILABLE_PASS");
