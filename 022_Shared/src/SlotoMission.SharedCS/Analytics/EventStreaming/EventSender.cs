@@ -47,7 +47,7 @@ namespace BRITEVEX.Analytics.EventStreaming
                 {
                     httpClient.Timeout = TimeSpan.FromSeconds(_settings.Timeout);
                     var content = CreateContent(events);
-                    await httpClient.PostAsync(_settings.Url, content);
+                    (await httpClient.PostAsync(_settings.Url, content)).EnsureSuccessStatusCode();
                 }
             }
             catch (Exception e)
