@@ -56,7 +56,17 @@ namespace BRITEVEX.Shared.Favorites.Service
             if (!_storage.IsFavoritesUpdated)
             {
                 _storage.IsFavoritesUpdated = true;
-                int[] machinesIds = await GetFavoritesMachinesIds();
+                int[] machinesIds = await Exec.AsyncBlock(() =>
+                        _favoritesApi.GetFavoritesMachinesIds())
+                    .With(func =>
+                        _executionStrategies.ReturnOnRecoverableException(func, (int[])null))
+                    .Build()
+                    .ConfigureAwait(false);
+                if (machinesIds == null)
+                {
+                    _storage.IsFavoritesUpdated = false;
+                    return;
+                }
                 gamesRepository.UpdateFavoritesIds(machinesIds);
             }
         }
