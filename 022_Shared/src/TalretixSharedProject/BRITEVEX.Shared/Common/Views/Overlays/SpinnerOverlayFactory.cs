@@ -99,7 +99,7 @@ namespace BRITEVEX.Shared.Common.Views.Overlays
             var reuseOverlay = reuseItem.Overlay;
             var reuseAnimator = reuseItem.Animator;
 
-            reuseItem.ViewContext.View.RemoveChild(reuseTouchHook, ComponentRemoveMode.Dispose);
+            reuseItem.ViewContext.View.RemoveChild(reuseTouchHook, ComponentRemoveMode.DontDispose);
             viewContext.View.AddChild(reuseTouchHook);
             
             return new DisposableSource(() =>
