@@ -10,6 +10,8 @@ namespace SYDENOR.Common.DebugInfo
         public TextDebugLine(int priority, string text, Color color, int sampleRateInFrames = 1) : 
             base(false, priority, sampleRateInFrames, text, color)
         {
+            _text = text;
+            _color = color;
         }
 
         public void Change(string text, Color color)
