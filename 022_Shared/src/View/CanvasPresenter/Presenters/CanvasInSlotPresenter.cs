@@ -64,7 +64,7 @@ namespace SYDENOR.Common.View.CanvasPresenter.Presenters
 
         public void Deinitialize()
         {
-            _canvas.RemoveAllChildren();
+            _canvas?.RemoveAllChildren();
             _canvas = null;
 
             _currentShowingFeatureId = null;
