@@ -15,7 +15,7 @@ namespace Renvatra.Tests.PaymentPage
         private static PaymentPageTemplateBenefitModel Build(string json)
         {
             var dto = JsonConvert.DeserializeObject<PaymentPageTemplateBenefitDto>(json);
-            var builder = new PaymentPageTemplateBenefitModelBuilder(new IPaymentPageTemplateBenefitDataModelBuilder[] { new PaymentPageTemplateBenefitCoinsModelBuilder() });
+            var builder = new PaymentPageTemplateBenefitModelBuilder(new IPaymentPageTemplateBenefitDataModelBuilder[] { new PaymentPageTemplateBenefitCoinsModelBuilder(), new PaymentPageTemplateBenefitDataPachinkoModelBuilder() });
             return builder.Build(dto);
         }
 
@@ -34,6 +34,15 @@ namespace Renvatra.Tests.PaymentPage
             var sku = benefit.GetSkuModel();
             Assert.Equal("0", sku.SkuId);
             Assert.Equal(5000, sku.GetData<SkuDataAmountModel>().Amount);
+        }
+
+        [Fact]
+        public void PachinkoBenefitWithoutDataStillGivesItsSku()
+        {
+            var sku = Build("{\"skuId\":146,\"positionId\":1,\"type\":\"main\"}").GetSkuModel();
+
+            Assert.Equal("146", sku.SkuId);
+            Assert.Equal(string.Empty, sku.GetData<SkuDataPachinkoModel>().BoardId);
         }
 
         [Fact]

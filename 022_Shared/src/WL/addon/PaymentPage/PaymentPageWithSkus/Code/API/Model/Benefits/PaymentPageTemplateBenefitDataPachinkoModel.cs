@@ -11,7 +11,7 @@ namespace PaymentPageTemplate.API.Model.Benefits
 
         public override SkuDataModelBase GetSkuDataModel()
         {
-            return new SkuDataPachinkoModel(SkuData.ToString(), string.Empty);
+            return new SkuDataPachinkoModel(SkuData?.ToString() ?? string.Empty, string.Empty);
         }
 
         public PaymentPageTemplateBenefitDataPachinkoModel()
