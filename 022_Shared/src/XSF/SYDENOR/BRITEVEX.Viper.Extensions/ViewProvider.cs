@@ -118,13 +118,14 @@ namespace BRITEVEX.Viper.Extensions
                         exceptions = exceptions ?? new List<Exception>();
                         exceptions.Add(ex);
                     }
+            _views.Clear();
             if (exceptions != null)
                 throw new AggregateException(exceptions);
         }
 
         private TApi GetView(object tag)
         {
-            var viewInfo = _views.FirstOrDefault(vi => vi.Tag == null || vi.Tag.Equals(tag));
+            var viewInfo = _views.FirstOrDefault(vi => Equals(vi.Tag, tag));
             return viewInfo == null ? default(TApi) : viewInfo.View;
         }
     }
