@@ -21,7 +21,12 @@ namespace BRITEVEX.Shared.Payments.Service
         {
             _gameSession = gameSession;
             _paymentPageCacheService = paymentPageCacheService;
-            _paymentPageCacheService.DataUpdated += DataUpdated;
+            _paymentPageCacheService.DataUpdated += OnPaymentPageDataUpdated;
+        }
+
+        private void OnPaymentPageDataUpdated()
+        {
+            DataUpdated?.Invoke();
         }
 
         public async Task<AfterPurchaseBonusType[]> GetBonusIndicatorsData()
@@ -64,9 +69,9 @@ namespace BRITEVEX.Shared.Payments.Service
             switch (bonusType)
             {
                 case AfterPurchaseBonusType.DrinkOnUs:
-                    return _gameSession.IsFeatureEnabled(GameFeature.PAYMENT_PAGE_COCKTAIL_BONUS) && paymentPage?.options.Find(i => i.skuData.data.cocktailBonusOn) != null;
+                    return _gameSession.IsFeatureEnabled(GameFeature.PAYMENT_PAGE_COCKTAIL_BONUS) && paymentPage?.options.Find(i => i?.skuData?.data?.cocktailBonusOn == true) != null;
                 case AfterPurchaseBonusType.LuckySpin:
-                    return _gameSession.IsFeatureEnabled(GameFeature.PAYMENT_PAGE_MGAP_BONUS) && paymentPage?.options.Find(i => i.skuData.data.mgapOn) != null;
+                    return _gameSession.IsFeatureEnabled(GameFeature.PAYMENT_PAGE_MGAP_BONUS) && paymentPage?.options.Find(i => i?.skuData?.data?.mgapOn == true) != null;
             }
 
             return false;
@@ -122,7 +127,7 @@ namespace BRITEVEX.Shared.Payments.Service
 
         public void Dispose()
         {
-            _paymentPageCacheService.DataUpdated -= DataUpdated;
+            _paymentPageCacheService.DataUpdated -= OnPaymentPageDataUpdated;
         }
     }
 }
