@@ -40,12 +40,18 @@ namespace BRITEVEX.Shared.Payments.Service
         public async Task<PaymentPage<BonusData>> GetPaymentPageData()
         {
             await _semaphore.WaitAsync();
-            if (PaymentPage == null && _refreshAttemptsCount < MaximumRefreshAttempts)
+            try
             {
-                _refreshAttemptsCount++;
-                PaymentPage = await LoadPaymentPageData();
+                if (PaymentPage == null && _refreshAttemptsCount < MaximumRefreshAttempts)
+                {
+                    _refreshAttemptsCount++;
+                    PaymentPage = await LoadPaymentPageData();
+                }
             }
-            _semaphore.Release();
+            finally
+            {
+                _semaphore.Release();
+            }
 
             return PaymentPage;
         }
