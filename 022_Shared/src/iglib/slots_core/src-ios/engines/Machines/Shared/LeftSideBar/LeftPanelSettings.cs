@@ -46,7 +46,8 @@ namespace BRITEVEX.LeftSideBar
 
 		public LeftPanelType GetTopPiorityPanelWithFilter(Func<LeftPanelType,bool> filter)
 		{
-			return _currentPriorities.MaxBy(type => filter(type) ? _currentPriorities.IndexOf(type) : 0);
+			var matching = _currentPriorities.Where(filter).ToList();
+			return matching.Count > 0 ? matching[matching.Count - 1] : LeftPanelType.Nothing;
 		}
 
 		private void DefinePanelsPriorities()
