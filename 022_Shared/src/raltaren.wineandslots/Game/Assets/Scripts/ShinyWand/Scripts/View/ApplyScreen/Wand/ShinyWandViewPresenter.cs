@@ -67,7 +67,7 @@ namespace BRITEVEX.ShinyWand.View.ApplyScreen.Wand
                 return;
             }
 
-            if (_needShow && state.HasWands)
+            if ((_needShow || !prevState.HasWands) && state.HasWands)
             {
                 _needShow = false;
                 View.ShowWand();
