@@ -61,8 +61,8 @@ namespace Renvatra.Tests.Shared
             });
         }
 
-        [Fact]
-        public void After_a_coins_purchase_the_first_poll_not_voted_in_is_shown_with_the_purchase_as_its_source()
+        // The event bus with the ChoosePromo show command bound, and the feature's controllers.
+        private static IContainer Build()
         {
             if (LogManager.Default.Config == null)
                 LogManager.Init(new LogConfig(null));
@@ -78,9 +78,18 @@ namespace Renvatra.Tests.Shared
             builder.RegisterType<Shown>().SingleInstance();
             builder.RegisterType<Api>().As<IChoosePromoApi>();
             builder.RegisterType<ChoosePromoAfterPurchaseController>();
-            using (var container = builder.Build())
+            builder.RegisterType<ChoosePromoAfterPurchaseRootController>();
+            builder.RegisterType<BRITEVEX.Shared.ControllerFactory>().As<BRITEVEX.Shared.IControllerFactory>();
+            var container = builder.Build();
+            container.Resolve<IEventBusCommandsBinder>().BindAll();
+            return container;
+        }
+
+        [Fact]
+        public void After_a_coins_purchase_the_first_poll_not_voted_in_is_shown_with_the_purchase_as_its_source()
+        {
+            using (var container = Build())
             {
-                container.Resolve<IEventBusCommandsBinder>().BindAll();
                 var controller = new ControllerBuilder<ChoosePromoAfterPurchaseController>(container.Resolve<ChoosePromoAfterPurchaseController>()).Build();
                 controller.Start();
 
@@ -99,25 +108,8 @@ namespace Renvatra.Tests.Shared
         [Fact]
         public void After_a_coins_purchase_in_a_machine_the_poll_is_shown_in_the_machines_context()
         {
-            if (LogManager.Default.Config == null)
-                LogManager.Init(new LogConfig(null));
-            var builder = new ContainerBuilder();
-            builder.RegisterType<EventBusService>().As<IEventBusService>().As<IEventBusPublisher>().As<IEventBusSubscriber>().SingleInstance();
-            builder.RegisterType<EventBusConfiguration>().As<IEventBusConfiguration>();
-            builder.RegisterType<EventBusProxyStorage>().SingleInstance();
-            builder.RegisterType<EventBusCommandsFactory>().As<IEventBusCommandsFactory>();
-            builder.RegisterType<EventBusErrorHandlersFactory>().As<IEventBusErrorHandlersFactory>();
-            builder.RegisterType<ChoosePromoShowCommandsProxy>();
-            builder.RegisterType<Binder>().As<IEventBusCommandsBinder>().SingleInstance();
-            builder.RegisterType<ShowCommand>();
-            builder.RegisterType<Shown>().SingleInstance();
-            builder.RegisterType<Api>().As<IChoosePromoApi>();
-            builder.RegisterType<ChoosePromoAfterPurchaseController>();
-            builder.RegisterType<ChoosePromoAfterPurchaseRootController>();
-            builder.RegisterType<BRITEVEX.Shared.ControllerFactory>().As<BRITEVEX.Shared.IControllerFactory>();
-            using (var container = builder.Build())
+            using (var container = Build())
             {
-                container.Resolve<IEventBusCommandsBinder>().BindAll();
                 IViewContext lobby = new SYDENOR.Common.UI.ViewContext.ViewContext(new ContainerNode(null), new SYDENOR.Common.NavigationStack());
                 IViewContext machine = new SYDENOR.Common.UI.ViewContext.ViewContext(new ContainerNode(null), new SYDENOR.Common.NavigationStack());
                 var root = new ControllerBuilder<ChoosePromoAfterPurchaseRootController>(container.Resolve<ChoosePromoAfterPurchaseRootController>()).WithContext(lobby).Build();

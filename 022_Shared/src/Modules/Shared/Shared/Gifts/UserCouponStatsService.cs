@@ -64,7 +64,7 @@ namespace BRITEVEX.Shared.Gifts
 
         public CouponGroupDailyStatus GetDailyStatsByGroup(CouponGroupKind couponGroupKind)
         {
-            return _dailyStats != null ? _dailyStats.FirstOrDefault(ds => ds.groupId == couponGroupKind.Id) : null;
+            return _dailyStats?.FirstOrDefault(ds => ds.groupId == couponGroupKind.Id);
         }
 
         public bool CanSendGiftTo(CouponGroupKind couponGroupKind, string receiverSnId)

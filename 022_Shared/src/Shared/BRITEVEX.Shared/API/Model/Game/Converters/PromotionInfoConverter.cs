@@ -23,8 +23,7 @@ namespace BRITEVEX.Shared.API.Model.Lobby.Promotions.Converters
             Type dataType;
             if (PromotionDataBase.PromotiosDataTypes.TryGetValue(info.id, out dataType))
             {
-                JToken dataToken = jo.GetValue("data");
-                info.data = dataToken != null ? (PromotionDataBase)dataToken.ToObject(dataType) : null;
+                info.data = (PromotionDataBase)jo.GetValue("data")?.ToObject(dataType);
                 if (info.data == null)
                     info.active = false;
             }

@@ -56,12 +56,7 @@ namespace BRITEVEX.Shared.Favorites.Service
             if (!_storage.IsFavoritesUpdated)
             {
                 _storage.IsFavoritesUpdated = true;
-                int[] machinesIds = await Exec.AsyncBlock(() =>
-                        _favoritesApi.GetFavoritesMachinesIds())
-                    .With(func =>
-                        _executionStrategies.ReturnOnRecoverableException(func, (int[])null))
-                    .Build()
-                    .ConfigureAwait(false);
+                int[] machinesIds = await GetFavoritesMachinesIds(null);
                 if (machinesIds == null)
                 {
                     _storage.IsFavoritesUpdated = false;
@@ -71,11 +66,13 @@ namespace BRITEVEX.Shared.Favorites.Service
             }
         }
 
-        public async Task<int[]> GetFavoritesMachinesIds() =>
+        public Task<int[]> GetFavoritesMachinesIds() => GetFavoritesMachinesIds(new int[0]);
+
+        private async Task<int[]> GetFavoritesMachinesIds(int[] onRecoverableException) =>
             await Exec.AsyncBlock(() =>
                     _favoritesApi.GetFavoritesMachinesIds())
                 .With(func =>
-                    _executionStrategies.ReturnOnRecoverableException(func, new int[0]))
+                    _executionStrategies.ReturnOnRecoverableException(func, onRecoverableException))
                 .Build()
                 .ConfigureAwait(false);
 

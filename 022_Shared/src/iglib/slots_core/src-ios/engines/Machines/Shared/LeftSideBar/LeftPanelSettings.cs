@@ -46,8 +46,7 @@ namespace BRITEVEX.LeftSideBar
 
 		public LeftPanelType GetTopPiorityPanelWithFilter(Func<LeftPanelType,bool> filter)
 		{
-			var matching = _currentPriorities.Where(filter).ToList();
-			return matching.Count > 0 ? matching[matching.Count - 1] : LeftPanelType.Nothing;
+			return _currentPriorities.LastOrDefault(filter);
 		}
 
 		private void DefinePanelsPriorities()
