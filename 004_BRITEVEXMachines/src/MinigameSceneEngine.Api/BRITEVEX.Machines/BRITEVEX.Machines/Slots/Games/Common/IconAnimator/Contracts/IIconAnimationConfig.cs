@@ -1,9 +1,0 @@
-namespace BRITEVEX.Machines.Slots.Games.Common.IconAnimator.Contracts
-{
-    public interface IIconAnimationConfig
-    {
-        string StartAnimationState { get; }
-
-        string StopAnimationState { get; }
-    }
-}
