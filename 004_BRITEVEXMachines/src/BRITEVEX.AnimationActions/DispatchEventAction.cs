@@ -1,5 +1,4 @@
 using Core.Controllers.Infra.Events;
-using Evtero.Actions;
 using BRITEVEX.SlotEventDispatcher;
 
 namespace BRITEVEX.AnimationActions

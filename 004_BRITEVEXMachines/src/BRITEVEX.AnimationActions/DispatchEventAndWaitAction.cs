@@ -1,4 +1,3 @@
-using Evtero.Actions;
 using ReelsEngine.BaseGame;
 using BRITEVEX.SlotEventDispatcher;
 using BRITEVEX.SlotEventDispatcher.EventData;

@@ -1,4 +1,3 @@
-using Evtero.Actions;
 using Evtero.Scene.V3.Widgets;
 
 namespace BRITEVEX.AnimationActions

@@ -1,6 +1,5 @@
 using System.Runtime.ExceptionServices;
 using System.Threading.Tasks;
-using Evtero.Actions;
 
 namespace BRITEVEX.AnimationActions
 {

@@ -1,7 +1,6 @@
 using System;
 using Evtero;
 using Evtero.Events;
-using Evtero.Fsm;
 
 namespace BRITEVEX.AnimationActions.StateMachine
 {

@@ -1,4 +1,3 @@
-using Evtero.Actions;
 using Evtero.Events;
 using Evtero.Fsm;
 

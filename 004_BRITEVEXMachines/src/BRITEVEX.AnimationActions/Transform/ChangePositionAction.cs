@@ -1,5 +1,4 @@
 using System;
-using Evtero.Actions;
 using Evtero.Scene.V3;
 
 namespace BRITEVEX.AnimationActions.Transform

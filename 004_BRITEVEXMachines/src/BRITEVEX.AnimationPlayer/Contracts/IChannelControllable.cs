@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Evtero.Actions;
 
 namespace BRITEVEX.AnimationPlayer.Contracts
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Evtero.Actions;
 using BRITEVEX.AnimationPlayer.Contracts;
 using BRITEVEX.AnimationPlayer.Types;
 

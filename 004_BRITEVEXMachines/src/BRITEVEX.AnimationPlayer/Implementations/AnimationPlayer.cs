@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Evtero;
-using Evtero.Actions;
 using BRITEVEX.AnimationPlayer.Contracts;
 
 namespace BRITEVEX.AnimationPlayer.Implementations
