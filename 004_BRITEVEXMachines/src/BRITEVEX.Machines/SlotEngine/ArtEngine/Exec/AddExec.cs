@@ -1,5 +1,4 @@
 using Evtero.Actions.Interval;
-using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using BRITEVEX.AnimationActions.Hierarchy;
 using Evtero.Scene.V3;

@@ -1,8 +1,6 @@
-using System.Globalization;
 using Evtero.Actions.Interval;
 using Evtero.Scene.V3;
 using BRITEVEX.AnimationActions.Text;
-using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using SM.TextValueFormatter.Contracts;
 

@@ -1,4 +1,3 @@
-using System;
 using EventBus;
 using Evtero;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;

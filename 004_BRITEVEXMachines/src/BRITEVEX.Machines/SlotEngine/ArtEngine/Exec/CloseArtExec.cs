@@ -1,5 +1,4 @@
 using BRITEVEX.CommonViews.Contracts;
-using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using BRITEVEX.Machines.SlotEngine.Managers;
 using Evtero.Scene.V3;

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
