@@ -1,4 +1,3 @@
-using Evtero.Actions;
 using Evtero.Scene;
 using NewMinigameEngine.Helpers;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MinigameEngine.Core.Messaging;
 using MinigameEngine.Infrastructure.Messaging;
 using BRITEVEX.Shared.API.Model.GameNRE;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MinigameEngine.Core.Messaging;
 using MinigameEngine.Infrastructure.Messaging;
 using BRITEVEX.Shared.API.Model.GameNRE;
 

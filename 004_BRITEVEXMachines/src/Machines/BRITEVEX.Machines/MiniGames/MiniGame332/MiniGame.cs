@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using BRITEVEX.Machines.MiniGames.Infra;
-using BRITEVEX.Shared.API.Model.GameNRE;
 
 namespace BRITEVEX.Machines.MiniGames.MiniGame332
 {
