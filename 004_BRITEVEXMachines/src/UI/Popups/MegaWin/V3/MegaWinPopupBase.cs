@@ -1,4 +1,3 @@
-using System;
 using Evtero;
 using Evtero.Content;
 using Evtero.Ext;

@@ -1,5 +1,4 @@
 using Evtero.Scene;
-using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Machines.UI.Popups.MegaWin.V3
 {
