@@ -1,5 +1,4 @@
 using Evtero;
-using Evtero.Components;
 using Evtero.Scene;
 
 namespace BRITEVEX.Machines.UI

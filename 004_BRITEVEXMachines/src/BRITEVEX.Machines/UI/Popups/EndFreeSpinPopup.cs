@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using Evtero;
 using Evtero.Ext;
 using Evtero.Scene;

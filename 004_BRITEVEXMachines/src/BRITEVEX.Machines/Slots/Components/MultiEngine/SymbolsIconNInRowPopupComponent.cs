@@ -2,12 +2,10 @@
 
 using System.Linq;
 using SYDENOR.Common.View;
-using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.EventBusExtensions.Commands;
 using BRITEVEX.InGameNotifications.API.Contracts.Repository;
 using BRITEVEX.Machines.UI;
 using Evtero;
-using SM.ReelsEngine;
 using SM.Segmentation.API;
 
 namespace BRITEVEX.Machines.Slots.Components.MultiEngine

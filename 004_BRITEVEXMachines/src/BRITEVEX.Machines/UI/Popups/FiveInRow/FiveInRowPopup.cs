@@ -1,5 +1,4 @@
 using Evtero;
-using Evtero.Ext;
 using Evtero.Scene;
 using Evtero.SceneV2.Widgets;
 using NewMinigameEngine.Helpers;

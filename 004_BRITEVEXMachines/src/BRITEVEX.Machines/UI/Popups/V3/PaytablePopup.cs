@@ -1,7 +1,6 @@
 using System.Linq;
 using Evtero;
 using Evtero.Content;
-using Evtero.Ext;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 using SYDENOR.Common.UI;

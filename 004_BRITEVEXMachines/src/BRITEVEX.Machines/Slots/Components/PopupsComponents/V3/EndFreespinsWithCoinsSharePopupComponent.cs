@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Evtero;
 using SYDENOR.Common.UI;
 using BRITEVEX.AutofacExtensions.Controllers;
 using BRITEVEX.CommonViews.Contracts;

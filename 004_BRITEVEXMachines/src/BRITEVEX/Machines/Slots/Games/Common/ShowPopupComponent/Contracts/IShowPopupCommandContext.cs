@@ -5,7 +5,6 @@ using Evtero.Scene.V3;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.View;
-using BRITEVEX.Machines.Resources;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.Settings;
 using BRITEVEX.Sharing.API.Command;

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using BRITEVEX.Machines.Resources;
 using BRITEVEX.Machines.UI;
 using BRITEVEX.Machines.Settings;
 using BRITEVEX.Machines.Slots.Games.Common.Commands.Base;
