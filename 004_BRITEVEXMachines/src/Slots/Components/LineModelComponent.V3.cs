@@ -1,4 +1,3 @@
-using Evtero.Polyline;
 using Evtero.Scene;
 using BRITEVEX.Machines.Resources;
 using BRITEVEX.Machines.Slots.Components.MultiEngine.Configs;

@@ -1,4 +1,3 @@
-using Evtero.Polyline;
 using BRITEVEX.Machines.Resources;
 
 namespace BRITEVEX.Machines.Slots.Components

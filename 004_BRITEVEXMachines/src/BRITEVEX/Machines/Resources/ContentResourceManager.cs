@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using ContentSystem.Resources;
-using Evtero;
 using SYDENOR.Common.Resources;
 
 namespace BRITEVEX.Machines.Resources

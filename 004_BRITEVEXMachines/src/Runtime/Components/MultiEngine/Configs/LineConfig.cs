@@ -1,5 +1,3 @@
-using Evtero.Polyline;
-
 namespace BRITEVEX.Machines.Slots.Components.MultiEngine.Configs
 {
     public class LineConfig

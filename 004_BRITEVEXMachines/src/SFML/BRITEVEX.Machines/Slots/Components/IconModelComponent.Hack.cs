@@ -1,4 +1,3 @@
-using Evtero;
 using Evtero.Scene;
 using BRITEVEX.Machines.Resources;
 
