@@ -1,4 +1,3 @@
-using Evtero.Ext;
 using Evtero.Scene.V3;
 using BRITEVEX.Machines.Slots.Games.Common;
 using ReelsEngine;

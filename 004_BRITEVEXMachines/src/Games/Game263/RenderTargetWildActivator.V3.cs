@@ -1,4 +1,3 @@
-using Evtero;
 using Evtero.Scene.V3;
 using ReelsEngine;
 

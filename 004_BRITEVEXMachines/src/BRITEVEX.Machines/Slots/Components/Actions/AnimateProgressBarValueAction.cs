@@ -1,4 +1,3 @@
-using Evtero.Actions;
 using Evtero.Ext;
 using Evtero.Scene.V3.Widgets;
 

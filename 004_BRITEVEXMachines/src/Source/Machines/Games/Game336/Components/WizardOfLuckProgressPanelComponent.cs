@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using System.Linq;
 using Evtero;
 using Evtero.Actions;
 using Evtero.Ext;
-using Evtero.Scene;
 using ReelsEngine;
 using ReelsEngine.BaseGame;
 using SYDENOR.Common.Screen;

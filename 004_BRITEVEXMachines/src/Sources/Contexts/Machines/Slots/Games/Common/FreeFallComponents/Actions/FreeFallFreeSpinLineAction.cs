@@ -4,7 +4,6 @@ using ReelsEngine;
 using ReelsEngine.BaseGame.Config;
 using ReelsEngine.BaseGame.ReelNetAPI;
 using ReelsEngine.Lines;
-using ReelsEngine.ReelsSceneObjects;
 using BRITEVEX.Machines.Slots.Components.Actions.NoWinLines;
 
 namespace BRITEVEX.Machines.Slots.Games.Common.FreeFallComponents.Actions

@@ -1,4 +1,3 @@
-using Evtero.Actions;
 using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.MultiReelTypes;
