@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using ApiCommunication.Exceptions;
 using BRITEVEX.Relogin.API;
 using BRITEVEX.Relogin.API.Settings;
 using XLog;

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using BRITEVEX.InApp.API.Common;
-using BRITEVEX.InApp.API.Model;
 using SM.NewsFeed.API.Contracts;
 
 namespace BRITEVEX.Arena.NewsFeed

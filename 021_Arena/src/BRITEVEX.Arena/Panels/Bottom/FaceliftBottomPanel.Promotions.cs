@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Evtero;
-using Evtero.Components;
 using Evtero.Events;
 using Evtero.Ext;
 using Evtero.Scene.V3;

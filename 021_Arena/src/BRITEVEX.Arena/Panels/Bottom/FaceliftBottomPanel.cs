@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ContentSystem.Scenes;
-using Evtero.Components;
 using Evtero.Content;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Layout;

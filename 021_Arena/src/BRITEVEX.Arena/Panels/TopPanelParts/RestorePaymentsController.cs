@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Nito.AsyncEx;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Logging;
-using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.LuckySpin;
 using BRITEVEX.Shared.Panels;

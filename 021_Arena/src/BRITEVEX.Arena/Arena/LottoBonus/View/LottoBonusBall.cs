@@ -2,7 +2,6 @@ using System.Globalization;
 using Evtero.Content;
 using Evtero.Ext;
 using Evtero.Scene.V3;
-using Evtero.Scene.V3.Widgets;
 using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Arena.Arena.LottoBonus.View

@@ -2,7 +2,6 @@ using System;
 using ContentSystem.Scenes;
 using Evtero.Content;
 using Evtero.Events;
-using Evtero.Ext;
 using Evtero.Ext.Utils;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using BRITEVEX.Shared.API.Model.Gifts;
 
