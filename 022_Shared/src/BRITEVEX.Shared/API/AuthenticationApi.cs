@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Threading.Tasks;
@@ -9,7 +8,6 @@ using SYDENOR.Common.Utils;
 using BRITEVEX.Shared.API.Infra;
 using BRITEVEX.Shared.API.Model.Auth;
 using BRITEVEX.Shared.Analytics.SessionTracking;
-using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Server.Model;
 using BRITEVEX.Shared.Settings;
 using UserServiceDto = BRITEVEX.Shared.UserService.Api.Dto;

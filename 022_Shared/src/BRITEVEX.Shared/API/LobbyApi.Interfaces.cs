@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Evtero;
 using SocialNetwork.Features;
 using ApiCommunication.Network;
 using BRITEVEX.Payments.API.Model.TransactionStatus;

@@ -1,5 +1,4 @@
 using System.Net.Http;
-using ApiCommunication.Network;
 
 namespace ApiCommunication.API.Infra
 {
