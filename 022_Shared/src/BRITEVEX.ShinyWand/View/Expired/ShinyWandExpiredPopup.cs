@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Evtero.Content;
-using Evtero.Ext;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 using SYDENOR.Common;

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using ContentSystem.Scenes;
 using Evtero.Content;
 using Evtero.Events;
-using Evtero.Ext;
 using Evtero.Ext.Utils;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
