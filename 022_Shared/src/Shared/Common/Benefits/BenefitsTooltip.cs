@@ -4,7 +4,6 @@ using Evtero;
 using Evtero.Events;
 using Evtero.Ext;
 using Evtero.Scene;
-using SYDENOR.Common;
 using SYDENOR.Common.UI;
 using BRITEVEX.Shared.Resources;
 

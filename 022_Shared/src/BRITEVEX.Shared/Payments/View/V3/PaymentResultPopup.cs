@@ -1,6 +1,5 @@
 using ContentSystem.Scenes;
 using Evtero.Content;
-using Evtero.Ext;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 using SYDENOR.Common.UI;

@@ -2,7 +2,6 @@ using System;
 using Evtero.Content;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
-using Evtero.Utils;
 using SYDENOR.Common.UI;
 using BRITEVEX.TextResources;
 

@@ -3,7 +3,6 @@ using ContentSystem.Scenes;
 using Evtero.Content;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
-using Evtero.Utils;
 using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Shared.RegistrationReminders.Views.V3

@@ -3,7 +3,6 @@ using ContentSystem.Scenes;
 using Evtero.Content;
 using Evtero.Ext.Utils;
 using Evtero.Scene.V3;
-using Evtero.Scene.V3.Widgets;
 using SYDENOR.Common.UI;
 
 namespace BRITEVEX.Shared.SlotoClub.ClubArena.UI

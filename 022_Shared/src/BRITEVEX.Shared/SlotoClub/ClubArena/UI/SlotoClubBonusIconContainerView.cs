@@ -1,5 +1,4 @@
 using ContentSystem.Scenes;
-using Evtero;
 using Evtero.Content;
 using Evtero.Layouts;
 using Evtero.Scene.V3;

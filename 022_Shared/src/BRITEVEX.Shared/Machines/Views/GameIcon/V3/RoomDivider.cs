@@ -1,6 +1,5 @@
 using ContentSystem.Scenes;
 using Evtero.Content;
-using Evtero.Ext;
 using Evtero.Scene.V3;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.UI.ModelView.V3;

@@ -4,7 +4,6 @@ using Evtero;
 using Evtero.Content;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
-using Evtero.Utils;
 using SYDENOR.Common.UI;
 using BRITEVEX.TextResources;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Evtero;
-using Evtero.Components;
 using Evtero.Ext;
 using Evtero.Ext.Utils;
 using Evtero.Layouts.Elements;
