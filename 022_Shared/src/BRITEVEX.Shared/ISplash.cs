@@ -1,5 +1,3 @@
-using Evtero.Components;
-
 namespace BRITEVEX.Shared
 {
 	public interface ISplash

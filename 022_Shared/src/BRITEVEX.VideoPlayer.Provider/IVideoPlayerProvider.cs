@@ -1,5 +1,4 @@
 using Evtero;
-using BRITEVEX.VideoPlayer.View;
 using BRITEVEX.VideoPlayer.View.Adaptive;
 using BRITEVEX.VideoPlayer.View.Regular;
 

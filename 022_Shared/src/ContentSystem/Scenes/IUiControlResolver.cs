@@ -1,5 +1,4 @@
 using Autofac;
-using Evtero.Components;
 using Evtero.Content;
 
 namespace ContentSystem.Scenes

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ContentSystem.Resources;
-using Evtero.Content;
 using Evtero.Scene.V3;
 using XLog;
 

@@ -1,6 +1,5 @@
 using Evtero;
 using Evtero.Content;
-using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
 
 namespace BRITEVEX.CommonViews.Scroll

@@ -5,7 +5,6 @@ using Evtero.Graphics;
 using Evtero.Media;
 using Evtero.Renderers;
 using Evtero.Scene.V3;
-using Evtero.Sprite;
 
 namespace SYDENOR.Common.UI.Controls.V3
 {

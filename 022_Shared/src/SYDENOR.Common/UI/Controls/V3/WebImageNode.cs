@@ -8,7 +8,6 @@ using Evtero.Graphics;
 using Evtero.Images;
 using Evtero.Media;
 using Evtero.Scene.V3;
-using Evtero.Sprite;
 using SYDENOR.Common.Network;
 using XLog;
 

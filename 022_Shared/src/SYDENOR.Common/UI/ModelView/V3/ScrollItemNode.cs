@@ -1,4 +1,3 @@
-using Evtero;
 using Evtero.Components;
 using Evtero.Content;
 using Evtero.Scene.V3;

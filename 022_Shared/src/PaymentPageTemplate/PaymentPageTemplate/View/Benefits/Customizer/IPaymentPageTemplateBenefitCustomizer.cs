@@ -1,4 +1,3 @@
-using PaymentPageTemplate.API.Model;
 using PaymentPageTemplate.API.Model.Benefits;
 
 namespace PaymentPageTemplate.View.Benefits.Customizer
