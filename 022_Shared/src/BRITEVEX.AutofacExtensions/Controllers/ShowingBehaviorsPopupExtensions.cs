@@ -1,5 +1,4 @@
 using System;
-using System.Threading.Tasks;
 using Core;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.UI;

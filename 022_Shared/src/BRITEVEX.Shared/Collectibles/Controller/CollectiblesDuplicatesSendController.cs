@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading.Tasks;
 using SYDENOR.Common.View;
 using BRITEVEX.Shared.Collectibles.UI.Duplicates;
 using BRITEVEX.Shared.Collectibles.ViewModel;

@@ -5,7 +5,6 @@ using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.View;
 using BRITEVEX.Analytics;
 using BRITEVEX.Analytics.EventStreaming.Events;
-using BRITEVEX.AutofacExtensions.Factories;
 using BRITEVEX.Shared.TotalRewardsSocial;
 using XLog;
 

@@ -1,6 +1,5 @@
 using System.Linq;
 using SM.TextValueFormatter.Contracts;
-using SM.TextValueFormatter.Implementation;
 using SM.TextValueFormatter.Model;
 
 namespace SM.TextValueFormatter.Implementation.Container

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using EventStreaming;
 
 namespace BRITEVEX.Analytics.EventStreaming.Events
 {

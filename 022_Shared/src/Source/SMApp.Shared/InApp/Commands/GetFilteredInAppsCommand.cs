@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Threading.Tasks;
 using Evtero;
-using Evtero.Threading;
 using SYDENOR.Common.Controllers.Infra;
 using BRITEVEX.InApp.API.Common;
 using BRITEVEX.InApp.API.Interfaces;
