@@ -190,14 +190,14 @@ namespace BRITEVEX.Shared.API
 
         #endregion
 
-        private static readonly System.Net.Http.HttpClient StubHttpClient = new System.Net.Http.HttpClient();
+        private static readonly System.Net.Http.HttpClient SharedHttpClient = new System.Net.Http.HttpClient();
 
         public async Task<T> GetResponseAsync<T>(string url) where T : BRITEVEX.GameNRE.Model.IGameResponse
         {
             using (var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Get, url))
             {
                 request.Headers.CacheControl = new System.Net.Http.Headers.CacheControlHeaderValue { NoCache = true, NoStore = true };
-                using (var response = await StubHttpClient.SendAsync(request).ConfigureAwait(false))
+                using (var response = await SharedHttpClient.SendAsync(request).ConfigureAwait(false))
                 {
                     response.EnsureSuccessStatusCode();
                     var body = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
