@@ -47,73 +47,72 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 			WildPoints = source.ToList();
 			AppearPoint = GetNearestBorderPoint(WildPoints[0]);
 			DissapearPoint = GetNearestBorderPoint(WildPoints[WildPoints.Count - 1]);
-			List<Point> list = new List<Point>();
-			list.Add(AppearPoint);
-			list.AddRange(WildPoints);
-			list.Add(DissapearPoint);
+			List<Point> stops = new List<Point>();
+			stops.Add(AppearPoint);
+			stops.AddRange(WildPoints);
+			stops.Add(DissapearPoint);
 			Path = new List<Point>();
-			for (int i = 0; i < list.Count - 1; i++)
+			for (int i = 0; i < stops.Count - 1; i++)
 			{
-				Path.AddRange(GetPathBetweenPoints(list[i], list[i + 1]));
+				Path.AddRange(GetPathBetweenPoints(stops[i], stops[i + 1]));
 			}
 		}
 
 		private IEnumerable<Point> GetPathBetweenPoints(Point source, Point dest)
 		{
-			List<Point> list = new List<Point>();
-			int num = source.X;
-			int num2 = source.Y;
-			int num3 = dest.X - num;
-			int num4 = dest.Y - num2;
-			while (Math.Abs(num3) + Math.Abs(num4) > 0)
+			List<Point> steps = new List<Point>();
+			int x = source.X;
+			int y = source.Y;
+			int dx = dest.X - x;
+			int dy = dest.Y - y;
+			while (Math.Abs(dx) + Math.Abs(dy) > 0)
 			{
-				if (Math.Abs(num3) > Math.Abs(num4))
+				if (Math.Abs(dx) > Math.Abs(dy))
 				{
-					num += ((num3 <= 0) ? (-1) : 1);
+					x += ((dx <= 0) ? (-1) : 1);
 				}
 				else
 				{
-					num2 += ((num4 <= 0) ? (-1) : 1);
+					y += ((dy <= 0) ? (-1) : 1);
 				}
-				list.Add(new Point(num, num2));
-				num3 = dest.X - num;
-				num4 = dest.Y - num2;
+				steps.Add(new Point(x, y));
+				dx = dest.X - x;
+				dy = dest.Y - y;
 			}
-			return list;
+			return steps;
 		}
 
 		private Point GetNearestBorderPoint(Point point)
 		{
-			List<Point> list = new List<Point>
+			List<Point> borderPoints = new List<Point>
 			{
 				new Point(-1, point.Y),
 				new Point(_maxX, point.Y),
 				new Point(point.X, -1),
 				new Point(point.X, _maxY)
 			};
-			List<Point> list2 = list;
-			List<int> list3 = Enumerable.ToList(Enumerable.Select(list2, (Point p) => Math.Abs(point.X - p.X) + Math.Abs(point.Y - p.Y)));
-			int min = Enumerable.Min(list3);
-			if (Enumerable.Count(list3, (int p) => p == min) != 1)
+			List<int> distances = Enumerable.ToList(Enumerable.Select(borderPoints, (Point p) => Math.Abs(point.X - p.X) + Math.Abs(point.Y - p.Y)));
+			int min = Enumerable.Min(distances);
+			if (Enumerable.Count(distances, (int p) => p == min) != 1)
 			{
-				return list2[GetRandomIndex(list3, min)];
+				return borderPoints[GetRandomIndex(distances, min)];
 			}
-			return list2[list3.IndexOf(min)];
+			return borderPoints[distances.IndexOf(min)];
 		}
 
 		private int GetRandomIndex(IReadOnlyList<int> distances, int min)
 		{
-			List<int> list = new List<int>();
+			List<int> nearestIndexes = new List<int>();
 			for (int i = 0; i < distances.Count; i++)
 			{
 				if (distances[i] == min)
 				{
-					list.Add(i);
+					nearestIndexes.Add(i);
 				}
 			}
 			Random random = new Random();
-			int index = random.Next(list.Count);
-			return list[index];
+			int index = random.Next(nearestIndexes.Count);
+			return nearestIndexes[index];
 		}
 	}
 }
