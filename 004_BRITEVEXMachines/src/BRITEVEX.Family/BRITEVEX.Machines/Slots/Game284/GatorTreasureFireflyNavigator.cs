@@ -89,21 +89,21 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 
 		private SceneObject[] GetWildPlaceholders(SceneObject root, Vector2D startPosition, Vector2D symbolSize)
 		{
-			int num = _config.ReelCount * _config.LineCount;
-			SceneObject[] array = new SceneObject[num];
+			int count = _config.ReelCount * _config.LineCount;
+			SceneObject[] placeholders = new SceneObject[count];
 			for (int i = 0; i < _config.ReelCount; i++)
 			{
 				for (int j = 0; j < _config.LineCount; j++)
 				{
-					int num2 = j * _config.ReelCount + i;
-					array[num2] = root.BFSearch<SceneObject>(string.Format("wild_{0}", num2));
-					if (array[num2] != null)
+					int index = j * _config.ReelCount + i;
+					placeholders[index] = root.BFSearch<SceneObject>(string.Format("wild_{0}", index));
+					if (placeholders[index] != null)
 					{
-						array[num2].Model.Position = startPosition + new Vector2D(symbolSize.X * (float)i, symbolSize.Y * (float)j);
+						placeholders[index].Model.Position = startPosition + new Vector2D(symbolSize.X * i, symbolSize.Y * j);
 					}
 				}
 			}
-			return array;
+			return placeholders;
 		}
 
 		public AbstractIntervalAction CreateFireflyAnimation(SpinResponseEx response)
@@ -113,46 +113,44 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 			{
 				return result;
 			}
-			FireflyPath[] array = CreatePath(response.WildIconInfo.wildIds, response.ViewReels).ToArray();
-			List<AbstractIntervalAction> list = new List<AbstractIntervalAction>();
-			FireflyPath[] array2 = array;
-			if (array2.Length > 0)
+			FireflyPath[] paths = CreatePath(response.WildIconInfo.wildIds, response.ViewReels).ToArray();
+			List<AbstractIntervalAction> actions = new List<AbstractIntervalAction>();
+			if (paths.Length > 0)
 			{
 				_cleanUpRequiered = true;
-				list.Add(CollectPrepareActions());
-				list.AddRange(array2.Select(CollectFlyActions));
-				list.Add(CollectFinishActions());
-				result = new SeriesAction(list);
+				actions.Add(CollectPrepareActions());
+				actions.AddRange(paths.Select(CollectFlyActions));
+				actions.Add(CollectFinishActions());
+				result = new SeriesAction(actions);
 			}
 			return result;
 		}
 
 		private IEnumerable<FireflyPath> CreatePath(IEnumerable<int> wildIds, IReadOnlyList<List<int>> viewReels)
 		{
-			List<List<Point>> list = new List<List<Point>>();
-			list.Add(new List<Point>());
-			list.Add(new List<Point>());
+			List<List<Point>> groups = new List<List<Point>>();
+			groups.Add(new List<Point>());
+			groups.Add(new List<Point>());
 			foreach (int wildId in wildIds)
 			{
-				Point item = new Point(wildId % _config.ReelCount, wildId / _config.ReelCount);
-				int num = viewReels[item.X][item.Y];
-				if (num == 12)
+				Point position = new Point(wildId % _config.ReelCount, wildId / _config.ReelCount);
+				int iconId = viewReels[position.X][position.Y];
+				if (iconId == 12)
 				{
-					list[wildId % 2].Add(item);
+					groups[wildId % 2].Add(position);
 				}
 			}
-			List<List<Point>> list2 = list;
-			int count = list2.Count;
+			int count = groups.Count;
 			for (int i = 0; i < count; i++)
 			{
-				if (list2[i].Count > 4)
+				if (groups[i].Count > 4)
 				{
-					int num2 = list2[i].Count - 4;
-					list.Add(Enumerable.ToList(Enumerable.Take(Enumerable.Skip(list2[i], 4), num2)));
-					list[i].RemoveRange(4, num2);
+					int surplus = groups[i].Count - 4;
+					groups.Add(Enumerable.ToList(Enumerable.Take(Enumerable.Skip(groups[i], 4), surplus)));
+					groups[i].RemoveRange(4, surplus);
 				}
 			}
-			return Enumerable.ToList(Enumerable.Select(Enumerable.Where(list, (List<Point> p) => p.Count > 0), (List<Point> p) => new FireflyPath(p, _config.ReelCount, _config.LineCount)));
+			return Enumerable.ToList(Enumerable.Select(Enumerable.Where(groups, (List<Point> p) => p.Count > 0), (List<Point> p) => new FireflyPath(p, _config.ReelCount, _config.LineCount)));
 		}
 
 		private AbstractIntervalAction CollectPrepareActions()
@@ -173,32 +171,32 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 
 		private AbstractIntervalAction CollectFlyActions(FireflyPath fireflyPath)
 		{
-			List<AbstractIntervalAction> list = new List<AbstractIntervalAction>();
-			Point appearPoint = fireflyPath.AppearPoint;
-			list.Add(SetFireflyToInitPosition(fireflyPath));
-			list.Add(SetFireflyInitState(fireflyPath));
-			int num = 0;
+			List<AbstractIntervalAction> actions = new List<AbstractIntervalAction>();
+			Point previousPoint = fireflyPath.AppearPoint;
+			actions.Add(SetFireflyToInitPosition(fireflyPath));
+			actions.Add(SetFireflyInitState(fireflyPath));
+			int pathIndex = 0;
 			foreach (Point point in fireflyPath.Path)
 			{
-				if (point.X != appearPoint.X)
+				if (point.X != previousPoint.X)
 				{
-					list.Add(ChangeFireflyDirection(point, appearPoint));
+					actions.Add(ChangeFireflyDirection(point, previousPoint));
 				}
-				list.Add(MoveFireflyTo(point));
+				actions.Add(MoveFireflyTo(point));
 				if (fireflyPath.WildPoints.Contains(point))
 				{
-					if (num < fireflyPath.Path.Count - 1)
+					if (pathIndex < fireflyPath.Path.Count - 1)
 					{
-						list.Add(ChangeFireflyDirection(fireflyPath.Path[num + 1], point));
+						actions.Add(ChangeFireflyDirection(fireflyPath.Path[pathIndex + 1], point));
 					}
-					list.Add(ShowWildAction(point));
+					actions.Add(ShowWildAction(point));
 				}
-				appearPoint = point;
-				num++;
+				previousPoint = point;
+				pathIndex++;
 			}
-			list.Add(HideFirefly());
-			list.Add(new EmptyAction().WithDuration(2000f));
-			return new SeriesAction(list);
+			actions.Add(HideFirefly());
+			actions.Add(new EmptyAction().WithDuration(2000f));
+			return new SeriesAction(actions);
 		}
 
 		private AbstractIntervalAction SetFireflyInitState(FireflyPath path)
@@ -260,8 +258,8 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 				{
 					for (int j = 0; j < _config.LineCount; j++)
 					{
-						int num = j * _config.ReelCount + i;
-						_wilds[num].PostStateMachineEvent("default");
+						int index = j * _config.ReelCount + i;
+						_wilds[index].PostStateMachineEvent("default");
 					}
 				}
 				_wildRender.PostStateMachineEvent("hide");
