@@ -65,11 +65,11 @@ public static class MathHelper
 
     public static float CatmullRom(float value1, float value2, float value3, float value4, float amount)
     {
-        double num = amount * amount;
-        var num2 = amount * num;
+        double amountSquared = amount * amount;
+        var amountCubed = amount * amountSquared;
         return (float)(0.5 * (2.0 * value2 + (value3 - value1) * amount +
-                              (2.0 * value1 - 5.0 * value2 + 4.0 * value3 - value4) * num +
-                              (3.0 * value2 - value1 - 3.0 * value3 + value4) * num2));
+                              (2.0 * value1 - 5.0 * value2 + 4.0 * value3 - value4) * amountSquared +
+                              (3.0 * value2 - value1 - 3.0 * value3 + value4) * amountCubed));
     }
 
     public static float CubicInterpolation(float value1, float value2, float value3, float value4, float amount)
@@ -86,35 +86,35 @@ public static class MathHelper
 
     public static float HermiteInterpolation(float tangent1, float value1, float value2, float tangent2, float amount)
     {
-        double num2 = amount * amount;
-        var num = amount * num2;
+        double amountSquared = amount * amount;
+        var amountCubed = amount * amountSquared;
 
-        var num5 = 2.0 * num - 3.0 * num2 + 1.0;
-        var num4 = -2.0 * num + 3.0 * num2;
-        var num3 = num - 2.0 * num2 + amount;
-        var num6 = num - num2;
+        var h00 = 2.0 * amountCubed - 3.0 * amountSquared + 1.0;
+        var h01 = -2.0 * amountCubed + 3.0 * amountSquared;
+        var h10 = amountCubed - 2.0 * amountSquared + amount;
+        var h11 = amountCubed - amountSquared;
 
-        return (float)(num5 * value1 + num4 * value2 + num3 * tangent1 + num6 * tangent2);
+        return (float)(h00 * value1 + h01 * value2 + h10 * tangent1 + h11 * tangent2);
     }
         
     public static float SquaredBezieInterpolation(float value1, float value2, float value3, float amount)
     {
-        double num = amount;
-        var num2 = num * num;
-        var num3 = 1f - num;
-        var num4 = num3 * num3;
-        return (float)(num4 * value1 + 2f * num * num3 * value2 + num2 * value3);
+        double t = amount;
+        var tSquared = t * t;
+        var oneMinusT = 1f - t;
+        var oneMinusTSquared = oneMinusT * oneMinusT;
+        return (float)(oneMinusTSquared * value1 + 2f * t * oneMinusT * value2 + tSquared * value3);
     }
         
     public static float CubicBezieInterpolation(float value1, float value2, float value3, float value4, float amount)
     {
-        double num = amount;
-        var num2 = num * num;
-        var num3 = num2 * num;
-        var num4 = 1f - num;
-        var num5 = num4 * num4;
-        var num6 = num5 * num4;
-        return (float)(num6 * value1 + 3f * num * num5 * value2 + 3f * num2 * num4 * value3 + num3 * value4);
+        double t = amount;
+        var tSquared = t * t;
+        var tCubed = tSquared * t;
+        var oneMinusT = 1f - t;
+        var oneMinusTSquared = oneMinusT * oneMinusT;
+        var oneMinusTCubed = oneMinusTSquared * oneMinusT;
+        return (float)(oneMinusTCubed * value1 + 3f * t * oneMinusTSquared * value2 + 3f * tSquared * oneMinusT * value3 + tCubed * value4);
     }
 
     public static int BitsCount(uint value)
@@ -145,7 +145,7 @@ public static class MathHelper
 
     public static float Mod(float a, float b)
     {
-        return a - (float)System.Math.Truncate((double)(a / b)) * b;
+        return a - (float)System.Math.Truncate(a / b) * b;
     }
 
     public static float AngleTo(this Vector2D @this, Vector2D to)
