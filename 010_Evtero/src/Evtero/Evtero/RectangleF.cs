@@ -44,15 +44,15 @@ namespace Evtero
 		{
 			float x1 = value1.X > value2.X ? value1.X : value2.X;
 			float y1 = value1.Y > value2.Y ? value1.Y : value2.Y;
-			float num1 = value1.X + value1.Width;
-			float num2 = value2.X + value2.Width;
-			float num3 = num1 > num2 ? num2 - x1 : num1 - x1;
-				if (num3 > 0f)
+			float end1 = value1.X + value1.Width;
+			float end2 = value2.X + value2.Width;
+			float overlapWidth = end1 > end2 ? end2 - x1 : end1 - x1;
+				if (overlapWidth > 0f)
 				{
-					num1 = value1.Y + value1.Height;
-					num2 = value2.Y + value2.Height;
-					float num4 = num1 > num2 ? num2 - y1 : num1 - y1;
-					if (num4 > 0.0)
+					end1 = value1.Y + value1.Height;
+					end2 = value2.Y + value2.Height;
+					float overlapHeight = end1 > end2 ? end2 - y1 : end1 - y1;
+					if (overlapHeight > 0.0)
 						return true;
 				}
 				return false;
