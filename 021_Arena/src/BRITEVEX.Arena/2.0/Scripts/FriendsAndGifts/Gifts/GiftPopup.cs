@@ -474,16 +474,16 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 		}
 		private void ApplyCircleSize(TextSceneObject textScene, NinePatchSceneObject circle)
 		{
-			int num = circle.Model.Size.Height;
+			int circleHeight = circle.Model.Size.Height;
 			if (((BaseTextLabel)textScene).Text.Length > 2)
 			{
-				Vector2D vector2D = Dimension.CalculateInverseScale(((BaseTextLabel)textScene).TextLineRenderer.DimensionSource, ((BaseTextLabel)textScene).TextLineRenderer.DimensionSourceScale, ((SceneObject)textScene).Model.Size, ((BaseTextLabel)textScene).TextLineRenderer.TextBounds);
-				float num2 = ((BaseTextLabel)textScene).TextLineRenderer.TextBounds.Width / vector2D.X - (float)num + 25f;
-				circle.Model.Size = new Evtero.Size(num + (int)num2, num);
-				circle.Model.Origin = new Vector2D(num2 / 2f, 0f);
+				Vector2D inverseScale = Dimension.CalculateInverseScale(((BaseTextLabel)textScene).TextLineRenderer.DimensionSource, ((BaseTextLabel)textScene).TextLineRenderer.DimensionSourceScale, ((SceneObject)textScene).Model.Size, ((BaseTextLabel)textScene).TextLineRenderer.TextBounds);
+				float extraWidth = ((BaseTextLabel)textScene).TextLineRenderer.TextBounds.Width / inverseScale.X - circleHeight + 25f;
+				circle.Model.Size = new Evtero.Size(circleHeight + (int)extraWidth, circleHeight);
+				circle.Model.Origin = new Vector2D(extraWidth / 2f, 0f);
 				return;
 			}
-			circle.Model.Size = new Evtero.Size(num, num);
+			circle.Model.Size = new Evtero.Size(circleHeight, circleHeight);
 			circle.Model.Origin = new Vector2D(0f, 0f);
 		}
 		public void WindowFrame_ShowNoGiftsMode()
