@@ -7,48 +7,48 @@ namespace SYDENOR.Common.Utils
 	{
 		public static string Format(double inputValue, int minDigitsAfterDecimal, int maxDigitsAfterDecimal, string separator = "")
 		{
-			double num = Math.Floor(inputValue);
-			string text = num.ToString("F0", CultureInfo.InvariantCulture);
-			string text2 = string.Empty;
-			if (Math.Abs(num) >= Math.Pow(10.0, 12.0))
+			double value = Math.Floor(inputValue);
+			string valueText = value.ToString("F0", CultureInfo.InvariantCulture);
+			string suffix = string.Empty;
+			if (Math.Abs(value) >= Math.Pow(10.0, 12.0))
 			{
-				text2 = "T";
-				text = ShortenValue(num, minDigitsAfterDecimal, maxDigitsAfterDecimal, 12);
+				suffix = "T";
+				valueText = ShortenValue(value, minDigitsAfterDecimal, maxDigitsAfterDecimal, 12);
 			}
-			else if (Math.Abs(num) >= Math.Pow(10.0, 9.0))
+			else if (Math.Abs(value) >= Math.Pow(10.0, 9.0))
 			{
-				text2 = "B";
-				text = ShortenValue(num, minDigitsAfterDecimal, maxDigitsAfterDecimal, 9);
+				suffix = "B";
+				valueText = ShortenValue(value, minDigitsAfterDecimal, maxDigitsAfterDecimal, 9);
 			}
-			else if (Math.Abs(num) >= Math.Pow(10.0, 6.0))
+			else if (Math.Abs(value) >= Math.Pow(10.0, 6.0))
 			{
-				text2 = "M";
-				text = ShortenValue(num, minDigitsAfterDecimal, maxDigitsAfterDecimal, 6);
+				suffix = "M";
+				valueText = ShortenValue(value, minDigitsAfterDecimal, maxDigitsAfterDecimal, 6);
 			}
-			else if (Math.Abs(num) >= Math.Pow(10.0, 3.0))
+			else if (Math.Abs(value) >= Math.Pow(10.0, 3.0))
 			{
-				text2 = "K";
-				text = ShortenValue(num, minDigitsAfterDecimal, maxDigitsAfterDecimal, 3);
+				suffix = "K";
+				valueText = ShortenValue(value, minDigitsAfterDecimal, maxDigitsAfterDecimal, 3);
 			}
-			if (!string.IsNullOrEmpty(text2))
+			if (!string.IsNullOrEmpty(suffix))
 			{
-				return $"{text}{separator}{text2}";
+				return $"{valueText}{separator}{suffix}";
 			}
-			return text;
+			return valueText;
 		}
 
 		private static string ShortenValue(double value, int minDigitsAfterDecimal, int maxDigitsAfterDecimal, int power)
 		{
-			string text = value.ToString("F0", CultureInfo.InvariantCulture).Split('.')[0];
-			int num = text.Length - power;
-			string text2 = text.Substring(0, num);
-			string text3 = text.Substring(num, maxDigitsAfterDecimal).TrimEnd('0');
-			text3 = text3.PadRight(minDigitsAfterDecimal, '0');
-			if (text3.Length != 0)
+			string digits = value.ToString("F0", CultureInfo.InvariantCulture).Split('.')[0];
+			int integerLength = digits.Length - power;
+			string integerPart = digits.Substring(0, integerLength);
+			string fraction = digits.Substring(integerLength, maxDigitsAfterDecimal).TrimEnd('0');
+			fraction = fraction.PadRight(minDigitsAfterDecimal, '0');
+			if (fraction.Length != 0)
 			{
-				return text2 + "." + text3;
+				return integerPart + "." + fraction;
 			}
-			return text2;
+			return integerPart;
 		}
 	}
 }
