@@ -92,16 +92,16 @@ namespace BRITEVEX.Machines.SlotoClub.Controller
 			{
 				return;
 			}
-			bool flag = await _assetsHandler.RequestAndWait("sloto_club_tooltips", base.StopToken);
+			bool assetsLoaded = await _assetsHandler.RequestAndWait("sloto_club_tooltips", base.StopToken);
 			if (!base.IsControllerAlive)
 			{
 				return;
 			}
-			if (flag)
+			if (assetsLoaded)
 			{
 				AddTooltip();
-				bool flag2 = await IsOnBoardingTutorialEnabled();
-				if (base.IsControllerAlive && !flag2)
+				bool tutorialEnabled = await IsOnBoardingTutorialEnabled();
+				if (base.IsControllerAlive && !tutorialEnabled)
 				{
 					AddBetListeners();
 					ShowNotEligibleTooltip();
@@ -115,12 +115,12 @@ namespace BRITEVEX.Machines.SlotoClub.Controller
 
 		private async Task<bool> IsOnBoardingTutorialEnabled()
 		{
-			bool flag = await _commandFactory.Get<IIsTutorialAvailableCommand>().Execute("OnBoardingProgress");
-			if (base.IsControllerAlive && flag)
+			bool tutorialAvailable = await _commandFactory.Get<IIsTutorialAvailableCommand>().Execute("OnBoardingProgress");
+			if (base.IsControllerAlive && tutorialAvailable)
 			{
 				_completeTutorialSubscription = _eventBusService.Subscribe<string>("SM.Tutorial", "TutorialCompleted", OnBardingTutorialCompleted, (string type) => type == "OnBoardingProgress");
 			}
-			return flag;
+			return tutorialAvailable;
 		}
 
 		private void OnBardingTutorialCompleted(string type)
@@ -162,9 +162,9 @@ namespace BRITEVEX.Machines.SlotoClub.Controller
 			{
 				return;
 			}
-			long num = DateTime.UtcNow.Ticks - (long)_machineGamerSettings.SlotoClubBetTooltipShowedDate;
+			long ticksSinceShown = DateTime.UtcNow.Ticks - (long)_machineGamerSettings.SlotoClubBetTooltipShowedDate;
 			double minEligibleBet = _slotoClubModelRepositoryProvider.MinEligibleBet;
-			if (_currentTotalBet < minEligibleBet && num >= 864000000000L)
+			if (_currentTotalBet < minEligibleBet && ticksSinceShown >= 864000000000L)
 			{
 				_tooltip.ShowNotEligibleTooltip(minEligibleBet);
 				_machineGamerSettings.SlotoClubBetTooltipShowedDate.Value = DateTime.UtcNow.Ticks;
