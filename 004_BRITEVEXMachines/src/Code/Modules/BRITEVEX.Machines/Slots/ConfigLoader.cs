@@ -192,31 +192,31 @@ namespace BRITEVEX.Machines.Slots
         }
 
         private static void UpdateArtConfig(ConfigDataContainer config) {
-            var dictionary = new Dictionary<string, object>();
-            var value       = config.Constants;
-            if (value != null)
+            var artComponent = new Dictionary<string, object>();
+            var constants       = config.Constants;
+            if (constants != null)
             {
-                dictionary.Add("const", value);
+                artComponent.Add("const", constants);
             }
-            var dataList = config.Triggers;
-            if (dataList != null)
+            var triggers = config.Triggers;
+            if (triggers != null)
             {
-                dictionary.Add("triggers", dataList);
+                artComponent.Add("triggers", triggers);
             }
-            var list2 = config.Resources;
-            if (list2 != null)
+            var resources = config.Resources;
+            if (resources != null)
             {
-                dictionary.Add("res", list2);
+                artComponent.Add("res", resources);
             }
-            var list3 = config.Anims;
-            if (list3 != null)
+            var anims = config.Anims;
+            if (anims != null)
             {
-                dictionary.Add("anims", list3);
+                artComponent.Add("anims", anims);
             }
-            if (!dictionary.IsNullOrEmpty())
+            if (!artComponent.IsNullOrEmpty())
             {
-                dictionary.Add("name", "art");
-                config.Data.Components.Add(dictionary);
+                artComponent.Add("name", "art");
+                config.Data.Components.Add(artComponent);
             }
         }
 
