@@ -126,7 +126,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
 		private void SetScatterButtonsPosition(SpinResponseEx current)
 		{
-			int num = 0;
+			int scatterIndex = 0;
 			List<List<int>> viewReels = current.ViewReels;
 			for (int i = 0; i < viewReels.Count; i++)
 			{
@@ -136,7 +136,7 @@ namespace BRITEVEX.Machines.Slots.Components
 					{
 						Evtero.Entities.Entity stopedEntity = GameEnvironment.ReelEngine.GetStopedEntity(i, j);
 						Vector2D position = stopedEntity.Get<Vector2D>(GameEnvironment.ReelEngine.EntitiesEngine.GetComponentIndex(ReelsEngine.Components.ComponentNames.Position));
-						_scatterIconsWithButtons[num++].Item1.Model.Position = position;
+						_scatterIconsWithButtons[scatterIndex++].Item1.Model.Position = position;
 					}
 				}
 			}
