@@ -99,23 +99,23 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.FakeReels
         UpdateActiveReelStrips();
       else if (e is BlastIconAnticipationStartEvent iconAnticipationStartEvent)
       {
-        int num = LinearMatrixUtils.GetLinearIndex(iconAnticipationStartEvent.ReelId, iconAnticipationStartEvent.LineId, ConfigComponent.SlotsParams[iconAnticipationStartEvent.GameFieldId].SlotColumns);
-        AddBlastIconToFakeReels(iconAnticipationStartEvent.GameFieldId, iconAnticipationStartEvent.ReelId, num);
+        int position = LinearMatrixUtils.GetLinearIndex(iconAnticipationStartEvent.ReelId, iconAnticipationStartEvent.LineId, ConfigComponent.SlotsParams[iconAnticipationStartEvent.GameFieldId].SlotColumns);
+        AddBlastIconToFakeReels(iconAnticipationStartEvent.GameFieldId, iconAnticipationStartEvent.ReelId, position);
       }
       return base.HandleEvent(e);
     }
 
     protected override List<List<int>> GetCurrentFakeReelsForReelEngine(int engineIndex)
     {
-      int[][] spinedReels1 = ConfigComponent.GameConfigs[engineIndex].StaticConfig.SpinedReels;
-      List<List<int>> listList;
+      int[][] spinedReels = ConfigComponent.GameConfigs[engineIndex].StaticConfig.SpinedReels;
+      List<List<int>> fakeReels;
       if (CashSlotsContext.IndependentReelsModeIds.ContainsValue(engineIndex))
-        listList = ReelsProbe.PrepareReelsIconSpinedReels(ConfigComponent.SlotsParams[engineIndex], ReelsProbe.ToLineReel(ReelsProbe.GetSpinedReels(spinedReels1)), Game.Random, ApplyReelsShift);
+        fakeReels = ReelsProbe.PrepareReelsIconSpinedReels(ConfigComponent.SlotsParams[engineIndex], ReelsProbe.ToLineReel(ReelsProbe.GetSpinedReels(spinedReels)), Game.Random, ApplyReelsShift);
       else
-        listList = base.GetCurrentFakeReelsForReelEngine(engineIndex);
-      SavedFakeReels[engineIndex] = CopyReels(listList);
-      UpdateFakeIconIdOnReelStrips(engineIndex, listList);
-      return listList;
+        fakeReels = base.GetCurrentFakeReelsForReelEngine(engineIndex);
+      SavedFakeReels[engineIndex] = CopyReels(fakeReels);
+      UpdateFakeIconIdOnReelStrips(engineIndex, fakeReels);
+      return fakeReels;
     }
 
     protected override void ReelEngineOnReelStopped(
@@ -226,9 +226,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.FakeReels
         {
           AbstractNode abstractNode = _iconModelComponent.IconModels[independentReelsModeId].Icon(reelIndex, iconId, false).Children[0];
           
-          int reelIndex1 = GetReelIndex(independentReelsModeId, reelIndex);
-          double num = betFromLastSpinResponse * GetMultiplier(reelIndex1, iconId);
-          TextHelpers.ChangeText(abstractNode.Parent, _rangeFormatContainer.Format(num));
+          int reelId = GetReelIndex(independentReelsModeId, reelIndex);
+          double iconValue = betFromLastSpinResponse * GetMultiplier(reelId, iconId);
+          TextHelpers.ChangeText(abstractNode.Parent, _rangeFormatContainer.Format(iconValue));
         }
       }
     }
@@ -324,10 +324,10 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.FakeReels
 
     private static int[][] ToArray(List<List<int>> reelLines)
     {
-      int[][] numArray = new int[reelLines.Count][];
+      int[][] reels = new int[reelLines.Count][];
       for (int index = 0; index < reelLines.Count; ++index)
-        numArray[index] = reelLines[index].ToArray();
-      return numArray;
+        reels[index] = reelLines[index].ToArray();
+      return reels;
     }
 
     protected void UpdateFakeIconIdOnReelStrips(
@@ -357,8 +357,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.FakeReels
       int iconIndex,
       int iconId)
     {
-      int num = GetIconToReplace(engineIndex, iconId);
-      reelToUpdate[iconIndex] = num;
+      reelToUpdate[iconIndex] = GetIconToReplace(engineIndex, iconId);
     }
 
     private void UpdateFakeIconTextOnReelStrips(
@@ -379,9 +378,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.FakeReels
     {
       for (int index = 0; index < reelToUpdate.Count; ++index)
       {
-        int num = reelToUpdate[index];
-        if (Array.IndexOf(CashSlotsContext.FastCashIconIndexes, num) != -1 || Array.IndexOf(CashSlotsContext.FastCashIconFakeReelsChangeTextIndexes, num) != -1)
-          UpdateFakeIconText(engineIndex, reelIndex, num);
+        int iconId = reelToUpdate[index];
+        if (Array.IndexOf(CashSlotsContext.FastCashIconIndexes, iconId) != -1 || Array.IndexOf(CashSlotsContext.FastCashIconFakeReelsChangeTextIndexes, iconId) != -1)
+          UpdateFakeIconText(engineIndex, reelIndex, iconId);
       }
     }
 
@@ -409,31 +408,31 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.FakeReels
 
     protected virtual int GetIconToReplace(int engineIndex, int iconId)
     {
-      double num = Game.Random.NextDouble();
-      int closestIconIndexInArray = FindClosestIconIndexInArray(num * 100.0, iconId);
+      double randomValue = Game.Random.NextDouble();
+      int closestIconIndexInArray = FindClosestIconIndexInArray(randomValue * 100.0, iconId);
       return GetIconIndexesToReplace(engineIndex, iconId)[closestIconIndexInArray];
     }
 
     protected int FindClosestIconIndexInArray(double value, int iconId)
     {
       double[] probabilities = GetProbabilities(iconId);
-      double num = probabilities.Where(x => x > value).First();
-      return Array.IndexOf(probabilities, num);
+      double closestProbability = probabilities.Where(x => x > value).First();
+      return Array.IndexOf(probabilities, closestProbability);
     }
 
     protected virtual double GetMultiplier(int reelId, int iconId)
     {
-      IReadOnlyList<double> readOnlyList = null;
+      IReadOnlyList<double> multipliers = null;
       for (int index = 0; index < _scatterBucksReelInfos.Length; ++index)
       {
         if (_scatterBucksReelInfos[index].ReelId == reelId && _scatterBucksReelInfos[index].IconId == iconId)
         {
-          readOnlyList = _scatterBucksReelInfos[index].Multipliers;
+          multipliers = _scatterBucksReelInfos[index].Multipliers;
           break;
         }
       }
       
-      return OfflineModeOptions.FullOffline ? 2000d : readOnlyList.First();
+      return OfflineModeOptions.FullOffline ? 2000d : multipliers.First();
     }
 
     protected void SetIconText(
@@ -462,17 +461,17 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.FakeReels
 
     private void AddBlastIconToFakeReels(int gameField, int reel, int position)
     {
-      int[][] array = ToArray(CurrentFakeReels[gameField]);
+      int[][] reels = ToArray(CurrentFakeReels[gameField]);
 
-      for (int index = 0; index < array[position].Length; index++)
+      for (int index = 0; index < reels[position].Length; index++)
       {
         if (index % (_blastIconIntervalBase + (reel * _blastIconIntervalIncreamentPerReel)) == 0)
         {
-          array[position][index] = _blastIconId;
+          reels[position][index] = _blastIconId;
         }
       }
 
-      _iconRenderObjectComponent.IconRenderObject(gameField).UpdateRotatingIcons(array);
+      _iconRenderObjectComponent.IconRenderObject(gameField).UpdateRotatingIcons(reels);
     }
   }
 }
