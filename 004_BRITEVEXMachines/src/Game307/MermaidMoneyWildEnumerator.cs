@@ -39,22 +39,22 @@ namespace BRITEVEX.Machines.Slots.Games.Game307
 			if (_doubledIcons.Contains(icon))
 			{
 				int pos = GetPosition(icon, line, viewReels[reel]);
-				var num = 0;
+				var alternatingReelsBefore = 0;
 				var i = reel - 1;
 				var alternativeIcon = GetAlternatingIcon(icon);
 				while (i >= 0 && GetPosition(alternativeIcon, line, viewReels[i]) == pos)
 				{
-					num += 1;
+					alternatingReelsBefore += 1;
 					i -= 1;
 					alternativeIcon = GetAlternatingIcon(alternativeIcon);
 				}
 				// try to show "visually continuous" animations
 				var isNextIcon = reel < viewReels.Count - 1 && pos == GetPosition(GetAlternatingIcon(icon), line, viewReels[reel + 1]);
-				if (num % 2 == 0 && isNextIcon)
+				if (alternatingReelsBefore % 2 == 0 && isNextIcon)
 				{
 					return icon + 2;
 				}
-				else if (num % 2 > 0)
+				else if (alternatingReelsBefore % 2 > 0)
 				{
 					return -1;
 				}
@@ -94,11 +94,11 @@ namespace BRITEVEX.Machines.Slots.Games.Game307
 				{
 					--posStart;
 				}
-				int num = posLast - posStart + 1;
+				int length = posLast - posStart + 1;
 				int result = posStart;
 				if (result >= posEnd)
 					return result;
-				return num - WildSize;
+				return length - WildSize;
 			}
 			return NA;
 		}
