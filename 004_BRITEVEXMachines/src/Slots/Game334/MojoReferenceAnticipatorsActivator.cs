@@ -62,18 +62,18 @@ namespace BRITEVEX.Machines.Slots.Games.Game334
 			};
 			_render.Anticipators.Add(anticipator);
 
-			var flag = false;
+			var reelAlreadyAnticipated = false;
 			for (int i = 0; i < _anticipatorsByReels.Count; i++)
 			{
 				var a = _anticipatorsByReels[i];
 				if (!a.HasValue || a.Value.ReelIndex != reel)
 					continue;
 
-				flag = true;
+				reelAlreadyAnticipated = true;
 				break;
 			}
 
-			if (!flag)
+			if (!reelAlreadyAnticipated)
 			{
 				var startStateName = _animationConvention.GetStartStateName();
 				var obj = (SceneObject)item.Item3.Components.All[0];
@@ -93,22 +93,22 @@ namespace BRITEVEX.Machines.Slots.Games.Game334
 
 			_anticipatorsByReels.Remove(anticipator);
 
-			var a2 = _render.Anticipators.FirstOrDefault(i => i.Anticipator == anticipator.Value.Anticipator && i.Reel == reel);
-			if (a2 != null)
-				_render.Anticipators.Remove(a2);
+			var renderedAnticipator = _render.Anticipators.FirstOrDefault(i => i.Anticipator == anticipator.Value.Anticipator && i.Reel == reel);
+			if (renderedAnticipator != null)
+				_render.Anticipators.Remove(renderedAnticipator);
 
-			bool flag = true;
+			bool noneLeftOnReel = true;
 			for (int i = 0; i < _anticipatorsByReels.Count; i++)
 			{
-				var a3 = _anticipatorsByReels[i];
-				if (!a3.HasValue || a3.Value.ReelIndex != reel)
+				var other = _anticipatorsByReels[i];
+				if (!other.HasValue || other.Value.ReelIndex != reel)
 					continue;
 				
-				flag = false;
+				noneLeftOnReel = false;
 				break;
 			}
 
-			if (!flag)
+			if (!noneLeftOnReel)
 				return;
 
 			var stopStateName = _animationConvention.GetStopStateName();
