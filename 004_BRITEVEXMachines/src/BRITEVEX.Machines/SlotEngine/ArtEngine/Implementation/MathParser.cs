@@ -56,9 +56,9 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation
             if (text.StartsWith("!", StringComparison.Ordinal))
                 return !ProcessIf(text.Substring(1));
 
-            bool flag;
-            if (bool.TryParse(text, out flag))
-                return flag;
+            bool boolValue;
+            if (bool.TryParse(text, out boolValue))
+                return boolValue;
 
             return Process(text) != 0;
         }
