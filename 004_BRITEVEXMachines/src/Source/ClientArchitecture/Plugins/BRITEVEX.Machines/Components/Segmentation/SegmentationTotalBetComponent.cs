@@ -276,8 +276,8 @@ namespace BRITEVEX.Machines.Slots.Components.Segmentation
 			}
 			if (data.ContainsKey("ShouldSendEventImmediately"))
 			{
-				var flag = Convert.ToBoolean(data["ShouldSendEventImmediately"]);
-				ShouldSendEventImmediately = flag;
+				var sendImmediately = Convert.ToBoolean(data["ShouldSendEventImmediately"]);
+				ShouldSendEventImmediately = sendImmediately;
 			}
 		}
 	}
