@@ -175,17 +175,17 @@ namespace MinigameEngine.Infrastructure.Executor.Container
             var sourceProperty = elements.First().PropertyMap.GetPropertyHolder(propertyName);
 
             var type = sourceProperty.PropertyType.Type;
-            object flag;
+            object propertyValue;
             if (type.GetTypeInfo().IsEnum)
             {
-                flag = Enum.Parse(type, value.ToString(), true);
+                propertyValue = Enum.Parse(type, value.ToString(), true);
             }
             else
             {
-                flag = Convert.ChangeType(value, type);
+                propertyValue = Convert.ChangeType(value, type);
             }
 
-            return new Tuple<List<ReflectComponent>, object>(elements, flag);
+            return new Tuple<List<ReflectComponent>, object>(elements, propertyValue);
         }
     }
 }
