@@ -262,14 +262,13 @@ namespace BRITEVEX.Machines.Slots.Games.Game315
 							else if (isFiveOfKindReel)
 							{
 								var notFinishedAnticipation = new List<AbstractIntervalAction>();
-								var num = reel;
 
 								notFinishedAnticipation.Add(ActionPlans.Sounds.Play(sounds.GetReelAccelerationSound()));
-								notFinishedAnticipation.Add(new FuncAction(() => anticipatorActivators.Start(new ReelActivatorParameters(num, 0, 1, 0)), true));
-								notFinishedAnticipation.Add(new FuncAction(() => engine.ChangeVelocity(num, anticipationVelocity, config.AcceleratedDuration), false));
+								notFinishedAnticipation.Add(new FuncAction(() => anticipatorActivators.Start(new ReelActivatorParameters(closureReel, 0, 1, 0)), true));
+								notFinishedAnticipation.Add(new FuncAction(() => engine.ChangeVelocity(closureReel, anticipationVelocity, config.AcceleratedDuration), false));
 								notFinishedAnticipation.Add(ActionPlans.Delay(config.ContinueDurationAnticipating));
 
-								actions.Add(new ParallelAction(new FuncAction(() => anticipatorActivators.Stop(new ReelActivatorParameters(num, closureAnticipator, -1, closureAnticipator)), true), ActionPlans.Sounds.Play(sounds.GetAnticipatorSound(closureReel, closureAnticipator))));
+								actions.Add(new ParallelAction(new FuncAction(() => anticipatorActivators.Stop(new ReelActivatorParameters(closureReel, closureAnticipator, -1, closureAnticipator)), true), ActionPlans.Sounds.Play(sounds.GetAnticipatorSound(closureReel, closureAnticipator))));
 
 								notFinishedAnticipation.Add(new FuncAction(() => engine.Stop(closureReel, viewReels[closureReel]), true));
 								fiveOfKindReelStopped = true;
