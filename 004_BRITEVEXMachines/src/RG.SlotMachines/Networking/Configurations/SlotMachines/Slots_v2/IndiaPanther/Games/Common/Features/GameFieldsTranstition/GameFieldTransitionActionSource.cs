@@ -104,12 +104,12 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.GameFieldsTranstition
 
 		protected virtual string GetReelsState(int[] gameFields)
 		{
-			string text = string.Empty;
-			foreach (int num in gameFields)
+			string suffix = string.Empty;
+			foreach (int gameField in gameFields)
 			{
-				text = text + "_" + num;
+				suffix = suffix + "_" + gameField;
 			}
-			return string.Format(this.InitialConfig.GameFieldPattern, text);
+			return string.Format(this.InitialConfig.GameFieldPattern, suffix);
 		}
 
 		private AbstractIntervalAction CreateTxtRulesActions(GameFieldTransitionDto modelDto)
