@@ -17,10 +17,10 @@ namespace Evtero.Content
 
 			textureName = desc.TextureName;
 			SpriteFrameDescription[] frDescs = desc.SpriteFrames;
-			int num = frDescs.Length;
-			frames = new SpriteFrame[num];
+			int frameCount = frDescs.Length;
+			frames = new SpriteFrame[frameCount];
 
-			for(int i = 0; i < num; i++){
+			for(int i = 0; i < frameCount; i++){
 				var tmpSpriteFrame = new SpriteFrame ();
 				frames [i] = tmpSpriteFrame.GetFromDescription (frDescs[i]);
 			}
