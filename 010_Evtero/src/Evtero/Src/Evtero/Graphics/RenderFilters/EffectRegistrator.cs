@@ -16,48 +16,48 @@ namespace Evtero.Graphics.RenderFilters
 
 		public void RegisterEffect(Func<Type[], Effect> func, params Type[] types)
 		{
-			List<EffectCreator> value = null;
-			_effectCollection.TryGetValue(types.Length, out value);
-			if (value == null)
+			List<EffectCreator> creators = null;
+			_effectCollection.TryGetValue(types.Length, out creators);
+			if (creators == null)
 			{
-				value = new List<EffectCreator>();
-				_effectCollection[types.Length] = value;
+				creators = new List<EffectCreator>();
+				_effectCollection[types.Length] = creators;
 				if (_maxInterfacesCount < types.Length)
 				{
 					_maxInterfacesCount = types.Length;
 				}
 			}
-			value.Add(new EffectCreator(func, types));
+			creators.Add(new EffectCreator(func, types));
 		}
 
 		public Effect CreateEffect(params Type[] types)
 		{
 			if (types.Length > 0)
 			{
-				HashSet<Type> hashSet = new HashSet<Type>();
+				HashSet<Type> interfaces = new HashSet<Type>();
 				int i = 0;
 				for (int length = types.Length; i < length; i++)
 				{
-					hashSet.UnionWith(InterfaceHelper.ExcludeBaseInterfaces(typeof(Effect), types[i]));
+					interfaces.UnionWith(InterfaceHelper.ExcludeBaseInterfaces(typeof(Effect), types[i]));
 				}
-				int j = hashSet.Count;
+				int j = interfaces.Count;
 				if (j > 0)
 				{
 					for (; j <= _maxInterfacesCount; j++)
 					{
-						List<EffectCreator> value = null;
-						_effectCollection.TryGetValue(j, out value);
-						if (value != null)
+						List<EffectCreator> creators = null;
+						_effectCollection.TryGetValue(j, out creators);
+						if (creators != null)
 						{
 							int k = 0;
-							for (int count = value.Count; k < count; k++)
+							for (int count = creators.Count; k < count; k++)
 							{
-								EffectCreator effectCreator = value[k];
-								if (effectCreator.IsSupersetOf(hashSet))
+								EffectCreator effectCreator = creators[k];
+								if (effectCreator.IsSupersetOf(interfaces))
 								{
-									Type[] array = new Type[hashSet.Count];
-									hashSet.CopyTo(array);
-									return effectCreator.CreateEffect(array);
+									Type[] interfaceArray = new Type[interfaces.Count];
+									interfaces.CopyTo(interfaceArray);
+									return effectCreator.CreateEffect(interfaceArray);
 								}
 							}
 						}
@@ -74,11 +74,11 @@ namespace Evtero.Graphics.RenderFilters
 			{
 				if (effect != null)
 				{
-					List<Type> list = new List<Type>(effect.GetImplementedInterfaces())
+					List<Type> interfaces = new List<Type>(effect.GetImplementedInterfaces())
 					{
 						type
 					};
-					result = CreateEffect(list.ToArray());
+					result = CreateEffect(interfaces.ToArray());
 				}
 				else
 				{
