@@ -133,8 +133,7 @@ namespace Evtero.Graphics.RenderFilters
 					Dict.Add(_interfaceBits, _comparers);
 				}
 			}
-			Type[] array = interfaces;
-			foreach (Type type in array)
+			foreach (Type type in interfaces)
 			{
 				if (type == typeof(IColorModulation))
 				{
