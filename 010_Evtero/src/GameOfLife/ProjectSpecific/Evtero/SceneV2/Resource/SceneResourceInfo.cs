@@ -23,13 +23,13 @@ namespace Evtero.SceneV2.Resource
 
 		public override bool Equals(ResourceInfo other)
 		{
-			var flag = false;
+			var equal = false;
 			var oth = other as SceneResourceInfo;
 			if(oth != null)
 			{
-				flag = string.Equals(_sceneObjectName, oth._sceneObjectName) && base.Equals(other);
+				equal = string.Equals(_sceneObjectName, oth._sceneObjectName) && base.Equals(other);
 			}
-			return flag;
+			return equal;
 		}
 	}
 }
