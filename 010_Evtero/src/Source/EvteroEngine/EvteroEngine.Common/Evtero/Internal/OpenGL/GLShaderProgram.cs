@@ -93,11 +93,11 @@ namespace Evtero.Internal.OpenGL
           GL.LinkProgram(Id);
         }
       }
-      int num;
-      GL.GetProgram(Id, All.InfoLogLength, out num);
-      var info = new StringBuilder(num);
-      if (num > 1)
-        GL.GetProgramInfoLog(Id, num, out num, info);
+      int logLength;
+      GL.GetProgram(Id, All.InfoLogLength, out logLength);
+      var info = new StringBuilder(logLength);
+      if (logLength > 1)
+        GL.GetProgramInfoLog(Id, logLength, out logLength, info);
       int linked;
       GL.GetProgram(Id, All.LinkStatus, out linked);
       if (linked == 0)
