@@ -59,22 +59,22 @@ namespace Evtero.SceneV2 {
         }
 
         public static T Convert<T>(object fromObj, T inObj) {
-            object obj2 = Convert(new PropertyType(typeof(T), Type2Int.Default.GetId<T>()), fromObj, inObj);
-            if (obj2 == null) return default(T);
-            return (T)obj2;
+            object converted = Convert(new PropertyType(typeof(T), Type2Int.Default.GetId<T>()), fromObj, inObj);
+            if (converted == null) return default(T);
+            return (T)converted;
         }
 
         public static object Convert(PropertyType propertyType, object fromObj, object inObj) {
             if (fromObj == null) return inObj;
             if (fromObj.GetType() == propertyType.Type) return fromObj;
 
-            object obj1 = null;
+            object converted = null;
 
-            Func<object, object, object> func1 = ConvertersArray[propertyType.TypeId];
-            if (func1 != null) {
-                obj1 = func1(fromObj, inObj);
+            Func<object, object, object> converter = ConvertersArray[propertyType.TypeId];
+            if (converter != null) {
+                converted = converter(fromObj, inObj);
             }
-            return obj1;
+            return converted;
         }
 
         private static object EnumConvert<T>(object fromObj, object inObj) {
