@@ -128,10 +128,10 @@ namespace BRITEVEX.Arena.Arena
             _analytics.TrackUI("/settings/invite/whatsapp");
         }
 
-        private async void OnNotificationSettingChanged(bool flag)
+        private async void OnNotificationSettingChanged(bool enabled)
         {
-            _analytics.TrackUI("/settings/notifications/" + (flag ? "on" : "off"));
-            if (!flag)
+            _analytics.TrackUI("/settings/notifications/" + (enabled ? "on" : "off"));
+            if (!enabled)
             {
                 _appSettings.NotificationsEnabled.Value = false;
                 await this.CreateAndShowPopup(_overlayFactory, CreateNotificationConfirmationPopup);
@@ -143,24 +143,24 @@ namespace BRITEVEX.Arena.Arena
             }
         }
 
-        private void OnSoundSettingChanged(bool flag)
+        private void OnSoundSettingChanged(bool enabled)
         {
             
-            _analytics.TrackUI("/settings/sounds/" + (flag ? "on" : "off"));
-            _game.Platform.AudioDevice.MasteringVoice.Volume = flag ? 1 : 0;
-            _gamerSettings.SoundsEnabled.Value = flag;
+            _analytics.TrackUI("/settings/sounds/" + (enabled ? "on" : "off"));
+            _game.Platform.AudioDevice.MasteringVoice.Volume = enabled ? 1 : 0;
+            _gamerSettings.SoundsEnabled.Value = enabled;
         }
 
-        private void PanelOnScreenLockSettingChanged(bool flag)
+        private void PanelOnScreenLockSettingChanged(bool enabled)
         {
-            _analytics.TrackUI("/settings/screen-lock/" + (flag ? "on" : "off"));
-            _gamerSettings.ScreenLockDuringAutospin.Value = flag;
+            _analytics.TrackUI("/settings/screen-lock/" + (enabled ? "on" : "off"));
+            _gamerSettings.ScreenLockDuringAutospin.Value = enabled;
         }
         
-        private void OnDeleteGamesAutomaticallyChanged(bool flag)
+        private void OnDeleteGamesAutomaticallyChanged(bool enabled)
         {
-            _analytics.TrackUI("/settings/delete-games-automatically/" + (flag ? "on" : "off"));
-            _gamerSettings.DeleteGamesAutomaticallyEnabled.Value = flag;
+            _analytics.TrackUI("/settings/delete-games-automatically/" + (enabled ? "on" : "off"));
+            _gamerSettings.DeleteGamesAutomaticallyEnabled.Value = enabled;
         }
 
         private async void OnLogoutClicked()
