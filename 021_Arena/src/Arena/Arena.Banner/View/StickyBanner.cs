@@ -144,8 +144,8 @@ namespace BRITEVEX.Arena.Arena.Banner.View
       {
         LobbyBannerIndicator element = ((RenvatraUIFactoryBase) _uiFactory).CreateAndInitialize<LobbyBannerIndicator>();
         Rectangle boundingRect = element.BoundingRect;
-        int num = (_indicatorContainer.BoundingRect.Width - boundingRect.Width * count) / 2;
-        element.TransformModel.Position = new Vector2D((float) (num + index * boundingRect.Width), 0.0f);
+        int leftMargin = (_indicatorContainer.BoundingRect.Width - boundingRect.Width * count) / 2;
+        element.TransformModel.Position = new Vector2D((float) (leftMargin + index * boundingRect.Width), 0.0f);
         _indicatorContainer.AddChild((AbstractNode) element);
         ContainerNode node = new ContainerNode(_indicatorContainer.Game, 0);
         node.Id = "LobbyBannerIndicator_" + index.ToString();
