@@ -37,26 +37,26 @@ namespace BRITEVEX.Arena.Arena.GameIconAssistant.GameIconBuilders
     {
       foreach (KeyValuePair<int, List<GameIconViewModel>> keyValuePair in linkedJackpotHelper.GetPagesWithLinkedJackpot(linkedTrillionaireGames))
       {
-        int index1 = keyValuePair.Key;
-        List<GameIconViewModel> list = keyValuePair.Value;
-        for (int index2 = 0; index2 < list.Count; ++index2)
+        int page = keyValuePair.Key;
+        List<GameIconViewModel> icons = keyValuePair.Value;
+        for (int index = 0; index < icons.Count; ++index)
         {
-          bool flag = false;
-          GameIconViewModel gameIconViewModel = list[index2];
+          bool chainChanged = false;
+          GameIconViewModel gameIconViewModel = icons[index];
           bool isLinkedJackpot = TrillionaireFeatureIconCustomizer.IsLinkedJackpot(gameIconViewModel);
-          if (!linkedJackpotHelper.IsLastJackpotInRow(index2, index1) && !linkedJackpotHelper.IsLastJackpot(index2, list.Count) & isDefaultRoom)
+          if (!linkedJackpotHelper.IsLastJackpotInRow(index, page) && !linkedJackpotHelper.IsLastJackpot(index, icons.Count) & isDefaultRoom)
           {
-            flag = gameIconViewModel.IsLinkedChain != isLinkedJackpot;
+            chainChanged = gameIconViewModel.IsLinkedChain != isLinkedJackpot;
             gameIconViewModel.IsLinkedChain = isLinkedJackpot;
           }
           else if (gameIconViewModel.IsLinkedChain)
           {
-            flag = true;
+            chainChanged = true;
             gameIconViewModel.IsLinkedChain = false;
           }
-          int num = flag ? 1 : (gameIconViewModel.IsLinkedJackpot != isLinkedJackpot ? 1 : 0);
+          bool refreshNeeded = chainChanged || gameIconViewModel.IsLinkedJackpot != isLinkedJackpot;
           gameIconViewModel.IsLinkedJackpot = isLinkedJackpot;
-          if (num != 0)
+          if (refreshNeeded)
             gameIconViewModel.GameModel.Refresh();
         }
       }
@@ -70,11 +70,11 @@ namespace BRITEVEX.Arena.Arena.GameIconAssistant.GameIconBuilders
       foreach (GameIconViewModel gameIconViewModel in linkedJackpotTrillionaireGames)
       {
         bool isLinkedJackpot = TrillionaireFeatureIconCustomizer.IsLinkedJackpot(gameIconViewModel);
-        int num = gameIconViewModel.IsLinkedJackpot != isLinkedJackpot ? 1 : 0;
+        bool refreshNeeded = gameIconViewModel.IsLinkedJackpot != isLinkedJackpot;
         gameIconViewModel.IsLinkedJackpot = isLinkedJackpot;
         GameIconViewModel pairPoint = linkedJackpotHelper.GetIconNextToRightLinkedJackPotIcon(gameIconViewModel.GameModel.GameId);
         gameIconViewModel.IsLinkedChain = isDefaultRoom && pairPoint != null && TrillionaireFeatureIconCustomizer.IsLinkedJackpot(pairPoint);
-        if (num != 0)
+        if (refreshNeeded)
           gameIconViewModel.GameModel.Refresh();
       }
     }
