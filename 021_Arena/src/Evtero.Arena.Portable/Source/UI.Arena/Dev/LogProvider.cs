@@ -11,8 +11,8 @@ namespace BRITEVEX.Arena.Dev
 		public static IEnumerable<string> GetLogs(int count)
 		{
 			var fileTargets = LogManager.Default.Config.GetFileTargets();
-			byte[][] array = fileTargets.SelectMany(t=>t.CollectLastLogs(count)).ToArray();
-			return array.Select(log => Encoding.UTF8.GetString(log, 0, log.Length));
+			byte[][] logs = fileTargets.SelectMany(t=>t.CollectLastLogs(count)).ToArray();
+			return logs.Select(log => Encoding.UTF8.GetString(log, 0, log.Length));
 		}
 	}
 }
