@@ -845,14 +845,14 @@ namespace BRITEVEX.Arena.Arena.LottoBonus.Controller
 
 		private static double CalculateMaxMultiplier(List<double> multipliers, int count)
 		{
-			var array = multipliers.ToArray();
-			Array.Sort(array);
+			var sortedMultipliers = multipliers.ToArray();
+			Array.Sort(sortedMultipliers);
 
 			double total = 0;
 
-			for (int i = array.Length - count; i < array.Length; i++)
+			for (int i = sortedMultipliers.Length - count; i < sortedMultipliers.Length; i++)
 			{
-				total += array[i];
+				total += sortedMultipliers[i];
 			}
 
 			return total;
