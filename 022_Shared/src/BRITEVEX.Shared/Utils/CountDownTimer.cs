@@ -93,21 +93,19 @@ namespace SYDENOR.Common.Utils
 
 		private void Count()
 		{
-			DateTime? obj = _dateTimeService?.UtcNow();
-			DateTime valueOrDefault = obj.GetValueOrDefault();
-			if (!obj.HasValue)
+			DateTime? serviceNow = _dateTimeService?.UtcNow();
+			DateTime now = serviceNow.GetValueOrDefault();
+			if (!serviceNow.HasValue)
 			{
-				valueOrDefault = DateTime.UtcNow;
+				now = DateTime.UtcNow;
 			}
-			DateTime dateTime = valueOrDefault;
-			if (_expiration <= dateTime)
+			if (_expiration <= now)
 			{
 				Stop();
 				this.Expire();
 				return;
 			}
-			TimeSpan obj2 = _expiration - dateTime;
-			this.Tick(obj2);
+			this.Tick(_expiration - now);
 		}
 	}
 }
