@@ -32,11 +32,11 @@ namespace SYDENOR.Common.Utils
 			{
 				return null;
 			}
-			int num = 0;
+			int index = 0;
 			foreach (T item in list)
 			{
-				func(item, num);
-				num++;
+				func(item, index);
+				index++;
 			}
 			return list;
 		}
