@@ -10,10 +10,10 @@ namespace SYDENOR.Common.Utils
 			{
 				throw new InvalidOperationException("Max value should be more than 1");
 			}
-			int num = random.Next(maxValue);
-			if (num != exceptValue)
+			int value = random.Next(maxValue);
+			if (value != exceptValue)
 			{
-				return num;
+				return value;
 			}
 			return random.NextExceptOf(maxValue, exceptValue);
 		}
