@@ -148,13 +148,13 @@ namespace SYDENOR.Common.Utils
 		private static string ExtendedHoursTimeFormat(long ticksToEnd, int maxTimeInHours, Func<int, string> daysFormat)
 		{
 			TimeSpan timeSpan = TimeSpan.FromTicks(ticksToEnd);
-			int num = (((int)timeSpan.TotalHours < maxTimeInHours) ? 
+			int days = (((int)timeSpan.TotalHours < maxTimeInHours) ? 
 				0 : (timeSpan.Days + 1));
-			if (num <= 0)
+			if (days <= 0)
 			{
 				return FormatTimeToEndFullHours(ticksToEnd);
 			}
-			return daysFormat(num);
+			return daysFormat(days);
 		}
 	}
 }
