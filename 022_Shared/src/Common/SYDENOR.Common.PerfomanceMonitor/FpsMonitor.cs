@@ -22,11 +22,11 @@ namespace SYDENOR.Common.PerfomanceMonitor
 
 		private void CalcFps()
 		{
-			float val = _doubleTimingsCounter.Average;
-			float num = 1000f;
-			num /= val;
-			num = (float)Math.Round(num * 2f) / 2f;
-			CurrentFps = num;
+			float averageFrameTime = _doubleTimingsCounter.Average;
+			float fps = 1000f;
+			fps /= averageFrameTime;
+			fps = (float)Math.Round(fps * 2f) / 2f;
+			CurrentFps = fps;
 		}
 
 		private void Update(float frameTime)
