@@ -244,11 +244,11 @@ namespace BRITEVEX.Shared.PersonalOffers.Service
 
         private async Task<bool> TryReloadUserOffers()
         {
-            UserOffer[] array = await _api.GetUserOffers();
-            if (array != null)
+            UserOffer[] offers = await _api.GetUserOffers();
+            if (offers != null)
             {
                 _userOffers.Clear();
-                _userOffers.AddRange(array);
+                _userOffers.AddRange(offers);
                 return true;
             }
 
