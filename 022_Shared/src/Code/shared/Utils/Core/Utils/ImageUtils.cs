@@ -71,10 +71,10 @@ namespace SYDENOR.Common.Utils
 				return false;
 			}
 			stream.Seek(0L, SeekOrigin.Begin);
-			byte[] array = new byte[2] { 66, 77 };
-			for (int i = 0; i < array.Length; i++)
+			byte[] bmpSignature = new byte[2] { 66, 77 };
+			for (int i = 0; i < bmpSignature.Length; i++)
 			{
-				if (stream.ReadByte() != array[i])
+				if (stream.ReadByte() != bmpSignature[i])
 				{
 					return false;
 				}
@@ -110,38 +110,38 @@ namespace SYDENOR.Common.Utils
 
 		private static short ReadLittleEndianInt16(Stream binaryReader)
 		{
-			byte[] array = new byte[2];
+			byte[] bytes = new byte[2];
 			for (int i = 0; i < 2; i++)
 			{
 				int value = binaryReader.ReadByte();
 				if (IsByteValid(value))
 				{
-					array[1 - i] = (byte)value;
+					bytes[1 - i] = (byte)value;
 					continue;
 				}
 				return 0;
 			}
-			return BitConverter.ToInt16(array, 0);
+			return BitConverter.ToInt16(bytes, 0);
 		}
 
 		private static int ReadInt32(Stream stream, bool isLittleEndian = false)
 		{
-			byte[] array = new byte[4];
+			byte[] bytes = new byte[4];
 			for (int i = 0; i < 4; i++)
 			{
 				int value = stream.ReadByte();
 				if (IsByteValid(value))
 				{
-					array[i] = (byte)value;
+					bytes[i] = (byte)value;
 					continue;
 				}
 				return 0;
 			}
 			if (isLittleEndian)
 			{
-				Array.Reverse(array);
+				Array.Reverse(bytes);
 			}
-			return BitConverter.ToInt32(array, 0);
+			return BitConverter.ToInt32(bytes, 0);
 		}
 
 		private static bool IsByteValid(int b)
