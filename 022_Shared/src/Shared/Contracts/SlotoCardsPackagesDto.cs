@@ -11,12 +11,12 @@ namespace BRITEVEX.Shared.Contracts
 
         public void Deserialize(IDictionary<string, object> data)
         {
-            var array1 = (IDictionary<string, object>[])data["Packages"];
-            Packages = new PackageItem[array1.Length];
-            for (int index = 0; index < array1.Length; index++)
+            var packagesData = (IDictionary<string, object>[])data["Packages"];
+            Packages = new PackageItem[packagesData.Length];
+            for (int index = 0; index < packagesData.Length; index++)
             {
                 var itemInstance = new PackageItem();
-                itemInstance.Deserialize(array1[index]);
+                itemInstance.Deserialize(packagesData[index]);
                 Packages[index] = itemInstance;
             }
         }
