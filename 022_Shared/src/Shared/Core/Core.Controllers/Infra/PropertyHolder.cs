@@ -18,10 +18,10 @@ namespace Core.Controllers.Infra
 		private bool InternalTryGet<T>(object key, out T result)
 		{
 			Func<object> func;
-			bool flag;
+			bool found;
 			lock (this._lock)
-				flag = this._propertyGetters.TryGetValue(key, out func);
-			if (flag)
+				found = this._propertyGetters.TryGetValue(key, out func);
+			if (found)
 			{
 				result = (T) func();
 				return true;
