@@ -17,11 +17,11 @@ namespace BRITEVEX.Shared.Login
 
     public AutoLoginSettings(IDynamicConfig dynamicConfig, GameSession gameSession)
     {
-      int num = dynamicConfig.Get<int>("auto_login:force_relogin_percent");
-      int val1 = Math.Min(100, Math.Max(0, num));
-      long result;
-      long.TryParse(gameSession.Session.UserId, out result);
-      this.ForceRelogin = (double) (result % 100L) < (double) val1;
+      int configuredPercent = dynamicConfig.Get<int>("auto_login:force_relogin_percent");
+      int forceReloginPercent = Math.Min(100, Math.Max(0, configuredPercent));
+      long userIdNumber;
+      long.TryParse(gameSession.Session.UserId, out userIdNumber);
+      this.ForceRelogin = (double) (userIdNumber % 100L) < (double) forceReloginPercent;
       this.ShowForceReloginPopup = dynamicConfig.Get<bool>("auto_login:show_force_relogin_popup");
       this.Timeout = TimeSpan.FromMinutes((double) dynamicConfig.Get<int>("auto_login:timeout"));
     }
