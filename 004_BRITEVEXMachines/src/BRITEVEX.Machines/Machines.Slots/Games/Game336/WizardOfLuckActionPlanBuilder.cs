@@ -31,9 +31,9 @@ namespace BRITEVEX.Machines.Slots.Games.Game336
 		{
 			_giftIconComponent = giftIconComponent;
 			_slotState = slotState;
-			var array = new int[wildIcons.Count];
-			wildIcons.CopyTo(array);
-			_newWilds = array.ToList();
+			var wildIconIds = new int[wildIcons.Count];
+			wildIcons.CopyTo(wildIconIds);
+			_newWilds = wildIconIds.ToList();
 			WaitAction = new WaitAction();
 			_newWilds.Add(WizardOfLuckConstants.RandomWildIndex);
 			_newWilds.Add((int)WizardOfLuckConstants.WizardGiftType.SurpriseWilds);
