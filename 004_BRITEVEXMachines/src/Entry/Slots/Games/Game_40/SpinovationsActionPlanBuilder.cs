@@ -130,7 +130,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game40
             for (var i = 1; i < animationData.Count; i++)
             {
                 scatterDuration = 0.0f;
-                var list1 = new List<AbstractIntervalAction>();
+                var scatterActions = new List<AbstractIntervalAction>();
                 foreach (var p in animationData[i].IconsBatch)
                 {
                     if (!p.IsAnimated || p.DrawableIndex != ScatterIconIndex)
@@ -148,12 +148,12 @@ namespace BRITEVEX.Machines.Slots.Games.Game40
                         if (state?.EnterAction != null && state.EnterAction.Duration > scatterDuration)
                             scatterDuration = state.EnterAction.Duration;
                     }
-                    list1.Add(new FuncAction(scatterWinSpinsAction ??
+                    scatterActions.Add(new FuncAction(scatterWinSpinsAction ??
                                              (scatterWinSpinsAction =
                                                  () => scatter.StateMachine.PostEvent(new ParamEvent<FastString>((FastString)"anim_0"))), true));
 
                 }
-                list.Add(new ParallelAction(list1));
+                list.Add(new ParallelAction(scatterActions));
                 list.Add(ActionPlans.Line.AddLinesToDraw(renderer, animationData[i].LinesBatch));
                 list.Add(scatterDuration > 0 ? new TimedAction(linesAction, scatterDuration) : linesAction);
                 list.Add(ActionPlans.Line.ClearLines(renderer));
