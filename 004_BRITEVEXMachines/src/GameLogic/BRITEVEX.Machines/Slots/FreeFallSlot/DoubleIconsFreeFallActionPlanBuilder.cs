@@ -58,22 +58,22 @@ namespace BRITEVEX.Machines.Slots.FreeFallSlot
 
         protected PolylineData AddMiddleLine(PolylineData source)
         {
-            var array = new PolylineDataItem[source.Count];
+            var points = new PolylineDataItem[source.Count];
             for (var i = 0; i < source.Count; i++)
             {
-                array[i] = source[i];
+                points[i] = source[i];
             }
 
-            var minX = array.Min(p => p.Point.X);
-            var minY = array.Min(p => p.Point.Y);
-            var maxX = array.Max(p => p.Point.X);
-            var maxY = array.Max(p => p.Point.Y);
+            var minX = points.Min(p => p.Point.X);
+            var minY = points.Min(p => p.Point.Y);
+            var maxX = points.Max(p => p.Point.X);
+            var maxY = points.Max(p => p.Point.Y);
             var middleX = (minX + maxX) * .5f;
 
             var lineData = new PolylineData(new[]
             {
-                new PolylineDataItem(new Vector2D(middleX, minY), array[0].Color),
-                new PolylineDataItem(new Vector2D(middleX, maxY), array[0].Color)
+                new PolylineDataItem(new Vector2D(middleX, minY), points[0].Color),
+                new PolylineDataItem(new Vector2D(middleX, maxY), points[0].Color)
             });
 
             return lineData;
