@@ -35,15 +35,15 @@ namespace Evtero.Storage
             {
                 if (entry.Path.StartsWith(RootDirectory))
                 {
-                    var array = entry.Path.Split(Separators, StringSplitOptions.RemoveEmptyEntries);
-                    if (array.Length == rootLength + 1)
+                    var pathParts = entry.Path.Split(Separators, StringSplitOptions.RemoveEmptyEntries);
+                    if (pathParts.Length == rootLength + 1)
                     {
                         list.Add(new StorageEntry(entry.Type, entry.Path));
                     }
-                    else if (entry.Type != StorageEntry.EntryType.Directory && array.Length > rootLength)
+                    else if (entry.Type != StorageEntry.EntryType.Directory && pathParts.Length > rootLength)
                     {
                         list.Add(new StorageEntry(StorageEntry.EntryType.Directory,
-                            string.Join("/", array.Take(rootLength + 1)) + '/'));
+                            string.Join("/", pathParts.Take(rootLength + 1)) + '/'));
                     }
                 }
             }
