@@ -210,18 +210,18 @@ namespace BRITEVEX.Shared.API
             }
         }
 
-        void SwitchMaintenance(bool flag)
+        void SwitchMaintenance(bool isMaintenance)
         {
-            if (_isMaintenance == flag)
+            if (_isMaintenance == isMaintenance)
             {
                 return;
             }
             _gameThreadEnvironment.Marshal(() =>
             {
-                if (_isMaintenance != flag)
+                if (_isMaintenance != isMaintenance)
                 {
-                    _isMaintenance = flag;
-                    _maintenanceActiveHandler(flag);
+                    _isMaintenance = isMaintenance;
+                    _maintenanceActiveHandler(isMaintenance);
                 }
             });
         }
