@@ -189,10 +189,10 @@ namespace BRITEVEX.Shared.Utils
                 SilentDelete(item);
                 return;
             }
-            var array = item.List();
-            if (array != null)
+            var children = item.List();
+            if (children != null)
             {
-                foreach (var it in array)
+                foreach (var it in children)
                 {
                     DeleteRecursively(it);
                 }
