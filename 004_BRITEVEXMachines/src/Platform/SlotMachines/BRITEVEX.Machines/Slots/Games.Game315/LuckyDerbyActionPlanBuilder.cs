@@ -182,8 +182,8 @@ namespace BRITEVEX.Machines.Slots.Games.Game315
 		private AbstractIntervalAction AnticipationSpinStop(ReelEngine engine, List<List<int>> viewReels, IAnticipationConfig config, ISpinConfig spinConfig,
 			IReelAnimationActivator anticipatorActivators, IReelSoundModel sounds, bool isPossibleFiveOfKinde)
 		{
-			var icons = new int[config.AnticipationIcons.Length];
-			var icons2 = new int[config.AnticipationIcons.Length];
+			var reelsChecked = new int[config.AnticipationIcons.Length];
+			var iconsFound = new int[config.AnticipationIcons.Length];
 			var anticipatorSounds = new bool[config.AnticipationIcons.Length];
 			var actions = new List<AbstractIntervalAction>();
 			var anticipationVelocity = new Vector2D(0, config.AnticipatedSpinSpeed);
@@ -231,18 +231,18 @@ namespace BRITEVEX.Machines.Slots.Games.Game315
 					{
 						var closureAnticipator = anticipatorNum;
 
-						icons[anticipatorNum]++;
+						reelsChecked[anticipatorNum]++;
 
-						if (icons2[closureAnticipator] >= config.MinIconsForWin[closureAnticipator] - 1 && !isFiveOfKindReel)
+						if (iconsFound[closureAnticipator] >= config.MinIconsForWin[closureAnticipator] - 1 && !isFiveOfKindReel)
 						{
 							actions[delayIndex] = ActionPlans.Delay(config.ContinueDurationAnticipating);
 						}
 
 						if (viewReels[reel].Contains(config.AnticipationIcons[anticipatorNum]) || isFiveOfKindReel)
 						{
-							icons2[closureAnticipator]++;
+							iconsFound[closureAnticipator]++;
 
-							if (icons2[closureAnticipator] == config.MinIconsForWin[closureAnticipator] - 1)
+							if (iconsFound[closureAnticipator] == config.MinIconsForWin[closureAnticipator] - 1)
 							{
 								var minAnticipation = new List<AbstractIntervalAction>
 								{
@@ -287,17 +287,16 @@ namespace BRITEVEX.Machines.Slots.Games.Game315
 								new FuncAction(() => anticipatorActivators.Start(new ReelActivatorParameters(closureReel, anticipatedIconPosition, anticipatedIconIndex, closureAnticipator)), true),
 								ActionPlans.Sounds.Play(sounds.GetAnticipatorSound(closureReel, closureAnticipator))));
 						}
-						else if (config.AnticipationReels[anticipatorNum].Length - icons[anticipatorNum] + icons2[closureAnticipator] < config.MinIconsForWin[closureAnticipator])
+						else if (config.AnticipationReels[anticipatorNum].Length - reelsChecked[anticipatorNum] + iconsFound[closureAnticipator] < config.MinIconsForWin[closureAnticipator])
 						{
-							if (icons2[closureAnticipator] != 0)
+							if (iconsFound[closureAnticipator] != 0)
 							{
 								var affectedReels = viewReels.Select((r, i) => new { Reels = r, Index = i }).Where(r => r.Reels.Contains(config.AnticipationIcons[closureAnticipator])).Select(r => r.Index).ToList();
-								var isLose = icons2[anticipatorNum] < config.MinIconsForWin[closureAnticipator];
+								var isLose = iconsFound[anticipatorNum] < config.MinIconsForWin[closureAnticipator];
 
 								actions.Add(ActionPlans.Spin.WaitForStopReel(engine, closureReel));
 								actions.Add(ActionPlans.Sounds.Stop(sounds.GetReelAccelerationSound()));
 
-								var closureReel1 = reel;
 								actions.Add(new FuncAction(() =>
 								{
 									foreach (var affectedReel in affectedReels)
@@ -318,7 +317,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game315
 										}
 									}
 
-									for (int nextReel = closureReel1 + 1; nextReel < engine.ReelConfig.ReelCount; ++nextReel)
+									for (int nextReel = closureReel + 1; nextReel < engine.ReelConfig.ReelCount; ++nextReel)
 									{
 										engine.ChangeVelocity(nextReel, regularVelocity, spinConfig.SpinStopDelay);
 									}
