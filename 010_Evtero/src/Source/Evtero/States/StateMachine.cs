@@ -224,28 +224,28 @@ namespace Evtero.States
         private void MakeStateActiveAndRegisterActions(AbstractState s)
         {
             RegisterActions(s);
-            var state = s.ParentState;
-            if (state != null)
+            var parent = s.ParentState;
+            if (parent != null)
             {
-                if (state.ChildMode != ChildMode.Parallel)
-                    state.ActiveStates.Clear();
-                state.ActiveStates.Add(s);
+                if (parent.ChildMode != ChildMode.Parallel)
+                    parent.ActiveStates.Clear();
+                parent.ActiveStates.Add(s);
             }
-            var state1 = s as State;
-            if (state1 != null)
+            var compositeState = s as State;
+            if (compositeState != null)
             {
-                if (state1.ChildMode == ChildMode.Parallel)
+                if (compositeState.ChildMode == ChildMode.Parallel)
                 {
-                    for (int i = state1.Children.Count, j = 0; j < i; j++)
+                    for (int i = compositeState.Children.Count, j = 0; j < i; j++)
                     {
-                        AbstractState state2 = state1.Children[j];
-                        MakeStateActiveAndRegisterActions(state2);
+                        AbstractState child = compositeState.Children[j];
+                        MakeStateActiveAndRegisterActions(child);
                     }
                     return;
                 }
-                else if (state1.InitialState != null)
+                else if (compositeState.InitialState != null)
                 {
-                    MakeStateActiveAndRegisterActions(state1.InitialState);
+                    MakeStateActiveAndRegisterActions(compositeState.InitialState);
                 }
             }
         }
