@@ -42,9 +42,9 @@ namespace BRITEVEX.Machines.Slots.Components.FakeReels.RulesChain.Rules
         private void PatchReels(IFakeReelSet model, IRuleData data)
         {
             var indexes = ParseReelIndexes(data);
-            var model2 = ParseIconModel(data);
+            var iconModel = ParseIconModel(data);
             var bet = ParseBetValues(data);
-            if (model2 != null)
+            if (iconModel != null)
             {
                 for (var i = 0; i < model.Count; i++)
                 {
@@ -55,7 +55,7 @@ namespace BRITEVEX.Machines.Slots.Components.FakeReels.RulesChain.Rules
                         {
                             if (IsIdInCorrectionSource(reel[j].Id))
                             {
-                                SetIconText(model2, i, reel[j].Id, bet);
+                                SetIconText(iconModel, i, reel[j].Id, bet);
                                 break;
                             }
                         }
