@@ -44,13 +44,13 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame334
 
         private BRITEVEX.Machines.MiniGames.Common.Popups.FinishPopupBase createPopup()
         {
-            string totalWin = GetFormula(); 
-            string totalWin2 = GetTotalWin();
+            string formula = GetFormula(); 
+            string totalWin = GetTotalWin();
 
             string[] stringTxtValues = { "total_win" };
             string[] stringCloudValues = { "txt_formula" };
 
-            return new FinishPopupBase(totalWin, totalWin2, stringTxtValues, stringCloudValues, Common.Popups.WinType.None, "btn_backToGame", "ckx_share");
+            return new FinishPopupBase(formula, totalWin, stringTxtValues, stringCloudValues, Common.Popups.WinType.None, "btn_backToGame", "ckx_share");
         }
 
         private async Task IntroRound()
