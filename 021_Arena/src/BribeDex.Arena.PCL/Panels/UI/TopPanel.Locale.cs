@@ -131,8 +131,8 @@ namespace BRITEVEX.Arena.Panels.UI
                 _coins.Text = balance.ToString("#,0.00", CultureInfo.InvariantCulture);
             else
             {
-                double balance1 = Math.Round(balance, MidpointRounding.AwayFromZero);
-                _coins.Text = balance1.ToCommaSeparatedString();
+                double roundedBalance = Math.Round(balance, MidpointRounding.AwayFromZero);
+                _coins.Text = roundedBalance.ToCommaSeparatedString();
             }
         }
         public void UpdatePersonalOfferState(DateTime endTime = new DateTime())
@@ -1088,11 +1088,11 @@ namespace BRITEVEX.Arena.Panels.UI
         }
         public void InvalidateOpenXpTooltip(double current, double nextLevel,int level)
         {
-            var current1 = ((long)Math.Round(current)).ToCommaSeparatedString();
-            var toString = ((long)Math.Round(nextLevel)).ToCommaSeparatedString();
+            var currentText = ((long)Math.Round(current)).ToCommaSeparatedString();
+            var nextLevelText = ((long)Math.Round(nextLevel)).ToCommaSeparatedString();
             var nextLevelString = string.Format(BRITEVEX.Shared.Resources.AppResources.Panels_Top_scene_t0_NextLevel, level+1);
             
-            _xpTxt.Text = _xpPopupLine3Txt.Text = String.Format("{0} / {1}", current1, toString);
+            _xpTxt.Text = _xpPopupLine3Txt.Text = String.Format("{0} / {1}", currentText, nextLevelText);
             _t0.Text = BRITEVEX.Shared.Resources.AppResources.Panels_Top_scene_xpTxt_XpPoint;
             _t1.Text = _line5Txt.Text = _line5TxtOrange.Text = nextLevelString;
         }
