@@ -78,7 +78,7 @@ namespace BRITEVEX.Shared.Payments.Service
 
 			GetPaymentPageResponse<object> response = await Exec.AsyncBlock(async () =>
 			{
-				var response1 = await _lobbyApi.GetPiggyBankPaymentToken();
+				var tokenResponse = await _lobbyApi.GetPiggyBankPaymentToken();
 				
 				if(stopToken.IsCancellationRequested)
 				{
@@ -86,7 +86,7 @@ namespace BRITEVEX.Shared.Payments.Service
 				    return null;
 				}
 
-                if(string.IsNullOrEmpty(response1.token))
+                if(string.IsNullOrEmpty(tokenResponse.token))
                 {
                     reason = "Token is (null).";
                     return null;
@@ -94,7 +94,7 @@ namespace BRITEVEX.Shared.Payments.Service
 
                 reason = null;
                 
-				return await _lobbyApi.GetPaymentPage<object>(PaymentPageType.BreakPiggyBank, ScreenResolutionType, new []{new KeyValuePair<string, string>("token", response1.token) }, false);
+				return await _lobbyApi.GetPaymentPage<object>(PaymentPageType.BreakPiggyBank, ScreenResolutionType, new []{new KeyValuePair<string, string>("token", tokenResponse.token) }, false);
 			})
 			.With(func => _executionStrategies.RetryIfNoInternetWithPopup(func, viewContext, default(GetPaymentPageResponse<object>), stopToken))
 			.With(func => _executionStrategies.ReturnOnRecoverableException(func, default(GetPaymentPageResponse<object>)))
@@ -180,13 +180,13 @@ namespace BRITEVEX.Shared.Payments.Service
 
 			try
 			{
-				var response1 = await _lobbyApi.GetPiggyBankPaymentToken();
+				var tokenResponse = await _lobbyApi.GetPiggyBankPaymentToken();
 
 				if(stopToken.IsCancellationRequested)
 				{
 					return new CreateTransactionResult{ Error = "StopToken cancellation requested." };
 				}
-				else if(string.IsNullOrEmpty(response1.token))
+				else if(string.IsNullOrEmpty(tokenResponse.token))
 				{
 					response = null;
 					reason = "Token is (null).";
@@ -194,7 +194,7 @@ namespace BRITEVEX.Shared.Payments.Service
 				else
 				{
 					response = await _lobbyApi.CreateTransaction(paymentPageId, paymentOptionId, TransactionSourceType.PiggyBankDialog, 
-						new []{new KeyValuePair<string, string>("token", response1.token) });
+						new []{new KeyValuePair<string, string>("token", tokenResponse.token) });
 				}
 			}
 			catch (AppException ex)
