@@ -28,8 +28,8 @@ namespace BRITEVEX.Shared.Assets
             if (@this.StopToken.IsCancellationRequested)
                 return new OperationResult<TResource>();
 
-            var ctx0 = viewContext ?? @this.ViewContext;
-            using (var localViewContext = await ctx0.Lock(CancellationToken.None))
+            var viewContextToLock = viewContext ?? @this.ViewContext;
+            using (var localViewContext = await viewContextToLock.Lock(CancellationToken.None))
             {
                 if (@this.StopToken.IsCancellationRequested)
                     return new OperationResult<TResource>();
