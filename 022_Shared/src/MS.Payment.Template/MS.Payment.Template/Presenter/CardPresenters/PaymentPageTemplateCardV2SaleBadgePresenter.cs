@@ -58,15 +58,15 @@ namespace PaymentPageTemplate.Presenter.CardPresenters
         {
             _viewModel.CouponBadgeAnimationFinished -= AnimateSaleBadgePercentageChange;
 
-            var benefitData2 = GetFirstDiscountedBenefitData();
+            var benefitData = GetFirstDiscountedBenefitData();
             var pulseAnimator = new Evtero.Ext.Utils.Animator(View.FramePulse);
 
-            var progressBarEndPosition = (float) (benefitData2.DiscountPercentage / benefitData2.TotalDiscountPercentage);
+            var progressBarEndPosition = (float) (benefitData.DiscountPercentage / benefitData.TotalDiscountPercentage);
 
-            TryShowSaleBadge(benefitData2, false, false);
+            TryShowSaleBadge(benefitData, false, false);
             pulseAnimator.LinearInterpolation((float) PaymentPageFaceliftSettings.PromoCodeAnimationDurationMs,
                                               progressBarEndPosition, 1f,
-                                              f => ChangeSaleBadgePercentage(f, benefitData2.TotalDiscountPercentage));
+                                              f => ChangeSaleBadgePercentage(f, benefitData.TotalDiscountPercentage));
         }
 
         private void ChangeSaleBadgePercentage(float changeStep, double endValue)
