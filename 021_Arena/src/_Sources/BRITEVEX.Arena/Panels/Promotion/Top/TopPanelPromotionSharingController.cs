@@ -158,12 +158,12 @@ namespace BRITEVEX.Arena.Panels.Promotion.Top
 				}
 				case GamePromotion.PromoLevelUpXp:
 				{
-					var shareResult2 = await SharePromotion(GamePromotion.PromoLevelUpXp);
+					var shareResult = await SharePromotion(GamePromotion.PromoLevelUpXp);
 					if (StopToken.IsCancellationRequested)
 					{
 						break;
 					}
-					if (shareResult2.ResultType == ShareOperationResult.Success)
+					if (shareResult.ResultType == ShareOperationResult.Success)
 					{
 						_promoSettings.IsPromoLevelUpShared = true;
 					}
