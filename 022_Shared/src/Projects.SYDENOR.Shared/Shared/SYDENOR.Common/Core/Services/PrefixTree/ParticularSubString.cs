@@ -128,9 +128,9 @@ namespace SYDENOR.Common
                 }
                 else
                 {
-                    var node2 = new Node(key, data);
-                    node2._hasData = true;
-                    node._children.Add(key.String[key.Start], node2);
+                    var leafNode = new Node(key, data);
+                    leafNode._hasData = true;
+                    node._children.Add(key.String[key.Start], leafNode);
                 }
             }
             public override string ToString()
