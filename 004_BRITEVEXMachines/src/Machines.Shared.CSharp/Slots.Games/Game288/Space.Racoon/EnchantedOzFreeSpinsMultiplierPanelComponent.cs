@@ -145,15 +145,15 @@ namespace BRITEVEX.Machines.Slots.Games.Game289
 			if (response.WinLines.Count == 0)
 				return new EmptyAction().WithDuration((float)GameEnvironment.GameConfig.FreeSpinConfig.NoWinDelay);
 
-			var win2 = response.WinAmount;
+			var multipliedWin = response.WinAmount;
 
-			var win = win2 / response.FreeSpinsMultiplier;
+			var win = multipliedWin / response.FreeSpinsMultiplier;
 
 			var onePlayerWin = win;
 			var startTotalWin = _totalWin;
-			_totalWin += win2;
+			_totalWin += multipliedWin;
 			var startBalance = _balance;
-			_balance += win2;
+			_balance += multipliedWin;
 			const int duration = 500;
 
 			var linearPickingWin1 = new InterpolateAction<double>().WithParameters(duration, 0, onePlayerWin, MathHelper.LinearInterpolation);
@@ -172,9 +172,9 @@ namespace BRITEVEX.Machines.Slots.Games.Game289
 
 			}
 
-			var linearPickingWin2 = new InterpolateAction<double>().WithParameters(duration, onePlayerWin, win2, MathHelper.LinearInterpolation);
+			var linearPickingWin2 = new InterpolateAction<double>().WithParameters(duration, onePlayerWin, multipliedWin, MathHelper.LinearInterpolation);
 			linearPickingWin2.ValueChange += v => _panel.SetWin(v, _betManager.CurrentBet.Value < 1.0);
-			var totalWin = new InterpolateAction<double>().WithParameters(duration, startTotalWin, startTotalWin + win2, MathHelper.LinearInterpolation);
+			var totalWin = new InterpolateAction<double>().WithParameters(duration, startTotalWin, startTotalWin + multipliedWin, MathHelper.LinearInterpolation);
 			totalWin.ValueChange += v => _panel.SetTotalWin(v, _betManager.CurrentBet.Value < 1.0);
 			var balance = new InterpolateAction<double>().WithParameters(duration, startBalance, _balance, MathHelper.LinearInterpolation);
 			balance.ValueChange += v => _panel.SetBalance(v);
