@@ -382,8 +382,8 @@ namespace BRITEVEX.Machines.Slots.Games.Common
                 label.Text = string.Format("{0}", Evtero.Ext.TypeExtensions.ToCommaSeparatedStringWithFractional(score));
             }
 
-            var labels2 = obj.FindAllById<TextSceneObject>("dimmed_txt");
-            foreach (var label in labels2)
+            var dimmedLabels = obj.FindAllById<TextSceneObject>("dimmed_txt");
+            foreach (var label in dimmedLabels)
             {
                 label.Text = string.Format("{0}", Evtero.Ext.TypeExtensions.ToCommaSeparatedStringWithFractional(score));
             }
