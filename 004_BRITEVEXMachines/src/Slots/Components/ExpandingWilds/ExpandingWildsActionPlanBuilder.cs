@@ -674,10 +674,10 @@ namespace BRITEVEX.Machines.Slots.Components.ExpandingWilds
                 {
                     if (icon.IsAnimated)
                     {
-                        var iconFace2 = engine.IconModel.Icon(0, icon.DrawableIndex, true);
+                        var iconFace = engine.IconModel.Icon(0, icon.DrawableIndex, true);
                         AbstractIntervalAction iconAnimationAction;
-                        if (iconFace2 != null
-                            && iconFace2.Actions.TryGetValue(animation, out iconAnimationAction)
+                        if (iconFace != null
+                            && iconFace.Actions.TryGetValue(animation, out iconAnimationAction)
                             && iconAnimationAction.Duration > windDuration)
                         {
                             windDuration = iconAnimationAction.Duration;
@@ -787,10 +787,10 @@ namespace BRITEVEX.Machines.Slots.Components.ExpandingWilds
                 {
                     if (iconIndex.IsAnimated)
                     {
-                        var iconFace2 = engine.IconModel.Icon(0, iconIndex.DrawableIndex, true);
+                        var iconFace = engine.IconModel.Icon(0, iconIndex.DrawableIndex, true);
                         AbstractIntervalAction iconAnimationAction;
-                        if (iconFace2 != null
-                            && iconFace2.Actions.TryGetValue(animation, out iconAnimationAction)
+                        if (iconFace != null
+                            && iconFace.Actions.TryGetValue(animation, out iconAnimationAction)
                             && iconAnimationAction.Duration > windDuration)
                         {
                             windDuration = iconAnimationAction.Duration;
