@@ -158,11 +158,11 @@ namespace BRITEVEX.Machines.Slots.Games.Game305
                 _bigVideoActivator.Start(new ReelActivatorParameters(superStack.Position.X, superStack.Position.Y, superStack.IconId, superStack.Size.Width * 10 + superStack.Size.Height));
             };
 
-            var parallet2 = new ParallelAction(end);
+            var endParallel = new ParallelAction(end);
 
             return new SequenceAction(parallel,
                 ReelsEngine.BaseGame.ActionPlans.Delay(_bigVideoActivator.AnimationDuration(new ReelActivatorParameters(superStack.Position.X, superStack.Position.Y, superStack.IconId, superStack.Size.Width * 10 + superStack.Size.Height))),
-                parallet2);
+                endParallel);
         }
     }
 }
