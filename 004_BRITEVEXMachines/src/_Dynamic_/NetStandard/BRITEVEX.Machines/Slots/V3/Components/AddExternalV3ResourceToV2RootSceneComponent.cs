@@ -32,8 +32,8 @@ namespace BRITEVEX.Machines.Slots.V3
 
             foreach (var externalResourcePair in _externalResourcesParams)
             {
-                var externalResource3 = ResourceUtils.CreateAndInitializeExt(SceneFactory, externalResourcePair.Key);
-                GameEnvironment.RootScene.BfSearch<Evtero.Scene.V3.ContainerNode>(externalResourcePair.Value).AddChild(externalResource3);
+                var externalResource = ResourceUtils.CreateAndInitializeExt(SceneFactory, externalResourcePair.Key);
+                GameEnvironment.RootScene.BfSearch<Evtero.Scene.V3.ContainerNode>(externalResourcePair.Value).AddChild(externalResource);
             }
         }
     }
