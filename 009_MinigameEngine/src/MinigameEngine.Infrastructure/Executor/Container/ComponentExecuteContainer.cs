@@ -142,14 +142,14 @@ namespace MinigameEngine.Infrastructure.Executor.Container
 
             if (!string.IsNullOrEmpty(fromState))
             {
-                var state2 = element.StateMachine.FindStateById<State>(fromState);
-                if (state2 == null)
+                var sourceState = element.StateMachine.FindStateById<State>(fromState);
+                if (sourceState == null)
                 {
                     throw new ArgumentException(string.Format("The element's {0} state machine does not contains state with id: {1}.",
                         elementId, fromState));
                 }
 
-                return new StateFromOnceExecute(element.StateMachine, state, state2, loop, IsInitial, iteration);
+                return new StateFromOnceExecute(element.StateMachine, state, sourceState, loop, IsInitial, iteration);
             }
 
             return new StateOnceExecute(element.StateMachine, state, loop, IsInitial, iteration);
