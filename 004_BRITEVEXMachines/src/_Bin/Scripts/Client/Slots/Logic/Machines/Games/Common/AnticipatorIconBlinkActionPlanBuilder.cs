@@ -87,10 +87,10 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 						var closureAnticipator = anticipator;
 						anticipatorCount[closureAnticipator]++;
 						var twink = engine.IconModel.Icon(reel, _iconIndex);
-						var twink2 = twink.Components.All[0] as SceneObject;
-						if (twink2 != null)
+						var twinkObject = twink.Components.All[0] as SceneObject;
+						if (twinkObject != null)
 						{
-							iconTwink.Add(twink2);
+							iconTwink.Add(twinkObject);
 						}
 
 						if (anticipatorWinCounters[closureAnticipator]
@@ -145,11 +145,11 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 									  (sounds.GetAnticipatorSound
 										  (closureReel,
 										  closureAnticipator))));
-							if (twink2 != null)
+							if (twinkObject != null)
 							{
 								if (act == null)
 								{
-									act = () => twink2.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("twink")));
+									act = () => twinkObject.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("twink")));
 								}
 
 								actions.Add(new FuncAction(act));
