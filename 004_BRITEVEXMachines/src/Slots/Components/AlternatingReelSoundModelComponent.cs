@@ -48,10 +48,10 @@ namespace BRITEVEX.Machines.Slots.Components
                 var sound = obj?.Components.All[0] as BaseSoundSceneObject;
                 if (sound == null && obj != null)
                 {
-                    var sounds2 = obj.FindByType<BaseSoundSceneObject>();
-                    if (sounds2.Count > 0)
+                    var foundSounds = obj.FindByType<BaseSoundSceneObject>();
+                    if (foundSounds.Count > 0)
                     {
-                        sound = sounds2[0];
+                        sound = foundSounds[0];
                     }
                 }
                 if (sound != null)
