@@ -13,26 +13,26 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame327.Rounds
     {
         private readonly SceneObject _root;
 
-        private SceneObject _o;
+        private SceneObject _bolt;
 
-        internal Lightning(SceneObject root, SceneObject o)
+        internal Lightning(SceneObject root, SceneObject bolt)
         {
             this._root = root;
-            this._o = o;
+            this._bolt = bolt;
         }
 
         internal async Task Strike(SceneObject button, SceneObject dest)
         {
-            this._o.Model.Angle =
+            this._bolt.Model.Angle =
                 (float)
                 (Math.Atan(
                     (button.Model.Position.Y - dest.Model.Position.Y) / (button.Model.Position.X - dest.Model.Position.X))
                  / Math.PI * 180);
-            this._o.Model.Position = button.Model.Position;
-            this._o.ToState("anim");
-            this._o.Move(dest, 800);
+            this._bolt.Model.Position = button.Model.Position;
+            this._bolt.ToState("anim");
+            this._bolt.Move(dest, 800);
             await this._root.WaitAsync(800);
-            this._o.ToState("default");
+            this._bolt.ToState("default");
         }
     }
 }
