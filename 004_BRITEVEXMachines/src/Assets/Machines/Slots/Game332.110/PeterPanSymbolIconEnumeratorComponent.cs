@@ -133,15 +133,15 @@ namespace BRITEVEX.Machines.Slots.Games.Game332
     {
         public int Compare(Symbol s1, Symbol s2)
         {
-            var w = Size(s1);
-            var h = Size(s2);
+            var size1 = Size(s1);
+            var size2 = Size(s2);
 
-            if (w > h)
+            if (size1 > size2)
             {
                 return -1;
             }
 
-            if (w < h)
+            if (size1 < size2)
             {
                 return 1;
             }
