@@ -29,14 +29,14 @@ namespace BRITEVEX.Machines.Slots.Games.Game327
         private const int BonusIndex = 1;
         public int Compare(IconsInfo a, IconsInfo b)
         {
-            var ab = a.Id == BonusIndex && a.Position.Y >= 0;
-            var bb = b.Id == BonusIndex && b.Position.Y >= 0;
+            var aIsBonus = a.Id == BonusIndex && a.Position.Y >= 0;
+            var bIsBonus = b.Id == BonusIndex && b.Position.Y >= 0;
 
-            if (ab == bb)
+            if (aIsBonus == bIsBonus)
             {
                 return a.Position.X.CompareTo(b.Position.X);
             }
-            if (ab)
+            if (aIsBonus)
             {
                 return 1;
             }
