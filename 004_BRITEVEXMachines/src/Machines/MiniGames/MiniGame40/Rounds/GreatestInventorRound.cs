@@ -118,23 +118,23 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame40.Rounds
 
                     await Scene.WaitAsync(1500);
 
-                    foreach (var item1 in _items)
+                    foreach (var selectionItem in _items)
                     {
                         if (killed && _failsLeft > 0)
                         {
-                            item1.Item.ToState("dim_lose", "up");
+                            selectionItem.Item.ToState("dim_lose", "up");
                             continue;
                         }
                         
-                        var level = result.Icons[Array.IndexOf(_items, _items.First(i => i.Item == item1.Item))];
+                        var level = result.Icons[Array.IndexOf(_items, _items.First(i => i.Item == selectionItem.Item))];
                         if (level > 0.00001f)
                         {
-                            item1.Item.ChangeText(level);
-                            item1.Item.ToState("dim_win", "up");
+                            selectionItem.Item.ChangeText(level);
+                            selectionItem.Item.ToState("dim_win", "up");
                         }
                         else
                         {
-                            item1.Item.ToState("dim_lose", "up");
+                            selectionItem.Item.ToState("dim_lose", "up");
                         }
                     }
 
