@@ -307,13 +307,13 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame36.Rounds
             {
                 await _timerGoldLine.ToStateAsync("timer_1");
                 _timerGoldLine.ToState("default");
-                var item1 = items[i];
-                if (item1.Any(itemId => values[itemId] > 0))
+                var specialWinItemIds = items[i];
+                if (specialWinItemIds.Any(itemId => values[itemId] > 0))
                 {
                     PlayWinSound();
                 }
 
-                foreach (var winItemId in item1)
+                foreach (var winItemId in specialWinItemIds)
                 {
                     if (values[winItemId] > 0)
                     {
