@@ -41,10 +41,10 @@ namespace SYDENOR.Common.Utils
 		public static void MoveToContainer(this AbstractNode node, ContainerNode container)
 		{
 			Vector2D worldPosition = node.TransformModel.WorldTransform.Position;
-			Vector2D vector2D = node.CalculateParentNodeScaleFactor();
+			Vector2D oldParentScale = node.CalculateParentNodeScaleFactor();
 			container.AddChild(node.ReleaseNode());
-			Vector2D vector2D2 = node.CalculateParentNodeScaleFactor();
-			Vector2D scale = Vector2D.Multiply(node.TransformModel.Scale, Vector2D.Divide(vector2D, vector2D2));
+			Vector2D newParentScale = node.CalculateParentNodeScaleFactor();
+			Vector2D scale = Vector2D.Multiply(node.TransformModel.Scale, Vector2D.Divide(oldParentScale, newParentScale));
 			node.TransformModel.Position = node.Parent.CalculateWorldToLocal(worldPosition);
 			node.TransformModel.Scale = scale;
 		}
