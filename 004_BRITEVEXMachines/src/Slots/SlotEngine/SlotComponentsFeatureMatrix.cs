@@ -111,40 +111,30 @@ namespace BRITEVEX.Machines.SlotEngine
 			dictionary.Add("MultiEngineBottomLineComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(MultiEngineBottomLineComponent), null, null));
 			dictionary.Add("MinigameComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(MinigameComponent), null, null));
 			dictionary.Add("BonusComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(BonusComponent), typeof(IIgnoreBonusGame), null));
-			Type typeFromHandle = typeof(ICompositeTotalBetShowLowBalancePopup);
-
-			dictionary.Add("CompositeTotalBetShowLowBalancePopupComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(CompositeTotalBetShowLowBalancePopupComponent), typeFromHandle, new Type[]
+			dictionary.Add("CompositeTotalBetShowLowBalancePopupComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(CompositeTotalBetShowLowBalancePopupComponent), typeof(ICompositeTotalBetShowLowBalancePopup), new Type[]
 			{
-				typeFromHandle
+				typeof(ICompositeTotalBetShowLowBalancePopup)
 			}));
-			Type typeFromHandle2 = typeof(IMultiEngineIconEnumerator);
-
-			dictionary.Add("MultiEngineIconEnumeratorComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(MultiEngineIconEnumeratorComponent), typeFromHandle2, new Type[]
+			dictionary.Add("MultiEngineIconEnumeratorComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(MultiEngineIconEnumeratorComponent), typeof(IMultiEngineIconEnumerator), new Type[]
 			{
-				typeFromHandle2
+				typeof(IMultiEngineIconEnumerator)
 			}));
-			Type typeFromHandle3 = typeof(ICompositeTotalBetValidator);
-
-			dictionary.Add("CompositeTotalBetValidatorComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(CompositeTotalBetValidatorComponent), typeFromHandle3, new Type[]
+			dictionary.Add("CompositeTotalBetValidatorComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(CompositeTotalBetValidatorComponent), typeof(ICompositeTotalBetValidator), new Type[]
 			{
-				typeFromHandle3
+				typeof(ICompositeTotalBetValidator)
 			}));
 			dictionary.Add("MultiEngineStickyWildComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(MultiEngineStickyWildComponent), null, null));
 			dictionary.Add("MultiEngineResponseHolderComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(MultiEngineResponseHolderComponent), null, null));
 			dictionary.Add("CashLinkJackpotComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(CashLinkJackpotComponent), null, null));
 			dictionary.Add("MultiEngineReelsActionDataBuilderComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(MultiEngineReelsActionDataBuilderComponent), typeof(ReelsActionDataBuilderComponent), null));
 			dictionary.Add("ReelsActionSourceComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(ReelsActionSourceComponent), null, null));
-			Type typeFromHandle4 = typeof(ReelsAnimationBuilderComponent);
-
-			dictionary.Add("MultiEngineReelsAnimationBuilderComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(MultiEngineReelsAnimationBuilderComponent), typeFromHandle4, new Type[]
+			dictionary.Add("MultiEngineReelsAnimationBuilderComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(MultiEngineReelsAnimationBuilderComponent), typeof(ReelsAnimationBuilderComponent), new Type[]
 			{
-				typeFromHandle4
+				typeof(ReelsAnimationBuilderComponent)
 			}));
-			Type typeFromHandle5 = typeof(IBetRange);
-
-			dictionary.Add("StubBetRangeComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(StubBetRangeComponent), typeFromHandle5, new Type[]
+			dictionary.Add("StubBetRangeComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(StubBetRangeComponent), typeof(IBetRange), new Type[]
 			{
-				typeFromHandle5
+				typeof(IBetRange)
 			}));
 			dictionary.Add("DataDrivenSpinAnimationComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(DataDrivenSpinAnimationComponent), null, null));
 			dictionary.Add("DataDrivenBonusAnimationComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(DataDrivenBonusAnimationComponent), null, null));
@@ -156,11 +146,9 @@ namespace BRITEVEX.Machines.SlotEngine
 			dictionary.Add("StartSpinNotificationComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(StartSpinNotificationComponent), null, null));
 			dictionary.Add("CollectiblesComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(CollectiblesComponent), null, null));
 			dictionary.Add("PreloaderComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(PreloaderComponent), null, null));
-			Type typeFromHandle6 = typeof(ICompositeTotalBet);
-
-			dictionary.Add("StubCompositeTotalBetComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(StubCompositeTotalBetComponent), typeFromHandle6, new Type[]
+			dictionary.Add("StubCompositeTotalBetComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(StubCompositeTotalBetComponent), typeof(ICompositeTotalBet), new Type[]
 			{
-				typeFromHandle6
+				typeof(ICompositeTotalBet)
 			}));
 			dictionary.Add("SpinActivityNotificationComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(BRITEVEX.Machines.Slots.Components.SpinActivityNotification.SpinActivityNotificationComponent), null, null));
 			dictionary.Add("SlotActivitiesNotificationComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(BRITEVEX.Machines.Slots.Components.SlotActivitiesNotification.SlotActivitiesNotificationComponent), null, null));
@@ -193,32 +181,26 @@ namespace BRITEVEX.Machines.SlotEngine
 			dictionary.Add("StickyWildsPromotionComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(StickyWildsPromotionComponent), null, null));
 			dictionary.Add("FaceliftBottomPanelComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(FaceliftBottomPanelComponent), typeof(IReelStateProvider), null));
 			dictionary.Add("FaceliftAverageBetDuringFsBottomPanelComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(FaceliftAverageBetDuringFsBottomPanelComponent), typeof(IReelStateProvider), null));
-			Type typeFromHandle7 = typeof(MultiEngineReelEngineComponent);
-
 			dictionary.Add("DefaultMultiEngineReelEngineComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(DefaultMultiEngineReelEngineComponent), typeof(ReelEngineComponent), new Type[]
 			{
 				typeof(ReelEngineComponent),
-				typeFromHandle7,
+				typeof(MultiEngineReelEngineComponent),
 				typeof(IMultiEngineSwitcher)
 			}));
 			dictionary.Add("MultiEngineFreeSpinGameFieldsSwitcherComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(MultiEngineFreeSpinGameFieldsSwitcherComponent), null, null));
 			dictionary.Add("PetBookComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(PetBookComponent), null, null));
 			dictionary.Add("PetStoreComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(PetStoreComponent), null, null));
 			dictionary.Add("WildActivatorComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(WildActivatorComponent), null, null));
-			Type typeFromHandle8 = typeof(MultiEngineAnticipatorActivatorComponentBase);
-
-			dictionary.Add("MutliEngineFakeAnticipatorActivatorComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(MutliEngineFakeAnticipatorActivatorComponent), typeFromHandle8, new Type[]
+			dictionary.Add("MutliEngineFakeAnticipatorActivatorComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(MutliEngineFakeAnticipatorActivatorComponent), typeof(MultiEngineAnticipatorActivatorComponentBase), new Type[]
 			{
-				typeFromHandle8
+				typeof(MultiEngineAnticipatorActivatorComponentBase)
 			}));
 			dictionary.Add("PaytableSoundModelComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(PaytableSoundModelComponent), null, null));
 			dictionary.Add("BackgroundSoundComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(BackgroundSoundComponent), null, null));
 			dictionary.Add("MultiEngineReelSoundModelComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(MultiEngineReelSoundModelComponent), null, null));
-			Type typeFromHandle9 = typeof(MultiEngineLineModelComponent);
-
-			dictionary.Add("MultiEngineNoWinLinesLineModelComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(MultiEngineNoWinLinesLineModelComponent), typeFromHandle9, new Type[]
+			dictionary.Add("MultiEngineNoWinLinesLineModelComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(MultiEngineNoWinLinesLineModelComponent), typeof(MultiEngineLineModelComponent), new Type[]
 			{
-				typeFromHandle9
+				typeof(MultiEngineLineModelComponent)
 			}));
 			dictionary.Add("MultiEngineLineRendererComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(MultiEngineLineRendererComponent), null, null));
 			dictionary.Add("PromotionsSlotStopHandlerComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(BRITEVEX.Machines.Slots.Components.Promotions.PromotionsSlotStopHandlerComponent), null, null));
@@ -226,11 +208,9 @@ namespace BRITEVEX.Machines.SlotEngine
 			dictionary.Add("LucyOnReelsPromotionComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(LucyOnReelsPromotionComponent), null, null));
 			dictionary.Add("LucyOnReelsPromotionIconInjectComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(LucyOnReelsPromotionIconInjectComponent), null, null));
 			dictionary.Add("MultiEngineIconModelComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(MultiEngineIconModelComponent), null, null));
-			Type typeFromHandle10 = typeof(IMultiEngineIconEnumerator);
-
-			dictionary.Add("MultiEngineFakeReelsIconEnumeratorComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(MultiEngineFakeReelsIconEnumeratorComponent), typeFromHandle10, new Type[]
+			dictionary.Add("MultiEngineFakeReelsIconEnumeratorComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(MultiEngineFakeReelsIconEnumeratorComponent), typeof(IMultiEngineIconEnumerator), new Type[]
 			{
-				typeFromHandle10
+				typeof(IMultiEngineIconEnumerator)
 			}));
 			dictionary.Add("PromotionsInitializeComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(BRITEVEX.Machines.Slots.Components.Promotions.PromotionsInitializeComponent), null, null));
 			dictionary.Add("ScatterMinigameRequestorComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(ScatterMinigameRequestorComponent), null, null));
@@ -238,11 +218,9 @@ namespace BRITEVEX.Machines.SlotEngine
 			dictionary.Add("FeatureBetBalanceComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(BRITEVEX.Machines.Slots.Components.FeatureBet.FeatureBetBalanceComponent), null, null));
 			dictionary.Add("MachineAnalyticsComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(BRITEVEX.Machines.Slots.Components.Analytics.MachineAnalyticsComponent), null, null));
 			dictionary.Add("IconReplacementComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(IconReplacementComponent), null, null));
-			Type typeFromHandle11 = typeof(GameStateMachineComponent);
-
-			dictionary.Add("MultiEngineGameStateMachineWithFeatureManagerComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(MultiEngineGameStateMachineWithFeatureManagerComponent), typeFromHandle11, new Type[]
+			dictionary.Add("MultiEngineGameStateMachineWithFeatureManagerComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(MultiEngineGameStateMachineWithFeatureManagerComponent), typeof(GameStateMachineComponent), new Type[]
 			{
-				typeFromHandle11
+				typeof(GameStateMachineComponent)
 			}));
 			dictionary.Add("DataDrivenRespinAnimationComponentBase", new Tuple<int, Type, Type, Type[]>(0, typeof(DataDrivenRespinAnimationComponentBase), null, null));
 			dictionary.Add("HmbResourceComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(HmbResourceComponent), null, null));
@@ -295,22 +273,17 @@ namespace BRITEVEX.Machines.SlotEngine
 			dictionary.Add("SymbolReelConfigComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(SymbolReelConfigComponent), typeof(ReelConfigComponent), null));
 			dictionary.Add("FeatureBetConstantLinesCalculatorComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(FeatureBetConstantLinesCalculatorComponent), typeof(IFeatureBetCalculator), null));
 			dictionary.Add("ConstantsFeatureBetComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(ConstantsFeatureBetComponent), typeof(IFeatureBet), null));
-			Type typeFromHandle12 = typeof(ICompositeTotalBet);
-
-			dictionary.Add("CompositeTotalBetComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(CompositeTotalBetComponent), typeFromHandle12, new Type[]
+			dictionary.Add("CompositeTotalBetComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(CompositeTotalBetComponent), typeof(ICompositeTotalBet), new Type[]
 			{
-				typeFromHandle12
+				typeof(ICompositeTotalBet)
 			}));
 			dictionary.Add("CustomPathEndFreespinsPopupComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(CustomPathEndFreespinsPopupComponent), null, null));
 			dictionary.Add("FreeSpinsSoundWithStatesComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(FreeSpinsSoundWithStatesComponent), null, null));
 			dictionary.Add("TwinkIconAnimatorOnStopReelComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(TwinkIconAnimatorOnStopReelComponent), null, null));
 			dictionary.Add("FakeReelsIconEnumeratorComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(FakeReelsIconEnumeratorComponent), null, null));
-			Type typeFromHandle13 = typeof(BetRangeComponent);
-			Type typeFromHandle14 = typeof(IBetRange);
-
-			dictionary.Add("BetRangeComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle13, typeFromHandle13, new Type[]
+			dictionary.Add("BetRangeComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(BetRangeComponent), typeof(BetRangeComponent), new Type[]
 			{
-				typeFromHandle14
+				typeof(IBetRange)
 			}));
 			dictionary.Add("HmbDefaultStartGameControllerComponent2", new Tuple<int, Type, Type, Type[]>(0, typeof(HmbDefaultStartGameController), null, null));
 			dictionary.Add("ReferenceAnticipatorsActivatorComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(ReferenceAnticipatorsActivatorComponent), null, null));
@@ -338,11 +311,9 @@ namespace BRITEVEX.Machines.SlotEngine
 			dictionary.Add("FaceliftBottomPanelComponentOld", new Tuple<int, Type, Type, Type[]>(0, typeof(FaceliftBottomPanelComponentOld), null, null));
 			dictionary.Add("EndFreespinPopupComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(EndFreespinPopupComponent), null, null));
 			dictionary.Add("EndFreespinsPopupComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(BRITEVEX.Machines.Slots.Games.Common.FreeSpinsPopups.EndFreespinsPopupComponent), null, null));
-			Type typeFromHandle15 = typeof(IBottomPanelTotalWinSettable);
-
-			dictionary.Add("FaceliftScatterBottomPanelComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(FaceliftScatterBottomPanelComponent), typeFromHandle15, new Type[]
+			dictionary.Add("FaceliftScatterBottomPanelComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(FaceliftScatterBottomPanelComponent), typeof(IBottomPanelTotalWinSettable), new Type[]
 			{
-				typeFromHandle15
+				typeof(IBottomPanelTotalWinSettable)
 			}));
 			dictionary.Add("EndBonusCompositeEventHandler", new Tuple<int, Type, Type, Type[]>(0, typeof(EndBonusCompositeEventHandler), null, null));
 			dictionary.Add("DefaultPayTableComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(DefaultPayTableComponent), null, null));
@@ -365,12 +336,9 @@ namespace BRITEVEX.Machines.SlotEngine
 			dictionary.Add("RenderTargetWildActivatorComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(RenderTargetWildActivatorComponent), null, null));
 			dictionary.Add("AllReelWildsNInRowPopupComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(AllReelWildsNInRowPopupComponent), null, null));
 			dictionary.Add("FaceliftDisabledPanelSkipFeatureBottomPanelComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(FaceliftDisabledPanelSkipFeatureBottomPanelComponent), null, null));
-			Type typeFromHandle16 = typeof(ExpandingWildsPostponedConditionComponent);
-			Type typeFromHandle17 = typeof(PostponedConditionComponent);
-
-			dictionary.Add("ExpandingWildsPostponedConditionComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle16, typeFromHandle17, new Type[]
+			dictionary.Add("ExpandingWildsPostponedConditionComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(ExpandingWildsPostponedConditionComponent), typeof(PostponedConditionComponent), new Type[]
 			{
-				typeFromHandle17
+				typeof(PostponedConditionComponent)
 			}));
 			dictionary.Add("EndBonusCompositeEventHandlerComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(EndBonusCompositeEventHandler), null, null));
 			dictionary.Add("ScreenScaleSettings4X3FoureReelsNotScaledComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(ScreenScaleSettings4X3FoureReelsNotScaledComponent), typeof(ScreenScaleSettingsComponent), null));
@@ -387,9 +355,7 @@ namespace BRITEVEX.Machines.SlotEngine
 			dictionary.Add("SuperFreeSpinsPromotionEndPopupComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(SuperFreeSpinsPromotionEndPopupComponent), null, null));
 			dictionary.Add("SuperFreeSpinsPromotionComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(SuperFreeSpinsPromotionComponent), null, null));
 			dictionary.Add("SuperFreeSpinsPromotionMultiplierComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(SuperFreeSpinsPromotionMultiplierComponent), null, null));
-			Type typeFromHandle18 = typeof(GameStateMachineWithRecoveryComponent);
-
-			dictionary.Add("Slots.FreeFallSlot.Components.GameStateMachineWithRecoveryComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle18, typeof(GameStateMachineComponent), null));
+			dictionary.Add("Slots.FreeFallSlot.Components.GameStateMachineWithRecoveryComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(GameStateMachineWithRecoveryComponent), typeof(GameStateMachineComponent), null));
 
 
 
@@ -397,10 +363,7 @@ namespace BRITEVEX.Machines.SlotEngine
 			dictionary.Add("FreeFallEmotionsComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(FreeFallEmotionsComponent), null, null));
 
 
-			Type typeFromHandle19 = typeof(FreeFallReelEngineComponent);
-			Type typeFromHandle20 = typeof(ReelEngineComponent);
-
-			dictionary.Add("FreeFallReelEngineComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle19, typeFromHandle20, null));
+			dictionary.Add("FreeFallReelEngineComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(FreeFallReelEngineComponent), typeof(ReelEngineComponent), null));
 			dictionary.Add("SimpleFreeFallActionPlanBuilderComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(SimpleFreeFallActionPlanBuilderComponent), null, null));
 			dictionary.Add("Slots.Games.Common.FreeFallComponents.Animations.FreeFallRegularSpinAnimationComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(FreeFallRegularSpinAnimationComponent), null, null));
 
@@ -412,17 +375,14 @@ namespace BRITEVEX.Machines.SlotEngine
 
 
 
-			Type typeFromHandle21 = typeof(FreeFallMegaWinPopupComponent);
-
-			dictionary.Add("FreeFallMegaWinPopupComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle21, typeof(MegaWinPopupComponent), null));
+			dictionary.Add("FreeFallMegaWinPopupComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(FreeFallMegaWinPopupComponent), typeof(MegaWinPopupComponent), null));
 			dictionary.Add("HmbChainPriorityFreefallControllerComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(HmbChainPriorityFreefallController), null, null));
 			dictionary.Add("StartGameRequestorComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(StartGameRequestorComponent), null, null));
 
 
-			Type typeFromHandle22 = typeof(FreeFallRespinRecoveryComponent);
-			dictionary.Add("FreeFallRespinRecoveryComponent", new Tuple<int, Type, Type, Type[]>(0, typeFromHandle22, null, null));
+			dictionary.Add("FreeFallRespinRecoveryComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(FreeFallRespinRecoveryComponent), null, null));
 			dictionary.Add("Slots.FreeFallSlot.Components.StartGameRequestorComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(BRITEVEX.Machines.Slots.FreeFallSlot.Components.StartGameRequestorComponent), null, null));
-			dictionary.Add("Slots.FreeFallSlot.Components.RespinRecoveryComponent", new Tuple<int, Type, Type, Type[]>(0, typeFromHandle22, null, null));
+			dictionary.Add("Slots.FreeFallSlot.Components.RespinRecoveryComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(FreeFallRespinRecoveryComponent), null, null));
 			dictionary.Add("BonusBlinkActionPlanBuilderComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(BonusBlinkActionPlanBuilderComponent), null, null));
 			dictionary.Add("FreeSpinsLowSoundOnWinComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(FreeSpinsLowSoundOnWinComponent), null, null));
 			dictionary.Add("ScatterMinigameComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(ScatterMinigameComponent), null, null));
@@ -435,63 +395,34 @@ namespace BRITEVEX.Machines.SlotEngine
 			dictionary.Add("BasicPromotionPanelComponent<StickyScatterPromoRepository>", new Tuple<int, Type, Type, Type[]>(0, typeof(BasicPromotionPanelComponent<StickyScatterPromoRepository>), null, null));
 			dictionary.Add("PromotionsPayTableComponent<NashvilleNightsPromoRepository>", new Tuple<int, Type, Type, Type[]>(0, typeof(PromotionsPayTableComponent<NashvilleNightsPromoRepository>), null, null));
 			dictionary.Add("CollectionsComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(CollectionsComponent), null, null));
-			Type typeFromHandle23 = typeof(SegmentationTotalBetComponent);
-			Type typeFromHandle24 = typeof(ITotalBetSegmentation);
-
-			dictionary.Add("SegmentationTotalBetComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle23, typeFromHandle24, new Type[]
+			dictionary.Add("SegmentationTotalBetComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(SegmentationTotalBetComponent), typeof(ITotalBetSegmentation), new Type[]
 			{
-				typeFromHandle24
+				typeof(ITotalBetSegmentation)
 			}));
-			Type typeFromHandle25 = typeof(SegmentationTotalBetProgressiveLockerComponent);
-			Type typeFromHandle26 = typeof(IProgressiveLock);
-
-			dictionary.Add("SegmentationTotalBetProgressiveLockerComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle25, typeFromHandle26, new Type[]
+			dictionary.Add("SegmentationTotalBetProgressiveLockerComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(SegmentationTotalBetProgressiveLockerComponent), typeof(IProgressiveLock), new Type[]
 			{
-				typeFromHandle26
+				typeof(IProgressiveLock)
 			}));
 			dictionary.Add("PersonalJackpotsComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(PersonalJackpotsComponent), null, null));
 			dictionary.Add("CalendarComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(CalendarComponent), null, null));
 			dictionary.Add("MeritsComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(BRITEVEX.Machines.Slots.Components.Merits.MeritsComponent), null, null));
 			dictionary.Add("BonusGameArtEngineComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(BonusGameArtEngineComponent), null, null));
-			Type typeFromHandle27 = typeof(BonusGameManagerComponent);
-			Type typeFromHandle28 = typeof(BRITEVEX.Machines.Slots.Games.Common.FeatureManager.Contracts.IFeature);
-
-			dictionary.Add("BonusGameManagerComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle27, typeFromHandle28, null));
-			Type typeFromHandle29 = typeof(BonusGameStorageComponent);
-			Type typeFromHandle30 = typeof(IBonusGameStorage);
-
-			dictionary.Add("BonusGameStorageComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle29, typeFromHandle30, null));
-			Type typeFromHandle31 = typeof(BonusGameFreeSpinsRewardComponent);
-			Type typeFromHandle32 = typeof(IBonusGameReward);
-
-			dictionary.Add("BonusGameFreeSpinsRewardComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle31, typeFromHandle32, null));
-			Type typeFromHandle33 = typeof(BonusGameFeatureMessageDetectorComponent);
-			Type typeFromHandle34 = typeof(IBonusGameDetector);
-
-			dictionary.Add("BonusGameFeatureMessageDetectorComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle33, typeFromHandle34, null));
-			Type typeFromHandle35 = typeof(BonusGameSlotStartDetectorComponent);
-
-			dictionary.Add("BonusGameSlotStartDetectorComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle35, typeFromHandle34, null));
-			Type typeFromHandle36 = typeof(BonusGamePostponedDetectorComponent);
-
-			dictionary.Add("BonusGamePostponedDetectorComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle36, typeFromHandle34, null));
+			dictionary.Add("BonusGameManagerComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(BonusGameManagerComponent), typeof(BRITEVEX.Machines.Slots.Games.Common.FeatureManager.Contracts.IFeature), null));
+			dictionary.Add("BonusGameStorageComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(BonusGameStorageComponent), typeof(IBonusGameStorage), null));
+			dictionary.Add("BonusGameFreeSpinsRewardComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(BonusGameFreeSpinsRewardComponent), typeof(IBonusGameReward), null));
+			dictionary.Add("BonusGameFeatureMessageDetectorComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(BonusGameFeatureMessageDetectorComponent), typeof(IBonusGameDetector), null));
+			dictionary.Add("BonusGameSlotStartDetectorComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(BonusGameSlotStartDetectorComponent), typeof(IBonusGameDetector), null));
+			dictionary.Add("BonusGamePostponedDetectorComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(BonusGamePostponedDetectorComponent), typeof(IBonusGameDetector), null));
 			dictionary.Add("StateMachineIdleResumeComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(StateMachineIdleResumeComponent), null, null));
 			dictionary.Add("MultiEngineFsBackgroundByModeIdComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(MultiEngineFsBackgroundByModeIdComponent), null, null));
-			Type typeFromHandle37 = typeof(IconModelComponent);
-			Type typeFromHandle38 = typeof(MultiEngineIconModelPerGameFieldComponent);
-			Type typeFromHandle39 = typeof(MultiEngineIconModelComponent);
-
-			dictionary.Add("MultiEngineIconModelPerGameFieldComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle38, typeFromHandle39, new Type[]
+			dictionary.Add("MultiEngineIconModelPerGameFieldComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(MultiEngineIconModelPerGameFieldComponent), typeof(MultiEngineIconModelComponent), new Type[]
 			{
-				typeFromHandle37
+				typeof(IconModelComponent)
 			}));
 			dictionary.Add("EventBusDispatcherProxyComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(EventBusDispatcherProxyComponent), null, null));
 			dictionary.Add("StopIconsAnimationReplacerComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(StopIconsAnimationReplacerComponent), null, null));
 			dictionary.Add("StartBonusFreeSpinComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(StartBonusFreeSpinComponent), null, null));
-			Type typeFromHandle40 = typeof(BonusGameCoinsRewardComponent);
-			Type typeFromHandle41 = typeof(IBonusGameReward);
-
-			dictionary.Add("BonusGameCoinsRewardComponent", new Tuple<int, Type, Type, Type[]>(1, typeFromHandle40, typeFromHandle41, null));
+			dictionary.Add("BonusGameCoinsRewardComponent", new Tuple<int, Type, Type, Type[]>(1, typeof(BonusGameCoinsRewardComponent), typeof(IBonusGameReward), null));
 			dictionary.Add("PersonalJackpotPanelManagerComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(BRITEVEX.Machines.Slots.Components.PersonalJackpots.PersonalJackpotPanelManagerComponent), null, null));
 			dictionary.Add("BetModeSwitcherComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(BetModeSwitcherComponent), null, null));
 			dictionary.Add("StartExternalBonusGameComponent", new Tuple<int, Type, Type, Type[]>(0, typeof(StartExternalBonusGameComponent), null, null));
