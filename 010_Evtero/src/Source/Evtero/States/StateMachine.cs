@@ -121,8 +121,8 @@ namespace Evtero.States
                 return;
             for (int i = state.ActiveStates.Count, j = 0; j < i; j++)
             {
-                AbstractState state2 = state.ActiveStates[j];
-                GetStatesForPost(state2, stack);
+                AbstractState activeState = state.ActiveStates[j];
+                GetStatesForPost(activeState, stack);
             }
         }
 
@@ -215,8 +215,8 @@ namespace Evtero.States
                 return;
             for (int i = state.ActiveStates.Count, j = 0; j < i; j++)
             {
-                AbstractState state2 = state.ActiveStates[j];
-                UnregisterStateActions(state2);
+                AbstractState activeState = state.ActiveStates[j];
+                UnregisterStateActions(activeState);
             }
         }
 
@@ -275,8 +275,8 @@ namespace Evtero.States
             {
                 for (int i = state.ActiveStates.Count, j = 0; j < i; j++)
                 {
-                    AbstractState state2 = state.ActiveStates[j];
-                    IsStateFinal(state2, ref isFinal);
+                    AbstractState activeState = state.ActiveStates[j];
+                    IsStateFinal(activeState, ref isFinal);
                 }
                 return;
             }
@@ -310,8 +310,8 @@ namespace Evtero.States
                 {
                     for (int i = s.Children.Count, j = 0; j < i; j++)
                     {
-                        AbstractState state2 = s.Children[j];
-                        EnterState(e, state2, completely);
+                        AbstractState child = s.Children[j];
+                        EnterState(e, child, completely);
                     }
                 }
             }
@@ -338,8 +338,8 @@ namespace Evtero.States
                 return;
             for (int i = state.ActiveStates.Count, j = 0; j < i; j++)
             {
-                AbstractState state2 = state.ActiveStates[j];
-                GetStatesToExit(state2, stack);
+                AbstractState activeState = state.ActiveStates[j];
+                GetStatesToExit(activeState, stack);
             }
         }
 
