@@ -163,10 +163,10 @@ namespace BRITEVEX.Arena.Arena.Banner.View
       _isRotatingAnimation = true;
       _bannerExpirationTimerPresenter.HandleBannerHidden();
       StopRotateTimer();
-      LobbyBannerIndicator lobbyBannerIndicator1 = _indicators[_current.Value.Index];
-      LobbyBannerIndicator lobbyBannerIndicator2 = _indicators[_current.NextOrFirst().Value.Index];
-      lobbyBannerIndicator1.Indicator_ShowOff();
-      lobbyBannerIndicator2.Indicator_ShowOn();
+      LobbyBannerIndicator currentIndicator = _indicators[_current.Value.Index];
+      LobbyBannerIndicator nextIndicator = _indicators[_current.NextOrFirst().Value.Index];
+      currentIndicator.Indicator_ShowOff();
+      nextIndicator.Indicator_ShowOn();
       _p3.AddChild(_current.NextOrFirst().Value.Banner.Node);
       Action callback = null;
       callback =(Action) (() =>
@@ -190,10 +190,10 @@ namespace BRITEVEX.Arena.Arena.Banner.View
       _isRotatingAnimation = true;
       _bannerExpirationTimerPresenter.HandleBannerHidden();
       StopRotateTimer();
-      LobbyBannerIndicator lobbyBannerIndicator1 = _indicators[_current.Value.Index];
-      LobbyBannerIndicator lobbyBannerIndicator2 = _indicators[_current.PreviousOrLast().Value.Index];
-      lobbyBannerIndicator1.Indicator_ShowOff();
-      lobbyBannerIndicator2.Indicator_ShowOn();
+      LobbyBannerIndicator currentIndicator = _indicators[_current.Value.Index];
+      LobbyBannerIndicator previousIndicator = _indicators[_current.PreviousOrLast().Value.Index];
+      currentIndicator.Indicator_ShowOff();
+      previousIndicator.Indicator_ShowOn();
       _p1.AddChild(_current.PreviousOrLast().Value.Banner.Node);
       Action callback = null;
       callback =(Action)(() =>
@@ -280,12 +280,12 @@ namespace BRITEVEX.Arena.Arena.Banner.View
     {
       if (_current.Value.Poster == null)
         return;
-      UserMessageModel poster1 = _current.Value.Poster;
+      UserMessageModel currentPoster = _current.Value.Poster;
       LinkedListNode<PosterModel> nextElement = _current.NextOrFirst();
       while (nextElement.Value.Poster == null)
         nextElement = nextElement.NextOrFirst();
-      UserMessageModel poster2 = nextElement.Value.Poster;
-      PosterShown(poster1, poster2);
+      UserMessageModel nextPoster = nextElement.Value.Poster;
+      PosterShown(currentPoster, nextPoster);
     }
 
     public void PlaceItem_Center()
