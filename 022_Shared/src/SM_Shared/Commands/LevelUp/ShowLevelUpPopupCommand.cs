@@ -101,14 +101,14 @@ namespace BRITEVEX.Shared.LevelUp
 			{
 				await RequestFriendPermission(controller);
 			}
-			SocialIntroPopup popup2 = await popupTask;
-			if (popup2 == null)
+			SocialIntroPopup socialIntroPopup = await popupTask;
+			if (socialIntroPopup == null)
 			{
 				return;
 			}
-			using (popup2)
+			using (socialIntroPopup)
 			{
-				await ShowSocialIntroPopup(controller, popup2);
+				await ShowSocialIntroPopup(controller, socialIntroPopup);
 			}
 		}
 
@@ -149,39 +149,39 @@ namespace BRITEVEX.Shared.LevelUp
 				boostMultiplier = booster.Multiplier;
 				if (_gameSession.Promotions.IsEnabled(GamePromotion.DoubleBoom))
 				{
-					DoubleBoomData data = _gameSession.Promotions.Get(GamePromotion.DoubleBoom).GetData<DoubleBoomData>();
-					if (info.Level % 2 == (data.isEven ? 0 : 1))
+					DoubleBoomData doubleBoom = _gameSession.Promotions.Get(GamePromotion.DoubleBoom).GetData<DoubleBoomData>();
+					if (info.Level % 2 == (doubleBoom.isEven ? 0 : 1))
 					{
-						boostMultiplier += data.multiplier;
+						boostMultiplier += doubleBoom.multiplier;
 					}
 				}
 				if (_gameSession.Promotions.IsEnabled(GamePromotion.LevelBlast))
 				{
-					LevelBlastData data2 = _gameSession.Promotions.Get(GamePromotion.LevelBlast).GetData<LevelBlastData>();
-					if (booster.LastDigit == data2.level % 10)
+					LevelBlastData levelBlast = _gameSession.Promotions.Get(GamePromotion.LevelBlast).GetData<LevelBlastData>();
+					if (booster.LastDigit == levelBlast.level % 10)
 					{
-						boostMultiplier += data2.multiplier;
+						boostMultiplier += levelBlast.multiplier;
 					}
 				}
 			}
 			else if (_gameSession.Promotions.IsEnabled(GamePromotion.DoubleBoom))
 			{
-				DoubleBoomData data3 = _gameSession.Promotions.Get(GamePromotion.DoubleBoom).GetData<DoubleBoomData>();
-				if (info.Level % 2 == (data3.isEven ? 0 : 1))
+				DoubleBoomData doubleBoom = _gameSession.Promotions.Get(GamePromotion.DoubleBoom).GetData<DoubleBoomData>();
+				if (info.Level % 2 == (doubleBoom.isEven ? 0 : 1))
 				{
 					showGoldenPopup = true;
-					boostLabel = data3.label;
-					boostMultiplier = data3.multiplier;
+					boostLabel = doubleBoom.label;
+					boostMultiplier = doubleBoom.multiplier;
 				}
 			}
 			else if (_gameSession.Promotions.IsEnabled(GamePromotion.LevelBlast))
 			{
-				LevelBlastData data4 = _gameSession.Promotions.Get(GamePromotion.LevelBlast).GetData<LevelBlastData>();
-				if (info.Level % 10 == data4.level % 10)
+				LevelBlastData levelBlast = _gameSession.Promotions.Get(GamePromotion.LevelBlast).GetData<LevelBlastData>();
+				if (info.Level % 10 == levelBlast.level % 10)
 				{
 					showGoldenPopup = true;
-					boostLabel = data4.label;
-					boostMultiplier = data4.multiplier;
+					boostLabel = levelBlast.label;
+					boostMultiplier = levelBlast.multiplier;
 				}
 			}
 			if (showGoldenPopup)
