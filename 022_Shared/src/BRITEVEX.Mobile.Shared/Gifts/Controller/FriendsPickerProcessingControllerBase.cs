@@ -77,8 +77,8 @@ namespace BRITEVEX.Shared.Gifts.Controller {
 			} else {
 				BeforePopupOpened();
 
-				OperationResult<Unit> result2 = await ViewContext.Show(Popup, StopToken);
-				if(result2.IsCompleted || result2.IsCancelled)
+				OperationResult<Unit> showResult = await ViewContext.Show(Popup, StopToken);
+				if(showResult.IsCompleted || showResult.IsCancelled)
 					OnPopupClosed();
 			}
 
