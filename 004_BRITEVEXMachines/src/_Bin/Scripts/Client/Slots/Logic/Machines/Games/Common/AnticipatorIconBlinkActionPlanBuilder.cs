@@ -69,7 +69,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 
 			for (int reel = 0; reel < viewReels.Count; ++reel)
 			{
-				Action act6 = null;
+				Action accelerateNextReels = null;
 				int closureReel = reel;
 				int idx = actions.Count;
 				actions.Add(ActionPlans.Delay(spinConfig.SpinStopDelay));
@@ -111,9 +111,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 								List<AbstractIntervalAction> abs = new List<AbstractIntervalAction>();
 								abs.Add(ActionPlans.Spin.WaitForStopReel(engine, closureReel));
 								abs.Add(ActionPlans.Sounds.Play(sounds.GetReelAccelerationSound()));
-								if (act6 == null)
+								if (accelerateNextReels == null)
 								{
-									act6 = () =>
+									accelerateNextReels = () =>
 									{
 										for (int nextReel = closureReel + 1; nextReel < engine.ReelConfig.ReelCount; nextReel++)
 										{
@@ -125,7 +125,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 									};
 								}
 
-								abs.Add(new FuncAction(act6, false));
+								abs.Add(new FuncAction(accelerateNextReels, false));
 								actions.Insert(k, new SequenceAction(abs));
 							}
 							else
