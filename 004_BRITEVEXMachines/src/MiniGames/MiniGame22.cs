@@ -97,22 +97,22 @@ namespace BRITEVEX.Machines.MiniGames
                 var totalWin = (int)response.amount;
                 var selectedValue = (int)response.levelAmount;
 
-                IRoundMessage message1 = GetRoundMessage(totalWin, selectedValue, response.userSelection);
+                IRoundMessage roundMessage = GetRoundMessage(totalWin, selectedValue, response.userSelection);
 
                 if (selectedValue > 0)
                 {
-                    message1.Result = MessageResult.Win;
+                    roundMessage.Result = MessageResult.Win;
 
                     if (MiniGameEngine.CurrentRoundIndex == 1)
                         yield return GetCustomMessage(response.userSelection);
                 }
                 else
                 {
-                    message1.Result = MessageResult.Lose;
-                    message1.SetValue("FailsCount", ++_failsCount);
+                    roundMessage.Result = MessageResult.Lose;
+                    roundMessage.SetValue("FailsCount", ++_failsCount);
                 }
 
-                yield return message1;
+                yield return roundMessage;
             }
 
             if (GameState == BonusState.Closed)
