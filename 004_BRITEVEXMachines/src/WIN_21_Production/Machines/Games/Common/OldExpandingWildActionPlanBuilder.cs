@@ -367,10 +367,10 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 
 						if (animationData[i].Wilds.Count > 0 && wildActivator != null)
 						{
-							IconIndex icon2 = animationData[i].IconsBatch.FindAll(p => wildIcons.Contains(p.DrawableIndex)).FirstOrDefault();
-							if (icon2 != null)
+							IconIndex firstWild = animationData[i].IconsBatch.FindAll(p => wildIcons.Contains(p.DrawableIndex)).FirstOrDefault();
+							if (firstWild != null)
 							{
-								pause = wildActivator.AnimationDuration(new ReelActivatorParameters(iconIndex.Reel, icon2.Line, icon2.DrawableIndex, WildActivator.CycleAnimation));
+								pause = wildActivator.AnimationDuration(new ReelActivatorParameters(iconIndex.Reel, firstWild.Line, firstWild.DrawableIndex, WildActivator.CycleAnimation));
 							}
 						}
 
