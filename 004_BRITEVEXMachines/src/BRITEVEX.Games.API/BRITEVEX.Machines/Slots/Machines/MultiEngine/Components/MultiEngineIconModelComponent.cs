@@ -45,13 +45,13 @@ namespace BRITEVEX.Machines.Slots.Components.MultiEngine
 			if (IconModelFactory != null)
 			{
 				List<Symbol> symbols = new List<Symbol>();
-				List<LongIcon> icons2 = new List<LongIcon>();
+				List<LongIcon> longIcons = new List<LongIcon>();
 				foreach(var slotsParam in ConfigComponent.SlotsParams)
 				{
 					symbols.AddRange(slotsParam.Symbols);
-					icons2.AddRange(slotsParam.LongIcons);
+					longIcons.AddRange(slotsParam.LongIcons);
 				}
-				return IconModelFactory.Create(symbols, icons2, icons, sounds);
+				return IconModelFactory.Create(symbols, longIcons, icons, sounds);
 			}
 			return base.CreateIconModel(icons, sounds);
 		}
