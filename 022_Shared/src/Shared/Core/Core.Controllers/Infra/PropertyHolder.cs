@@ -37,7 +37,7 @@ namespace Core.Controllers.Infra
 
 		public bool TryGet<T>(Type type, out T result)
 		{
-			return this.InternalTryGet<T>((object) type, out result);
+			return this.InternalTryGet<T>(type, out result);
 		}
 
 		public T Get<T>()
@@ -49,7 +49,7 @@ namespace Core.Controllers.Infra
 		{
 			T result;
 			if (!this.TryGet<T>(type, out result))
-				throw new KeyNotFoundException(string.Format("No property with type {0} exported", (object) type));
+				throw new KeyNotFoundException(string.Format("No property with type {0} exported", type));
 			return result;
 		}
 
@@ -57,13 +57,13 @@ namespace Core.Controllers.Infra
 		{
 			T result;
 			if (!this.TryGet<T>(name, out result))
-				throw new KeyNotFoundException(string.Format("No proerty with name {0} exported", (object) name));
+				throw new KeyNotFoundException(string.Format("No proerty with name {0} exported", name));
 			return result;
 		}
 
 		public bool TryGet<T>(string name, out T result)
 		{
-			return this.InternalTryGet<T>((object) name, out result);
+			return this.InternalTryGet<T>(name, out result);
 		}
 
 		public void Set<T>(T instance)
@@ -73,18 +73,18 @@ namespace Core.Controllers.Infra
 
 		public void Set<T>(Type type, T instance)
 		{
-			this.InternalSetProperty((object) type, (Func<object>) (() => (object) instance), true, true);
+			this.InternalSetProperty(type, () => instance, true, true);
 		}
 
 		public void Set<T>(string name, T instance)
 		{
-			this.InternalSetProperty((object) name, (Func<object>) (() => (object) instance), true, true);
+			this.InternalSetProperty(name, () => instance, true, true);
 		}
 
 		public void SetAsImplementedInterfaces<T>(T o)
 		{
-			foreach (Type index in o.GetType().GetTypeInfo().ImplementedInterfaces)
-				this.Set<T>(index, o);
+			foreach (Type interfaceType in o.GetType().GetTypeInfo().ImplementedInterfaces)
+				this.Set<T>(interfaceType, o);
 		}
 
 		private void InternalSetProperty(object key, Func<object> factoryMethod, bool @override, bool singleInstance)
@@ -95,13 +95,13 @@ namespace Core.Controllers.Infra
 					throw new InvalidOperationException();
 				if (singleInstance)
 				{
-					object instance = (object) null;
-					this._propertyGetters[key] = (Func<object>) (() =>
+					object instance = null;
+					this._propertyGetters[key] = () =>
 					{
 						if (instance == null)
 							instance = factoryMethod();
 						return instance;
-					});
+					};
 				}
 				else
 					this._propertyGetters[key] = factoryMethod;
