@@ -186,16 +186,16 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BottomLineSnapshot
 
 		protected bool IsFakeIconWasApply(int reel)
 		{
-			var flag = 1 << reel;
+			var reelBit = 1 << reel;
 
-			return (_fakeIconMask & flag) == flag;
+			return (_fakeIconMask & reelBit) == reelBit;
 		}
 
 		private bool IsShowBottomIcon(int reel)
 		{
-			var flag = 1 << reel;
+			var reelBit = 1 << reel;
 
-			return (_showIconMask & flag) == flag;
+			return (_showIconMask & reelBit) == reelBit;
 		}
 
 		private void StopShowIcon(int reel)
