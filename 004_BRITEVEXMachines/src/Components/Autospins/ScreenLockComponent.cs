@@ -41,11 +41,11 @@ namespace BRITEVEX.Machines.Slots.Components.Autospins
             _game.Platform.Window.KeepScreenOn = false;
         }
 
-        private void ScreenLockValueChanged(bool flag)
+        private void ScreenLockValueChanged(bool screenLockEnabled)
         {
             if (GameEnvironment.SlotState.IsAutospins)
             {
-                _game.Platform.Window.KeepScreenOn = !flag;
+                _game.Platform.Window.KeepScreenOn = !screenLockEnabled;
             }
         }
     }
