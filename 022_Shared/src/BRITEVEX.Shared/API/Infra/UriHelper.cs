@@ -7,7 +7,7 @@ namespace BRITEVEX.Shared.API.Infra
     {
         public static string AddQueryParam(this string uri, string name, object value)
         {
-            var text = value is bool flag ? (flag ? "true" : "false") : Convert.ToString(value, CultureInfo.InvariantCulture) ?? string.Empty;
+            var text = value is bool boolValue ? (boolValue ? "true" : "false") : Convert.ToString(value, CultureInfo.InvariantCulture) ?? string.Empty;
             return uri + (uri.Contains("?") ? "&" : "?") + Uri.EscapeDataString(name) + "=" + Uri.EscapeDataString(text);
         }
 
