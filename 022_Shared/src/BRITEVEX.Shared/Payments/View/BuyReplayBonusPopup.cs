@@ -101,8 +101,8 @@ namespace BRITEVEX.Shared.Payments.View {
       return this;
     }
 
-    public BuyReplayBonusPopup UseSecondChanceQuestion(bool flag) {
-      if(flag)
+    public BuyReplayBonusPopup UseSecondChanceQuestion(bool showQuestion) {
+      if(showQuestion)
         Question_Chance();
       return this;
     }
