@@ -204,9 +204,9 @@ namespace BRITEVEX.Shared.SlotoClub.UI
             OnSlotoClubMessageClosed -= ResetRaffleTooltip;
         }
 
-        public void ShowBacklights(int num)
+        public void ShowBacklights(int index)
         {
-            _backlights[num].PostStateMachineEventAsync("ShowBacklight");
+            _backlights[index].PostStateMachineEventAsync("ShowBacklight");
         }
 
         private void SwitchTooltipContentGainToGoal()
