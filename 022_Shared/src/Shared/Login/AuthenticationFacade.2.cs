@@ -55,24 +55,24 @@ namespace BRITEVEX.Shared.Login
 
 			cancellation.ThrowIfCancellationRequested();
 
-			var data1 = response.Data;
+			var loginData = response.Data;
 
 			UpdateLoginInfo(LoginMode.OneConnect);
-			InitRegistrationReminderSettings(data1);
+			InitRegistrationReminderSettings(loginData);
 
 			var data = _gameSessionFactory(
-				ServerSession.CreateStandalone(data1.user_id, data1.session_id, _deviceInfo.SocialNetworkClientType),
+				ServerSession.CreateStandalone(loginData.user_id, loginData.session_id, _deviceInfo.SocialNetworkClientType),
 				LoginMode.Standalone,
 				(response.ErrorCode == -705L));
 			data.IsFirstLogin = (response.ErrorCode == 1L);
-			data.WelcomeBonus = data1.welcome_bonus;
+			data.WelcomeBonus = loginData.welcome_bonus;
 
-			data.IsTrsEnabled = data1.trs_state;
+			data.IsTrsEnabled = loginData.trs_state;
 			if (data.IsTrsEnabled)
 			{
-				data.SessionType = data1.session_type;
-				data.RegistrationState = data1.user_registration_state;
-				data.StatusBonus = data1.status_bonus;
+				data.SessionType = loginData.session_type;
+				data.RegistrationState = loginData.user_registration_state;
+				data.StatusBonus = loginData.status_bonus;
 			}
 
 			if (data.IsFirstLogin)
