@@ -15,10 +15,10 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.DashboardProgress.Implem
 
         public DoubleEventData Build(SpinResponseEx response)
         {
-            var base1 = response.Spin.GetTotalBetSpinAmount(_featureAverageBetId);
-            var base2 = response.AllWins.GetTotalBetAmount(_featureAverageBetId);
+            var spinTotalBet = response.Spin.GetTotalBetSpinAmount(_featureAverageBetId);
+            var winsTotalBet = response.AllWins.GetTotalBetAmount(_featureAverageBetId);
 
-            return new DoubleEventData(base1 != 0 ? base2 / (double)base1 : 0.0);
+            return new DoubleEventData(spinTotalBet != 0 ? winsTotalBet / (double)spinTotalBet : 0.0);
         }
     }
 }
