@@ -328,12 +328,12 @@ namespace BRITEVEX.Machines.Slots.Games.Game332
 					data.IconsBatch.Add(new IconIndex(reel, line, index, true));
 				}
 			}
-			var index2 = data.IconsBatch.FirstOrDefault(i => i.DrawableIndex != 0);
-			if (index2 != null)
+			var firstNonZeroIcon = data.IconsBatch.FirstOrDefault(i => i.DrawableIndex != 0);
+			if (firstNonZeroIcon != null)
 			{
 				foreach (var icon in data.IconsBatch.Where(icon => icon.DrawableIndex == 0))
 				{
-					icon.DrawableIndex = index2.DrawableIndex;
+					icon.DrawableIndex = firstNonZeroIcon.DrawableIndex;
 				}
 			}
 			lines.Add(data);
