@@ -162,11 +162,11 @@ namespace BRITEVEX.Machines.Slots.Components.CustomCheat
                 foreach (var c in _configPanels)
                     c.Color = Color.Yellow;
                 configPanel.Color = Color.Green;
-                var index2 = _configPanels.IndexOf(configPanel);
-                if (index2 != _selectedPanelIndex)
+                var panelIndex = _configPanels.IndexOf(configPanel);
+                if (panelIndex != _selectedPanelIndex)
                 {
-                    _selectedPanelIndex = index2;
-                    SelectPanel(index2);
+                    _selectedPanelIndex = panelIndex;
+                    SelectPanel(panelIndex);
                 }
             };
             _scrollOffset = new Vector2D(posX, 0);
