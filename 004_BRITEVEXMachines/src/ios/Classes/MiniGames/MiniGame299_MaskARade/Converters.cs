@@ -18,13 +18,12 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame299
     {
         public override WaveRiderDto Convert(CommonResponse response)
         {
-            var response1 = new WaveRiderDto
+            return new WaveRiderDto
             {
                 LevelAmount = response.icons.First(),
                 DiceValue = (int)response.levelAmount,
                 WaveIndex = response.userSelection
             };
-            return response1;
         }
     }
 
