@@ -156,8 +156,7 @@ namespace BRITEVEX.Machines.MiniGames
                 RestoreMessages.Add(restoreMessage);
             }
 
-            var restoreMessage1 = new NextRoundMessage(1, restrotMgs) { RoundMessage = { Result = MessageResult.InitData } };
-            return restoreMessage1;
+            return new NextRoundMessage(1, restrotMgs) { RoundMessage = { Result = MessageResult.InitData } };
         }
 
         protected override void OnRoundLoaded(object sender, EventArgs e)
