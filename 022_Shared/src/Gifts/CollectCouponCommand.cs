@@ -110,7 +110,7 @@ namespace BRITEVEX.Shared
             {
                 var result = Result.DidNothing;
                 Func<Task<Tuple<GainResponse, CouponData<CouponLight>>>> getCouponTask = () => _giftManager.CollectGift(couponToken);
-                var result202 = await Exec.AsyncBlock(getCouponTask)
+                var couponResponse = await Exec.AsyncBlock(getCouponTask)
                 .With((func) => _executionStrategies.RetryIfNoInternetWithPopup(func,
                                                                                  lockedContext,
                                                                                  null,
@@ -138,12 +138,12 @@ namespace BRITEVEX.Shared
                 _analytics.TrackUI(string.Format("/collect_coupon/{0}/", 0L == _errorCode ? "success" : "failed"));
                 _analytics.LogEvent(() => new CouponCollectionEvent(couponToken, _errorCode));
 
-                if (result202 == null || result202.Item1 == null)
+                if (couponResponse == null || couponResponse.Item1 == null)
                 {
                     return new CollectCouponResult { Result = result };
                 }
 
-                var gain = result202.Item1;
+                var gain = couponResponse.Item1;
                 var gift = new GiftModel(couponToken, (CouponType)gain.game_gift_type, 0);
 
                 if (gain.reward > 0 || gain.spin_amount > 0)
