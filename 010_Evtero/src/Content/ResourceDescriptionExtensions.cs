@@ -1,4 +1,3 @@
-using System;
 using Evtero.Graphics;
 using Evtero.Scene.Resource;
 

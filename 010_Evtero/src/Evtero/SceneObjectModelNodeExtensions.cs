@@ -1,4 +1,3 @@
-using Evtero.Graphics;
 using Evtero.Scene;
 using Evtero.Scene.V3;
 

@@ -1,5 +1,3 @@
-using System;
-
 namespace Evtero.Audio
 {
     public class Voice

@@ -2,7 +2,6 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Evtero.Audio;
-using Evtero.Threading;
 
 namespace Evtero.AudioPlayers
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Evtero.Audio;
-using Evtero.Threading;
 
 namespace Evtero.AudioPlayers
 {

@@ -4,7 +4,6 @@ using System.IO;
 using Evtero.Audio;
 using Evtero.Graphics;
 using Evtero.Media;
-using Evtero.Sprite;
 using Evtero.Storage;
 using XLog;
 

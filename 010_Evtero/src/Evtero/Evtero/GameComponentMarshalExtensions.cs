@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Evtero.Components;
 
 namespace Evtero
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Evtero.Events;
 using Evtero.Fsm;
 using Evtero.Scene.V3;
 

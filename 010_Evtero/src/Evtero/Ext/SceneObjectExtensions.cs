@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Evtero.Components;
 using Evtero.Actions;
 using Evtero.Events;
 using Evtero.Scene;
-using Evtero.States;
 
 namespace Evtero.Ext
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Evtero.Actions;
-using Evtero.Components;
 using Evtero.Scene;
 using Evtero.Scene.V3;
 

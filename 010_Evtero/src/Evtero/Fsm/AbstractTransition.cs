@@ -1,5 +1,4 @@
 using System;
-using Evtero.Actions;
 using Evtero.Events;
 
 namespace Evtero.Fsm

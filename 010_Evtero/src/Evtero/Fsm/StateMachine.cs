@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Evtero.Actions;
 using Evtero.Events;
 
 namespace Evtero.Fsm

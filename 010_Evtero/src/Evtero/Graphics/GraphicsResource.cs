@@ -1,5 +1,3 @@
-using System;
-
 namespace Evtero.Graphics
 {
     public abstract class GraphicsResource : DisposableResource

@@ -1,6 +1,5 @@
 using System;
 using Evtero.Graphics;
-using Evtero.Sprite;
 
 namespace Evtero.Particles
 {

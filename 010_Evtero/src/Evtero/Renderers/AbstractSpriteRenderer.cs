@@ -1,4 +1,3 @@
-using Evtero.Graphics;
 using Evtero.Sprite;
 
 namespace Evtero.Renderers

@@ -1,5 +1,4 @@
 using Evtero.Graphics;
-using Evtero.Sprite;
 
 namespace Evtero.Renderers
 {

@@ -1,5 +1,4 @@
 using Evtero.Glyph;
-using Evtero.Graphics;
 using Evtero.TextUtils;
 
 namespace Evtero.Renderers

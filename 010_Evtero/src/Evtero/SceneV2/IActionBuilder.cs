@@ -1,5 +1,4 @@
 using System;
-using Evtero.Actions;
 using Evtero.SceneV2.Resource;
 
 namespace Evtero.SceneV2

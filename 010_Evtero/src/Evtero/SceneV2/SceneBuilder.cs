@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using Evtero.Content;
 using Evtero.Scene;
 using Evtero.SceneV2.Resource;

@@ -1,5 +1,4 @@
 using System;
-using Evtero.Actions;
 
 namespace Evtero.Ext.Actions
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Evtero.Actions;
 
 namespace Evtero.Ext.Actions
 {

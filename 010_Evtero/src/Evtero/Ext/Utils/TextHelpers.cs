@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Evtero.Components;
 using Evtero.Scene;
 using Evtero.Scene.V3;
 

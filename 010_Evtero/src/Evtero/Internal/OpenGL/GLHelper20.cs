@@ -1,4 +1,3 @@
-using System;
 using Evtero.Graphics;
 using OpenTK.Graphics.ES20;
 

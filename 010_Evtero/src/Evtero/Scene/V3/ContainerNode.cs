@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Evtero.Components;
 using Evtero.Graphics;
 using Evtero.Models;
 

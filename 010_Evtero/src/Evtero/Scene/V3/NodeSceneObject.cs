@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using Evtero.Components;
 using Evtero.Events;
 using Evtero.Graphics;
 using Evtero.Models;

@@ -1,4 +1,3 @@
-using Evtero.Components;
 using Evtero.Graphics;
 using SYDENOR.Common.UI.Controls;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Evtero.Components;
 
 namespace Evtero.Scene.V3
 {

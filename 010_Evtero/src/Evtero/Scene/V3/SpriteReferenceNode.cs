@@ -1,5 +1,4 @@
 using Evtero.Renderers;
-using Evtero.Sprite;
 
 namespace Evtero.Scene.V3
 {

@@ -1,4 +1,3 @@
-using Evtero.Components;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Layout;
 

@@ -1,5 +1,4 @@
 using System;
-using Evtero.Components;
 using Evtero.Events;
 using Evtero.Input;
 using Evtero.Models;

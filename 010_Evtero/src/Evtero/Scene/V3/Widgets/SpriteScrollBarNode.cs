@@ -1,4 +1,3 @@
-using Evtero.SceneV2.Widgets;
 using Direction = Evtero.SceneV2.Widgets.Direction;
 
 namespace Evtero.Scene.V3.Widgets

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Evtero.Components;
 using Evtero.Events;
 using Evtero.Input;
 using Evtero.MVC;
