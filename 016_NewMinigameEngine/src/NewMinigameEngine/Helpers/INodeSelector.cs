@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Evtero;
 using Evtero.Scene;
 
 namespace NewMinigameEngine.Helpers
