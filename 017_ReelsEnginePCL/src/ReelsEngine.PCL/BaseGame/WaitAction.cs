@@ -1,5 +1,3 @@
-using Evtero.Actions;
-
 namespace ReelsEngine.BaseGame
 {
 	public class WaitAction : AbstractIntervalAction

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using Evtero;
 using Evtero.Actions;
-using Evtero.Components;
 using Evtero.Scene;
 using Evtero.Scene.V3;
 

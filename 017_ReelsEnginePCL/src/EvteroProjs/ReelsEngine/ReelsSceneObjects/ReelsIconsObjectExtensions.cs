@@ -1,6 +1,5 @@
 using System;
 using Evtero.Scene;
-using ReelsEngine.ReelsSceneObjects;
 
 namespace ReelsEngine
 {
