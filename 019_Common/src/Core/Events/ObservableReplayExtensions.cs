@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reactive.Disposables;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using Evtero;
 
 namespace Core.Events
 {

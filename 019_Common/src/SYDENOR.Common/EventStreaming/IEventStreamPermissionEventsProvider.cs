@@ -1,5 +1,3 @@
-using EventStreaming;
-
 namespace SYDENOR.Common.EventStreaming
 {
     public interface IEventStreamPermissionEventsProvider

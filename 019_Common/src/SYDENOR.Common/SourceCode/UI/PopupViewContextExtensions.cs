@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Core.Utils;
 using Evtero.Scene;
 using Evtero.Src.Utils;
 

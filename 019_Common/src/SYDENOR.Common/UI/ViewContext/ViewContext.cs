@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Core.Utils;
 using Evtero.Scene.V3;
 using Evtero.Src.Utils;
 using Nito.AsyncEx;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Evtero.Components;
 using Evtero.Scene;
 
 namespace SYDENOR.Common.UI.ModelView

@@ -1,5 +1,3 @@
-using Evtero.Sprite;
-
 namespace SYDENOR.Common.UI.Controls.V3.WebImageCachedNode
 {
     public class ImageCache

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Evtero.Sprite;
 
 namespace SYDENOR.Common.UI.Controls.V3.WebImageCachedNode
 {
