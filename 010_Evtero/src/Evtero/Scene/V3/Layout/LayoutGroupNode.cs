@@ -43,13 +43,13 @@ namespace Evtero.Scene.V3.Layout
                 var position = (int)System.Math.Round(offset);
                 if (Vertical)
                 {
-                    element.ElementRect = new Rectangle(0, position, (int)size.Width, (int)size.Height);
+                    element.ElementRect = new Rectangle(0, position, size.Width, size.Height);
                     offset += size.Height;
                     if (size.Width > thickness) thickness = size.Width;
                 }
                 else
                 {
-                    element.ElementRect = new Rectangle(position, 0, (int)size.Width, (int)size.Height);
+                    element.ElementRect = new Rectangle(position, 0, size.Width, size.Height);
                     offset += size.Width;
                     if (size.Height > thickness) thickness = size.Height;
                 }
