@@ -24,8 +24,7 @@ namespace EventBus.Extensions.Commands
             }
             foreach (CommandBinding binding in Bindings)
             {
-                CommandBinding bound = binding;
-                _subscriptions.Add(_subscriber.Subscribe<CommandCall>(binding.Topic, binding.EventName, call => call.Bind(bound)));
+                _subscriptions.Add(_subscriber.Subscribe<CommandCall>(binding.Topic, binding.EventName, call => call.Bind(binding)));
             }
         }
 
