@@ -61,14 +61,13 @@ namespace NewMinigameEngine.Selections
             foreach (var button in buttons)
             {
                 var index1 = index++;
-                var node = button;
-                var host = NodeSceneObject.For(node);
+                var host = NodeSceneObject.For(button);
                 _unselected.Add(host);
-                node.Clicked += delegate
+                button.Clicked += delegate
                                 {
                                     if (!_unselected.Contains(host))
                                         return;
-                                    node.Disabled = true;
+                                    button.Disabled = true;
                                     OnTouchUp(host, index1);
                                 };
             }
