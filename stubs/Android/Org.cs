@@ -1,5 +1,4 @@
 // Stand-in for Org.Json (Mono.Android's org.json): JSONObject over Newtonsoft-free plain parsing with System.Text.Json.
-using System;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 

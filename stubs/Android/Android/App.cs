@@ -357,7 +357,7 @@ namespace Android.App
 
     public abstract class Service : ContextWrapper
     {
-        public override Context ApplicationContext => (Context)Application.Context ?? this;
+        public override Context ApplicationContext => Application.Context ?? this;
         public virtual void OnCreate() { }
         public virtual void OnDestroy() { }
     }

@@ -305,7 +305,7 @@ namespace Android.Content
     {
         public ContextWrapper() { }
         protected ContextWrapper(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base() { }
-        public override Context ApplicationContext => (Context)Android.App.Application.Context ?? this;
+        public override Context ApplicationContext => Android.App.Application.Context ?? this;
     }
 }
 
