@@ -1,7 +1,5 @@
 // Stand-in for the Chartboost ads SDK (Com.Chartboost.Sdk): it follows the activity's lifecycle and shows no ads.
-using System;
 using Android.App;
-using Android.OS;
 
 namespace Com.Chartboost.Sdk
 {
