@@ -2,7 +2,6 @@
 // each player has one personal offer, triggered by its login and shown once; buying it is a store transaction of the
 // offer's coins (completed as the store's are), once only. The day's promotion (GameServer.Bonuses.cs) lasts until the day's end.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace Renvatra.Stubs.Server
