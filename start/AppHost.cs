@@ -86,7 +86,7 @@ namespace Renvatra.Start
             var type = assembly.GetType(name);
             if (type == null)
             {
-                throw new InvalidOperationException(name + " is not in the build (it comes in with the start chain: SlotFactory and the files hanging on it)");
+                throw new InvalidOperationException(name + " is not in the build");
             }
             return type;
         }
