@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Renvatra.Tests.Machines
 {
-    public class Machines2Tests
+    public class TickableObjectTests
     {
         private sealed class FrameWindow : IWindow
         {
