@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Renvatra.Tests.Machines
 {
-    /// <summary>Needs AdditionalStartFreespinPopupComponent in the build (it comes in with the next prune).</summary>
+    /// <summary>The start free spins popup (AdditionalStartFreespinPopupComponent): the free spins it counts, and when they are additional.</summary>
     public class StartFreespinPopupTests
     {
         private sealed class Popup : AdditionalStartFreespinPopupComponent

@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Renvatra.Tests.Machines.SlotComponents
 {
-    /// <summary>Needs FreeSpinsIndicatorComponent in the build (comps-b: drop its excluded.props line).</summary>
+    /// <summary>The free spins indicator (FreeSpinsIndicatorComponent) on a game restored into free spins and on a spin.</summary>
     public class FreeSpinsIndicatorTests
     {
         // A disposed Platform (other tests) leaves ContextMarshaller dropping the game's events: turn it back on.
