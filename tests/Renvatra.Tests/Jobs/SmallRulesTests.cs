@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text;
 using BRITEVEX.Shared.Factory.Tokenized;
 using BRITEVEX.Shared.Settings;
@@ -11,7 +10,7 @@ using Xunit;
 
 namespace Renvatra.Tests.Jobs
 {
-    // Small rules today's joins rest on: the gift-after-purchase tutorial's level, the gift message's template.
+    // Small rules: the gift-after-purchase tutorial's level, the gift message's template.
     public class SmallRulesTests
     {
         internal sealed class UserInfo : BRITEVEX.Contracts.UserInfo.IUserInfoProvider

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Renvatra.Tests.Machines
 {
-    // Slot components SlotComponentsFeatureMatrix/SlotComponentsConfig bring in today.
+    // Slot components SlotComponentsFeatureMatrix/SlotComponentsConfig bring in.
     public class SegmentationAndAutospinTests
     {
         // The segment's state comes as SegmentationTotalBetComponent dispatches it down the slot's components.
