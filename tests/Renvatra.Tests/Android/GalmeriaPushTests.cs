@@ -1,4 +1,3 @@
-using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.OS;

@@ -1,20 +1,14 @@
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Net.Http;
 using System.Threading.Tasks;
 using ApiCommunication.API;
 using ApiCommunication.API.Infra;
-using ApiCommunication.API.Infra.Conveyor;
 using ApiCommunication.Logger;
 using ApiCommunication.Network;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Infra;
-using BRITEVEX.Shared.API.Model.Gifts;
-using BRITEVEX.Shared.UserService.Api.Dto;
 using Core.Http;
 using Renvatra.Stubs.Server;
-using SYDENOR.Common.Dal.Communicators;
 using SYDENOR.Common.Network;
 using Xunit;
 
