@@ -1,27 +1,16 @@
-using System;
 using System.IO;
-using System.Linq;
 using System.Reflection;
-using System.Threading;
 using Android.App;
 using Android.Content;
 using Autofac;
-using Autofac.Core;
 using BRITEVEX.Arena;
 using BRITEVEX.Arena.Arena.Arena;
-using BRITEVEX.Arena.Init;
 using BRITEVEX.Arena.Load;
 using BRITEVEX.Arena.Panels;
-using BRITEVEX.Shared;
 using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.Common.Model;
-using BRITEVEX.Shared.Common.Views.Overlays;
 using BRITEVEX.Shared.Deeplinking;
-using BRITEVEX.Shared.Settings;
-using RemoteResources;
 using SYDENOR.Common.Network;
-using Evtero.Src.Utils;
-using Renvatra.Start;
 using Xunit;
 
 namespace Renvatra.Tests.Bootstrap
