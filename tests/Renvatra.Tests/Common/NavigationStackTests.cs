@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-using SYDENOR.Common;
 using SYDENOR.Common.Navigation;
 using Xunit;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using Core;
 using Evtero.Ext.Scene;
 using Evtero.Scene.V3;
 using Renvatra.Tests.EvteroNodes;

@@ -1,4 +1,3 @@
-using System;
 using System.Threading.Tasks;
 using Autofac;
 using BRITEVEX.EventBusExtensions.Commands;
