@@ -1,10 +1,8 @@
-using System;
 using System.IO;
 using BRITEVEX.Machines.Resources;
 using ContentSystem;
 using Evtero;
 using Evtero.Content;
-using Evtero.Media;
 using Evtero.Polyline;
 using Evtero.Storage;
 using Xunit;

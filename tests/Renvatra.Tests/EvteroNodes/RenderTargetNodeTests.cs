@@ -1,5 +1,4 @@
 using Evtero;
-using Evtero.Graphics;
 using Evtero.Renderers;
 using Evtero.Scene.V3;
 using SYDENOR.Common.View.Snapshot;

@@ -1,8 +1,6 @@
-using System;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
-using Evtero.Audio;
 using Evtero.Media;
 using SYDENOR.Common.Network;
 using SYDENOR.Common.Sound;

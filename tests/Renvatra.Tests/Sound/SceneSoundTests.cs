@@ -5,7 +5,6 @@ using System.Text;
 using System.Threading.Tasks;
 using AudioTrack = Android.Media.AudioTrack;
 using Autofac;
-using Evtero.Audio;
 using Evtero.Media;
 using Evtero.Scene;
 using Evtero.Storage;

@@ -5,7 +5,6 @@ using Evtero;
 using Evtero.Components;
 using Evtero.Content;
 using Evtero.Ext;
-using Evtero.Graphics;
 using Evtero.MVC;
 using Evtero.Scene;
 using Evtero.SceneV2.Widgets;
