@@ -11,7 +11,6 @@ using ApiCommunication.API.Infra.Conveyor;
 using ApiCommunication.Logger;
 using ApiCommunication.Network;
 using BRITEVEX.Shared.API;
-using BRITEVEX.Shared.API.Infra;
 using BRITEVEX.Shared.API.Model.Gifts;
 using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Gifts.Facade;

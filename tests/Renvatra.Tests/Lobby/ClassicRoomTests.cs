@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Android.OS;
 using Autofac;
-using BRITEVEX.Arena;
 using BRITEVEX.Arena.Arena.Arena;
 using BRITEVEX.Arena.Game;
 using BRITEVEX.Arena.Load;

@@ -10,7 +10,6 @@ using BRITEVEX.Shared;
 using BRITEVEX.Shared.Analytics.SessionTracking;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Infra;
-using BRITEVEX.Shared.API.Model.Auth;
 using BRITEVEX.Shared.Common;
 using BRITEVEX.Shared.Server.Model;
 using BRITEVEX.Shared.Settings;

@@ -7,7 +7,6 @@ using BRITEVEX.Contracts.Session;
 using BRITEVEX.Shared.SocialNetwork;
 using Evtero.Scene.V3;
 using SocialNetwork.Permissions;
-using SYDENOR.Common.Controllers;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.View;

@@ -12,7 +12,6 @@ using SocialNetwork.Permissions;
 using SYDENOR.Common.SocialNetwork;
 using Xunit;
 using XLog;
-using ISocialNetwork = SocialNetwork.ISocialNetwork;
 
 namespace Renvatra.Tests.Social
 {

@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Threading.Tasks;
 using Autofac;
 using Autofac.Core;
-using BRITEVEX.Arena;
 using BRITEVEX.Arena.Arena.Tournamania;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.Tournamania;
