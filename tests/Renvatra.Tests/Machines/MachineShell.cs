@@ -4,7 +4,6 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
-using BRITEVEX.Arena;
 using BRITEVEX.Arena.Arena.Arena;
 using BRITEVEX.Arena.Game;
 using BRITEVEX.Arena.Init;

@@ -1,11 +1,6 @@
-using System;
-using System.IO;
 using System.Linq;
 using BRITEVEX.AnimationActions.Text;
-using BRITEVEX.Machines.Resources;
 using BRITEVEX.Machines.SlotEngine.Builders.HappyPaws;
-using Evtero.Content;
-using Evtero.Graphics;
 using Evtero.Scene.V3;
 using JsonParser.Contract;
 using JsonParser.Implementation;

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Core.Settings;
 using FilePerKeyValueStorage = Core.Settings.FilePerKeyValueStorage;
 using Core.Storage;
 using SYDENOR.Common.Env;

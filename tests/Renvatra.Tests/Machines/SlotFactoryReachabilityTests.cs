@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Autofac;
-using BRITEVEX.Machines;
 using BRITEVEX.Machines.Controllers;
 using BRITEVEX.Machines.Controllers.PreloaderStrategy;
 using BRITEVEX.Machines.MiniGames.Infra;

@@ -1,9 +1,7 @@
 using System.IO;
 using System.Threading.Tasks;
-using Evtero;
 using Evtero.Audio;
 using Evtero.AudioPlayers;
-using Evtero.Media;
 using Renvatra.Tests.EvteroNodes;
 using Xunit;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using BRITEVEX.AnimationActions;
 using BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.BlastIconFeature.Diagnostic;
 using BRITEVEX.SlotEventDispatcher;
-using BRITEVEX.SlotEventDispatcher.EventData;
 using Core.Controllers.Infra.Events;
 using Xunit;
 

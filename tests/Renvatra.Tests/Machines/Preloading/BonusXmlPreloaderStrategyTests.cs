@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text;
 using BRITEVEX.Machines.Controllers.PreloaderStrategy;
 using BRITEVEX.Machines.Resources;

@@ -1,5 +1,4 @@
 using BRITEVEX.AnimationActions;
-using Evtero.Actions;
 using Evtero.Actions.Interval;
 using Xunit;
 using SeriesAction = Evtero.Actions.SeriesAction;
