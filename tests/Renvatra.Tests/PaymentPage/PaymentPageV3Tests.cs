@@ -5,7 +5,6 @@ using BRITEVEX.Payments.API.Model;
 using BRITEVEX.Shared.API.Model.Gifts;
 using BRITEVEX.Shared.Payments.View.V3;
 using Evtero;
-using Evtero.Actions;
 using Evtero.Fsm;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;

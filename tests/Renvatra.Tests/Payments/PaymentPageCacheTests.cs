@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using BRITEVEX.Payments.API.Contracts.Service;
 using BRITEVEX.Payments.API.Model;
-using BRITEVEX.Payments.API.Model.Result;
 using BRITEVEX.Shared.Payments.Service;
 using SYDENOR.Common.UI;
 using Xunit;

@@ -1,5 +1,4 @@
 using System;
-using System.Threading;
 using BRITEVEX.Shared;
 using Evtero;
 using Evtero.Components;

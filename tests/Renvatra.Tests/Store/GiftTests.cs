@@ -7,7 +7,6 @@ using Autofac;
 using BRITEVEX.Shared;
 using BRITEVEX.Shared.API;
 using BRITEVEX.Shared.API.Model.Gifts;
-using BRITEVEX.Shared.API.Model.Lobby;
 using BRITEVEX.Shared.Gifts.Facade;
 using Renvatra.Stubs.Server;
 using Renvatra.Tests.Bootstrap;

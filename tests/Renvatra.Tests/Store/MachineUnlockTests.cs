@@ -4,7 +4,6 @@ using BRITEVEX.Shared.Common.Model;
 using BRITEVEX.Shared.Payments.Model;
 using BRITEVEX.Shared.Payments.Service;
 using Com.Android.Vending.Billing;
-using Renvatra.Stubs.Server;
 using Renvatra.Tests.Bootstrap;
 using Xunit;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Autofac;
 using BRITEVEX.Shared.API.Model.Lobby.Promotions;
-using BRITEVEX.Shared.Payments.Model;
 using BRITEVEX.Shared.Payments.Service;
 using BRITEVEX.Shared.PersonalOffers.Service;
 using Com.Android.Vending.Billing;

@@ -1,7 +1,6 @@
 using System.Threading;
 using Autofac;
 using BRITEVEX.Shared.API;
-using BRITEVEX.Shared.Payments.Model;
 using BRITEVEX.Shared.Payments.Service;
 using BRITEVEX.Shared.PiggyBank.Service;
 using Com.Android.Vending.Billing;

@@ -1,4 +1,3 @@
-using Autofac;
 using BRITEVEX.Shared.Payments.Model;
 using BRITEVEX.Shared.Payments.Service;
 using Com.Android.Vending.Billing;
