@@ -11,7 +11,6 @@ using BRITEVEX.Machines.Networking.Interfaces;
 using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Games.Common.CompositeTotalBet.Contracts;
 using BRITEVEX.Machines.SlotEngine;
-using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using Evtero.Scene.V3;
 using Evtero.Ext.Utils;
 using SM.TextValueFormatter.Contracts;

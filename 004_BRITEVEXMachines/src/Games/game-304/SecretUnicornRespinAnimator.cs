@@ -5,7 +5,6 @@ namespace BRITEVEX.Machines.Slots.Games.Game304 {
     using static BaseGame.ActionPlans;
     using Common.StickyIcons;
     using Common.Specification;
-    using ReelsEngine.BaseGame;
     using ReelsEngine.BaseGame.StateMachine.States;
     using Evtero;
     using Evtero.Actions;

@@ -9,7 +9,6 @@ using Core;
 using Evtero;
 using Evtero.Ext;
 using SYDENOR.Common;
-using Core;
 using SYDENOR.Common.Controllers;
 using SYDENOR.Common.Controllers.Infra;
 using Core.Controllers.Infra.Events;

@@ -10,7 +10,6 @@ using Core;
 using Evtero;
 using SF.Commercial.FacebookLogic;
 using SYDENOR.Common;
-using Core;
 using SYDENOR.Common.Controllers.Infra;
 using SYDENOR.Common.Env;
 using SYDENOR.Common.Network;

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Core;
 using SYDENOR.Common;
-using Core;
 using SYDENOR.Common.UI;
 using SYDENOR.Common.Utils;
 using BRITEVEX.Shared.API;

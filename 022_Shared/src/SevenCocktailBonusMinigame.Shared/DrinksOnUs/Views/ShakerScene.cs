@@ -4,15 +4,11 @@ using Evtero.Ext.Utils;
 using Evtero.Renderers;
 using Evtero.Scene.V3;
 using Evtero.Scene.V3.Widgets;
-using Evtero.Content;
 using Evtero.Ext;
 using Evtero.Events;
 using Evtero.Events.Filters;
 using SYDENOR.Common;
 using SYDENOR.Common.UI;
-using Evtero.Scene.V3;
-using Evtero.Scene.V3.Widgets;
-using Evtero.Content;
 
 namespace BRITEVEX.Shared.DrinksOnUs.Views
 {

@@ -1,7 +1,6 @@
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
-using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using Evtero;
 using Evtero.Actions.Interval;
 using Evtero.Ext;

@@ -2,7 +2,6 @@ using System.Collections.ObjectModel;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
-using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using Evtero;
 using Evtero.Actions.Interval;
 using ReelsEngine;

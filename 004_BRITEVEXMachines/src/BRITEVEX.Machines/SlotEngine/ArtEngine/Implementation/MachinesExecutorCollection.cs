@@ -12,7 +12,6 @@ using SYDENOR.Common.Utils;
 using SYDENOR.Common.View;
 using BRITEVEX.Contracts.Balance;
 using BRITEVEX.Machines.Networking.API;
-using BRITEVEX.Machines.SlotEngine.ArtEngine.Exec;
 using BRITEVEX.SlotEventDispatcher;
 
 

@@ -3,7 +3,6 @@ using System.Threading;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using BRITEVEX.Machines.SlotEngine.ArtEngine.Contract;
 using Evtero.Components;
-using BRITEVEX.Machines.SlotEngine.ArtEngine.Implementation;
 using BRITEVEX.RemoteResourcesExtensions.Assets;
 
 namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Core

@@ -22,7 +22,6 @@ using BRITEVEX.Shared.Gifts.Model;
 using BRITEVEX.Shared.Gifts.Model.Sharings;
 using BRITEVEX.Shared.Gifts.View;
 using BRITEVEX.Shared.Logging;
-using BRITEVEX.Shared.Panels;
 
 namespace BRITEVEX.Arena.Arena.LottoBonus {
     public class LottoBonusController : BRITEVEX.Shared.UIControllerWithResultBase, ICommandFactoryAware {

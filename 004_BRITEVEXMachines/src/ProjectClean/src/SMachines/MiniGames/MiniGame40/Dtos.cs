@@ -4,7 +4,6 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame40
     using System.Linq;
     using BRITEVEX.Shared.API.Model.GameNRE;
     using Infra;
-    using BRITEVEX.Machines.MiniGames.Infra;
 
     public class RestoreConverter: ServerConverter<RestoreDto>
     {

@@ -12,7 +12,6 @@ using BRITEVEX.Machines.Networking.Model;
 using BRITEVEX.Machines.Slots.Components.Infra;
 using BRITEVEX.Machines.Slots.Games.Common.SlotState.Dto;
 using BRITEVEX.Machines.Slots.Games.Common.SlotState.Events;
-using BRITEVEX.Machines.SlotEngine.ArtEngine.Core;
 using BRITEVEX.Machines.SlotEngine.FeatureEngine.Contract;
 using XLog;
 
