@@ -86,9 +86,9 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 		{
 			List<Point> borderPoints = new List<Point>
 			{
-				new Point(-1, point.Y),
+				new Point(MinX, point.Y),
 				new Point(_maxX, point.Y),
-				new Point(point.X, -1),
+				new Point(point.X, MinY),
 				new Point(point.X, _maxY)
 			};
 			List<int> distances = Enumerable.ToList(Enumerable.Select(borderPoints, (Point p) => Math.Abs(point.X - p.X) + Math.Abs(point.Y - p.Y)));
