@@ -76,10 +76,10 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 		public GatorTreasureFireflyNavigator(SceneObject root, IReelsConfig config, Vector2D startPosition, Vector2D symbolSize, Action disablePanelAction, Action enablePanelAction)
 		{
 			_config = config;
-			_firefly = root.BFSearch<SceneObject>("wild_firefly");
-			_bg = root.BFSearch<SceneObject>("firefly_bg");
-			_sound = root.BFSearch<SceneObject>("firefly_sound").FindByType<BaseSoundSceneObject>()[0];
-			_wildRender = root.BFSearch<SceneObject>("wild_icon_rt");
+			_firefly = root.BFSearch<SceneObject>(FireflyName);
+			_bg = root.BFSearch<SceneObject>(FireflyBgName);
+			_sound = root.BFSearch<SceneObject>(FireflySoundName).FindByType<BaseSoundSceneObject>()[0];
+			_wildRender = root.BFSearch<SceneObject>(WildIconName);
 			_wilds = GetWildPlaceholders(root, startPosition, symbolSize);
 			_startPosition = startPosition;
 			_symbolSize = symbolSize;
@@ -96,7 +96,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 				for (int j = 0; j < _config.LineCount; j++)
 				{
 					int index = j * _config.ReelCount + i;
-					placeholders[index] = root.BFSearch<SceneObject>(string.Format("wild_{0}", index));
+					placeholders[index] = root.BFSearch<SceneObject>(string.Format(WildPlaceholderPattern, index));
 					if (placeholders[index] != null)
 					{
 						placeholders[index].Model.Position = startPosition + new Vector2D(symbolSize.X * i, symbolSize.Y * j);
@@ -135,7 +135,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 			{
 				Point position = new Point(wildId % _config.ReelCount, wildId / _config.ReelCount);
 				int iconId = viewReels[position.X][position.Y];
-				if (iconId == 12)
+				if (iconId == AdditionalWildId)
 				{
 					groups[wildId % 2].Add(position);
 				}
@@ -143,11 +143,11 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 			int count = groups.Count;
 			for (int i = 0; i < count; i++)
 			{
-				if (groups[i].Count > 4)
+				if (groups[i].Count > MaxSubgroupSize)
 				{
-					int surplus = groups[i].Count - 4;
-					groups.Add(Enumerable.ToList(Enumerable.Take(Enumerable.Skip(groups[i], 4), surplus)));
-					groups[i].RemoveRange(4, surplus);
+					int surplus = groups[i].Count - MaxSubgroupSize;
+					groups.Add(Enumerable.ToList(Enumerable.Take(Enumerable.Skip(groups[i], MaxSubgroupSize), surplus)));
+					groups[i].RemoveRange(MaxSubgroupSize, surplus);
 				}
 			}
 			return Enumerable.ToList(Enumerable.Select(Enumerable.Where(groups, (List<Point> p) => p.Count > 0), (List<Point> p) => new FireflyPath(p, _config.ReelCount, _config.LineCount)));
@@ -157,16 +157,16 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 		{
 			return new SeriesAction(new FuncAction(_disablePanelAction, true), new FuncAction(delegate
 			{
-				_bg.PostStateMachineEvent("wild_show");
-			}, true), new EmptyAction().WithDuration(_bg.FindStateDuration("wild_show")));
+				_bg.PostStateMachineEvent(ShowBgState);
+			}, true), new EmptyAction().WithDuration(_bg.FindStateDuration(ShowBgState)));
 		}
 
 		private AbstractIntervalAction CollectFinishActions()
 		{
 			return new SeriesAction(new FuncAction(delegate
 			{
-				_bg.PostStateMachineEvent("wild_hide");
-			}, true), new EmptyAction().WithDuration(_bg.FindStateDuration("wild_hide")), new FuncAction(_enablePanelAction, true));
+				_bg.PostStateMachineEvent(HideBgState);
+			}, true), new EmptyAction().WithDuration(_bg.FindStateDuration(HideBgState)), new FuncAction(_enablePanelAction, true));
 		}
 
 		private AbstractIntervalAction CollectFlyActions(FireflyPath fireflyPath)
@@ -195,7 +195,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 				pathIndex++;
 			}
 			actions.Add(HideFirefly());
-			actions.Add(new EmptyAction().WithDuration(2000f));
+			actions.Add(new EmptyAction().WithDuration(NextFireflyDelay));
 			return new SeriesAction(actions);
 		}
 
@@ -225,14 +225,14 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 
 		private AbstractIntervalAction MoveFireflyTo(Point point)
 		{
-			return new MoveToPosition(_firefly, GetCoords(point)).WithInterpolateFunction(Vector2D.LinearInterpolation).WithDuration(500f);
+			return new MoveToPosition(_firefly, GetCoords(point)).WithInterpolateFunction(Vector2D.LinearInterpolation).WithDuration(FireflyFlyDuration);
 		}
 
 		private AbstractIntervalAction HideFirefly()
 		{
 			return new FuncAction(delegate
 			{
-				_firefly.PostStateMachineEvent("default");
+				_firefly.PostStateMachineEvent(FireflyHideState);
 			}, true);
 		}
 
@@ -240,9 +240,9 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 		{
 			if (delta >= 0)
 			{
-				return "fly_to_right";
+				return FlyRightState;
 			}
-			return "fly_to_left";
+			return FlyLeftState;
 		}
 
 		public AbstractIntervalAction CleanUp()
@@ -259,10 +259,10 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 					for (int j = 0; j < _config.LineCount; j++)
 					{
 						int index = j * _config.ReelCount + i;
-						_wilds[index].PostStateMachineEvent("default");
+						_wilds[index].PostStateMachineEvent(WildPlaceholderHideState);
 					}
 				}
-				_wildRender.PostStateMachineEvent("hide");
+				_wildRender.PostStateMachineEvent(WildIconHideState);
 			}, true);
 		}
 
@@ -273,9 +273,9 @@ namespace BRITEVEX.Machines.Slots.Games.Game284
 			{
 				_sound.Stop();
 				_sound.Play();
-				_wilds[index].PostStateMachineEvent("show");
-				_wildRender.PostStateMachineEvent("show");
-			}, true), new EmptyAction().WithDuration(500f));
+				_wilds[index].PostStateMachineEvent(WildPlaceholderShowState);
+				_wildRender.PostStateMachineEvent(WildIconrShowState);
+			}, true), new EmptyAction().WithDuration(WildAppearDuration));
 		}
 
 		private Vector2D GetCoords(Point p)
