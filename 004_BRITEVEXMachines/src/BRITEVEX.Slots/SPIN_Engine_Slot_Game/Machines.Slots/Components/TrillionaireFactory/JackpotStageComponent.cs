@@ -39,9 +39,9 @@ namespace BRITEVEX.Machines.Slots.Components.TrillionaireFactory
     };
     private static readonly string[] ChipsServiceResponseKeys = new string[3]
     {
-      "level",
-      "progress",
-      "nextStageReward"
+      TrillionierLevelKey,
+      TrillionierProgressKey,
+      TrillionierNextStageRewardKey
     };
 
     public JackpotStageComponent(
@@ -72,9 +72,9 @@ namespace BRITEVEX.Machines.Slots.Components.TrillionaireFactory
       _subscriptions.Add(stageWinSubscription);
       _subscriptions.Add(this._eventBusService.SubscribeSimple("SM.ContributiveBonus", "ShowingJackpotStagesUpdated", OnStageProgressViewUpdated));
       ChipsRawDataDto rawData = await this._chipsService.GetRawData(ChipsServiceRequestKeys);
-      for (int i = 0; rawData.Data == null && i < 3; ++i)
+      for (int i = 0; rawData.Data == null && i < ConnectionRetryNumber; ++i)
       {
-        await Task.Delay(10000);
+        await Task.Delay(DelayBeforeReconnect);
         rawData = await this._chipsService.GetRawData(ChipsServiceRequestKeys);
       }
       if (!ChipsResponseIsValid(rawData))
@@ -96,9 +96,9 @@ namespace BRITEVEX.Machines.Slots.Components.TrillionaireFactory
 
     private JackpotStageData ConvertChipsResponse(ChipsRawDataDto dto)
     {
-      int level = Convert.ToInt32(dto.Data["level"]);
-      double progress = Convert.ToDouble(dto.Data["progress"]);
-      double nextStageReward = Convert.ToDouble(dto.Data["nextStageReward"]);
+      int level = Convert.ToInt32(dto.Data[TrillionierLevelKey]);
+      double progress = Convert.ToDouble(dto.Data[TrillionierProgressKey]);
+      double nextStageReward = Convert.ToDouble(dto.Data[TrillionierNextStageRewardKey]);
       return new JackpotStageData(level, progress, nextStageReward);
     }
 
