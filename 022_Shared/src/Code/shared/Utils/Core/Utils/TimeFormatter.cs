@@ -34,7 +34,7 @@ namespace SYDENOR.Common.Utils
 
 		public const int DayHours = 24;
 
-		public static string FormatTimeOrDays(long timestampMs, TimeFormatterStrings strings, string timeFormat = "hh\\:mm\\:ss")
+		public static string FormatTimeOrDays(long timestampMs, TimeFormatterStrings strings, string timeFormat = DefaultFormat)
 		{
 			DateTime currentDate = DateTime.Now;
 			DateTime receivedDate = timestampMs.ToDateTime().ToLocalTime();
@@ -45,10 +45,10 @@ namespace SYDENOR.Common.Utils
 			return DaysPeriod(currentDate, receivedDate, strings);
 		}
 
-		public static string FormatTimeToEnd(long ticksToEnd, string plural, string singular, string timeFormat = "hh\\:mm\\:ss")
+		public static string FormatTimeToEnd(long ticksToEnd, string plural, string singular, string timeFormat = DefaultFormat)
 		{
 			TimeSpan timeSpan = TimeSpan.FromTicks(ticksToEnd);
-			int days = ((timeSpan.TotalHours > 24.0 && timeSpan.TotalHours % 24.0 > 12.0) ? (timeSpan.Days + 1) : timeSpan.Days);
+			int days = ((timeSpan.TotalHours > DayHours && timeSpan.TotalHours % DayHours > 12.0) ? (timeSpan.Days + 1) : timeSpan.Days);
 			if (days <= 0)
 			{
 				return timeSpan.ToString(timeFormat);
@@ -56,13 +56,13 @@ namespace SYDENOR.Common.Utils
 			return string.Format((days > 1) ? plural : singular, days.ToString());
 		}
 
-		public static string FormatTimeToEndShortened(long ticksToEnd, string daysShortened, string daysHoursShortened, string timeFormat = "hh\\:mm\\:ss")
+		public static string FormatTimeToEndShortened(long ticksToEnd, string daysShortened, string daysHoursShortened, string timeFormat = DefaultFormat)
 		{
 			TimeSpan timeSpan = TimeSpan.FromTicks(ticksToEnd);
 			int days = timeSpan.Days;
 			if (days > 0)
 			{
-				int hours = (int)((double)timeSpan.TotalHours - (double)(days * 24));
+				int hours = (int)((double)timeSpan.TotalHours - (double)(days * DayHours));
 				if (hours >= 1)
 				{
 					return string.Format(daysHoursShortened, days, hours);
@@ -75,10 +75,10 @@ namespace SYDENOR.Common.Utils
 		public static string FormatTimeToEnd(long ticksToEnd, IPluralTextResolver pluralDayResolver)
 		{
 			TimeSpan timeSpan = TimeSpan.FromTicks(ticksToEnd);
-			int days = ((timeSpan.TotalHours > 24.0 && timeSpan.TotalHours % 24.0 > 12.0) ? (timeSpan.Days + 1) : timeSpan.Days);
+			int days = ((timeSpan.TotalHours > DayHours && timeSpan.TotalHours % DayHours > 12.0) ? (timeSpan.Days + 1) : timeSpan.Days);
 			if (days <= 0)
 			{
-				return timeSpan.ToString("hh\\:mm\\:ss");
+				return timeSpan.ToString(DefaultFormat);
 			}
 			return string.Format(pluralDayResolver.Resolve(days), days.ToString());
 		}
@@ -86,7 +86,7 @@ namespace SYDENOR.Common.Utils
 		public static string FormatTimeToEnd(long ticksToEnd, FormatTimeParameters formatParameters)
 		{
 			TimeSpan timeSpan = TimeSpan.FromTicks(ticksToEnd);
-			int days = ((timeSpan.TotalHours > 24.0 && timeSpan.TotalHours % 24.0 > 12.0) ? (timeSpan.Days + 1) : timeSpan.Days);
+			int days = ((timeSpan.TotalHours > DayHours && timeSpan.TotalHours % DayHours > 12.0) ? (timeSpan.Days + 1) : timeSpan.Days);
 			if (days == 0)
 			{
 				string time = timeSpan.ToString(formatParameters.TimeFormat);
@@ -126,7 +126,7 @@ namespace SYDENOR.Common.Utils
 			return ExtendedHoursTimeFormat(ticksToEnd, maxTimeInHours, (int x) => string.Format(pluralDayResolver.Resolve(x), x.ToString()));
 		}
 
-		public static string FormatTimeToEndFullHours(long ticksToEnd, string timeFormat = "hh\\:mm\\:ss")
+		public static string FormatTimeToEndFullHours(long ticksToEnd, string timeFormat = DefaultFormat)
 		{
 			TimeSpan totalTime = TimeSpan.FromTicks(ticksToEnd);
 			int hours = (int)totalTime.TotalHours;
