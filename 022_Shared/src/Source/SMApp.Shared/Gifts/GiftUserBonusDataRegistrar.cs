@@ -30,26 +30,26 @@ namespace BRITEVEX.Shared.Gifts
 
     public GiftUserBonusDataRegistrar()
     {
-      UserBonusDataRegistrar.Register("lucy_bonus", Operation.GiveUpBonus, typeof (LucyGiftBonusInfo));
-      UserBonusDataRegistrar.Register("lucy_bonus", Operation.TryUseBonus, typeof (LucyGiftBonusInfo));
-      UserBonusDataRegistrar.Register("promotional", Operation.GiveUpBonus, typeof (DynamicTextInGiftsInfo));
-      UserBonusDataRegistrar.Register("compensation", Operation.GiveUpBonus, typeof (DynamicTextInGiftsInfo));
-      UserBonusDataRegistrar.Register("mystery_bonus", Operation.GiveUpBonus, typeof (MysteryGiftBonusInfo));
-      UserBonusDataRegistrar.Register("mystery_bonus", Operation.TryUseBonus, typeof (CollectMysteryGiftBonusInfo));
-      UserBonusDataRegistrar.Register("challenges", Operation.GiveUpBonus, typeof (DynamicTextInGiftsInfo));
-      UserBonusDataRegistrar.Register("challenges", Operation.TryUseBonus, typeof (DynamicTextInGiftsInfo));
-      UserBonusDataRegistrar.Register("blast_game_small", Operation.GiveUpBonus, typeof (DynamicTextInGiftsInfo));
-      UserBonusDataRegistrar.Register("blast_game_small", Operation.TryUseBonus, typeof (DynamicTextInGiftsInfo));
-      UserBonusDataRegistrar.Register("blast_game_grand", Operation.GiveUpBonus, typeof (DynamicTextInGiftsInfo));
-      UserBonusDataRegistrar.Register("blast_game_grand", Operation.TryUseBonus, typeof (DynamicTextInGiftsInfo));
-      UserBonusDataRegistrar.Register("dash_bar", Operation.GiveUpBonus, typeof (DynamicTextInGiftsInfo));
-      UserBonusDataRegistrar.Register("dash_bar", Operation.TryUseBonus, typeof (DynamicTextInGiftsInfo));
-      UserBonusDataRegistrar.Register("trivia", Operation.GiveUpBonus, typeof (TriviaBonusInfo));
-      UserBonusDataRegistrar.Register("trivia", Operation.TryUseBonus, typeof (TriviaBonusInfo));
-      UserBonusDataRegistrar.Register("GENERAL_GIFT", Operation.GiveUpBonus, typeof (GeneralGiftBonusInfo));
-      UserBonusDataRegistrar.Register("GENERAL_GIFT", Operation.TryUseBonus, typeof (GeneralGiftBonusInfo));
-      UserBonusDataRegistrar.Register("TRIVIA_SPECIAL_QUESTION", Operation.GiveUpBonus, typeof (TriviaSpecialQuestionBonusInfo));
-      UserBonusDataRegistrar.Register("TRIVIA_SPECIAL_QUESTION", Operation.TryUseBonus, typeof (TriviaSpecialQuestionBonusInfo));
+      UserBonusDataRegistrar.Register(LucyGift, Operation.GiveUpBonus, typeof (LucyGiftBonusInfo));
+      UserBonusDataRegistrar.Register(LucyGift, Operation.TryUseBonus, typeof (LucyGiftBonusInfo));
+      UserBonusDataRegistrar.Register(Promotional, Operation.GiveUpBonus, typeof (DynamicTextInGiftsInfo));
+      UserBonusDataRegistrar.Register(Compensation, Operation.GiveUpBonus, typeof (DynamicTextInGiftsInfo));
+      UserBonusDataRegistrar.Register(MysteryGift, Operation.GiveUpBonus, typeof (MysteryGiftBonusInfo));
+      UserBonusDataRegistrar.Register(MysteryGift, Operation.TryUseBonus, typeof (CollectMysteryGiftBonusInfo));
+      UserBonusDataRegistrar.Register(Challenges, Operation.GiveUpBonus, typeof (DynamicTextInGiftsInfo));
+      UserBonusDataRegistrar.Register(Challenges, Operation.TryUseBonus, typeof (DynamicTextInGiftsInfo));
+      UserBonusDataRegistrar.Register(BlastGameSmall, Operation.GiveUpBonus, typeof (DynamicTextInGiftsInfo));
+      UserBonusDataRegistrar.Register(BlastGameSmall, Operation.TryUseBonus, typeof (DynamicTextInGiftsInfo));
+      UserBonusDataRegistrar.Register(BlastGameGrand, Operation.GiveUpBonus, typeof (DynamicTextInGiftsInfo));
+      UserBonusDataRegistrar.Register(BlastGameGrand, Operation.TryUseBonus, typeof (DynamicTextInGiftsInfo));
+      UserBonusDataRegistrar.Register(DashBar, Operation.GiveUpBonus, typeof (DynamicTextInGiftsInfo));
+      UserBonusDataRegistrar.Register(DashBar, Operation.TryUseBonus, typeof (DynamicTextInGiftsInfo));
+      UserBonusDataRegistrar.Register(Trivia, Operation.GiveUpBonus, typeof (TriviaBonusInfo));
+      UserBonusDataRegistrar.Register(Trivia, Operation.TryUseBonus, typeof (TriviaBonusInfo));
+      UserBonusDataRegistrar.Register(GeneralGift, Operation.GiveUpBonus, typeof (GeneralGiftBonusInfo));
+      UserBonusDataRegistrar.Register(GeneralGift, Operation.TryUseBonus, typeof (GeneralGiftBonusInfo));
+      UserBonusDataRegistrar.Register(TriviaSpecialQuestion, Operation.GiveUpBonus, typeof (TriviaSpecialQuestionBonusInfo));
+      UserBonusDataRegistrar.Register(TriviaSpecialQuestion, Operation.TryUseBonus, typeof (TriviaSpecialQuestionBonusInfo));
     }
   }
 }
