@@ -22,7 +22,7 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
 
         public string host; //<name>Host</name>
 
-        public HttpErrorEvent(object requestUrl, object requestPost, object response, object httpResponseCode, object httpErrorReason, object host) : base("API_SERVER_ERRORS"){
+        public HttpErrorEvent(object requestUrl, object requestPost, object response, object httpResponseCode, object httpErrorReason, object host) : base(msg_short){
             request_url = requestUrl != null ? requestUrl.ToString() : null;
             request_post = requestPost != null ? requestPost.ToString() : null;
             this.response = response != null ? response.ToString() : null;
