@@ -41,14 +41,14 @@ namespace MiniGames.Rounds
         {
             _items = PatternNodeSelector.Select<AbstractButton>(Scene, "ring{0}", 9)
                 .Select(b => new SelectionItem(b)).ToArray();
-            _doors = PatternNodeSelector.Select<SceneObject>(Scene, "door_{0}", 3).ToArray();
-            _shields = PatternNodeSelector.Select<SceneObject>(Scene, "wood_{0}", 3).ToArray();
+            _doors = PatternNodeSelector.Select<SceneObject>(Scene, "door_{0}", DoorsCount).ToArray();
+            _shields = PatternNodeSelector.Select<SceneObject>(Scene, "wood_{0}", DoorsCount).ToArray();
             _totalWin = Scene.ById<TextSceneObject>("totalwin_txt");
             _roundId = Scene.ById<TextSceneObject>("round");
             _doorTexts = PatternNodeSelector.Select<TextSceneObject>(Scene, DoorsTextPattern, DoorsCount).ToArray();
 
             _suitActivators = new SceneObject[DoorsCount];
-            for (int i = 1; i <= 3; i++)
+            for (int i = 1; i <= DoorsCount; i++)
             {
                 _suitActivators[i - 1] = Scene.ById<RenderTargetSceneObject>(string.Format("suit{0}", i))
                     .ById<SceneObject>(string.Format(SuitPattern, i));
