@@ -45,7 +45,7 @@ namespace BRITEVEX.Machines.SlotoClub.View
 
 		private void InitAutoHideTimer()
 		{
-			_autoHideTimer = new GameTimer(3000f, Game.FramePulse, GameTimer.TimerMode.OneShot);
+			_autoHideTimer = new GameTimer(ShowingTime, Game.FramePulse, GameTimer.TimerMode.OneShot);
 			_autoHideTimer.Elapsed += Hide;
 			_autoHideTimer.Start();
 		}
