@@ -38,7 +38,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
 		private SceneObject _scatterPanel;
 
-		private readonly List<Tuple<SceneObject, Button>> _scatterIconsWithButtons = new List<Tuple<SceneObject, Button>>(3);
+		private readonly List<Tuple<SceneObject, Button>> _scatterIconsWithButtons = new List<Tuple<SceneObject, Button>>(SCATTER_COUNT);
 
 		private bool _isInitialized;
 
@@ -65,7 +65,7 @@ namespace BRITEVEX.Machines.Slots.Components
 			_minigameSounds = new ScatterMinigameSound(GameEnvironment.Sounds);
 			_scatterIconIndex = GetScatterIconIndex();
 			_scatterPanel = GameEnvironment.RootScene.FindById<SceneObject>("scatter");
-			for (int i = 0; i < 3; i++)
+			for (int i = 0; i < SCATTER_COUNT; i++)
 			{
 				SceneObject obj = _scatterPanel.FindById<SceneObject>(string.Format(SCATTER_OBJECT_NAME, new object[1]
 				{
