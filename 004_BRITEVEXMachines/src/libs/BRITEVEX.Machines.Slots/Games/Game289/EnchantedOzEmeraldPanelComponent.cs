@@ -425,11 +425,11 @@ namespace BRITEVEX.Machines.Slots.Games.Game289
 
 			var seq = new SequenceAction(
 				incCounter,
-				ReelsEngine.BaseGame.ActionPlans.Delay(girlActionDuration/20),
+				ReelsEngine.BaseGame.ActionPlans.Delay(girlActionDuration/RoadScale),
 				new FuncAction(() => {++currentCounter;}, true)
 			);
 
-			var counterUpdater = new RepeatAction(seq, 20);
+			var counterUpdater = new RepeatAction(seq, RoadScale);
 
 			return counterUpdater;
 		}
