@@ -158,7 +158,7 @@ namespace BRITEVEX.Machines.MiniGames
             var shineList = new List<int>();
             for (int i = 0; i < _wizzardSteps.Count; i++)
             {
-                if (_wizzardSteps[i] == 2)
+                if (_wizzardSteps[i] == ShineConstant)
                 {
                     shineList.Add(i);
                 }
