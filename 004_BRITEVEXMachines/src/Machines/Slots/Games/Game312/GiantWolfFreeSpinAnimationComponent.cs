@@ -94,7 +94,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game312
 
             var soundWrap = WrapWithSoundAction(a);
 
-            if (response.FreeSpinsMultiplier < 2)
+            if (response.FreeSpinsMultiplier < MinMultiplier)
                 return soundWrap;
 
             var stack = _stackDetector.GetSuperStack(response.ViewReels, response.WinLines);
