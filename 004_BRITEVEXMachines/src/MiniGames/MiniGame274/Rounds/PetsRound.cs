@@ -177,7 +177,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame274.Rounds
 
         private async Task BlinkGoldenFishPanel()
         {
-            if (_goldenFishSelected == 3 && _aquariumSelected == 2)
+            if (_goldenFishSelected == GoldenFishCount && _aquariumSelected == 2)
             {
                 _aquariumPanel.ToState((FastString) $"lose_2_static");
             }
