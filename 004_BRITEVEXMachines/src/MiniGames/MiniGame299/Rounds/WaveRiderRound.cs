@@ -128,7 +128,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame299.Rounds
         private async Task StartSerfingAnimation(WaveRiderDto waveRiderDto)
         {
             _man.ToState("move");
-            if (_startWave > 0 && (_startWave + 1) % 7 == 0)
+            if (_startWave > 0 && (_startWave + 1) % DolphinStep == 0)
             {
                 _waveScores[_startWave].ToState("restart");
             }
@@ -206,9 +206,9 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame299.Rounds
 
         private void SwitchBackgroundSound(int startWave)
         {
-            if ((startWave + 1) % 7 == 0)
+            if ((startWave + 1) % DolphinStep == 0)
             {
-                _sounds.SwitchBackgroundSound((startWave + 1) / 7);
+                _sounds.SwitchBackgroundSound((startWave + 1) / DolphinStep);
             }
         }
     }
