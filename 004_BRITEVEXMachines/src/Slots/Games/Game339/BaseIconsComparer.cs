@@ -43,7 +43,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game339
 
             if (ReelsProbe.DoArrayContainsSymbolWithIndex(_priorityVisibilityIcons, iconIndex))
             {
-                icon |= (1ul << 62);
+                icon |= (1ul << PriorityIconIndexPosition);
             }
 
             icon |= (UInt64)xTruncatedValue << XCoordinateIconIndexPosition;
