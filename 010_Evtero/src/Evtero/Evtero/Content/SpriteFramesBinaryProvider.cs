@@ -18,7 +18,7 @@ namespace Evtero.Content
 		{
 			bool isComp = true;
 			byte[] check = new byte[]{0x42, 0x49, 0x4e, 0x46, 0x53, 0x50, 0x52, 0x46};
-			byte[] actual = new byte[8];
+			byte[] actual = new byte[ID_LENGTH];
 			st.Read (actual, 0, ID_LENGTH);
 
 			for(int i = 0; i < ID_LENGTH; i++){
