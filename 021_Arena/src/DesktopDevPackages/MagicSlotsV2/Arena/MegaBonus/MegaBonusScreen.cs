@@ -330,7 +330,7 @@ namespace BRITEVEX.Arena.Arena.MegaBonus
 				var sectorTextScenesList = _wheelBtn.FindAllById<SceneObject>("SectorText" + i);
 
 				// check two white wedges, add orange texts
-				if (4 == i && _isTwoWhiteWedges)
+				if (TwoWhiteWedgesSectorId == i && _isTwoWhiteWedges)
 				{
 					var twowhiteWedgesTextList = _wheelBtn.FindAllById<SceneObject>(string.Format("SectorText{0}Orange", i));
 					sectorTextScenesList.AddRange(twowhiteWedgesTextList);
