@@ -27,9 +27,9 @@ namespace BRITEVEX.Shared.Collectibles
 				.Build()
 		};
 
-		public static readonly CollectiblesCollectionSettings StartCollection  = Collection( 0 );
-		public static readonly CollectiblesCollectionSettings FirstCollection  = Collection( 1 );
-		public static readonly CollectiblesCollectionSettings SecondCollection = Collection( 2 );
+		public static readonly CollectiblesCollectionSettings StartCollection  = Collection( StartCollectionId );
+		public static readonly CollectiblesCollectionSettings FirstCollection  = Collection( FirstCollectionId );
+		public static readonly CollectiblesCollectionSettings SecondCollection = Collection( SecondCollectionId );
 
 		public static CollectiblesCollectionSettings Collection( int collectionId ) 
 			=> Collections.FirstOrDefault( c => c.Id == collectionId );
