@@ -17,16 +17,16 @@ namespace SYDENOR.Common.Utils
 		private bool _isRunning;
 
 		public CountDownTimer()
-			: this(DateTime.UtcNow, CountDownMode.Manualy, 1000, null, null)
+			: this(DateTime.UtcNow, CountDownMode.Manualy, RefreshIntervalMs, null, null)
 		{
 		}
 
-		public CountDownTimer(Game game, IDateTimeService dateTimeService, DateTime expiration = default(DateTime), CountDownMode countDownMode = CountDownMode.Manualy, int refreshIntervalMs = 1000)
+		public CountDownTimer(Game game, IDateTimeService dateTimeService, DateTime expiration = default(DateTime), CountDownMode countDownMode = CountDownMode.Manualy, int refreshIntervalMs = RefreshIntervalMs)
 			: this((!(expiration == default(DateTime))) ? expiration : dateTimeService.UtcNow(), countDownMode, refreshIntervalMs, game, dateTimeService)
 		{
 		}
 
-		public CountDownTimer(DateTime expiration, CountDownMode countDownMode = CountDownMode.Manualy, int refreshIntervalMs = 1000, Game game = null, IDateTimeService dateTimeService = null)
+		public CountDownTimer(DateTime expiration, CountDownMode countDownMode = CountDownMode.Manualy, int refreshIntervalMs = RefreshIntervalMs, Game game = null, IDateTimeService dateTimeService = null)
 		{
 			_expiration = expiration;
 			_timer = ((game != null) ? new GameTimer(0f, refreshIntervalMs, game.FramePulse) : new GameTimer(0f, refreshIntervalMs));
