@@ -181,7 +181,7 @@ namespace BRITEVEX.Shared.Collectibles.UI.Duplicates
 			bindings.PreCacheItem<MarginListItemNode>(3);
 			bindings.PreCacheItem<UIControlListItemWrapper<DuplicateCard, CardCheckViewModel>>(12);
 
-			_scroll = ModelViewUtils.CreateTableNode(_placeItemCards.Game, bindings, _placeItemCards.BoundingRect.Size(), 4);
+			_scroll = ModelViewUtils.CreateTableNode(_placeItemCards.Game, bindings, _placeItemCards.BoundingRect.Size(), ColumnsCount);
 
 			_sliderContainer = _uiFactory.CreateSliderForScroll<SliderContainer, Slider>(_scroll, _scrollBarContainer.BoundingRect.Size(), ContentManager);
 			_placeItemCards.AddChild(_scroll);
