@@ -196,7 +196,7 @@ namespace BRITEVEX.Machines.SlotEngine.Builders.Cinderella
 
         public double GetTrailPrizeWin(SpinResponseEx response)
         {
-            return response.Progressive.GetCheckpoints(1, FeaturesType.Trail).GetCoinsValues().FirstOrDefault();
+            return response.Progressive.GetCheckpoints(MapProgressiveId, FeaturesType.Trail).GetCoinsValues().FirstOrDefault();
         }
 
         public void Dispose()
