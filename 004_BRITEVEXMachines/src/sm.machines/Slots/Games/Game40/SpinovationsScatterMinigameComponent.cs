@@ -152,7 +152,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game40
             {
                 for (var reelRowNumber = 0; reelRowNumber < current.ViewReels[reelNumber].Count; reelRowNumber++)
                 {
-                    if (1 != current.ViewReels[reelNumber][reelRowNumber])
+                    if (ScatterIconIndex != current.ViewReels[reelNumber][reelRowNumber])
                     {
                         continue;
                     }
@@ -266,7 +266,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game40
             {
                 for (var reelRowNumber = 0; reelRowNumber < current.ViewReels[reelNumber].Count; reelRowNumber++)
                 {
-                    if (1 != current.ViewReels[reelNumber][reelRowNumber])
+                    if (ScatterIconIndex != current.ViewReels[reelNumber][reelRowNumber])
                     {
                         continue;
                     }
