@@ -213,9 +213,9 @@ namespace BRITEVEX.Machines.MiniGames
             switch (value)
             {
                     
-                case -1:
+                case PumpkinId:
                     return "win_big";
-                case 0:
+                case MoleId:
                     return "lose";
                 default:
                     return "win";
@@ -226,9 +226,9 @@ namespace BRITEVEX.Machines.MiniGames
         {
             switch (value)
             {
-                case -1:
+                case PumpkinId:
                     return "dimmed_pumpkin";
-                case 0:
+                case MoleId:
                     return "dimmed_mole";
                 default:
                     return "dimmed";
