@@ -196,7 +196,7 @@ namespace BRITEVEX.Machines.Slots.Components.FakeReels.Patcher
             var result = _maxHeight - HeadHeight;
             for (var i = 1; i < _maxHeight; i++)
             {
-                if (_iconsHistory[reel][enumerationId - (uint)i] != -1)
+                if (_iconsHistory[reel][enumerationId - (uint)i] != TailIcon)
                 {
                     result = i - 1;
                     break;
