@@ -10,7 +10,7 @@ namespace BRITEVEX.VideoPlayer.Settings
         public const uint InitialBitrateDefault = 0;
 
         public virtual int MaxInitTime => MaxInitTimeDefault;
-        public virtual int RetriesAfterInitErrorAmount => 1;
+        public virtual int RetriesAfterInitErrorAmount => RetriesAfterInitErrorAmountDefault;
         public virtual int CheckInitFrequency => CheckInitFrequencyDefault;
 
         public uint InitialBitrate {
