@@ -68,7 +68,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game35
 
 
 
-                var scatterSceneObject = icons.FindById<SceneObject>(string.Format("anim_{0}_{1}", 1, r));
+                var scatterSceneObject = icons.FindById<SceneObject>(string.Format("anim_{0}_{1}", ScatterIconIndex, r));
 
                 if (scatterSceneObject != null)
                 {
