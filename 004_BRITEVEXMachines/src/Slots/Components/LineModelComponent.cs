@@ -18,9 +18,9 @@ namespace BRITEVEX.Machines.Slots.Components
             SceneObject rootScene = GameEnvironment.RootScene;
             int lineWidth = GetLineWidth(rootScene);
             GameEnvironment.LineModel = new DefaultLineModel(
-                ResourceManager.Get<PolylineSheet>("polylineSheet.json"),
-                ResourceManager.Get<PolylineSheet>("symbolsBounds.json"),
-                ResourceManager.Get<PolylineSheet>("reelsBounds.json"),
+                ResourceManager.Get<PolylineSheet>(PolylineSheetName),
+                ResourceManager.Get<PolylineSheet>(SymbolsBoundsName),
+                ResourceManager.Get<PolylineSheet>(ReelsBoundsName),
                 lineWidth);
         }
 
