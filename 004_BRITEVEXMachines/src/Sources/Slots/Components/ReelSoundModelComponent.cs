@@ -36,7 +36,7 @@ namespace BRITEVEX.Machines.Slots.Components
             return soundNode != null ? CreateFreeSpinSoundModel(soundNode) : CreateSoundModel(soundScene, "");
         }
 
-        protected virtual BaseSoundSceneObject[] GetReelStopSounds(SceneObject soundScene, int reelsCount, string soundName = "spin_stop")
+        protected virtual BaseSoundSceneObject[] GetReelStopSounds(SceneObject soundScene, int reelsCount, string soundName = ReelSpinsStopSound)
         {
             var firstSound = GetSoundByName(soundScene, soundName);
             if (firstSound == null)
@@ -68,7 +68,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
         protected virtual BaseSoundSceneObject GetWinSound(SceneObject soundScene)
         {
-            return GetSoundByName(soundScene, "general_win");
+            return GetSoundByName(soundScene, GeneralWinSound);
         }
 
         protected virtual BaseSoundSceneObject[] GetAnticipatorSounds(SceneObject soundScene)
@@ -76,7 +76,7 @@ namespace BRITEVEX.Machines.Slots.Components
             var result = new BaseSoundSceneObject[Params.SlotColumns];
             for (int i = 0; i < Params.SlotColumns; i++)
             {
-                result[i] = GetSoundByName(soundScene, string.Format("anticipation_sound_0_{0}", i));
+                result[i] = GetSoundByName(soundScene, string.Format(AnticipationSoundTemplate, i));
             }
             return result;
         }
@@ -93,7 +93,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
         protected virtual BaseSoundSceneObject GetSpeedUpSound(SceneObject soundScene)
         {
-            return GetSoundByName(soundScene, "anticipation_speed_up");
+            return GetSoundByName(soundScene, SpeedUpSound);
         }
 
         protected BaseSoundSceneObject GetSoundByName(SceneObject soundScene, string name)
