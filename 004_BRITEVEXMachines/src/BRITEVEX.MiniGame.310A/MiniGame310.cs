@@ -70,7 +70,7 @@ namespace BRITEVEX.Machines.MiniGames
                 var totalBet = bonusMessage.totalbet;
 
                 var states = bonusMessage.GetAdditionalValues("STATE_ITEMS");
-                var statesWithoutWinningOnLastRound = states.Where(j => j > 0).ToList();
+                var statesWithoutWinningOnLastRound = states.Where(j => j > NoJackpotValue).ToList();
                 var values = bonusMessage.GetAdditionalValues("RESTORE_ICONS").Select(p => GetCorrectWinAmount(p, multiplier, _betMultiplier, totalBet));
 
                 _selectedIndexes = bonusMessage.GetAdditionalValues("RESTORE_CHOISES");
@@ -87,7 +87,7 @@ namespace BRITEVEX.Machines.MiniGames
                 restoreMessage.SetValue(Amount, values);
                 restoreMessage.SetValue(Objects, statesWithoutWinningOnLastRound.Select(GetJackpotObjectIndex));
                 restoreMessage.SetValue(State, _itemsCollected);
-                restoreMessage.SetValue(ItmStates, states.Select(j => j == 0 ? Win : ObjectWin));
+                restoreMessage.SetValue(ItmStates, states.Select(j => j == NoJackpotValue ? Win : ObjectWin));
                 restoreMessage.SetValue(ObjStates, states.Select(j => j.ToString(CultureInfo.InvariantCulture)));
 
                 RestoreMessages.Add(restoreMessage);
