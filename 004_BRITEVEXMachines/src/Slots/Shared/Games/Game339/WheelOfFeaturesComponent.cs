@@ -197,10 +197,10 @@ namespace BRITEVEX.Machines.Slots.Games.Game339
 
             if (!_stopStarted || !_fastStopStarted)
             {
-                if ((current.SurpriseType != 0 && _winAmount > 0.0) || current.SurpriseType == 4)
+                if ((current.SurpriseType != RiverCommon.SurpriseTypeNothing && _winAmount > 0.0) || current.SurpriseType == RiverCommon.SurpriseTypeBrilliant)
                     _surpriseType = current.SurpriseType;
                 else
-                    _surpriseType = 0;
+                    _surpriseType = RiverCommon.SurpriseTypeNothing;
 
                 _stopStarted = true;
             }
@@ -282,7 +282,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game339
 
         private void OnStop0StateDone()
         {
-            if (_surpriseType < 4)
+            if (_surpriseType < RiverCommon.SurpriseTypeBrilliant)
                 PlayLooseStopSound();            
             
             UnsubscribeOnStateEvents();
@@ -291,7 +291,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game339
 
         private void OnStop1StateDone()
         {
-            if (_surpriseType < 4)
+            if (_surpriseType < RiverCommon.SurpriseTypeBrilliant)
                 PlayLooseStopSound();
 
             UnsubscribeOnStateEvents();
@@ -300,7 +300,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game339
 
         private void OnFastStopStateDone()
         {
-            if (_surpriseType < 4)
+            if (_surpriseType < RiverCommon.SurpriseTypeBrilliant)
                 PlayLooseStopSound();
 
             UnsubscribeOnStateEvents();
@@ -346,9 +346,9 @@ namespace BRITEVEX.Machines.Slots.Games.Game339
         {
             switch (_freeSpinModeId)
             {
-                case 1: _surpriseType = 4; break;
-                case 2: _surpriseType = 5; break;
-                case 3: _surpriseType = 6; break;
+                case 1: _surpriseType = RiverCommon.SurpriseTypeBrilliant; break;
+                case 2: _surpriseType = RiverCommon.SurpriseTypeRandomWild; break;
+                case 3: _surpriseType = RiverCommon.SurpriseTypeMultiplier; break;
             }
         }
 
