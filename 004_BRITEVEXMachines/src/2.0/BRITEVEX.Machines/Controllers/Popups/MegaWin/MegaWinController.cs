@@ -180,7 +180,7 @@ namespace BRITEVEX.Machines.Controllers.Popups.MegaWin
                             popup.SetWinAmount(v);
                         }, MathHelper.LinearInterpolation);
 
-                    return (SYDENOR.Common.UI.IContentViewWithResult<MegaWinResult, Evtero.Scene.V3.AbstractNode>) popup;
+                    return popup;
                 },
                 ViewContext);
 
