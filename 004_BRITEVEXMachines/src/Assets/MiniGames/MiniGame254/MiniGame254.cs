@@ -91,7 +91,7 @@ namespace BRITEVEX.Machines.MiniGames
                 nextRoundMessage.SetValue(RestoredIndexesKey, restoredItems.Select(i => i.Index));
                 nextRoundMessage.SetValue(RestoredValuesKey, restoredItems.Select(i => i.Value));
                 nextRoundMessage.SetValue(RestoredEventsKey,
-                    restoredItems.Select(i => (object) GetRestoredItemEvent(i.Value)));
+                    restoredItems.Select(i => GetRestoredItemEvent(i.Value)));
 
                 _failsCount = restoredItems.Count(i => i.Value == 0);
                 nextRoundMessage.SetValue(FailsCountKey, _failsCount > 0 ? Enumerable.Range(1, _failsCount) : Enumerable.Empty<int>());
