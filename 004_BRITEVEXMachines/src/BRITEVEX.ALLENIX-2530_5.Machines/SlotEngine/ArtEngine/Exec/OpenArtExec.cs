@@ -87,7 +87,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
             }
             if (_eventName.ToLower() != "none")
                 _eventBus.Publish("ConfigEvents", _eventName, new FeatureDtoEvent() { Result = result });
-            (node.Parent as ContainerNode)?.RemoveChild(node);
+            node.Parent?.RemoveChild(node);
             popup?.Dispose();
             lockContext.Dispose();
         }
@@ -96,7 +96,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
                               OperationResult<SharingPopupResult> result)
         {
             AnimationRepository.PopupCollection.Remove(node);
-            (node.Parent as ContainerNode)?.RemoveChild(node);
+            node.Parent?.RemoveChild(node);
             popup.DoClose(SharingPopupResult.ClosePopup);
             popup.DisposeIfNotNull();
             lockContext.Dispose();
