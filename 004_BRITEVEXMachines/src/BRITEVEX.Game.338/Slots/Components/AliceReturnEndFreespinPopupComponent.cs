@@ -65,7 +65,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game338
 
         private Task<OperationResult<StartGameResponseEx>> RetryIfNoInternet(Func<Task<OperationResult<StartGameResponseEx>>> func)
         {
-            return _executionStrategies.RetryIfNoInternetWithPopup(func, GlobalViewContext, new OperationResult<StartGameResponseEx>(), base.StopToken, (CancellationTokenSource)null);
+            return _executionStrategies.RetryIfNoInternetWithPopup(func, GlobalViewContext, new OperationResult<StartGameResponseEx>(), base.StopToken, null);
         }
 
         private Task<OperationResult<StartGameResponseEx>> CheckRespinCount()
