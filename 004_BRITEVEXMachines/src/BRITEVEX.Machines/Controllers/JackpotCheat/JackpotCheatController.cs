@@ -25,7 +25,7 @@ namespace BRITEVEX.Machines.Controllers.JackpotCheat
 		private System.IDisposable _onCheatClicked;
 
 		public JackpotCheatController(IEventBusService busService, GameStateMachineComponent gameStateMachineComponent, UIFactory uiFactory, IOverlayFactory overlayFactory, ICommandFactory commandFactory)
-			: base((IUIFactory)uiFactory, overlayFactory)
+			: base(uiFactory, overlayFactory)
 		{
 			_busService = busService;
 			_gameStateMachineComponent = gameStateMachineComponent;
