@@ -36,7 +36,7 @@ namespace BRITEVEX.Machines.Controllers
 		public LoadingScreenPreloader(ContainerNode rootNode, Evtero.Content.IHierarchicContentManager contentManager, UIFactory uiFactory)
 			:base(rootNode, contentManager)
 		{
-		    _loadingIndicator = ((RenvatraUIFactoryBase)uiFactory).CreateAndInitialize<WelcomeBonusLoadingIndicator>();
+		    _loadingIndicator = uiFactory.CreateAndInitialize<WelcomeBonusLoadingIndicator>();
             _preloader_placeholder.AddChild(_loadingIndicator);
         }
         
