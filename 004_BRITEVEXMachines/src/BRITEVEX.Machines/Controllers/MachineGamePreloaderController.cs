@@ -97,7 +97,7 @@ namespace BRITEVEX.Machines.Controllers
                 var background = dynamicSplashSceneProvider.GetBackground();
                 if (background != null)
                 {
-                    var preloaderScene = ((RenvatraUIFactoryBase)_uiFactory).CreateAndInitialize<DynamicSplashScreenPreloader>()
+                    var preloaderScene = _uiFactory.CreateAndInitialize<DynamicSplashScreenPreloader>()
                         .WithBackground(background)
                         .WithText(GetText());
                     
@@ -105,7 +105,7 @@ namespace BRITEVEX.Machines.Controllers
                 }
             }
             
-            return ((RenvatraUIFactoryBase)_uiFactory).CreateAndInitialize<LoadingScreenPreloader>().WithText(GetText());
+            return _uiFactory.CreateAndInitialize<LoadingScreenPreloader>().WithText(GetText());
         }
 
         private string GetText()
