@@ -50,7 +50,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game336
 
 		protected override ShowTotalWinInfoPresenter CreateShowTotalWinInfoPresenter()
 		{
-			return new WizardOfLuckTotalWinInfoPresenter(BottomPanel, this, ((SceneObject)BottomPanel).FramePulse, _betManager, StateMachine);
+			return new WizardOfLuckTotalWinInfoPresenter(BottomPanel, this, BottomPanel.FramePulse, _betManager, StateMachine);
 		}
 	}
 }
