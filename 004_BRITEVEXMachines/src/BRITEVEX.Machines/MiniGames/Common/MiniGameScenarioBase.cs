@@ -84,7 +84,7 @@ namespace BRITEVEX.Machines.MiniGames.Common
 		
 		protected virtual string GetFormula()
 		{
-			return string.Format("{0} X {1} = {2}", Processor.LastResponse.amount.ToCommaSeparatedString(), Processor.LastResponse.totalbet.ToCommaSeparatedStringWithFractional(), (object) GetTotalWin());
+			return string.Format("{0} X {1} = {2}", Processor.LastResponse.amount.ToCommaSeparatedString(), Processor.LastResponse.totalbet.ToCommaSeparatedStringWithFractional(), GetTotalWin());
 		}
 
 		protected virtual string GetTotalWin()
