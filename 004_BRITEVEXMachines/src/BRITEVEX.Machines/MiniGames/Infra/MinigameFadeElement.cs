@@ -12,7 +12,7 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 
 		public MinigameFadeElement(Game game, float fade)
 		{
-			_fade = new FadeSceneObject(game, (IContentManager) null, fade);
+			_fade = new FadeSceneObject(game, null, fade);
 		}
 
 		public void Dispose()
