@@ -169,7 +169,7 @@ namespace BRITEVEX.Machines.MiniGames
             else if (_isBonusGameClosed)
             {
                 if (_miniGameEngine.CurrentRound.Type == RoundType.View &&
-                    ((IMessageCore)e.RoundContext).Result != MessageResult.RoundComplite)
+                    e.RoundContext.Result != MessageResult.RoundComplite)
                 {
                     _miniGameEngine.ProceedMessage(new RoundMessage(MessageResult.RoundComplite), false);
                 }
