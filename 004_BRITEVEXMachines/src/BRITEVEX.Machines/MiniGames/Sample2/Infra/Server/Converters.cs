@@ -15,10 +15,10 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame264
             return new RestoreDto
             {
                 TotalWin = (long) response.amount,
-                Selections = (((Dictionary<string, object>) response.additionalValues)["RESTORE_CHOISES"] as object[])
+                Selections = (response.additionalValues["RESTORE_CHOISES"] as object[])
                     .Select(v => System.Convert.ToInt32(v))
                     .ToList(),
-                SelectedTypes = (((Dictionary<string, object>) response.additionalValues)["RESTORE_ICONS"] as object[])
+                SelectedTypes = (response.additionalValues["RESTORE_ICONS"] as object[])
                     .Select(v => System.Convert.ToInt32(v)).ToList(),
                 SelectedAmounts = response.icons.ToList()
             };
@@ -39,7 +39,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame264
             if (response.zIcons != null)
             {
                 //Array is Object[] but each object is dictionary with Int32 value
-                var data = ((object[]) response.zIcons).OfType<Dictionary<string, object>>().ToList();
+                var data = response.zIcons.OfType<Dictionary<string, object>>().ToList();
 
                 dto.GhostType = response.values != null
                     ? (int) response.values[dto.UserSelection]
