@@ -173,7 +173,7 @@ namespace BRITEVEX.Machines.Networking.Providers
                 return deserializedValues;
             }
         
-            return (object[])valueTypeAndPostaction.Value(deserializedValues);
+            return valueTypeAndPostaction.Value(deserializedValues);
         }
     }
 }
