@@ -53,7 +53,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
         protected ReferenceNode WrapIcon(ContainerNode icon)
         {
             ReferenceNode referenceNode = new ReferenceNode(icon.Game, 0);
-            ContainerNode container = (ContainerNode)icon.Parent;
+            ContainerNode container = icon.Parent;
             container.RemoveChild(icon);
             referenceNode.AddChild(icon);
             container.AddChild(referenceNode);
