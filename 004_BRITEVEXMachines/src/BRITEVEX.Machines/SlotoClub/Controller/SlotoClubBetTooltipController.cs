@@ -62,7 +62,7 @@ namespace BRITEVEX.Machines.SlotoClub.Controller
 		public override bool HasFastInitialization => true;
 
 		public SlotoClubBetTooltipController(UIFactory uiFactory, IOverlayFactory overlayFactory, IRemoteAssetsHandler assetsHandler, IBetManager betManager, ISlotoClubModelRepositoryProvider slotoClubModelRepositoryProvider, MachineGamerSettings machineGamerSettings, Game game, IHmbTracker hmbTracker, ICommandFactory commandFactory, IEventBusService eventBusService)
-			: base((IUIFactory)uiFactory, overlayFactory)
+			: base(uiFactory, overlayFactory)
 		{
 			_assetsHandler = assetsHandler;
 			_betManager = betManager;
