@@ -28,7 +28,7 @@ namespace BRITEVEX.Machines.Slots.Components.Actions.Lines
 
             return _fade
                 ? new SequenceAction(repeat, fadeOutAction)
-                : repeat as AbstractIntervalAction;
+                : repeat;
         }
 
         private void OnAlphaChanged(byte alpha)
