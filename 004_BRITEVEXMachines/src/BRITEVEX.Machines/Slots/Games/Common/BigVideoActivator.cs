@@ -30,7 +30,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common
 
         public float AnimationDuration(IReelActivatorParameters parameters)
         {
-            var state = ((AbstractState)_videoContainer.StateMachine).FindStateById<State>(GetStateName(parameters));
+            var state = _videoContainer.StateMachine.FindStateById<State>(GetStateName(parameters));
             if (state == null || state.EnterAction == null)
             {
                 return 0;
