@@ -28,6 +28,6 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.Builders.FlyIcons
 			return (FlyIconModelDto) featureModelDto;
 		}
 
-		protected static readonly Logger Log = LogManager.Default.GetLogger("FlyIconDataBuilder", (LogConfig) null);
+		protected static readonly Logger Log = LogManager.Default.GetLogger("FlyIconDataBuilder", null);
 	}
 }
