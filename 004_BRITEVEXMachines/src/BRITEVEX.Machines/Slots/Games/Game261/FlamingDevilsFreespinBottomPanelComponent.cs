@@ -35,7 +35,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game261
 
         protected override void OnInitialize()
         {
-            _panel = new FreeSpinBottomPanel(((ComplexGameComponent)GameEnvironment.RootScene).BFSearch<SceneObject>(FastString.Make("bottom_panel")));
+            _panel = new FreeSpinBottomPanel(GameEnvironment.RootScene.BFSearch<SceneObject>(FastString.Make("bottom_panel")));
             _balanceAnimator = new ProgressAnimator(_game, _gameSession.Balance, (v => _panel.SetBalance(v)));
         }
 
