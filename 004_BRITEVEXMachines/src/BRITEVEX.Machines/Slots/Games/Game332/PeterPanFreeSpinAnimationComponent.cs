@@ -59,7 +59,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game332
             if (!GameEnvironment.SlotState.IsRegularFreespins) return baseStart;
 
             //we know that current response is freespin response for start/next
-            var spinResponse = (SpinResponseEx)StateMachine.MakeRequest.CurrentResponse;
+            var spinResponse = StateMachine.MakeRequest.CurrentResponse;
 
             if (!IsLondonSkyFreeSpins(spinResponse)) return baseStart;
 
