@@ -73,7 +73,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game293
                     {
                         if (iconIndex.IsAnimated)
                         {
-                            var viewIcon = engine.IconModel.Icon(0, iconIndex.DrawableIndex) as SceneObject;
+                            var viewIcon = engine.IconModel.Icon(0, iconIndex.DrawableIndex);
                             AbstractIntervalAction action;
                             if (viewIcon != null && viewIcon.Actions.TryGetValue(animationName, out action) &&
                                 action.Duration > maxDuration)
