@@ -103,7 +103,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame265
 				var step = bonusStepHistory[i];
 				restoredDto.Lanterns[i] = step.userSelection;
 				restoredDto.Icons[i] = step.icons[0];
-				restoredDto.Types[i] = (LanternType) System.Convert.ToInt32(((object[]) step.zIcons)[0]);
+				restoredDto.Types[i] = (LanternType) System.Convert.ToInt32(step.zIcons[0]);
 				switch (restoredDto.Types[i])
 				{
 					case LanternType.FreeSpins:
@@ -136,9 +136,9 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame265
 				lastIndex = response.userSelection;
 				dto.Last = true;
 				dto.Icons = response.icons;
-				dto.Types = ToArray((object[]) response.zIcons);
+				dto.Types = ToArray(response.zIcons);
 			}
-			dto.Type = (LanternType) System.Convert.ToInt32(((object[]) response.zIcons)[lastIndex]);
+			dto.Type = (LanternType) System.Convert.ToInt32(response.zIcons[lastIndex]);
 			dto.Amount = response.icons[lastIndex];
 			dto.Lantern = response.userSelection;
 			return dto;
