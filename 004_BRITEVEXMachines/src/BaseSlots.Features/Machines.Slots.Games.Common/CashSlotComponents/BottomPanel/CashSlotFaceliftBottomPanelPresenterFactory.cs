@@ -48,7 +48,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.BottomPanel
 
         public override IShowTotalWinInfoPresenter CreateShowTotalWinInfoPresenter()
         {
-            return new CashSlotTotalWinInfoPresenter(BottomPanel, BottomPanelComponent, ((ControlNode)BottomPanel).FramePulse, BetManager, GameEnvironment.SlotState)
+            return new CashSlotTotalWinInfoPresenter(BottomPanel, BottomPanelComponent, BottomPanel.FramePulse, BetManager, GameEnvironment.SlotState)
                 .SetFreeSpinsWinAmountCalculator(FreeSpinWinAmountCalculator.CalculateWithInitialAmount);
         }
 
