@@ -91,7 +91,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.CashSlotComponents.MultiReelTypes
                 list.Add(engineReelsStopAnimationDto);
             }
 
-            return new ReelsStopAnimationDto(((IEnumerable<EngineReelsStopAnimationDto>)list).ToArrayOrSelf());
+            return new ReelsStopAnimationDto(list.ToArrayOrSelf());
         }
 
         private ReelsActionsContext GetReelsActionsContext(int engineIndex, bool isFreeSpinsInterupted)
