@@ -80,8 +80,8 @@ namespace BRITEVEX.Machines.Slots.Components.Actions
                 {
                     var animatoStartToIcon = (ControlNode)_engine.IconModel.Icon(0, icon.DrawableIndex);
                     if (animatoStartToIcon != null && animatoStartToIcon.Actions.TryGetValue(_animation, out var animatedAction) &&
-                        ((AbstractIntervalAction)animatedAction).DurationInMilliseconds > duration)
-                        duration = ((AbstractIntervalAction)animatedAction).DurationInMilliseconds;
+                        animatedAction.DurationInMilliseconds > duration)
+                        duration = animatedAction.DurationInMilliseconds;
 
                     startActionsList.Add(StartAnimationOnIcon(icon.Reel, icon.Line));
                     stopActionsList.Add(StopAnimationOnIcon(icon.Reel, icon.Line));
