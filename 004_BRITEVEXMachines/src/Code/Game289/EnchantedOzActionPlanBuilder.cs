@@ -57,7 +57,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game289
                 EnchantedOzActionPlans.Spin.AnticipationSpinStop(engine, viewReels, config, spinConfig, anticipatorActivator, sounds),
                 Sounds.FadeStop(sounds.GetStartSpinSound())
             };
-            return new SequenceAction((IList<AbstractIntervalAction>) result, true);
+            return new SequenceAction(result, true);
         }
 
         public override AbstractIntervalAction BuildScatterLineAnimation(
