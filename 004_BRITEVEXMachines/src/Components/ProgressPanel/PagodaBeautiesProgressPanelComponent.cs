@@ -35,7 +35,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game326
 		protected override void OnInitialize()
 		{
 			base.OnInitialize();
-			_butterflySound = (BaseSoundSceneObject)GameEnvironment.Sounds.FindById<SceneObject>( new FastString( "butterfly_sound" ) ).FindByType<BaseSoundSceneObject>()[ 0 ];
+			_butterflySound = GameEnvironment.Sounds.FindById<SceneObject>(new FastString("butterfly_sound")).FindByType<BaseSoundSceneObject>()[0];
 			_iconSound = GameEnvironment.IconModel.GetIconSound( ProgressPanelConstants.IconIndex );
 		}
 
