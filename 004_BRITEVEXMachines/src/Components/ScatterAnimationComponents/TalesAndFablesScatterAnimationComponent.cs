@@ -25,7 +25,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game269
                     _talesAndFablesScatterLineAction =
                         (TalesAndFablesScatterLineAction) BuildScatterLineAnimation(
                             GameEnvironment.GetActionPlanBuilder<BaseActionPlanBuilder>(),
-                            ((ResponseTransition<SpinResponseEx>) GameEnvironment.GameStateMachine.StopToScatter)
+                            GameEnvironment.GameStateMachine.StopToScatter
                                 .CurrentResponse);
                 }
                 return _talesAndFablesScatterLineAction.ScatterLinesBlinking();
