@@ -35,7 +35,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game262
             anim = win > 0.00001f
                        ? (AbstractIntervalAction)
                          new SequenceAction(anim,
-                                         RegularWildActionPlans.Line.EndBlink(GameEnvironment.LineRenderObject, 
+                                         RegularWildActionPlans.Line.EndBlink(GameEnvironment.LineRenderObject,
                                          GameEnvironment.GameConfig.FreeSpinConfig.BlinkDuration))
                        : new EmptyAction();
 
