@@ -77,7 +77,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame37
 
         protected override string GetFormula()
         {
-            var multiplier = ((object[])Processor.LastResponse.additionalIcons).Select(Convert.ToInt32).First().ToCommaSeparatedString();
+            var multiplier = Processor.LastResponse.additionalIcons.Select(Convert.ToInt32).First().ToCommaSeparatedString();
             var bet = Processor.LastResponse.totalbet.ToCommaSeparatedStringWithFractional();
             var win = GetTotalWin();
             return Processor.LastResponse.multiplayer <= 1 ? $"{multiplier} x {bet} = {win}" : $"{multiplier} x {(char)(Processor.LastResponse.multiplayer + 95)} x {bet} = {win}";
