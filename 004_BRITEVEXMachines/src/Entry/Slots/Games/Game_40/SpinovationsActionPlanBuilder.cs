@@ -93,9 +93,9 @@ namespace BRITEVEX.Machines.Slots.Games.Game40
                     {
                         if (!p.IsAnimated)
                             continue;
-                        var icon = (SceneObject)(object)((ComplexGameComponent)engine.IconModel.Icon(0, p.DrawableIndex, true)).Components.All[0];
+                        var icon = (SceneObject)(object)engine.IconModel.Icon(0, p.DrawableIndex, true).Components.All[0];
                         AbstractIntervalAction item;
-                        if (icon == null || !((GameComponent)icon).Actions.TryGetValue(animation, out item) || item.Duration <= duration)
+                        if (icon == null || !icon.Actions.TryGetValue(animation, out item) || item.Duration <= duration)
                             continue;
                         duration = item.Duration;
                     }
@@ -137,10 +137,10 @@ namespace BRITEVEX.Machines.Slots.Games.Game40
                         continue;
                     // play scatter symbol animation
                     var icon = _engine.IconModel.Icon(p.Reel, ScatterIconIndex, true);
-                    if (((IReadOnlyCollection<GameComponent>)((ComplexGameComponent)icon).Components.All).Count <= 0) continue;
+                    if (icon.Components.All.Count <= 0) continue;
 
                     System.Action scatterWinSpinsAction = null;
-                    var scatter = ((ComplexGameComponent) icon).Components.All[0] as SceneObject;
+                    var scatter = icon.Components.All[0] as SceneObject;
                     if (scatter == null) continue;
                     {
                         scatter.StateMachine.PostEvent(new ParamEvent<FastString>((FastString)"default"));
