@@ -24,7 +24,7 @@ namespace BRITEVEX.Machines.MiniGames
 		protected override INextRoundMessage CreateRestoreMessages(CommonResponse bonusMessage)
 		{
 			var selectionIndex = bonusMessage.userSelection;
-			var allValues = ((Dictionary<string, object>) bonusMessage.additionalValues)["FAILS"] as IList<object>;
+			var allValues = bonusMessage.additionalValues["FAILS"] as IList<object>;
 			if (bonusMessage.values == null || !bonusMessage.values.Any())
 			{
 				RestoreMessages.AddRange(GetWinFirstRoundMessage(selectionIndex, allValues.Select(Convert.ToInt32).ToList()));
