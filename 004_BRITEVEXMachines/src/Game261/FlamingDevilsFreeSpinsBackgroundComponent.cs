@@ -13,7 +13,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game261
         {
             base.OnInitialize();
 
-            _reelLine = ((ComplexGameComponent)GameEnvironment.RootScene).BFSearch<SceneObject>(FastString.Make("line"));
+            _reelLine = GameEnvironment.RootScene.BFSearch<SceneObject>(FastString.Make("line"));
         }
 
         public override void SetFreeSpinBg()
