@@ -49,7 +49,7 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
                 return new OperationResult<BonusPreloaderResultBase>();
 
             if (taskResult.Result == null)
-                return new OperationResult<BonusPreloaderResultBase>((BonusPreloaderResultBase)null);
+                return new OperationResult<BonusPreloaderResultBase>(null);
 
             var result = new BonusPreloaderResult()
             {
