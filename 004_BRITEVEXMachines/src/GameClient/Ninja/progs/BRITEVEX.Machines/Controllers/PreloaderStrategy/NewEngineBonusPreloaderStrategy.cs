@@ -47,7 +47,7 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
                 return new OperationResult<BonusPreloaderResultBase>();
 
             if (taskResult.Result == null)
-                return new OperationResult<BonusPreloaderResultBase>((BonusPreloaderResultBase)null);
+                return new OperationResult<BonusPreloaderResultBase>(null);
 
             var processor = new Processor(taskResult.Result);
 
