@@ -30,7 +30,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game270
 			{
 				return null;
 			}
-			var wrap = new ReferenceModelSceneObject(scatter.Game, (IContentManager)null);
+			var wrap = new ReferenceModelSceneObject(scatter.Game, null);
 			var parent = (SceneObject)scatter.Parent;
 			parent.RemoveChild(scatter);
 			wrap.AddChild(scatter);
