@@ -52,7 +52,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame33.Rounds
 				new ItemSwitcher<MusicianItem>(Scene.Select<SceneObject>("musician_{0}", Enumerable.Range(0, 4)).Select((x, i) => new {x, i})
 					.Select(t => new MusicianItem(t.x, Scene.ById<SceneObject>($"sound_{t.i}"))).ToArray());
 			_boxes = Scene.Select<Button>("item_{0}", Enumerable.Range(0, 5))
-				.Select(b => new BoxItem(b, ((SceneObject) b).AllById<SceneObject>("instruments").ToArray())).ToArray();
+				.Select(b => new BoxItem(b, b.AllById<SceneObject>("instruments").ToArray())).ToArray();
 			_soTotalWin = Scene.ById<SceneObject>("total_win");
 			_soundLose = Scene.ById<SceneObject>("sound_lose");
 			_soundWin = Scene.ById<SceneObject>("sound_win");
