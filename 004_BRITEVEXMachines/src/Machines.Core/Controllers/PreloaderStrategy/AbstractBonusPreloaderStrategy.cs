@@ -133,7 +133,7 @@ namespace BRITEVEX.Machines.Controllers.PreloaderStrategy
                 Exec.AsyncBlock(() => gameApi.StartBonusGame(_gameId, _isRestored, _spinResponse.BonusChoosenRoom).AsOperationResult())
                 .With(func => _executionStrategies.RetryIfNoInternetWithPopup(func, viewContext, new OperationResult<CommonResponse>(), stopToken))
                 .With(func => _machinesExecutionStrategies.ShowErrorOnBonusResponseException(func, viewContext, new OperationResult<CommonResponse>(), stopToken))
-                .With(func => _machinesExecutionStrategies.ShowErrorOnBonusAlreadyPlayedResponseException(func, viewContext, new OperationResult<CommonResponse>((CommonResponse)null), stopToken))
+                .With(func => _machinesExecutionStrategies.ShowErrorOnBonusAlreadyPlayedResponseException(func, viewContext, new OperationResult<CommonResponse>(null), stopToken))
                 .With(func => _machinesExecutionStrategies.ShowErrorOnApiResponseException(func, viewContext, new OperationResult<CommonResponse>(), stopToken))
                 .Build()
             );
