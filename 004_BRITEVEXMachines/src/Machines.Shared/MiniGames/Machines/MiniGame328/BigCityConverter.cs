@@ -46,7 +46,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame328
             if (response.zIcons != null)
             {
                 var zIcons =
-                    ((object[])response.zIcons)
+                    response.zIcons
                     .OfType<Dictionary<string, object>
                     >()
                     .ToList();
