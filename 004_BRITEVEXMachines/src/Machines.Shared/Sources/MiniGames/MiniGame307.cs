@@ -20,13 +20,13 @@ namespace BRITEVEX.Machines.MiniGames
         {
             if( response.additionalIcons is object[])
             {
-                _failsCount = ((object[]) response.additionalIcons).Count(x => Convert.ToInt32(x) == 0);
+                _failsCount = response.additionalIcons.Count(x => Convert.ToInt32(x) == 0);
                 RestoreMessages.Add(new RoundMessage(MessageResult.Nothing)
                 {
                     SelectionArgs = new SelectionEventArgs(response.icons),
-                    SelectedValue = ((object[]) response.additionalIcons).Length -  _failsCount,
+                    SelectedValue = response.additionalIcons.Length -  _failsCount,
                     OtherValues = Enumerable.Range(1, _failsCount).OfType<object>(),
-                    AllValues = ((object[]) response.additionalIcons)
+                    AllValues = response.additionalIcons
                         .Select(x => Convert.ToInt32(x) > 0 ? "win" : "lose")
                 });
             }
@@ -77,7 +77,7 @@ namespace BRITEVEX.Machines.MiniGames
             };
             if (GameState == BonusState.Closed)
             {
-                var values = ((object[]) response.zIcons).OfType<Dictionary<string, object>>();
+                var values = response.zIcons.OfType<Dictionary<string, object>>();
                 yield return new RoundMessage(MessageResult.BonusComplete)
                 {
                     AllValues = values.Select(x => Convert.ToInt32(x["value"]) > 0 ? "win" : "lose")
