@@ -28,7 +28,7 @@ namespace BRITEVEX.Machines.MiniGames
                 List<object> values = new List<object>(0);
                 if (bonusMessage.additionalIcons != null)
                 {
-                    values = ((IEnumerable<object>)bonusMessage.additionalIcons).ToList();
+                    values = bonusMessage.additionalIcons.ToList();
                     int[] icons = bonusMessage.icons;
                     roundMessage.SelectionArgs = new SelectionEventArgs(icons, -1);
                 }
@@ -68,17 +68,17 @@ namespace BRITEVEX.Machines.MiniGames
             int itemValue = bonusMessage.values.First();
             IRoundMessage restMessage = this.GetRoundMessage(winSum, 0, itemValue, bonusMessage.userSelection);
             if (itemValue > 0)
-                ((IMessageCore)restMessage).Result = MessageResult.Win;
+                restMessage.Result = MessageResult.Win;
             else
             {
-                ((IMessageCore)restMessage).Result = MessageResult.Lose;
+                restMessage.Result = MessageResult.Lose;
                 restMessage.SetValue("FailsCount", ++this._failsCount);
             }
             yield return restMessage;
             if (this.GameState == BonusState.Closed)
             {
                 RoundMessage finishMessage = new RoundMessage(MessageResult.RestoreEnd);
-                List<object> values = ((object[])bonusMessage.zIcons).OfType<Dictionary<string, object>>().Select(x => x["value"]).ToList();
+                List<object> values = bonusMessage.zIcons.OfType<Dictionary<string, object>>().Select(x => x["value"]).ToList();
                 this.SetAllValues(finishMessage, values, false);
                 yield return finishMessage;
             }
