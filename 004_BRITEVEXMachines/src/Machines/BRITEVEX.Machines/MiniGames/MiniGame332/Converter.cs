@@ -100,7 +100,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame332
                 LevelAmount = (long) response.levelAmount
             };
 
-            dto.State = (WendyGameState) (dto.Icons[dto.SelectedIndex] == (int) WinTypes.NoAnything ? WendyGameState.Continue : WendyGameState.GameFinished);
+            dto.State = dto.Icons[dto.SelectedIndex] == (int)WinTypes.NoAnything ? WendyGameState.Continue : WendyGameState.GameFinished;
 
             return dto;
         }
