@@ -24,9 +24,9 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Commands.Winlines
             var duration = 0;
             var icon = _reelEngine.IconModel.Icon(0, _iconId);
 
-            if (icon != null && ((ControlNode)icon).Actions.TryGetValue(_animationName, out var action) && ((AbstractIntervalAction)action).DurationInMilliseconds > duration)
+            if (icon != null && ((ControlNode)icon).Actions.TryGetValue(_animationName, out var action) && action.DurationInMilliseconds > duration)
             {
-                duration = ((AbstractIntervalAction)action).DurationInMilliseconds;
+                duration = action.DurationInMilliseconds;
             }
 
             Result = duration;
