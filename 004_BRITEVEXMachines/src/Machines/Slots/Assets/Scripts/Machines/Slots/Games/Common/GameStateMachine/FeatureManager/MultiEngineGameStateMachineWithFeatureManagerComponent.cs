@@ -152,7 +152,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.GameStateMachine.FeatureManager
             InitStateMachine(data, target);
             InitLockControlManager(data, target);
             JsonUtils.SetFieldsFor(target, data);
-            var replaceViewReelsList = (System.Collections.Generic.List<System.Collections.Generic.Dictionary<string, object>>) data["replaceViewReels"].ParseJArray();
+            var replaceViewReelsList = data["replaceViewReels"].ParseJArray();
             foreach (var replaceData in replaceViewReelsList)
             {
                 switch (replaceData["id"].Str())
