@@ -172,7 +172,7 @@ namespace BRITEVEX.Machines.Slots.Components.BottomPanelComponents
         {
             RegisterSpinBlock(this.SpinStopPresenter = this.PresenterFactory.CreateSpinStopPresenter());
             RegisterBlock(this.PresenterFactory.CreateShowTotalBetInfoPresenter());
-            RegisterBlock(this.ShowTotalWinInfo = (IShowTotalWinInfoPresenter) this.PresenterFactory.CreateShowTotalWinInfoPresenter());
+            RegisterBlock(this.ShowTotalWinInfo = this.PresenterFactory.CreateShowTotalWinInfoPresenter());
             RegisterBlock(this.PresenterFactory.CreatePaytablePresenter());
             var maxBetTooltipBlock = CreateMaxBetTooltipBlock();
             RegisterMaxBetBlock(this.MaxBetPresenter = this.PresenterFactory.CreateMaxBetPresenter(maxBetTooltipBlock));
