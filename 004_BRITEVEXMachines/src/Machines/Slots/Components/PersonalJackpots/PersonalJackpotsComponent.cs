@@ -422,7 +422,7 @@ namespace BRITEVEX.Machines.Slots.Components.PersonalJackpots
             }
             if (sceneId == "ObservableView")
             {
-                return ((IViewContext<ContainerNode>)_observableViewContext.ViewContext).View;
+                return _observableViewContext.ViewContext.View;
             }
             return null;
         }
