@@ -77,7 +77,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.Progressive
 
         public static DrawClonesSceneObject From(AbstractNode body)
         {
-            var parent = (ContainerNode)body.Parent;
+            var parent = body.Parent;
             var drawOrder = body.DrawOrder;
             parent.RemoveChild(body);
             DrawClonesSceneObject result = new DrawClonesSceneObject(Wrap(body)) { DrawOrder = drawOrder };
