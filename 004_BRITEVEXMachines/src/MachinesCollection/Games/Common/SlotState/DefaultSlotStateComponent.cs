@@ -58,7 +58,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.SlotState
 
         private void InitGameOnParamedEntered(SpinResponseEx current, SpinResponseEx previous)
         {
-            ((GameComponent)Scenes.ReelScene).Update(GameTime.Zero);
+            Scenes.ReelScene.Update(GameTime.Zero);
             GameEnvironment.GameStateMachine.InitGame.ParamedEntered -= InitGameOnParamedEntered;
             Parent.DispatchDivingEvent(new SlotStateInitEvent(_positionOnReelsDto, current, previous));
             Parent.DispatchDivingEvent(new SimpleEventWithId("AddInitAnimationsEvent"));
