@@ -39,8 +39,8 @@ namespace BRITEVEX.Machines.Slots.Components
 
         protected override void OnInitialize()
         {
-            _slotBgObject = ((ComplexGameComponent)GameEnvironment.RootScene).BFSearch<SceneObject>((FastString)"slot_bg");
-            _reelBgObject = ((ComplexGameComponent)GameEnvironment.RootScene).BFSearch<SceneObject>((FastString)"reel_bg");
+            _slotBgObject = GameEnvironment.RootScene.BFSearch<SceneObject>((FastString)"slot_bg");
+            _reelBgObject = GameEnvironment.RootScene.BFSearch<SceneObject>((FastString)"reel_bg");
         }
 
         protected override void OnStart()
