@@ -146,7 +146,7 @@ namespace BRITEVEX.Machines.MiniGames
         }
         RoundMessage CreateFinishMessage(CommonResponse response)
         {
-            var unopeneditems = new List<Dictionary<string, object>>((response.zIcons as object[]).OfType<Dictionary<string,object>>());
+            var unopeneditems = new List<Dictionary<string, object>>(response.zIcons.OfType<Dictionary<string,object>>());
             var points = new List<Tuple<Int32, Double, Int32> >(unopeneditems.Count);
             var finishMessage = new RoundMessage();
             var pickupIds = new List<Int32>();
