@@ -362,7 +362,7 @@ namespace BRITEVEX.Machines.UI.Panels
             _longTapEventFilter.IsLongTap = false;
             var isTouchable = _spinBtn.IsTouchable;
             _spinBtn.IsTouchable = true;
-            _spinBtn.SendEvent(new CancelTouchEvent((Touch)null));
+            _spinBtn.SendEvent(new CancelTouchEvent(null));
             _spinBtn.IsTouchable = isTouchable;
         }
 
