@@ -29,7 +29,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame12
                     });
                 }
             }
-            var bonusInfo = (Dictionary<string, object>)response.additionalValues;
+            var bonusInfo = response.additionalValues;
             return new RestoreDto
             {
                 BonusRoom = System.Convert.ToInt32(bonusInfo["NUMBER_OF_ROOM"]),
