@@ -30,14 +30,14 @@ namespace BRITEVEX.Machines.MiniGames
         protected override INextRoundMessage CreateRestoreMessages(CommonResponse bonusMessage)
         {
             _steps = GetStepValues(bonusMessage);
-            _maxFailCount = this.ExtractAdditionalData(bonusMessage, IntroRoundValuesKey)[System.Convert.ToInt32(((Dictionary<string, object>)bonusMessage.additionalValues)[IntroRoundUserSelectionKey])];
+            _maxFailCount = this.ExtractAdditionalData(bonusMessage, IntroRoundValuesKey)[System.Convert.ToInt32(bonusMessage.additionalValues[IntroRoundUserSelectionKey])];
 
             RoundMessage roundMessage;
             RoundMessage restoreMessage;
 
-            if (bonusMessage.additionalIcons != null && ((object[])bonusMessage.additionalIcons).Length > 0)
+            if (bonusMessage.additionalIcons != null && bonusMessage.additionalIcons.Length > 0)
             {
-                var selectedIds = ((object[])bonusMessage.additionalIcons).Select(System.Convert.ToInt32).ToArray();
+                var selectedIds = bonusMessage.additionalIcons.Select(System.Convert.ToInt32).ToArray();
                 _failCount = selectedIds.Count(p => p == 0);
                 _currentStep = (selectedIds.Length - _failCount);
 
@@ -87,7 +87,7 @@ namespace BRITEVEX.Machines.MiniGames
             var introMessage = new RoundMessage
             {
                 SelectionArgs = GetSelectionArgs(bonusMessage.userSelection),
-                AllValues = System.Linq.Enumerable.Cast<object>((System.Collections.IEnumerable)bonusMessage.icons)
+                AllValues = System.Linq.Enumerable.Cast<object>(bonusMessage.icons)
             };
             return introMessage;
         }
@@ -97,7 +97,7 @@ namespace BRITEVEX.Machines.MiniGames
             var round1Information = new RoundMessage
             {
                 Result = MessageResult.IncreaseRound,
-                AllValues = System.Linq.Enumerable.Cast<object>((System.Collections.IEnumerable)_steps),
+                AllValues = System.Linq.Enumerable.Cast<object>(_steps),
                 Picks = picks
             };
 
@@ -157,7 +157,7 @@ namespace BRITEVEX.Machines.MiniGames
             var finish = new RoundMessage
             {
                 Result = MessageResult.Finish,
-                AllValues = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.OfType<Dictionary<string, object>>((System.Collections.IEnumerable)(object[])bonusMessage.zIcons), p => System.Convert.ToInt32(p[FinishMessageValueKey]) > 0 ? DimWinState : DimLoseState))
+                AllValues = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.OfType<Dictionary<string, object>>(bonusMessage.zIcons), p => System.Convert.ToInt32(p[FinishMessageValueKey]) > 0 ? DimWinState : DimLoseState))
             };
 
             finish.SetValue(FailCountKey, _failCount++);
