@@ -10,8 +10,8 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame30
     {
         public override RestoreDto Convert(CommonResponse response)
         {
-            response.userSelection = System.Convert.ToInt32(((Dictionary<string, object>)response.additionalValues)["NUMBER_OF_ROOM"]);
-            response.icons = (((Dictionary<string, object>)response.additionalValues)["FAILS"] as object[]).Select(System.Convert.ToInt32).ToArray();
+            response.userSelection = System.Convert.ToInt32(response.additionalValues["NUMBER_OF_ROOM"]);
+            response.icons = (response.additionalValues["FAILS"] as object[]).Select(System.Convert.ToInt32).ToArray();
 
             var dto = new RestoreDto();
             LampsConverter.Set(response, dto);
