@@ -29,7 +29,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame336
             var icons = new List<int>();
             if (response.zIcons != null)
             {
-                icons = ((object[])response.zIcons).OfType<Dictionary<string, object>>()
+                icons = response.zIcons.OfType<Dictionary<string, object>>()
                         .Select(i => System.Convert.ToInt32(i["value"])).ToList();
             }
 
