@@ -36,7 +36,7 @@ namespace BRITEVEX.Machines.MiniGames
             }
 
             // _availablePicks updating on previous step
-            int targetPosition = Convert.ToInt32(((object[])bonusMessage.zIcons)[0]);
+            int targetPosition = Convert.ToInt32(bonusMessage.zIcons[0]);
 
 	        while (_currentPosition + 1 < targetPosition)
 	        {
@@ -132,7 +132,7 @@ namespace BRITEVEX.Machines.MiniGames
                 // if after 2 wips player get 3 win
                 for (int i = 0; i < response.bonus_step_history.Length; i++)
                 {
-                    if (!_winPickPositions.Contains(Convert.ToInt32(((object[]) response.bonus_step_history[i].zIcons)[0])) 
+                    if (!_winPickPositions.Contains(Convert.ToInt32(response.bonus_step_history[i].zIcons[0])) 
                         || i + 1 == response.bonus_step_history.Length)
                     {
                         _availablePicks--;
