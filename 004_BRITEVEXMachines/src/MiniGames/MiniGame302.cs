@@ -196,7 +196,7 @@ namespace BRITEVEX.Machines.MiniGames
                 TotalAmount = (int)response.amount;
                 UserSelection = response.userSelection;
                 SelectedValue = (int)response.levelAmount;
-                var data = ((object[])response.zIcons).OfType<Dictionary<string, object>>();
+                var data = response.zIcons.OfType<Dictionary<string, object>>();
 
                 if (response.values == null)
                 {
