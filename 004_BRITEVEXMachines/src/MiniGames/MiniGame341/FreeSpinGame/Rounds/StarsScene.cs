@@ -95,7 +95,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame341.FreeSpinGame.Rounds
                 _picksText.ChangeText(_picks);
                 item.SetAmount(dto.Amount);
                 _flyManager.SetText(dto.Amount);
-                switch ((StarType) dto.Type)
+                switch (dto.Type)
                 {
                     case StarType.Picks:
                         _picks += dto.Amount;
