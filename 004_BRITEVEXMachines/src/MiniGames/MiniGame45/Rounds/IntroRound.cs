@@ -32,12 +32,12 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame45.Rounds
 
 			var dto = await processor.Process<IntroDto>(result, new IntroConverter());
 
-			await ShowResult(dto.Icons, ((Choice)result).SelectedIndex);
+			await ShowResult(dto.Icons, result.SelectedIndex);
 
 			return new Result
 			{
 				Picks = dto.Picks,
-				Selection = ((Choice)result).SelectedIndex,
+				Selection = result.SelectedIndex,
 			};
 		}
 
