@@ -57,7 +57,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame45.Rounds
 
 			if (picksResult.Value > 0)
 			{
-				_picks.Model.Position = ((SceneObject)_items[picksResult.Selection]).Model.Position;
+				_picks.Model.Position = _items[picksResult.Selection].Model.Position;
 				_picks.ChangeText(picksResult.Value);
 				_picks.ToState("win");
 			}
@@ -68,7 +68,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame45.Rounds
 		protected override Task ShowFinishAnimation(RoundDto dto)
 		{
 			var winResult = Array.IndexOf(dto.AllResults, dto.AllResults.First(p => p.WinType == WinType.Picks));
-			_picks.Model.Position = ((SceneObject)_items[winResult]).Model.Position;
+			_picks.Model.Position = _items[winResult].Model.Position;
 			_picks.ChangeText(dto.AllResults[winResult].Value);
 			_picks.ToState("dim", "default");
 
