@@ -22,7 +22,7 @@ namespace BRITEVEX.Machines.Slots.Components.ExpandingWilds
 
         public bool IsExpandingWildOnViewReels()
         {
-            ResponseState<SpinResponseEx> spinState = (ResponseState<SpinResponseEx>)GameEnvironment.GameStateMachine.MakeRequest;
+            ResponseState<SpinResponseEx> spinState = GameEnvironment.GameStateMachine.MakeRequest;
 
             bool hasExpandingWildSymbol = ReelsProbe.DoReelsContainSymbolWithIndex(
                 spinState.CurrentResponse.ViewReels,
