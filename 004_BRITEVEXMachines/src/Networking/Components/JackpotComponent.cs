@@ -99,11 +99,11 @@ namespace BRITEVEX.Machines.Networking.Components
             double progressivePrizePool = GetProgressPrizePool(jackpotId, spinResponse, isWonJackpot);
             int averageTotalBetId =
                      Convert.ToInt32(
-                         ((object[])StartGameResponse.ConfigTriggers.ByTrigger("JACKPOT", jackpotId)
+                         StartGameResponse.ConfigTriggers.ByTrigger("JACKPOT", jackpotId)
                              .ToArray()
                              .ByWinType(FeaturesType.AverageTotalBet)
                              .First()
-                             .Values)[0]
+                             .Values[0]
                          );
                  
             double jackpotMultiplier = spinResponse.Jackpot.GetJackpotMultiplier(jackpotId);
