@@ -60,7 +60,7 @@ namespace BRITEVEX.Machines.Networking.ExtensionModels
         public int GetProgressiveByJackpot(int jackpotId)
         {
             var progressiveId = ConfigFeature.ByTrigger("JACKPOT", jackpotId).ByWinType(FeaturesType.JackpotProgressive)
-                .SelectMany(feature => (object[]) feature.Values)
+                .SelectMany(feature => feature.Values)
                 .Select(Convert.ToInt32).FirstOrDefault(-1);
             if (progressiveId == -1)
             {
@@ -73,7 +73,7 @@ namespace BRITEVEX.Machines.Networking.ExtensionModels
         public double GetJackpotMultiplier(int jackpotId)
         {
             var multiplierValue = ConfigFeature.ByTrigger("JACKPOT", jackpotId).ToArray().ByWinType(FeaturesType.MultValue)
-                .SelectMany(feature => (object[]) feature.Values)
+                .SelectMany(feature => feature.Values)
                 .Select(Convert.ToDouble).FirstOrDefault(-1);
 
             if (multiplierValue.Equals(-1))
@@ -93,7 +93,7 @@ namespace BRITEVEX.Machines.Networking.ExtensionModels
         public bool IsJackpotWon(int jackpotId)
         {
             var wonJackpotIds = _spinResponseEx.FeaturesTrigger.ByWinType(FeaturesType.JackpotWon)
-                .SelectMany(f => (object[])f.Values)
+                .SelectMany(f => f.Values)
                 .Select(Convert.ToInt32);
             return wonJackpotIds.Contains(jackpotId);
         }
