@@ -53,7 +53,7 @@ namespace BRITEVEX.Machines.Networking.ExtensionModels
         public int GetProgressDelta(int progressiveId)
         {
             return _spinResponseEx.FeaturesTrigger.ByTarget(_featureType, progressiveId).ByWinType(FeaturesType.ProgressStep)
-                .SelectMany(feature => (object[])feature.Values)
+                .SelectMany(feature => feature.Values)
                 .Select(Convert.ToInt32).Aggregate(0, ((total, nextValue) => total + nextValue));
         }
 
@@ -92,7 +92,7 @@ namespace BRITEVEX.Machines.Networking.ExtensionModels
 
         public double GetAllWonPrizePool(int progressiveId)
         {
-            return GetCheckpoints(progressiveId, FeaturesType.Prize).SelectMany(feature => (object[])feature.Values).Select(Convert.ToDouble).Sum();
+            return GetCheckpoints(progressiveId, FeaturesType.Prize).SelectMany(feature => feature.Values).Select(Convert.ToDouble).Sum();
         }
 
         public int GetProgressOnFinished(int progressiveId)
