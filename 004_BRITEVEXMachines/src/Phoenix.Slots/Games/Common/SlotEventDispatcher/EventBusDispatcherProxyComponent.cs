@@ -103,7 +103,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.SlotEventDispatcher
                 return;
             }
 
-            component.SubscribeMap = ((List<Dictionary<string, object>>)data["subscribeMap"].ParseJArray()).ToDictionary(
+            component.SubscribeMap = data["subscribeMap"].ParseJArray().ToDictionary(
                 item => new SubscriptionKey(
                     item["topic"].Str(),
                     item["event"].Str(),
