@@ -115,7 +115,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game296
 			var duration = _respinPopup.StateMachine.FindStateById("show").EnterAction.Duration;
 
 			return new SeriesAction(
-				new FuncAction(() => _respinPopup.PostStateMachineEvent("show"), true) as AbstractIntervalAction,
+				new FuncAction(() => _respinPopup.PostStateMachineEvent("show"), true),
 				Delay(duration),
 				new FuncAction(() => _respinPopup.PostStateMachineEvent("hide"), true))
 			;
