@@ -9,11 +9,11 @@ namespace BRITEVEX.Machines.Slots.Components
         {
             if (GameEnvironment.Icons == null)
             {
-                GameEnvironment.Icons = ((IResourceProvider)ResourceManager).Get<SceneObject>(IconsPath);
+                GameEnvironment.Icons = ResourceManager.Get<SceneObject>(IconsPath);
             }
             if (GameEnvironment.Sounds == null)
             {
-                GameEnvironment.Sounds = ((IResourceProvider)ResourceManager).Get<SceneObject>(SoundsPath);
+                GameEnvironment.Sounds = ResourceManager.Get<SceneObject>(SoundsPath);
             }
         }
     }
