@@ -58,8 +58,8 @@ namespace BRITEVEX.Machines.Slots.Components
 
         protected override void OnInitialize()
         {
-            GameEnvironment.Icons = ((IResourceProvider)ResourceManager).Get<SceneObject>(IconsPath);
-            GameEnvironment.Sounds = ((IResourceProvider)ResourceManager).Get<SceneObject>(SoundsPath);
+            GameEnvironment.Icons = ResourceManager.Get<SceneObject>(IconsPath);
+            GameEnvironment.Sounds = ResourceManager.Get<SceneObject>(SoundsPath);
 
             GameEnvironment.RootScene.AddChild(GameEnvironment.Sounds);
 
