@@ -18,7 +18,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions
             base.Begin();
             if (_actionSource.HasNext())
             {
-                _currentAction = (AbstractIntervalAction) _actionSource.GetNext();
+                _currentAction = _actionSource.GetNext();
                 _currentAction.Begin();
             }
         }
@@ -31,7 +31,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions
 
                 while (_actionSource.HasNext())
                 {
-                    _currentAction = (AbstractIntervalAction) _actionSource.GetNext();
+                    _currentAction = _actionSource.GetNext();
                     _currentAction.Begin();
                     _currentAction.End();
                 }
@@ -52,7 +52,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Actions
 
             while (_currentAction.IsDone && _actionSource.HasNext())
             {
-                _currentAction = (AbstractIntervalAction) _actionSource.GetNext();
+                _currentAction = _actionSource.GetNext();
                 _currentAction.Begin();
                 Duration = _actionSource.GetDuration();
             }
