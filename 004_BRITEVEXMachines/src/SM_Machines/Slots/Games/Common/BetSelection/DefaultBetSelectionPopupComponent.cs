@@ -259,7 +259,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.BetSelection
         {
             return isUseGlobalContext
                 ? ShowingBehaviorHelper.ConfigureScale(ShowingBehaviors<AbstractNode>.SnapshotBackShowingBehavior(),
-                                                        setting => setting.ScaleTo = ((AbstractNode)GameViewContext.View).TransformModel.Scale.X)
+                                                        setting => setting.ScaleTo = GameViewContext.View.TransformModel.Scale.X)
                 : null;
         }
     }
