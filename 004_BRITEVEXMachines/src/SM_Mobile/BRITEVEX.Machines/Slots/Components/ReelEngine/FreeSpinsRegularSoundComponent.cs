@@ -9,7 +9,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
 		protected override void OnInitialize()
 		{
-			_bgSound = (((ComplexGameComponent)GameEnvironment.RootScene).FindById<SceneObject>(FastString.Make("reels_free_spin")).Components.All[0]) as BaseSoundSceneObject;
+			_bgSound = (GameEnvironment.RootScene.FindById<SceneObject>(FastString.Make("reels_free_spin")).Components.All[0]) as BaseSoundSceneObject;
 		}
 		protected override void OnStart()
 		{
