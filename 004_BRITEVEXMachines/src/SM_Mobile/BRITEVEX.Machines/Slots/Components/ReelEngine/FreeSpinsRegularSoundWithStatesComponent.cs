@@ -10,7 +10,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
 		protected override void OnInitialize()
 		{
-			_bgSound = ((ComplexGameComponent) GameEnvironment.RootScene).FindById<SceneObject>(FastString.Make("reels_free_spin"));
+			_bgSound = GameEnvironment.RootScene.FindById<SceneObject>(FastString.Make("reels_free_spin"));
 		}
 
 		protected override void PlayBgSound()
