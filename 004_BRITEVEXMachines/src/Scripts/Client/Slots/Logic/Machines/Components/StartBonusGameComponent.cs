@@ -73,7 +73,7 @@ namespace BRITEVEX.Machines.Slots.Components
 
 		protected virtual void StartBonus()
 		{
-			DispatchBubblingEvent((IEvent) new BonusGameStartEvent(IsRestore));
+			DispatchBubblingEvent(new BonusGameStartEvent(IsRestore));
 			IsRestore = false;
 		}
 
