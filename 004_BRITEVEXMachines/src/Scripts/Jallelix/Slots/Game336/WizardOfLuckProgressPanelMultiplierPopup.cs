@@ -50,7 +50,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game336
                 double multiplier = progresses[i].ProgressiveMultiplier;
                 AbstractButton button = _items[i];
                 button.PostStateMachineEvent(GetIndexedState(Names.Lose_State, multiplier));
-                ((BaseTextLabel)button.FindByType<TextSceneObject>().First()).Text = string.Format(Names.Button_Text_Pattern, multiplier);
+                button.FindByType<TextSceneObject>().First().Text = string.Format(Names.Button_Text_Pattern, multiplier);
             }
             await GameTimer.Wait(4000);
         }
@@ -69,7 +69,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game336
             _rt.PostStateMachineEvent("anim");
             _pressedButton.PostStateMachineEvent(winState);
 
-            ((BaseTextLabel)_pressedButton.FindByType<TextSceneObject>().First()).Text = string.Format(Names.Button_Text_Pattern, response.ProgressiveMultiplier);
+            _pressedButton.FindByType<TextSceneObject>().First().Text = string.Format(Names.Button_Text_Pattern, response.ProgressiveMultiplier);
             await _scene.WaitAsync(_pressedButton.FindStateDuration(winState) * 0.8f);
             _flyObj.PostStateMachineEvent("anim");
             await _flyObj.MoveAsync(_totalWinOrigin, 500, _pressedButton);
