@@ -66,7 +66,7 @@ namespace BRITEVEX.Machines
             var megaWinCount = 0;
             foreach (var icon in current.Icons)
             {
-                var iconId = ((ReelLinePositionIconInfo)icon).IconId;
+                var iconId = icon.IconId;
                 if (iconId == 1) 
                     megaWinCount++;
             }
