@@ -25,8 +25,8 @@ namespace BRITEVEX.Machines.Slots.Games.Game304
             _antiAccelerationSystem = StickyIconUtils.CreateSystem(GameEnvironment.ReelEngine.EntitiesEngine, ComponentNames.AccelerationInterpolate);
             _antiBreakingSystem = StickyIconUtils.CreateSystem(GameEnvironment.ReelEngine.EntitiesEngine, ComponentNames.BrakingCalculationInfo);
             StateMachine.InitGame.ParamedEntered += RegisterInternal;
-            ((ResponseState<SpinResponseEx>)StateMachine.Stop).ParamedEntered += RegisterInternal;
-            ((ResponseState<SpinResponseEx>)StateMachine.Stop).ParamedExited += Unregister;
+            StateMachine.Stop.ParamedEntered += RegisterInternal;
+            StateMachine.Stop.ParamedExited += Unregister;
         }
 
         private void RegisterInternal(SpinResponseEx current, SpinResponseEx previous)
