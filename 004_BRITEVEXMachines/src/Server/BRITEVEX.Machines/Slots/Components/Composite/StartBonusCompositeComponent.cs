@@ -27,7 +27,7 @@ namespace BRITEVEX.Machines.Slots.Components.Composite
         {
             if (_componentFactory.IsRegistered<T>(Scope))
             {
-                _handlers.Add((IStartBonusGameHandler)_componentFactory.Create<T>(Scope));
+                _handlers.Add(_componentFactory.Create<T>(Scope));
             }
             
             return this;
