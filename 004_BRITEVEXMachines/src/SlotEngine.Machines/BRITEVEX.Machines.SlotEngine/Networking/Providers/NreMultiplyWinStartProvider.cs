@@ -15,9 +15,9 @@ namespace BRITEVEX.Machines.Networking.Providers
             response.Balance = nreSpinResult.minigamePoolSize;
             response.GameType = nreSpinResult.minigameId;
 
-            if ((object[]) nreSpinResult.restoredIconsIndexes != null)
+            if (nreSpinResult.restoredIconsIndexes != null)
             {
-                response.CardsArray = ((object[]) nreSpinResult.restoredIconsIndexes).Select(Convert.ToInt32).ToArray();
+                response.CardsArray = nreSpinResult.restoredIconsIndexes.Select(Convert.ToInt32).ToArray();
             }
             else
             {
