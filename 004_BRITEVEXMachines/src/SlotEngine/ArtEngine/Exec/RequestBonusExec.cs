@@ -41,7 +41,7 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
 
         protected void SaveResponse(BRITEVEX.GameNRE.Model.CommonResponse response)
         {
-            var isStartNewGame = (Dictionary<string, object>)response.additionalValues == null;
+            var isStartNewGame = response.additionalValues == null;
             Builder.Save("LastBonusResponse", response);
             Builder.Save("isStartNewGame", isStartNewGame);
             Builder.Save("IsOld", response.IsOld);
@@ -65,8 +65,8 @@ namespace BRITEVEX.Machines.SlotEngine.ArtEngine.Exec
             Builder.Save("replayBonusAvailable", response.replayBonusAvailable);
             Builder.Save("values", response.values);
             Builder.Save("wilds", response.wilds);
-            Builder.Save("zIcons", (object[])response.zIcons);
-            Builder.Save("additionalValues", (Dictionary<string, object>)response.additionalValues);
+            Builder.Save("zIcons", response.zIcons);
+            Builder.Save("additionalValues", response.additionalValues);
             Builder.Save("userChoices", response.userChoices);
             Builder.Save("bonus_step_history", response.bonus_step_history);
             Builder.Save("savedDataByLevels", response.savedDataByLevels);
