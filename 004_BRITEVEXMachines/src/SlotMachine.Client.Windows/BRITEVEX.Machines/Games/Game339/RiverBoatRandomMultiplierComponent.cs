@@ -57,7 +57,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game339
 
     protected override void OnInitialize()
     {
-      _anchorFeatureHolder = ((ComplexGameComponent)GameEnvironment.RootScene).FindById<SceneObject>("wheel_holder");
+      _anchorFeatureHolder = GameEnvironment.RootScene.FindById<SceneObject>("wheel_holder");
       _frameOnWheel = _anchorFeatureHolder;
       SetViewContext(GameViewContext);
       base.OnInitialize();
