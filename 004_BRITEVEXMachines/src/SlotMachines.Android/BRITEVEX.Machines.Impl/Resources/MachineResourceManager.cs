@@ -72,7 +72,7 @@ namespace BRITEVEX.Machines.Resources
 
             _loadedObjects.Clear( );
 
-            ( (IDisposable)_rootContentManager ).Dispose( );
+            _rootContentManager.Dispose( );
         }
 
         public void Initialize( )
