@@ -37,7 +37,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game320
 
         protected override ShowTotalWinInfoPresenter CreateShowTotalWinInfoPresenter()
         {
-            return new MagicTrixieTotalWinInfoBlock(BottomPanel, this, ((SceneObject)BottomPanel).FramePulse, _betManager);
+            return new MagicTrixieTotalWinInfoBlock(BottomPanel, this, BottomPanel.FramePulse, _betManager);
         }
     }
 }
