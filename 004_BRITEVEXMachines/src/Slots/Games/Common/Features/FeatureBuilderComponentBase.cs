@@ -434,7 +434,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features
         {
             foreach (var featureSet in this._featureSets)
             {
-                ((IDisposable)featureSet.ResourceMonitor).DisposeIfNotNull();
+                featureSet.ResourceMonitor.DisposeIfNotNull();
             }
 
             this._subscription.DisposeIfNotNull();
