@@ -47,11 +47,11 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.JackpotIndication
                 {
                     if (winTrigger.WinType == FeaturesType.Win)
                     {
-                        totalWin += Convert.ToDouble(((object[]) winTrigger.Values).First());
+                        totalWin += Convert.ToDouble(winTrigger.Values.First());
                     }
                     else if (winTrigger.WinType == FeaturesType.TotalBetMultiplier)
                     {
-                        totalWin += totalBet*Convert.ToDouble(((object[]) winTrigger.Values).First());
+                        totalWin += totalBet*Convert.ToDouble(winTrigger.Values.First());
                     }
                 }
             }
@@ -67,7 +67,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Features.JackpotIndication
 
             if (winTriggers.Any())
             {
-                win = Convert.ToDouble(((object[]) winTriggers.First().Values).First());
+                win = Convert.ToDouble(winTriggers.First().Values.First());
                 found = true;
             }
 
