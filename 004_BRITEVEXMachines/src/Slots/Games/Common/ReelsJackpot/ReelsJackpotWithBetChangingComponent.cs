@@ -49,7 +49,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ReelsJackpot
             if (FeaturesEventDto != null)
             {
                 ActionActivator.Stop();
-                ActionActivator.Action = (AbstractAction)FeaturesEventDto.GetAnimationById("Reels Jackpot",
+                ActionActivator.Action = FeaturesEventDto.GetAnimationById("Reels Jackpot",
                     "Update Set");
                 ActionActivator.Start();
             }
