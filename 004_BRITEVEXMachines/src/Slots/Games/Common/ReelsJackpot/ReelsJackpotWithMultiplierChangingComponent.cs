@@ -50,7 +50,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ReelsJackpot
                 return;
 
             ActionActivator.Stop();
-            ActionActivator.Action = (AbstractAction)FeaturesEventDto.GetAnimationById("Reels Jackpot",
+            ActionActivator.Action = FeaturesEventDto.GetAnimationById("Reels Jackpot",
                 "Update Set");
             ActionActivator.Start();
         }
