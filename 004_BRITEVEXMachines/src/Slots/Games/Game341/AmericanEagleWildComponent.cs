@@ -51,7 +51,7 @@ private StickyIconsAnimator _stickyIconsAnimator;
 				_popupScene = _uiFactory.CreateAndInitialize<AmericanEagleGoldWildPopup>(ResourceManager);
 				break;
 			}
-			_popupHolder.AddChild((Evtero.Scene.SceneObject)_popupScene);
+			_popupHolder.AddChild(_popupScene);
 		}
 		private void RemovePopup() {
 			if (_popupScene != null) {
