@@ -16,7 +16,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game256
         protected override void OnInitialize()
         {
             base.OnInitialize();
-            _freeSpinsFrame = ((ComplexGameComponent)GameEnvironment.RootScene).BFSearch<SceneObject>((FastString)"fs_frame");
+            _freeSpinsFrame = GameEnvironment.RootScene.BFSearch<SceneObject>((FastString)"fs_frame");
         }
 
         public override void SetFreeSpinBg()
