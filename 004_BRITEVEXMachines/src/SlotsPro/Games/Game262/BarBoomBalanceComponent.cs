@@ -44,7 +44,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game262
         {
             if (GameEnvironment.SlotState.IsRegularFreespins && e is BonusGameEndedEvent)
             {
-                _gameSession.Balance += e.WinAmount * Convert.ToInt32(((Dictionary<string, object>)StateMachine.MakeRequest.CurrentResponse.AsOre().user_bet.specificGameParameters)["multiplier"]);
+                _gameSession.Balance += e.WinAmount * Convert.ToInt32(StateMachine.MakeRequest.CurrentResponse.AsOre().user_bet.specificGameParameters["multiplier"]);
                 return;
             }
             base.ProcessWinAmountEvent(e);
