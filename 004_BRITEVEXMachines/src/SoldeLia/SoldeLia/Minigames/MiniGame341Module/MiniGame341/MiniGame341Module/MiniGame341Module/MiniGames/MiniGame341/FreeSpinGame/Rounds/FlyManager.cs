@@ -41,7 +41,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame341.FreeSpinGame.Rounds
             flyer.ToState("anim");
             var flyDuration = GetFlyDuration(from, to);
 
-            await Task.WhenAll(flyer.MoveAsync(to, flyDuration, (SceneObject)null), 
+            await Task.WhenAll(flyer.MoveAsync(to, flyDuration, null), 
                 flyer.ScaleToAsync(new Vector2D(scale, scale), flyDuration));
 
             flyer.ToState("default");
