@@ -244,7 +244,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game282
 
         public override AbstractIntervalAction BuildScatterLineAnimation(List<Line> winLines, List<List<int>> viewReels, ISpinConfig config, IAnticipationConfig anticipatorConfig, IReelSoundModel sounds)
         {
-            var bigVideo = ((AbstractIntervalAction)new EmptyAction())
+            var bigVideo = new EmptyAction()
                 .WithDuration(
                     bigVideoActivator.AnimationDuration(
                         new ReelActivatorParameters(0, 5, 2, 0)));
@@ -316,7 +316,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game282
             int iconDrawIdWithOffset = superStack.IconId + 1;
 
             shows.Add(playlist.GetPauseAction());
-            shows.Add(((AbstractIntervalAction)new EmptyAction()).WithDuration(
+            shows.Add(new EmptyAction().WithDuration(
                 bigVideoActivator.AnimationDuration(
                     new ReelActivatorParameters(superStack.Position.X, superStack.Size.Width, iconDrawIdWithOffset, 0))));
 
