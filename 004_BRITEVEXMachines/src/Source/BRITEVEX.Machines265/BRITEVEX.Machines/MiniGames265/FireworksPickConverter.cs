@@ -11,7 +11,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame262
 
 		public override FireworksPickDto Convert(CommonResponse response)
 		{
-			var zIcons = (object[]) response.zIcons;
+			var zIcons = response.zIcons;
 			return new FireworksPickDto
 			{
 				Icons = response.icons,
