@@ -31,12 +31,12 @@ namespace BRITEVEX.Machines.PlayOnLowBet.View
 
         public AbstractNode CoinAnimationStartNode { get { return _btnCollect; } }
 
-        public void BtnClose_NoSoundHover() { ((ControlNode)_btnClose).StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("noSoundHover")); }
-        public void BtnClose_YesSoundHover() { ((ControlNode)_btnClose).StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("yesSoundHover")); }
-        public void BtnClose_Up() { ((ControlNode)_btnClose).StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("up")); }
-        public void BtnCollect_NoSoundHover() { ((ControlNode)_btnCollect).StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("noSoundHover")); }
-        public void BtnCollect_YesSoundHover() { ((ControlNode)_btnCollect).StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("yesSoundHover")); }
-        public void BtnCollect_Up() { ((ControlNode)_btnCollect).StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("up")); }
+        public void BtnClose_NoSoundHover() { _btnClose.StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("noSoundHover")); }
+        public void BtnClose_YesSoundHover() { _btnClose.StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("yesSoundHover")); }
+        public void BtnClose_Up() { _btnClose.StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("up")); }
+        public void BtnCollect_NoSoundHover() { _btnCollect.StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("noSoundHover")); }
+        public void BtnCollect_YesSoundHover() { _btnCollect.StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("yesSoundHover")); }
+        public void BtnCollect_Up() { _btnCollect.StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("up")); }
 
         protected override void InitializeComponents()
         {
