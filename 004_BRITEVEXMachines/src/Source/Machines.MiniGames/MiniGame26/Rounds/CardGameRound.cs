@@ -67,7 +67,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame26.Rounds
 			_kingCard = Scene.ById("cards_king").ById("card_states");
 			_roll = Scene.ById("svitok");
 
-			_cardfronts = PatternNodeSelector.Select<RenderTargetSceneObject>(Scene, "card_{0}", 5).Select(i => (SceneObject)i.ById("card_states")).ToArray();
+			_cardfronts = PatternNodeSelector.Select<RenderTargetSceneObject>(Scene, "card_{0}", 5).Select(i => i.ById("card_states")).ToArray();
 
 			_totalWinText = Scene.ById("bonus_win_txt");
 
