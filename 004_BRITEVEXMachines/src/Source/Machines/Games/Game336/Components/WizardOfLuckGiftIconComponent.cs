@@ -201,7 +201,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game336
 
         private AbstractIntervalAction BuildStarAndLaughWizardAction(int wizardLine, string winTypeName, SceneObject wizardIcon)
         {
-            var winType = (SceneObject)wizardIcon.Components.All[0].FindById<SceneObject>(winTypeName);
+            var winType = wizardIcon.Components.All[0].FindById<SceneObject>(winTypeName);
             return new SeriesAction(
                 BuildWizardActionWithDelay(wizardLine, StarActionName),
                 new ParallelAction(
