@@ -41,7 +41,7 @@ namespace BRITEVEX.Machines.Slots.Components.Promotions.FastCash
 
             var icon = _reelEngine.IconModel.Icon(icons[0].ReelId, icons[0].IconId, true);
             int iconDurationInMilliSeconds = icon != null
-                ? ((AbstractIntervalAction)((ControlNode)icon).Actions[string.Empty]).DurationInMilliseconds
+                ? ((ControlNode)icon).Actions[string.Empty].DurationInMilliseconds
                 : 0;
 
             var soundPlayer = _reelEngine.IconModel.GetIconSound(icons[0].IconId);
