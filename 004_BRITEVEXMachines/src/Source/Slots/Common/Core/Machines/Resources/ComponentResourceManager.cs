@@ -90,7 +90,7 @@ namespace BRITEVEX.Machines.Resources
                     if (Debugger.IsAttached)
                         Debugger.Break();
 
-                    ((ContainerNode)parent).RemoveChild(node);
+                    parent.RemoveChild(node);
                 }
                 node.Dispose();
             }
