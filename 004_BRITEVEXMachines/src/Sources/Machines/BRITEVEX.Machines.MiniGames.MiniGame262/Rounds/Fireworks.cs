@@ -190,7 +190,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame262.Rounds
                 RendererToWrap = rendererToWrap;
                 var child = GetChild(GetChild(RendererToWrap));
                 child.StateMachine.PostEvent(new ParamEvent<FastString>(RenderStateName));
-                ((AbstractAction)child.StateMachine.FindStateById(RenderStateName).EnterAction).Done +=
+                child.StateMachine.FindStateById(RenderStateName).EnterAction.Done +=
                     EnterActionOnDone;
             }
 
