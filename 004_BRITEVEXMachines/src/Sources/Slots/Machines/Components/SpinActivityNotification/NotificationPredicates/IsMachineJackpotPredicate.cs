@@ -27,7 +27,7 @@ namespace BRITEVEX.Machines.Slots.Components.SpinActivityNotification.Notificati
 
             return response.FeaturesTrigger
                            .ByWinType(FeaturesType.JackpotWon)
-                           .SelectMany(f => (object[])f.Values)
+                           .SelectMany(f => f.Values)
                            .Select(System.Convert.ToInt32)
                            .Any();
         }
