@@ -93,7 +93,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game29
                     Result = response.ScatterFeatures[i].FreeSpins;
                     continue;
                 }
-                ((SceneObject) btn).PostStateMachineEvent("static");
+                btn.PostStateMachineEvent("static");
 
                 list.Add(new
                     FuncAction(
@@ -113,7 +113,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game29
 
         private static void SetButtonWinText(ComplexGameComponent button, double win)
         {
-            ((BaseTextLabel) button.FindById<TextSceneObject>("free_spins_value")).Text =
+            button.FindById<TextSceneObject>("free_spins_value").Text =
                  win.ToCommaSeparatedStringWithFractional();
         }
         private void ChangeButtons(bool touchable)
