@@ -25,7 +25,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame14NewEngine.Rounds {
             Scene.ById("total_win_big").ChangeText(_totalWin);
             Scene.ById("formula_text_small").ChangeText(_formula);
             Scene.ById("total_win_small").ChangeText(_totalWin);
-            Scene.ById("pages").ToState(_pageState, (FastString)null);
+            Scene.ById("pages").ToState(_pageState, null);
         }
 
         public Task<bool> WaitForResult() {
