@@ -66,7 +66,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game27
                                           new Vector2D(symSize.X * i, 0);
                 bonus.Visible = false;
 
-                var sound = (BaseSoundSceneObject)sounds.BFSearch<SceneObject>(string.Format("stop_reel_{0}_anticipator_0", i)).FindByType<BaseSoundSceneObject>()[0];
+                var sound = sounds.BFSearch<SceneObject>(string.Format("stop_reel_{0}_anticipator_0", i)).FindByType<BaseSoundSceneObject>()[0];
                 soundList.Add(sound);
             }
             return new WackyWeedsAnticipatorActivator(bonusList, symSize, soundList);
