@@ -187,7 +187,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.Anticipation.Presenter.Base
             
             if (sound.Parent != null)
             {
-                ((ContainerNode)sound.Parent).RemoveChild(sound, ComponentRemoveMode.Parent);
+                sound.Parent.RemoveChild(sound, ComponentRemoveMode.Parent);
             }
             ((ContainerNode)AnticipatorsRenderObject).AddChild(sound);
         }
