@@ -80,7 +80,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game313
             _aggregator = aggregator;
             _rootScene = rootScene;
             _resourceManager = resourceManager;
-            _stickyWildSound = ((ComplexGameComponent)sounds).BFSearch<SceneObject>((FastString)"sticky_wild_sound").FindByType<BaseSoundSceneObject>().First();
+            _stickyWildSound = sounds.BFSearch<SceneObject>((FastString)"sticky_wild_sound").FindByType<BaseSoundSceneObject>().First();
             _stickyWildSound.Loop = false;
             _lastReelIndex = engine.ReelConfig.ReelCount - 1;
             _sunshineWildIndex = wildIcons.First();
