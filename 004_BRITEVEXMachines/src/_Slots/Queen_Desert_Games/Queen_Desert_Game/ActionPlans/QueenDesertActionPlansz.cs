@@ -109,7 +109,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game277
 								retValue.Add (ReelsEngine.BaseGame.ActionPlans.Spin.WaitForStopReel (engine, closureReel));
 							}
 							retValue.Add(new ParallelAction(
-								new FuncAction(() => anticipatorActivators.Start((IReelActivatorParameters)new ReelActivatorParameters(closureReel, closureAnticipator, -1, closureAnticipator)), true),
+								new FuncAction(() => anticipatorActivators.Start(new ReelActivatorParameters(closureReel, closureAnticipator, -1, closureAnticipator)), true),
 								ReelsEngine.BaseGame.ActionPlans.Sounds.Play(sounds.GetAnticipatorSound(closureReel, closureAnticipator))));
 						}
 						else if (config.AnticipationReels [anticipator].Length - icons [anticipator] + iconsCount [closureAnticipator] < config.MinIconsForWin [closureAnticipator]) {
