@@ -138,7 +138,7 @@ namespace BRITEVEX.Machines.Slots.Components.HigherMaxBet
                 _toolTip.HigherMaxBet_HideHigherMaxBet();
 
                 if (_toolTip.Parent != null)
-                    (_toolTip.Parent as ContainerNode).RemoveChild(_toolTip);
+                    _toolTip.Parent.RemoveChild(_toolTip);
 
                 _toolTip.Dispose();
                 _toolTip = null;
