@@ -74,7 +74,7 @@ namespace BRITEVEX.Machines.Slots.Components.TimeMachine {
         
         protected override bool HandleEvent(IEvent e) {
             if (SimpleEventWithId.IsSimpleEvent(e, TimeMachineConstants.OpenTimeMachine)) {
-                var data = (SimpleEventWithId.GetData<EventData<TriggerType>>(e)) as EventData<TriggerType>;
+                var data = SimpleEventWithId.GetData<EventData<TriggerType>>(e);
                 var value = data?.Value ?? TriggerType.Button;
                 OpenTimeMachine(value);
             }
