@@ -84,7 +84,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.IconAnimator
         private void SubscribeOnActionDone(IconAnimationInfo iconAnimationInfo, ContainerNode iconObject)
         {
             var animationBoosterObject = (ControlNode)iconObject.Children[0];
-            var animState = (animationBoosterObject.StateMachine as AbstractState).FindStateById(_iconAnimationConfig.StartAnimationState);
+            var animState = animationBoosterObject.StateMachine.FindStateById(_iconAnimationConfig.StartAnimationState);
 
             Action actionOnDone = null;
             actionOnDone = () =>
