@@ -50,9 +50,9 @@ namespace BRITEVEX.Machines.Slots.Games.Game36
             var response = await _scatterMinigameRequestor.DoRequest(selectedIndex);
             if (response is SpinMiniGameWinResponse)
             {
-                await StartWinAnimation((SpinMiniGameWinResponse)response, obj, selectedIndex);
+                await StartWinAnimation(response, obj, selectedIndex);
 
-                await StartDimAnimantion((SpinMiniGameWinResponse)response, selectedIndex);
+                await StartDimAnimantion(response, selectedIndex);
 
                 await GameTimer.Wait(1500);
 
@@ -62,9 +62,9 @@ namespace BRITEVEX.Machines.Slots.Games.Game36
                 }
                 var state = StateMachine.MakeRequest.CurrentResponse;
 
-                var winAmount = ((SpinMiniGameWinResponse)response).PossibleWins[selectedIndex];
+                var winAmount = response.PossibleWins[selectedIndex];
                 var formulaText = string.Format("{0} x {1} = {2}", (winAmount / _totalBet).ToCommaSeparatedString(), _totalBet.ToCommaSeparatedStringWithFractional(), winAmount.ToCommaSeparatedStringWithFractional());
-                state.WinType = ((SpinMiniGameWinResponse)response).WinType;
+                state.WinType = response.WinType;
                 if (state.FreeSpinsMultiplier > 0) state.FreeSpinsAmount += winAmount;
                 await ShowScatterResult(winAmount, formulaText);
                 state.IsScatter = false;
