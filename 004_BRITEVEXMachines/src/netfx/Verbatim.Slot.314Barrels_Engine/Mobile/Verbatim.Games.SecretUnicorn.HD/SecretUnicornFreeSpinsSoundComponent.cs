@@ -29,12 +29,12 @@ namespace BRITEVEX.Machines.Slots.Games.Game304
         {
             base.OnInitialize();
 
-            _respinSound = ((ComplexGameComponent) GameEnvironment.RootScene).FindById<SceneObject>(RespinSoundName);
+            _respinSound = GameEnvironment.RootScene.FindById<SceneObject>(RespinSoundName);
 
             StateMachine.MakeRequest.ParamedEntering += EnableRespinSound;
 
-            ((ResponseState<SpinResponseEx>) StateMachine.Stop).ParamedEntered += EnableRespinSound;
-            ((ResponseState<SpinResponseEx>) StateMachine.Stop).ParamedExited += DisableRespinSound;
+            StateMachine.Stop.ParamedEntered += EnableRespinSound;
+            StateMachine.Stop.ParamedExited += DisableRespinSound;
         }
 
         private void EnableRespinSound(SpinResponseEx current, SpinResponseEx previous)
