@@ -30,7 +30,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game331
 
         protected override void OnInitialize()
         {
-            _feature = ((ComplexGameComponent) GameEnvironment.RootScene).FindById<SceneObject>("big_video");
+            _feature = GameEnvironment.RootScene.FindById<SceneObject>("big_video");
         }
 
         protected override void OnStart()
