@@ -16,7 +16,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game314.BrewfestPopups
         public StartBeerBootBonusPopup(SceneObject rootSceneObject) : base(rootSceneObject)
         {
             _rootSceneObject = rootSceneObject;
-            var to_on = ((AbstractState)rootSceneObject.StateMachine).FindStateById("off");
+            var to_on = rootSceneObject.StateMachine.FindStateById("off");
             to_on.EnterAction.Done += () => DoClose(Unit.Nothing);
         }
 
