@@ -54,7 +54,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game276
 			var btn = _intro.FindById<Button>("btn");
 			btn.TouchUp += OnSkipIntro;
 
-			(_intro.StateMachine.FindStateById("on").EnterAction as AbstractAction).Done += EndIntro;
+			_intro.StateMachine.FindStateById("on").EnterAction.Done += EndIntro;
 
 			_sceneObject.AddSceneAsChild(_intro);
 		}
@@ -69,7 +69,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game276
 			var btn = _outro.FindById<Button>("btn");
 			btn.TouchUp += OnSkipOutro;
 
-			(_outro.StateMachine.FindStateById("on").EnterAction as AbstractAction).Done += EndOutro;
+			_outro.StateMachine.FindStateById("on").EnterAction.Done += EndOutro;
 
 			_sceneObject.AddSceneAsChild(_outro);
 		}
@@ -95,16 +95,16 @@ namespace BRITEVEX.Machines.Slots.Games.Game276
 
 				if (i != index)
 				{
-					dimmed.Add(new FuncAction(() => ((SceneObject)btn).PostStateMachineEvent(AnimationDimmed), true));
+					dimmed.Add(new FuncAction(() => btn.PostStateMachineEvent(AnimationDimmed), true));
 				}
 			}
 			_waitOutroAction = new WaitAction { Skip = false };
-			var result = new SequenceAction(new FuncAction(() => ((SceneObject)Buttons[index]).PostStateMachineEvent(AnimationBlink), true),
-				new EmptyAction().WithDuration(((SceneObject)Buttons[index]).FindStateDuration(AnimationBlink)),
-				new FuncAction(() => ((SceneObject)Buttons[index]).PostStateMachineEvent(AnimationWin), true),
-				new EmptyAction().WithDuration(((SceneObject)Buttons[index]).FindStateDuration(AnimationWin)),
+			var result = new SequenceAction(new FuncAction(() => Buttons[index].PostStateMachineEvent(AnimationBlink), true),
+				new EmptyAction().WithDuration(Buttons[index].FindStateDuration(AnimationBlink)),
+				new FuncAction(() => Buttons[index].PostStateMachineEvent(AnimationWin), true),
+				new EmptyAction().WithDuration(Buttons[index].FindStateDuration(AnimationWin)),
 				new ParallelAction(dimmed),
-				new EmptyAction().WithDuration(((SceneObject)Buttons[index]).FindStateDuration(AnimationDimmed)),
+				new EmptyAction().WithDuration(Buttons[index].FindStateDuration(AnimationDimmed)),
 				new FuncAction(AttachOutro, true),
 				_waitOutroAction);
 
