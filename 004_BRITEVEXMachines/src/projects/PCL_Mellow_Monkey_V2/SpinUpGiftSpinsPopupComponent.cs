@@ -33,14 +33,14 @@ namespace BRITEVEX.Machines.Slots.Games.Game38
         {
             StateMachine.BeginGiftSpins.ParamedEntered += OnBeginGiftSpins;
             StateMachine.FreeSpinRecovery.ParamedEntered += OnFreeSpinRecovery;
-            ((AbstractState)StateMachine.GiftSpinRecovery).Entered += StateMachine.Resume;
+            StateMachine.GiftSpinRecovery.Entered += StateMachine.Resume;
         }
 
         protected override void OnStop()
         {
             StateMachine.BeginGiftSpins.ParamedEntered -= OnBeginGiftSpins;
             StateMachine.FreeSpinRecovery.ParamedEntered -= OnFreeSpinRecovery;
-            ((AbstractState)StateMachine.GiftSpinRecovery).Entered -= StateMachine.Resume;
+            StateMachine.GiftSpinRecovery.Entered -= StateMachine.Resume;
         }
 
         protected virtual async void OnFreeSpinRecovery(SpinResponseEx current, SpinResponseEx previous)
