@@ -35,7 +35,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game335
                 SceneObject icon = icons.FindById<SceneObject>(string.Format(iconPattern, i));
                 if (icon != null)
                 {
-                    ReferenceModelSceneObject replacer = new ReferenceModelSceneObject(icon.Game, (IContentManager)null);
+                    ReferenceModelSceneObject replacer = new ReferenceModelSceneObject(icon.Game, null);
                     SceneObject parent = icon.SceneParent;
                     parent.RemoveChild(icon);
                     replacer.AddChild(icon);
