@@ -25,13 +25,13 @@ namespace MinigameEngine.Infrastructure.Executor.Container
                     return;
                 }
 
-                if (((ComplexGameComponent)target).Components.All.Contains(element))
+                if (target.Components.All.Contains(element))
                 {
                     target.RemoveSceneInUiThread(element, ComponentRemoveMode.None);
                 }
                 else
                 {
-                    var parentOfRemove = ((ComplexGameComponent)element).Parent as SceneObject;
+                    var parentOfRemove = element.Parent as SceneObject;
                     if (parentOfRemove != null)
                     {
                         parentOfRemove.RemoveSceneInUiThread(element, ComponentRemoveMode.None);
