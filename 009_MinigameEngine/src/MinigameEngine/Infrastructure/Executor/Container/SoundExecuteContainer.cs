@@ -21,7 +21,7 @@ namespace MinigameEngine.Infrastructure.Executor.Container
 
         protected override IEnumerable<IOnceExecute> GetExecutorCore(SceneObject scene, MessageContext context)
         {
-            yield return CreateSoundExecutor(scene.ContentManager, ((GameComponent)scene).Game.Platform, context, 
+            yield return CreateSoundExecutor(scene.ContentManager, scene.Game.Platform, context, 
                 SoundName, Loop, IsInitial);
         }
 
