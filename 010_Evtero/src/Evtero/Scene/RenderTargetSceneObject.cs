@@ -77,7 +77,7 @@ namespace Evtero.Scene
 				_renderTarget.AddReference(); // DEV NOTE: The first reference must be added in GFX loading of this target!
 				if(ContentReady != null)
 				{
-					ContentReady((Texture2D)_renderTarget);
+					ContentReady(_renderTarget);
 				}
 			});
 			
