@@ -713,7 +713,7 @@ namespace Evtero.Scene
         {
             if (DebugOptions.TargetObject != null)
             {
-                object d = obj as object;
+                object d = obj;
                 object id = DebugOptions.TargetObject;
             }
         }
