@@ -49,12 +49,12 @@ namespace BRITEVEX.Android.Common
         {
             RenvatraLogConfigurator.StartLogging(layout => new Target[] {new SyncFileTarget(layout, System.IO.Path.Combine(global::Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, "Renvatra", "Logs"), "Log"), new LogcatTarget(layout, "Renvatra")});
 
-            Log = XLog.LogManager.Default.GetLogger("AndroidCrashHandler", (XLog.LogConfig)null);
+            Log = XLog.LogManager.Default.GetLogger("AndroidCrashHandler", null);
         }
 
         private class ActivityLifecycleCallbacks : Java.Lang.Object, IActivityLifecycleCallbacks
         {
-            private static readonly XLog.Logger Log = XLog.LogManager.Default.GetLogger("ActivityLifecycleCallbacks", (XLog.LogConfig)null);
+            private static readonly XLog.Logger Log = XLog.LogManager.Default.GetLogger("ActivityLifecycleCallbacks", null);
             private const long CheckDelay = 500L; // milliseconds
 
             private readonly MainApplication _application;
