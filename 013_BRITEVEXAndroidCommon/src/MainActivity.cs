@@ -188,9 +188,9 @@ namespace BRITEVEX.Android.Common
                         _game.OnBeforeClose();
                         base.OnBackPressed();
                     });
-                    builder.SetNegativeButton(AppResources.No, (IDialogInterfaceOnClickListener)null);
+                    builder.SetNegativeButton(AppResources.No, null);
                     builder.SetCancelable(true);
-                    ((Dialog)builder.Create()).Show();
+                    builder.Create().Show();
                 }
             }
             catch (Exception)
