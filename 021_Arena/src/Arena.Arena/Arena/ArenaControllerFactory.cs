@@ -18,7 +18,7 @@ namespace BRITEVEX.Arena.Arena.Arena
 
     public ArenaGamesController CreateController(ArenaGamesController.Parameters parameters, IViewContext viewContext)
     {
-      return _controllerFactory.CreateEx<ArenaGamesController>((object) parameters).WithContext(viewContext).WithCanvas(parameters.ArenaCanvas).Build();
+      return _controllerFactory.CreateEx<ArenaGamesController>(parameters).WithContext(viewContext).WithCanvas(parameters.ArenaCanvas).Build();
     }
   }
 }
