@@ -395,7 +395,7 @@ namespace BRITEVEX.Arena.Login
             var responseData = JsonConvert.DeserializeObject<BlockedRequestErrorDto>(exception.Result);
             _eventBus.Publish("SM.Arena", "BlockedRequestError", new BlockedRequestErrorDto
             {
-                SupportId = Convert.ToString(((Dictionary<string, object>)responseData.service)["support_id"])
+                SupportId = Convert.ToString(responseData.service["support_id"])
             });
             await OnError();
         }
