@@ -29,7 +29,7 @@ namespace BRITEVEX.Arena.GameMode.Stub
                 {
                     new UserLevelRewardDto
                     {
-                        skuId = (SkuId)0L,
+                        skuId = 0L,
                         skuData = new UserBonusSkuDataDto
                         {
                             amount = 1000
