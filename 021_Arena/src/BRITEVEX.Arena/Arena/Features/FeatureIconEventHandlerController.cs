@@ -113,31 +113,31 @@ namespace BRITEVEX.Arena.Arena.Features
                 this._eventBusPublisher.PublishSimple("SM.Tournamania", "OpenTournamania");
             }
 
-            return (Task)TaskUtils.CompletedTask;
+            return TaskUtils.CompletedTask;
         }
 
         private Task OnSlotoCardsClicked()
         {
             this.DispatchBubblingEvent(new ShowSlotoCardsEvent());
-            return (Task)TaskUtils.CompletedTask;
+            return TaskUtils.CompletedTask;
         }
 
         private Task OnLobbyClicked()
         {
             this.DispatchBubblingEvent(new OpenDefaultRoomEvent(false));
-            return (Task)TaskUtils.CompletedTask;
+            return TaskUtils.CompletedTask;
         }
 
         private Task OnSlotoClassicsClicked()
         {
             this.DispatchBubblingEvent(new OpenClassicRoomEvent());
-            return (Task)TaskUtils.CompletedTask;
+            return TaskUtils.CompletedTask;
         }
 
         private Task OnFavoritesClicked()
         {
             this.DispatchBubblingEvent(new OpenFavoritesRoomEvent());
-            return (Task)TaskUtils.CompletedTask;
+            return TaskUtils.CompletedTask;
         }
 
         private Task OnBoostersClicked()
@@ -154,14 +154,14 @@ namespace BRITEVEX.Arena.Arena.Features
         private Task OnScoreBoardClicked()
         {
             this._scoreboardEventsAggregator.TogglePanel.Raise();
-            return (Task)TaskUtils.CompletedTask;
+            return TaskUtils.CompletedTask;
         }
 
         private Task OnSnakeAndLaddersClicked()
         {
             this._eventBusPublisher.PublishSimple("Snakes", "ShowMap");
 
-            return (Task)TaskUtils.CompletedTask;
+            return TaskUtils.CompletedTask;
         }
 
         private Task OnDashesClicked()
@@ -186,21 +186,21 @@ namespace BRITEVEX.Arena.Arena.Features
         {
             this._eventBusPublisher.Publish("SM.Arena", "ArenaClickFeatureIcon", GameFeature.HiddenObject);
 
-            return (Task)TaskUtils.CompletedTask;
+            return TaskUtils.CompletedTask;
         }
 
         private Task OnPlayerProfileClicked()
         {
             this._eventBusPublisher.Publish("SM.PlayerProfile", "OpenPlayerProfile", PlayerProfilePageType.Main);
 
-            return (Task)TaskUtils.CompletedTask;
+            return TaskUtils.CompletedTask;
         }
 
         private Task OnStashClicked()
         {
             this._eventBusPublisher.Publish("SM.PlayerProfile", "OpenPlayerProfile", PlayerProfilePageType.Stash);
 
-            return (Task)TaskUtils.CompletedTask;
+            return TaskUtils.CompletedTask;
         }
     }
 }
