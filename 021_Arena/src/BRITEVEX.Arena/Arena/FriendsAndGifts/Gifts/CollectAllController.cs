@@ -94,14 +94,14 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
                 using (_overlayFactory.Show(lockedContext)) {
                     response = await Exec.AsyncBlock(() => CollectAllRequest())
                         .With(func => _executionStrategies.RetryIfNoInternetWithPopup(func, lockedContext, null, StopToken))
-                        .With(func => ((BasicExecutionStrategies) _executionStrategies).ExecuteOnException<ApiResponseException, CollectAllModel>(func,
+                        .With(func => _executionStrategies.ExecuteOnException<ApiResponseException, CollectAllModel>(func,
                             async () =>
                             {
                                 await ShowCollectLimitPopup(lockedContext);
                                 Complete(new CollectAllModel(new CouponData<Coupon[]>(new Coupon[0], null), 0));
                             },
                             ex => ServerErrorRegistry.IsCouponCollectLimitExceeded(ex.ErrorCode)))
-                        .With(func => ((BasicExecutionStrategies) _executionStrategies).ExecuteOnException<ApiResponseException, CollectAllModel>(func,
+                        .With(func => _executionStrategies.ExecuteOnException<ApiResponseException, CollectAllModel>(func,
                             async () =>
                             {
                                 await ShowAlreadyCollectedPopup(lockedContext);
@@ -110,7 +110,7 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
                                 Complete(new CollectAllModel(new CouponData<Coupon[]>(GiftsModel.Select(g => g.RawCoupon).ToArray(), null), 0));
                             },
                             ex => ServerErrorRegistry.IsCouponAlreadyCollectedError(ex.ErrorCode)))
-                        .With(func => ((BasicExecutionStrategies) _executionStrategies).ExecuteOnException<ApiResponseException, CollectAllModel>(func,
+                        .With(func => _executionStrategies.ExecuteOnException<ApiResponseException, CollectAllModel>(func,
                             () => ShowMaintanancePopup(lockedContext),
                             ex => ServerErrorRegistry.IsCouponServerUnderMaintenance(ex.ErrorCode)))
                         .With(func => _executionStrategies.RetryWithPopupOn<CollectAllModel, ApiResponseException>(func, lockedContext,
