@@ -110,7 +110,7 @@ namespace BRITEVEX.Arena.Init
 
         protected override void OnDispose()
         {
-            ((IDisposable)ViewContext).Dispose();
+            ViewContext.Dispose();
         }
 
 
