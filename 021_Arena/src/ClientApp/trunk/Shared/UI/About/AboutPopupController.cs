@@ -118,9 +118,9 @@ namespace BRITEVEX.Arena.Arena.About
             }
             if (_deviceInfo.PlatformType == PlatformType.Ios)
             {
-                uriBuilder.AppendArgument("mac_address", (string) null);
-                uriBuilder.AppendArgument("id_for_vendor", (string) null);
-                uriBuilder.AppendArgument("o_uid", (string) null);
+                uriBuilder.AppendArgument("mac_address", null);
+                uriBuilder.AppendArgument("id_for_vendor", null);
+                uriBuilder.AppendArgument("o_uid", null);
             }
             uriBuilder.AppendArgument("guid", _appSettings.Guid.Value);
             uriBuilder.AppendArgument("app_mode", socialNetworkMode ? "sn" : "sa");
