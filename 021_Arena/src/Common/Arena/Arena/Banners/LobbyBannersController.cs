@@ -360,7 +360,7 @@ namespace BRITEVEX.Arena.Arena.Banner
             var parent = poster.Banner.Node.Parent;
             if (parent != null)
             {
-                var node = parent as ContainerNode;
+                var node = parent;
                 if (node != null)
                 {
                     node.RemoveChild(poster.Banner.Node);
