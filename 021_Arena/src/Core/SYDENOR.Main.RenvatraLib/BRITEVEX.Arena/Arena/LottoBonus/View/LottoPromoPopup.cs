@@ -90,7 +90,7 @@ namespace BRITEVEX.Arena.Arena.LottoBonus.View
         public BitmapTextNode _nameText_0;
 
         public LottoPromoPopup(ControlNode rootSceneObject, TouchHook.Factory touchHookFactory, IHierarchicContentManager contentManager, IPluralTextResolver textResolver)
-            : base((ContainerNode) rootSceneObject, contentManager)
+            : base(rootSceneObject, contentManager)
         {
             _pluralDayTextResolver = textResolver.InitFromArt(this, PluralDayTemplate);
             _touchHook = touchHookFactory("LottoPromoPopup", null, _closeBtn, _shareBt, _touchLottoBonus);
