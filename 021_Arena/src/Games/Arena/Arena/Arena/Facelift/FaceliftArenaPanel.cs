@@ -165,9 +165,9 @@ namespace BRITEVEX.Arena.Arena.Arena.Facelift
         private void UpdatePanelForMachinePlaylists()
         {
             _leftPaddingMask.RasterizerModel.ScissorEnable = false;
-            ((ContainerNode)_iconContainer.Parent)
+            _iconContainer.Parent
                 .RemoveChild(_iconContainer, ComponentRemoveMode.KeepController);
-            ((ContainerNode)_leftPaddingMask)
+            _leftPaddingMask
                 .AddChild(_iconContainer);
         }
 
