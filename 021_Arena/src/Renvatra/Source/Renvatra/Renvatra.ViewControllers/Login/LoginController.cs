@@ -434,7 +434,7 @@ namespace BRITEVEX.Arena.Login
                 _loginScreen.Dispose();
             }
 
-            ((IDisposable)ViewContext).Dispose();
+            ViewContext.Dispose();
         }
 
         private async void OnFacebookClicked()
