@@ -56,7 +56,7 @@ namespace BRITEVEX.Arena.Init.Firstpass
                 Log.Error("MessagingService connection failed.");
             }
 
-            return Task.FromResult((Task)Task.CompletedTask);
+            return Task.FromResult(Task.CompletedTask);
         }
 
         private async Task StartMessagingDebugServices(CancellationToken stopToken)
