@@ -89,7 +89,7 @@ namespace BRITEVEX.Arena.Arena.Favorites.Controllers
 
         protected override void OnDispose()
         {
-            ((IDisposable)_popup).DisposeIfNotNull();
+            _popup.DisposeIfNotNull();
         }
 
         private async Task SetupPopup(IFavoritesPopup popup)
