@@ -71,7 +71,7 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons.Views
 
             TooltipReminder_Default();
 
-            var rootContainer = ((ContainerNode) _fade.Parent);
+            var rootContainer = _fade.Parent;
             rootContainer?.RemoveChild(_fade, ComponentRemoveMode.Immediate);
         }
 
