@@ -132,9 +132,9 @@ namespace BRITEVEX.Arena.Arena.About
                 // Информация об устройстве.
                 if (_deviceInfo.PlatformType == PlatformType.PC)
                 {
-                    builder.AppendArgument("mac_address", (string)null);
-                    builder.AppendArgument("id_for_vendor", (string)null);
-                    builder.AppendArgument("o_uid", (string)null);
+                    builder.AppendArgument("mac_address", null);
+                    builder.AppendArgument("id_for_vendor", null);
+                    builder.AppendArgument("o_uid", null);
                 }
 
                 builder.AppendArgument("guid", _appSettings.Guid.Value);
