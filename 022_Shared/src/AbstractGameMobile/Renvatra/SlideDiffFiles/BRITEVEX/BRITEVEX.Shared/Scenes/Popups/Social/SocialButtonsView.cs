@@ -76,7 +76,7 @@ namespace BRITEVEX.CommonViews.Popups.Social
             else if (!appleIdEnabled || (appleIdEnabled && !showAppleId))
             {
                 ConnectBtn_Default();
-                (_appleConnectBtn as GameComponent).Hidden = true;
+                _appleConnectBtn.Hidden = true;
             }
         }
 
