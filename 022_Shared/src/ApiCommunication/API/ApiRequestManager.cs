@@ -39,7 +39,7 @@ namespace ApiCommunication.API
 
         public ApiRequestManager(IDtoFormatter dtoFormatter, HttpService httpService, BRITEVEX.Shared.UriResolver uriResolver,
             BRITEVEX.Shared.Analytics.RenvatraAnalytics renvatraAnalytics)
-            : this(dtoFormatter, httpService, (IApiUriResolver)uriResolver,
+            : this(dtoFormatter, httpService, uriResolver,
                 new BRITEVEX.Shared.ApiCommunication.RenvatraAnalyticsApiLogger(renvatraAnalytics),
                 new CacheControlHttpClientConfigurator())
         {
