@@ -80,7 +80,7 @@ namespace BRITEVEX.Shared.Analytics.InstallationTracking
                 }
                 catch (AppException e)
                 {
-                    Log.Error("Failed to send login tracking request. Reason: ", e as Exception);
+                    Log.Error("Failed to send login tracking request. Reason: ", e);
                 }
             }
         }
