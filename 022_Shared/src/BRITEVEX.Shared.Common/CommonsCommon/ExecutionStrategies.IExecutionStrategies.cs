@@ -187,7 +187,7 @@ namespace BRITEVEX.Shared.Common
             if (_viewUiFactory != null)
             {
                 return RetryWithPopupOn(funcOfTask, viewContext,
-                    () => (PopupV3<Unit>)_viewUiFactory
+                    () => _viewUiFactory
                         .CreateAndInitialize<ServiceErrorPopup>()
                         .WithText(popupText),
                     valueOnCancel, token, func);
@@ -195,7 +195,7 @@ namespace BRITEVEX.Shared.Common
 
             var sharedText = ToSharedText(popupText);
             return RetryWithPopupOn(funcOfTask, viewContext,
-                () => (Popup<Unit>)_uiFactory
+                () => _uiFactory
                     .CreateAndInitialize<BRITEVEX.Shared.Common.Views.GenericErrorPopup>()
                     .WithText(sharedText),
                 valueOnCancel, token, func);
