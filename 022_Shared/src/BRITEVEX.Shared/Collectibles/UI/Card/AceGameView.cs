@@ -186,7 +186,7 @@ namespace BRITEVEX.Shared.Collectibles.UI.Card
             var sprite = _prizesPool.Dequeue().SpriteReferenceNode;
             if (sprite.Parent != null)
             {
-                (sprite.Parent as ContainerNode).RemoveChild(sprite, removalMode: Evtero.Components.ComponentRemoveMode.KeepComponentState); //remove it from a previously assigned holder
+                sprite.Parent.RemoveChild(sprite, removalMode: Evtero.Components.ComponentRemoveMode.KeepComponentState); //remove it from a previously assigned holder
             }
             if (holder.Children.Count > 0)
             {
