@@ -229,7 +229,7 @@ namespace BRITEVEX.Shared.Collectibles.UI.NotificationPopups
         {
             foreach (var cardAnimation in _cardAnimations)
             {
-                (cardAnimation.Parent as ContainerNode)?.RemoveChild(cardAnimation);
+                cardAnimation.Parent?.RemoveChild(cardAnimation);
             }
 
             base.OnDeinitialize();
