@@ -413,7 +413,7 @@ namespace BRITEVEX.Shared.Gifts.View.FriendsPicker
 			dataViewBinding.RegisterViewFactory(_uiFactory.CreateAndInitialize<FriendsPickerListItem>);
 			dataViewBinding.RegisterViewFactory(_uiFactory.CreateAndInitialize<FriendsPickerSeparator>);
 			dataViewBinding.RegisterViewFactory(() => new MarginListItem(
-														new SceneObject(this.Game, (IContentManager) null)));
+														new SceneObject(this.Game, null)));
 
 			var itemView = ModelViewUtils.CreateTable(_placeItem.Game,
 														dataViewBinding,
