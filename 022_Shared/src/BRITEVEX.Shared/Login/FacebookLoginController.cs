@@ -419,7 +419,7 @@ namespace BRITEVEX.Shared.Login
 
         protected override void OnDispose()
         {
-            ((IDisposable)_facebookStatusService).DisposeIfNotNull();
+            _facebookStatusService.DisposeIfNotNull();
         }
     }
 }
