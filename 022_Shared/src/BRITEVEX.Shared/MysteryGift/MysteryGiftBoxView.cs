@@ -132,7 +132,7 @@ namespace BRITEVEX.Shared.MysteryGift
 
 		public void ShowCracks(RenderTargetNode boxCrackNode)
 		{
-			_cracks.TextureRenderer.Texture = ((RenderTargetRenderer) boxCrackNode.Renderer).TargetTexture;
+			_cracks.TextureRenderer.Texture = boxCrackNode.Renderer.TargetTexture;
 		}
 
 		public Task ShowDim()
@@ -177,7 +177,7 @@ namespace BRITEVEX.Shared.MysteryGift
 			_multiplierIconTrigger.DrawOrder = 99;
 			await _multiplierIconTrigger.PostStateMachineEventAsync("ShowMultiplierIcon");
 			foreach (var s in _multiplierIconTriggerStars)
-				s.TextureRenderer.Texture = ((RenderTargetRenderer) starsTargetNode.Renderer).TargetTexture;
+				s.TextureRenderer.Texture = starsTargetNode.Renderer.TargetTexture;
 			starsTargetNode.GetFirstChild<ControlNode>().PostStateMachineEvent("show");
 		}
 
@@ -189,7 +189,7 @@ namespace BRITEVEX.Shared.MysteryGift
 
 		public Task ShowJokerIcon(RenderTargetNode renderTargetNode)
 		{
-			_jokerConfetti.TextureRenderer.Texture = ((RenderTargetRenderer) renderTargetNode.Renderer).TargetTexture;
+			_jokerConfetti.TextureRenderer.Texture = renderTargetNode.Renderer.TargetTexture;
 			renderTargetNode.GetFirstChild<ControlNode>().PostStateMachineEvent("ShowConfetti");
 			return _jokerIconTrigger.PostStateMachineEventAsync("ShowJoker");
 		}
