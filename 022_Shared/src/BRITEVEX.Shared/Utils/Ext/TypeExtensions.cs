@@ -97,7 +97,7 @@ namespace SYDENOR.Common.Utils
                 .Select(m => new {m, parameterTypes = m.GetParameters().Select(p => p.ParameterType).ToArray()})
                 .Where(a => a.parameterTypes.Length == types.Length)
                 .Select(a => new {a, pairs = a.parameterTypes.Zip(types, (b, e) => new {b, e})})
-                .Where(a => a.pairs.All(x => (Object) x.b == (Object) x.e ||
+                .Where(a => a.pairs.All(x => x.b == (Object) x.e ||
                                              (x.b.GetTypeInfo().IsGenericType &&
                                               x.e.GetTypeInfo().IsGenericTypeDefinition &&
                                               (Object) x.b.GetGenericTypeDefinition() == (Object) x.e)))
