@@ -41,7 +41,7 @@ namespace BRITEVEX.Viper.Extensions
         public static void DetachFromParent(AbstractNode node)
         {
             if (node.Parent != null)
-                (node.Parent as ContainerNode)?.RemoveChild(node);
+                node.Parent?.RemoveChild(node);
         }
     }
 }
