@@ -39,7 +39,7 @@ namespace BRITEVEX.UserBonuses.API.Extension
             var result = 0d;
             foreach (UserBonusSkuUnitResultModel skuUnitResult in response.SkuUnitResults)
             {
-                if ((SkuId)skuUnitResult.SkuUnit.skuId == SkuId.Coins)
+                if (skuUnitResult.SkuUnit.skuId == SkuId.Coins)
                 {
                     result += skuUnitResult.SkuUnit.skuData.amount;
                 }
