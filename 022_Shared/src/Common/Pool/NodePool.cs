@@ -37,7 +37,7 @@ namespace BRITEVEX.Shared.Utils.Pool
 
         public void Return(T item)
         {
-            (item.Parent as ContainerNode)?.RemoveChild(item);
+            item.Parent?.RemoveChild(item);
             if (_items.Count > _maxCount)
             {
                 Discard(item);
