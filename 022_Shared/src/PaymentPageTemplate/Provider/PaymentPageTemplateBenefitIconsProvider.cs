@@ -34,7 +34,7 @@ namespace PaymentPageTemplate.Provider
             var iconViews = await skuIconFactory.CreateManyWithViewAsync<PaymentPageTemplateBenefitView, BRITEVEX.SkuHandler.API.Model.SkuModel>(skuModels, string.Empty, token);
             if (token.IsCancellationRequested)
             {
-                iconViews?.Each(view => ((IDisposable)view).DisposeIfNotNull());
+                iconViews?.Each(view => view.DisposeIfNotNull());
                 return Core.Utils.Array<PaymentPageTemplateCardV2BenefitIconPresenter>.Empty;
             }
             
@@ -51,7 +51,7 @@ namespace PaymentPageTemplate.Provider
             await skuTextProvider.Setup(skuModels, null, token);
             if (token.IsCancellationRequested)
             {
-                iconViews.Each(view => ((IDisposable)view).DisposeIfNotNull());
+                iconViews.Each(view => view.DisposeIfNotNull());
                 return Core.Utils.Array<PaymentPageTemplateCardV2BenefitIconPresenter>.Empty;
             }
             
