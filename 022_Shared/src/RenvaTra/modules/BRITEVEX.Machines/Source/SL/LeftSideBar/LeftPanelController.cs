@@ -116,7 +116,7 @@ namespace BRITEVEX.LeftSideBar
             panel.TabClicked -= ShowLeftPanelByType;
             if (panel.Content != null && panel.Content.Parent != null &&  panel.Content.Parent is Evtero.Scene.V3.ContainerNode)
             {
-                ((panel.Content.Parent as Evtero.Scene.V3.ContainerNode)).RemoveChild(
+                panel.Content.Parent.RemoveChild(
                     panel.Content,
                     Evtero.Components.ComponentRemoveMode.DontAttach);
             }
