@@ -37,8 +37,8 @@ namespace SYDENOR.Common.View.Snapshot
             {
                 Renderer = { CoordinateSystem = coordinateSystem }
             };
-            ((RenderTargetRenderer)newNode.Renderer).Mode = RenderTargetRendererMode.Size;
-            ((RenderTargetRenderer)newNode.Renderer).Size = new Size(coordinateSystem.Width, coordinateSystem.Height);
+            newNode.Renderer.Mode = RenderTargetRendererMode.Size;
+            newNode.Renderer.Size = new Size(coordinateSystem.Width, coordinateSystem.Height);
             return newNode;
         }
 
@@ -49,7 +49,7 @@ namespace SYDENOR.Common.View.Snapshot
 
             texture.TransformModel.Position = new Vector2D(coordSystem.X, coordSystem.Y);
             var renderTarget = CreateRenderTargetFromGame(_snapshotNode.Game, coordSystem);
-            ((RenderTargetRenderer)renderTarget.Renderer).TextureReady += tex =>
+            renderTarget.Renderer.TextureReady += tex =>
             {
                 texture.TextureRenderer.Texture = tex;
             };
@@ -115,7 +115,7 @@ namespace SYDENOR.Common.View.Snapshot
 
         private void DisposeContainer(AbstractNode node)
         {
-            var container = node.Parent as ContainerNode;
+            var container = node.Parent;
             if (container != null)
             {
                 container.RemoveChild(node, ComponentRemoveMode.JustDispose);
