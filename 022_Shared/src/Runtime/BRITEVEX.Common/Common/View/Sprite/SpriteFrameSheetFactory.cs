@@ -28,7 +28,7 @@ namespace SYDENOR.Common.View.Sprite
                     _game.Platform.GetMediaProvider(typeof(IImageProvider)) as IImageProvider,
                     _game.Platform, string.Empty, default(ImageOption), false);
 
-                return texture != null ? SpriteFrameSheet.Create((Texture2D)texture) : null;
+                return texture != null ? SpriteFrameSheet.Create(texture) : null;
             }
         }
     }
