@@ -17,7 +17,7 @@ namespace SYDENOR.Common.View.Sprite
             SpriteRenderer.SpriteFrameSheet = frameSheet;
         }
 
-        public SpriteRenderer NormalSpriteRenderer => (SpriteRenderer)SpriteRenderer;
+        public SpriteRenderer NormalSpriteRenderer => SpriteRenderer;
 
         protected override void OnInitialize()
         {
