@@ -57,7 +57,7 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming
             {
                 using (var owned = _resourceManager.GetOwnedContentManager("EventStream"))
                 {
-                    using (var stream = ((IContentManager) owned.Resource).OpenStream("config.json"))
+                    using (var stream = owned.Resource.OpenStream("config.json"))
                     using (var reader = new StreamReader(stream))
                     {
                         var parser = new EventStreamingConfigParser();
