@@ -18,7 +18,7 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
             this.spins_finish_reason = spinsFinishReason != null ? spinsFinishReason.ToString() : null;
         }
 
-        public AutoSpinEndedEvent(int spinsSelected, int spinsDone, AutoSpinsFinishReason spinsFinishReason, int machineId) : this((object) machineId.ToString(),
+        public AutoSpinEndedEvent(int spinsSelected, int spinsDone, AutoSpinsFinishReason spinsFinishReason, int machineId) : this(machineId.ToString(),
             (object) spinsSelected.ToString(), (object) spinsDone.ToString(), (object) spinsFinishReason.ToString())
         {
         }
