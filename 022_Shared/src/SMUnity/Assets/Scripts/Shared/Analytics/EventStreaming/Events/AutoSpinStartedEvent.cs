@@ -14,7 +14,7 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
             this.spins_selected = spinsSelected != null ? spinsSelected.ToString() : null;
         }
 
-        public AutoSpinStartedEvent(int spinsSelected, int machineId) : this((object) machineId.ToString(),
+        public AutoSpinStartedEvent(int spinsSelected, int machineId) : this(machineId.ToString(),
             (object) spinsSelected.ToString())
         {
         }
