@@ -15,7 +15,7 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
             this.image_url = imageUrl != null ? imageUrl.ToString() : null;
         }
 
-        public InAppImpressionFailEvent(UserMessage message) : this((object) message.message_id, (object) message.message_url)
+        public InAppImpressionFailEvent(UserMessage message) : this(message.message_id, message.message_url)
         {
         }
     }
