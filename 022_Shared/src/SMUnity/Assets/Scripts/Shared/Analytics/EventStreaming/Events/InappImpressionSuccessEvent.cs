@@ -16,7 +16,7 @@ namespace BRITEVEX.Shared.Analytics.EventStreaming.Events
             this.image_url = imageUrl != null ? imageUrl.ToString() : null;
         }
 
-        public InAppImpressionSuccessEvent(UserMessage message) : this((object) message.message_id, (object) message.message_url)
+        public InAppImpressionSuccessEvent(UserMessage message) : this(message.message_id, message.message_url)
         {
             this.tran_funnel_id = TranFunnelId.Create();
         }
