@@ -47,7 +47,7 @@ namespace BRITEVEX.Shared.RegistrationReminders
 				var controllerCancellationSource = CancellationTokenSource.CreateLinkedTokenSource(parentController.StopToken, param.CancellationToken);
 				if (param.ViewContext.IsAlive && !controllerCancellationSource.IsCancellationRequested)
 				{
-					await SwitchContext.To(((GameComponent)param.ViewContext.View).Game.GameThreadEnvironment);
+					await SwitchContext.To(param.ViewContext.View.Game.GameThreadEnvironment);
 
 					if (!controllerCancellationSource.IsCancellationRequested)
 					{
