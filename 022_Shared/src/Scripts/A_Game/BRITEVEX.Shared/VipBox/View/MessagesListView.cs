@@ -70,7 +70,7 @@ namespace BRITEVEX.Shared.VipBox.View
 				{
 					Id = message.Id,
 					Text = message.Text,
-					RowWidth = ((AbstractNode) _chatArea).BoundingRect.Width
+					RowWidth = _chatArea.BoundingRect.Width
 				};
 				item = _uiFactory.CreateAndInitialize<LeftMessageListItem>();
 			}
@@ -80,7 +80,7 @@ namespace BRITEVEX.Shared.VipBox.View
 				{
 					Id = message.Id,
 					Text = message.Text,
-					RowWidth = ((AbstractNode) _chatArea).BoundingRect.Width
+					RowWidth = _chatArea.BoundingRect.Width
 				};
 				item = _uiFactory.CreateAndInitialize<MessageNotDeliveredListItem>();
 			}
@@ -90,7 +90,7 @@ namespace BRITEVEX.Shared.VipBox.View
 				{
 					Id = message.Id,
 					Text = message.Text,
-					RowWidth = ((AbstractNode) _chatArea).BoundingRect.Width
+					RowWidth = _chatArea.BoundingRect.Width
 				};
 				item = _uiFactory.CreateAndInitialize<RightMessageListItem>();
 			}
@@ -166,7 +166,7 @@ namespace BRITEVEX.Shared.VipBox.View
 					{
 						Id = newMessageData.Id,
 						Text = newMessageData.Text,
-						RowWidth = ((AbstractNode) _chatArea).BoundingRect.Width
+						RowWidth = _chatArea.BoundingRect.Width
 					}, messageIndex);
 					if (_scrollArea.ContentSize.Height > _scrollArea.ViewportSize.Height)
 					{
@@ -179,7 +179,7 @@ namespace BRITEVEX.Shared.VipBox.View
 					{
 						Id = newMessageData.Id,
 						Text = newMessageData.Text,
-						RowWidth = ((AbstractNode) _chatArea).BoundingRect.Width
+						RowWidth = _chatArea.BoundingRect.Width
 					}, messageIndex);
 			}
 		}
