@@ -124,7 +124,7 @@ namespace BRITEVEX.Shared.RegistrationReminders
 
         public bool WillDuplicateSharingReminder(RegistrationReminderTriggers trigger)
         {
-            return WillDuplicateSharingReminder((SharingBase) null);
+            return WillDuplicateSharingReminder(null);
         }
 
         public async void UpdateTimeStamp()
