@@ -104,12 +104,12 @@ namespace BRITEVEX.Shared.UserMessages
             await UpdateMessages();
         }        
         
-        protected GameComponent View => (GameComponent)ViewContext.View;
+        protected GameComponent View => ViewContext.View;
 
         protected async Task UpdateMessages()
         {
             _currentStatus |= MessagesStatus.Updating;
-            await ((GameComponent)ViewContext.View).Game.GameThreadEnvironment.Switch();
+            await ViewContext.View.Game.GameThreadEnvironment.Switch();
 
             if (!IsControllerAlive)
             {
