@@ -97,7 +97,7 @@ namespace BRITEVEX.Shared.Journey.Controller
         {
             return Exec.AsyncBlock(async () => await _userBonusService.Collect(_journeyBonusInfo.BonusId, BonusTypeId.Unknown, true))
                 .With(func =>
-                    ((IBasicExecutionStrategies)_executionStrategies).ExecuteOnRecoverableException(func, ShowAlreadyCollectedPopup))
+                    _executionStrategies.ExecuteOnRecoverableException(func, ShowAlreadyCollectedPopup))
                     .Build();
         }
 
