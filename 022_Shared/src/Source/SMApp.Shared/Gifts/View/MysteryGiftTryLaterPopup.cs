@@ -29,32 +29,32 @@ namespace BRITEVEX.Shared.Gifts.View
 
     public void OkBtn_NoSoundHover()
     {
-      this._okBtn.StateMachine.SendEvent((Event) new ParamEvent<string>("noSoundHover"), new object[0]);
+      this._okBtn.StateMachine.SendEvent(new ParamEvent<string>("noSoundHover"), new object[0]);
     }
 
     public void OkBtn_YesSoundHover()
     {
-      this._okBtn.StateMachine.SendEvent((Event) new ParamEvent<string>("yesSoundHover"), new object[0]);
+      this._okBtn.StateMachine.SendEvent(new ParamEvent<string>("yesSoundHover"), new object[0]);
     }
 
     public void OkBtn_Up()
     {
-      this._okBtn.StateMachine.SendEvent((Event) new ParamEvent<string>("up"), new object[0]);
+      this._okBtn.StateMachine.SendEvent(new ParamEvent<string>("up"), new object[0]);
     }
 
     public void CloseBtn_NoSoundHover()
     {
-      this._closeBtn.StateMachine.SendEvent((Event) new ParamEvent<string>("noSoundHover"), new object[0]);
+      this._closeBtn.StateMachine.SendEvent(new ParamEvent<string>("noSoundHover"), new object[0]);
     }
 
     public void CloseBtn_YesSoundHover()
     {
-      this._closeBtn.StateMachine.SendEvent((Event) new ParamEvent<string>("yesSoundHover"), new object[0]);
+      this._closeBtn.StateMachine.SendEvent(new ParamEvent<string>("yesSoundHover"), new object[0]);
     }
 
     public void CloseBtn_Up()
     {
-      this._closeBtn.StateMachine.SendEvent((Event) new ParamEvent<string>("up"), new object[0]);
+      this._closeBtn.StateMachine.SendEvent(new ParamEvent<string>("up"), new object[0]);
     }
 
     protected override void InitializeComponents()
