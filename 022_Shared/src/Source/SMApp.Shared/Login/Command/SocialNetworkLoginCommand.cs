@@ -15,7 +15,7 @@ namespace BRITEVEX.Shared.Login.Command
 {
   public class SocialNetworkLoginCommand : EventBusCommand<SocialNetworkLoginParams>
   {
-    private static readonly Logger Log = LogManager.Default.GetLogger(nameof (SocialNetworkLoginCommand), (LogConfig) null);
+    private static readonly Logger Log = LogManager.Default.GetLogger(nameof (SocialNetworkLoginCommand), null);
     private readonly ModulesOrchestrator _orchestrator;
     private readonly IOverlayFactory _overlayFactory;
     private readonly IControllerFactory _controllerFactory;
@@ -36,10 +36,10 @@ namespace BRITEVEX.Shared.Login.Command
       {
         SYDENOR.Common.UI.OperationResult<SocialNetworkUserInfo> result = await ControllerExtensions.CreateAndAddController<SocialNetworkLoginController, SocialNetworkUserInfo>(controller, this._controllerFactory, this._overlayFactory, (Action<SocialNetworkLoginController>) (c => c.Source = param.Source), (Action) null, (SYDENOR.Common.UI.IViewContext) null, new System.Threading.CancellationToken());
         if (result.IsCompleted)
-          this.Result = (object) result.Result;
+          this.Result = result.Result;
       }
       else
-        SocialNetworkLoginCommand.Log.Error("Root " + param.RootName + " for social login didn't find. Source: " + param.Source, (Exception) null);
+        SocialNetworkLoginCommand.Log.Error("Root " + param.RootName + " for social login didn't find. Source: " + param.Source, null);
     }
   }
 }
