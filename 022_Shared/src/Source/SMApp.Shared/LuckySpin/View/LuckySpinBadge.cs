@@ -33,12 +33,12 @@ namespace BRITEVEX.Shared.LuckySpin.View
 
     public void LuckySpinAnimation_ShowStatic()
     {
-      this._luckySpinAnimation.StateMachine.SendEvent((Evtero.Events.Event) new ParamEvent<string>("ShowStatic"), new object[0]);
+      this._luckySpinAnimation.StateMachine.SendEvent(new ParamEvent<string>("ShowStatic"), new object[0]);
     }
 
     public void LuckySpinAnimation_ShowAnimation()
     {
-      this._luckySpinAnimation.StateMachine.SendEvent((Evtero.Events.Event) new ParamEvent<string>("ShowAnimation"), new object[0]);
+      this._luckySpinAnimation.StateMachine.SendEvent(new ParamEvent<string>("ShowAnimation"), new object[0]);
     }
 
     protected override void InitializeComponents()
