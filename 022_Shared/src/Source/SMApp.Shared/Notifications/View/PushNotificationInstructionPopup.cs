@@ -37,17 +37,17 @@ namespace BRITEVEX.Shared.Notifications.View
 
     public void CloseBtn_NoSoundHover()
     {
-      this._closeBtn.StateMachine.SendEvent((Event) new ParamEvent<string>("noSoundHover"), new object[0]);
+      this._closeBtn.StateMachine.SendEvent(new ParamEvent<string>("noSoundHover"), new object[0]);
     }
 
     public void CloseBtn_YesSoundHover()
     {
-      this._closeBtn.StateMachine.SendEvent((Event) new ParamEvent<string>("yesSoundHover"), new object[0]);
+      this._closeBtn.StateMachine.SendEvent(new ParamEvent<string>("yesSoundHover"), new object[0]);
     }
 
     public void CloseBtn_Up()
     {
-      this._closeBtn.StateMachine.SendEvent((Event) new ParamEvent<string>("up"), new object[0]);
+      this._closeBtn.StateMachine.SendEvent(new ParamEvent<string>("up"), new object[0]);
     }
 
     protected override void InitializeComponents()
