@@ -13,7 +13,7 @@ namespace SYDENOR.Common.DebugArea {
             var containerNode = holder == null && node is ContainerNode ? (ContainerNode) node : holder;
             if (containerNode == null)
                 throw new ArgumentNullException(nameof(holder));
-            containerNode.Children.Where(c => c is DebugLineNode).ToArray().Each(l => ((ContainerNode) l.Parent).RemoveChild(l));
+            containerNode.Children.Where(c => c is DebugLineNode).ToArray().Each(l => l.Parent.RemoveChild(l));
 
             var rect = node.BoundingRect;
             var line1 = new DebugLineNode(node.Game, rect.Position(), new Vector2D(rect.X, rect.Y + rect.Height), color);
