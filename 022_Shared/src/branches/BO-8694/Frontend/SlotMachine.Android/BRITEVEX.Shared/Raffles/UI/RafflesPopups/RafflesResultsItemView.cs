@@ -22,7 +22,7 @@ namespace BRITEVEX.Shared.Raffles.UI
 		public BitmapTextNode _numValue;
 
 		public RafflesResultsItem(ContainerNode node, Evtero.Content.IHierarchicContentManager contentManager)
-			: base((AbstractNode)node, contentManager)
+			: base(node, contentManager)
 		{
 		}
 
