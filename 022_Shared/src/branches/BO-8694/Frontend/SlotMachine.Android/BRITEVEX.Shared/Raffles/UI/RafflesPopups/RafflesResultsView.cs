@@ -58,17 +58,17 @@ namespace BRITEVEX.Shared.Raffles.UI
 
 		public void CloseBtn_NoSoundHover()
 		{
-			_closeBtn.StateMachine.SendEvent((Evtero.Events.Event)new Evtero.Events.ParamEvent<string>("noSoundHover"));
+			_closeBtn.StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("noSoundHover"));
 		}
 
 		public void CloseBtn_YesSoundHover()
 		{
-			_closeBtn.StateMachine.SendEvent((Evtero.Events.Event)new Evtero.Events.ParamEvent<string>("yesSoundHover"));
+			_closeBtn.StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("yesSoundHover"));
 		}
 
 		public void CloseBtn_Up()
 		{
-			_closeBtn.StateMachine.SendEvent((Evtero.Events.Event)new Evtero.Events.ParamEvent<string>("up"));
+			_closeBtn.StateMachine.SendEvent(new Evtero.Events.ParamEvent<string>("up"));
 		}
 
 		protected override void InitializeComponents()
