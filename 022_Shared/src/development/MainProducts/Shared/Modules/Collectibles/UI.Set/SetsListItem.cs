@@ -45,9 +45,9 @@ namespace BRITEVEX.Shared.Collectibles.UI.Set
         {
             _webImageLoader = webImageLoader;
             _slotoCardsUrlResolver = slotoCardsUrlResolver;
-            _webImageControl = new WebImageNode(((GameComponent)sceneObject).Game, webImageLoader);
-            ((ContainerNode)_setContainer).AddChild((AbstractNode)_webImageControl);
-            ((AbstractButtonNode)_setIcon).Clicked += new Action(this.OnSetIconClicked);
+            _webImageControl = new WebImageNode(sceneObject.Game, webImageLoader);
+            _setContainer.AddChild(_webImageControl);
+            _setIcon.Clicked += new Action(this.OnSetIconClicked);
         }
         
         private void OnSetIconClicked()
@@ -58,7 +58,7 @@ namespace BRITEVEX.Shared.Collectibles.UI.Set
         public void SetData(SetViewModel setViewModel, int tag)
         {
             var setModel = setViewModel.Model;
-            ((TextRendererNode)_cardNumbers).TextLineRenderer.Text = string.Format("{0}/{1}", setModel.CardsAvailableCount, setModel.Cards.Length);
+            _cardNumbers.TextLineRenderer.Text = string.Format("{0}/{1}", setModel.CardsAvailableCount, setModel.Cards.Length);
             _webImageControl.Url = _slotoCardsUrlResolver.GetImageUrlWithMobileUrlPostfix(setModel.ImageUrlTemplate);
             ((GameComponent)_aceIndication).Hidden = !setViewModel.Model.Cards.Any<CardModel>((Func<CardModel, bool>) (card => card.IsAvailableAceWithGames));
             UpdateBrandedBadge(setModel.BrandedBadgeUrl);
@@ -75,10 +75,10 @@ namespace BRITEVEX.Shared.Collectibles.UI.Set
         {
             if (!setViewModel.Model.IsBranded || setViewModel.Model.AlbumId < CollectiblesSettings.FirstCollection.SecondAlbumId)
             {
-                ((GameComponent)_wildIndication).Hidden = true;
+                _wildIndication.Hidden = true;
                 return;
             }
-            ((GameComponent)_wildIndication).Hidden = false;
+            _wildIndication.Hidden = false;
             CreateBrandedBadge();
             _brandedBadgeImage.Url = _brandedBadgeUrl;
         }
@@ -89,23 +89,23 @@ namespace BRITEVEX.Shared.Collectibles.UI.Set
             {
                 return;
             }
-            _brandedBadgeImage = new WebImageNode((((GameComponent) _wildIndication).Game), _webImageLoader, isRounded: true);
+            _brandedBadgeImage = new WebImageNode((_wildIndication.Game), _webImageLoader, isRounded: true);
             _wildIndication.AddChild(_brandedBadgeImage);
         }
 
         public void SetIcon_NoSoundHover()
         {
-            ((ControlNode)_setIcon).StateMachine.SendEvent((Event)new ParamEvent<string>("noSoundHover"));
+            _setIcon.StateMachine.SendEvent(new ParamEvent<string>("noSoundHover"));
         }
 
         public void SetIcon_YesSoundHover()
         {
-            ((ControlNode)_setIcon).StateMachine.SendEvent((Event)new ParamEvent<string>("yesSoundHover"));
+            _setIcon.StateMachine.SendEvent(new ParamEvent<string>("yesSoundHover"));
         }
 
         public void SetIcon_Up()
         {
-            ((ControlNode)_setIcon).StateMachine.SendEvent((Event)new ParamEvent<string>("up"));
+            _setIcon.StateMachine.SendEvent(new ParamEvent<string>("up"));
         }
 
         protected override void InitializeComponents()
@@ -115,8 +115,8 @@ namespace BRITEVEX.Shared.Collectibles.UI.Set
             _aceIndication = _sceneObject.FindById<ControlNode>("AceIndication");
             _cardNumber = _sceneObject.FindById<ControlNode>("CardNumber");
             _wildIndication = _sceneObject.FindById<ControlNode>("wildIndication");
-            _setContainer = ((AbstractNode)_setIcon).FindById<ColorCorrectionNode>("SetContainer");
-            _cardNumbers = ((AbstractNode)_cardNumber).FindById<BitmapTextNode>("CardNumbers");
+            _setContainer = _setIcon.FindById<ColorCorrectionNode>("SetContainer");
+            _cardNumbers = _cardNumber.FindById<BitmapTextNode>("CardNumbers");
             base.InitializeComponents();
         }
     }
