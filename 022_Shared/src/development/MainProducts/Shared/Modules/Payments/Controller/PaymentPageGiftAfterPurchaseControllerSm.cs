@@ -64,7 +64,7 @@ namespace BRITEVEX.Shared.Payments.Controller
                     bool wasRequested = await _assetsHandler.RequestAndWait("gift_after_purchase_tutorial", StopToken);
                     if (IsControllerAlive && wasRequested)
                     {
-                        await GameTimer.Wait(TutorialDelay, ((IViewContext<ContainerNode>)ViewContext).View.GetFramePulse());
+                        await GameTimer.Wait(TutorialDelay, ViewContext.View.GetFramePulse());
 
                         if (!IsControllerAlive)
                         {
