@@ -200,7 +200,7 @@ namespace BRITEVEX.Shared.Tournamania
                 Action<Tuple<ContestResult[], DateTime>> c = (Action<Tuple<ContestResult[], DateTime>>)System.Delegate.Combine(b, value);
                 a = System.Threading.Interlocked.CompareExchange(ref _tournamentsUpdated, c, b);
             }
-            while ((object)a != (object)b);
+            while (a != (object)b);
         }
         remove
         {
@@ -212,7 +212,7 @@ namespace BRITEVEX.Shared.Tournamania
                 Action<Tuple<ContestResult[], DateTime>> c = (Action<Tuple<ContestResult[], DateTime>>)System.Delegate.Remove(b, value);
                 a = System.Threading.Interlocked.CompareExchange(ref _tournamentsUpdated, c, b);
             }
-            while ((object)a != (object)b);
+            while (a != (object)b);
         }
     }
 
@@ -228,7 +228,7 @@ namespace BRITEVEX.Shared.Tournamania
                 Action<HistoryItemLight, double> c = b+value;
                 a = System.Threading.Interlocked.CompareExchange(ref _tournamentWon, c, b);
             }
-            while ((object)a != (object)b);
+            while (a != (object)b);
         }
         remove
         {
@@ -240,7 +240,7 @@ namespace BRITEVEX.Shared.Tournamania
                 Action<HistoryItemLight, double> c = b-value;
                 a = System.Threading.Interlocked.CompareExchange(ref _tournamentWon, c, b);
             }
-            while ((object)a != (object)b);
+            while (a != (object)b);
         }
     }
 
