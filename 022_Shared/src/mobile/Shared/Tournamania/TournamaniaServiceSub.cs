@@ -40,7 +40,7 @@ namespace BRITEVEX.Shared.Tournamania
                     Action<Tuple<ContestResult[], DateTime>> c = (Action<Tuple<ContestResult[], DateTime>>)System.Delegate.Combine(b, value);
                     a = System.Threading.Interlocked.CompareExchange(ref _tournamentsUpdated, c, b);
                 }
-                while ((object)a != (object)b);
+                while (a != (object)b);
             }
             remove
             {
@@ -52,7 +52,7 @@ namespace BRITEVEX.Shared.Tournamania
                     Action<Tuple<ContestResult[], DateTime>> c = (Action<Tuple<ContestResult[], DateTime>>)System.Delegate.Remove(b, value);
                     a = System.Threading.Interlocked.CompareExchange(ref _tournamentsUpdated, c, b);
                 }
-                while ((object)a != (object)b);
+                while (a != (object)b);
             }
         }
 
@@ -68,7 +68,7 @@ namespace BRITEVEX.Shared.Tournamania
                     Action<HistoryItemLight, double> c = b+value;
                     a = System.Threading.Interlocked.CompareExchange(ref _tournamentWon, c, b);
                 }
-                while ((object)a != (object)b);
+                while (a != (object)b);
             }
             remove
             {
@@ -80,7 +80,7 @@ namespace BRITEVEX.Shared.Tournamania
                     Action<HistoryItemLight, double> c = b-value;
                     a = System.Threading.Interlocked.CompareExchange(ref _tournamentWon, c, b);
                 }
-                while ((object)a != (object)b);
+                while (a != (object)b);
             }
         }
     }
