@@ -112,7 +112,7 @@ namespace BRITEVEX.Machines.MiniGames.Infra
 		{
 			_cancellationTokenSource.Cancel();
 			OnDispose();
-			((IDisposable)Engine).Dispose();
+			Engine.Dispose();
 		}
 
 		protected CancellationTokenSource CancellationTokenSource
