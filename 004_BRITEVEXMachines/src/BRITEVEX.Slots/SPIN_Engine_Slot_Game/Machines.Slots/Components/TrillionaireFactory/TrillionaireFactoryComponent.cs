@@ -201,7 +201,7 @@ namespace BRITEVEX.Machines.Slots.Components.TrillionaireFactory
     {
       await this.CreateAndShowPopup<GenericPopupResult, AbstractNode>(
         this._overlayFactory,
-        () => ((RenvatraUIFactoryBase) this._uiFactory).CreateAndInitialize<SmallGenericPopup>().WithOneButton(AppResources.Popups_btnName_Ok).WithOneLineTitle(AppResources.Popups_title_OopsWithDots, AppResources.SomethingWentWrong),
+        () => (this._uiFactory).CreateAndInitialize<SmallGenericPopup>().WithOneButton(AppResources.Popups_btnName_Ok).WithOneLineTitle(AppResources.Popups_title_OopsWithDots, AppResources.SomethingWentWrong),
         base.ViewContext.CreateChild(default(CancellationToken)),
         null,
         default(CancellationToken));
