@@ -19,7 +19,7 @@ namespace BRITEVEX.Machines.Slots.Games.Common.ResourceManagement_new.Actions {
 
 		protected override void RunBeforeUnloadAction() {
 			if (ResourceReference.Instance != null && ResourceReference.Instance.Parent != null) {
-				((ContainerNode)ResourceReference.Instance.Parent).RemoveChild(ResourceReference.Instance, ComponentRemoveMode.Delete);
+				ResourceReference.Instance.Parent.RemoveChild(ResourceReference.Instance, ComponentRemoveMode.Delete);
 			}
 		}
 	}
