@@ -240,7 +240,7 @@ namespace BRITEVEX.Machines.MiniGames.MiniGames276
 				GetLoseEvents(
 					bonusMessage.icons,
 					notSelectedIndexes,
-					((object[])bonusMessage.additionalIcons).Select(System.Convert.ToInt32)));
+					bonusMessage.additionalIcons.Select(System.Convert.ToInt32)));
 
 			return message;
 		}
