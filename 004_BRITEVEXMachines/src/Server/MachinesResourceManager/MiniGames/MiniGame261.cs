@@ -69,8 +69,8 @@ namespace BRITEVEX.Machines.MiniGames
 		// on the closing selection returns its outcome and then the remaining icons
 		private IEnumerable<IMessageCore> GetValidMessage(CommonResponse response, int localSelection)
 		{
-			var selection = ((ComplexGameComponent)MiniGameEngine.CurrentRound.Scene).FindById<SceneObject>((FastString)string.Format("item{0}", response.userSelection));
-			var targetHolder = ((ComplexGameComponent)MiniGameEngine.CurrentRound.Scene).FindById<SceneObject>((FastString)string.Format("targetHolder_{0}", _curFailCnt));
+			var selection = MiniGameEngine.CurrentRound.Scene.FindById<SceneObject>((FastString)string.Format("item{0}", response.userSelection));
+			var targetHolder = MiniGameEngine.CurrentRound.Scene.FindById<SceneObject>((FastString)string.Format("targetHolder_{0}", _curFailCnt));
 
 			int angle = AngleToTarget(selection, targetHolder);
 
