@@ -18,7 +18,7 @@ namespace BRITEVEX.Machines.Slots.Games.Game306
 
 		public override EndFreeSpinPopup WithTotalWin(double totalWin)
 		{
-			((SceneObject)_backButton).PostStateMachineEvent((totalWin < 0.01 ? "lose" : "win"));
+			_backButton.PostStateMachineEvent((totalWin < 0.01 ? "lose" : "win"));
 
 			return base.WithTotalWin(totalWin);
 		}
