@@ -55,7 +55,7 @@ namespace BRITEVEX.Machines.Composition
       _cache.Clear();
       foreach (var slotFactory in _slotFactories)
       {
-        ((IDisposable)slotFactory).Dispose();
+        slotFactory.Dispose();
       }
     }
   }
