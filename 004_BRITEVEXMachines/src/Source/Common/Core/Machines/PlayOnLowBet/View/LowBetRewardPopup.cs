@@ -40,10 +40,10 @@ namespace BRITEVEX.Machines.PlayOnLowBet.View
 
         protected override void InitializeComponents()
         {
-            this._playOnLowBet = ((AbstractNode)this._sceneObject).FindById<ControlNode>("PlayOnLowBet");
-            this._coinsReward = ((AbstractNode)this._playOnLowBet).FindById<BitmapTextNode>("coinsReward");
-            this._btnClose = ((AbstractNode)this._playOnLowBet).FindById<ButtonNode>("btnClose");
-            this._btnCollect = ((AbstractNode)this._playOnLowBet).FindById<ButtonNode>("btnCollect");
+            this._playOnLowBet = this._sceneObject.FindById<ControlNode>("PlayOnLowBet");
+            this._coinsReward = this._playOnLowBet.FindById<BitmapTextNode>("coinsReward");
+            this._btnClose = this._playOnLowBet.FindById<ButtonNode>("btnClose");
+            this._btnCollect = this._playOnLowBet.FindById<ButtonNode>("btnCollect");
             base.InitializeComponents();
         }
     }
