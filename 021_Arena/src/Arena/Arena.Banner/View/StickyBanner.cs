@@ -142,14 +142,14 @@ namespace BRITEVEX.Arena.Arena.Banner.View
     {
       for (int index = 0; index < count; ++index)
       {
-        LobbyBannerIndicator element = ((RenvatraUIFactoryBase) _uiFactory).CreateAndInitialize<LobbyBannerIndicator>();
+        LobbyBannerIndicator element = _uiFactory.CreateAndInitialize<LobbyBannerIndicator>();
         Rectangle boundingRect = element.BoundingRect;
         int leftMargin = (_indicatorContainer.BoundingRect.Width - boundingRect.Width * count) / 2;
         element.TransformModel.Position = new Vector2D((float) (leftMargin + index * boundingRect.Width), 0.0f);
-        _indicatorContainer.AddChild((AbstractNode) element);
+        _indicatorContainer.AddChild(element);
         ContainerNode node = new ContainerNode(_indicatorContainer.Game, 0);
         node.Id = "LobbyBannerIndicator_" + index.ToString();
-        element.AddChild((AbstractNode) node);
+        element.AddChild(node);
         _indicators.Add(element);
       }
     }
