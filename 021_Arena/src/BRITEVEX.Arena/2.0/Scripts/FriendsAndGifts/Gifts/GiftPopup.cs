@@ -157,8 +157,8 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 			{
 				this.SetGiftsNumber(this._giftsToCollectCount);
 				this.Page_ShowSendGiftsCollectTabNumber();
-				((DrawableGameComponent)this._backgroundDark).Visible = false;
-				((DrawableGameComponent)this._backgroundNormal).Visible = true;
+				this._backgroundDark.Visible = false;
+				this._backgroundNormal.Visible = true;
 			}
 			else
 			{
@@ -177,8 +177,8 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 		}
 		private void OpenCollectTab()
 		{
-			((DrawableGameComponent)this._backgroundDark).Visible = this._isCollectAllEnabled;
-			((DrawableGameComponent)this._backgroundNormal).Visible = !this._isCollectAllEnabled;
+			this._backgroundDark.Visible = this._isCollectAllEnabled;
+			this._backgroundNormal.Visible = !this._isCollectAllEnabled;
 			if (this._giftsToCollectCount != 0)
 			{
 				this.SetGiftsNumber(this._giftsToCollectCount);
@@ -230,14 +230,14 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 			{
 				return;
 			}
-			((SceneObject)this._collectAllBtn).IsTouchable = false;
+			this._collectAllBtn.IsTouchable = false;
 			this.CollectAllBtn_Dis();
 			this.CollectAllNumber_HideElement();
 		}
 		public void SetCollectAllDescription(string title, string body)
 		{
-			((BaseTextLabel)this._bottomFirstLineTxt).Text = title;
-			((BaseTextLabel)this._bottomSecondLineTxt).Text = body;
+			this._bottomFirstLineTxt.Text = title;
+			this._bottomSecondLineTxt.Text = body;
 		}
 		private void OnProvidePermissions()
 		{
@@ -411,8 +411,8 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 		}
 		public void ShowCollectAllTooltip(string title, string body)
 		{
-			((BaseTextLabel)this._tooltipFirstLineTxt).Text = title;
-			((BaseTextLabel)this._tooltipSecondLineTxt).Text = body;
+			this._tooltipFirstLineTxt.Text = title;
+			this._tooltipSecondLineTxt.Text = body;
 			this._touchHook.Add(ExclusivityState.OnlyForScenes, new SceneObject[0]);
 			this.Tooltip_ShowElement();
 			this._timer.Start();
@@ -465,7 +465,7 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 		{
 			if (number > 0)
 			{
-				((BaseTextLabel)this._collectAllNumberGiftsNumber).Text = number.ToCommaSeparatedString();
+				this._collectAllNumberGiftsNumber.Text = number.ToCommaSeparatedString();
 				this.ApplyCircleSize(this._collectAllNumberGiftsNumber, this._collectAllNumberNumberPinkCircle);
 				this.CollectAllNumber_ShowElement();
 				return;
@@ -475,10 +475,10 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 		private void ApplyCircleSize(TextSceneObject textScene, NinePatchSceneObject circle)
 		{
 			int circleHeight = circle.Model.Size.Height;
-			if (((BaseTextLabel)textScene).Text.Length > 2)
+			if (textScene.Text.Length > 2)
 			{
-				Vector2D inverseScale = Dimension.CalculateInverseScale(((BaseTextLabel)textScene).TextLineRenderer.DimensionSource, ((BaseTextLabel)textScene).TextLineRenderer.DimensionSourceScale, ((SceneObject)textScene).Model.Size, ((BaseTextLabel)textScene).TextLineRenderer.TextBounds);
-				float extraWidth = ((BaseTextLabel)textScene).TextLineRenderer.TextBounds.Width / inverseScale.X - circleHeight + 25f;
+				Vector2D inverseScale = Dimension.CalculateInverseScale(textScene.TextLineRenderer.DimensionSource, textScene.TextLineRenderer.DimensionSourceScale, textScene.Model.Size, textScene.TextLineRenderer.TextBounds);
+				float extraWidth = textScene.TextLineRenderer.TextBounds.Width / inverseScale.X - circleHeight + 25f;
 				circle.Model.Size = new Evtero.Size(circleHeight + (int)extraWidth, circleHeight);
 				circle.Model.Origin = new Vector2D(extraWidth / 2f, 0f);
 				return;
@@ -588,19 +588,19 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 		}
 		public void CollectAllBtn_DisWithLock()
 		{
-			((SceneObject)this._collectAllBtn).StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("disWithLock")));
+			this._collectAllBtn.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("disWithLock")));
 		}
 		public void CollectAllBtn_Up2()
 		{
-			((SceneObject)this._collectAllBtn).StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("up2")));
+			this._collectAllBtn.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("up2")));
 		}
 		public void CollectAllBtn_Up()
 		{
-			((SceneObject)this._collectAllBtn).StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("up")));
+			this._collectAllBtn.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("up")));
 		}
 		public void CollectAllBtn_Dis()
 		{
-			((SceneObject)this._collectAllBtn).StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("dis")));
+			this._collectAllBtn.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("dis")));
 		}
 		public void TrStatus_ShowDiamond()
 		{
@@ -628,99 +628,99 @@ namespace BRITEVEX.Arena.Arena.FriendsAndGifts.Gifts
 		}
 		public void Preloader_Hide()
 		{
-			((SceneObject)this._preloader).StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("hide")));
+			this._preloader.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("hide")));
 		}
 		public void Preloader_Show()
 		{
-			((SceneObject)this._preloader).StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("show")));
+			this._preloader.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("show")));
 		}
 		public void Page_ShowCollectGiftsTab()
 		{
-			((SceneObject)this._page).StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("ShowCollectGiftsTab")));
+			this._page.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("ShowCollectGiftsTab")));
 		}
 		public void Page_ShowCollectGiftsTabNumberCollectAll()
 		{
-			((SceneObject)this._page).StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("ShowCollectGiftsTabNumberCollectAll")));
+			this._page.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("ShowCollectGiftsTabNumberCollectAll")));
 		}
 		public void Page_ShowSendGiftsTab()
 		{
-			((SceneObject)this._page).StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("ShowSendGiftsTab")));
+			this._page.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("ShowSendGiftsTab")));
 		}
 		public void Page_ShowCollectGiftsTabNumber()
 		{
-			((SceneObject)this._page).StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("ShowCollectGiftsTabNumber")));
+			this._page.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("ShowCollectGiftsTabNumber")));
 		}
 		public void Page_ShowCollectGiftsTabCollectAll()
 		{
-			((SceneObject)this._page).StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("ShowCollectGiftsTabCollectAll")));
+			this._page.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("ShowCollectGiftsTabCollectAll")));
 		}
 		public void Page_ShowSendGiftsCollectTabNumber()
 		{
-			((SceneObject)this._page).StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("ShowSendGiftsCollectTabNumber")));
+			this._page.StateMachine.PostEvent(new ParamEvent<FastString>(FastString.Make("ShowSendGiftsCollectTabNumber")));
 		}
 		protected override void InitializeComponents()
 		{
-			this._windowFrame = ((ComplexGameComponent)this._sceneObject).FindById<SceneObject>(FastString.Make("WindowFrame"));
-			this._closeBtn = ((ComplexGameComponent)this._sceneObject).FindById<Button>(FastString.Make("CloseBtn"));
-			this._page = ((ComplexGameComponent)this._sceneObject).FindById<SceneObject>(FastString.Make("Page"));
-			this._backgroundNormal = ((ComplexGameComponent)this._sceneObject).FindById<SceneObject>(FastString.Make("BackgroundNormal"));
-			this._backgroundDark = ((ComplexGameComponent)this._sceneObject).FindById<SceneObject>(FastString.Make("BackgroundDark"));
-			this._collectAllNumber = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("CollectAllNumber"));
-			this._scrollBarContainer = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("ScrollBarContainer"));
-			this._titleText = ((ComplexGameComponent)this._windowFrame).FindById<TextSceneObject>(FastString.Make("TitleText"));
-			this._statusText = ((ComplexGameComponent)this._windowFrame).FindById<TextSceneObject>(FastString.Make("StatusText"));
-			this._line1Txt = ((ComplexGameComponent)this._windowFrame).FindById<TextSceneObject>(FastString.Make("Line1Txt"));
-			this._tooltip = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("Tooltip"));
-			this._trsText = ((ComplexGameComponent)this._windowFrame).FindById<TextSceneObject>(FastString.Make("TrsText"));
-			this._status = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("Status"));
-			this._scrollBarWithBonus = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("ScrollBarWithBonus"));
-			this._collectAllBtn = ((ComplexGameComponent)this._windowFrame).FindById<Button>(FastString.Make("CollectAllBtn"));
-			this._sendGiftsBtn = ((ComplexGameComponent)this._windowFrame).FindById<Button>(FastString.Make("SendGiftsBtn"));
-			this._trsScrollBarContainer = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("TrsScrollBarContainer"));
-			this._scrollBarContainerWithBonus = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("ScrollBarContainerWithBonus"));
-			this._bottomSecondLineTxt = ((ComplexGameComponent)this._windowFrame).FindById<TextSceneObject>(FastString.Make("BottomSecondLineTxt"));
-			this._inviteFriendsBtn = ((ComplexGameComponent)this._windowFrame).FindById<Button>(FastString.Make("InviteFriendsBtn"));
-			this._bottomFirstLineTxt = ((ComplexGameComponent)this._windowFrame).FindById<TextSceneObject>(FastString.Make("BottomFirstLineTxt"));
-			this._scrollBarFbWithBonus = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("ScrollBarFbWithBonus"));
-			this._nextBtn = ((ComplexGameComponent)this._windowFrame).FindById<Button>(FastString.Make("NextBtn"));
-			this._line1txt = ((ComplexGameComponent)this._windowFrame).FindById<TextSceneObject>(FastString.Make("Line1txt"));
-			this._scrollBarContainerFbWithBonus = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("ScrollBarContainerFbWithBonus"));
-			this._line2txt = ((ComplexGameComponent)this._windowFrame).FindById<TextSceneObject>(FastString.Make("Line2txt"));
-			this._sendCoinsText = ((ComplexGameComponent)this._windowFrame).FindById<TextSceneObject>(FastString.Make("SendCoinsText"));
-			this._t2 = ((ComplexGameComponent)this._windowFrame).FindById<TextSceneObject>(FastString.Make("t2"));
-			this._smallPlaceItem = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("SmallPlaceItem"));
-			this._placeItemFbWithBonus = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("PlaceItemFbWithBonus"));
-			this._placeItem = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("PlaceItem"));
-			this._trsPlaceItem = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("TrsPlaceItem"));
-			this._placeItemPermissionWithBonus = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("PlaceItemPermissionWithBonus"));
-			this._placeItemCollectAll = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("PlaceItemCollectAll"));
-			this._t1 = ((ComplexGameComponent)this._windowFrame).FindById<TextSceneObject>(FastString.Make("t1"));
-			this._t3 = ((ComplexGameComponent)this._windowFrame).FindById<TextSceneObject>(FastString.Make("t3"));
-			this._connectBtn = ((ComplexGameComponent)this._windowFrame).FindById<Button>(FastString.Make("ConnectBtn"));
-			this._trStatus = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("TrStatus"));
-			this._scrollBarContainerCollectAll = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("ScrollBarContainerCollectAll"));
-			this._sendSpinsBtn = ((ComplexGameComponent)this._windowFrame).FindById<Button>(FastString.Make("SendSpinsBtn"));
-			this._okBtn = ((ComplexGameComponent)this._windowFrame).FindById<Button>(FastString.Make("OkBtn"));
-			this._preloader = ((ComplexGameComponent)this._windowFrame).FindById<SceneObject>(FastString.Make("Preloader"));
-			this._sendCoinsBtn = ((ComplexGameComponent)this._windowFrame).FindById<Button>(FastString.Make("SendCoinsBtn"));
-			this._collectGiftsText = ((ComplexGameComponent)this._page).FindById<TextSceneObject>(FastString.Make("CollectGiftsText"));
-			this._giftsNumber = ((ComplexGameComponent)this._page).FindById<TextSceneObject>(FastString.Make("GiftsNumber"));
-			this._sendGiftsText = ((ComplexGameComponent)this._page).FindById<TextSceneObject>(FastString.Make("SendGiftsText"));
-			this._numberPinkCircle = ((ComplexGameComponent)this._page).FindById<NinePatchSceneObject>(FastString.Make("NumberPinkCircle"));
-			this._collectTabBtn = ((ComplexGameComponent)this._page).FindById<Button>(FastString.Make("CollectTabBtn"));
-			this._sendTabBtn = ((ComplexGameComponent)this._page).FindById<Button>(FastString.Make("SendTabBtn"));
-			this._windowFrameTitleTxt = ((ComplexGameComponent)this._windowFrame).FindAllById<TextSceneObject>(FastString.Make("TitleTxt"));
-			this._windowFrameSendSpinsText = ((ComplexGameComponent)this._windowFrame).FindAllById<TextSceneObject>(FastString.Make("SendSpinsText"));
-			this._collectAllNumberGiftsNumber = ((ComplexGameComponent)this._collectAllNumber).FindById<TextSceneObject>(FastString.Make("GiftsNumber"));
-			this._collectAllNumberNumberPinkCircle = ((ComplexGameComponent)this._collectAllNumber).FindById<NinePatchSceneObject>(FastString.Make("NumberPinkCircle"));
-			this._tooltipSecondLineTxt = ((ComplexGameComponent)this._tooltip).FindById<TextSceneObject>(FastString.Make("TooltipSecondLineTxt"));
-			this._tooltipFirstLineTxt = ((ComplexGameComponent)this._tooltip).FindById<TextSceneObject>(FastString.Make("TooltipFirstLineTxt"));
-			this._collectAllBtnBtnName = ((ComplexGameComponent)this._collectAllBtn).FindById<TextSceneObject>(FastString.Make("BtnName"));
-			this._sendGiftsBtnBtnName = ((ComplexGameComponent)this._sendGiftsBtn).FindById<TextSceneObject>(FastString.Make("BtnName"));
-			this._inviteFriendsBtnBtnName = ((ComplexGameComponent)this._inviteFriendsBtn).FindById<TextSceneObject>(FastString.Make("BtnName"));
-			this._nextBtnBtnName = ((ComplexGameComponent)this._nextBtn).FindById<TextSceneObject>(FastString.Make("BtnName"));
-			this._connectBtnBtnName = ((ComplexGameComponent)this._connectBtn).FindById<TextSceneObject>(FastString.Make("BtnName"));
-			this._okBtnBtnName = ((ComplexGameComponent)this._okBtn).FindById<TextSceneObject>(FastString.Make("BtnName"));
+			this._windowFrame = this._sceneObject.FindById<SceneObject>(FastString.Make("WindowFrame"));
+			this._closeBtn = this._sceneObject.FindById<Button>(FastString.Make("CloseBtn"));
+			this._page = this._sceneObject.FindById<SceneObject>(FastString.Make("Page"));
+			this._backgroundNormal = this._sceneObject.FindById<SceneObject>(FastString.Make("BackgroundNormal"));
+			this._backgroundDark = this._sceneObject.FindById<SceneObject>(FastString.Make("BackgroundDark"));
+			this._collectAllNumber = this._windowFrame.FindById<SceneObject>(FastString.Make("CollectAllNumber"));
+			this._scrollBarContainer = this._windowFrame.FindById<SceneObject>(FastString.Make("ScrollBarContainer"));
+			this._titleText = this._windowFrame.FindById<TextSceneObject>(FastString.Make("TitleText"));
+			this._statusText = this._windowFrame.FindById<TextSceneObject>(FastString.Make("StatusText"));
+			this._line1Txt = this._windowFrame.FindById<TextSceneObject>(FastString.Make("Line1Txt"));
+			this._tooltip = this._windowFrame.FindById<SceneObject>(FastString.Make("Tooltip"));
+			this._trsText = this._windowFrame.FindById<TextSceneObject>(FastString.Make("TrsText"));
+			this._status = this._windowFrame.FindById<SceneObject>(FastString.Make("Status"));
+			this._scrollBarWithBonus = this._windowFrame.FindById<SceneObject>(FastString.Make("ScrollBarWithBonus"));
+			this._collectAllBtn = this._windowFrame.FindById<Button>(FastString.Make("CollectAllBtn"));
+			this._sendGiftsBtn = this._windowFrame.FindById<Button>(FastString.Make("SendGiftsBtn"));
+			this._trsScrollBarContainer = this._windowFrame.FindById<SceneObject>(FastString.Make("TrsScrollBarContainer"));
+			this._scrollBarContainerWithBonus = this._windowFrame.FindById<SceneObject>(FastString.Make("ScrollBarContainerWithBonus"));
+			this._bottomSecondLineTxt = this._windowFrame.FindById<TextSceneObject>(FastString.Make("BottomSecondLineTxt"));
+			this._inviteFriendsBtn = this._windowFrame.FindById<Button>(FastString.Make("InviteFriendsBtn"));
+			this._bottomFirstLineTxt = this._windowFrame.FindById<TextSceneObject>(FastString.Make("BottomFirstLineTxt"));
+			this._scrollBarFbWithBonus = this._windowFrame.FindById<SceneObject>(FastString.Make("ScrollBarFbWithBonus"));
+			this._nextBtn = this._windowFrame.FindById<Button>(FastString.Make("NextBtn"));
+			this._line1txt = this._windowFrame.FindById<TextSceneObject>(FastString.Make("Line1txt"));
+			this._scrollBarContainerFbWithBonus = this._windowFrame.FindById<SceneObject>(FastString.Make("ScrollBarContainerFbWithBonus"));
+			this._line2txt = this._windowFrame.FindById<TextSceneObject>(FastString.Make("Line2txt"));
+			this._sendCoinsText = this._windowFrame.FindById<TextSceneObject>(FastString.Make("SendCoinsText"));
+			this._t2 = this._windowFrame.FindById<TextSceneObject>(FastString.Make("t2"));
+			this._smallPlaceItem = this._windowFrame.FindById<SceneObject>(FastString.Make("SmallPlaceItem"));
+			this._placeItemFbWithBonus = this._windowFrame.FindById<SceneObject>(FastString.Make("PlaceItemFbWithBonus"));
+			this._placeItem = this._windowFrame.FindById<SceneObject>(FastString.Make("PlaceItem"));
+			this._trsPlaceItem = this._windowFrame.FindById<SceneObject>(FastString.Make("TrsPlaceItem"));
+			this._placeItemPermissionWithBonus = this._windowFrame.FindById<SceneObject>(FastString.Make("PlaceItemPermissionWithBonus"));
+			this._placeItemCollectAll = this._windowFrame.FindById<SceneObject>(FastString.Make("PlaceItemCollectAll"));
+			this._t1 = this._windowFrame.FindById<TextSceneObject>(FastString.Make("t1"));
+			this._t3 = this._windowFrame.FindById<TextSceneObject>(FastString.Make("t3"));
+			this._connectBtn = this._windowFrame.FindById<Button>(FastString.Make("ConnectBtn"));
+			this._trStatus = this._windowFrame.FindById<SceneObject>(FastString.Make("TrStatus"));
+			this._scrollBarContainerCollectAll = this._windowFrame.FindById<SceneObject>(FastString.Make("ScrollBarContainerCollectAll"));
+			this._sendSpinsBtn = this._windowFrame.FindById<Button>(FastString.Make("SendSpinsBtn"));
+			this._okBtn = this._windowFrame.FindById<Button>(FastString.Make("OkBtn"));
+			this._preloader = this._windowFrame.FindById<SceneObject>(FastString.Make("Preloader"));
+			this._sendCoinsBtn = this._windowFrame.FindById<Button>(FastString.Make("SendCoinsBtn"));
+			this._collectGiftsText = this._page.FindById<TextSceneObject>(FastString.Make("CollectGiftsText"));
+			this._giftsNumber = this._page.FindById<TextSceneObject>(FastString.Make("GiftsNumber"));
+			this._sendGiftsText = this._page.FindById<TextSceneObject>(FastString.Make("SendGiftsText"));
+			this._numberPinkCircle = this._page.FindById<NinePatchSceneObject>(FastString.Make("NumberPinkCircle"));
+			this._collectTabBtn = this._page.FindById<Button>(FastString.Make("CollectTabBtn"));
+			this._sendTabBtn = this._page.FindById<Button>(FastString.Make("SendTabBtn"));
+			this._windowFrameTitleTxt = this._windowFrame.FindAllById<TextSceneObject>(FastString.Make("TitleTxt"));
+			this._windowFrameSendSpinsText = this._windowFrame.FindAllById<TextSceneObject>(FastString.Make("SendSpinsText"));
+			this._collectAllNumberGiftsNumber = this._collectAllNumber.FindById<TextSceneObject>(FastString.Make("GiftsNumber"));
+			this._collectAllNumberNumberPinkCircle = this._collectAllNumber.FindById<NinePatchSceneObject>(FastString.Make("NumberPinkCircle"));
+			this._tooltipSecondLineTxt = this._tooltip.FindById<TextSceneObject>(FastString.Make("TooltipSecondLineTxt"));
+			this._tooltipFirstLineTxt = this._tooltip.FindById<TextSceneObject>(FastString.Make("TooltipFirstLineTxt"));
+			this._collectAllBtnBtnName = this._collectAllBtn.FindById<TextSceneObject>(FastString.Make("BtnName"));
+			this._sendGiftsBtnBtnName = this._sendGiftsBtn.FindById<TextSceneObject>(FastString.Make("BtnName"));
+			this._inviteFriendsBtnBtnName = this._inviteFriendsBtn.FindById<TextSceneObject>(FastString.Make("BtnName"));
+			this._nextBtnBtnName = this._nextBtn.FindById<TextSceneObject>(FastString.Make("BtnName"));
+			this._connectBtnBtnName = this._connectBtn.FindById<TextSceneObject>(FastString.Make("BtnName"));
+			this._okBtnBtnName = this._okBtn.FindById<TextSceneObject>(FastString.Make("BtnName"));
 			base.InitializeComponents();
 		}
 		private bool _trsEnabled;
