@@ -105,7 +105,7 @@ namespace BRITEVEX.Arena
 		protected virtual Task RegisterGlobalServices(ContainerBuilder builder)
 		{
 		    builder.RegisterInstance(Game).As<RenvatraGame>().As<Evtero.Game>().As<SlotsGame>().SingleInstance().ExternallyOwned();
-            builder.RegisterInstance(((Evtero.Game)Game).Platform.GameThreadEnvironment).As<IThreadEnvironment>().SingleInstance().ExternallyOwned();
+            builder.RegisterInstance(Game.Platform.GameThreadEnvironment).As<IThreadEnvironment>().SingleInstance().ExternallyOwned();
             builder.RegisterInstance(Game.ResourceManager);
             builder.RegisterInstance(Game.Navigator);
             builder.RegisterInstance(Game.ScreenController);
