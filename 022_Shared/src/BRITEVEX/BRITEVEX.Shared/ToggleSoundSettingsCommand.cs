@@ -21,7 +21,7 @@ namespace BRITEVEX.Shared
 		public void Execute()
 		{
 			_gamerSettings.SoundsEnabled.Value = !_gamerSettings.SoundsEnabled.Value;
-			((AudioVoice) _game.Platform.AudioDevice.MasteringVoice).Volume = _gamerSettings.SoundsEnabled.Value ? 1 : 0;
+			_game.Platform.AudioDevice.MasteringVoice.Volume = _gamerSettings.SoundsEnabled.Value ? 1 : 0;
 			Log.Trace("Game sound was turned " + (_gamerSettings.SoundsEnabled.Value ? "on" : "off"));
 		}
 	}
