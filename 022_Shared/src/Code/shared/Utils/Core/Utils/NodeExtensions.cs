@@ -63,7 +63,7 @@ namespace SYDENOR.Common.Utils
 
 		public static AbstractNode ReleaseNode(this AbstractNode node)
 		{
-			((ContainerNode)node.Parent).RemoveChild(node, Evtero.Components.ComponentRemoveMode.Disposable);
+			node.Parent.RemoveChild(node, Evtero.Components.ComponentRemoveMode.Disposable);
 			return node;
 		}
 
