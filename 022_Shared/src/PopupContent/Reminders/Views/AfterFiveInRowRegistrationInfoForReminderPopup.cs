@@ -13,7 +13,7 @@ namespace BRITEVEX.Shared.RegistrationReminders.Views
 		public AfterFiveInRowRegistrationInfoForReminderPopup(ContainerNode rootNode, IHierarchicContentManager contentManager, UIFactory uiFactory) :
 			base(rootNode, contentManager, uiFactory)
 		{
-			((TextBlockRendererNode)_title1Txt).TextBlockRenderer.Text = Title1TxtBragAboutYourWinText;
+			_title1Txt.TextBlockRenderer.Text = Title1TxtBragAboutYourWinText;
 		}
 
 		public void AutoClose()
