@@ -156,7 +156,7 @@ namespace BRITEVEX.Shared.DrinksOnUs.Views
 		{
 			base.OnInitialize();
 			_collectBtn.Clicked += OnCollectClickedInternal;
-			((AbstractState)_finishPopup.StateMachine).FindStateById("ShowFadeIn").EnterAction.Beginning += () =>
+			_finishPopup.StateMachine.FindStateById("ShowFadeIn").EnterAction.Beginning += () =>
 			{
 				OnFinishPopupFadeIn();
 			};
