@@ -24,7 +24,7 @@ namespace BRITEVEX.Shared.Gifts.View
     {
       this._okBtn.Clicked += (Action) (() => this.DoClose(Unit.Nothing));
       this._closeBtn.Clicked += (Action) (() => this.DoClose(Unit.Nothing));
-      ((ITextRenderer) ((TextRendererNode) this._btnName).TextLineRenderer).Text = AppResources.Popups_btnName_Ok;
+      ((ITextRenderer) this._btnName.TextLineRenderer).Text = AppResources.Popups_btnName_Ok;
     }
 
     public void OkBtn_NoSoundHover()
@@ -59,10 +59,10 @@ namespace BRITEVEX.Shared.Gifts.View
 
     protected override void InitializeComponents()
     {
-      this._okBtn = ((AbstractNode) this._sceneObject).FindById<ButtonNode>("OkBtn");
-      this._messageText = ((AbstractNode) this._sceneObject).FindById<MultilineBitmapTextNode>("MessageText");
-      this._closeBtn = ((AbstractNode) this._sceneObject).FindById<ButtonNode>("CloseBtn");
-      this._btnName = ((AbstractNode) this._okBtn).FindById<BitmapTextNode>("BtnName");
+      this._okBtn = this._sceneObject.FindById<ButtonNode>("OkBtn");
+      this._messageText = this._sceneObject.FindById<MultilineBitmapTextNode>("MessageText");
+      this._closeBtn = this._sceneObject.FindById<ButtonNode>("CloseBtn");
+      this._btnName = this._okBtn.FindById<BitmapTextNode>("BtnName");
       base.InitializeComponents();
     }
   }
