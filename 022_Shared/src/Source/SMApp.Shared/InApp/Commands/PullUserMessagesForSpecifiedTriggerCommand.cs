@@ -26,16 +26,16 @@ namespace BRITEVEX.Shared.InApp.Commands
     {
       UserMessageModel[] inApps = await this._inAppApiService.GetInAppsTask(inAppEventType, eventValue);
       if (inAppModelSettings != null)
-        ((System.Collections.Generic.IEnumerable<UserMessageModel>) inApps).Each<UserMessageModel>((System.Action<UserMessageModel>) (model =>
+        inApps.Each<UserMessageModel>((System.Action<UserMessageModel>) (model =>
         {
           model.AutoCloseTimeInMilliseconds = inAppModelSettings.AutoCloseTimeInMilliseconds;
           model.ViewContext = inAppModelSettings.CustomViewContext;
           model.ShowingBehaviour = inAppModelSettings.CustomShowingBehavior;
           model.OverlayFactory = inAppModelSettings.CustomOverlayFactory;
         }));
-      if (!((System.Collections.Generic.IEnumerable<UserMessageModel>) inApps).Any<UserMessageModel>())
+      if (!inApps.Any<UserMessageModel>())
         return;
-      ((IMarshaller) this._threadEnvironment).MarshalAsync((System.Action) (() => this._userMessagesRepository.UpdateMessages(inApps, this._userMessagesRepository.EmptyRemoveList, false)));
+      this._threadEnvironment.MarshalAsync((System.Action) (() => this._userMessagesRepository.UpdateMessages(inApps, this._userMessagesRepository.EmptyRemoveList, false)));
     }
   }
 }
