@@ -60,7 +60,7 @@ namespace BRITEVEX.Shared.Collectibles.UI.Set
             var setModel = setViewModel.Model;
             _cardNumbers.TextLineRenderer.Text = string.Format("{0}/{1}", setModel.CardsAvailableCount, setModel.Cards.Length);
             _webImageControl.Url = _slotoCardsUrlResolver.GetImageUrlWithMobileUrlPostfix(setModel.ImageUrlTemplate);
-            ((GameComponent)_aceIndication).Hidden = !setViewModel.Model.Cards.Any<CardModel>((Func<CardModel, bool>) (card => card.IsAvailableAceWithGames));
+            _aceIndication.Hidden = !setViewModel.Model.Cards.Any<CardModel>((Func<CardModel, bool>) (card => card.IsAvailableAceWithGames));
             UpdateBrandedBadge(setModel.BrandedBadgeUrl);
             UpdateBranded(setViewModel);
             _setViewModel = setViewModel;
