@@ -4,9 +4,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Autofac;
 using Evtero;
-using Evtero.Graphics;
-using Evtero.Input;
-using Evtero.Threading;
 using SYDENOR.Common.Utils.TaskResultNode;
 using Xunit;
 
@@ -14,35 +11,6 @@ namespace Renvatra.Tests.Common
 {
     public class TaskResultNodeTests
     {
-        private sealed class FrameWindow : IWindow
-        {
-            public event Action UpdateFrame;
-            public event Action RenderFrame;
-            public uint RefreshRateDivider => 1;
-            public bool KeepScreenOn { set { } }
-            public bool Fullscreen { set { } }
-            public void Run() { }
-            public void Pause() { }
-            public void Resume() { }
-            public void Dispose() { }
-            public void Frame() { UpdateFrame(); RenderFrame(); }
-        }
-
-        private sealed class TestPlatform : IPlatform
-        {
-            public readonly FrameWindow FrameWindow = new FrameWindow();
-            public IWindow Window => FrameWindow;
-            public IGraphicsDevice GraphicsDevice => null;
-            public IGraphicsAdapter DefaultGraphicsAdapter => null;
-            public IThreadEnvironment GameThreadEnvironment => null;
-            public IThreadEnvironment LoadingThreadEnvironment => null;
-            public TouchPanel TouchPanel => null;
-            public global::Evtero.Storage.IFileSystem FileSystem => null;
-            public IInputManager InputManager => null;
-            public bool IsDisposed => false;
-            public void Dispose() { }
-        }
-
         private static readonly ConcurrentQueue<string> Ran = new ConcurrentQueue<string>();
 
         private class LoadProfile : TaskResultNodeBase

@@ -1,51 +1,13 @@
-using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Evtero;
 using Evtero.Components;
-using Evtero.Graphics;
-using Evtero.Input;
-using Evtero.Threading;
 using Xunit;
 
 namespace Renvatra.Tests.Evtero
 {
     public class GameTests
     {
-        private sealed class FrameWindow : IWindow
-        {
-            public event Action UpdateFrame;
-            public event Action RenderFrame;
-            public uint RefreshRateDivider { get { return 1; } }
-            public bool KeepScreenOn { set { } }
-            public bool Fullscreen { set { } }
-            public void Run() { }
-            public void Pause() { }
-            public void Resume() { }
-            public void Dispose() { }
-
-            public void Frame()
-            {
-                UpdateFrame();
-                RenderFrame();
-            }
-        }
-
-        private sealed class TestPlatform : IPlatform
-        {
-            public FrameWindow FrameWindow = new FrameWindow();
-            public IWindow Window { get { return FrameWindow; } }
-            public IGraphicsDevice GraphicsDevice { get { return null; } }
-            public IGraphicsAdapter DefaultGraphicsAdapter { get { return null; } }
-            public IThreadEnvironment GameThreadEnvironment { get { return null; } }
-            public IThreadEnvironment LoadingThreadEnvironment { get { return null; } }
-            public TouchPanel TouchPanel { get { return null; } }
-            public global::Evtero.Storage.IFileSystem FileSystem => null;
-            public IInputManager InputManager { get { return null; } }
-            public bool IsDisposed { get { return false; } }
-            public void Dispose() { }
-        }
-
         private sealed class CountingComponent : GameComponent
         {
             private readonly List<string> _log;

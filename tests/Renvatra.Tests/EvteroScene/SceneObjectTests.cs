@@ -1,49 +1,17 @@
-using System;
 using System.Collections.Generic;
 using System.Threading;
 using Evtero;
 using Evtero.Actions;
 using Evtero.Events;
 using Evtero.Events.Filters;
-using Evtero.Graphics;
 using Evtero.Input;
 using Evtero.Scene;
-using Evtero.Threading;
 using Xunit;
 
 namespace Renvatra.Tests.EvteroScene
 {
     public class SceneObjectTests
     {
-        private sealed class FrameWindow : IWindow
-        {
-            public event Action UpdateFrame;
-            public event Action RenderFrame;
-            public uint RefreshRateDivider { get { return 1; } }
-            public bool KeepScreenOn { set { } }
-            public bool Fullscreen { set { } }
-            public void Run() { }
-            public void Pause() { }
-            public void Resume() { }
-            public void Dispose() { }
-            public void Frame() { UpdateFrame(); RenderFrame(); }
-        }
-
-        private sealed class TestPlatform : IPlatform
-        {
-            public readonly FrameWindow FrameWindow = new FrameWindow();
-            public IWindow Window { get { return FrameWindow; } }
-            public IGraphicsDevice GraphicsDevice { get { return null; } }
-            public IGraphicsAdapter DefaultGraphicsAdapter { get { return null; } }
-            public IThreadEnvironment GameThreadEnvironment { get { return null; } }
-            public IThreadEnvironment LoadingThreadEnvironment { get { return null; } }
-            public TouchPanel TouchPanel { get { return null; } }
-            public global::Evtero.Storage.IFileSystem FileSystem => null;
-            public IInputManager InputManager { get { return null; } }
-            public bool IsDisposed { get { return false; } }
-            public void Dispose() { }
-        }
-
         private static Touch TouchAt(int x, int y)
         {
             return new Touch(TouchDeviceType.Finger, true, 1, new Point(x, y), 0);

@@ -1,47 +1,15 @@
-using System;
 using BRITEVEX.Machines.UI.Controls;
 using BRITEVEX.Shared.API.Model.Game;
 using Evtero;
 using Evtero.Events;
-using Evtero.Graphics;
 using Evtero.Input;
 using Evtero.Scene;
-using Evtero.Threading;
 using Xunit;
 
 namespace Renvatra.Tests.Machines
 {
     public class CheatAreaTests
     {
-        private sealed class FrameWindow : IWindow
-        {
-            public event Action UpdateFrame;
-            public event Action RenderFrame;
-            public uint RefreshRateDivider { get { return 1; } }
-            public bool KeepScreenOn { set { } }
-            public bool Fullscreen { set { } }
-            public void Run() { }
-            public void Pause() { }
-            public void Resume() { }
-            public void Dispose() { }
-            public void Frame() { UpdateFrame(); RenderFrame(); }
-        }
-
-        private sealed class TestPlatform : IPlatform
-        {
-            public readonly FrameWindow FrameWindow = new FrameWindow();
-            public IWindow Window { get { return FrameWindow; } }
-            public IGraphicsDevice GraphicsDevice { get { return null; } }
-            public IGraphicsAdapter DefaultGraphicsAdapter { get { return null; } }
-            public IThreadEnvironment GameThreadEnvironment { get { return null; } }
-            public IThreadEnvironment LoadingThreadEnvironment { get { return null; } }
-            public TouchPanel TouchPanel { get { return null; } }
-            public global::Evtero.Storage.IFileSystem FileSystem => null;
-            public IInputManager InputManager { get { return null; } }
-            public bool IsDisposed { get { return false; } }
-            public void Dispose() { }
-        }
-
         // Reels of 80x300 whose holder stands at (100, 50).
         private static SceneObject ReelsWithCheatArea(int reelCount, out CheatArea area)
         {

@@ -1,9 +1,5 @@
-using System;
 using Evtero;
-using Evtero.Graphics;
-using Evtero.Input;
 using Evtero.Scene;
-using Evtero.Threading;
 using BRITEVEX.Machines.UI;
 using Xunit;
 
@@ -11,40 +7,6 @@ namespace Renvatra.Tests.Machines
 {
     public class TickableObjectTests
     {
-        private sealed class FrameWindow : IWindow
-        {
-            public event Action UpdateFrame;
-            public event Action RenderFrame;
-            public uint RefreshRateDivider { get { return 1; } }
-            public bool KeepScreenOn { set { } }
-            public bool Fullscreen { set { } }
-            public void Run() { }
-            public void Pause() { }
-            public void Resume() { }
-            public void Dispose() { }
-
-            public void Frame()
-            {
-                UpdateFrame();
-                RenderFrame();
-            }
-        }
-
-        private sealed class TestPlatform : IPlatform
-        {
-            public FrameWindow FrameWindow = new FrameWindow();
-            public IWindow Window { get { return FrameWindow; } }
-            public IGraphicsDevice GraphicsDevice { get { return null; } }
-            public IGraphicsAdapter DefaultGraphicsAdapter { get { return null; } }
-            public IThreadEnvironment GameThreadEnvironment { get { return null; } }
-            public IThreadEnvironment LoadingThreadEnvironment { get { return null; } }
-            public global::Evtero.Storage.IFileSystem FileSystem => null;
-            public TouchPanel TouchPanel { get { return null; } }
-            public IInputManager InputManager { get { return null; } }
-            public bool IsDisposed { get { return false; } }
-            public void Dispose() { }
-        }
-
         private sealed class TickCounter : SceneObject
         {
             public int Ticks;

@@ -1,10 +1,6 @@
-using System;
 using System.Threading;
 using Evtero;
-using Evtero.Graphics;
-using Evtero.Input;
 using Evtero.Scene;
-using Evtero.Threading;
 using NewMinigameEngine.Core;
 using NewMinigameEngine.Exceptions;
 using Xunit;
@@ -15,33 +11,6 @@ namespace Renvatra.Tests.MiniGames
     // SceneObjectNotFoundException naming the id (not a null that breaks later); an object the scene holds is found.
     public class SceneObjectNotFoundTests
     {
-        private sealed class NoWindow : IWindow
-        {
-            public event Action UpdateFrame = () => { };
-            public event Action RenderFrame = () => { };
-            public uint RefreshRateDivider { get { return 1; } }
-            public bool KeepScreenOn { set { } }
-            public bool Fullscreen { set { } }
-            public void Run() { }
-            public void Pause() { }
-            public void Resume() { }
-            public void Dispose() { }
-        }
-
-        private sealed class TestPlatform : IPlatform
-        {
-            public IWindow Window { get { return new NoWindow(); } }
-            public IGraphicsDevice GraphicsDevice { get { return null; } }
-            public IGraphicsAdapter DefaultGraphicsAdapter { get { return null; } }
-            public IThreadEnvironment GameThreadEnvironment { get { return null; } }
-            public IThreadEnvironment LoadingThreadEnvironment { get { return null; } }
-            public TouchPanel TouchPanel { get { return null; } }
-            public global::Evtero.Storage.IFileSystem FileSystem => null;
-            public IInputManager InputManager { get { return null; } }
-            public bool IsDisposed { get { return false; } }
-            public void Dispose() { }
-        }
-
         private sealed class OneSceneProvider : ISceneProvider
         {
             private readonly SceneObject _scene;

@@ -1,10 +1,7 @@
-using System;
 using System.Linq;
 using Evtero;
-using Evtero.Graphics;
 using Evtero.Input;
 using Evtero.Scene;
-using Evtero.Threading;
 using NewMinigameEngine.Selections;
 using Xunit;
 
@@ -14,33 +11,6 @@ namespace Renvatra.Tests.MiniGames
     // it leaves the pickable items and takes no more touches.
     public class SelectionTests
     {
-        private sealed class NoWindow : IWindow
-        {
-            public event Action UpdateFrame = () => { };
-            public event Action RenderFrame = () => { };
-            public uint RefreshRateDivider { get { return 1; } }
-            public bool KeepScreenOn { set { } }
-            public bool Fullscreen { set { } }
-            public void Run() { }
-            public void Pause() { }
-            public void Resume() { }
-            public void Dispose() { }
-        }
-
-        private sealed class TestPlatform : IPlatform
-        {
-            public IWindow Window { get { return new NoWindow(); } }
-            public IGraphicsDevice GraphicsDevice { get { return null; } }
-            public IGraphicsAdapter DefaultGraphicsAdapter { get { return null; } }
-            public IThreadEnvironment GameThreadEnvironment { get { return null; } }
-            public IThreadEnvironment LoadingThreadEnvironment { get { return null; } }
-            public TouchPanel TouchPanel { get { return null; } }
-            public global::Evtero.Storage.IFileSystem FileSystem => null;
-            public IInputManager InputManager { get { return null; } }
-            public bool IsDisposed { get { return false; } }
-            public void Dispose() { }
-        }
-
         [Fact]
         public void TheItemLetGoOfIsThePickAndLeavesThePickableItems()
         {

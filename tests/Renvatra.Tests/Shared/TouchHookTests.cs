@@ -1,12 +1,9 @@
-using System;
 using BRITEVEX.Shared;
 using Evtero;
 using Evtero.Components;
 using Evtero.Events;
-using Evtero.Graphics;
 using Evtero.Input;
 using Evtero.Scene;
-using Evtero.Threading;
 using SYDENOR.Common;
 using Xunit;
 
@@ -16,35 +13,6 @@ namespace Renvatra.Tests.Shared
     {
         // A disposed Platform (other tests) leaves ContextMarshaller dropping the game's events: turn it back on.
         public TouchHookTests() { global::Evtero.ContextMarshaller.Disabled = false; }
-
-        private sealed class FrameWindow : IWindow
-        {
-            public event Action UpdateFrame;
-            public event Action RenderFrame;
-            public uint RefreshRateDivider { get { return 1; } }
-            public bool KeepScreenOn { set { } }
-            public bool Fullscreen { set { } }
-            public void Run() { }
-            public void Pause() { }
-            public void Resume() { }
-            public void Dispose() { }
-            public void Frame() { UpdateFrame(); RenderFrame(); }
-        }
-
-        private sealed class TestPlatform : IPlatform
-        {
-            public readonly FrameWindow FrameWindow = new FrameWindow();
-            public IWindow Window { get { return FrameWindow; } }
-            public IGraphicsDevice GraphicsDevice { get { return null; } }
-            public IGraphicsAdapter DefaultGraphicsAdapter { get { return null; } }
-            public IThreadEnvironment GameThreadEnvironment { get { return null; } }
-            public IThreadEnvironment LoadingThreadEnvironment { get { return null; } }
-            public TouchPanel TouchPanel { get { return null; } }
-            public global::Evtero.Storage.IFileSystem FileSystem => null;
-            public IInputManager InputManager { get { return null; } }
-            public bool IsDisposed { get { return false; } }
-            public void Dispose() { }
-        }
 
         private sealed class NoSplash : ISplash
         {
