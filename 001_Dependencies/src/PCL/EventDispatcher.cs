@@ -249,7 +249,7 @@ namespace EventStreaming
         {
             var eventPercent = @this.Percent;
             Group subGroup;
-            if (cfg.SubGroups.TryGetValue(@this.Group, out subGroup))
+            if (cfg.Groups.TryGetValue(@this.Group, out subGroup))
                 eventPercent *= subGroup.Percent;
             Group subSubGroup;
             if (cfg.SubGroups.TryGetValue(@this.SubGroup, out subSubGroup))
@@ -262,7 +262,7 @@ namespace EventStreaming
             foreach (var field in @this.Fields)
                 yield return field;
             Group subGroup;
-            if (cfg.SubGroups.TryGetValue(@this.Group, out subGroup))
+            if (cfg.Groups.TryGetValue(@this.Group, out subGroup))
                 foreach (var field in subGroup.Fields)
                     yield return field;
             Group subSubGroup;
@@ -282,7 +282,7 @@ namespace EventStreaming
                 foreach (var field in subSubGroup.Fields)
                     yield return field;
             Group subGroup;
-            if (cfg.SubGroups.TryGetValue(@this.Group, out subGroup))
+            if (cfg.Groups.TryGetValue(@this.Group, out subGroup))
                 foreach (var field in subGroup.Fields)
                     yield return field;
             foreach (var field in @this.Fields)

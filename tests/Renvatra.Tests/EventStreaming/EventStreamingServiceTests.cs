@@ -85,6 +85,25 @@ namespace Renvatra.Tests.EventStreaming
         }
 
         [Fact]
+        public void An_event_takes_the_percent_and_the_fields_of_its_group_in_the_config()
+        {
+            var config = new EventStreamingConfigParser().Parse(@"{ ""base_url"": ""http://127.0.0.1/events"", ""base_percent"": 100, ""base_info"": {},
+                ""events"": [
+                    { ""entry_type"": ""group"", ""event_group"": ""game"", ""percent"": ""50"", ""area"": ""lobby"" },
+                    { ""entry_type"": ""group"", ""event_sub_group"": ""reels"", ""percent"": ""100"" },
+                    { ""event_type"": ""spin"", ""event_group"": ""game"", ""event_sub_group"": ""reels"", ""percent"": ""100"" } ] }");
+            var sender = new RecordingSender();
+            var service = new EventStreamingService(new EventDispatcher(sender, new EventModelFormatter()));
+            service.Configure(config);
+            service.Seed = 40000000;
+            service.DispatchSize = 1;
+
+            service.SendEvent(new SpinEvent("m7"));
+
+            Assert.Equal("lobby", Assert.Single(sender.Sent).Data["area"]);
+        }
+
+        [Fact]
         public void An_event_outside_the_sampled_percent_is_dropped()
         {
             var sender = new RecordingSender();
