@@ -82,7 +82,7 @@ namespace Evtero.Actions
 		protected override void Update (float elapsedtime, float lastupdatetime)
 		{
 			if (InterpolateFunction != null) {
-				float time = elapsedtime * InverseDiration;
+				float time = Duration == 0 ? 1 : elapsedtime * InverseDiration;
 				Value = InterpolateFunction (StartValue, EndValue, TimeFunction (time < 1 ? time : 1, 0, 1));
 			}
 		}

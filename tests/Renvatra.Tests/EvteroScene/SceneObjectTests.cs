@@ -50,6 +50,31 @@ namespace Renvatra.Tests.EvteroScene
         }
 
         [Fact]
+        public void An_action_of_no_duration_ends_on_its_end_value()
+        {
+            var platform = new TestPlatform();
+            var game = new Game(platform);
+            var root = new SceneObject(game, null);
+            game.AddComponent(root);
+            game.Run();
+
+            var values = new List<float>();
+            var jump = new InterpolateAction<float>().WithParameters(0, 0f, 1f, (a, b, t) => a + (b - a) * t);
+            jump.ValueChange += values.Add;
+            var activator = new ActionActivator(root.FramePulse, jump);
+            activator.Start();
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (activator.Started && clock.ElapsedMilliseconds < 2000)
+            {
+                platform.FrameWindow.Frame();
+                Thread.Sleep(5);
+            }
+
+            Assert.False(activator.Started);
+            Assert.Equal(1f, values[values.Count - 1]);
+        }
+
+        [Fact]
         public void A_touch_reaches_the_touchable_child_under_it_and_stops_there()
         {
             var platform = new TestPlatform();
