@@ -65,6 +65,14 @@ namespace Renvatra.Tests.Spin
         }
 
         [Fact]
+        public void SpinAnswerKeepsAFractionalTotalBet()
+        {
+            var spin = JsonConvert.DeserializeObject<NreSpinResponse>(@"{ ""spinResult"": { ""totalBet"": 2.5 } }");
+
+            Assert.Equal(2.5, spin.GameResponseDto.BetInfoDto.TotalBet);
+        }
+
+        [Fact]
         public void FiveInRowIconIsTheBestFiveIconLineIconThatIsNoWild()
         {
             var response = new SpinResponseEx

@@ -57,7 +57,7 @@ namespace BRITEVEX.GameNRE.Model
 
         public int[] gameFieldsIds;
 
-        public long totalBet;
+        public double totalBet;
         public string clientGuid;
     }
 }
