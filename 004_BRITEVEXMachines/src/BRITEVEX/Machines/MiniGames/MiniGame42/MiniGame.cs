@@ -33,8 +33,6 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame42
                     return new IntroPopup();
                 });
             await BuildInitialScenes();
-            _transition.Scene.Deinitialize();
-            _transition.Dispose();
         }
 
         public override async Task OnRestorePreload()
@@ -133,6 +131,8 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame42
             }
 
             _round.Dispose();
+            _transition.Scene.Deinitialize();
+            _transition.Dispose();
         }
 
         private Func<BaseRound> GetNextRound()
