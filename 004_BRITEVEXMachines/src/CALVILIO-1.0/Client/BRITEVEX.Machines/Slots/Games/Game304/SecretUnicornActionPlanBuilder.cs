@@ -205,12 +205,13 @@ namespace BRITEVEX.Machines.Slots.Games.Game304
             {
                 var closureReel = reel;
 
-                var actionStartSpinBeforeReelStop = stopReelsActions.Count;
                 if (isRespin)
                 {
                     stopReelsActions.Add(
                         new FuncAction(() => reelEngine.ChangeVelocity(closureReel, velocity, config.AcceleratedDuration)));
                 }
+
+                var actionStartSpinBeforeReelStop = stopReelsActions.Count;
 
                 stopReelsActions.Add(Delay(spinConfig.SpinStopDelay));
 
