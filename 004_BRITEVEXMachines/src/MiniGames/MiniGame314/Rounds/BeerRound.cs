@@ -162,9 +162,8 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame314.Rounds
                     else
                     {
                         await StartBigWinAnimation(dto);
+                        randomIndex = GetRandomIndex();
                     }
-
-                    randomIndex = GetRandomIndex();
                 }
             } while (!dto.Finished);
 
