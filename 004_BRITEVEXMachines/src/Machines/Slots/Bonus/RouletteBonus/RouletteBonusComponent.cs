@@ -31,7 +31,7 @@ namespace BRITEVEX.Machines.Slots.Bonus.RouletteBonus
             _reelStateProvider = reelStateProvider;
             _publisher = publisher;
             _eventBusSubscriber = eventBusSubscriber;
-            _subscriptions = new List<IDisposable>();
+            _subscriptions = base._subscriptions;
         }
 
         protected override void SubscribeAdditionalEvents()
