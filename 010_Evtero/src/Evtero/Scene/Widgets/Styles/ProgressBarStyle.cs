@@ -178,21 +178,21 @@ namespace Evtero.Scene.Widgets.Styles
                                 manager);
                     }
                 }
+            }
 
-                if (this._textLineRenderer != null && !String.IsNullOrEmpty(_textLineRenderer.Text))
-                {
-                    Vector2D textOffset = new Vector2D(
-                        -(model.size.Width - this._textLineRenderer.TextBounds.Width) / 2 + model.origin.X,
-                        -(model.size.Height - this._textLineRenderer.TextBounds.Height) / 2 + model.origin.Y);
+            if (this._textLineRenderer != null && !String.IsNullOrEmpty(_textLineRenderer.Text))
+            {
+                Vector2D textOffset = new Vector2D(
+                    -(model.size.Width - this._textLineRenderer.TextBounds.Width) / 2 + model.origin.X,
+                    -(model.size.Height - this._textLineRenderer.TextBounds.Height) / 2 + model.origin.Y);
 
-                    handled |= this._textLineRenderer.Draw(
-                            model.worldPosition,
-                            textOffset, 
-                            model.worldTransform,
-                            model.worldColor, 
-                            model.size, 
-                            manager);
-                }
+                handled |= this._textLineRenderer.Draw(
+                        model.worldPosition,
+                        textOffset, 
+                        model.worldTransform,
+                        model.worldColor, 
+                        model.size, 
+                        manager);
             }
             manager.PopStates();
 
