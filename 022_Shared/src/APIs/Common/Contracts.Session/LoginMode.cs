@@ -13,7 +13,7 @@ namespace BRITEVEX.Contracts.Session
             OneConnect = 3,
             AppleSignIn = 13,
 
-            HaxeStandaloneFacebook = 3,
+            HaxeStandaloneFacebook = 10, // value chosen: 3 is OneConnect's
             HaxeOneConnect = 4,
             Mailru = 5,
             Odnoklassniki = 6,
