@@ -299,7 +299,7 @@ namespace BRITEVEX.Shared.PiggyBank.View
 
         public void Hide()
         {
-            if (_isSmallState)
+            if (!_isSmallState)
                 this.PigRoot_Hide();
             else
                 this.PigRoot_HideSmall();
