@@ -22,8 +22,8 @@ namespace BRITEVEX.Arena.Panels.MainMenu
             get { return _view; }
             set
             {
-                _view = value;
                 DisableClick();
+                _view = value;
                 EnableClick();
                 UpdateView();
             }
