@@ -39,33 +39,33 @@ namespace BRITEVEX.Shared.Logging
 
 		public static void Warn(this XLog.Logger logger, LogCategory category, string message)
 		{
-			logger.Trace((long)category, message, null);
+			logger.Warn((long)category, message, null);
 		}
 		public static void Warn(this XLog.Logger logger, LogCategory category, string message, System.Exception ex)
 		{
-			logger.Trace((long)category, message, ex);
+			logger.Warn((long)category, message, ex);
 		}
 
 
 
 		public static void Error(this XLog.Logger logger, LogCategory category, string message)
 		{
-			logger.Trace((long)category, message, null);
+			logger.Error((long)category, message, null);
 		}
 		public static void Error(this XLog.Logger logger, LogCategory category, string message, System.Exception ex)
 		{
-			logger.Trace((long)category, message, ex);
+			logger.Error((long)category, message, ex);
 		}
 
 
 
 		public static void Fatal(this XLog.Logger logger, LogCategory category, string message)
 		{
-			logger.Trace((long)category, message, null);
+			logger.Fatal((long)category, message, null);
 		}
 		public static void Fatal(this XLog.Logger logger, LogCategory category, string message, System.Exception ex)
 		{
-			logger.Trace((long)category, message, ex);
+			logger.Fatal((long)category, message, ex);
 		}
 
 	}
