@@ -63,12 +63,7 @@ namespace Renvatra.Tests.EvteroScene
             jump.ValueChange += values.Add;
             var activator = new ActionActivator(root.FramePulse, jump);
             activator.Start();
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (activator.Started && clock.ElapsedMilliseconds < 2000)
-            {
-                platform.FrameWindow.Frame();
-                Thread.Sleep(5);
-            }
+            platform.FrameWindow.Frame();
 
             Assert.False(activator.Started);
             Assert.Equal(1f, values[values.Count - 1]);
