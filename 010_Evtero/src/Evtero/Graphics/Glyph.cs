@@ -14,5 +14,10 @@ namespace Evtero.Graphics
         public int Width { get; private set; }
 
         public int XAdvance { get; private set; }
+
+        public Rectangle SourceRectangle { get; set; }
+
+        // from the pen at the line top to the image's top-left
+        public Point Offset { get; set; }
     }
 }

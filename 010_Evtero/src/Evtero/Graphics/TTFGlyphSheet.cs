@@ -49,9 +49,13 @@ namespace Evtero.Graphics
                 if (_y + rendered.Rows + Padding > SheetSize)
                     StartOver();
                 Upload(rendered.Pixels, rendered.Pitch, _x, _y, rendered.Width, rendered.Rows);
+                glyph = new Glyph(character, rendered.Width, rendered.XAdvance)
+                {
+                    SourceRectangle = new Rectangle(_x, _y, rendered.Width, rendered.Rows),
+                    Offset = new Point(rendered.Left, font.BaseOffset - rendered.Top)
+                };
                 _x += rendered.Width + Padding;
                 _rowHeight = Math.Max(_rowHeight, rendered.Rows + Padding);
-                glyph = new Glyph(character, rendered.Width, rendered.XAdvance);
             }
             _glyphs[key] = glyph;
             return glyph;
@@ -80,7 +84,11 @@ namespace Evtero.Graphics
                     {
                         var description = batch.GetGlyphDescription(i);
                         var c = (char)description.CharIndex;
-                        _glyphs[(font, font.Size, font.Bold, c)] = new Glyph(c, description.GlyphSizeWidth, description.GlyphDimensionWidth);
+                        _glyphs[(font, font.Size, font.Bold, c)] = new Glyph(c, description.GlyphSizeWidth, description.GlyphDimensionWidth)
+                        {
+                            SourceRectangle = new Rectangle(description.OffsetInBitmapX, _y + description.OffsetInBitmapY, description.GlyphSizeWidth, description.GlyphSizeHeight),
+                            Offset = new Point(description.GlyphOffsetX, font.BaseOffset - description.GlyphOffsetY)
+                        };
                     }
                     _y += batch.Rows;
                 }

@@ -45,14 +45,20 @@ namespace Evtero.Graphics
         public static void GlyphQuads(TextLineRenderParameters parameters, float left, float top, Color color, VertexPosition2DColorTexture[] vertices)
         {
             var glyphs = parameters.Glyphs;
-            float pen = left, bottom = top + parameters.Bounds.Height;
+            var texture = parameters.Texture;
+            float inverseWidth = texture == null ? 0f : texture._inverseWidth, inverseHeight = texture == null ? 0f : texture._inverseHeight;
+            float pen = left;
             for (int i = 0; i < glyphs.Length; i++)
             {
-                float right = pen + glyphs[i].Glyph.Width;
-                vertices[i * 4] = new VertexPosition2DColorTexture(new Vector2D(pen, top), color, Vector2D.Zero);
-                vertices[i * 4 + 1] = new VertexPosition2DColorTexture(new Vector2D(right, top), color, Vector2D.Zero);
-                vertices[i * 4 + 2] = new VertexPosition2DColorTexture(new Vector2D(right, bottom), color, Vector2D.Zero);
-                vertices[i * 4 + 3] = new VertexPosition2DColorTexture(new Vector2D(pen, bottom), color, Vector2D.Zero);
+                var source = glyphs[i].Glyph.SourceRectangle;
+                var offset = glyphs[i].Glyph.Offset;
+                float x = pen + offset.X, y = top + offset.Y, right = x + source.Width, bottom = y + source.Height;
+                float u = source.Left * inverseWidth, v = source.Top * inverseHeight;
+                float u2 = source.Right * inverseWidth, v2 = source.Bottom * inverseHeight;
+                vertices[i * 4] = new VertexPosition2DColorTexture(new Vector2D(x, y), color, new Vector2D(u, v));
+                vertices[i * 4 + 1] = new VertexPosition2DColorTexture(new Vector2D(right, y), color, new Vector2D(u2, v));
+                vertices[i * 4 + 2] = new VertexPosition2DColorTexture(new Vector2D(right, bottom), color, new Vector2D(u2, v2));
+                vertices[i * 4 + 3] = new VertexPosition2DColorTexture(new Vector2D(x, bottom), color, new Vector2D(u, v2));
                 pen += glyphs[i].Advance;
             }
         }
