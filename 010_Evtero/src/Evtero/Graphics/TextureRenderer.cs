@@ -8,6 +8,10 @@ namespace Evtero.Graphics
 
         public DimensionSourceScale DimensionSourceScale;
 
+        public HAlignment HorizontalAlignment;
+
+        public VAlignment VerticalAlignment;
+
         public Vector2D SourceOffset;
 
         public Size SourceDimension;
@@ -57,6 +61,28 @@ namespace Evtero.Graphics
                 origin.Y /= heightScale;
                 Matrix2D.Scale(ref transform, widthScale, heightScale);
             }
+
+            float left = 0, top = 0;
+            switch (HorizontalAlignment)
+            {
+                case HAlignment.Center:
+                    left = (size.Width - frame.Width * widthScale) / 2f;
+                    break;
+                case HAlignment.Right:
+                    left = size.Width - frame.Width * widthScale;
+                    break;
+            }
+            switch (VerticalAlignment)
+            {
+                case VAlignment.Center:
+                    top = (size.Height - frame.Height * heightScale) / 2f;
+                    break;
+                case VAlignment.Bottom:
+                    top = size.Height - frame.Height * heightScale;
+                    break;
+            }
+            origin.X -= left / widthScale;
+            origin.Y -= top / heightScale;
 
             return spriteBatch.Draw(texture, position, frame, origin, transform, color);
         }

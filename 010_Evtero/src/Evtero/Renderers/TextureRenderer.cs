@@ -20,6 +20,8 @@ namespace Evtero.Renderers
         {
             _renderer.Texture = Texture;
             _renderer.DimensionSource = StretchMode.ToDimensionSource();
+            _renderer.HorizontalAlignment = HorizontalAlignment;
+            _renderer.VerticalAlignment = VerticalAlignment;
             return _renderer.Draw(position, origin, transform, color, Size, spriteBatch);
         }
     }

@@ -38,5 +38,21 @@ namespace Renvatra.Tests.Evtero.OldScene
             renderer.Draw(new Vector2D(10, 20), new Vector2D(), Matrix2D.Identity, Color.White, new Size(400, 400), drawer);
             Assert.Equal(Matrix2D.Identity, (Matrix2D)((Recorder)(object)drawer).Last[4]);
         }
+
+        [Fact]
+        public void A_centred_expanded_texture_is_drawn_in_the_middle_of_its_size()
+        {
+            var device = new OpenGL20GraphicsDevice(DispatchProxy.Create<IGraphicsAdapter, Recorder>());
+            var texture = device.CreateTexture<Texture2D>(SurfaceFormat.Rgba8888, 100, 50, true);
+            var renderer = new global::Evtero.Renderers.TextureRenderer
+            {
+                Texture = texture, Size = new Size(200, 200), StretchMode = global::Evtero.Renderers.StretchMode.Expand,
+                HorizontalAlignment = HAlignment.Center, VerticalAlignment = VAlignment.Center
+            };
+            var drawer = DispatchProxy.Create<ISpriteBatchDrawer, Recorder>();
+
+            renderer.Draw(new Vector2D(10, 20), new Vector2D(), Matrix2D.Identity, Color.White, drawer);
+            Assert.Equal(new Vector2D(0, -25), (Vector2D)((Recorder)(object)drawer).Last[3]);
+        }
     }
 }
