@@ -26,6 +26,12 @@ namespace BRITEVEX.Machines.MiniGames
 
         protected override INextRoundMessage CreateRestoreMessages(CommonResponse bonusMessage)
         {
+            if (bonusMessage.bonus_step_history.Length == 0)
+            {
+                var startMessage = new RoundMessage();
+                InitializeStartMessage(startMessage, bonusMessage);
+                return new NextRoundMessage(0, startMessage);
+            }
             _currentStep = (Steps) (bonusMessage.bonus_step_history.Length);
             var lastStepResponse = bonusMessage.bonus_step_history[(int) _currentStep - 1];
 
