@@ -552,7 +552,7 @@ namespace BRITEVEX.Arena.Load
             }
         }
 
-        async void InitializeGalmeria(LoyaltyService loyaltyService, GetUserInfoResponse userInfo)
+        async Task InitializeGalmeria(LoyaltyService loyaltyService, GetUserInfoResponse userInfo)
         {
             var galmeriaService = _galmeriaServiceLazy.Value;
 
