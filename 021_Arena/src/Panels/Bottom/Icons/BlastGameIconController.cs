@@ -96,9 +96,9 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons
             
             View.SetLobbyName(lobbyName);
             
-            ActivateIcon();
-            
             base.OnStart();
+            
+            ActivateIcon();
         }
 
         private void CheckBlastGameStatus()

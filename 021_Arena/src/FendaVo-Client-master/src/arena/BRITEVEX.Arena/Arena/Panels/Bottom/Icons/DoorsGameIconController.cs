@@ -84,9 +84,9 @@ namespace BRITEVEX.Arena.Panels.Bottom.Icons {
             
             CheckDoorsGameStatus();
 
-            ActivateIcon();
-
             base.OnStart();
+
+            ActivateIcon();
         }
 
         private void CheckDoorsGameStatus() 
