@@ -94,7 +94,7 @@ namespace BRITEVEX.Arena.Arena.Tournamania.UI.Tournaments.View
 				var action = Animate(false);
 				action.Done += () =>
 				{
-					_gameIconsContainer.RemoveChild(_mainIcon, ComponentRemoveMode.Destroy);
+					_gameIconsContainer.RemoveChild(_mainIcon, ComponentRemoveMode.JustRemove);
 					_gameIconsContainer.RemoveAllChildren();
 					_gameIconsContainer.AddChild(_mainIcon);
 					UpdateTextButton();
@@ -179,7 +179,7 @@ namespace BRITEVEX.Arena.Arena.Tournamania.UI.Tournaments.View
 				GamesButtonMain_ShowWithoutTextButton();
 			}
 
-			_gameIconsContainer.RemoveChild(_mainIcon, ComponentRemoveMode.Destroy);
+			_gameIconsContainer.RemoveChild(_mainIcon, ComponentRemoveMode.JustRemove);
 			_gameIconsContainer.RemoveAllChildren();
 			_gameIconsContainer.AddChild(_mainIcon);
 
