@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using BRITEVEX.Machines.MiniGames.Infra;
 using BRITEVEX.Shared.API.Model.GameNRE;
@@ -38,7 +39,9 @@ namespace BRITEVEX.Machines.MiniGames.MiniGame314
             {
                 FailsCount = response.failsCount,
                 RandomIndex = -1,
-                TotalWin = (long) response.amount
+                TotalWin = (long) response.amount,
+                Icons = new int[0],
+                SelectedIndexes = new List<int>()
             };
 
             if (response.icons != null && response.icons.Any())
