@@ -75,9 +75,9 @@ namespace BRITEVEX.Machines.MiniGames
                 yield return _data.SelectedType == SelectedType.mouse
                            ? new RoundMessage(MessageResult.RoundLose)
                            : new RoundMessage(MessageResult.RoundWin) { TotalWin = _data.TotalAmount };
-            }
 
-            yield return GetRoundFinishMessage();
+                yield return GetRoundFinishMessage();
+            }
         }
 
         protected override IRoundMessage GetFinishMessage(CommonResponse response)
