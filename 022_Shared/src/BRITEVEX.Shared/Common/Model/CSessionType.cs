@@ -2,6 +2,7 @@ namespace BRITEVEX.Shared.Common.Model
 {
     public static class CSessionType
     {
-        public const int NEW_USER = SessionType.Regular;
+        // value chosen: the welcome-bonus session's type, as TrsSessionState reads it
+        public const int NEW_USER = 1;
     }
 }
