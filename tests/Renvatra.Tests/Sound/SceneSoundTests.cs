@@ -70,6 +70,11 @@ namespace Renvatra.Tests.Sound
             Assert.Equal(before, AudioTrack.WrittenBytes);
 
             _game.Platform.AudioDevice.MasteringVoice.Volume = 1f;
+            shake.Player.Volume = 0f;
+            Assert.True(Plays(shake), "the sound at no volume did not play out");
+            Assert.Equal(before, AudioTrack.WrittenBytes);
+
+            shake.Player.Volume = 0.5f;
             Assert.True(Plays(shake), "the sound did not play out");
             Assert.Equal(before + 1600, AudioTrack.WrittenBytes);
         }

@@ -12,11 +12,11 @@ namespace Evtero.Audio
 
         public AudioFormat Format { get; private set; }
 
-        public void Submit(byte[] buffer, int count)
+        public void Submit(byte[] buffer, int count, float volume)
         {
             if (_device == null)
                 return;
-            float volume = _device.MasteringVoice.Volume;
+            volume *= _device.MasteringVoice.Volume;
             if (volume <= 0f)
                 return;
             if (volume < 1f)

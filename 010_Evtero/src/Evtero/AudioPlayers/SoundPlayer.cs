@@ -48,7 +48,7 @@ namespace Evtero.AudioPlayers
                         {
                             started = true;
                             voice = _audioSupport.VoiceManager.Acquire(_sound.Format);
-                            voice.Submit(_sound.Data, _sound.Data.Length);
+                            voice.Submit(_sound.Data, _sound.Data.Length, Volume);
                         }
                         if (left <= TimeSpan.Zero)
                             break;

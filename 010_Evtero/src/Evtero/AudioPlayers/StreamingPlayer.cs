@@ -77,7 +77,7 @@ namespace Evtero.AudioPlayers
                             ended = true;
                             break;
                         }
-                        voice.Submit(buffer, buffer.Length);
+                        voice.Submit(buffer, buffer.Length, Volume);
                         queued.Enqueue(TimeSpan.FromSeconds(buffer.Length / bytesPerSecond));
                     }
                     if (queued.Count == 0)
