@@ -27,14 +27,15 @@ namespace BRITEVEX.AutofacExtensions.Controllers
             IShowingBehavior<AbstractNode> showingBehavior)
         {
             return BRITEVEX.Shared.ControllerExtensions.ShowPopup(@this, popup, viewContext,
-                showingBehavior == null ? null : new NodeShowingBehaviour(showingBehavior));
+                showingBehavior == null ? null : new NodeShowingBehaviour<AbstractNode>(showingBehavior));
         }
 
-        private sealed class NodeShowingBehaviour : IShowingBehaviour
+        internal sealed class NodeShowingBehaviour<TScene> : IShowingBehaviour
+            where TScene : AbstractNode
         {
-            private readonly IShowingBehavior<AbstractNode> _showingBehavior;
+            private readonly IShowingBehavior<TScene> _showingBehavior;
 
-            public NodeShowingBehaviour(IShowingBehavior<AbstractNode> showingBehavior)
+            public NodeShowingBehaviour(IShowingBehavior<TScene> showingBehavior)
             {
                 _showingBehavior = showingBehavior;
             }
@@ -42,7 +43,7 @@ namespace BRITEVEX.AutofacExtensions.Controllers
             public IDisposable Show(SceneObject view, SceneObject child)
             {
                 ContainerNode canvas = view;
-                return _showingBehavior.Show(canvas, SceneObjectNode.For(child));
+                return _showingBehavior.Show((TScene)(AbstractNode)canvas, (TScene)(AbstractNode)SceneObjectNode.For(child));
             }
         }
     }

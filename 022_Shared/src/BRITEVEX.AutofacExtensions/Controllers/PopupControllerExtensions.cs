@@ -27,29 +27,12 @@ namespace BRITEVEX.AutofacExtensions.Controllers
             where TScene : Evtero.Scene.V3.AbstractNode
         {
             return CreateAndShowPopup(@this, overlayFactory, func, viewContext,
-                showingBehavior == null ? null : new NodeShowingBehaviour<TScene>(showingBehavior));
+                showingBehavior == null ? null : new OverlayAwarePopupExtensions.NodeShowingBehaviour<TScene>(showingBehavior));
         }
 
         public static Task<OperationResult<T>> ShowPopup<T>(this ControllerBase @this, Popup<T> popup, IViewContext viewContext)
         {
             return BRITEVEX.Shared.ControllerExtensions.ShowPopup(@this, popup, viewContext);
-        }
-
-        private sealed class NodeShowingBehaviour<TScene> : IShowingBehaviour
-            where TScene : Evtero.Scene.V3.AbstractNode
-        {
-            private readonly IShowingBehavior<TScene> _showingBehavior;
-
-            public NodeShowingBehaviour(IShowingBehavior<TScene> showingBehavior)
-            {
-                _showingBehavior = showingBehavior;
-            }
-
-            public IDisposable Show(Evtero.Scene.SceneObject view, Evtero.Scene.SceneObject child)
-            {
-                Evtero.Scene.V3.ContainerNode canvas = view;
-                return _showingBehavior.Show((TScene)(Evtero.Scene.V3.AbstractNode)canvas, (TScene)(Evtero.Scene.V3.AbstractNode)Evtero.Scene.V3.SceneObjectNode.For(child));
-            }
         }
     }
 }
